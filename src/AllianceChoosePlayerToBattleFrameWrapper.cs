@@ -1,0 +1,102 @@
+using System;
+using System.Collections;
+using LittleEmpire2;
+using LittleEmpire2.App;
+using LittleEmpire2.Base.InfiniteList;
+using LittleEmpire2.Base.Util;
+using LittleEmpire2.GameLogic;
+using LittleEmpire2.GameLogic.DataSystem;
+using LittleEmpire2.GameLogic.DialogEvent;
+using LittleEmpire2.GameLogic.HttpMsgSender;
+using LittleEmpire2.GameLogic.UI;
+using UnityEngine;
+using view;
+
+public class AllianceChoosePlayerToBattleFrameWrapper : MonoBehaviour
+{
+	public UILabel PlayerCount;
+
+	public InfiniteListPopulator listPopulator;
+
+	private void InitUI()
+	{
+		DataSysUser dataSysUser = Game.DataSysMgr.GetDataSys(14) as DataSysUser;
+		// Sorts the alliance's shared member list in place, so every later reader sees this order:
+		// title descending, then powerRank ascending, then level ascending as tie-breakers.
+		dataSysUser.ViewUser.alliance.members.Sort(new CompareChain<PBViewAllianceMember>(ascending: false).Add((CompareChain<PBViewAllianceMember>.FieldGetter<int>)((PBViewAllianceMember item) => item.title), false).Add((CompareChain<PBViewAllianceMember>.FieldGetter<int>)((PBViewAllianceMember item) => item.powerRank), true)
+			.Add((CompareChain<PBViewAllianceMember>.FieldGetter<int>)((PBViewAllianceMember item) => item.level), true));
+		// Copied into an ArrayList because InitTableView takes that type; the order from the sort
+		// above is kept.
+		ArrayList arrayList = new ArrayList();
+		foreach (PBViewAllianceMember member in dataSysUser.ViewUser.alliance.members)
+		{
+			arrayList.Add(member);
+		}
+		listPopulator.InitTableView(arrayList);
+		RefreshWarMemberCount();
+	}
+
+	private void BattlePlayerConfirm()
+	{
+		int guildWarMaxMember = Game.ConfigureMgr.Cfg.globalConf.guildWarMaxMember;
+		// Exactly the maximum sends at once; fewer asks for confirmation first; more only shows a
+		// toast and sends nothing.
+		if (guildWarMaxMember == AllianceBattleMemberItem.AllianceSelectedMembers.Count)
+		{
+			HttpAllianceSender.SendPBAllianceWarSelectPlayerMessage(AllianceBattleMemberItem.AllianceSelectedMembers);
+			CloseUI();
+			return;
+		}
+		if (AllianceBattleMemberItem.AllianceSelectedMembers.Count < guildWarMaxMember)
+		{
+			UICommon.ShowCommonDlg(MultilanguageMgr.GetMutiText("text_1209"), delegate(bool confirm)
+			{
+				if (confirm)
+				{
+					HttpAllianceSender.SendPBAllianceWarSelectPlayerMessage(AllianceBattleMemberItem.AllianceSelectedMembers);
+					CloseUI();
+				}
+				// Frame 499 is deactivated whether the player confirms or cancels.
+				Game.GUIFrameMgr.DeActive(499);
+			});
+		}
+		else
+		{
+			UICommon.ShowToast(MultilanguageMgr.GetMutiText("text_1305"));
+		}
+	}
+
+	private void RefreshWarMemberCount()
+	{
+		// Shows the count as "selected/max", for example "3/5" with three picked and a maximum of
+		// five.
+		PlayerCount.text = AllianceBattleMemberItem.AllianceSelectedMembers.Count + "/" + Game.ConfigureMgr.Cfg.globalConf.guildWarMaxMember;
+	}
+
+	private void CloseUI()
+	{
+		Game.GUIFrameMgr.DeActive(511);
+	}
+
+	/// <summary>
+	/// Copies the references set on the XData component; for the populator, reuses one already on
+	/// that object or adds a new one.
+	/// </summary>
+	private void Awake()
+	{
+		XDataAllianceChoosePlayerToBattleFrameWrapper component = GetComponent<XDataAllianceChoosePlayerToBattleFrameWrapper>();
+		if (component != null)
+		{
+			base.enabled = component.enabled;
+			PlayerCount = component.PlayerCount;
+			if (component.listPopulator != null)
+			{
+				listPopulator = component.listPopulator.gameObject.GetComponent<InfiniteListPopulator>();
+				if (listPopulator == null)
+				{
+					listPopulator = component.listPopulator.gameObject.AddComponent<InfiniteListPopulator>();
+				}
+			}
+		}
+	}
+}

@@ -1,0 +1,126 @@
+using System.Collections.Generic;
+using config;
+using LittleEmpire2;
+using LittleEmpire2.App;
+using LittleEmpire2.GameLogic;
+using LittleEmpire2.GameLogic.DataSystem;
+using LittleEmpire2.GameLogic.HttpMsgSender;
+using LittleEmpire2.GameLogic.UI;
+using UnityEngine;
+
+public class AllianceCreateFrameWrapper : MonoBehaviour
+{
+	public UIInput Name;
+
+	public UIInput Announcement;
+
+	public UILabel CostMoju;
+
+	public LotteryItem Icon;
+
+	private void InitUI()
+	{
+		List<int> list = new List<int>();
+		List<string> list2 = new List<string>();
+		// Builds parallel lists of unique icons and a gid for each; only the first artifact or
+		// skill with a given icon gives its gid, and empty icons are skipped.
+		foreach (PBArtifactConf artifact in Game.ConfigureMgr.Cfg.artifacts)
+		{
+			if (!string.IsNullOrEmpty(artifact.icon))
+			{
+				if (!list2.Contains(artifact.icon))
+				{
+					list2.Add(artifact.icon);
+					list.Add(artifact.gid);
+				}
+			}
+		}
+		foreach (PBSkillConf item in Game.ConfigureMgr.Cfg.skillConf)
+		{
+			if (!string.IsNullOrEmpty(item.icon))
+			{
+				if (!list2.Contains(item.icon))
+				{
+					list2.Add(item.icon);
+					list.Add(item.gid);
+				}
+			}
+		}
+		DataSysAlliance dataSysAlliance = Game.DataSysMgr.GetDataSys(250) as DataSysAlliance;
+		// Picks a random starting icon. Random.Range with int bounds excludes the maximum, so the
+		// index stays in range; with no icons it is 0 and list[0] throws.
+		int index = Random.Range(0, list.Count);
+		dataSysAlliance.IconRelatedGid = list[index];
+		// Clears the name and notice before RefreshUI copies them into the inputs, so no text is
+		// left from an earlier visit.
+		dataSysAlliance.AllianceName = string.Empty;
+		dataSysAlliance.Announcement = string.Empty;
+		CostMoju.text = Game.ConfigureMgr.Cfg.globalConf.allianceCreateMojo.ToString();
+		RefreshUI();
+	}
+
+	private void CreateAlliance()
+	{
+		// Only an empty name is rejected here; any other checks on the name are left to the
+		// request.
+		if (string.IsNullOrEmpty(Name.value))
+		{
+			UICommon.ShowToast(MultilanguageMgr.GetMutiText("text_198"));
+			return;
+		}
+		if (!ShopFrame.Instance.HasEnoughMojo(Game.ConfigureMgr.Cfg.globalConf.allianceCreateMojo))
+		{
+			ShopFrame.Instance.DealInsufficientMojo();
+			return;
+		}
+		DataSysAlliance dataSysAlliance = Game.DataSysMgr.GetDataSys(250) as DataSysAlliance;
+		dataSysAlliance.AllianceName = Name.value;
+		dataSysAlliance.Announcement = Announcement.value;
+		// The frame closes before the request goes out, using the values just stored in
+		// DataSysAlliance.
+		Game.GUIFrameMgr.DeActive(505);
+		HttpAllianceSender.SendAllianceCreateRequset(dataSysAlliance.AllianceName, dataSysAlliance.Announcement, dataSysAlliance.IconRelatedGid);
+	}
+
+	private void RefreshUI()
+	{
+		DataSysAlliance dataSysAlliance = Game.DataSysMgr.GetDataSys(250) as DataSysAlliance;
+		Icon.RefreshItemByGid(dataSysAlliance.IconRelatedGid);
+		Name.value = dataSysAlliance.AllianceName;
+		Announcement.value = dataSysAlliance.Announcement;
+	}
+
+	/// <summary>
+	/// Called by name from the icon chooser after it stores a new IconRelatedGid.
+	/// </summary>
+	private void RefreshIcon()
+	{
+		DataSysAlliance dataSysAlliance = Game.DataSysMgr.GetDataSys(250) as DataSysAlliance;
+		Icon.RefreshItemByGid(dataSysAlliance.IconRelatedGid);
+	}
+
+	private void OpenIconChooseUI()
+	{
+		Game.GUIFrameMgr.Active(502);
+	}
+
+	private void Awake()
+	{
+		XDataAllianceCreateFrameWrapper component = GetComponent<XDataAllianceCreateFrameWrapper>();
+		if (component != null)
+		{
+			base.enabled = component.enabled;
+			Name = component.Name;
+			Announcement = component.Announcement;
+			CostMoju = component.CostMoju;
+			if (component.Icon != null)
+			{
+				Icon = component.Icon.gameObject.GetComponent<LotteryItem>();
+				if (Icon == null)
+				{
+					Icon = component.Icon.gameObject.AddComponent<LotteryItem>();
+				}
+			}
+		}
+	}
+}

@@ -1,0 +1,107 @@
+using LittleEmpire2.App;
+using LittleEmpire2.GameLogic;
+using LittleEmpire2.GameLogic.DataSystem;
+using LittleEmpire2.GameLogic.UI;
+using UnityEngine;
+
+public class AllianceDonateFrameWrapper : MonoBehaviour
+{
+	public GameObject ConfirmPanel;
+
+	public GameObject Number;
+
+	public GameObject CurGold;
+
+	public GameObject CurMojo;
+
+	public GameObject CurDonate;
+
+	/// <summary>
+	/// 98000001 selects gold and 98000002 selects mojo; they decide which balance MaxMyDonate
+	/// copies.
+	/// </summary>
+	private int currentType = 98000001;
+
+	private void Start()
+	{
+		// The amount starts at 1000.
+		Number.GetComponent<UILabel>().text = "1000";
+	}
+
+	private void Update()
+	{
+	}
+
+	public void CloseConfirmPanel()
+	{
+		ConfirmPanel.SetActive(false);
+	}
+
+	public void Donate()
+	{
+		// int.Parse throws if the label does not hold a whole number.
+		int num = int.Parse(Number.GetComponent<UILabel>().text);
+		DataSysUser dataSysUser = Game.DataSysMgr.GetDataSys(14) as DataSysUser;
+	}
+
+	public void MaxMyDonate()
+	{
+		DataSysUser dataSysUser = Game.DataSysMgr.GetDataSys(14) as DataSysUser;
+		if (currentType == 98000002)
+		{
+			Number.GetComponent<UILabel>().text = dataSysUser.ViewUser.mojo.ToString();
+		}
+		else if (currentType == 98000001)
+		{
+			Number.GetComponent<UILabel>().text = dataSysUser.ViewUser.gold.ToString();
+		}
+	}
+
+	public void OpenConfirmPanelByGold()
+	{
+		currentType = 98000001;
+		ConfirmPanel.SetActive(true);
+	}
+
+	public void OpenConfirmPanelByMojo()
+	{
+		currentType = 98000002;
+		ConfirmPanel.SetActive(true);
+	}
+
+	private void InitUI()
+	{
+		DataSysUser dataSysUser = Game.DataSysMgr.GetDataSys(14) as DataSysUser;
+		ConfirmPanel.SetActive(false);
+	}
+
+	public void SetContent(int gold, int mojo, int donate)
+	{
+		CurGold.GetComponent<UILabel>().text = gold.ToString();
+		CurMojo.GetComponent<UILabel>().text = mojo.ToString();
+		CurDonate.GetComponent<UILabel>().text = donate.ToString();
+	}
+
+	public void AddMoreRes()
+	{
+		int num = int.Parse(Number.GetComponent<UILabel>().text);
+		// Doubles the amount on each press: 1000 becomes 2000, then 4000. Past int.MaxValue it
+		// overflows without a check.
+		num += num;
+		Number.GetComponent<UILabel>().text = num.ToString();
+	}
+
+	private void Awake()
+	{
+		XDataAllianceDonateFrameWrapper component = GetComponent<XDataAllianceDonateFrameWrapper>();
+		if (component != null)
+		{
+			base.enabled = component.enabled;
+			ConfirmPanel = component.ConfirmPanel;
+			Number = component.Number;
+			CurGold = component.CurGold;
+			CurMojo = component.CurMojo;
+			CurDonate = component.CurDonate;
+		}
+	}
+}

@@ -1,0 +1,108 @@
+using System.Collections;
+using System.Collections.Generic;
+using config;
+using LittleEmpire2.App;
+using LittleEmpire2.Base.InfiniteList;
+using LittleEmpire2.GameLogic;
+using LittleEmpire2.GameLogic.DataSystem;
+using LittleEmpire2.GameLogic.HttpMsgSender;
+using LittleEmpire2.GameLogic.UI;
+using UnityEngine;
+
+public class AllianceIconChooseFrameWrapper : MonoBehaviour
+{
+	public UIAtlas HeadAtlas;
+
+	public UIAtlas IconAtlas;
+
+	public UIAtlas SkillAtlas;
+
+	public UIAtlas ArtifactAtlas;
+
+	public InfiniteListPopulator listPopulator;
+
+	/// <summary>
+	/// Number of icons in each row of the grid.
+	/// </summary>
+	private int iconNumPreLine = 7;
+
+	public void InitUI()
+	{
+		List<int> list = new List<int>();
+		List<string> list2 = new List<string>();
+		foreach (PBArtifactConf artifact in Game.ConfigureMgr.Cfg.artifacts)
+		{
+			// Same first-icon-wins de-duplication as the create screen, but empty icons are not
+			// skipped here, so the first empty one can still take a slot.
+			if (!list2.Contains(artifact.icon))
+			{
+				list2.Add(artifact.icon);
+				list.Add(artifact.gid);
+			}
+		}
+		foreach (PBSkillConf item in Game.ConfigureMgr.Cfg.skillConf)
+		{
+			if (!list2.Contains(item.icon))
+			{
+				list2.Add(item.icon);
+				list.Add(item.gid);
+			}
+		}
+		ArrayList arrayList = new ArrayList();
+		int num;
+		// Cuts the gids into rows of iconNumPreLine; 16 gids give rows of 7, 7 and 2.
+		for (int i = 0; i < list.Count; i = num)
+		{
+			List<int> list3 = new List<int>();
+			for (int j = i; j < list.Count && j < i + iconNumPreLine; j++)
+			{
+				list3.Add(list[j]);
+			}
+			if (list3.Count > 0)
+			{
+				arrayList.Add(list3);
+			}
+			num = i + iconNumPreLine;
+		}
+		listPopulator.InitTableView(arrayList);
+	}
+
+	private void ChooseAllianceIcon(int gid)
+	{
+		DataSysAlliance dataSysAlliance = Game.DataSysMgr.GetDataSys(250) as DataSysAlliance;
+		dataSysAlliance.IconRelatedGid = gid;
+		// OpenType 1 changes the icon of an existing alliance on the server; any other value only
+		// updates the create screen's preview.
+		if (AllianceIconChooseFrame.OpenType == 1)
+		{
+			HttpAllianceSender.SendPBAllianceChangeIconMessageMessage(gid);
+			Game.GUIFrameMgr.DeActive(502);
+		}
+		else
+		{
+			AllianceCreateFrame.Instance.CallWapperFunction("RefreshIcon");
+			Game.GUIFrameMgr.DeActive(502);
+		}
+	}
+
+	private void Awake()
+	{
+		XDataAllianceIconChooseFrameWrapper component = GetComponent<XDataAllianceIconChooseFrameWrapper>();
+		if (component != null)
+		{
+			base.enabled = component.enabled;
+			HeadAtlas = component.HeadAtlas;
+			IconAtlas = component.IconAtlas;
+			SkillAtlas = component.SkillAtlas;
+			ArtifactAtlas = component.ArtifactAtlas;
+			if (component.listPopulator != null)
+			{
+				listPopulator = component.listPopulator.gameObject.GetComponent<InfiniteListPopulator>();
+				if (listPopulator == null)
+				{
+					listPopulator = component.listPopulator.gameObject.AddComponent<InfiniteListPopulator>();
+				}
+			}
+		}
+	}
+}

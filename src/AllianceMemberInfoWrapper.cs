@@ -1,0 +1,38 @@
+using BattleConst = LittleEmpire2.GameLogic.BattleConst;
+using MultilanguageMgr = LittleEmpire2.MultilanguageMgr;
+using Quad5D = LittleEmpire2.Base.AstarPathfind.Quad5D;
+using SysUtil = LittleEmpire2.Base.Util.SysUtil;
+using UISelectGUI = LittleEmpire2.UnityEx.UI.UISelectGUI;
+/// <summary>
+/// Member detail panel; the controls and the agree button are shown exclusively of each other.
+/// </summary>
+public class AllianceMemberInfoWrapper : UnityEngine.MonoBehaviour
+{
+    public UnityEngine.GameObject Name;
+    public UnityEngine.GameObject ControlPanel;
+    public UnityEngine.GameObject Agree;
+
+    void Start()
+    {
+    }
+
+    void Update()
+    {
+    }
+
+    void InitMemberInfo(bool showPanel)
+    {
+        ShowControlPanel(showPanel);
+        // Agree shows only when the control panel is hidden.
+        Agree.SetActive(!showPanel);
+        if (LittleEmpire2.GameLogic.UI.AllianceMemberInfoFrame.User != null)
+        {
+            Name.GetComponent<UILabel>().text = LittleEmpire2.GameLogic.UI.AllianceMemberInfoFrame.User.name;
+        }
+    }
+
+    void ShowControlPanel(bool show)
+    {
+        NGUITools.SetActive(ControlPanel, show);
+    }
+}

@@ -1,0 +1,17 @@
+using UnityEngine;
+
+/// <summary>
+/// Contains only empty Start and Update methods.
+/// </summary>
+public class ArtifactEnhanceSelectionFrameWrapper : MonoBehaviour 
+{
+    void Start()
+    {
+
+    }
+
+    void Update()
+    {
+
+    }
+}

@@ -1,0 +1,460 @@
+using config;
+using DataModel;
+using LittleEmpire2;
+using LittleEmpire2.GameLogic;
+using LittleEmpire2.GameLogic.DataSystem;
+using LittleEmpire2.GameLogic.HttpMsgSender;
+using LittleEmpire2.GameLogic.UI;
+using LittleEmpire2.GameLogic.UI.LogicFrame;
+using LittleEmpire2.GameLogic.UI.Utils;
+using System.Collections.Generic;
+using UnityEngine;
+using userconfigs;
+using view;
+
+/// <summary>
+/// Card for one item in the arena, alliance or crusade shop; ArenaShopFrame.Instance.ShopType picks
+/// the branch (1 arena, 2 alliance, 3 crusade), so it must be set before any Init or click handler
+/// runs.
+/// </summary>
+public class BattleShopItem : MonoBehaviour
+{
+	public UISprite SpriteIcon;
+
+	public UISprite SpriteIconFrame;
+
+	public UISprite SpriteIconFrameBg;
+
+	public UILabel LabelItemNum;
+
+	public UILabel LabelDescription;
+
+	public UILabel LabelItemName;
+
+	public UILabel LabelAlreadyNum;
+
+	public UILabel LabelNeedNum;
+
+	public GameObject HeroLevel;
+
+	public UILabel LabelHeroLevel;
+
+	public UILabel LabelHL;
+
+	public UISprite CoinIcon;
+
+	public GameObject GOShowExchangeCount;
+
+	public UIButton ButtonExchange;
+
+	public GameObject ArtSide;
+
+	public GameObject SoulIcon;
+
+	public GameObject CanInLay;
+
+	public GameObject Bought;
+
+	/// <summary>
+	/// Shop config id from the last Init call; every handler looks the item up again by this id, so
+	/// it stays 0 until an Init runs.
+	/// </summary>
+	private int gid;
+
+	private void Start()
+	{
+	}
+
+	private void Update()
+	{
+	}
+
+	/// <summary>
+	/// Shows the item tip; only arena items pass a level, and type 3 shows nothing.
+	/// </summary>
+	private void OnFrameIconClick(GameObject go)
+	{
+		if (ArenaShopFrame.Instance.ShopType == 1)
+		{
+			PBArenaShopConf battleShopItem = App.Game.ConfigureMgr.GetBattleShopItem(this.gid);
+			UIUtils.OnIconClickShowTips(battleShopItem.itemGid, battleShopItem.itemLevel, false, 0, 0);
+		}
+		else if (ArenaShopFrame.Instance.ShopType == 2)
+		{
+			PBAllianceShopConf allianceShopItem = App.Game.ConfigureMgr.GetAllianceShopItem(this.gid);
+			UIUtils.OnIconClickShowTips(allianceShopItem.itemGid, 0, false, 0, 0);
+		}
+        else if (ArenaShopFrame.Instance.ShopType == 3)
+        {
+        }
+    }
+	/// <summary>
+	/// Lists the player's heroes that need this item; with ShopType 3 the lookup uses item id 0.
+	/// </summary>
+	public void OnRecommendIconClick()
+	{
+		int num = 0;
+		if (ArenaShopFrame.Instance.ShopType == 1)
+		{
+			PBArenaShopConf battleShopItem = App.Game.ConfigureMgr.GetBattleShopItem(this.gid);
+			num = battleShopItem.itemGid;
+		}
+		else if (ArenaShopFrame.Instance.ShopType == 2)
+		{
+			PBAllianceShopConf allianceShopItem = App.Game.ConfigureMgr.GetAllianceShopItem(this.gid);
+			num = allianceShopItem.itemGid;
+		}
+		List<int> neededItemFitHerosList = GameLogicUtil.GetNeededItemFitHerosList(num);
+		if (neededItemFitHerosList != null && neededItemFitHerosList.Count > 0)
+		{
+			// Each reward carries only a hero type in its type field; count and level stay at
+			// their defaults.
+			List<PBViewReward> list = new List<PBViewReward>();
+			for (int i = 0; i < neededItemFitHerosList.Count; i++)
+			{
+				PBViewReward pBViewReward = new PBViewReward();
+				pBViewReward.type = neededItemFitHerosList[i];
+				list.Add(pBViewReward);
+			}
+			// Rewards and the hero flag are set before Active(56) so the frame sees them when it
+			// opens, and the title after.
+			ReceiveRewardFrame receiveRewardFrame = (ReceiveRewardFrame)App.Game.GUIFrameMgr.GetFrame(56);
+			receiveRewardFrame.ShowSelfHeros = true;
+			receiveRewardFrame.Rewards = list;
+			App.Game.GUIFrameMgr.Active(56);
+			receiveRewardFrame.SetTitle(MultilanguageMgr.GetMutiText("text_1079"));
+		}
+		else
+		{
+			Logger.LogCyan("No hero match for gid:" + num);
+		}
+	}
+
+	/// <summary>
+	/// Checks the local balance before asking the server; the server still decides, this only
+	/// avoids a pointless request.
+	/// </summary>
+	public void OnExchangeButtonClick(GameObject go)
+	{
+		if (ArenaShopFrame.Instance.ShopType == 1)
+		{
+			DataSysUser dataSysUser = App.Game.DataSysMgr.GetDataSys(14) as DataSysUser;
+			PBArenaShopConf battleShopItem = App.Game.ConfigureMgr.GetBattleShopItem(this.gid);
+			// Arena needs enough score and at least the config level; the level message shows
+			// userLevel + 1.
+			if (dataSysUser.ViewUser.arena.score >= battleShopItem.scoreCount)
+			{
+				if (dataSysUser.ViewUser.level >= battleShopItem.userLevel)
+				{
+					// The id is stored first so whoever handles "ArenaShopExchangeReq" up the
+					// hierarchy can read which item was chosen.
+					BattleListFrame.Instance.BattleShopItemId = this.gid;
+					App.Game.GUIFrameMgr.GUIMsgMgr.SendMsg(new GUISendUpwardsMsg(base.gameObject, "ArenaShopExchangeReq", this.gid, SendMessageOptions.RequireReceiver));
+				}
+				else
+				{
+					UICommon.ShowMessageBox(string.Format(MultilanguageMgr.GetMutiText("text_192"), battleShopItem.userLevel + 1));
+				}
+			}
+			else
+			{
+				UICommon.ShowMessageBox(MultilanguageMgr.GetMutiText("text_668"));
+			}
+		}
+		else if (ArenaShopFrame.Instance.ShopType == 2)
+		{
+			DataSysUser dataSysUser2 = App.Game.DataSysMgr.GetDataSys(14) as DataSysUser;
+			PBAllianceShopConf allianceShopItem = App.Game.ConfigureMgr.GetAllianceShopItem(this.gid);
+			// A player with no alliance membership counts as lacking coin.
+			if (dataSysUser2.ViewUser.allianceMember != null && dataSysUser2.ViewUser.allianceMember.allianceCoin >= allianceShopItem.scoreCount)
+			{
+				HttpShopSender.AllianceShopExchangeRequest(this.gid);
+			}
+			else
+			{
+				UICommon.ShowToast(MultilanguageMgr.GetMutiText("text_1274"), 0f);
+			}
+		}
+        else if (ArenaShopFrame.Instance.ShopType == 3)
+        {
+            DataSysUser dataSysUser2 = App.Game.DataSysMgr.GetDataSys(14) as DataSysUser;
+			PBCrusadeShopConf crusadeShopItem = App.Game.ConfigureMgr.GetCrusadeShopItem(this.gid);
+			// Crusade checks crusadeCoin but sends the same alliance exchange request as type 2.
+			if (dataSysUser2.ViewUser.crusade != null && dataSysUser2.ViewUser.crusadeCoin >= crusadeShopItem.scoreCount)
+			{
+				HttpShopSender.AllianceShopExchangeRequest(this.gid);
+			}
+			else
+			{
+				UICommon.ShowToast(MultilanguageMgr.GetMutiText("text_1274"), 0f);
+			}
+        }
+	}
+
+	/// <summary>
+	/// Updates the remaining count from the user's buy records; an item with no record leaves the
+	/// label as it was.
+	/// </summary>
+	public void RefreshBuyItem()
+	{
+		DataSysUser dataSysUser = App.Game.DataSysMgr.GetDataSys(14) as DataSysUser;
+		List<PBViewUserBuyRecord> buyRecord = dataSysUser.ViewUser.buyRecord;
+		for (int i = 0; i < buyRecord.Count; i++)
+		{
+			PBViewUserBuyRecord pBViewUserBuyRecord = buyRecord[i];
+			if (pBViewUserBuyRecord.gid == this.gid)
+			{
+				if (ArenaShopFrame.Instance.ShopType == 1)
+				{
+					this.SetAlreadyBuyCount(pBViewUserBuyRecord, this.gid);
+				}
+				else if (ArenaShopFrame.Instance.ShopType == 2)
+				{
+					this.SetAllianceAlreadyBuyCount(pBViewUserBuyRecord, this.gid);
+				}
+                else if (ArenaShopFrame.Instance.ShopType == 3)
+                {
+                    this.SetWarAlreadyBuyCount(pBViewUserBuyRecord, this.gid);
+                }
+				// Only the first record with a matching gid is used.
+				return;
+			}
+		}
+	}
+
+	private void SetAlreadyBuyCount(PBViewUserBuyRecord buyRecord, int shopItemGid)
+	{
+		this.SetAlreadyBuyCount(buyRecord, App.Game.ConfigureMgr.GetBattleShopItem(shopItemGid));
+	}
+
+	/// <summary>
+	/// A null record counts as nothing bought yet. A positive dailyQuantity caps purchases per day:
+	/// quantity 5 and dailyCount 2 leave 3; zero or less means no cap, shown as int.MaxValue with
+	/// the counter hidden.
+	/// </summary>
+	private void SetAlreadyBuyCount(PBViewUserBuyRecord buyRecord, PBArenaShopConf conf)
+	{
+		if (buyRecord == null)
+		{
+			buyRecord = new PBViewUserBuyRecord();
+			buyRecord.totalCount = 0;
+			buyRecord.dailyCount = 0;
+		}
+		int num = 0;
+		if (conf.dailyQuantity > 0)
+		{
+			num = conf.dailyQuantity - buyRecord.dailyCount;
+			this.GOShowExchangeCount.GetComponent<UILabel>().text = MultilanguageMgr.GetMutiText("text_643");
+			this.GOShowExchangeCount.SetActive(true);
+		}
+		else
+		{
+			num = int.MaxValue;
+			this.GOShowExchangeCount.SetActive(false);
+		}
+		this.LabelAlreadyNum.text = num.ToString();
+		// The button shows while num > 0 and "Bought" only at exactly 0, so a dailyCount above the
+		// quota hides both.
+		this.ButtonExchange.gameObject.SetActive(num > 0);
+		this.Bought.SetActive(num == 0);
+	}
+
+	public void InitBattleShopItem(PBArenaShopConf itemConf, PBViewUserBuyRecord buyRecord)
+	{
+		this.gid = itemConf.gid;
+		this.LabelNeedNum.text = itemConf.scoreCount.ToString();
+		// The coin icon marks the currency: arena score here, alliance coin in the other shops.
+		this.CoinIcon.spriteName = "icon_rank9";
+		DataSysUser dataSysUser = App.Game.DataSysMgr.GetDataSys(14) as DataSysUser;
+		// Both branches hide LabelHL, so the level comparison has no visible effect.
+		if (dataSysUser.ViewUser.level > itemConf.userLevel)
+		{
+			this.LabelHL.gameObject.SetActive(false);
+		}
+		else
+		{
+			this.LabelHL.gameObject.SetActive(false);
+		}
+		this.HeroLevel.SetActive(false);
+		this.SetAlreadyBuyCount(buyRecord, itemConf);
+		PBViewReward pBViewReward = new PBViewReward();
+		pBViewReward.type = itemConf.itemGid;
+		pBViewReward.count = itemConf.itemCount;
+		pBViewReward.level = itemConf.itemLevel;
+		this.SoulIcon.SetActive(GlobalTypeExtension.IsHeroSoul((GlobalType)itemConf.itemGid));
+		UIUtils.SetIconFrame(pBViewReward, this.SpriteIconFrame, this.SpriteIconFrameBg, this.SpriteIcon, this.LabelItemName, this.LabelItemNum, this.LabelDescription, null, null, null);
+		UIEventListener.Get(this.ButtonExchange.gameObject).onClick = new UIEventListener.VoidDelegate(this.OnExchangeButtonClick);
+		UIEventListener.Get(this.SpriteIconFrame.gameObject).onClick = new UIEventListener.VoidDelegate(this.OnFrameIconClick);
+		// ArtSide marks artifacts and artifact fragments; CanInLay marks items
+		// UIUtils.NeedThisItem reports as needed.
+		if (GlobalTypeExtension.IsArtifact((GlobalType)itemConf.itemGid) || GlobalTypeExtension.IsArtifactFragment((GlobalType)itemConf.itemGid))
+		{
+			this.ArtSide.SetActive(true);
+		}
+		else
+		{
+			this.ArtSide.SetActive(false);
+		}
+		if (UIUtils.NeedThisItem(itemConf.itemGid))
+		{
+			this.CanInLay.SetActive(true);
+		}
+		else
+		{
+			this.CanInLay.SetActive(false);
+		}
+	}
+
+	public void InitAllianceShopItem(PBAllianceShopConf itemConf, PBViewUserBuyRecord buyRecord)
+	{
+		this.gid = itemConf.gid;
+		this.LabelNeedNum.text = itemConf.scoreCount.ToString();
+		DataSysUser dataSysUser = App.Game.DataSysMgr.GetDataSys(14) as DataSysUser;
+		this.HeroLevel.SetActive(false);
+		this.CoinIcon.spriteName = "icon_rank6";
+		this.SetAllianceAlreadyBuyCount(buyRecord, itemConf);
+		PBViewReward pBViewReward = new PBViewReward();
+		pBViewReward.type = itemConf.itemGid;
+		pBViewReward.count = itemConf.itemCount;
+		this.SoulIcon.SetActive(GlobalTypeExtension.IsHeroSoul((GlobalType)itemConf.itemGid));
+		UIUtils.SetIconFrame(pBViewReward, this.SpriteIconFrame, this.SpriteIconFrameBg, this.SpriteIcon, this.LabelItemName, this.LabelItemNum, this.LabelDescription, null, null, null);
+		UIEventListener.Get(this.ButtonExchange.gameObject).onClick = new UIEventListener.VoidDelegate(this.OnExchangeButtonClick);
+		UIEventListener.Get(this.SpriteIconFrame.gameObject).onClick = new UIEventListener.VoidDelegate(this.OnFrameIconClick);
+		if (GlobalTypeExtension.IsArtifact((GlobalType)itemConf.itemGid) || GlobalTypeExtension.IsArtifactFragment((GlobalType)itemConf.itemGid))
+		{
+			this.ArtSide.SetActive(true);
+		}
+		else
+		{
+			this.ArtSide.SetActive(false);
+		}
+		if (UIUtils.NeedThisItem(itemConf.itemGid))
+		{
+			this.CanInLay.SetActive(true);
+		}
+		else
+		{
+			this.CanInLay.SetActive(false);
+		}
+	}
+
+    /// <summary>
+    /// 初始化混乱之战商店
+    /// </summary>
+    public void InitWarShopItem(PBCrusadeShopConf itemConf, PBViewUserBuyRecord buyRecord)
+    {
+        this.gid = itemConf.gid;
+        LabelNeedNum.text = itemConf.scoreCount.ToString();
+        DataSysUser data = App.Game.DataSysMgr.GetDataSys(14) as DataSysUser;
+        this.HeroLevel.SetActive(false);
+        this.CoinIcon.spriteName = "icon_rank6";
+        this.SetWarAlreadyBuyCount(buyRecord, itemConf);
+        PBViewReward reward = new PBViewReward();
+        reward.type = itemConf.itemGid;
+        reward.count = itemConf.itemCount;
+        this.SoulIcon.SetActive(((GlobalType)itemConf.itemGid).IsHeroSoul());
+        UIUtils.SetIconFrame(reward, SpriteIconFrame, SpriteIconFrameBg, SpriteIcon, LabelItemName, LabelItemNum, LabelDescription);
+        UIEventListener.Get(this.ButtonExchange.gameObject).onClick = this.OnExchangeButtonClick;
+        UIEventListener.Get(this.SpriteIconFrame.gameObject).onClick = this.OnFrameIconClick;
+        if (((GlobalType)itemConf.itemGid).IsArtifact() || ((GlobalType)itemConf.itemGid).IsArtifactFragment())
+        {
+            this.ArtSide.SetActive(true);
+        }
+        else
+        {
+            this.ArtSide.SetActive(false);
+        }
+        if (UIUtils.NeedThisItem(itemConf.itemGid))
+        {
+            this.CanInLay.SetActive(true);
+        }
+        else
+        {
+            this.CanInLay.SetActive(false);
+        }
+    }
+
+	private void SetWarAlreadyBuyCount(PBViewUserBuyRecord buyRecord, int shopItemGid)
+	{
+		this.SetWarAlreadyBuyCount(buyRecord, App.Game.ConfigureMgr.GetCrusadeShopItem(shopItemGid));
+	}
+
+	/// <summary>
+	/// Remaining count is always 0 here, so crusade items always show "Bought" and no exchange
+	/// button, whatever the record says.
+	/// </summary>
+	private void SetWarAlreadyBuyCount(PBViewUserBuyRecord buyRecord, PBCrusadeShopConf conf)
+	{
+		if (buyRecord == null)
+		{
+			buyRecord = new PBViewUserBuyRecord();
+			buyRecord.totalCount = 0;
+			buyRecord.dailyCount = 0;
+		}
+		int num = 0;
+		this.LabelAlreadyNum.text = num.ToString();
+		this.ButtonExchange.gameObject.SetActive(num > 0);
+		this.Bought.SetActive(num == 0);
+	}
+
+	private void SetAllianceAlreadyBuyCount(PBViewUserBuyRecord buyRecord, int shopItemGid)
+	{
+		this.SetAllianceAlreadyBuyCount(buyRecord, App.Game.ConfigureMgr.GetAllianceShopItem(shopItemGid));
+	}
+
+	private void SetAllianceAlreadyBuyCount(PBViewUserBuyRecord buyRecord, PBAllianceShopConf conf)
+	{
+		if (buyRecord == null)
+		{
+			buyRecord = new PBViewUserBuyRecord();
+			buyRecord.totalCount = 0;
+			buyRecord.dailyCount = 0;
+		}
+		int num = 0;
+		if (conf.dailyQuantity > 0)
+		{
+			num = conf.dailyQuantity - buyRecord.dailyCount;
+			this.GOShowExchangeCount.GetComponent<UILabel>().text = MultilanguageMgr.GetMutiText("text_643");
+			this.GOShowExchangeCount.SetActive(true);
+		}
+		else
+		{
+			num = int.MaxValue;
+			this.GOShowExchangeCount.SetActive(false);
+		}
+		this.LabelAlreadyNum.text = num.ToString();
+		this.ButtonExchange.gameObject.SetActive(num > 0);
+		this.Bought.SetActive(num == 0);
+	}
+
+	/// <summary>
+	/// Runs before Start; when an XDataBattleShopItem sits on the same object, its references and
+	/// enabled state replace the serialized ones.
+	/// </summary>
+	private void Awake()
+	{
+		XDataBattleShopItem component = base.GetComponent<XDataBattleShopItem>();
+		if (component != null)
+		{
+			base.enabled = component.enabled;
+			this.SpriteIcon = component.SpriteIcon;
+			this.SpriteIconFrame = component.SpriteIconFrame;
+			this.SpriteIconFrameBg = component.SpriteIconFrameBg;
+			this.LabelItemNum = component.LabelItemNum;
+			this.LabelDescription = component.LabelDescription;
+			this.LabelItemName = component.LabelItemName;
+			this.LabelAlreadyNum = component.LabelAlreadyNum;
+			this.LabelNeedNum = component.LabelNeedNum;
+			this.HeroLevel = component.HeroLevel;
+			this.LabelHeroLevel = component.LabelHeroLevel;
+			this.LabelHL = component.LabelHL;
+			this.CoinIcon = component.CoinIcon;
+			this.GOShowExchangeCount = component.GOShowExchangeCount;
+			this.ButtonExchange = component.ButtonExchange;
+			this.ArtSide = component.ArtSide;
+			this.SoulIcon = component.SoulIcon;
+			this.CanInLay = component.CanInLay;
+			this.Bought = component.Bought;
+		}
+	}
+}

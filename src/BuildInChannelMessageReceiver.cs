@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class BuildInChannelMessageReceiver : MonoBehaviour{
+
+    public BuildInChannelMessageReceiver() {
+    }
+
+}

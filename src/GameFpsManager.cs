@@ -1,0 +1,108 @@
+using UnityEngine;
+using System.Collections;
+using LittleEmpire2.App.Game;
+using LittleEmpire2.GameLogic.GameState.LoadingStates;
+using LittleEmpire2.GameLogic.DataSystem;
+using LittleEmpire2.SoundSystem;
+using System.Collections.Generic;
+using LittleEmpire2.App.Game.SubSystem;
+using DataModel;
+using LittleEmpire2.GameLogic.GameState;
+using LittleEmpire2.App.Game.ShowTextSystem;
+using LittleEmpire2.GameLogic.Bag;
+using LittleEmpire2.App.Payment;
+using LittleEmpire2.Sound;
+
+public class GameFpsManager : MonoBehaviour
+{
+    #region attr
+
+    private static GameFpsManager instance;
+    public static GameFpsManager Instance { get { return instance;}}
+
+    #endregion
+
+    #region core method
+	void Awake () 
+    {
+        instance = this;
+	}
+    void Start()
+    {
+        StartCoroutine(LaunchCoroutine());
+    }
+
+    IEnumerator LaunchCoroutine()
+    {
+        // Polls once per second until the config is loaded, then arms the idle timer exactly once
+        // and ends.
+        while (true)
+        {
+            if (ConfigureMgr.Cfg != null)
+            {
+                Logger.LogYellow(string.Format("Initialize idle mechanism with time: {0}, {1}",
+                    ConfigureMgr.Cfg.globalConf.idleTime,
+                    ConfigureMgr.Cfg.globalConf.idleTime));
+                // The first check fires after idleTime seconds and then repeats every idleTime
+                // seconds.
+                InvokeRepeating("SwitchLowFps", 
+                    (float)ConfigureMgr.Cfg.globalConf.idleTime, 
+                    (float)ConfigureMgr.Cfg.globalConf.idleTime);
+                break;
+            }
+
+            yield return new WaitForSeconds(1f);
+        }
+
+        yield return null;
+    }
+    private void SwitchLowFps()
+    {
+        DataSysUser du = Game.DataSysMgr.GetDataSys((int)DataSysManager.eDataSys.DS_User) as DataSysUser;
+        // With LowFps set, the timer stops after this tick, but this tick can still lower the
+        // rate.
+        if (du.LowFps)
+            this.CancelInvoke("SwitchLowFps");
+        bool isBattle =Game.GameStateMgr.ActiveState is Battle3DState;
+        bool isLogin = Game.GameStateMgr.ActiveState is LoginState;
+        // Battle, login and cutscenes keep the high rate; the timer keeps running, so the check
+        // repeats later.
+        if (!isBattle && !isLogin && !Game.NeedCg)
+            SetLowFps();
+    }
+
+    public void SetHighFps()
+    {
+        Application.targetFrameRate = 60;
+    }
+    public void SetLowFps()
+    {
+        Application.targetFrameRate = ConfigureMgr.Cfg.globalConf.idleTimeFrame;
+    }
+    public void SetPowerSavingFps()
+    {
+        Application.targetFrameRate = ConfigureMgr.Cfg.globalConf.powerSavingFrame;
+    }
+    public void UserTouchAnything()
+    {
+        DataSysUser du = Game.DataSysMgr.GetDataSys((int)DataSysManager.eDataSys.DS_User) as DataSysUser;
+        // With LowFps set, touches neither restore the high rate nor restart the timer.
+        if (du.LowFps)
+            return;
+        else
+        {
+            // Cancelling first stops repeated touches from stacking several idle timers.
+            this.CancelInvoke("SwitchLowFps");
+            SetHighFps();
+            // Before the config loads, the timer is re-armed only by the launch coroutine.
+            if (ConfigureMgr.Cfg != null)
+                this.InvokeRepeating("SwitchLowFps",
+                    (float)ConfigureMgr.Cfg.globalConf.idleTime,
+                    (float)ConfigureMgr.Cfg.globalConf.idleTime);
+        }
+
+    }
+    #endregion
+
+    
+}

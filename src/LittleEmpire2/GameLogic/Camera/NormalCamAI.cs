@@ -1,0 +1,1052 @@
+using Assets.Scripts.GameLogic.SceneObjects;
+using LittleEmpire2.Base;
+using LittleEmpire2.GameLogic.RuntimeData;
+using Zalravo.Runtime;
+using System;
+using UnityEngine;
+using LittleEmpire2.GameLogic.GameState;
+using LittleEmpire2.FSMUtil;
+using LittleEmpire2.ResMgr;
+using LittleEmpire2.ResBundle;
+using LittleEmpire2;
+using LittleEmpire2.GameLogic.View;
+using LittleEmpire2.Base.Util;
+using Assets.Scripts.GameLogic.SceneObjects.Manipulation;
+using LittleEmpire2.GameLogic.InnerBuilding;
+using LittleEmpire2.GameLogic.KeyPoint;
+
+namespace LittleEmpire2.GameLogic.Camera
+{
+    internal class NormalCamAI : CameraAI
+    {
+        private delegate float LerpCurveFunc(float value);
+
+        public enum SurroundState
+        {
+            NotSurrounding,
+            LerpIn,
+            Surrounding,
+            LerpOut,
+            Pause,
+            CustomLerp,
+            CustomRotate,
+            CrusadeLerpIn,
+            CrusadeSurround,
+            CrusadeLerpOut,
+        }
+
+        public class Constrain
+        {
+
+            public float CameraMinY;
+            public float CameraMaxY;
+            public Rect cameraBaseBound;
+            public Plane plane;
+
+            public Constrain()
+            {
+            }
+
+            /// <summary>
+            /// Projects a screen point onto the constraint plane. If the ray is parallel to the
+            /// plane or points away from it, Raycast gives no hit and the returned point is not on
+            /// the plane.
+            /// </summary>
+            public Vector3 GetScreenIntesect(Vector3 screenPos)
+            {
+                Ray ray = App.Game.LogicSceneMgr.Camera.UnityCamera.ScreenPointToRay(screenPos);
+                float point;
+                plane.Raycast(ray, out point);
+                return ray.GetPoint(point);
+            }
+
+            public Vector3 GetScreenIntesect(Transform transform)
+            {
+                Ray ray = new Ray(transform.position, transform.forward);
+                float point;
+                plane.Raycast(ray, out point);
+                return ray.GetPoint(point);
+            }
+
+            /// <summary>
+            /// The distance is signed. For the default plane (up through the origin) it equals y,
+            /// so pinch zoom scales with height.
+            /// </summary>
+            public float GetYDistance(float y)
+            {
+                return plane.GetDistanceToPoint(new Vector3(0, y));
+            }
+
+        }
+
+        private static readonly NormalCamAI.Constrain normalConstrain;
+
+        private NormalCamAI.Constrain constrain = normalConstrain;
+        public static readonly int SelectionLayer;
+        public static readonly int CollisionLayer;
+        private Vector2 AutoMoveDistance;
+        private bool AutoMoveFlag;
+        public float AutoMoveSpeed;
+        private Vector3 AutoMoveTarget;
+        public bool ChangeViewBegin;
+        private Vector3 CachesurroundingCenterPosition;
+        private float currentRotateValue;
+        private float interPinchDistance;
+        private Vector3 intersect;
+        private NormalCamAI.LerpCurveFunc LerpInCurve;
+        private NormalCamAI.LerpCurveFunc LerpOutCurve;
+        public float maxSize;
+        public float middleSize;
+        public float minSize;
+        public float moveAcceler;
+        public float moveSpeed;
+        private bool moving;
+        private bool movingAway;
+        private bool movingIn;
+        private float needRotateValue;
+        private Vector3 normalPosition;
+        public bool PinchBackFlag;
+        private float pinchDistance;
+        private float pinchInitDistance;
+        private float recosLookDownAngle;
+        public int rotateFlag;
+        private bool rotating;
+        private float rotatingAngle;
+        public float scaleSpeed;
+        private GameObject selectionCamera;
+        private GameObject selection2Camera;
+        public Vector3 targetPos;
+        private bool manualSurroundControl;
+        private float surroundAngle;
+        private Vector3 surroundLerpInPosition;
+        private Quaternion surroundLerpInRotation;
+        private float surroundStartTime;
+        private NormalCamAI.SurroundState surroundState;
+        private float surroundTotalTime;
+        private Vector3 surroundingCenterPosition;
+        private Vector3 surroundingRecoverPosition;
+        private Quaternion surroundingRecoverRotation;
+        private Action playSurroundCallback;
+        private Vector3 crusadeOriPosition;
+        private Quaternion crusadeOriRotation;
+        private Vector3 crusadeSurroundAnchorPosition;
+        private Vector3 customRotateTarget;
+        private float customRotateSpeed;
+        private float tanLookDownAngle;
+
+        public bool Sourounding
+        {
+            get
+            {
+                if (ChangeViewBegin)
+                {
+                    return true;
+                }
+                switch (surroundState)
+                {
+                    case SurroundState.NotSurrounding:
+                    case SurroundState.Pause:
+                        {
+                            return false;
+                        }
+                    default:
+                        {
+                            return true;
+                        }
+                }
+            }
+        }
+
+        public NormalCamAI.SurroundState CameraSurroundState
+        {
+            get { return surroundState; }
+            set { surroundState = value; }
+        }
+
+        public bool SelectionCameraEnable
+        {
+            get
+            {
+                if (null != selectionCamera)
+                {
+                    return selectionCamera.activeSelf;
+                }
+                return false;
+            }
+            set
+            {
+                if (null != selectionCamera)
+                {
+                    selectionCamera.SetActive(value);
+                }
+            }
+        }
+
+        static NormalCamAI()
+        {
+            NormalCamAI.SelectionLayer = LayerMask.NameToLayer("Selection");
+            CollisionLayer = LayerMask.NameToLayer("Collision");
+            NormalCamAI.normalConstrain = LoadNormalConstrain();
+        }
+
+        public NormalCamAI(int id, GameCamera cam) : base(id, cam)
+        {
+            LerpInCurve = Ease(3f);
+            LerpOutCurve = Ease(3f);
+            moveAcceler = 0.1f;
+            moveSpeed = 1f;
+            pinchInitDistance = 0f;
+            PinchBackFlag = true;
+            recosLookDownAngle = 1f;
+            rotateFlag = 1;
+            scaleSpeed = 0.04f;
+            targetPos = Vector3.zero;
+            CachesurroundingCenterPosition = Vector3.zero;
+        }
+
+        /// <summary>
+        /// The default bounds cover x from -96 to 24 and z from -32 to 76 on the ground plane y =
+        /// 0. Camera height is kept between 14.14 and 100.
+        /// </summary>
+        private static NormalCamAI.Constrain LoadNormalConstrain()
+        {
+            return new NormalCamAI.Constrain()
+            {
+                CameraMaxY = 100f,
+                CameraMinY = 14.14f,
+                cameraBaseBound = new Rect(-96f, -32f, 120f, 108f),
+                plane = new Plane(Vector3.up, Vector3.zero)
+            };
+        }
+
+        public static bool IsSourounding()
+        {
+            NormalCamAI normalCamAI = App.Game.LogicSceneMgr.Camera.CameraAI as NormalCamAI;
+            if (normalCamAI != null)
+            {
+                return normalCamAI.Sourounding;
+            }
+            return false;
+        }
+
+        /// <summary>
+        /// Symmetric S-curve: the output is 0 at 0, 0.5 at 0.5 and 1 at 1. A larger alpha gives a
+        /// steeper middle.
+        /// </summary>
+        private static NormalCamAI.LerpCurveFunc EaseInOut(float alpha)
+        {
+            return (float value) => {
+                float single = Mathf.Pow(value, alpha);
+                return single / (single + Mathf.Pow(1f - value, alpha));
+            };
+        }
+
+        /// <summary>
+        /// Ease-in power curve. With alpha 3, an input of 0.5 gives 0.125, so the motion starts
+        /// slowly and finishes quickly.
+        /// </summary>
+        private static NormalCamAI.LerpCurveFunc Ease(float alpha)
+        {
+            return (float value) => Mathf.Pow(value, alpha);
+        }
+
+        public void SetConstrain(NormalCamAI.Constrain constrain)
+        {
+            this.constrain = constrain;
+        }
+
+        public void ResetConstrain()
+        {
+            constrain = normalConstrain;
+        }
+
+        public void SetCacheSurroundingCenterPosition(Vector3 Pos)
+        {
+            CachesurroundingCenterPosition = Pos;
+        }
+
+        public override void Active(CameraAIParam param)
+        {
+            cam.Orthographic = false;
+
+            NormalCamAIParam normalCamAIParam = param as NormalCamAIParam;
+            cam.OrthographicSize = normalCamAIParam.middleSize;
+            cam.Position = normalPosition = normalCamAIParam.positon;
+            cam.Rotation = normalCamAIParam.rotation;
+            cam.Near = normalCamAIParam.near;
+            cam.Far = normalCamAIParam.far;
+            maxSize = normalCamAIParam.maxSize;
+            minSize = normalCamAIParam.minSize;
+            middleSize = normalCamAIParam.middleSize;
+            moveSpeed = normalCamAIParam.moveSpeed;
+            scaleSpeed = normalCamAIParam.scaleSpeed;
+            moveAcceler = normalCamAIParam.moveAcceler;
+            AutoMoveSpeed = normalCamAIParam.AutoMoveSpeed;
+            movingIn = normalCamAIParam.movingIn;
+            movingAway = false;
+            // The main camera stops drawing the Selection layer, because the separate selection
+            // camera created below draws it on top. The mask is bitwise, so other layers are left
+            // as they are.
+            cam.UnityCamera.cullingMask &= ~(1 << (SelectionLayer & 0x1F));
+            if (movingIn)
+            {
+                // When entering with movingIn, the camera starts 100 units behind its rest
+                // position. AutoMoveUpdate then brings it forward until its height drops to
+                // normalPosition.y.
+                cam.Position = normalCamAIParam.positon + cam.UnityCamera.transform.forward * -100f * 1f;
+            }
+
+            // This must run after the rotation has been applied, because the angle comes from the
+            // current transform.
+            CalculateTanLookDownAngle();
+
+            if (null == selectionCamera)
+            {
+                // The selection camera is created only once. It is parented to the main camera so
+                // it follows every move, and its depth is one higher so it renders after the main
+                // camera.
+                selectionCamera = CreateCamera("SelectionCamera", cam.UnityCamera.depth + 1f, 1 << SelectionLayer);
+            }
+            base.Active(param);
+        }
+
+        private GameObject CreateCamera(string name, float depth, int cullingMask)
+        {
+            GameObject cameraObject = new GameObject(name);
+            UnityEngine.Camera unityCamera = cameraObject.AddComponent<UnityEngine.Camera>();
+            unityCamera.CopyFrom(cam.UnityCamera);
+            unityCamera.depth = depth;
+            // Only the depth buffer is cleared, so this camera draws over the main camera's image
+            // and does not replace it.
+            unityCamera.clearFlags = CameraClearFlags.Depth;
+            unityCamera.cullingMask = cullingMask;
+            unityCamera.transform.parent = cam.UnityCamera.gameObject.transform;
+            return cameraObject;
+        }
+
+        private void CalculateTanLookDownAngle()
+        {
+            Vector3 position = cam.UnityCamera.transform.position;
+            Vector3 vector3 = constrain.GetScreenIntesect(cam.UnityCamera.transform);
+            // Tangent of the look-down angle: horizontal distance from the camera to its ground
+            // hit point divided by height. At height 10 looking at a point 10 units away, tan = 1
+            // and recos = sqrt(2) ≈ 1.414. At height 0 it stays 0.
+            tanLookDownAngle = position.y != 0f ? Vector2.Distance(new Vector2(position.x, position.z), new Vector2(vector3.x, vector3.z)) / position.y : 0f;
+            // This is the secant of the look-down angle. It turns a height difference into the
+            // distance along the view direction that covers it, so the pinch-back steps below can
+            // move along forward and still land on a height limit.
+            recosLookDownAngle = Mathf.Sqrt(1f + tanLookDownAngle * tanLookDownAngle);
+        }
+
+        private Vector3 GetCameraLookAt()
+        {
+            Ray ray = new Ray(cam.Position, cam.UnityCamera.transform.forward);
+            float single;
+            constrain.plane.Raycast(ray, out single);
+            return ray.GetPoint(single);
+        }
+
+        public override void LateUpdate()
+        {
+            Vector3 vector3;
+            float single;
+            Vector3 vector31;
+            float single1;
+            float single2;
+            float single3;
+            float single4;
+            float single5;
+            float single6;
+            float single7;
+            float single8;
+            Vector3 vector32;
+            Vector3 vector33;
+            Vector3 vector34;
+            Vector3 vector35;
+
+            // Only one mode runs per frame, in this priority order: the timed auto-move, then the
+            // move-away and move-in dolly, then any surround state. Manual input handling runs
+            // only when none of these is active.
+            if (AutoMoveFlag)
+            {
+                AutoMoveCamUpdate();
+            }
+            else if (movingAway)
+            {
+                AutoMoveUpdate(true);
+            }
+            else if (movingIn)
+            {
+                AutoMoveUpdate(false);
+            }
+            else if (surroundState != SurroundState.NotSurrounding)
+            {
+                // The custom lerp is driven by the base class, so the base update runs and this
+                // class adds nothing.
+                if (surroundState == SurroundState.CustomLerp)
+                {
+                    base.LateUpdate();
+                    return;
+                }
+                if (surroundState == SurroundState.CustomRotate)
+                {
+                    CustomRotateUpdate();
+                    return;
+                }
+                if (surroundState == SurroundState.CrusadeLerpIn)
+                {
+                    CrusadeLerpInUpdate();
+                    return;
+                }
+                if (surroundState == SurroundState.CrusadeLerpOut)
+                {
+                    CrusadeLerpOutUpdate();
+                    return;
+                }
+                if (surroundState == SurroundState.CrusadeSurround)
+                {
+                    CrusadeSurroundUpdate();
+                    return;
+                }
+                SurroundingUpdate();
+            }
+            else
+            {
+                if (ChangeViewBegin)
+                {
+                    // Tilts at 80 degrees per second. The step is capped at 3 degrees per frame,
+                    // so a long frame cannot overshoot much past the 40 degree swing.
+                    float deltaTimeSec = App.Clock.DeltaTimeSec * 80f;
+                    if (deltaTimeSec > 3f)
+                    {
+                        deltaTimeSec = 3f;
+                    }
+                    rotatingAngle += deltaTimeSec;
+                    cam.UnityCamera.transform.RotateAround(intersect, cam.UnityCamera.transform.right, rotateFlag * deltaTimeSec);
+                    ConstrainLookAt();
+                    if (rotatingAngle > 40f)
+                    {
+                        // The sign flips so the next ChangeView tilts back the other way.
+                        rotateFlag = -rotateFlag;
+                        ChangeViewBegin = false;
+                        rotatingAngle = 0f;
+
+                        // A surround requested during the tilt was cached. It starts only after
+                        // the tilt completes. Vector3.zero is used to mean "nothing cached".
+                        if (CachesurroundingCenterPosition != Vector3.zero)
+                        {
+                            PlaySurroundingEffect(CachesurroundingCenterPosition);
+                            CachesurroundingCenterPosition = Vector3.zero;
+                        }
+                    }
+                }
+                // A second finger cancels a pan by snapping straight to the target position.
+                if (Input.touchCount > 1 && moving)
+                {
+                    StopMoving();
+                }
+                else if (moving)
+                {
+                    if (ChangeViewBegin)
+                    {
+                        return;
+                    }
+                    single = (targetPos - cam.Position).magnitude;
+                    // Speed is proportional to the remaining distance (15 per unit), with a
+                    // minimum of 0.5. This gives an exponential ease that still arrives. For
+                    // example, 2 units left gives a speed of 30.
+                    AutoMoveSpeed = Mathf.Max(single * 15f, 0.5f);
+                    float single15 = Mathf.Min(AutoMoveSpeed * App.Clock.DeltaTimeSec, single);
+                    // Equality holds only when the clamped step covers the whole remaining
+                    // distance, which ends the move exactly on target.
+                    if (single15 == single)
+                    {
+                        StopMoving();
+                    }
+                    else
+                    {
+                        GameCamera gameCamera = cam;
+                        gameCamera.Position = gameCamera.Position + ((targetPos - cam.Position).normalized * single15);
+                    }
+                }
+                // Spring-back runs only while no finger is down, so a drag past the edge is
+                // allowed until release.
+                if (Input.touchCount == 0)
+                {
+                    Vector3 cameraLookAt = GetCameraLookAt();
+                    float single16 = 0f;
+                    float single17 = 0f;
+                    if (cameraLookAt.x < constrain.cameraBaseBound.xMin)
+                    {
+                        // Pushes back at 7 times the overshoot per second, with a minimum speed of
+                        // 0.5. For example, 4 units past xMin gives 28 per second.
+                        single16 = Mathf.Max((constrain.cameraBaseBound.xMin - cameraLookAt.x) * 7f, 0.5f);
+                    }
+                    else if (cameraLookAt.x > constrain.cameraBaseBound.xMax)
+                    {
+                        single16 = Mathf.Min((constrain.cameraBaseBound.xMax - cameraLookAt.x) * 7f, -0.5f);
+                    }
+                    if (cameraLookAt.z < constrain.cameraBaseBound.yMin)
+                    {
+                        single17 = Mathf.Max((constrain.cameraBaseBound.yMin - cameraLookAt.z) * 7f, 0.5f);
+                    }
+                    else if (cameraLookAt.z > constrain.cameraBaseBound.yMax)
+                    {
+                        single17 = Mathf.Min((constrain.cameraBaseBound.yMax - cameraLookAt.z) * 7f, -0.5f);
+                    }
+                    if (single16 != 0f || single17 != 0f)
+                    {
+                        NormalCamAI normalCamAI = this;
+                        GameCamera gameCamera1 = cam;
+                        // targetPos is kept equal to the new position so that a later StopMoving
+                        // does not snap back outside the bounds.
+                        Vector3 position = gameCamera1.Position + (App.Clock.DeltaTimeSec * new Vector3(single16, 0f, single17));
+                        Vector3 vector36 = position;
+                        normalCamAI.targetPos = position;
+                        gameCamera1.Position = vector36;
+                    }
+                    vector3 = cam.Position;
+                    if (vector3.y < constrain.CameraMinY)
+                    {
+                        if (PinchBackFlag)
+                        {
+                            float cameraMinY = constrain.CameraMinY - cam.Position.y;
+                            // Moves back along the view ray by overshoot times the secant, which
+                            // is exactly enough to raise the height to CameraMinY. The step is
+                            // capped so it does not go past that point.
+                            float single18 = cameraMinY * recosLookDownAngle;
+                            float single19 = Mathf.Max(0.5f, cameraMinY * 6f);
+                            float single20 = Mathf.Min(App.Clock.DeltaTimeSec * single19, single18);
+                            NormalCamAI normalCamAI1 = this;
+                            GameCamera gameCamera2 = cam;
+                            Vector3 position1 = gameCamera2.Position - (cam.UnityCamera.transform.forward * single20);
+                            Vector3 vector37 = position1;
+                            normalCamAI1.targetPos = position1;
+                            gameCamera2.Position = vector37;
+                        }
+                    }
+                    else
+                    {
+                        vector31 = cam.Position;
+                        if (vector31.y > constrain.CameraMaxY && PinchBackFlag)
+                        {
+                            vector3 = cam.Position;
+                            single1 = vector3.y - constrain.CameraMaxY;
+                            single2 = single1 * recosLookDownAngle;
+                            // Above the maximum the spring-back uses 15 times the overshoot
+                            // instead of 6, so zooming out too far recovers faster than zooming in
+                            // too far.
+                            single3 = Mathf.Max(0.5f, single1 * 15f);
+                            single4 = Mathf.Min(App.Clock.DeltaTimeSec * single3, single2);
+                            NormalCamAI normalCamAI2 = this;
+                            GameCamera gameCamera3 = cam;
+                            Vector3 position2 = gameCamera3.Position + (cam.UnityCamera.transform.forward * single4);
+                            Vector3 vector38 = position2;
+                            normalCamAI2.targetPos = position2;
+                            gameCamera3.Position = vector38;
+                        }
+                    }
+                    // Resetting the pinch start ends the smoothed pinch zoom once all fingers are
+                    // lifted.
+                    pinchInitDistance = 0f;
+                }
+                if (rotating)
+                {
+                    single5 = needRotateValue - currentRotateValue;
+                    float single21 = single5 * 15f;
+                    // The rotation speed is 15 times the remaining angle, but never below 10
+                    // degrees per second. The last step is clamped so it lands exactly on the
+                    // requested total.
+                    if (Mathf.Abs(single21) < 10f)
+                    {
+                        single21 = 10f * Mathf.Sign(single5);
+                    }
+                    single6 = single21 * App.Clock.DeltaTimeSec;
+                    if (Mathf.Abs(single6) > Mathf.Abs(single5))
+                    {
+                        single6 = single5;
+                        single5 = 0f;
+                    }
+                    currentRotateValue += single6;
+                    // The rotation pivot is recomputed each frame from the current view center, so
+                    // the camera orbits the point it is looking at.
+                    intersect = constrain.GetScreenIntesect(cam.UnityCamera.transform);
+                    cam.UnityCamera.transform.RotateAround(intersect, Vector3.up, single6);
+                    if (single5 == 0f)
+                    {
+                        StopRotating();
+                    }
+                }
+                if (pinchInitDistance != 0f)
+                {
+                    single7 = pinchDistance - interPinchDistance;
+                    // The smoothed pinch value follows the finger distance at a rate of 20 per
+                    // second, without overshooting the actual distance.
+                    single8 = single7 * 20f * App.Clock.DeltaTimeSec;
+                    if (Mathf.Abs(single8) > Mathf.Abs(single7))
+                    {
+                        single8 = single7;
+                    }
+                    interPinchDistance += single8;
+                    Vector3 vector39 = cam.UnityCamera.transform.forward * single8 * 0.003f;
+                    NormalCamAI.Constrain constrain = this.constrain;
+                    vector35 = cam.Position;
+                    // The zoom step scales with the distance from the plane, so it feels the same
+                    // at every height.
+                    vector32 = vector39 * constrain.GetYDistance(vector35.y);
+                    vector33 = recosLookDownAngle * cam.UnityCamera.transform.forward;
+                    vector34 = (cam.Position.y - constrain.CameraMinY) * vector33;
+                    vector35 = (cam.Position.y - constrain.CameraMaxY) * vector33;
+                    // Near the height limits the step shrinks linearly and reaches zero past the
+                    // limit, so the pinch-back spring can take over. The low limit fades out over
+                    // 4 units and the high limit over about 12.
+                    if (vector32.y < vector34.y && vector32.y < 0f)
+                    {
+                        vector32 = vector32 * Mathf.Max(0f, 1f - (vector34.y - vector32.y) * 0.25f);
+                    }
+                    else if (vector32.y > vector35.y && vector32.y > 0f)
+                    {
+                        vector32 = vector32 * Mathf.Max(0f, 1f - (vector32.y - vector35.y) * RecameraHighEdgeY);
+                    }
+                    cam.Position = cam.Position + vector32;
+                }
+            }
+        }
+
+        private void StopRotating()
+        {
+            rotating = false;
+            needRotateValue = 0f;
+            currentRotateValue = 0f;
+        }
+
+        private void StopMoving()
+        {
+            moving = false;
+            cam.Position = targetPos;
+        }
+
+        private void AutoMoveUpdate(bool away)
+        {
+            // Moves at 100 units per second away from or towards the view direction. Only the
+            // move-in direction has a stop condition here.
+            cam.UnityCamera.transform.position += cam.UnityCamera.transform.forward * -100f * App.Clock.DeltaTimeSec * (away ? 1f : -1f);
+            if (movingIn && cam.Position.y <= normalPosition.y)
+            {
+                movingIn = false;
+                cam.UnityCamera.transform.position = normalPosition;
+            }
+        }
+
+        private void AutoMoveCamUpdate()
+        {
+            Vector3 autoMoveTarget = AutoMoveTarget - cam.UnityCamera.transform.position;
+            // Each frame covers 5% of the remaining distance. This depends on frame rate, and the
+            // camera snaps to the target once it is within 0.2 units.
+            cam.UnityCamera.transform.position += autoMoveTarget * 0.05f;
+            if (AutoMoveFlag && (AutoMoveTarget - cam.UnityCamera.transform.position).magnitude <= 0.2f)
+            {
+                AutoMoveFlag = false;
+                cam.UnityCamera.transform.position = AutoMoveTarget;
+            }
+        }
+
+        public void StopMoveCam()
+        {
+            AutoMoveFlag = false;
+        }
+
+        public void AutoMoveCam(Vector2 Dis)
+        {
+            AutoMoveFlag = true;
+            AutoMoveDistance = Dis;
+            AutoMoveTarget = cam.UnityCamera.transform.position + new Vector3(AutoMoveDistance.x, 0f, AutoMoveDistance.y);
+
+        }
+
+        public void MoveAway()
+        {
+            movingAway = true;
+        }
+
+        public void MoveIn()
+        {
+            movingIn = true;
+        }
+
+        public void ChangeView()
+        {
+            // A tilt is refused while panning or rotating because each of these moves the camera
+            // around a different pivot.
+            if (ChangeViewBegin || moving || rotating)
+            {
+                return;
+            }
+            intersect = constrain.GetScreenIntesect(cam.UnityCamera.transform);
+            ChangeViewBegin = true;
+        }
+
+        public void RotateCam(float value)
+        {
+            if (ChangeViewBegin || moving)
+            {
+                return;
+            }
+            needRotateValue += value;
+            rotating = true;
+        }
+
+        public void CamMove(Vector3 previous, Vector3 current)
+        {
+            if (!ChangeViewBegin && !rotating)
+            {
+                Vector3 screenIntesect = constrain.GetScreenIntesect(previous);
+                Vector3 vector3 = constrain.GetScreenIntesect(current);
+                Vector2 vector2 = new Vector2(screenIntesect.x - vector3.x, screenIntesect.z - vector3.z);
+                Vector3 cameraLookAt = GetCameraLookAt();
+                float single = 1f;
+                float single1 = 1f;
+                // When panning further past an edge, the movement is scaled by (1 - overshoot/10)
+                // squared. It reaches zero at 10 units past. For example, 5 units past allows 25%
+                // of the drag. Dragging back toward the map is never damped.
+                if (cameraLookAt.x >= constrain.cameraBaseBound.xMin || vector2.x >= 0f)
+                {
+                    if (cameraLookAt.x > constrain.cameraBaseBound.xMax && vector2.x > 0f)
+                    {
+                        single = Mathf.Max(1f - (cameraLookAt.x - constrain.cameraBaseBound.xMax) / 10f, 0f);
+                    }
+                }
+                else
+                {
+                    single = Mathf.Max(1f - (constrain.cameraBaseBound.xMin - cameraLookAt.x) / 10f, 0f);
+                }
+                if (cameraLookAt.z >= constrain.cameraBaseBound.yMin || vector2.y >= 0f)
+                {
+                    if (cameraLookAt.z > constrain.cameraBaseBound.yMax && vector2.y > 0f)
+                    {
+                        single1 = Mathf.Max(1f - (cameraLookAt.z - constrain.cameraBaseBound.yMax) / 10f, 0f);
+                    }
+                }
+                else
+                {
+                    single1 = Mathf.Max(1f - (constrain.cameraBaseBound.yMin - cameraLookAt.z) / 10f, 0f);
+                }
+                single = Mathf.Pow(single, 2f);
+                single1 = Mathf.Pow(single1, 2f);
+                // The camera moves by the world distance between the two touch points as projected
+                // on the ground, so the map point stays under the finger (when moveSpeed is 1).
+                targetPos = cam.Position + new Vector3(vector2.x * single, 0f, vector2.y * single1) * moveSpeed;
+                float single2 = (targetPos - cam.Position).magnitude;
+                AutoMoveSpeed = Mathf.Max(single2 * 15f, 0.5f);
+                moving = true;
+            }
+        }
+
+        private void ConstrainLookAt()
+        {
+            Vector3 cameraLookAt = GetCameraLookAt();
+            // Keeps the viewing distance, moves the look-at point back inside the bounds, and
+            // rebuilds the position along the current forward vector.
+            float single = Vector3.Distance(cam.Position, cameraLookAt);
+            cameraLookAt.x = MathUtil.ConstrainValue(constrain.cameraBaseBound.xMin, cameraLookAt.x, constrain.cameraBaseBound.xMax);
+            cameraLookAt.z = MathUtil.ConstrainValue(constrain.cameraBaseBound.yMin, cameraLookAt.z, constrain.cameraBaseBound.yMax);
+            cam.UnityCamera.transform.position = cameraLookAt - (cam.UnityCamera.transform.forward * single);
+        }
+
+        public void PrepareLookScale()
+        {
+            pinchInitDistance = 0f;
+        }
+
+        public void CamLookScale(float distance)
+        {
+            if (ChangeViewBegin || moving)
+            {
+                return;
+            }
+            pinchDistance = distance;
+            // The first reading of a gesture seeds both the start and the smoothed distance, so
+            // the first frame applies no zoom jump.
+            if (pinchInitDistance == 0f)
+            {
+                NormalCamAI normalCamAI = this;
+                float single = pinchDistance;
+                float single1 = single;
+                normalCamAI.interPinchDistance = single;
+                pinchInitDistance = single1;
+            }
+        }
+
+        private void SurroundingUpdate()
+        {
+            switch (surroundState)
+            {
+                case SurroundState.LerpIn:
+                    {
+                        if (LerpCameraUpdate(true))
+                        {
+                            if (manualSurroundControl)
+                            {
+                                surroundState = SurroundState.Pause;
+                                break;
+                            }
+                            else
+                            {
+                                DoSurrounding();
+                                break;
+                            }
+                        }
+                        break;
+                    }
+                case SurroundState.Surrounding:
+                    {
+                        float single = Time.deltaTime * 60f;
+                        cam.UnityCamera.transform.RotateAround(surroundingCenterPosition, Vector3.up, single);
+                        // Orbits at 60 degrees per second and begins lerping out after one full
+                        // turn.
+                        if ((surroundAngle += single) >= 360f)
+                        {
+                            LerpOut();
+                        }
+                        break;
+                    }
+                case SurroundState.LerpOut:
+                    {
+                        if (LerpCameraUpdate(false))
+                        {
+                            // The saved pose is restored exactly, so any drift from the lerp is
+                            // removed before the callback runs.
+                            surroundState = SurroundState.NotSurrounding;
+                            cam.Position = surroundingRecoverPosition;
+                            cam.Rotation = surroundingRecoverRotation;
+                            if (playSurroundCallback != null)
+                            {
+                                // The callback is cleared before the next surround, so it fires
+                                // only once.
+                                playSurroundCallback();
+                                playSurroundCallback = null;
+                            }
+                        }
+                        break;
+                    }
+                case SurroundState.Pause:
+                    {
+                        break;
+                    }
+                default:
+                    {
+                        Logger.LogWarning("Unexpected SurroundingUpdate() invoke for unknown surrounding state.");
+                        break;
+                    }
+            }
+        }
+
+        public void PlaySurroundingEffect(Vector3 surroundPosition, Action callback = null)
+        {
+            LerpIn(surroundPosition, false);
+            playSurroundCallback = callback;
+        }
+
+        public void LerpIn(Vector3 surroundPosition, bool manuallyNext)
+        {
+            this.manualSurroundControl = manuallyNext;
+
+            this.surroundingRecoverPosition = cam.Position;
+            this.surroundingRecoverRotation = cam.Rotation;
+            // The target is 15 units from the point on the current side, raised 2 units. The orbit
+            // center is put at that same height so RotateAround keeps the camera level.
+            this.surroundLerpInPosition = (cam.Position - surroundPosition).normalized * 15f + surroundPosition + new Vector3(0f, 2f, 0f);
+            this.surroundLerpInRotation = Quaternion.LookRotation((surroundPosition - cam.Position).normalized);
+            this.surroundingCenterPosition = new Vector3(surroundPosition.x, surroundLerpInPosition.y, surroundPosition.z);
+            if (surroundLerpInPosition != cam.Position)
+            {
+                DoSurroundingLerpIn();
+            }
+            else if (!manualSurroundControl)
+            {
+                DoSurrounding();
+            }
+            else
+            {
+                this.surroundState = SurroundState.Pause;
+            }
+        }
+
+        private void DoSurroundingLerpIn()
+        {
+            this.surroundStartTime = Time.time;
+            // The duration is 0.04 seconds per unit of distance. For example, 50 units takes 2
+            // seconds. If the distance is zero, the duration is zero and the next update divides
+            // by zero.
+            this.surroundTotalTime = Vector3.Distance(this.surroundLerpInPosition, cam.Position) * ReSurroundLerpInSpeed;
+            this.surroundState = SurroundState.LerpIn;
+        }
+        private void DoSurrounding()
+        {
+            this.surroundState = SurroundState.Surrounding;
+            this.surroundAngle = 0f;
+        }
+
+        public void LerpOut()
+        {
+            this.surroundState = SurroundState.LerpOut;
+            this.surroundTotalTime = Vector3.Distance(this.surroundLerpInPosition, this.surroundingRecoverPosition) * ReSurroundLerpOutSpeed;
+            this.surroundStartTime = Time.time;
+        }
+
+        private bool LerpCameraUpdate(bool forward)
+        {
+            // The progress is clamped to [0,1]. The lerp finishes when the eased value reaches 1.
+            float single = Mathf.Clamp01((Time.time - this.surroundStartTime) / this.surroundTotalTime);
+            if (forward)
+            {
+                single = LerpInCurve(single);
+                cam.Position = Vector3.Lerp(this.surroundingRecoverPosition, this.surroundLerpInPosition, single);
+                if (surroundingRecoverRotation != surroundLerpInRotation)
+                {
+                    cam.Rotation = Quaternion.Lerp(this.surroundingRecoverRotation, this.surroundLerpInRotation, single);
+                }
+            }
+            else
+            {
+                single = LerpOutCurve(single);
+                cam.Position = Vector3.Lerp(this.surroundLerpInPosition, this.surroundingRecoverPosition, single);
+                if (surroundingRecoverRotation != surroundLerpInRotation)
+                {
+                    cam.Rotation = Quaternion.Lerp(this.surroundLerpInRotation, this.surroundingRecoverRotation, single);
+                }
+            }
+            return single >= 1f;
+        }
+
+        protected override void OnStartLerp()
+        {
+            this.surroundState = SurroundState.CustomLerp;
+        }
+
+        protected override void OnStopLerp()
+        {
+            this.surroundState = SurroundState.NotSurrounding;
+        }
+
+        public void CustomRotateAround(Vector3 target, float speed)
+        {
+            this.customRotateSpeed = speed;
+            this.customRotateTarget = target;
+            this.surroundState = SurroundState.CustomRotate;
+        }
+
+        private void CustomRotateUpdate()
+        {
+            float deltaTime = Time.deltaTime * customRotateSpeed;
+            cam.UnityCamera.transform.RotateAround(customRotateTarget, Vector3.up, deltaTime);
+        }
+
+        /// <summary>
+        /// With rememberStartPoint false, the camera first jumps back to the pose saved by an
+        /// earlier call, so that call must have happened before.
+        /// </summary>
+        public void StartCrusade(bool rememberStartPoint, bool immediately = false)
+        {
+            if (rememberStartPoint)
+            {
+                crusadeOriPosition = cam.Position;
+                crusadeOriRotation = cam.Rotation;
+            }
+            else
+            {
+                cam.Position = crusadeOriPosition;
+                cam.Rotation = crusadeOriRotation;
+            }
+            BuildingState buildingState = App.Game.GameStateMgr.ActiveState as BuildingState;
+            Transform startSpot = buildingState.other.FindChild(CrusadeStartSpotPath);
+            Transform surroundAnchor = buildingState.other.FindChild(CrusadeSurroundAnchorPath);
+            crusadeSurroundAnchorPosition = surroundAnchor.position;
+            surroundState = SurroundState.CrusadeLerpIn;
+            // A duration of 0.01 makes the move effectively instant while still going through the
+            // lerp and its callback.
+            LinearLerpTo(startSpot.position, startSpot.rotation, immediately ? 0.01f : 1f, () =>
+            {
+                surroundState = SurroundState.CrusadeSurround;
+                Transform crusadeBoatB = buildingState.other.FindChild(CrusadeBoat);
+                XDataCrusadeBoatController[] crusadeBoats = crusadeBoatB.GetComponentsInChildren<XDataCrusadeBoatController>(true);
+                XDataCrusadeBoatController crusadeBoat = crusadeBoats.Length > 0 ? crusadeBoats[0] : null;
+                if (crusadeBoat != null)
+                {
+                    CrusadeBoatController crusadeController = crusadeBoat.GetComponent<CrusadeBoatController>();
+                    // The boat controller is added the first time if it is missing, so repeat
+                    // visits reuse the same component.
+                    if (crusadeController == null)
+                    {
+                        crusadeController = crusadeBoat.gameObject.AddComponent<CrusadeBoatController>();
+                    }
+                    crusadeController.DoEnter();
+                }
+                else
+                {
+                    Logger.LogError("Failed to get crusade boat under main camera.");
+                }
+            });
+        }
+
+        public void StopCrusade()
+        {
+            LinearLerpTo(crusadeOriPosition, crusadeOriRotation, 1f, () =>
+            {
+                surroundState = SurroundState.NotSurrounding;
+            });
+        }
+
+        private void CrusadeLerpInUpdate()
+        {
+
+        }
+
+        private void CrusadeLerpOutUpdate()
+        {
+
+        }
+
+        private const string CrusadeStartSpotPath = "CrusadeAnchors/StartSpot";
+        private const string CrusadeSurroundAnchorPath = "CrusadeAnchors/SurroundAnchor";
+        private const string CrusadeBoat = "CrusadeBoatController";
+
+        private void CrusadeSurroundUpdate()
+        {
+            // The camera slowly orbits the anchor at 3 degrees per second, clockwise seen from
+            // above.
+            cam.UnityCamera.transform.RotateAround(crusadeSurroundAnchorPosition, Vector3.up, -Time.deltaTime * 3);
+        }
+
+        #region constants
+
+        private const float CameraEdge = 10.0f;
+		private const float CameraDampingRatio = 7.0f;
+		private const float CameraFollowSpeedRate = 15.0f;
+		private const float CameraMinFollowSpeed = 0.5f;
+		private const float CameraMinRotateSpeed = 10.0f;
+        private const float RecameraLowEdgeY = 1.0f / 4.0f;
+        /// <summary>
+        /// About 1/12, so the zoom-out fade spans roughly 12 units beyond CameraMaxY.
+        /// </summary>
+        private const float RecameraHighEdgeY = 0.083333f;
+        private const float CameraPinchSpeed = 0.003f;
+        private const float MinPinchBackSpeedRatio = 6.0f;
+		private const float MaxPinchBackSpeedRatio = 15.0f;
+		private const float MinAbsPinchBackSpeed = 0.5f;
+		private const float MoveAwaySpeed = -100.0f;
+		private const float MoveInDuration = 1.0f;
+
+        private const float ReSurroundLerpInSpeed = 0.04f;
+        private const float ReSurroundLerpOutSpeed = 0.04f;
+
+        private const float SurroundYOffset = 2f;
+        private const float SurroundLookAtRadius = 15f;
+        private const float SurroundSpeed = 60f;
+        private const float MaxSurroundAngle = 360f;
+
+        private const float CrusadeSurroundSpeed = -3f;
+
+        #endregion constants
+    }
+}

@@ -1,0 +1,137 @@
+namespace LittleEmpire2.GameLogic.DataSystem
+{
+    using LittleEmpire2.GameLogic;
+    using LittleEmpire2.GameLogic.GameEvent;
+    using LittleEmpire2.GameLogic.LogicObjs;
+    using LittleEmpire2.GameLogic.LogicObjs.Building;
+    using config;
+    using System;
+    using System.Collections.Generic;
+
+    public class SoldierUpgradeInfo
+    {
+        public int Type;
+        public int Level;
+        public int CostGold;
+        public string AttackType;
+        public string DefenseType;
+        public int CurrnetNum;
+        public int CostPopulation;
+        public bool IsLock;
+        public long SpendTime;
+        public long LeftTime;
+        public long OwnerId;
+        public int NeedBuildingLevel;
+        public int ShowId;
+    }
+
+    /// <summary>
+    /// Holds the upgrade list for one building at a time; each init call replaces the previous
+    /// contents.
+    /// </summary>
+    public class DataSysSoldierUpgrade : DataSys
+    {
+        public SoldierUpgradeInfo UpgradeInfo;
+        public List<SoldierUpgradeInfo> SoldierUpgradeInfos;
+
+        public DataSysSoldierUpgrade(int id) : base(id)
+        {
+            this.SoldierUpgradeInfos = new List<SoldierUpgradeInfo>();
+        }
+
+        /// <summary>
+        /// Same ordering as the recruitment comparator: unlocked first, then ascending ShowId.
+        /// </summary>
+        private int DefaultComparator(SoldierUpgradeInfo lI, SoldierUpgradeInfo rI)
+        {
+            int num3;
+            int num = 0;
+            if (lI.IsLock)
+            {
+                num = 1;
+            }
+            else
+            {
+                num = 0;
+            }
+            int num2 = 0;
+            if (rI.IsLock)
+            {
+                num2 = 1;
+            }
+            else
+            {
+                num2 = 0;
+            }
+            if ((num == num2) && (lI.ShowId == rI.ShowId))
+            {
+                return 0;
+            }
+            if ((num >= num2) && ((num != num2) || (lI.ShowId >= rI.ShowId)))
+            {
+                num3 = 1;
+            }
+            else
+            {
+                num3 = -1;
+            }
+            return num3;
+        }
+
+        /// <summary>
+        /// Rebuilds SoldierUpgradeInfos for the given building and raises an indicator event
+        /// telling whether any entry is unlocked.
+        /// </summary>
+        public void InitSoldierUpgradeInfo(long Id)
+        {
+            bool flag = false;
+            this.SoldierUpgradeInfos.Clear();
+            LogicObj objByServerId = App.Game.LogicSceneMgr.GetObjByServerId(Id);
+            SampleBuildingDataComp comp = objByServerId.GetComp(1) as SampleBuildingDataComp;
+            PBBuildingConf buildingConf = App.Game.ConfigureMgr.GetBuildingConf(comp.BuildingData.type);
+            DataSysWarrior dataSys = App.Game.DataSysMgr.GetDataSys(200) as DataSysWarrior;
+            // Sorts the building's config list in place, so the shared config data is reordered by
+            // required building level.
+            buildingConf.productionConf.Sort(delegate (PBBuildingProductionConf a, PBBuildingProductionConf b) {
+                return a.buildingLevel - b.buildingLevel;
+            });
+            foreach (PBBuildingProductionConf conf3 in buildingConf.productionConf)
+            {
+                // Only rows whose production level equals the player's current level for that
+                // troop are listed.
+                if (dataSys.GetSoldierProductLevel(conf3.productionId) == conf3.productionLevel)
+                {
+                    SoldierUpgradeInfo item = new SoldierUpgradeInfo();
+                    item.Type = conf3.productionId;
+                    item.Level = conf3.productionLevel;
+                    item.CostGold = App.Game.ConfigureMgr.GetCostGold(conf3);
+                    PBWarriorItemConf warriorConf = App.Game.ConfigureMgr.GetWarriorConf(item.Type);
+                    item.CurrnetNum = dataSys.GetSoldierCount(conf3.productionId);
+                    item.SpendTime = conf3.useTime;
+                    if (comp.BuildingData.level >= conf3.buildingLevel)
+                    {
+                        item.IsLock = false;
+                        item.NeedBuildingLevel = conf3.buildingLevel;
+                        // Set when at least one entry is usable; it is passed to the indicator
+                        // event so the building marker shows only then.
+                        flag = true;
+                    }
+                    else
+                    {
+                        item.IsLock = true;
+                        item.NeedBuildingLevel = conf3.buildingLevel;
+                    }
+                    this.SoldierUpgradeInfos.Add(item);
+                }
+            }
+            this.SoldierUpgradeInfos.Sort(new Comparison<SoldierUpgradeInfo>(this.DefaultComparator));
+            // Sent even when the list is empty, in which case flag is false.
+            App.Game.EventMgr.SendEvent(new ShowBuildingIndicatorByTypeEvent(comp.BuildingData.type, flag, 3));
+        }
+
+        public override void Update()
+        {
+            base.Update();
+        }
+    }
+}

@@ -1,0 +1,34 @@
+namespace LittleEmpire2.GameLogic.LogicObjs.Building
+{
+    using App = LittleEmpire2.GameLogic.App;
+    using LittleEmpire2.GameLogic;
+    using LittleEmpire2.GameLogic.LogicObjs;
+    using UnityEngine;
+
+    /// <summary>
+    /// Disables the owner component while the cage shows its captured worker, and re-enables it on
+    /// exit.
+    /// </summary>
+    public class SampleBuildingGotSlaveState : LogicObjState
+    {
+        public SampleBuildingGotSlaveState(int id, LogicObjStateMgr mgr) : base(id, mgr)
+        {
+        }
+
+        public override void Enter()
+        {
+            base.Mgr.Owner.enabled = false;
+            UnityEngine.Debug.Log("Enter GotSlaveState");
+            SampleBuildingDataComp comp2 = base.Mgr.Owner.GetComp(1) as SampleBuildingDataComp;
+            // Assumes Slave was created in LoadShadow; entering before the model loads would
+            // throw.
+            comp2.Slave.Go.SetActive(true);
+            comp2.Slave.LogicObjStateMgr.ChangeToState(0x6b);
+        }
+
+        public override void Exit()
+        {
+            base.Mgr.Owner.enabled = true;
+        }
+    }
+}

@@ -1,0 +1,35 @@
+namespace LittleEmpire2.GameLogic.LogicObjs.Building
+{
+    using App = LittleEmpire2.GameLogic.App;
+    using Assets.Scripts.GameLogic.LogicObjs;
+    using System;
+    using UnityEngine;
+
+    /// <summary>
+    /// Scaffold (component id 12) shown during work; NormalState disables it.
+    /// </summary>
+    public class SampleBuildingHelperComp : ChildLogicObjComp
+    {
+        public override int ID
+        {
+            get
+            {
+                return 12;
+            }
+        }
+
+        protected override GameObject LoadChildGo(GameObject parentGo)
+        {
+            UnityEngine.Object original = App.ResourceMgr.LoadRes("scaffold");
+            GameObject obj2 = UnityEngine.Object.Instantiate(original) as GameObject;
+            SampleBuildingDataComp comp = base.Owner.GetComp(1) as SampleBuildingDataComp;
+            obj2.transform.parent = base.Owner.Go.transform;
+            obj2.transform.localPosition = Vector3.zero;
+            Vector3 localScale = base.Owner.Go.transform.localScale;
+            // Divides by the parent's scale so the scaffold ends up Width by 6 by Height in world
+            // units.
+            obj2.transform.localScale = new Vector3(((float)comp.Width) / localScale.x, 6f / localScale.y, ((float)comp.Height) / localScale.z);
+            return obj2;
+        }
+    }
+}

@@ -1,0 +1,47 @@
+namespace LittleEmpire2.GameLogic.LogicObjs.Building
+{
+    using LittleEmpire2.GameLogic;
+    using LittleEmpire2.GameLogic.LogicObjs;
+
+    /// <summary>
+    /// Production state: it runs the countdown component (id 9) and shows the cage worker in its
+    /// producing state (0x6c).
+    /// </summary>
+    public class SampleBuildingProduceState : LogicObjState
+    {
+        public SampleBuildingProduceState(int id, LogicObjStateMgr mgr) : base(id, mgr)
+        {
+        }
+
+        public override void Enter()
+        {
+            SampleBuildingCountDownComp comp = base.Mgr.Owner.GetComp(9) as SampleBuildingCountDownComp;
+            if (comp != null)
+            {
+                comp.producing = true;
+                comp.enabled = true;
+            }
+            SampleBuildingDataComp comp2 = base.Mgr.Owner.GetComp(1) as SampleBuildingDataComp;
+            if (comp2.BuildingData.type == 10000024)
+            {
+                SampleBuildingDataComp comp3 = base.Mgr.Owner.GetComp(1) as SampleBuildingDataComp;
+                comp3.Slave.Go.SetActive(true);
+                comp3.Slave.LogicObjStateMgr.ChangeToState(0x6c);
+            }
+        }
+
+        /// <summary>
+        /// Clears the producing flag as well as disabling, so the countdown does not keep
+        /// production mode.
+        /// </summary>
+        public override void Exit()
+        {
+            SampleBuildingCountDownComp comp = base.Mgr.Owner.GetComp(9) as SampleBuildingCountDownComp;
+            if (comp != null)
+            {
+                comp.producing = false;
+                comp.enabled = false;
+            }
+        }
+    }
+}

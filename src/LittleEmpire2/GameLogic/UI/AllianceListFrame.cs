@@ -1,0 +1,58 @@
+using LittleEmpire2.Base.Util;
+using LittleEmpire2.GameLogic.Conf;
+using LittleEmpire2.GameLogic.DataSystem;
+using LittleEmpire2.GameLogic.GameEvent;
+using LittleEmpire2.GameLogic.HttpMsgSender;
+using LittleEmpire2.GameLogic.HttpMsgReceiver;
+using LittleEmpire2.GameLogic.Sound;
+using view;
+using UnityEngine;
+using Util;
+
+namespace LittleEmpire2.GameLogic.UI
+{
+    /// <summary>
+    /// Modal alliance browser; its only actions are closing and opening the create frame, which
+    /// stacks on top of it.
+    /// </summary>
+    class AllianceListFrame : GUIFrame
+    {
+        public static AllianceListFrame Instance = null;
+        public AllianceListFrame(int id)
+            : base(id)
+        {
+            Instance = this;
+            this.isModal = true;
+        }
+
+        internal override void RegisterHandlers(GUIMsgMgr mgr)
+        {
+            base.RegisterHandlers(mgr);
+            mgr.RegisterHandler(SysUtil.StringToHash("AllianceListCloseMsg"), HandleCloseMessage);
+            mgr.RegisterHandler(SysUtil.StringToHash("AllianceListCreate"), HandleCreateMessage);
+        }
+
+        internal override void UnRegisterHandlers(GUIMsgMgr mgr)
+        {
+            base.UnRegisterHandlers(mgr);
+            mgr.UnRegisterHandler(SysUtil.StringToHash("AllianceListCloseMsg"), HandleCloseMessage);
+            mgr.UnRegisterHandler(SysUtil.StringToHash("AllianceListCreate"), HandleCreateMessage);
+        }
+
+        private void HandleCloseMessage(GUIMsg msg)
+        {
+            App.Game.GUIFrameMgr.DeActive((int)UI_ID.ID_FRAME_ALLIANCE_LIST, false);
+        }
+
+        private void HandleCreateMessage(GUIMsg msg)
+        {
+            // The list stays open underneath the create frame.
+            App.Game.GUIFrameMgr.Active((int)UI_ID.ID_FRAME_ALLIANCE_CREATE);
+        }
+
+        public override void Active()
+        {
+            base.Active();
+        }
+    }
+}

@@ -1,0 +1,214 @@
+namespace LittleEmpire2.GameLogic.UI
+{
+  using config;
+  using LittleEmpire2.GameLogic.DataSystem;
+  using LittleEmpire2.GameLogic.GameState;
+  using System;
+  using System.Collections.Generic;
+  using view;
+
+  /// <summary>
+  /// Tabbed castle window. CurrentTab keeps the last tab shown, so activating the window again
+  /// reopens that tab.
+  /// </summary>
+  internal class CastleFrame : GUIFrame
+  {
+    public static CastleFrame Instance = null;
+    public int CurrentTab = 1;
+
+    public CastleFrame(int id) : base(id)
+    {
+      Instance = this;
+      isModal = true;
+    }
+
+    private int SoldierComparator(PBViewArmy.PBViewArmySoldierCount lts, PBViewArmy.PBViewArmySoldierCount rts)
+    {
+      int num = 0;
+      PBWarriorItemConf warriorConf = App.Game.ConfigureMgr.GetWarriorConf(lts.type);
+      PBWarriorItemConf conf2 = App.Game.ConfigureMgr.GetWarriorConf(rts.type);
+      return num;
+    }
+
+    private void HandleCastleBaseInfoMsg(GUIMsg msg)
+    {
+      this.Refresh(0);
+    }
+
+    private void HandleCastleItemMsg(GUIMsg msg)
+    {
+      this.Refresh(3);
+    }
+
+    private void HandleCastleScienceMsg(GUIMsg msg)
+    {
+      this.Refresh(2);
+    }
+
+    private void HandleCastleSoldierMsg(GUIMsg msg)
+    {
+      this.Refresh(1);
+    }
+
+    /// <summary>
+    /// Closes the castle and switches to game state 3 with new login parameters.
+    /// </summary>
+    private void HandleChangeAccountMsg(GUIMsg msg)
+    {
+      App.Game.GUIFrameMgr.DeActive(0x25, false);
+      App.Game.GameStateMgr.SwitchTo(3, new LoginStateParam(), true);
+    }
+
+    private void HandleChangeHeadMsg(GUIMsg msg)
+    {
+      App.Game.GUIFrameMgr.Active(0x29);
+    }
+
+    private void HandleChangePasswordMsg(GUIMsg msg)
+    {
+      App.Game.GUIFrameMgr.Active(0x66);
+    }
+
+    private void HandleCloseCastleMsg(GUIMsg msg)
+    {
+      App.Game.GUIFrameMgr.DeActive(0x25, false);
+      App.SoundMgr.Play(Base.Sound.AudioResources.bubble, false, false, 1f);
+    }
+
+    /// <summary>
+    /// Closes the castle before activating frame 0x67.
+    /// </summary>
+    private void HandleUserRegMsg(GUIMsg msg)
+    {
+      App.Game.GUIFrameMgr.DeActive(0x25, false);
+      App.Game.GUIFrameMgr.Active(0x67);
+    }
+
+    internal override void RegisterHandlers(GUIMsgMgr mgr)
+    {
+      base.RegisterHandlers(mgr);
+      mgr.RegisterHandler(Base.Util.SysUtil.StringToHash("CloseCastleMsg"), new GUIMsgMgr.GUIMsgHandler(this.HandleCloseCastleMsg));
+      mgr.RegisterHandler(Base.Util.SysUtil.StringToHash("CastleSoldierMsg"), new GUIMsgMgr.GUIMsgHandler(this.HandleCastleSoldierMsg));
+      mgr.RegisterHandler(Base.Util.SysUtil.StringToHash("CastleScienceMsg"), new GUIMsgMgr.GUIMsgHandler(this.HandleCastleScienceMsg));
+      mgr.RegisterHandler(Base.Util.SysUtil.StringToHash("CastleItemMsg"), new GUIMsgMgr.GUIMsgHandler(this.HandleCastleItemMsg));
+      mgr.RegisterHandler(Base.Util.SysUtil.StringToHash("CastleBaseInfoMsg"), new GUIMsgMgr.GUIMsgHandler(this.HandleCastleBaseInfoMsg));
+      mgr.RegisterHandler(Base.Util.SysUtil.StringToHash("ChangePasswordMsg"), new GUIMsgMgr.GUIMsgHandler(this.HandleChangePasswordMsg));
+      mgr.RegisterHandler(Base.Util.SysUtil.StringToHash("ChangeAccountMsg"), new GUIMsgMgr.GUIMsgHandler(this.HandleChangeAccountMsg));
+      mgr.RegisterHandler(Base.Util.SysUtil.StringToHash("ChangeHeadMsg"), new GUIMsgMgr.GUIMsgHandler(this.HandleChangeHeadMsg));
+      mgr.RegisterHandler(Base.Util.SysUtil.StringToHash("UserRegMsg"), new GUIMsgMgr.GUIMsgHandler(this.HandleUserRegMsg));
+    }
+
+    /// <summary>
+    /// Clears the view, then adds objects for the given tab: 0 adds none, 1 soldiers, 2 research, 3
+    /// items, 6 crusade soldiers. Any value passed is stored as CurrentTab.
+    /// </summary>
+    private void Refresh(int Type)
+    {
+      base.CallWapperFunction("CastleObjsClear", null);
+      DataSysUser dataSys = App.Game.DataSysMgr.GetDataSys(14) as DataSysUser;
+      if (Type == 0)
+      {
+      }
+      else if (Type == 1)
+      {
+        List<PBViewArmy.PBViewArmySoldierCount> collection = new List<PBViewArmy.PBViewArmySoldierCount>();
+        collection.AddRange(dataSys.ViewUser.army.soldiers);
+        collection.Sort(new Comparison<PBViewArmy.PBViewArmySoldierCount>(this.SoldierComparator));
+        // The grid has 10 slots. num2 ends as the number of soldier types with a nonzero count,
+        // and each remaining slot gets a placeholder id of 0, -1, -2 and so on. For example, 4
+        // types with one of them at zero gives 3 soldiers and 7 placeholders. With more than 10
+        // types shown, no placeholder is added.
+        int num = 10;
+        int num2 = dataSys.ViewUser.army.soldiers.Count;
+        foreach (PBViewArmy.PBViewArmySoldierCount count in collection)
+        {
+          if (count.count != 0)
+          {
+            base.CallWapperFunction("AddSoldierObjs", count.type);
+          }
+          else
+          {
+            num2--;
+          }
+        }
+        for (int i = 0; i < (num - num2); i++)
+        {
+          base.CallWapperFunction("AddSoldierObjs", -i);
+        }
+      }
+      else if (Type == 2)
+      {
+        foreach (PBViewUserTech.PBViewTechLevel level in dataSys.ViewUser.tech.techLevel)
+        {
+          base.CallWapperFunction("AddScienceObjs", level.type);
+        }
+      }
+      else if (Type == 3)
+      {
+        // Only items with a positive leftTime are listed.
+        foreach (PBViewItem item in dataSys.ViewUser.items)
+        {
+          if (item.leftTime > 0)
+          {
+            base.CallWapperFunction("AddItemObjs", item.gid);
+          }
+        }
+      }
+      else if (Type == 6)
+      {
+        DataSysUser user2 = App.Game.DataSysMgr.GetDataSys(14) as DataSysUser;
+        PBViewCrusade crusade = user2.ViewUser.crusade;
+        List<PBViewArmy.PBViewArmySoldierCount> list3 = new List<PBViewArmy.PBViewArmySoldierCount>();
+        // crusade.soldiers is a flat list of type, count pairs. An odd length would read past the
+        // end at j + 1.
+        for (int j = 0; j < crusade.soldiers.Count; j += 2)
+        {
+          PBViewArmy.PBViewArmySoldierCount count2 = new PBViewArmy.PBViewArmySoldierCount();
+          count2.type = crusade.soldiers[j];
+          count2.count = crusade.soldiers[j + 1];
+          list3.Add(count2);
+        }
+        list3.Sort(new Comparison<PBViewArmy.PBViewArmySoldierCount>(this.SoldierComparator));
+        int num4 = 10;
+        int num5 = list3.Count;
+        foreach (PBViewArmy.PBViewArmySoldierCount count3 in list3)
+        {
+          if (count3.count != 0)
+          {
+            base.CallWapperFunction("AddSoldierObjs", count3.type);
+          }
+          else
+          {
+            num5--;
+          }
+        }
+        // Same 10-slot fill as the soldier tab, using the crusade list.
+        for (int k = 0; k < (num4 - num5); k++)
+        {
+          base.CallWapperFunction("AddSoldierObjs", -k);
+        }
+      }
+      this.CurrentTab = Type;
+    }
+
+    internal override void UnRegisterHandlers(GUIMsgMgr mgr)
+    {
+      base.UnRegisterHandlers(mgr);
+      mgr.UnRegisterHandler(Base.Util.SysUtil.StringToHash("CloseCastleMsg"), new GUIMsgMgr.GUIMsgHandler(this.HandleCloseCastleMsg));
+      mgr.UnRegisterHandler(Base.Util.SysUtil.StringToHash("CastleSoldierMsg"), new GUIMsgMgr.GUIMsgHandler(this.HandleCastleSoldierMsg));
+      mgr.UnRegisterHandler(Base.Util.SysUtil.StringToHash("CastleScienceMsg"), new GUIMsgMgr.GUIMsgHandler(this.HandleCastleScienceMsg));
+      mgr.UnRegisterHandler(Base.Util.SysUtil.StringToHash("CastleItemMsg"), new GUIMsgMgr.GUIMsgHandler(this.HandleCastleItemMsg));
+      mgr.UnRegisterHandler(Base.Util.SysUtil.StringToHash("CastleBaseInfoMsg"), new GUIMsgMgr.GUIMsgHandler(this.HandleCastleBaseInfoMsg));
+      mgr.UnRegisterHandler(Base.Util.SysUtil.StringToHash("ChangePasswordMsg"), new GUIMsgMgr.GUIMsgHandler(this.HandleChangePasswordMsg));
+      mgr.UnRegisterHandler(Base.Util.SysUtil.StringToHash("ChangeAccountMsg"), new GUIMsgMgr.GUIMsgHandler(this.HandleChangeAccountMsg));
+      mgr.UnRegisterHandler(Base.Util.SysUtil.StringToHash("ChangeHeadMsg"), new GUIMsgMgr.GUIMsgHandler(this.HandleChangeHeadMsg));
+      mgr.UnRegisterHandler(Base.Util.SysUtil.StringToHash("UserRegMsg"), new GUIMsgMgr.GUIMsgHandler(this.HandleUserRegMsg));
+    }
+
+    public override void Active()
+    {
+      base.Active();
+      this.Refresh(this.CurrentTab);
+    }
+  }
+}

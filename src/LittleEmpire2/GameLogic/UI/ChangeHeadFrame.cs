@@ -1,0 +1,67 @@
+namespace LittleEmpire2.GameLogic.UI
+{
+  using config;
+  using LittleEmpire2.GameLogic.DataSystem;
+  using System.Collections.Generic;
+  using view;
+
+  internal class ChangeHeadFrame : GUIFrame
+  {
+    public static ChangeHeadFrame Instance = null;
+
+    public ChangeHeadFrame(int id) : base(id)
+    {
+      Instance = this;
+      isModal = true;
+    }
+
+    private void HandleCloseChangeHeadMsg(GUIMsg msg)
+    {
+      App.Game.GUIFrameMgr.DeActive(0x29, false);
+      App.SoundMgr.Play(Base.Sound.AudioResources.bubble, false, false, 1f);
+    }
+
+    internal override void RegisterHandlers(GUIMsgMgr mgr)
+    {
+      base.RegisterHandlers(mgr);
+      mgr.RegisterHandler(Base.Util.SysUtil.StringToHash("CloseChangeHeadMsg"), new GUIMsgMgr.GUIMsgHandler(this.HandleCloseChangeHeadMsg));
+    }
+
+    /// <summary>
+    /// Adds every configured icon, then tells the view where hero heads start, then adds one head
+    /// for each owned hero.
+    /// </summary>
+    private void ShowIcons()
+    {
+      int num = 0;
+      Dictionary<int, PBIconConf> conf = App.Game.ConfigureMgr.GetIconConfDic();
+      foreach (PBIconConf conf2 in conf.Values)
+      {
+        base.CallWapperFunction("AddHeadItem", conf2);
+        num++;
+      }
+      // Integer division: 12 icons give 2.
+      base.CallWapperFunction("SetHeroHeadPos", num / 5);
+      DataSysUser dataSys = App.Game.DataSysMgr.GetDataSys(14) as DataSysUser;
+      foreach (PBViewHero hero in dataSys.ViewUser.heroes)
+      {
+        config.PBWarriorItemConf warriorConf = App.Game.ConfigureMgr.GetWarriorConf(hero.gid);
+        base.CallWapperFunction("AddHeroHeadItem", warriorConf);
+      }
+    }
+
+    internal override void UnRegisterHandlers(GUIMsgMgr mgr)
+    {
+      base.UnRegisterHandlers(mgr);
+      mgr.UnRegisterHandler(Base.Util.SysUtil.StringToHash("CloseChangeHeadMsg"), new GUIMsgMgr.GUIMsgHandler(this.HandleCloseChangeHeadMsg));
+    }
+
+    public override void Active()
+    {
+      base.Active();
+      // The view list is cleared first, so reactivating the frame does not duplicate entries.
+      base.CallWapperFunction("HeadItemClear", null);
+      this.ShowIcons();
+    }
+  }
+}

@@ -1,0 +1,41 @@
+namespace LittleEmpire2.GameLogic.UI
+{
+  public class ChickenRunMapFrame : GUIFrame
+  {
+    public static ChickenRunMapFrame Instance = null;
+    public int OpenModel;
+
+    public ChickenRunMapFrame(int id) : base(id)
+    {
+      Instance = this;
+      isModal = true;
+      needBlurScene = true;
+      haveShowAnimation = false;
+    }
+
+    internal override void RegisterHandlers(GUIMsgMgr mgr)
+    {
+      base.RegisterHandlers(mgr);
+    }
+
+    /// <summary>
+    /// Stores the model before activating frame 0x44d, whose Active calls RefreshUI.
+    /// </summary>
+    public void OpenFrame(int model)
+    {
+      this.OpenModel = model;
+      App.Game.GUIFrameMgr.Active(0x44d);
+    }
+
+    internal override void UnRegisterHandlers(GUIMsgMgr mgr)
+    {
+      base.UnRegisterHandlers(mgr);
+    }
+
+    public override void Active()
+    {
+      base.Active();
+      base.CallWapperFunction("RefreshUI", null);
+    }
+  }
+}

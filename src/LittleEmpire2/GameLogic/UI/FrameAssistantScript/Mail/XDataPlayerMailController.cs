@@ -1,0 +1,30 @@
+using LittleEmpire2.GameLogic;
+using LittleEmpire2.GameLogic.RequestWrapper;
+using LittleEmpire2.GameLogic.Utils;
+using UnityEngine;
+
+namespace LittleEmpire2.GameLogic.UI.FrameAssistantScript.Mail
+{
+    /// <summary>
+    /// 个人邮件控制器，挂在列表上。
+    /// </summary>
+    public class XDataPlayerMailController : MonoBehaviour
+    {
+        /// <summary>
+        /// 没有邮件的提示。
+        /// </summary>
+        public GameObject NoMailIndicator;
+
+        // Use this for initialization
+        void Awake()
+        {
+            // Binds under the runtime type name.
+            SingletonMonoBehavior<CodeUpdateManager>.Instance.bind(this.GetType().Name, gameObject);
+        }
+
+        void Start()
+        {
+
+        }
+}
+}

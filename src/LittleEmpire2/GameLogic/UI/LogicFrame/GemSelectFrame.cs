@@ -1,0 +1,35 @@
+namespace LittleEmpire2.GameLogic.UI.LogicFrame
+{
+    using GameData;
+
+    /// <summary>
+    /// Modal gem selection screen whose only handler closes it.
+    /// </summary>
+    public class GemSelectFrame : GUIFrame
+    {
+        public GemSelectFrame(int id) : base(id)
+        {
+            this.isModal = true;
+        }
+
+        internal override void RegisterHandlers(GUIMsgMgr mgr)
+        {
+            base.RegisterHandlers(mgr);
+            mgr.RegisterHandler(Base.Util.SysUtil.StringToHash("GemSelectFrameCloseBtn"), new GUIMsgMgr.GUIMsgHandler(this.OnCloseBtn));
+        }
+
+        internal override void UnRegisterHandlers(GUIMsgMgr mgr)
+        {
+            base.UnRegisterHandlers(mgr);
+            mgr.UnRegisterHandler(Base.Util.SysUtil.StringToHash("GemSelectFrameCloseBtn"), new GUIMsgMgr.GUIMsgHandler(this.OnCloseBtn));
+        }
+
+        
+
+        private void OnCloseBtn(GUIMsg msg)
+        {
+            App.Game.GUIFrameMgr.DeActive(base.id, false);
+        }
+       
+    }
+}

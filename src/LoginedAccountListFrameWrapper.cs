@@ -1,0 +1,67 @@
+using System;
+using System.Collections;
+using view;
+using UnityEngine;
+using InfiniteListPopulator = LittleEmpire2.Base.InfiniteList.InfiniteListPopulator;
+using GameCore = LittleEmpire2.GameLogic.GameCore;
+using ItemLib = LittleEmpire2.GameLogic.ItemLib;
+using CommonLogic = LittleEmpire2.GameLogic.CommonLogic;
+using DataSystem = LittleEmpire2.GameLogic.DataSystem;
+using DataLib = LittleEmpire2.GameLogic.DataLib;
+using UIResLoader = LittleEmpire2.GameLogic.UI.UIResLoader;
+using UITable = LittleEmpire2.GameLogic.UI.UITable;
+using UICommon = LittleEmpire2.GameLogic.UI.UICommon;
+using GUIFrameCommonData = LittleEmpire2.GameLogic.UI.GUIFrameCommonData;
+using MessageBoxFrame = LittleEmpire2.GameLogic.UI.MessageBoxFrame;
+using UIInputCheckFrame = LittleEmpire2.GameLogic.UI.UIInputCheckFrame;
+using MultilanguageHelp = LittleEmpire2.UI.Help.MultilanguageHelp;
+using UIBaseConfigure = LittleEmpire2.GameLogic.UI.UIBaseConfigure;
+using MultilanguageMgr = LittleEmpire2.MultilanguageMgr;
+/// <summary>
+/// Lists the local accounts that have a remembered user name.
+/// </summary>
+public class LoginedAccountListFrameWrapper : MonoBehaviour 
+{
+    InfiniteListPopulator listPopulator;
+
+    void OnEnable()
+    {
+        listPopulator = base.gameObject.GetComponentInChildren<InfiniteListPopulator>();
+    }
+
+    void InitAccounts()
+    {
+        // The refresh is deferred slightly, presumably so the populator found in OnEnable is
+        // ready; RealRefresh is called by name.
+        Invoke("RealRefresh", 0.02f);
+    }
+
+    private void RealRefresh()
+    {
+        var localAcc = LittleEmpire2.App.Game.DataSysMgr.GetDataSys((int)LittleEmpire2.GameLogic.DataType.LOCAL_ACCOUNT) as LittleEmpire2.GameLogic.DataSystem.DataSysLocalAccount;
+        ArrayList viewList = new ArrayList();
+        foreach (var account in localAcc.localAcounts.Values)
+        {
+            // Accounts that never logged in have no user name and are left out.
+            if (String.IsNullOrEmpty(account.lastUserName))
+            {
+                // no user has login in, throw away.
+            }
+            else
+            {
+                viewList.Add(account);
+            }
+        }
+
+        // init
+        listPopulator.InitTableView(viewList, 0);
+        // Toggling the object after a short delay forces NGUI to recompute the list's layout.
+        Invoke("RefreshLayouts", 0.02f);
+    }
+
+    private void RefreshLayouts()
+    {
+        gameObject.SetActive(false);
+        gameObject.SetActive(true);
+    }
+}

@@ -1,0 +1,87 @@
+using config;
+using LittleEmpire2;
+using LittleEmpire2.GameLogic;
+using LittleEmpire2.GameLogic.DataSystem;
+using LittleEmpire2.GameLogic.DataSystem.Extension;
+using LittleEmpire2.GameLogic.UI;
+using LittleEmpire2.GameLogic.UI.LogicFrame;
+using UnityEngine;
+using view;
+
+/// <summary>
+/// Info popup for the gid held in ScrollShowInfoFrame.ScrollView. Scrolls and artifacts are read
+/// from separate configs.
+/// </summary>
+public class ScrollShowInfoFrameWapper : MonoBehaviour
+{
+	public LotteryItem script;
+
+	public UILabel name;
+
+	public UILabel desc;
+
+	public GameObject GoToSynButton;
+
+	private void InitUI()
+	{
+		// The synthesis shortcut is shown only for scrolls, and only when the synthesis window is
+		// not already open.
+		if (!((global::GlobalType)ScrollShowInfoFrame.ScrollView.gid).IsScroll() || App.Game.GUIFrameMgr.IsActive(WindowID.ArtifactSynthesis))
+		{
+			GoToSynButton.SetActive(false);
+		}
+		// Level and count are 0 because the item is only displayed, not granted.
+		PBViewReward toAddReward = new PBViewReward();
+		toAddReward.type = ScrollShowInfoFrame.ScrollView.gid;
+		toAddReward.level = 0;
+		toAddReward.count = 0;
+		script.RefreshRewardItem(toAddReward);
+		if (((global::GlobalType)ScrollShowInfoFrame.ScrollView.gid).IsScroll())
+		{
+			PBScrollConf scrollConf = App.Game.ConfigureMgr.GetScrollConf(ScrollShowInfoFrame.ScrollView.gid);
+			name.text = MultilanguageMgr.GetMutiText(scrollConf.nameId);
+			desc.text = MultilanguageMgr.GetMutiText(scrollConf.info);
+		}
+		else
+		{
+			PBArtifactConf artifactConf = App.Game.ConfigureMgr.GetArtifactConf(ScrollShowInfoFrame.ScrollView.gid);
+			name.text = MultilanguageMgr.GetMutiText(artifactConf.nameId);
+			desc.text = MultilanguageMgr.GetMutiText(artifactConf.info);
+		}
+	}
+
+	private void CloseUI()
+	{
+		App.Game.GUIFrameMgr.DeActive(WindowID.ScrollShowInfo, false);
+	}
+
+	private void GoToArtifactSynFrame()
+	{
+		// Sets the gid to combine before activating the window, so the window can read it on open.
+		ArtifactSynthesisFrameWrapper.currentCombineGid = App.Game.ConfigureMgr.GetScrollConf(ScrollShowInfoFrame.ScrollView.gid).synthesisArt;
+		App.Game.GUIFrameMgr.DeActive(WindowID.ScrollShowInfo, false);
+		App.Game.GUIFrameMgr.Active(WindowID.ArtifactSynthesis);
+	}
+
+	protected void Awake()
+	{
+		XDataScrollShowInfoFrameWapper component = GetComponent<XDataScrollShowInfoFrameWapper>();
+		if (!(component != null))
+		{
+			return;
+		}
+		base.enabled = component.enabled;
+		if (component.script != null)
+		{
+			// Reuses the LotteryItem on the referenced object, or adds one if it has none.
+			script = component.script.gameObject.GetComponent<LotteryItem>();
+			if (script == null)
+			{
+				script = component.script.gameObject.AddComponent<LotteryItem>();
+			}
+		}
+		name = component.name;
+		desc = component.desc;
+		GoToSynButton = component.GoToSynButton;
+	}
+}

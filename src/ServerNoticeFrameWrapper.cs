@@ -1,0 +1,48 @@
+using LittleEmpire2;
+using LittleEmpire2.GameLogic.UI;
+using UnityEngine;
+
+/// <summary>
+/// Notice list: items are stacked downward, each one placed below the accumulated heights of those
+/// above it.
+/// </summary>
+public class ServerNoticeFrameWrapper : MonoBehaviour
+{
+	public GameObject TempItem;
+
+	public GameObject Grid;
+
+	private void InitUI()
+	{
+		int num = 0;
+		foreach (global::view.PBViewNotification noti in ServerNoticeFrame.Instance.notis)
+		{
+			GameObject obj = Object.Instantiate(TempItem) as GameObject;
+			obj.SetActive(true);
+			obj.transform.parent = Grid.transform;
+			obj.transform.localScale = Vector3.one;
+			// num is the total height of the previous items. For example, heights of 40 and 60 put
+			// the third item at y = -100.
+			obj.transform.localPosition = Vector3.down * num;
+			obj.GetComponent<NoticeItem>().SetText(noti.title, noti.content);
+			num += obj.GetComponent<NoticeItem>().GetHeight();
+		}
+	}
+
+	public void CloseUI()
+	{
+		App.Game.GUIFrameMgr.DeActive(WindowID.ServerNotice, false);
+	}
+
+	protected void Awake()
+	{
+		XDataServerNoticeFrameWrapper component = GetComponent<XDataServerNoticeFrameWrapper>();
+		if (!(component != null))
+		{
+			return;
+		}
+		base.enabled = component.enabled;
+		TempItem = component.TempItem;
+		Grid = component.Grid;
+	}
+}

@@ -1,0 +1,282 @@
+using System.Collections.Generic;
+using config;
+using LittleEmpire2;
+using LittleEmpire2.Base.Util;
+using LittleEmpire2.GameLogic;
+using LittleEmpire2.GameLogic.DataSystem;
+using LittleEmpire2.GameLogic.UI;
+using LittleEmpire2.UnityEx;
+using UnityEngine;
+using view;
+
+/// <summary>
+/// Seven-day new-server event. Days come from ServerPartyDayToTasksDic, and task tabs are numbered
+/// from 1.
+/// </summary>
+public class ServerPartyFrameWrapper : MonoBehaviour
+{
+	public const int MaxServerPartyDays = 7;
+
+	public GameObject DayItem;
+
+	public GameObject TaskItem;
+
+	public UIGrid DayItemGrid;
+
+	public UIGrid TaskItemGrid;
+
+	public UIToggle[] ToggleTasks;
+
+	public GameObject[] Indicators;
+
+	public UILabel[] TaskTypeNames;
+
+	public UILabel[] TaskTypeNamesBack;
+
+	public UILabel ActivityEndTime;
+
+	public UILabel RewardEndTime;
+
+	private int currentType = 1;
+
+	private int currentDay;
+
+	private PBViewUserOpenServerAttr serverAtt;
+
+	private void Start()
+	{
+		DataSysUser dataSysUser = App.Game.DataSysMgr.GetDataSys(GlobalType.DataSYS_User) as DataSysUser;
+		serverAtt = dataSysUser.ViewUser.userServerAttr;
+	}
+
+	/// <summary>
+	/// Stops the countdown that InitUI starts; otherwise it would keep running while the frame is
+	/// hidden.
+	/// </summary>
+	private void OnDisable()
+	{
+		CancelInvoke("RefreshLeftTime");
+	}
+
+	private void RefreshLeftTime()
+	{
+		if (serverAtt != null)
+		{
+			DataSysTaskList dataSysTaskList = App.Game.DataSysMgr.GetDataSys(GlobalType.DataSYS_TaskList) as DataSysTaskList;
+			long num = SysUtil.currentTimeMillis();
+			// End times are stored in seconds and compared in milliseconds.
+			if (dataSysTaskList.NewerTaskActiveEndTime * 1000L < num)
+			{
+				ActivityEndTime.text = MultilanguageMgr.GetMutiText("text_2001");
+			}
+			else
+			{
+				ActivityEndTime.text = TimeUtil.GetUniformLeftTimeStringByLocalEndTimeSince1970(dataSysTaskList.NewerTaskActiveEndTime * 1000L);
+			}
+			// When the reward window has passed, the frame closes itself.
+			if (dataSysTaskList.NewerTaskGotRewardEndTime * 1000L < num)
+			{
+				RewardEndTime.text = string.Empty;
+				App.Game.GUIFrameMgr.DeActive(WindowID.ServerParty, false);
+			}
+			else
+			{
+				RewardEndTime.text = TimeUtil.GetUniformLeftTimeStringByLocalEndTimeSince1970(dataSysTaskList.NewerTaskGotRewardEndTime * 1000L);
+			}
+		}
+		else
+		{
+			ActivityEndTime.text = string.Empty;
+			RewardEndTime.text = string.Empty;
+		}
+	}
+
+	private void CloseUI()
+	{
+		App.Game.GUIFrameMgr.DeActive(WindowID.ServerParty, false);
+	}
+
+	private void InitUI()
+	{
+		// The first tick runs almost immediately, then once per second.
+		InvokeRepeating("RefreshLeftTime", 0.02f, 1f);
+		DataSysTaskList dataSysTaskList = App.Game.DataSysMgr.GetDataSys(GlobalType.DataSYS_TaskList) as DataSysTaskList;
+		foreach (int key in dataSysTaskList.ServerPartyDayToTasksDic.Keys)
+		{
+			GameObject obj = Object.Instantiate(DayItem) as GameObject;
+			obj.SetActive(true);
+			obj.transform.parent = DayItemGrid.transform;
+			obj.transform.localPosition = Vector3.zero;
+			obj.transform.localScale = Vector3.one;
+			obj.GetComponent<ServerPartyDayItem>().RefreshUI(key);
+		}
+		DayItemGrid.GetComponent<UIGrid>().repositionNow = true;
+		int day = 1;
+		DataSysUser dataSysUser = App.Game.DataSysMgr.GetDataSys(GlobalType.DataSYS_User) as DataSysUser;
+		if (dataSysUser.ViewUser.userServerAttr != null)
+		{
+			// openDay counts from 0, so openDay 0 shows day 1. The result is capped at day 7.
+			day = Mathf.Min(dataSysUser.ViewUser.userServerAttr.openDay + 1, 7);
+		}
+		ChooseDay(day);
+	}
+
+	private void RefreshUI()
+	{
+		RefreshTable();
+		RefreshDayIndicators();
+	}
+
+	private void SetSmallTitleName()
+	{
+		DataSysTaskList dataSysTaskList = App.Game.DataSysMgr.GetDataSys(GlobalType.DataSYS_TaskList) as DataSysTaskList;
+		Dictionary<int, List<PBNewerTaskConf>> dictionary = dataSysTaskList.ServerPartyDayToTasksDic[currentDay];
+		int num = 0;
+		// Assumes no more task types per day than there are TaskTypeNames, TaskTypeNamesBack and
+		// Indicators entries. The labels follow the dictionary's key order.
+		foreach (int key in dictionary.Keys)
+		{
+			TaskTypeNames[num].text = dataSysTaskList.GetTaskDayTypeName(currentDay, key);
+			TaskTypeNamesBack[num].text = dataSysTaskList.GetTaskDayTypeName(currentDay, key);
+			Indicators[num].SetActive(false);
+			if (dataSysTaskList.IndicatorForDayTypeDic.ContainsKey(currentDay) && dataSysTaskList.IndicatorForDayTypeDic[currentDay].Contains(key))
+			{
+				Indicators[num].SetActive(true);
+			}
+			num++;
+		}
+	}
+
+	private void RefreshTable()
+	{
+		SetSmallTitleName();
+		// Children are deactivated before destruction because Destroy is deferred; otherwise old
+		// items would still be laid out by the grid this frame.
+		TaskItemGrid.transform.DeactivateChildren();
+		NGUITools.DestroyChildren(TaskItemGrid.transform);
+		DataSysTaskList dataTasks = App.Game.DataSysMgr.GetDataSys(GlobalType.DataSYS_TaskList) as DataSysTaskList;
+		Dictionary<int, List<PBNewerTaskConf>> dictionary = dataTasks.ServerPartyDayToTasksDic[currentDay];
+		if (dictionary.ContainsKey(currentType))
+		{
+			List<PBNewerTaskConf> list = dictionary[currentType];
+			if (list != null)
+			{
+				// Sort order: tasks with status 1 come first (-1), then tasks with no view (0),
+				// then by status ascending and gid ascending. The list is sorted in place.
+				list.Sort(new CompareChain<PBNewerTaskConf>(false).Add((PBNewerTaskConf item) => dataTasks.ServerPartyTaskViewDic.ContainsKey(item.gid) ? ((dataTasks.ServerPartyTaskViewDic[item.gid].status != 1) ? dataTasks.ServerPartyTaskViewDic[item.gid].status : (-1)) : 0, false).Add((PBNewerTaskConf item) => item.gid, false));
+			}
+			foreach (PBNewerTaskConf item in list)
+			{
+				GameObject obj = Object.Instantiate(TaskItem) as GameObject;
+				obj.SetActive(true);
+				obj.transform.parent = TaskItemGrid.transform;
+				obj.transform.localPosition = Vector3.zero;
+				obj.transform.localScale = Vector3.one;
+				obj.GetComponent<ServerPartyTaskItem>().RefreshUI(item);
+			}
+			UIGrid component = TaskItemGrid.GetComponent<UIGrid>();
+			component.ForceReposition();
+			// Resets the scroll view to the top. A running SpringPanel is removed first so it
+			// cannot pull the view back.
+			component.transform.parent.localPosition = Vector3.zero;
+			SpringPanel component2 = component.transform.parent.GetComponent<SpringPanel>();
+			if (null != component2)
+			{
+				component2.enabled = false;
+				Object.Destroy(component2);
+			}
+			component.transform.parent.GetComponent<UIPanel>().clipOffset = Vector2.zero;
+		}
+		else
+		{
+			Debug.LogError("no task in day:" + currentDay + "  type:" + currentType);
+		}
+	}
+
+	public void ToggleSwitchNotice()
+	{
+		RefershBoxColliders();
+		for (int i = 0; i < ToggleTasks.Length; i++)
+		{
+			UIToggle uIToggle = ToggleTasks[i];
+			// The selected tab's collider is disabled so it cannot be clicked again. The tab index
+			// i maps to task type i + 1.
+			if (uIToggle.value)
+			{
+				uIToggle.GetComponent<BoxCollider>().enabled = false;
+				currentType = i + 1;
+				RefreshTable();
+			}
+		}
+	}
+
+	public void RefershBoxColliders()
+	{
+		for (int i = 0; i < ToggleTasks.Length; i++)
+		{
+			ToggleTasks[i].GetComponent<BoxCollider>().enabled = true;
+		}
+	}
+
+	private void ChooseDay(int day)
+	{
+		// Ignores reselecting the current day. currentDay starts at 0, so the first choice always
+		// refreshes.
+		if (currentDay == day)
+		{
+			Logger.Log("choose the same day twice.");
+			return;
+		}
+		currentDay = day;
+		RefreshUI();
+		ServerPartyDayItem[] componentsInChildren = DayItemGrid.GetComponentsInChildren<ServerPartyDayItem>(true);
+		int num = 0;
+		ServerPartyDayItem[] array = componentsInChildren;
+		foreach (ServerPartyDayItem serverPartyDayItem in array)
+		{
+			serverPartyDayItem.SetSelectedMask(day);
+			num++;
+		}
+	}
+
+	private void ChooseTask(int gid)
+	{
+		ServerPartyTaskItem[] componentsInChildren = TaskItemGrid.GetComponentsInChildren<ServerPartyTaskItem>(true);
+		ServerPartyTaskItem[] array = componentsInChildren;
+		foreach (ServerPartyTaskItem serverPartyTaskItem in array)
+		{
+			serverPartyTaskItem.SetSelectedMask(gid);
+		}
+	}
+
+	private void RefreshDayIndicators()
+	{
+		DataSysTaskList data = App.Game.DataSysMgr.GetDataSys(GlobalType.DataSYS_TaskList) as DataSysTaskList;
+		ServerPartyDayItem[] componentsInChildren = DayItemGrid.GetComponentsInChildren<ServerPartyDayItem>(true);
+		ServerPartyDayItem[] array = componentsInChildren;
+		foreach (ServerPartyDayItem serverPartyDayItem in array)
+		{
+			serverPartyDayItem.RefreshIndicator(data.IndicatorForDayTypeDic);
+		}
+	}
+
+	protected void Awake()
+	{
+		XDataServerPartyFrameWrapper component = GetComponent<XDataServerPartyFrameWrapper>();
+		if (!(component != null))
+		{
+			return;
+		}
+		base.enabled = component.enabled;
+		DayItem = component.DayItem;
+		TaskItem = component.TaskItem;
+		DayItemGrid = component.DayItemGrid;
+		TaskItemGrid = component.TaskItemGrid;
+		ToggleTasks = component.ToggleTasks;
+		Indicators = component.Indicators;
+		TaskTypeNames = component.TaskTypeNames;
+		TaskTypeNamesBack = component.TaskTypeNamesBack;
+		ActivityEndTime = component.ActivityEndTime;
+		RewardEndTime = component.RewardEndTime;
+	}
+}

@@ -1,0 +1,33 @@
+using UnityEngine;
+using Module.Log;
+using config;
+using LittleEmpire2.GameLogic;
+using LittleEmpire2.GameLogic.DataSystem;
+using LittleEmpire2.GameLogic.UI.GUIView;
+using LittleEmpire2.Base.LocalMessage;
+
+
+
+public class SpecialBuildingMenuFrameWrapper : MonoBehaviour
+{
+	void Start()
+	{
+	}
+
+	void Update()
+	{
+	}
+
+
+
+	//Awake
+	private void Awake()
+	{
+		XDataSpecialBuildingMenuFrameWrapper xData = base.GetComponent<XDataSpecialBuildingMenuFrameWrapper>();
+		if(xData != null)
+		{
+			this.enabled = xData.enabled;
+
+		}
+	}
+}

@@ -1,0 +1,37 @@
+using UnityEngine;
+
+/// <summary>
+/// Clicking a leaderboard row sends a ViewHerosMsg with the Info that the row's TopItem last
+/// received.
+/// </summary>
+public class TopItemClk : MonoBehaviour {
+
+	public GameObject TopItem;
+	
+	// Use this for initialization
+	void Start () {
+	
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	
+	}
+
+	void OnClick()
+	{
+		LittleEmpire2.GameLogic.UI.ViewHerosMsg Msg = new LittleEmpire2.GameLogic.UI.ViewHerosMsg("ViewHerosMsg");
+		Msg.Item = TopItem.GetComponent<TopItem>().Info;
+		LittleEmpire2.App.Game.GUIFrameMgr.GUIMsgMgr.SendMsg(Msg);
+	}
+
+    void Awake()
+    {
+        XDataTopItemClk component = GetComponent<XDataTopItemClk>();
+        if (component != null)
+        {
+            this.enabled = component.enabled;
+            this.TopItem = component.TopItem;
+        }
+    }
+}

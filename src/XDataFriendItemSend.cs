@@ -1,0 +1,19 @@
+using UnityEngine;
+
+/// <summary>
+/// Send click target pointing at its friend row.
+/// </summary>
+public class XDataFriendItemSend : MonoBehaviour
+{
+	public GameObject Item;
+
+	private void Awake()
+	{
+		// Binds under its own class name.
+		SingletonMonoBehavior<CodeUpdateManager>.Instance.bind(GetType().Name, gameObject);
+	}
+
+	private void Start()
+	{
+	}
+}

@@ -1,0 +1,31 @@
+using UnityEngine;
+
+/// <summary>
+/// Holds the language selection screen: item object and grid.
+/// </summary>
+public class XDataLanguageSelectionFrameWrapper : MonoBehaviour
+{
+	public GameObject LanguageItemObj;
+	public UIGrid Grid;
+
+	void Awake()
+	{
+		// Bound by class name at wake.
+		SingletonMonoBehavior<CodeUpdateManager>.Instance.bind(GetType().Name, gameObject);
+	}
+
+	void Start()
+	{
+	}
+
+	/// <summary>
+	/// Public and empty, as is OnOK; buttons wired to them do nothing here.
+	/// </summary>
+	public void OnLanguageItemClick()
+	{
+	}
+
+	public void OnOK()
+	{
+	}
+}
