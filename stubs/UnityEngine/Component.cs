@@ -1,0 +1,75 @@
+// Stand-in for UnityEngine.Component: a part attached to a GameObject.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public class Component : Object
+    {
+        internal GameObject owner;
+
+        public GameObject gameObject { get { return owner; } }
+        public Transform transform { get { return owner.transform; } }
+        public string tag { get { return owner.tag; } set { owner.tag = value; } }
+        public new string name { get { return owner.name; } set { owner.name = value; } }
+
+        public bool CompareTag(string tag) { return owner.CompareTag(tag); }
+
+        public T GetComponent<T>() { return owner.GetComponent<T>(); }
+        public Component GetComponent(Type type) { return owner.GetComponent(type); }
+        public Component GetComponent(string type) { return owner.GetComponent(type); }
+        public T[] GetComponents<T>() { return owner.GetComponents<T>(); }
+        public Component[] GetComponents(Type type) { return owner.GetComponents(type); }
+        public T GetComponentInChildren<T>() { return owner.GetComponentInChildren<T>(); }
+        public T GetComponentInChildren<T>(bool includeInactive) { return owner.GetComponentInChildren<T>(includeInactive); }
+        public Component GetComponentInChildren(Type type) { return owner.GetComponentInChildren(type); }
+        public T[] GetComponentsInChildren<T>() { return owner.GetComponentsInChildren<T>(); }
+        public T[] GetComponentsInChildren<T>(bool includeInactive) { return owner.GetComponentsInChildren<T>(includeInactive); }
+        public Component[] GetComponentsInChildren(Type type) { return owner.GetComponentsInChildren(type); }
+        public Component[] GetComponentsInChildren(Type type, bool includeInactive) { return owner.GetComponentsInChildren(type, includeInactive); }
+        public T GetComponentInParent<T>() { return owner.GetComponentInParent<T>(); }
+        public T[] GetComponentsInParent<T>() { return owner.GetComponentsInParent<T>(); }
+        public T[] GetComponentsInParent<T>(bool includeInactive) { return owner.GetComponentsInParent<T>(includeInactive); }
+
+        public void SendMessage(string methodName) { owner.SendMessage(methodName); }
+        public void SendMessage(string methodName, object value) { owner.SendMessage(methodName, value); }
+        public void SendMessage(string methodName, object value, SendMessageOptions options) { owner.SendMessage(methodName, value, options); }
+        public void SendMessage(string methodName, SendMessageOptions options) { owner.SendMessage(methodName, options); }
+        public void SendMessageUpwards(string methodName) { owner.SendMessageUpwards(methodName); }
+        public void SendMessageUpwards(string methodName, object value) { owner.SendMessageUpwards(methodName, value); }
+        public void SendMessageUpwards(string methodName, object value, SendMessageOptions options) { owner.SendMessageUpwards(methodName, value, options); }
+        public void BroadcastMessage(string methodName) { owner.BroadcastMessage(methodName); }
+        public void BroadcastMessage(string methodName, object parameter) { owner.BroadcastMessage(methodName, parameter); }
+        public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options) { owner.BroadcastMessage(methodName, parameter, options); }
+
+        /// <summary>Called when the component joins its object (AddComponent, a clone).</summary>
+        internal virtual void Attach() { }
+
+        /// <summary>The object's activeInHierarchy changed.</summary>
+        internal virtual void ActiveChanged(bool active) { }
+
+        internal override void OnDestroyObject()
+        {
+            if (destroyed) return;
+            if (owner != null && !(this is Transform)) owner.components.Remove(this);
+            base.OnDestroyObject();
+        }
+
+        /// <summary>Copies the serialized state (public and [SerializeField] fields) onto a clone.</summary>
+        internal virtual void CopyTo(Component copy, Dictionary<Object, Object> map)
+        {
+            for (Type t = GetType(); t != null && t != typeof(Component) && t != typeof(Object); t = t.BaseType)
+            {
+                foreach (var f in t.GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly))
+                {
+                    if (f.IsInitOnly || f.IsNotSerialized || !(f.IsPublic || f.IsDefined(typeof(SerializeField), true))) continue;
+                    object v = f.GetValue(this);
+                    if (v is Object o && map.TryGetValue(o, out Object mapped)) v = mapped;
+                    f.SetValue(copy, v);
+                }
+            }
+        }
+    }
+
+    public enum SendMessageOptions { RequireReceiver = 0, DontRequireReceiver = 1 }
+}

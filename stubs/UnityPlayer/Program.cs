@@ -1,0 +1,36 @@
+// Stand-in for the Unity player: does what the player does with the start scene. It loads the
+// scripts' assembly Assembly-CSharp, creates the scene object that carries the class named Main
+// (found by name, as the engine finds it), and runs frames through the engine stand-in, the log
+// going to the console.
+//   UnityPlayer [--frames N] [--dt SECONDS]
+using System;
+using System.Globalization;
+using System.Reflection;
+using UnityEngine;
+
+static class Program
+{
+    static int Main(string[] args)
+    {
+        int frames = 100;
+        float dt = 1f / 30f;
+        for (int i = 0; i + 1 < args.Length; i++)
+        {
+            if (args[i] == "--frames") frames = int.Parse(args[++i], CultureInfo.InvariantCulture);
+            else if (args[i] == "--dt") dt = float.Parse(args[++i], CultureInfo.InvariantCulture);
+        }
+        Type main = Assembly.Load("Assembly-CSharp").GetType("Main", false);
+        if (main == null || !typeof(MonoBehaviour).IsAssignableFrom(main))
+        {
+            Console.Error.WriteLine("Main is not in the assembly Assembly-CSharp: nothing to start.");
+            return 1;
+        }
+        int errors = 0;
+        Debug.logged += (text, type) => { if (type == LogType.Exception) errors++; };
+        GameObject go = new GameObject("Main");
+        go.AddComponent(main);
+        for (int f = 0; f < frames && !Application.isQuitting; f++) PlayerLoop.RunFrame(dt);
+        Console.WriteLine("Player: ran " + Time.frameCount + " frames, " + errors + " exceptions.");
+        return errors == 0 ? 0 : 1;
+    }
+}
