@@ -549,12 +549,12 @@ public class AbyssFrameWrapper : MonoBehaviour
                 string.Empty, null,
                 () =>
                 {
-                    App.Game.GUIFrameMgr.DeActive(GUIFrameName.CommDlgFrame);
+                    App.Game.GUIFrameMgr.DeActive((int)GameFrameID.CommonDialogFrame);
                 },
                 () =>
                 {
-                    App.Game.GUIFrameMgr.Active(GUIFrameName.PackageFrame);
-                    App.Game.GUIFrameMgr.DeActive(GUIFrameName.CommDlgFrame);
+                    App.Game.GUIFrameMgr.Active((int)GameFrameID.BagFrame);
+                    App.Game.GUIFrameMgr.DeActive((int)GameFrameID.CommonDialogFrame);
                 });
         }
         else
@@ -576,9 +576,9 @@ public class AbyssFrameWrapper : MonoBehaviour
                 }
                 sweepResult.extraReward.AddRange(resp.abyssInstanceFight.response.extraReward);
 
-                var sweepFrame = App.Game.GUIFrameMgr.GetFrame(GUIFrameName.AdventureSweepResultFrame) as AdventureSweepResultFrame;
+                var sweepFrame = App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.AdventureSweepResultFrame) as AdventureSweepResultFrame;
                 sweepFrame.SweepResponse = sweepResult;
-                App.Game.GUIFrameMgr.Active(GUIFrameName.AdventureSweepResultFrame);
+                App.Game.GUIFrameMgr.Active((int)GameFrameID.AdventureSweepResultFrame);
             });
         }
     }

@@ -167,7 +167,7 @@ public class AbyssLevelFrameWrapper : MonoBehaviour {
             BattleMainFrame.OppoUserName = new string[] { string.Empty };
             BattleMainFrame.OppoLevel = new int[1];
 
-            App.Game.GUIFrameMgr.DeActive(GUIFrameName.GLAbyssLevelFrame);
+            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.AbyssLevelFrame);
             Battle3DState.CurrAbyssConfig = config;
             Battle3DState.CurrentReportType = EBattle3DReportType.eAbyss;
             Battle3DState.EnterBattle(EBattle3DType.eBattleReport, new [] { response.playback }, true);
@@ -193,7 +193,7 @@ public class AbyssLevelFrameWrapper : MonoBehaviour {
             
             FightHeroPrepareFrame.Instance.OpenFightHeroPrepare(() =>
             {
-                App.Game.GUIFrameMgr.DeActive(GUIFrameName.GLAbyssLevelFrame);
+                App.Game.GUIFrameMgr.DeActive((int)GameFrameID.AbyssLevelFrame);
                 Battle3DState.CurrAbyssConfig = config;
                 HttpMsgSender.HttpAbyssSender.SendPrepareRequest(config.LevelID);
             }, FightHeroPrepareFrame.EPrepareType.eAbyss, instanceData);
@@ -206,7 +206,7 @@ public class AbyssLevelFrameWrapper : MonoBehaviour {
     #region Tweener Callbacks
     private void TweenFinishClose()
     {
-        App.Game.GUIFrameMgr.DeActive(GUIFrameName.GLAbyssLevelFrame, true);
+        App.Game.GUIFrameMgr.DeActive((int)GameFrameID.AbyssLevelFrame, true);
     }
     #endregion
 }

@@ -100,7 +100,7 @@ public class AccountLoginFrameWapper : MonoBehaviour
 
     void FindAccountMsg()
     {
-        Game.GUIFrameMgr.Active(UIIndex.ReloginAccountFrame);
+        Game.GUIFrameMgr.Active((int)GameFrameID.AccountRetrievePasswordFrame);
     }
 
 

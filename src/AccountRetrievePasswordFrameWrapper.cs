@@ -23,7 +23,7 @@ public class AccountRetrievePasswordFrameWrapper : MonoBehaviour
 
     void CloseUI()
     {
-        Game.GUIFrameMgr.DeActive(UIIndex.ReloginAccountFrame, false);
+        Game.GUIFrameMgr.DeActive((int)GameFrameID.AccountRetrievePasswordFrame, false);
     }
 
     void FindAccountMsg()

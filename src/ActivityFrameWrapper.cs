@@ -733,7 +733,7 @@ public class ActivityFrameWrapper : MonoBehaviour
 
     void OpenActiCodeUI()
     {
-        App.Game.GUIFrameMgr.Active((int)GameFrameDefine.GameFrame.UIActiCode);
+        App.Game.GUIFrameMgr.Active((int)GameFrameID.ActivationCodeFrame);
     }
 
     void InitActivityAll()
@@ -1406,7 +1406,7 @@ public class ActivityFrameWrapper : MonoBehaviour
 
     public void OnGiftCharge()
     {
-        App.Game.GUIFrameMgr.Active((int)GameFrameDefine.GameFrame.UIIap2);
+        App.Game.GUIFrameMgr.Active((int)GameFrameID.BuyDiamondFrame);
     }
 
     public void OnBuyGiftPackage()
@@ -1429,9 +1429,9 @@ public class ActivityFrameWrapper : MonoBehaviour
                             // Rebuilds the pack list after a purchase, keeping the currently
                             // selected rule so the buy count and limit on screen refresh.
                             InitGiftPackageActivity(activityType, true);
-                            var receiveRewardFrame = (ReceiveRewardFrame)App.Game.GUIFrameMgr.GetFrame((int)GameFrameDefine.GameFrame.UIReceiveReward);
+                            var receiveRewardFrame = (ReceiveRewardFrame)App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.ReceiveRewardFrame);
                             receiveRewardFrame.Rewards = test.response.rewards;
-                            App.Game.GUIFrameMgr.Active((int)GameFrameDefine.GameFrame.UIReceiveReward);
+                            App.Game.GUIFrameMgr.Active((int)GameFrameID.ReceiveRewardFrame);
                         }
                     }
                 });
@@ -1734,7 +1734,7 @@ public class ActivityFrameWrapper : MonoBehaviour
         if (userData.ViewUser.monthCardDays == 0)
         {
             // 跳转购买月卡
-            App.Game.GUIFrameMgr.Active((int)GameFrameDefine.GameFrame.UIIap2);
+            App.Game.GUIFrameMgr.Active((int)GameFrameID.BuyDiamondFrame);
         }
         else
         {
@@ -1748,7 +1748,7 @@ public class ActivityFrameWrapper : MonoBehaviour
         if (!userData.ViewUser.lifeCardEnable)
         {
             // 跳转购买钻石卡
-            App.Game.GUIFrameMgr.Active((int)GameFrameDefine.GameFrame.UIIap2);
+            App.Game.GUIFrameMgr.Active((int)GameFrameID.BuyDiamondFrame);
         }
         else
         {

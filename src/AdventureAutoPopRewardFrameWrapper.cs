@@ -130,7 +130,7 @@ public class AdventureAutoPopRewardFrameWrapper : MonoBehaviour
 
 	void OnScreenTap()
 	{
-		Game.GUIFrameMgr.DeActive((int)FrameResourceMgr.FRAME_RES_DEFINE.GET_MONSTER_CHEST_MESSAGE_TIPS);
+		Game.GUIFrameMgr.DeActive((int)LittleEmpire2.GameLogic.UI.GameFrameID.AdventureAutoPopReward);
 		DataSysAdventure dataAdventure = (DataSysAdventure)(Game.DataSysMgr.GetDataSys((int)DataSysManager.DATASYS_TYPE.ADVENTURE));
 
 		int level = fetchLevel == -1 ? dataAdventure.GetMinWidrawableChestLevel(instanceID) : fetchLevel;
@@ -144,20 +144,20 @@ public class AdventureAutoPopRewardFrameWrapper : MonoBehaviour
 				// closed.
 				if (message != null)
 				{
-					ReceiveRewardFrame frame = (ReceiveRewardFrame)Game.GUIFrameMgr.GetFrame((int)FrameResourceMgr.FRAME_RES_DEFINE.RECEIVE_REWARD_MESSAGE_TIPS);
+					ReceiveRewardFrame frame = (ReceiveRewardFrame)Game.GUIFrameMgr.GetFrame((int)LittleEmpire2.GameLogic.UI.GameFrameID.ReceiveRewardFrame);
 					frame.Rewards = message.response.reward;
-					Game.GUIFrameMgr.Active((int)FrameResourceMgr.FRAME_RES_DEFINE.RECEIVE_REWARD_MESSAGE_TIPS);
+					Game.GUIFrameMgr.Active((int)LittleEmpire2.GameLogic.UI.GameFrameID.ReceiveRewardFrame);
 					Logger.Log("Obtain chest rewards: " + string.Join(",", frame.Rewards.Select(e => "(" + e.type + ", " + e.level + ", " + e.count + ")").ToArray()));	
 					SoundMgr.Play (AudioResources.reward, false, false, 1f);
 				}
 				else
 				{
-					Game.GUIFrameMgr.DeActive((int)FrameResourceMgr.FRAME_RES_DEFINE.AUTO_POP_CHEST_MESSAGE_TIPS);
+					Game.GUIFrameMgr.DeActive((int)LittleEmpire2.GameLogic.UI.GameFrameID.AdventureAutoPopReward);
 					Logger.Log("Network error on HttpInstanceChestSender.SendStarChestOpenRequest.");
 				}
 			});
 		}
 
-		Game.GUIFrameMgr.DeActive((int)FrameResourceMgr.FRAME_RES_DEFINE.GET_MONSTER_CHEST_MESSAGE_TIPS);
+		Game.GUIFrameMgr.DeActive((int)LittleEmpire2.GameLogic.UI.GameFrameID.AdventureAutoPopReward);
 	}
 }

@@ -326,9 +326,9 @@ public class AdventureLevelButton : MonoBehaviour
                 return;
             }
 
-            AdventureLevelInfoFrame frame = (AdventureLevelInfoFrame)App.Game.GUIFrameMgr.GetFrame(GUIFrameType.FT_ADVENTURE_LEVELINFO);
+            AdventureLevelInfoFrame frame = (AdventureLevelInfoFrame)App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.AdventureLevelInfoFrame);
             frame.Config = App.Game.ConfigureMgr.InstanceConfMgr.GetInstanceLevelConfig(levelID);
-            App.Game.GUIFrameMgr.Active(GUIFrameType.FT_ADVENTURE_LEVELINFO);
+            App.Game.GUIFrameMgr.Active((int)GameFrameID.AdventureLevelInfoFrame);
 
             if (App.Game.NewbieGuideMgr.ActiveNewbieGuide != null)
             {

@@ -439,7 +439,7 @@ public class AdventureLevelInfoFrameWrapper : MonoBehaviour
 
     void TestSweepResultPanel()
     {
-        var frame = App.Game.GUIFrameMgr.GetFrame((int)EGUIWindow.eItem_AdvanceSweepResultFrame) as AdventureSweepResultFrame;
+        var frame = App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.AdventureSweepResultFrame) as AdventureSweepResultFrame;
         frame.SweepResponse = new rpc.PBInstanceSweepMessage.PBResponse();
         for (int i = 0; i < 10; ++i)
         {
@@ -464,7 +464,7 @@ public class AdventureLevelInfoFrameWrapper : MonoBehaviour
             frame.SweepResponse.extraReward.Add(item);
         }
 
-        App.Game.GUIFrameMgr.Active((int)EGUIWindow.eItem_AdvanceSweepResultFrame);
+        App.Game.GUIFrameMgr.Active((int)GameFrameID.AdventureSweepResultFrame);
     }
 
     /// <summary>
@@ -577,11 +577,11 @@ public class AdventureLevelInfoFrameWrapper : MonoBehaviour
             else
             {
                 // Clean existing sweep result
-                var sweepResultFrame = App.Game.GUIFrameMgr.GetFrame((int)EGUIWindow.eItem_AdvanceSweepResultFrame) as AdventureSweepResultFrame;
+                var sweepResultFrame = App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.AdventureSweepResultFrame) as AdventureSweepResultFrame;
                 // The result frame is cleared and opened before the request goes out, so it shows
                 // no earlier sweep's rewards while waiting; the callback fills it in later.
                 sweepResultFrame.SweepResponse = null;
-                App.Game.GUIFrameMgr.Active((int)EGUIWindow.eItem_AdvanceSweepResultFrame);
+                App.Game.GUIFrameMgr.Active((int)GameFrameID.AdventureSweepResultFrame);
 
                 // The callback only pushes data into frames that are active when the response
                 // arrives, so frames opened later must load their own data.
@@ -598,7 +598,7 @@ public class AdventureLevelInfoFrameWrapper : MonoBehaviour
                         }).ToArray()));
 
                         
-                        var sweepFrame = App.Game.GUIFrameMgr.GetFrame((int)EGUIWindow.eItem_AdvanceSweepResultFrame) as AdventureSweepResultFrame;
+                        var sweepFrame = App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.AdventureSweepResultFrame) as AdventureSweepResultFrame;
                         sweepFrame.CallWapperFunction("SetData", message.response);
                         // Special rewards are set only when the response carries some, so an empty
                         // or null list leaves the frame's previous value untouched.
@@ -607,41 +607,41 @@ public class AdventureLevelInfoFrameWrapper : MonoBehaviour
                             sweepFrame.SpecialRewards = message.response.specialReward;
                         }
 
-                        if (App.Game.GUIFrameMgr.IsActive((int)EGUIWindow.UI_ArtifactSynthesisFrame))
+                        if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.ArtifactSynthesisFrame))
                         {
                             ArtifactSynthesisFrame.Instance.CacheStack();
                             ArtifactSynthesisFrame.Instance.CallWapperFunction("InitUI", null);
                         }
 
-                        if (App.Game.GUIFrameMgr.IsActive((int)EGUIWindow.eGemAcquireFrame))
+                        if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.GemAcquireStatckFrame))
                         {
                             GemAcquireStatckFrame.Instance.CacheStack();
                             GemAcquireStatckFrame.Instance.CallWapperFunction("InitMainGem", GemAcquireStatckFrame.GemGid);
                         }
 
-                        if (App.Game.GUIFrameMgr.IsActive((int)EGUIWindow.UI_HeroInformationFrame))
+                        if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.HeroInformationFrame))
                         {
                             HeroInformationFrame.Instance.Refresh();
                         }
 
-                        if (App.Game.GUIFrameMgr.IsActive((int)EGUIWindow.UI_ArtifactAdventureListFrame))
+                        if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.ArtifactAdventureListFrame))
                         {
                             ArtifactAdventureListFrame.Instance.CallWapperFunction("RefreshUI", null);
                         }
 
-                        if (App.Game.GUIFrameMgr.IsActive((int)EGUIWindow.UI_TaskListFrame)
+                        if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.TaskListFrame)
                             && TaskListFrame.Instance.IsActive)
                         {
                             TaskListFrame.Instance.Refresh(TaskListFrame.Instance.Category);
                         }
 
-                        if (App.Game.GUIFrameMgr.IsActive((int)EGUIWindow.eEquip_FragmentFrame)
+                        if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.EquipFragmentFrame)
                             && EquipFragmentFrame.Instance.IsActive)
                         {
                             EquipFragmentFrame.Instance.Refresh();
                         }
 
-                        if (App.Game.GUIFrameMgr.IsActive((int)EGUIWindow.eEquip_ChooseFrame))
+                        if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.EquipChooseFrame))
                         {
                             EquipChooseFrame.Instance.RebuildEquipList();
                         }
@@ -714,7 +714,7 @@ public class AdventureLevelInfoFrameWrapper : MonoBehaviour
 
                 HttpBattleSender.InstancePrepareRequest((int)this.config.LevelID);
 
-                if (App.Game.GUIFrameMgr.IsActive((int)EGUIWindow.eGemAcquireFrame))
+                if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.GemAcquireStatckFrame))
                 {
                     GemAcquireStatckFrame.Instance.CacheStack();
                 }
@@ -747,7 +747,7 @@ public class AdventureLevelInfoFrameWrapper : MonoBehaviour
             // hero preparation frame and GoFight.
             if (App.Game.GameStateMgr.ActiveState is Battle3DState)
             {
-                App.Game.GUIFrameMgr.DeActive((int)EGUIWindow.UI_AdventureLevelInfoFrame, true);
+                App.Game.GUIFrameMgr.DeActive((int)GameFrameID.AdventureLevelInfoFrame, true);
 
                 var battleState = App.Game.GameStateMgr.ActiveState as Battle3DState;
                 battleState.TryLoadNextBattle(true);
@@ -776,7 +776,7 @@ public class AdventureLevelInfoFrameWrapper : MonoBehaviour
 
     void TweenFinishClose()
     {
-		App.Game.GUIFrameMgr.DeActive((int)EGUIWindow.UI_AdventureLevelInfoFrame, true);
+		App.Game.GUIFrameMgr.DeActive((int)GameFrameID.AdventureLevelInfoFrame, true);
 		// Closing while in a battle state also quits the battle.
 		if (App.Game.GameStateMgr.ActiveState is Battle3DState)
 		{

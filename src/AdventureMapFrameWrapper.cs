@@ -121,7 +121,7 @@ public class AdventureMapFrameWrapper : MonoBehaviour
 	{
 		FadingFrame.Instance.Show(delegate
 		{
-			App.Game.GUIFrameMgr.DeActive(GUIFrameID.AdventureMapFrame, false);
+			App.Game.GUIFrameMgr.DeActive((int)GameFrameID.AdventureMapFrame, false);
 		});
 	}
 	private bool CanNavigateToChapter(int index)
@@ -288,19 +288,19 @@ public class AdventureMapFrameWrapper : MonoBehaviour
 	}
 	public void OnHeroListBtn()
 	{
-		App.Game.GUIFrameMgr.Active(GUIFrameID.HeroListFrame);
+		App.Game.GUIFrameMgr.Active((int)GameFrameID.HeroListFrame);
 	}
 	public void OnBackpackBtn()
 	{
 		MainUIFrame.haveNewItemInBag = false;
 		// Raising the change event redraws the header, which clears the bag indicator right away.
 		App.Game.DataSysMgr.DataSysUser.TriggerChangeEvent();
-		App.Game.GUIFrameMgr.Active(GUIFrameID.InventoryFrame);
+		App.Game.GUIFrameMgr.Active((int)GameFrameID.BagFrame);
 	}
 	public void OnTaskBtn()
 	{
 		TaskListFrame.Instance.Category = 1;
-		App.Game.GUIFrameMgr.Active(GUIFrameID.TaskListFrame);
+		App.Game.GUIFrameMgr.Active((int)GameFrameID.TaskListFrame);
 	}
 	public void OnDailyTaskBtn()
 	{
@@ -309,7 +309,7 @@ public class AdventureMapFrameWrapper : MonoBehaviour
 		if (userDataSys.ViewUser.level >= conditionLevel)
 		{
 			TaskListFrame.Instance.Category = 2;
-			App.Game.GUIFrameMgr.Active(GUIFrameID.TaskListFrame);
+			App.Game.GUIFrameMgr.Active((int)GameFrameID.TaskListFrame);
 		}
 		else
 		{

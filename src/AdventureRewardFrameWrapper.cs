@@ -149,16 +149,16 @@ public class AdventureRewardFrameWrapper : MonoBehaviour
 				{
 					// Rewards are set before the frame is activated so that it opens already
 					// showing them.
-					var rewardFrame = (ReceiveRewardFrame)App.Game.GUIFrameMgr.GetFrame(GUIFrameID.ReceiveRewardFrame);
+					var rewardFrame = (ReceiveRewardFrame)App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.ReceiveRewardFrame);
 					rewardFrame.Rewards = message.response.reward;
-					App.Game.GUIFrameMgr.Active(GUIFrameID.ReceiveRewardFrame);
+					App.Game.GUIFrameMgr.Active((int)GameFrameID.ReceiveRewardFrame);
 					Logger.Log("Obtain chest rewards: " + string.Join(",", rewardFrame.Rewards.Select(e => "(" + e.type + ", " + e.level + ", " + e.count).ToArray()));
 					App.SoundMgr.Play(AudioResources.reward);
 				}
 				else
 				{
 					// A null reply means the request failed; the chest info board is closed.
-					App.Game.GUIFrameMgr.DeActive(GUIFrameID.AdventureChestInfoBoard, false);
+					App.Game.GUIFrameMgr.DeActive((int)GameFrameID.AdventurechapterRewardFrame, false);
 					Logger.Log("Network error on HttpInstanceChestSender.SendStarChestOpenRequest.");
 				}
 			});

@@ -36,7 +36,7 @@ public class AdventurechapterRewardFrameWrapper : MonoBehaviour
         {
             AdventureMapFrameWrapper.ActiveInstance.OnNextChapter();
         }
-        LittleEmpire2.App.Game.GUIFrameMgr.DeActive((int)FrameType.Adventure_Chapter_Reward, false);
+        LittleEmpire2.App.Game.GUIFrameMgr.DeActive((int)GameFrameID.AdventurechapterRewardFrame, false);
         
     }
 

@@ -132,7 +132,7 @@ public class AllianceAdvAllocMemberItem : MonoBehaviour {
                        string info2 = string.Format(MultilanguageMgr.GetMutiText("text_1779"), GameLogicUtil.GetItemName(gid),Name.text);
                        UICommon.ShowToast(info2);
 
-                       App.Game.GUIFrameMgr.DeActive(GUIFrame.ID.AllianceAdvAllocMemberListFrame);
+                       App.Game.GUIFrameMgr.DeActive((int)GameFrameID.AllianceAdvAllocMemberListFrame);
 
                        if (AllianceInstanceRewardFrame.Instance.IsActive)
                        {
@@ -146,10 +146,10 @@ public class AllianceAdvAllocMemberItem : MonoBehaviour {
                });
                // The confirm dialog closes as soon as the request is sent, without waiting for the
                // reply.
-               App.Game.GUIFrameMgr.DeActive(GUIFrame.ID.AllianceAdvAllocConfirmDlg);
+               App.Game.GUIFrameMgr.DeActive((int)GameFrameID.CommonDialogFrame);
            }, ()=>
            {
-               App.Game.GUIFrameMgr.DeActive(GUIFrame.ID.AllianceAdvAllocConfirmDlg);
+               App.Game.GUIFrameMgr.DeActive((int)GameFrameID.CommonDialogFrame);
            });
 
 

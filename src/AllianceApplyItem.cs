@@ -34,7 +34,7 @@ public class AllianceApplyItem : MonoBehaviour {
 		// The frame reads these static fields, so they must be set before Active is called.
 		AllianceMemberInfoFrame.User = user;
 		AllianceMemberInfoFrame.ShowPanel = false;
-		Game.GUIFrameMgr.Active(GUIFrameID.AllianceMemberInfoFrame);
+		Game.GUIFrameMgr.Active((int)GameFrameID.AllianceMemberInfoFrame);
 	}
 	public void DenyApply()
 	{

@@ -130,7 +130,7 @@ public class AllianceInstanceRewardFrameWrapper : UnityEngine.MonoBehaviour
 
     public void OnClose()
     {
-        App.Game.GUIFrameMgr.DeActive((uint)LittleEmpire2.GameLogic.UI.GUIFrameMgr.FrameName.AllianceInstanceRewardFrame);
+        App.Game.GUIFrameMgr.DeActive((int)LittleEmpire2.GameLogic.UI.GameFrameID.AllianceInstanceRewardFrame);
     }
 
     void RefreshRewardList(bool alloc)

@@ -64,7 +64,7 @@ public class AllianceInstanceRewardItem : MonoBehaviour {
     {
         AllianceInstanceRewardApplyListFrame.Instance.RewardGid = CurGid;
         AllianceInstanceRewardApplyListFrame.Instance.RewardCount = CurCount;
-        App.Game.GUIFrameMgr.Active(GUIFrame.ID.AllianceInstanceRewardApplyListFrame);
+        App.Game.GUIFrameMgr.Active((int)GameFrameID.AllianceInstanceRewardApplyFrame);
     }
 
     /// <summary>
@@ -122,7 +122,7 @@ public class AllianceInstanceRewardItem : MonoBehaviour {
     void OnDistribute()
     {
         AllianceAdvAllocMemberListFrame.Instance.RewardGid = CurGid;
-        App.Game.GUIFrameMgr.Active(GUIFrame.ID.AllianceAdvAllocMemberListFrame);
+        App.Game.GUIFrameMgr.Active((int)GameFrameID.AllianceAdvAllocMemberListFrame);
 
     }
 

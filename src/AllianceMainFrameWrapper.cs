@@ -57,7 +57,7 @@ public class AllianceMainFrameWrapper : UnityEngine.MonoBehaviour
     {
         // OpenType 1 is read by the icon chooser; its meaning is defined there.
         LittleEmpire2.GameLogic.UI.AllianceIconChooseFrame.OpenType = 1;
-        App.Game.GUIFrameMgr.Active((uint)LittleEmpire2.GameLogic.UI.GUIFrameMgr.FrameName.AllianceIconChooseFrame);
+        App.Game.GUIFrameMgr.Active((int)LittleEmpire2.GameLogic.UI.GameFrameID.AllianceIconChooseFrame);
     }
 
     public void RefreshIcon()
@@ -206,6 +206,6 @@ public class AllianceMainFrameWrapper : UnityEngine.MonoBehaviour
 
     public void OnAllianceReportButton()
     {
-        App.Game.GUIFrameMgr.Active((uint)LittleEmpire2.GameLogic.UI.GUIFrameMgr.FrameName.AllianceReportFrame);
+        App.Game.GUIFrameMgr.Active((int)LittleEmpire2.GameLogic.UI.GameFrameID.AllianceReportFrame);
     }
 }

@@ -51,7 +51,7 @@ public class AllianceReportFrameWrapper : UnityEngine.MonoBehaviour
 	
     void OnCloseBtn()
     {
-        App.Game.GUIFrameMgr.DeActive((uint)LittleEmpire2.GameLogic.UI.GUIFrameMgr.FrameName.AllianceReportFrame);
+        App.Game.GUIFrameMgr.DeActive((int)LittleEmpire2.GameLogic.UI.GameFrameID.AllianceReportFrame);
     }
 
     void RefreshData()

@@ -122,7 +122,7 @@ public class AllinceInfoItem : MonoBehaviour {
 	{
 		// The frame reads this static field, so it is set before the frame is activated.
 		AllianceInformationFrame.cachedAlliance = cachedAlliance;
-		Game.GUIFrameMgr.Active(GUIFrameID.AllianceInformationFrame);
+		Game.GUIFrameMgr.Active((int)GameFrameID.AllianceInformationFrame);
 	}
 	
 	void Awake () 

@@ -64,7 +64,7 @@ public class AllinceMemberItem : MonoBehaviour {
 		// host dashboard for that member.
 		if(h.title==4)
 		{
-			PlayerInteractionFrame frame = Game.GUIFrameMgr.GetFrame(GUIFrameID.PlayerInteractionFrame) as PlayerInteractionFrame;
+			PlayerInteractionFrame frame = Game.GUIFrameMgr.GetFrame((int)GameFrameID.PlayerInteractionFrame) as PlayerInteractionFrame;
 			frame.UserId = member.id;
 			frame.UserType = 4;
 			frame.Text = member.name;
@@ -73,7 +73,7 @@ public class AllinceMemberItem : MonoBehaviour {
 		else
 		{
 			AllianceHostDashBoardFrame.CachedMember = member;
-			Game.GUIFrameMgr.Active(GUIFrameID.AllianceHostDashBoardFrame);
+			Game.GUIFrameMgr.Active((int)GameFrameID.AllianceHostDashBoardFrame);
 		}
 	}
 	

@@ -211,7 +211,7 @@ public class ArtifactAdventureListWrapper : MonoBehaviour
             return;
         }
         HttpItemSender.SendPBItemUseMessage(item.id, 1);
-        App.Game.GUIFrameMgr.DeActive((int)GUIFrameType.UI_FRAME_ID_COMMONITEMDETAIL);
+        App.Game.GUIFrameMgr.DeActive((int)GameFrameID.ItemInteractionFrame);
     }
     
 	//刷新界面及内部Grid的数据
@@ -557,7 +557,7 @@ public class ArtifactAdventureListWrapper : MonoBehaviour
 
     public void OnOpenComposePanelButton()
     {
-        App.Game.GUIFrameMgr.Active((int)GUIFrameType.UI_FRAME_ID_HEROARTIFACTCOMPOSE);
+        App.Game.GUIFrameMgr.Active((int)GameFrameID.ArtifactSynthesisFrame);
     }
 
     void Awake()

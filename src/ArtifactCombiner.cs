@@ -458,7 +458,7 @@ public class ArtifactCombiner : MonoBehaviour
         if (((GlobalType)artifactGid).IsScroll() || artifactConf.type == 1)
         {
             ScrollShowInfoFrame.ScrollView = new PBViewHeroArtifact { gid = artifactGid, userId = 0 };
-            LittleEmpire2.App.Game.GUIFrameMgr.Active((int)GUIFrameDefine.GUIFrame_ScrollShowInfo);
+            LittleEmpire2.App.Game.GUIFrameMgr.Active((int)GameFrameID.ScrollShowInfoFrame);
         }
         else
         {
@@ -469,8 +469,8 @@ public class ArtifactCombiner : MonoBehaviour
     public void ShowInstanceGuide()
     {
         var artifactConfig = LittleEmpire2.App.Game.ConfigureMgr.GetArtifactConf(artifactGid);
-        var frame = (ArtifactAdventureListFrame)LittleEmpire2.App.Game.GUIFrameMgr.GetFrame((int)GUIFrameDefine.GUIFrame_FindArtifactList);
+        var frame = (ArtifactAdventureListFrame)LittleEmpire2.App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.ArtifactAdventureListFrame);
         frame.SetArtifactConfig(artifactConfig);
-        LittleEmpire2.App.Game.GUIFrameMgr.Active((int)GUIFrameDefine.GUIFrame_FindArtifactList);
+        LittleEmpire2.App.Game.GUIFrameMgr.Active((int)GameFrameID.ArtifactAdventureListFrame);
     }
 }

@@ -134,7 +134,7 @@ public class ArtifactEnhanceFrameWrapper : MonoBehaviour
 	{
 		// The crafting panel reads this static gid when it opens, so it must be set before Active.
 		ArtifactSynthesisFrameWrapper.currentCombineGid = currentArtifact.gid;
-		App.Game.GUIFrameMgr.Active((int)GUIFrameId.ARTIFACT_COMPOSE_FRAME);
+		App.Game.GUIFrameMgr.Active((int)GameFrameID.ArtifactSynthesisFrame);
 	}
 	
 	public void OnEnhance()

@@ -45,12 +45,12 @@ public class ArtifactFragmentInfoFrameWrapper : MonoBehaviour
 			LootListFrame.Instance.HandleFragmentClick(gid);
 		}
 			
-		App.Game.GUIFrameMgr.DeActive((int)GUIFrameId.ARTIFACT_FRAGMENT_INFO_FRAME, false);
+		App.Game.GUIFrameMgr.DeActive((int)GameFrameID.ArtifactFragmentInfoFrame, false);
 	}
 	
 	private void CloseUI()
 	{
-		App.Game.GUIFrameMgr.DeActive((int)GUIFrameId.ARTIFACT_FRAGMENT_INFO_FRAME, false);
+		App.Game.GUIFrameMgr.DeActive((int)GameFrameID.ArtifactFragmentInfoFrame, false);
 	}
 	
 	public void RefreshUI()

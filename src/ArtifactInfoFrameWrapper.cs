@@ -144,7 +144,7 @@ public class ArtifactInfoFrameWrapper : MonoBehaviour
 			// preview.
 			hideComposeGuide = true;
 
-			if(!App.Game.GUIFrameMgr.IsActive((int)GUIFrameId.ARTIFACT_COMPOSE_FRAME) && !hideComposeGuide)
+			if(!App.Game.GUIFrameMgr.IsActive((int)GameFrameID.ArtifactSynthesisFrame) && !hideComposeGuide)
 			{
 				MiddleButton.gameObject.SetActive(true);
 				MiddleButtonLabel.text = MultilanguageMgr.GetMutiText("text_912");
@@ -289,10 +289,10 @@ public class ArtifactInfoFrameWrapper : MonoBehaviour
 		// Needs more than one relic, since switching needs another to choose.
 		if(userData.ViewUser.artifacts.Count > 1)
 		{
-	        ArtifactSingleList frame = (ArtifactSingleList)App.Game.GUIFrameMgr.GetFrame((int)GUIFrameId.ARTIFACT_SINGLE_LIST);
+	        ArtifactSingleList frame = (ArtifactSingleList)App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.ArtifactSingleList);
 			frame.ShowOneTab = true;
 			frame.TargetHeroID = targetHeroID;
-	        App.Game.GUIFrameMgr.Active((int)GUIFrameId.ARTIFACT_SINGLE_LIST);
+	        App.Game.GUIFrameMgr.Active((int)GameFrameID.ArtifactSingleList);
 		}
 		else
 		{
@@ -326,7 +326,7 @@ public class ArtifactInfoFrameWrapper : MonoBehaviour
 	private void OnGoToCompose()
 	{
 		ArtifactSynthesisFrameWrapper.currentCombineGid = artifact.gid;
-		App.Game.GUIFrameMgr.Active((int)GUIFrameId.ARTIFACT_COMPOSE_FRAME);
+		App.Game.GUIFrameMgr.Active((int)GameFrameID.ArtifactSynthesisFrame);
 	}
 	
 	public void OnEnhanceButton()
@@ -337,11 +337,11 @@ public class ArtifactInfoFrameWrapper : MonoBehaviour
 		}
 		else
 		{
-			App.Game.GUIFrameMgr.Active((int)GUIFrameId.ARTIFACT_ENHANCE_FRAME);
-	        ArtifactEnhanceFrame frame = (ArtifactEnhanceFrame)App.Game.GUIFrameMgr.GetFrame((int)GUIFrameId.ARTIFACT_ENHANCE_FRAME);
+			App.Game.GUIFrameMgr.Active((int)GameFrameID.ArtifactEnhanceFrame);
+	        ArtifactEnhanceFrame frame = (ArtifactEnhanceFrame)App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.ArtifactEnhanceFrame);
 			// The upgrade frame is opened before its Artifact is set, then this panel is closed.
 			frame.Artifact = artifact.GetConf();
-	        App.Game.GUIFrameMgr.DeActive((int)GUIFrameId.ARTIFACT_INFO_FRAME, false);
+	        App.Game.GUIFrameMgr.DeActive((int)GameFrameID.ArtifactInfoFrame, false);
 		}
 	}
 

@@ -148,13 +148,13 @@ public class ArtifactListItem : UnityEngine.MonoBehaviour
         if (RightButtonLabel != null)
         {
             
-            var artifactFrame = (ArtifactFrame)App.Game.GUIFrameMgr.GetFrame(FrameID.ARTIFACT_FRAME);
+            var artifactFrame = (ArtifactFrame)App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.ArtifactFrame);
             // 强化模式是通过ArtifactFrame来传到Cell来的
-			if (artifactFrame != null && App.Game.GUIFrameMgr.IsActive (FrameID.ARTIFACT_FRAME)) {
+			if (artifactFrame != null && App.Game.GUIFrameMgr.IsActive ((int)GameFrameID.ArtifactFrame)) {
 				isEnhanceMode = artifactFrame.IsEnhanceMode;
 			} else {
                 // 也有可能是英雄神器界面
-                var frame = (ArtifactMaterialFrame)App.Game.GUIFrameMgr.GetFrame(FrameID.ARTIFACT_MATERIAL_FRAME);
+                var frame = (ArtifactMaterialFrame)App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.ArtifactMaterialFrame);
                 if(frame != null) {
                     isEnhanceMode = true;
                 }
@@ -244,7 +244,7 @@ public class ArtifactListItem : UnityEngine.MonoBehaviour
                 }
                 else if (artifact.GetConfQuality() >= AbsorbQualityWarningLevel && needsConfirmQuality)
                 {
-                    App.Game.GUIFrameMgr.Active(FrameID.COMMON_DIALOG_FRAME);
+                    App.Game.GUIFrameMgr.Active((int)GameFrameID.CommonDialogFrame);
                     CommonDialogFrame.Instance.ShowText = MultilanguageMgr.GetMutiText("text_328");
                     CommonDialogFrame.Instance.NormalShow = true;
                     // Handler is added to the shared dialog each time and the entry is only added
@@ -321,11 +321,11 @@ public class ArtifactListItem : UnityEngine.MonoBehaviour
         {
             case (int)view.EArtifactType.HERO_TYPE:
             {
-					ArtifactInfoFrame frame = (ArtifactInfoFrame)App.Game.GUIFrameMgr.GetFrame(FrameID.ARTIFACT_INFO_FRAME);
+					ArtifactInfoFrame frame = (ArtifactInfoFrame)App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.ArtifactInfoFrame);
 					frame.Artifact = artifact;
 					frame.IsRichMode = false;
 					frame.IsPreview = false;
-					App.Game.GUIFrameMgr.Active (FrameID.ARTIFACT_INFO_FRAME);
+					App.Game.GUIFrameMgr.Active ((int)GameFrameID.ArtifactInfoFrame);
                     break;
                 }
             case (int)view.EArtifactType.HEART_TYPE:

@@ -215,9 +215,9 @@ public class ArtifactSingleItem : MonoBehaviour
 
         if (artifactConf != null && !artifactConf.IsHighestLevel())
         {
-            ArtifactEnhanceFrame frame = (ArtifactEnhanceFrame)LittleEmpire2.App.Game.GUIFrameMgr.GetFrame((int)GUIFrameDefine.GUIFrame_ArtifactEnhance);
+            ArtifactEnhanceFrame frame = (ArtifactEnhanceFrame)LittleEmpire2.App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.ArtifactEnhanceFrame);
             frame.Artifact = artifactConf;
-            LittleEmpire2.App.Game.GUIFrameMgr.Active((int)GUIFrameDefine.GUIFrame_ArtifactEnhance);
+            LittleEmpire2.App.Game.GUIFrameMgr.Active((int)GameFrameID.ArtifactEnhanceFrame);
         }else
         {
             UICommon.ShowToast(MultilanguageMgr.GetMutiText("text_209"));
@@ -264,6 +264,6 @@ public class ArtifactSingleItem : MonoBehaviour
     public void OnFindBtn()
     {
         ArtifactSynthesisFrameWrapper.currentCombineGid = artifactData.GetGid();
-        LittleEmpire2.App.Game.GUIFrameMgr.Active((int)GUIFrameDefine.GUIFrame_ArtifactSynthesisFrame);
+        LittleEmpire2.App.Game.GUIFrameMgr.Active((int)GameFrameID.ArtifactSynthesisFrame);
     }
 }

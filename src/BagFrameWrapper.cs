@@ -302,7 +302,7 @@ public class BagFrameWrapper : MonoBehaviour
     {
         // Closes the bag, then advances the newbie guide only if its current arrow points at the
         // "Close" target.
-        App.Game.GUIFrameMgr.DeActive((int)UIInterfaceDef.BagFrame, false);
+        App.Game.GUIFrameMgr.DeActive((int)GameFrameID.BagFrame, false);
         // guide
         if (App.Game.NewbieGuideMgr.ActiveNewbieGuide != null && App.Game.NewbieGuideMgr.ActiveNewbieGuide.mArrow.mNameTarget == "Close")
         {

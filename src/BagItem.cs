@@ -102,9 +102,9 @@ public class BagItem : MonoBehaviour
     {
         if (((GlobalType)gid).IsHeroSoul())
         {
-            var artifactFrame = (LogicFrame.ArtifactAdventureListFrame)App.Game.GUIFrameMgr.GetFrame((int)ActiveFrameID.ARTIFACT_ADVENTURELIST_FRAME);
+            var artifactFrame = (LogicFrame.ArtifactAdventureListFrame)App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.ArtifactAdventureListFrame);
             artifactFrame.SetSoulConfig(App.Game.ConfigureMgr.GetSoulConf(gid));
-            App.Game.GUIFrameMgr.Active((int)ActiveFrameID.ARTIFACT_ADVENTURELIST_FRAME);
+            App.Game.GUIFrameMgr.Active((int)GameFrameID.ArtifactAdventureListFrame);
         }
     }
 
@@ -178,22 +178,22 @@ public class BagItem : MonoBehaviour
     {
         if (((GlobalType)gid).IsArtifactFragment())
         {
-            var artifactFrame = (LogicFrame.ArtifactAdventureListFrame)App.Game.GUIFrameMgr.GetFrame((int)ActiveFrameID.ARTIFACT_ADVENTURELIST_FRAME);
+            var artifactFrame = (LogicFrame.ArtifactAdventureListFrame)App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.ArtifactAdventureListFrame);
             artifactFrame.SetArtifactFragmentConfig(App.Game.ConfigureMgr.GetArtifactFragmentConf(gid));
-            App.Game.GUIFrameMgr.Active((int)ActiveFrameID.ARTIFACT_ADVENTURELIST_FRAME);
+            App.Game.GUIFrameMgr.Active((int)GameFrameID.ArtifactAdventureListFrame);
         }
         else if (((GlobalType)gid).IsGemFragment())
         {
-            var artifactFrame = (LogicFrame.ArtifactAdventureListFrame)App.Game.GUIFrameMgr.GetFrame((int)ActiveFrameID.ARTIFACT_ADVENTURELIST_FRAME);
+            var artifactFrame = (LogicFrame.ArtifactAdventureListFrame)App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.ArtifactAdventureListFrame);
             artifactFrame.SetGemFragmentConfig(App.Game.ConfigureMgr.GetGemFragmentConf(gid));
-            App.Game.GUIFrameMgr.Active((int)ActiveFrameID.ARTIFACT_ADVENTURELIST_FRAME);
+            App.Game.GUIFrameMgr.Active((int)GameFrameID.ArtifactAdventureListFrame);
         }
         else if (((GlobalType)gid).IsEquip())
         {
             var equipView = (view.PBViewEquip)view;
             EquipInformationFrame.viewEquip = equipView;
             EquipInformationFrame.OpenModel = EquipInformationFrame.OpenModeOnlyStrength;
-            App.Game.GUIFrameMgr.Active((int)ActiveFrameID.EQUIPINFORMATION_FRAME);
+            App.Game.GUIFrameMgr.Active((int)GameFrameID.EquipInformationFrame);
 
             // 索引
             if (App.Game.NewbieGuideMgr.ActiveNewbieGuide != null && App.Game.NewbieGuideMgr.ActiveNewbieGuide.mArrow.mNameTarget == "Panel/Grid/item0/BagItem/gem")
@@ -207,9 +207,9 @@ public class BagItem : MonoBehaviour
         }
         else if (((GlobalType)gid).IsHeroSoul())
         {
-            var artifactFrame = (LogicFrame.ArtifactAdventureListFrame)App.Game.GUIFrameMgr.GetFrame((int)ActiveFrameID.ARTIFACT_ADVENTURELIST_FRAME);
+            var artifactFrame = (LogicFrame.ArtifactAdventureListFrame)App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.ArtifactAdventureListFrame);
             artifactFrame.SetSoulConfig(App.Game.ConfigureMgr.GetSoulConf(gid));
-            App.Game.GUIFrameMgr.Active((int)ActiveFrameID.ARTIFACT_ADVENTURELIST_FRAME);
+            App.Game.GUIFrameMgr.Active((int)GameFrameID.ArtifactAdventureListFrame);
         }
         else
         {

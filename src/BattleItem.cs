@@ -345,10 +345,10 @@ public class BattleItem : MonoBehaviour
             HttpMsgSender.HttpPvpSender.SendArenaPVPSweepRequset(Info.Opponent.userSimple.id, 
                 (req, resp) =>{
                     
-                    ReceiveRewardFrame  frm = App.Game.GUIFrameMgr.GetFrame(FrameId.RECEIVE_REWARD_FRAME) as ReceiveRewardFrame;
+                    ReceiveRewardFrame  frm = App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.ReceiveRewardFrame) as ReceiveRewardFrame;
                     frm.Rewards = resp.arenaPVPFight.response.reward;
                     
-                    App.Game.GUIFrameMgr.Active(FrameId.RECEIVE_REWARD_FRAME);
+                    App.Game.GUIFrameMgr.Active((int)GameFrameID.ReceiveRewardFrame);
                     App.SoundMgr.Play(AudioResources.reward,false,false,1f);
 
                     });

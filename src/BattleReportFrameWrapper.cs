@@ -329,7 +329,7 @@ public class BattleReportFrameWrapper : MonoBehaviour
                                         removeIDs.Add(item.ID);
 
                                         // 如果该条记录是从收藏列表来的或是属于收藏列表，则在点击移除后CANCEL FAVORITE
-                                        BattleReportFrame frame = (BattleReportFrame)App.Game.GUIFrameMgr.GetFrame(GUIFrameDef.FrameIDs.BattleReportFrame);                                        
+                                        BattleReportFrame frame = (BattleReportFrame)App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.BattleReportFrame);                                        
                                         // A report that came from or belongs to the favourites
                                         // list only loses its favourite flag; nothing is deleted.
                                         // The frame lookup assumes BattleReportFrame is
@@ -346,7 +346,7 @@ public class BattleReportFrameWrapper : MonoBehaviour
                                                     Logger.Log("Mail #" + item.ID + " unset favorite response callback invoked.");
 
                                                     MailController.Instance.TriggerChangeEvent();
-                                                    App.Game.GUIFrameMgr.DeActive(GUIFrameDef.FrameIDs.BattleReportFrame);
+                                                    App.Game.GUIFrameMgr.DeActive((int)GameFrameID.BattleReportFrame);
                                                 }
                                             });
                                         }
@@ -359,7 +359,7 @@ public class BattleReportFrameWrapper : MonoBehaviour
                                                     Logger.Log("Mail #" + item.ID + " removal response callback invoked.");
 
                                                     MailController.Instance.TriggerChangeEvent();
-                                                    App.Game.GUIFrameMgr.DeActive(GUIFrameDef.FrameIDs.BattleReportFrame);
+                                                    App.Game.GUIFrameMgr.DeActive((int)GameFrameID.BattleReportFrame);
                                                 }
                                             });
                                         }
@@ -613,7 +613,7 @@ public class BattleReportFrameWrapper : MonoBehaviour
                                 }
 
                                 HttpItemSender.SendPBItemUseMessage(item.id, 1, 0);
-                                App.Game.GUIFrameMgr.DeActive(GUIFrameDef.FrameIDs.MessageBoxFrame);
+                                App.Game.GUIFrameMgr.DeActive((int)GameFrameID.MessageBoxFrame);
                             });
         }
         else

@@ -594,10 +594,10 @@ public class BattleResultFrameWrapper : MonoBehaviour {
         //联盟副本奖励
         if (Battle3DState.CurrentBattleType == EBattle3DType.eAllianceInstance && BattleResultFrame.allianceReward.Count > 0)
         {
-            ReceiveRewardFrame instance = (ReceiveRewardFrame)App.Game.GUIFrameMgr.GetFrame((int)EGUIFrame.ReceiveRewardFrame);
+            ReceiveRewardFrame instance = (ReceiveRewardFrame)App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.ReceiveRewardFrame);
             instance.Rewards = BattleResultFrame.allianceReward;
 
-            App.Game.GUIFrameMgr.Active((int)EGUIFrame.ReceiveRewardFrame);
+            App.Game.GUIFrameMgr.Active((int)GameFrameID.ReceiveRewardFrame);
             instance.SetTitle(MultilanguageMgr.GetMutiText("text_1772"));
         }
         
@@ -1820,7 +1820,7 @@ public class BattleResultFrameWrapper : MonoBehaviour {
         HeroToBattleFrame.Instance.InitOtherDatasWithArmyData(resultPlayback.rightArmyData, resultPlayback.versionId);
         HeroToBattleFrame.Instance.ViewOthersHeros = true;
 
-        App.Game.GUIFrameMgr.Active((int)EGUIFrame.ViewOtherHeroFrame);
+        App.Game.GUIFrameMgr.Active((int)GameFrameID.HeroInformationFrame);
     }
 
     /// <summary>
@@ -1832,7 +1832,7 @@ public class BattleResultFrameWrapper : MonoBehaviour {
         Battle3DState.ChangeBattleQuitJumpType(EBattle3DQuitSceneJumpType.jumpToMainCity);
 
         App.Game.GUIFrameMgr.ClearFrameNeedRestoreStack();
-        App.Game.GUIFrameMgr.PushOneAdditionFrameToRestoreStack((int)EGUIFrame.HeroToBattleFrame);
+        App.Game.GUIFrameMgr.PushOneAdditionFrameToRestoreStack((int)GameFrameID.HeroToBattleFrame);
         BattleListFrame.Instance.NeedShowBattleRet = false;
 
         App.Game.GUIFrameMgr.GUIMsgMgr.SendMsg(new GUIMsg("CloseBattleResultMsg"));
@@ -1843,7 +1843,7 @@ public class BattleResultFrameWrapper : MonoBehaviour {
         Battle3DState.ChangeBattleQuitJumpType(EBattle3DQuitSceneJumpType.jumpToMainCity);
 
         App.Game.GUIFrameMgr.ClearFrameNeedRestoreStack();
-        App.Game.GUIFrameMgr.PushOneAdditionFrameToRestoreStack((int)EGUIFrame.HeroToBattleFrame);
+        App.Game.GUIFrameMgr.PushOneAdditionFrameToRestoreStack((int)GameFrameID.HeroToBattleFrame);
         BattleListFrame.Instance.NeedShowBattleRet = false;
 
         App.Game.GUIFrameMgr.GUIMsgMgr.SendMsg(new GUIMsg("CloseBattleResultMsg"));
@@ -1858,7 +1858,7 @@ public class BattleResultFrameWrapper : MonoBehaviour {
         if (BattleResultFrame.carriedHeros.Count > 0)
         {
             App.Game.GUIFrameMgr.ClearFrameNeedRestoreStack();
-            App.Game.GUIFrameMgr.PushOneAdditionFrameToRestoreStack((int)EGUIFrame.HeroInformationFrame);
+            App.Game.GUIFrameMgr.PushOneAdditionFrameToRestoreStack((int)GameFrameID.HeroInformationFrame);
             BattleListFrame.Instance.NeedShowBattleRet = false;
             HeroInformationFrame.CurTab = 2;
             DataSysWarrior warriorData = App.Game.DataSysMgr.GetDataSys((int)TypeDataSys.eDataSysWarrior) as DataSysWarrior;
@@ -1888,7 +1888,7 @@ public class BattleResultFrameWrapper : MonoBehaviour {
             HeroToBattleFrame.CurHero = null;
             HeroToBattleFrame.Instance.CurHeroIndex = -1;
             App.Game.GUIFrameMgr.ClearFrameNeedRestoreStack();
-            App.Game.GUIFrameMgr.PushOneAdditionFrameToRestoreStack((int)EGUIFrame.HeroToBattleFrame);
+            App.Game.GUIFrameMgr.PushOneAdditionFrameToRestoreStack((int)GameFrameID.HeroToBattleFrame);
         }
 
         App.Game.GUIFrameMgr.GUIMsgMgr.SendMsg(new GUIMsg("CloseBattleResultMsg"));
@@ -1904,7 +1904,7 @@ public class BattleResultFrameWrapper : MonoBehaviour {
         if (BattleResultFrame.carriedHeros.Count > 0)
         {
             App.Game.GUIFrameMgr.ClearFrameNeedRestoreStack();
-            App.Game.GUIFrameMgr.PushOneAdditionFrameToRestoreStack((int)EGUIFrame.HeroInformationFrame);
+            App.Game.GUIFrameMgr.PushOneAdditionFrameToRestoreStack((int)GameFrameID.HeroInformationFrame);
             BattleListFrame.Instance.NeedShowBattleRet = false;
             HeroInformationFrame.CurTab = 1;//进阶属[技能强化]等级页
             DataSysWarrior warriorData = App.Game.DataSysMgr.GetDataSys((int)TypeDataSys.eDataSysWarrior) as DataSysWarrior;
@@ -1934,7 +1934,7 @@ public class BattleResultFrameWrapper : MonoBehaviour {
             HeroToBattleFrame.CurHero = null;
             HeroToBattleFrame.Instance.CurHeroIndex = -1;
             App.Game.GUIFrameMgr.ClearFrameNeedRestoreStack();
-            App.Game.GUIFrameMgr.PushOneAdditionFrameToRestoreStack((int)EGUIFrame.HeroToBattleFrame);
+            App.Game.GUIFrameMgr.PushOneAdditionFrameToRestoreStack((int)GameFrameID.HeroToBattleFrame);
         }
 
         App.Game.GUIFrameMgr.GUIMsgMgr.SendMsg(new GUIMsg("CloseBattleResultMsg"));
@@ -1954,9 +1954,9 @@ public class BattleResultFrameWrapper : MonoBehaviour {
             // information on the restore stack.
             if (Battle3DState.CurrentBattleType == EBattle3DType.eInstance)
             {
-                App.Game.GUIFrameMgr.PushOneAdditionFrameToRestoreStack((int)EGUIFrame.InstanceHeroToBattleFrame);
+                App.Game.GUIFrameMgr.PushOneAdditionFrameToRestoreStack((int)GameFrameID.HeroToBattleFrame);
             }
-            App.Game.GUIFrameMgr.PushOneAdditionFrameToRestoreStack((int)EGUIFrame.HeroInformationFrame);
+            App.Game.GUIFrameMgr.PushOneAdditionFrameToRestoreStack((int)GameFrameID.HeroInformationFrame);
 
             BattleListFrame.Instance.NeedShowBattleRet = false;
             HeroInformationFrame.CurTab = 0;
@@ -1978,7 +1978,7 @@ public class BattleResultFrameWrapper : MonoBehaviour {
             HeroToBattleFrame.CurHero = null;
             HeroToBattleFrame.Instance.CurHeroIndex = -1;
             App.Game.GUIFrameMgr.ClearFrameNeedRestoreStack();
-            App.Game.GUIFrameMgr.PushOneAdditionFrameToRestoreStack((int)EGUIFrame.HeroToBattleFrame);
+            App.Game.GUIFrameMgr.PushOneAdditionFrameToRestoreStack((int)GameFrameID.HeroToBattleFrame);
         }
 
         App.Game.GUIFrameMgr.GUIMsgMgr.SendMsg(new GUIMsg("CloseBattleResultMsg"));
@@ -1992,8 +1992,8 @@ public class BattleResultFrameWrapper : MonoBehaviour {
         {
             App.Game.GUIFrameMgr.ClearFrameNeedRestoreStack();
             // Both frames are pushed for every battle type here, the instance hero frame first.
-            App.Game.GUIFrameMgr.PushOneAdditionFrameToRestoreStack((int)EGUIFrame.InstanceHeroToBattleFrame);
-            App.Game.GUIFrameMgr.PushOneAdditionFrameToRestoreStack((int)EGUIFrame.HeroInformationFrame);
+            App.Game.GUIFrameMgr.PushOneAdditionFrameToRestoreStack((int)GameFrameID.HeroToBattleFrame);
+            App.Game.GUIFrameMgr.PushOneAdditionFrameToRestoreStack((int)GameFrameID.HeroInformationFrame);
 
             BattleListFrame.Instance.NeedShowBattleRet = false;
             HeroInformationFrame.CurTab = 1;
@@ -2015,7 +2015,7 @@ public class BattleResultFrameWrapper : MonoBehaviour {
             HeroToBattleFrame.CurHero = null;
             HeroToBattleFrame.Instance.CurHeroIndex = -1;
             App.Game.GUIFrameMgr.ClearFrameNeedRestoreStack();
-            App.Game.GUIFrameMgr.PushOneAdditionFrameToRestoreStack((int)EGUIFrame.HeroToBattleFrame);
+            App.Game.GUIFrameMgr.PushOneAdditionFrameToRestoreStack((int)GameFrameID.HeroToBattleFrame);
         }
 
         App.Game.GUIFrameMgr.GUIMsgMgr.SendMsg(new GUIMsg("CloseBattleResultMsg"));
@@ -2026,7 +2026,7 @@ public class BattleResultFrameWrapper : MonoBehaviour {
         Battle3DState.ChangeBattleQuitJumpType(EBattle3DQuitSceneJumpType.jumpToMainCity);
 
         App.Game.GUIFrameMgr.ClearFrameNeedRestoreStack();
-        App.Game.GUIFrameMgr.PushOneAdditionFrameToRestoreStack((int)EGUIFrame.HeroToBattleFrame);
+        App.Game.GUIFrameMgr.PushOneAdditionFrameToRestoreStack((int)GameFrameID.HeroToBattleFrame);
         BattleListFrame.Instance.NeedShowBattleRet = false;
 
         App.Game.GUIFrameMgr.GUIMsgMgr.SendMsg(new GUIMsg("CloseBattleResultMsg"));
@@ -2046,7 +2046,7 @@ public class BattleResultFrameWrapper : MonoBehaviour {
         }
         Battle3DState.ChangeBattleQuitJumpType(EBattle3DQuitSceneJumpType.jumpToMainCity);
         App.Game.GUIFrameMgr.ClearFrameNeedRestoreStack();
-        App.Game.GUIFrameMgr.PushOneAdditionFrameToRestoreStack((int)EGUIFrame.HeroToBattleFrame);
+        App.Game.GUIFrameMgr.PushOneAdditionFrameToRestoreStack((int)GameFrameID.HeroToBattleFrame);
         
         BattleListFrame.Instance.NeedShowBattleRet = false;
         
@@ -2089,7 +2089,7 @@ public class BattleResultFrameWrapper : MonoBehaviour {
             {
                 Battle3DState battleState = App.Game.GameStateMgr.ActiveState as Battle3DState;
                 battleState.StartNextBattleTransition();
-                App.Game.GUIFrameMgr.DeActive((int)EGUIFrame.BattleResultFrame);
+                App.Game.GUIFrameMgr.DeActive((int)GameFrameID.BattleResultFrame);
             }
         }
 
@@ -2113,7 +2113,7 @@ public class BattleResultFrameWrapper : MonoBehaviour {
             Battle3DState.AutoSkipThisBattle = true;
             Battle3DState battleState = App.Game.GameStateMgr.ActiveState as Battle3DState;
             battleState.PrepareRestartBattle();
-            App.Game.GUIFrameMgr.DeActive((int)EGUIFrame.BattleResultFrame);
+            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.BattleResultFrame);
         }
         else if (Battle3DState.CurrentBattleType == EBattle3DType.eInstance)
         {
@@ -2134,7 +2134,7 @@ public class BattleResultFrameWrapper : MonoBehaviour {
             {
                 Battle3DState battleState = App.Game.GameStateMgr.ActiveState as Battle3DState;
                 battleState.PrepareRestartBattle();
-                App.Game.GUIFrameMgr.DeActive((int)EGUIFrame.BattleResultFrame);
+                App.Game.GUIFrameMgr.DeActive((int)GameFrameID.BattleResultFrame);
             }
         }
         else if (Battle3DState.CurrentBattleType == EBattle3DType.eRaidInstance)  // 如果是再打一次的话需要消耗一次挑战次数
@@ -2160,7 +2160,7 @@ public class BattleResultFrameWrapper : MonoBehaviour {
             {
                 Battle3DState battleState = App.Game.GameStateMgr.ActiveState as Battle3DState;
                 battleState.PrepareRestartBattle();
-                App.Game.GUIFrameMgr.DeActive((int)EGUIFrame.BattleResultFrame);
+                App.Game.GUIFrameMgr.DeActive((int)GameFrameID.BattleResultFrame);
             }
         }
         else if (Battle3DState.CurrentBattleType == EBattle3DType.eEliteInstance)
@@ -2184,7 +2184,7 @@ public class BattleResultFrameWrapper : MonoBehaviour {
             {
                 Battle3DState battleState = App.Game.GameStateMgr.ActiveState as Battle3DState;
                 battleState.PrepareRestartBattle();
-                App.Game.GUIFrameMgr.DeActive((int)EGUIFrame.BattleResultFrame);
+                App.Game.GUIFrameMgr.DeActive((int)GameFrameID.BattleResultFrame);
             }
         }
 
@@ -2231,7 +2231,7 @@ public class BattleResultFrameWrapper : MonoBehaviour {
         }
         HttpItemSender.SendPBItemUseMessage(wine.id, 1);
 
-        App.Game.GUIFrameMgr.DeActive((int)EGUIFrame.BattleInsufficientWineFrame);
+        App.Game.GUIFrameMgr.DeActive((int)GameFrameID.CommonDialogFrame);
 
     }
 

@@ -195,7 +195,7 @@ public class BistroLotteryFrameWrapper : MonoBehaviour
             return;
         }
 
-        GameApp.Game.GUIFrameMgr.DeActive(FrameType.BistroLotteryFrame, false);
+        GameApp.Game.GUIFrameMgr.DeActive((int)GameFrameID.BistroLotteryFrame, false);
         if (heroTavern != null)
         {
             heroTavern.Go.SetLayerRecursively(LayerMask.NameToLayer("Default"));
@@ -210,7 +210,7 @@ public class BistroLotteryFrameWrapper : MonoBehaviour
         {
             if (! BistroFrame.Instance.IsScoreExchangeRecruit() && !BistroFrame.Instance.IsItemCardRecruit() && !BistroFrame.Instance.IsAdventureItemCardRecruit())
             {
-                GameApp.Game.GUIFrameMgr.Active(FrameType.BistroFrame);
+                GameApp.Game.GUIFrameMgr.Active((int)GameFrameID.BistroFrame);
             }
             BistroFrame.fromBistroLottery = true;
 
@@ -232,8 +232,8 @@ public class BistroLotteryFrameWrapper : MonoBehaviour
         }
         else
         {
-            GameApp.Game.GUIFrameMgr.Active(FrameType.HeroListFrameWrapper);
-            GameApp.Game.GUIFrameMgr.Active(FrameType.EquipListFrameWrapper);
+            GameApp.Game.GUIFrameMgr.Active((int)GameFrameID.HeroListFrame);
+            GameApp.Game.GUIFrameMgr.Active((int)GameFrameID.EquipFrame);
             NormalCamAI ai = GameApp.Game.LogicSceneMgr.Camera.CameraAI as NormalCamAI;
             // Returning to the hero list puts back the camera pose stored by BistroLotteryFrame,
             // instead of lerping back.
@@ -253,21 +253,21 @@ public class BistroLotteryFrameWrapper : MonoBehaviour
             BistroFrame.Instance.CloseHeroRecruit();
             BistroFrame.Instance.SetNormalRecruit();
             ActivityFrame.Instance.ActiveScoreLotteryActivity();
-            GameApp.Game.GUIFrameMgr.Active(FrameType.ScoreExchangeListFrame);
+            GameApp.Game.GUIFrameMgr.Active((int)GameFrameID.IntegralShopUIFrame);
             UICommon.ShowToast(_T.GetMutiText("text_670") + ActivityFrame.Instance.CachedRewardScore.ToString(), 0);
         }
         else if(BistroFrame.Instance.IsItemCardRecruit())
         {
             BistroFrame.Instance.CloseHeroRecruit();
             BistroFrame.Instance.SetNormalRecruit();
-            GameApp.Game.GUIFrameMgr.Active(FrameType.BistroMonopolyCard);
+            GameApp.Game.GUIFrameMgr.Active((int)GameFrameID.RecruitHeroFrame);
         }
         else if(BistroFrame.Instance.IsAdventureItemCardRecruit())
         {
             BistroFrame.Instance.CloseHeroRecruit();
             BistroFrame.Instance.SetNormalRecruit();
-            GameApp.Game.GUIFrameMgr.Active(FrameType.AdventureItemCardFrame);
-            GameApp.Game.GUIFrameMgr.Active(FrameType.BistroMonopolyCard);
+            GameApp.Game.GUIFrameMgr.Active((int)GameFrameID.RecruitSoulFrame);
+            GameApp.Game.GUIFrameMgr.Active((int)GameFrameID.RecruitHeroFrame);
         }
     }
 

@@ -72,7 +72,7 @@ public class BuyDiamondItem : MonoBehaviour
 			MonthCardFrame.Instance.IsMonthCard = false;
 		}
 		MonthCardFrame.Instance.PBGoldenMineConf = this.CurConf;
-		LittleEmpire2.App.Game.GUIFrameMgr.Active((int)UIFrameEnum.MONTH_CARD_BUY_FRAME);
+		LittleEmpire2.App.Game.GUIFrameMgr.Active((int)GameFrameID.MonthCardFrame);
 	}
 
 	void OnClick()

@@ -86,6 +86,6 @@ public class CageInfoFrameWrapper : MonoBehaviour
     
 	private void OnCloseCageInfo()
 	{
-		App.Game.GUIFrameMgr.DeActive((int)FrameType.ID_1106_CAGE_INFO, false);
+		App.Game.GUIFrameMgr.DeActive((int)GameFrameID.CageInfoFrame, false);
 	}
 }

@@ -64,7 +64,7 @@ public class CastleFrameWrapper : MonoBehaviour
 	// Use this for initialization
 	void Start () 
 	{
-        if(App.Game.GUIFrameMgr.IsActive( (int)FrameType.ID_801_CASTLE_PANEL) == true)
+        if(App.Game.GUIFrameMgr.IsActive( (int)GameFrameID.CrusadeFrame) == true)
         {
             DataSysUser DataUser =  App.Game.DataSysMgr.GetDataSys((int)DataSystemIds.User) as DataSysUser;
             PBViewCrusade Crusade = DataUser.ViewUser.crusade;
@@ -87,13 +87,13 @@ public class CastleFrameWrapper : MonoBehaviour
     public void ReturnWarriorConfirm()
     {
         HttpCrusadeSender.SendPBCrusadeChangeStatusMessage( (int)CrusadeOptType.CRUSADE_RETURN, null, null);	
-        App.Game.GUIFrameMgr.DeActive((int)FrameType.ID_499_CASTLE_WARRIOR_INFO, false);
-        App.Game.GUIFrameMgr.DeActive((int)FrameType.ID_37_USER_CASTLES_PANEL, false);
+        App.Game.GUIFrameMgr.DeActive((int)GameFrameID.CommonDialogFrame, false);
+        App.Game.GUIFrameMgr.DeActive((int)GameFrameID.CastleFrame, false);
 	}
     
     public void CancelConfirm()
     {
-        App.Game.GUIFrameMgr.DeActive((int)FrameType.ID_499_CASTLE_WARRIOR_INFO, false);
+        App.Game.GUIFrameMgr.DeActive((int)GameFrameID.CommonDialogFrame, false);
     }
 	
 	// Update is called once per frame

@@ -49,7 +49,7 @@ public class CastleSoldier : MonoBehaviour
 			// In the challenge frame with a stage in progress, counts come from crusade.soldiers.
 			// That list holds id and count in pairs, for example [id, 30, id2, 12]. An id not in
 			// the list leaves the previous label text.
-			if (LittleEmpire2.App.Game.GUIFrameMgr.IsActive((int)UIFrameEnum.CHALLENGE_FRAME) && crusade != null && crusade.currentStage != 0)
+			if (LittleEmpire2.App.Game.GUIFrameMgr.IsActive((int)GameFrameID.CrusadeChallengeFrame) && crusade != null && crusade.currentStage != 0)
 			{
 				for (int i = 0; i < crusade.soldiers.Count; i += 2)
 				{

@@ -60,7 +60,7 @@ public class ChannelMessageReceiver : MonoBehaviour {
 
     void EnableAllDiamondItems(bool enable)
     {
-        if (App.Game.GUIFrameMgr.IsActive(GUIFrame.FrameType.BuyDiamond))
+        if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.BuyDiamondFrame))
         {
             BuyDiamondFrame.Instance.Root.GetComponent<BuyDiamondFrameWrapper>().EnableAllItems(enable);
         }

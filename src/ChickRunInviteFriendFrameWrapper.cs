@@ -49,7 +49,7 @@ public class ChickRunInviteFriendFrameWrapper : MonoBehaviour
 
     private void CloseUI()
     {
-        App.Game.GUIFrameMgr.DeActive((int)FrameType.ID_1102_CHICK_RUN_INVITE_FRIEND, false);
+        App.Game.GUIFrameMgr.DeActive((int)GameFrameID.ChickRunInviteFriendFrame, false);
         App.SoundMgr.Play(AudioResources.bubble, false);
 	}
 

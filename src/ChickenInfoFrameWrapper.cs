@@ -46,12 +46,12 @@ public class ChickenInfoFrameWrapper : MonoBehaviour
     void CloseUI()
     {
         CancelInvoke("AutoCountingLeftTime");
-        App.Game.GUIFrameMgr.DeActive((int)EGUIFrame.eChickenInfoFrame);
+        App.Game.GUIFrameMgr.DeActive((int)GameFrameID.ChickenInfoFrame);
     }
 
     void InviteFriend()
     {
-        App.Game.GUIFrameMgr.Active((int)EGUIFrame.eChickenInviteFriend);
+        App.Game.GUIFrameMgr.Active((int)GameFrameID.ChickRunInviteFriendFrame);
     }
 
     void InitUI(rpc.PBChickenRunLootSearchMessage.PBTarget target)
@@ -230,7 +230,7 @@ public class ChickenInfoFrameWrapper : MonoBehaviour
         FightHeroPrepareFrame.Instance.OpenFightHeroPrepare(delegate { 
             dataChicken.CurrentLootTarget = ChickenInfoFrame.Instance.Target;
             Battle3DState.EnterBattle(EBattle3DType.eChickRunFight);
-            App.Game.GUIFrameMgr.DeActive((int)EGUIFrame.eChickenInfoFrame);
+            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.ChickenInfoFrame);
         }, FightHeroPrepareFrame.EPrepareType.eChickenAttack);
     }
 

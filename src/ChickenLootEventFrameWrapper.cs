@@ -104,7 +104,7 @@ public class ChickenLootEventFrameWrapper : MonoBehaviour
 
     void CloseUI()
     {
-        App.Game.GUIFrameMgr.DeActive((int)EGUIFrame.eChickenLootEventFrame);
+        App.Game.GUIFrameMgr.DeActive((int)GameFrameID.ChickenLootEventFrame);
     }
 
     void Awake()

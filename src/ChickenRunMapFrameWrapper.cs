@@ -89,11 +89,11 @@ public class ChickenRunMapFrameWrapper : MonoBehaviour
                         // Sends the start request with the chosen path and keeps that path in
                         // CurrentChoosePath, which StartRun later sends again.
                         HttpChickenRunSender.SendChickenRunStart(path);
-                        App.Game.GUIFrameMgr.DeActive(AllFrame.ConfirmDlg);
+                        App.Game.GUIFrameMgr.DeActive((int)GameFrameID.CommonDialogFrame);
 
                     }, () =>
                     {
-                        App.Game.GUIFrameMgr.DeActive(AllFrame.ConfirmDlg);   
+                        App.Game.GUIFrameMgr.DeActive((int)GameFrameID.CommonDialogFrame);   
                     });
                 }
                 else
@@ -117,7 +117,7 @@ public class ChickenRunMapFrameWrapper : MonoBehaviour
     }
     private void CloseUI()
     {
-        App.Game.GUIFrameMgr.DeActive(AllFrame.ChickenRunMapFrame);
+        App.Game.GUIFrameMgr.DeActive((int)GameFrameID.ChickenRunMapFrame);
     }
     private void ShowDescInfo()
     {
@@ -301,9 +301,9 @@ public class ChickenRunMapFrameWrapper : MonoBehaviour
         if (ChickenRunMapFrame.Instance.OpenModel == 0 && data.RunningView != null && chickens.Count == 0)
         {
             UICommon.ShowToast(MultilanguageMgr.GetMutiText("text_1575"), 0.0f);
-            App.Game.GUIFrameMgr.DeActive(AllFrame.ChickenRunMapFrame);
-            App.Game.GUIFrameMgr.DeActive(AllFrame.ChickenRunHelpFrame);
-            App.Game.GUIFrameMgr.DeActive(AllFrame.ChickenRunResult);
+            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.ChickenRunMapFrame);
+            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.ChickRunInviteFriendFrame);
+            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.ChickenLootEventFrame);
         }
     }
 

@@ -76,9 +76,9 @@ public class ChickenRunStartFrameWrapper : MonoBehaviour
             r.count = rewardStrList[i + 1];
             rewards.Add(r);
         }
-        ReceiveRewardFrame rewardF = (ReceiveRewardFrame)App.Game.GUIFrameMgr.GetFrame(AllFrame.CommonRewardFrame);
+        ReceiveRewardFrame rewardF = (ReceiveRewardFrame)App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.ReceiveRewardFrame);
         rewardF.Rewards = rewards;
-        App.Game.GUIFrameMgr.Active(AllFrame.CommonRewardFrame);
+        App.Game.GUIFrameMgr.Active((int)GameFrameID.ReceiveRewardFrame);
         rewardF.SetTitle(MultilanguageMgr.GetMutiText("text_1617"));
 
     }
@@ -239,7 +239,7 @@ public class ChickenRunStartFrameWrapper : MonoBehaviour
         {
             return;
         }
-        App.Game.GUIFrameMgr.DeActive(AllFrame.ChickenRunStartFrame);
+        App.Game.GUIFrameMgr.DeActive((int)GameFrameID.ChickenRunStartFrame);
     }
 
     void InviteFriend()
@@ -254,7 +254,7 @@ public class ChickenRunStartFrameWrapper : MonoBehaviour
             //if remain count
             if (data.PrepareView.remainCount > 0)
             {
-                App.Game.GUIFrameMgr.Active(AllFrame.ChickenRunRequestFriendFrame);
+                App.Game.GUIFrameMgr.Active((int)GameFrameID.ChickRunInviteFriendFrame);
             }
             else
             {
@@ -315,11 +315,11 @@ public class ChickenRunStartFrameWrapper : MonoBehaviour
                 false, string.Empty, string.Empty, string.Empty, string.Empty, MultilanguageMgr.GetMutiText("text_13"), MultilanguageMgr.GetMutiText("text_98"), string.Empty, null, () =>
             {
                 HttpChickenRunSender.SendChickenRunRefresh();
-                App.Game.GUIFrameMgr.DeActive(AllFrame.ConfirmDlg);
+                App.Game.GUIFrameMgr.DeActive((int)GameFrameID.CommonDialogFrame);
 
             }, () =>
             {
-                App.Game.GUIFrameMgr.DeActive(AllFrame.ConfirmDlg);
+                App.Game.GUIFrameMgr.DeActive((int)GameFrameID.CommonDialogFrame);
             });
         }
         else

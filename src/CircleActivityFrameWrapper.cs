@@ -147,12 +147,12 @@ public class CircleActivityFrameWrapper : MonoBehaviour
 
     void CloseCircleFrame()
     {
-        App.Game.GUIFrameMgr.DeActive((int)GUIFrameMgr.EGUIFrame.eCircleActivity, false);
+        App.Game.GUIFrameMgr.DeActive((int)GameFrameID.CircleActivityFrame, false);
     }
 
 	void ToBuy()
 	{
-		App.Game.GUIFrameMgr.Active((int)GUIFrameMgr.EGUIFrame.eShop);
+		App.Game.GUIFrameMgr.Active((int)GameFrameID.ShopFrame);
 	}
 
     /// <summary>

@@ -169,14 +169,14 @@ public class CityDefenseFrameWrapper : MonoBehaviour
 
     void OnCloseCityDefense()
     {
-        App.Game.GUIFrameMgr.DeActive((int)GUIFrameMgr.EGUIFrame.eCityDefense, false);
+        App.Game.GUIFrameMgr.DeActive((int)GameFrameID.CityDefenseFrame, false);
     }
     void OnAdjustDefense()
     {
 		FightHeroPrepareFrame.Instance.OpenFightHeroPrepare(() =>
 		{
 			// Queues this panel to be reopened after the city-defense battle returns.
-			App.Game.GUIFrameMgr.PushOneAdditionFrameToRestoreStack((int)GUIFrameMgr.EGUIFrame.eCityDefense);
+			App.Game.GUIFrameMgr.PushOneAdditionFrameToRestoreStack((int)GameFrameID.CityDefenseFrame);
             Battle3DState.EnterBattle(EBattle3DType.eCityDefense, null, true);
         }, FightHeroPrepareFrame.EPrepareType.eCityDefense);
     }
@@ -244,7 +244,7 @@ public class CityDefenseFrameWrapper : MonoBehaviour
                     duw.MyDispatch.Clear();
                     duw.MyDispatch.AddRange(resp.response.helpLayout);
                     DispatchTroopsFrame.Instance.OpenModel = 2;
-                    App.Game.GUIFrameMgr.Active((int)GUIFrameMgr.EGUIFrame.eDispatchTroops);
+                    App.Game.GUIFrameMgr.Active((int)GameFrameID.DispatchTroopsFrame);
                 }
             }
         });
@@ -263,7 +263,7 @@ public class CityDefenseFrameWrapper : MonoBehaviour
                     duw.MyDispatch.Clear();
                     duw.MyDispatch.AddRange(resp.response.helpLayout);
                     DispatchTroopsFrame.Instance.OpenModel = 0;
-                    App.Game.GUIFrameMgr.Active((int)GUIFrameMgr.EGUIFrame.eDispatchTroops);
+                    App.Game.GUIFrameMgr.Active((int)GameFrameID.DispatchTroopsFrame);
                 }
             }
         });

@@ -84,7 +84,7 @@ public class CrossArenaHerosFrameWrapper : MonoBehaviour
     }
     void CloseUI()
     {
-        App.Game.GUIFrameMgr.DeActive((int)GUIFrameMgr.EGUIFrame.eCrossArenaHeros, false);
+        App.Game.GUIFrameMgr.DeActive((int)GameFrameID.CrossArenaHerosFrame, false);
     }
     void ToFight()
     {

@@ -33,7 +33,7 @@ public class CrusadeChallengeFrameWrapper : MonoBehaviour {
 		BuildingState curState = (BuildingState)GameStateMgr.ActiveState;
 		curState.ReturnBoatToOriginalPosition();
 		
-		Game.GUIFrameMgr.DeActive((int)GUIFrameType.eCrusadeChallenge, false);
+		Game.GUIFrameMgr.DeActive((int)GameFrameID.CrusadeChallengeFrame, false);
 		// Turning the quit button back on here undoes the hide done while this screen is open.
 		CrusadeFrame.Instance.CallWapperFunction("SetQuitButtonActive", true);
 	}
@@ -89,8 +89,8 @@ public class CrusadeChallengeFrameWrapper : MonoBehaviour {
 			// index is 1-based here: slot 1 maps to opponents[0], and the same 1-based index is
 			// sent to the server below.
 			CrusadeChallengeFrame.Instance.opponent = info.opponents[index - 1];
-			Game.GUIFrameMgr.DeActive((int)GUIFrameType.eBuildingFrame);
-			Game.GUIFrameMgr.DeActive((int)GUIFrameType.eCrusadeChallenge, false);
+			Game.GUIFrameMgr.DeActive((int)GameFrameID.MainUIFrame);
+			Game.GUIFrameMgr.DeActive((int)GameFrameID.CrusadeChallengeFrame, false);
 			// The store frame is pushed after the two screens are deactivated, so it is not
 			// stacked over this screen.
 			Game.GUIFrameMgr.PushStoreFrame();
@@ -101,7 +101,7 @@ public class CrusadeChallengeFrameWrapper : MonoBehaviour {
 				CrusadeBoatController.ActiveController.DoExit(false);
 			}
 			else {
-				Game.GUIFrameMgr.DeActive((int)GUIFrameType.eCrusadeFrame);
+				Game.GUIFrameMgr.DeActive((int)GameFrameID.CrusadeFrame);
 			}
 			HttpCrusadeSender.SendPBCrusadeChooseOpponentMessage(index);
 		}, FightHeroPrepareFrame.EPrepareType.eCrusade);

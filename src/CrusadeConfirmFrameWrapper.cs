@@ -108,7 +108,7 @@ public class CrusadeConfirmFrameWrapper : MonoBehaviour {
 	
 	void CloseUI()
 	{
-		Game.GUIFrameMgr.DeActive((int)GUIFrameType.eCrusadeConfirm);
+		Game.GUIFrameMgr.DeActive((int)GameFrameID.CrusadeConfirmFrame);
 	}
 
 	void Awake () {

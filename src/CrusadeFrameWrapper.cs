@@ -91,12 +91,12 @@ public class CrusadeFrameWrapper : MonoBehaviour {
 		// Copies the pending rewards before clearing the shared lists, so the result frame keeps
 		// its own data; nothing shows when no rewards are pending.
 		if (CrusadeFrame.lastWinRewards.Count > 0) {
-			CrusadeResultFrame resultUI = (CrusadeResultFrame)Game.GUIFrameMgr.GetFrame((int)GUIFrameType.eCrusadeResult);
+			CrusadeResultFrame resultUI = (CrusadeResultFrame)Game.GUIFrameMgr.GetFrame((int)GameFrameID.CrusadeResultFrame);
 			resultUI.Rewards = new List<PBViewReward>();
 			resultUI.Rewards.AddRange(CrusadeFrame.lastWinRewards);
 			resultUI.Buffs = new List<int>();
 			resultUI.Buffs.AddRange(CrusadeFrame.lastWinBuffs);
-			Game.GUIFrameMgr.Active((int)GUIFrameType.eCrusadeResult);
+			Game.GUIFrameMgr.Active((int)GameFrameID.CrusadeResultFrame);
 			CrusadeFrame.lastWinRewards.Clear();
 			CrusadeFrame.lastWinBuffs.Clear();
 		}
@@ -111,7 +111,7 @@ public class CrusadeFrameWrapper : MonoBehaviour {
 		if (info != null && info.currentStage == 1 && info.friendHeros.Count > 0) {
 			PBViewCrusade.PBFriendHero friendHero = info.friendHeros[0];
 			if (!friendHero.friend)
-				Game.GUIFrameMgr.Active((int)GUIFrameType.eCrusadeFriend);
+				Game.GUIFrameMgr.Active((int)GameFrameID.CrusadeSuggestFriendFrame);
 		}
 	}
 
@@ -307,7 +307,7 @@ public class CrusadeFrameWrapper : MonoBehaviour {
 			CastleFrame.Instance.CurrentTab = (int)ArmyType.RegularArmy;
 		else
 			CastleFrame.Instance.CurrentTab = (int)ArmyType.CrusadeArmy;
-		Game.GUIFrameMgr.Active((int)(GUIFrameType.eCastleFrame));
+		Game.GUIFrameMgr.Active((int)((int)GameFrameID.CastleFrame));
 	}
 	
 	void OpenWarriorToBattle()
@@ -326,7 +326,7 @@ public class CrusadeFrameWrapper : MonoBehaviour {
 		// involvement.
 		CrusadeFrame.RebuildCrusadeInvolvedHeroData();
 		
-		Game.GUIFrameMgr.Active((int)GUIFrameType.eCrusadeArmyFrame);
+		Game.GUIFrameMgr.Active((int)GameFrameID.FightHeroPrepare);
 	}
 	
 	void OpenRewardListFrame()
@@ -341,7 +341,7 @@ public class CrusadeFrameWrapper : MonoBehaviour {
 			CrusadeRewardFrame.waveRewardDic.Add(i, info.historyRewards[i].rewards);
 		}
 		
-		Game.GUIFrameMgr.Active((int)GUIFrameType.eCrusadeReward);
+		Game.GUIFrameMgr.Active((int)GameFrameID.CrusadeRewardFrame);
 	}
 	
 	void GoBackToCity()
@@ -352,8 +352,8 @@ public class CrusadeFrameWrapper : MonoBehaviour {
 			BuildingState curState = (BuildingState)GameStateMgr.ActiveState;
 			if (curState != null)
 				curState.PopFromCrusadeField();
-			Game.GUIFrameMgr.DeActive((int)GUIFrameType.eCrusadeFrame, false);
-			Game.GUIFrameMgr.Active((int)GUIFrameType.eBuildingFrame);
+			Game.GUIFrameMgr.DeActive((int)GameFrameID.CrusadeFrame, false);
+			Game.GUIFrameMgr.Active((int)GameFrameID.MainUIFrame);
 		});
 	}
 	
@@ -425,20 +425,20 @@ public class CrusadeFrameWrapper : MonoBehaviour {
 	public void ReturnWarriorConfirm()
 	{
 		HttpCrusadeSender.SendPBCrusadeChangeStatusMessage(CrusadeStatus.eCrusadeStatusNotStarted, null, null);
-		Game.GUIFrameMgr.DeActive((int)GUIFrameType.eConfirmFrame);
+		Game.GUIFrameMgr.DeActive((int)GameFrameID.CrusadeConfirmFrame);
 	}
 
 	public void ResetConfirm()
 	{
 		HttpCrusadeSender.SendPBCrusadeChangeStatusMessage(CrusadeStatus.eCrusadeStatusResetting, null, null);
-		Game.GUIFrameMgr.DeActive((int)GUIFrameType.eConfirmFrame);
+		Game.GUIFrameMgr.DeActive((int)GameFrameID.CrusadeConfirmFrame);
 	}
 
     public void OnWarShop()
     {
         MysteryShopFrame.Instance.ClearDataMask();
         MysteryShopFrame.Instance.IsCrusadeShop = true;
-        Game.GUIFrameMgr.Active((int)GUIFrameType.eArenaShop);
+        Game.GUIFrameMgr.Active((int)GameFrameID.ArenaShopFrame);
     }
 	public void OnWarRaid()
 	{
@@ -466,20 +466,20 @@ public class CrusadeFrameWrapper : MonoBehaviour {
 							if (msg != null) {
 								PBCrusadeSweepMessage response = msg.crusadeSweep;
 								if (response.commonResponse.success) {
-									AdventureSweepResultFrame frame = (AdventureSweepResultFrame)Game.GUIFrameMgr.GetFrame((int)GUIFrameType.eAdventureSweepResult);
+									AdventureSweepResultFrame frame = (AdventureSweepResultFrame)Game.GUIFrameMgr.GetFrame((int)GameFrameID.AdventureSweepResultFrame);
 									frame.rewards = new List<List<PBViewReward>>();
 									foreach (PBCrusadeSweepMessage.StageReward obj in response.response.stageRewards) {
 										frame.rewards.Add(obj.reward);
 									}
-									Game.GUIFrameMgr.Active((int)GUIFrameType.eAdventureSweepResult);
+									Game.GUIFrameMgr.Active((int)GameFrameID.AdventureSweepResultFrame);
 									
 									// Special rewards open a second chest-reward frame over the
 									// sweep results.
 									if (response.response.specialReward != null && response.response.specialReward.Count > 0) {
-										ReceiveRewardFrame rew = (ReceiveRewardFrame)Game.GUIFrameMgr.GetFrame((int)GUIFrameType.eChestReward);
+										ReceiveRewardFrame rew = (ReceiveRewardFrame)Game.GUIFrameMgr.GetFrame((int)GameFrameID.ReceiveRewardFrame);
 										rew.Rewards = response.response.specialReward;
 										rew.SetTitle(MultilanguageMgr.GetMutiText("text_639"));
-										Game.GUIFrameMgr.Active((int)GUIFrameType.eChestReward);
+										Game.GUIFrameMgr.Active((int)GameFrameID.ReceiveRewardFrame);
 									}
 									
 									BuildingState curState = (BuildingState)GameStateMgr.ActiveState;
@@ -509,12 +509,12 @@ public class CrusadeFrameWrapper : MonoBehaviour {
 	public void StartConfirm()
 	{
 		HttpCrusadeSender.SendPBCrusadeChangeStatusMessage(CrusadeStatus.eCrusadeStatusInProgress, null, null);
-		Game.GUIFrameMgr.DeActive((int)GUIFrameType.eConfirmFrame);
+		Game.GUIFrameMgr.DeActive((int)GameFrameID.CrusadeConfirmFrame);
 	}
 	
 	public void CancelConfirm()
 	{
-		Game.GUIFrameMgr.DeActive((int)GUIFrameType.eConfirmFrame);
+		Game.GUIFrameMgr.DeActive((int)GameFrameID.CrusadeConfirmFrame);
 	}
 	
 	void ShowGameDetail()

@@ -155,8 +155,8 @@ public class CrusadePlayerItem : MonoBehaviour {
         // knows which wave it is for.
         CrusadeResultFrame.CurrentWaveIndex = crusadeElem.currentStage;
 
-        App.Game.GUIFrameMgr.DeActive((int)UIModList.CrusadeRankFrame, false);
-        App.Game.GUIFrameMgr.DeActive((int)UIModList.BuffListFrame, false);
+        App.Game.GUIFrameMgr.DeActive((int)GameFrameID.CrusadeChallengeFrame, false);
+        App.Game.GUIFrameMgr.DeActive((int)GameFrameID.CrusadeRewardFrame, false);
         App.Game.GUIFrameMgr.PushStoreFrame();
         // With a boat controller, it plays its exit; otherwise frame 801 is closed directly.
         if (null != CrusadeBoatController.ActiveController) {

@@ -135,7 +135,7 @@ public class CrusadeResultFrameWrapper : UnityEngine.MonoBehaviour
     /// </summary>
     public void SetTitle()
     {
-        var receiveRewardFrame = App.Game.GUIFrameMgr.GetFrame(GlobalType.GUI_RECEIVE_REWARD_FRAME) as ReceiveRewardFrame;
+        var receiveRewardFrame = App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.ReceiveRewardFrame) as ReceiveRewardFrame;
 		var userDS = App.Game.DataSysMgr.GetDataSys(GlobalType.DATA_SYSTEM_USER) as DataSysUser;
 		var crusade = userDS.ViewUser.crusade;
 		if(crusade.finalFinished)

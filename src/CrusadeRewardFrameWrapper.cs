@@ -40,7 +40,7 @@ public class CrusadeRewardFrameWrapper : UnityEngine.MonoBehaviour
 
 	protected void CloseUI()
 	{
-	    App.Game.GUIFrameMgr.DeActive(GlobalType.GUI_CRUSADE_REWARD_FRAME);
+	    App.Game.GUIFrameMgr.DeActive((int)GameFrameID.CrusadeRewardFrame);
 	}
 
 	void Awake()

@@ -55,7 +55,7 @@ public class CrusadeSuggestFriendFrameWrapper : UnityEngine.MonoBehaviour
     /// </summary>
     private void CloseUI()
     {
-        App.Game.GUIFrameMgr.DeActive(GlobalType.GUI_CRUSADESUGGESTFRIEND_FRAME);
+        App.Game.GUIFrameMgr.DeActive((int)LittleEmpire2.GameLogic.UI.GameFrameID.CrusadeSuggestFriendFrame);
     }
 
     /// <summary>

@@ -133,7 +133,7 @@ public class DiscountItem : MonoBehaviour {
             BaseType.FunctionTitleLabel.text = MultilanguageMgr.GetMutiText("text_1484");
             buttonFunc = () =>
             {
-                LittleEmpire2.App.Game.GUIFrameMgr.Active(GUIFrameNameDefine.VIP_RechargeFrame);
+                LittleEmpire2.App.Game.GUIFrameMgr.Active((int)GameFrameID.BuyDiamondFrame);
             };
         }
         else if ((withdrawnMask & (1 << packageMaxBuyLimit)) == 0)
@@ -154,9 +154,9 @@ public class DiscountItem : MonoBehaviour {
 
                 HttpActivitySender.SendBuyActivityPackage(config.activityId, (int)config.id, (req, resp) =>
                 {
-                    ReceiveRewardFrame frame = (ReceiveRewardFrame)LittleEmpire2.App.Game.GUIFrameMgr.GetFrame(GUIFrameNameDefine.ReceiveRewardFrame);
+                    ReceiveRewardFrame frame = (ReceiveRewardFrame)LittleEmpire2.App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.ReceiveRewardFrame);
                     frame.Rewards = resp.buyActivityPackage.response.rewards;
-                    LittleEmpire2.App.Game.GUIFrameMgr.Active(GUIFrameNameDefine.ReceiveRewardFrame);
+                    LittleEmpire2.App.Game.GUIFrameMgr.Active((int)GameFrameID.ReceiveRewardFrame);
                     LittleEmpire2.App.SoundMgr.Play(AudioResources.reward);
                 });
             };

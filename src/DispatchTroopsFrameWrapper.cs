@@ -138,7 +138,7 @@ public class DispatchTroopsFrameWrapper : MonoBehaviour {
 
     private void OnCloseMyDispatch()
     {
-        App.Game.GUIFrameMgr.DeActive(GUIEntity.DISPATCHTROOPS, false);
+        App.Game.GUIFrameMgr.DeActive((int)GameFrameID.DispatchTroopsFrame, false);
     }
 
     /// <summary>

@@ -264,11 +264,11 @@ public class DispatchTroopsItem : MonoBehaviour
                                    string.Empty, MultilanguageMgr.GetMutiText("text_98"), MultilanguageMgr.GetMutiText("text_13")
                                    , string.Empty, null, () =>
                                    {
-                App.Game.GUIFrameMgr.DeActive(GUIFrameNameDefine.DispatchTroopsFrame);
+                App.Game.GUIFrameMgr.DeActive((int)GameFrameID.DispatchTroopsFrame);
             }, () =>
                                    {
                 HttpChickenRunSender.SendChickenRunBack(UserId);
-                App.Game.GUIFrameMgr.DeActive(GUIFrameNameDefine.DispatchTroopsFrame);
+                App.Game.GUIFrameMgr.DeActive((int)GameFrameID.DispatchTroopsFrame);
             });
         }
         else if (DispatchTroopsFrame.Instance.OpenModel == 2 && CurLayout.income > 0)

@@ -227,7 +227,7 @@ public class EliteAdventureLevelInfoFrameWrapper : MonoBehaviour
     {
         if (closeTweenPlaying)
         {
-            App.Game.GUIFrameMgr.DeActive(GUIEntity.ADVENTURELEVELINFO);
+            App.Game.GUIFrameMgr.DeActive((int)LittleEmpire2.GameLogic.UI.GameFrameID.AdventureLevelInfoFrame);
         }
     }
 }

@@ -35,7 +35,7 @@ public class EmailBindingFrameWrapper : MonoBehaviour
 
     void CloseUI()
     {
-        App.Game.GUIFrameMgr.DeActive(GUIEntity.EmailBindingFrame);
+        App.Game.GUIFrameMgr.DeActive((int)GameFrameID.EmailBindingFrame);
     }
 
     void BindEmail()
@@ -68,10 +68,10 @@ public class EmailBindingFrameWrapper : MonoBehaviour
                 Logger.LogWarning("bindEmail.response is null");
                 return;
             }
-            App.Game.GUIFrameMgr.DeActive(GUIEntity.EmailBindingFrame);
+            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.EmailBindingFrame);
             UICommon.ShowToast(MultilanguageMgr.GetMutiText("text_2015"), 0);
             // The activity frame is refreshed only if it is open, so its bound state updates.
-            if (App.Game.GUIFrameMgr.IsActive(GUIEntity.ACTIVITY))
+            if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.ActivityFrame))
             {
                 LittleEmpire2.GameLogic.UI.ActivityFrame.Instance.Refresh();
             }

@@ -147,7 +147,7 @@ public class EquipChooseItem : GameItem
             typeItem.transform.localPosition = Vector2.zero;
 
             //如果被点中 且对象有效
-            if (App.Game.GUIFrameMgr.IsActive((int)ActiveFrameID.HERO_TO_BATTLE_FRAME) && HeroToBattleFrame.CurHero != null)
+            if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.HeroToBattleFrame) && HeroToBattleFrame.CurHero != null)
             {
                 var heroConfig = App.Game.ConfigureMgr.GetWarriorConf(HeroToBattleFrame.CurHero.gid);
                 if (heroConfig != null && heroConfig.type == heroType)
@@ -254,9 +254,9 @@ public class EquipChooseItem : GameItem
         // 索引：如果是查看其他英雄装备
         if (gameItem.SpParam == 2)
         {
-            var artifactFrame = (LogicFrame.ArtifactAdventureListFrame)App.Game.GUIFrameMgr.GetFrame((int)ActiveFrameID.ARTIFACT_ADVENTURELIST_FRAME);
+            var artifactFrame = (LogicFrame.ArtifactAdventureListFrame)App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.ArtifactAdventureListFrame);
             artifactFrame.SetEquipConfig(App.Game.ConfigureMgr.GetEquipConf(gameItem.Gid));
-            App.Game.GUIFrameMgr.Active((int)ActiveFrameID.ARTIFACT_ADVENTURELIST_FRAME);
+            App.Game.GUIFrameMgr.Active((int)GameFrameID.ArtifactAdventureListFrame);
         }
         else
         {

@@ -54,7 +54,7 @@ public class EquipEvolveConfirmFrameWrapper : MonoBehaviour
 
 	void CloseUI()
 	{
-		App.Game.GUIFrameMgr.DeActive(TextForGUIFrameID.GUIFrameID_EquipEvoConfirm, false);
+		App.Game.GUIFrameMgr.DeActive((int)GameFrameID.EquipEvolveConfirmFrame, false);
 	}
 
 	void InitUI()

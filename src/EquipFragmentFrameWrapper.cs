@@ -79,7 +79,7 @@ public class EquipFragmentFrameWrapper : MonoBehaviour
         EquipInformationFrame.OpenModel = EquipInformationFrame.OpenModeOnlyStrength;
         EquipInformationFrame.NeedPlayEffect = true;
         // 打开装备详细页
-        App.Game.GUIFrameMgr.Active(TextForGUIFrameID.GUIFrameID_Equip_Info);
+        App.Game.GUIFrameMgr.Active((int)GameFrameID.EquipInformationFrame);
         // 刷新装备碎片页
         this.ShowEquipFragmentFrame();
     }
@@ -116,9 +116,9 @@ public class EquipFragmentFrameWrapper : MonoBehaviour
     {
 		config.PBGemFragmentConf conf = App.Game.ConfigureMgr.GetGemFragmentConf(pbFragment.gid);
 
-		var swapFrame = (ArtifactAdventureListFrame) App.Game.GUIFrameMgr.GetFrame(TextForGUIFrameID.GUIFrameID_Artifact_Adventure);
+		var swapFrame = (ArtifactAdventureListFrame) App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.ArtifactAdventureListFrame);
 		swapFrame.SetGemFragmentConfig(conf);
-		App.Game.GUIFrameMgr.Active(TextForGUIFrameID.GUIFrameID_Artifact_Adventure);
+		App.Game.GUIFrameMgr.Active((int)GameFrameID.ArtifactAdventureListFrame);
     }
 
     void FragmentBarClick(view.PBViewGemFragment pbFragment)

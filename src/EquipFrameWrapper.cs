@@ -292,7 +292,7 @@ public class EquipFrameWrapper : MonoBehaviour
     {
         // The frame is closed before the guide advances, so the next guide step can target
         // whatever screen is now visible.
-        App.Game.GUIFrameMgr.DeActive(TextForGUIFrameID.GUIFrameID_Equip, false);
+        App.Game.GUIFrameMgr.DeActive((int)GameFrameID.EquipFrame, false);
         //判断是不是在引导进行中
         var newbieGuide = App.Game.NewbieGuideMgr.ActiveNewbieGuide;
         if (newbieGuide != null && App.Game.NewbieGuideMgr.ActiveNewbieGuide.mArrow.mNameTarget == "Close")
@@ -309,7 +309,7 @@ public class EquipFrameWrapper : MonoBehaviour
     {
         EquipInformationFrame.viewEquip = equipItem.gameItem.ViewEquip;
         EquipInformationFrame.OpenModel = EquipInformationFrame.OpenModeOnlyStrength;
-        App.Game.GUIFrameMgr.Active(TextForGUIFrameID.GUIFrameID_Equip_Info);
+        App.Game.GUIFrameMgr.Active((int)GameFrameID.EquipInformationFrame);
     }
 
     #region unity override functions 

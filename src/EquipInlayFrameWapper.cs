@@ -452,10 +452,10 @@ public partial class EquipInlayFrameWapper : MonoBehaviour
         // The chooser reads these statics when it opens, so they must be set before Active is
         // called.
         GemChooseFrame.ViewEquip = EquipInlayFrame.ViewEquip;
-        GemChooseFrame.SourceFrameId = GUIFrameMgrDef.GUIFrameId.Beg_EquipInlayFrame_Index;
+        GemChooseFrame.SourceFrameId = (int)GameFrameID.EquipInlayFrame;
         GemChooseFrame.SlotIndex = index;
 
-        LittleEmpire2.App.Game.GUIFrameMgr.Active(GUIFrameMgrDef.GUIFrameId.Beg_GemChooseFrame_Index);
+        LittleEmpire2.App.Game.GUIFrameMgr.Active((int)GameFrameID.GemChooseFrame);
     }
 
     public void ChooseEquip(EquipItem equipItem)
@@ -491,7 +491,7 @@ public partial class EquipInlayFrameWapper : MonoBehaviour
     }
     public void CloseUI()
     {
-        LittleEmpire2.App.Game.GUIFrameMgr.DeActive(GUIFrameMgrDef.GUIFrameId.Beg_EquipInlayFrame_Index);
+        LittleEmpire2.App.Game.GUIFrameMgr.DeActive((int)GameFrameID.EquipInlayFrame);
     }
 
     void Awake()

@@ -94,7 +94,7 @@ public partial class EquipSelectFrameWrapper : MonoBehaviour
             // The callback gets the live list, not a copy; later changes will show through it.
             onSelect(selectedIDs);
         }
-        LittleEmpire2.App.Game.GUIFrameMgr.DeActive((int)GUIFrameMgrDef.GUIFrameId.Beg_EquipSelectFrameWrapper_Index);
+        LittleEmpire2.App.Game.GUIFrameMgr.DeActive((int)GameFrameID.EquipSelectFrame);
     }
 
 

@@ -298,7 +298,7 @@ public class EquipUpgradeController : MonoBehaviour
         EquipUpgradeFrame.viewEquip = viewEquip;
 
         dataSystemUser.ViewUser.gold -= pbEquipEnhanceConf.enhanceGold[viewEquip.level];
-        if (App.Game.GUIFrameMgr.IsActive(GUIFrameGlobals.MainUIFrameID))
+        if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.MainUIFrame))
             MainUIFrame.Instance.UpdateGold();
         // Only the first upgrade of a batch records the starting level and equipment; later
         // upgrades leave them unchanged.
@@ -309,7 +309,7 @@ public class EquipUpgradeController : MonoBehaviour
             EquipUpgradeFrame.Instance.BatchViewEquip = viewEquip as PBViewEquip;
         }
 
-        EquipUpgradeFrame frame = App.Game.GUIFrameMgr.GetFrame(GUIFrameGlobals.EquipUpgradeFrameID) as EquipUpgradeFrame;
+        EquipUpgradeFrame frame = App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.EquipUpgradeFrame) as EquipUpgradeFrame;
         frame.CallWapperFunction("OnUpgradeSuccess", EquipUpgradeFrame.viewEquip);
 
         App.SoundMgr.Play(AudioResources.technology, false, false, 1f);

@@ -206,7 +206,7 @@ public class EventAdventureFrameWrapper : MonoBehaviour
 			var eventAdventureDifficultFrame = App.Game.GUIFrameMgr.GetFrame (77) as EventAdventureDifficultyFrame;
 			eventAdventureDifficultFrame.Type = type;
 			eventAdventureDifficultFrame.BelongType = belongType;
-			App.Game.GUIFrameMgr.Active ((int)EGUIWindow.EventAdventureDifficultyFrame);
+			App.Game.GUIFrameMgr.Active ((int)GameFrameID.EventAdventureDifficultyFrame);
 		}
 		else
         {

@@ -99,11 +99,11 @@ public class EventAdventureLevelBtn : MonoBehaviour
 
         Logger.LogCyan("On Event Adventure #" + config.InstanceID + " Difficult #" + config.Difficulty + " Button Click.");
 
-        var frame = (EventAdventureLevelInfoFrame)App.Game.GUIFrameMgr.GetFrame(GUIFrameGlobals.EventAdventureLevelInfoID);
+        var frame = (EventAdventureLevelInfoFrame)App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.EventAdventureLevelInfoFrame);
         // The frame's Config is set before activating it so the frame opens with this level's
         // data.
         frame.Config = config;
-        App.Game.GUIFrameMgr.Active(GUIFrameGlobals.EventAdventureLevelInfoID);
+        App.Game.GUIFrameMgr.Active((int)GameFrameID.EventAdventureLevelInfoFrame);
     }
 
     private void ShowInsufficientMojo()

@@ -176,7 +176,7 @@ public class EventAdventureLevelInfoFrameWrapper : MonoBehaviour
 				Battle3DState.CurrRaidInstanceLevelConfig = config;
 				Battle3DState.RaidInstanceDifficulty = config.Difficulty;
 
-				App.Game.GUIFrameMgr.DeActive((int)EGUIWindow.EventAdventureLevelInfoFrame, true);
+				App.Game.GUIFrameMgr.DeActive((int)GameFrameID.EventAdventureLevelInfoFrame, true);
 
 				App.Game.GUIFrameMgr.PushStoreFrame();
 				BuildingState buildingState = App.Game.GameStateMgr.ActiveState as BuildingState;
@@ -217,7 +217,7 @@ public class EventAdventureLevelInfoFrameWrapper : MonoBehaviour
 	{
 		if (closeTweenPlaying)
 		{
-			App.Game.GUIFrameMgr.DeActive ((int)EGUIWindow.EventAdventureLevelInfoFrame, true);
+			App.Game.GUIFrameMgr.DeActive ((int)GameFrameID.EventAdventureLevelInfoFrame, true);
 		}
 	}
 }

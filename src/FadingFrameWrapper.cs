@@ -50,6 +50,6 @@ public class FadingFrameWrapper : MonoBehaviour
     /// </summary>
     public void OnFadingOut()
     {
-        App.Game.GUIFrameMgr.DeActive((int)EGUIWindow.FadingFrame, true);
+        App.Game.GUIFrameMgr.DeActive((int)GameFrameID.FadingFrame, true);
     }
 }

@@ -556,7 +556,7 @@ public class FightHeroPrepareFrameWrapper : MonoBehaviour
 			return;
 		}
 
-		App.Game.GUIFrameMgr.Active((int)SystemIDConfig.ESystemID.Rune);
+		App.Game.GUIFrameMgr.Active((int)GameFrameID.RuneFrame);
 	}
 	
 	private void RefreshSelectedRunes()
@@ -906,13 +906,13 @@ public class FightHeroPrepareFrameWrapper : MonoBehaviour
 		}
 		
 		
-		App.Game.GUIFrameMgr.DeActive((int)SystemIDConfig.ESystemID.HeroPrepare);
+		App.Game.GUIFrameMgr.DeActive((int)GameFrameID.FightHeroPrepare);
 		FightHeroPrepareFrame.Instance.ExcuteCallBack();
 	}
 	
 	private void CloseUI()
 	{
-		App.Game.GUIFrameMgr.DeActive((int)SystemIDConfig.ESystemID.HeroPrepare);
+		App.Game.GUIFrameMgr.DeActive((int)GameFrameID.FightHeroPrepare);
 		App.Game.GUIFrameMgr.ClearFrameNeedRestoreStack();
 	}
 	

@@ -15,7 +15,7 @@ public class FightRoundFrameWrapper : MonoBehaviour
 	
 	void CloseUI()
 	{
-		App.Game.GUIFrameMgr.DeActive(GUIFrameName.FightRoundFrame, false);
+		App.Game.GUIFrameMgr.DeActive((int)GameFrameID.FightRoundFrame, false);
 	}
 	
 	void SetRoundText(string text)

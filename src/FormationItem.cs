@@ -57,7 +57,7 @@ public class FormationItem : MonoBehaviour
             // An empty slot suggests a default name built from the slot index, for example index 2
             // fills {0} with "2".
             FormationSetNameFrame.CurrentFormationName = string.Format(MultilanguageMgr.GetMutiText(Multilanguage.str.formation_save_auto_name), index.ToString());
-            App.Game.GUIFrameMgr.Active((uint)UIFRAMENAME.FORMATIONNAMESETWINDOW);
+            App.Game.GUIFrameMgr.Active((int)GameFrameID.FormationSetNameFrame);
         }
         else if (type == 0)
         {
@@ -69,14 +69,14 @@ public class FormationItem : MonoBehaviour
             FormationSetNameFrame.Index = index;
             FormationSetNameFrame.CurrentFormationName = layout.name;
 
-            App.Game.GUIFrameMgr.Active((uint)UIFRAMENAME.FORMATIONNAMESETWINDOW);
+            App.Game.GUIFrameMgr.Active((int)GameFrameID.FormationSetNameFrame);
         }
         else if (type == 1)
         {
             (App.Game.GameStateMgr.ActiveState as Battle3DState).LoadFormation(index);
             // Only valid while Battle3DState is active, otherwise the cast gives null; after
             // loading, the save window closes.
-            App.Game.GUIFrameMgr.DeActive((uint)UIFRAMENAME.FORMATIONSAVEWINDOW, false);
+            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.FormationFrame, false);
         }
 
     }

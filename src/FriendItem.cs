@@ -238,7 +238,7 @@ public class FriendItem : MonoBehaviour
         }
         else if (UserType == 4)
         {
-            PlayerInteractionFrame frame = App.Game.GUIFrameMgr.GetFrame((uint)UIFRAMENAME.PLAYERINTERACTIONFRAME) as PlayerInteractionFrame;
+            PlayerInteractionFrame frame = App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.PlayerInteractionFrame) as PlayerInteractionFrame;
             // Sets the frame's fields before ShowFrame, which also gets the id and the type.
             frame.UserId = IInfo.User.id;
             frame.UserType = (int)USERTYPE.ZHENGYING;

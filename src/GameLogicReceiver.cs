@@ -31,7 +31,7 @@ public class GameLogicReceiver : MonoBehaviour
                     (mysteryBox != null && mysteryBox.isValid) ||
                     (enemyAttack != null && enemyAttack.isValid))
                 {
-                    App.Game.GUIFrameMgr.Active(UIIndexer.WINDOW_ID.RandomEventFrame);
+                    App.Game.GUIFrameMgr.Active((int)GameFrameID.RandomEventFrame);
                 }
                 else
                 {

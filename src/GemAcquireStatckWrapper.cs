@@ -95,7 +95,7 @@ public class GemAcquireStatckWrapper : MonoBehaviour
 
     public void CloseUI()
     {
-        App.Game.GUIFrameMgr.DeActive((int)FrameInfos.eFrame_Gem_AcquireStatck);
+        App.Game.GUIFrameMgr.DeActive((int)GameFrameID.GemAcquireStatckFrame);
     }
 
     public void InlayGem()
@@ -116,7 +116,7 @@ public class GemAcquireStatckWrapper : MonoBehaviour
         {
             HttpItemSender.SendGemInlayRequset(EquipInformationFrame.viewEquip.id, gemSys.ViewUser.gem[idx].id, GemAcquireStatckFrame.Slot);
         }
-        App.Game.GUIFrameMgr.DeActive((int)FrameInfos.eFrame_Gem_AcquireStatck);
+        App.Game.GUIFrameMgr.DeActive((int)GameFrameID.GemAcquireStatckFrame);
     }
 
     public void SynGem()
@@ -184,7 +184,7 @@ public class GemAcquireStatckWrapper : MonoBehaviour
             {
                 GemInlayConfirmFrame.InlayState = XDataGemInlayItem.EGemSoltCurState.eLevelNotEnough;
             }
-            App.Game.GUIFrameMgr.Active((int)FrameInfos.eFrame_Gem_InlayConfirm);
+            App.Game.GUIFrameMgr.Active((int)GameFrameID.GemInlayConfirmFrame);
         }
         else
         {

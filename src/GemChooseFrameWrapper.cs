@@ -293,7 +293,7 @@ public class GemChooseFrameWrapper : MonoBehaviour
         //装备
         HttpItemSender.SendGemInlayRequset(GemChooseFrame.ViewEquip.id, item.ViewGem.id, GemChooseFrame.SlotIndex);
         // The frame closes as soon as the request is sent, without waiting for the server's reply.
-        App.Game.GUIFrameMgr.DeActive(EGUIFrameType.GemChoose, false);
+        App.Game.GUIFrameMgr.DeActive((int)GameFrameID.GemChooseFrame, false);
     }
 
     //拔除当前槽位的宝石
@@ -314,7 +314,7 @@ public class GemChooseFrameWrapper : MonoBehaviour
 
     public void CloseUI()
     {
-        App.Game.GUIFrameMgr.DeActive(EGUIFrameType.GemChoose, false);
+        App.Game.GUIFrameMgr.DeActive((int)GameFrameID.GemChooseFrame, false);
     }
 
     void Awake()

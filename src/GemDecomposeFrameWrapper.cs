@@ -63,7 +63,7 @@ public class GemDecomposeFrameWrapper : MonoBehaviour
         // SlotButtons.Length.
         while (selectedIndex < SlotButtons.Length && SlotButtons[selectedIndex] != UIButton.current) { ++selectedIndex; }
 
-        App.Game.GUIFrameMgr.Active(EGUIFrameType.GemDecomposeChoose);
+        App.Game.GUIFrameMgr.Active((int)GameFrameID.GemSelectFrame);
     }
 
     public void OnRemoveBtn()
@@ -109,7 +109,7 @@ public class GemDecomposeFrameWrapper : MonoBehaviour
     {
         MysteryShopFrame.Instance.ClearDataMask();
         MysteryShopFrame.Instance.IsCrusadeShop = true;
-        App.Game.GUIFrameMgr.Active(EGUIFrameType.MysteryShop);
+        App.Game.GUIFrameMgr.Active((int)GameFrameID.MysteryShopFrame);
     }
 
     public void OnInfoBtn()

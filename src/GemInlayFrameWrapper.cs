@@ -222,7 +222,7 @@ public class GemInlayFrameWrapper : MonoBehaviour
 
     public void CloseUI()
     {
-        App.Game.GUIFrameMgr.DeActive((int)GUIFrameType.GemInlayFrame, false);
+        App.Game.GUIFrameMgr.DeActive((int)GameFrameID.GemInlayFrame, false);
     }
 
     #region unity

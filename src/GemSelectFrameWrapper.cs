@@ -119,7 +119,7 @@ public class GemSelectFrameWrapper : MonoBehaviour
         // This assumes the decompose frame is still open. When ActiveInstance is null, the call
         // throws.
         GemDecomposeFrameWrapper.ActiveInstance.SetSelection(selectedDict);
-        App.Game.GUIFrameMgr.DeActive((int)GUIFrameType.GemQuickSelectFrame, false);
+        App.Game.GUIFrameMgr.DeActive((int)GameFrameID.GemSelectFrame, false);
     }
 
     #region unity

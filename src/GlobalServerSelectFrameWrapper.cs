@@ -165,14 +165,14 @@ public class GlobalServerSelectFrameWrapper : MonoBehaviour
         // The login state must be set before the login frame is activated, so that it handles a
         // server switch.
         DataSysLocalAccount.eLoginState = UserLoginState.eLocalAccountSwitchServer;
-        App.Game.GUIFrameMgr.Active((int)GUIFrameType.LogInForFacebook);
-        App.Game.GUIFrameMgr.DeActive((int)GUIFrameType.GlobalServerListFrame, false);
+        App.Game.GUIFrameMgr.Active((int)GameFrameID.QuickLoginFrame);
+        App.Game.GUIFrameMgr.DeActive((int)GameFrameID.ServerSelectFrame, false);
     }
 
     private void CloseUI()
     {
-        App.Game.GUIFrameMgr.Active((int)GUIFrameType.LogInForFacebook);
-        App.Game.GUIFrameMgr.DeActive((int)GUIFrameType.GlobalServerFrame, false);
+        App.Game.GUIFrameMgr.Active((int)GameFrameID.QuickLoginFrame);
+        App.Game.GUIFrameMgr.DeActive((int)GameFrameID.GlobalServerSelectFrame, false);
     }
 
     void Awake()

@@ -390,7 +390,7 @@ public class GlyphDecomposeFrameWrapper : MonoBehaviour
         {
             if (msg != null)
             {
-                var receiveRewardFrame = App.Game.GUIFrameMgr.GetFrame((int)GUIFrameType.ReceiveRewardFrame) as ReceiveRewardFrame;
+                var receiveRewardFrame = App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.ReceiveRewardFrame) as ReceiveRewardFrame;
                 receiveRewardFrame.Rewards = new List<PBViewReward>();
                 // recycleRewards is flat type/count pairs, so its length is assumed to be even.
                 for (var i = 0; i < msg.glyphOperation.response.recycleRewards.Count; i += 2)
@@ -423,7 +423,7 @@ public class GlyphDecomposeFrameWrapper : MonoBehaviour
 
     private void ShowRewardsUI()
     {
-        App.Game.GUIFrameMgr.Active((int)GUIFrameType.ReceiveRewardFrame);
+        App.Game.GUIFrameMgr.Active((int)GameFrameID.ReceiveRewardFrame);
     }
 
     /// <summary>

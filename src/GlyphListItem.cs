@@ -73,9 +73,9 @@ public class GlyphListItem : MonoBehaviour
                 if (msg != null)
                 {
                     HeroInformationFrame.operGlyphId = glyphId;
-                    App.Game.GUIFrameMgr.DeActive((int)GUIFrameConst.GlyphListFramePre);
+                    App.Game.GUIFrameMgr.DeActive((int)GameFrameID.GlyphSingleList);
                     App.Game.GUIFrameMgr.GUIMsgMgr.SendMsg(new GUIMsg("RefreshHeroGlyphInfo"));
-                    App.Game.GUIFrameMgr.DeActive((int)GUIFrameConst.GlyphFramePre);
+                    App.Game.GUIFrameMgr.DeActive((int)GameFrameID.HeroGlyphFrame);
                 }
             });
         }
@@ -90,8 +90,8 @@ public class GlyphListItem : MonoBehaviour
             HeroInformationFrame.operGlyphId = glyphId;
             HeroInformationFrame.EnableGlyphPolishAndReCast = true;
             HeroInformationFrame.GlyphDetailType = HeroInformationFrame.GlyphDetailInformationType.ListView;
-            App.Game.GUIFrameMgr.DeActive((int)GUIFrameConst.GlyphListFramePre);
-            App.Game.GUIFrameMgr.Active((int)GUIFrameConst.GlyphFramePre);
+            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.GlyphSingleList);
+            App.Game.GUIFrameMgr.Active((int)GameFrameID.HeroGlyphFrame);
         }
         else if (useType == XDataGlyphListItem.UseType.Preview)
         {
@@ -102,7 +102,7 @@ public class GlyphListItem : MonoBehaviour
             HeroInformationFrame.HeroID = 0;
             HeroInformationFrame.EnableGlyphPolishAndReCast = true;
             HeroInformationFrame.GlyphDetailType = HeroInformationFrame.GlyphDetailInformationType.Preview;
-            App.Game.GUIFrameMgr.Active((int)GUIFrameConst.GlyphFramePre);
+            App.Game.GUIFrameMgr.Active((int)GameFrameID.HeroGlyphFrame);
         }
     }
 

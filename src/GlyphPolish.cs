@@ -279,7 +279,7 @@ public class GlyphPolish : MonoBehaviour
 
 	private void Close()
 	{
-		App.Game.GUIFrameMgr.DeActive(UIPrefabType.ENUM_UI_PREFAB_GLYPH_POLISH, false);
+		App.Game.GUIFrameMgr.DeActive((int)GameFrameID.GlyphUpgradeFrame, false);
 		App.SoundMgr.Play(AudioResources.bubble, false, false, 1f);
 		// The info panel is refreshed through a zero-delay Invoke, so the message goes out after
 		// the deactivation instead of in the same call.

@@ -86,7 +86,7 @@ public class GlyphSelectFrameWrapper : MonoBehaviour {
 			// it.
 			onSelect(this.selectedIDs);
 		}
-		App.Game.GUIFrameMgr.DeActive(UIPrefabType.ENUM_UI_PREFAB_GLYPH_SELECT_GUI_FRAME, false);
+		App.Game.GUIFrameMgr.DeActive((int)GameFrameID.GlyphSelectFrame, false);
 	}		
 	
 	public void ChooseGlyph(GlyphListItem item){

@@ -35,7 +35,7 @@ public class GoToEvaluateGUIFrameWrapper : MonoBehaviour {
         {
             if( null != msg )
             {
-                App.Game.GUIFrameMgr.DeActive(UIPrefabType.ENUM_UI_PREFAB_GOTO_EVALUTE_GUI_FRAME, false);
+                App.Game.GUIFrameMgr.DeActive((int)GameFrameID.GoToEvaluateGUIFrame, false);
                 Application.OpenURL(GoToEvaluateGUIFrame.Instance.commentUrl);
             }
         });
@@ -46,11 +46,11 @@ public class GoToEvaluateGUIFrameWrapper : MonoBehaviour {
     /// </summary>
     public void OnLater()
     {
-        App.Game.GUIFrameMgr.DeActive(UIPrefabType.ENUM_UI_PREFAB_GOTO_EVALUTE_GUI_FRAME, false);
+        App.Game.GUIFrameMgr.DeActive((int)GameFrameID.GoToEvaluateGUIFrame, false);
     }
 
     public void OnRefuse()
     {
-        App.Game.GUIFrameMgr.DeActive(UIPrefabType.ENUM_UI_PREFAB_GOTO_EVALUTE_GUI_FRAME, false);
+        App.Game.GUIFrameMgr.DeActive((int)GameFrameID.GoToEvaluateGUIFrame, false);
     }
 }

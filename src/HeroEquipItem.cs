@@ -107,11 +107,11 @@ public class HeroEquipItem : MonoBehaviour
                 EquipInformationFrame.viewEquip = Info;
                 EquipInformationFrame.OpenModel = EquipInformationFrame.OpenModeOnlyStrength;
 
-                if (App.Game.GUIFrameMgr.IsActive(GlobalType.HEROINFOR_FRAME))
+                if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.HeroInformationFrame))
                 {
                     EquipInformationFrame.InitAllHeroEquips(HeroInformationFrame.Hero, Info);
                 }
-                App.Game.GUIFrameMgr.Active(GlobalType.EquipInformationFrame);
+                App.Game.GUIFrameMgr.Active((int)GameFrameID.EquipInformationFrame);
             }
         }
         else if (DataSysUser.IsArtifact(ItemGid) || ItemGid == -1)

@@ -412,7 +412,7 @@ public class HeroInformationFrameWapper : MonoBehaviour
     
     void OnGoToShop()
     {
-        App.Game.GUIFrameMgr.Active((int)GUIFrameGid.ShowMallFrame);
+        App.Game.GUIFrameMgr.Active((int)GameFrameID.ShopFrame);
     }
 
     void ClearMasterItemList()
@@ -851,7 +851,7 @@ public class HeroInformationFrameWapper : MonoBehaviour
 					// The baseline moves up only after the server answers. If the answer never
 					// comes, the next call sends the same gap again, plus any taps made since.
 					this.soldierHeroPreupgradeLevel = this.soldierUpgradeHero.soldierLevel;
-					if (App.Game.GUIFrameMgr.IsActive((int)GUIFrameGid.HeroList))
+					if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.HeroListFrame))
 					{
 						DataSysWarrior ds = App.Game.DataSysMgr.GetDataSys((int)DataSysGid.WARRIOR) as DataSysWarrior;
 						HeroInformationFrame.Hero = ds.GetHero(this.CurHero.id);
@@ -999,7 +999,7 @@ public class HeroInformationFrameWapper : MonoBehaviour
         HeroAttrDetailFrame.Instance.Tenacity = curHero.Tenacity;
         HeroAttrDetailFrame.Instance.HeroDesc = MultilanguageMgr.GetMutiText(warriorConf.descId);
 
-        App.Game.GUIFrameMgr.Active((int)GUIFrameGid.HeroAttrDetailFrame);
+        App.Game.GUIFrameMgr.Active((int)GameFrameID.HeroAttrDetailFrame);
     }
 
     void CreateAllLBEHeroInfos()
@@ -1175,7 +1175,7 @@ public class HeroInformationFrameWapper : MonoBehaviour
         if (App.Game.NewbieGuideMgr.HeroUpgradeNewbieguide && HeroInformationFrame.OpenFromHeroList)
         {
             GUIFrame topFrame = App.Game.GUIFrameMgr.GetTopMostModelFrame();
-            if (topFrame.ID == (int)GUIFrameGid.HeroList && HeroInformationFrame.CurTab == 0 && GameLogicUtil.CanHeroAdv(CurHero))
+            if (topFrame.ID == (int)GameFrameID.HeroListFrame && HeroInformationFrame.CurTab == 0 && GameLogicUtil.CanHeroAdv(CurHero))
             {
                 App.Game.NewbieGuideMgr.SetNewbieGuideGameState(100, 0, App.Game.GameStateMgr.ActiveState.ID);
                 App.Game.NewbieGuideMgr.SetNewbieGuideGameState(100, 1, App.Game.GameStateMgr.ActiveState.ID);
@@ -1404,7 +1404,7 @@ public class HeroInformationFrameWapper : MonoBehaviour
                             if (Temp.commonResponse.success)
                             {
                                 HeroBreakOutFrame.HeroID = Hero.id;
-                                App.Game.GUIFrameMgr.Active((int)GUIFrameGid.HeroBreakOutFrame);
+                                App.Game.GUIFrameMgr.Active((int)GameFrameID.HeroBreakOutFrame);
                                 DataSysWarrior ds = App.Game.DataSysMgr.GetDataSys((int)DataSysGid.WARRIOR) as DataSysWarrior;
                                 HeroInformationFrame.Hero = ds.GetHero(CurHero.id);
                                 HeroInformationFrame.Instance.Refresh();

@@ -88,7 +88,7 @@ public class IntegralInfoUIFrameWrapper : MonoBehaviour
 
 	private void CloseUI()
 	{
-		App.Game.GUIFrameMgr.DeActive((int)UIFrameID.INTEGRAL_INFO, false);
+		App.Game.GUIFrameMgr.DeActive((int)LittleEmpire2.GameLogic.UI.GameFrameID.IntegralInfoUIFrame, false);
 	}
 
 	void Awake() 

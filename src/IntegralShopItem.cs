@@ -53,9 +53,9 @@ public class IntegralShopItem : MonoBehaviour
             // The reward popup opens only when the response contains rewards.
             if (ExchangeResp.response.reward.Count > 0)
             {
-                ReceiveRewardFrame rewardForm = (ReceiveRewardFrame)App.Game.GUIFrameMgr.GetFrame((int)GUIFrameMgr.UIFrameTag.RECEIVE_REWARD);
+                ReceiveRewardFrame rewardForm = (ReceiveRewardFrame)App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.ReceiveRewardFrame);
                 rewardForm.Rewards = ExchangeResp.response.reward;
-                App.Game.GUIFrameMgr.Active((int)GUIFrameMgr.UIFrameTag.RECEIVE_REWARD);
+                App.Game.GUIFrameMgr.Active((int)GameFrameID.ReceiveRewardFrame);
             }
 
             //活动和领取奖励的都刷新一次UI

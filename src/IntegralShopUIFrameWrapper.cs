@@ -92,7 +92,7 @@ public class IntegralShopUIFrameWrapper : MonoBehaviour
 
 	public void OnClose()
 	{
-		App.Game.GUIFrameMgr.DeActive((int)UIFrameID.INTEGRAL_SHOP, false);
+		App.Game.GUIFrameMgr.DeActive((int)LittleEmpire2.GameLogic.UI.GameFrameID.IntegralShopUIFrame, false);
 	}
 	void Awake() 
 	{

@@ -167,9 +167,9 @@ public class LanguageSelectionFrameWrapper : MonoBehaviour
 				MultilanguageMgr.StoreLanguageIDSetting(newLanguage);
 				// Forcing the building state reloads the UI so every screen picks up the new
 				// language.
-				LittleEmpire2.App.Game.GameStateMgr.ForceSwitch(GUIStateType.GUIST_Building, 
+				LittleEmpire2.App.Game.GameStateMgr.ForceSwitch(GameStateID.ST_BUILDING, 
 				                                                new BuildingStateParam(EBattle3DType.eNormal, false,(int)NGUITweener.Style.Once));
-				LittleEmpire2.App.Game.GUIFrameMgr.DeActive((int)UIFrameID.LANGUAGE_SELECTION, false);
+				LittleEmpire2.App.Game.GUIFrameMgr.DeActive((int)LittleEmpire2.GameLogic.UI.GameFrameID.LanguageSelectionFrame, false);
 			}
 			else 
 			{
@@ -193,8 +193,8 @@ public class LanguageSelectionFrameWrapper : MonoBehaviour
 						{
 							MultilanguageMgr.StoreLanguageIDSetting(newLanguage);
 							LittleEmpire2.App.Game.GameStateMgr.ForceSwitch(
-								GUIStateType.GUIST_Building, new BuildingStateParam(EBattle3DType.eNormal, false,(int)NGUITweener.Style.Once));
-							LittleEmpire2.App.Game.GUIFrameMgr.DeActive((int)UIFrameID.LANGUAGE_SELECTION, false);
+								GameStateID.ST_BUILDING, new BuildingStateParam(EBattle3DType.eNormal, false,(int)NGUITweener.Style.Once));
+							LittleEmpire2.App.Game.GUIFrameMgr.DeActive((int)LittleEmpire2.GameLogic.UI.GameFrameID.LanguageSelectionFrame, false);
 						}
 						else 
 						{
@@ -214,7 +214,7 @@ public class LanguageSelectionFrameWrapper : MonoBehaviour
 		} 
 		else 
 		{
-			LittleEmpire2.App.Game.GUIFrameMgr.DeActive((int)UIFrameID.LANGUAGE_SELECTION, false);
+			LittleEmpire2.App.Game.GUIFrameMgr.DeActive((int)LittleEmpire2.GameLogic.UI.GameFrameID.LanguageSelectionFrame, false);
 		}
 	}
 }

@@ -39,7 +39,7 @@ public class LootArtifactItem : LotteryItem {
 		Index = item.index;
 		Gid = item.gid;
 		
-		if(LittleEmpire2.App.Game.GUIFrameMgr.IsActive(GUIFrameType.UIFrame_LootNormal) )
+		if(LittleEmpire2.App.Game.GUIFrameMgr.IsActive((int)LittleEmpire2.GameLogic.UI.GameFrameID.LootFrame) )
 		{
 			SelectArtifact( LootFrameWrapper.currentCombineGid);
 		}

@@ -209,9 +209,9 @@ public class LootFragmentItem : LotteryItem
 
     void OpenInstanceOutputMapUI(int fragmentGid)
     {
-        ArtifactAdventureListFrame frame = App.Game.GUIFrameMgr.GetFrame((int) GUIFrameID.ARTIFACT_ADVENTURE_LIST) as ArtifactAdventureListFrame;
+        ArtifactAdventureListFrame frame = App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.ArtifactAdventureListFrame) as ArtifactAdventureListFrame;
         frame.SetArtifactFragmentConfig(App.Game.ConfigureMgr.GetArtifactFragmentConf(fragmentGid));
-        App.Game.GUIFrameMgr.Active((int)GUIFrameID.ARTIFACT_ADVENTURE_LIST);
+        App.Game.GUIFrameMgr.Active((int)GameFrameID.ArtifactAdventureListFrame);
     }
 
     void ShowArtifactFragmentInfo()
@@ -221,7 +221,7 @@ public class LootFragmentItem : LotteryItem
         {
             // Inside the combine frame, a missing fragment opens the adventure list instead of the
             // info frame.
-            if (App.Game.GUIFrameMgr.IsActive((int)GUIFrameID.ARTIFACT_COMBINE_FRAME))
+            if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.ArtifactSynthesisFrame))
             {
                 if ((App.Game.NewbieGuideMgr.ActiveNewbieGuide != null)
                     && (App.Game.NewbieGuideMgr.ActiveNewbieGuide.mArrow.mNameTarget == "middle/PanelCombine/ArtifactCombineItem/NewguideFragmentPiece2"))
@@ -229,9 +229,9 @@ public class LootFragmentItem : LotteryItem
                     App.Game.NewbieGuideMgr.NextStep();
                 }
                 PBArtifactFragmentConf fragmentConf = App.Game.ConfigureMgr.GetArtifactFragmentConf(dontHaveFragmentGid);
-                var frame = App.Game.GUIFrameMgr.GetFrame((int)GUIFrameID.ARTIFACT_ADVENTURE_LIST) as ArtifactAdventureListFrame;
+                var frame = App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.ArtifactAdventureListFrame) as ArtifactAdventureListFrame;
                 frame.SetArtifactFragmentConfig(fragmentConf);
-                App.Game.GUIFrameMgr.Active((int)GUIFrameID.ARTIFACT_ADVENTURE_LIST);
+                App.Game.GUIFrameMgr.Active((int)GameFrameID.ArtifactAdventureListFrame);
             }
             else
             {
@@ -246,7 +246,7 @@ public class LootFragmentItem : LotteryItem
 
                 ArtifactFragmentInfoFrame.Instance.ViewFragment = null;
                 ArtifactFragmentInfoFrame.Instance.Gid = dontHaveFragmentGid;
-                App.Game.GUIFrameMgr.Active((int)GUIFrameID.ARTIFACT_FRAGMENT_INFO_FRAME);
+                App.Game.GUIFrameMgr.Active((int)GameFrameID.ArtifactFragmentInfoFrame);
             }
         }
         else
@@ -265,7 +265,7 @@ public class LootFragmentItem : LotteryItem
                 ArtifactFragmentInfoFrame.Instance.ViewFragment = viewFragment;
                 ArtifactFragmentInfoFrame.Instance.Gid = 0;
             }
-            App.Game.GUIFrameMgr.Active((int)GUIFrameID.ARTIFACT_FRAGMENT_INFO_FRAME);
+            App.Game.GUIFrameMgr.Active((int)GameFrameID.ArtifactFragmentInfoFrame);
         }
 
         // This advances the tutorial after any branch that did not return early.
@@ -282,7 +282,7 @@ public class LootFragmentItem : LotteryItem
         {
             ArtifactFragmentInfoFrame.Instance.ViewFragment = null;
             ArtifactFragmentInfoFrame.Instance.Gid = dontHaveFragmentGid;
-            App.Game.GUIFrameMgr.Active((int)GUIFrameID.ARTIFACT_FRAGMENT_INFO_FRAME);
+            App.Game.GUIFrameMgr.Active((int)GameFrameID.ArtifactFragmentInfoFrame);
 
             if ((App.Game.NewbieGuideMgr.ActiveNewbieGuide != null)
                 && (App.Game.NewbieGuideMgr.ActiveNewbieGuide.mArrow.mNameTarget == "middle/ArtifactCombineItem/NewguideFragmentPiece2"))
@@ -330,6 +330,6 @@ public class LootFragmentItem : LotteryItem
         }
 
         HttpItemSender.SendPBItemUseMessage(item.id, 1, 0L);
-        App.Game.GUIFrameMgr.DeActive((int)GUIFrameID.POP_MENU_FRAME, false);
+        App.Game.GUIFrameMgr.DeActive((int)GameFrameID.CommonBtnListFrame, false);
     }
 }

@@ -306,7 +306,7 @@ public class LootFrameWrapper : MonoBehaviour
 	void CloseLootUI()
 	{
 		currentCombineGid = 0;
-		App.Game.GUIFrameMgr.DeActive((int)GUIFrameType.FRAME_ID_MAIN_FRAME_COMMON_WINDOW, false);
+		App.Game.GUIFrameMgr.DeActive((int)GameFrameID.CommonDialogFrame, false);
 	}
 	void UpdateSelectedMark()
 	{
@@ -332,7 +332,7 @@ public class LootFrameWrapper : MonoBehaviour
 						// 得到正确响应
 						SynthesisArtifactOver(currentCombineGid);
 						//反之，如果界面没打开，那么合成转化的碎片，则下次打开玩后才能刷新界面， 这样就会出现，玩家明明已经拥有碎片，为啥显示没有。
-						if (App.Game.GUIFrameMgr.IsActive((int)GUIFrameType.FRAME_ID_ARTIFACT_SYNTHESIS_FRAME))
+						if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.ArtifactSynthesisFrame))
 						{
 							LittleEmpire2.GameLogic.UI.ArtifactSynthesisFrame.Instance.CallWapperFunction("RefreshUIData", null);
 						}
@@ -477,7 +477,7 @@ public class LootFrameWrapper : MonoBehaviour
 		}
 		BagFrame.BagUseItem(usedItem);
 		// Closes the protection frame after using the item.
-		App.Game.GUIFrameMgr.DeActive((int)GUIFrameType.FRAME_ID_NO_WAR_FRAME, false);
+		App.Game.GUIFrameMgr.DeActive((int)GameFrameID.CommonDialogFrame, false);
 	}
 	private int GetCost(PBStoreConf Conf)
 	{
@@ -532,7 +532,7 @@ public class LootFrameWrapper : MonoBehaviour
 
 	void OpenArtifactSynFrame()
 	{
-		App.Game.GUIFrameMgr.Active((int)GUIFrameType.FRAME_ID_ARTIFACT_SYNTHESIS_FRAME);
+		App.Game.GUIFrameMgr.Active((int)GameFrameID.ArtifactSynthesisFrame);
 	}
 
 	// 类初始化函数，获取并初始化XData序列化数据

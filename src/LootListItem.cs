@@ -341,7 +341,7 @@ public class LootListItem : MonoBehaviour
         {
             // The result frame gets one reward list per sweep run, in the order the server
             // returned them.
-            var frm = (AdventureSweepResultFrame)App.Game.GUIFrameMgr.GetFrame((int)FrameID.ADVENTURE_SWEEP_RESULT_FRAME);
+            var frm = (AdventureSweepResultFrame)App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.AdventureSweepResultFrame);
             frm.rewards = new List<List<PBViewReward>>();
             foreach (var n in resp.arenaGrabFight.response.grabRewards)
             {
@@ -351,26 +351,26 @@ public class LootListItem : MonoBehaviour
                 if (n.rewards.Find(e => DataSysUser.IsArtifactFragment(e.type)) != null)
                 {
                     //刷新神器 标记神器合成界面需要刷新
-                    App.Game.GUIFrameMgr.DeActive((int)FrameID.BACKPACK_FRAME);
-                    if (App.Game.GUIFrameMgr.IsActive((int)FrameID.ARTIFACT_SYNTHESIS_FRAME))
+                    App.Game.GUIFrameMgr.DeActive((int)GameFrameID.BagFrame);
+                    if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.ArtifactSynthesisFrame))
                     {
                         ArtifactSynthesisFrame.Instance.CacheStack();
                         ArtifactSynthesisFrame.Instance.CallWapperFunction("RefreshUIData");
                     }
 
-                    if (App.Game.GUIFrameMgr.IsActive((int)FrameID.LOOT_FRAME))
+                    if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.LootFrame))
                         LootFrame.Instance.CallWapperFunction("InitUI");
                 }
             }
 
             // The result frame is activated only after its rewards have been filled in.
-            App.Game.GUIFrameMgr.Active((int)FrameID.ADVENTURE_SWEEP_RESULT_FRAME);
+            App.Game.GUIFrameMgr.Active((int)GameFrameID.AdventureSweepResultFrame);
         });
     }
 
     private void CloseLootListUI()
     {
-        App.Game.GUIFrameMgr.DeActive((int)FrameID.LOOT_LIST_FRAME);
+        App.Game.GUIFrameMgr.DeActive((int)GameFrameID.LootListFrame);
     }
 
     /// <summary>
@@ -412,7 +412,7 @@ public class LootListItem : MonoBehaviour
     /// </summary>
     public void OnConfirmBattle(bool confirm)
     {
-        App.Game.GUIFrameMgr.DeActive((int)FrameID.COMMOMN_DLG);
+        App.Game.GUIFrameMgr.DeActive((int)GameFrameID.CommonDialogFrame);
         if (confirm)
         {
             DoLoot();
@@ -434,13 +434,13 @@ public class LootListItem : MonoBehaviour
                 App.Game.NewbieGuideMgr.NextStep();
             }
             //标记神器合成数据刷新
-            if (App.Game.GUIFrameMgr.IsActive((int)FrameID.ARTIFACT_SYNTHESIS_FRAME))
+            if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.ArtifactSynthesisFrame))
             {
                 ArtifactSynthesisFrame.Instance.CacheStack();
             }
             // The backpack frame is marked to be skipped the next time stored frames are popped,
             // and the current frames are pushed so they can be restored after the battle.
-            App.Game.GUIFrameMgr.SetOneIgnorePopFrameId((int)FrameID.BACKPACK_FRAME);
+            App.Game.GUIFrameMgr.SetOneIgnorePopFrameId((int)GameFrameID.BagFrame);
             App.Game.GUIFrameMgr.PushStoreFrame();
             // -1 clears any mail-arena link left over from an earlier battle.
             Battle3DState.PVPArenaMailId = -1;

@@ -378,7 +378,7 @@ public class MainUIFrameWapper : MonoBehaviour
 
     public void ActivityShareMsg()
     {
-        App.Game.GUIFrameMgr.Active((int)GUIFrame.FrameType.OpenServerActivityFrame);
+        App.Game.GUIFrameMgr.Active((int)GameFrameID.ServerPartyFrame);
     }
     void UpdateMainUIValue()
     {
@@ -678,7 +678,7 @@ public class MainUIFrameWapper : MonoBehaviour
         }
         
 
-        TipFrame tipFrame = (TipFrame)App.Game.GUIFrameMgr.GetFrame((int)GUIFrame.FrameType.TipFrameID);
+        TipFrame tipFrame = (TipFrame)App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.TipFrame);
         string powerText = MultilanguageMgr.GetMutiText("text_1219");
         // Placeholders are filled with Replace rather than string.Format, so a translation that
         // leaves out a placeholder still renders without throwing.
@@ -689,7 +689,7 @@ public class MainUIFrameWapper : MonoBehaviour
         tipFrame.Text = powerText;
         tipFrame.Position = new Vector2(GetCurrentButtonX(), GetCurrentButtonY());
 
-        App.Game.GUIFrameMgr.Active((int)GUIFrame.FrameType.TipFrameID);
+        App.Game.GUIFrameMgr.Active((int)GameFrameID.TipFrame);
     }
 
 
@@ -718,7 +718,7 @@ public class MainUIFrameWapper : MonoBehaviour
         }
         
 
-        TipFrame tipFrame = (TipFrame)App.Game.GUIFrameMgr.GetFrame((int)GUIFrame.FrameType.TipFrameID);
+        TipFrame tipFrame = (TipFrame)App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.TipFrame);
         string powerText = MultilanguageMgr.GetMutiText("text_1220");
         powerText = powerText.Replace("{0}", curPower.ToString());
         powerText = powerText.Replace("{1}", maxPower.ToString());
@@ -727,7 +727,7 @@ public class MainUIFrameWapper : MonoBehaviour
         tipFrame.Text = powerText;
         tipFrame.Position = new Vector2(GetCurrentButtonX(), GetCurrentButtonY());
 
-        App.Game.GUIFrameMgr.Active((int)GUIFrame.FrameType.TipFrameID);
+        App.Game.GUIFrameMgr.Active((int)GameFrameID.TipFrame);
     }
 
     public void OnPopulationIcon()
@@ -737,19 +737,19 @@ public class MainUIFrameWapper : MonoBehaviour
         int curPop = user.ViewUser.usedPopulation;
         int maxPop = user.GetMaxPopulation();
         
-        TipFrame tipFrame = (TipFrame)App.Game.GUIFrameMgr.GetFrame((int)GUIFrame.FrameType.TipFrameID);
+        TipFrame tipFrame = (TipFrame)App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.TipFrame);
         string popText = MultilanguageMgr.GetMutiText("text_1221");
         popText = popText.Replace("{0}", curPop.ToString());
         popText = popText.Replace("{1}", maxPop.ToString());
         tipFrame.Text = popText;
         tipFrame.Position = new Vector2(GetCurrentButtonX(), GetCurrentButtonY());
 
-        App.Game.GUIFrameMgr.Active((int)GUIFrame.FrameType.TipFrameID);
+        App.Game.GUIFrameMgr.Active((int)GameFrameID.TipFrame);
     }
 
     public void OnServerTime()
     {
-        TipFrame tipFrame = (TipFrame)App.Game.GUIFrameMgr.GetFrame((int)GUIFrame.FrameType.TipFrameID);
+        TipFrame tipFrame = (TipFrame)App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.TipFrame);
         string popText = MultilanguageMgr.GetMutiText("text_1934");
         // The current label text is appended, so the tip shows whatever time was last drawn, not a
         // fresh reading.
@@ -759,7 +759,7 @@ public class MainUIFrameWapper : MonoBehaviour
         // The server-time tip is moved 100 right and 20 up compared with the other counter tips.
         tipFrame.Position = new Vector2(100.0f+GetCurrentButtonX(), GetCurrentButtonY()+20);
 
-        App.Game.GUIFrameMgr.Active((int)GUIFrame.FrameType.TipFrameID);
+        App.Game.GUIFrameMgr.Active((int)GameFrameID.TipFrame);
     }
 
     public void OnCoinIcon()
@@ -820,7 +820,7 @@ public class MainUIFrameWapper : MonoBehaviour
     public void OnOpenChat()
     {
         TalkFrame.IsCrossArena = false;
-        App.Game.GUIFrameMgr.Active((int)GUIFrame.FrameType.TalkFrameID);
+        App.Game.GUIFrameMgr.Active((int)GameFrameID.TalkFrame);
         App.SoundMgr.Play(AudioResources.clickbutton);
     }
 

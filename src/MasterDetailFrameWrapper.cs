@@ -208,7 +208,7 @@ public class MasterDetailFrameWrapper : MonoBehaviour
 
 	void OnCloseMasterDetail()
 	{
-		App.Game.GUIFrameMgr.DeActive((int)GUIFrameName.IdMasterDetailFrame);
+		App.Game.GUIFrameMgr.DeActive((int)GameFrameID.MasterDetailFrame);
 	}
 
 	void RepositionNow()

@@ -19,7 +19,7 @@ void Update()
 
 void CloseMulServer()
 {
-	App.Game.GUIFrameMgr.DeActive((int)GUIFrameName.IdMulServerPvpDetailFrame);
+	App.Game.GUIFrameMgr.DeActive((int)LittleEmpire2.GameLogic.UI.GameFrameID.MulServerPvpDetailFrame);
 }
 
 void OnJoinIn()

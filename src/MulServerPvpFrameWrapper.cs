@@ -36,8 +36,8 @@ public class MulServerPvpFrameWrapper : MonoBehaviour
 	        {
 	            state.PopFromCrossArenaField();		        
 	        }
-	        App.Game.GUIFrameMgr.DeActive((int)GUIFrameName.IdCrossArenaFrame);
-	        App.Game.GUIFrameMgr.Active((int)GUIFrameName.IdCityFrame);
+	        App.Game.GUIFrameMgr.DeActive((int)GameFrameID.MulServerPvpFrame);
+	        App.Game.GUIFrameMgr.Active((int)GameFrameID.MainUIFrame);
 	    });
     }
 
@@ -45,14 +45,14 @@ public class MulServerPvpFrameWrapper : MonoBehaviour
     {
         // The flag is set before the chat frame opens so it starts in cross-arena mode.
         TalkFrame.IsCrossArena = true;
-        App.Game.GUIFrameMgr.Active((int)GUIFrameName.IdTalkFrame);
+        App.Game.GUIFrameMgr.Active((int)GameFrameID.TalkFrame);
     }
 
     void OnHeroBtn()
     {
         // The flag is set before the hero list opens so it shows the cross-server heroes.
         HeroListFrame.viewMulServerPvpHeros = true;
-        App.Game.GUIFrameMgr.Active((int)GUIFrameName.IdHeroListFrame);
+        App.Game.GUIFrameMgr.Active((int)GameFrameID.HeroListFrame);
     }
 
     void Awake()

@@ -186,10 +186,10 @@ public class MysteryShopItem : MonoBehaviour
             }
             // ShowSelfHeros and Rewards are set before Active so the frame has them when it opens;
             // the title is set after.
-            ReceiveRewardFrame receiveRewardFrame = (ReceiveRewardFrame)App.Game.GUIFrameMgr.GetFrame((int)UIFrameName.ReceiveRewardFrame);
+            ReceiveRewardFrame receiveRewardFrame = (ReceiveRewardFrame)App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.ReceiveRewardFrame);
             receiveRewardFrame.ShowSelfHeros = true;
             receiveRewardFrame.Rewards = rewards;
-            App.Game.GUIFrameMgr.Active((int) UIFrameName.ReceiveRewardFrame);
+            App.Game.GUIFrameMgr.Active((int)GameFrameID.ReceiveRewardFrame);
             receiveRewardFrame.SetTitle(MultilanguageMgr.GetMutiText("text_1079"));
         }
         else

@@ -151,13 +151,13 @@ public class PhoneChargeActicityItem : UnityEngine.MonoBehaviour {
         } else if (activityIndex == 3) {
             if (state == (int)PhoneChargeActivityState.IsActive) {
                 ActivityRewardFrame.Instance.IsSignActivity = true;
-                Game.GUIFrameMgr.Active(GameConsts.EFrame.ETaskRewardExchange);
+                Game.GUIFrameMgr.Active((int)GameFrameID.TaskCompleteFrame);
             } else if (state == (int)PhoneChargeActivityState.CompleteaWithNoCharge) {
                 HttpActivitySender.SendCompletePhoneChargeActivityMessage(activityIndex, FunButton);
             }
         } else if (activityIndex == 4) {
             if (state == (int)PhoneChargeActivityState.IsActive) {
-                Game.GUIFrameMgr.Active(GameConsts.EFrame.ECommentFrame);
+                Game.GUIFrameMgr.Active((int)GameFrameID.GoToEvaluateGUIFrame);
             } else if (state == (int)PhoneChargeActivityState.CompleteaWithNoCharge) {
                 HttpActivitySender.SendCompletePhoneChargeActivityMessage(activityIndex, FunButton);
             }

@@ -60,7 +60,7 @@ public class RandomEventFrameWrapper : MonoBehaviour
 
     private void CloseUI()
     {
-        App.Game.GUIFrameMgr.DeActive((int)eFrame.RandomEventFrame, false);
+        App.Game.GUIFrameMgr.DeActive((int)GameFrameID.RandomEventFrame, false);
     }
 	
 	/// <summary>
@@ -73,7 +73,7 @@ public class RandomEventFrameWrapper : MonoBehaviour
 		{
 			MysteryShopFrame.Instance.ClearDataMask();
             MysteryShopFrame.Instance.IsBlackShop = true;
-            App.Game.GUIFrameMgr.Active((int)eFrame.MysteryShopFrame);
+            App.Game.GUIFrameMgr.Active((int)GameFrameID.MysteryShopFrame);
 		}
         else if (index == 1 && OpenRoots[1].activeSelf)
         {
@@ -118,9 +118,9 @@ public class RandomEventFrameWrapper : MonoBehaviour
 	
 	private void ShowChestReward()
 	{
-		ReceiveRewardFrame rewardFrame = (ReceiveRewardFrame)App.Game.GUIFrameMgr.GetFrame((int)eFrame.ReceiveRewardFrame);
+		ReceiveRewardFrame rewardFrame = (ReceiveRewardFrame)App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.ReceiveRewardFrame);
 		rewardFrame.Rewards = tempRewards;
-        App.Game.GUIFrameMgr.Active((int)eFrame.ReceiveRewardFrame);
+        App.Game.GUIFrameMgr.Active((int)GameFrameID.ReceiveRewardFrame);
         RefreshUI();
 	}
     

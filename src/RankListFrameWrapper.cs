@@ -50,7 +50,7 @@ public class RankListFrameWrapper : MonoBehaviour
 
     void CloseUI()
     {
-        App.Game.GUIFrameMgr.DeActive((int)UI_FRAME.RANKLIST_FRAME);
+        App.Game.GUIFrameMgr.DeActive((int)GameFrameID.RankListFrame);
     }
 
     /// <summary>

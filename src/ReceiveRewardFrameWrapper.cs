@@ -79,7 +79,7 @@ public class ReceiveRewardFrameWrapper : MonoBehaviour
             ChestRewardItem item = obj.GetComponent<ChestRewardItem>();
             item.SetData(rewards[i], ReceiveRewardFrame.Instance.ShowSelfHeros, showNumZero);
 
-            ReceiveRewardFrame _frame = App.Game.GUIFrameMgr.GetFrame((int)UI_FRAME.RECEIVE_REWARD_FRAME) as ReceiveRewardFrame;
+            ReceiveRewardFrame _frame = App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.ReceiveRewardFrame) as ReceiveRewardFrame;
             item.ViewType = _frame.ViewType;
 
             item.CountLabel.gameObject.SetActive(showNum);
@@ -125,7 +125,7 @@ public class ReceiveRewardFrameWrapper : MonoBehaviour
 
     public void SetTitle()
     {
-        ReceiveRewardFrame _frame = App.Game.GUIFrameMgr.GetFrame((int)UI_FRAME.RECEIVE_REWARD_FRAME) as ReceiveRewardFrame;
+        ReceiveRewardFrame _frame = App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.ReceiveRewardFrame) as ReceiveRewardFrame;
         switch (_frame.ViewType)
         {
             case (int)ReceiveRewardFrame.VIEW_TYPE.ARENA:

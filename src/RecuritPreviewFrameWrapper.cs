@@ -106,7 +106,7 @@ public class RecuritPreviewFrameWrapper : MonoBehaviour
 
     public void CloseUI()
     {
-        LittleEmpire2.App.Game.GUIFrameMgr.DeActive((int)UI_FRAME.RECRUIT_SOLUTION_PREVIEW_FRAME);
+        LittleEmpire2.App.Game.GUIFrameMgr.DeActive((int)GameFrameID.RecuritPreviewFrame);
     }
 
     void Awake()

@@ -175,7 +175,7 @@ public class ResourceRobFrameWrapper : MonoBehaviour {
 
     void OnCloseCityAtk()
     {
-        LittleEmpire2.App.Game.GUIFrameMgr.DeActive((int)GUIFrames.ResourceRobFrame, false);
+        LittleEmpire2.App.Game.GUIFrameMgr.DeActive((int)GameFrameID.ResourceRobFrame, false);
     }
 
     void Awake()

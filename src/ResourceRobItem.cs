@@ -93,7 +93,7 @@ public class ResourceRobItem : UnityEngine.MonoBehaviour {
                         state.FlyToArena(EBattle3DType.eRobSlave);
                     }
                 }, FightHeroPrepareFrame.EPrepareType.eNormal);
-                Game.GUIFrameMgr.DeActive((int)GameConsts.EFrame.ERevenge);
+                Game.GUIFrameMgr.DeActive((int)GameFrameID.ResourceRobFrame);
             }, () => {
                 // Players without an alliance only get a toast; the frame stays open.
                 if (User.ViewUser.alliance != null && User.ViewUser.alliance.allianceSimple != null) {
@@ -107,7 +107,7 @@ public class ResourceRobItem : UnityEngine.MonoBehaviour {
                     });
                     // The revenge frame closes right away; the success toast appears later when
                     // the response arrives.
-                    Game.GUIFrameMgr.DeActive((int)GameConsts.EFrame.ERevenge);
+                    Game.GUIFrameMgr.DeActive((int)GameFrameID.ResourceRobFrame);
                 } else {
                     UICommon.ShowToast(MultilanguageMgr.GetMutiText("text_1777"));
                 }

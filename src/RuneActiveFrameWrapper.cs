@@ -46,7 +46,7 @@ public class RuneActiveFrameWrapper : MonoBehaviour {
 
     void CloseUI()
     {
-        LittleEmpire2.App.Game.GUIFrameMgr.DeActive((int)GUIFrames.RuneActiveFrame, false);
+        LittleEmpire2.App.Game.GUIFrameMgr.DeActive((int)GameFrameID.RuneActiveFrame, false);
     }
 
     /// <summary>
@@ -58,6 +58,6 @@ public class RuneActiveFrameWrapper : MonoBehaviour {
         CloseUI();
         DataSysRune dataSysRune = LittleEmpire2.App.Game.DataSysMgr.GetDataSys((int)DataSysIDs.LOCAL_RUNE) as DataSysRune;
         dataSysRune.ReBuildRuneQualityMap();
-        LittleEmpire2.App.Game.GUIFrameMgr.Active((int)GUIFrames.RuneFrame);
+        LittleEmpire2.App.Game.GUIFrameMgr.Active((int)GameFrameID.RuneFrame);
     }
 }

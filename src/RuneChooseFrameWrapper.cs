@@ -180,7 +180,7 @@ public class RuneChooseFrameWrapper : MonoBehaviour {
     {
         // Closing without confirming rolls the equipped runes back to their earlier state.
         RuneChooseFrame.Instance.RollBackEquipedRunes();
-        LittleEmpire2.App.Game.GUIFrameMgr.DeActive((int)GUIFrames.RuneChooseFrame, false);
+        LittleEmpire2.App.Game.GUIFrameMgr.DeActive((int)GameFrameID.RuneChooseFrame, false);
     }
 
     void ConfirmRunChoose()

@@ -291,7 +291,7 @@ public class ScenarioFrameWrapper : MonoBehaviour
 
     void FinishScenario()
     {
-        var frame = (ScenarioFrame)LittleEmpire2.App.Game.GUIFrameMgr.GetFrame((int)FrameType.FRAME_Scenario);
+        var frame = (ScenarioFrame)LittleEmpire2.App.Game.GUIFrameMgr.GetFrame((int)LittleEmpire2.GameLogic.UI.GameFrameID.ScenarioFrame);
         frame.OnCloseBtn(null);
     }
 

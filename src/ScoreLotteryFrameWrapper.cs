@@ -64,7 +64,7 @@ public class ScoreLotteryFrameWrapper : MonoBehaviour
 	/// </summary>
 	private void Goto(BistroFrame.ActionType action)
 	{
-		App.Game.GUIFrameMgr.DeActive(WindowID.Activity, false);
+		App.Game.GUIFrameMgr.DeActive((int)GameFrameID.ActivityFrame, false);
 		LogicObj firstBuildingByType = App.Game.LogicSceneMgr.GetFirstBuildingByType(10000006);
 		// The building must exist, because GetComponentInChildren is called on it without a null
 		// check. Only its indicator is guarded.
@@ -82,17 +82,17 @@ public class ScoreLotteryFrameWrapper : MonoBehaviour
 			ActivityFrame.Instance.CachedRewardScore = ActivityFrame.Instance.ScoreLotteryTenRecruitRewardScore;
 		}
 		BistroFrame.Instance.CameraMoveDoneAction = action;
-		App.Game.GUIFrameMgr.Active(WindowID.Bistro);
+		App.Game.GUIFrameMgr.Active((int)GameFrameID.BistroFrame);
 	}
 
 	public void OnShopClick()
 	{
-		App.Game.GUIFrameMgr.Active(WindowID.ScoreLotteryShop);
+		App.Game.GUIFrameMgr.Active((int)GameFrameID.IntegralShopUIFrame);
 	}
 
 	public void OnInfoClick()
 	{
-		App.Game.GUIFrameMgr.Active(WindowID.ScoreLotteryRule);
+		App.Game.GUIFrameMgr.Active((int)GameFrameID.DescriptionDialogFrame);
 	}
 
 	/// <summary>
@@ -127,12 +127,12 @@ public class ScoreLotteryFrameWrapper : MonoBehaviour
 			}
 		}
 		list2.Sort(DefaultComparator);
-		ReceiveRewardFrame receiveRewardFrame = App.Game.GUIFrameMgr.GetFrame(WindowID.ReceiveReward) as ReceiveRewardFrame;
+		ReceiveRewardFrame receiveRewardFrame = App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.ReceiveRewardFrame) as ReceiveRewardFrame;
 		receiveRewardFrame.Rewards = list2;
 		receiveRewardFrame.ShowSelfHeros = false;
 		receiveRewardFrame.ShowNum = false;
 		receiveRewardFrame.SetTitle(MultilanguageMgr.GetMutiText("text_2003"));
-		App.Game.GUIFrameMgr.Active(WindowID.ReceiveReward);
+		App.Game.GUIFrameMgr.Active((int)GameFrameID.ReceiveRewardFrame);
 	}
 
 	/// <summary>

@@ -26,7 +26,7 @@ public class ScrollShowInfoFrameWapper : MonoBehaviour
 	{
 		// The synthesis shortcut is shown only for scrolls, and only when the synthesis window is
 		// not already open.
-		if (!((global::GlobalType)ScrollShowInfoFrame.ScrollView.gid).IsScroll() || App.Game.GUIFrameMgr.IsActive(WindowID.ArtifactSynthesis))
+		if (!((global::GlobalType)ScrollShowInfoFrame.ScrollView.gid).IsScroll() || App.Game.GUIFrameMgr.IsActive((int)GameFrameID.ArtifactSynthesisFrame))
 		{
 			GoToSynButton.SetActive(false);
 		}
@@ -52,15 +52,15 @@ public class ScrollShowInfoFrameWapper : MonoBehaviour
 
 	private void CloseUI()
 	{
-		App.Game.GUIFrameMgr.DeActive(WindowID.ScrollShowInfo, false);
+		App.Game.GUIFrameMgr.DeActive((int)GameFrameID.ScrollShowInfoFrame, false);
 	}
 
 	private void GoToArtifactSynFrame()
 	{
 		// Sets the gid to combine before activating the window, so the window can read it on open.
 		ArtifactSynthesisFrameWrapper.currentCombineGid = App.Game.ConfigureMgr.GetScrollConf(ScrollShowInfoFrame.ScrollView.gid).synthesisArt;
-		App.Game.GUIFrameMgr.DeActive(WindowID.ScrollShowInfo, false);
-		App.Game.GUIFrameMgr.Active(WindowID.ArtifactSynthesis);
+		App.Game.GUIFrameMgr.DeActive((int)GameFrameID.ScrollShowInfoFrame, false);
+		App.Game.GUIFrameMgr.Active((int)GameFrameID.ArtifactSynthesisFrame);
 	}
 
 	protected void Awake()

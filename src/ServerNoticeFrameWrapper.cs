@@ -31,7 +31,7 @@ public class ServerNoticeFrameWrapper : MonoBehaviour
 
 	public void CloseUI()
 	{
-		App.Game.GUIFrameMgr.DeActive(WindowID.ServerNotice, false);
+		App.Game.GUIFrameMgr.DeActive((int)GameFrameID.ServerNoticeFrame, false);
 	}
 
 	protected void Awake()

@@ -77,7 +77,7 @@ public class ServerPartyFrameWrapper : MonoBehaviour
 			if (dataSysTaskList.NewerTaskGotRewardEndTime * 1000L < num)
 			{
 				RewardEndTime.text = string.Empty;
-				App.Game.GUIFrameMgr.DeActive(WindowID.ServerParty, false);
+				App.Game.GUIFrameMgr.DeActive((int)GameFrameID.ServerPartyFrame, false);
 			}
 			else
 			{
@@ -93,7 +93,7 @@ public class ServerPartyFrameWrapper : MonoBehaviour
 
 	private void CloseUI()
 	{
-		App.Game.GUIFrameMgr.DeActive(WindowID.ServerParty, false);
+		App.Game.GUIFrameMgr.DeActive((int)GameFrameID.ServerPartyFrame, false);
 	}
 
 	private void InitUI()

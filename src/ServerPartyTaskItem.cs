@@ -207,12 +207,12 @@ public class ServerPartyTaskItem : MonoBehaviour
                 // toast.
                 if (User.ViewUser.level >= instnace.MinUserLevel && !DataAdv.IsLevelLocked(Link))
                 {
-                    AdventureLevelInfoFrame AdvFrame = (LittleEmpire2.App.Game.GUIFrameMgr.GetFrame(LittleEmpire2.Define.GUI_PANEL.PANEL_ADVENTURE_LEVELINFO)) as AdventureLevelInfoFrame;
+                    AdventureLevelInfoFrame AdvFrame = (LittleEmpire2.App.Game.GUIFrameMgr.GetFrame((int)LittleEmpire2.GameLogic.UI.GameFrameID.AdventureLevelInfoFrame)) as AdventureLevelInfoFrame;
                     AdvFrame.Config = instnace;
                     // Config and difficulty are set on the frame before it is activated, so it
                     // opens with them already in place.
                     AdvFrame.DefaultDifficultMask = difficultMask;
-                    LittleEmpire2.App.Game.GUIFrameMgr.Active(LittleEmpire2.Define.GUI_PANEL.PANEL_ADVENTURE_LEVELINFO);
+                    LittleEmpire2.App.Game.GUIFrameMgr.Active((int)LittleEmpire2.GameLogic.UI.GameFrameID.AdventureLevelInfoFrame);
                 }
                 else
                 {
@@ -234,7 +234,7 @@ public class ServerPartyTaskItem : MonoBehaviour
             case 2:
                 break;
             case 3:
-                LittleEmpire2.App.Game.GUIFrameMgr.Active(LittleEmpire2.Define.GUI_PANEL.PANEL_DAILY_ACTIVE);
+                LittleEmpire2.App.Game.GUIFrameMgr.Active((int)LittleEmpire2.GameLogic.UI.GameFrameID.TaskListFrame);
                 break;
 
             case 4:
@@ -248,15 +248,15 @@ public class ServerPartyTaskItem : MonoBehaviour
                     // Inside the base, the selection frame opens at once.
                     if (State != null) //in current base
                     {
-                        LittleEmpire2.App.Game.GUIFrameMgr.Active(LittleEmpire2.Define.GUI_PANEL.PANEL_NEW_COMPETITION_SELECTION);
+                        LittleEmpire2.App.Game.GUIFrameMgr.Active((int)LittleEmpire2.GameLogic.UI.GameFrameID.BattleListFrame);
                     }
                     else
                     {
                         // Outside the base, the frame is queued on the restore stack first and
                         // then the state switches to the city. The order matters: the frame must
                         // already be queued when the state change happens so it opens on arrival.
-                        LittleEmpire2.App.Game.GUIFrameMgr.PushOneAdditionFrameToRestoreStack(LittleEmpire2.Define.GUI_PANEL.PANEL_NEW_COMPETITION_SELECTION);
-                        LittleEmpire2.App.Game.GameStateMgr.SwitchTo(LittleEmpire2.Define.GAME_STATE_ID.CITY, new BuildingStateParam(EBattle3DType.eNormal), true);
+                        LittleEmpire2.App.Game.GUIFrameMgr.PushOneAdditionFrameToRestoreStack((int)LittleEmpire2.GameLogic.UI.GameFrameID.BattleListFrame);
+                        LittleEmpire2.App.Game.GameStateMgr.SwitchTo(GameStateID.ST_BUILDING, new BuildingStateParam(EBattle3DType.eNormal), true);
                     }
                 }
                 else {
@@ -270,15 +270,15 @@ public class ServerPartyTaskItem : MonoBehaviour
                 break;
 
             case 5:
-                LittleEmpire2.App.Game.GUIFrameMgr.Active(LittleEmpire2.Define.GUI_PANEL.PANEL_BUILDING_MAIN_UI);
+                LittleEmpire2.App.Game.GUIFrameMgr.Active((int)LittleEmpire2.GameLogic.UI.GameFrameID.MainUIFrame);
                 break;
 
             case 6:
-                LittleEmpire2.App.Game.GUIFrameMgr.Active(LittleEmpire2.Define.GUI_PANEL.PANEL_PACK);
+                LittleEmpire2.App.Game.GUIFrameMgr.Active((int)LittleEmpire2.GameLogic.UI.GameFrameID.BagFrame);
                 break;
 
             case 7: //训练营
-                LittleEmpire2.App.Game.GUIFrameMgr.Active(LittleEmpire2.Define.GUI_PANEL.PANEL_ARMY_TRAIN);
+                LittleEmpire2.App.Game.GUIFrameMgr.Active((int)LittleEmpire2.GameLogic.UI.GameFrameID.SoldierUpgradeFrame);
                 break;
 
             case 8: //兵营
@@ -287,7 +287,7 @@ public class ServerPartyTaskItem : MonoBehaviour
                 var freeBarracks = LittleEmpire2.App.Game.LogicSceneMgr.GetFreeBarracks();
                 if (freeBarracks != null)
                 {
-                    var Frame = LittleEmpire2.App.Game.GUIFrameMgr.GetFrame(LittleEmpire2.Define.GUI_PANEL.PANEL_SOLDIER_RECRUITMENT) as
+                    var Frame = LittleEmpire2.App.Game.GUIFrameMgr.GetFrame((int)LittleEmpire2.GameLogic.UI.GameFrameID.SoldierRecruitmentFrame) as
                         LittleEmpire2.GameLogic.UI.SoldierRecruitmentFrame;
                     // The frame target and the recruitment system's current id are both set to the
                     // same building before the frame opens.
@@ -295,7 +295,7 @@ public class ServerPartyTaskItem : MonoBehaviour
                     var subSys = LittleEmpire2.App.Game.DataSysMgr.GetDataSys((int)LittleEmpire2.Define.SUB_SYSTEM_ID.SoldierRecruitment) as LittleEmpire2.GameLogic.DataSystem
                         .DataSysSoldierRecruitment;
                     subSys.CurrentId = freeBarracks.ServerId;
-                    LittleEmpire2.App.Game.GUIFrameMgr.Active(LittleEmpire2.Define.GUI_PANEL.PANEL_SOLDIER_RECRUITMENT);
+                    LittleEmpire2.App.Game.GUIFrameMgr.Active((int)LittleEmpire2.GameLogic.UI.GameFrameID.SoldierRecruitmentFrame);
                 }
                 else
                 {
@@ -311,13 +311,13 @@ public class ServerPartyTaskItem : MonoBehaviour
                 var freeTreeHome = LittleEmpire2.App.Game.LogicSceneMgr.GetFreeElfTreeHouse();
                 if (freeTreeHome != null)
                 {
-                    var Frame = LittleEmpire2.App.Game.GUIFrameMgr.GetFrame(LittleEmpire2.Define.GUI_PANEL.PANEL_SOLDIER_RECRUITMENT) as
+                    var Frame = LittleEmpire2.App.Game.GUIFrameMgr.GetFrame((int)LittleEmpire2.GameLogic.UI.GameFrameID.SoldierRecruitmentFrame) as
                         LittleEmpire2.GameLogic.UI.SoldierRecruitmentFrame;
                     Frame.SelectObj = freeTreeHome;
                     var subSys = LittleEmpire2.App.Game.DataSysMgr.GetDataSys((int)LittleEmpire2.Define.SUB_SYSTEM_ID.SoldierRecruitment) as LittleEmpire2.GameLogic.DataSystem
                         .DataSysSoldierRecruitment;
                     subSys.CurrentId = freeTreeHome.ServerId;
-                    LittleEmpire2.App.Game.GUIFrameMgr.Active(LittleEmpire2.Define.GUI_PANEL.PANEL_SOLDIER_RECRUITMENT);
+                    LittleEmpire2.App.Game.GUIFrameMgr.Active((int)LittleEmpire2.GameLogic.UI.GameFrameID.SoldierRecruitmentFrame);
                 }
                 else
                 {
@@ -336,20 +336,20 @@ public class ServerPartyTaskItem : MonoBehaviour
                         if (state != null) //in current base
                         {
                             // Closes the opening panel before the summon panel is shown.
-                            LittleEmpire2.App.Game.GUIFrameMgr.DeActive(LittleEmpire2.Define.GUI_PANEL.PANEL_OPENING, false);
-                            LittleEmpire2.App.Game.GUIFrameMgr.Active(LittleEmpire2.Define.GUI_PANEL.PANEL_SUMMON);
+                            LittleEmpire2.App.Game.GUIFrameMgr.DeActive((int)LittleEmpire2.GameLogic.UI.GameFrameID.ServerPartyFrame, false);
+                            LittleEmpire2.App.Game.GUIFrameMgr.Active((int)LittleEmpire2.GameLogic.UI.GameFrameID.BistroFrame);
                         }
                     };
 
                 // Outside the city, the state switches first and the summon panel opens through
                 // the callback.
-                if (LittleEmpire2.App.Game.GameStateMgr.ActiveState.ID != LittleEmpire2.Define.GAME_STATE_ID.CITY)
+                if (LittleEmpire2.App.Game.GameStateMgr.ActiveState.ID != GameStateID.ST_BUILDING)
                 {
                     BuildingStateParam param = new BuildingStateParam(EBattle3DType.eNormal);
                     // The callback is carried in GotoSummonCallback. The crusade case below passes
                     // its own action through the same field.
                     param.GotoSummonCallback = summonAction;
-                    LittleEmpire2.App.Game.GameStateMgr.SwitchTo(LittleEmpire2.Define.GAME_STATE_ID.CITY, param, true);
+                    LittleEmpire2.App.Game.GameStateMgr.SwitchTo(GameStateID.ST_BUILDING, param, true);
                 }
                 else
                 {
@@ -362,15 +362,15 @@ public class ServerPartyTaskItem : MonoBehaviour
             case 14: // chicken run
                 break;
             case 15: // vip level up chest
-                LittleEmpire2.App.Game.GUIFrameMgr.Active(LittleEmpire2.Define.GUI_PANEL.PANEL_VIP);
+                LittleEmpire2.App.Game.GUIFrameMgr.Active((int)LittleEmpire2.GameLogic.UI.GameFrameID.VipInfoFrame);
                 break;
             case 16: // world boss
-                LittleEmpire2.App.Game.GUIFrameMgr.Active(LittleEmpire2.Define.GUI_PANEL.PANEL_NEW_BOSS_WAR);
+                LittleEmpire2.App.Game.GUIFrameMgr.Active((int)LittleEmpire2.GameLogic.UI.GameFrameID.AllianceAdventureFrame);
                 break;
             case 17: // devil smith
                 break;
             case 18: // mystery shop
-                LittleEmpire2.App.Game.GUIFrameMgr.Active(LittleEmpire2.Define.GUI_PANEL.PANEL_SHOP);
+                LittleEmpire2.App.Game.GUIFrameMgr.Active((int)LittleEmpire2.GameLogic.UI.GameFrameID.ShopFrame);
                 break;
             case 19: // daily adventure
                 LittleEmpire2.GameLogic.UI.AdventureMapFrame.Show();
@@ -380,7 +380,7 @@ public class ServerPartyTaskItem : MonoBehaviour
                 var grabOpenValue = LittleEmpire2.App.Game.ConfigureMgr.Cfg.globalConf.grabOpenLevel;
                 if (User2.ViewUser.level >= grabOpenValue)
                 {
-                    LittleEmpire2.App.Game.GUIFrameMgr.Active(LittleEmpire2.Define.GUI_PANEL.PANEL_ADVENTURE);
+                    LittleEmpire2.App.Game.GUIFrameMgr.Active((int)LittleEmpire2.GameLogic.UI.GameFrameID.AdventureMapFrame);
                 }
                 else
                 {
@@ -395,9 +395,9 @@ public class ServerPartyTaskItem : MonoBehaviour
                 var artifactOpenValue = LittleEmpire2.App.Game.ConfigureMgr.Cfg.globalConf.grabOpenLevel;
                 if (User3.ViewUser.level >= artifactOpenValue)
                 {
-                    var Frame = (LittleEmpire2.App.Game.GUIFrameMgr.GetFrame(LittleEmpire2.Define.GUI_PANEL.PANEL_ARTIFACT)) as ArtifactFrame;
+                    var Frame = (LittleEmpire2.App.Game.GUIFrameMgr.GetFrame((int)LittleEmpire2.GameLogic.UI.GameFrameID.ArtifactFrame)) as ArtifactFrame;
                     Frame.IsEnhanceMode = true;
-                    LittleEmpire2.App.Game.GUIFrameMgr.Active(LittleEmpire2.Define.GUI_PANEL.PANEL_ARTIFACT);
+                    LittleEmpire2.App.Game.GUIFrameMgr.Active((int)LittleEmpire2.GameLogic.UI.GameFrameID.ArtifactFrame);
                 }
                 else
                 {
@@ -409,7 +409,7 @@ public class ServerPartyTaskItem : MonoBehaviour
                 break;
 
             case 22: // levelup building
-                LittleEmpire2.App.Game.GUIFrameMgr.Active(LittleEmpire2.Define.GUI_PANEL.PANEL_BUILDING_MAIN_UI);
+                LittleEmpire2.App.Game.GUIFrameMgr.Active((int)LittleEmpire2.GameLogic.UI.GameFrameID.MainUIFrame);
                 break;
 
             case 23: // crusade
@@ -418,10 +418,10 @@ public class ServerPartyTaskItem : MonoBehaviour
                     BuildingState state = LittleEmpire2.App.Game.GameStateMgr.ActiveState as BuildingState;
                     if (state != null) //in current base
                     {
-                        LittleEmpire2.App.Game.GUIFrameMgr.DeActive(LittleEmpire2.Define.GUI_PANEL.PANEL_OPENING, false);
+                        LittleEmpire2.App.Game.GUIFrameMgr.DeActive((int)LittleEmpire2.GameLogic.UI.GameFrameID.ServerPartyFrame, false);
                         // Moves the scene to the crusade field before its stage panel opens.
                         state.PushToCrusadeField();
-                        LittleEmpire2.App.Game.GUIFrameMgr.Active(LittleEmpire2.Define.GUI_PANEL.PANEL_CRUSADE_STAGE);
+                        LittleEmpire2.App.Game.GUIFrameMgr.Active((int)LittleEmpire2.GameLogic.UI.GameFrameID.CrusadeFrame);
                     }
                 };
                 var User11 = (LittleEmpire2.App.Game.DataSysMgr.GetDataSys((int)LittleEmpire2.Define.SUB_SYSTEM_ID.User) as LittleEmpire2.GameLogic.DataSystem.DataSysUser);
@@ -432,11 +432,11 @@ public class ServerPartyTaskItem : MonoBehaviour
                     LittleEmpire2.GameLogic.UI.UICommon.ShowToast(string.Format(LittleEmpire2.MultilanguageMgr.GetMutiText("text_1475"), (LittleEmpire2.App.Game.ConfigureMgr.Cfg.globalConf.crusadeOpenLevel+1)));
                     DeactiveSomeFrame = false;
                 }
-                else if (LittleEmpire2.App.Game.GameStateMgr.ActiveState.ID != LittleEmpire2.Define.GAME_STATE_ID.CITY)
+                else if (LittleEmpire2.App.Game.GameStateMgr.ActiveState.ID != GameStateID.ST_BUILDING)
                 {
                     BuildingStateParam param = new BuildingStateParam(EBattle3DType.eNormal);
                     param.GotoSummonCallback = CrusadeAction;
-                    LittleEmpire2.App.Game.GameStateMgr.SwitchTo(LittleEmpire2.Define.GAME_STATE_ID.CITY, param, true);
+                    LittleEmpire2.App.Game.GameStateMgr.SwitchTo(GameStateID.ST_BUILDING, param, true);
                 }
                 else
                 {
@@ -447,24 +447,24 @@ public class ServerPartyTaskItem : MonoBehaviour
                 LittleEmpire2.GameLogic.UI.Utils.UIUtils.ShowBuyDiamondFrame();
                 break;
             case 25: // hero equipIt
-                LittleEmpire2.App.Game.GUIFrameMgr.Active(LittleEmpire2.Define.GUI_PANEL.PANEL_HERO_ALTAR);
+                LittleEmpire2.App.Game.GUIFrameMgr.Active((int)LittleEmpire2.GameLogic.UI.GameFrameID.HeroAltarFrame);
                 break;
             case 26: // munition Shop
                 // The flag is cleared on the shared shop instance before the crusade shop panel
                 // opens.
                 LittleEmpire2.GameLogic.UI.MysteryShopFrame.Instance.IsCrusadeShop = false;
-                LittleEmpire2.App.Game.GUIFrameMgr.Active(LittleEmpire2.Define.GUI_PANEL.PANEL_CRUSADE_SHOP);
+                LittleEmpire2.App.Game.GUIFrameMgr.Active((int)LittleEmpire2.GameLogic.UI.GameFrameID.ArenaShopFrame);
                 break;
             case 27: // monument
-                LittleEmpire2.App.Game.GUIFrameMgr.Active(LittleEmpire2.Define.GUI_PANEL.PANEL_MONUMENT);
+                LittleEmpire2.App.Game.GUIFrameMgr.Active((int)LittleEmpire2.GameLogic.UI.GameFrameID.RankListFrame);
                 break;
             case 28: // farm
-                LittleEmpire2.App.Game.GUIFrameMgr.Active(LittleEmpire2.Define.GUI_PANEL.PANEL_HERO_ALTAR);
+                LittleEmpire2.App.Game.GUIFrameMgr.Active((int)LittleEmpire2.GameLogic.UI.GameFrameID.HeroAltarFrame);
                 // Called after Active, on the altar frame instance, to pick its second tab.
                 LittleEmpire2.GameLogic.UI.HeroAltarFrame.Instance.SetTab2();
                 break;
             case 29: // pay
-                LittleEmpire2.App.Game.GUIFrameMgr.Active(LittleEmpire2.Define.GUI_PANEL.PANEL_SHOP);
+                LittleEmpire2.App.Game.GUIFrameMgr.Active((int)LittleEmpire2.GameLogic.UI.GameFrameID.ShopFrame);
                 break;
             case 101: {
                 LittleEmpire2.GameLogic.DataSystem.DataSysUser User4 = (LittleEmpire2.GameLogic.DataSystem.DataSysUser)LittleEmpire2.App.Game.DataSysMgr.GetDataSys((int)LittleEmpire2.Define.SUB_SYSTEM_ID.User);
@@ -482,13 +482,13 @@ public class ServerPartyTaskItem : MonoBehaviour
                 break;
             }
             case 102:
-                LittleEmpire2.App.Game.GUIFrameMgr.Active(LittleEmpire2.Define.GUI_PANEL.PANEL_VIP);
+                LittleEmpire2.App.Game.GUIFrameMgr.Active((int)LittleEmpire2.GameLogic.UI.GameFrameID.VipInfoFrame);
                 break;
             case 103:
-                LittleEmpire2.App.Game.GUIFrameMgr.Active(LittleEmpire2.Define.GUI_PANEL.PANEL_VIP);
+                LittleEmpire2.App.Game.GUIFrameMgr.Active((int)LittleEmpire2.GameLogic.UI.GameFrameID.VipInfoFrame);
                 break;
             case 104:
-                LittleEmpire2.App.Game.GUIFrameMgr.Active(LittleEmpire2.Define.GUI_PANEL.PANEL_VIP);
+                LittleEmpire2.App.Game.GUIFrameMgr.Active((int)LittleEmpire2.GameLogic.UI.GameFrameID.VipInfoFrame);
                 break;
             case 106:
                     var User5 = (LittleEmpire2.GameLogic.DataSystem.DataSysUser)LittleEmpire2.App.Game.DataSysMgr.GetDataSys((int)LittleEmpire2.Define.SUB_SYSTEM_ID.User);
@@ -502,7 +502,7 @@ public class ServerPartyTaskItem : MonoBehaviour
                     }
                     else
                     {
-                        LittleEmpire2.App.Game.GUIFrameMgr.Active(LittleEmpire2.Define.GUI_PANEL.PANEL_VIP);
+                        LittleEmpire2.App.Game.GUIFrameMgr.Active((int)LittleEmpire2.GameLogic.UI.GameFrameID.VipInfoFrame);
                     }
                 break;
             case 107: //神器抽卡
@@ -510,7 +510,7 @@ public class ServerPartyTaskItem : MonoBehaviour
                 var grabOpenValue2 = LittleEmpire2.App.Game.ConfigureMgr.Cfg.globalConf.grabOpenLevel;
                 if (User6.ViewUser.level >= grabOpenValue2)
                 {
-                    LittleEmpire2.App.Game.GUIFrameMgr.Active(LittleEmpire2.Define.GUI_PANEL.PANEL_ARTIFACT_GACHA);
+                    LittleEmpire2.App.Game.GUIFrameMgr.Active((int)LittleEmpire2.GameLogic.UI.GameFrameID.LootFrame);
                 }
                 else
                 {
@@ -593,7 +593,7 @@ public class ServerPartyTaskItem : MonoBehaviour
         // opened.
         if (DeactiveSomeFrame)
         {
-            LittleEmpire2.App.Game.GUIFrameMgr.DeActive(LittleEmpire2.Define.GUI_PANEL.PANEL_SERVER_PARTY, false);
+            LittleEmpire2.App.Game.GUIFrameMgr.DeActive((int)LittleEmpire2.GameLogic.UI.GameFrameID.ServerPartyFrame, false);
         }
     }
 

@@ -340,10 +340,10 @@ public class ShooterController : MonoBehaviour
                                 }
                             
                                 var rewardFrame =
-                                    (ReceiveRewardFrame)(App.Game.GUIFrameMgr.GetFrame((int)GUIFrameResource.ReceiveRewardFrame));
+                                    (ReceiveRewardFrame)(App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.ReceiveRewardFrame));
                                 rewardFrame.Rewards = resp.getActivityReward.response.reward;
                                 arrowObj.SetActive(false);
-                                App.Game.GUIFrameMgr.Active((int)GUIFrameResource.ReceiveRewardFrame);
+                                App.Game.GUIFrameMgr.Active((int)GameFrameID.ReceiveRewardFrame);
                                 App.SoundMgr.Play(LittleEmpire2.Base.Sound.AudioResources.reward);
                                 RefreshUI();
                             }));

@@ -116,7 +116,7 @@ public class SkillLevelUpFrameWrapper : MonoBehaviour
 
     public void CloseUI()
     {
-        App.Game.GUIFrameMgr.DeActive(GUIFrameMgr.SkillLevelUpFrame);
+        App.Game.GUIFrameMgr.DeActive((int)GameFrameID.SkillLevelUpFrame);
     }
 
     /// <summary>

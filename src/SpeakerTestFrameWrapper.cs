@@ -135,7 +135,7 @@ public class SpeakerTestFrameWrapper : MonoBehaviour
 
 	public void OnClose()
 	{
-		App.Game.GUIFrameMgr.DeActive((int)GUI_FRAME_ENUM.GFE_SPEAKER_TEST_FRAME, false);
+		App.Game.GUIFrameMgr.DeActive((int)GameFrameID.SpeakerTestFrame, false);
 	}
 
 	private void Awake()

@@ -555,7 +555,7 @@ public class TalkVoiceItem : MonoBehaviour
         // which receives the id and type again.
         if (userId != dataUsr.ViewUser.userInfo.id)
         {
-            PlayerInteractionFrame frame = App.Game.GUIFrameMgr.GetFrame((int)EGUIFrame.eSocial_PlayerInteraction) as PlayerInteractionFrame;
+            PlayerInteractionFrame frame = App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.PlayerInteractionFrame) as PlayerInteractionFrame;
             frame.UserId = userId;
             frame.UserType = dataFriend.GetOtherUserType(userId);
             frame.Text = userName;

@@ -55,7 +55,7 @@ public class TipFrameWrapper : MonoBehaviour {
 	/// </summary>
 	private void OnClick()
 	{
-		App.Game.GUIFrameMgr.DeActive(GUIPanelType.TipFrame, false);
+		App.Game.GUIFrameMgr.DeActive((int)GameFrameID.TipFrame, false);
 	}
 
     void Awake() {

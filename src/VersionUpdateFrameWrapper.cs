@@ -34,7 +34,7 @@ public class VersionUpdateFrameWrapper : MonoBehaviour {
 
     public void GoIntoGame()
     {
-        App.Game.GUIFrameMgr.DeActive((int)GUIFrameType.VersionUpdateFrame);
+        App.Game.GUIFrameMgr.DeActive((int)GameFrameID.VersionUpdateFrame);
         // Closing the prompt resumes bundle download only if the game is currently in the download
         // state.
         if (App.Game.GameStateMgr.ActiveState is BundleDownLoadState)
@@ -52,12 +52,12 @@ public class VersionUpdateFrameWrapper : MonoBehaviour {
             if (!(App.Game.GameStateMgr.ActiveState is BundleDownLoadState))
             {
                 App.Game.OnBackToLogin();
-                App.Game.GameStateMgr.SwitchTo((int)GameStateType.LoginGame, new LoginStateParam(), true);
+                App.Game.GameStateMgr.SwitchTo((int)GameStateID.ST_LOGIN, new LoginStateParam(), true);
             }
         }
         else
         {
-            App.Game.GUIFrameMgr.DeActive((int)GUIFrameType.VersionUpdateFrame);
+            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.VersionUpdateFrame);
         }
         Application.OpenURL(VersionUpdateFrame.url);
     }

@@ -136,14 +136,14 @@ public class VipRewardItem : MonoBehaviour
             if (DataSysUser.IsSoul(ItemId))
             {
                 config.PBSoulFragmentConf Conf = App.Game.ConfigureMgr.GetSoulConf(ItemId);
-                ArtifactAdventureListFrame ArtifactFrame = (ArtifactAdventureListFrame)App.Game.GUIFrameMgr.GetFrame( (int)(GUIFrame.eFrameId.ARTIFACTADVENTURELIST) );
+                ArtifactAdventureListFrame ArtifactFrame = (ArtifactAdventureListFrame)App.Game.GUIFrameMgr.GetFrame( (int)((int)GameFrameID.ArtifactAdventureListFrame) );
                 ArtifactFrame.SetSoulConfig(Conf);
-                App.Game.GUIFrameMgr.Active((int)GUIFrame.eFrameId.ARTIFACTADVENTURELIST);
+                App.Game.GUIFrameMgr.Active((int)GameFrameID.ArtifactAdventureListFrame);
             }
             else if (DataSysUser.IsArtifact(ItemId))
             {
                 ArtifactSynthesisFrameWrapper.currentCombineGid = ItemId;
-                App.Game.GUIFrameMgr.Active((int)GUIFrame.eFrameId.ARTIFACTSYNTHESIS_FRAME);
+                App.Game.GUIFrameMgr.Active((int)GameFrameID.ArtifactSynthesisFrame);
             }
             else
             {
@@ -177,7 +177,7 @@ public class VipRewardItem : MonoBehaviour
                 }
                 // Hero tips get their born star from the soul config that the warrior's sfId
                 // points to.
-                if (DataSysUser.IsHero(ItemId) && App.Game.GUIFrameMgr.IsActive((int)GUIFrame.eFrameId.HEROINFORMATION))
+                if (DataSysUser.IsHero(ItemId) && App.Game.GUIFrameMgr.IsActive((int)GameFrameID.HeroInformationFrame))
                 {
                     config.PBWarriorItemConf warrior = App.Game.ConfigureMgr.GetWarriorConf(ItemId);
                     config.PBSoulFragmentConf soul = App.Game.ConfigureMgr.GetSoulConf(warrior.sfId);
@@ -191,7 +191,7 @@ public class VipRewardItem : MonoBehaviour
         }
         else
         {
-            if ((DataSysUser.IsHero(ItemId)) && (App.Game.GUIFrameMgr.IsActive((int)GUIFrame.eFrameId.HEROINFORMATION) || App.Game.GUIFrameMgr.IsActive((int)GUIFrame.eFrameId.HERODEVELOPMENT)))
+            if ((DataSysUser.IsHero(ItemId)) && (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.HeroInformationFrame) || App.Game.GUIFrameMgr.IsActive((int)GameFrameID.HeroListFrame)))
             {
                 config.PBWarriorItemConf warrior = App.Game.ConfigureMgr.GetWarriorConf(ItemId);
                 config.PBSoulFragmentConf soul = App.Game.ConfigureMgr.GetSoulConf(warrior.sfId);

@@ -58,6 +58,29 @@ namespace UnityEngine
             return p;
         }
 
+        /// <summary>Loads the named scene at the end of the frame: the objects of the scene before go, except those
+        /// kept by DontDestroyOnLoad. The stand-in's scenes hold no objects of their own.</summary>
+        public static void LoadLevel(string name)
+        {
+            PlayerLoop.AtFrameEnd(() =>
+            {
+                GameObject.UnloadScene();
+                Debug.Log("Loaded level " + name);
+            });
+        }
+
+        /// <summary>Adds the named scene to the loaded ones, done at the end of the frame; nothing is destroyed.</summary>
+        public static AsyncOperation LoadLevelAdditiveAsync(string levelName)
+        {
+            AsyncOperation op = new AsyncOperation { isDone = false };
+            PlayerLoop.AtFrameEnd(() =>
+            {
+                op.isDone = true;
+                Debug.Log("Loaded level " + levelName + " (additive)");
+            });
+            return op;
+        }
+
         public static event Action quitting;
 
         public static void Quit()
@@ -66,11 +89,13 @@ namespace UnityEngine
             isQuitting = true;
             Debug.Log("Application.Quit");
             quitting?.Invoke();
+            PlayerLoop.SendQuit();
         }
 
         public static void OpenURL(string url) { Debug.Log("OpenURL " + url); }
 
-        public static void CaptureScreenshot(string filename) { }
+        /// <summary>There is no screen to capture: no file is written.</summary>
+        public static void CaptureScreenshot(string filename, int superSize) { }
     }
 
     public enum SystemLanguage

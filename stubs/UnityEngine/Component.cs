@@ -15,6 +15,8 @@ namespace UnityEngine
 
         public bool CompareTag(string tag) { return owner.CompareTag(tag); }
 
+        public Collider collider { get { return GetComponent<Collider>(); } }
+
         public T GetComponent<T>() { return owner.GetComponent<T>(); }
         public Component GetComponent(Type type) { return owner.GetComponent(type); }
         public Component GetComponent(string type) { return owner.GetComponent(type); }
@@ -55,16 +57,19 @@ namespace UnityEngine
             base.OnDestroyObject();
         }
 
-        /// <summary>Copies the serialized state (public and [SerializeField] fields) onto a clone.</summary>
+        /// <summary>Copies the serialized state onto a clone: public and [SerializeField] fields of scripts, all the
+        /// state of the engine's own components (arrays copied too).</summary>
         internal virtual void CopyTo(Component copy, Dictionary<Object, Object> map)
         {
             for (Type t = GetType(); t != null && t != typeof(Component) && t != typeof(Object); t = t.BaseType)
             {
+                bool engine = t.Assembly == typeof(Component).Assembly && t != typeof(MonoBehaviour);
                 foreach (var f in t.GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly))
                 {
-                    if (f.IsInitOnly || f.IsNotSerialized || !(f.IsPublic || f.IsDefined(typeof(SerializeField), true))) continue;
+                    if (f.IsInitOnly || f.IsNotSerialized || !(engine || f.IsPublic || f.IsDefined(typeof(SerializeField), true))) continue;
                     object v = f.GetValue(this);
                     if (v is Object o && map.TryGetValue(o, out Object mapped)) v = mapped;
+                    else if (engine && v is Array a) v = a.Clone();
                     f.SetValue(copy, v);
                 }
             }

@@ -10,6 +10,7 @@ namespace UnityEngine
         static readonly List<GameObject> roots = new List<GameObject>();
 
         internal readonly List<Component> components = new List<Component>();
+        internal bool keptOnLoad;
         bool activeSelfValue = true;
         bool lastActiveInHierarchy = true;
 
@@ -31,6 +32,12 @@ namespace UnityEngine
             this.components.Add(transform);
             roots.Add(this);
             foreach (Type t in components) AddComponent(t);
+        }
+
+        /// <summary>A new level: every root object not kept by DontDestroyOnLoad is destroyed.</summary>
+        internal static void UnloadScene()
+        {
+            foreach (GameObject root in roots.ToArray()) if (!root.keptOnLoad) root.OnDestroyObject();
         }
 
         internal static IEnumerable<GameObject> AllObjects()
@@ -162,6 +169,7 @@ namespace UnityEngine
         public Component GetComponentInChildren(Type type) { return InChildren(false).FirstOrDefault(type.IsInstanceOfType); }
         public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
         public T[] GetComponentsInChildren<T>(bool includeInactive) { return InChildren(includeInactive).OfType<T>().ToArray(); }
+        public void GetComponentsInChildren<T>(bool includeInactive, List<T> result) { result.Clear(); result.AddRange(InChildren(includeInactive).OfType<T>()); }
         public Component[] GetComponentsInChildren(Type type) { return GetComponentsInChildren(type, false); }
         public Component[] GetComponentsInChildren(Type type, bool includeInactive) { return InChildren(includeInactive).Where(type.IsInstanceOfType).ToArray(); }
         public T GetComponentInParent<T>() { return InParents(false).OfType<T>().FirstOrDefault(); }

@@ -8,8 +8,26 @@ namespace UnityEngine
     public class Object
     {
         static int nextId = 1;
+        static readonly List<WeakReference<Object>> all = new List<WeakReference<Object>>();
         readonly int instanceId = nextId++;
         internal bool destroyed;
+
+        public Object() { Track(this); }
+
+        static void Track(Object o)
+        {
+            if (all.Count % 4096 == 4095) all.RemoveAll(w => !w.TryGetTarget(out Object t) || t.destroyed);
+            all.Add(new WeakReference<Object>(o));
+        }
+
+        /// <summary>Every object not yet destroyed, assets and inactive ones too.</summary>
+        internal static List<Object> Live()
+        {
+            List<Object> live = new List<Object>();
+            all.RemoveAll(w => !w.TryGetTarget(out Object o) || o.destroyed);
+            foreach (WeakReference<Object> w in all) if (w.TryGetTarget(out Object o)) live.Add(o);
+            return live;
+        }
 
         public string name { get; set; }
         public HideFlags hideFlags { get; set; }
@@ -43,6 +61,8 @@ namespace UnityEngine
             else PlayerLoop.EndOfFrame(() => DestroyImmediate(obj));
         }
 
+        [Obsolete("use Object.Destroy instead.")] public static void DestroyObject(Object obj) { Destroy(obj, 0f); }
+
         public static void DestroyImmediate(Object obj) { DestroyImmediate(obj, false); }
 
         public static void DestroyImmediate(Object obj, bool allowDestroyingAssets)
@@ -53,7 +73,12 @@ namespace UnityEngine
 
         internal virtual void OnDestroyObject() { destroyed = true; }
 
-        public static void DontDestroyOnLoad(Object target) { }
+        /// <summary>Keeps the object's root, with all below it, when a level is loaded.</summary>
+        public static void DontDestroyOnLoad(Object target)
+        {
+            GameObject go = target as GameObject ?? (target as Component)?.gameObject;
+            if (go != null) go.transform.root.gameObject.keptOnLoad = true;
+        }
 
         public static T Instantiate<T>(T original) where T : Object { return (T)Instantiate((Object)original); }
 
@@ -80,6 +105,7 @@ namespace UnityEngine
         {
             Object copy = (Object)MemberwiseClone();
             typeof(Object).GetField("instanceId", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(copy, nextId++);
+            Track(copy);
             return copy;
         }
 

@@ -1,6 +1,7 @@
 // The player loop of the engine stand-in: what the Unity player does each frame. The host
 // (stubs/UnityPlayer) calls RunFrame; scripts get Start before their first Update, then Update,
-// coroutines and Invoke timers, LateUpdate, and Destroy takes effect at the end of the frame.
+// coroutines and Invoke timers, LateUpdate, OnGUI, and Destroy takes effect at the end of the
+// frame. Application.Quit sends OnApplicationQuit at the end of the frame (at once between frames).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -27,6 +28,7 @@ namespace UnityEngine
         /// <summary>Runs one frame of deltaTime seconds (game time, before Time.timeScale).</summary>
         public static void RunFrame(float deltaTime)
         {
+            inFrame = true;
             Time.Advance(deltaTime);
             foreach (MonoBehaviour mb in behaviours.ToArray())
             {
@@ -45,6 +47,7 @@ namespace UnityEngine
             foreach (MonoBehaviour mb in behaviours.ToArray())
                 foreach (Coroutine c in mb.coroutines.ToArray()) if (!mb.destroyed) c.Step();
             foreach (MonoBehaviour mb in behaviours.ToArray()) if (Live(mb) && mb.started) Call(mb, "LateUpdate", null);
+            foreach (MonoBehaviour mb in behaviours.ToArray()) if (Live(mb) && mb.started) Call(mb, "OnGUI", null);
             while (endOfFrame.Count > 0)
             {
                 List<Action> actions = endOfFrame;
@@ -52,6 +55,21 @@ namespace UnityEngine
                 foreach (Action a in actions) a();
             }
             behaviours.RemoveAll(mb => mb.destroyed);
+            inFrame = false;
+        }
+
+        static bool inFrame;
+
+        /// <summary>Runs the action at the end of this frame, or now between frames.</summary>
+        internal static void AtFrameEnd(Action action)
+        {
+            if (inFrame) EndOfFrame(action); else action();
+        }
+
+        /// <summary>Sends OnApplicationQuit to every live script.</summary>
+        internal static void SendQuit()
+        {
+            AtFrameEnd(() => { foreach (MonoBehaviour mb in behaviours.ToArray()) if (!mb.destroyed && mb.awoken) Call(mb, "OnApplicationQuit", null); });
         }
 
         static bool Live(MonoBehaviour mb) { return !mb.destroyed && mb.awoken && mb.enabledValue && mb.gameObject.activeInHierarchy; }

@@ -1,5 +1,6 @@
 // Stand-in for UnityEngine.WWW: fetches a URL over HTTP in the background; a coroutine that
-// yields it resumes when isDone. file:// URLs read the local file.
+// yields it resumes when isDone. file:// URLs read the local file. An asset bundle it fetches
+// is the stand-in's empty one.
 using System;
 using System.Collections.Generic;
 using System.Net.Http;
@@ -60,6 +61,13 @@ namespace UnityEngine
                 error = e.GetBaseException().Message;
             }
         }
+
+        /// <summary>The stand-in's empty bundle once the download is done without error; the engine's bundle format is not read.</summary>
+        public AssetBundle assetBundle { get { return isDone && error == null && bytes != null ? bundle ?? (bundle = new AssetBundle { name = url }) : null; } }
+        AssetBundle bundle;
+
+        /// <summary>Downloads the bundle; there is no cache, so every call fetches it.</summary>
+        public static WWW LoadFromCacheOrDownload(string url, int version, uint crc) { return new WWW(url); }
 
         public static string EscapeURL(string s) { return Uri.EscapeDataString(s); }
         public static string UnEscapeURL(string s) { return Uri.UnescapeDataString(s); }

@@ -155,7 +155,7 @@ namespace LittleEmpire2.GameLogic
 
         public void InitGameConfigWithLocalData()
         {
-            DataSysLocalAccount local = App.Game.DataSysMgr.GetDataSys((int)DataSysEnum.LocalAccount) as DataSysLocalAccount;
+            DataSysLocalAccount local = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_LOCAL_ACCOUNT) as DataSysLocalAccount;
             this.Cfg = local.LoadConfigure();
             this.InitGameConfig(this.Cfg);
             this.stringConfig = local.LoadStringExtraConfigure();
@@ -255,7 +255,7 @@ namespace LittleEmpire2.GameLogic
 
             // The shop data system is initialised only after the shop and glyph tables above are
             // filled; moving this call earlier would let it read the previous or empty tables.
-            DataSysShop dsShop = App.Game.DataSysMgr.GetDataSys((int)DataSysEnum.Shop) as DataSysShop;
+            DataSysShop dsShop = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_SHOP) as DataSysShop;
             dsShop.InitDataSysShopInfo();
 
             itemConfDic = configure.items.ToDictionary(conf => conf.gid);
@@ -332,7 +332,7 @@ namespace LittleEmpire2.GameLogic
             serverPartyTaskDic = configure.newerTaskConf.ToDictionary(conf => conf.gid);
             // The task data system builds its helper data from serverPartyTaskDic, so this call
             // must stay after that table is assigned.
-            DataSysTaskList dsTakList = App.Game.DataSysMgr.GetDataSys((int)DataSysEnum.TaskList) as DataSysTaskList;
+            DataSysTaskList dsTakList = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_TASKLIST) as DataSysTaskList;
             dsTakList.BuildServerPartyTaskHelperData();
             // Guide datail conf
             foreach (PBGuideDetailConf itemGuideDetailConf in configure.guideDetails)
@@ -766,7 +766,7 @@ namespace LittleEmpire2.GameLogic
 
         public static view.PBViewCrusade.PBFriendHero GetFriendHeroView(long id)
         {
-            DataSysUser Ds = App.Game.DataSysMgr.GetDataSys((int)DataSysEnum.User) as DataSysUser;
+            DataSysUser Ds = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
 
             view.PBViewCrusade pbCrusade = Ds.ViewUser.crusade;
 
@@ -778,7 +778,7 @@ namespace LittleEmpire2.GameLogic
 
         public static view.PBViewHero GetHeroView(long id)
         {
-            DataSysWarrior Ds = App.Game.DataSysMgr.GetDataSys((int)DataSysEnum.Warrior) as DataSysWarrior;
+            DataSysWarrior Ds = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_WARRIOR) as DataSysWarrior;
             view.PBViewHero hero = Ds.GetHero(id);
 
             if (hero == null)
@@ -834,7 +834,7 @@ namespace LittleEmpire2.GameLogic
         /// <returns></returns>
         public PBWarriorItemConf[] GetLeadSoldiers(long id)
         {
-            DataSysWarrior Ds = App.Game.DataSysMgr.GetDataSys((int)DataSysEnum.Warrior) as DataSysWarrior;
+            DataSysWarrior Ds = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_WARRIOR) as DataSysWarrior;
             view.PBViewHero hero = Ds.GetHero(id);
 
             if (hero == null)
@@ -1148,7 +1148,7 @@ namespace LittleEmpire2.GameLogic
             int Cost = 0;
             foreach (PBConfReward Reward in Conf.cost)
             {
-                if (Reward.type == (int)DataSysUser.TypeOfItem.Gold)
+                if (Reward.type == (int)ResourceType.gold)
                     Cost = Reward.count;
             }
             return Cost;
@@ -1169,7 +1169,7 @@ namespace LittleEmpire2.GameLogic
             int Cost = 0;
             foreach (PBConfReward Reward in Conf.cost)
             {
-                if (Reward.type == (int)DataSysUser.TypeOfItem.Mojo)
+                if (Reward.type == (int)ResourceType.mojo)
                     Cost = Reward.count;
             }
             return Cost;
@@ -1222,7 +1222,7 @@ namespace LittleEmpire2.GameLogic
             int Cost = 0;
             foreach (PBConfReward Reward in Conf.cost)
             {
-                if (Reward.type == (int)DataSysUser.TypeOfItem.Gold)
+                if (Reward.type == (int)ResourceType.gold)
                     Cost = Reward.count;
             }
             return Cost;

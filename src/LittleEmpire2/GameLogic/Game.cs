@@ -2,6 +2,7 @@
 using LittleEmpire2.GameLogic.UI.LogicFrame;
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.Camera;
+using LittleEmpire2.GameLogic.Chat;
 
 namespace LittleEmpire2.GameLogic {
     /// <summary>
@@ -143,7 +144,7 @@ namespace LittleEmpire2.GameLogic {
         /// </summary>
         void InitState() {
             LittleEmpire2.GameLogic.GameState.GameStateFactory.Build(gameStMgr);
-            gameStMgr.SwitchTo(GameState.StateConst.BundleDownLoadState, new GameState.BundleDownLoadStateParam(), true);
+            gameStMgr.SwitchTo(LittleEmpire2.GameLogic.GameState.GameStateID.ST_BUNDLEDOWNLOAD, new GameState.BundleDownLoadStateParam(), true);
         }
 
         /// <summary>
@@ -156,7 +157,7 @@ namespace LittleEmpire2.GameLogic {
             newbieguideMgr.Shutdown();
             // 聊天系统回到登录后需要清理的数据(只会滞留之前玩家的信息在界面)//
             ChatManager.Instance.OnGameLogout();
-            DataSysUser duser = (DataSysUser)App.Game.DataSysMgr.GetDataSys((int)DataSysName.User);
+            DataSysUser duser = (DataSysUser)App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER);
             // -1 and false put the user data system back to its not-yet-loaded values.
             duser.OriCityLevel = -1;
             duser.LevelInit = false;
@@ -172,11 +173,11 @@ namespace LittleEmpire2.GameLogic {
 
             // 清除好友数据:
             // 重新登录之后，必须重新调用协议请求登录推荐好友，不然将会一直保留
-            DataSysFriends dsfriends = (DataSysFriends)App.Game.DataSysMgr.GetDataSys((int)DataSysName.friends);
+            DataSysFriends dsfriends = (DataSysFriends)App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_FRIENDS);
             dsfriends.Clear();
 
             // 重新登录之后，重设招募界面的数据
-			DataSysSoldierRecruitment sr = (DataSysSoldierRecruitment)App.Game.DataSysMgr.GetDataSys((int)DataSysName.SoldierRecruitment);
+			DataSysSoldierRecruitment sr = (DataSysSoldierRecruitment)App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_SOLDIERRECRUITMENT);
             sr.Units.Clear();
         }
     }

@@ -16,12 +16,12 @@ namespace LittleEmpire2.GameLogic
         /// </summary>
         public static void OnInsufficientChallengeCount(Conf.InstanceLevelConfig config, int difficulty)
         {
-            GameLogic.DataSystem.DataSysAdventure dataSys = (GameLogic.DataSystem.DataSysAdventure)App.Game.DataSysMgr.GetDataSys((int)GameLogic.DataSys.Sys_Adventure);
+            GameLogic.DataSystem.DataSysAdventure dataSys = (GameLogic.DataSystem.DataSysAdventure)App.Game.DataSysMgr.GetDataSys((int)LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_ADVENTURE);
             int leftCount = dataSys.GetLevelResetCount(config.LevelID);
             int additionCount = 0;  //增加的挑战次数（VIP导致）仅精英副本有
             if (!config.IsNormalLevel)
             {
-                GameLogic.DataSystem.DataSysUser user = (GameLogic.DataSystem.DataSysUser)App.Game.DataSysMgr.GetDataSys((int)GameLogic.DataSys.Sys_User);
+                GameLogic.DataSystem.DataSysUser user = (GameLogic.DataSystem.DataSysUser)App.Game.DataSysMgr.GetDataSys((int)LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_USER);
                 config.PBVipConf vipConf = App.Game.ConfigureMgr.GetVipConf(user.ViewUser.vip.vipLevel);
                 additionCount = vipConf.elitInstanceCount;
             }
@@ -44,8 +44,8 @@ namespace LittleEmpire2.GameLogic
             // store config, the price and the buy request.
             int targetItemGID = config.IsNormalLevel ? resetItemId : resetEliteItemId;
 
-            GameLogic.DataSystem.DataSysUser userData = (GameLogic.DataSystem.DataSysUser)App.Game.DataSysMgr.GetDataSys((int)GameLogic.DataSys.Sys_User);
-            GameLogic.DataSystem.DataSysShop storeData = (GameLogic.DataSystem.DataSysShop)App.Game.DataSysMgr.GetDataSys((int)GameLogic.DataSys.Sys_Shop);
+            GameLogic.DataSystem.DataSysUser userData = (GameLogic.DataSystem.DataSysUser)App.Game.DataSysMgr.GetDataSys((int)LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_USER);
+            GameLogic.DataSystem.DataSysShop storeData = (GameLogic.DataSystem.DataSysShop)App.Game.DataSysMgr.GetDataSys((int)LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_SHOP);
 
             config.PBStoreConf storeConf = App.Game.ConfigureMgr.GetStoreItemConf(targetItemGID, 0);
             // The price depends on the current reset count, so later resets can cost differently.
@@ -70,7 +70,7 @@ namespace LittleEmpire2.GameLogic
 
                 if (userData.ViewUser.mojo < cost)
                 {
-                    App.Game.GUIFrameMgr.DeActive((int)FrameDefine.GUI_Dlg_CommonPopup, false);  //先把本弹框关掉，不然还弹本弹框
+                    App.Game.GUIFrameMgr.DeActive((int)GameFrameID.CommonDialogFrame, false);  //先把本弹框关掉，不然还弹本弹框
                     ShopFrame.Instance.DealInsufficientMojo();
                     return;
                 }
@@ -79,14 +79,14 @@ namespace LittleEmpire2.GameLogic
                 // The level ID travels with the buy request. The popup closes right after sending,
                 // without waiting for the reply.
                 GameLogic.HttpMsgSender.HttpItemSender.SendBuyItemRequset(targetItemGID, 0, 1, config.LevelID);
-                App.Game.GUIFrameMgr.DeActive((int)FrameDefine.GUI_Dlg_CommonPopup, false);  //买玩了，销毁pop up
+                App.Game.GUIFrameMgr.DeActive((int)GameFrameID.CommonDialogFrame, false);  //买玩了，销毁pop up
             };
 
             // hit the right button
             DialogFeature2EventHandler rightSecondChance = delegate
             {
                 Logger.Log("Right button hit.");
-                App.Game.GUIFrameMgr.DeActive((int)FrameDefine.GUI_Dlg_CommonPopup, false);
+                App.Game.GUIFrameMgr.DeActive((int)GameFrameID.CommonDialogFrame, false);
             };
 
             // confirm handler
@@ -129,9 +129,9 @@ namespace LittleEmpire2.GameLogic
             // are left as they are, where string.Format would reject stray braces.
             mempty = mempty.Replace("{0}", conf.power.ToString());
 
-            GameLogic.DataSystem.DataSysItem itemData = App.Game.DataSysMgr.GetDataSys((int)GameLogic.DataSys.Sys_Item) as GameLogic.DataSystem.DataSysItem;
-            GameLogic.DataSystem.DataSysShop storeData = App.Game.DataSysMgr.GetDataSys((int)GameLogic.DataSys.Sys_Shop) as GameLogic.DataSystem.DataSysShop;
-            GameLogic.DataSystem.DataSysUser dataUser = App.Game.DataSysMgr.GetDataSys((int)GameLogic.DataSys.Sys_User) as GameLogic.DataSystem.DataSysUser;
+            GameLogic.DataSystem.DataSysItem itemData = App.Game.DataSysMgr.GetDataSys((int)LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_ITEM) as GameLogic.DataSystem.DataSysItem;
+            GameLogic.DataSystem.DataSysShop storeData = App.Game.DataSysMgr.GetDataSys((int)LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_SHOP) as GameLogic.DataSystem.DataSysShop;
+            GameLogic.DataSystem.DataSysUser dataUser = App.Game.DataSysMgr.GetDataSys((int)LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_USER) as GameLogic.DataSystem.DataSysUser;
 
             int mojo = storeData.CalSingleShopItemMojo(beerGid);
 
@@ -176,7 +176,7 @@ namespace LittleEmpire2.GameLogic
                     else
                     {
                         HttpMsgSender.HttpItemSender.SendPBItemUseMessage(pbItem.id, 1, 0);
-                        App.Game.GUIFrameMgr.DeActive((int)FrameDefine.GUI_Dlg_CommonPopup, false);
+                        App.Game.GUIFrameMgr.DeActive((int)GameFrameID.CommonDialogFrame, false);
                     }
                 });
         }

@@ -9,7 +9,7 @@ namespace LittleEmpire2.GameLogic
 	{
 		public static int GetCurrentQuality(this PBHeroRuneConf rune)
 		{
-			DataSysRune sys = App.Game.DataSysMgr.GetDataSys (SysType.Rune) as DataSysRune;
+			DataSysRune sys = App.Game.DataSysMgr.GetDataSys (LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_RUNE) as DataSysRune;
 			return sys.GetCurrentRuneQuality (rune.gid);
 		}
 
@@ -17,7 +17,7 @@ namespace LittleEmpire2.GameLogic
 		{
 			// Returns 0 when the rune does not grant this ability.
 			if (rune.ability.Contains (abilityType)) {
-				DataSysRune sys = App.Game.DataSysMgr.GetDataSys (SysType.Rune) as DataSysRune;
+				DataSysRune sys = App.Game.DataSysMgr.GetDataSys (LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_RUNE) as DataSysRune;
 				int quality = sys.GetCurrentRuneQuality (rune.gid);
 				// -1 means no current quality; it falls back to the first quality tier.
 				if (quality == -1) {

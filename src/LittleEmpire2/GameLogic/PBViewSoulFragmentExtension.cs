@@ -22,7 +22,7 @@ namespace LittleEmpire2.GameLogic
         /// </summary>
         public static int GetSoulRecruitState(this view.PBViewSoulFragment fragment)
         {
-            DataSysWarrior dataSysWarrior =App.Game.DataSysMgr.GetDataSys(DataSystemType.DataSys_Warrior) as DataSysWarrior;
+            DataSysWarrior dataSysWarrior =App.Game.DataSysMgr.GetDataSys(DataSysID.DS_WARRIOR) as DataSysWarrior;
             Dictionary<long, view.PBViewHero> heroDic = dataSysWarrior.GetHeroDic();
             List<int> heroList= new List<int>();
             foreach (long temp in heroDic.Keys)

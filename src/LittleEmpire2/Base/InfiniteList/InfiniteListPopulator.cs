@@ -87,7 +87,7 @@ namespace LittleEmpire2.Base.InfiniteList
             item.GetComponent<InfiniteItemBehavior>().SetData(dataList[dataIndex]);
         }
 
-        public void InitTableView(ArrayList inDataList, int inStartIndex)
+        public void InitTableView(ArrayList inDataList, int inStartIndex = 0)
         {
             InitTableViewImp(inDataList, inStartIndex);
         }

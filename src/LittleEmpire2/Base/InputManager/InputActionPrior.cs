@@ -1,4 +1,3 @@
-using Ordinary.UI;
 using UnityEngine;
 using LittleEmpire2.GameLogic.UI;
 

@@ -2,6 +2,7 @@ using rpc;
 using System;
 using System.Security.Cryptography;
 using UnityEngine;
+using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.NetWork;
 using LittleEmpire2.GameLogic.UI;
 
@@ -54,6 +55,11 @@ namespace LittleEmpire2.Base.NetWork
 
         public void Request(HttpMsg msg)
         {
+            // Kept so that a retry after a network error sends it again.
+            if (DataSysNet.Instance != null)
+            {
+                DataSysNet.Instance.SaveMsg = msg;
+            }
             App.HttpManager.SendMessage(msg.Message, (req, resp) =>
             {
                 if (HttpMsgFact.HandlerMap.ContainsKey(req.action))

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using Config;
 using UnityEngine;
 
 namespace LittleEmpire2.Base.ResMgr

@@ -1,5 +1,4 @@
 #region using
-using DataModel;
 using LittleEmpire2.Base.InputManager;
 using LittleEmpire2.GameLogic.Storage;
 using UnityEngine;

@@ -67,7 +67,7 @@ namespace LittleEmpire2.GameLogic.Adventure
             // logged until the button is enabled again.
             if (!clicked && Time.time - startTime > DelayDuration)
             {
-                App.Game.GameStateMgr.SwitchTo(GameStateID.Build, new BuildingStateParam(EBattle3DType.eNormal, false, 0), true);
+                App.Game.GameStateMgr.SwitchTo(GameStateID.ST_BUILDING, new BuildingStateParam(EBattle3DType.eNormal, false, 0), true);
                 App.SoundMgr.Play(AudioResources.build_placing, false, false, 1f);
 
                 Logger.Log("On Adventure Chapter close button click.");

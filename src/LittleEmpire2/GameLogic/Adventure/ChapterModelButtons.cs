@@ -371,7 +371,7 @@ namespace LittleEmpire2.GameLogic.Adventure
             if (IsButtonResponsable())
             {
                 Logger.Log("Mail button clicked.");
-                App.Game.GUIFrameMgr.Active(GUIFrameUIConfig.UITypeDefines.MAIL);
+                App.Game.GUIFrameMgr.Active((int)GameFrameID.MailUIFrame);
                 App.SoundMgr.Play(AudioResources.clickbutton, false, false, 1f);
             }
         }
@@ -381,7 +381,7 @@ namespace LittleEmpire2.GameLogic.Adventure
             if (IsButtonResponsable())
             {
                 Logger.Log("Backpack button clicked.");
-                App.Game.GUIFrameMgr.Active(GUIFrameUIConfig.UITypeDefines.BACKPACK);
+                App.Game.GUIFrameMgr.Active((int)GameFrameID.BagFrame);
                 App.SoundMgr.Play(AudioResources.clickbutton, false, false, 1f);
             }
         }
@@ -392,7 +392,7 @@ namespace LittleEmpire2.GameLogic.Adventure
             {
                 Logger.Log("Main Task Button clicked.");
                 TaskListFrame.Instance.Category = TaskDefine.MainTaskCategory;
-                App.Game.GUIFrameMgr.Active(GUIFrameUIConfig.UITypeDefines.TASKLIST);
+                App.Game.GUIFrameMgr.Active((int)GameFrameID.TaskListFrame);
                 App.SoundMgr.Play(AudioResources.clickbutton, false, false, 1f);
             }
         }
@@ -407,7 +407,7 @@ namespace LittleEmpire2.GameLogic.Adventure
                 if (userData.ViewUser.level >= dailyTaskOpenLevel)
                 {
                     TaskListFrame.Instance.Category = TaskDefine.DailyTaskCategory;
-                    App.Game.GUIFrameMgr.Active(GUIFrameUIConfig.UITypeDefines.TASKLIST);
+                    App.Game.GUIFrameMgr.Active((int)GameFrameID.TaskListFrame);
                     App.SoundMgr.Play(AudioResources.clickbutton, false, false, 1f);
                 }
                 else

@@ -291,9 +291,9 @@ namespace LittleEmpire2.GameLogic.Adventure
 				LevelSelector ls = Object.FindObjectOfType<LevelSelector>();
 				Logger.Log(string.Format("Level node {0} is clicked.", GetInstanceID()));
 				ls.MoveToImmediately(this);
-				var frame = (AdventureLevelInfoFrame)App.Game.GUIFrameMgr.GetFrame((int)FrameID.ADVENTURE_LEVEL_INFO_FRAME);
+				var frame = (AdventureLevelInfoFrame)App.Game.GUIFrameMgr.GetFrame((int)LittleEmpire2.GameLogic.UI.GameFrameID.AdventureLevelInfoFrame);
 				frame.Config = App.Game.ConfigureMgr.InstanceConfMgr.GetInstanceLevelConfig(LevelGID);
-				App.Game.GUIFrameMgr.Active((int)FrameID.ADVENTURE_LEVEL_INFO_FRAME);
+				App.Game.GUIFrameMgr.Active((int)LittleEmpire2.GameLogic.UI.GameFrameID.AdventureLevelInfoFrame);
 			}
 			else
 			{

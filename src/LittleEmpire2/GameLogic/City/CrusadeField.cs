@@ -447,7 +447,7 @@ namespace LittleEmpire2.GameLogic.City
             MoveToLevel(0, true, () =>
                 {
                     CrusadeChallengeFrame.Instance.CrusadeLevelIndex = 0;
-                    App.Game.GUIFrameMgr.Active((int) ClientTypeMgr.UI_CRUSADECHALLENGEFRAME);
+                    App.Game.GUIFrameMgr.Active((int)GameFrameID.CrusadeChallengeFrame);
                 });
         }
 
@@ -762,7 +762,7 @@ namespace LittleEmpire2.GameLogic.City
                         MoveToLevel(index, true, () =>
                             {
                                 CrusadeChallengeFrame.Instance.CrusadeLevelIndex = index;
-                                App.Game.GUIFrameMgr.Active((int) ClientTypeMgr.UI_CRUSADECHALLENGEFRAME);
+                                App.Game.GUIFrameMgr.Active((int)GameFrameID.CrusadeChallengeFrame);
                                 CrusadeFrame.Instance.CallWapperFunction("SetQuitButtonActive", true);
                             });
                     }
@@ -797,10 +797,10 @@ namespace LittleEmpire2.GameLogic.City
         private System.Collections.IEnumerator WaitToShowRewards(float waitTime, List<PBViewReward> rewards, List<PBViewReward> SpecialRewards)
         {
             yield return new WaitForSeconds(waitTime);
-            var frame = App.Game.GUIFrameMgr.GetFrame((int)ClientTypeMgr.UI_RECEIVEREWARDFRAME) as ReceiveRewardFrame;
+            var frame = App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.ReceiveRewardFrame) as ReceiveRewardFrame;
             frame.Rewards = rewards;
             frame.SpecialRewards = SpecialRewards;
-            App.Game.GUIFrameMgr.Active((int)ClientTypeMgr.UI_RECEIVEREWARDFRAME);
+            App.Game.GUIFrameMgr.Active((int)GameFrameID.ReceiveRewardFrame);
         }
 
         private void OnChestHit(int index)
@@ -842,7 +842,7 @@ namespace LittleEmpire2.GameLogic.City
                                     {
                                         ExpandTerrainWinFrame.Instance.Title = MultilanguageMgr.GetMutiText("text_1001");
                                         ExpandTerrainWinFrame.Instance.Text = MultilanguageMgr.GetMutiText("text_1002");
-                                        App.Game.GUIFrameMgr.Active((int)ClientTypeMgr.UI_EXPANDTERRAINWIN);
+                                        App.Game.GUIFrameMgr.Active((int)GameFrameID.ExpandTerrainWinFrame);
                                         SetIndicatorActive(false);
                                         // Past the last stage, the boat flies off-screen and hides
                                         // itself on arrival.
@@ -860,10 +860,10 @@ namespace LittleEmpire2.GameLogic.City
                     {
                         // When the chest is not yet openable, tapping shows a preview of its
                         // contents.
-                        var receiveRewardFrame = App.Game.GUIFrameMgr.GetFrame((int)ClientTypeMgr.UI_RECEIVEREWARDFRAME) as ReceiveRewardFrame;
+                        var receiveRewardFrame = App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.ReceiveRewardFrame) as ReceiveRewardFrame;
                         receiveRewardFrame.ShowSecret = true;
                         receiveRewardFrame.Rewards = viewCrusade.chestPreview;
-                        App.Game.GUIFrameMgr.Active((int)ClientTypeMgr.UI_RECEIVEREWARDFRAME);
+                        App.Game.GUIFrameMgr.Active((int)GameFrameID.ReceiveRewardFrame);
                         receiveRewardFrame.SetTitle(MultilanguageMgr.GetMutiText("text_1408"));
                     }
                 }

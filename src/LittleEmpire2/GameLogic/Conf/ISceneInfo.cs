@@ -1,14 +1,9 @@
 using LittleEmpire2.Base.Util;
 using System.Collections.Generic;
-using LittleEmpire2.GameLogic.Storage.Data.Attribute.v0;
 using LittleEmpire2.GameLogic.LogicObjs;
-using LittleEmpire2.GameLogic.Storage.Data.Seed.v0;
 using LBE.Data;
 using LittleEmpire2.GameLogic.Storage;
-using LittleEmpire2.GameLogic.Storage.Data.Item.v0;
 using LittleEmpire2.GameLogic.DataSystem;
-using LittleEmpire2.GameLogic.Storage.Data.Ammunition.v0;
-using LittleEmpire2.GameLogic.Storage.Data.Instance.v0;
 
 namespace LittleEmpire2.GameLogic.Conf
 {

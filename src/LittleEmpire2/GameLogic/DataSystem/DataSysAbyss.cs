@@ -74,7 +74,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
         public void BuildAbysHeroData(view.PBViewUserAbyssInstance abyssView)
         {
             heroDic.Clear();
-            DataSysUser userSys = App.Game.DataSysMgr.GetDataSys((int)DataSysID.User) as DataSysUser;
+            DataSysUser userSys = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
             // heroHp is a flat list in groups of three, read as gid, then hp, then energy. A
             // length that is not a multiple of 3 overruns on the last group.
             for (int i = 0; i < abyssView.heroHp.Count; i += 3)

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Text;
 using UnityEngine;
 using view;
-using GameLogic.BinaryData;
 
 namespace LittleEmpire2.GameLogic.DataSystem
 {
@@ -227,7 +226,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
         private int GetInstanceChestStatus(int instanceID)
         {
             int res = 0;
-            DataSysUser dataSysUser = (DataSysUser)App.Game.DataSysMgr.GetDataSys(pb.DataType.DT_VIEW_USER);
+            DataSysUser dataSysUser = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER);
             if (dataSysUser != null)
             {
                 // history is a flat list of instance ID then status bitmask pairs. The mask sits
@@ -248,7 +247,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
         public int GetMinWidrawableChestLevel(int instanceID)
         {
             int targetLevel = -1;
-            DataSysUser dataSysUser = (DataSysUser)App.Game.DataSysMgr.GetDataSys(pb.DataType.DT_VIEW_USER);
+            DataSysUser dataSysUser = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER);
 
             int withdrawnChestStatus = 0;
             if (dataSysUser.ViewUser.starChest != null)
@@ -279,8 +278,8 @@ namespace LittleEmpire2.GameLogic.DataSystem
         public int GetFirstLockedInstanceIndex()
         {
             var res = App.Game.ConfigureMgr.InstanceConfMgr.GetInstanceCount();
-            var dataSysAdventure = (DataSysAdventure)App.Game.DataSysMgr.GetDataSys(pb.DataType.DT_VIEW_USER_INSTANCE);
-            var dataSysUser = (DataSysUser)App.Game.DataSysMgr.GetDataSys(pb.DataType.DT_VIEW_USER);
+            var dataSysAdventure = (DataSysAdventure)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ADVENTURE);
+            var dataSysUser = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER);
             // A finished last level means the next level ID is reachable too.
             var maxUnlockLevelID = dataSysAdventure.LastLevelID + (dataSysAdventure.LastLevelFinished ? 1 : 0);
             // Starts at index 1, so the first instance is never reported as locked. If none is
@@ -464,7 +463,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
                     if (currentConfig.MaxLevelID == NewlyRankedLevelID.Value)
                     {
                         var nextConfig = App.Game.ConfigureMgr.InstanceConfMgr.GetInstanceConfigByIndex(i + 1);
-                        var user = (DataSysUser)App.Game.DataSysMgr.GetDataSys(pb.DataType.DT_VIEW_USER);
+                        var user = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER);
                         if (nextConfig.MinUserLevel <= user.ViewUser.level)
                         {
                             NewlyOpenInstanceID = nextConfig.ID;

@@ -202,7 +202,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
         public int GetValidAllianceInstanceChallengedTimes(int instid)
         {
             int validFightCount = App.Game.ConfigureMgr.Cfg.globalConf.allianceInstanceFightCount;
-            var user = App.Game.DataSysMgr.GetDataSys(view.pb.DataType.DT_VIEW_USER) as DataSysUser;
+            var user = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
             var member = user.ViewUser.allianceMember;
             if (member == null)
             {

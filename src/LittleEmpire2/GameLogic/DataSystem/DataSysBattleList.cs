@@ -4,10 +4,8 @@ using System.Linq;
 using LBE.Data;
 using LBE;
 using LittleEmpire2.GameLogic.DataSystem;
-using LittleEmpire2.GameLogic.OnlineSystem;
 using LittleEmpire2.GameLogic.UI;
 using view;
-using pbauth;
 using UnityEngine;
 using config;
 
@@ -47,7 +45,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
 		
 		public void Init()
 		{
-			DataSysUser user = App.Game.DataSysMgr.GetDataSys((int)LittleEmpire2.GameLogic.DataSystem.ScriptDataSysEnum.User) as DataSysUser;
+			DataSysUser user = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
 			RewardLeftTime = user.ViewUser.arena.rewardLeftTime;
 		}
 		
@@ -65,7 +63,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
 			// fall behind while the view is hidden.
 			if(BattleListFrame.viewMulServerPvpHeros)
 			{
-				DataSysUser user = App.Game.DataSysMgr.GetDataSys((int)LittleEmpire2.GameLogic.DataSystem.ScriptDataSysEnum.User) as DataSysUser;
+				DataSysUser user = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
 				user.ViewUser.crossArenaInfo.leftToArenaFinish -= Delta;
 				if(user.ViewUser.crossArenaInfo.leftToArenaFinish < 0)
 					user.ViewUser.crossArenaInfo.leftToArenaFinish = 0;
@@ -216,7 +214,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
 				{
 					viewHero.weaponId = viewEquip.id;
 				}
-				else if(conf.type == (int)EquipType.Helm)
+				else if(conf.type == (int)EquipType.Helmet)
 				{
 					viewHero.armetId = viewEquip.id;
 				}

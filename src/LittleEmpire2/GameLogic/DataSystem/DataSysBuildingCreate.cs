@@ -7,9 +7,7 @@ using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.UI;
 using UnityEngine;
 using LBE;
-using LittleEmpire2.GameLogic.OnlineSystem;
 using view;
-using pbauth;
 
 namespace LittleEmpire2.GameLogic.DataSystem
 {
@@ -103,7 +101,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
 		/// </summary>
 		private int GetMoreCountUserLv(int buildingType)
 		{
-			DataSysUser user = App.Game.DataSysMgr.GetDataSys((int)LittleEmpire2.GameLogic.DataSystem.ScriptDataSysEnum.User) as DataSysUser;
+			DataSysUser user = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
 			var countConfig = App.Game.ConfigureMgr.GetBuildingCountConf(buildingType, user.ViewUser.level);
 			int count = countConfig.count;
 			int nextLvMoreCount = -1;
@@ -140,7 +138,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
 			// end.
 			buildingConfs.Sort(delegate(config.PBBuildingConf A, config.PBBuildingConf B){  return A.disOrder - B.disOrder; });
 			
-			DataSysUser user = App.Game.DataSysMgr.GetDataSys((int)LittleEmpire2.GameLogic.DataSystem.ScriptDataSysEnum.User) as DataSysUser;
+			DataSysUser user = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
 			foreach(var conf in buildingConfs)
 			{	
 				var countConfig = App.Game.ConfigureMgr.GetBuildingCountConf(conf.gId, user.ViewUser.level);
@@ -170,7 +168,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
 					buildingCreateInfo.IsUserLevelLock = user.ViewUser.level < levelConfig.userLevel;
 					buildingCreateInfo.IsCountLock =  buildingCreateInfo.Count >= buildingCreateInfo.MaxCount;
 
-					DataSysItem itemData = App.Game.DataSysMgr.GetDataSys((int)LittleEmpire2.GameLogic.DataSystem.ScriptDataSysEnum.Item) as DataSysItem;
+					DataSysItem itemData = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_ITEM) as DataSysItem;
 
 					if( ( null != buildingCreateInfo.Reward ))
 					{
@@ -196,11 +194,11 @@ namespace LittleEmpire2.GameLogic.DataSystem
 				BuildingCreateInfos.Add(buildingCreateInfo);
 
 				// Core buildings never turn on the new-building indicator.
-				if(buildingCreateInfo.Type != (int)BuildingType.MainCity &&
-				   buildingCreateInfo.Type != (int)BuildingType.Residence &&
-				   buildingCreateInfo.Type != (int)BuildingType.Barracks &&
-				   buildingCreateInfo.Type != (int)BuildingType.LinggongBureau &&
-				   buildingCreateInfo.Type != (int)BuildingType.Shop &&
+				if(buildingCreateInfo.Type != (int)GlobalType.Castle &&
+				   buildingCreateInfo.Type != (int)GlobalType.Residence &&
+				   buildingCreateInfo.Type != (int)GlobalType.Barracks &&
+				   buildingCreateInfo.Type != (int)GlobalType.Warehouse &&
+				   buildingCreateInfo.Type != (int)GlobalType.Forgingshop &&
 				   !buildingCreateInfo.IsUserLevelLock && !buildingCreateInfo.IsRewardLock && !buildingCreateInfo.IsCountLock)
 				{
 					SetBuildingShowIndicator(true);

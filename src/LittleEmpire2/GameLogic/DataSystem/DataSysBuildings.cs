@@ -167,12 +167,12 @@ namespace LittleEmpire2.GameLogic.DataSystem
 				
 				if(b.status == 0)
 				{
-					if(b.type == (int)BuildingType.GoldenMine)
+					if(b.type == (int)GlobalType.Goldmine)
 					{
 						b.timeLeft +=Delta;
 					}
 					
-					if(b.type == (int)BuildingType.WorkBuilding)
+					if(b.type == (int)GlobalType.Cage)
 					{
 						b.slaveRelease -=Delta;
 					}
@@ -223,7 +223,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
 			int storage = 0;
 			foreach(var build in BuildList)
 			{
-				if(build != null && build.type == (int)BuildingType.GoldenMine)
+				if(build != null && build.type == (int)GlobalType.Goldmine)
 				{
 					var conf = App.Game.ConfigureMgr.GetBuildingConf(build.type);
 					// The mine level is used directly as an index into goldenMineConf.
@@ -239,7 +239,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
 			int prodictionPerHour = 0;
 			foreach(var build in BuildList)
 			{
-				if(build != null && build.type == (int)BuildingType.GoldenMine)
+				if(build != null && build.type == (int)GlobalType.Goldmine)
 				{
 					var conf = App.Game.ConfigureMgr.GetBuildingConf(build.type);
 					prodictionPerHour += conf.goldenMineConf[build.level].productionPerHour;

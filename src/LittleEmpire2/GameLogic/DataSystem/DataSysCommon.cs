@@ -1,4 +1,3 @@
-using LittleEmpire2.View;
 using rpc;
 
 namespace LittleEmpire2.GameLogic.DataSystem

@@ -1,4 +1,3 @@
-using LittleEmpire2.App;
 using LittleEmpire2.GameLogic.GameEvent;
 using System.Collections.Generic;
 using System.Linq;

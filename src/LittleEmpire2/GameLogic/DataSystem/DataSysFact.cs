@@ -28,7 +28,7 @@ namespace LittleEmpire2.GameLogic.DataSystem {
 			mgr.Register(new DataSysSoldierRecruitment((int)DataSysID.DS_SOLDIERRECRUITMENT));
 			mgr.Active((int)DataSysID.DS_SOLDIERRECRUITMENT);
 			mgr.Register(new DataSysSoldierUpgrade((int)DataSysID.DS_SOLDIERUPGRADE));
-			mgr.Register(new DataSysScienceUpgrade((int)DataSysID.DS_SCIENCEUPGRADE));
+			mgr.Register(new DataSysHeroScienceUpgrade((int)DataSysID.DS_SCIENCEUPGRADE));
 			mgr.Register(new DataSysBuildingCreate((int)DataSysID.DS_BUILDINGCREATE));
 			mgr.Register(new DataSysShop((int)DataSysID.DS_SHOP));
 			mgr.Active((int)DataSysID.DS_SHOP);

@@ -30,6 +30,20 @@ namespace LittleEmpire2.GameLogic.DataSystem
         /// should not use it.
         /// </summary>
         private const int chickenRunFormationIndex = 20; //百万boss布阵编号
+
+        /// <summary>
+        /// Slots of the cross arena formations. Attack and defence keep their three formations in
+        /// the same slots, 21 to 23, where the battle frame saves the one chosen.
+        /// </summary>
+        public enum FormationType
+        {
+            CrossArena1 = 21,
+            CrossArena2 = 22,
+            CrossArena3 = 23,
+            CrossArenaDef1 = 21,
+            CrossArenaDef2 = 22,
+            CrossArenaDef3 = 23,
+        }
 		private string formationStringResult;
 		public DataSysFormantion(int id) : base(id) {}
 

@@ -57,8 +57,8 @@ namespace LittleEmpire2.GameLogic.DataSystem
 			if (App.Game.ConfigureMgr.Cfg != null)
 			{
 				// The indicator is not updated while either recruit frame is open.
-				if (!App.Game.GUIFrameMgr.IsActive(FrameTable.FrameId_HeroRecruit)
-					&& !App.Game.GUIFrameMgr.IsActive(FrameTable.FrameId_HeroRecruitChestOpen))
+				if (!App.Game.GUIFrameMgr.IsActive((int)GameFrameID.BistroFrame)
+					&& !App.Game.GUIFrameMgr.IsActive((int)GameFrameID.BistroLotteryFrame))
 				{
 					DataSysUser userDS = (DataSysUser)App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER);
 					//提示指示箭头：当玩家达到配置文件 promptLevel 处设置的等级以上，且小招募可免费招募一次或者中招募可免费招募一次时该提示显示。 					

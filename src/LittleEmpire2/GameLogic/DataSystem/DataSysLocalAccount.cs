@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Collections.Generic;
-using LittleEmpire2.GameLogic.Storage.Data.Account.v0;
 using ProtoBuf;
 using UnityEngine;
 using view;

@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using LBE;
-using com.zenmera.framework.extend;
-using com.zenmera.framework;
 using System.Security.Cryptography;
 using view;
 

@@ -2,6 +2,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
 {
     using com.zenmera.ralrorexserver.proto.chat;
     using LittleEmpire2.GameLogic;
+    using LittleEmpire2.GameLogic.Chat;
     using System;
     using System.Collections.Generic;
     using UnityEngine;

@@ -80,12 +80,12 @@ namespace LittleEmpire2.GameLogic.DataSystem
                 }
             }
 
-            if (App.Game.GUIFrameMgr.IsActive(UIFrameType.ServerPartyFrame))
+            if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.ServerPartyFrame))
             {
                 ServerPartyFrame.Instance.CallWapperFunction("RefreshUI");
             }
 
-            if (App.Game.GUIFrameMgr.IsActive(UIFrameType.MainGUIFrame))
+            if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.MainUIFrame))
             {
                 MainUIFrame.Instance.UpdateMainUIValue();
             }
@@ -102,7 +102,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
             taskToDayDic.Clear();
             taskToTabDic.Clear();
             taskTypeToNameDic.Clear();
-            DataSysUser s = App.Game.DataSysMgr.GetDataSys((int)DataSysType.UserSys) as DataSysUser;
+            DataSysUser s = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
             foreach (PBNewerTaskPatternConf patternConf in s.ViewUser.newerTaskPattern)
             {
 
@@ -175,6 +175,22 @@ namespace LittleEmpire2.GameLogic.DataSystem
 
     public class TaskInfo
     {
+        public enum TASK_TYPE
+        {
+            MAIN_TASK = 1,
+            DAILY_TASK = 2,
+        }
+
+        /// <summary>
+        /// A finished task waits for its reward to be taken.
+        /// </summary>
+        public enum TASK_STATUS
+        {
+            TS_UNFINISH = 0,
+            TS_FINISHED = 1,
+            TS_REWARDED = 2,
+        }
+
         public int TaskType = -1;
         public PBViewUserTask Task;
         public PBViewUserDailyTask DailyTask;

@@ -2,20 +2,13 @@ namespace LittleEmpire2.GameLogic.DataSystem
 {
     using config;
     using LittleEmpire2.Base;
-    using LittleEmpire2.Base.RenderMgr;
     using LittleEmpire2.Base.ResMgr;
     using LittleEmpire2.Base.Util;
     using LittleEmpire2.GameLogic;
     using LittleEmpire2.GameLogic.Controller;
-    using LittleEmpire2.GameLogic.DataSystem.TimeCount;
     using LittleEmpire2.GameLogic.GameEvent;
     using LittleEmpire2.GameLogic.GameState;
-    using LittleEmpire2.GameLogic.GUIFrame;
     using LittleEmpire2.GameLogic.UI;
-    using LittleEmpire2.GameLogic.UI.BuildingInfo;
-    using LittleEmpire2.Log;
-    using NGUI;
-    using NGUI.Internal;
     using System;
     using System.Collections.Generic;
     using System.IO;
@@ -539,12 +532,12 @@ namespace LittleEmpire2.GameLogic.DataSystem
             {
                 // The abyss data lives in its own DataSysAbyss, so it is forwarded there instead
                 // of being kept in ViewUser.
-                DataSysAbyss dataSys = (DataSysAbyss)App.Game.DataSysMgr.GetDataSys(DataSysIGID.DATASYS_ID_ABYSS);
+                DataSysAbyss dataSys = (DataSysAbyss)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ABYSS);
                 dataSys.AddAbyssInstances(create.abyssInstance);
             }
             if (create.abyssLevel.Count > 0)
             {
-                DataSysAbyss dataSys = (DataSysAbyss)App.Game.DataSysMgr.GetDataSys(DataSysIGID.DATASYS_ID_ABYSS);
+                DataSysAbyss dataSys = (DataSysAbyss)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ABYSS);
                 dataSys.AddAbyssLevels(create.abyssLevel);
             }
             // 联盟相关
@@ -554,7 +547,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
                 this.ViewUser.alliance.members.AddRange(create.allianceMember);
             }
             this.ViewUser.userAppAlliance.AddRange(create.userAppAlliance); // 个人申请联盟
-            if (create.allianceMember.Count > 0 && App.Game.GUIFrameMgr.IsActive(FrameIGID.FRAME_ID_ALLIANCE))
+            if (create.allianceMember.Count > 0 && App.Game.GUIFrameMgr.IsActive((int)GameFrameID.AllianceMainFrame))
             {
                 AllianceMainFrame.Instance.CallWapperFunction("RefreshApplyListNumer");
             }
@@ -571,7 +564,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
 
             if (create.newertask.Count > 0)
             {
-                DataSysTaskList datasys = App.Game.DataSysMgr.GetDataSys(DataSysIGID.DATASYS_ID_TASK_LIST) as DataSysTaskList;
+                DataSysTaskList datasys = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_TASKLIST) as DataSysTaskList;
                 foreach (var item in create.newertask)
                 {
                     // The indexer overwrites, so a repeated gid replaces the earlier task instead
@@ -594,7 +587,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
 
             // The warrior and item data systems keep their own per-hero and per-equip state, so
             // every created entry is mirrored to them as well as to ViewUser.
-            DataSysWarrior ds = App.Game.DataSysMgr.GetDataSys(DataSysIGID.DATASYS_ID_WARRIOR) as DataSysWarrior;
+            DataSysWarrior ds = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_WARRIOR) as DataSysWarrior;
             foreach (PBViewHero hero in create.heroes)
             {
                 ds.AddHero(hero);
@@ -604,7 +597,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
                 ds.AddSoul(soul);
             }
 
-            DataSysItem ds2 = App.Game.DataSysMgr.GetDataSys(DataSysIGID.DATASYS_ID_ITEM) as DataSysItem;
+            DataSysItem ds2 = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ITEM) as DataSysItem;
             foreach (PBViewEquip equip in create.equips)
             {
                 ds2.AddEquip(equip);
@@ -661,7 +654,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
             }
             if (create.friends.Count != 0)
             {
-                DataSysFriends datasys = App.Game.DataSysMgr.GetDataSys(DataSysIGID.DATASYS_ID_FRIENDS) as DataSysFriends;
+                DataSysFriends datasys = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_FRIENDS) as DataSysFriends;
                 foreach (PBViewUserSimple user in create.friends)
                 {
                     var friend = new FriendInfo();
@@ -672,26 +665,26 @@ namespace LittleEmpire2.GameLogic.DataSystem
                         datasys.Friends.Add(friend.User.id, friend);
                     }
                 }
-                if (App.Game.GUIFrameMgr.IsActive(FrameIGID.FRAME_ID_FRIENDS))
+                if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.FriendsFrame))
                 {
                     FriendsFrame.Instance.Refresh();
                 }
             }
             if (create.friendRelation.Count != 0)
             {
-                DataSysFriends datasys = App.Game.DataSysMgr.GetDataSys(DataSysIGID.DATASYS_ID_FRIENDS) as DataSysFriends;
+                DataSysFriends datasys = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_FRIENDS) as DataSysFriends;
                 foreach (PBViewFriendRelation relation in create.friendRelation)
                 {
                     datasys.UpdateFriendRelation(relation);
                 }
-                if (App.Game.GUIFrameMgr.IsActive(FrameIGID.FRAME_ID_FRIENDS))
+                if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.FriendsFrame))
                 {
                     FriendsFrame.Instance.Refresh();
                 }
             }
             if (create.invites.Count != 0)
             {
-                DataSysFriends datasys = App.Game.DataSysMgr.GetDataSys(DataSysIGID.DATASYS_ID_FRIENDS) as DataSysFriends;
+                DataSysFriends datasys = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_FRIENDS) as DataSysFriends;
                 foreach (PBViewUserSimple invite in create.invites)
                 {
                     var user = new InviteUserInfo();
@@ -700,7 +693,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
                     // aborts the rest of this method.
                     datasys.InviteUsers.Add(user.User.id, user);
                 }
-                if (App.Game.GUIFrameMgr.IsActive(FrameIGID.FRAME_ID_REQUESTLIST))
+                if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.RequestListFrame))
                 {
                     RequestListFrame.Instance.Refresh();
                 }
@@ -708,12 +701,12 @@ namespace LittleEmpire2.GameLogic.DataSystem
 
             if (create.tasks.Count != 0)
             {
-                var datasys = App.Game.DataSysMgr.GetDataSys(DataSysIGID.DATASYS_ID_TASK_LIST) as DataSysTaskList;
+                var datasys = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_TASKLIST) as DataSysTaskList;
                 foreach (var task in create.tasks)
                 {
                     var t = new TaskInfo();
                     t.Task = task;
-                    t.TaskType = TaskInfo.MAINTASK;
+                    t.TaskType = (int)TaskInfo.TASK_TYPE.MAIN_TASK;
                     // Dictionary.Add throws on an existing taskGid, and every created task is
                     // tagged as a main task.
                     datasys.TaskDic.Add(task.taskGid, t);
@@ -737,12 +730,12 @@ namespace LittleEmpire2.GameLogic.DataSystem
             }
             if (create.pvpRevenge.Count != 0)
             {
-                DataSysRevenge dataSysRevenge = (DataSysRevenge)App.Game.DataSysMgr.GetDataSys(DataSysIGID.DATASYS_ID_REVENGE);
+                DataSysRevenge dataSysRevenge = (DataSysRevenge)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_REVENGE);
                 dataSysRevenge.CreateData(create.pvpRevenge, DataSysRevenge.RevengeBattleType.Arena);
             }
             if (create.grabRevenge.Count != 0)
             {
-                DataSysRevenge dataSysRevenge = (DataSysRevenge)App.Game.DataSysMgr.GetDataSys(DataSysIGID.DATASYS_ID_REVENGE);
+                DataSysRevenge dataSysRevenge = (DataSysRevenge)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_REVENGE);
                 dataSysRevenge.CreateData(create.grabRevenge, DataSysRevenge.RevengeBattleType.Grab);
             }
             if (create.allianceLog.Count > 0)
@@ -760,9 +753,9 @@ namespace LittleEmpire2.GameLogic.DataSystem
             {
                 // If the bag frame is open, it is refreshed directly. Otherwise only the main UI's
                 // bag badge is refreshed, and only if the main UI is active.
-                if (!App.Game.GUIFrameMgr.IsActive(FrameIGID.FRAME_ID_BAG))
+                if (!App.Game.GUIFrameMgr.IsActive((int)GameFrameID.BagFrame))
                 {
-                    if (App.Game.GUIFrameMgr.IsActive(FrameIGID.FRAME_ID_MAIN_UI))
+                    if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.MainUIFrame))
                     {
                         MainUIFrame.Instance.CallWapperFunction("RefreshBagItem");
                     }
@@ -790,12 +783,12 @@ namespace LittleEmpire2.GameLogic.DataSystem
         {
             this.Updates = update;
 
-            DataSysWarrior ds = App.Game.DataSysMgr.GetDataSys(DataSysIGID.DATASYS_ID_WARRIOR) as DataSysWarrior;
-            DataSysItem ds2 = App.Game.DataSysMgr.GetDataSys(DataSysIGID.DATASYS_ID_ITEM) as DataSysItem;
+            DataSysWarrior ds = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_WARRIOR) as DataSysWarrior;
+            DataSysItem ds2 = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ITEM) as DataSysItem;
 
             if (update.updateNewerTask.Count > 0)
             {
-                DataSysTaskList datasys = App.Game.DataSysMgr.GetDataSys(DataSysIGID.DATASYS_ID_TASK_LIST) as DataSysTaskList;
+                DataSysTaskList datasys = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_TASKLIST) as DataSysTaskList;
                 foreach (var item in update.updateNewerTask)
                 {
                     datasys.ServerPartyTaskViewDic[item.gid] = item;
@@ -805,12 +798,12 @@ namespace LittleEmpire2.GameLogic.DataSystem
             }
             if (update.abyssInstance.Count > 0)
             {
-                DataSysAbyss dataSys = (DataSysAbyss)App.Game.DataSysMgr.GetDataSys(DataSysIGID.DATASYS_ID_ABYSS);
+                DataSysAbyss dataSys = (DataSysAbyss)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ABYSS);
                 dataSys.UpdateAbyssInstances(update.abyssInstance);
             }
             if (update.abyssLevel.Count > 0)
             {
-                DataSysAbyss dataSys = (DataSysAbyss)App.Game.DataSysMgr.GetDataSys(DataSysIGID.DATASYS_ID_ABYSS);
+                DataSysAbyss dataSys = (DataSysAbyss)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ABYSS);
                 dataSys.UpdateAbyssLevels(update.abyssLevel);
             }
             if (update.artfacts.Count > 0)
@@ -1047,7 +1040,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
                     if (troops[i].type == soldierLevel.type)
                     {
                         troops[i] = soldierLevel;
-                        DataSysWarrior dsWarrior = App.Game.DataSysMgr.GetDataSys(DataSysIGID.DATASYS_ID_WARRIOR) as DataSysWarrior;
+                        DataSysWarrior dsWarrior = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_WARRIOR) as DataSysWarrior;
                         dsWarrior.SetArmy(this.ViewUser.army);
                         break;
                     }
@@ -1057,7 +1050,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
             {
                 this.ViewUser.army.soldierLevel.Clear();
                 this.ViewUser.army.soldierLevel.AddRange(update.soldierLevel);
-                DataSysWarrior dsWarrior = App.Game.DataSysMgr.GetDataSys(DataSysIGID.DATASYS_ID_WARRIOR) as DataSysWarrior;
+                DataSysWarrior dsWarrior = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_WARRIOR) as DataSysWarrior;
                 dsWarrior.SetArmy(this.ViewUser.army);
             }
 
@@ -1083,7 +1076,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
             }
             if (update.tasks.Count != 0)
             {
-                var datasys = App.Game.DataSysMgr.GetDataSys(DataSysIGID.DATASYS_ID_TASK_LIST) as DataSysTaskList;
+                var datasys = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_TASKLIST) as DataSysTaskList;
                 foreach (var task in update.tasks)
                 {
                     // A task absent from TaskDic is ignored. Tasks are only added through
@@ -1097,19 +1090,19 @@ namespace LittleEmpire2.GameLogic.DataSystem
             }
             if (update.friendRelation.Count != 0)
             {
-                DataSysFriends datasys = App.Game.DataSysMgr.GetDataSys(DataSysIGID.DATASYS_ID_FRIENDS) as DataSysFriends;
+                DataSysFriends datasys = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_FRIENDS) as DataSysFriends;
                 foreach (PBViewFriendRelation relation in update.friendRelation)
                 {
                     datasys.UpdateFriendRelation(relation);
                 }
-                if (App.Game.GUIFrameMgr.IsActive(FrameIGID.FRAME_ID_FRIENDS))
+                if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.FriendsFrame))
                 {
                     FriendsFrame.Instance.Refresh();
                 }
             }
             if (update.dailytasks.Count != 0)
             {
-                DataSysTaskList datasys = App.Game.DataSysMgr.GetDataSys(DataSysIGID.DATASYS_ID_TASK_LIST) as DataSysTaskList;
+                DataSysTaskList datasys = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_TASKLIST) as DataSysTaskList;
                 foreach (var dailyTask in update.dailytasks)
                 {
                     if (datasys.DailyTaskDic.ContainsKey(dailyTask.taskGid))
@@ -1129,7 +1122,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
                 }
                 else
                 {
-                    DataSysBuildings datasys = App.Game.DataSysMgr.GetDataSys(DataSysIGID.DATASYS_ID_BUILDING) as DataSysBuildings;
+                    DataSysBuildings datasys = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_BUILDINGS) as DataSysBuildings;
                     foreach (PBViewBuilding building in update.buildings)
                     {
                         datasys.UpdateBuilding(building);
@@ -1181,7 +1174,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
                 || (update.equips.Count != 0) || (update.artfacts.Count != 0)
                 || (update.gemFragment.Count != 0) || (update.fragments.Count != 0))
             {
-                if (App.Game.GUIFrameMgr.IsActive(FrameIGID.FRAME_ID_BAG))
+                if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.BagFrame))
                 {
                     BagFrame.Instance.CallWapperFunction("RefreshBag");
                 }
@@ -1197,8 +1190,8 @@ namespace LittleEmpire2.GameLogic.DataSystem
             this.Deletes = delete;
             Logger.Log("UpdateDeletes: ****************");
 
-            DataSysWarrior ds = App.Game.DataSysMgr.GetDataSys(DataSysIGID.DATASYS_ID_WARRIOR) as DataSysWarrior;
-            DataSysItem ds2 = App.Game.DataSysMgr.GetDataSys(DataSysIGID.DATASYS_ID_ITEM) as DataSysItem;
+            DataSysWarrior ds = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_WARRIOR) as DataSysWarrior;
+            DataSysItem ds2 = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ITEM) as DataSysItem;
             // Handle artifact
             if (delete.artfacts.Count > 0)
             {
@@ -1249,7 +1242,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
                     // deletes arrive.
                     this.ViewUser.alliance.members.RemoveAll(member => member.id == allianceMember.id);
                 });
-                if (App.Game.GUIFrameMgr.IsActive(FrameIGID.FRAME_ID_ALLIANCE))
+                if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.AllianceMainFrame))
                 {
                     AllianceMainFrame.Instance.CallWapperFunction("RefreshApplyListNumer");
                 }
@@ -1420,47 +1413,47 @@ namespace LittleEmpire2.GameLogic.DataSystem
             }
             if (delete.friends.Count != 0)
             {
-                DataSysFriends datasys = App.Game.DataSysMgr.GetDataSys(DataSysIGID.DATASYS_ID_FRIENDS) as DataSysFriends;
+                DataSysFriends datasys = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_FRIENDS) as DataSysFriends;
                 foreach (var id in delete.friends)
                 {
                     datasys.Friends.Remove(id);
                 }
-                if (App.Game.GUIFrameMgr.IsActive(FrameIGID.FRAME_ID_FRIENDS))
+                if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.FriendsFrame))
                 {
                     FriendsFrame.Instance.Refresh();
                 }
             }
             if (delete.gifts.Count != 0)
             {
-                DataSysFriends datasys = App.Game.DataSysMgr.GetDataSys(DataSysIGID.DATASYS_ID_FRIENDS) as DataSysFriends;
+                DataSysFriends datasys = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_FRIENDS) as DataSysFriends;
                 foreach (PBViewFriendGift gift in delete.gifts)
                 {
                     datasys.PowerList.Remove(gift.friendId);
                 }
-                if (App.Game.GUIFrameMgr.IsActive(FrameIGID.FRAME_ID_FRIENDS))
+                if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.FriendsFrame))
                 {
                     FriendsFrame.Instance.Refresh();
                 }
             }
             if (delete.invites.Count != 0)
             {
-                DataSysFriends datasys = App.Game.DataSysMgr.GetDataSys(DataSysIGID.DATASYS_ID_FRIENDS) as DataSysFriends;
+                DataSysFriends datasys = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_FRIENDS) as DataSysFriends;
                 foreach (var id in delete.invites)
                 {
                     datasys.InviteUsers.Remove(id);
                 }
-                if (App.Game.GUIFrameMgr.IsActive(FrameIGID.FRAME_ID_REQUESTLIST))
+                if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.RequestListFrame))
                 {
                     RequestListFrame.Instance.Refresh();
                 }
-                if (App.Game.GUIFrameMgr.IsActive(FrameIGID.FRAME_ID_FRIENDS))
+                if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.FriendsFrame))
                 {
                     FriendsFrame.Instance.Refresh();
                 }
             }
             if (delete.tasks.Count != 0)
             {
-                var datasys = App.Game.DataSysMgr.GetDataSys(DataSysIGID.DATASYS_ID_TASK_LIST) as DataSysTaskList;
+                var datasys = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_TASKLIST) as DataSysTaskList;
                 // The stack is rebuilt from this batch only. After the pushes, Pop returns the
                 // last deleted task, and only that task is shown in the completion frame.
                 datasys.FinishedTasks.Clear();
@@ -1469,20 +1462,20 @@ namespace LittleEmpire2.GameLogic.DataSystem
                     datasys.TaskDic.Remove(task.taskGid);
                     datasys.FinishedTasks.Push(task);
                 }
-                var taskCompleteFrame = App.Game.GUIFrameMgr.GetFrame(FrameIGID.FRAME_ID_TASK_COMPLETE) as TaskCompleteFrame;
+                var taskCompleteFrame = App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.TaskCompleteFrame) as TaskCompleteFrame;
                 var td = datasys.FinishedTasks.Pop();
                 taskCompleteFrame.TaskId = td.taskGid;
-                App.Game.GUIFrameMgr.Active(FrameIGID.FRAME_ID_TASK_COMPLETE);
+                App.Game.GUIFrameMgr.Active((int)GameFrameID.TaskCompleteFrame);
                 App.Game.EventMgr.SendEvent(new NorGameEvent("UpdateAdvTaskIndicator"));
             }
             if (delete.pvpRevenge.Count != 0)
             {
-                DataSysRevenge dataSysRevenge = (DataSysRevenge)App.Game.DataSysMgr.GetDataSys(DataSysIGID.DATASYS_ID_REVENGE);
+                DataSysRevenge dataSysRevenge = (DataSysRevenge)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_REVENGE);
                 dataSysRevenge.DeleteData(delete.pvpRevenge, DataSysRevenge.RevengeBattleType.Arena);
             }
             if (delete.grabRevenge.Count != 0)
             {
-                DataSysRevenge dataSysRevenge = (DataSysRevenge)App.Game.DataSysMgr.GetDataSys(DataSysIGID.DATASYS_ID_REVENGE);
+                DataSysRevenge dataSysRevenge = (DataSysRevenge)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_REVENGE);
                 dataSysRevenge.DeleteData(delete.grabRevenge, DataSysRevenge.RevengeBattleType.Grab);
             }
 
@@ -1493,7 +1486,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
                 || (delete.equips.Count != 0) || (delete.artfacts.Count != 0)
                 || (delete.Gemfragment.Count != 0) || (delete.fragments.Count != 0))
             {
-                if (App.Game.GUIFrameMgr.IsActive(FrameIGID.FRAME_ID_BAG))
+                if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.BagFrame))
                 {
                     BagFrame.Instance.CallWapperFunction("RefreshBag");
                 }

@@ -62,7 +62,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
         /// </summary>
         public void SaveCrossArenaHerosToDisk()
         {
-            DataSysUser mgr = App.Game.DataSysMgr.GetDataSys(DataSystemType.DataSys_User) as DataSysUser;
+            DataSysUser mgr = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
             string strHeroIds = string.Empty;
             string compStr = ":";
             for (int i = 0; i < CrossArena1Heros.Count; i++)
@@ -105,7 +105,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
         public void LoadCrossArenaHerosFromDisk()
         {
 
-            DataSysUser mgr = App.Game.DataSysMgr.GetDataSys(DataSystemType.DataSys_User) as DataSysUser;
+            DataSysUser mgr = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
             // This clears CarryedHeros, not the three arena lists, so any ids already in those
             // lists stay and count toward the five-hero limit.
             CarryedHeros.Clear();
@@ -147,7 +147,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
         /// </summary>
         public void SaveCarryedHerosToDisk()
         {
-            DataSysUser mgr = App.Game.DataSysMgr.GetDataSys(DataSystemType.DataSys_User) as DataSysUser;
+            DataSysUser mgr = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
             string strHeroIds = string.Empty;
             for (int i = 0; i < CarryedHeros.Count; i++)
             {
@@ -168,7 +168,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
         /// </summary>
         public void LoadCarryedHerosFormDisk()
         {
-            DataSysUser mgr = App.Game.DataSysMgr.GetDataSys(DataSystemType.DataSys_User) as DataSysUser;
+            DataSysUser mgr = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
             CarryedHeros.Clear();
             string heroIds = PlayerPrefs.GetString(carryedHerosName + mgr.ViewUser.userInfo.id);
             string[] heroids = heroIds.Split(',');
@@ -187,7 +187,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
         /// </summary>
         public void AddHeroExp(PBViewHero hero, int exp)
         {
-            DataSysUser mgr = App.Game.DataSysMgr.GetDataSys(DataSystemType.DataSys_User) as DataSysUser;
+            DataSysUser mgr = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
             while (exp > 0)
             {
                 int nextLvExp = GetHeroExpByLv(hero.level);
@@ -246,7 +246,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
         /// </summary>
         public bool IsHeroFullExp(PBViewHero hero)
         {
-            DataSysUser mgr = App.Game.DataSysMgr.GetDataSys(DataSystemType.DataSys_User) as DataSysUser;
+            DataSysUser mgr = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
             return hero.level == mgr.ViewUser.level && GetHeroExpByLv(hero.level) == hero.xp;
         }
 
@@ -363,7 +363,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
         /// </summary>
         public PBViewHero GetHeroWithSameGid(int gid)
         {
-            DataSysUser dataSysUser = App.Game.DataSysMgr.GetDataSys(DataSystemType.DataSys_User) as DataSysUser;
+            DataSysUser dataSysUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
             foreach (PBViewHero item in dataSysUser.ViewUser.heroes)
             {
                 if (item.gid == gid)
@@ -400,7 +400,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
         public Dictionary<long, PBViewHero> GetHeroDic()
         {
             Dictionary<long, PBViewHero> HeroDic = new Dictionary<long, PBViewHero>();
-            DataSysUser dataSysUser = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSystemType.DataSys_User);
+            DataSysUser dataSysUser = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER);
             foreach (PBViewHero item in dataSysUser.ViewUser.heroes)
             {
                 HeroDic.Add(item.id, item);
@@ -411,7 +411,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
         public Dictionary<long, PBViewHero> GetHeroPosSortedDic()
         {
             Dictionary<long, PBViewHero> HeroDic = new Dictionary<long, PBViewHero>();
-            DataSysUser dataSysUser = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSystemType.DataSys_User);
+            DataSysUser dataSysUser = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER);
 
             // Sorting changes the user's hero list in place. Dictionary enumeration order is not
             // guaranteed, so callers should not rely on the returned dictionary keeping the sorted
@@ -484,7 +484,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
         public Dictionary<int, PBViewSoulFragment> GetSoulDic()
         {
             Dictionary<int, PBViewSoulFragment> SoulDic = new Dictionary<int, PBViewSoulFragment>();
-            DataSysUser dataSysUser = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSystemType.DataSys_User);
+            DataSysUser dataSysUser = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER);
             foreach (PBViewSoulFragment item in dataSysUser.ViewUser.soulFragments)
             {
                 SoulDic.Add(item.gid, item);
@@ -533,7 +533,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
         /// </summary>
         public bool NeedShowRedMarkSoul()
         {
-            DataSysUser dataSysUser = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSystemType.DataSys_User);
+            DataSysUser dataSysUser = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER);
             foreach (PBViewSoulFragment item in dataSysUser.ViewUser.soulFragments)
             {
                 PBSoulFragmentConf conf = App.Game.ConfigureMgr.GetSoulConf(item.gid);
@@ -611,7 +611,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
         {
             bool isActive = false;
             PBHeroArtifactConf heroArtifactConf = App.Game.ConfigureMgr.GetHeroArtifactConf(cId);
-            DataSysUser dataSysUser = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSystemType.DataSys_User);
+            DataSysUser dataSysUser = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER);
             PBViewUserArtifactSkill mySkill = dataSysUser.GetArtifactSkillByGID(Hero.artifactGid);
             if (mySkill != null && mySkill.gid == heroArtifactConf.itemId)
             {

@@ -2,10 +2,8 @@ using LittleEmpire2.Base.Util;
 using UnityEngine;
 using JsonFx.Json;
 using LittleEmpire2.GameLogic.Storage;
-using LittleEmpire2.GameLogic.Storage.Data.Account.v0;
 using NativeDialogModes;
 using LittleEmpire2.GameLogic.UI;
-using LittleEmpire2.GameLogic.Event;
 using LittleEmpire2.BuildIn.UI;
 
 namespace LittleEmpire2.GameLogic.DataSystem

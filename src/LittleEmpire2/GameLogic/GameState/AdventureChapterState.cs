@@ -106,10 +106,10 @@ namespace LittleEmpire2.GameLogic.GameState {
 						CurrentIslandIndex = islandIndex;
 						
 						if (openLevelInfoFrame) {
-							var frame = (AdventureLevelInfoFrame)(App.Game.GUIFrameMgr.GetFrame((int)FrameDefine.FRAME_ID.ADVENTURE_LEVEL_INFO_FRM));
+							var frame = (AdventureLevelInfoFrame)(App.Game.GUIFrameMgr.GetFrame((int)LittleEmpire2.GameLogic.UI.GameFrameID.AdventureLevelInfoFrame));
 							frame.DefaultDifficultMask = levelDifficultMask;
 							frame.Config = levelConfig;
-							App.Game.GUIFrameMgr.Active((int)FrameDefine.FRAME_ID.ADVENTURE_LEVEL_INFO_FRM);
+							App.Game.GUIFrameMgr.Active((int)LittleEmpire2.GameLogic.UI.GameFrameID.AdventureLevelInfoFrame);
 						}
 					} else {
 						Logger.Log("Failed to find configuration of level ID: " + levelID);
@@ -146,7 +146,7 @@ namespace LittleEmpire2.GameLogic.GameState {
 				}
 			}
 			
-			App.Game.GUIFrameMgr.Active((int)FrameDefine.FRAME_ID.ADVENTURE_MAIN_FRM);
+			App.Game.GUIFrameMgr.Active((int)LittleEmpire2.GameLogic.UI.GameFrameID.AdventureMapFrame);
 			
 			UpdateTaskIndicator(null);
 			UpdateHeroToBattleIndicator(null);
@@ -278,12 +278,12 @@ namespace LittleEmpire2.GameLogic.GameState {
                                    () => {
                                        // The state is looked up again here rather than captured,
                                        // because the callback can run after this state is left.
-                                       AdventureChapterState state = App.Game.GameStateMgr.GetState((int)StateConst.AdventureChapterState) as AdventureChapterState;
+                                       AdventureChapterState state = App.Game.GameStateMgr.GetState((int)GameStateID.ST_ADVENTURE_CHAPTER_MAP) as AdventureChapterState;
                                        if (state != null) {
                                            state.ShowEverything(false);
                                        }
                                    },
-                                   1.2f, lerp);
+                                   1.2f, lerp, null);
             }
         }
 	}

@@ -1,8 +1,6 @@
 using System.Linq;
-using DataModel;
 using LBE.Data;
 using LittleEmpire2.GameLogic;
-using LittleEmpire2.GameLogic.ActorController;
 using LittleEmpire2.GameLogic.Adventure;
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.LogicObjs;

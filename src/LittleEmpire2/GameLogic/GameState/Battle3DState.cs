@@ -507,23 +507,23 @@ namespace LittleEmpire2.GameLogic.GameState
             }
 
             // 结果面板和控制按钮在进场动画时需要消失
-            App.Game.GUIFrameMgr.DeActive(GUIFrameIds.BattleControlFrame, false);
+            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.BattleFrame, false);
 
             // 显示开始剧情
-            ScenarioFrame frame = (ScenarioFrame)App.Game.GUIFrameMgr.GetFrame(GUIFrameIds.ScenarioFrame);
+            ScenarioFrame frame = (ScenarioFrame)App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.ScenarioFrame);
             frame.Config = startScenarioConfig;
             scenarioCountDownTime = 1;
         }
 
         public void LaunchEndMovie() {
             // 显示结束剧情
-            ScenarioFrame frame = (ScenarioFrame)App.Game.GUIFrameMgr.GetFrame(GUIFrameIds.ScenarioFrame);
+            ScenarioFrame frame = (ScenarioFrame)App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.ScenarioFrame);
             frame.Config = endScenarioConfig;
 
             // 结果面板和控制按钮在进场动画时需要消失
-            App.Game.GUIFrameMgr.DeActive(GUIFrameIds.BattleControlFrame, false);
+            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.BattleFrame, false);
 
-            App.Game.GUIFrameMgr.Active(GUIFrameIds.ScenarioFrame);
+            App.Game.GUIFrameMgr.Active((int)GameFrameID.ScenarioFrame);
         }
 
         public void OnStartMovieOver() {
@@ -535,7 +535,7 @@ namespace LittleEmpire2.GameLogic.GameState
                 App.Game.GUIFrameMgr.GUIMsgMgr.SendMsg(new GUIMsg(ControlId.BattleAutoFightNext));
             }
             else {
-                App.Game.GUIFrameMgr.Active(GUIFrameIds.BattleControlFrame).CallWapperFunction("ResetBattle", null);
+                App.Game.GUIFrameMgr.Active((int)GameFrameID.BattleFrame).CallWapperFunction("ResetBattle", null);
                 BattleMainFrame.Instance.CallWapperFunction("DelayToViewMyArmy", null);
             }
 
@@ -555,7 +555,7 @@ namespace LittleEmpire2.GameLogic.GameState
             }
             else {
                 eState = PlayerUpgradeFrame.Instance.NeedShow() ? EBattle3DRunningState.eShowUpgradeFrame : EBattle3DRunningState.eIdle;
-                App.Game.GUIFrameMgr.Active(GUIFrameIds.BattleResultFrame);
+                App.Game.GUIFrameMgr.Active((int)GameFrameID.BattleResultFrame);
             }
         }
 
@@ -588,7 +588,7 @@ namespace LittleEmpire2.GameLogic.GameState
             UpdateBattleEngine();
             if (scenarioCountDownTime > 0) {
                 if ((scenarioCountDownTime -= Time.deltaTime) <= 0) {
-                    App.Game.GUIFrameMgr.Active(GUIFrameIds.ScenarioFrame);
+                    App.Game.GUIFrameMgr.Active((int)GameFrameID.ScenarioFrame);
                     scenarioCountDownTime = 0;
                 }
             }
@@ -1520,7 +1520,7 @@ namespace LittleEmpire2.GameLogic.GameState
                         playingPlayBackIndex++;
                         DataSysPlayBackData.NextLevelData = new InstanceLevelData(playbackDataList[playingPlayBackIndex], CurrInstanceLevelConfig.LevelID, false, null);
                         TryLoadNextBattle(true);
-                        GUIFrame battleControlFrame = App.Game.GUIFrameMgr.GetFrame(GUIFrameIds.BattleControlFrame);
+                        GUIFrame battleControlFrame = App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.BattleFrame);
                         battleControlFrame.CallWapperFunction("FinishBattle", true);
 
                         // Heroes that died are recorded so that LoadFormation leaves them off the
@@ -1564,7 +1564,7 @@ namespace LittleEmpire2.GameLogic.GameState
                 pvePlaybackDataList.Add(playback);
             }
 
-            GUIFrame battleControlFrame2 = App.Game.GUIFrameMgr.GetFrame(GUIFrameIds.BattleControlFrame);
+            GUIFrame battleControlFrame2 = App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.BattleFrame);
             battleControlFrame2.CallWapperFunction("FinishBattle", false);
 
             // Results are reported only for the first live run. Replays set firstFight to false,
@@ -1852,7 +1852,7 @@ namespace LittleEmpire2.GameLogic.GameState
 
         public void ShowSkip() {
             if (!isSkipToEnd && !skipShown && battleManager.FrameCount > 1500) {
-                App.Game.GUIFrameMgr.GetFrame(GUIFrameIds.BattleControlFrame).CallWapperFunction("ShowSkipButton", null);
+                App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.BattleFrame).CallWapperFunction("ShowSkipButton", null);
                 skipShown = true;
             }
         }
@@ -2358,7 +2358,7 @@ namespace LittleEmpire2.GameLogic.GameState
 
             if(isSequencePve) {
                 FightRoundFrame.Instance.Round = playingPlayBackIndex + 1;
-                App.Game.GUIFrameMgr.Active(GUIFrameIds.BattleRoundFrame);
+                App.Game.GUIFrameMgr.Active((int)GameFrameID.FightRoundFrame);
             }
         }
 
@@ -2440,12 +2440,12 @@ namespace LittleEmpire2.GameLogic.GameState
 
         private void PlayPlayback(PlaybackData playback, bool revertShow = false, bool startPlay = true)
         {
-            GUIFrame battleControlFrame = App.Game.GUIFrameMgr.GetFrame(GUIFrameIds.BattleControlFrame);
+            GUIFrame battleControlFrame = App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.BattleFrame);
             // Report playback shows the end UI instead of starting the fight, so the player starts
             // it themselves.
-            if (!App.Game.GUIFrameMgr.IsActive(GUIFrameIds.BattleControlFrame))
+            if (!App.Game.GUIFrameMgr.IsActive((int)GameFrameID.BattleFrame))
             {
-                App.Game.GUIFrameMgr.Active(GUIFrameIds.BattleControlFrame);
+                App.Game.GUIFrameMgr.Active((int)GameFrameID.BattleFrame);
             }
             battleSceneController.Reset();
             firstFight = false;
@@ -2709,13 +2709,13 @@ namespace LittleEmpire2.GameLogic.GameState
             SwitchingState.CloseSwitchingManually();
             if (!IsPvPState())
             {
-                if (App.Game.GUIFrameMgr.IsActive(GUIFrameIds.BattleControlFrame)) {
+                if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.BattleFrame)) {
                     if (!IsSequencePveAndFirstBattlePassed()) {
                         BattleMainFrame.Instance.CallWapperFunction("SetVisible", true);
                     }
                 }
-                else if(!App.Game.GUIFrameMgr.IsActive(GUIFrameIds.ScenarioFrame) && !App.Game.GUIFrameMgr.IsActive(GUIFrameIds.BattleResultFrame) && startScenarioConfig == null && endScenarioConfig == null){
-                    App.Game.GUIFrameMgr.Active(GUIFrameIds.BattleControlFrame);
+                else if(!App.Game.GUIFrameMgr.IsActive((int)GameFrameID.ScenarioFrame) && !App.Game.GUIFrameMgr.IsActive((int)GameFrameID.BattleResultFrame) && startScenarioConfig == null && endScenarioConfig == null){
+                    App.Game.GUIFrameMgr.Active((int)GameFrameID.BattleFrame);
                 }
             }
             // While a scene transition is pending, the fight is started later by that transition.

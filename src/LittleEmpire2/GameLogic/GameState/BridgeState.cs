@@ -62,7 +62,7 @@ namespace LittleEmpire2.GameLogic.GameState
                     camera.AddComponent<UICamera>();
                 }
 
-                Camera cameraComponet = camera.GetComponent<Camera>();
+                UnityEngine.Camera cameraComponet = camera.GetComponent<UnityEngine.Camera>();
                 cameraComponet.cullingMask = LayerMask.NameToLayer("Everything");
                 // XOR toggles the GUI and Water bits off the mask. The & 31 keeps the shift within
                 // 0..31; if a layer name is missing, NameToLayer gives -1, which becomes 31 and
@@ -88,20 +88,20 @@ namespace LittleEmpire2.GameLogic.GameState
             {
                 ClearAllTheChickens();
 
-                App.Game.GUIFrameMgr.DeActive((int)GUIFrame.EMGUIFrameID.eMChickenLootChooseView, false);
+                App.Game.GUIFrameMgr.DeActive((int)LittleEmpire2.GameLogic.UI.GameFrameID.ChickenLootChooseFrame, false);
             }
 		}
 
 
         public void PutAllTheChickens()
         {
-            App.Game.GUIFrameMgr.Active((int)GUIFrame.EMGUIFrameID.eMChickenLootChooseView);
+            App.Game.GUIFrameMgr.Active((int)LittleEmpire2.GameLogic.UI.GameFrameID.ChickenLootChooseFrame);
 
             // Starts from an empty list so only this entry's models are tracked for removal on
             // exit.
             chickensModelList.Clear();
 
-            DataSysChickenRun chickenRunData = App.Game.DataSysMgr.GetDataSys((int)GUIFrame.GUIDataSys.E_MCHICKENRUN) as DataSysChickenRun;
+            DataSysChickenRun chickenRunData = App.Game.DataSysMgr.GetDataSys((int)LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_CHICKEN_RUN) as DataSysChickenRun;
             List<ChickenRoad> roads = CreateChickenRoads(5, 0.5f, 8.0f);
 
             // Draws lanes without replacement, so each lane appears exactly once and the order

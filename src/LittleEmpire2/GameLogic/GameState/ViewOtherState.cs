@@ -1,4 +1,4 @@
-using Assets.Scripts.Base.Util;using LittleEmpire2.Base;using LittleEmpire2.Base.Util;using LittleEmpire2.DataModel;using LittleEmpire2.GameLogic.Camera;using LittleEmpire2.GameLogic.DataSystem;using LittleEmpire2.GameLogic.LogicObjs;using LittleEmpire2.GameLogic.MapLogic.MapResource;using LittleEmpire2.GameLogic.Operation;using LittleEmpire2.GSync;using System.Collections.Generic;using UnityEngine;using view;
+using Assets.Scripts.Base.Util;using LittleEmpire2.Base;using LittleEmpire2.Base.Util;using LittleEmpire2.GameLogic.Camera;using LittleEmpire2.GameLogic.DataSystem;using LittleEmpire2.GameLogic.LogicObjs;using LittleEmpire2.GameLogic.Operation;using System.Collections.Generic;using UnityEngine;using view;
 
 namespace LittleEmpire2.GameLogic.GameState
 {
@@ -51,7 +51,7 @@ namespace LittleEmpire2.GameLogic.GameState
             float x = buildView.centerX;
             float z = buildView.centerY;
             Vector3 Pos = new Vector3(x, 0, z);
-            LogicObj obj = LogicObjFactory.CreateRemoteBuilding(SysUtil.GenId(), Pos, buildView.type as string, global, buildView.level, buildView);
+            LogicObj obj = LogicObjFactory.CreateRemoteBuilding(SysUtil.GenId(), Pos, buildView.type, global, buildView.level, buildView);
             return obj;
         }
 

@@ -1,6 +1,5 @@
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.UI;
-using LittleEmpire2.GameLogic.Common;
 using LittleEmpire2.GameLogic.Controller;
 using LittleEmpire2.Base.Util;
 using System;
@@ -8,11 +7,8 @@ using System.Collections.Generic;
 using System.Text;
 using UnityEngine;
 using LittleEmpire2.GameLogic.GameEvent;
-using com.zenmera.framework.graphics;
-using com.zenmera.framework;
 using com.zenmera.ralrorex;
-using LBE.Control;
-using com.zenmera.framework.configdata;
+using LittleEmpire2.GameLogic.Chat;
 
 namespace LittleEmpire2.GameLogic.HttpMsgHandle
 {
@@ -51,7 +47,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
 
             //由于其他DataSys需要使用到DataSysUser, 需要提前执行
             //创建改为使用带ID的, 不需要提前执行
-            DataSysUser dsUser = App.Game.DataSysMgr.GetDataSys(DataSysConsts.DATA_SYS_USER) as DataSysUser;
+            DataSysUser dsUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
 
 //            creates;
             if (response.create != null)
@@ -71,7 +67,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                 //用户第一次登陆游戏未初始化等级信息 等级初始化为拿到的value 提示情况不会触发, 因为等级值的变化只因为升级
                 if (cityInfo.levelSpecified)
                 {
-                    var user = App.Game.DataSysMgr.GetDataSys(DataSysConsts.DATA_SYS_USER) as DataSysUser;
+                    var user = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
                     // On the first level seen, the value is simply taken and no level-up handling
                     // runs. Later, only a rise in level triggers the building refresh and
                     // analytics. A lower or equal level is ignored and viewUser.level keeps its
@@ -86,7 +82,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                     {
                         viewUser.level = cityInfo.level;
                         //英雄休息时间缩短
-                        var dataSys = (DataSysBuildingCreate)App.Game.DataSysMgr.GetDataSys(DataSysConsts.DATA_BUILDING_CREATE);
+                        var dataSys = (DataSysBuildingCreate)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_BUILDINGCREATE);
                         // On a level rise the building-create info is rebuilt from the new level.
                         dataSys.InitBuildingCreateInfo();
                         //GA
@@ -250,7 +246,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                         }
                         // This reads allianceSimple even when the reply carried none, so it relies
                         // on the value set by an earlier reply.
-                        App.Game.LogicSceneMgr.SetBuildingStateIcon(viewUser.alliance.allianceSimple.warStatus, (int) BuildingType.ALLIANCE_SHALL);
+                        App.Game.LogicSceneMgr.SetBuildingStateIcon(viewUser.alliance.allianceSimple.warStatus, (int)GlobalType.AllianceTown);
                     }
                     else
                     {
@@ -269,7 +265,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                     }
                     if (otherInfo.alliance.hasAllianceInstanceSpecified && otherInfo.alliance.hasAllianceInstance)
                     {
-                        var dataSys = App.Game.DataSysMgr.GetDataSys(DataSysConsts.DATA_ALLIAIANCE) as DataSysAlliance;
+                        var dataSys = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ALLIANCE) as DataSysAlliance;
                         dataSys.UpdateAllianceInstanceState(otherInfo.alliance.allianceInstanceStatus);
                     }
                 }
@@ -286,21 +282,21 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                         {
                             if(viewUser.chickenRunEscort.remainEscortCount > 0)
                             {
-                                App.Game.LogicSceneMgr.SetBuildingStateIcon(1, (int)BuildingType.DANGER_SHALL);
+                                App.Game.LogicSceneMgr.SetBuildingStateIcon(1, (int)GlobalType.Farm);
                             }
                             else
                             {
-                                App.Game.LogicSceneMgr.SetBuildingStateIcon(0, (int)BuildingType.DANGER_SHALL);
+                                App.Game.LogicSceneMgr.SetBuildingStateIcon(0, (int)GlobalType.Farm);
                             }
                         }
                         else
                         {
-                            App.Game.LogicSceneMgr.SetBuildingStateIcon(2, (int)BuildingType.DANGER_SHALL);
+                            App.Game.LogicSceneMgr.SetBuildingStateIcon(2, (int)GlobalType.Farm);
                         }
                     }
                     else
                     {
-                        App.Game.LogicSceneMgr.SetBuildingStateIcon(0, (int)BuildingType.DANGER_SHALL);
+                        App.Game.LogicSceneMgr.SetBuildingStateIcon(0, (int)GlobalType.Farm);
                     }
                 }
 
@@ -308,7 +304,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                 if (otherInfo.userServerAttr != null)
                 {
                     viewUser.userServerAttr = otherInfo.userServerAttr;
-                    DataSysTaskList dstask = App.Game.DataSysMgr.GetDataSys(DataSysConsts.DATA_TASK) as DataSysTaskList;
+                    DataSysTaskList dstask = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_TASKLIST) as DataSysTaskList;
                     // Server left-times are in seconds, so they are turned into absolute end times
                     // in epoch seconds. For example, a current time of 1700000000000 ms with 600 s
                     // left gives an end time of 1700000600. The float division can lose precision
@@ -321,7 +317,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                 {
                     viewUser.newerTaskPattern.Clear();
                     viewUser.newerTaskPattern.AddRange(otherInfo.newerTaskPattern);
-                    DataSysTaskList dstask = App.Game.DataSysMgr.GetDataSys(DataSysConsts.DATA_TASK) as DataSysTaskList;
+                    DataSysTaskList dstask = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_TASKLIST) as DataSysTaskList;
                     dstask.BuildServerPartyTaskHelperData();
                 }
                 if (otherInfo.hasAllianceApplicantSpecified && otherInfo.hasAllianceApplicant)
@@ -403,7 +399,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                 if(otherInfo.arena != null)
                 {
                     viewUser.arena = otherInfo.arena;
-                    DataSysBattleList db = App.Game.DataSysMgr.GetDataSys(DataSysConsts.DATA_COLISEUM) as DataSysBattleList;
+                    DataSysBattleList db = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_BATTLELIST) as DataSysBattleList;
                     db.RewardLeftTime = otherInfo.arena.rewardLeftTime;
                 }
                 if (otherInfo.allianceMember != null)
@@ -418,7 +414,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                 }
                 if(otherInfo.homeLayout != null)
                 {
-                    DataSysWarrior dwarrior = (DataSysWarrior)App.Game.DataSysMgr.GetDataSys(DataSysConsts.DATA_WARRIOR);
+                    DataSysWarrior dwarrior = (DataSysWarrior)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_WARRIOR);
                     dwarrior.HomeLayout = otherInfo.homeLayout;
                 }
                 if(otherInfo.army != null)
@@ -437,12 +433,12 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                         viewUser.army.soldiers.Clear();
                         viewUser.army.soldiers.AddRange(otherInfo.army.soldiers);
                     }
-                    DataSysWarrior dwarrior = (DataSysWarrior)App.Game.DataSysMgr.GetDataSys(DataSysConsts.DATA_WARRIOR);
+                    DataSysWarrior dwarrior = (DataSysWarrior)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_WARRIOR);
                     dwarrior.SetArmy(viewUser.army);
                 }
                 if (otherInfo.inviteUsers != null && otherInfo.inviteUsers.friends.Count != 0)
                 {
-                    DataSysFriends dsFriend = App.Game.DataSysMgr.GetDataSys(DataSysConsts.DATA_FRIENDS) as DataSysFriends;
+                    DataSysFriends dsFriend = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_FRIENDS) as DataSysFriends;
                     dsFriend.InviteUsers.Clear();
                     foreach (var friend in otherInfo.inviteUsers.friends)
                     {
@@ -460,7 +456,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                 // list replaces them.
                 if(otherInfo.friends != null && otherInfo.friends.Count != 0)
                 {
-                    DataSysFriends dsFriend = App.Game.DataSysMgr.GetDataSys(DataSysConsts.DATA_FRIENDS) as DataSysFriends;
+                    DataSysFriends dsFriend = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_FRIENDS) as DataSysFriends;
                     dsFriend.Friends.Clear();
                     foreach (var friend in otherInfo.friends)
                     {
@@ -471,7 +467,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                             dsFriend.Friends.Add(info.User.id, info);
                         }
                     }
-                    if (App.Game.GUIFrameMgr.IsActive(UINameConst.FriendsFrame))
+                    if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.FriendsFrame))
                     {
                         FriendsFrame.Instance.Refresh();
                     }
@@ -483,7 +479,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                 }
                 if(otherInfo.friendRelation != null && otherInfo.friendRelation.Count != 0)
                 {
-                    DataSysFriends dsFriend = App.Game.DataSysMgr.GetDataSys(DataSysConsts.DATA_FRIENDS) as DataSysFriends;
+                    DataSysFriends dsFriend = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_FRIENDS) as DataSysFriends;
                     foreach (var item in otherInfo.friendRelation)
                     {
                         dsFriend.UpdateFriendRelation(item);
@@ -491,7 +487,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                 }
                 if(otherInfo.gifts != null && otherInfo.gifts.Count != 0)
                 {
-                    DataSysFriends dsFriend = App.Game.DataSysMgr.GetDataSys(DataSysConsts.DATA_FRIENDS) as DataSysFriends;
+                    DataSysFriends dsFriend = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_FRIENDS) as DataSysFriends;
                     dsFriend.PowerList.Clear();
                     foreach (var gift in otherInfo.gifts)
                     {
@@ -523,13 +519,13 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                 // so a list that is now empty leaves the stale tasks in place.
                 if(otherInfo.tasks != null && otherInfo.tasks.Count > 0)
                 {
-                    DataSysTaskList dstask = App.Game.DataSysMgr.GetDataSys(DataSysConsts.DATA_TASK) as DataSysTaskList;
+                    DataSysTaskList dstask = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_TASKLIST) as DataSysTaskList;
                     dstask.TaskDic.Clear();
                     foreach(var task in otherInfo.tasks)
                     {
                         TaskInfo info = new TaskInfo();
                         info.Task = task;
-                        info.TaskType = TaskType.ADV_TASK;
+                        info.TaskType = (int)TaskInfo.TASK_TYPE.MAIN_TASK;
                         if(!dstask.TaskDic.ContainsKey(task.taskGid))
                         {
                             dstask.TaskDic.Add(task.taskGid, info);
@@ -542,13 +538,13 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
 
                 if(otherInfo.dailytasks != null && otherInfo.dailytasks.Count > 0)
                 {
-                    DataSysTaskList dstask = App.Game.DataSysMgr.GetDataSys(DataSysConsts.DATA_TASK) as DataSysTaskList;
+                    DataSysTaskList dstask = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_TASKLIST) as DataSysTaskList;
                     dstask.DailyTaskDic.Clear();
                     foreach (var dtask in otherInfo.dailytasks)
                     {
                         TaskInfo info = new TaskInfo();
                         info.DailyTask = dtask;
-                        info.TaskType = TaskType.DAILT_TASK;
+                        info.TaskType = (int)TaskInfo.TASK_TYPE.DAILY_TASK;
                         if(!dstask.DailyTaskDic.ContainsKey(dtask.taskGid))
                         {
                             dstask.DailyTaskDic.Add(dtask.taskGid, info);
@@ -561,7 +557,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
 
                 if (otherInfo.hasNewerTask)
                 {
-                    DataSysTaskList dstask = App.Game.DataSysMgr.GetDataSys(DataSysConsts.DATA_TASK) as DataSysTaskList;
+                    DataSysTaskList dstask = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_TASKLIST) as DataSysTaskList;
                     dstask.ServerPartyTaskViewDic.Clear();
                     // Here a later duplicate gid overwrites an earlier one, unlike the
                     // dictionaries that skip duplicates.
@@ -573,19 +569,19 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                 }
                 if (otherInfo.userServerAttr != null)
                 {
-                    DataSysTaskList dstask = App.Game.DataSysMgr.GetDataSys(DataSysConsts.DATA_TASK) as DataSysTaskList;
+                    DataSysTaskList dstask = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_TASKLIST) as DataSysTaskList;
                     dstask.OpenServerAtt = otherInfo.userServerAttr;
                 }
                 if (otherInfo.hasPVPRevenge)
                 {
-                    var data = (DataSysRevenge)App.Game.DataSysMgr.GetDataSys(DataSysNameConst.DATA_SYS_REVENGE);
+                    var data = (DataSysRevenge)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_REVENGE);
                     data.ClearArenaRevengeData();
                     data.CreateData(otherInfo.pvpRevengeList, DataSysRevenge.RevengeBattleType.Arena);
                 }
 
                 if(otherInfo.hasGrabRevenge)
                 {
-                    var data = (DataSysRevenge)App.Game.DataSysMgr.GetDataSys(DataSysNameConst.DATA_SYS_REVENGE);
+                    var data = (DataSysRevenge)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_REVENGE);
                     data.ClearGrabRevengeData();
                     data.CreateData(otherInfo.grabRevengeList, DataSysRevenge.RevengeBattleType.Grab);
                 }
@@ -604,7 +600,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                         UICommon.ShowToast(str);
                     }
                     viewUser.vip = otherInfo.vip;
-                    if(App.Game.GUIFrameMgr.IsActive(UINameConst.BuyDiamondFrame))
+                    if(App.Game.GUIFrameMgr.IsActive((int)GameFrameID.BuyDiamondFrame))
                     {
                         BuyDiamondFrame.Instance.Refresh();
                     }
@@ -631,7 +627,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                 {
                     viewUser.buildings.Clear();
                     viewUser.buildings.AddRange(otherInfo.buildings);
-                    DataSysBuildings dbuildings = (DataSysBuildings) App.Game.DataSysMgr.GetDataSys(DataSysConsts.DATA_BUILDING);
+                    DataSysBuildings dbuildings = (DataSysBuildings) App.Game.DataSysMgr.GetDataSys(DataSysID.DS_BUILDINGS);
                     dbuildings.BuildList.Clear();
                     dbuildings.BuildList.AddRange(viewUser.buildings);
                 }
@@ -639,7 +635,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                 {
                     viewUser.heroes.Clear();
                     viewUser.heroes.AddRange(otherInfo.heroes);
-                    DataSysWarrior dsWarrior = (DataSysWarrior) App.Game.DataSysMgr.GetDataSys(DataSysConsts.DATA_WARRIOR);
+                    DataSysWarrior dsWarrior = (DataSysWarrior) App.Game.DataSysMgr.GetDataSys(DataSysID.DS_WARRIOR);
                     dsWarrior.UpdateHeros(viewUser.heroes);
                 }
                 if(otherInfo.hasEquipFragmentSpecified && otherInfo.hasEquipFragment)
@@ -651,21 +647,21 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                 {
                     viewUser.soulFragments.Clear();
                     viewUser.soulFragments.AddRange(otherInfo.soulFragments);
-                    DataSysWarrior dsWarrior = (DataSysWarrior)App.Game.DataSysMgr.GetDataSys(DataSysConsts.DATA_WARRIOR);
+                    DataSysWarrior dsWarrior = (DataSysWarrior)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_WARRIOR);
                     dsWarrior.UpdateSouls(viewUser.soulFragments);
                 }
                 if(otherInfo.hasEquipsSpecified && otherInfo.hasEquips)
                 {
                     viewUser.equips.Clear();
                     viewUser.equips.AddRange(otherInfo.equips);
-                    DataSysItem ditem = (DataSysItem)App.Game.DataSysMgr.GetDataSys(DataSysConsts.DATA_ITEM);
+                    DataSysItem ditem = (DataSysItem)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ITEM);
                     ditem.UpdateEquips(viewUser.equips);
                 }
                 if(otherInfo.hasGemsSpecified && otherInfo.hasGems)
                 {
                     viewUser.gem.Clear();
                     viewUser.gem.AddRange(otherInfo.gem);
-                    DataSysItem ditem = (DataSysItem)App.Game.DataSysMgr.GetDataSys(DataSysConsts.DATA_ITEM);
+                    DataSysItem ditem = (DataSysItem)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ITEM);
                     ditem.UpdateGems(viewUser.gem);
                 }
                 if(otherInfo.hasGemFragmentSpecified && otherInfo.hasGemFragment)
@@ -689,18 +685,18 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                     viewUser.mysteryItem = otherInfo.mysteryItem;
                     if(viewUser.mysteryItem.leftMysteryRefreshTimeSpecified)
                     {
-                        var dsShop = App.Game.DataSysMgr.GetDataSys(DataSysConsts.DATA_SHOP) as DataSysShop;
+                        var dsShop = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_SHOP) as DataSysShop;
                         dsShop.MysteryShopRefreshTime = viewUser.mysteryItem.leftMysteryRefreshTime;
                         dsShop.NeedRefresh = false;
                         //需要高亮
                         if(viewUser.mysteryItem.isHighlight && viewUser.mysteryItem.isHighlightSpecified)
                         {
-                            App.Game.EventMgr.SendEvent(new ShowBuildingIndicatorByTypeEvent((int)BuildingType.SHOP_MARKET, true));
+                            App.Game.EventMgr.SendEvent(new ShowBuildingIndicatorByTypeEvent((int)GlobalType.MysteryLand, true));
                         }
                     }
                     if(viewUser.mysteryItem.dailyMojoRefreshCountSpecified)
                     {
-                        var dsShop = App.Game.DataSysMgr.GetDataSys(DataSysConsts.DATA_SHOP) as DataSysShop;
+                        var dsShop = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_SHOP) as DataSysShop;
                         dsShop.MysteryDailyRefreshCount = viewUser.mysteryItem.dailyMojoRefreshCount;
                     }
                 }
@@ -710,13 +706,13 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                     viewUser.crusadeShop = otherInfo.crusadeShop;
                     if(viewUser.crusadeShop.leftRefreshTimeSpecified)
                     {
-                        var dsShop = App.Game.DataSysMgr.GetDataSys(DataSysConsts.DATA_SHOP) as DataSysShop;
+                        var dsShop = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_SHOP) as DataSysShop;
                         dsShop.GemShopRefreshTime = viewUser.crusadeShop.leftRefreshTime;
                         dsShop.GemShopNeedRefresh = false;
                     }
                     if(viewUser.crusadeShop.dailyMojoRefreshCountSpecified)
                     {
-                        var dsShop = App.Game.DataSysMgr.GetDataSys(DataSysConsts.DATA_SHOP) as DataSysShop;
+                        var dsShop = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_SHOP) as DataSysShop;
                         dsShop.CrusadeDailyRefreshCount = viewUser.crusadeShop.dailyMojoRefreshCount;
                     }
                 }
@@ -726,13 +722,13 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                     viewUser.glyphShop = otherInfo.glyphShop;
                     if(otherInfo.glyphShop.leftRefreshTimeSpecified)
                     {
-                        var dsShop = App.Game.DataSysMgr.GetDataSys(DataSysConsts.DATA_SHOP) as DataSysShop;
+                        var dsShop = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_SHOP) as DataSysShop;
                         dsShop.GlyphShopRefreshTime = viewUser.glyphShop.leftRefreshTime;
                         dsShop.GlyphShopNeedRefresh = false;
                     }
                     if(otherInfo.glyphShop.dailyMojoRefreshCountSpecified)
                     {
-                        var dsShop = App.Game.DataSysMgr.GetDataSys(DataSysConsts.DATA_SHOP) as DataSysShop;
+                        var dsShop = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_SHOP) as DataSysShop;
                         dsShop.GlyphDailyRefreshCount = viewUser.glyphShop.dailyMojoRefreshCount;
                     }
                 }
@@ -740,7 +736,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                 if (otherInfo.userInfo != null && otherInfo.userInfo.renameWaitTimeSpecified)
                 {
                     viewUser.userInfo.renameWaitTime = otherInfo.userInfo.renameWaitTime;
-                    DataSysUser dsUser2 = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysConsts.DATA_SYS_USER);
+                    DataSysUser dsUser2 = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER);
                     dsUser2.SetNameLeftTime = otherInfo.userInfo.renameWaitTime / 1000;
                 }
 
@@ -873,13 +869,13 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                 Logger.LogBlue("HasAbyssInstance: " + otherInfo.hasAbyssInstance);
                 if (otherInfo.hasAbyssInstance)
                 {
-                    var dataSys = (DataSysAbyss)App.Game.DataSysMgr.GetDataSys(DataSysConsts.DATA_ABYSS);
+                    var dataSys = (DataSysAbyss)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ABYSS);
                     dataSys.SetAbyssInstances(otherInfo.abyssInstance);
                 }
 
                 if (otherInfo.hasAbyssLevel)
                 {
-                    var dataSys = (DataSysAbyss)App.Game.DataSysMgr.GetDataSys(DataSysConsts.DATA_ABYSS);
+                    var dataSys = (DataSysAbyss)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ABYSS);
                     dataSys.SetAbyssLevels(otherInfo.abyssLevel);
 
                 }
@@ -887,7 +883,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                 Logger.LogCyan("Has Abyss Instance Rank: " + otherInfo.hasAbyssInstanceRank);
                 if (otherInfo.hasAbyssInstanceRank)
                 {
-                    var dataSys = (DataSysAbyss)App.Game.DataSysMgr.GetDataSys(DataSysConsts.DATA_ABYSS);
+                    var dataSys = (DataSysAbyss)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ABYSS);
                     dataSys.SetAbyssRanks(otherInfo.abyssRank);
 
                 }
@@ -969,13 +965,13 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
 
             if (response.city != null && response.city.instance != null)
             {
-                var dsInstance = (DataSysAdventure)App.Game.DataSysMgr.GetDataSys(DataSysConsts.DATA_INSTANCE);
+                var dsInstance = (DataSysAdventure)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ADVENTURE);
                 dsInstance.UpdateData(response.city.instance);
             }
 
             if (response.city != null && response.city.raidInstance != null)
             {
-                var dsRaid = (DataSysEventAdventure)App.Game.DataSysMgr.GetDataSys(DataSysConsts.DATA_RAID_INSTANCE);
+                var dsRaid = (DataSysEventAdventure)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_EVENT_ADVENTURE);
                 dsRaid.UpdateData(response.city.raidInstance);
             }
 
@@ -992,11 +988,11 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                 needRefreshRandomEventNotice = true;
 
                 dsUser.ViewUser.userBlackMarker = response.city.userBlackMarker;
-                var dsShop = App.Game.DataSysMgr.GetDataSys(DataSysConsts.DATA_SHOP) as DataSysShop;
+                var dsShop = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_SHOP) as DataSysShop;
                 dsShop.BlackDailyRefreshCount = dsUser.ViewUser.userBlackMarker.dailyRefreshCount;
                 if(dsUser.ViewUser.userBlackMarker.isValid)
                 {
-                    var dsUsr = App.Game.DataSysMgr.GetDataSys(DataSysConsts.DATA_SYS_USER) as DataSysUser;
+                    var dsUsr = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
                     // leftTime is in seconds and the clock is in milliseconds, so the end time is
                     // now + leftTime × 1000. For example, 30 s left gives now + 30000.
                     dsUsr.userBlackMarkerEndTime = SysUtil.currentTimeMillis() + dsUser.ViewUser.userBlackMarker.leftTime * 1000;
@@ -1011,7 +1007,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                 dsUser.ViewUser.userMysteryBox = response.city.userMysteryBox;
                 if(dsUser.ViewUser.userMysteryBox.isValid)
                 {
-                    var dsUsr = App.Game.DataSysMgr.GetDataSys(DataSysConsts.DATA_SYS_USER) as DataSysUser;
+                    var dsUsr = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
                     dsUsr.userMysteryBoxEndTime = SysUtil.currentTimeMillis() + dsUser.ViewUser.userMysteryBox.leftTime * 1000;
                 }
             }
@@ -1023,7 +1019,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                 dsUser.ViewUser.randomEventEnemyAttack = response.city.randomEventEnemyAttack;
                 if(dsUser.ViewUser.randomEventEnemyAttack.isValid)
                 {
-                    var dsUsr = App.Game.DataSysMgr.GetDataSys(DataSysConsts.DATA_SYS_USER) as DataSysUser;
+                    var dsUsr = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
                     dsUsr.randomEventEnemyAttackEndTime = SysUtil.currentTimeMillis() + dsUser.ViewUser.randomEventEnemyAttack.leftTime * 1000;
                 }
             }
@@ -1060,9 +1056,9 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
 
                 if (response.city.arenaOpps != null && response.city.arenaOpps.Count > 0)
                 {
-                    DataSysBattleList db = App.Game.DataSysMgr.GetDataSys(DataSysConsts.DATA_COLISEUM) as DataSysBattleList;
+                    DataSysBattleList db = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_BATTLELIST) as DataSysBattleList;
                     db.BattleItemInfos.Clear();
-                    DataSysUser du = App.Game.DataSysMgr.GetDataSys(DataSysConsts.DATA_SYS_USER) as DataSysUser;
+                    DataSysUser du = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
                     foreach (var item in response.city.arenaOpps)
                     {
                         BattleItemInfo info = new BattleItemInfo();
@@ -1087,7 +1083,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                             Logger.LogWarning("key exsit!!!");
                         }
                     }
-                    if (App.Game.GUIFrameMgr.IsActive(UINameConst.BattleListFrame))
+                    if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.BattleListFrame))
                     {
                         // Only the first tab of the battle list is refreshed, because that is the
                         // tab that shows these opponents.

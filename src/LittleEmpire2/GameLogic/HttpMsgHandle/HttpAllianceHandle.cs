@@ -1,4 +1,4 @@
-using LittleEmpire2.GameLogic.DataSystem;using LittleEmpire2.GameLogic.GameState;using LittleEmpire2.GameLogic.UI;using LittleEmpire2.GSync;using System.Collections.Generic;using UnityEngine;
+using LittleEmpire2.GameLogic.DataSystem;using LittleEmpire2.GameLogic.GameState;using LittleEmpire2.GameLogic.UI;using System.Collections.Generic;using UnityEngine;
 
 namespace LittleEmpire2.GameLogic.HttpMsgHandle
 {
@@ -17,9 +17,9 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
         public static void HandleAllianceCreateResponse(rpc.PBBaseMessage msg)
         {
             if (msg.allianceCreate.commonResponse.success) {
-                App.Game.GUIFrameMgr.DeActive((int)((DataSysModuleType.AllianceCreate)), false);
-                App.Game.GUIFrameMgr.DeActive((int)(DataSysModuleType.AllianceRequestList), false);
-                App.Game.GUIFrameMgr.Active((int)((DataSysModuleType.AllianceOverview)));
+                App.Game.GUIFrameMgr.DeActive((int)GameFrameID.AllianceCreateFrame, false);
+                App.Game.GUIFrameMgr.DeActive((int)GameFrameID.AllianceApplyListFrame, false);
+                App.Game.GUIFrameMgr.Active((int)GameFrameID.AllianceMainFrame);
                 Logger.Log("Alliance create success");
             }
         }
@@ -34,7 +34,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                     // find alliance by name
                     // show alliance information
                     AllianceInformationFrame.cachedAlliance = msg.allianceSearchName.response.alliance;                  
-                    App.Game.GUIFrameMgr.Active((int)((DataSysModuleType.AllianceInformation)));
+                    App.Game.GUIFrameMgr.Active((int)GameFrameID.AllianceInformationFrame);
                 }
                 else
                 { 
@@ -48,7 +48,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
         {
             if (msg.allianceGetRank.commonResponse.success)
             {
-                DataSysAlliance ds = App.Game.DataSysMgr.GetDataSys((int)(DataSysModuleType.Alliance)) as DataSysAlliance;
+                DataSysAlliance ds = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_ALLIANCE) as DataSysAlliance;
                 // The list is cleared even when the reply has no data, so an empty reply shows an
                 // empty ranking.
                 ds.TempRankList.Clear();
@@ -63,7 +63,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                 }
                 else
                 {
-                    if (App.Game.GUIFrameMgr.IsActive((int)((DataSysModuleType.AllianceList))))
+                    if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.AllianceListFrame))
                     {
                         AllianceListFrame.Instance.CallWapperFunction("RefreshAllianceByRank", null);
                     }
@@ -72,7 +72,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                         // The flag is set before Active so the newly opened list frame can skip
                         // one step on opening.
                         AllianceListFrameWrapper.IngoreOnce = true;
-                        App.Game.GUIFrameMgr.Active((int)((DataSysModuleType.AllianceList)));
+                        App.Game.GUIFrameMgr.Active((int)GameFrameID.AllianceListFrame);
                     }
                 }
                
@@ -82,7 +82,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
         {
             if (msg.allianceRefresh.commonResponse.success)
             {
-                DataSysAlliance ds = App.Game.DataSysMgr.GetDataSys((int)(DataSysModuleType.Alliance)) as DataSysAlliance;
+                DataSysAlliance ds = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_ALLIANCE) as DataSysAlliance;
                 ds.TempRandomList.Clear();
                 if (msg.allianceRefresh.response != null && msg.allianceRefresh.response.allianceData != null)
                     ds.TempRandomList.AddRange(msg.allianceRefresh.response.allianceData);
@@ -96,9 +96,9 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
         {
             if (msg.allianceRequestJoin.commonResponse.success)
             {
-                App.Game.GUIFrameMgr.DeActive((int)((DataSysModuleType.AllianceInformation)), false);
+                App.Game.GUIFrameMgr.DeActive((int)GameFrameID.AllianceInformationFrame, false);
 
-                if (App.Game.GUIFrameMgr.IsActive((int)((DataSysModuleType.AllianceList))))
+                if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.AllianceListFrame))
                 {
                     AllianceListFrame.Instance.CallWapperFunction("RefreshAllianceApplyState", null);
                 }
@@ -110,8 +110,8 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
         {
             if (msg.allianceCancelRequestJoin.commonResponse.success)
             {
-                App.Game.GUIFrameMgr.DeActive((int)((DataSysModuleType.AllianceInformation)), false);
-                if (App.Game.GUIFrameMgr.IsActive((int)((DataSysModuleType.AllianceList))))
+                App.Game.GUIFrameMgr.DeActive((int)GameFrameID.AllianceInformationFrame, false);
+                if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.AllianceListFrame))
                 {
                     AllianceListFrame.Instance.CallWapperFunction("RefreshAllianceApplyState", null);
                 }
@@ -121,7 +121,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
         {
             if (msg.allianceGetApplicants.commonResponse.success)
             {
-                if (App.Game.GUIFrameMgr.IsActive((int)((DataSysModuleType.AllianceRequestMedal)))) {
+                if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.RequestListFrame)) {
                     RequestListFrame.Instance.CallWapperFunction("RefreshAllianceApplyList", null);
                 }
             }
@@ -131,11 +131,11 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
         {
             if (msg.allianceDenyRequest.commonResponse.success)
             {
-                if (App.Game.GUIFrameMgr.IsActive((int)((DataSysModuleType.AllianceRequestMedal))))
+                if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.RequestListFrame))
                 {
                     RequestListFrame.Instance.Refresh();
                 }
-                if (App.Game.GUIFrameMgr.IsActive((int)((DataSysModuleType.AllianceOverview))))
+                if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.AllianceMainFrame))
                 {
                     AllianceMainFrame.Instance.CallWapperFunction("RefreshApplyListNumer", null);
                 }
@@ -146,11 +146,11 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
         {
             if (msg.allianceAllowRequest.commonResponse.success)
             {
-                if (App.Game.GUIFrameMgr.IsActive((int)((DataSysModuleType.AllianceRequestMedal))))
+                if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.RequestListFrame))
                 {
                     RequestListFrame.Instance.Refresh();
                 }
-                if (App.Game.GUIFrameMgr.IsActive((int)((DataSysModuleType.AllianceOverview))))
+                if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.AllianceMainFrame))
                 {
                     AllianceMainFrame.Instance.CallWapperFunction("InitAllianceInformation", null);
                 }
@@ -167,9 +167,9 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                 // it.
                 if (AllianceMainFrame.QuitAlliance) {
                     AllianceMainFrame.QuitAlliance = false;
-                    App.Game.GUIFrameMgr.DeActive((int)((DataSysModuleType.AllianceOverview)), false);
+                    App.Game.GUIFrameMgr.DeActive((int)GameFrameID.AllianceMainFrame, false);
                 }
-                else if (App.Game.GUIFrameMgr.IsActive((int)((DataSysModuleType.AllianceOverview))))
+                else if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.AllianceMainFrame))
                 {
                     AllianceMainFrame.Instance.CallWapperFunction("InitAllianceInformation", null);
                 }
@@ -179,7 +179,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
         {
             if (msg.alliancePromotion.commonResponse.success)
             {
-                if (App.Game.GUIFrameMgr.IsActive((int)((DataSysModuleType.AllianceOverview))))
+                if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.AllianceMainFrame))
                 {
                     AllianceMainFrame.Instance.CallWapperFunction("InitAllianceInformation", null);
                 }
@@ -190,7 +190,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
         {
             if (msg.allianceDemotion.commonResponse.success)
             {
-                if (App.Game.GUIFrameMgr.IsActive((int)((DataSysModuleType.AllianceOverview))))
+                if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.AllianceMainFrame))
                 {
                     AllianceMainFrame.Instance.CallWapperFunction("InitAllianceInformation", null);
                 }
@@ -201,7 +201,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
         {
             if (msg.allianceChangeAllianceChief.commonResponse.success)
             {
-                if (App.Game.GUIFrameMgr.IsActive((int)((DataSysModuleType.AllianceOverview))))
+                if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.AllianceMainFrame))
                 {
                     AllianceMainFrame.Instance.CallWapperFunction("InitAllianceInformation", null);
                 }
@@ -214,7 +214,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                 // Passed to the common response handler first, then the donate window is closed.
                 CommonResponseHandle.Handle(msg.allianceContributeResource.commonResponse, false);
                 // close the resource donate ui
-                App.Game.GUIFrameMgr.DeActive((int)((DataSysModuleType.AllianceResourceDonate)), false);
+                App.Game.GUIFrameMgr.DeActive((int)GameFrameID.AllianceDonateFrame, false);
             }
 
         }
@@ -235,7 +235,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
         {
             if (msg.allianceChangeIcon.commonResponse.success)
             {
-                if (App.Game.GUIFrameMgr.IsActive((int)((DataSysModuleType.AllianceOverview))))
+                if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.AllianceMainFrame))
                 {
                     AllianceMainFrame.Instance.CallWapperFunction("RefreshIcon", null);
                 }
@@ -249,7 +249,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
             if (msg.allianceWarMemberList.commonResponse.success)
             {
                 // check if push ui is shown
-                if (App.Game.GUIFrameMgr.IsActive((int)((DataSysModuleType.AllianceWarHeroSelect))))
+                if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.AllianceChoosePlayerToBattleFrame))
                 {
                     // The countdown is stored with the local real time of this sync, so the time
                     // left can be reckoned later from how long has passed since.
@@ -275,7 +275,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
         {
             if (msg.allianceWarSelectPlayer.commonResponse.success)
             {
-                if (App.Game.GUIFrameMgr.IsActive((int)((DataSysModuleType.AllianceWarHeroSelect))))
+                if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.AllianceChoosePlayerToBattleFrame))
                 {
                     AllianceBattleOverViewFrame.Instance.CallWapperFunction("RefreshUIByServerData", null);
                 }
@@ -342,8 +342,8 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
             if (msg.allianceWarMap.commonResponse.success)
             {
                 // close alliance battle overview frame
-                App.Game.GUIFrameMgr.DeActive((int)((DataSysModuleType.AllianceWarHeroSelect)), false);
-                App.Game.GUIFrameMgr.DeActive((int)((DataSysModuleType.AllianceWarEntry)), false);
+                App.Game.GUIFrameMgr.DeActive((int)GameFrameID.AllianceChoosePlayerToBattleFrame, false);
+                App.Game.GUIFrameMgr.DeActive((int)GameFrameID.AllianceBattleOverViewFrame, false);
 
                 // The view is entered before the one-shot callback runs, so the callback sees the
                 // map already shown.
@@ -389,7 +389,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                 App.Game.GUIFrameMgr.PushStoreFrame();
                 // Only sets the flag if the war map is open right now, so the return goes back to
                 // it.
-                if (App.Game.GUIFrameMgr.IsActive((int)((DataSysModuleType.AllianceWarMap))))
+                if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.AllianceBattleMapFrame))
                 {
                     BuildingState.needGoToWarMap = true;
                 }
@@ -405,7 +405,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
 
                 AllianceBattleReportDetailFrame.Events.Clear();
                 AllianceBattleReportDetailFrame.Events.AddRange(msg.allianceWarReportDetail.response.events);
-                App.Game.GUIFrameMgr.Active((int)((DataSysModuleType.AllianceWarReportDetail)));
+                App.Game.GUIFrameMgr.Active((int)GameFrameID.AllianceBattleReportDetailFrame);
             }
         }
 
@@ -413,14 +413,14 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
         {
             if (msg.allianceWarReportList.commonResponse.success)
             {
-                DataSysAlliance da = App.Game.DataSysMgr.GetDataSys((int)(DataSysModuleType.Alliance)) as DataSysAlliance;
+                DataSysAlliance da = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_ALLIANCE) as DataSysAlliance;
                 da.WarReportList.Clear();
                 da.WarReportList.AddRange(msg.allianceWarReportList.response.wars);
                 // An empty report list shows a toast and opens no frame, but the stored list is
                 // still cleared.
                 if (msg.allianceWarReportList.response.wars.Count > 0)
                 {
-                    App.Game.GUIFrameMgr.Active((int)((DataSysModuleType.AllianceWarReportRecord)));
+                    App.Game.GUIFrameMgr.Active((int)GameFrameID.AllianceBattleReportFrame);
                 }
                 else {
                     UICommon.ShowToast(MultilanguageMgr.GetMutiText("text_1291"),0);

@@ -78,10 +78,10 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                 if (m_GuildChange.response.opps != null && m_GuildChange.response.opps.Count > 0)
                 {
 
-                    DataSysBattleList battlelist = App.Game.DataSysMgr.GetDataSys(DataSysNames.BattleListName) as DataSysBattleList;
+                    DataSysBattleList battlelist = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_BATTLELIST) as DataSysBattleList;
 
                     battlelist.BattleItemInfos.Clear();
-                    DataSysUser user = (App.Game.DataSysMgr.GetDataSys(DataSysNames.UserDataName)) as DataSysUser;
+                    DataSysUser user = (App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER)) as DataSysUser;
                     foreach (var opp in m_GuildChange.response.opps)
                     {
                         BattleItemInfo battleInfo = new BattleItemInfo();
@@ -175,7 +175,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
             {
                 // All open frames are closed before the alliance battle fades in.
                 App.Game.GUIFrameMgr.CloseAllActiveFrm();
-                DataSysAlliance fightinfo = App.Game.DataSysMgr.GetDataSys(DataSysNames.AllianceName) as DataSysAlliance;
+                DataSysAlliance fightinfo = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ALLIANCE) as DataSysAlliance;
                 // The index is recorded so the alliance data knows which fight this battle belongs
                 // to.
                 fightinfo.FightingIndex = m_GuildChange.response.fightingIndex;
@@ -218,7 +218,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                 // Cleared so the result screen offers no next level after an alliance fight.
                 DataSysPlayBackData.NextLevelData = null;
 
-                DataSysAlliance alliancedata = App.Game.DataSysMgr.GetDataSys(DataSysNames.AllianceName) as DataSysAlliance;
+                DataSysAlliance alliancedata = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ALLIANCE) as DataSysAlliance;
                 alliancedata.AllianceInstanceProgressAfter = m_GuildChange.response.afterProgress;
                 // powerRank is stored as the total damage value.
                 alliancedata.AllianceInstanceTotalDamage = m_GuildChange.response.powerRank;//power is synrax with totaldamage
@@ -288,7 +288,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                     DataSysPlayBackData.NextLevelData = null;
                 }
 
-                DataSysAdventure adventure = (DataSysAdventure)App.Game.DataSysMgr.GetDataSys(DataSysNames.AdventureDataName);
+                DataSysAdventure adventure = (DataSysAdventure)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ADVENTURE);
                 adventure.SetInstanceRewards(m_GuildChange.response.instanceRewards);
 
                 Battle3DState.BattleResultMessageBack = true;

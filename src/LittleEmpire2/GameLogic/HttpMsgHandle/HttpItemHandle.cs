@@ -1,23 +1,11 @@
 using System;
 using System.Collections.Generic;
-using LittleEmpire2.GameLogic.BagSystem;
-using LittleEmpire2.GameLogic.BaseBattleSystem;
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.GameEvent;
-using LittleEmpire2.GameLogic.GameEvent.World;
-using LittleEmpire2.GameLogic.GameEvent.World.WorldTile;
-using LittleEmpire2.GameLogic.GameWorld.DailyActivity;
 using LittleEmpire2.GameLogic.HttpMsgSender;
-using LittleEmpire2.GameLogic.LogicBase.World.WorldTile;
 using LittleEmpire2.GameLogic.LogicObjs;
-using LittleEmpire2.GameLogic.LogicObjs.World;
-using LittleEmpire2.GameLogic.LogicObjs.World.WorldTile;
 using LittleEmpire2.GameLogic.UI;
-using LittleEmpire2.GameLogic.UI.Backpack;
-using LittleEmpire2.GameLogic.UI.Common;
 using LittleEmpire2.GameLogic.UI.LogicFrame;
-using LittleEmpire2.GameLogic.UI.World;
-using LittleEmpire2.GameLogic.UI.World.WorldTile;
 using rpc;
 using UnityEngine;
 using view;
@@ -47,11 +35,11 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
             var response = msg.itemSell;
             if (response.commonResponse.success)
             {
-                var itemManager = App.Game.DataSysMgr.GetDataSys(DataSystemId.ItemDataSys) as DataSysItem;
+                var itemManager = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ITEM) as DataSysItem;
                 itemManager.ReBuildBagList();
                 // GetFrame is used without an IsActive check, so the bag frame object is expected
                 // to exist whenever a sale reply arrives.
-                var bagFrame = App.Game.GUIFrameMgr.GetFrame(FrameId.BagFrame) as BagFrame;
+                var bagFrame = App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.BagFrame) as BagFrame;
                 bagFrame.CallWapperFunction("RefreshBag");
                 //刷新背包
             }
@@ -78,35 +66,35 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
             {
                 // The bag list must be rebuilt before GetEquip so the lookup returns the
                 // post-enhance equipment.
-                var itemManager = App.Game.DataSysMgr.GetDataSys(DataSystemId.ItemDataSys) as DataSysItem;
+                var itemManager = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ITEM) as DataSysItem;
                 itemManager.ReBuildBagList();
-                if (App.Game.GUIFrameMgr.IsActive(FrameId.EquipUpgradeFrame))
+                if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.EquipUpgradeFrame))
                 {
                     // The viewed equipment is re-fetched by id from the rebuilt bag, so the frames
                     // below see the enhanced stats rather than the old object.
                     EquipUpgradeFrame.viewEquip = itemManager.GetEquip(EquipUpgradeFrame.viewEquip.id);
-                    var eqf = App.Game.GUIFrameMgr.GetFrame(FrameId.EquipUpgradeFrame) as EquipUpgradeFrame;
+                    var eqf = App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.EquipUpgradeFrame) as EquipUpgradeFrame;
                     eqf.CallWapperFunction("OnUpgradeFromServer",
                         EquipUpgradeFrame.Instance.BatchViewEquip);
 
-                    if (App.Game.GUIFrameMgr.IsActive(FrameId.EquipChooseFrame))
+                    if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.EquipChooseFrame))
                     {
-                        var ecf = App.Game.GUIFrameMgr.GetFrame(FrameId.EquipChooseFrame) as EquipChooseFrame;
+                        var ecf = App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.EquipChooseFrame) as EquipChooseFrame;
                         ecf.CallWapperFunction("UpdateItem", EquipUpgradeFrame.viewEquip);
                     }
 
-                    if (App.Game.GUIFrameMgr.IsActive(FrameId.EquipFrame))
+                    if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.EquipFrame))
                     {
-                        var ef = App.Game.GUIFrameMgr.GetFrame(FrameId.EquipFrame) as EquipFrame;
+                        var ef = App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.EquipFrame) as EquipFrame;
                         ef.CallWapperFunction("UpdateItem", EquipUpgradeFrame.viewEquip);
                     }
                 }
 
-                if (App.Game.GUIFrameMgr.IsActive(FrameId.HeroInformationFrame))
+                if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.HeroInformationFrame))
                 {
                     HeroInformationFrame.Instance.Refresh();
                 }
-                if (App.Game.GUIFrameMgr.IsActive(FrameId.BagFrame))
+                if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.BagFrame))
                 {
                     BagFrame.Instance.CallWapperFunction("RefreshBag");
                 }
@@ -145,17 +133,17 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                 EquipInformationFrame.viewEquip = response.response.newEquip;
                 EquipInformationFrame.Instance.CallWapperFunction("InitUI",
                     EquipInformationFrame.viewEquip);
-                App.Game.GUIFrameMgr.Active(FrameId.EffectTipFrame);
+                App.Game.GUIFrameMgr.Active((int)GameFrameID.TipFrame);
 
-                if (App.Game.GUIFrameMgr.IsActive(FrameId.EquipFrame))
+                if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.EquipFrame))
                 {
                     EquipFrame.Instance.CallWapperFunction("RefreshTable");
                 }
-                if (App.Game.GUIFrameMgr.IsActive(FrameId.BagFrame))
+                if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.BagFrame))
                 {
                     BagFrame.Instance.CallWapperFunction("RefreshBag");
                 }
-                if (App.Game.GUIFrameMgr.IsActive(FrameId.HeroInformationFrame))
+                if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.HeroInformationFrame))
                 {
                     HeroInformationFrame.Instance.Refresh();
                 }
@@ -172,16 +160,16 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
             {
                 // The rebuild comes first, so the acquire frame and the equipment information
                 // frame read the new gem counts.
-                var itemManager = App.Game.DataSysMgr.GetDataSys(DataSystemId.ItemDataSys) as DataSysItem;
+                var itemManager = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ITEM) as DataSysItem;
                 itemManager.ReBuildBagList();
                 GemAcquireStatckFrame.Instance.CallWapperFunction("OnSynthesisSuccess");
-                if (App.Game.GUIFrameMgr.IsActive(FrameId.EquipInformationFrame))
+                if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.EquipInformationFrame))
                 {
                     EquipInformationFrame.Instance.CallWapperFunction("InitUI",
                         EquipInformationFrame.viewEquip);
                 }
 
-                if (App.Game.GUIFrameMgr.IsActive(FrameId.GemQuiryFrame))
+                if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.GemAcquireStatckFrame))
                 {
                     GemAcquireStatckFrame.Instance.CallWapperFunction("OnSynthesisSuccess");
                 }
@@ -193,26 +181,26 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
             var response = msg.gemFragmentSynthesis;
             if (response.commonResponse.success)
             {
-                var itemManager = App.Game.DataSysMgr.GetDataSys(DataSystemId.ItemDataSys) as DataSysItem;
+                var itemManager = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ITEM) as DataSysItem;
                 itemManager.ReBuildBagList();
                 // The success toast appears only while the fragment information frame is open.
-                if (App.Game.GUIFrameMgr.IsActive(FrameId.EquipFragmentInformationFrame))
+                if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.EquipFragmentFrame))
                 {
                     EquipFragmentFrame.Instance.Refresh();
 
                     UICommon.ShowToast(MultilanguageMgr.GetMutiText("text_1049"), 0);
                 }
-                if (App.Game.GUIFrameMgr.IsActive(FrameId.GemQuiryFrame))
+                if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.GemAcquireStatckFrame))
                 {
                     GemAcquireStatckFrame.Instance.CallWapperFunction("OnSynthesisSuccess");
                 }
-                if (App.Game.GUIFrameMgr.IsActive(FrameId.EquipInformationFrame))
+                if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.EquipInformationFrame))
                 {
                     EquipInformationFrame.Instance.CallWapperFunction("InitUI",
                         EquipInformationFrame.viewEquip);
                 }
 
-                if (App.Game.GUIFrameMgr.IsActive(FrameId.BagFrame))
+                if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.BagFrame))
                 {
                     BagFrame.Instance.CallWapperFunction("RefreshBag");
                 }
@@ -240,33 +228,33 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
             var response = msg.gemInlay;
             if (response.commonResponse.success)
             {
-                var itemManager = App.Game.DataSysMgr.GetDataSys(DataSystemId.ItemDataSys) as DataSysItem;
+                var itemManager = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ITEM) as DataSysItem;
                 // The viewed equipment is looked up again by id so the information frame shows the
                 // inlaid gem.
                 EquipInformationFrame.viewEquip = itemManager.GetEquip(EquipInformationFrame.viewEquip.id);
 
-                var eiff = App.Game.GUIFrameMgr.GetFrame(FrameId.EquipInformationFrame) as EquipInformationFrame;
+                var eiff = App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.EquipInformationFrame) as EquipInformationFrame;
                 eiff.CallWapperFunction("InitUI",
                     EquipInformationFrame.viewEquip);
                 eiff.CallWapperFunction("PlayInlayedGemAttTween");
                 itemManager.ReBuildBagList();
 
-                if (App.Game.GUIFrameMgr.IsActive(FrameId.EquipChooseFrame))
+                if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.EquipChooseFrame))
                 {
-                    var ef = App.Game.GUIFrameMgr.GetFrame(FrameId.EquipChooseFrame) as EquipChooseFrame;
+                    var ef = App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.EquipChooseFrame) as EquipChooseFrame;
                     ef.CallWapperFunction("UpdateItem", GemInlayFrame.viewEquip);
                 }
 
-                if (App.Game.GUIFrameMgr.IsActive(FrameId.EquipFrame))
+                if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.EquipFrame))
                 {
-                    var ef = App.Game.GUIFrameMgr.GetFrame(FrameId.EquipFrame) as EquipFrame;
+                    var ef = App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.EquipFrame) as EquipFrame;
                     ef.CallWapperFunction("UpdateItem", EquipInformationFrame.viewEquip);
                 }
-                if (App.Game.GUIFrameMgr.IsActive(FrameId.BagFrame))
+                if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.BagFrame))
                 {
                     BagFrame.Instance.CallWapperFunction("RefreshBag");
                 }
-                if (App.Game.GUIFrameMgr.IsActive(FrameId.HeroInformationFrame))
+                if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.HeroInformationFrame))
                 {
                     HeroInformationFrame.Instance.Refresh();
                 }
@@ -294,32 +282,32 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
             {
                 // The gem choose frame is closed first. Its static ViewEquip and SourceFrameId
                 // stay readable, and they decide which frame receives the refreshed equipment.
-                App.Game.GUIFrameMgr.DeActive(FrameId.GemChooseFrame);
-                var itemManager = App.Game.DataSysMgr.GetDataSys(DataSystemId.ItemDataSys) as DataSysItem;
+                App.Game.GUIFrameMgr.DeActive((int)GameFrameID.GemChooseFrame);
+                var itemManager = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ITEM) as DataSysItem;
                 GemChooseFrame.ViewEquip = itemManager.GetEquip(GemChooseFrame.ViewEquip.id);
                 // Only the inlay frame and the information frame are refreshed. Any other source
                 // frame gets no update here.
                 switch (GemChooseFrame.SourceFrameId)
                 {
                     //宝石镶嵌
-                    case FrameId.EquipInlayFrame:
+                    case (int)GameFrameID.EquipInlayFrame:
                         EquipInlayFrame.ViewEquip = itemManager.GetEquip(EquipInlayFrame.ViewEquip.id);
-                        var eifg = App.Game.GUIFrameMgr.GetFrame(FrameId.EquipInlayFrame) as EquipInlayFrame;
+                        var eifg = App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.EquipInlayFrame) as EquipInlayFrame;
                         eifg.CallWapperFunction("OnUnInlaySuccess",
                             GemChooseFrame.ViewEquip);
                         break;
-                    case FrameId.EquipInformationFrame:
+                    case (int)GameFrameID.EquipInformationFrame:
                         EquipInformationFrame.viewEquip = itemManager.GetEquip(EquipInformationFrame.viewEquip.id);
-                        var eiff = App.Game.GUIFrameMgr.GetFrame(FrameId.EquipInformationFrame) as EquipInformationFrame;
+                        var eiff = App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.EquipInformationFrame) as EquipInformationFrame;
                         eiff.CallWapperFunction("InitUI",
                             GemChooseFrame.ViewEquip);
                         break;
                 }
                 itemManager.ReBuildBagList();
 
-                if (App.Game.GUIFrameMgr.IsActive(FrameId.EquipFrame))
+                if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.EquipFrame))
                 {
-                    var ef = App.Game.GUIFrameMgr.GetFrame(FrameId.EquipFrame) as EquipFrame;
+                    var ef = App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.EquipFrame) as EquipFrame;
                     ef.CallWapperFunction("UpdateItem", GemInlayFrame.viewEquip);
                 }
                 App.Game.EventMgr.SendEvent(new NorGameEvent("UpdateHeroToBattleIndicator"));
@@ -357,7 +345,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
             var response = msg.useGoldenFinger;
             if (response.commonResponse.success)
             {
-                if (App.Game.GUIFrameMgr.IsActive(FrameId.GoldfingerInfoFrame))
+                if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.GoldfingerInfoFrame))
                 {
                     GoldfingerInfoFrame.Instance.Refresh();
                     // Only the first entry of golds is read, so a successful reply must contain at
@@ -367,7 +355,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                     GoldfingerInfoFrame.Instance.Times = response.response.golds[0].multiple;
                     GoldfingerInfoFrame.Instance.SetEffect();
                 }
-                if (App.Game.GUIFrameMgr.IsActive(FrameId.ShopFrame))
+                if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.ShopFrame))
                 {
                     // The shop is refreshed on its current tab with a fixed selection value in
                     // place of the chosen item index.
@@ -385,23 +373,23 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                 // A purchase of item 50000004 made from a common dialog outside the shop refreshes
                 // that dialog. It gets the new unused count as value 2 and the current single-item
                 // price as value 1.
-                if (!App.Game.GUIFrameMgr.IsActive(FrameId.ShopFrame)
+                if (!App.Game.GUIFrameMgr.IsActive((int)GameFrameID.ShopFrame)
                     && HttpItemSender.CurrentBuyItemGid == 50000004
-                    && App.Game.GUIFrameMgr.IsActive(FrameId.CommonDialog))
+                    && App.Game.GUIFrameMgr.IsActive((int)GameFrameID.CommonDialogFrame))
                 {
-                    DataSysShop shops = (DataSysShop)App.Game.DataSysMgr.GetDataSys(DataSystemId.ShopDataSys);
+                    DataSysShop shops = (DataSysShop)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_SHOP);
                     int price = shops.CalSingleShopItemMojo(50000004);
-                    DataSysItem itemDataSys = (DataSysItem)App.Game.DataSysMgr.GetDataSys(DataSystemId.ItemDataSys);
+                    DataSysItem itemDataSys = (DataSysItem)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ITEM);
                     CommonDialogFrame.Instance.CallWapperFunction("SetValue2", itemDataSys.GetUnUsedItemCount(50000004).ToString());
                     CommonDialogFrame.Instance.CallWapperFunction("SetValue1", price.ToString());
                 }
-                if (App.Game.GUIFrameMgr.IsActive(FrameId.HeroInformationFrame))
+                if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.HeroInformationFrame))
                 {
                     HeroInformationFrame.Instance.Root.GetComponent<HeroInformationFrameWapper>().ShowMasterPanel();
                 }
                 // While the shop is open, the shop refresh and the result tip are the whole
                 // response. The return skips every frame-specific update below.
-                if (App.Game.GUIFrameMgr.IsActive(FrameId.ShopFrame))
+                if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.ShopFrame))
                 {
                     ShopFrame.Instance.Refresh(ShopFrame.Instance.CurrentTab, ShopFrame.Instance.chooseShopItemIndex);
                     ShopCountFrame.Instance.ShowBuyResultTips();
@@ -415,74 +403,74 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                     && HttpItemSender.CurrentBuyItemGid != UICommon.BuyStaminValueGid)
                 {
                     ShopCountFrame.Instance.ShowBuyGoldTips();
-                    if (App.Game.GUIFrameMgr.IsActive(FrameId.BistroLotteryFrame))
+                    if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.BistroLotteryFrame))
                     {
                         BistroLotteryFrame.Instance.CallWapperFunction("UpdateResourceUIValue");
                     }
-                    if (App.Game.GUIFrameMgr.IsActive(FrameId.InstanceFrame))
+                    if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.AdventureMapFrame))
                     {
-                        DataSysItem itemDataSys = (DataSysItem)App.Game.DataSysMgr.GetDataSys(DataSystemId.ItemDataSys);
+                        DataSysItem itemDataSys = (DataSysItem)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ITEM);
                         CommonDialogFrame.Instance.CallWapperFunction("SetValue2", itemDataSys.GetUnUsedItemCount(HttpItemSender.CurrentBuyItemGid).ToString());
                         if (HttpItemSender.CurrentBuyItemGid == App.Game.ConfigureMgr.Cfg.globalConf.staminaItemShopGid)
                         {
-                            DataSysShop shops = (DataSysShop)App.Game.DataSysMgr.GetDataSys(DataSystemId.ShopDataSys);
+                            DataSysShop shops = (DataSysShop)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_SHOP);
                             int staminPrice = shops.CalSingleShopItemMojo(App.Game.ConfigureMgr.Cfg.globalConf.staminaItemShopGid);
                             CommonDialogFrame.Instance.CallWapperFunction("SetValue1", staminPrice.ToString());
                         }
                     }
                     return;
                 }
-                if (App.Game.GUIFrameMgr.IsActive(FrameId.AcitivyFrame))
+                if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.ActivityFrame))
                 {
                     ActivityFrame.Instance.Refresh();
                 }
-                if (App.Game.GUIFrameMgr.IsActive(FrameId.LootSignInFrame))
+                if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.SignRewardFrame))
                 {
                     ////begin 锦囊 加上这个消耗的显示
-                    DataSysItem itemDataSys = (DataSysItem)App.Game.DataSysMgr.GetDataSys(DataSystemId.ItemDataSys);
+                    DataSysItem itemDataSys = (DataSysItem)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ITEM);
                     CommonDialogFrame.Instance.CallWapperFunction("SetValue2", itemDataSys.GetUnUsedItemCount(HttpItemSender.CurrentBuyItemGid).ToString());
                     ////end 锦囊 加上这个消耗的显示
                 }
-                if (App.Game.GUIFrameMgr.IsActive(FrameId.DrinkFrame))
+                if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.BistroFrame))
                 {
-                    DataSysItem itemDataSys = (DataSysItem)App.Game.DataSysMgr.GetDataSys(DataSystemId.ItemDataSys);
+                    DataSysItem itemDataSys = (DataSysItem)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ITEM);
                     CommonDialogFrame.Instance.CallWapperFunction("SetValue2", itemDataSys.GetUnUsedItemCount(HttpItemSender.CurrentBuyItemGid).ToString());
                 }
-                if (App.Game.GUIFrameMgr.IsActive(FrameId.InstanceFrame))
+                if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.AdventureMapFrame))
                 {
-                    DataSysItem itemDataSys = (DataSysItem)App.Game.DataSysMgr.GetDataSys(DataSystemId.ItemDataSys);
+                    DataSysItem itemDataSys = (DataSysItem)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ITEM);
                     CommonDialogFrame.Instance.CallWapperFunction("SetValue2", itemDataSys.GetUnUsedItemCount(HttpItemSender.CurrentBuyItemGid).ToString());
                     if (HttpItemSender.CurrentBuyItemGid == App.Game.ConfigureMgr.Cfg.globalConf.staminaItemShopGid)
                     {
-                        DataSysShop shops = (DataSysShop)App.Game.DataSysMgr.GetDataSys(DataSystemId.ShopDataSys);
+                        DataSysShop shops = (DataSysShop)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_SHOP);
                         int staminPrice = shops.CalSingleShopItemMojo(App.Game.ConfigureMgr.Cfg.globalConf.staminaItemShopGid);
                         CommonDialogFrame.Instance.CallWapperFunction("SetValue1", staminPrice.ToString());
                     }
                 }
                 // The stamina frame always shows the power shop item's count and price, whatever
                 // gid was bought.
-                if (App.Game.GUIFrameMgr.IsActive(FrameId.StaminaFrame))
+                if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.UseCountFrame))
                 {
                     int staminaItemGid = App.Game.ConfigureMgr.Cfg.globalConf.powerShopGid;
-                    DataSysShop shops = (DataSysShop)App.Game.DataSysMgr.GetDataSys(DataSystemId.ShopDataSys);
+                    DataSysShop shops = (DataSysShop)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_SHOP);
                     int staminPrice = shops.CalSingleShopItemMojo(staminaItemGid);
-                    DataSysItem itemDataSys = (DataSysItem)App.Game.DataSysMgr.GetDataSys(DataSystemId.ItemDataSys);
+                    DataSysItem itemDataSys = (DataSysItem)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ITEM);
                     CommonDialogFrame.Instance.CallWapperFunction("SetValue2", itemDataSys.GetUnUsedItemCount(staminaItemGid).ToString());
                     CommonDialogFrame.Instance.CallWapperFunction("SetValue1", staminPrice.ToString());
                 }
 
                 // The price is written to the common dialog even when that dialog was not found
                 // active above.
-                if (App.Game.GUIFrameMgr.IsActive(FrameId.CombatResultFrame))
+                if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.BattleResultFrame))
                 {
-                    if (App.Game.GUIFrameMgr.IsActive(FrameId.CommonDialog))
+                    if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.CommonDialogFrame))
                     {
-                        DataSysItem itemDataSys = (DataSysItem)App.Game.DataSysMgr.GetDataSys(DataSystemId.ItemDataSys);
+                        DataSysItem itemDataSys = (DataSysItem)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ITEM);
                         CommonDialogFrame.Instance.CallWapperFunction("SetValue2", itemDataSys.GetUnUsedItemCount(HttpItemSender.CurrentBuyItemGid).ToString());
                     }
                     if (HttpItemSender.CurrentBuyItemGid == App.Game.ConfigureMgr.Cfg.globalConf.staminaItemShopGid)
                     {
-                        DataSysShop shops = (DataSysShop)App.Game.DataSysMgr.GetDataSys(DataSystemId.ShopDataSys);
+                        DataSysShop shops = (DataSysShop)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_SHOP);
                         int staminPrice = shops.CalSingleShopItemMojo(App.Game.ConfigureMgr.Cfg.globalConf.staminaItemShopGid);
                         CommonDialogFrame.Instance.CallWapperFunction("SetValue1", staminPrice.ToString());
                     }
@@ -492,16 +480,16 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                 // closed.
                 if (HttpItemSender.CurrentBuyItemGid == 50000047)
                 {
-                    var talks = (DataSysTalk)App.Game.DataSysMgr.GetDataSys(DataSystemId.TalkDataSys);
+                    var talks = (DataSysTalk)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_TALK);
                     talks.Reset();
                 }
 
                 // With the speaker frame open, the talk data is reset and the speaker count is
                 // refreshed before OnSend, so the send uses the newly bought count. The return
                 // skips the pack sale and fallback tips.
-                if (App.Game.GUIFrameMgr.IsActive(FrameId.SpeakerFrame))
+                if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.SpeakerTestFrame))
                 {
-                    var talks = (DataSysTalk)App.Game.DataSysMgr.GetDataSys(DataSystemId.TalkDataSys);
+                    var talks = (DataSysTalk)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_TALK);
                     talks.Reset();
 
                     TalkFrame.Instance.Root.GetComponent<TalkFrameWrapper>().SetLabaNum();
@@ -519,11 +507,11 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                 }
                 // Inside the pack sale frame, an open common dialog gets its counts refreshed and
                 // a result tip. Without a dialog, only a toast or a result tip is shown.
-                if (App.Game.GUIFrameMgr.IsActive(FrameId.PackSaleFrame))
+                if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.ShopFrame))
                 {
-                    if (App.Game.GUIFrameMgr.IsActive(FrameId.CommonDialog))
+                    if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.CommonDialogFrame))
                     {
-                        DataSysItem itemDataSys = (DataSysItem)App.Game.DataSysMgr.GetDataSys(DataSystemId.ItemDataSys);
+                        DataSysItem itemDataSys = (DataSysItem)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ITEM);
                         if (HttpItemSender.CurrentBuyItemGid == App.Game.ConfigureMgr.Cfg.globalConf.instanceResetItemId)
                         {
                             UICommon.ShowToast(MultilanguageMgr.GetMutiText("text_971"), 0);
@@ -532,7 +520,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                         {
                             if (HttpItemSender.CurrentBuyItemGid == App.Game.ConfigureMgr.Cfg.globalConf.staminaItemShopGid)
                             {
-                                DataSysShop shops = (DataSysShop)App.Game.DataSysMgr.GetDataSys(DataSystemId.ShopDataSys);
+                                DataSysShop shops = (DataSysShop)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_SHOP);
                                 int staminPrice = shops.CalSingleShopItemMojo(App.Game.ConfigureMgr.Cfg.globalConf.staminaItemShopGid);
                                 CommonDialogFrame.Instance.CallWapperFunction("SetValue1", staminPrice.ToString());
                             }
@@ -567,7 +555,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                     // The fallback, used when the pack sale frame is closed, shows the reset toast
                     // only while the instance frame is open. The stamina and power gids get the
                     // result tip, and every other purchase gets a message box.
-                    if (App.Game.GUIFrameMgr.IsActive(FrameId.InstanceFrame)
+                    if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.AdventureMapFrame)
                         && HttpItemSender.CurrentBuyItemGid == App.Game.ConfigureMgr.Cfg.globalConf.instanceResetItemId)
                     {
                         UICommon.ShowToast(MultilanguageMgr.GetMutiText("text_971"), 0);
@@ -595,7 +583,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
         public static void UseRecruitCard(BistroFrame.ActionType actionType)
         {
             //检查酒馆指标状态,并在此阶段关闭指标
-            var bistro = App.Game.LogicSceneMgr.GetFirstBuildingByType((uint)BuildingTypeId.BistroGuildId);
+            var bistro = App.Game.LogicSceneMgr.GetFirstBuildingByType((int)GlobalType.HeroTavern);
             // If the building has no indicator child, GetComponentInChildren returns null and the
             // hide step is skipped. The bistro building itself is assumed to exist.
             var indicator = bistro.Go.transform.GetComponentInChildren<IndicatorButton>();
@@ -605,7 +593,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
             }
 
             BistroFrame.Instance.CameraMoveDoneAction = actionType;
-            App.Game.GUIFrameMgr.Active(FrameId.BistroFrame);
+            App.Game.GUIFrameMgr.Active((int)GameFrameID.BistroFrame);
         }
         /////////////////////////////////////////////////
         /// 道具使用效果
@@ -617,13 +605,13 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                 // The bag is rebuilt only when a frame that lists items is open. The rebuild
                 // happens before the recruit-card check, so the bag already reflects the used
                 // card.
-                if (App.Game.GUIFrameMgr.IsActive(FrameId.BagFrame) || App.Game.GUIFrameMgr.IsActive(FrameId.PackSaleFrame))
+                if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.BagFrame) || App.Game.GUIFrameMgr.IsActive((int)GameFrameID.ShopFrame))
                 {
-                    var itemManager = App.Game.DataSysMgr.GetDataSys(DataSystemId.ItemDataSys) as DataSysItem;
+                    var itemManager = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ITEM) as DataSysItem;
                     itemManager.ReBuildBagList();
-                    if (App.Game.GUIFrameMgr.IsActive(FrameId.BagFrame))
+                    if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.BagFrame))
                     {
-                        var bagFrame = App.Game.GUIFrameMgr.GetFrame(FrameId.BagFrame) as BagFrame;
+                        var bagFrame = App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.BagFrame) as BagFrame;
                         bagFrame.CallWapperFunction("RefreshBag");
                     }
                     // CurUseItemConf is set by the sender before the request. When it is null, the
@@ -662,7 +650,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                             // used.
                             BistroLotteryFrame.Instance.BuyItemGid = response.response.generateRewards[0].type;
                             BistroLotteryFrame.Instance.BuyItemCount = response.response.generateRewards[0].count;
-                            App.Game.GUIFrameMgr.DeActive(FrameId.BagFrame); // 角色背包
+                            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.BagFrame); // 角色背包
                             // If the card type is neither one-time nor ten-time, the action stays
                             // None. Inside this branch that cannot happen, because
                             // isUseRecruitCard is only true for those two types.
@@ -670,9 +658,9 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                             // The adventure variants of the action are chosen only when the loot
                             // adventure frame was open. That frame is closed first so the bistro
                             // camera move starts from the world view.
-                            if (App.Game.GUIFrameMgr.IsActive(FrameId.LootAdventureFrame))
+                            if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.ArtifactAdventureListFrame))
                             {
-                                App.Game.GUIFrameMgr.DeActive(FrameId.LootAdventureFrame);
+                                App.Game.GUIFrameMgr.DeActive((int)GameFrameID.ArtifactAdventureListFrame);
                                 if (HttpItemSender.CurUseItemConf.type == ProtoGlobal.ItemType.OnceRecruitCard)
                                 {
                                     actionType = BistroFrame.ActionType.AdventureOneRecruitByItemCard;
@@ -708,9 +696,9 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                     {
                         if (response.response.generateRewards.Count > 0)
                         {
-                            var rrf = (ReceiveRewardFrame)App.Game.GUIFrameMgr.GetFrame(FrameId.ReceiveRewardFrame);
+                            var rrf = (ReceiveRewardFrame)App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.ReceiveRewardFrame);
                             rrf.Rewards = response.response.generateRewards;
-                            App.Game.GUIFrameMgr.Active(FrameId.ReceiveRewardFrame);
+                            App.Game.GUIFrameMgr.Active((int)GameFrameID.ReceiveRewardFrame);
                         }
                         else
                         {
@@ -729,14 +717,14 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                     // The success text is cleared after every handled use in this branch, so a
                     // stale message cannot appear on a later reply.
                     BagFrame.UseItemSuccessText = string.Empty;
-                    itemManager = App.Game.DataSysMgr.GetDataSys(DataSystemId.ItemDataSys) as DataSysItem;
+                    itemManager = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ITEM) as DataSysItem;
                     itemManager.ReBuildBagList();
-                    if (App.Game.GUIFrameMgr.IsActive(FrameId.BagFrame))
+                    if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.BagFrame))
                     {
-                        var bagFrame = App.Game.GUIFrameMgr.GetFrame(FrameId.BagFrame) as BagFrame;
+                        var bagFrame = App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.BagFrame) as BagFrame;
                         bagFrame.CallWapperFunction("RefreshBag");
                     }
-                    if (App.Game.GUIFrameMgr.IsActive(FrameId.HeroListFrame))
+                    if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.HeroListFrame))
                     {
                         if (HeroListFrame.eOpenModel == HeroListFrameOpenModel.eHeroReset
                             || HeroListFrame.eOpenModel == HeroListFrameOpenModel.eHeroMasterLevelReset)
@@ -745,11 +733,11 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                             // The hero list is closed either way.
                             if (response.response.generateRewards.Count > 0)
                             {
-                                var rrf = (ReceiveRewardFrame)App.Game.GUIFrameMgr.GetFrame(FrameId.ReceiveRewardFrame);
+                                var rrf = (ReceiveRewardFrame)App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.ReceiveRewardFrame);
                                 rrf.Rewards = response.response.generateRewards;
-                                App.Game.GUIFrameMgr.Active(FrameId.ReceiveRewardFrame);
+                                App.Game.GUIFrameMgr.Active((int)GameFrameID.ReceiveRewardFrame);
                             }
-                            App.Game.GUIFrameMgr.DeActive(FrameId.HeroListFrame);
+                            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.HeroListFrame);
                         }
                     }
                 }
@@ -759,20 +747,20 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                 }
                 // The toast reports the power value configured for the power shop item, not the
                 // item that was actually used.
-                if (App.Game.GUIFrameMgr.IsActive(FrameId.StaminaFrame))
+                if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.UseCountFrame))
                 {
                     int staminaItemGid = App.Game.ConfigureMgr.Cfg.globalConf.powerShopGid;
                     config.PBItemConf conf = App.Game.ConfigureMgr.GetItemConf(staminaItemGid);
                     UICommon.ShowToast(string.Format(MultilanguageMgr.GetMutiText("text_528"), conf.power), 0);
                 }
-                if (App.Game.GUIFrameMgr.IsActive(FrameId.LootSignInFrame))
+                if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.SignRewardFrame))
                 {
                     LootFrame.Instance.CallWapperFunction("RefreshStamina");
                 }
 
-                if (App.Game.GUIFrameMgr.IsActive(FrameId.SpeakerFrame))
+                if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.SpeakerTestFrame))
                 {
-                    var talks = (DataSysTalk)App.Game.DataSysMgr.GetDataSys(DataSystemId.TalkDataSys);
+                    var talks = (DataSysTalk)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_TALK);
                     talks.Reset();
 
                     TalkFrame.Instance.Root.GetComponent<TalkFrameWrapper>().SetLabaNum();

@@ -1,18 +1,11 @@
-using LittleEmpire2.Log;
 using rpc;
 using UnityEngine;
 using System;
-using CommonStructure;
 using LittleEmpire2.GameLogic.UI;
-using LittleEmpire2.GameLogic.Filter;
 using LittleEmpire2.GameLogic.HttpMsgSender;
 using LittleEmpire2.GameLogic.DataSystem;
 using LBE.Data;
 using LittleEmpire2.GameLogic.Storage;
-using LittleEmpire2.GameLogic.Mission;
-using LittleEmpire2.GameLogic.Artifact;
-using LittleEmpire2.GameLogic.Mine;
-using LittleEmpire2.GameLogic.Upgradation;
 using LittleEmpire2.GameLogic.GameState;
 
 
@@ -82,7 +75,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
 						// For errors 453 and 454 the error dialog's confirm goes back to the
 						// building state.
 						UICommon.ShowNetError(strContent, null, (confirm) =>{
-							App.Game.GameStateMgr.SwitchTo(DefineGame.GAMESTATE_BUILDING, new BuildingStateParam(EBattle3DType.eNormal, false, 0), true);
+							App.Game.GameStateMgr.SwitchTo(GameStateID.ST_BUILDING, new BuildingStateParam(EBattle3DType.eNormal, false, 0), true);
 						});
 
 					} else

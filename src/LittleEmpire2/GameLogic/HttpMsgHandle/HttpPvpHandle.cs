@@ -1,10 +1,7 @@
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.GameState;
-using LittleEmpire2.GameLogic.GameStateNode;
-using LittleEmpire2.GameLogic.GUISystem;
 using LittleEmpire2.GameLogic.HttpMsgHandler;
 using LittleEmpire2.GameLogic.Network.Http;
-using LittleEmpire2.GameLogic.Social;
 using LittleEmpire2.GameLogic.UI;
 using rpc;
 

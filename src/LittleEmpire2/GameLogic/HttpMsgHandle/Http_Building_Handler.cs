@@ -6,7 +6,6 @@ using LittleEmpire2.GameLogic.GameState;
 using LittleEmpire2.GameLogic.Operation;
 using LittleEmpire2.GameLogic.UI;
 using LittleEmpire2.GameLogic.UI.LogicFrame;
-using LittleEmpire2.Log;
 using rpc;
 using view;
 
@@ -49,7 +48,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                 App.SoundMgr.Play(LittleEmpire2.Base.Sound.AudioResources.sell);
                 // The frame is cast with 'as' and used at once, so it must already be registered
                 // as a MainUIFrame or this throws.
-                MainUIFrame mainframe = App.Game.GUIFrameMgr.GetFrame(EGUIFrame.eMainFrm) as MainUIFrame;
+                MainUIFrame mainframe = App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.MainUIFrame) as MainUIFrame;
                 mainframe.NormalState();
                 // Unselect any building
                 BuildingOperationMgr.Unselect();
@@ -71,9 +70,9 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
             // only when there is at least one reward.
             if (m_GuildChange.response.rewards != null && m_GuildChange.response.rewards.Count >0)
             {
-                ReceiveRewardFrame frame = (ReceiveRewardFrame)App.Game.GUIFrameMgr.GetFrame(EGUIFrame.eRewardFrm);
+                ReceiveRewardFrame frame = (ReceiveRewardFrame)App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.ReceiveRewardFrame);
                 frame.Rewards = m_GuildChange.response.rewards;
-                App.Game.GUIFrameMgr.Active(EGUIFrame.eRewardFrm);
+                App.Game.GUIFrameMgr.Active((int)GameFrameID.ReceiveRewardFrame);
             }
         }
 
@@ -98,7 +97,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
             PBMoveBuildingMessage m_GuildChange = msg.moveBuilding;
             if(m_GuildChange.commonResponse.success)
             {
-                DataSysBuildings dataBuilding = App.Game.DataSysMgr.GetDataSys(DataSysNames.BuildingDataName) as DataSysBuildings;
+                DataSysBuildings dataBuilding = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_BUILDINGS) as DataSysBuildings;
                 // Pending moved buildings are cleared only on success; after a failure they stay
                 // pending.
                 dataBuilding.TransformedBuildings.Clear();
@@ -113,7 +112,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
             if (m_GuildChange.commonResponse.success)
             {
                 Logger.LogWarning("HandleExpandTerrainResponseHandleExpandTerrainResponse");
-                DataSysUser user = App.Game.DataSysMgr.GetDataSys(DataSysNames.UserDataName) as DataSysUser;
+                DataSysUser user = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
                 // The city level is read from user data, which is expected to already hold the new
                 // level when this runs.
                 int lv = user.ViewUser.cityLevel;
@@ -173,17 +172,17 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
             if (m_GuildChange.commonResponse.success)
             {
                 // if from main city
-                if (App.Game.GUIFrameMgr.IsActive(EGUIFrame.eTaskFrm))
+                if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.TaskListFrame))
                 {
                     // Rewards are copied before the message box opens so the box shows this
                     // reply's rewards.
                     TaskCompleteFrame.Instance.DailyTaskRewards.Clear();
                     TaskCompleteFrame.Instance.DailyTaskRewards.AddRange(m_GuildChange.response.rewards);
-                    App.Game.GUIFrameMgr.Active(EGUIFrame.EDailyTaskGetRewardMsgBox);
+                    App.Game.GUIFrameMgr.Active((int)GameFrameID.TaskCompleteFrame);
                 }
 
                 // if from activity frame, no dialog box is opened, thus we should refresh the window
-                if (App.Game.GUIFrameMgr.IsActive(EGUIFrame.eActivityFrm))
+                if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.ActivityFrame))
                 {
                     ActivityFrame.Instance.Refresh();
                 }

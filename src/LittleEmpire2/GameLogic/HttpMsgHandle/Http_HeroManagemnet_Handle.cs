@@ -2,10 +2,7 @@ using System;
 using System.Collections.Generic;
 using rpc;
 using LittleEmpire2.GameLogic.UI;
-using DataHelpDRAVIVIK;
 using LBE.Data;
-using TPAnime = TransparentAnimation;
-using UI;
 using LittleEmpire2.GameLogic.GameState;
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.Camera;
@@ -29,7 +26,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                 {
                     LittleEmpire2.GameLogic.UI.HeroToBattleFrame.Instance.InitOtherDatasWithArmyData(visitMsg.response.armyData,visitMsg.response.version,visitMsg.response.powerList);
                     HeroToBattleFrame.Instance.ViewOthersHeros = true;
-                    App.Game.GUIFrameMgr.Active(ActiveFrameType.HeroToBattleFrame);
+                    App.Game.GUIFrameMgr.Active((int)GameFrameID.HeroToBattleFrame);
                 }
             }
         }
@@ -41,7 +38,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
             {
                 LittleEmpire2.GameLogic.UI.HeroToBattleFrame.Instance.InitOtherDatasWithArmyData(visitMsg.response.heroData,visitMsg.response.playbackVersion,visitMsg.response.heroPower);
                 HeroToBattleFrame.Instance.ViewOthersHeros = true;
-                App.Game.GUIFrameMgr.Active(ActiveFrameType.HeroToBattleFrame);
+                App.Game.GUIFrameMgr.Active((int)GameFrameID.HeroToBattleFrame);
             }
         }
 
@@ -72,7 +69,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
             PBRecruitHeroMessage recruitMsg = msg.recruitHero;
             if (recruitMsg.commonResponse.success)
             {
-                DataSysWarrior dataWarrior = App.Game.DataSysMgr.GetDataSys((uint)DataSysType.Warrior) as DataSysWarrior;
+                DataSysWarrior dataWarrior = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_WARRIOR) as DataSysWarrior;
 
                 if (recruitMsg.commonResponse.city != null)
                 {
@@ -111,16 +108,16 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                         data.PushNewHero(reward.type);
                     }
                 }
-                if (App.Game.GUIFrameMgr.IsActive(ActiveFrameType.HeroFrame))
+                if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.HeroListFrame))
                 {
-                    App.Game.GUIFrameMgr.DeActive(ActiveFrameType.HeroFrame, false);
+                    App.Game.GUIFrameMgr.DeActive((int)GameFrameID.HeroListFrame, false);
                 }
                 // An open lottery screen is rebuilt in place; otherwise it is opened.
-                if(App.Game.GUIFrameMgr.IsActive(ActiveFrameType.BistroLotteryFrame))
+                if(App.Game.GUIFrameMgr.IsActive((int)GameFrameID.BistroLotteryFrame))
                 {
                     BistroLotteryFrame.Instance.CallWapperFunction("InitUI", null);
                 }else
-                    App.Game.GUIFrameMgr.Active(ActiveFrameType.BistroLotteryFrame);
+                    App.Game.GUIFrameMgr.Active((int)GameFrameID.BistroLotteryFrame);
                 // update the remaining counts & times in frame
                 BistroLotteryFrame.Instance.CallWapperFunction("UpdateResourceUIValue", null);
                 // The event is sent only when the flag is both present and true.
@@ -140,7 +137,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
             PBMysterySummonMessage recruitMsg = msg.mysterySummon;
             if (recruitMsg.commonResponse.success)
             {
-                DataSysWarrior dataWarrior = App.Game.DataSysMgr.GetDataSys((uint)DataSysType.Warrior) as DataSysWarrior;
+                DataSysWarrior dataWarrior = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_WARRIOR) as DataSysWarrior;
 
                 if (recruitMsg.commonResponse.city != null)
                 {
@@ -163,15 +160,15 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                 }
                 BistroLotteryFrame.Instance.rewards.Clear();
                 BistroLotteryFrame.Instance.rewards.AddRange(recruitMsg.response.rewards);
-                if (App.Game.GUIFrameMgr.IsActive(ActiveFrameType.HeroFrame))
+                if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.HeroListFrame))
                 {
-                    App.Game.GUIFrameMgr.DeActive(ActiveFrameType.HeroFrame, false);
+                    App.Game.GUIFrameMgr.DeActive((int)GameFrameID.HeroListFrame, false);
                 }
-                if(App.Game.GUIFrameMgr.IsActive(ActiveFrameType.BistroLotteryFrame))
+                if(App.Game.GUIFrameMgr.IsActive((int)GameFrameID.BistroLotteryFrame))
                 {
                     BistroLotteryFrame.Instance.CallWapperFunction("InitUI", null);
                 }else
-                    App.Game.GUIFrameMgr.Active(ActiveFrameType.BistroLotteryFrame);
+                    App.Game.GUIFrameMgr.Active((int)GameFrameID.BistroLotteryFrame);
                 // update the remaining counts & times in frame
                 BistroLotteryFrame.Instance.CallWapperFunction("UpdateResourceUIValue", null);
             }
@@ -184,14 +181,14 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
             {
                 // The inherit frame is fetched without an active check and used unchecked, so it
                 // has to exist.
-                HeroInheritFrame heroInheritFrame = App.Game.GUIFrameMgr.GetFrame((int)ActiveFrameType.HeroInteritFrame) as HeroInheritFrame;
+                HeroInheritFrame heroInheritFrame = App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.HeroInheritFrame) as HeroInheritFrame;
                 heroInheritFrame.CallWapperFunction("RefreshRewards");
-                if (App.Game.GUIFrameMgr.IsActive(ActiveFrameType.HeroListFrame))
+                if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.HeroListFrame))
                 {
-                    HeroListFrame heroListframe = App.Game.GUIFrameMgr.GetFrame((int)ActiveFrameType.HeroListFrame) as HeroListFrame;
+                    HeroListFrame heroListframe = App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.HeroListFrame) as HeroListFrame;
                     heroListframe.CallWapperFunction("RefreshCurrentList");
                 }
-                if (App.Game.GUIFrameMgr.IsActive(ActiveFrameType.HeroInformationFrame))
+                if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.HeroInformationFrame))
                 {
                     HeroInformationFrame.Instance.Refresh();
                 }
@@ -219,18 +216,18 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
             PBEvolveHeroMessage evolveMsg = msg.evolveHero;
             if (evolveMsg.commonResponse.success)
             {
-                App.Game.GUIFrameMgr.Active(ActiveFrameType.HeroEvolveSucceedFrame);
-                DataSysWarrior datawarrior = App.Game.DataSysMgr.GetDataSys((uint)DataSysType.Warrior) as DataSysWarrior;
+                App.Game.GUIFrameMgr.Active((int)GameFrameID.HeroEvolveConformFrame);
+                DataSysWarrior datawarrior = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_WARRIOR) as DataSysWarrior;
                 // The hero id comes from the confirm screen, so it has to be set before this reply
                 // arrives.
                 HeroInformationFrame.HeroID = HeroEvolveConformFrame.HeroID;
                 HeroInformationFrame.Hero = datawarrior.GetHero(HeroInformationFrame.HeroID);
                 HeroInformationFrame.Instance.Refresh();
-                if (App.Game.GUIFrameMgr.IsActive(ActiveFrameType.HeroListFrame))
+                if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.HeroListFrame))
                 {
                     HeroListFrame.Instance.CallWapperFunction("RefreshCurrentList");
                 }
-                if (App.Game.GUIFrameMgr.IsActive(ActiveFrameType.HeroInformationFrame))
+                if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.HeroInformationFrame))
                 {
                     HeroInformationFrame.Instance.RefreshToSkillTable();
                 }
@@ -263,16 +260,16 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
             PBConvertSoulToHeroMessage message = msg.convertSoulToHero;
             if (message.commonResponse.success)
             {
-                DataSysWarrior ws = App.Game.DataSysMgr.GetDataSys((uint)DataSysType.Warrior) as DataSysWarrior;
+                DataSysWarrior ws = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_WARRIOR) as DataSysWarrior;
                 PBViewHero hero = ws.GetHeroWithSameGid(BistroLotteryFrame.Instance.ConvertHeroGid);
                 if (hero == null)
                 {
                     Debug.LogError("Soul to Hero failed");
                     return;
                 }
-                if (App.Game.GUIFrameMgr.IsActive(ActiveFrameType.HeroListFrame))
+                if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.HeroListFrame))
                 {
-                    App.Game.GUIFrameMgr.DeActive(ActiveFrameType.HeroListFrame,false);
+                    App.Game.GUIFrameMgr.DeActive((int)GameFrameID.HeroListFrame,false);
                 }
                 DataSysRune data = App.Game.DataSysMgr.GetDataSys(304) as DataSysRune;
                 data.PushNewHero(hero.gid);
@@ -286,13 +283,13 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                 // Deferred because the lottery screen needs BuildingState; the current camera pose
                 // is saved so closing can restore it.
                 System.Action action = new Action(()=>{
-                    if (App.Game.GUIFrameMgr.IsActive(ActiveFrameType.BuildingInformationFrame))
+                    if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.BuildingMenuSelectFrame))
                     {
-                        App.Game.GUIFrameMgr.DeActive(ActiveFrameType.BuildingInformationFrame,false);
+                        App.Game.GUIFrameMgr.DeActive((int)GameFrameID.BuildingMenuSelectFrame,false);
                     }
-                    if (App.Game.GUIFrameMgr.IsActive(ActiveFrameType.HeroUIFrame))
+                    if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.BistroFrame))
                     {
-                        App.Game.GUIFrameMgr.DeActive(ActiveFrameType.HeroUIFrame,false);
+                        App.Game.GUIFrameMgr.DeActive((int)GameFrameID.BistroFrame,false);
                     }
                     PBViewUserReward reward = new PBViewUserReward();
                     reward.id = hero.id;
@@ -303,17 +300,17 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                     BistroLotteryFrame.Instance.OriCamPos = camai.Camera.UnityCamera.transform.position;  
                     BistroLotteryFrame.Instance.OriCamRotation = camai.Camera.UnityCamera.transform.rotation;
                     BistroLotteryFrame.Instance.ReturnToHeroListOnClose = true;
-                    App.Game.GUIFrameMgr.Active(ActiveFrameType.BistroLotteryFrame);
+                    App.Game.GUIFrameMgr.Active((int)GameFrameID.BistroLotteryFrame);
                 });
                 
                 
                 // Outside BuildingState the action runs as a callback after the switch; otherwise
                 // it runs at once.
-                if (App.Game.GameStateMgr.ActiveState.ID != (int)StateID.BuildingState)
+                if (App.Game.GameStateMgr.ActiveState.ID != (int)GameStateID.ST_BUILDING)
                 {
                     BuildingStateParam param = new BuildingStateParam(EBattle3DType.eNormal, false,0);
                     param.GotoSummonCallback = action;
-                    App.Game.GameStateMgr.SwitchTo((int)StateID.BuildingState, param, true);
+                    App.Game.GameStateMgr.SwitchTo((int)GameStateID.ST_BUILDING, param, true);
                 }
                 else{
                     action();

@@ -8,32 +8,19 @@ using LBE.Data;
 using LittleEmpire2.Base;
 using LittleEmpire2.Base.ResMgr;
 using LittleEmpire2.GameLogic;
-using LittleEmpire2.GameLogic.BattleUI;
-using LittleEmpire2.GameLogic.CD;
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.GameState;
 using LittleEmpire2.GameLogic.Storage;
 using LittleEmpire2.GameLogic.UI;
-using LittleEmpire2.GameLogic.Upgradation;
-using LittleEmpire2.Log;
 using ProtoBuf;
 using rpc;
 using config;
 using view;
 using UnityEngine;
-using ConfigEvents = LBE.Data.ConfigEvents;
+using LittleEmpire2.GameLogic.Chat;
 using Debug = UnityEngine.Debug;
 using DefineGame = LittleEmpire2.GameLogic.DefineGame;
 using Random = UnityEngine.Random;
-using LittleEmpire2.GameLogic.DataSystem.DataTrial;
-using LittleEmpire2.GameLogic.Achievement;
-using LittleEmpire2.UI;
-using api;
-using IFacebook;
-using HardwareSamples;
-using LittleEmpire2.GameLogic.AngelTrain;
-using LittleEmpire2.GameLogic.Tip;
-using LittleEmpire2.GameLogic.StatSystem;
 
 namespace LittleEmpire2.GameLogic.HttpMsgHandle
 {
@@ -67,7 +54,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
         {
             // Applies the string extra config before the full config, then always reinitialises
             // the newbie guide. Either byte field may be null, and that part is then skipped.
-            var dataSysLocalAccount = (App.Game.DataSysMgr.GetDataSys(DataSysType.eLocalAccount)) as DataSysLocalAccount;
+            var dataSysLocalAccount = (App.Game.DataSysMgr.GetDataSys(DataSysID.DS_LOCAL_ACCOUNT)) as DataSysLocalAccount;
             //deserialize the extra configs first
             PBConf extraConfig = null;
             if (commonResponse.stringExtraConf != null)
@@ -124,7 +111,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
             }
             else
             {
-                App.Game.GameStateMgr.SwitchTo(DefineGame.GAMESTATE_BUILDING, new BuildingStateParam(EBattle3DType.eNormal, false, 0), true);
+                App.Game.GameStateMgr.SwitchTo(GameStateID.ST_BUILDING, new BuildingStateParam(EBattle3DType.eNormal, false, 0), true);
             }
         }
 
@@ -134,7 +121,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
 		/// applied only when that reply arrives.
 		/// </summary>
 		public static void HandleLoginResponse( PBBaseMessage msg ) {
-            var dataSysLocalAccount = (App.Game.DataSysMgr.GetDataSys(DataSysType.eLocalAccount)) as DataSysLocalAccount;
+            var dataSysLocalAccount = (App.Game.DataSysMgr.GetDataSys(DataSysID.DS_LOCAL_ACCOUNT)) as DataSysLocalAccount;
 			
 			PBLoginMessage response = msg.login;
 			
@@ -142,7 +129,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
             {
 				LittleEmpire2.Log.GameTracker.Instance.Track("login", "end");
 				PBCommonResponse loginCommonResponse = response.commonResponse;
-                var dataSys = (App.Game.DataSysMgr.GetDataSys(DataSysType.eLocalAccount)) as DataSysLocalAccount;
+                var dataSys = (App.Game.DataSysMgr.GetDataSys(DataSysID.DS_LOCAL_ACCOUNT)) as DataSysLocalAccount;
                 // The token must be set before any later request, including the getConf sent
                 // below.
                 DataSysUser.Token = response.response.token;
@@ -227,7 +214,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
         /// account record and in the login cache.
         /// </summary>
         public static void HandleCompleteRegisterResponse( PBBaseMessage msg ) {
-            var dataSysLocalAccount = (App.Game.DataSysMgr.GetDataSys(DataSysType.eLocalAccount)) as DataSysLocalAccount;
+            var dataSysLocalAccount = (App.Game.DataSysMgr.GetDataSys(DataSysID.DS_LOCAL_ACCOUNT)) as DataSysLocalAccount;
             
             PBRegisterMessage response = msg.register;
 			
@@ -271,7 +258,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
 		/// cleared and CheckAccountServerInfo reset.
 		/// </summary>
 		public static void HandleGetServerListRequest( PBBaseMessage msg ){
-            var dataSysLocalAccount = (App.Game.DataSysMgr.GetDataSys(DataSysType.eLocalAccount)) as DataSysLocalAccount;
+            var dataSysLocalAccount = (App.Game.DataSysMgr.GetDataSys(DataSysID.DS_LOCAL_ACCOUNT)) as DataSysLocalAccount;
 			
 			PBGetServerListMessage response = msg.getServerList;
 			
@@ -421,11 +408,11 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                 // On failure the register flag and cached credentials are dropped so a retry
                 // starts clean.
                 needResetAccountPasswordForRegister = false;
-                var dataSys = (App.Game.DataSysMgr.GetDataSys(DataSysType.eLocalAccount)) as DataSysLocalAccount;
+                var dataSys = (App.Game.DataSysMgr.GetDataSys(DataSysID.DS_LOCAL_ACCOUNT)) as DataSysLocalAccount;
                 dataSys.LoginCachedEmail = string.Empty;
                 dataSys.LoginCachedPassword = string.Empty;
             }
-            var dataSys2 = (App.Game.DataSysMgr.GetDataSys(DataSysType.eLocalAccount)) as DataSysLocalAccount;
+            var dataSys2 = (App.Game.DataSysMgr.GetDataSys(DataSysID.DS_LOCAL_ACCOUNT)) as DataSysLocalAccount;
             dataSys2.AutoGenerateAccountNewPassword = string.Empty;
 
             CheckAccountServerInfo = true;
@@ -461,7 +448,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                 
                 CommonResponseHandle.Handle(response.commonResponse);
 
-                var dataSysLocalAccount = (App.Game.DataSysMgr.GetDataSys(DataSysType.eLocalAccount)) as DataSysLocalAccount;
+                var dataSysLocalAccount = (App.Game.DataSysMgr.GetDataSys(DataSysID.DS_LOCAL_ACCOUNT)) as DataSysLocalAccount;
 
                 dataSysLocalAccount.InitServerList(response.response.servers);
 
@@ -555,7 +542,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
 
 		public static void HandleChangePasswordRequest( PBBaseMessage msg ){
 
-            var dataSysLocalAccount = (App.Game.DataSysMgr.GetDataSys(DataSysType.eLocalAccount)) as DataSysLocalAccount;
+            var dataSysLocalAccount = (App.Game.DataSysMgr.GetDataSys(DataSysID.DS_LOCAL_ACCOUNT)) as DataSysLocalAccount;
             PBChangePasswordMessage response = msg.changePassword;
 
             if (response.commonResponse.success)
@@ -589,7 +576,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
             if (response.commonResponse.success) {
                 CommonResponseHandle.Handle(response.commonResponse, true);
 
-                var dataSysLocalAccount = (App.Game.DataSysMgr.GetDataSys(DataSysType.eLocalAccount)) as DataSysLocalAccount;
+                var dataSysLocalAccount = (App.Game.DataSysMgr.GetDataSys(DataSysID.DS_LOCAL_ACCOUNT)) as DataSysLocalAccount;
             
                 var lastLoginUserAccount = dataSysLocalAccount.GetLastLoginUserAccount();
                 // Without a local account the method returns after the common response was applied
@@ -631,7 +618,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
             if (response.commonResponse.success) {
                 CommonResponseHandle.Handle(response.commonResponse, true);
 
-                var dataSysLocalAccount = (App.Game.DataSysMgr.GetDataSys(DataSysType.eLocalAccount)) as DataSysLocalAccount;
+                var dataSysLocalAccount = (App.Game.DataSysMgr.GetDataSys(DataSysID.DS_LOCAL_ACCOUNT)) as DataSysLocalAccount;
             
                 var lastLoginUserAccount = dataSysLocalAccount.GetLastLoginUserAccount();
                 if (null == lastLoginUserAccount) {

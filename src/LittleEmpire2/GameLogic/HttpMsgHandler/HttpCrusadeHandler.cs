@@ -1,10 +1,7 @@
 using System.Collections.Generic;
 using rpc;
 using LittleEmpire2.GameLogic.UI;
-using DataHelpDRAVIVIK;
 using LBE.Data;
-using TPAnime = TransparentAnimation;
-using UI;
 using LittleEmpire2.GameLogic.GameState;
 using LittleEmpire2.GameLogic.DataSystem;
 using UnityEngine;
@@ -32,10 +29,10 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandler
             PBCrusadeChangeStatusMessage message = msg.crusadeChangeStatus;
             if (message.commonResponse.success)
             {
-                if (App.Game.GUIFrameMgr.IsActive(ActiveFrameType.CrusadeFrame))
+                if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.CrusadeFrame))
                 {
                     CrusadeFrame.Instance.CallWapperFunction("RefreshUI", null);
-                    DataSysUser us = App.Game.DataSysMgr.GetDataSys(DataSysType.User) as DataSysUser;
+                    DataSysUser us = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
                     PBViewCrusade cr = us.ViewUser.crusade;
                     // Other stage values leave the field as it is. ActiveState is cast with "as"
                     // and used unchecked, so this path expects BuildingState to be active.
@@ -52,9 +49,9 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandler
                 }
                 // The reward screen is closed on any successful status change, whether or not the
                 // campaign screen is open.
-                if (App.Game.GUIFrameMgr.IsActive(ActiveFrameType.CrusadeRewardFrame))
+                if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.CrusadeRewardFrame))
                 {
-                    App.Game.GUIFrameMgr.DeActive(ActiveFrameType.CrusadeRewardFrame, false);
+                    App.Game.GUIFrameMgr.DeActive((int)GameFrameID.CrusadeRewardFrame, false);
                 }
             }
         }
@@ -67,8 +64,8 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandler
             PBCrusadeChooseOpponentMessage message = msg.crusadeChooseOpponent;
             if (message.commonResponse.success)
             {
-                App.Game.GUIFrameMgr.DeActive(ActiveFrameType.BuildingInformationFrame,false);
-                App.Game.GUIFrameMgr.DeActive(ActiveFrameType.CrusadeFriendHeroListFrame, false);
+                App.Game.GUIFrameMgr.DeActive((int)GameFrameID.BuildingMenuSelectFrame,false);
+                App.Game.GUIFrameMgr.DeActive((int)GameFrameID.CrusadeSuggestFriendFrame, false);
                 App.Game.GUIFrameMgr.PushStoreFrame();
                 var bs = App.Game.GameStateMgr.ActiveState as BuildingState;
                 // Outside BuildingState no flight starts, even though the screens above were
@@ -136,7 +133,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandler
             var message = msg.crusadeFriend;
             if(message.commonResponse.success)
             {
-                DataSysFriends friends = App.Game.DataSysMgr.GetDataSys(DataSysType.Friends) as DataSysFriends;
+                DataSysFriends friends = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_FRIENDS) as DataSysFriends;
                 friends.CrusadeList.Clear();
                 foreach (var hero in message.response.heros)
                 {
@@ -144,7 +141,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandler
                     // instead of throwing.
                     friends.CrusadeList[hero.user.id] = hero;
                 }
-                App.Game.GUIFrameMgr.Active(ActiveFrameType.CrusadeRewardFrame);
+                App.Game.GUIFrameMgr.Active((int)GameFrameID.CrusadeRewardFrame);
             }
         }
     }

@@ -1,12 +1,10 @@
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.GameState;
-using LittleEmpire2.GameLogic.GameStateNode;
 using LittleEmpire2.GameLogic.HttpMsgHandle;
 using LittleEmpire2.GameLogic.HttpMsgSender;
 using LittleEmpire2.GameLogic.Network.Http;
 using LittleEmpire2.GameLogic.UI;
 using LittleEmpire2.GameLogic.UI.LogicFrame;
-using LogicFrame;
 using rpc;
 using System.Collections.Generic;
 using UnityEngine;

@@ -251,7 +251,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
         public static void SendPBAllianceGetMailsMessage()
         {
             // AllainceData is fetched here but never read afterwards in this method.
-            DataSysAlliance AllainceData = App.Game.DataSysMgr.GetDataSys(SysDataType.Alliance) as DataSysAlliance;
+            DataSysAlliance AllainceData = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ALLIANCE) as DataSysAlliance;
 
             rpc.PBAllianceGetMailsMessage request = HttpMessageBuilder.Instance.BuildCommonMessage<rpc.PBAllianceGetMailsMessage>();
 
@@ -490,7 +490,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
 
                     // This assumes the Alliance data system exists; if the as-cast gives null, the
                     // next line throws inside the reply handler.
-                    DataSysAlliance AllainceData = App.Game.DataSysMgr.GetDataSys(SysDataType.Alliance) as DataSysAlliance;
+                    DataSysAlliance AllainceData = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ALLIANCE) as DataSysAlliance;
                     AllainceData.UpdateAllianceInstance(resMsg.response.allianceInstance);
 
                     if (successCallback != null)

@@ -27,7 +27,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
             message.request.layout = formantion;
 
             PBBaseMessage baseMessage = new PBBaseMessage();
-            baseMessage.action = PBBaseMessage.Action.LAYOUTARMY;
+            baseMessage.action = PBBaseMessage.Action.LayoutArmy;
             baseMessage.layoutArmy = message;
             LittleEmpire2.Base.NetWork.HttpMgr.Instance.Request(new LittleEmpire2.Base.NetWork.HttpMsg(baseMessage));
 
@@ -50,7 +50,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
             }
 
             PBBaseMessage baseMessage = new PBBaseMessage();
-            baseMessage.action = PBBaseMessage.Action.ARENA_PVP_FIGHT;
+            baseMessage.action = PBBaseMessage.Action.ArenaPVPFight;
             baseMessage.arenaPVPFight = message;
             LittleEmpire2.Base.NetWork.HttpMgr.Instance.Request(new LittleEmpire2.Base.NetWork.HttpMsg(baseMessage));
 
@@ -65,7 +65,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
             // takes islock reads that index, so the response handler is expected to fill it in
             // between the two calls.
             LittleEmpire2.GameLogic.DataSystem.DataSysAlliance allianceDataSys =
-                App.Game.DataSysMgr.GetDataSys(LittleEmpireTableID.Alliance)
+                App.Game.DataSysMgr.GetDataSys(LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_ALLIANCE)
                 as LittleEmpire2.GameLogic.DataSystem.DataSysAlliance;
             // -1 marks "no fight in progress"; the other overload checks for this value.
             allianceDataSys.FightingIndex = -1L;
@@ -77,7 +77,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
             Logger.LogYellow("Sending AllianceInstance Preparation w/ inst ID: " + instid);
 
             PBBaseMessage baseMessage = new PBBaseMessage();
-            baseMessage.action = PBBaseMessage.Action.ALLIANCE_INSTANCE_PREPARE;
+            baseMessage.action = PBBaseMessage.Action.AllianceInstancePrepare;
             baseMessage.allianceInstancePrepare = message;
 
             // The success path always goes to HttpBattleHandle; callers only supply the error
@@ -104,7 +104,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
             message.request.instanceId = instid;
             message.request.isLockInstance = islock;
             LittleEmpire2.GameLogic.DataSystem.DataSysAlliance allianceDataSys =
-                App.Game.DataSysMgr.GetDataSys(LittleEmpireTableID.Alliance)
+                App.Game.DataSysMgr.GetDataSys(LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_ALLIANCE)
                 as LittleEmpire2.GameLogic.DataSystem.DataSysAlliance;
             // Only logs. The request still goes out carrying -1 when no index was stored.
             if (allianceDataSys.FightingIndex == -1)
@@ -114,7 +114,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
             message.request.fightingIndex = allianceDataSys.FightingIndex;
 
             PBBaseMessage baseMessage = new PBBaseMessage();
-            baseMessage.action = PBBaseMessage.Action.ALLIANCE_INSTANCE_PREPARE;
+            baseMessage.action = PBBaseMessage.Action.AllianceInstancePrepare;
             baseMessage.allianceInstancePrepare = message;
 
             App.HttpManager.SendMessage(baseMessage,
@@ -125,7 +125,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
         {
             // The artifact synthesis frame stack is cached before the instance prepare request is
             // sent, while that frame is open.
-            if (App.Game.GUIFrameMgr.IsActive(FrameID.ArtifactSynthesisFrame))
+            if (App.Game.GUIFrameMgr.IsActive((int)LittleEmpire2.GameLogic.UI.GameFrameID.ArtifactSynthesisFrame))
             {
                 LittleEmpire2.GameLogic.UI.ArtifactSynthesisFrame.Instance.CacheStack();
             }
@@ -134,7 +134,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
             message.request.levelId = levelID;
             Logger.LogYellow("Sending Instance Preparation w/ Level ID: " + levelID);
             PBBaseMessage baseMessage = new PBBaseMessage();
-            baseMessage.action = PBBaseMessage.Action.INSTANCE_PREPARE;
+            baseMessage.action = PBBaseMessage.Action.InstancePrepare;
             baseMessage.instancePrepare = message;
             LittleEmpire2.Base.NetWork.HttpMgr.Instance.Request(new LittleEmpire2.Base.NetWork.HttpMsg(baseMessage));
         }
@@ -199,7 +199,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
             // second share a battleId.
             message.request.battleId = (int)UnityEngine.Time.time;
             PBBaseMessage baseMessage = new PBBaseMessage();
-            baseMessage.action = PBBaseMessage.Action.INSTANCE_FIGHT;
+            baseMessage.action = PBBaseMessage.Action.InstanceFight;
             baseMessage.instanceFight = message;
             LittleEmpire2.Base.NetWork.HttpMgr.Instance.Request(new LittleEmpire2.Base.NetWork.HttpMsg(baseMessage));
             Logger.Log("DataSysPlayBackData.fightHeros: " + LittleEmpire2.GameLogic.DataSystem.DataSysPlayBackData.fightHeros.Count);
@@ -225,7 +225,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
             message.request.heroLayoutData.AddRange(LittleEmpire2.GameLogic.DataSystem.DataSysPlayBackData.fightHeros);
 
             PBBaseMessage baseMessage = new PBBaseMessage();
-            baseMessage.action = PBBaseMessage.Action.ALLIANCE_INSTANCE_FIGHT;
+            baseMessage.action = PBBaseMessage.Action.AllianceInstanceFight;
             baseMessage.allianceInstanceFight = message;
             LittleEmpire2.Base.NetWork.HttpMgr.Instance.Request(new LittleEmpire2.Base.NetWork.HttpMsg(baseMessage));
             Logger.Log("AllianceInstFightRequest.fightHeros: " + LittleEmpire2.GameLogic.DataSystem.DataSysPlayBackData.fightHeros.Count);
@@ -241,7 +241,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
             message.request.type = type;
             message.request.difficulty = difficulty;
             PBBaseMessage baseMessage = new PBBaseMessage();
-            baseMessage.action = PBBaseMessage.Action.RAID_INSTANCE_PREPARE;
+            baseMessage.action = PBBaseMessage.Action.RaidInstancePrepare;
             baseMessage.raidInstancePrepare = message;
             LittleEmpire2.Base.NetWork.HttpMgr.Instance.Request(new LittleEmpire2.Base.NetWork.HttpMsg(baseMessage));
         }
@@ -261,7 +261,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
             message.request.difficulty = LittleEmpire2.GameLogic.GameState.Battle3DState.RaidInstanceDifficulty;
 
             PBBaseMessage baseMessage = new PBBaseMessage();
-            baseMessage.action = PBBaseMessage.Action.RAID_INSTANCE_FIGHT;
+            baseMessage.action = PBBaseMessage.Action.RaidInstanceFight;
             baseMessage.raidInstanceFight = message;
             LittleEmpire2.Base.NetWork.HttpMgr.Instance.Request(new LittleEmpire2.Base.NetWork.HttpMsg(baseMessage));
         }
@@ -283,7 +283,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
                 HttpMessageBuilder.Instance.BuildCommonMessage<PBBattleErrorLogMessage>();
             message.request.method = methodName;
             PBBaseMessage baseMessage = new PBBaseMessage();
-            baseMessage.action = PBBaseMessage.Action.DOUBLE_FIGHT_ERROR_LOG;
+            baseMessage.action = PBBaseMessage.Action.BattleErrorLog;
             baseMessage.battleErrorLog = message;
             LittleEmpire2.Base.NetWork.HttpMgr.Instance.Request(new LittleEmpire2.Base.NetWork.HttpMsg(baseMessage));
         }

@@ -4,14 +4,12 @@ using rpc;
 using view;
 using LBE.Data;
 using LittleEmpire2.Base;
-using LittleEmpire2.Base.Log;
 using LittleEmpire2.Base.Network.Http;
 using LittleEmpire2.Base.Util;
 using LittleEmpire2.GameLogic.Network.Http;
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.UI;
 using LittleEmpire2.GameLogic.GameState;
-using LittleEmpire2.GameLogic.TimerSystem;
 
 namespace LittleEmpire2.GameLogic.HttpMsgSender
 {
@@ -30,12 +28,12 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
         {
             PBChickenRunEscortMessage message = HttpMessageBuilder.Instance.BuildCommonMessage<PBChickenRunEscortMessage>();
             PBBaseMessage baseMessage = new PBBaseMessage();
-            baseMessage.action = PBBaseMessage.Action.ChickenEscort;
+            baseMessage.action = PBBaseMessage.Action.ChickenRunEscort;
             baseMessage.chickenRunEscort = message;
             App.HttpManager.SendMessage(baseMessage, new HttpCallback((req, resp) =>
             {
                 PBChickenRunEscortMessage msg = resp.chickenRunEscort;
-                DataSysChickenRun dataChickChicken = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DataSysChickenRun) as DataSysChickenRun;
+                DataSysChickenRun dataChickChicken = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_CHICKEN_RUN) as DataSysChickenRun;
                 dataChickChicken.SetState(msg.response.status);
                 dataChickChicken.PrepareView = msg.response.prepare;
                 dataChickChicken.RunningView = msg.response.running;
@@ -69,12 +67,12 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
             PBChickenRunInviteMessage message = HttpMessageBuilder.Instance.BuildCommonMessage<PBChickenRunInviteMessage>();
             message.request.friends.AddRange(friends);
             PBBaseMessage baseMessage = new PBBaseMessage();
-            baseMessage.action = PBBaseMessage.Action.ChickenInvite;
+            baseMessage.action = PBBaseMessage.Action.ChickenRunInvite;
             baseMessage.chickenRunInvite = message;
             App.HttpManager.SendMessage(baseMessage, new HttpCallback((req, resp) =>
             {
                 PBChickenRunInviteMessage msg = resp.chickenRunInvite;
-                DataSysChickenRun dataChickChicken = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DataSysChickenRun) as DataSysChickenRun;
+                DataSysChickenRun dataChickChicken = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_CHICKEN_RUN) as DataSysChickenRun;
                 dataChickChicken.UpdataInvitedFriends(msg.response.invitedFriends);
                 App.Game.GUIFrameMgr.DeActive(1102, false);
             }, true));
@@ -86,10 +84,10 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
         public static void SendChickenRunRefresh()
         {
             PBChickenRunRefreshMessage message = HttpMessageBuilder.Instance.BuildCommonMessage<PBChickenRunRefreshMessage>();
-            DataSysChickenRun dataChicken = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DataSysChickenRun) as DataSysChickenRun;
+            DataSysChickenRun dataChicken = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_CHICKEN_RUN) as DataSysChickenRun;
             message.request.refreshCost = dataChicken.PrepareView.refreshCost;
             PBBaseMessage baseMessage = new PBBaseMessage();
-            baseMessage.action = PBBaseMessage.Action.ChickenRefresh;
+            baseMessage.action = PBBaseMessage.Action.ChickenRunRefresh;
             baseMessage.chickenRunRefresh = message;
             App.HttpManager.SendMessage(baseMessage, new HttpCallback((req, resp) =>
             {
@@ -108,7 +106,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
         /// </summary>
         public static void SendChickenRunStart(int path)
         {
-            DataSysFormantion dataFormation = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DataSysFormantion) as DataSysFormantion;
+            DataSysFormantion dataFormation = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_FORMATION) as DataSysFormantion;
             PBViewLayout layout = dataFormation.GetChickenProtectFormation();
             if (layout == null)
             {
@@ -119,12 +117,12 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
             message.request.path = path;
             message.request.layout = layout;
             PBBaseMessage baseMessage = new PBBaseMessage();
-            baseMessage.action = PBBaseMessage.Action.ChickenStart;
+            baseMessage.action = PBBaseMessage.Action.ChickenRunStart;
             baseMessage.chickenRunStart = message;
             App.HttpManager.SendMessage(baseMessage, new HttpCallback((req, resp) =>
             {
                 PBChickenRunStartMessage msg = resp.chickenRunStart;
-                DataSysChickenRun dataChickChicken = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DataSysChickenRun) as DataSysChickenRun;
+                DataSysChickenRun dataChickChicken = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_CHICKEN_RUN) as DataSysChickenRun;
                 dataChickChicken.RunningView = msg.response.running;
                 ChickenRunMapFrame.Instance.CallWapperFunction("RefreshUI");
                 App.Game.GUIFrameMgr.DeActive(1100, false);
@@ -138,12 +136,12 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
         {
             PBChickenRunLootPrepareMessage message = HttpMessageBuilder.Instance.BuildCommonMessage<PBChickenRunLootPrepareMessage>();
             PBBaseMessage baseMessage = new PBBaseMessage();
-            baseMessage.action = PBBaseMessage.Action.ChickenLootPrepare;
+            baseMessage.action = PBBaseMessage.Action.ChickenRunLootPrepare;
             baseMessage.chickenRunLootPrepare = message;
             App.HttpManager.SendMessage(baseMessage, new HttpCallback((req, resp) =>
             {
                 PBChickenRunLootPrepareMessage msg = resp.chickenRunLootPrepare;
-                DataSysChickenRun dataChickChicken = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DataSysChickenRun) as DataSysChickenRun;
+                DataSysChickenRun dataChickChicken = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_CHICKEN_RUN) as DataSysChickenRun;
                 dataChickChicken.RemainAttackCount = msg.response.remainAttackCount;
                 dataChickChicken.IsLootOpen = msg.response.openTime;
                 dataChickChicken.LootStartTime = msg.response.lootStartTime;
@@ -192,7 +190,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
             PBChickenRunLootSearchMessage message = HttpMessageBuilder.Instance.BuildCommonMessage<PBChickenRunLootSearchMessage>();
             message.request.path = path;
             PBBaseMessage baseMessage = new PBBaseMessage();
-            baseMessage.action = PBBaseMessage.Action.ChickenLootSearch;
+            baseMessage.action = PBBaseMessage.Action.ChickenRunLootSearch;
             baseMessage.chickenRunLootSearch = message;
             App.HttpManager.SendMessage(baseMessage, new HttpCallback((req, resp) =>
             {
@@ -202,7 +200,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
                     UICommon.ShowToast(MultilanguageMgr.GetMutiText("text_1717"));
                     return;
                 }
-                DataSysChickenRun dataChickChicken = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DataSysChickenRun) as DataSysChickenRun;
+                DataSysChickenRun dataChickChicken = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_CHICKEN_RUN) as DataSysChickenRun;
                 dataChickChicken.EscortHeros.Clear();
                 dataChickChicken.EscortHeros.AddRange(msg.response.escortHeros);
                 dataChickChicken.CurrentTargetsPathIndex = path;
@@ -216,7 +214,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
                 // The current frames are stored before the switch to the bridge state, so the UI
                 // can be restored when that state is left.
                 App.Game.GUIFrameMgr.PushStoreFrame();
-                App.Game.GameStateMgr.SwitchTo((int)GameStateID.Bridge, new BridgeStateParam("zc01", BridgeState.EUsefulType.eChickenLootChoose), true);
+                App.Game.GameStateMgr.SwitchTo((int)GameStateID.ST_BRIDGE, new BridgeStateParam("zc01", BridgeState.EUsefulType.eChickenLootChoose), true);
             }, true));
         }
 
@@ -230,7 +228,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
             message.request.userId = id;
             message.request.layout = layout;
             PBBaseMessage baseMessage = new PBBaseMessage();
-            baseMessage.action = PBBaseMessage.Action.ChickenAttack;
+            baseMessage.action = PBBaseMessage.Action.ChickenRunAttack;
             baseMessage.chickenRunAttack = message;
             App.HttpManager.SendMessage(baseMessage, new HttpCallback((req, resp) =>
             {
@@ -262,7 +260,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
                     BattleResultFrame.SpecialReward = rewardS;
                 }
 
-                DataSysChickenRun dataChickChicken = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DataSysChickenRun) as DataSysChickenRun;
+                DataSysChickenRun dataChickChicken = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_CHICKEN_RUN) as DataSysChickenRun;
                 dataChickChicken.InitAttackReports(msg.response.battles);
                 dataChickChicken.RemainAttackCount--;
                 // Playbacks are cached only when a 3D battle state is active at the moment the
@@ -295,7 +293,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
         /// </summary>
         public static void SendChickenRunHelp(bool isChecking, PBViewLayout layout,long ChickenID)
         {
-            DataSysChickenRun dataChickChicken = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DataSysChickenRun) as DataSysChickenRun;
+            DataSysChickenRun dataChickChicken = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_CHICKEN_RUN) as DataSysChickenRun;
             
             PBChickenRunHelpMessage message = HttpMessageBuilder.Instance.BuildCommonMessage<PBChickenRunHelpMessage>();
             message.request.userId = dataChickChicken.CachedFriendIdForHelpEmbattle;
@@ -306,13 +304,13 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
             }
             message.request.tripId = ChickenID;
             PBBaseMessage baseMessage = new PBBaseMessage();
-            baseMessage.action = PBBaseMessage.Action.ChickenHelp;
+            baseMessage.action = PBBaseMessage.Action.ChickenRunHelp;
             baseMessage.chickenRunHelp = message;
             App.HttpManager.SendMessage(baseMessage, new HttpCallback((req, resp) =>
             {
                 if (isChecking)
                 {
-                    DataSysChickenRun data = (DataSysChickenRun)App.Game.DataSysMgr.GetDataSys((int)DataSysID.DataSysChickenRun);
+                    DataSysChickenRun data = (DataSysChickenRun)App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_CHICKEN_RUN);
                     data.PrepareFriendEmbattle(ChickenID);
                 }
                 else
@@ -336,7 +334,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
             PBChickenRunBackMessage message = HttpMessageBuilder.Instance.BuildCommonMessage<PBChickenRunBackMessage>();
             message.request.userId = friendId;
             PBBaseMessage baseMessage = new PBBaseMessage();
-            baseMessage.action = PBBaseMessage.Action.ChickenBack;
+            baseMessage.action = PBBaseMessage.Action.ChickenRunBack;
             baseMessage.chickenRunBack = message;
             App.HttpManager.SendMessage(baseMessage, new HttpCallback((req, resp) =>
             {
@@ -362,12 +360,12 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
             message.request.tripId = tripId;
             message.request.eventId = eventId;
             PBBaseMessage baseMessage = new PBBaseMessage();
-            baseMessage.action = PBBaseMessage.Action.ChickenLootPlayback;
+            baseMessage.action = PBBaseMessage.Action.ChickenRunLootPlayback;
             baseMessage.chickenRunLootPlayback = message;
             App.HttpManager.SendMessage(baseMessage, new HttpCallback((req, resp) =>
             {
                 PBChickenRunLootPlaybackMessage msg = resp.chickenRunLootPlayback;
-                DataSysChickenRun dataChickChicken = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DataSysChickenRun) as DataSysChickenRun;
+                DataSysChickenRun dataChickChicken = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_CHICKEN_RUN) as DataSysChickenRun;
                 dataChickChicken.InitLootPlaybackReports(msg.response.battles);
                 PlaybackData[] datas = new PlaybackData[msg.response.battles.Count];
                 for (int i = 0; i < msg.response.battles.Count; i++)
@@ -387,7 +385,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
         {
             PBChickenRunHelpViewMessage message = HttpMessageBuilder.Instance.BuildCommonMessage<PBChickenRunHelpViewMessage>();
             PBBaseMessage baseMessage = new PBBaseMessage();
-            baseMessage.action = PBBaseMessage.Action.ChickenHelpView;
+            baseMessage.action = PBBaseMessage.Action.ChickenRunHelpView;
             baseMessage.chickenRunHelpView = message;
             App.HttpManager.SendMessage(baseMessage, new HttpCallback((req, resp) =>
             {

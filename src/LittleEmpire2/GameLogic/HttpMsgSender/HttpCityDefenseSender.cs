@@ -5,7 +5,6 @@ using LittleEmpire2.GameLogic.Network.Http;
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.Base;
 using LittleEmpire2.Base.Network.Http;
-using LittleEmpire2.Base.Log;
 
 namespace LittleEmpire2.GameLogic.HttpMsgSender
 {

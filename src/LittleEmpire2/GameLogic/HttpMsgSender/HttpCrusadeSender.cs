@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using LBE.Data;
-using LittleEmpire2.Base.Http;
 using LittleEmpire2.Base.NetWork;
 using LittleEmpire2.GameLogic.DataSystem;
 
@@ -31,7 +30,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
                 message.request.heros.AddRange(heroGids);
             }
             rpc.PBBaseMessage baseMessage = new rpc.PBBaseMessage();
-            baseMessage.action = rpc.PBBaseMessage.Action.S2C_CRUSADE_CHANGE_STATUS;
+            baseMessage.action = rpc.PBBaseMessage.Action.CrusadeChangeStatus;
             baseMessage.crusadeChangeStatus = message;
             HttpMgr.Instance.Request(new HttpMsg(baseMessage));
             Logger.Log("SendPBCrusadeChangeStatusMessage");
@@ -44,7 +43,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
 
             message.request.id = oppId;
             rpc.PBBaseMessage baseMessage = new rpc.PBBaseMessage();
-            baseMessage.action = rpc.PBBaseMessage.Action.S2C_CRUSADE_CHOOSE_OPP;
+            baseMessage.action = rpc.PBBaseMessage.Action.CrusadeChooseOpponent;
             baseMessage.crusadeChooseOpponent = message;
             HttpMgr.Instance.Request(new HttpMsg(baseMessage));
             Logger.Log("SendPBCrusadeChooseOpponentMessage");
@@ -74,7 +73,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
             message.request.friendHeros.AddRange(DataSysPlayBackData.CruadeFriendHeroGids);
 
             rpc.PBBaseMessage baseMessage = new rpc.PBBaseMessage();
-            baseMessage.action = rpc.PBBaseMessage.Action.S2C_CRUSADE_FIGHT;
+            baseMessage.action = rpc.PBBaseMessage.Action.CrusadeFight;
             baseMessage.crusadeFight = message;
             HttpMgr.Instance.Request(new HttpMsg(baseMessage));
             Logger.Log("SendPBCrusadeFightMessage");
@@ -85,7 +84,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
         {
             rpc.PBCrusadeFriendMessage message = HttpMessageBuilder.Instance.BuildCommonMessage<rpc.PBCrusadeFriendMessage>();
             rpc.PBBaseMessage baseMessage = new rpc.PBBaseMessage();
-            baseMessage.action = rpc.PBBaseMessage.Action.S2C_CRUSADE_FRIEND;
+            baseMessage.action = rpc.PBBaseMessage.Action.CrusadeFriend;
             baseMessage.crusadeFriend = message;
             HttpMgr.Instance.Request(new HttpMsg(baseMessage));
             Logger.Log("SendPBCrusadeFriendMessage");
@@ -101,7 +100,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
         {
             rpc.PBCrusadeRewardMessage message = HttpMessageBuilder.Instance.BuildCommonMessage<rpc.PBCrusadeRewardMessage>();
             rpc.PBBaseMessage baseMessage = new rpc.PBBaseMessage();
-            baseMessage.action = rpc.PBBaseMessage.Action.S2C_CRUSADE_REWARD;
+            baseMessage.action = rpc.PBBaseMessage.Action.CrusadeReward;
             baseMessage.crusadeReward = message;
             App.HttpManager.SendMessage(baseMessage, successCallback, true);
         }
@@ -110,7 +109,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
         {
             rpc.PBCrusadeSweepMessage message = HttpMessageBuilder.Instance.BuildCommonMessage<rpc.PBCrusadeSweepMessage>();
             rpc.PBBaseMessage baseMessage = new rpc.PBBaseMessage();
-            baseMessage.action = rpc.PBBaseMessage.Action.S2C_CRUSADE_SWEEP;
+            baseMessage.action = rpc.PBBaseMessage.Action.CrusadeSweep;
             baseMessage.crusadeSweep = message;
             App.HttpManager.SendMessage(baseMessage, successCallback, true);
         }

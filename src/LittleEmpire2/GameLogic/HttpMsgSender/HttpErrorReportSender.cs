@@ -1,7 +1,6 @@
 using System;
 using LBE;
 using LittleEmpire2.Base.NetWork;
-using LittleEmpire2.Deployment.DeployManager;
 using LittleEmpire2.GameLogic.HttpMsgHandle;
 using LittleEmpire2.GameLogic.DataSystem;
 using rpc;
@@ -30,7 +29,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
             errorReportMessage.request.error = exceptionContent;
             var baseMessage = new PBBaseMessage();
 
-            baseMessage.action = PBBaseMessage.Action.PB_SEND_CLIENT_ERROR;
+            baseMessage.action = PBBaseMessage.Action.SendClientError;
             baseMessage.sendClientError = errorReportMessage;
             HttpMgr.Instance.Request(new HttpMsg(baseMessage));
         }

@@ -1,5 +1,4 @@
 using rpc;
-using LittleEmpire2.Base.Http;
 using System;
 using LBE;
 using LittleEmpire2.GameLogic.DataSystem;
@@ -21,7 +20,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
                 PBSyncMessage message = HttpMessageBuilder.Instance.BuildCommonMessage<PBSyncMessage>();
 
                 PBBaseMessage baseMessage = new PBBaseMessage();
-                baseMessage.action = PBBaseMessage.Action.S2C_SYNC;
+                baseMessage.action = PBBaseMessage.Action.Sync;
                 baseMessage.sync = message;
                 // The referral source goes out only once: it is cleared after it is copied, so
                 // later syncs send no tracker.

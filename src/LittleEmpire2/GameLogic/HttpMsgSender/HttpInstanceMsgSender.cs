@@ -21,7 +21,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender {
             message.request.level = level;
 
             PBBaseMessage baseMessage = new PBBaseMessage();
-            baseMessage.action = PBBaseMessage.Action.PB_STAR_CHEST_OPEN;
+            baseMessage.action = PBBaseMessage.Action.StarChestOpen;
             baseMessage.starChestOpen = message;
             HttpMgr.Instance.Request(new HttpMsg(baseMessage));
         }
@@ -34,7 +34,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender {
             PBInstanceResetMessage message = HttpMessageBuilder.Instance.BuildCommonMessage<rpc.PBInstanceResetMessage>();
             message.request.levelId = levelID;
             PBBaseMessage baseMessage = new rpc.PBBaseMessage();
-            baseMessage.action = PBBaseMessage.Action.PB_INSTANCE_RESET;
+            baseMessage.action = PBBaseMessage.Action.InstanceReset;
             baseMessage.instanceReset = message;
             HttpMgr.Instance.Request(new HttpMsg(baseMessage));
         }
@@ -48,7 +48,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender {
             message.request.count = count;
             message.request.difficulty = difficulty;
             PBBaseMessage baseMessage = new rpc.PBBaseMessage();
-            baseMessage.action = PBBaseMessage.Action.PB_INSTANCE_SWEEP;
+            baseMessage.action = PBBaseMessage.Action.InstanceSweep;
             baseMessage.instanceSweep = message;
             HttpMgr.Instance.Request(new HttpMsg(baseMessage));
         }

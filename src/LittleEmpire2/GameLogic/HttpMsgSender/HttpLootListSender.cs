@@ -2,8 +2,6 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
 {
     using Base.NetWork;
     using Base.Network.Http;
-    using Config;
-    using DataModel;
     using GameLogic;
     using GameLogic.Controller;
     using GameLogic.DataSystem;
@@ -13,8 +11,6 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
     using GameLogic.Network.Http;
     using GameLogic.UI;
     using LBE;
-    using protobuf;
-    using protobuf.Common;
     using rpc;
     using System;
     using view;
@@ -34,7 +30,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
             PBArenaGrabFindOppsMessage pbMsg = HttpMessageBuilder.Instance.BuildCommonMessage<PBArenaGrabFindOppsMessage>();
             pbMsg.request.fragment = fragmentId;
             PBBaseMessage message = new PBBaseMessage();
-            message.action = PBBaseMessage.Action.ARENA_GRAB_FIND_OPPS;
+            message.action = PBBaseMessage.Action.ArenaGrabFindOpps;
             message.arenaGrabFindOpps = pbMsg;
             HttpMsg msg = new HttpMsg(message, false);
             HttpMgr.Instance.Request(msg);
@@ -59,7 +55,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
                 pbMsg.request.mailId = mailID;
             }
             PBBaseMessage message = new PBBaseMessage();
-            message.action = PBBaseMessage.Action.ARENA_GRAB_FIGHT;
+            message.action = PBBaseMessage.Action.ArenaGrabFight;
             message.arenaGrabFight = pbMsg;
             App.HttpManager.SendMessage(message, new HttpCallbackBase(delegate (PBBaseMessage req, PBBaseMessage resp) {
                 HttpLootlistHandler.HandlePBArenaGrabFightMessageResponse(resp);
@@ -94,7 +90,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
             pbMsg.request.fragment = fragmentID;
             pbMsg.request.grabFiveTimes = true;
             PBBaseMessage message = new PBBaseMessage();
-            message.action = PBBaseMessage.Action.ARENA_GRAB_FIGHT;
+            message.action = PBBaseMessage.Action.ArenaGrabFight;
             message.arenaGrabFight = pbMsg;
             App.HttpManager.SendMessage(message, new HttpCallback(delegate (PBBaseMessage req, PBBaseMessage resp) {
                 Logger.LogYellow("Loot sweep request sent successfully.");
@@ -117,7 +113,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
             PBSynthesisArtifactMessage pbMsg = HttpMessageBuilder.Instance.BuildCommonMessage<PBSynthesisArtifactMessage>();
             pbMsg.request.gid = gid;
             PBBaseMessage message = new PBBaseMessage();
-            message.action = PBBaseMessage.Action.SYNTHESIS_ARTIFACT;
+            message.action = PBBaseMessage.Action.SynthesisArtifact;
             message.synthesisArtifact = pbMsg;
             App.HttpManager.SendMessage(message, new HttpCallbackBase(delegate (PBBaseMessage req, PBBaseMessage resp) {
                 HttpLootlistHandler.HandlePBSynthesisArtifactMessage(resp);
@@ -129,11 +125,11 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
                 if (commonResponse.error == 0x1eb)
                 {
                     CommonResponseHandle.Handle(commonResponse, true);
-                    if (App.Game.GUIFrameMgr.IsActive(GuiFrameType.LootFrame))
+                    if (App.Game.GUIFrameMgr.IsActive((int)LittleEmpire2.GameLogic.UI.GameFrameID.LootFrame))
                     {
                         LootFrame.Instance.CallWapperFunction("InitUI", null);
                     }
-                    if (App.Game.GUIFrameMgr.IsActive(GuiFrameType.ArtifactSynthesisFrame))
+                    if (App.Game.GUIFrameMgr.IsActive((int)LittleEmpire2.GameLogic.UI.GameFrameID.ArtifactSynthesisFrame))
                     {
                         // CacheGidStack runs before InitUI, so the rebuilt screen can use the
                         // cached gid stack.
@@ -149,7 +145,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
                     HttpLootlistHandler.lootSynthesisArtifactCallBack = null;
                 }
                 // LootFrame is refreshed again here, so for error 0x1eb it rebuilds twice.
-                if (App.Game.GUIFrameMgr.IsActive(GuiFrameType.LootFrame))
+                if (App.Game.GUIFrameMgr.IsActive((int)LittleEmpire2.GameLogic.UI.GameFrameID.LootFrame))
                 {
                     LootFrame.Instance.CallWapperFunction("InitUI", null);
                 }

@@ -5,8 +5,6 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
     using GameLogic.Controller;
     using GameLogic.DataSystem;
     using GameLogic.HttpMsgHandle;
-    using protobuf;
-    using protobuf.Common;
     using rpc;
     using System;
     using System.Collections.Generic;
@@ -85,7 +83,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
             pbMsg.request.title = title;
             pbMsg.request.content = content;
             PBBaseMessage bmsg = new PBBaseMessage {
-                action = PBBaseMessage.Action.MAIL_SEND,
+                action = PBBaseMessage.Action.SendMail,
                 sendMail = pbMsg
             };
             Logger.Log("Send mail, ID: " + receiverID + ", title: " + title + ", content: " + content);
@@ -99,7 +97,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
             pbMsg.request.title = title;
             pbMsg.request.content = content;
             PBBaseMessage bmsg = new PBBaseMessage {
-                action = PBBaseMessage.Action.MAIL_SEND_ALLIANCE,
+                action = PBBaseMessage.Action.SendAllianceMail,
                 sendAllianceMail = pbMsg
             };
             Logger.Log("Send alliance mail, ID: " + receiverID + ", title: " + title + ", content: " + content);
@@ -108,7 +106,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
 
         private static PBBaseMessage WrapMailOperationRequest(PBMailOperationMessage message)
         {
-            return new PBBaseMessage { action = PBBaseMessage.Action.MAIL_OPERATION, mailOperation = message };
+            return new PBBaseMessage { action = PBBaseMessage.Action.MailOperation, mailOperation = message };
         }
 
         /// <summary>

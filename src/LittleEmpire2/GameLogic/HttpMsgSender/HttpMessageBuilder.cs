@@ -1,6 +1,5 @@
 namespace LittleEmpire2.GameLogic.HttpMsgSender
 {
-    using Base.NetWork.Http;
     using Controller;
     using DataSystem;
     using GameLogic;
@@ -43,7 +42,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
         {
             if (this.localAccountData == null)
             {
-                this.localAccountData = (DataSysLocalAccount) App.Game.DataSysMgr.GetDataSys(DataSystemEnum.LocalAccount);
+                this.localAccountData = (DataSysLocalAccount) App.Game.DataSysMgr.GetDataSys(LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_LOCAL_ACCOUNT);
             }
             return this.localAccountData;
         }
@@ -75,7 +74,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
                 }
                 else
                 {
-                    DataSysLocalAccount account = App.Game.DataSysMgr.GetDataSys(DataSystemEnum.LocalAccount) as DataSysLocalAccount;
+                    DataSysLocalAccount account = App.Game.DataSysMgr.GetDataSys(LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_LOCAL_ACCOUNT) as DataSysLocalAccount;
                     request.confVersion = account.GetConfVersionID();
                 }
                 request.strExtraVersion = this.EnsureLocalAccountData().GetStringExtraConfVersion();

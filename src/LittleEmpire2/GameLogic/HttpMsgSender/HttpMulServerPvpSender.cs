@@ -16,7 +16,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
         {
             PBCrossArenaSwitchSceneMessage pbMsg = HttpMessageBuilder.Instance.BuildCommonMessage<PBCrossArenaSwitchSceneMessage>();
             PBBaseMessage bmsg = new PBBaseMessage {
-                action = PBBaseMessage.Action.CROSS_ARENA_SWITCH_SCENE,
+                action = PBBaseMessage.Action.CrossArenaSwitchScene,
                 crossArenaSwitchScene = pbMsg
             };
             App.HttpManager.SendMessage(bmsg, successCallback, true);
@@ -26,7 +26,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
         {
             PBCrossArenaLayoutArmyMessage pbMsg = HttpMessageBuilder.Instance.BuildCommonMessage<PBCrossArenaLayoutArmyMessage>();
             PBBaseMessage bmsg = new PBBaseMessage {
-                action = PBBaseMessage.Action.CROSS_ARENA_LAYOUT_ARMY
+                action = PBBaseMessage.Action.CrossArenaLayoutArmy
             };
             // Clearing first makes the sent list exactly the given layouts, in the same order.
             pbMsg.request.layout.Clear();
@@ -39,7 +39,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
         {
             PBCrossArenaHeroOperationMessage pbMsg = HttpMessageBuilder.Instance.BuildCommonMessage<PBCrossArenaHeroOperationMessage>();
             PBBaseMessage bmsg = new PBBaseMessage {
-                action = PBBaseMessage.Action.CROSS_ARENA_HERO_OPERATION
+                action = PBBaseMessage.Action.CrossArenaHeroOperation
             };
             pbMsg.request.artifactGid = ArtifactGid;
             // Operation 1 is the artifact operation, and only artifactGid is set for it.
@@ -52,7 +52,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
         {
             PBCrossArenaHeroOperationMessage pbMsg = HttpMessageBuilder.Instance.BuildCommonMessage<PBCrossArenaHeroOperationMessage>();
             PBBaseMessage bmsg = new PBBaseMessage {
-                action = PBBaseMessage.Action.CROSS_ARENA_HERO_OPERATION
+                action = PBBaseMessage.Action.CrossArenaHeroOperation
             };
             pbMsg.request.actRune.AddRange(Runes);
             // Operation 3 is the rune operation. isAttack selects which rune set the list applies
@@ -67,7 +67,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
         {
             PBCrossArenaFightMessage pbMsg = HttpMessageBuilder.Instance.BuildCommonMessage<PBCrossArenaFightMessage>();
             PBBaseMessage bmsg = new PBBaseMessage {
-                action = PBBaseMessage.Action.CROSS_ARENA_FIGHT,
+                action = PBBaseMessage.Action.CrossArenaFight,
                 crossArenaFight = pbMsg
             };
             pbMsg.request.layout.Clear();
@@ -81,7 +81,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
         {
             PBCrossArenaGetTopRankMessage pbMsg = HttpMessageBuilder.Instance.BuildCommonMessage<PBCrossArenaGetTopRankMessage>();
             PBBaseMessage bmsg = new PBBaseMessage {
-                action = PBBaseMessage.Action.CROSS_ARENA_GET_TOP_RANK,
+                action = PBBaseMessage.Action.CrossArenaGetTopRank,
                 crossArenaGetTopRank = pbMsg
             };
             App.HttpManager.SendMessage(bmsg, successCallback, true);
@@ -91,7 +91,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
         {
             PBCrossArenaVisitArmyLayoutMessage pbMsg = HttpMessageBuilder.Instance.BuildCommonMessage<PBCrossArenaVisitArmyLayoutMessage>();
             PBBaseMessage bmsg = new PBBaseMessage {
-                action = PBBaseMessage.Action.CROSS_ARENA_VISIT_ARMY_LAYOUT,
+                action = PBBaseMessage.Action.CrossArenaVisitArmyLayout,
                 crossArenaVisitArmyLayout = pbMsg
             };
             pbMsg.request.userId = UserId;

@@ -25,7 +25,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
             // sweep set to true.
             pbMsg.request.sweep = false;
             PBBaseMessage message = new PBBaseMessage();
-            message.action = PBBaseMessage.Action.ARENA_PVP_FIGHT;
+            message.action = PBBaseMessage.Action.ArenaPVPFight;
             message.arenaPVPFight = pbMsg;
             HttpMsg msg = new HttpMsg(message, false);
             HttpMgr.Instance.Request(msg);
@@ -38,7 +38,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
             pbMsg.request.oppId = ID;
             pbMsg.request.sweep = true;
             PBBaseMessage message = new PBBaseMessage();
-            message.action = PBBaseMessage.Action.ARENA_PVP_FIGHT;
+            message.action = PBBaseMessage.Action.ArenaPVPFight;
             message.arenaPVPFight = pbMsg;
             App.HttpManager.SendMessage(message, delegate (PBBaseMessage req, PBBaseMessage resp) {
                 // A null callback is allowed. The request is still sent.
@@ -54,7 +54,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
             Logger.Log("SendFindPVPOpponentRequsetSendFindPVPOpponentRequset");
             PBFindPVPOpponentMessage pbMsg = HttpMessageBuilder.Instance.BuildCommonMessage<PBFindPVPOpponentMessage>();
             PBBaseMessage message = new PBBaseMessage();
-            message.action = PBBaseMessage.Action.FIND_PVP_OPPONENT;
+            message.action = PBBaseMessage.Action.FindPVPOpponent;
             message.findPVPOpponent = pbMsg;
             HttpMsg msg = new HttpMsg(message, false);
             HttpMgr.Instance.Request(msg);
@@ -73,7 +73,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
             PBGetPVPTopRankMessage pbMsg = HttpMessageBuilder.Instance.BuildCommonMessage<PBGetPVPTopRankMessage>();
             pbMsg.request.rankType = rankType;
             PBBaseMessage message = new PBBaseMessage();
-            message.action = PBBaseMessage.Action.GET_PVP_TOP_RANK;
+            message.action = PBBaseMessage.Action.GetPVPTopRank;
             message.getPVPTopRank = pbMsg;
             HttpMsg msg = new HttpMsg(message, false);
             HttpMgr.Instance.Request(msg);
@@ -84,7 +84,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
             PBLayoutArmyMessage pbMsg = HttpMessageBuilder.Instance.BuildCommonMessage<PBLayoutArmyMessage>();
             pbMsg.request.layout = Formantion;
             PBBaseMessage bmsg = new PBBaseMessage {
-                action = PBBaseMessage.Action.LAYOUT_ARMY,
+                action = PBBaseMessage.Action.LayoutArmy,
                 layoutArmy = pbMsg
             };
             App.HttpManager.SendMessage(bmsg, successCallback, true);

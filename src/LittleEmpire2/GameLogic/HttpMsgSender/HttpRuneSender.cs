@@ -5,7 +5,6 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
     using GameLogic.DataSystem;
     using GameLogic.Network.Http;
     using GameLogic.UI;
-    using protobuf;
     using rpc;
     using System;
     using System.Collections.Generic;
@@ -23,10 +22,10 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
             PBEquipRuneMessage pbMsg = HttpMessageBuilder.Instance.BuildCommonMessage<PBEquipRuneMessage>();
             pbMsg.request.runeGid.AddRange(runeList);
             PBBaseMessage bmsg = new PBBaseMessage {
-                action = PBBaseMessage.Action.EQUIP_RUNE,
+                action = PBBaseMessage.Action.EquipRune,
                 equipRune = pbMsg
             };
-            DataSysRune dataRune = App.Game.DataSysMgr.GetDataSys(DataSystemEnum.Rune) as DataSysRune;
+            DataSysRune dataRune = App.Game.DataSysMgr.GetDataSys(LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_RUNE) as DataSysRune;
             // The carried runes are refreshed both before sending and again after the server
             // accepts the change.
             dataRune.RefreshCarruedRuneByViewUser();
@@ -34,8 +33,8 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
                 dataRune.RefreshCarruedRuneByViewUser();
                 // On success the rune preview closes, and an open hero preparation screen redraws
                 // its runes.
-                App.Game.GUIFrameMgr.DeActive(GuiFrameType.RunePreview, false);
-                if (App.Game.GUIFrameMgr.IsActive(GuiFrameType.FightHeroPrepareFrame))
+                App.Game.GUIFrameMgr.DeActive((int)LittleEmpire2.GameLogic.UI.GameFrameID.RuneInformationFrame, false);
+                if (App.Game.GUIFrameMgr.IsActive((int)LittleEmpire2.GameLogic.UI.GameFrameID.FightHeroPrepare))
                 {
                     FightHeroPrepareFrame.Instance.CallWapperFunction("RefreshSelectedRunes", null);
                 }

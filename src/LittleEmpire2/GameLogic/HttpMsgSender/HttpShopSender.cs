@@ -27,7 +27,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
 
             PBBaseMessage message = new PBBaseMessage();
             // This action has to match the field set on the next line, mysteryExchange.
-            message.action = PBBaseMessage.Action.USER_MYSTERY_EXCHANGE;
+            message.action = PBBaseMessage.Action.MysteryExchange;
             message.mysteryExchange = request;
 
             HttpMgr.Instance.Request(new HttpMsg(message, false));
@@ -45,7 +45,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
             request.request.gid = gid;
 
             PBBaseMessage message = new PBBaseMessage();
-            message.action = PBBaseMessage.Action.GEM_SHOP_EXCHANGE;
+            message.action = PBBaseMessage.Action.GemShopExchange;
             message.gemShopExchange = request;
 
             HttpMgr.Instance.Request(new HttpMsg(message, false));
@@ -63,7 +63,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
             request.request.iconType = Type;
 
             PBBaseMessage message = new PBBaseMessage();
-            message.action = PBBaseMessage.Action.CLICK_REFRESH_ICON;
+            message.action = PBBaseMessage.Action.ClickRefreshIcon;
             message.clickRefreshIcon = request;
 
             HttpMgr.Instance.Request(new HttpMsg(message, false));
@@ -84,7 +84,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
             request.request.uid = dataSysUser.ViewUser.userInfo.id;
 
             PBBaseMessage message = new PBBaseMessage();
-            message.action = PBBaseMessage.Action.USER_AUTO_FRESH_MYSTERY_REQUEST;
+            message.action = PBBaseMessage.Action.MysteryAutoRefresh;
             message.mysteryAutoRefresh = request;
 
             HttpMgr.Instance.Request(new HttpMsg(message, false));
@@ -103,7 +103,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
             request.request.useMojo = true; // 用钻石刷新
 
             PBBaseMessage message = new PBBaseMessage();
-            message.action = PBBaseMessage.Action.USER_MANUAL_FRESH_MYSTERY_REQUEST;
+            message.action = PBBaseMessage.Action.MysteryRefresh;
             message.mysteryRefresh = request;
 
             HttpMgr.Instance.Request(new HttpMsg(message, false));
@@ -120,7 +120,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
             PBGemShopRefreshMessage request = HttpMessageBuilder.Instance.BuildCommonMessage<PBGemShopRefreshMessage>();
 
             PBBaseMessage message = new PBBaseMessage();
-            message.action = PBBaseMessage.Action.GEM_SHOP_REFRESH;
+            message.action = PBBaseMessage.Action.GemShopRefresh;
             message.gemShopRefresh = request;
 
             HttpMgr.Instance.Request(new HttpMsg(message, false));
@@ -135,7 +135,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
         static void SendCrusadeShopRefreshRequest(PBCrusadeShopRefreshMessage message)
         {
             PBBaseMessage baseMsg = new PBBaseMessage();
-            baseMsg.action = PBBaseMessage.Action.CRUSADE_SHOP_REFRESH;
+            baseMsg.action = PBBaseMessage.Action.CrusadeShopRefresh;
             baseMsg.crusadeShopRefresh = message;
 
             HttpMgr.Instance.Request(new HttpMsg(baseMsg, false));
@@ -153,7 +153,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
             PBCrusadeShopRefreshMessage request = HttpMessageBuilder.Instance.BuildCommonMessage<PBCrusadeShopRefreshMessage>();
 
             PBBaseMessage message = new PBBaseMessage();
-            message.action = PBBaseMessage.Action.CRUSADE_SHOP_REFRESH;
+            message.action = PBBaseMessage.Action.CrusadeShopRefresh;
             message.crusadeShopRefresh = request;
             HttpMgr.Instance.Request(new HttpMsg(message, false));
 
@@ -209,7 +209,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
             request.request.channel = channel;
 
             PBBaseMessage message = new PBBaseMessage();
-            message.action = PBBaseMessage.Action.USER_CREATE_PAYMENT_ORDER;
+            message.action = PBBaseMessage.Action.CreatePaymentOrder;
             message.createPaymentOrder = request;
 
             HttpMgr.Instance.Request(new HttpMsg(message, false));
@@ -238,7 +238,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
             request.request.currency = ProductInfoManager.Instance.PriceLocale;
 
             PBBaseMessage message = new PBBaseMessage();
-            message.action = PBBaseMessage.Action.USER_VERIFY_3PARTY_RECEIPT;
+            message.action = PBBaseMessage.Action.Pay3PartyReceipt;
             message.pay3PartyReceipt = request;
 
             HttpMgr.Instance.Request(new HttpMsg(message, false));
@@ -260,7 +260,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
             request.request.gid = gid;
 
             PBBaseMessage message = new PBBaseMessage();
-            message.action = PBBaseMessage.Action.USER_ARENA_EXCHANGE;
+            message.action = PBBaseMessage.Action.ArenaShopExchange;
             message.arenaShopExchange = request;
 
             HttpMgr.Instance.Request(new HttpMsg(message, false));
@@ -278,7 +278,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
             request.request.gid = gid;
 
             PBBaseMessage message = new PBBaseMessage();
-            message.action = PBBaseMessage.Action.ALLIANCE_SHOP_EXCHANGE;
+            message.action = PBBaseMessage.Action.AllianceShopExchange;
             message.allianceShopExchange = request;
 
             HttpMgr.Instance.Request(new HttpMsg(message, false));
@@ -294,7 +294,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
         static void SendCrusadeShopExchangeRequest(PBCrusadeShopExchangeMessage message)
         {
             PBBaseMessage baseMsg = new PBBaseMessage();
-            baseMsg.action = PBBaseMessage.Action.CRUSADE_SHOP_EXCHANGE;
+            baseMsg.action = PBBaseMessage.Action.CrusadeShopExchange;
             baseMsg.crusadeShopExchange = message;
 
             HttpMgr.Instance.Request(new HttpMsg(baseMsg, false));
@@ -357,7 +357,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
             request.request.useMojo = isUseMojo;
 
             PBBaseMessage message = new PBBaseMessage();
-            message.action = PBBaseMessage.Action.USER_ACTIVITY_RECUITE;
+            message.action = PBBaseMessage.Action.ActivityRecuite;
             message.activityRecuite = request;
 
             HttpMgr.Instance.Request(new HttpMsg(message, false));
@@ -378,7 +378,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
             request.request.valueInt = Value;
 
             PBBaseMessage message = new PBBaseMessage();
-            message.action = PBBaseMessage.Action.ACTIVITY_GET_REWARD;
+            message.action = PBBaseMessage.Action.getActivityReward;
             message.getActivityReward = request;
 
             HttpMgr.Instance.Request(new HttpMsg(message, false));
@@ -396,7 +396,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
             request.request.vipLevel = Level;
 
             PBBaseMessage message = new PBBaseMessage();
-            message.action = PBBaseMessage.Action.VIP_BUY_REWARD_REQUEST;
+            message.action = PBBaseMessage.Action.BuyVipReward;
             message.buyVipReward = request;
 
             HttpMgr.Instance.Request(new HttpMsg(message, false));
@@ -415,7 +415,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
             request.request.actCode = code;
 
             PBBaseMessage message = new PBBaseMessage();
-            message.action = PBBaseMessage.Action.ACT_REWARD;
+            message.action = PBBaseMessage.Action.GetActivationCodeReward;
             message.getActivationCodeReward = request;
 
             HttpMgr.Instance.Request(new HttpMsg(message, false));
@@ -437,7 +437,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
             request.request.ruleId = (int)ruleId;
 
             PBBaseMessage message = new PBBaseMessage();
-            message.action = PBBaseMessage.Action.USER_ONSALE_ACTIVITY;
+            message.action = PBBaseMessage.Action.BuyOnSaleItem;
             message.buyOnSaleItem = request;
 
             HttpMgr.Instance.Request(new HttpMsg(message, false));

@@ -1,6 +1,5 @@
 using LittleEmpire2.Base.NetWork;
 using LittleEmpire2.GameLogic.DataSystem;
-using LittleEmpire2.GameLogic.StateSystem;
 using LittleEmpire2.GameLogic.UI;
 using System;
 using System.Collections.Generic;
@@ -23,7 +22,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
             rpc.PBGetFriendGiftMessage Request = HttpMessageBuilder.Instance.BuildCommonMessage<rpc.PBGetFriendGiftMessage>();
 
             rpc.PBBaseMessage message = new rpc.PBBaseMessage();
-            message.action = rpc.PBBaseMessage.Action.FRIEND_GET_FRIEND_GIFT;
+            message.action = rpc.PBBaseMessage.Action.GetFriendGift;
             message.getFriendGift = Request;
 
             HttpMgr.Instance.Request(new HttpMsg(message, false));
@@ -39,7 +38,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
             rpc.PBGetRandomUserMessage Request = HttpMessageBuilder.Instance.BuildCommonMessage<rpc.PBGetRandomUserMessage>();
 
             rpc.PBBaseMessage message = new rpc.PBBaseMessage();
-            message.action = rpc.PBBaseMessage.Action.FRIEND_GET_RANDOM_USERS;
+            message.action = rpc.PBBaseMessage.Action.GetRandomUser;
             message.getRandomUser = Request;
 
             HttpMgr.Instance.Request(new HttpMsg(message, false));
@@ -56,7 +55,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
             Request.request.friendId = UserId;
 
             rpc.PBBaseMessage message = new rpc.PBBaseMessage();
-            message.action = rpc.PBBaseMessage.Action.FRIEND_ADD_BLACK;
+            message.action = rpc.PBBaseMessage.Action.FriendAddBlack;
             message.friendAddBlack = Request;
 
             HttpMgr.Instance.Request(new HttpMsg(message, false));
@@ -73,7 +72,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
             Request.request.friendId = UserId;
 
             rpc.PBBaseMessage message = new rpc.PBBaseMessage();
-            message.action = rpc.PBBaseMessage.Action.FRIEND_REM_BLACK;
+            message.action = rpc.PBBaseMessage.Action.FriendRemBlack;
             message.friendRemBlack = Request;
 
             HttpMgr.Instance.Request(new HttpMsg(message, false));
@@ -90,7 +89,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
             Request.request.friendId = FriendId;
 
             rpc.PBBaseMessage message = new rpc.PBBaseMessage();
-            message.action = rpc.PBBaseMessage.Action.FRIEND_INVITE;
+            message.action = rpc.PBBaseMessage.Action.InviteFriend;
             message.inviteFriend = Request;
 
             HttpMgr.Instance.Request(new HttpMsg(message, false));
@@ -107,7 +106,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
             Request.request.friendId = FriendId;
 
             rpc.PBBaseMessage message = new rpc.PBBaseMessage();
-            message.action = rpc.PBBaseMessage.Action.FRIEND_DELETE;
+            message.action = rpc.PBBaseMessage.Action.DeleteFriend;
             message.deleteFriend = Request;
 
             HttpMgr.Instance.Request(new HttpMsg(message, false));
@@ -126,7 +125,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
             Request.request.userId = FriendId;
             
             rpc.PBBaseMessage message = new rpc.PBBaseMessage();
-            message.action = rpc.PBBaseMessage.Action.VISIT_USER;
+            message.action = rpc.PBBaseMessage.Action.VisitUser;
             message.visitUser = Request;
 
             HttpMgr.Instance.Request(new HttpMsg(message, false));
@@ -145,7 +144,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
             Request.request.inviter = Id;
 
             rpc.PBBaseMessage message = new rpc.PBBaseMessage();
-            message.action = rpc.PBBaseMessage.Action.FRIEND_AGREE;
+            message.action = rpc.PBBaseMessage.Action.AgreeInvite;
             message.agreeInvite = Request;
 
             HttpMgr.Instance.Request(new HttpMsg(message, false));
@@ -192,7 +191,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
             Request.request.operation = 1;
 
             rpc.PBBaseMessage message = new rpc.PBBaseMessage();
-            message.action = rpc.PBBaseMessage.Action.FRIEND_FRIEND_OPT_GIFT;
+            message.action = rpc.PBBaseMessage.Action.FriendOptGift;
             message.friendOptGift = Request;
 
             HttpMgr.Instance.Request(new HttpMsg(message, false));
@@ -211,7 +210,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
             Request.request.sendFriendId.Add(Id);
 
             rpc.PBBaseMessage message = new rpc.PBBaseMessage();
-            message.action = rpc.PBBaseMessage.Action.FRIEND_FRIEND_OPT_GIFT;
+            message.action = rpc.PBBaseMessage.Action.FriendOptGift;
             message.friendOptGift = Request;
 
             HttpMgr.Instance.Request(new HttpMsg(message, false));
@@ -231,7 +230,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
             Request.request.giftId.Add(GiftId);
 
             rpc.PBBaseMessage message = new rpc.PBBaseMessage();
-            message.action = rpc.PBBaseMessage.Action.FRIEND_FRIEND_OPT_GIFT;
+            message.action = rpc.PBBaseMessage.Action.FriendOptGift;
             message.friendOptGift = Request;
 
             HttpMgr.Instance.Request(new HttpMsg(message, false));
@@ -252,7 +251,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
             Request.request.giftId.AddRange(dataSys.GetGiftIds());
 
             rpc.PBBaseMessage message = new rpc.PBBaseMessage();
-            message.action = rpc.PBBaseMessage.Action.FRIEND_FRIEND_OPT_GIFT;
+            message.action = rpc.PBBaseMessage.Action.FriendOptGift;
             message.friendOptGift = Request;
 
             HttpMgr.Instance.Request(new HttpMsg(message, false));
@@ -271,7 +270,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
             Request.request.inviter.AddRange(Ids);
 
             rpc.PBBaseMessage message = new rpc.PBBaseMessage();
-            message.action = rpc.PBBaseMessage.Action.FRIEND_REJECT;
+            message.action = rpc.PBBaseMessage.Action.RejectInvite;
             message.rejectInvite = Request;
 
             HttpMgr.Instance.Request(new HttpMsg(message, false));
@@ -290,7 +289,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
             Request.request.buildingId = BuildingId;
 
             rpc.PBBaseMessage message = new rpc.PBBaseMessage();
-            message.action = rpc.PBBaseMessage.Action.USER_HELP_BUILDING_SPEED;
+            message.action = rpc.PBBaseMessage.Action.HelpBuildingSpeed;
             message.helpBuildingSpeed = Request;
 
             HttpMgr.Instance.Request(new HttpMsg(message, false));
@@ -307,7 +306,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
             Request.request.name = Name;
 
             rpc.PBBaseMessage message = new rpc.PBBaseMessage();
-            message.action = rpc.PBBaseMessage.Action.FIND_USER;
+            message.action = rpc.PBBaseMessage.Action.FindUser;
             message.findUser = Request;
 
             HttpMgr.Instance.Request(new HttpMsg(message, false));
@@ -328,7 +327,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
             Request.request.addFriendNum = dataSysUser.ViewUser.addFriend;
 
             rpc.PBBaseMessage message = new rpc.PBBaseMessage();
-            message.action = rpc.PBBaseMessage.Action.ENLARGE_FRIEND;
+            message.action = rpc.PBBaseMessage.Action.EnlargeFriend;
             message.enlargeFriend = Request;
 
             HttpMgr.Instance.Request(new HttpMsg(message, false));
@@ -351,7 +350,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
             Request.request.gid = dataSysUser.ViewUser.userInfo.icon;
 
             rpc.PBBaseMessage message = new rpc.PBBaseMessage();
-            message.action = rpc.PBBaseMessage.Action.CHANGE_ICON;
+            message.action = rpc.PBBaseMessage.Action.ChangeIcon;
             message.changeIcon = Request;
 
             HttpMgr.Instance.Request(new HttpMsg(message, false));
@@ -370,7 +369,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
             Request.request.sign = dataSysUser.ViewUser.userInfo.sign;
 
             rpc.PBBaseMessage message = new rpc.PBBaseMessage();
-            message.action = rpc.PBBaseMessage.Action.CHANGE_SIGN;
+            message.action = rpc.PBBaseMessage.Action.ChangeSign;
             message.changeSign = Request;
 
             HttpMgr.Instance.Request(new HttpMsg(message, false));
@@ -392,7 +391,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
             Request.request.userId = UserId;
 
             rpc.PBBaseMessage message = new rpc.PBBaseMessage();
-            message.action = rpc.PBBaseMessage.Action.FRIEND_FRIEND_OTHER_INFO;
+            message.action = rpc.PBBaseMessage.Action.GetFriendPannel;
             message.getFriendPannel = Request;
 
             // Unlike the other senders, this one goes through App.HttpManager.SendMessage with the

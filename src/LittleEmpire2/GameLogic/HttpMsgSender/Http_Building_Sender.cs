@@ -39,7 +39,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
             message.request.centY = Building.Go.transform.position.z;
             message.request.type = buildingComp.CreateType;
             PBBaseMessage baseMessage = new PBBaseMessage();
-            baseMessage.action = PBBaseMessage.Action.CREATE_BUILDING;
+            baseMessage.action = PBBaseMessage.Action.CreateBuilding;
             baseMessage.createBuilding = message;
             LittleEmpire2.Base.NetWork.HttpMgr.Instance.Request(new LittleEmpire2.Base.NetWork.HttpMsg(baseMessage));
         }
@@ -58,7 +58,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
                 HttpMessageBuilder.Instance.BuildCommonMessage<PBHarvestConstructBuildingMessage>();
             message.request.key = BuildId;
             PBBaseMessage baseMessage = new PBBaseMessage();
-            baseMessage.action = PBBaseMessage.Action.HARVEST_CONSTRUCT_BUILDING;
+            baseMessage.action = PBBaseMessage.Action.BuildingHarvestConstruct;
             baseMessage.buildingHarvestConstruct = message;
             LittleEmpire2.Base.NetWork.HttpMgr.Instance.Request(new LittleEmpire2.Base.NetWork.HttpMsg(baseMessage));
 
@@ -78,7 +78,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
                 HttpMessageBuilder.Instance.BuildCommonMessage<PBHarvestUpgradeBuildingMessage>();
             message.request.key = BuildId;
             PBBaseMessage baseMessage = new PBBaseMessage();
-            baseMessage.action = PBBaseMessage.Action.HARVEST_UPGRADE_BUILDING;
+            baseMessage.action = PBBaseMessage.Action.BuildingHarvestUpgrade;
             baseMessage.buildingHarvestUpgrade = message;
             LittleEmpire2.Base.NetWork.HttpMgr.Instance.Request(new LittleEmpire2.Base.NetWork.HttpMsg(baseMessage));
         }
@@ -92,7 +92,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
             PBHarvestBuildingMessage message = HttpMessageBuilder.Instance.BuildCommonMessage<PBHarvestBuildingMessage>();
             message.request.key = BuildId;
             PBBaseMessage baseMessage = new PBBaseMessage();
-            baseMessage.action = PBBaseMessage.Action.HARVEST_BUILDING;
+            baseMessage.action = PBBaseMessage.Action.BuildingHarvest;
             baseMessage.buildingHarvest = message;
             LittleEmpire2.Base.NetWork.HttpMgr.Instance.Request(new LittleEmpire2.Base.NetWork.HttpMsg(baseMessage));
         }
@@ -107,12 +107,12 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
             // fetched but not used in the message.
             PBProduceBuildingMessage message = HttpMessageBuilder.Instance.BuildCommonMessage<PBProduceBuildingMessage>();
             DataSysSoldierRecruitment recruitmentDataSys =
-                App.Game.DataSysMgr.GetDataSys(LittleEmpireTableID.SoldierRecruit) as DataSysSoldierRecruitment;
+                App.Game.DataSysMgr.GetDataSys(DataSysID.DS_SOLDIERRECRUITMENT) as DataSysSoldierRecruitment;
             PBProduceBuildingMessage.PBProduceBuilding build = new PBProduceBuildingMessage.PBProduceBuilding();
             build.key = Building.ServerId;
             message.request.buildings.Add(build);
             PBBaseMessage baseMessage = new PBBaseMessage();
-            baseMessage.action = PBBaseMessage.Action.PRODUCE_BUILDING;
+            baseMessage.action = PBBaseMessage.Action.BuildingProduce;
             baseMessage.buildingProduce = message;
             LittleEmpire2.Base.NetWork.HttpMgr.Instance.Request(new LittleEmpire2.Base.NetWork.HttpMsg(baseMessage));
 
@@ -126,7 +126,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
         {
             PBProduceBuildingMessage message = HttpMessageBuilder.Instance.BuildCommonMessage<PBProduceBuildingMessage>();
             DataSysSoldierUpgrade upgradeDataSys =
-                App.Game.DataSysMgr.GetDataSys(LittleEmpireTableID.SoldierLevelUp) as DataSysSoldierUpgrade;
+                App.Game.DataSysMgr.GetDataSys(DataSysID.DS_SOLDIERUPGRADE) as DataSysSoldierUpgrade;
             PBProduceBuildingMessage.PBProduceBuilding build = new PBProduceBuildingMessage.PBProduceBuilding();
             build.key = Building.ServerId;
             // Always asks for exactly one upgrade of the type held in the upgrade data system's
@@ -137,7 +137,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
             build.productions.Add(soldier);
             message.request.buildings.Add(build);
             PBBaseMessage baseMessage = new PBBaseMessage();
-            baseMessage.action = PBBaseMessage.Action.PRODUCE_BUILDING;
+            baseMessage.action = PBBaseMessage.Action.BuildingProduce;
             baseMessage.buildingProduce = message;
             LittleEmpire2.Base.NetWork.HttpMgr.Instance.Request(new LittleEmpire2.Base.NetWork.HttpMsg(baseMessage));
         }
@@ -150,7 +150,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
         {
             PBProduceBuildingMessage message = HttpMessageBuilder.Instance.BuildCommonMessage<PBProduceBuildingMessage>();
             DataSysScienceUpgrade upgradeDataSys =
-                App.Game.DataSysMgr.GetDataSys(LittleEmpireTableID.ScienceLevUp) as DataSysScienceUpgrade;
+                App.Game.DataSysMgr.GetDataSys(DataSysID.DS_SCIENCEUPGRADE) as DataSysScienceUpgrade;
             PBProduceBuildingMessage.PBProduceBuilding build = new PBProduceBuildingMessage.PBProduceBuilding();
             build.key = Building.ServerId;
             // Same message shape as the soldier upgrade, with the science upgrade type and a count
@@ -161,7 +161,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
             build.productions.Add(soldier);
             message.request.buildings.Add(build);
             PBBaseMessage baseMessage = new PBBaseMessage();
-            baseMessage.action = PBBaseMessage.Action.PRODUCE_BUILDING;
+            baseMessage.action = PBBaseMessage.Action.BuildingProduce;
             baseMessage.buildingProduce = message;
             LittleEmpire2.Base.NetWork.HttpMgr.Instance.Request(new LittleEmpire2.Base.NetWork.HttpMsg(baseMessage));
         }
@@ -175,7 +175,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
             PBBuildingUpgradeMessage message = HttpMessageBuilder.Instance.BuildCommonMessage<PBBuildingUpgradeMessage>();
             message.request.key = Building.ServerId;
             PBBaseMessage baseMessage = new PBBaseMessage();
-            baseMessage.action = PBBaseMessage.Action.UPGRADE_BUILDING;
+            baseMessage.action = PBBaseMessage.Action.BuildingUpgrade;
             baseMessage.buildingUpgrade = message;
             LittleEmpire2.Base.NetWork.HttpMgr.Instance.Request(new LittleEmpire2.Base.NetWork.HttpMsg(baseMessage));
         }
@@ -190,7 +190,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
                 HttpMessageBuilder.Instance.BuildCommonMessage<PBSpeedUpBuildingMessage>();
             message.request.key = Building.ServerId;
             PBBaseMessage baseMessage = new PBBaseMessage();
-            baseMessage.action = PBBaseMessage.Action.SPEED_UP_BUILDING;
+            baseMessage.action = PBBaseMessage.Action.SpeedUpBuilding;
             baseMessage.speedUpBuilding = message;
             LittleEmpire2.Base.NetWork.HttpMgr.Instance.Request(new LittleEmpire2.Base.NetWork.HttpMsg(baseMessage));
         }
@@ -204,7 +204,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
             PBSellBuildingMessage message = HttpMessageBuilder.Instance.BuildCommonMessage<PBSellBuildingMessage>();
             message.request.key = Building.ServerId;
             PBBaseMessage baseMessage = new PBBaseMessage();
-            baseMessage.action = PBBaseMessage.Action.SELL_BUILDING;
+            baseMessage.action = PBBaseMessage.Action.BuildingSell;
             baseMessage.buildingSell = message;
             LittleEmpire2.Base.NetWork.HttpMgr.Instance.Request(new LittleEmpire2.Base.NetWork.HttpMsg(baseMessage));
         }
@@ -216,7 +216,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
         {
             // Sends the moved buildings as one batch, then clears the pending list.
             DataSysBuildings buildingsDataSys =
-                App.Game.DataSysMgr.GetDataSys(LittleEmpireTableID.Buildings) as DataSysBuildings;
+                App.Game.DataSysMgr.GetDataSys(DataSysID.DS_BUILDINGS) as DataSysBuildings;
 
             System.Collections.Generic.List<BuildingInfo> changedBuildings = buildingsDataSys.TransformedBuildings;
 
@@ -247,7 +247,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
             buildingsDataSys.TransformedBuildings.Clear();
 
             PBBaseMessage baseMessage = new PBBaseMessage();
-            baseMessage.action = PBBaseMessage.Action.MOVE_BUILDING;
+            baseMessage.action = PBBaseMessage.Action.MoveBuilding;
             baseMessage.moveBuilding = message;
             LittleEmpire2.Base.NetWork.HttpMgr.Instance.Request(new LittleEmpire2.Base.NetWork.HttpMsg(baseMessage));
         }
@@ -265,7 +265,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
                 HttpMessageBuilder.Instance.BuildCommonMessage<PBEnlargeCityMessage>();
 
             PBBaseMessage baseMessage = new PBBaseMessage();
-            baseMessage.action = PBBaseMessage.Action.ENLARGE_CITY;
+            baseMessage.action = PBBaseMessage.Action.EnlargeCity;
             baseMessage.enlargeCity = message;
             LittleEmpire2.Base.NetWork.HttpMgr.Instance.Request(new LittleEmpire2.Base.NetWork.HttpMsg(baseMessage));
         }
@@ -278,7 +278,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
                 HttpMessageBuilder.Instance.BuildCommonMessage<PBEnlargeCityPrepareMessage>();
 
             PBBaseMessage baseMessage = new PBBaseMessage();
-            baseMessage.action = PBBaseMessage.Action.ENLARGE_CITY_PREPARE;
+            baseMessage.action = PBBaseMessage.Action.EnlargeCityPrepare;
             baseMessage.enlargeCityPrepare = message;
             LittleEmpire2.Base.NetWork.HttpMgr.Instance.Request(new LittleEmpire2.Base.NetWork.HttpMsg(baseMessage));
         }
@@ -289,7 +289,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
         {
             // Sends the city level and expansion progress from the local user view so the server
             // can match the fight to the expansion step it belongs to.
-            DataSysUser dataSysUser = App.Game.DataSysMgr.GetDataSys(LittleEmpireTableID.User) as DataSysUser;
+            DataSysUser dataSysUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
             PBEnlargeCityFightMessage message =
                 HttpMessageBuilder.Instance.BuildCommonMessage<PBEnlargeCityFightMessage>();
             message.request.cityLevel = dataSysUser.ViewUser.cityLevel;
@@ -299,7 +299,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
             message.request.heroLayoutData.AddRange(LittleEmpire2.GameLogic.DataSystem.DataSysPlayBackData.fightHeros);
 
             PBBaseMessage baseMessage = new PBBaseMessage();
-            baseMessage.action = PBBaseMessage.Action.ENLARGE_CITY_FIGHT;
+            baseMessage.action = PBBaseMessage.Action.EnlargeCityFight;
             baseMessage.enlargeCityFight = message;
             LittleEmpire2.Base.NetWork.HttpMgr.Instance.Request(new LittleEmpire2.Base.NetWork.HttpMsg(baseMessage));
             // Set only on a loss. Showing the result popup here would come at the wrong point in
@@ -321,7 +321,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
                 HttpMessageBuilder.Instance.BuildCommonMessage<PBGetTaskRewardMessage>();
             message.request.taskId = TaskId;
             PBBaseMessage baseMessage = new PBBaseMessage();
-            baseMessage.action = PBBaseMessage.Action.GET_TASK_REWARD;
+            baseMessage.action = PBBaseMessage.Action.GetTaskReward;
             baseMessage.getTaskReward = message;
             LittleEmpire2.Base.NetWork.HttpMgr.Instance.Request(new LittleEmpire2.Base.NetWork.HttpMsg(baseMessage));
         }
@@ -336,7 +336,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
                 HttpMessageBuilder.Instance.BuildCommonMessage<PBGetDailyTaskRewardMessage>();
             message.request.taskGId = TaskId;
             PBBaseMessage baseMessage = new PBBaseMessage();
-            baseMessage.action = PBBaseMessage.Action.GET_DAILY_TASK_REWARD;
+            baseMessage.action = PBBaseMessage.Action.GetDailyTaskReward;
             baseMessage.getDailyTaskReward = message;
             LittleEmpire2.Base.NetWork.HttpMgr.Instance.Request(new LittleEmpire2.Base.NetWork.HttpMsg(baseMessage));
         }

@@ -25,7 +25,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
             PBVisitArmyLayoutMessage message = HttpMessageBuilder.Instance.BuildCommonMessage<rpc.PBVisitArmyLayoutMessage>();
             message.request.userId = UserId;
             PBBaseMessage baseMessage = new PBBaseMessage();
-            baseMessage.action = PBBaseMessage.Action.PB_VISIT_ARMY_LAYOUT;
+            baseMessage.action = PBBaseMessage.Action.VisitArmyLayout;
             baseMessage.visitArmyLayout = message;
             HttpMgr.Instance.Request(new HttpMsg(baseMessage));
 
@@ -37,7 +37,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
             message.request.userId = UserId;
             message.request.heroGid = heroGid;
             PBBaseMessage baseMessage = new PBBaseMessage();
-            baseMessage.action = PBBaseMessage.Action.PB_VISIT_ARMY_DETAIL;
+            baseMessage.action = PBBaseMessage.Action.VisitArmyDetail;
             baseMessage.visitArmyDetail = message;
             HttpMgr.Instance.Request(new HttpMsg(baseMessage));
         }
@@ -83,13 +83,13 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
             recruitMessageRequest.mojo = BistroFrame.IsRecruitByCost;
             recruitMessageRequest.isTenRecruite = BistroFrame.IsTenRecruit;
             // This value is never read afterwards.
-            var dataSysLocalAccount = App.Game.DataSysMgr.GetDataSys((int)DataSystemEnum.LocalAccount) as DataSysLocalAccount;
+            var dataSysLocalAccount = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_LOCAL_ACCOUNT) as DataSysLocalAccount;
             // The common request is built by hand here, with only the token and config version,
             // instead of through BuildCommonMessage.
             PBCommonRequest commonRequest = new PBCommonRequest { token = DataSysUser.Token, confVersion = App.Game.ConfigureMgr.Cfg.version };
             PBRecruitHeroMessage message = new PBRecruitHeroMessage { request = recruitMessageRequest, commonRequest = commonRequest };
             PBBaseMessage baseMessage = new PBBaseMessage();
-            baseMessage.action = PBBaseMessage.Action.PB_RECRUIT_HERO;
+            baseMessage.action = PBBaseMessage.Action.RecruitHero;
             baseMessage.recruitHero = message;
             HttpMgr.Instance.Request(new HttpMsg(baseMessage));
             // The flag is set only after the request is queued, and it is skipped on every early
@@ -116,7 +116,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
             }
             PBMysterySummonMessage message = HttpMessageBuilder.Instance.BuildCommonMessage<rpc.PBMysterySummonMessage>();
             PBBaseMessage baseMessage = new PBBaseMessage();
-            baseMessage.action = PBBaseMessage.Action.PB_MYSTERYSUMMON;
+            baseMessage.action = PBBaseMessage.Action.MysterySummon;
             baseMessage.mysterySummon = message;
             HttpMgr.Instance.Request(new HttpMsg(baseMessage));
             IsSendingRecruitMessage = true;
@@ -136,7 +136,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
             message.request.target = heroID;
             message.request.source = inheritID;
             PBBaseMessage baseMessage = new PBBaseMessage();
-            baseMessage.action = PBBaseMessage.Action.PB_PROMOTE_HERO;
+            baseMessage.action = PBBaseMessage.Action.PromoteHero;
             baseMessage.promoteHero = message;
             HttpMgr.Instance.Request(new HttpMsg(baseMessage));
             Logger.Log("SendHeroInheritRequest -- heroID:" + heroID + "  inheritID:" + inheritID);
@@ -151,7 +151,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
             PBHeroResetMessage message = HttpMessageBuilder.Instance.BuildCommonMessage<rpc.PBHeroResetMessage>();
             message.request.hero = heroId;
             PBBaseMessage baseMessage = new PBBaseMessage();
-            baseMessage.action = PBBaseMessage.Action.PB_HERO_RESET;
+            baseMessage.action = PBBaseMessage.Action.HeroReset;
             baseMessage.heroReset = message;
             HttpMgr.Instance.Request(new HttpMsg(baseMessage));
             Logger.Log("SendHeroResetRequest, and heroId: " + heroId);
@@ -172,7 +172,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
             // nextUpgrade is sent as the star to evolve to.
             message.request.nextStar = nextUpgrade;
             PBBaseMessage baseMessage = new PBBaseMessage();
-            baseMessage.action = PBBaseMessage.Action.PB_EVOLVE_HERO;
+            baseMessage.action = PBBaseMessage.Action.EvolveHero;
             baseMessage.evolveHero = message;
             HttpMgr.Instance.Request(new HttpMsg(baseMessage));
             Logger.Log("SendHeroEvolveRequest -- soulID:" + HeroGid);
@@ -187,7 +187,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
             rpc.PBHeroBreakOutMessage message = HttpMessageBuilder.Instance.BuildCommonMessage<rpc.PBHeroBreakOutMessage>();
             message.request.heroId = HeroId;
             PBBaseMessage baseMessage = new PBBaseMessage();
-            baseMessage.action = PBBaseMessage.Action.PB_HERO_BREAK_OUT;
+            baseMessage.action = PBBaseMessage.Action.HeroBreakOut;
             baseMessage.heroBreakOut = message;
             App.HttpManager.SendMessage(baseMessage, successCallback);
             Logger.Log("SendHeroImproveRequest");
@@ -198,7 +198,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
             rpc.PBHeroBreakOutMessage message = HttpMessageBuilder.Instance.BuildCommonMessage<rpc.PBHeroBreakOutMessage>();
             message.request.heroId = HeroId;
             PBBaseMessage baseMessage = new PBBaseMessage();
-            baseMessage.action = PBBaseMessage.Action.PB_HERO_BREAK_OUT;
+            baseMessage.action = PBBaseMessage.Action.HeroBreakOut;
             baseMessage.heroBreakOut = message;
             App.HttpManager.SendMessage(baseMessage, successCallback);
             Logger.Log("SendHeroImproveRequest");
@@ -209,10 +209,10 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
             rpc.PBHeroCanFightMessage message = HttpMessageBuilder.Instance.BuildCommonMessage<rpc.PBHeroCanFightMessage>();
             message.request.hero = heroID;
             // This value is never read afterwards.
-            var user = App.Game.DataSysMgr.GetDataSys((int)DataSystemEnum.Warrior) as DataSysWarrior;
+            var user = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_WARRIOR) as DataSysWarrior;
             message.request.pos = Pos;
             PBBaseMessage baseMessage = new PBBaseMessage();
-            baseMessage.action = PBBaseMessage.Action.PB_HERO_CAN_FIGHT;
+            baseMessage.action = PBBaseMessage.Action.HeroCanFight;
             baseMessage.heroCanFight = message;
             HttpMgr.Instance.Request(new HttpMsg(baseMessage));
             Logger.Log("SendPBHeroCanFightMessage -- heroID:" + heroID);
@@ -225,7 +225,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
             PBConvertSoulToHeroMessage message = HttpMessageBuilder.Instance.BuildCommonMessage<rpc.PBConvertSoulToHeroMessage>();
             message.request.soulGid = soulGID;
             PBBaseMessage baseMessage = new PBBaseMessage();
-            baseMessage.action = PBBaseMessage.Action.PB_CONVERT_SOUL_TO_HERO;
+            baseMessage.action = PBBaseMessage.Action.ConvertSoulToHero;
             baseMessage.convertSoulToHero = message;
             HttpMgr.Instance.Request(new HttpMsg(baseMessage));
             Logger.Log("SendPBConvertSoulToHeroMessage -- soulID:" + soulGID);
@@ -238,7 +238,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
             PBEquipHeroMessage message = HttpMessageBuilder.Instance.BuildCommonMessage<rpc.PBEquipHeroMessage>();
             message.request.heroId = heroid;
             PBBaseMessage baseMessage = new PBBaseMessage();
-            baseMessage.action = PBBaseMessage.Action.PB_EQUIP_HERO;
+            baseMessage.action = PBBaseMessage.Action.EquipHero;
             baseMessage.equipHero = message;
             HttpMgr.Instance.Request(new HttpMsg(baseMessage));
             Logger.Log("SendPBEquipHeroMessage -- :" + equipID + "  " + pos + " " + heroid);
@@ -252,7 +252,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
             message.request.equipPos = pos;
             message.request.heroId = heroid;
             PBBaseMessage baseMessage = new PBBaseMessage();
-            baseMessage.action = PBBaseMessage.Action.PB_UNEQUIP_HERO;
+            baseMessage.action = PBBaseMessage.Action.UnEquipHero;
             baseMessage.unEquipHero = message;
             HttpMgr.Instance.Request(new HttpMsg(baseMessage));
             Logger.Log("SendPBUnEquipHeroMessage -- :" + pos + " " + heroid);
@@ -267,7 +267,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
             message.request.artGid = artGid;
             message.request.heroId = heroid;
             PBBaseMessage baseMessage = new PBBaseMessage();
-            baseMessage.action = PBBaseMessage.Action.PB_EQUIP_HERO;
+            baseMessage.action = PBBaseMessage.Action.EquipHero;
             baseMessage.equipHero = message;
             App.HttpManager.SendMessage(baseMessage,successCallback);
         }
@@ -279,7 +279,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
             message.request.pos = pos;
             message.request.heroId = heroid;
             PBBaseMessage baseMessage = new PBBaseMessage();
-            baseMessage.action = PBBaseMessage.Action.PB_ENHANCE_HERO_SKILL;
+            baseMessage.action = PBBaseMessage.Action.EnhanceHeroSkill;
             baseMessage.enhanceHeroSkill = message;
             HttpMgr.Instance.Request(new HttpMsg(baseMessage));
             Logger.Log("SendPBEnhanceHeroSkillMessage -- :" + pos + " " + heroid);
@@ -291,7 +291,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
             var message = HttpMessageBuilder.Instance.BuildCommonMessage<rpc.PBEnhanceHeroAllEquipMessage>();
             message.request.heroId = heroid;
             var baseMessage = new PBBaseMessage();
-            baseMessage.action = PBBaseMessage.Action.PB_ENHANCE_HERO_ALL_EQUIP;
+            baseMessage.action = PBBaseMessage.Action.EnhanceHeroAllEquip;
             baseMessage.enhanceHeroAllEquip = message;
             HttpMgr.Instance.Request(new HttpMsg(baseMessage));
             Logger.Log("SendPBEnhanceHeroAllEquipMessage heroid :" + heroid);
@@ -312,7 +312,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
             message.request.addLevel = levelInc;
 
             PBBaseMessage baseMessage = new PBBaseMessage();
-            baseMessage.action = PBBaseMessage.Action.PB_HERO_SOLDIER_UPGRADE;
+            baseMessage.action = PBBaseMessage.Action.HeroSoldierUpgrade;
             baseMessage.heroSoldierUpgrade = message;
             App.HttpManager.SendMessage(baseMessage, successCallback);
         }
@@ -323,7 +323,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
             message.request.heroId = heroID;
 
             PBBaseMessage baseMessage = new PBBaseMessage();
-            baseMessage.action = PBBaseMessage.Action.PB_HERO_SKILL_RESET;
+            baseMessage.action = PBBaseMessage.Action.HeroSkillReset;
             baseMessage.heroSkillReset = message;
             App.HttpManager.SendMessage(baseMessage, successCallback);
         }
@@ -340,7 +340,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
         private static void SendHeroGlyphRequest(PBGlyphOperationMessage message, System.Action<PBBaseMessage, PBBaseMessage> successCallback)
         {
             var baseMessage = new PBBaseMessage();
-            baseMessage.action = PBBaseMessage.Action.PB_GLYPH_OPERATION;
+            baseMessage.action = PBBaseMessage.Action.GlyphOperation;
             baseMessage.glyphOperation = message;
             App.HttpManager.SendMessage(baseMessage,successCallback);
         }

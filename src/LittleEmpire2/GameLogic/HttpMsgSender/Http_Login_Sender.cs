@@ -9,9 +9,6 @@ using rpc;
 using System.Collections.Generic;
 using LittleEmpire2.Base.Network.Http;
 using LittleEmpire2.Base.NetWork;
-using LittleEmpire2.Log;
-using LittleEmpire2.Log.Extras;
-using LittleEmpire2.Deployment.DeployManager;
 using System.Linq;
 using LittleEmpire2.GameLogic;
 using UnityEngine;
@@ -71,7 +68,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
         // Global Include List
         public static void FillLoginCommonRequest(PBCommonRequest commonRequest)
         {
-            DataSysLocalAccount localAccountManager = App.Game.DataSysMgr.GetDataSys((GameDataSystem.TYPE)GameDataSystem.DataSysNameSet.UserLocal) as DataSysLocalAccount;
+            DataSysLocalAccount localAccountManager = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_LOCAL_ACCOUNT) as DataSysLocalAccount;
             commonRequest.includeConf = DataSysLocalAccount.IncludeConfSwitch;
             commonRequest.version = LittleEmpire2.Deployment.DeployManager.Client.Version.Dev;
             commonRequest.clientType = SystemInfo.operatingSystem;
@@ -104,7 +101,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
         /// </summary>
         public static void SendLoginRequest(string email, string password,int serverid)
         {
-            DataSysLocalAccount localAccount = App.Game.DataSysMgr.GetDataSys((GameDataSystem.TYPE)GameDataSystem.DataSysNameSet.UserLocal) as DataSysLocalAccount;
+            DataSysLocalAccount localAccount = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_LOCAL_ACCOUNT) as DataSysLocalAccount;
             if (localAccount.IsServerMaintain(serverid))
             {
                 UICommon.ShowToast(MultilanguageMgr.GetMutiText("text_313"), 0);
@@ -155,7 +152,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
 
             PBBaseMessage commonRequest2 = new PBBaseMessage();
 
-            commonRequest2.action = PBBaseMessage.Action.LoginRequest;
+            commonRequest2.action = PBBaseMessage.Action.Login;
             commonRequest2.login = req;
             GameTracker.Instance.Track("login", "begin");
 
@@ -196,7 +193,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
             req.commonRequest.strExtraVersion = strExtraVersion;
 
             PBBaseMessage commonRequest = new PBBaseMessage();
-            commonRequest.action = PBBaseMessage.Action.GetConfRequest;
+            commonRequest.action = PBBaseMessage.Action.GetConf;
             commonRequest.getConf = req;
             App.HttpManager.SendMessage(commonRequest, successCallback, false);
             string langeKeys = string.Empty;
@@ -217,7 +214,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
             PBCommonRequest commonRequest = req.commonRequest;
             Http_Login_Sender.FillLoginCommonRequest(commonRequest);
 
-            DataSysLocalAccount localAccount = App.Game.DataSysMgr.GetDataSys((GameDataSystem.TYPE)GameDataSystem.DataSysNameSet.UserLocal) as DataSysLocalAccount;
+            DataSysLocalAccount localAccount = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_LOCAL_ACCOUNT) as DataSysLocalAccount;
             if (localAccount.IsServerMaintain(serverID))
             {
                 UICommon.ShowToast(MultilanguageMgr.GetMutiText("text_313"), 0);
@@ -264,7 +261,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
             FillLoginRequestBaseMessages(req.request);
 
             PBBaseMessage baseMessage = new PBBaseMessage();
-            baseMessage.action = PBBaseMessage.Action.LoginRequest;
+            baseMessage.action = PBBaseMessage.Action.Login;
 
             baseMessage.login = req;
 
@@ -300,7 +297,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
             PBCommonRequest commonRequest = req.commonRequest;
             Http_Login_Sender.FillLoginCommonRequest(commonRequest);
 
-            DataSysLocalAccount localAccount = App.Game.DataSysMgr.GetDataSys((GameDataSystem.TYPE)GameDataSystem.DataSysNameSet.UserLocal) as DataSysLocalAccount;
+            DataSysLocalAccount localAccount = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_LOCAL_ACCOUNT) as DataSysLocalAccount;
             view.PBViewUserAccount useraccount = localAccount.GetLastLoginUserAccount();
             if (useraccount == null)
             {
@@ -333,7 +330,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
                 NetWaitUIFrame.Instance.isFirstLogin = true;
             }
             PBBaseMessage baseMessage = new PBBaseMessage();
-            baseMessage.action = PBBaseMessage.Action.LoginRequest;
+            baseMessage.action = PBBaseMessage.Action.Login;
 
             baseMessage.login = req;
             // 加载该ID下的Mail数据。
@@ -383,7 +380,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
             PbRegisterMessage.commonRequest = commonRequest;
 
             PBBaseMessage baseMessage = new PBBaseMessage();
-            baseMessage.action = PBBaseMessage.Action.RegisterRequest;
+            baseMessage.action = PBBaseMessage.Action.Register;
             baseMessage.register = PbRegisterMessage;
             App.HttpManager.SendMessage(baseMessage, new HttpCallbackBase(
                 (req, resp) =>
@@ -408,7 +405,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
         /// </summary>
         public static void SendGetServerListRequest(string email, string pass) // 获取服务器列表之外还用来注册用户
         {
-            DataSysLocalAccount localAccount = App.Game.DataSysMgr.GetDataSys((GameDataSystem.TYPE)GameDataSystem.DataSysNameSet.UserLocal) as DataSysLocalAccount;
+            DataSysLocalAccount localAccount = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_LOCAL_ACCOUNT) as DataSysLocalAccount;
             // Cleared here so this flow never carries over a password generated by
             // SendNewUserGetServerListRequest.
             localAccount.AutoGenerateAccountNewPassword = string.Empty;
@@ -444,7 +441,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
             PbGetServerListMessage.commonRequest = commonRequest;
 
             PBBaseMessage baseMessage = new PBBaseMessage();
-            baseMessage.action = PBBaseMessage.Action.GetServerListRequest;
+            baseMessage.action = PBBaseMessage.Action.GetServerList;
             baseMessage.getServerList = PbGetServerListMessage;
 
 
@@ -461,7 +458,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
                     // The failure path sends the user back to the account login view and sets
                     // CheckAccountServerInfo again so the server check can rerun.
                     Http_Login_Handle.CheckAccountServerInfo = true;
-                    DataSysLocalAccount localAccount1 = App.Game.DataSysMgr.GetDataSys((GameDataSystem.TYPE)GameDataSystem.DataSysNameSet.UserLocal) as DataSysLocalAccount;
+                    DataSysLocalAccount localAccount1 = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_LOCAL_ACCOUNT) as DataSysLocalAccount;
                     localAccount1.AutoGenerateAccountNewPassword = string.Empty;
                 }
                 ));
@@ -517,7 +514,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
         {
             // Resets the login state before starting the new-account flow.
             DataSysLocalAccount.eLoginState = UserLoginState.eNull; // 临时修复卡死的情况。
-            DataSysLocalAccount localAccount = App.Game.DataSysMgr.GetDataSys((GameDataSystem.TYPE)GameDataSystem.DataSysNameSet.UserLocal) as DataSysLocalAccount;
+            DataSysLocalAccount localAccount = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_LOCAL_ACCOUNT) as DataSysLocalAccount;
             App.HttpManager.SwitchUrlToSSO();
             PBGetServerListMessage.PBRequest request = new PBGetServerListMessage.PBRequest();
             PBGetServerListMessage PbGetServerListMessage = new PBGetServerListMessage();
@@ -550,7 +547,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
             PbGetServerListMessage.commonRequest = commonRequest;
 
             PBBaseMessage baseMessage = new PBBaseMessage();
-            baseMessage.action = PBBaseMessage.Action.GetServerListRequest;
+            baseMessage.action = PBBaseMessage.Action.GetServerList;
             baseMessage.getServerList = PbGetServerListMessage;
 
             App.HttpManager.SendMessage(baseMessage, new HttpCallbackBase(
@@ -563,7 +560,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
                     var com = resp.GetCommonResponseOfAction(resp.action);
                     LoginState.ShowAccountLoginView();
                     UICommon.ShowToast(MultilanguageMgr.GetMutiText("error_" + com.error.ToString()), 0);
-                    DataSysLocalAccount localAccount1 = App.Game.DataSysMgr.GetDataSys((GameDataSystem.TYPE)GameDataSystem.DataSysNameSet.UserLocal) as DataSysLocalAccount;
+                    DataSysLocalAccount localAccount1 = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_LOCAL_ACCOUNT) as DataSysLocalAccount;
                     localAccount1.AutoGenerateAccountNewPassword = string.Empty;
                     Http_Login_Handle.CheckAccountServerInfo = true;
                 }
@@ -582,7 +579,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
         /// </summary>
         public static void SendCreateNewUserGetServerListRequest(string email, string pass)
         {
-            DataSysLocalAccount localAccount = App.Game.DataSysMgr.GetDataSys((GameDataSystem.TYPE)GameDataSystem.DataSysNameSet.UserLocal) as DataSysLocalAccount;
+            DataSysLocalAccount localAccount = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_LOCAL_ACCOUNT) as DataSysLocalAccount;
             App.HttpManager.SwitchUrlToSSO();
             PBGetServerListMessage.PBRequest request = new PBGetServerListMessage.PBRequest();
             PBGetServerListMessage PbGetServerListMessage = new PBGetServerListMessage();
@@ -606,7 +603,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
             PbGetServerListMessage.commonRequest = commonRequest;
 
             PBBaseMessage baseMessage = new PBBaseMessage();
-            baseMessage.action = PBBaseMessage.Action.GetServerListRequest;
+            baseMessage.action = PBBaseMessage.Action.GetServerList;
             baseMessage.getServerList = PbGetServerListMessage;
             App.HttpManager.SendMessage(baseMessage, new HttpCallbackBase(
                 (req, resp) =>
@@ -618,7 +615,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
                     var com = resp.GetCommonResponseOfAction(resp.action);
                     LoginState.ShowAccountLoginView();
                     UICommon.ShowToast(MultilanguageMgr.GetMutiText("error_" + com.error.ToString()), 0);
-                    DataSysLocalAccount localAccount1 = App.Game.DataSysMgr.GetDataSys((GameDataSystem.TYPE)GameDataSystem.DataSysNameSet.UserLocal) as DataSysLocalAccount;
+                    DataSysLocalAccount localAccount1 = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_LOCAL_ACCOUNT) as DataSysLocalAccount;
                     localAccount1.AutoGenerateAccountNewPassword = string.Empty;
                     Http_Login_Handle.CheckAccountServerInfo = true;
                 }
@@ -635,7 +632,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
         {
             // 修改密码使用单服的url
             App.HttpManager.SwitchUrlToSSO();
-            DataSysLocalAccount localAccount = App.Game.DataSysMgr.GetDataSys((GameDataSystem.TYPE)GameDataSystem.DataSysNameSet.UserLocal) as DataSysLocalAccount;
+            DataSysLocalAccount localAccount = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_LOCAL_ACCOUNT) as DataSysLocalAccount;
             localAccount.LoginCachedEmail = email;
             localAccount.LoginCachedPassword = newPass;
 
@@ -646,7 +643,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
             changePwdMessageBuilder.request.password = newPass;
 
             PBBaseMessage baseMessage = new PBBaseMessage();
-            baseMessage.action = PBBaseMessage.Action.ChangePasswordRequest;
+            baseMessage.action = PBBaseMessage.Action.ChangePassword;
             baseMessage.changePassword = changePwdMessageBuilder;
 
             HttpMsg msg = new HttpMsg(baseMessage, false);
@@ -661,12 +658,12 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
         /// </summary>
         public static void SendSetNameRequest(string name)
         {
-            DataSysLocalAccount localAccount = App.Game.DataSysMgr.GetDataSys((GameDataSystem.TYPE)GameDataSystem.DataSysNameSet.UserLocal) as DataSysLocalAccount;
+            DataSysLocalAccount localAccount = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_LOCAL_ACCOUNT) as DataSysLocalAccount;
             localAccount.LoginCachedUserName = name;
             PBSetNameMessage SetNameMessage = HttpMessageBuilder.Instance.BuildCommonMessage<PBSetNameMessage>();
             SetNameMessage.request.name = name;
             PBBaseMessage CommonRequest = new PBBaseMessage();
-            CommonRequest.action = PBBaseMessage.Action.SetNameRequest;
+            CommonRequest.action = PBBaseMessage.Action.SetName;
             CommonRequest.setName = SetNameMessage;
             App.HttpManager.SendMessage(CommonRequest, new HttpCallbackBase(
                 (req, resp) =>
@@ -697,13 +694,13 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
         /// </summary>
         public static void SendMojoSetNameRequest(string name)
         {
-            DataSysLocalAccount localAccount = App.Game.DataSysMgr.GetDataSys((GameDataSystem.TYPE)GameDataSystem.DataSysNameSet.UserLocal) as DataSysLocalAccount;
+            DataSysLocalAccount localAccount = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_LOCAL_ACCOUNT) as DataSysLocalAccount;
             localAccount.LoginCachedUserName = name;
 
             PBSetNameUseMojoMessage setNameUseMojoMessage = HttpMessageBuilder.Instance.BuildCommonMessage<PBSetNameUseMojoMessage>();
             setNameUseMojoMessage.request.name = name;
             PBBaseMessage commonRequest = new PBBaseMessage();
-            commonRequest.action = PBBaseMessage.Action.SetNameUseMojoRequest;
+            commonRequest.action = PBBaseMessage.Action.SetNameUseMojo;
             commonRequest.setNameUseMojo = setNameUseMojoMessage;
             App.HttpManager.SendMessage(commonRequest, new HttpCallbackBase(
                 (req, resp) =>
@@ -762,7 +759,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
             }
 
             PBBaseMessage baseMessage = new PBBaseMessage();
-            baseMessage.action = PBBaseMessage.Action.CheckVersionRequest;
+            baseMessage.action = PBBaseMessage.Action.CheckVersion;
 
             baseMessage.checkVersion = m;
 
@@ -778,7 +775,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
             var m = HttpMessageBuilder.Instance.BuildCommonMessage<PBRecoverAccountMessage>();
             m.request.accountName = email;
             PBBaseMessage baseMessage = new PBBaseMessage();
-            baseMessage.action = PBBaseMessage.Action.RecoverAccountRequest;
+            baseMessage.action = PBBaseMessage.Action.recoverAccount;
 
             baseMessage.recoverAccount = m;
 
@@ -791,7 +788,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
             var request = HttpMessageBuilder.Instance.BuildCommonMessage<PBRegisterIOSNoteMessage>();
             request.request.device = device;
             PBBaseMessage baseMessage = new PBBaseMessage();
-            baseMessage.action = PBBaseMessage.Action.RegisterIOSNotePush;
+            baseMessage.action = PBBaseMessage.Action.RegisterIOSNote;
             baseMessage.registerIOSNote = request;
             HttpMgr.Instance.Request(new HttpMsg(baseMessage, false));
             Logger.Log("SendRegisterIOSNoteMessage");
@@ -807,7 +804,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
             req.request.tracker = tracker;
 
             PBBaseMessage baseMessage = new PBBaseMessage();
-            baseMessage.action = PBBaseMessage.Action.LogTracker;
+            baseMessage.action = PBBaseMessage.Action.LogTracker1;
 
             baseMessage.logTracker1 = req;
 

@@ -1,6 +1,5 @@
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.GameEvent;
-using LittleEmpire2.GameLogic.Scenario;
 using LittleEmpire2.GameLogic.UI;
 using LittleEmpire2.GameLogic.UI.LogicFrame;
 using LittleEmpire2.UnityEx;
@@ -416,10 +415,10 @@ namespace LittleEmpire2.GameLogic.NewbieGuideManager
         /// </summary>
         void PlayScenario()
         {
-            ScenarioFrame dialogFrame = (ScenarioFrame)App.Game.GUIFrameMgr.GetFrame((int)GUIFrameID.ScenarioDialogFrameID);
+            ScenarioFrame dialogFrame = (ScenarioFrame)App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.ScenarioFrame);
             Log.GameTracker.Instance.Track("ScenarioID", dialogFrame.Config.ScenarioID.ToString());
-            App.Game.GUIFrameMgr.Active((int)GUIFrameID.ScenarioDialogFrameID);
-            App.Game.GUIFrameMgr.DeActive((int)GUIFrameID.RenameFrameNewbieID1, false);
+            App.Game.GUIFrameMgr.Active((int)GameFrameID.ScenarioFrame);
+            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.CreateNameFrame, false);
         }
 
         public void Update()
@@ -439,7 +438,7 @@ namespace LittleEmpire2.GameLogic.NewbieGuideManager
             if (StoryGid != 0)
             {
 
-                var dialogFrame = (ScenarioFrame)App.Game.GUIFrameMgr.GetFrame((int)GUIFrameID.ScenarioDialogFrameID);
+                var dialogFrame = (ScenarioFrame)App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.ScenarioFrame);
                 dialogFrame.Config = App.Game.ConfigureMgr.ScenarioConfMgr.QueryConfig(StoryGid); //剧情
                
                 if (dialogFrame.Config != null)
@@ -469,7 +468,7 @@ namespace LittleEmpire2.GameLogic.NewbieGuideManager
 
 
             //引导的时候冒出的剧情框
-            if (App.Game.GUIFrameMgr.IsActive((int)GUIFrameID.ScenarioDialogFrameID))
+            if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.ScenarioFrame))
             {
                 waitingTime = 0f;//清空
                 return;
@@ -498,12 +497,12 @@ namespace LittleEmpire2.GameLogic.NewbieGuideManager
                         // This reads the manager's active guide rather than this instance; both
                         // must be the same step.
                         if (App.Game.NewbieGuideMgr.ActiveNewbieGuide.mArrow.mNameTarget == "Camera/Anchor/Panel/MenuPos/ButtonCreateOk")//禁用RenameFrameNewbieID1
-                             EnableFrameColliders((int)GUIFrameID.RenameFrameNewbieID1, false);//直接使用(int)GUIFrameID.RenameFrameNewbieID1，以免武器界面被影响
+                             EnableFrameColliders((int)GameFrameID.CreateNameFrame, false);//直接使用(int)GameFrameID.CreateNameFrame，以免武器界面被影响
                     }
                     break;
                 case 2:
-                    if (postponeTime >= 0 && App.Game.GUIFrameMgr.IsActive((int)GUIFrameID.RenameFrameNewbieID1))
-                        EnableFrameColliders((int)GUIFrameID.RenameFrameNewbieID1, false);
+                    if (postponeTime >= 0 && App.Game.GUIFrameMgr.IsActive((int)GameFrameID.CreateNameFrame))
+                        EnableFrameColliders((int)GameFrameID.CreateNameFrame, false);
                     break;
                 case 3:
                     if (postponeTime >= 0)
@@ -525,8 +524,8 @@ namespace LittleEmpire2.GameLogic.NewbieGuideManager
                 {
                     switch (tCurFrame.ID)
                     {
-                        case (int)GUIFrameID.BattleMainFrameID:
-                        case (int)GUIFrameID.ArchFrameId:
+                        case (int)GameFrameID.BattleFrame:
+                        case (int)GameFrameID.ScenarioFrame:
                             waitingTime = 0f;
                             return;
                     }
@@ -651,11 +650,11 @@ namespace LittleEmpire2.GameLogic.NewbieGuideManager
                     EnableFrameColliders(mArrow.mFrameId, true);
                     break;
                 case 2:
-                    EnableFrameColliders((int)GUIFrameID.RenameFrameNewbieID1, true);
+                    EnableFrameColliders((int)GameFrameID.CreateNameFrame, true);
                     break;
             }
 
-            if (StateId == (int)GameState.StateType.GameState_Battle3D)
+            if (StateId == GameState.GameStateID.ST_BATTLE3D)
                 EnableInstanceScene();
         }
 

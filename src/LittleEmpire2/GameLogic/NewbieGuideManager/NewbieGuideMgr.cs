@@ -2,10 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using LittleEmpire2.GameLogic.GameState;
-using LittleEmpire2.GameLogic.AdvLevelLogic;
-using LittleEmpire2.GameLogic.GuiFrame;
-using LittleEmpire2.GameLogic.BattleUI;
-using LittleEmpire2.GameLogic.GuiMessage;
 namespace LittleEmpire2.GameLogic.NewbieGuideManager {
     public class NewbieGuideMgr {
         public NewbieGuide ActiveNewbieGuide;

@@ -1,7 +1,5 @@
 using LittleEmpire2.GameLogic.Camera;
-using LittleEmpire2.GameLogic.DataStructure;
 using LittleEmpire2.GameLogic.GameEvent;
-using LittleEmpire2.GameLogic.Scenario;
 using LittleEmpire2.GameLogic.UI;
 using LittleEmpire2.GameLogic.UI.LogicFrame;
 using LittleEmpire2.UnityEx;

@@ -91,7 +91,7 @@ namespace LittleEmpire2.GameLogic.NewbieGuideManager
 
         public void OnGUI()
         {
-            if (SwitchingState.IsMaskActive() || App.Game.GUIFrameMgr.IsActive(GUIFrame.FRAME_ID.NewbieguideToastFrame))
+            if (SwitchingState.IsMaskActive() || App.Game.GUIFrameMgr.IsActive((int)GameFrameID.ScenarioFrame))
             {
                 // It does not make sense to draw the arrow when the mask is ON.
                 return;
@@ -242,7 +242,7 @@ namespace LittleEmpire2.GameLogic.NewbieGuideManager
                 return;
             }
 
-            if (App.Game.GUIFrameMgr.IsActive(GUIFrame.FRAME_ID.NewbieguideToastFrame))
+            if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.ScenarioFrame))
             {
                 this.waitingTime = 0;
                 return;

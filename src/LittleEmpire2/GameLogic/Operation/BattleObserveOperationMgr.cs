@@ -36,7 +36,7 @@ namespace LittleEmpire2.GameLogic.Operation
 		{
 			BattleObserveCamAI camAi = App.Game.LogicSceneMgr.Camera.CameraAI as BattleObserveCamAI;
 
-			if (camAi == null || App.Game.GUIFrameMgr.IsActive(GUIFrame.FRAME_ID.UNLOCK_FEATURE_FRAME))
+			if (camAi == null || App.Game.GUIFrameMgr.IsActive((int)GameFrameID.NewFeatureFrame))
 			{
 				return;
 			}

@@ -308,7 +308,7 @@ namespace LittleEmpire2.GameLogic.Operation
         void StopWarriorSelectedByClick()
         {
             // Asks the main embattle frame to stop all alpha tweens.
-            this.App.Game.GUIFrameMgr.GetFrame((int)ESystemFrame.Embattle_Main).CallWapperFunction("StopAllAlphaTween",null);
+            this.App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.BattleFrame).CallWapperFunction("StopAllAlphaTween",null);
         }
 
         #region 对用户输入的实际响应函数
@@ -535,7 +535,7 @@ namespace LittleEmpire2.GameLogic.Operation
                 }
             }
             // Fight capacity is recomputed after every placement that succeeds.
-            App.Game.GUIFrameMgr.GetFrame((int)ESystemFrame.Embattle_Main).CallWapperFunction("CalculateMyFightCap");
+            App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.BattleFrame).CallWapperFunction("CalculateMyFightCap");
         }
         /// <summary>
         /// 放置单个单位
@@ -882,7 +882,7 @@ namespace LittleEmpire2.GameLogic.Operation
                     {
                         //如果是拖动战场中的武将出战场，给点提示
                         BattleMainFrame.BackOneWarrior(DataSysCharacter.CurrentActiveCharacterGID);
-                        App.Game.GUIFrameMgr.GetFrame((int)ESystemFrame.Embattle_Main).CallWapperFunction("CalculateMyFightCap");
+                        App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.BattleFrame).CallWapperFunction("CalculateMyFightCap");
                     }
                     if (fingerModal != null)
                     {
@@ -926,13 +926,13 @@ namespace LittleEmpire2.GameLogic.Operation
             EnemyWarriorTipsFrame.showIDs = ids;
             // If the tips frame is already open it refreshes. Otherwise it opens and reads the
             // static fields set above.
-            if (App.Game.GUIFrameMgr.IsActive((int)ESystemFrame.EnemyWarriorTips))
+            if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.EnemyWarriorTipsFrame))
             {
                 EnemyWarriorTipsFrame.Instance.ShowInfo();
             }
             else
             {
-                App.Game.GUIFrameMgr.Active((int)ESystemFrame.EnemyWarriorTips);
+                App.Game.GUIFrameMgr.Active((int)GameFrameID.EnemyWarriorTipsFrame);
             }
         }
         #region 自动布阵
@@ -1003,7 +1003,7 @@ namespace LittleEmpire2.GameLogic.Operation
             PutShortDistanceWarrior();
             PutLongDistanceWarrior();
             newbeGuidePutHeroMark = false;
-            App.Game.GUIFrameMgr.GetFrame((int)ESystemFrame.Embattle_Main).CallWapperFunction("CalculateMyFightCap");
+            App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.BattleFrame).CallWapperFunction("CalculateMyFightCap");
         }
         /// <summary>
         /// 判断是否是空单元格

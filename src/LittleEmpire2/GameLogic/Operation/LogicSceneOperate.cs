@@ -455,7 +455,7 @@ namespace LittleEmpire2.GameLogic.Operation
 
         private void ExecuteSelect()
         {
-            CityMainUIFrame uiFrame = App.Game.GUIFrameMgr.GetFrame(GUIFrameDef.CityMainUIFrame) as CityMainUIFrame;
+            CityMainUIFrame uiFrame = App.Game.GUIFrameMgr.GetFrame((int)LittleEmpire2.GameLogic.UI.GameFrameID.CityMainUIFrame) as CityMainUIFrame;
             // With ContinueToBox set, a tap on a building sends the to-box message and returns
             // before any selection state changes.
             if (curSelectedObj != null && ContinueToBox)

@@ -29,7 +29,7 @@ namespace LittleEmpire2.GameLogic.UI
         /// </summary>
         public static void ShowFrame(List<Vector3> positions, int? instanceID)
         {
-            App.Game.GUIFrameMgr.Active((int)GUIFrameManager.GUIFrame.ABYSS_UI);
+            App.Game.GUIFrameMgr.Active((int)GameFrameID.AbyssFrame);
 
             Instance.buttonPositions = positions;
             Instance.instanceID = instanceID;
@@ -70,13 +70,13 @@ namespace LittleEmpire2.GameLogic.UI
 
             // The abyss screen takes the place of MAIN while open. DeActive restores MAIN, so
             // these two calls must stay paired.
-            App.Game.GUIFrameMgr.DeActive((int)GUIFrameManager.GUIFrame.MAIN, false);
+            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.MainUIFrame, false);
         }
 
         public override void DeActive()
         {
             base.DeActive();
-            App.Game.GUIFrameMgr.Active((int)GUIFrameManager.GUIFrame.MAIN);
+            App.Game.GUIFrameMgr.Active((int)GameFrameID.MainUIFrame);
         }
 
         /// <summary>

@@ -52,7 +52,7 @@ namespace LittleEmpire2.GameLogic.UI
         /// </summary>
         private void HandleCloseChangePassword(GUIMsg msg)
         {
-            App.Game.GUIFrameMgr.DeActive((int)GUIFrameManager.GUIFrame.FORGETPASSWORD);
+            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.AccountChangePasswordFrame);
             if (App.Game.GameStateMgr.ActiveState is LoginState)
             {
                 LoginState.ShowAccountLoginView();

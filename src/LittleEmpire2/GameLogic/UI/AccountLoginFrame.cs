@@ -72,7 +72,7 @@ namespace LittleEmpire2.GameLogic.UI
 
         private void HandleFindAccountMsg(GUIMsg msg)
         {
-            App.Game.GUIFrameMgr.Active((int)GUIFrameManager.GUIFrame.FRIENDS_FIND);
+            App.Game.GUIFrameMgr.Active((int)GameFrameID.FindUserFrame);
         }
 
         /// <summary>
@@ -106,8 +106,8 @@ namespace LittleEmpire2.GameLogic.UI
 
             // The quick-login screen is shown before the login screen is hidden, so there is never
             // a moment with neither screen open.
-            App.Game.GUIFrameMgr.Active((int)GUIFrameManager.GUIFrame.QUICK_LOGIN);
-            App.Game.GUIFrameMgr.DeActive((int)GUIFrameManager.GUIFrame.LOGIN_MAIN, false);
+            App.Game.GUIFrameMgr.Active((int)GameFrameID.QuickLoginFrame);
+            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.AccountLoginFrame, false);
         }
 
         /// <summary>
@@ -116,14 +116,14 @@ namespace LittleEmpire2.GameLogic.UI
         /// </summary>
         private void HandleOpenChangePassword(GUIMsg msg)
         {
-            App.Game.GUIFrameMgr.Active((int)GUIFrameManager.GUIFrame.FORGETPASSWORD);
-            App.Game.GUIFrameMgr.DeActive((int)GUIFrameManager.GUIFrame.LOGIN_MAIN, false);
+            App.Game.GUIFrameMgr.Active((int)GameFrameID.AccountChangePasswordFrame);
+            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.AccountLoginFrame, false);
         }
 
         private void HandleMoreAccounts(GUIMsg msg)
         {
-            App.Game.GUIFrameMgr.DeActive((int)GUIFrameManager.GUIFrame.LOGIN_MAIN, false);
-            App.Game.GUIFrameMgr.Active((int)GUIFrameManager.GUIFrame.LOGIN_USER_LIST);
+            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.AccountLoginFrame, false);
+            App.Game.GUIFrameMgr.Active((int)GameFrameID.AccountLoginedListFrame);
         }
 
         /// <summary>
@@ -131,7 +131,7 @@ namespace LittleEmpire2.GameLogic.UI
         /// </summary>
         private void HandleUserRegMsg(GUIMsg msg)
         {
-            App.Game.GUIFrameMgr.Active((int)GUIFrameManager.GUIFrame.DIRECT_LOGIN);
+            App.Game.GUIFrameMgr.Active((int)GameFrameID.AccountRegisterFrame);
         }
     }
 }

@@ -125,7 +125,7 @@ namespace LittleEmpire2.GameLogic.UI
         /// </summary>
         private void HandleCloseRegisterAccount(GUIMsg msg)
         {
-            App.Game.GUIFrameMgr.DeActive((int)GUIFrameManager.GUIFrame.DIRECT_LOGIN);
+            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.AccountRegisterFrame);
         }
     }
 }

@@ -103,12 +103,12 @@ namespace LittleEmpire2.GameLogic.UI
 
         private void HandleAllianceAdvRewardBtn(GUIMsg msg)
         {
-            App.Game.GUIFrameMgr.Active((int)UI_ID.ID_FRAME_ALLIANCE_INSTANCE_REWARD);
+            App.Game.GUIFrameMgr.Active((int)GameFrameID.AllianceInstanceRewardFrame);
         }
 
         private void HandleAllianceAdvMemberRankBtn(GUIMsg msg)
         {
-            App.Game.GUIFrameMgr.Active((int)UI_ID.ID_FRAME_ALLIANCE_ADVENTURE_MEMBER_RANK);
+            App.Game.GUIFrameMgr.Active((int)GameFrameID.AllianceAdventureMemberRankFrame);
         }
 
         private void HandleAllianceAdvReset(GUIMsg msg)
@@ -130,7 +130,7 @@ namespace LittleEmpire2.GameLogic.UI
                 {
                     var dsa = (DataSysAlliance)(App.Game.DataSysMgr.GetDataSys((int)DataSysType.ID_AllianceSys));
                     dsa.DistrList = mess.allianceInstanceGetDropsDistList.response.dropList;
-                    App.Game.GUIFrameMgr.Active((int)UI_ID.ID_FRAME_ALLIANCE_INSTANCE_REWARD_LOG);
+                    App.Game.GUIFrameMgr.Active((int)GameFrameID.AllianceAdventureAllocLogFrame);
                 }
             });
         }

@@ -49,7 +49,7 @@ namespace LittleEmpire2.GameLogic.UI
         {
             // Closes by its fixed UI id rather than by ID, so it only works while that id maps to
             // this frame.
-            App.Game.GUIFrameMgr.DeActive((int)UI_ID.ID_FRAME_ALLIANCE_APPLY_LIST, false);
+            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.AllianceApplyListFrame, false);
         }
 
         void HandleDeleteAll(GUIMsg msg)

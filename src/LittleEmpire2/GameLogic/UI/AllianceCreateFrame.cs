@@ -40,14 +40,14 @@ namespace LittleEmpire2.GameLogic.UI
 
         void HandleCloseAllianceCreate(GUIMsg msg)
         {
-            App.Game.GUIFrameMgr.DeActive((int)UI_ID.ID_FRAME_ALLIANCE_CREATE, false);
+            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.AllianceCreateFrame, false);
         }
 
         void HandleAllianceCreate(GUIMsg msg)
         {
             // The frame closes before the request is sent, so a failed create leaves the form
             // closed, and the user has to reopen it to try again.
-            App.Game.GUIFrameMgr.DeActive((int)UI_ID.ID_FRAME_ALLIANCE_CREATE, false);
+            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.AllianceCreateFrame, false);
             var dsa = ((DataSysAlliance)App.Game.DataSysMgr.GetDataSys((int)DataSysType.ID_AllianceSys));
             // Sends whatever the data system holds at this moment, so the view must have written
             // its inputs there first.

@@ -47,7 +47,7 @@ namespace LittleEmpire2.GameLogic.UI
         void HandleAllianceDonateClose(GUIMsg msg)
         {
             // Closes by its fixed UI id rather than by ID.
-            App.Game.GUIFrameMgr.DeActive((int)UI_ID.ID_FRAME_ALLIANCE_DONATE, false);
+            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.AllianceDonateFrame, false);
         }
 
         /// <summary>

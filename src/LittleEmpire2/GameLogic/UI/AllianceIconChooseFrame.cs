@@ -47,7 +47,7 @@ namespace LittleEmpire2.GameLogic.UI
         private void HandleChooseMessage(GUIMsg msg)
         {
             // Closing only hides the frame; the icon choice is not sent anywhere here.
-            App.Game.GUIFrameMgr.DeActive((int)UI_ID.ID_FRAME_ALLIANCE_ICON, false);
+            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.AllianceIconChooseFrame, false);
         }
 
         private void HandleAllianceIconCreate(GUIMsg msg)

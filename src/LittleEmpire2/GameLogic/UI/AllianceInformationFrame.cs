@@ -53,19 +53,19 @@ namespace LittleEmpire2.GameLogic.UI
             // right away without waiting for the reply.
             HttpAllianceSender.SendPBAllianceRequestJoinMessage(cachedAlliance.key);
             // Closes the apply frame id, so this only works while that id maps to this frame.
-            App.Game.GUIFrameMgr.DeActive((int)UI_ID.ID_FRAME_ALLIANCE_APPLY, false);
+            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.AllianceInformationFrame, false);
         }
 
         void HandleDeApplyJoinAlliance(GUIMsg msg)
         {
             // Cancels a pending application using the same cached key.
             HttpAllianceSender.SendPBAllianceCancelRequestJoinMessage(cachedAlliance.key);
-            App.Game.GUIFrameMgr.DeActive((int)UI_ID.ID_FRAME_ALLIANCE_APPLY, false);
+            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.AllianceInformationFrame, false);
         }
 
         void HandleAllianceApplyCloseMsg(GUIMsg msg)
         {
-            App.Game.GUIFrameMgr.DeActive((int)UI_ID.ID_FRAME_ALLIANCE_APPLY, false);
+            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.AllianceInformationFrame, false);
         }
     }
 }

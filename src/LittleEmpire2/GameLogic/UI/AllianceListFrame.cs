@@ -41,13 +41,13 @@ namespace LittleEmpire2.GameLogic.UI
 
         private void HandleCloseMessage(GUIMsg msg)
         {
-            App.Game.GUIFrameMgr.DeActive((int)UI_ID.ID_FRAME_ALLIANCE_LIST, false);
+            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.AllianceListFrame, false);
         }
 
         private void HandleCreateMessage(GUIMsg msg)
         {
             // The list stays open underneath the create frame.
-            App.Game.GUIFrameMgr.Active((int)UI_ID.ID_FRAME_ALLIANCE_CREATE);
+            App.Game.GUIFrameMgr.Active((int)GameFrameID.AllianceCreateFrame);
         }
 
         public override void Active()

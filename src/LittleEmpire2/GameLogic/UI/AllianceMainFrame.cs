@@ -124,7 +124,7 @@ namespace LittleEmpire2.GameLogic.UI
 
         private void HandleCloseMessage(GUIMsg msg)
         {
-            App.Game.GUIFrameMgr.DeActive((int)GUIStandFrameID.AllianceMainFrame);
+            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.AllianceMainFrame);
         }
 
         private void HandleAllianceOpenApplyListMessage(GUIMsg msg)
@@ -133,7 +133,7 @@ namespace LittleEmpire2.GameLogic.UI
             // opens.
             RequestListFrame.OpenModel = 1;
 
-            App.Game.GUIFrameMgr.Active((int)GUIStandFrameID.RequestListFrame);
+            App.Game.GUIFrameMgr.Active((int)GameFrameID.RequestListFrame);
         }
 
         private void HandleAllianceAnnouncementModifyMessage(GUIMsg msg)
@@ -148,9 +148,9 @@ namespace LittleEmpire2.GameLogic.UI
         private void HandleOpenAllianceMailMessage(GUIMsg msg)
         {
             DataSysUser dataUser = App.Game.DataSysMgr.GetDataSys((int)DataSystemID.DataSysUser) as DataSysUser;
-            App.Game.GUIFrameMgr.Active((int)GUIStandFrameID.MailComposeFrame);
+            App.Game.GUIFrameMgr.Active((int)GameFrameID.MailComposeFrame);
 
-            MailComposeFrame frame = (MailComposeFrame)App.Game.GUIFrameMgr.GetFrame((int)GUIStandFrameID.MailComposeFrame);
+            MailComposeFrame frame = (MailComposeFrame)App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.MailComposeFrame);
             MailItem item = new MailItem();
             item.SenderID = dataUser.ViewUser.alliance.allianceSimple.key;
             item.Sender = dataUser.ViewUser.alliance.allianceSimple.allianceName;
@@ -201,13 +201,13 @@ namespace LittleEmpire2.GameLogic.UI
                 null,
                 () =>
                 {
-                    App.Game.GUIFrameMgr.DeActive((int)GUIStandFrameID.CommonBtnTextFrame);
+                    App.Game.GUIFrameMgr.DeActive((int)GameFrameID.CommonBtnListFrame);
                 },
                 () =>
                 {
                     QuitAlliance = true;
                     HttpAllianceSender.SendPBAllianceDismissMemberMessage(dataUser.ViewUser.userInfo.id);
-                    App.Game.GUIFrameMgr.DeActive((int)GUIStandFrameID.CommonBtnTextFrame);
+                    App.Game.GUIFrameMgr.DeActive((int)GameFrameID.CommonBtnListFrame);
                 });
         }
 
@@ -227,7 +227,7 @@ namespace LittleEmpire2.GameLogic.UI
         {
             // IsAlloc is set on the existing reward frame before it is activated.
             AllianceInstanceRewardFrame.Instance.IsAlloc = true;
-            App.Game.GUIFrameMgr.Active((int)GUIStandFrameID.AllianceInstanceRewardFrame);
+            App.Game.GUIFrameMgr.Active((int)GameFrameID.AllianceInstanceRewardFrame);
         }
 
         private void HandleAllianceVitalityClick(GUIMsg msg)

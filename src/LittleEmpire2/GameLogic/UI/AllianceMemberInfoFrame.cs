@@ -95,7 +95,7 @@ namespace LittleEmpire2.GameLogic.UI
 
         private void HandleAllianceMemberClose(GUIMsg msg)
         {
-            App.Game.GUIFrameMgr.DeActive((int)GUIStandFrameID.AllianceMemberInfo);
+            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.AllianceMemberInfoFrame);
         }
 
         private void HandleAllianceMemberApplyFriend(GUIMsg msg)

@@ -72,7 +72,7 @@ namespace LittleEmpire2.GameLogic.UI
 
         private void HandleCloseArenaShopMsg(GUIMsg msg)
         {
-            App.Game.GUIFrameMgr.DeActive((int)GUIStandFrameID.ArenaShopFrame);
+            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.ArenaShopFrame);
             // The bubble sound plays after the frame is closed.
             App.SoundMgr.Play(AudioResources.bubble);
         }

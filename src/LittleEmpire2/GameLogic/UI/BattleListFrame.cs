@@ -140,7 +140,7 @@ namespace LittleEmpire2.GameLogic.UI
             {
                 PvpWithOtherMsg msg_pvp = msg as PvpWithOtherMsg;
                 CrossArenaHerosFrame.Instance.Info = msg_pvp.Item;
-                App.Game.GUIFrameMgr.Active((int)CONSTS.GUIFrameId.CROSS_ARENA_HEROS_FRAME);
+                App.Game.GUIFrameMgr.Active((int)GameFrameID.CrossArenaHerosFrame);
             }
         }
 
@@ -211,7 +211,7 @@ namespace LittleEmpire2.GameLogic.UI
             HttpItemSender.SendPBItemUseMessage(item.id, 1, 0);
             // The item-get frame is closed right after the use request, without waiting for the
             // response.
-            App.Game.GUIFrameMgr.DeActive((int)CONSTS.GUIFrameId.ITEM_GET, false);
+            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.ReceiveRewardFrame, false);
         }
 
         /// <summary>
@@ -240,7 +240,7 @@ namespace LittleEmpire2.GameLogic.UI
                             // The flag is set after the data is loaded, so the hero frame opens in
                             // read-only view of another player's army.
                             HeroToBattleFrame.Instance.ViewOthersHeros = true;
-                            App.Game.GUIFrameMgr.Active((int)CONSTS.GUIFrameId.HERRO_FRAME);
+                            App.Game.GUIFrameMgr.Active((int)GameFrameID.HeroListFrame);
                         }
                     }
                 });
@@ -327,7 +327,7 @@ namespace LittleEmpire2.GameLogic.UI
         private void HandleCloseBattleListMsg(GUIMsg msg)
         {
             Logger.Log("HandleCloseBattleListMsg");
-            App.Game.GUIFrameMgr.DeActive((int)CONSTS.GUIFrameId.BATTLE_LIST_FRAME, false);
+            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.BattleListFrame, false);
             App.SoundMgr.Play(Base.Sound.AudioResources.bubble, false, false);
         }
 

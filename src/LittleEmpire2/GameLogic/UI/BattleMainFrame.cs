@@ -452,7 +452,7 @@ namespace LittleEmpire2.GameLogic.UI
                 Battle3DState.CurrentBattleType == EBattle3DType.eAllianceEmbattle ||
                 Battle3DState.CurrentBattleType == EBattle3DType.eRaidInstance)
             {
-                App.Game.GUIFrameMgr.Active((int)GUIFrame.EGUIFrameId.BattleMainFrameWapper_IUI);
+                App.Game.GUIFrameMgr.Active((int)GameFrameID.FightRoundFrame);
             }
 
             HandleCheckRegisterBattleConfirmButton(null);
@@ -473,7 +473,7 @@ namespace LittleEmpire2.GameLogic.UI
         public override void DeActive()
         {
             base.DeActive();
-            App.Game.GUIFrameMgr.DeActive((int)GUIFrame.EGUIFrameId.BattleMainFrameWapper_IUI);
+            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.FightRoundFrame);
         }
 
         /// <summary>
@@ -511,9 +511,9 @@ namespace LittleEmpire2.GameLogic.UI
         {
             (App.Game.GameStateMgr.ActiveState as Battle3DState).CameraMoveTo(Battle3DState.EBattleCameraMoveType.eViewMyArmy);
 
-            if (App.Game.GUIFrameMgr.IsActive((int)GUIFrame.EGUIFrameId.EnemyHeroHeadWapper_IUI) == true)
+            if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.EnemyWarriorTipsFrame) == true)
             { 
-                App.Game.GUIFrameMgr.DeActive((int)GUIFrame.EGUIFrameId.EnemyHeroHeadWapper_IUI);
+                App.Game.GUIFrameMgr.DeActive((int)GameFrameID.EnemyWarriorTipsFrame);
             }
         }
 
@@ -563,7 +563,7 @@ namespace LittleEmpire2.GameLogic.UI
                     if (null != comp && comp.isMyArmy)
                     {
                         FormationFrame.OpenType = 0;
-                        App.Game.GUIFrameMgr.Active((int)EGUIFrameId.FormationFrame);
+                        App.Game.GUIFrameMgr.Active((int)GameFrameID.FormationFrame);
                         return true;
                     }
                     return false;
@@ -586,7 +586,7 @@ namespace LittleEmpire2.GameLogic.UI
             }
 
             FormationFrame.OpenType = 1;
-            App.Game.GUIFrameMgr.Active((int)EGUIFrameId.FormationFrame);
+            App.Game.GUIFrameMgr.Active((int)GameFrameID.FormationFrame);
         }
 
         /// <summary>
@@ -705,7 +705,7 @@ namespace LittleEmpire2.GameLogic.UI
                     {
                         battleState.BattleSurrender();
 
-                        App.Game.GUIFrameMgr.DeActive((int)EGUIFrameId.QF_TipDialog, true);
+                        App.Game.GUIFrameMgr.DeActive((int)GameFrameID.TipFrame, true);
                     }
                 }));
 
@@ -744,14 +744,14 @@ namespace LittleEmpire2.GameLogic.UI
                 return;
             }
 
-            if (App.Game.GUIFrameMgr.IsActive((int)EGUIFrameId.FormationFrame))
+            if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.FormationFrame))
             {
                 return;
             }
 
-            if (App.Game.GUIFrameMgr.IsActive((int)EGUIFrameId.EnemyHeroHeadWapper_IUI))
+            if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.EnemyWarriorTipsFrame))
             {
-                App.Game.GUIFrameMgr.DeActive((int)EGUIFrameId.EnemyHeroHeadWapper_IUI);
+                App.Game.GUIFrameMgr.DeActive((int)GameFrameID.EnemyWarriorTipsFrame);
             }
 
             //判断是否需要自动布阵
@@ -786,11 +786,11 @@ namespace LittleEmpire2.GameLogic.UI
                     () =>
                     {
                         DoFight();
-                        App.Game.GUIFrameMgr.DeActive((int)EGUIFrameId.QF_TipDialog);
+                        App.Game.GUIFrameMgr.DeActive((int)GameFrameID.TipFrame);
                     },
                     () =>
                     {
-                        App.Game.GUIFrameMgr.DeActive((int)EGUIFrameId.QF_TipDialog);
+                        App.Game.GUIFrameMgr.DeActive((int)GameFrameID.TipFrame);
                     });
             }
             else
@@ -832,7 +832,7 @@ namespace LittleEmpire2.GameLogic.UI
                                 PBLayoutArmyMessage res = msg.layoutArmy;
                                 if (res.commonResponse.success)
                                 {
-                                    App.Game.GameStateMgr.SwitchTo((int)Game.EGameState.eGameState_Building, new BuildingStateParam(EBattle3DType.eNormal, false));
+                                    App.Game.GameStateMgr.SwitchTo((int)GameStateID.ST_BUILDING, new BuildingStateParam(EBattle3DType.eNormal, false));
                                 }
                             }
                         });
@@ -867,7 +867,7 @@ namespace LittleEmpire2.GameLogic.UI
                                         
                                     if (res.commonResponse.success)
                                     {
-                                        App.Game.GameStateMgr.SwitchTo((int)Game.EGameState.eGameState_Building, new BuildingStateParam(EBattle3DType.eNormal, false));
+                                        App.Game.GameStateMgr.SwitchTo((int)GameStateID.ST_BUILDING, new BuildingStateParam(EBattle3DType.eNormal, false));
                                     }
                                 }
                             });
@@ -943,7 +943,7 @@ namespace LittleEmpire2.GameLogic.UI
                                 PBCageHomeLayout res = msg.cageHomeLayout;
                                 if (res.commonResponse.success)
                                 {
-                                    App.Game.GameStateMgr.SwitchTo((int)Game.EGameState.eGameState_Building, new BuildingStateParam(EBattle3DType.eNormal, false));
+                                    App.Game.GameStateMgr.SwitchTo((int)GameStateID.ST_BUILDING, new BuildingStateParam(EBattle3DType.eNormal, false));
                                 }
                             }
                         });
@@ -959,7 +959,7 @@ namespace LittleEmpire2.GameLogic.UI
                                 PBCageFriendLayout res = msg.cageFriendLayout;
                                 if (res.commonResponse.success)
                                 {
-                                    App.Game.GameStateMgr.SwitchTo((int)Game.EGameState.eGameState_Building, new BuildingStateParam(EBattle3DType.eNormal, false));
+                                    App.Game.GameStateMgr.SwitchTo((int)GameStateID.ST_BUILDING, new BuildingStateParam(EBattle3DType.eNormal, false));
                                 }
                             }
                         });

@@ -300,10 +300,10 @@ namespace LittleEmpire2.GameLogic.UI
             // stops a second activation from failing until it is reassigned.
             if (SpecialReward != null && SpecialReward.Count > 0)
             {
-                var frame = (ReceiveRewardFrame)App.Game.GUIFrameMgr.GetFrame(GUIFrameIDs.ID_ReceiveReward);
+                var frame = (ReceiveRewardFrame)App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.ReceiveRewardFrame);
                 frame.Rewards = SpecialReward;
                 frame.SetTitle(MultilanguageMgr.GetMutiText("text_639"));
-                App.Game.GUIFrameMgr.Active(GUIFrameIDs.ID_ReceiveReward);
+                App.Game.GUIFrameMgr.Active((int)GameFrameID.ReceiveRewardFrame);
 				
                 SpecialReward = null;
             }
@@ -340,7 +340,7 @@ namespace LittleEmpire2.GameLogic.UI
             {
                 (App.Game.GameStateMgr.ActiveState as Battle3DState).Replay();
             }
-            App.Game.GUIFrameMgr.DeActive(GUIFrameIDs.ID_BattleResult, false);
+            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.BattleResultFrame, false);
             if (Battle3DState.CurrentBattleType == EBattle3DType.eBattleReport)
             {
                 BattleMainFrame.Instance.CallWapperFunction("RefreshUserInfo", null);

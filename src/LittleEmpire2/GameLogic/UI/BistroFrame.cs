@@ -130,7 +130,7 @@ namespace LittleEmpire2.GameLogic.UI
         public override void Active()
         {
             base.Active();
-            App.Game.GUIFrameMgr.DeActive((int)eFrameID._MAIN_UI);
+            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.MainUIFrame);
             // With a pending action the UI stays hidden while the camera flies in. The 0.6 s timer
             // outlasts the 0.5 s lerp, so the request fires only after the camera has settled.
             if (CameraMoveDoneAction != ActionType.None)
@@ -145,7 +145,7 @@ namespace LittleEmpire2.GameLogic.UI
                 {
                     // Card draws hide the reward result screen so it does not sit over the camera
                     // move.
-                    App.Game.GUIFrameMgr.DeActive((int)eFrameID.REWARD_RESULT_FRAME);
+                    App.Game.GUIFrameMgr.DeActive((int)GameFrameID.ReceiveRewardFrame);
                 }
             }
             else
@@ -320,16 +320,16 @@ namespace LittleEmpire2.GameLogic.UI
             {
                 // If the lottery screen is already open it is reinitialised in place instead of
                 // activated a second time.
-                if (App.Game.GUIFrameMgr.IsActive((int)eFrameID.BISTRO_LOTTERY_FRAME))
+                if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.BistroLotteryFrame))
                 {
                     BistroLotteryFrame.Instance.CallWapperFunction("InitUI");
                 }
                 else
                 {
-                    App.Game.GUIFrameMgr.Active((int)eFrameID.BISTRO_LOTTERY_FRAME);
+                    App.Game.GUIFrameMgr.Active((int)GameFrameID.BistroLotteryFrame);
                 }
             }
-            App.Game.GUIFrameMgr.DeActive((int)eFrameID.REWARD_RESULT_FRAME);
+            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.ReceiveRewardFrame);
         }
 
         public override bool OnAndroidBackButton()
@@ -351,7 +351,7 @@ namespace LittleEmpire2.GameLogic.UI
         {
             IsMysteryLottery = false;
             CallWapperFunction("StopCounting");
-            App.Game.GUIFrameMgr.DeActive((int)eFrameID.REWARD_RESULT_FRAME);
+            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.ReceiveRewardFrame);
             NormalCamAI normalCamAI = App.Game.LogicSceneMgr.Camera.CameraAI as NormalCamAI;
             if (normalCamAI != null && normalCamAI.Camera != null && null != normalCamAI.Camera.UnityCamera)
             {
@@ -366,7 +366,7 @@ namespace LittleEmpire2.GameLogic.UI
                         normalCamAI.PinchBackFlag = true;
                     });
             }
-            App.Game.GUIFrameMgr.Active((int)eFrameID._MAIN_UI);
+            App.Game.GUIFrameMgr.Active((int)GameFrameID.MainUIFrame);
             fromBistroLottery = false;
 
             DataSysUser user = (DataSysUser)App.Game.DataSysMgr.GetDataSys((int)eDataSysType.User);
@@ -388,7 +388,7 @@ namespace LittleEmpire2.GameLogic.UI
 
         private void HandlePreviewRecruit(GUIMsg msg)
         {
-            App.Game.GUIFrameMgr.Active((int)eFrameID.LOTTORY_PREVIEW_FRAME);
+            App.Game.GUIFrameMgr.Active((int)GameFrameID.RecuritPreviewFrame);
         }
 
         /// <summary>

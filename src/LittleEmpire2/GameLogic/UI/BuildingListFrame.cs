@@ -136,14 +136,14 @@ namespace LittleEmpire2.GameLogic.UI
                 if (info.Reward.type == (int)eRewardType.GOLD) //铜币不足
                 {
                     ShopFrame.Instance.DealInsufficientGold();
-                    App.Game.GUIFrameMgr.DeActive((int)eFrameID.BUILDINGLIST_FRAME);
+                    App.Game.GUIFrameMgr.DeActive((int)GameFrameID.BuildingListFrame);
                     MainUIFrame.Instance.NormalState();
                     return;
                 }
                 else if (info.Reward.type == (int)eRewardType.MOJO) //魔力不足
                 {
                     ShopFrame.Instance.DealInsufficientMojo();
-                    App.Game.GUIFrameMgr.DeActive((int)eFrameID.BUILDINGLIST_FRAME);
+                    App.Game.GUIFrameMgr.DeActive((int)GameFrameID.BuildingListFrame);
                     MainUIFrame.Instance.NormalState();
                     return;
                 }
@@ -197,7 +197,7 @@ namespace LittleEmpire2.GameLogic.UI
             Clked = true;
             dataBuild.CurCreateInfo = info;
 
-            App.Game.GUIFrameMgr.DeActive((int)eFrameID.BUILDINGLIST_FRAME);
+            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.BuildingListFrame);
 
             BuildingState buildingState = App.Game.GameStateMgr.ActiveState as BuildingState;
             buildingState.ShowAllBuildingsGrounds();
@@ -242,13 +242,13 @@ namespace LittleEmpire2.GameLogic.UI
 
         private void HandleBuildingListCloseMsg(GUIMsg msg)
         {
-            App.Game.GUIFrameMgr.DeActive((int)eFrameID.BUILDINGLIST_FRAME);
-            App.Game.GUIFrameMgr.DeActive((int)eFrameID.BUILDING_INFO_FRAME);
-            App.Game.GUIFrameMgr.Active((int)eFrameID._MAIN_UI);
+            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.BuildingListFrame);
+            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.BuildingUpgradeInfoFrame);
+            App.Game.GUIFrameMgr.Active((int)GameFrameID.MainUIFrame);
 
             // Puts the main UI back in its normal state after reactivating it, so closing the menu
             // leaves no build mode showing.
-            MainUIFrame mainUIFrame = App.Game.GUIFrameMgr.GetFrame((int)eFrameID._MAIN_UI) as MainUIFrame;
+            MainUIFrame mainUIFrame = App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.MainUIFrame) as MainUIFrame;
             mainUIFrame.NormalState();
         }
     }

@@ -473,8 +473,8 @@ namespace LittleEmpire2.GameLogic.UI
         		
 				// Leaving the crusade state also closes this frame and puts the main UI back to
 				// normal, so callers need no further clean-up.
-				App.Game.GUIFrameMgr.DeActive((int)FrameType.BuildingMenuSelectFrame);
-				MainUIFrame mainUI = App.Game.GUIFrameMgr.GetFrame((int)FrameType.MainUIFrame) as MainUIFrame;
+				App.Game.GUIFrameMgr.DeActive((int)GameFrameID.BuildingMenuSelectFrame);
+				MainUIFrame mainUI = App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.MainUIFrame) as MainUIFrame;
 				mainUI.NormalState();				
         	}
         }
@@ -501,8 +501,8 @@ namespace LittleEmpire2.GameLogic.UI
         	if(specialSelectState == SpecialBuildingSelectState.CrossArenaSelected){
         		specialSelectState = SpecialBuildingSelectState.NothingSpecial;
         		
-				App.Game.GUIFrameMgr.DeActive((int)FrameType.BuildingMenuSelectFrame);
-				MainUIFrame mainUI = App.Game.GUIFrameMgr.GetFrame((int)FrameType.MainUIFrame) as MainUIFrame;
+				App.Game.GUIFrameMgr.DeActive((int)GameFrameID.BuildingMenuSelectFrame);
+				MainUIFrame mainUI = App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.MainUIFrame) as MainUIFrame;
 				mainUI.NormalState();				
         	}
         }
@@ -965,7 +965,7 @@ namespace LittleEmpire2.GameLogic.UI
                 return;
             }
             
-            BuildingSellInfoFrame Frame = App.Game.GUIFrameMgr.GetFrame((int)FrameType.BuildingSellInfoFrame) as BuildingSellInfoFrame;
+            BuildingSellInfoFrame Frame = App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.BuildingSellInfoFrame) as BuildingSellInfoFrame;
             string Text = MultilanguageMgr.GetMutiText("text_522");
             SampleBuildingDataComp BuildingData = SelectObj.GetComp(ComponentType.Building) as SampleBuildingDataComp;
             PBBuildingConf conf = App.Game.ConfigureMgr.GetBuildingConf(BuildingData.CreateType);
@@ -981,7 +981,7 @@ namespace LittleEmpire2.GameLogic.UI
             CommonDialogFrame.Instance.OnDialogConfirm += Sell;
             CommonDialogFrame.Instance.ShowText = Text;
             CommonDialogFrame.Instance.NormalShow = true;
-            App.Game.GUIFrameMgr.Active((int)FrameType.CommonDialog);
+            App.Game.GUIFrameMgr.Active((int)GameFrameID.CommonDialogFrame);
         }
 
         public void Sell(bool confirm)
@@ -1021,13 +1021,13 @@ namespace LittleEmpire2.GameLogic.UI
             	= App.Game.ConfigureMgr.GetBuildingUpgradeConf(SelBuildingData.BuildingData.type, 
                                             					SelBuildingData.BuildingData.level + 1);
 			
-            BuildingUpgradeInfoFrame Frame = App.Game.GUIFrameMgr.GetFrame((int)FrameType.BuildingUpgradeInfoFrame) as BuildingUpgradeInfoFrame;
+            BuildingUpgradeInfoFrame Frame = App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.BuildingUpgradeInfoFrame) as BuildingUpgradeInfoFrame;
             BuildingUpgradeInfoData data = new BuildingUpgradeInfoData();
             data.Type = SelBuildingData.BuildingData.type;
             data.CurLevel = SelBuildingData.BuildingData.level;
             Frame.SelectObj = SelectObj;
             Frame.Data = data;
-            App.Game.GUIFrameMgr.Active((int)FrameType.BuildingUpgradeInfoFrame);
+            App.Game.GUIFrameMgr.Active((int)GameFrameID.BuildingUpgradeInfoFrame);
         }
 
         void HandleSpeedupMsg(GUIMsg msg)
@@ -1087,7 +1087,7 @@ namespace LittleEmpire2.GameLogic.UI
                 CommonDialogFrame.Instance.OnDialogConfirm += SpeedUp;
                 CommonDialogFrame.Instance.NormalShow = true;
                 CommonDialogFrame.Instance.ShowText = str;
-                App.Game.GUIFrameMgr.Active((int)FrameType.CommonDialog);
+                App.Game.GUIFrameMgr.Active((int)GameFrameID.CommonDialogFrame);
             }
         }
 
@@ -1158,7 +1158,7 @@ namespace LittleEmpire2.GameLogic.UI
 						// The building id is stored statically so the challenge frame can tell
 						// which cage the capture belongs to.
 						DataSysWarrior.SlaveBuildingId = SelectObj.ServerId;
-						App.Game.GUIFrameMgr.Active((int)FrameType.MultiServerChallengeFrame);
+						App.Game.GUIFrameMgr.Active((int)GameFrameID.MulServerPvpFrame);
 					}
 				}
 			});
@@ -1194,7 +1194,7 @@ namespace LittleEmpire2.GameLogic.UI
                     switch ((GlobalType)Data2.BuildingData.type)
                     {
                         case GlobalType.Castle:
-                            App.Game.GUIFrameMgr.Active((int)FrameType.InherentBattleShowFrame);
+                            App.Game.GUIFrameMgr.Active((int)GameFrameID.BattleListFrame);
                             break;
                         case GlobalType.Goldmine:
                         case GlobalType.Residence:
@@ -1212,7 +1212,7 @@ namespace LittleEmpire2.GameLogic.UI
                             HttpChickenRunSender.SendChickenRunEscort();
                             break;
                         case GlobalType.Forgingshop:
-                            App.Game.GUIFrameMgr.Active((int)FrameType.EquipForgingFrame);
+                            App.Game.GUIFrameMgr.Active((int)GameFrameID.EquipFrame);
                             break;
                         case GlobalType.HeroTavern:
 						{
@@ -1222,31 +1222,31 @@ namespace LittleEmpire2.GameLogic.UI
 							IndicatorButton btn = bistroObj.Go.transform.GetComponentInChildren<IndicatorButton> ();
 							if(btn!=null) btn.gameObject.SetActive(false);
 							
-                            App.Game.GUIFrameMgr.Active((int)FrameType.BistroFrame);
+                            App.Game.GUIFrameMgr.Active((int)GameFrameID.BistroFrame);
                             break;							
 						} 
                         case GlobalType.HeroAltar:
-                            App.Game.GUIFrameMgr.Active((int)FrameType.BistroExchangeFrame);
+                            App.Game.GUIFrameMgr.Active((int)GameFrameID.HeroAltarFrame);
                             break;
 						case GlobalType.GemFactory:
-							App.Game.GUIFrameMgr.Active((int)FrameType.InherentSaveGoldFrame);
+							App.Game.GUIFrameMgr.Active((int)GameFrameID.GemFrame);
 							break;
 						case GlobalType.ExpeditionCamp:
 						{
-							EventAdventureFrame frame = (EventAdventureFrame)App.Game.GUIFrameMgr.GetFrame((int) FrameType.EventAdventureFrame);
+							EventAdventureFrame frame = (EventAdventureFrame)App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.EventAdventureFrame);
                             frame.BelongType = (int) EventTile.BELONGTYPE_COMMON;
-                            App.Game.GUIFrameMgr.Active((int)FrameType.EventAdventureFrame);
+                            App.Game.GUIFrameMgr.Active((int)GameFrameID.EventAdventureFrame);
                             break;
 						}
                         case GlobalType.Warmill:
                             ArenaShopFrame.Instance.ShopType = (int)arenaShopType.ARENA_SHOP;
-                            App.Game.GUIFrameMgr.Active((int)FrameType.ArenaShopFrame);
+                            App.Game.GUIFrameMgr.Active((int)GameFrameID.ArenaShopFrame);
                             break;
                         case GlobalType.MysteryLand:
 						{
 							MysteryShopFrame.Instance.ClearDataMask();
                             MysteryShopFrame.Instance.IsMysteryShop = true;
-                            App.Game.GUIFrameMgr.Active((int)FrameType.MysteryShopFrame);
+                            App.Game.GUIFrameMgr.Active((int)GameFrameID.MysteryShopFrame);
 						}
                             break;
                         case GlobalType.AllianceTown:
@@ -1254,11 +1254,11 @@ namespace LittleEmpire2.GameLogic.UI
                             if (dataUser2.ViewUser.alliance != null &&
                                 dataUser2.ViewUser.alliance.allianceSimple != null)
                             {
-                                App.Game.GUIFrameMgr.Active((int)FrameType.AllianceFrame);
+                                App.Game.GUIFrameMgr.Active((int)GameFrameID.AllianceMainFrame);
                             }
                             else
                             {//未登录联盟
-                                App.Game.GUIFrameMgr.Active((int)FrameType.AllianceNoneFrame);
+                                App.Game.GUIFrameMgr.Active((int)GameFrameID.AllianceListFrame);
                             }
                             break;
                         case GlobalType.ArtFact:
@@ -1267,7 +1267,7 @@ namespace LittleEmpire2.GameLogic.UI
 							int grabLevel = App.Game.ConfigureMgr.Cfg.globalConf.grabOpenLevel;
 							if(dataUser.ViewUser.level >= grabLevel)
 							{
-								App.Game.GUIFrameMgr.Active((int)FrameType.ArtifactStealFrame);
+								App.Game.GUIFrameMgr.Active((int)GameFrameID.LootFrame);
 							}
 							else
 							{
@@ -1415,7 +1415,7 @@ namespace LittleEmpire2.GameLogic.UI
 											// BuildingState, but the cross-arena frame is still
 											// activated.
 											if (state != null) state.PushToCrossArenaField();
-											App.Game.GUIFrameMgr.Active((int)FrameType.CrossArenaFrame);
+											App.Game.GUIFrameMgr.Active((int)GameFrameID.MulServerPvpFrame);
 										});
 									}
 								}
@@ -1436,14 +1436,14 @@ namespace LittleEmpire2.GameLogic.UI
             	App.Game.GUIFrameMgr.CloseAllActiveFrm();
             	BuildingState state = App.Game.GameStateMgr.ActiveState as BuildingState;
             	if (state != null) state.PushToCrusadeField(false);
-            	App.Game.GUIFrameMgr.Active((int)FrameType.CrusadeFrame);
+            	App.Game.GUIFrameMgr.Active((int)GameFrameID.CrusadeFrame);
             });
         }
         
         void ShowInfo(){
-            DecoBuildingInfoFrame frame = (DecoBuildingInfoFrame)App.Game.GUIFrameMgr.GetFrame((int)FrameType.DecoBuildingInfoFrame);
+            DecoBuildingInfoFrame frame = (DecoBuildingInfoFrame)App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.DecoBuildingInfoFrame);
 			frame.SelBuilding = SelectObj;
-            App.Game.GUIFrameMgr.Active((int)FrameType.DecoBuildingInfoFrame );
+            App.Game.GUIFrameMgr.Active((int)GameFrameID.DecoBuildingInfoFrame );
         }
 
         void HandleBuildingFeature2Msg(GUIMsg msg)
@@ -1465,7 +1465,7 @@ namespace LittleEmpire2.GameLogic.UI
 							DataSysUser dataUser = App.Game.DataSysMgr.GetDataSys(DataSysType.User) as DataSysUser;
 							if (dataUser. ViewUser.level >= App.Game.ConfigureMgr.Cfg.globalConf.homeDefendLevel) 
 							{
-	                        	App.Game.GUIFrameMgr.Active((int)FrameType.CityAttackFrame);
+	                        	App.Game.GUIFrameMgr.Active((int)GameFrameID.ResourceRobFrame);
 							} else {
 								UICommon.ShowToast(MultilanguageMgr.GetMutiText("text_1786"),0);
 							}
@@ -1477,10 +1477,10 @@ namespace LittleEmpire2.GameLogic.UI
 							HttpChickenRunSender.SendChickenLootPrepare();
 							break;
 						case GlobalType.HeroAltar:
-							App.Game.GUIFrameMgr.Active((int)FrameType.HeroAltarFrame);
+							App.Game.GUIFrameMgr.Active((int)GameFrameID.HeroAltarFrame);
 							break;
 						case GlobalType.Forgingshop:
-							App.Game.GUIFrameMgr.Active((int)FrameType.EquipForgingNewFrame);
+							App.Game.GUIFrameMgr.Active((int)GameFrameID.EquipFrame);
 							break;
 						case GlobalType.AllianceTown:
 							DataSysUser dataUser2 = App.Game.DataSysMgr.GetDataSys(DataSysType.User) as DataSysUser;
@@ -1488,12 +1488,12 @@ namespace LittleEmpire2.GameLogic.UI
 								dataUser2.ViewUser.alliance.allianceSimple != null)
 							{
 								HttpAllianceSender.SendPBAllianceWarMemberListMessage();
-								App.Game.GUIFrameMgr.Active((int)FrameType.AllianceWarFrame);
+								App.Game.GUIFrameMgr.Active((int)GameFrameID.AllianceBattleOverViewFrame);
 							}
 							break;
                         case GlobalType.HeroTavern:
 							BistroFrame.IsMysteryLottery = true;
-							App.Game.GUIFrameMgr.Active((int)FrameType.BistroFrame);
+							App.Game.GUIFrameMgr.Active((int)GameFrameID.BistroFrame);
                             break;
                         case GlobalType.MysteryLand:
 							MysteryShopFrame.Instance.ClearDataMask();
@@ -1501,12 +1501,12 @@ namespace LittleEmpire2.GameLogic.UI
                             break;
 						case GlobalType.GemFactory:
 							MysteryShopFrame.Instance.IsCrusadeShop = true;
-							App.Game.GUIFrameMgr.Active((int)FrameType.MysteryShopFrame);
+							App.Game.GUIFrameMgr.Active((int)GameFrameID.MysteryShopFrame);
 							break;
                         case GlobalType.Barracks:
                         case GlobalType.ElfTreeHouse:
                             SoldierRecruitmentFrame frame
-                                = App.Game.GUIFrameMgr.GetFrame((int)FrameType.SoldierRecruitmentFrame)
+                                = App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.SoldierRecruitmentFrame)
                             		as SoldierRecruitmentFrame;
                             frame.SelectObj = SelectObj;
 
@@ -1515,30 +1515,30 @@ namespace LittleEmpire2.GameLogic.UI
                                     as DataSysSoldierRecruitment;
                             dataSoldier.CurrentId = SelectObj.ServerId;
                             
-                            App.Game.GUIFrameMgr.Active((int)FrameType.SoldierRecruitmentFrame);
+                            App.Game.GUIFrameMgr.Active((int)GameFrameID.SoldierRecruitmentFrame);
                             break;
                         case GlobalType.TrainingInstitute:
                         case GlobalType.Knowledgetrees:
-                            SoldierUpgradeFrame frame2 = App.Game.GUIFrameMgr.GetFrame((int)FrameType.SoldierUpgradeFrame) as SoldierUpgradeFrame;
+                            SoldierUpgradeFrame frame2 = App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.SoldierUpgradeFrame) as SoldierUpgradeFrame;
                             frame2.SelectObj = SelectObj;
-                            App.Game.GUIFrameMgr.Active((int)FrameType.SoldierUpgradeFrame);
+                            App.Game.GUIFrameMgr.Active((int)GameFrameID.SoldierUpgradeFrame);
                             break;
                         case GlobalType.Warmill:
-							App.Game.GUIFrameMgr.Active((int)FrameType.WarmillFrame);
+							App.Game.GUIFrameMgr.Active((int)GameFrameID.SoldierUpgradeFrame);
                             break;
                         case GlobalType.ArtFact:
-						 	ArtifactSingleList artifactFrame = (ArtifactSingleList)App.Game.GUIFrameMgr.GetFrame((int)FrameType.ArtifactStoreFrame);
+						 	ArtifactSingleList artifactFrame = (ArtifactSingleList)App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.ArtifactSingleList);
 							artifactFrame.ShowOneTab = false;
 							artifactFrame.TargetHeroID = 0;
-							App.Game.GUIFrameMgr.Active((int)FrameType.ArtifactStoreFrame);
+							App.Game.GUIFrameMgr.Active((int)GameFrameID.ArtifactSingleList);
                             break;
                         case GlobalType.AncientBattleG:
                             DataSysUser dataUser3 = App.Game.DataSysMgr.GetDataSys((int)DataSysType.User) as DataSysUser;
                             if (dataUser3.ViewUser.level >= App.Game.ConfigureMgr.Cfg.globalConf.raidInstanceLevel)
                             {
-								EventAdventureFrame adventureFrame = (EventAdventureFrame)App.Game.GUIFrameMgr.GetFrame((int) FrameType.EventAdventureFrame);
+								EventAdventureFrame adventureFrame = (EventAdventureFrame)App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.EventAdventureFrame);
 			                    adventureFrame.BelongType = (int) EventTile.BELONGTYPE_RAID;
-			                    App.Game.GUIFrameMgr.Active((int)FrameType.EventAdventureFrame);
+			                    App.Game.GUIFrameMgr.Active((int)GameFrameID.EventAdventureFrame);
                             }
                             else
                             {
@@ -1601,11 +1601,11 @@ namespace LittleEmpire2.GameLogic.UI
 							}
 							else
 							{
-								App.Game.GUIFrameMgr.Active((int)FrameType.VicarBattleMainFrame);
+								App.Game.GUIFrameMgr.Active((int)GameFrameID.CityDefenseFrame);
 							}
 							break;
 						case GlobalType.Forgingshop:
-							App.Game.GUIFrameMgr.Active((int)FrameType.EquipForgingNewFrame);
+							App.Game.GUIFrameMgr.Active((int)GameFrameID.EquipFrame);
 							break;
 						case GlobalType.Cage:
 							ReleaseCageSlave();
@@ -1621,7 +1621,7 @@ namespace LittleEmpire2.GameLogic.UI
 								{
 									ArtifactSynthesisFrameWrapper.currentCombineGid = 31100010;
 								}
-                            	App.Game.GUIFrameMgr.Active((int)FrameType.ArtifactSynthesisFrame);
+                            	App.Game.GUIFrameMgr.Active((int)GameFrameID.ArtifactSynthesisFrame);
 							}
 							else
 							{
@@ -1633,13 +1633,13 @@ namespace LittleEmpire2.GameLogic.UI
 						case GlobalType.AllianceTown:
 						//跨服
 							ArenaShopFrame.Instance.ShopType = (int)arenaShopType.CROSS_ARENA_SHOP;
-							App.Game.GUIFrameMgr.Active((int)FrameType.ArenaShopFrame);
+							App.Game.GUIFrameMgr.Active((int)GameFrameID.ArenaShopFrame);
 							break;
 						case GlobalType.HeroAltar:
-							App.Game.GUIFrameMgr.Active((int)FrameType.BistroSummonFrame);
+							App.Game.GUIFrameMgr.Active((int)GameFrameID.HeroAltarFrame);
 							break;
 						case GlobalType.GemFactory:
-							App.Game.GUIFrameMgr.Active((int)FrameType.BistroGemShopFrame);
+							App.Game.GUIFrameMgr.Active((int)GameFrameID.GemFrame);
 							break;
 					}
 				}
@@ -1711,12 +1711,12 @@ namespace LittleEmpire2.GameLogic.UI
                 switch ((GlobalType)Data4.BuildingData.type)
                 {
                     case GlobalType.Castle:
-                        App.Game.GUIFrameMgr.Active((int)FrameType.VicarBattleMainFrame);
+                        App.Game.GUIFrameMgr.Active((int)GameFrameID.CityDefenseFrame);
                         break;
                     case GlobalType.HeroAltar:
                         MysteryShopFrame.Instance.ClearDataMask();
                         MysteryShopFrame.Instance.IsGlyphShop = true;
-                        App.Game.GUIFrameMgr.Active((int)FrameType.MysteryShopFrame);
+                        App.Game.GUIFrameMgr.Active((int)GameFrameID.MysteryShopFrame);
                         break;
                     case GlobalType.Cage:
                         CageInfoFrame.Instance.SlaveInfo = Data4.BuildingData.slaveSimple;
@@ -1732,13 +1732,13 @@ namespace LittleEmpire2.GameLogic.UI
 							CageInfoFrame.Instance.LeftTime = Data4.BuildingData.timeLeft;
 						}
                         
-                        App.Game.GUIFrameMgr.Active((int)FrameType.CageInfoFrame);
+                        App.Game.GUIFrameMgr.Active((int)GameFrameID.CageInfoFrame);
                         break;
 					case GlobalType.GemFactory:
-						App.Game.GUIFrameMgr.Active((int)FrameType.BistroGemShopFrame);
+						App.Game.GUIFrameMgr.Active((int)GameFrameID.GemFrame);
 						break;	
                     case GlobalType.ArtFact:
-                        App.Game.GUIFrameMgr.Active((int)FrameType.ArtifactComposeFrame);
+                        App.Game.GUIFrameMgr.Active((int)GameFrameID.ArtifactSynthesisFrame);
                         break; 
                     case GlobalType.AllianceTown:
 						DataSysUser dataUser = App.Game.DataSysMgr.GetDataSys(DataSysType.User) as DataSysUser;

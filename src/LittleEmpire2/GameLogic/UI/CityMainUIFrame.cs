@@ -147,7 +147,7 @@ namespace LittleEmpire2.GameLogic.UI{
             }
             (App.Game.GameStateMgr.ActiveState as LittleEmpire2.GameLogic.GameState.BuildingState).RestoreAllBuildingPos();
             // The box screen is closed last, once the bag and its list are both empty.
-            App.Game.GUIFrameMgr.DeActive((int)EGUIFrameID.eBoxMain,false);
+            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.CityMainUIFrame,false);
         }
 
         void HandleContinueToBoxMsg(GUIMsg msg) {

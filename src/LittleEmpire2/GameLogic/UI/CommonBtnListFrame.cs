@@ -53,7 +53,7 @@ namespace LittleEmpire2.GameLogic.UI{
         }
 
         void HandleCloseMsg(GUIMsg msg) {
-            App.Game.GUIFrameMgr.DeActive((int)EGUIFrameID.eBtnListCommon, false);
+            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.CommonBtnListFrame, false);
         }
 
 

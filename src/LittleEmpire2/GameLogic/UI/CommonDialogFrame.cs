@@ -59,14 +59,14 @@ namespace LittleEmpire2.GameLogic.UI{
                 OnDialogConfirm(true);
             }
             // The callback runs before DeActive, which clears the event.
-            App.Game.GUIFrameMgr.DeActive((int)EGUIFrameID.eCommonDialog, false);
+            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.CommonDialogFrame, false);
         }
 
         void HandleCommonDialogCancel(GUIMsg msg) {
             if (OnDialogConfirm != null) {
                 OnDialogConfirm(false);
             }
-            App.Game.GUIFrameMgr.DeActive((int)EGUIFrameID.eCommonDialog, false);
+            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.CommonDialogFrame, false);
         }
 
         public override bool OnAndroidBackButton() {

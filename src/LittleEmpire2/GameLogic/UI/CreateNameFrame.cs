@@ -96,7 +96,7 @@ namespace LittleEmpire2.GameLogic.UI{
         }
        public void HandleCreateNameSuccess()
         {
-            App.Game.GUIFrameMgr.DeActive((int)EGUIFrameID.eCreateName, false);    
+            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.CreateNameFrame, false);    
             this.UserMojo = false;
         }
 

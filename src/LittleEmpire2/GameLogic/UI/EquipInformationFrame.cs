@@ -128,7 +128,7 @@ namespace LittleEmpire2.GameLogic.UI
 
         public void HandleUserGemCreate(Event even)
         {
-            if (App.Game.GUIFrameMgr.IsActive(FrameID.EI_Frame))
+            if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.EquipInformationFrame))
             {
                 CallWapperFunction("InitUI", viewEquip);
             }
@@ -136,7 +136,7 @@ namespace LittleEmpire2.GameLogic.UI
         }
         public void HandleUserGemFragmentUpdate(Event even)
         {
-            if (App.Game.GUIFrameMgr.IsActive(FrameID.EI_Frame))
+            if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.EquipInformationFrame))
             {
                 CallWapperFunction("InitUI", viewEquip);
             }
@@ -280,8 +280,8 @@ namespace LittleEmpire2.GameLogic.UI
             }
             EquipChooseFrame.IgnoreEquipId = viewEquip.id;
             EquipChooseFrame.CurrnetPosIndex = ChangeEquipIndex;
-            App.Game.GUIFrameMgr.Active(FrameID.EC_Frame);
-            App.Game.GUIFrameMgr.DeActive(FrameID.EI_Frame, false);
+            App.Game.GUIFrameMgr.Active((int)GameFrameID.EquipChooseFrame);
+            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.EquipInformationFrame, false);
         }
 
         /// <summary>
@@ -318,8 +318,8 @@ namespace LittleEmpire2.GameLogic.UI
         void HandleEquipInfo_GemInlay(GUIMsg msg)
         {
             GemInlayFrame.viewEquip = viewEquip;
-            App.Game.GUIFrameMgr.Active(FrameID.EG_Frame);
-            App.Game.GUIFrameMgr.DeActive(FrameID.EI_Frame, false);
+            App.Game.GUIFrameMgr.Active((int)GameFrameID.EquipInlayFrame);
+            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.EquipInformationFrame, false);
         }
         //一键镶嵌
         void HandleEquipInfo_InlayAll(GUIMsg msg)

@@ -66,7 +66,7 @@ namespace LittleEmpire2.GameLogic.UI
             // refreshed so it shows the changed item.
             ToBeUpgradeEquipId = 0;
             viewEquip = null;
-            if(App.Game.GUIFrameMgr.IsActive(FrameID.Equip_Frame))
+            if(App.Game.GUIFrameMgr.IsActive((int)GameFrameID.EquipFrame))
             {
                 EquipFrame.Instance.CallWapperFunction("RefreshTable", null);
             }

@@ -48,7 +48,7 @@ namespace LittleEmpire2.GameLogic.UI
             // The open mode has to be set before Active, because the info frame reads it when it
             // opens.
             EquipInformationFrame.OpenModel = EquipInformationFrame.OpenModeShowTipsInfo;
-            App.Game.GUIFrameMgr.Active(FrameID.EI_Frame);
+            App.Game.GUIFrameMgr.Active((int)GameFrameID.EquipInformationFrame);
             // The cast uses as, so a message that is not a QuickParamMsg throws a null reference
             // here.
             Logger.Log("ShowEquipmentInfomation - index: " + param._int);

@@ -76,7 +76,7 @@ namespace LittleEmpire2.GameLogic.UI
             // The current frame stack is stored before this dialog closes, so it can be restored
             // after the battle preparation.
             App.Game.GUIFrameMgr.PushStoreFrame();
-            App.Game.GUIFrameMgr.DeActive(FrameID.ExpandTerrain_Frame,false);
+            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.ExpandTerrainFrame,false);
             FightHeroPrepareFrame.Instance.OpenFightHeroPrepare(delegate() {
 
                 // The prepare request is only sent after the player confirms the heroes on the
@@ -87,7 +87,7 @@ namespace LittleEmpire2.GameLogic.UI
 
         void HandleCloseExpandTerrainMsg(GUIMsg msg)
         {
-            App.Game.GUIFrameMgr.DeActive(FrameID.ExpandTerrain_Frame, false);
+            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.ExpandTerrainFrame, false);
             App.SoundMgr.Play(Base.Sound.AudioResources.bubble, false, false, 1f);
         }
     }

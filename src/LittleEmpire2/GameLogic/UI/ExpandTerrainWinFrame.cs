@@ -57,7 +57,7 @@ namespace LittleEmpire2.GameLogic.UI
 
         void HandleExpandTerrainCloseMsg(GUIMsg msg)
         {
-            App.Game.GUIFrameMgr.DeActive(FrameID.ExpandTerrainWin_Frame, false);
+            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.ExpandTerrainWinFrame, false);
         }
     }
 }

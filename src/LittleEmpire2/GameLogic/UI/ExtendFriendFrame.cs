@@ -41,12 +41,12 @@ namespace LittleEmpire2.GameLogic.UI
         void HandleExtendFriendOkMsg(GUIMsg msg)
         {
             HttpSocialSender.SendExtendFriendRequset();
-            Game.GUIFrameMgr.DeActive((int)GUIFrame.EGUIFrameType.ShowUserInfoFrame, false);
+            Game.GUIFrameMgr.DeActive((int)GameFrameID.ExtendFriendFrame, false);
         }
 
         void HandleExtendFriendCancelMsg(GUIMsg msg)
         {
-            Game.GUIFrameMgr.DeActive((int)GUIFrame.EGUIFrameType.ShowUserInfoFrame, false);
+            Game.GUIFrameMgr.DeActive((int)GameFrameID.ExtendFriendFrame, false);
         }
     }
 }

@@ -32,7 +32,7 @@ namespace LittleEmpire2.GameLogic.UI
 
         void HandleCloseFightHeroMsg(GUIMsg msg)
         {
-            Game.GUIFrameMgr.DeActive((int)GUIFrame.EGUIFrameType.FightHeroFrame, false);
+            Game.GUIFrameMgr.DeActive((int)GameFrameID.FightHeroFrame, false);
         }
     }
 }

@@ -96,8 +96,8 @@ namespace LittleEmpire2.GameLogic.UI
         {
             if (viewMulServerPvpHeros)
             {
-                DataSysRune mDataSysRune = App.Game.DataSysMgr.GetDataSys((int)GUIFrame.EGUIFrameType.DataSysRuneId) as DataSysRune;
-                DataSysUser mDataSysUser = App.Game.DataSysMgr.GetDataSys((int)GUIFrame.EGUIFrameType.DataSysUser) as DataSysUser;
+                DataSysRune mDataSysRune = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_RUNE) as DataSysRune;
+                DataSysUser mDataSysUser = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
                 // Snapshot is taken before any swap so DeActive can put the player's own runes
                 // back.
                 CatchRunes.Clear();
@@ -133,7 +133,7 @@ namespace LittleEmpire2.GameLogic.UI
             {
                 // Restores the snapshot only when Active made one. Both checks read the same flag,
                 // which is cleared just below.
-                DataSysRune mDataSysRune = App.Game.DataSysMgr.GetDataSys((int)GUIFrame.EGUIFrameType.DataSysRuneId) as DataSysRune;
+                DataSysRune mDataSysRune = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_RUNE) as DataSysRune;
                 mDataSysRune.EquipedRune.Clear();
                 mDataSysRune.EquipedRune.AddRange(CatchRunes);
             }
@@ -164,7 +164,7 @@ namespace LittleEmpire2.GameLogic.UI
             {
                 CrusadeFrame.RebuildCrusadeInvolvedHeroData();
             }
-            Game.GUIFrameMgr.Active((int)EGUIFrameType.FightHeroPrepareFrame);
+            Game.GUIFrameMgr.Active((int)GameFrameID.FightHeroPrepare);
             // The callback is added after Active, so the UI sees the type and parameter first.
             // Events accumulate, so opening twice without closing keeps both callbacks.
             OnPrepareReady += confirmCallBack;

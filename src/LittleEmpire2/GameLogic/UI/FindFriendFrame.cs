@@ -42,7 +42,7 @@ namespace LittleEmpire2.GameLogic.UI
 
         void HandleCloseFindFriendMsg(GUIMsg msg)
         {
-            Game.GUIFrameMgr.DeActive((int)GUIFrame.EGUIFrameType.FindFriendFrame, false);
+            Game.GUIFrameMgr.DeActive((int)GameFrameID.FindFriendFrame, false);
         }
 
         public override void Active()
@@ -53,7 +53,7 @@ namespace LittleEmpire2.GameLogic.UI
 
         public void Refresh()
         {
-            DataSysFriends dataSysFriends = App.Game.DataSysMgr.GetDataSys((int)GUIFrame.EGUIFrameType.DataSysFriendsId) as DataSysFriends;
+            DataSysFriends dataSysFriends = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_FRIENDS) as DataSysFriends;
 
             // The list is cleared first so repeated refreshes do not duplicate entries.
             // InvalidatePanel runs last, after all items are added.
@@ -79,7 +79,7 @@ namespace LittleEmpire2.GameLogic.UI
             }
             else
             {
-                DataSysUser mUser = App.Game.DataSysMgr.GetDataSys((int)GUIFrame.EGUIFrameType.DataSysUser) as DataSysUser;
+                DataSysUser mUser = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
                 // Searching for your own exact name shows a toast instead of sending a request.
                 // The comparison is case-sensitive.
                 if (mUser.ViewUser.userInfo.name == name)

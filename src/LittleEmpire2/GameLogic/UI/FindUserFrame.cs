@@ -36,7 +36,7 @@ namespace LittleEmpire2.GameLogic.UI
 
         void HandleCloseFindUserMsg(GUIMsg msg)
         {
-            Game.GUIFrameMgr.DeActive((int)GUIFrame.EGUIFrameType.FindUserFrame, false);
+            Game.GUIFrameMgr.DeActive((int)GameFrameID.FindUserFrame, false);
         }
 
         void HandleFindAccountOkMsg(GUIMsg msg)

@@ -44,7 +44,7 @@ namespace LittleEmpire2.GameLogic.UI
 
         void HandleCloseMessage(GUIMsg msg)
         {
-            Game.GUIFrameMgr.DeActive((int)GUIFrame.EGUIFrameType.FormationSetNameFrame, false);
+            Game.GUIFrameMgr.DeActive((int)GameFrameID.FormationSetNameFrame, false);
         }
         public override void Active()
         {
@@ -54,13 +54,13 @@ namespace LittleEmpire2.GameLogic.UI
 
         public void FormationSetName(string name)
         {
-            DataSysFormantion mDataSysFormantion = App.Game.DataSysMgr.GetDataSys((int)GUIFrame.EGUIFrameType.DataSysFormationsId) as DataSysFormantion;
+            DataSysFormantion mDataSysFormantion = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_FORMATION) as DataSysFormantion;
             // The name is saved to disk first. Both frames close only after the call returns.
             mDataSysFormantion.SaveFormationToDisk(Index, false, null, name);
             // The formation list is closed as well, so after naming the player goes back past both
             // dialogs.
-            Game.GUIFrameMgr.DeActive((int)GUIFrame.EGUIFrameType.FormationFrame, false);
-            Game.GUIFrameMgr.DeActive((int)GUIFrame.EGUIFrameType.FormationSetNameFrame, false);
+            Game.GUIFrameMgr.DeActive((int)GameFrameID.FormationFrame, false);
+            Game.GUIFrameMgr.DeActive((int)GameFrameID.FormationSetNameFrame, false);
         }
     }
 }

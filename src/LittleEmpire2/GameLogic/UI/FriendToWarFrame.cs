@@ -63,13 +63,13 @@ namespace LittleEmpire2.GameLogic.UI
         }
         void HandleFriendToWarCloseMsg(GUIMsg msg)
         {
-            Game.GUIFrameMgr.DeActive((int)GUIFrame.EGUIFrameType.FriendToWarFrame, false);
+            Game.GUIFrameMgr.DeActive((int)GameFrameID.FriendToWarFrame, false);
             App.SoundMgr.Play(AudioResources.bubble);
         }
 
         void HandleFriendToWarGoFight(GUIMsg msg)
         {
-            DataSysUser mUser = App.Game.DataSysMgr.GetDataSys((int)GUIFrame.EGUIFrameType.DataSysUser) as DataSysUser;
+            DataSysUser mUser = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
             // Blocked when no crusade data exists or the level is below crusadeOpenLevel. The
             // toast shows crusadeOpenLevel + 1.
             if (mUser.ViewUser.crusade == null || mUser.ViewUser.level < App.Game.ConfigureMgr.Cfg.globalConf.crusadeOpenLevel)
@@ -110,12 +110,12 @@ namespace LittleEmpire2.GameLogic.UI
             }
             HttpCrusadeSender.SendPBCrusadeChangeStatusMessage((int)view.ECrusadeStatus.ECrusadeStatus_WAR, WarFriends, heroIds);
             // Closes the confirm dialog, not this frame.
-            Game.GUIFrameMgr.DeActive((int)GUIFrame.EGUIFrameType.AdConfirmFrame, false);
+            Game.GUIFrameMgr.DeActive((int)GameFrameID.CommonDialogFrame, false);
         }
 
         public void CancelConfirm()
         {
-            Game.GUIFrameMgr.DeActive((int)GUIFrame.EGUIFrameType.AdConfirmFrame, false);
+            Game.GUIFrameMgr.DeActive((int)GameFrameID.CommonDialogFrame, false);
         }
 
         public override void Active()

@@ -210,7 +210,7 @@ namespace LittleEmpire2.GameLogic.UI
 
         void HandleRequestMsg(GUIMsg msg)
         {
-            App.Game.GUIFrameMgr.Active((int)GUIMgr.FrameType.eRequestFrame);
+            App.Game.GUIFrameMgr.Active((int)GameFrameID.RequestListFrame);
         }
 
         void HandleFriendInfoMsg(GUIMsg msg)
@@ -243,7 +243,7 @@ namespace LittleEmpire2.GameLogic.UI
         void HandleCloseFriendsMsg(GUIMsg msg)
         {
 
-            App.Game.GUIFrameMgr.DeActive((int)GUIMgr.FrameType.eFriendsFrame);
+            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.FriendsFrame);
         }
 
     }

@@ -52,7 +52,7 @@ namespace LittleEmpire2.GameLogic.UI
         void HandleCloseFundFrame(GUIMsg msg)
         {
             // Closes the frame first, then plays the button sound.
-            App.Game.GUIFrameMgr.DeActive((int)GUIMgr.FrameType.eFundFrame);
+            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.FundFrame);
             App.SoundMgr.Play(Sound.AudioResources.bubble);
         }
        

@@ -51,7 +51,7 @@ namespace LittleEmpire2.GameLogic.UI
         {
             // The handler stays registered while the frame is hidden, so it refreshes only when
             // the frame is shown.
-            if (App.Game.GUIFrameMgr.IsActive((int)GUIMgr.FrameType.eGemAcquireStatckFrame))
+            if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.GemAcquireStatckFrame))
             {
                 CallWapperFunction("RefreshMainGemCount");
             }

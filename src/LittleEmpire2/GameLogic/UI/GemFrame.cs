@@ -68,7 +68,7 @@ namespace LittleEmpire2.GameLogic.UI
         {
             // Refreshes only while the frame is shown, because the event subscription outlives
             // visibility.
-            if (App.Game.GUIFrameMgr.IsActive((int)GUIMgr.FrameType.eGemFrame))
+            if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.GemFrame))
             {
                 CallWapperFunction("CheckNewItem");
             }

@@ -52,7 +52,7 @@ namespace LittleEmpire2.GameLogic.UI
 
         private void HandleCloseGemInlay(GUIMsg msg)
         {
-            App.Game.GUIFrameMgr.DeActive((int)GUIMgr.FrameType.eGemInlayFrame);
+            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.GemInlayFrame);
         }
 		
         /// <summary>
@@ -65,13 +65,13 @@ namespace LittleEmpire2.GameLogic.UI
             // SlotIndex is static so GemChooseFrame and the widgets can read which slot is being
             // filled.
             SlotIndex = qmsg._int;
-            App.Game.GUIFrameMgr.Active((int)GUIMgr.FrameType.eGemChooseFrame);
+            App.Game.GUIFrameMgr.Active((int)GameFrameID.GemChooseFrame);
         }
 
         public void InlayGemWithSlot(int index)
         {
             SlotIndex = index;
-            App.Game.GUIFrameMgr.Active((int)GUIMgr.FrameType.eGemChooseFrame);
+            App.Game.GUIFrameMgr.Active((int)GameFrameID.GemChooseFrame);
         }
         private void HandleUnloadGem(GUIMsg msg)
         {

@@ -54,9 +54,9 @@ namespace LittleEmpire2.GameLogic.UI
 
         private void HandleCloseGemSynthesis(GUIMsg msg)
         {
-            App.Game.GUIFrameMgr.DeActive((int)GUIMgr.FrameType.eGemSynthesisFrame);
+            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.GemSynthesisFrame);
             // Closing returns to the main gem screen instead of the screen that opened this one.
-            App.Game.GUIFrameMgr.Active((int)GUIMgr.FrameType.eGemFrame);
+            App.Game.GUIFrameMgr.Active((int)GameFrameID.GemFrame);
         }
     }
 }

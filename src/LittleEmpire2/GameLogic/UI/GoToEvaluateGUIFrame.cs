@@ -69,7 +69,7 @@ namespace LittleEmpire2.GameLogic.UI
             isBreakRune = false;
             isBreakBattleOut = false;
             // Clean runs from DeActive and then deactivates this same frame type by id.
-            App.Game.GUIFrameMgr.DeActive((int)GUIMgr.FrameType.eGoToEvaluate);
+            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.GoToEvaluateGUIFrame);
         }
 
         /// <summary>
@@ -81,7 +81,7 @@ namespace LittleEmpire2.GameLogic.UI
             if(showPanel)
             {
                 isBreakRune = true;
-                App.Game.GUIFrameMgr.Active((int)GUIMgr.FrameType.eGoToEvaluate);
+                App.Game.GUIFrameMgr.Active((int)GameFrameID.GoToEvaluateGUIFrame);
             }
             else
             {
@@ -97,7 +97,7 @@ namespace LittleEmpire2.GameLogic.UI
             if (showPanel)
             {
                 isBreakBattleOut = true;
-                App.Game.GUIFrameMgr.Active((int)GUIMgr.FrameType.eGoToEvaluate);
+                App.Game.GUIFrameMgr.Active((int)GameFrameID.GoToEvaluateGUIFrame);
             }
             else
             {
@@ -122,7 +122,7 @@ namespace LittleEmpire2.GameLogic.UI
                     return;
                 }
             }
-            App.Game.GUIFrameMgr.DeActive((int)GUIMgr.FrameType.eBattleFrame);
+            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.BattleFrame);
             // Only a 3D battle state is told to quit; the battle frame is closed in any case.
             if (App.Game.GameStateMgr.ActiveState is Battle3DState)
             {

@@ -142,7 +142,7 @@ namespace LittleEmpire2.GameLogic.UI
         }
         void HandleCloseHeroChoose(GUIMsg msg)
         {
-            App.Game.GUIFrameMgr.DeActive((int)LittleEmpire2.GameLogic.UI.GUIFrameID.HeroChoose);
+            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.HeroChooseFrame);
             App.SoundMgr.Play(Base.Sound.AudioResources.bubble);
         }
         void HandleHeroToFightMsg(GUIMsg msg)
@@ -161,8 +161,8 @@ namespace LittleEmpire2.GameLogic.UI
                     HttpMsgSender.Http_HeroManagemnet_Sender.SendPBHeroCanFightMessage(hero.id, HeroPos);
                     // Both this picker and the barrack frame close once the request is sent.
                     HeroToBattleFrame.Instance.NewActiveHeroPos = HeroPos;
-                    App.Game.GUIFrameMgr.DeActive((int)GUIFrameID.HeroChoose);
-                    App.Game.GUIFrameMgr.DeActive((int)GUIFrameID.Barrack);
+                    App.Game.GUIFrameMgr.DeActive((int)GameFrameID.HeroChooseFrame);
+                    App.Game.GUIFrameMgr.DeActive((int)GameFrameID.HeroChooseFrame);
                 }
             }
             else if (OpenType == TypeForHeroReset)
@@ -171,7 +171,7 @@ namespace LittleEmpire2.GameLogic.UI
                 // Reset mode sends no request; it hands the hero to the altar frame and closes.
                 // ChooseHero is not used here.
                 HeroAltarFrame.Instance.SetHeroForReset(info);
-                App.Game.GUIFrameMgr.DeActive((int)GUIFrameID.HeroChoose);
+                App.Game.GUIFrameMgr.DeActive((int)GameFrameID.HeroChooseFrame);
             }
 
         }

@@ -43,12 +43,12 @@ namespace LittleEmpire2.GameLogic.UI
         /// </summary>
         private void HandlePromoteHeroConform(GUIMsg msg)
         {
-            App.Game.GUIFrameMgr.DeActive((int)GUIFrameID.PromoteHeroConform);
+            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.HeroEvolveConformFrame);
         }
 
         void HandleClosePromoteHeroConform(GUIMsg msg)
         {
-            App.Game.GUIFrameMgr.DeActive((int)GUIFrameID.PromoteHeroConform);
+            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.HeroEvolveConformFrame);
         }
 	}
 }

@@ -51,22 +51,22 @@ namespace LittleEmpire2.GameLogic.UI
         }
         void HandleCloseGlyphUiMsg(GUIMsg msg)
         {
-            App.Game.GUIFrameMgr.DeActive((int)GUIFrameID.GlyphUI);
+            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.HeroGlyphFrame);
         }
         void HandleCloseGlyphFragmentUiMsg(GUIMsg msg)
         {
-            App.Game.GUIFrameMgr.DeActive((int)GUIFrameID.GlyphFragmentUI);
+            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.GlyphSingleListList);
         }
         void HandleGlyphSelectUiCloseMsg(GUIMsg msg)
         {
             // Cleared on close so the next opening of the select window does not stay in decompose
             // mode.
             LittleEmpire2.GameLogic.UI.LogicFrame.GlyphSelectFrame.isDecompose = false;
-            App.Game.GUIFrameMgr.DeActive((int)GUIFrameID.GlyphSelectUI);
+            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.GlyphSelectFrame);
         }
         void HandleGlyphDecomposeCloseMsg(GUIMsg msg)
         {
-            App.Game.GUIFrameMgr.DeActive((int)GUIFrameID.GlyphDecompose);
+            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.GlyphDecomposeFrame);
         }
 
         void HandleCloseGlyphSmallInfoMsg(GUIMsg msg)
@@ -74,7 +74,7 @@ namespace LittleEmpire2.GameLogic.UI
             // The other hero's glyph reference is dropped before the small info window closes, so
             // a later opening does not show it.
             MasterDetailFrame.Instance.OtherGlyph = null;
-            App.Game.GUIFrameMgr.DeActive((int)GUIFrameID.GlyphSmallInfo);
+            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.GlyphSingleList);
         }
     }
 }

@@ -144,13 +144,13 @@ namespace LittleEmpire2.GameLogic.UI
         void HandleOnMasterDetail(GUIMsg msg)
         {
             masterDetailUseType = MasterDetailFrameWrapper.UseType.MaseterDetail;
-            App.Game.GUIFrameMgr.Active((int)GUIFrames.MasterDetailFrame);
+            App.Game.GUIFrameMgr.Active((int)GameFrameID.MasterDetailFrame);
         }
 
         void HandleOnGlyphDetail(GUIMsg msg)
         {
             masterDetailUseType = MasterDetailFrameWrapper.UseType.Glyph;
-            App.Game.GUIFrameMgr.Active((int)GUIFrames.MasterDetailFrame);
+            App.Game.GUIFrameMgr.Active((int)GameFrameID.MasterDetailFrame);
         }
 
         void HandleArtifactClickMsg(GUIMsg msg)
@@ -164,10 +164,10 @@ namespace LittleEmpire2.GameLogic.UI
                 return;
             }
 
-            ArtifactSingleList glyphFrame = (ArtifactSingleList)App.Game.GUIFrameMgr.GetFrame((int)GUIFrames.ArtifactSingleList);
+            ArtifactSingleList glyphFrame = (ArtifactSingleList)App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.ArtifactSingleList);
             glyphFrame.ShowOneTab = true;
             glyphFrame.TargetHeroID = Hero.id;
-            App.Game.GUIFrameMgr.Active((int)GUIFrames.ArtifactSingleList);
+            App.Game.GUIFrameMgr.Active((int)GameFrameID.ArtifactSingleList);
         }
 
         void HandleMasterHeroMsg(GUIMsg msg)
@@ -206,13 +206,13 @@ namespace LittleEmpire2.GameLogic.UI
 
         void HandleGlyphChooseClose(GUIMsg msg)
         {
-            App.Game.GUIFrameMgr.DeActive((int)GUIFrames.GlyphChooseUI);
+            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.GlyphComposeFrame);
             App.SoundMgr.Play(AudioResources.bubble);
         }
 
         void HandleGlyphInformationClose(GUIMsg msg)
         {
-            App.Game.GUIFrameMgr.DeActive((int)GUIFrames.GlyphInformationUI);
+            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.HeroGlyphInfoFrame);
             App.SoundMgr.Play(AudioResources.bubble);
             GlyphDetailType = GlyphDetailInformationType.ListView;
 
@@ -264,9 +264,9 @@ namespace LittleEmpire2.GameLogic.UI
             int soulLevel = warriorConf.sfId;
             config.PBSoulFragmentConf soulConf = App.Game.ConfigureMgr.GetSoulConf(soulLevel);
             ArtifactAdventureListFrame artifactAdventureListFrame =
-                (ArtifactAdventureListFrame)App.Game.GUIFrameMgr.GetFrame((int)GUIFrames.ArtifactAdventureListFrame);
+                (ArtifactAdventureListFrame)App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.ArtifactAdventureListFrame);
             artifactAdventureListFrame.SetSoulConfig(soulConf);
-            App.Game.GUIFrameMgr.Active((int)GUIFrames.ArtifactAdventureListFrame);
+            App.Game.GUIFrameMgr.Active((int)GameFrameID.ArtifactAdventureListFrame);
         }
 
         void HandleUpgradeAllHeroEquip(GUIMsg msg)
@@ -577,13 +577,13 @@ namespace LittleEmpire2.GameLogic.UI
                 return;
             }
             HeroChooseFrame.HeroPos = Hero.pos;
-            App.Game.GUIFrameMgr.Active((int)GUIFrames.HeroChooseFrame);
+            App.Game.GUIFrameMgr.Active((int)GameFrameID.HeroChooseFrame);
         }
 
         void HandleCloseHeroInformation(GUIMsg msg)
         {
             CallWapperFunction("OnClose", null);
-            App.Game.GUIFrameMgr.DeActive((int)GUIFrames.HeroInformationFrame);
+            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.HeroInformationFrame);
             App.SoundMgr.Play(AudioResources.bubble);
         }
 
@@ -636,13 +636,13 @@ namespace LittleEmpire2.GameLogic.UI
         void OnMasterDetail()
         {
             masterDetailUseType = MasterDetailFrameWrapper.UseType.MaseterDetail;
-            App.Game.GUIFrameMgr.Active((int)GUIFrames.MasterDetailFrame);
+            App.Game.GUIFrameMgr.Active((int)GameFrameID.MasterDetailFrame);
         }
 
         void OnGlyphDetail()
         {
             masterDetailUseType = MasterDetailFrameWrapper.UseType.Glyph;
-            App.Game.GUIFrameMgr.Active((int)GUIFrames.MasterDetailFrame);
+            App.Game.GUIFrameMgr.Active((int)GameFrameID.MasterDetailFrame);
         }
 
         //------------------Glyph
@@ -654,7 +654,7 @@ namespace LittleEmpire2.GameLogic.UI
             {
                 if (resp != null)
                 {
-                    App.Game.GUIFrameMgr.DeActive((int)GUIFrames.GlyphInformationUI);
+                    App.Game.GUIFrameMgr.DeActive((int)GameFrameID.HeroGlyphInfoFrame);
                     App.Game.GUIFrameMgr.GUIMsgMgr.SendMsg(new GUIMsg("RefreshHeroGlyphInfo"));
                 }
             });
@@ -662,19 +662,19 @@ namespace LittleEmpire2.GameLogic.UI
 
         void HandleGlyphChange(GUIMsg msg)
         {
-            App.Game.GUIFrameMgr.Active((int)GUIFrames.GlyphChooseUI);
+            App.Game.GUIFrameMgr.Active((int)GameFrameID.GlyphComposeFrame);
         }
 
         void HandleGlyphPolish(GUIMsg msg)
         {
             operUpgradeGlyphType = 1;
-            App.Game.GUIFrameMgr.Active((int)GUIFrames.GlyphUpgradeUI);
+            App.Game.GUIFrameMgr.Active((int)GameFrameID.GlyphUpgradeFrame);
         }
 
         void HandleGlyphReCast(GUIMsg msg)
         {
             operUpgradeGlyphType = 2;
-            App.Game.GUIFrameMgr.Active((int)GUIFrames.GlyphUpgradeUI);
+            App.Game.GUIFrameMgr.Active((int)GameFrameID.GlyphUpgradeFrame);
         }
 
         void HandlRefreshHeroGlyphInfo(GUIMsg msg)

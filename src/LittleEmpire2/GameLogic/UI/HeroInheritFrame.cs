@@ -103,7 +103,7 @@ namespace LittleEmpire2.GameLogic.UI
             // dialog callback.
             if (heroConfig.quality >= 4)
             {
-                App.Game.GUIFrameMgr.Active((int)GUIFrameID.CommonDialogFrame);
+                App.Game.GUIFrameMgr.Active((int)GameFrameID.CommonDialogFrame);
                 CommonDialogFrame.Instance.ShowText = MultilanguageMgr.GetMutiText("text_434");
                 CommonDialogFrame.Instance.NormalShow = true;
                 // The handler is added on each start press, so the dialog's event must drop it
@@ -126,12 +126,12 @@ namespace LittleEmpire2.GameLogic.UI
                 Http_HeroManagemnet_Sender.SendHeroPromoteRequest(heroID, inheritID);
             }
 
-            App.Game.GUIFrameMgr.DeActive((int)GUIFrameID.CommonDialogFrame, false);
+            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.CommonDialogFrame, false);
         }
 
         private void HandleCloseHeroInherit(GUIMsg msg)
         {
-            App.Game.GUIFrameMgr.DeActive((int)GUIFrameID.HeroInheritFrame, false);
+            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.HeroInheritFrame, false);
         }
 
         #endregion handlers for messages

@@ -114,7 +114,7 @@ namespace LittleEmpire2.GameLogic.UI
 
             eOpenModel = HeroListFrameOpenModel.eHeroExp;
 
-            App.Game.GUIFrameMgr.Active((int)GUIFrameID.HeroListFrame);
+            App.Game.GUIFrameMgr.Active((int)GameFrameID.HeroListFrame);
         }
 
         /// <summary>
@@ -131,7 +131,7 @@ namespace LittleEmpire2.GameLogic.UI
 
             eOpenModel = HeroListFrameOpenModel.eHeroReset;
 
-            App.Game.GUIFrameMgr.Active((int)GUIFrameID.HeroListFrame);
+            App.Game.GUIFrameMgr.Active((int)GameFrameID.HeroListFrame);
         }
 
         /// <summary>
@@ -147,7 +147,7 @@ namespace LittleEmpire2.GameLogic.UI
 
             eOpenModel = HeroListFrameOpenModel.eHeroMasterLevelReset;
 
-            App.Game.GUIFrameMgr.Active((int)GUIFrameID.HeroListFrame);
+            App.Game.GUIFrameMgr.Active((int)GameFrameID.HeroListFrame);
         }
         
 
@@ -233,10 +233,10 @@ namespace LittleEmpire2.GameLogic.UI
 
             HeroInheritFrame.heroID = quickParamMsg._long;
 
-            App.Game.GUIFrameMgr.Active((int)GUIFrameID.HeroInheritFrame);
+            App.Game.GUIFrameMgr.Active((int)GameFrameID.HeroInheritFrame);
             // The inherit frame is activated before this list is closed; heroID must be set first
             // because its Active reads it.
-            App.Game.GUIFrameMgr.DeActive((int)GUIFrameID.HeroListFrame, false);
+            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.HeroListFrame, false);
         }
 
         private void HandleSelectHeroInList(GUIMsg msg)
@@ -255,7 +255,7 @@ namespace LittleEmpire2.GameLogic.UI
             HeroInformationFrame.ShowState = 1;//only show info
             HeroInformationFrame.OpenFromHeroList = true;
 
-            App.Game.GUIFrameMgr.Active((int)GUIFrameID.HeroInformationFrame);
+            App.Game.GUIFrameMgr.Active((int)GameFrameID.HeroInformationFrame);
         }
 
         private void HandleHeroListEvolve(GUIMsg msg)
@@ -284,7 +284,7 @@ namespace LittleEmpire2.GameLogic.UI
 
         private void HandleCloseHeroList(GUIMsg msg)
         {
-            App.Game.GUIFrameMgr.DeActive((int)GUIFrameID.HeroListFrame, false);
+            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.HeroListFrame, false);
 
             App.SoundMgr.Play(AudioResources.bubble);
         }

@@ -51,7 +51,7 @@ namespace LittleEmpire2.GameLogic.UI
 
         private void HandleCloseHeroList(GUIMsg msg)
         {
-            App.Game.GUIFrameMgr.DeActive((int)GUIFrameID.HeroSoulListFrame, false);
+            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.HeroSoulListFrame, false);
             App.SoundMgr.Play(AudioResources.bubble);
         }
 

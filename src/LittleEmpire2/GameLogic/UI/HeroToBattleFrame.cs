@@ -272,7 +272,7 @@ namespace LittleEmpire2.GameLogic.UI
             if (CurHero != null)
             {
                 HeroChooseFrame.HeroPos = CurHero.pos;
-                App.Game.GUIFrameMgr.Active((int)FrameType.FrameType_OnHome);
+                App.Game.GUIFrameMgr.Active((int)GameFrameID.MainUIFrame);
             }
         }
 
@@ -306,7 +306,7 @@ namespace LittleEmpire2.GameLogic.UI
             ActiveHeroMsg ahMsg = msg as ActiveHeroMsg;
             HeroChooseFrame.ReplaceHero = null;
             HeroChooseFrame.HeroPos = ahMsg.HeroPos;
-            App.Game.GUIFrameMgr.Active((int)FrameType.FrameType_OnHome);
+            App.Game.GUIFrameMgr.Active((int)GameFrameID.MainUIFrame);
         }
         
         private void OnHeroItemDragFinish()
@@ -378,10 +378,10 @@ namespace LittleEmpire2.GameLogic.UI
         /// </summary>
         private bool IsEquipOrArtifactActive()
         {
-            if (App.Game.GUIFrameMgr.IsActive((int)FrameType.FrameType_EquipChooseFrame)
-                || App.Game.GUIFrameMgr.IsActive((int)FrameType.FrameType_SureToEnhance)
-                || App.Game.GUIFrameMgr.IsActive((int)FrameType.FrameType_FinanceInfo)
-                || App.Game.GUIFrameMgr.IsActive((int)FrameType.FrameType_ArtifactInfo)
+            if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.EquipChooseFrame)
+                || App.Game.GUIFrameMgr.IsActive((int)GameFrameID.EquipEvolveConfirmFrame)
+                || App.Game.GUIFrameMgr.IsActive((int)GameFrameID.EquipInformationFrame)
+                || App.Game.GUIFrameMgr.IsActive((int)GameFrameID.ArtifactInfoFrame)
                 )
             {
                 return true;
@@ -447,7 +447,7 @@ namespace LittleEmpire2.GameLogic.UI
             }
             if (art != null)
             {
-                ArtifactInfoFrame artifactInfoFrame = (ArtifactInfoFrame)App.Game.GUIFrameMgr.GetFrame((int)FrameType.FrameType_ArtifactInfo);
+                ArtifactInfoFrame artifactInfoFrame = (ArtifactInfoFrame)App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.ArtifactInfoFrame);
                 artifactInfoFrame.Artifact = art;
                 artifactInfoFrame.TargetHeroID = CurHero.id;
                 artifactInfoFrame.IsRichMode = true;
@@ -461,7 +461,7 @@ namespace LittleEmpire2.GameLogic.UI
                     artifactInfoFrame.IsPreview = false;
                     artifactInfoFrame.HideComposeGuide = false;
                 }
-                App.Game.GUIFrameMgr.Active((int)FrameType.FrameType_ArtifactInfo);
+                App.Game.GUIFrameMgr.Active((int)GameFrameID.ArtifactInfoFrame);
                 HeroToBattleFrameWrapper.CurEquipId = art.id;
             }
             else
@@ -545,7 +545,7 @@ namespace LittleEmpire2.GameLogic.UI
                 EquipInformationFrame.viewEquip = equip;
                 EquipInformationFrame.ChangeEquipIndex = ChangeEquipIndex;
                 EquipInformationFrame.OpenModel = EquipInformationFrame.OpenModeDefault;
-                App.Game.GUIFrameMgr.Active((int)FrameType.FrameType_SureToEnhance);
+                App.Game.GUIFrameMgr.Active((int)GameFrameID.EquipEvolveConfirmFrame);
                 // The preview open mode for others is assigned after the frame is activated.
                 if (ViewOthersHeros)
                 {
@@ -585,7 +585,7 @@ namespace LittleEmpire2.GameLogic.UI
                 {
 					EquipChooseFrame.IgnoreEquipId = 0;
                     EquipChooseFrame.CurrnetPosIndex = ChangeEquipIndex;                    
-                    App.Game.GUIFrameMgr.Active((int)FrameType.FrameType_EquipChooseFrame);
+                    App.Game.GUIFrameMgr.Active((int)GameFrameID.EquipChooseFrame);
                 }
                 else
                 {
@@ -864,9 +864,9 @@ namespace LittleEmpire2.GameLogic.UI
         /// </summary>
         private void HandleHeroToBattleClose(GUIMsg msg)
         {
-            App.Game.GUIFrameMgr.DeActive((int)LittleEmpire2.GameLogic.UI.FrameType.FrameType_HeroInformation);
-            App.Game.GUIFrameMgr.DeActive((int)FrameType.FrameType_ChooseHero);
-            if (App.Game.GUIFrameMgr.IsActive((int)FrameType.FrameType_MainCityUI))
+            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.HeroInformationFrame);
+            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.HeroChooseFrame);
+            if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.MainUIFrame))
             {
                 BattleResultFrame.Instance.CallWapperFunction("UpdateHeroToBattleIndicator", null);
             }

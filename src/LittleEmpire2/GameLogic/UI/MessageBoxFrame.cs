@@ -48,7 +48,7 @@ namespace LittleEmpire2.GameLogic.UI
                 OnMessageBoxConfirm();
             }
 
-            App.Game.GUIFrameMgr.DeActive(EUIFrameType.eMessageBoxFrame);
+            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.MessageBoxFrame);
         }
 
         public void Refresh()

@@ -41,7 +41,7 @@ namespace LittleEmpire2.GameLogic.UI
 
         private void HandleMonthCardCloseMsg(GUIMsg msg)
         {
-            App.Game.GUIFrameMgr.DeActive(EUIFrameType.eMonthCardFrame);
+            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.MonthCardFrame);
         }
     
 
@@ -51,7 +51,7 @@ namespace LittleEmpire2.GameLogic.UI
         /// </summary>
         private void HandleMonthCardBuyMsg(GUIMsg msg)
         {
-            App.Game.GUIFrameMgr.DeActive(EUIFrameType.eMonthCardFrame);
+            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.MonthCardFrame);
         }
 
         public override void Active()

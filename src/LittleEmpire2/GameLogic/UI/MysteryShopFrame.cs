@@ -99,7 +99,7 @@ namespace LittleEmpire2.GameLogic.UI
         /// </summary>
         public void AutoRefreshMysteryShopFrame()
         {
-            if (App.Game.GUIFrameMgr.IsActive(EUIFrameType.eMysteryShopFrame))
+            if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.MysteryShopFrame))
             {
                 CallWapperFunction("InitMysteryShop", null);
             }
@@ -133,19 +133,19 @@ namespace LittleEmpire2.GameLogic.UI
             }
             // Active already runs InitMysteryShop, so only an open frame needs the explicit
             // rebuild.
-            if (App.Game.GUIFrameMgr.IsActive(EUIFrameType.eMysteryShopFrame))
+            if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.MysteryShopFrame))
             {
                 CallWapperFunction("InitMysteryShop", null);
             }
             else
             {
-                App.Game.GUIFrameMgr.Active(EUIFrameType.eMysteryShopFrame);
+                App.Game.GUIFrameMgr.Active((int)GameFrameID.MysteryShopFrame);
             }
         }
 
         private void HandleMysteryCloseMsg(GUIMsg msg)
         {
-            App.Game.GUIFrameMgr.DeActive(EUIFrameType.eMysteryShopFrame);
+            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.MysteryShopFrame);
             App.SoundMgr.Play(AudioResources.bubble, false, false, 1);
         }
 

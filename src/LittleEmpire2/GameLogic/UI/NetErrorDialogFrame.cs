@@ -61,14 +61,14 @@ namespace LittleEmpire2.GameLogic.UI{
             }
             // The callback runs before the frame closes, so it can still read the dialog state.
             // This frame passes true to DeActive, while the common dialog passes false.
-            App.Game.GUIFrameMgr.DeActive((int)EGUIFrameID.eNetErrorDialog, true);
+            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.NetErrorDialogFrame, true);
         }
 
         void HandleCommonDialogCancel(GUIMsg msg) {
             if (OnDialogConfirm != null) {
                 OnDialogConfirm(false);
             }
-            App.Game.GUIFrameMgr.DeActive((int)EGUIFrameID.eNetErrorDialog, true);
+            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.NetErrorDialogFrame, true);
         }
 
         /// <summary>

@@ -80,7 +80,7 @@ namespace LittleEmpire2.GameLogic.UI
             {
                 // A batch with a config download shows the progress bar instead of the spinner.
                 Instance.isProgressMode = requests.Any((e) => e.action == PBBaseMessage.Action.DownloadConfig);
-                App.Game.GUIFrameMgr.Active(EUIFrameType.eNetWaitProgressGUIFrame);
+                App.Game.GUIFrameMgr.Active((int)GameFrameID.NetWaitProgressGUIFrame);
 
                 // A lone server time request shows the spinner without its fade-in so a quick
                 // check does not flash.
@@ -110,7 +110,7 @@ namespace LittleEmpire2.GameLogic.UI
             {
                 Instance.isProgressMode = false;
             }
-            App.Game.GUIFrameMgr.DeActive(EUIFrameType.eNetWaitProgressGUIFrame);
+            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.NetWaitProgressGUIFrame);
         }
 
         /// <summary>

@@ -59,14 +59,14 @@ namespace LittleEmpire2.GameLogic.UI
 
         private void HandleNewFeatureOkMsg(GUIMsg msg)
         {
-            App.Game.GUIFrameMgr.DeActive(EUIFrameType.eNewFeatureFrame);
+            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.NewFeatureFrame);
             // Already in town the state is force switched so the town reloads; from elsewhere a
             // normal switch is used.
             if(!(App.Game.GameStateMgr.ActiveState is BuildingState))
             {
-                App.Game.GameStateMgr.SwitchTo(EGameStateID.eBuilding, new BuildingStateParam(EBattle3DType.eNormal, false, 0));
+                App.Game.GameStateMgr.SwitchTo(GameStateID.ST_BUILDING, new BuildingStateParam(EBattle3DType.eNormal, false, 0));
             }else{
-                App.Game.GameStateMgr.ForceSwitch(EGameStateID.eBuilding, new BuildingStateParam(EBattle3DType.eNormal, false, 0));
+                App.Game.GameStateMgr.ForceSwitch(GameStateID.ST_BUILDING, new BuildingStateParam(EBattle3DType.eNormal, false, 0));
             }
         }
 

@@ -109,7 +109,7 @@ namespace LittleEmpire2.GameLogic.UI
         {
             if (Conform)
             {
-                App.Game.GUIFrameMgr.Active(GUIFrameMgr.ID_FRAME_CreateName);
+                App.Game.GUIFrameMgr.Active((int)GameFrameID.CreateNameFrame);
                 // Set after Active, so the name frame's own Active runs before this flag is true.
                 CreateNameFrame.Instance.UserMojo = true;
             }
@@ -117,17 +117,17 @@ namespace LittleEmpire2.GameLogic.UI
 
         void HandleChargeRewardFrmMsg(GUIMsg msg)
         {
-            App.Game.GUIFrameMgr.Active(GUIFrameMgr.ID_FRAME_Recharge);
+            App.Game.GUIFrameMgr.Active((int)GameFrameID.BuyDiamondFrame);
         }
 
         void HandleVipInfoMsg(GUIMsg msg)
         {
-            App.Game.GUIFrameMgr.Active(GUIFrameMgr.ID_FRAME_VipInfo);
+            App.Game.GUIFrameMgr.Active((int)GameFrameID.VipInfoFrame);
         }
 
         void HandleSettingMsg(GUIMsg msg)
         {
-            App.Game.GUIFrameMgr.Active(GUIFrameMgr.ID_FRAME_Setting);
+            App.Game.GUIFrameMgr.Active((int)GameFrameID.SettingFrame);
         }
 
         void HandleAdviseMsg(GUIMsg msg)
@@ -148,7 +148,7 @@ namespace LittleEmpire2.GameLogic.UI
 
         void HandleChangeHeadMsg(GUIMsg msg)
         {
-            App.Game.GUIFrameMgr.Active(GUIFrameMgr.ID_FRAME_AccontIcon);
+            App.Game.GUIFrameMgr.Active((int)GameFrameID.ChangeHeadFrame);
         }
 
         void HandleChangePasswordMsg(GUIMsg msg)
@@ -178,7 +178,7 @@ namespace LittleEmpire2.GameLogic.UI
         {
             // Deactivation happens first, but the wrapper's text is still read afterwards, so the
             // frame's Root must remain valid after DeActive.
-            App.Game.GUIFrameMgr.DeActive(GUIFrameMgr.ID_FRAME_PlayerInfo);
+            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.PlayerInfoFrame);
 
             if (Root != null && Root.GetComponent<PlayerInfoFrameWrapper>() != null)
             {

@@ -81,7 +81,7 @@ namespace LittleEmpire2.GameLogic.UI
 
                     if (response.commonResponse.success)
                     {
-                        PlayerInteractionFrame frame = App.Game.GUIFrameMgr.GetFrame(GUIFrameMgr.ID_FRAME_PlayerInteraction) as PlayerInteractionFrame;
+                        PlayerInteractionFrame frame = App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.PlayerInteractionFrame) as PlayerInteractionFrame;
 
                         frame.UserId = UserId;
                         frame.UserType = UserType;
@@ -98,7 +98,7 @@ namespace LittleEmpire2.GameLogic.UI
                         // relies on both referring to the same object.
                         Instance.Version = response.response.playbackVersion;
 
-                        App.Game.GUIFrameMgr.Active(GUIFrameMgr.ID_FRAME_PlayerInteraction);
+                        App.Game.GUIFrameMgr.Active((int)GameFrameID.PlayerInteractionFrame);
                     }
                 }
 
@@ -107,11 +107,11 @@ namespace LittleEmpire2.GameLogic.UI
 
         void HandleSendMailMsg(GUIMsg msg)
         {
-            App.Game.GUIFrameMgr.Active(GUIFrameMgr.ID_FRAME_MailCompose);
+            App.Game.GUIFrameMgr.Active((int)GameFrameID.MailComposeFrame);
 
             // The compose frame is activated before configuring, so whatever its Active shows runs
             // before these fields are set.
-            LogicFrame.MailComposeFrame frame = App.Game.GUIFrameMgr.GetFrame(GUIFrameMgr.ID_FRAME_MailCompose) as LogicFrame.MailComposeFrame;
+            LogicFrame.MailComposeFrame frame = App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.MailComposeFrame) as LogicFrame.MailComposeFrame;
             frame.IsAllianceMail = false;
             // A blank mail item is created only to carry the recipient, so the compose frame
             // treats this as a reply to that player.
@@ -122,14 +122,14 @@ namespace LittleEmpire2.GameLogic.UI
 
         void HandleClosePlayerInteractionMsg(GUIMsg msg)
         {
-            App.Game.GUIFrameMgr.DeActive(GUIFrameMgr.ID_FRAME_PlayerInteraction);
+            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.PlayerInteractionFrame);
         }
 
         void HandleDeleteFriendMsg(GUIMsg msg)
         {
             Logger.Log("HandleDeleteFriendMsgHandleDeleteFriendMsg");
 
-            App.Game.GUIFrameMgr.DeActive(GUIFrameMgr.ID_FRAME_PlayerInteraction);
+            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.PlayerInteractionFrame);
 
             // The same button means remove friend (0), reject invite (2) or unblock (3). Other
             // types close the panel and do nothing.
@@ -149,7 +149,7 @@ namespace LittleEmpire2.GameLogic.UI
 
         void HandleInviteFriendMsg(GUIMsg msg)
         {
-            App.Game.GUIFrameMgr.DeActive(GUIFrameMgr.ID_FRAME_PlayerInteraction);
+            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.PlayerInteractionFrame);
 
             // Types 1 and 4 send a friend request. Type 2 accepts an invite and type 5 approves an
             // alliance application.
@@ -202,7 +202,7 @@ namespace LittleEmpire2.GameLogic.UI
                 return;
             }
 
-            App.Game.GUIFrameMgr.DeActive(GUIFrameMgr.ID_FRAME_PlayerInteraction);
+            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.PlayerInteractionFrame);
             DataSysFriends dsFriends = App.Game.DataSysMgr.GetDataSys(DataSysType.Friends) as DataSysFriends;
             // The visit type is stored before the request so the visit flow can read it when the
             // response arrives.

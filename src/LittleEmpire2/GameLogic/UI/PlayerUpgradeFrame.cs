@@ -63,7 +63,7 @@ namespace LittleEmpire2.GameLogic.UI
                 // heroNewLv is updated before activation so that Active's InitUI receives the new
                 // level, and a repeated call at the same level does nothing.
                 heroNewLv = userLv;
-                App.Game.GUIFrameMgr.Active(GUIFrameMgr.ID_FRAME_PlayerUpgrade);
+                App.Game.GUIFrameMgr.Active((int)GameFrameID.PlayerUpgradeFrame);
             }
         }
 
@@ -87,7 +87,7 @@ namespace LittleEmpire2.GameLogic.UI
         #region handler
         public void HandleCloseUpgradePlayerMsg(GUIMsg msg)
         {
-            App.Game.GUIFrameMgr.DeActive(GUIFrameMgr.ID_FRAME_PlayerUpgrade);
+            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.PlayerUpgradeFrame);
             App.SoundMgr.Play(AudioResources.bubble, false, false, 1.0f);
 
             // After closing, any pending guide step that has popup text is shown as a new-feature
@@ -99,7 +99,7 @@ namespace LittleEmpire2.GameLogic.UI
                 if (!String.IsNullOrEmpty(conf.popText))
                 {
                     NewFeatureFrame.Instance.Conf = conf;
-                    App.Game.GUIFrameMgr.Active(GUIFrameMgr.ID_FRAME_NormalHelp);
+                    App.Game.GUIFrameMgr.Active((int)GameFrameID.DescriptionDialogFrame);
                 }
             }
 

@@ -87,20 +87,20 @@ namespace LittleEmpire2.GameLogic.UI
             LoginState.ShowAccountLoginView();
             // The quick login frame is closed after the other view is shown, and the same holds in
             // the next two handlers.
-            App.Game.GUIFrameMgr.DeActive((int)UIFrameType.QuickLogin, false);
+            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.QuickLoginFrame, false);
         }
 
         private void HandleOpenServerList(GUIMsg msg)
         {
-            App.Game.GUIFrameMgr.Active((int)UIFrameType.ServerLogin);
-            App.Game.GUIFrameMgr.DeActive((int)UIFrameType.QuickLogin, false);
+            App.Game.GUIFrameMgr.Active((int)GameFrameID.ServerSelectFrame);
+            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.QuickLoginFrame, false);
         }
 
         private void HandleDeleteLocalAccount(GUIMsg msg)
         {
             // Forgetting the local account starts the new-user flow by requesting the server list.
             Http_Login_Sender.SendNewUserGetServerListRequest();
-            App.Game.GUIFrameMgr.DeActive((int)UIFrameType.QuickLogin, false);
+            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.QuickLoginFrame, false);
         }
 
         private void HandleGoToForum(GUIMsg msg)
@@ -112,13 +112,13 @@ namespace LittleEmpire2.GameLogic.UI
         {
             // If the frame is already open, only its fields are refreshed; otherwise activation
             // refreshes them through Active.
-            if (App.Game.GUIFrameMgr.IsActive((int)UIFrameType.QuickLogin))
+            if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.QuickLoginFrame))
             {
                 RefreshQuickLoginUI();
             }
             else
             {
-                App.Game.GUIFrameMgr.Active((int)UIFrameType.QuickLogin);
+                App.Game.GUIFrameMgr.Active((int)GameFrameID.QuickLoginFrame);
             }
         }
 

@@ -44,7 +44,7 @@ namespace LittleEmpire2.GameLogic.UI
         {
             // Reset before closing so the next opening starts at index 1 again.
             currentIndex = 1;
-            App.Game.GUIFrameMgr.DeActive((int)UIFrameType.RankInfo, false);
+            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.RankListFrame, false);
         }
     }
 }

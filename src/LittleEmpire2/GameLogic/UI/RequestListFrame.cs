@@ -50,7 +50,7 @@ namespace LittleEmpire2.GameLogic.UI
 
         private void HandleRequestListCloseMsg(GUIMsg msg)
         {
-            App.Game.GUIFrameMgr.DeActive((int)UIFrameType.RequestList, false);
+            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.RequestListFrame, false);
         }
 
         /// <summary>

@@ -39,7 +39,7 @@ namespace LittleEmpire2.GameLogic.UI
             if (newRunes.Count > 0)
             {
                 // Nothing opens when no runes are new.
-                App.Game.GUIFrameMgr.Active((int) UIFrameType.RuneActive);
+                App.Game.GUIFrameMgr.Active((int)GameFrameID.RuneActiveFrame);
             }
         }
 

@@ -33,7 +33,7 @@ namespace LittleEmpire2.GameLogic.UI
         {
             RuneGid = gid;
             
-            App.Game.GUIFrameMgr.Active((int) UIFrameType.RuneInfo);
+            App.Game.GUIFrameMgr.Active((int)GameFrameID.RuneInformationFrame);
         }
 
         public override void Active()

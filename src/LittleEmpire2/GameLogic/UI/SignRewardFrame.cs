@@ -71,7 +71,7 @@ namespace LittleEmpire2.GameLogic.UI
         {
             // Closing goes through the frame manager by id instead of touching this object, so
             // manager bookkeeping stays consistent.
-            App.Game.GUIFrameMgr.DeActive((int)UIConfig.SIGN_REWARD_ID, false);
+            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.SignRewardFrame, false);
         }
 
         //初始化SignRewardFrame

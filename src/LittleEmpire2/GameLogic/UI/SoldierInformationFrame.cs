@@ -48,7 +48,7 @@ namespace LittleEmpire2.GameLogic.UI
         void HandleCloseSoldierInformation(GUIMsg msg)
         {
             // Uses the default DeActive overload, unlike frames that pass false explicitly.
-            App.Game.GUIFrameMgr.DeActive((int)UIConfig.SOLDIER_INFORMATION_ID);
+            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.SoldierInformationFrame);
             App.SoundMgr.Play(AudioResources.bubble);
         }
     }

@@ -164,7 +164,7 @@ namespace LittleEmpire2.GameLogic.UI
             DataSysUser DataUser = App.Game.DataSysMgr.GetDataSys((int)EDataSystem.eUser) as DataSysUser;
             SoldierItemMsg MyMsg = msg as SoldierItemMsg;
 
-            MessageBoxFrame Messagebox = App.Game.GUIFrameMgr.GetFrame((Int32)UIConfig.MESSAGEBOX_ID) as MessageBoxFrame;
+            MessageBoxFrame Messagebox = App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.MessageBoxFrame) as MessageBoxFrame;
 
             // Checks run in a fixed order: gold, then population, then queue space; the first
             // failure stops the handler.
@@ -297,7 +297,7 @@ namespace LittleEmpire2.GameLogic.UI
                 // Restoring both snapshots undoes every add and remove made since activation.
                 DataUser.ViewUser.usedPopulation = OriUsedPopulation;
                 DataUser.ViewUser.gold = OriGold;
-                App.Game.GUIFrameMgr.DeActive((Int32)UIConfig.SOLDIER_RECRUITMENT_ID, false);
+                App.Game.GUIFrameMgr.DeActive((int)GameFrameID.SoldierRecruitmentFrame, false);
                 Closed = true;
                 App.SoundMgr.Play(AudioResources.bubble);
             }
@@ -311,7 +311,7 @@ namespace LittleEmpire2.GameLogic.UI
                 // stands; population and gold are not restored here.
                 Http_Building_Sender.BuildingProduceRequest(SelectObj);
 
-                App.Game.GUIFrameMgr.DeActive((Int32)UIConfig.SOLDIER_RECRUITMENT_ID, false);
+                App.Game.GUIFrameMgr.DeActive((int)GameFrameID.SoldierRecruitmentFrame, false);
                 App.SoundMgr.Play(AudioResources.produce4);//开始训练
                 Closed = true;
             }
@@ -334,8 +334,8 @@ namespace LittleEmpire2.GameLogic.UI
 
             // Deactivate and reactivate so Active runs again and rebuilds the lists for the new
             // unit. This also retakes the snapshots and resets Closed.
-            App.Game.GUIFrameMgr.DeActive((Int32)UIConfig.SOLDIER_RECRUITMENT_ID);
-            App.Game.GUIFrameMgr.Active((Int32)UIConfig.SOLDIER_RECRUITMENT_ID);
+            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.SoldierRecruitmentFrame);
+            App.Game.GUIFrameMgr.Active((int)GameFrameID.SoldierRecruitmentFrame);
         }
 
         void HandleNextRecruitMsg(GUIMsg msg)
@@ -350,16 +350,16 @@ namespace LittleEmpire2.GameLogic.UI
                 }
             }
 
-            App.Game.GUIFrameMgr.DeActive((Int32)UIConfig.SOLDIER_RECRUITMENT_ID);
-            App.Game.GUIFrameMgr.Active((Int32)UIConfig.SOLDIER_RECRUITMENT_ID);
+            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.SoldierRecruitmentFrame);
+            App.Game.GUIFrameMgr.Active((int)GameFrameID.SoldierRecruitmentFrame);
         }
         void HandleSoldierItemInfoMsg(GUIMsg msg)
         {
             SoldierItemInfoMsg MyMsg = msg as SoldierItemInfoMsg;
-            SoldierInformationFrame SoldierInfo = App.Game.GUIFrameMgr.GetFrame((Int32)UIConfig.SOLDIER_INFORMATION_ID) as SoldierInformationFrame;
+            SoldierInformationFrame SoldierInfo = App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.SoldierInformationFrame) as SoldierInformationFrame;
             // Info has to be set before Active, because the info frame reads it during activation.
             SoldierInfo.Info = MyMsg.Info;
-            App.Game.GUIFrameMgr.Active((Int32)UIConfig.SOLDIER_INFORMATION_ID);
+            App.Game.GUIFrameMgr.Active((int)GameFrameID.SoldierInformationFrame);
         }
 
         #endregion

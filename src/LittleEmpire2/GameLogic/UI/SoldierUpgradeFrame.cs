@@ -73,18 +73,18 @@ namespace LittleEmpire2.GameLogic.UI
 
         void HandleSoldierUpgradeCloseMsg(GUIMsg msg)
         {
-            App.Game.GUIFrameMgr.DeActive((Int32)UIConfig.SOLDIER_UPGRADE_ID);
+            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.SoldierUpgradeFrame);
             App.SoundMgr.Play(AudioResources.bubble);
         }
 
         void HandleSoldierUpgradeItemInfoMsg(GUIMsg msg)
         {
             SoldierUpgradeItemInfoMsg MyMsg = msg as SoldierUpgradeItemInfoMsg;
-			SoldierUpgradeInformationFrame SoldierInfo = App.Game.GUIFrameMgr.GetFrame((Int32)UIConfig.SOLDIER_UPGRADE_INFORMATION_ID) as SoldierUpgradeInformationFrame;
+			SoldierUpgradeInformationFrame SoldierInfo = App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.SoldierUpgradeInformationFrame) as SoldierUpgradeInformationFrame;
 			// Assigned before Active, because the info frame passes Info to its init during
 			// activation.
 			SoldierInfo.Info = MyMsg.Info;
-			App.Game.GUIFrameMgr.Active((Int32)UIConfig.SOLDIER_UPGRADE_INFORMATION_ID);
+			App.Game.GUIFrameMgr.Active((int)GameFrameID.SoldierUpgradeInformationFrame);
         }
 
         #endregion

@@ -46,7 +46,7 @@ namespace LittleEmpire2.GameLogic.UI
 
         void HandleCloseSoldierUpgradeInformationMsg(GUIMsg msg)
         {
-            App.Game.GUIFrameMgr.DeActive((Int32)UIConfig.SOLDIER_UPGRADE_INFORMATION_ID);
+            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.SoldierUpgradeInformationFrame);
             App.SoundMgr.Play(AudioResources.bubble);
         }
 
@@ -64,15 +64,15 @@ namespace LittleEmpire2.GameLogic.UI
                 return;
             }
 
-            SoldierUpgradeFrame SoldierUpgradeFrame = App.Game.GUIFrameMgr.GetFrame((Int32)UIConfig.SOLDIER_UPGRADE_ID) as SoldierUpgradeFrame;
+            SoldierUpgradeFrame SoldierUpgradeFrame = App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.SoldierUpgradeFrame) as SoldierUpgradeFrame;
             // The request uses the building selected on the parent frame, so that frame must still
             // exist.
             Http_Building_Sender.BuildingUpgradeSoldierRequest(SoldierUpgradeFrame.SelectObj);
 
 			// Both dialogs are closed after the request is sent: this one first, then the parent
 			// list.
-			App.Game.GUIFrameMgr.DeActive((Int32)UIConfig.SOLDIER_UPGRADE_INFORMATION_ID);
-			App.Game.GUIFrameMgr.DeActive((Int32)UIConfig.SOLDIER_UPGRADE_ID);
+			App.Game.GUIFrameMgr.DeActive((int)GameFrameID.SoldierUpgradeInformationFrame);
+			App.Game.GUIFrameMgr.DeActive((int)GameFrameID.SoldierUpgradeFrame);
 		}
     }
 }

@@ -86,7 +86,7 @@ namespace LittleEmpire2.GameLogic.UI
                     (App.Game.GameStateMgr.ActiveState as BuildingState).PushToCrossArenaField();
                 }
 
-                App.Game.GUIFrameMgr.Active((int) UIConfig.RANKING_FRAME_ID);
+                App.Game.GUIFrameMgr.Active((int)GameFrameID.RankListFrame);
             });            
         }
 

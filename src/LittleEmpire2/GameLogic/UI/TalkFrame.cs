@@ -53,7 +53,7 @@ namespace LittleEmpire2.GameLogic.UI
         {
             // Closes by the talk frame enum id rather than this.id, so another instance's id would
             // not matter here.
-            App.Game.GUIFrameMgr.DeActive((int)RelationDefine.FRAMEIDEnum.TALKFRAME, false);
+            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.TalkFrame, false);
             App.SoundMgr.Play(AudioResources.bubble);
         }
 

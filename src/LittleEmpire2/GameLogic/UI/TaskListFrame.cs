@@ -121,10 +121,10 @@ namespace LittleEmpire2.GameLogic.UI
                     // unlocked; otherwise a toast is shown and the list stays open.
                     if (user.ViewUser.level >= lc.MinUserLevel && !das.IsLevelLocked(Link))
                     {
-                        AdventureLevelInfoFrame frame = (AdventureLevelInfoFrame)App.Game.GUIFrameMgr.GetFrame((int)FrameDef.AdventureInfoFrame);
+                        AdventureLevelInfoFrame frame = (AdventureLevelInfoFrame)App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.AdventureLevelInfoFrame);
                         frame.Config = lc;
                         frame.DefaultDifficultMask = difficultMask;
-                        App.Game.GUIFrameMgr.Active((int)FrameDef.AdventureInfoFrame);
+                        App.Game.GUIFrameMgr.Active((int)GameFrameID.AdventureLevelInfoFrame);
                     }
                     else
                     {
@@ -145,7 +145,7 @@ namespace LittleEmpire2.GameLogic.UI
                 case 2://对话
                     break;
                 case 3://建筑升级
-                    App.Game.GUIFrameMgr.Active((int)FrameDef.BuildingUpgradeFrame);
+                    App.Game.GUIFrameMgr.Active((int)GameFrameID.BuildingUpgradeInfoFrame);
                     break;
                 case 4://建筑建造
                     // Build screen opens at once in the building state; otherwise it is queued to
@@ -153,12 +153,12 @@ namespace LittleEmpire2.GameLogic.UI
                     BuildingState bs = App.Game.GameStateMgr.ActiveState as BuildingState;
                     if (bs != null)
                     {
-                        App.Game.GUIFrameMgr.Active((int)FrameDef.BuildFrame);
+                        App.Game.GUIFrameMgr.Active((int)GameFrameID.BuildingListFrame);
                     }
                     else
                     {
-                        App.Game.GUIFrameMgr.PushOneAdditionFrameToRestoreStack((int)FrameDef.BuildFrame);
-                        App.Game.GameStateMgr.SwitchTo((int)EGameState.GS_Building, new BuildingStateParam(EBattle3DType.eNormal), true);
+                        App.Game.GUIFrameMgr.PushOneAdditionFrameToRestoreStack((int)GameFrameID.BuildingListFrame);
+                        App.Game.GameStateMgr.SwitchTo((int)GameStateID.ST_BUILDING, new BuildingStateParam(EBattle3DType.eNormal), true);
                     }
                     break;
                 case 5://铜钱商店
@@ -172,24 +172,24 @@ namespace LittleEmpire2.GameLogic.UI
                     {
                         ShopFrame.Instance.ItemOffsetIndex = 0;
                     }
-                    App.Game.GUIFrameMgr.Active((int)FrameDef.ShopFrame);
+                    App.Game.GUIFrameMgr.Active((int)GameFrameID.ShopFrame);
                     break;
                 case 6:
-                    App.Game.GUIFrameMgr.Active((int)FrameDef.HeroChangeFrame);
+                    App.Game.GUIFrameMgr.Active((int)GameFrameID.HeroListFrame);
                     break;
                 case 7://英雄卡池
-                    App.Game.GUIFrameMgr.Active((int)FrameDef.CardPool);
+                    App.Game.GUIFrameMgr.Active((int)GameFrameID.BistroFrame);
                     break;
                 case 8://步兵生产
                     {
                         LogicObj bks = App.Game.LogicSceneMgr.GetFreeBarracks();
                         if (bks != null)
                         {
-                            SoldierRecruitmentFrame frame = App.Game.GUIFrameMgr.GetFrame((int)FrameDef.SoldierRecruitmentFrame) as SoldierRecruitmentFrame;
+                            SoldierRecruitmentFrame frame = App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.SoldierRecruitmentFrame) as SoldierRecruitmentFrame;
                             frame.SelectObj = bks;
                             DataSysSoldierRecruitment ds = App.Game.DataSysMgr.GetDataSys((int)DataSysList.DataSysSoldierRecruitment) as DataSysSoldierRecruitment;
                             ds.CurrentId = bks.ServerId;
-                            App.Game.GUIFrameMgr.Active((int)FrameDef.SoldierRecruitmentFrame);
+                            App.Game.GUIFrameMgr.Active((int)GameFrameID.SoldierRecruitmentFrame);
                         }
                         else
                         {
@@ -205,11 +205,11 @@ namespace LittleEmpire2.GameLogic.UI
 
                         if (bks != null)
                         {
-                            SoldierRecruitmentFrame frame = App.Game.GUIFrameMgr.GetFrame((int)FrameDef.SoldierRecruitmentFrame) as SoldierRecruitmentFrame;
+                            SoldierRecruitmentFrame frame = App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.SoldierRecruitmentFrame) as SoldierRecruitmentFrame;
                             frame.SelectObj = bks;
                             DataSysSoldierRecruitment ds = App.Game.DataSysMgr.GetDataSys((int)DataSysList.DataSysSoldierRecruitment) as DataSysSoldierRecruitment;
                             ds.CurrentId = bks.ServerId;
-                            App.Game.GUIFrameMgr.Active((int)FrameDef.SoldierRecruitmentFrame);
+                            App.Game.GUIFrameMgr.Active((int)GameFrameID.SoldierRecruitmentFrame);
                         }
                         else
                         {
@@ -230,15 +230,15 @@ namespace LittleEmpire2.GameLogic.UI
                             {
                                 // Frame id 756 is deactivated before the target screen opens.
                                 App.Game.GUIFrameMgr.DeActive(756, false);
-                                App.Game.GUIFrameMgr.Active((int)FrameDef.SummonFrame);
+                                App.Game.GUIFrameMgr.Active((int)GameFrameID.BistroLotteryFrame);
                             }
                         };
                         // ActiveState is dereferenced here, so an active state must exist.
-                        if (App.Game.GameStateMgr.ActiveState.ID != (int)EGameState.GS_Building)
+                        if (App.Game.GameStateMgr.ActiveState.ID != (int)GameStateID.ST_BUILDING)
                         {
                             BuildingStateParam oparam = new BuildingStateParam(EBattle3DType.eNormal);
                             oparam.GotoSummonCallback = act;
-                            App.Game.GameStateMgr.SwitchTo((int)EGameState.GS_Building, oparam, true);
+                            App.Game.GameStateMgr.SwitchTo((int)GameStateID.ST_BUILDING, oparam, true);
                         }
                         else
                         {
@@ -251,26 +251,26 @@ namespace LittleEmpire2.GameLogic.UI
                 case 14:
                     break;
                 case 15:
-                    App.Game.GUIFrameMgr.Active((int)FrameDef.BenedictionFrame);
+                    App.Game.GUIFrameMgr.Active((int)GameFrameID.HeroAltarFrame);
                     break;
                 case 16:
-                    App.Game.GUIFrameMgr.Active((int)FrameDef.NewArtifactFrame);
+                    App.Game.GUIFrameMgr.Active((int)GameFrameID.ArtifactSynthesisFrame);
                     break;
                 case 17:
                     break;
                 case 18:
-                    App.Game.GUIFrameMgr.Active((int)FrameDef.HeroTavernFrame);
+                    App.Game.GUIFrameMgr.Active((int)GameFrameID.BistroFrame);
                     break;
                 case 19:
                     AdventureMapFrame.Show();
                     break;
                 case 20:
-		            App.Game.GUIFrameMgr.Active((int)FrameDef.MythEquipmentFrame);
+		            App.Game.GUIFrameMgr.Active((int)GameFrameID.EquipFrame);
                     break;
                 case 21:
-                    LittleEmpire2.GameLogic.UI.LogicFrame.ArtifactFrame AFrame = (LittleEmpire2.GameLogic.UI.LogicFrame.ArtifactFrame)App.Game.GUIFrameMgr.GetFrame((int)FrameDef.ArtifactFrame);
+                    LittleEmpire2.GameLogic.UI.LogicFrame.ArtifactFrame AFrame = (LittleEmpire2.GameLogic.UI.LogicFrame.ArtifactFrame)App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.ArtifactFrame);
                     AFrame.IsEnhanceMode = true;
-                    App.Game.GUIFrameMgr.Active((int)FrameDef.ArtifactFrame);
+                    App.Game.GUIFrameMgr.Active((int)GameFrameID.ArtifactFrame);
                     break;
                 // Same shop offset rule as case 5.
                 case 22:
@@ -282,7 +282,7 @@ namespace LittleEmpire2.GameLogic.UI
                     {
                         ShopFrame.Instance.ItemOffsetIndex = 0;
                     }
-                    App.Game.GUIFrameMgr.Active((int)FrameDef.ShopFrame);
+                    App.Game.GUIFrameMgr.Active((int)GameFrameID.ShopFrame);
                     break;
                 case 23:
                     {
@@ -293,16 +293,16 @@ namespace LittleEmpire2.GameLogic.UI
                             {
                                 App.Game.GUIFrameMgr.DeActive(756, false);
                                 cstate.PushToCrusadeField(false);
-                                App.Game.GUIFrameMgr.Active((int)FrameDef.CrusadeOperationFrame);
+                                App.Game.GUIFrameMgr.Active((int)GameFrameID.CrusadeFrame);
                             }
                         };
-                        if (App.Game.GameStateMgr.ActiveState.ID != (int)EGameState.GS_Building)
+                        if (App.Game.GameStateMgr.ActiveState.ID != (int)GameStateID.ST_BUILDING)
                         {
                             BuildingStateParam oparam = new BuildingStateParam(EBattle3DType.eNormal);
                             // Reuses the GotoSummonCallback slot to run the crusade action after
                             // the state switch.
                             oparam.GotoSummonCallback = act;
-                            App.Game.GameStateMgr.SwitchTo((int)EGameState.GS_Building, oparam, true);
+                            App.Game.GameStateMgr.SwitchTo((int)GameStateID.ST_BUILDING, oparam, true);
                         }
                         else
                         {
@@ -314,23 +314,23 @@ namespace LittleEmpire2.GameLogic.UI
                     UIUtils.ShowBuyDiamondFrame();
                     break;
                 case (int)TaskLinkType.LINK_WORLDBOSS:
-                    App.Game.GUIFrameMgr.Active((int)FrameDef.HeroAltarFrame);
+                    App.Game.GUIFrameMgr.Active((int)GameFrameID.HeroAltarFrame);
                     break;
                 case (int)TaskLinkType.LINK_MYSTERYSHOP:
                     MysteryShopFrame.Instance.ClearDataMask();
                     MysteryShopFrame.Instance.IsCrusadeShop = false;
-                    App.Game.GUIFrameMgr.Active((int)FrameDef.MysteryShopFrame);
+                    App.Game.GUIFrameMgr.Active((int)GameFrameID.MysteryShopFrame);
                     break;
                 case (int)TaskLinkType.LINK_EQUIPMENT_COMPOSE:
-                    App.Game.GUIFrameMgr.Active((int)FrameDef.EquipMergeFrame);
+                    App.Game.GUIFrameMgr.Active((int)GameFrameID.EquipFragmentFrame);
                     break;
                 case (int)TaskLinkType.LINK_HEROSTYLE:
-                    App.Game.GUIFrameMgr.Active((int)FrameDef.HeroAltarFrame);
+                    App.Game.GUIFrameMgr.Active((int)GameFrameID.HeroAltarFrame);
                     // The tab is set after Active so it applies to the open frame.
                     HeroAltarFrame.Instance.SetTab2();
                     break;
                 case (int)TaskLinkType.LINK_GREMLIN_WORKSHOP:
-                    App.Game.GUIFrameMgr.Active((int)FrameDef.HeroTavernFrame);
+                    App.Game.GUIFrameMgr.Active((int)GameFrameID.BistroFrame);
                     break;
                 default:
                     break;
@@ -340,7 +340,7 @@ namespace LittleEmpire2.GameLogic.UI
             // closes the list.
             if (needclosetask)
             {
-                App.Game.GUIFrameMgr.DeActive((int)FrameDef.TaskListFrame, true);
+                App.Game.GUIFrameMgr.DeActive((int)GameFrameID.TaskListFrame, true);
             }
         }
 
@@ -495,7 +495,7 @@ namespace LittleEmpire2.GameLogic.UI
 
         void HandleTaskListCloseMsg(GUIMsg msg)
         {
-            App.Game.GUIFrameMgr.DeActive((int)FrameDef.TaskListFrame);
+            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.TaskListFrame);
             App.SoundMgr.Play(AudioResources.bubble);
         }
 

@@ -309,7 +309,7 @@ namespace LittleEmpire2.GameLogic.UI
 
         private static void ShowAddStaminaItemPanel()
         {
-            ReceiveRewardFrame frame = (ReceiveRewardFrame)App.Game.GUIFrameMgr.GetFrame((ulong)FrameType.ReceiveRewardFrame);
+            ReceiveRewardFrame frame = (ReceiveRewardFrame)App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.ReceiveRewardFrame);
             // ShowNumZero keeps items the player owns 0 of in the list, so every configured
             // stamina or power item appears.
             frame.ViewType = (int)ViewType.UsePower;                                       //显示type为使用体力
@@ -355,7 +355,7 @@ namespace LittleEmpire2.GameLogic.UI
                 return;
             }
 
-            App.Game.GUIFrameMgr.Active((ulong)FrameType.ReceiveRewardFrame);
+            App.Game.GUIFrameMgr.Active((int)GameFrameID.ReceiveRewardFrame);
         }
 
         public static void DelayShowBuyDiamond() 
@@ -386,7 +386,7 @@ namespace LittleEmpire2.GameLogic.UI
                 },
                 delegate()
                 {
-                    App.Game.GUIFrameMgr.Active((ulong)FrameType.ShopFrame);//商店
+                    App.Game.GUIFrameMgr.Active((int)GameFrameID.ShopFrame);//商店
                     App.Game.GUIFrameMgr.DeActive(499,false);
                 });
 
@@ -428,7 +428,7 @@ namespace LittleEmpire2.GameLogic.UI
         /// <param name="onConfirm">对话框中"放弃"和“重试”的回调，此处null</param>
         public static void ShowNetError(string errorInfo, string contentStr, DialogEventHandler onConfirm)
         {
-            NetErrorDialogFrame frame = App.Game.GUIFrameMgr.Active((ulong)FrameType.NetErrorDialogFrame) as NetErrorDialogFrame;
+            NetErrorDialogFrame frame = App.Game.GUIFrameMgr.Active((int)GameFrameID.NetErrorDialogFrame) as NetErrorDialogFrame;
             frame.SetInfo(errorInfo, contentStr, onConfirm);
             // Forced newbie guidance is turned off so the error dialog can take input. OnRetry
             // turns it back on after a resend.
@@ -617,16 +617,16 @@ namespace LittleEmpire2.GameLogic.UI
                 // has torn down for returning to login.
                 App.Game.GameStateMgr.SwitchTo(3, new LoginStateParam(), true);
             }
-            else if (!App.Game.GUIFrameMgr.IsActive((ulong)FrameType.LoginFrame) && !App.Game.GUIFrameMgr.IsActive((ulong)FrameType.RegisterFrame) &&
-                     !App.Game.GUIFrameMgr.IsActive((ulong)FrameType.FirstLoginFrame) && !App.Game.GUIFrameMgr.IsActive((ulong)FrameType.LoginChoiceFrame))
+            else if (!App.Game.GUIFrameMgr.IsActive((int)GameFrameID.QuickLoginFrame) && !App.Game.GUIFrameMgr.IsActive((int)GameFrameID.AccountRegisterFrame) &&
+                     !App.Game.GUIFrameMgr.IsActive((int)GameFrameID.AccountLoginFrame) && !App.Game.GUIFrameMgr.IsActive((int)GameFrameID.AccountLoginedListFrame))
             {
-                App.Game.GUIFrameMgr.Active((ulong)FrameType.LoginFrame);
+                App.Game.GUIFrameMgr.Active((int)GameFrameID.QuickLoginFrame);
             }
         }
 
         public static bool IsNetWaitting()
         {
-            var frame = App.Game.GUIFrameMgr.IsActive((ulong)FrameType.NetWaitFrame);
+            var frame = App.Game.GUIFrameMgr.IsActive((int)GameFrameID.NetWaitFrame);
             return frame;
         }
 
@@ -634,16 +634,16 @@ namespace LittleEmpire2.GameLogic.UI
         {
             // A non-network wait does not appear over an active network error dialog.
             if (!netWork &&
-                App.Game.GUIFrameMgr.IsActive((ulong)FrameType.NetErrorDialogFrame))
+                App.Game.GUIFrameMgr.IsActive((int)GameFrameID.NetErrorDialogFrame))
             {
                 return;
             }
-            App.Game.GUIFrameMgr.Active((ulong)FrameType.NetWaitFrame);
+            App.Game.GUIFrameMgr.Active((int)GameFrameID.NetWaitFrame);
         }
 
         public static void HideNetWait()
         {
-            App.Game.GUIFrameMgr.DeActive((ulong)FrameType.NetWaitFrame, false);
+            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.NetWaitFrame, false);
         }
     }
 }

@@ -64,7 +64,7 @@ namespace LittleEmpire2.GameLogic.UI
 
         public void HandleCloseShopCountMsg(GUIMsg msg)
         {
-            App.Game.GUIFrameMgr.DeActive((int)FrameDef.UseCountFrame);
+            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.UseCountFrame);
             App.SoundMgr.Play(AudioResources.bubble);
         }
 
@@ -97,7 +97,7 @@ namespace LittleEmpire2.GameLogic.UI
             // The item must exist in the user's list; Find returns null otherwise and reading
             // count throws.
             MaxValue = Mathf.Min(maxValue, user.ViewUser.items.Find(e => e.id == itemId).count);
-            App.Game.GUIFrameMgr.Active((int)FrameDef.UseCountFrame);
+            App.Game.GUIFrameMgr.Active((int)GameFrameID.UseCountFrame);
         }
     }
 }

@@ -37,7 +37,7 @@ namespace LittleEmpire2.GameLogic.UI
         private void HandleBuyDiamondMsg(GUIMsg Msg)
         {
             // This frame closes before the purchase frame opens.
-            App.Game.GUIFrameMgr.DeActive((int)FrameDef.VipInfoFrame);
+            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.VipInfoFrame);
 			Utils.UIUtils.ShowBuyDiamondFrame();
         }
 
@@ -63,7 +63,7 @@ namespace LittleEmpire2.GameLogic.UI
 
         void HandleCloseVipInfoFrameMsg(GUIMsg msg)
         {
-            App.Game.GUIFrameMgr.DeActive((int)FrameDef.VipInfoFrame);
+            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.VipInfoFrame);
             App.SoundMgr.Play(AudioResources.bubble);
         }
 

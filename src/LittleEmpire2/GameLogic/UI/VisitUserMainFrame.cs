@@ -56,20 +56,20 @@ namespace LittleEmpire2.GameLogic.UI
             // The visited user's id is stored statically before the state switch, so the building
             // state started with true knows whom to help.
             DataSysWarrior.HelpUserId = ds.VisitUser.id;
-            App.Game.GameStateMgr.SwitchTo((int)EGameState.GS_Building, new BuildingStateParam(EBattle3DType.eNormal, true), true);
+            App.Game.GameStateMgr.SwitchTo((int)GameStateID.ST_BUILDING, new BuildingStateParam(EBattle3DType.eNormal, true), true);
         }
 
         private void HandleButtonFriendsOthersMsg(GUIMsg msg)
         {
-            App.Game.GUIFrameMgr.Active((int)FrameDef.VisitFriendsFrame);
+            App.Game.GUIFrameMgr.Active((int)GameFrameID.FriendsFrame);
         }
 
         void HandleToHomeMsg(GUIMsg msg)
         {
             // Closes the visit overlay first, then returns to the player's own base with the help
             // flag false.
-            App.Game.GUIFrameMgr.DeActive((int)FrameDef.VisitUserFrame);	
-            App.Game.GameStateMgr.SwitchTo((int)EGameState.GS_Building, new BuildingStateParam(EBattle3DType.eNormal, false), true);
+            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.VisitUserMainGUIFrame);	
+            App.Game.GameStateMgr.SwitchTo((int)GameStateID.ST_BUILDING, new BuildingStateParam(EBattle3DType.eNormal, false), true);
         }
 
         void HandleButtonOtherHeroMsg(GUIMsg msg)
@@ -79,7 +79,7 @@ namespace LittleEmpire2.GameLogic.UI
             // init so the screen opens read-only for those heroes.
             HeroToBattleFrame.Instance.InitOtherDatasWithArmyData(ds.VisitArmyData, ds.VisitArmyVersion, ds.HeroPowerList);
             HeroToBattleFrame.Instance.ViewOthersHeros = true;
-            App.Game.GUIFrameMgr.Active((int)FrameDef.HeroActionSelectionFrame);
+            App.Game.GUIFrameMgr.Active((int)GameFrameID.PlayerInteractionFrame);
         }
 
         public override void Active()

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using ConfigModel;
-using ConfigSerializer;
 
 namespace LittleEmpire2.GameLogic.UserName
 {

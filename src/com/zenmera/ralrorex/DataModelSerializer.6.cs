@@ -8,12 +8,6 @@ namespace com.zenmera.ralrorex
 	public sealed partial class DataModelSerializer : TypeModel
 	{   
 		/// <summary>
-		/// Maps each known data type to its numeric key. GetKeyImpl reads it, and Serialize and the
-		/// Deserialize methods branch on the same key, so a type's entry here must match the case
-		/// that handles it.
-		/// </summary>
-		private static readonly Dictionary<System.Type, int> knownTypes;
-		/// <summary>
 		/// Handles keys 768 to 895, the block at index 6 (768 / 128 = 6, 895 / 128 = 6). The switch
 		/// on the key must use the same key-to-type mapping as knownTypes. If a key points at the
 		/// wrong case, the cast on obj throws InvalidCastException, or the bytes are read as the
@@ -591,7 +585,7 @@ namespace com.zenmera.ralrorex
 		/// Returns -1 when the type has no entry in knownTypes. Null cannot be used as a dictionary
 		/// key, so a null type throws instead of returning -1.
 		/// </summary>
-		public override int GetKeyImpl(Type type)
+		protected override int GetKeyImpl(Type type)
 		{
 			int num1;
 			if (!DataModelSerializer.knownTypes.TryGetValue(type, out num1))
@@ -601,7 +595,7 @@ namespace com.zenmera.ralrorex
 			return num1;
 		}
 		
-		public override void Serialize(int num, object obj, ProtoWriter protoWriter)
+		protected override void Serialize(int num, object obj, ProtoWriter protoWriter)
 		{
 			// Keys are grouped into blocks of 128, and each block is handled by its own SerializeN
 			// method. For example, key 850 gives 850 / 128 = 6 with integer division, so it goes

@@ -66,10 +66,10 @@ namespace com.zenmera.ralrorex
                     result = PBCrusadeFightMessagePBResponseSerializer.Read((PBCrusadeFightMessage.PBResponse)obj, protoReader);
                     break;
                 case 397:
-                    // This key is read through an instance method of this class rather than a
-                    // static serializer, and obj goes in uncast, so no type check happens at this
+                    // This key is read through a static helper of this class rather than a
+                    // named serializer, and obj goes in uncast, so no type check happens at this
                     // point.
-                    result = this._397(obj, protoReader);
+                    result = _397(obj, protoReader);
                     break;
                 case 398:
                     result = PBCrusadeFriendMessageSerializer.Read((PBCrusadeFriendMessage)obj, protoReader);
@@ -164,9 +164,9 @@ namespace com.zenmera.ralrorex
                     result = PBEnlargeCityFightMessagePBResponseSerializer.Read((PBEnlargeCityFightMessage.PBResponse)obj, protoReader);
                     break;
                 case 427:
-                    // Like 397, this key goes to an instance method with obj uncast, so the type
+                    // Like 397, this key goes to a helper of this class with obj uncast, so the type
                     // check, if any, is not made here.
-                    result = this._427(obj, protoReader);
+                    result = _427(obj, protoReader);
                     break;
                 case 428:
                     result = PBEnlargeCityMessageSerializer.Read((PBEnlargeCityMessage)obj, protoReader);
@@ -218,8 +218,8 @@ namespace com.zenmera.ralrorex
                     break;
                 case 444:
                     // This key sits between PBEquipHeroMessage and its PBRequest and, like 397 and
-                    // 427, goes to an instance method with obj uncast.
-                    result = this._444(obj, protoReader);
+                    // 427, goes to a helper of this class with obj uncast.
+                    result = _444(obj, protoReader);
                     break;
                 case 445:
                     result = PBEquipHeroMessagePBRequestSerializer.Read((PBEquipHeroMessage.PBRequest)obj, protoReader);

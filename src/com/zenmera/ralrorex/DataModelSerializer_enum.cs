@@ -278,7 +278,7 @@ namespace com.zenmera.ralrorex {
                 return view.PBViewUserGuidePBGuideStatusSerializer.Read(view.PBViewUserGuide.PBGuideStatus.GUIDE_STATUS_DISABLE, protoReader);
             }
         }
-        public override object Deserialize(int num, object obj, ProtoReader protoReader) {
+        protected override object Deserialize(int num, object obj, ProtoReader protoReader) {
             // Picks the bucket as num / 128, so each DeserializeN covers 128 consecutive type
             // numbers. For example, 324 / 128 = 2 goes to Deserialize2, and 881 / 128 = 6 goes to
             // Deserialize6. Integer division truncates toward zero, so -1 through -127 also give 0

@@ -1,6 +1,5 @@
 using config;
 using LittleEmpire2.GameLogic.Conf.Extension;
-using Skill;
 using UnityEngine;
 using view;
 

@@ -51,7 +51,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
 
         public override void Enter()
         {
-            BuildingMenuCreateFrame frame = App.Game.GUIFrameMgr.Active((int) FrameType.BuildingMenuCreate) as BuildingMenuCreateFrame;
+            BuildingMenuCreateFrame frame = App.Game.GUIFrameMgr.Active((int)GameFrameID.BuildingMenuCreateFrame) as BuildingMenuCreateFrame;
             frame.CreateObj = this.Mgr.Owner;
             frame.Clk = false;
 
@@ -116,7 +116,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
             SampleBuildingClrEffectComp compClrEffect = Mgr.Owner.GetComp(ComponentID.BuildingClrEffect) as SampleBuildingClrEffectComp;
             if (compClrEffect != null) compClrEffect.enabled = false;
 
-            App.Game.GUIFrameMgr.DeActive((int)FrameType.BuildingMenuCreate);
+            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.BuildingMenuCreateFrame);
         }
 
         public override void Update()

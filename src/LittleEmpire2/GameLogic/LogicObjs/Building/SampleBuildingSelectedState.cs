@@ -100,7 +100,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
         {
             dataComp = Mgr.Owner.GetComp(LogicObjCompIDs.SampleBuildingDataID) as SampleBuildingDataComp;
 
-            var selectMenu = App.Game.GUIFrameMgr.GetFrame(GUIFrameIDs.BuildingMenuSelectFrameID) as BuildingMenuSelectFrame;
+            var selectMenu = App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.BuildingMenuSelectFrame) as BuildingMenuSelectFrame;
             selectMenu.SelectObj = Mgr.Owner;
             ShowCurrentMenu();
 
@@ -133,8 +133,8 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
         /// </summary>
         public override void Exit()
         {
-            App.Game.GUIFrameMgr.DeActive(GUIFrameIDs.BuildingMenuSelectFrameID);
-            var mainUI = App.Game.GUIFrameMgr.GetFrame(GUIFrameIDs.MainUIFrameID) as MainUIFrame;
+            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.BuildingMenuSelectFrame);
+            var mainUI = App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.MainUIFrame) as MainUIFrame;
             if (mainUI.UIExpand)
             {
                 mainUI.ExpandState();
@@ -151,15 +151,15 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
 
         private void ShowCurrentMenu()
         {
-            App.Game.GUIFrameMgr.Active(GUIFrameIDs.BuildingMenuSelectFrameID);
-            var mainUi = App.Game.GUIFrameMgr.GetFrame(GUIFrameIDs.MainUIFrameID) as MainUIFrame;
+            App.Game.GUIFrameMgr.Active((int)GameFrameID.BuildingMenuSelectFrame);
+            var mainUi = App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.MainUIFrame) as MainUIFrame;
             if (mainUi != null)
             {
                 mainUi.SelectBuildingState();
             }
-            App.Game.GUIFrameMgr.DeActive(GUIFrameIDs.BuildingDepotID);
+            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.CityMainUIFrame);
 
-            var selectMenu = App.Game.GUIFrameMgr.GetFrame(GUIFrameIDs.BuildingMenuSelectFrameID) as BuildingMenuSelectFrame;
+            var selectMenu = App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.BuildingMenuSelectFrame) as BuildingMenuSelectFrame;
             // Without building data only the generic menu frame is shown, with no status-specific
             // buttons.
             if (selectMenu == null || dataComp == null || dataComp.BuildingData == null)

@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
 using LittleEmpire2.Base.Network.Http;
-using LittleEmpire2.GameLogic.ExceptionHandle;
 using LittleEmpire2.GameLogic.GameState;
-using LittleEmpire2.GameLogic.Guide;
 using rpc;
 using System.Linq;
 using LittleEmpire2.GameLogic.UI;
@@ -81,7 +79,7 @@ namespace LittleEmpire2.GameLogic.Network.Http
         private bool IsErrorIgnorableRequest(PBBaseMessage requestMessage)
         {
             return requestMessage.action == PBBaseMessage.Action.GET_NOTICE ||
-                (requestMessage.action == PBBaseMessage.Action.BROADCAST && requestMessage.pushFunction != null && requestMessage.pushFunction.request != null && requestMessage.pushFunction.request.mode == PBPushFunction.PBMode.PULL);
+                (requestMessage.action == PBBaseMessage.Action.PushFunction && requestMessage.pushFunction != null && requestMessage.pushFunction.request != null && requestMessage.pushFunction.request.mode == PBPushFunction.PBMode.PULL);
         }
 
         /// <summary>
@@ -100,7 +98,7 @@ namespace LittleEmpire2.GameLogic.Network.Http
                 // Game data is reset before switching to login. Pending requests are handled after
                 // the switch.
                 App.Game.OnBackToLogin();
-                App.Game.GameStateMgr.SwitchTo(EnumGameState.LOGIN, new GameState.LoginStateParam(), true);
+                App.Game.GameStateMgr.SwitchTo(GameStateID.ST_LOGIN, new GameState.LoginStateParam(), true);
                 HandlePendingRequests(true);
             }
             else

@@ -4,7 +4,6 @@ using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.HttpMsgSender;
 using LittleEmpire2.GameLogic.Network.Http;
 using LittleEmpire2.GameLogic.UI;
-using LittleEmpire2.GameLogic.UI.GUIFrame;
 using UnityEngine;
 using view;
 using rpc;
@@ -184,7 +183,7 @@ namespace LittleEmpire2.GameLogic.UI.GUIWapper
                     request.request.setting = newPushSetting;
                 
                     PBBaseMessage message = new PBBaseMessage();
-                    message.action = PBBaseMessage.Action.ACTION_PUSHFUNCTION;
+                    message.action = PBBaseMessage.Action.PushFunction;
                     message.pushFunction = request;
 
                     Logger.LogYellow("Sending push notification mode: " + request.request.mode + ", setting: " + request.request.setting);
@@ -212,7 +211,7 @@ namespace LittleEmpire2.GameLogic.UI.GUIWapper
         public void OnChangeLanguageButton()
         {
             Logger.LogYellow("SettingFrameWrapper.OnChangeLanguageButton");
-            App.Game.GUIFrameMgr.Active(GUIFrameMgr.LanguageFrame);
+            App.Game.GUIFrameMgr.Active((int)GameFrameID.LanguageSelectionFrame);
         }
 
         /// <summary>
@@ -222,7 +221,7 @@ namespace LittleEmpire2.GameLogic.UI.GUIWapper
         public static void SendPushNotificationStateIfHttpIdle(bool gamePause)
         {
             if (App.HttpManager != null &&
-                App.HttpManager.State == HttpManager.HttpManagerStatus.Idle &&
+                App.HttpManager.State == HttpManager.SendingState.Idle &&
                 App.Game != null &&
                 App.Game.GameStateMgr != null &&
                 !(App.Game.GameStateMgr.ActiveState is GameState.Battle3DState))
@@ -232,7 +231,7 @@ namespace LittleEmpire2.GameLogic.UI.GUIWapper
                 request.request.offline = gamePause;
 
                 PBBaseMessage message = new PBBaseMessage();
-                message.action = PBBaseMessage.Action.ACTION_PUSHFUNCTION;
+                message.action = PBBaseMessage.Action.PushFunction;
                 message.pushFunction = request;
                 App.HttpManager.SendMessage(message, new HttpNoErrorMessageBoxCallback(true));
             }

@@ -1,7 +1,4 @@
 using LittleEmpire2.GameLogic.Data;
-using LittleEmpire2.GameLogic.Utils;
-using LittleEmpire2.Planet.Util;
-using LittleEmpire2.Base.UniLua;
 using UnityEngine;
 
 namespace LittleEmpire2.GameLogic.UI.GUIWapper

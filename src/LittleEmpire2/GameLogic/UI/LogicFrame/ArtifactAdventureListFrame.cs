@@ -1,7 +1,5 @@
 using config;
-using LittleEmpire2.Base.Data;
 using LittleEmpire2.Base.Util;
-using LittleEmpire2.GameLogic.AttributeModifier;
 using LittleEmpire2.GameLogic.DataSystem.Extension;
 using rpc;
 using UnityEngine;
@@ -131,7 +129,7 @@ namespace LittleEmpire2.GameLogic.UI.LogicFrame
                     // A reward's type field is compared directly with the fragment gid.
                     if (item.reward.Find(e => e.type == fragConfig.gid) != null)
                     {
-                        App.Game.GUIFrameMgr.DeActive((int)GUIStandFrameID.ArtifactAdventureListFrame);
+                        App.Game.GUIFrameMgr.DeActive((int)GameFrameID.ArtifactAdventureListFrame);
                         break;
                     }
                 }
@@ -140,7 +138,7 @@ namespace LittleEmpire2.GameLogic.UI.LogicFrame
                 {
                     if (item.type == fragConfig.gid)
                     {
-                        App.Game.GUIFrameMgr.DeActive((int)GUIStandFrameID.ArtifactAdventureListFrame);
+                        App.Game.GUIFrameMgr.DeActive((int)GameFrameID.ArtifactAdventureListFrame);
                         break;
                     }
                 }

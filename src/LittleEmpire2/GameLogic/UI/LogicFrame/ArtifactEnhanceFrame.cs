@@ -1,6 +1,5 @@
 using config;
 using LittleEmpire2;
-using LittleEmpire2.Base.Data;
 using LittleEmpire2.Base.Util;
 using UnityEngine;
 using UnityEngine.EventSystems;

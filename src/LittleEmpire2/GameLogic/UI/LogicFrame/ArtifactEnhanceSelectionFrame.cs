@@ -1,19 +1,16 @@
 using config;
 using LittleEmpire2;
-using LittleEmpire2.Base.Data;
 using LittleEmpire2.Base.Util;
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.DataSystem.Extension;
 using System;
 using System.Collections.Generic;
 using UnityEngine;
+using LittleEmpire2.GameLogic.UI.Utils;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 using DataModel = LittleEmpire2.GameLogic.DataSystem.Extension.PBViewHeroArtifactExtension;
-using LittleEmpire2.GameLogic.Base;
-using LittleEmpire2.GameLogic.DataType;
-using LittleEmpire2.GameLogic.AttributeModifier;
 using Text = UnityEngine.UI.Text;
 namespace LittleEmpire2.GameLogic.UI.LogicFrame
 {
@@ -66,13 +63,13 @@ namespace LittleEmpire2.GameLogic.UI.LogicFrame
                 DataSysUser dataUser = (DataSysUser)App.Game.DataSysMgr.GetDataSys((int)DataSystemID.DataSysUser);
                 DataSysItem dataItem = (DataSysItem)App.Game.DataSysMgr.GetDataSys((int)DataSystemID.DataSysItem);
 
-                // A single selected artifact of quality Gold or higher is enough to require the
-                // text_328 warning. An empty selection needs no warning.
+                // A single selected artifact of orange (gold) quality or higher is enough to require
+                // the text_328 warning. An empty selection needs no warning.
                 bool hasHighQuality = false;
                 foreach (EnhanceInputSelectionContainter.SelectedEntry entry in container.SelectedIDs)
                 {
                     view.PBViewHeroArtifact viewArtifact = dataUser.ViewUser.artifacts.Find(e => e.gid == entry.ArtifactGid);
-                    if (viewArtifact.GetConfQuality() >= (int)ItemQuality.Gold)
+                    if (viewArtifact.GetConfQuality() >= EQuality.Orange)
                     {
                         hasHighQuality = true;
                         break;
@@ -83,7 +80,7 @@ namespace LittleEmpire2.GameLogic.UI.LogicFrame
                 {
                     // The dialog frame is activated first, and its text, mode and confirm handler
                     // are set afterwards.
-                    App.Game.GUIFrameMgr.Active((int)GUIStandFrameID.CommonBtnTextFrame);
+                    App.Game.GUIFrameMgr.Active((int)GameFrameID.CommonBtnListFrame);
                     CommonDialogFrame.Instance.ShowText = MultilanguageMgr.GetMutiText("text_328");
                     CommonDialogFrame.Instance.NormalShow = true;
                     CommonDialogFrame.Instance.OnDialogConfirm += (bool confirm) =>

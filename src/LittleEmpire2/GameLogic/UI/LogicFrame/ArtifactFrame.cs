@@ -1,9 +1,7 @@
 using config;
-using LittleEmpire2.Base.Data;
 using LittleEmpire2.Base.Util;
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.DataSystem.Extension;
-using LittleEmpire2.GameLogic.UI.CommonLogic;
 using rpc;
 using UnityEngine;
 using UnityEngine.EventSystems;

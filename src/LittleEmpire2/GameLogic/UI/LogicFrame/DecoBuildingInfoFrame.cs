@@ -1,7 +1,5 @@
 using UnityEngine;
 using LittleEmpire2.GameLogic.DataSystem;
-using LittleEmpire2.GameLogic.Utils;
-using LittleEmpire2.GameLogic.Intercepters;
 using LittleEmpire2.GameLogic.LogicObjs;
 using LittleEmpire2.Base.Util;
 using view;
@@ -26,13 +24,13 @@ namespace LittleEmpire2.GameLogic.UI.LogicFrame
 		internal override void RegisterHandlers (GUIMsgMgr mgr)
 		{
 			base.RegisterHandlers (mgr);
-			mgr.RegisterHandler ("OnDecoBuildingInfoCloseBtn".ToHash (), OnCloseBtn);
+			mgr.RegisterHandler (SysUtil.StringToHash("OnDecoBuildingInfoCloseBtn"), OnCloseBtn);
 		}
 
 		internal override void UnRegisterHandlers (GUIMsgMgr mgr)
 		{
 			// Unregisters before calling base, the reverse of the order used in RegisterHandlers.
-			mgr.UnRegisterHandler ("OnDecoBuildingInfoCloseBtn".ToHash (), OnCloseBtn);
+			mgr.UnRegisterHandler (SysUtil.StringToHash("OnDecoBuildingInfoCloseBtn"), OnCloseBtn);
 			base.UnRegisterHandlers (mgr);
 		}
 

@@ -1,7 +1,5 @@
 using UnityEngine;
 using LittleEmpire2.GameLogic.DataSystem;
-using LittleEmpire2.GameLogic.Utils;
-using LittleEmpire2.GameLogic.Intercepters;
 using LittleEmpire2.GameLogic.LogicObjs;
 using LittleEmpire2.Base.Util;
 using view;

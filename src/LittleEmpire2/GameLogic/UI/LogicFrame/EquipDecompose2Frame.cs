@@ -1,7 +1,5 @@
 using UnityEngine;
 using LittleEmpire2.GameLogic.DataSystem;
-using LittleEmpire2.GameLogic.Utils;
-using LittleEmpire2.GameLogic.Intercepters;
 using LittleEmpire2.GameLogic.LogicObjs;
 using LittleEmpire2.Base.Util;
 using view;
@@ -23,13 +21,13 @@ namespace LittleEmpire2.GameLogic.UI.LogicFrame
 		internal override void RegisterHandlers (GUIMsgMgr mgr)
 		{
 			base.RegisterHandlers (mgr);
-			mgr.RegisterHandler ("EquipDecompose2CloseBtn".ToHash (), OnCloseBtn);
+			mgr.RegisterHandler (SysUtil.StringToHash("EquipDecompose2CloseBtn"), OnCloseBtn);
 		}
 
 		internal override void UnRegisterHandlers (GUIMsgMgr mgr)
 		{
 			base.UnRegisterHandlers (mgr);
-			mgr.UnRegisterHandler ("EquipDecompose2CloseBtn".ToHash (), OnCloseBtn);
+			mgr.UnRegisterHandler (SysUtil.StringToHash("EquipDecompose2CloseBtn"), OnCloseBtn);
 		}
 
 		private void OnCloseBtn(GUIMsg msg)

@@ -19,10 +19,10 @@ namespace LittleEmpire2.GameLogic.UI.LogicFrame
 		{
 			// The cast assumes DUIBounceBack_Frame is registered as an EquipSelectFrame. If it is
 			// not, an InvalidCastException is thrown.
-			EquipSelectFrame frame = (EquipSelectFrame)App.Game.GUIFrameMgr.GetFrame(FrameID.DUIBounceBack_Frame);
+			EquipSelectFrame frame = (EquipSelectFrame)App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.EquipSelectFrame);
 			frame.onSelect = onSelect;
 			frame.selectedIDs = selectedIDs;
-			App.Game.GUIFrameMgr.Active(FrameID.DUIBounceBack_Frame);
+			App.Game.GUIFrameMgr.Active((int)GameFrameID.EquipSelectFrame);
 		}
 
 		private Action<List<long>> onSelect;

@@ -1,6 +1,5 @@
 namespace LittleEmpire2.GameLogic.UI.LogicFrame
 {
-    using GameData;
 
     /// <summary>
     /// Modal gem selection screen whose only handler closes it.

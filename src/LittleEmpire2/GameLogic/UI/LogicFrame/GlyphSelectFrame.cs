@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using LittleEmpire2.GameLogic.HttpMsgSender;
 namespace LittleEmpire2.GameLogic.UI.LogicFrame
 {
-    using GameData;
     using System;
 
     /// <summary>
@@ -26,13 +25,13 @@ namespace LittleEmpire2.GameLogic.UI.LogicFrame
         {
             // Fills the callback and the preselected ids before activating, because Active passes
             // both to the widget.
-            var frame = (GlyphSelectFrame)App.Game.GUIFrameMgr.GetFrame((int)GUIMgr.FrameType.eGlyphSelectFrame);
+            var frame = (GlyphSelectFrame)App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.GlyphSelectFrame);
 
             frame.onSelect = onSelect;
             frame.selectedIDs = selectedIDs;
             // Set on every ShowPanel and cleared only by the close button.
             isDecompose = true;
-            App.Game.GUIFrameMgr.Active((int)GUIMgr.FrameType.eGlyphSelectFrame);
+            App.Game.GUIFrameMgr.Active((int)GameFrameID.GlyphSelectFrame);
         }
 
         internal override void RegisterHandlers(GUIMsgMgr mgr)

@@ -1,27 +1,13 @@
 using System;
 
-using LBE.DataModel;
 
-using LittleEmpire2.Base.Log;
 using LittleEmpire2.Base.Sound;
 using LittleEmpire2.Base.Util;
-using LittleEmpire2.GameLogic.Account;
-using LittleEmpire2.GameLogic.Config;
 using LittleEmpire2.GameLogic.Controller;
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.GameEvent;
-using LittleEmpire2.GameLogic.Scene;
 using LittleEmpire2.GameLogic.Storage;
-using LittleEmpire2.GameLogic.Storage.Data.World;
-using LittleEmpire2.GameLogic.Lang;
-using LittleEmpire2.GameLogic.NewWorld;
 
-using config = LittleEmpire2.GameLogic.Config;
-using PBCommingType = protocol.pvp.msg.PBCommingType;
-using PBTransListRes = mail.PBTransListRes;
-using PBSession = protocol.support.msg.PBSession;
-using PBSupportSessionStatus = protocol.support.msg.PBSupportSessionStatus;
-using PBViewMail = view.PBViewMail;
 using StorageData = LittleEmpire2.GameLogic.Storage.Data;
 
 namespace LittleEmpire2.GameLogic.UI.LogicFrame

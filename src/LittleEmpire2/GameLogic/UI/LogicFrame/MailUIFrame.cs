@@ -1,18 +1,9 @@
 using UI = UnityEngine.UI;
-using LittleEmpire2.Base.Sys;
-using LittleEmpire2.Base.Log;
 using LittleEmpire2.Base.Util;
 using LittleEmpire2.GameLogic.GameEvent;
-using LittleEmpire2.GameLogic.Net;
-using LittleEmpire2.GameLogic.Config;
 using LittleEmpire2.GameLogic.Controller;
 using LittleEmpire2.GameLogic.Storage.Data;
 using LittleEmpire2.GameLogic.Storage;
-using LittleEmpire2.GameLogic.NewWorld;
-using LittleEmpire2.GameLogic.UI.View.FrameParamDescConfig;
-using LittleEmpire2.GameLogic.Lang;
-using LittleEmpire2.GameLogic.NetMsgHandler.SystemMsgHandler;
-using LittleEmpire2.GameLogic.NetMsgHandler.EncrypMsgHandler;
 
 namespace LittleEmpire2.GameLogic.UI.LogicFrame
 {

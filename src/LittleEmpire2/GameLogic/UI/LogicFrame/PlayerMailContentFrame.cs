@@ -76,7 +76,7 @@ namespace LittleEmpire2.GameLogic.UI.LogicFrame
 
         public void OnUIRemoveBtn(GUIMsg message)
         {
-            App.Game.GUIFrameMgr.Active(GUIFrameMgr.ID_FRAME_DialogFrame);
+            App.Game.GUIFrameMgr.Active((int)GameFrameID.CommonDialogFrame);
             CommonDialogFrame.Instance.ShowText = MultilanguageMgr.GetMutiText("text_621"); // Common dialog frame;
             CommonDialogFrame.Instance.NormalShow = true; // Common dialog frame
             // Each press adds another handler to the shared dialog event. Repeated presses may
@@ -86,7 +86,7 @@ namespace LittleEmpire2.GameLogic.UI.LogicFrame
 
         public void OnUIBlockBtn(GUIMsg message)
         {
-            App.Game.GUIFrameMgr.Active(GUIFrameMgr.ID_FRAME_DialogFrame);
+            App.Game.GUIFrameMgr.Active((int)GameFrameID.CommonDialogFrame);
             CommonDialogFrame.Instance.ShowText = MultilanguageMgr.GetMutiText("text_509") ; // Common dialog frame;
             CommonDialogFrame.Instance.NormalShow = true; // Common dialog frame
             CommonDialogFrame.Instance.OnDialogConfirm += new DialogEventHandler(this.OnConfirmBlock); // Common dialog frame           
@@ -133,7 +133,7 @@ namespace LittleEmpire2.GameLogic.UI.LogicFrame
 
                                             // The content frame is closed in both outcomes, even
                                             // when the reply is null.
-                                            App.Game.GUIFrameMgr.DeActive(GUIFrameMgr.ID_FRAME_MailContent);
+                                            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.PlayerMailContentFrame);
                                         }
                                     );                      
                 }
@@ -148,7 +148,7 @@ namespace LittleEmpire2.GameLogic.UI.LogicFrame
                                                 MailController.Instance.TriggerChangeEvent();
                                             }
 
-                                            App.Game.GUIFrameMgr.DeActive(GUIFrameMgr.ID_FRAME_MailContent);
+                                            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.PlayerMailContentFrame);
                                         }
                                     );
                 }
@@ -160,14 +160,14 @@ namespace LittleEmpire2.GameLogic.UI.LogicFrame
 
             // The confirm dialog closes right away, while any request started above is still
             // pending.
-            App.Game.GUIFrameMgr.DeActive(GUIFrameMgr.ID_FRAME_DialogFrame);
+            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.CommonDialogFrame);
         }
         private void OnConfirmBlock(bool confirm)
         {
             if (confirm)
             {
             }
-            App.Game.GUIFrameMgr.DeActive(GUIFrameMgr.ID_FRAME_DialogFrame);
+            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.CommonDialogFrame);
         }
 
         public void OnUIFavoriteBtn(GUIMsg message)
@@ -201,7 +201,7 @@ namespace LittleEmpire2.GameLogic.UI.LogicFrame
             }
 
             // No dialog is opened on this path, yet DeActive is still called on the dialog frame.
-            App.Game.GUIFrameMgr.DeActive(GUIFrameMgr.ID_FRAME_DialogFrame);
+            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.CommonDialogFrame);
         }
 
         public void OnUIReplyBtn(GUIMsg message)
@@ -224,9 +224,9 @@ namespace LittleEmpire2.GameLogic.UI.LogicFrame
                     // This frame is closed before compose opens, so only one modal is showing at a
                     // time.
                     App.Game.GUIFrameMgr.DeActive(this.id);
-                    App.Game.GUIFrameMgr.Active(GUIFrameMgr.ID_FRAME_MailCompose);
+                    App.Game.GUIFrameMgr.Active((int)GameFrameID.MailComposeFrame);
 
-                    MailComposeFrame frame = (MailComposeFrame)App.Game.GUIFrameMgr.GetFrame(GUIFrameMgr.ID_FRAME_MailCompose);
+                    MailComposeFrame frame = (MailComposeFrame)App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.MailComposeFrame);
                     Logger.Log("Setting Mail Item: " + Item.Sender);
 
                     frame.IsAllianceMail = false;

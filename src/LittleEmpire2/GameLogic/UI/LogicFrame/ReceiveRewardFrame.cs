@@ -101,11 +101,11 @@ namespace LittleEmpire2.GameLogic.UI.LogicFrame
 
         private void WaitToShowRewards()
         {
-            ReceiveRewardFrame frame = (ReceiveRewardFrame)App.Game.GUIFrameMgr.GetFrame((int) UIFrameType.RewardFrame);
+            ReceiveRewardFrame frame = (ReceiveRewardFrame)App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.ReceiveRewardFrame);
             // Reuses the same frame, so Rewards and the title are set before Active reads them.
             frame.Rewards = SpecialRewards;
             frame.SetTitle(MultilanguageMgr.GetMutiText("text_639"));
-            App.Game.GUIFrameMgr.Active((int) UIFrameType.RewardFrame);
+            App.Game.GUIFrameMgr.Active((int)GameFrameID.ReceiveRewardFrame);
             // Cleared after use so the next close does not show the same rewards again.
             this.SpecialRewards = null;
         }
@@ -122,12 +122,12 @@ namespace LittleEmpire2.GameLogic.UI.LogicFrame
             this.ViewType = ViewTypeForDefault;
             base.DeActive();
             // Open activity reward and random event frames are refreshed once this frame closes.
-            if (App.Game.GUIFrameMgr.IsActive((int) UIFrameType.ActivityReward))
+            if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.ActivityRewardFrame))
             {
                 ActivityRewardFrame.Instance.Refresh();
             }
 
-            if (App.Game.GUIFrameMgr.IsActive((int) UIFrameType.RandomEventFrame))
+            if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.RandomEventFrame))
             {
                 RandomEventFrame.Instance.CallWapperFunction("RefreshToNormal");
             }

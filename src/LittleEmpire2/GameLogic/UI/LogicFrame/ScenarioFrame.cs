@@ -39,7 +39,7 @@ using LittleEmpire2.GameLogic.GameState;
             if (App.Game.GameStateMgr.ActiveState is Battle3DState)
             {
                 Battle3DState battle = (Battle3DState) App.Game.GameStateMgr.ActiveState;
-                if (this.Config.TimePointType == VConfig.ScenarioTimePointType.eBeginTime)
+                if (this.Config.TimePointType == ScenarioConfig.ScenarioTimePointType.eBeginTime)
                 {
                     battle.OnStartMovieOver();
                 }
@@ -53,7 +53,7 @@ using LittleEmpire2.GameLogic.GameState;
             // closes.
             if(App.Game.GameStateMgr.ActiveState is BuildingState)
             {
-                App.Game.GUIFrameMgr.Active((int)UIFrameType.CenterCity);
+                App.Game.GUIFrameMgr.Active((int)GameFrameID.MainUIFrame);
             }
             App.Game.GUIFrameMgr.DeActive(this.ID, false);
         }

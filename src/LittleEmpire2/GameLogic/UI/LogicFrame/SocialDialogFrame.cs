@@ -1,16 +1,9 @@
 using System;
-using DataModel;
 using LittleEmpire2.Base.Sound;
 using LittleEmpire2.Base.Util;
 using LittleEmpire2.GameLogic.DataSystem;
-using LittleEmpire2.GameLogic.Game;
 using LittleEmpire2.GameLogic.GameState;
-using LittleEmpire2.GameLogic.Operate;
-using LittleEmpire2.GameLogic.Resource;
-using LittleEmpire2.GameLogic.Service;
-using LittleEmpire2.GameLogic.Service.Data;
 using LittleEmpire2.GameLogic.UI.LogicFrame;
-using LittleEmpire2.GameLogic.Util;
 using config;
 
 namespace LittleEmpire2.GameLogic.UI.LogicFrame

@@ -1,13 +1,9 @@
 using LittleEmpire2.Base.Util;
 using LittleEmpire2.GameLogic.DataSystem;
-using LittleEmpire2.GameLogic.Game;
 using System;
 using LittleEmpire2.GameLogic.GameState;
-using LittleEmpire2.GameLogic.Resource.UI;
-using LittleEmpire2.GameLogic.Trigger;
 using UnityEngine;
 using LittleEmpire2.GameLogic.UI.LogicFrame;
-using LittleEmpire2.GameLogic.Util;
 
 namespace LittleEmpire2.GameLogic.UI.LogicFrame
 {

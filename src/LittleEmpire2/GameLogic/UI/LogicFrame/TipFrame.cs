@@ -1,7 +1,6 @@
 using LittleEmpire2.Base.Util;
 using LittleEmpire2.Base.Sound;
 using UnityEngine;
-using LittleEmpire2.DataModel.IAPData;
 
 namespace LittleEmpire2.GameLogic.UI.LogicFrame
 {
@@ -48,7 +47,7 @@ namespace LittleEmpire2.GameLogic.UI.LogicFrame
 
         public void OnClose(GUIMsg message)
         {
-            App.Game.GUIFrameMgr.DeActive((int)FrameDef.TipFrame);
+            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.TipFrame);
         }
     }
 }

@@ -1,5 +1,4 @@
 using System;
-using data;
 using UnityEngine;
 using view;
 using LittleEmpire2.GameLogic.DataSystem;
@@ -519,7 +518,7 @@ namespace LittleEmpire2.GameLogic.UI.Utils
         {
             if (DataSysUser.CanBuyDiamond)
             {
-                App.Game.GUIFrameMgr.Active((int)GUIFrameType.FRAME_ID_BUYDIAMOND_UI);
+                App.Game.GUIFrameMgr.Active((int)GameFrameID.BuyDiamondFrame);
             }
             else
             {
@@ -867,8 +866,8 @@ namespace LittleEmpire2.GameLogic.UI.Utils
             // These static fields must be set before Active so the frame reads them when it opens.
             EquipInformationFrame.OpenModel = EquipInformationFrame.OpenModeShowTipsInfo;
             EquipInformationFrame.viewEquip = viewEquip;
-			EquipInformationFrame eif = GameApp.Game.GUIFrameMgr.GetFrame((int)GUIFrameType.FRAME_ID_EQUIP_INFORM_UI) as EquipInformationFrame;
-            GameApp.Game.GUIFrameMgr.Active((int)GUIFrameType.FRAME_ID_EQUIP_INFORM_UI);
+			EquipInformationFrame eif = GameApp.Game.GUIFrameMgr.GetFrame((int)GameFrameID.EquipInformationFrame) as EquipInformationFrame;
+            GameApp.Game.GUIFrameMgr.Active((int)GameFrameID.EquipInformationFrame);
         }
 
         public static int GetHeroAdvItemCount(int itemGid)
@@ -954,21 +953,21 @@ namespace LittleEmpire2.GameLogic.UI.Utils
         {
             if(DataSysUser.IsSoul(itemGid))
             {
-                LogicFrame.ItemInteractionUIFrame.Instance.ShowItemInteractionUIFrame(itemGid,level,needShowNum);
+                ItemInteractionUIFrame.Instance.ShowItemInteractionUIFrame(itemGid,level,needShowNum);
             }
             else if(((GlobalType)itemGid).IsHero())
             {
                 // The upgrade and star are passed through fields on the singleton before the frame
                 // is shown. They are not reset, so the next hero or monster tip reuses whatever
                 // was set last.
-                LogicFrame.ItemInteractionUIFrame.Instance.heroUpgrade = upgrade;
-                LogicFrame.ItemInteractionUIFrame.Instance.heroStar = star;
-                LogicFrame.ItemInteractionUIFrame.Instance.ShowItemInteractionUIFrame(itemGid, level,needShowNum);
+                ItemInteractionUIFrame.Instance.heroUpgrade = upgrade;
+                ItemInteractionUIFrame.Instance.heroStar = star;
+                ItemInteractionUIFrame.Instance.ShowItemInteractionUIFrame(itemGid, level,needShowNum);
             }
             else if(((GlobalType)itemGid).IsMonster())
             {
-                LogicFrame.ItemInteractionUIFrame.Instance.heroUpgrade = upgrade;
-                LogicFrame.ItemInteractionUIFrame.Instance.ShowItemInteractionUIFrame(itemGid, level, needShowNum);
+                ItemInteractionUIFrame.Instance.heroUpgrade = upgrade;
+                ItemInteractionUIFrame.Instance.ShowItemInteractionUIFrame(itemGid, level, needShowNum);
             }
             else if (((GlobalType)itemGid).IsArtifact())
             {
@@ -984,18 +983,18 @@ namespace LittleEmpire2.GameLogic.UI.Utils
                 switch (artifact.GetConfType())
                 {
                     case config.PBArtifactConf.ARTIFACT:
-                        var artifactFrame = GameApp.Game.GUIFrameMgr.GetFrame((int)GUIFrameType.FRAME_ID_ARTIFACT_INFO) as ArtifactInfoFrame;
+                        var artifactFrame = GameApp.Game.GUIFrameMgr.GetFrame((int)GameFrameID.ArtifactInfoFrame) as ArtifactInfoFrame;
                         artifactFrame.ShowCount = needShowNum;
                         artifactFrame.Artifact = artifact;
                         artifactFrame.IsRichMode = false;
                         artifactFrame.IsPreview = true;
-                        GameApp.Game.GUIFrameMgr.Active((int)GUIFrameType.FRAME_ID_ARTIFACT_INFO);
+                        GameApp.Game.GUIFrameMgr.Active((int)GameFrameID.ArtifactInfoFrame);
                         break;
                     case config.PBArtifactConf.SYN_MATERIAL:
                         LittleEmpire2.GameLogic.UI.LogicFrame.ArtifactMaterialInfoFrame.ShowFrame(artifact,needShowNum);
                         break;
                     case config.PBArtifactConf.ATTRCLASS:
-                        LogicFrame.ItemInteractionUIFrame.Instance.ShowItemInteractionUIFrame(itemGid, 0,needShowNum);
+                        ItemInteractionUIFrame.Instance.ShowItemInteractionUIFrame(itemGid, 0,needShowNum);
                         break;
                     default:
                         break;
@@ -1007,11 +1006,11 @@ namespace LittleEmpire2.GameLogic.UI.Utils
                 GlobalType synArtifactType = (GlobalType)pieceConf.synthesisArtifactGid;
                 if(synArtifactType.IsScroll())
                 {
-                    LogicFrame.ItemInteractionUIFrame.Instance.ShowItemInteractionUIFrame(itemGid, level,needShowNum);
+                    ItemInteractionUIFrame.Instance.ShowItemInteractionUIFrame(itemGid, level,needShowNum);
                 }
                 else
                 {
-                    LogicFrame.ItemInteractionUIFrame.Instance.ShowItemInteractionUIFrame(itemGid, level,needShowNum);
+                    ItemInteractionUIFrame.Instance.ShowItemInteractionUIFrame(itemGid, level,needShowNum);
                 }
             }
             else if (DataSysUser.IsEquip(itemGid) || ((GlobalType)itemGid).IsEquipFragment())
@@ -1023,12 +1022,12 @@ namespace LittleEmpire2.GameLogic.UI.Utils
                 HeroInformationFrame.operGlyphId = itemGid;
                 HeroInformationFrame.HeroID = 0;
                 HeroInformationFrame.EnableGlyphPolishAndReCast = false;
-                GameApp.Game.GUIFrameMgr.Active((int)GUIFrameType.FRAME_ID_HERO_INFORMATION_UI);
+                GameApp.Game.GUIFrameMgr.Active((int)GameFrameID.HeroInformationFrame);
             }
             else if (((GlobalType)itemGid).IsGem() || ((GlobalType)itemGid).IsGemFragment() || ((GlobalType)itemGid).IsItem() || ((GlobalType)itemGid).IsArtifactFragment()
                 || ((GlobalType)itemGid).IsCursadeBuff() || ((GlobalType)itemGid).IsScroll() || ((GlobalType)itemGid).IsGlyphFragment())
             {
-                LogicFrame.ItemInteractionUIFrame.Instance.ShowItemInteractionUIFrame(itemGid, level,needShowNum); 
+                ItemInteractionUIFrame.Instance.ShowItemInteractionUIFrame(itemGid, level,needShowNum);
             }
             else 
             {

@@ -1,7 +1,6 @@
 namespace Assets.Scripts.GameLogic.UI.GUIWapper
 {
     using UnityEngine;
-    using GameLogic.uGUI;
 
     using Assets.Scripts.GameLogic.UI;
 

@@ -67,7 +67,7 @@ namespace LittleEmpire2.GameLogic.UI.FrameAssistantScript.Mail
 
         private List<ReportItem> GetReportItems()
         {
-            return (this.Mode == FilterMode.Attacking) ?
+            return (this.Mode == FilterMode.AttackBattle) ?
                 MailController.Instance.AttackReportItems : MailController.Instance.DefenseReportItems;
         }
 

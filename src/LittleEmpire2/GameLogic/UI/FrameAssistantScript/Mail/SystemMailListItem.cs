@@ -103,15 +103,15 @@ namespace LittleEmpire2.GameLogic.UI.FrameAssistantScript.Mail
 				Logger.Log("Initiating SysMailContentFrame.");
 				// The frame is activated before its Item is set, so the item reaches the frame
 				// after activation has already run.
-				App.Game.GUIFrameMgr.Active((int)UIFrameName.SysMailContentFrame);
-			    var frame =(SysMailContentFrame)App.Game.GUIFrameMgr.GetFrame((int) UIFrameName.SysMailContentFrame);
+				App.Game.GUIFrameMgr.Active((int)GameFrameID.SysMailContentFrame);
+			    var frame =(SysMailContentFrame)App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.SysMailContentFrame);
 			    frame.Item = mailItem;
 			}
 			else
 			{
 				Logger.Log("Initiating PlayerMailContentFrame.");
-				App.Game.GUIFrameMgr.Active((int)UIFrameName.PlayerMailContentFrame);
-			    var frame = (PlayerMailContentFrame) App.Game.GUIFrameMgr.GetFrame((int) UIFrameName.PlayerMailContentFrame);
+				App.Game.GUIFrameMgr.Active((int)GameFrameID.PlayerMailContentFrame);
+			    var frame = (PlayerMailContentFrame) App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.PlayerMailContentFrame);
 			    frame.Item = mailItem;
 			}
 

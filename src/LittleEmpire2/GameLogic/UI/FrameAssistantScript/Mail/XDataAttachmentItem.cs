@@ -1,8 +1,5 @@
 using LBE;
 using LittleEmpire2.GameLogic;
-using LittleEmpire2.GameLogic.DataType;
-using LittleEmpire2.GameLogic.Utils;
-using LittleEmpire2.NetLib;
 using UnityEngine;
 
 namespace LittleEmpire2.GameLogic.UI.FrameAssistantScript.Mail

@@ -1,9 +1,4 @@
 using LittleEmpire2.GameLogic;
-using LittleEmpire2.GameLogic.DataType;
-using LittleEmpire2.GameLogic.Managers;
-using LittleEmpire2.GameLogic.RequestWrapper;
-using LittleEmpire2.GameLogic.Utils;
-using LittleEmpire2.NetLib;
 using UnityEngine;
 
 namespace LittleEmpire2.GameLogic.UI.FrameAssistantScript.Mail

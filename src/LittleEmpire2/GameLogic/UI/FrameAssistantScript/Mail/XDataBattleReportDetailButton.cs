@@ -1,5 +1,3 @@
-using LittleEmpire2.GameLogic.BusinessLogic;
-using LittleEmpire2.GameLogic.Utils;
 using UnityEngine;
 
 namespace LittleEmpire2.GameLogic.UI.FrameAssistantScript.Mail

@@ -1,10 +1,6 @@
 using LittleEmpire2.GameLogic;
-using LittleEmpire2.GameLogic.RequestWrapper;
-using LittleEmpire2.GameLogic.Utils;
-using LittleEmpire2.NetLib;
 using UnityEngine;
 
-using view = LittleEmpire2.NetLib.view;
 
 namespace LittleEmpire2.GameLogic.UI.FrameAssistantScript.Mail
 {

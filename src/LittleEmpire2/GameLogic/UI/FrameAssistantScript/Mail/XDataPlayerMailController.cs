@@ -1,6 +1,4 @@
 using LittleEmpire2.GameLogic;
-using LittleEmpire2.GameLogic.RequestWrapper;
-using LittleEmpire2.GameLogic.Utils;
 using UnityEngine;
 
 namespace LittleEmpire2.GameLogic.UI.FrameAssistantScript.Mail

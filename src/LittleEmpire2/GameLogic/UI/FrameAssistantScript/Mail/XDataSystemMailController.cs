@@ -1,5 +1,4 @@
 using LittleEmpire2.GameLogic;
-using LittleEmpire2.GameLogic.RequestWrapper;
 using UnityEngine;
 
 namespace LittleEmpire2.GameLogic.UI.FrameAssistantScript.Mail

@@ -4,7 +4,6 @@ using System.Text;
 using System.Security.Cryptography;
 using System.Linq;
 
-using Assets.Scripts.Base.Data;
 using Assets.Scripts.Base.Util;
 
 namespace LittleEmpire2.GameLogic.Storage.Data.Mail.v0

@@ -1,12 +1,6 @@
 using LBE.Data;
-using LittleEmpire2.Base.Analytics;
 using LittleEmpire2.Base.Util;
 using LittleEmpire2.GameLogic.DataSystem;
-using LittleEmpire2.GameLogic.Event;
-using LittleEmpire2.GameLogic.Storage.Data.Account.v0;
-using LittleEmpire2.GameLogic.Storage.Data.History.v0;
-using LittleEmpire2.GameLogic.Storage.Data.Pet.v0;
-using LittleEmpire2.GameLogic.Text;
 using UnityEngine;
 
 namespace LittleEmpire2.GameLogic.Storage.Data.Mail.v0

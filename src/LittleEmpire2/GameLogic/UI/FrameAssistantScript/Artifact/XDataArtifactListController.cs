@@ -1,8 +1,5 @@
-using LittleEmpire2.Config;
 using LittleEmpire2.GameLogic;
 using LittleEmpire2.GameLogic.UI.FrameAssistantScript.Artifact;
-using LittleEmpire2.GameLogic.Util;
-using LittleEmpire2.NetLib;
 using UnityEngine;
 
 namespace LittleEmpire2.GameLogic.UI.FrameAssistantScript.Artifact
@@ -11,12 +8,15 @@ namespace LittleEmpire2.GameLogic.UI.FrameAssistantScript.Artifact
     /// 用于装备列表以及神器列表的控制器。
     /// 挂载者请将装备列表或神器列表作为该组件的组件挂载。
     /// </summary>
-    public class XDataArtifactListEquipController : MonoBehaviour
+    public class XDataArtifactListController : MonoBehaviour
     {
         /// <summary>
         /// Template object for each row of the list; the list builds its entries from this object.
         /// </summary>
         public GameObject ListItemObj;
+        public bool ShowAdvanced;
+        public bool ShowBasic;
+        public bool ShowIngot;
         /// <summary>
         /// Number of items placed side by side in each row. It starts at 1, so a single-column list
         /// needs no setup.

@@ -1,0 +1,198 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Threading;
+using System.Threading.Tasks;
+using com.zenmera.ralrorex;
+using com.zenmera.ralrorexserver.proto.chat;
+using LittleEmpire2.GameLogic.DataSystem;
+using ProtoBuf;
+
+namespace LittleEmpire2.GameLogic.Chat
+{
+    /// <summary>
+    /// The chat client. The game server names the chat server (the cross arena has its own); after
+    /// the game login the client logs in there and enters the chat. Requests go to the chat server
+    /// as length-prefixed PBChatBaseMessage over HTTP, each with its own request ID; the answers are
+    /// read on a worker thread and handed to MessageDistributor, so their listeners post to the
+    /// main thread. A request that fails closes the connection.
+    /// </summary>
+    public class ChatManager
+    {
+        private static ChatManager instance;
+
+        private const int WaitStepMilliseconds = 20;
+
+        private readonly DataModelSerializer serializer = new DataModelSerializer();
+        private string serverUrl;
+        private bool loggedIn;
+        private bool crossArena;
+        private int lastRequestID;
+
+        /// <summary>
+        /// Seconds between two messages to the world and to the alliance channel; the chat server
+        /// gives them at login.
+        /// </summary>
+        public int SendDuration;
+        public int AllianceSendDuration;
+
+        public static ChatManager Instance
+        {
+            get
+            {
+                if (instance == null)
+                {
+                    instance = new ChatManager();
+                }
+                return instance;
+            }
+        }
+
+        public static void Log(string message)
+        {
+            Logger.Log("[Chat] " + message);
+        }
+
+        public void OnReceiveChatServerURL(string url)
+        {
+            serverUrl = url;
+            Log("Chat server: " + url);
+        }
+
+        public void OnGameLogin()
+        {
+            crossArena = false;
+            Login();
+        }
+
+        public void LoginCrossArena()
+        {
+            crossArena = true;
+            Login();
+        }
+
+        public void OnGameLogout()
+        {
+            if (loggedIn)
+            {
+                PBChatBaseMessage message = new PBChatBaseMessage { action = PBChatBaseMessage.Action.EXIT };
+                message.exitChat = new PBChatExitChatMessage { commonRequest = NewCommonRequest() };
+                Send(message);
+            }
+            loggedIn = false;
+            crossArena = false;
+            DataSysTalk talk = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_TALK) as DataSysTalk;
+            if (talk != null)
+            {
+                talk.TalkInfos.Clear();
+                talk.Reset();
+            }
+        }
+
+        /// <summary>
+        /// Returns the ID the answer carries in its commonResponse.
+        /// </summary>
+        public int SendSyncMessage()
+        {
+            PBChatBaseMessage message = new PBChatBaseMessage { action = PBChatBaseMessage.Action.SYNC };
+            message.sync = new PBChatSyncMessage { commonRequest = NewCommonRequest() };
+            Send(message);
+            return message.sync.commonRequest.id;
+        }
+
+        /// <summary>
+        /// Asks for the content (a voice clip) of one message; returns the ID its answer carries.
+        /// </summary>
+        public int SendDownloadMessage(long messageID)
+        {
+            PBChatBaseMessage message = new PBChatBaseMessage { action = PBChatBaseMessage.Action.MESSAGE_DOWNLOAD };
+            message.messageDownload = new PBChatMessageDownloadMessage { commonRequest = NewCommonRequest(), request = new PBChatMessageDownloadMessage.PBRequest() };
+            message.messageDownload.request.id = messageID;
+            Send(message);
+            return message.messageDownload.commonRequest.id;
+        }
+
+        private void Login()
+        {
+            if (string.IsNullOrEmpty(serverUrl) || DataSysUser.Token == null)
+            {
+                Log("No chat server or no game login yet.");
+                return;
+            }
+            PBChatBaseMessage login = new PBChatBaseMessage { action = PBChatBaseMessage.Action.LOGIN };
+            login.login = new PBChatLoginMessage { commonRequest = NewCommonRequest(), request = new PBChatLoginMessage.PBRequest() };
+            login.login.request.token = DataSysUser.Token;
+            PBChatBaseMessage enter = new PBChatBaseMessage { action = PBChatBaseMessage.Action.ENTER };
+            enter.enterChat = new PBChatEnterChatMessage { commonRequest = NewCommonRequest(), request = new PBChatEnterChatMessage.PBRequest() };
+            enter.enterChat.request.crossArena = crossArena;
+            Send(login, enter);
+        }
+
+        private PBChatCommonRequest NewCommonRequest()
+        {
+            return new PBChatCommonRequest { id = Interlocked.Increment(ref lastRequestID) };
+        }
+
+        private void Send(params PBChatBaseMessage[] messages)
+        {
+            if (string.IsNullOrEmpty(serverUrl))
+            {
+                Log("No chat server to send to.");
+                return;
+            }
+            byte[] body;
+            using (MemoryStream stream = new MemoryStream())
+            {
+                foreach (PBChatBaseMessage message in messages)
+                {
+                    serializer.SerializeWithLengthPrefix(stream, message, typeof(PBChatBaseMessage), PrefixStyle.Base128, 0);
+                }
+                body = stream.ToArray();
+            }
+            HTTP.Request request = new HTTP.Request("POST", serverUrl, body);
+            request.Send();
+            Task.Run(() => Receive(request));
+        }
+
+        private void Receive(HTTP.Request request)
+        {
+            while (!request.isDone)
+            {
+                Thread.Sleep(WaitStepMilliseconds);
+            }
+            if (request.exception != null || request.response == null || request.response.status != 200)
+            {
+                Log("Chat request failed: " + (request.exception != null ? request.exception.Message : (request.response == null ? "no response" : "HTTP " + request.response.status)));
+                loggedIn = false;
+                MessageDistributor.Instance.CloseConnection();
+                return;
+            }
+            List<PBChatBaseMessage> answers = new List<PBChatBaseMessage>();
+            try
+            {
+                using (MemoryStream stream = new MemoryStream(request.response.bytes))
+                {
+                    answers.AddRange(serializer.DeserializeItems<PBChatBaseMessage>(stream, PrefixStyle.Base128, 0));
+                }
+            }
+            catch (Exception e)
+            {
+                Log("Bad chat answer: " + e.Message);
+                return;
+            }
+            foreach (PBChatBaseMessage answer in answers)
+            {
+                if (answer.login != null && answer.login.commonResponse != null && answer.login.commonResponse.success)
+                {
+                    loggedIn = true;
+                    if (answer.login.response != null && answer.login.response.conf != null)
+                    {
+                        SendDuration = answer.login.response.conf.sendDuration;
+                        AllianceSendDuration = answer.login.response.conf.allianceSendDuration;
+                    }
+                }
+                MessageDistributor.Instance.Distribute(answer);
+            }
+        }
+    }
+}

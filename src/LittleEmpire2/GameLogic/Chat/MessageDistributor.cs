@@ -1,0 +1,55 @@
+using System;
+using com.zenmera.ralrorexserver.proto.chat;
+
+namespace LittleEmpire2.GameLogic.Chat
+{
+    /// <summary>
+    /// Hands the chat server's answers to their listeners by kind. ChatManager reads the answers on
+    /// a worker thread, so the listeners are called there.
+    /// </summary>
+    public class MessageDistributor
+    {
+        private static MessageDistributor instance;
+
+        public event Action<PBChatBaseMessage> OnSyncMessage;
+        public event Action<PBChatBaseMessage> OnDownloadMessage;
+        public event Action OnConnectionClose;
+
+        public static MessageDistributor Instance
+        {
+            get
+            {
+                if (instance == null)
+                {
+                    instance = new MessageDistributor();
+                }
+                return instance;
+            }
+        }
+
+        public static bool InstanceAvailable()
+        {
+            return instance != null;
+        }
+
+        public void Distribute(PBChatBaseMessage message)
+        {
+            if (message.sync != null && OnSyncMessage != null)
+            {
+                OnSyncMessage(message);
+            }
+            if (message.messageDownload != null && OnDownloadMessage != null)
+            {
+                OnDownloadMessage(message);
+            }
+        }
+
+        public void CloseConnection()
+        {
+            if (OnConnectionClose != null)
+            {
+                OnConnectionClose();
+            }
+        }
+    }
+}

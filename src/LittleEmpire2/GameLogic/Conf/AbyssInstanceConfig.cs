@@ -1,0 +1,34 @@
+using config;
+
+namespace LittleEmpire2.GameLogic.Conf
+{
+	/// <summary>
+	/// One abyss chapter built from its protobuf config.
+	/// </summary>
+	public class AbyssInstanceConfig
+	{
+		public AbyssInstanceConfig(PBAbyssInstanceBaseConf pbConf)
+		{
+			InstanceID = pbConf.instanceId;
+			NameID = pbConf.nameId;
+			OpenLevel = pbConf.openLevel;
+			OpenCost = pbConf.openCost;
+			HeroChangeCount = pbConf.heroChangeCount;
+		}
+
+		public int InstanceID { get; private set; }
+		public string NameID { get; private set; }
+		/// <summary>
+		/// user level needed
+		/// </summary>
+		public int OpenLevel { get; private set; }
+		/// <summary>
+		/// the ticket item (type) and count that open the chapter
+		/// </summary>
+		public PBConfReward OpenCost { get; private set; }
+		/// <summary>
+		/// how often the heroes may be changed in one run
+		/// </summary>
+		public int HeroChangeCount { get; private set; }
+	}
+}

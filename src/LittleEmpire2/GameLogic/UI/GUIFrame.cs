@@ -1,0 +1,194 @@
+using UnityEngine;
+
+namespace LittleEmpire2.GameLogic.UI
+{
+    /// <summary>
+    /// The logic half of a window. GUIFrameMgr builds it under its GameFrameID and registers its
+    /// message handlers; its view (the asset GuiAssetRegister names for the id, whose wrapper the
+    /// frame calls by name through CallWapperFunction) is loaded the first time it is activated.
+    /// </summary>
+    public class GUIFrame
+    {
+        /// <summary>
+        /// Whether the main asset bar shows while this frame is the top one that cares.
+        /// </summary>
+        public enum ENeedResBarType
+        {
+            eNeed,
+            eNotNeed,
+            eIgnore,
+        }
+
+        protected int id;
+        protected GameObject root = null;
+        // Modal frames take the input: the newbie guide and the back button look at the topmost one.
+        public bool isModal = false;
+        public bool needBlurScene = true;
+        public bool haveShowAnimation = true;
+        public ENeedResBarType needResBarType = ENeedResBarType.eIgnore;
+
+        // Set by GUIShowAnim: the close animation has played, so the next DeActive closes at once.
+        public bool IsCloseAniDone = false;
+        public bool IgnoreShowAniOnce = false;
+
+        private bool isActive = false;
+        internal GUIFrameMgr FrameMgr;
+
+        public GUIFrame(int id)
+        {
+            this.id = id;
+        }
+
+        public int ID
+        {
+            get { return id; }
+        }
+
+        public int GetID()
+        {
+            return id;
+        }
+
+        /// <summary>
+        /// Null until the view is loaded by the first activation.
+        /// </summary>
+        public GameObject Root
+        {
+            get { return root; }
+        }
+
+        public bool IsActive
+        {
+            get { return isActive; }
+        }
+
+        internal virtual void RegisterHandlers(GUIMsgMgr mgr)
+        {
+        }
+
+        internal virtual void UnRegisterHandlers(GUIMsgMgr mgr)
+        {
+        }
+
+        /// <summary>
+        /// Shows the view, loading it first if needed. Subclasses call this before talking to
+        /// their wrapper.
+        /// </summary>
+        public virtual void Active()
+        {
+            if (root == null)
+            {
+                LoadView();
+            }
+            isActive = true;
+            root.SetActive(true);
+        }
+
+        public virtual void DeActive()
+        {
+            isActive = false;
+            if (root != null)
+            {
+                root.SetActive(false);
+            }
+        }
+
+        /// <summary>
+        /// Called every frame while the frame is active.
+        /// </summary>
+        public virtual void Update()
+        {
+        }
+
+        /// <summary>
+        /// Returns whether the back button was used up. A modal frame closes on it.
+        /// </summary>
+        public virtual bool OnAndroidBackButton()
+        {
+            if (isModal)
+            {
+                App.Game.GUIFrameMgr.DeActive(id);
+                return true;
+            }
+            return false;
+        }
+
+        /// <summary>
+        /// Calls the method named funName, with param when it takes one, on the view's wrapper.
+        /// Does nothing while the view is not loaded.
+        /// </summary>
+        public virtual void CallWapperFunction(string funName, object param = null)
+        {
+            if (root == null)
+            {
+                return;
+            }
+            root.SendMessage(funName, param, SendMessageOptions.DontRequireReceiver);
+        }
+
+        /// <summary>
+        /// Plays the close animation when the view has one; returns false when there is none to
+        /// wait for.
+        /// </summary>
+        internal bool PlayCloseAnimation()
+        {
+            if (!haveShowAnimation || IsCloseAniDone || root == null)
+            {
+                return false;
+            }
+            GUIShowAnim anim = root.GetComponentInChildren<GUIShowAnim>();
+            if (anim == null || !anim.gameObject.activeInHierarchy)
+            {
+                return false;
+            }
+            anim.PlayCloseAni();
+            return true;
+        }
+
+        /// <summary>
+        /// Removes the handlers and the view; the frame is not used again.
+        /// </summary>
+        public virtual void Release()
+        {
+            if (FrameMgr != null)
+            {
+                UnRegisterHandlers(FrameMgr.GUIMsgMgr);
+                FrameMgr = null;
+            }
+            isActive = false;
+            if (root != null)
+            {
+                Object.Destroy(root);
+                root = null;
+            }
+        }
+
+        /// <summary>
+        /// The view is the asset registered for the frame's id. Its wrapper binds itself when the
+        /// prefab is made, and its labels get the current language. Without the prefab an empty
+        /// view stands in, so the frame still works.
+        /// </summary>
+        void LoadView()
+        {
+            string viewName = App.Game.GUIFrameMgr.GUIFrameBuilder.GetGuiAsset(id);
+            Object prefab = Resources.Load(viewName);
+            if (prefab != null)
+            {
+                root = (GameObject)Object.Instantiate(prefab);
+                root.name = viewName;
+            }
+            else
+            {
+                Logger.LogWarning("GUIFrame: no view " + viewName + " for frame " + id);
+                root = new GameObject(viewName);
+            }
+            Object.DontDestroyOnLoad(root);
+            GUIFrameBuilder.TransformLanguage(root);
+
+            foreach (GUIShowAnim anim in root.GetComponentsInChildren<GUIShowAnim>(true))
+            {
+                anim.SetFrame(this);
+            }
+        }
+    }
+}

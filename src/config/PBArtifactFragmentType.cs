@@ -1,0 +1,7 @@
+namespace config
+{
+    public enum PBArtifactFragmentType
+    {
+        _PBArtFragType_Scroll = 0
+    }
+}

@@ -1,0 +1,6 @@
+namespace config
+{
+    public enum PBClientFightSkillBuffType
+    {
+    }
+}

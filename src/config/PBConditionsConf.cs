@@ -1,0 +1,12 @@
+using System.Collections.Generic;
+using ProtoBuf;
+
+namespace config
+{
+    [ProtoContract]
+    public class PBConditionsConf
+    {
+        [ProtoMember(1)] public List<PBCondition> condition { get; set; } = new List<PBCondition>();
+        [ProtoMember(2)] public view.__U gid { get; set; }
+    }
+}

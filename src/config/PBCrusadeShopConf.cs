@@ -1,0 +1,13 @@
+using ProtoBuf;
+
+namespace config
+{
+    [ProtoContract]
+    public class PBCrusadeShopConf
+    {
+        [ProtoMember(1)] public int gid { get; set; }
+        [ProtoMember(2)] public int itemCount { get; set; }
+        [ProtoMember(3)] public int itemGid { get; set; }
+        [ProtoMember(4)] public int scoreCount { get; set; }
+    }
+}

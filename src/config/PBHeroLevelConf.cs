@@ -1,0 +1,12 @@
+using ProtoBuf;
+
+namespace config
+{
+    [ProtoContract]
+    public class PBHeroLevelConf
+    {
+        [ProtoMember(1)] public view.__U level { get; set; }
+        [ProtoMember(2)] public int soldierUpgradeGold { get; set; }
+        [ProtoMember(3)] public int xp { get; set; }
+    }
+}

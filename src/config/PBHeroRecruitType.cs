@@ -1,0 +1,7 @@
+namespace config
+{
+    public enum PBHeroRecruitType
+    {
+        NORMAL = 0
+    }
+}

@@ -1,0 +1,15 @@
+using System.Collections.Generic;
+using ProtoBuf;
+
+namespace config
+{
+    [ProtoContract]
+    public class PBHeroSkillConf
+    {
+        [ProtoMember(1)] public int gid { get; set; }
+        [ProtoMember(2)] public List<view.__U> passiveSkill { get; set; } = new List<view.__U>();
+        [ProtoMember(3)] public view.__U skill0 { get; set; }
+        [ProtoMember(4)] public view.__U skill0Lv { get; set; }
+        [ProtoMember(5)] public List<int> skillinfo { get; set; } = new List<int>();
+    }
+}

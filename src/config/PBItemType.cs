@@ -1,0 +1,7 @@
+namespace config
+{
+    public enum PBItemType
+    {
+        ITEM_TYPE_GODFRAGMENT = 0
+    }
+}

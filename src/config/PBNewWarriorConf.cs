@@ -1,0 +1,16 @@
+using System.Collections.Generic;
+using ProtoBuf;
+
+namespace config
+{
+    [ProtoContract]
+    public class PBNewWarriorConf
+    {
+        [ProtoMember(1)] public List<PBPowerRankListConf> basePowerRankConfs { get; set; } = new List<PBPowerRankListConf>();
+        [ProtoMember(2)] public List<PBEvolveConf> evolveConfs { get; set; } = new List<PBEvolveConf>();
+        [ProtoMember(3)] public List<PBHeroSfConf> heroSfConfs { get; set; } = new List<PBHeroSfConf>();
+        [ProtoMember(4)] public List<view.__U> powerGoldList { get; set; } = new List<view.__U>();
+        [ProtoMember(5)] public List<PBPowerRankListConf> powerRankGrowConfs { get; set; } = new List<PBPowerRankListConf>();
+        [ProtoMember(6)] public List<PBWarriorItemConf> warriors { get; set; } = new List<PBWarriorItemConf>();
+    }
+}

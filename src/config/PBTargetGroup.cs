@@ -1,0 +1,7 @@
+namespace config
+{
+    public enum PBTargetGroup
+    {
+        GROUP_ENEMY = 0
+    }
+}

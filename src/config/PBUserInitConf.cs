@@ -1,0 +1,9 @@
+using ProtoBuf;
+
+namespace config
+{
+    [ProtoContract]
+    public class PBUserInitConf
+    {
+    }
+}

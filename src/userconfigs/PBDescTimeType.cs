@@ -1,0 +1,8 @@
+namespace userconfigs
+{
+    public enum PBDescTimeType
+    {
+        ServerTime = 0,
+        TimeZone = 1
+    }
+}

@@ -1,0 +1,13 @@
+using ProtoBuf;
+
+namespace view
+{
+    [ProtoContract]
+    public class PBViewAllianceInstanceMemberRank
+    {
+        [ProtoMember(1)] public __U dps { get; set; }
+        [ProtoMember(2)] public long userId { get; set; }
+    }
+
+    public sealed class PBViewAllianceInstanceMemberRankSerializer : com.zenmera.ralrorex.ProtoMessageSerializer<PBViewAllianceInstanceMemberRank> { }
+}

@@ -1,0 +1,11 @@
+using ProtoBuf;
+
+namespace view
+{
+    [ProtoContract]
+    public class PBViewArenaPVP
+    {
+    }
+
+    public sealed class PBViewArenaPVPSerializer : com.zenmera.ralrorex.ProtoMessageSerializer<PBViewArenaPVP> { }
+}

@@ -1,0 +1,20 @@
+using ProtoBuf;
+
+namespace view
+{
+    [ProtoContract]
+    public class PBViewCrossArenaInfo
+    {
+        [ProtoMember(1)] public __U crossChatServer { get; set; }
+        [ProtoMember(2)] public __U leftFightCount { get; set; }
+        [ProtoMember(3)] public long leftToArenaFinish { get; set; }
+
+        public enum PBCrossArenaStatus
+        {
+            CROSS_ARENA_DISABLED = 0
+        }
+    }
+
+    public sealed class PBViewCrossArenaInfoSerializer : com.zenmera.ralrorex.ProtoMessageSerializer<PBViewCrossArenaInfo> { }
+    public sealed class PBViewCrossArenaInfoPBCrossArenaStatusSerializer : com.zenmera.ralrorex.ProtoMessageSerializer<PBViewCrossArenaInfo.PBCrossArenaStatus> { }
+}

@@ -1,0 +1,11 @@
+using ProtoBuf;
+
+namespace view
+{
+    [ProtoContract]
+    public class PBViewFriendInvite
+    {
+    }
+
+    public sealed class PBViewFriendInviteSerializer : com.zenmera.ralrorex.ProtoMessageSerializer<PBViewFriendInvite> { }
+}

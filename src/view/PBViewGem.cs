@@ -1,0 +1,14 @@
+using ProtoBuf;
+
+namespace view
+{
+    [ProtoContract]
+    public class PBViewGem
+    {
+        [ProtoMember(1)] public int count { get; set; }
+        [ProtoMember(2)] public int gid { get; set; }
+        [ProtoMember(3)] public long id { get; set; }
+    }
+
+    public sealed class PBViewGemSerializer : com.zenmera.ralrorex.ProtoMessageSerializer<PBViewGem> { }
+}

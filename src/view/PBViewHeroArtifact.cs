@@ -1,0 +1,15 @@
+using ProtoBuf;
+
+namespace view
+{
+    [ProtoContract]
+    public class PBViewHeroArtifact
+    {
+        [ProtoMember(1)] public int count { get; set; }
+        [ProtoMember(2)] public int gid { get; set; }
+        [ProtoMember(3)] public long id { get; set; }
+        [ProtoMember(4)] public int userId { get; set; }
+    }
+
+    public sealed class PBViewHeroArtifactSerializer : com.zenmera.ralrorex.ProtoMessageSerializer<PBViewHeroArtifact> { }
+}

@@ -1,0 +1,32 @@
+using System.Collections.Generic;
+using ProtoBuf;
+
+namespace view
+{
+    [ProtoContract]
+    public class PBViewInstance
+    {
+        [ProtoMember(1)] public bool hasStarData { get { return _hasStarData ?? default(bool); } set { _hasStarData = value; } }
+        private bool? _hasStarData;
+        public bool hasStarDataSpecified { get { return _hasStarData != null; } set { if (value == (_hasStarData == null)) _hasStarData = value ? hasStarData : (bool?)null; } }
+        [ProtoMember(2)] public List<int> historyNew { get; set; } = new List<int>();
+        [ProtoMember(3)] public bool lastEliteFinished { get { return _lastEliteFinished ?? default(bool); } set { _lastEliteFinished = value; } }
+        private bool? _lastEliteFinished;
+        public bool lastEliteFinishedSpecified { get { return _lastEliteFinished != null; } set { if (value == (_lastEliteFinished == null)) _lastEliteFinished = value ? lastEliteFinished : (bool?)null; } }
+        [ProtoMember(4)] public __U lastEliteLevelId { get; set; }
+        public bool lastEliteLevelIdSpecified { get { return lastEliteLevelId != null; } set { if (!value) lastEliteLevelId = null; } }
+        [ProtoMember(5)] public bool lastFinished { get { return _lastFinished ?? default(bool); } set { _lastFinished = value; } }
+        private bool? _lastFinished;
+        public bool lastFinishedSpecified { get { return _lastFinished != null; } set { if (value == (_lastFinished == null)) _lastFinished = value ? lastFinished : (bool?)null; } }
+        [ProtoMember(6)] public __U lastLevelId { get; set; }
+        public bool lastLevelIdSpecified { get { return lastLevelId != null; } set { if (!value) lastLevelId = null; } }
+        [ProtoMember(7)] public int maxCount { get; set; }
+        [ProtoMember(8)] public int playCount { get; set; }
+        [ProtoMember(9)] public List<int> starData { get; set; } = new List<int>();
+        [ProtoMember(10)] public __U sweepCoolDown { get; set; }
+        public bool sweepCoolDownSpecified { get { return sweepCoolDown != null; } set { if (!value) sweepCoolDown = null; } }
+        [ProtoMember(11)] public int type { get; set; }
+    }
+
+    public sealed class PBViewInstanceSerializer : com.zenmera.ralrorex.ProtoMessageSerializer<PBViewInstance> { }
+}

@@ -1,0 +1,11 @@
+using ProtoBuf;
+
+namespace view
+{
+    [ProtoContract]
+    public class PBViewPVPSimple
+    {
+    }
+
+    public sealed class PBViewPVPSimpleSerializer : com.zenmera.ralrorex.ProtoMessageSerializer<PBViewPVPSimple> { }
+}

@@ -1,0 +1,11 @@
+using ProtoBuf;
+
+namespace view
+{
+    [ProtoContract]
+    public class PBViewSingleRaidInstance
+    {
+    }
+
+    public sealed class PBViewSingleRaidInstanceSerializer : com.zenmera.ralrorex.ProtoMessageSerializer<PBViewSingleRaidInstance> { }
+}

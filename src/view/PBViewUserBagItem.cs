@@ -1,0 +1,11 @@
+using ProtoBuf;
+
+namespace view
+{
+    [ProtoContract]
+    public class PBViewUserBagItem
+    {
+    }
+
+    public sealed class PBViewUserBagItemSerializer : com.zenmera.ralrorex.ProtoMessageSerializer<PBViewUserBagItem> { }
+}

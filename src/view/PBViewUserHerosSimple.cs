@@ -1,0 +1,11 @@
+using ProtoBuf;
+
+namespace view
+{
+    [ProtoContract]
+    public class PBViewUserHerosSimple
+    {
+    }
+
+    public sealed class PBViewUserHerosSimpleSerializer : com.zenmera.ralrorex.ProtoMessageSerializer<PBViewUserHerosSimple> { }
+}

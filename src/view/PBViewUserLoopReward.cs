@@ -1,0 +1,27 @@
+using System.Collections.Generic;
+using ProtoBuf;
+
+namespace view
+{
+    [ProtoContract]
+    public class PBViewUserLoopReward
+    {
+        [ProtoMember(1)] public __U dailyMojo { get; set; }
+        [ProtoMember(2)] public long endTime { get; set; }
+        [ProtoMember(3)] public bool isHighLight { get; set; }
+        [ProtoMember(4)] public bool isJoin { get; set; }
+        [ProtoMember(5)] public long leftTime { get; set; }
+        [ProtoMember(6)] public List<__U> mojo { get; set; } = new List<__U>();
+        [ProtoMember(7)] public List<__U> rewardArr { get; set; } = new List<__U>();
+        [ProtoMember(8)] public int serverOpenDay { get; set; }
+        [ProtoMember(9)] public long startTime { get; set; }
+
+        [ProtoContract]
+        public class RewardArray
+        {
+        }
+    }
+
+    public sealed class PBViewUserLoopRewardSerializer : com.zenmera.ralrorex.ProtoMessageSerializer<PBViewUserLoopReward> { }
+    public sealed class PBViewUserLoopRewardRewardArraySerializer : com.zenmera.ralrorex.ProtoMessageSerializer<PBViewUserLoopReward.RewardArray> { }
+}

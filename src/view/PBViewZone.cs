@@ -1,0 +1,11 @@
+using ProtoBuf;
+
+namespace view
+{
+    [ProtoContract]
+    public class PBViewZone
+    {
+    }
+
+    public sealed class PBViewZoneSerializer : com.zenmera.ralrorex.ProtoMessageSerializer<PBViewZone> { }
+}

@@ -1,0 +1,9 @@
+using ProtoBuf;
+
+namespace view
+{
+    [ProtoContract]
+    public class __U
+    {
+    }
+}

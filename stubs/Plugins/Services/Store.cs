@@ -1,0 +1,36 @@
+// Stand-in for the app store's in-app billing that the channel bridge (ChannelDockingManager)
+// buys through. It knows no products and takes no payment: every purchase ends unpaid, unless a
+// test's own call to CompleteNextPurchase says otherwise for the next one.
+using System;
+
+namespace PlatformServices
+{
+    public static class Store
+    {
+        static string nextReceipt;
+
+        /// <summary>The name the game server is told the receipts come from.</summary>
+        public const string Source = "standin";
+
+        /// <summary>The products of these ids that the store sells: none.</summary>
+        public static string[] RequestProducts(string[] productIds)
+        {
+            return new string[0];
+        }
+
+        /// <summary>Buys one product for an order: paid gets the receipt, unpaid the reason it was not paid.</summary>
+        public static void Buy(string productId, string orderId, Action<string> paid, Action<string> unpaid)
+        {
+            string receipt = nextReceipt;
+            nextReceipt = null;
+            if (receipt == null) unpaid("the store took no payment for " + productId);
+            else paid(receipt);
+        }
+
+        /// <summary>For tests only: the next purchase is paid and hands on this receipt.</summary>
+        public static void CompleteNextPurchase(string receipt)
+        {
+            nextReceipt = receipt;
+        }
+    }
+}
