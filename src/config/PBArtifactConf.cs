@@ -12,7 +12,7 @@ namespace config
         [ProtoMember(4)] public string icon { get; set; }
         [ProtoMember(5)] public string info { get; set; }
         [ProtoMember(6)] public List<int> makeUpArts { get; set; } = new List<int>();
-        [ProtoMember(7)] public view.__U maxLevel { get; set; }
+        [ProtoMember(7)] public int maxLevel { get; set; }
         [ProtoMember(8)] public string nameId { get; set; }
         [ProtoMember(9)] public int passiveSkillId { get; set; }
         [ProtoMember(10)] public int quality { get; set; }

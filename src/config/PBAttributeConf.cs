@@ -6,7 +6,7 @@ namespace config
     public class PBAttributeConf
     {
         [ProtoMember(1)] public string attr { get; set; }
-        [ProtoMember(2)] public view.__U gid { get; set; }
+        [ProtoMember(2)] public int gid { get; set; }
         [ProtoMember(3)] public string icon { get; set; }
         [ProtoMember(4)] public string nameId { get; set; }
     }

@@ -12,7 +12,7 @@ namespace config
         [ProtoMember(4)] public int level { get; set; }
         [ProtoMember(5)] public string model { get; set; }
         [ProtoMember(6)] public int produceSoldierCount { get; set; }
-        [ProtoMember(7)] public view.__U sellGold { get; set; }
+        [ProtoMember(7)] public int sellGold { get; set; }
         [ProtoMember(8)] public string texture { get; set; }
         [ProtoMember(9)] public int userLevel { get; set; }
         [ProtoMember(10)] public long useTime { get; set; }

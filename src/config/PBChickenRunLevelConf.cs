@@ -6,7 +6,7 @@ namespace config
     [ProtoContract]
     public class PBChickenRunLevelConf
     {
-        [ProtoMember(1)] public view.__U level { get; set; }
+        [ProtoMember(1)] public int level { get; set; }
         [ProtoMember(2)] public List<PBChickenRunLevelConf.PBQualityReward> qualityRewards { get; set; } = new List<PBChickenRunLevelConf.PBQualityReward>();
 
         [ProtoContract]

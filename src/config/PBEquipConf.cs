@@ -7,7 +7,7 @@ namespace config
     public class PBEquipConf
     {
         [ProtoMember(1)] public List<PBEquipAttributeConf> attrList { get; set; } = new List<PBEquipAttributeConf>();
-        [ProtoMember(2)] public view.__U decomposeCost { get; set; }
+        [ProtoMember(2)] public int decomposeCost { get; set; }
         [ProtoMember(3)] public int distinctionLevel { get; set; }
         [ProtoMember(4)] public int gemSlot { get; set; }
         [ProtoMember(5)] public int getType { get; set; }

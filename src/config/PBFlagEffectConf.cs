@@ -7,7 +7,7 @@ namespace config
     {
         [ProtoMember(1)] public string effectName { get; set; }
         [ProtoMember(2)] public int effectSpecialShow { get; set; }
-        [ProtoMember(3)] public view.__U flagNO { get; set; }
+        [ProtoMember(3)] public int flagNO { get; set; }
         [ProtoMember(4)] public bool followBone { get; set; }
         [ProtoMember(5)] public int mountType { get; set; }
         [ProtoMember(6)] public int offsetIgnoreType { get; set; }

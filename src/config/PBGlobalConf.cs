@@ -8,9 +8,9 @@ namespace config
     {
         [ProtoMember(1)] public int activityPanelLevel { get; set; }
         [ProtoMember(2)] public int allianceCreateMojo { get; set; }
-        [ProtoMember(3)] public view.__U allianceDailyMaxContribute { get; set; }
+        [ProtoMember(3)] public int allianceDailyMaxContribute { get; set; }
         [ProtoMember(4)] public int allianceInstanceFightCount { get; set; }
-        [ProtoMember(5)] public view.__U allianceMaxVatality { get; set; }
+        [ProtoMember(5)] public int allianceMaxVatality { get; set; }
         [ProtoMember(6)] public float arenaPVPHeroXp { get; set; }
         [ProtoMember(7)] public int arenaRefreshMojo { get; set; }
         [ProtoMember(8)] public int autoSkillLevel { get; set; }
@@ -25,7 +25,7 @@ namespace config
         [ProtoMember(17)] public int crusadeOpenLevel { get; set; }
         [ProtoMember(18)] public string customerServiceUrl { get; set; }
         [ProtoMember(19)] public int dailyTaskOpenLevel { get; set; }
-        [ProtoMember(20)] public view.__U defencePro { get; set; }
+        [ProtoMember(20)] public int defencePro { get; set; }
         [ProtoMember(21)] public int eliteInstanceDayCount { get; set; }
         [ProtoMember(22)] public int eliteInstanceOpenLevel { get; set; }
         [ProtoMember(23)] public int energyRecoverRate { get; set; }
@@ -86,7 +86,7 @@ namespace config
         [ProtoMember(78)] public List<int> staminaItemId { get; set; } = new List<int>();
         [ProtoMember(79)] public int staminaItemShopGid { get; set; }
         [ProtoMember(80)] public int staminaRecoverTime { get; set; }
-        [ProtoMember(81)] public view.__U sweepDefaultCount { get; set; }
+        [ProtoMember(81)] public int sweepDefaultCount { get; set; }
         [ProtoMember(82)] public int sweepItemId { get; set; }
         [ProtoMember(83)] public int sweepItemShopGid { get; set; }
         [ProtoMember(84)] public int sweepOpenLevel { get; set; }

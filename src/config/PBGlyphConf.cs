@@ -17,6 +17,6 @@ namespace config
         [ProtoMember(9)] public int quality { get; set; }
         [ProtoMember(10)] public int recycleStone { get; set; }
         [ProtoMember(11)] public int setId { get; set; }
-        [ProtoMember(12)] public view.__U subType { get; set; }
+        [ProtoMember(12)] public int subType { get; set; }
     }
 }

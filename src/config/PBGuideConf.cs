@@ -5,7 +5,7 @@ namespace config
     [ProtoContract]
     public class PBGuideConf
     {
-        [ProtoMember(1)] public view.__U gid { get; set; }
+        [ProtoMember(1)] public int gid { get; set; }
         [ProtoMember(2)] public string icon { get; set; }
         [ProtoMember(3)] public string iconName { get; set; }
         [ProtoMember(4)] public bool isForce { get; set; }

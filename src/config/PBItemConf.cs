@@ -16,7 +16,7 @@ namespace config
         [ProtoMember(8)] public int gold { get; set; }
         [ProtoMember(9)] public string icon { get; set; }
         [ProtoMember(10)] public bool manyUse { get; set; }
-        [ProtoMember(11)] public view.__U maxUseNum { get; set; }
+        [ProtoMember(11)] public int maxUseNum { get; set; }
         [ProtoMember(12)] public int mojo { get; set; }
         [ProtoMember(13)] public string nameId { get; set; }
         [ProtoMember(14)] public int power { get; set; }
@@ -25,6 +25,6 @@ namespace config
         [ProtoMember(17)] public int showId { get; set; }
         [ProtoMember(18)] public int sp { get; set; }
         [ProtoMember(19)] public int type { get; set; }
-        [ProtoMember(20)] public view.__U useLevel { get; set; }
+        [ProtoMember(20)] public int useLevel { get; set; }
     }
 }

@@ -7,7 +7,7 @@ namespace config
     public class PBRaidLevelConf
     {
         [ProtoMember(1)] public int artId { get; set; }
-        [ProtoMember(2)] public view.__U constrainData { get; set; }
+        [ProtoMember(2)] public List<int> constrainData { get; set; } = new List<int>();
         [ProtoMember(3)] public int difficulty { get; set; }
         [ProtoMember(4)] public int gid { get; set; }
         [ProtoMember(5)] public int heroExp { get; set; }

@@ -7,7 +7,7 @@ namespace config
     {
         [ProtoMember(1)] public int animationType { get; set; }
         [ProtoMember(2)] public string dialogId { get; set; }
-        [ProtoMember(3)] public view.__U interlocutorType { get; set; }
+        [ProtoMember(3)] public int interlocutorType { get; set; }
         [ProtoMember(4)] public string modelId { get; set; }
         [ProtoMember(5)] public int roleId { get; set; }
         [ProtoMember(6)] public int serialNumber { get; set; }

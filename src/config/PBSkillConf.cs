@@ -54,8 +54,8 @@ namespace config
         public bool nameIdIntSpecified { get { return nameIdInt != null; } set { if (!value) nameIdInt = null; } }
         [ProtoMember(40)] public int pathType { get; set; }
         [ProtoMember(41)] public bool shakeCamera { get; set; }
-        [ProtoMember(42)] public view.__U shakeDelay { get; set; }
-        [ProtoMember(43)] public view.__U shakeDuration { get; set; }
+        [ProtoMember(42)] public float shakeDelay { get; set; }
+        [ProtoMember(43)] public float shakeDuration { get; set; }
         [ProtoMember(44)] public List<float> shakePowers { get; set; } = new List<float>();
         [ProtoMember(45)] public int spellExecuteTypeEnum { get { return _spellExecuteTypeEnum ?? default(int); } set { _spellExecuteTypeEnum = value; } }
         private int? _spellExecuteTypeEnum;

@@ -8,8 +8,8 @@ namespace config
     {
         [ProtoMember(1)] public int activeCount { get; set; }
         [ProtoMember(2)] public int battleCount { get; set; }
-        [ProtoMember(3)] public view.__U battleLeftDownX { get; set; }
-        [ProtoMember(4)] public view.__U battleLeftDownY { get; set; }
+        [ProtoMember(3)] public int battleLeftDownX { get; set; }
+        [ProtoMember(4)] public int battleLeftDownY { get; set; }
         [ProtoMember(5)] public int battleRightTopX { get; set; }
         [ProtoMember(6)] public int battleRightTopY { get; set; }
         [ProtoMember(7)] public int energy { get; set; }

@@ -20,7 +20,7 @@ namespace config
         [ProtoMember(12)] public bool isOpenMysterySummon { get; set; }
         [ProtoMember(13)] public int masteryItemCount { get; set; }
         [ProtoMember(14)] public int rumCount { get; set; }
-        [ProtoMember(15)] public view.__U vipLevel { get; set; }
+        [ProtoMember(15)] public int vipLevel { get; set; }
         [ProtoMember(16)] public int xpCheeseCount { get; set; }
     }
 }

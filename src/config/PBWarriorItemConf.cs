@@ -36,7 +36,7 @@ namespace config
         [ProtoMember(27)] public float dialogPosX { get; set; }
         [ProtoMember(28)] public float dialogPosY { get; set; }
         [ProtoMember(29)] public float dialogPosZ { get; set; }
-        [ProtoMember(30)] public view.__U dialogRotX { get; set; }
+        [ProtoMember(30)] public float dialogRotX { get; set; }
         [ProtoMember(31)] public float dialogRotY { get; set; }
         [ProtoMember(32)] public float dialogRotZ { get; set; }
         [ProtoMember(33)] public float dialogScale { get; set; }
@@ -50,56 +50,52 @@ namespace config
         [ProtoMember(41)] public float feetPositionX { get; set; }
         [ProtoMember(42)] public float feetPositionY { get; set; }
         [ProtoMember(43)] public float feetPositionZ { get; set; }
-        [ProtoMember(44)] public view.__U GetEvolveCostHonor { get; set; }
-        [ProtoMember(45)] public view.__U GetEvolveLevel { get; set; }
-        [ProtoMember(46)] public string GetEvolveSkillPoint { get; set; }
-        [ProtoMember(47)] public view.__U GetSfUpCount { get; set; }
-        [ProtoMember(48)] public int gid { get; set; }
-        [ProtoMember(49)] public string headPoint { get; set; }
-        [ProtoMember(50)] public float headPositionX { get; set; }
-        [ProtoMember(51)] public float headPositionY { get; set; }
-        [ProtoMember(52)] public float headPositionZ { get; set; }
-        [ProtoMember(53)] public int height { get; set; }
-        [ProtoMember(54)] public List<int> hpGrow_X10 { get; set; } = new List<int>();
-        [ProtoMember(55)] public List<float> hurtRate { get; set; } = new List<float>();
-        [ProtoMember(56)] public string icon { get; set; }
-        [ProtoMember(57)] public List<string> intensifyId { get; set; } = new List<string>();
-        [ProtoMember(58)] public List<int> intensifyIdInt { get; set; } = new List<int>();
-        [ProtoMember(59)] public List<int> killToHeal { get; set; } = new List<int>();
-        [ProtoMember(60)] public string leftPoint { get; set; }
-        [ProtoMember(61)] public List<int> magicArmorGrow_X10 { get; set; } = new List<int>();
-        [ProtoMember(62)] public int masteryType { get; set; }
-        [ProtoMember(63)] public List<int> maxEnergy { get; set; } = new List<int>();
-        [ProtoMember(64)] public int mirror { get; set; }
-        [ProtoMember(65)] public string model { get; set; }
-        [ProtoMember(66)] public List<float> moveActRate { get; set; } = new List<float>();
-        [ProtoMember(67)] public List<int> moveActRate_X10 { get; set; } = new List<int>();
-        [ProtoMember(68)] public List<float> moveSpeed { get; set; } = new List<float>();
-        [ProtoMember(69)] public List<int> moveSpeed_X10 { get; set; } = new List<int>();
-        [ProtoMember(70)] public string nameId { get; set; }
+        [ProtoMember(44)] public int gid { get; set; }
+        [ProtoMember(45)] public string headPoint { get; set; }
+        [ProtoMember(46)] public float headPositionX { get; set; }
+        [ProtoMember(47)] public float headPositionY { get; set; }
+        [ProtoMember(48)] public float headPositionZ { get; set; }
+        [ProtoMember(49)] public int height { get; set; }
+        [ProtoMember(50)] public List<int> hpGrow_X10 { get; set; } = new List<int>();
+        [ProtoMember(51)] public List<float> hurtRate { get; set; } = new List<float>();
+        [ProtoMember(52)] public string icon { get; set; }
+        [ProtoMember(53)] public List<string> intensifyId { get; set; } = new List<string>();
+        [ProtoMember(54)] public List<int> intensifyIdInt { get; set; } = new List<int>();
+        [ProtoMember(55)] public List<int> killToHeal { get; set; } = new List<int>();
+        [ProtoMember(56)] public string leftPoint { get; set; }
+        [ProtoMember(57)] public List<int> magicArmorGrow_X10 { get; set; } = new List<int>();
+        [ProtoMember(58)] public int masteryType { get; set; }
+        [ProtoMember(59)] public List<int> maxEnergy { get; set; } = new List<int>();
+        [ProtoMember(60)] public int mirror { get; set; }
+        [ProtoMember(61)] public string model { get; set; }
+        [ProtoMember(62)] public List<float> moveActRate { get; set; } = new List<float>();
+        [ProtoMember(63)] public List<int> moveActRate_X10 { get; set; } = new List<int>();
+        [ProtoMember(64)] public List<float> moveSpeed { get; set; } = new List<float>();
+        [ProtoMember(65)] public List<int> moveSpeed_X10 { get; set; } = new List<int>();
+        [ProtoMember(66)] public string nameId { get; set; }
         public bool nameIdSpecified { get { return nameId != null; } set { if (!value) nameId = null; } }
-        [ProtoMember(71)] public List<int> petInfo { get; set; } = new List<int>();
-        [ProtoMember(72)] public List<int> physicalArmorGrow_X10 { get; set; } = new List<int>();
-        [ProtoMember(73)] public string playEffect { get; set; }
-        [ProtoMember(74)] public int powerGoldId { get; set; }
-        [ProtoMember(75)] public int powerRankGrowId { get; set; }
-        [ProtoMember(76)] public int quality { get; set; }
-        [ProtoMember(77)] public List<int> realMagic { get; set; } = new List<int>();
-        [ProtoMember(78)] public List<int> realPhysical { get; set; } = new List<int>();
-        [ProtoMember(79)] public List<int> recommendArt { get; set; } = new List<int>();
-        [ProtoMember(80)] public float recruitDirection { get; set; }
-        [ProtoMember(81)] public string rightPoint { get; set; }
-        [ProtoMember(82)] public float sceneSize { get; set; }
-        [ProtoMember(83)] public int sfConfId { get; set; }
-        [ProtoMember(84)] public int sfId { get; set; }
-        [ProtoMember(85)] public float shadowX { get; set; }
-        [ProtoMember(86)] public float shadowY { get; set; }
-        [ProtoMember(87)] public List<int> showFollow { get; set; } = new List<int>();
-        [ProtoMember(88)] public string texture { get; set; }
-        [ProtoMember(89)] public int type { get; set; }
-        [ProtoMember(90)] public float uiDirection { get; set; }
-        [ProtoMember(91)] public view.__U uiSize { get; set; }
-        [ProtoMember(92)] public int upgradeCount { get; set; }
-        [ProtoMember(93)] public int width { get; set; }
+        [ProtoMember(67)] public List<int> petInfo { get; set; } = new List<int>();
+        [ProtoMember(68)] public List<int> physicalArmorGrow_X10 { get; set; } = new List<int>();
+        [ProtoMember(69)] public string playEffect { get; set; }
+        [ProtoMember(70)] public int powerGoldId { get; set; }
+        [ProtoMember(71)] public int powerRankGrowId { get; set; }
+        [ProtoMember(72)] public int quality { get; set; }
+        [ProtoMember(73)] public List<int> realMagic { get; set; } = new List<int>();
+        [ProtoMember(74)] public List<int> realPhysical { get; set; } = new List<int>();
+        [ProtoMember(75)] public List<int> recommendArt { get; set; } = new List<int>();
+        [ProtoMember(76)] public float recruitDirection { get; set; }
+        [ProtoMember(77)] public string rightPoint { get; set; }
+        [ProtoMember(78)] public float sceneSize { get; set; }
+        [ProtoMember(79)] public int sfConfId { get; set; }
+        [ProtoMember(80)] public int sfId { get; set; }
+        [ProtoMember(81)] public float shadowX { get; set; }
+        [ProtoMember(82)] public float shadowY { get; set; }
+        [ProtoMember(83)] public List<int> showFollow { get; set; } = new List<int>();
+        [ProtoMember(84)] public string texture { get; set; }
+        [ProtoMember(85)] public int type { get; set; }
+        [ProtoMember(86)] public float uiDirection { get; set; }
+        [ProtoMember(87)] public float uiSize { get; set; }
+        [ProtoMember(88)] public int upgradeCount { get; set; }
+        [ProtoMember(89)] public int width { get; set; }
     }
 }

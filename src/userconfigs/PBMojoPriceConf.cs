@@ -5,7 +5,7 @@ namespace userconfigs
     [ProtoContract]
     public class PBMojoPriceConf
     {
-        [ProtoMember(1)] public view.__U eachTimeMojo { get; set; }
+        [ProtoMember(1)] public int eachTimeMojo { get; set; }
         [ProtoMember(2)] public int firstTimeMojo { get; set; }
         [ProtoMember(3)] public int gid { get; set; }
         [ProtoMember(4)] public string icon { get; set; }

@@ -7,10 +7,10 @@ namespace view
     {
         [ProtoMember(1)] public string allianceName { get; set; }
         [ProtoMember(2)] public int icon { get; set; }
-        [ProtoMember(3)] public __U levelId { get; set; }
+        [ProtoMember(3)] public int levelId { get; set; }
         [ProtoMember(4)] public string name { get; set; }
-        [ProtoMember(5)] public __U passTime { get; set; }
-        [ProtoMember(6)] public __U rankId { get; set; }
+        [ProtoMember(5)] public int passTime { get; set; }
+        [ProtoMember(6)] public int rankId { get; set; }
     }
 
     public sealed class PBViewAbyssInstanceRankSerializer : com.zenmera.ralrorex.ProtoMessageSerializer<PBViewAbyssInstanceRank> { }

@@ -7,12 +7,11 @@ namespace view
     public class PBViewAllianceInstance
     {
         [ProtoMember(1)] public List<int> bossType { get; set; } = new List<int>();
-        [ProtoMember(2)] public __U fightUser { get; set; }
+        [ProtoMember(2)] public PBViewUserSimple fightUser { get; set; }
         [ProtoMember(3)] public int instanceId { get; set; }
-        [ProtoMember(4)] public __U InstanceLevelState { get; set; }
-        [ProtoMember(5)] public __U levelId { get; set; }
-        [ProtoMember(6)] public __U progress { get; set; }
-        [ProtoMember(7)] public int state { get; set; }
+        [ProtoMember(4)] public int levelId { get; set; }
+        [ProtoMember(5)] public int progress { get; set; }
+        [ProtoMember(6)] public int state { get; set; }
 
         public enum PBAllianceInstanceStatus
         {

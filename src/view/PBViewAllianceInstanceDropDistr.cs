@@ -5,10 +5,10 @@ namespace view
     [ProtoContract]
     public class PBViewAllianceInstanceDropDistr
     {
-        [ProtoMember(1)] public __U distributer { get; set; }
+        [ProtoMember(1)] public string distributer { get; set; }
         [ProtoMember(2)] public long distTime { get; set; }
         [ProtoMember(3)] public int gid { get; set; }
-        [ProtoMember(4)] public __U userName { get; set; }
+        [ProtoMember(4)] public string userName { get; set; }
     }
 
     public sealed class PBViewAllianceInstanceDropDistrSerializer : com.zenmera.ralrorex.ProtoMessageSerializer<PBViewAllianceInstanceDropDistr> { }

@@ -5,7 +5,7 @@ namespace view
     [ProtoContract]
     public class PBViewAllianceInstanceMemberRank
     {
-        [ProtoMember(1)] public __U dps { get; set; }
+        [ProtoMember(1)] public int dps { get; set; }
         [ProtoMember(2)] public long userId { get; set; }
     }
 

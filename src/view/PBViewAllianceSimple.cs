@@ -12,11 +12,11 @@ namespace view
         [ProtoMember(5)] public long key { get; set; }
         [ProtoMember(6)] public int lastWarId { get; set; }
         [ProtoMember(7)] public string leaderName { get; set; }
-        [ProtoMember(8)] public __U memberCount { get; set; }
+        [ProtoMember(8)] public int memberCount { get; set; }
         [ProtoMember(9)] public int rank { get; set; }
-        [ProtoMember(10)] public __U score { get; set; }
+        [ProtoMember(10)] public int score { get; set; }
         [ProtoMember(11)] public string sign { get; set; }
-        [ProtoMember(12)] public __U vitality { get; set; }
+        [ProtoMember(12)] public int vitality { get; set; }
         [ProtoMember(13)] public int warStatus { get; set; }
 
         public enum AllianceWarStatus

@@ -9,7 +9,7 @@ namespace view
         [ProtoMember(1)] public List<PBViewChickenRunEscort.PBSingleEscort> items { get; set; } = new List<PBViewChickenRunEscort.PBSingleEscort>();
         [ProtoMember(2)] public bool openTime { get; set; }
         [ProtoMember(3)] public int remainEscortCount { get; set; }
-        [ProtoMember(4)] public __U self { get; set; }
+        [ProtoMember(4)] public PBViewChickenRunEscort.PBSingleEscort self { get; set; }
 
         [ProtoContract]
         public class PBSingleEscort

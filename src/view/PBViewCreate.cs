@@ -20,7 +20,7 @@ namespace view
         [ProtoMember(12)] public List<int> chartArtifactGid { get; set; } = new List<int>();
         [ProtoMember(13)] public List<PBViewEquipFragment> equipFragments { get; set; } = new List<PBViewEquipFragment>();
         [ProtoMember(14)] public List<PBViewEquip> equips { get; set; } = new List<PBViewEquip>();
-        [ProtoMember(15)] public List<__U> fragments { get; set; } = new List<__U>();
+        [ProtoMember(15)] public List<PBViewArtifactFragment> fragments { get; set; } = new List<PBViewArtifactFragment>();
         [ProtoMember(16)] public List<PBViewFriendRelation> friendRelation { get; set; } = new List<PBViewFriendRelation>();
         [ProtoMember(17)] public List<PBViewUserSimple> friends { get; set; } = new List<PBViewUserSimple>();
         [ProtoMember(18)] public List<PBViewGemFragment> gemFragment { get; set; } = new List<PBViewGemFragment>();

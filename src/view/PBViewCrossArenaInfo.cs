@@ -5,8 +5,8 @@ namespace view
     [ProtoContract]
     public class PBViewCrossArenaInfo
     {
-        [ProtoMember(1)] public __U crossChatServer { get; set; }
-        [ProtoMember(2)] public __U leftFightCount { get; set; }
+        [ProtoMember(1)] public string crossChatServer { get; set; }
+        [ProtoMember(2)] public int leftFightCount { get; set; }
         [ProtoMember(3)] public long leftToArenaFinish { get; set; }
 
         public enum PBCrossArenaStatus

@@ -13,7 +13,7 @@ namespace view
         [ProtoMember(5)] public List<int> deadHeros { get; set; } = new List<int>();
         [ProtoMember(6)] public List<int> fightedHeros { get; set; } = new List<int>();
         [ProtoMember(7)] public bool finalFinished { get; set; }
-        [ProtoMember(8)] public __U finalStage { get; set; }
+        [ProtoMember(8)] public int finalStage { get; set; }
         [ProtoMember(9)] public List<PBViewCrusade.PBFriendHero> friendHeros { get; set; } = new List<PBViewCrusade.PBFriendHero>();
         [ProtoMember(10)] public List<PBViewCrusade.PBOpponent> historyOpponents { get; set; } = new List<PBViewCrusade.PBOpponent>();
         [ProtoMember(11)] public List<PBViewCrusade.PBHistoryReward> historyRewards { get; set; } = new List<PBViewCrusade.PBHistoryReward>();
@@ -32,7 +32,7 @@ namespace view
             [ProtoMember(2)] public float energy { get; set; }
             [ProtoMember(3)] public bool friend { get; set; }
             [ProtoMember(4)] public int heroGid { get; set; }
-            [ProtoMember(5)] public List<__U> heroinfo { get; set; } = new List<__U>();
+            [ProtoMember(5)] public List<int> heroinfo { get; set; } = new List<int>();
             [ProtoMember(6)] public float hp { get; set; }
             [ProtoMember(7)] public int soldierLevel { get; set; }
             [ProtoMember(8)] public int status { get; set; }
@@ -67,7 +67,7 @@ namespace view
             [ProtoMember(5)] public int index { get; set; }
             [ProtoMember(6)] public int level { get; set; }
             [ProtoMember(7)] public string nickname { get; set; }
-            [ProtoMember(8)] public __U powerRank { get; set; }
+            [ProtoMember(8)] public long powerRank { get; set; }
         }
     }
 

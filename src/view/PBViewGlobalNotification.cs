@@ -6,7 +6,7 @@ namespace view
     [ProtoContract]
     public class PBViewGlobalNotification
     {
-        [ProtoMember(1)] public __U content { get; set; }
+        [ProtoMember(1)] public PBStringExtraConf content { get; set; }
         [ProtoMember(2)] public string contentId { get; set; }
         [ProtoMember(3)] public List<string> contentParams { get; set; } = new List<string>();
         [ProtoMember(4)] public int contentSeperateIndex { get; set; }

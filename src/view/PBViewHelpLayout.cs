@@ -6,8 +6,8 @@ namespace view
     [ProtoContract]
     public class PBViewHelpLayout
     {
-        [ProtoMember(1)] public List<__U> armyData { get; set; } = new List<__U>();
-        [ProtoMember(2)] public __U armyVersion { get; set; }
+        [ProtoMember(1)] public List<int> armyData { get; set; } = new List<int>();
+        [ProtoMember(2)] public int armyVersion { get; set; }
         [ProtoMember(3)] public string friendName { get; set; }
         [ProtoMember(4)] public long id { get; set; }
         [ProtoMember(5)] public int income { get; set; }

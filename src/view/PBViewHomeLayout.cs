@@ -6,12 +6,12 @@ namespace view
     [ProtoContract]
     public class PBViewHomeLayout
     {
-        [ProtoMember(1)] public List<__U> friendArmyData { get; set; } = new List<__U>();
-        [ProtoMember(2)] public __U friendArmyVersion { get; set; }
+        [ProtoMember(1)] public List<int> friendArmyData { get; set; } = new List<int>();
+        [ProtoMember(2)] public int friendArmyVersion { get; set; }
         [ProtoMember(3)] public string friendName { get; set; }
         [ProtoMember(4)] public long leftTime { get; set; }
         [ProtoMember(5)] public List<int> myArmyData { get; set; } = new List<int>();
-        [ProtoMember(6)] public __U myArmyVersion { get; set; }
+        [ProtoMember(6)] public int myArmyVersion { get; set; }
     }
 
     public sealed class PBViewHomeLayoutSerializer : com.zenmera.ralrorex.ProtoMessageSerializer<PBViewHomeLayout> { }

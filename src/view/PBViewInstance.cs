@@ -13,18 +13,21 @@ namespace view
         [ProtoMember(3)] public bool lastEliteFinished { get { return _lastEliteFinished ?? default(bool); } set { _lastEliteFinished = value; } }
         private bool? _lastEliteFinished;
         public bool lastEliteFinishedSpecified { get { return _lastEliteFinished != null; } set { if (value == (_lastEliteFinished == null)) _lastEliteFinished = value ? lastEliteFinished : (bool?)null; } }
-        [ProtoMember(4)] public __U lastEliteLevelId { get; set; }
-        public bool lastEliteLevelIdSpecified { get { return lastEliteLevelId != null; } set { if (!value) lastEliteLevelId = null; } }
+        [ProtoMember(4)] public long lastEliteLevelId { get { return _lastEliteLevelId ?? default(long); } set { _lastEliteLevelId = value; } }
+        private long? _lastEliteLevelId;
+        public bool lastEliteLevelIdSpecified { get { return _lastEliteLevelId != null; } set { if (value == (_lastEliteLevelId == null)) _lastEliteLevelId = value ? lastEliteLevelId : (long?)null; } }
         [ProtoMember(5)] public bool lastFinished { get { return _lastFinished ?? default(bool); } set { _lastFinished = value; } }
         private bool? _lastFinished;
         public bool lastFinishedSpecified { get { return _lastFinished != null; } set { if (value == (_lastFinished == null)) _lastFinished = value ? lastFinished : (bool?)null; } }
-        [ProtoMember(6)] public __U lastLevelId { get; set; }
-        public bool lastLevelIdSpecified { get { return lastLevelId != null; } set { if (!value) lastLevelId = null; } }
+        [ProtoMember(6)] public long lastLevelId { get { return _lastLevelId ?? default(long); } set { _lastLevelId = value; } }
+        private long? _lastLevelId;
+        public bool lastLevelIdSpecified { get { return _lastLevelId != null; } set { if (value == (_lastLevelId == null)) _lastLevelId = value ? lastLevelId : (long?)null; } }
         [ProtoMember(7)] public int maxCount { get; set; }
         [ProtoMember(8)] public int playCount { get; set; }
         [ProtoMember(9)] public List<int> starData { get; set; } = new List<int>();
-        [ProtoMember(10)] public __U sweepCoolDown { get; set; }
-        public bool sweepCoolDownSpecified { get { return sweepCoolDown != null; } set { if (!value) sweepCoolDown = null; } }
+        [ProtoMember(10)] public long sweepCoolDown { get { return _sweepCoolDown ?? default(long); } set { _sweepCoolDown = value; } }
+        private long? _sweepCoolDown;
+        public bool sweepCoolDownSpecified { get { return _sweepCoolDown != null; } set { if (value == (_sweepCoolDown == null)) _sweepCoolDown = value ? sweepCoolDown : (long?)null; } }
         [ProtoMember(11)] public int type { get; set; }
     }
 

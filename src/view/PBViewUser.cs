@@ -125,7 +125,7 @@ namespace view
         public bool hasUserArtSkillSpecified { get { return _hasUserArtSkill != null; } set { if (value == (_hasUserArtSkill == null)) _hasUserArtSkill = value ? hasUserArtSkill : (bool?)null; } }
         [ProtoMember(76)] public bool hasUserRune { get; set; }
         [ProtoMember(77)] public PBViewHelpUserInfo helpUserInfo { get; set; }
-        [ProtoMember(78)] public List<__U> heroArtFragments { get; set; } = new List<__U>();
+        [ProtoMember(78)] public List<PBViewArtifactFragment> heroArtFragments { get; set; } = new List<PBViewArtifactFragment>();
         [ProtoMember(79)] public List<PBViewHero> heroes { get; set; } = new List<PBViewHero>();
         [ProtoMember(80)] public PBViewHomeLayout homeLayout { get; set; }
         [ProtoMember(81)] public int icon { get; set; }

@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections;
 using System;
 using LittleEmpire2.BuildIn.UI;
+using LittleEmpire2.Deployment;
 using System.IO;
 
 namespace LittleEmpire2.GameLogic

@@ -9,6 +9,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
     using LittleEmpire2.GameLogic.GameEvent;
     using LittleEmpire2.GameLogic.GameState;
     using LittleEmpire2.GameLogic.UI;
+    using LittleEmpire2.Log;
     using System;
     using System.Collections.Generic;
     using System.IO;

@@ -25,7 +25,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
 
             var errorReportMessage = HttpMessageBuilder.Instance.BuildCommonMessage<PBSendClientErrorMessage>();
             // This overrides the version set by BuildCommonMessage with Client.Version.Dev.
-            errorReportMessage.commonRequest.version = Client.Version.Dev;
+            errorReportMessage.commonRequest.version = Deployment.DeployManager.Client.Version.Dev;
             errorReportMessage.request.error = exceptionContent;
             var baseMessage = new PBBaseMessage();
 

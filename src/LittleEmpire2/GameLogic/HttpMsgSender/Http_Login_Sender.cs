@@ -12,6 +12,7 @@ using LittleEmpire2.Base.NetWork;
 using System.Linq;
 using LittleEmpire2.GameLogic;
 using UnityEngine;
+using LittleEmpire2.Log;
 
 namespace LittleEmpire2.GameLogic.HttpMsgSender
 {

@@ -14,6 +14,8 @@ namespace com.zenmera.ralrorexserver.proto.chat
         [ProtoContract]
         public class PBLoginConf
         {
+            [ProtoMember(1)] public int allianceSendDuration { get; set; }
+            [ProtoMember(2)] public int sendDuration { get; set; }
         }
 
         [ProtoContract]
@@ -25,6 +27,7 @@ namespace com.zenmera.ralrorexserver.proto.chat
         [ProtoContract]
         public class PBResponse
         {
+            [ProtoMember(1)] public PBChatLoginMessage.PBLoginConf conf { get; set; }
         }
     }
 
