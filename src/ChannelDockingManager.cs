@@ -1,4 +1,3 @@
-using LittleEmpire2.GameLogic.HttpMsgSender;
 using PlatformServices;
 
 /// <summary>
@@ -8,8 +7,7 @@ using PlatformServices;
 public class ChannelDockingManager
 {
     /// <summary>
-    /// Buys the item in CurrentItemConf for the server order CurrentOrderId. A paid purchase's
-    /// receipt goes to the server to be checked; the server then grants the item.
+    /// Buys the item in CurrentItemConf for the server order CurrentOrderId through the store.
     /// </summary>
     public class PurchaseManager
     {
@@ -19,17 +17,7 @@ public class ChannelDockingManager
 
         public void Purchase()
         {
-            Store.Buy(CurrentItemConf.itemId, CurrentOrderId, OnPaid, OnNotPaid);
-        }
-
-        private void OnPaid(string receipt)
-        {
-            HttpShopSender.VerifyPurchaseReceipt(Store.Source, receipt);
-        }
-
-        private void OnNotPaid(string reason)
-        {
-            Logger.Log("Purchase of order " + CurrentOrderId + " not completed: " + reason);
+            GooglePlatform.pay(CurrentOrderId, CurrentItemConf.itemId);
         }
     }
 
@@ -66,12 +54,11 @@ public class ChannelDockingManager
     }
 
     /// <summary>
-    /// Asks the store about the products of the comma-joined ids.
+    /// Asks the store about the products of the comma-joined ids, for their prices.
     /// </summary>
     public void GetProductId(string productIds)
     {
-        string[] products = Store.RequestProducts(productIds.Split(','));
-        Logger.Log("Store products: " + products.Length + " of " + productIds);
+        ProductInfoManager.Instance.SetProducts(Store.RequestProducts(productIds.Split(',')));
     }
 
     public void ShowChannelCenterView()

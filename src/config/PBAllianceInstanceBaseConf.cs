@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using ProtoBuf;
 
 namespace config
@@ -8,5 +9,6 @@ namespace config
         [ProtoMember(1)] public int instanceId { get; set; }
         [ProtoMember(2)] public string nameId { get; set; }
         [ProtoMember(3)] public int resetCost { get; set; }
+        [ProtoMember(4)] public List<int> rewards { get; set; } = new List<int>();
     }
 }

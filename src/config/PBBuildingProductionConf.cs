@@ -10,6 +10,6 @@ namespace config
         [ProtoMember(2)] public List<PBConfReward> cost { get; set; } = new List<PBConfReward>();
         [ProtoMember(3)] public int productionId { get; set; }
         [ProtoMember(4)] public int productionLevel { get; set; }
-        [ProtoMember(5)] public long useTime { get; set; }
+        [ProtoMember(5)] public int useTime { get; set; }
     }
 }

@@ -6,16 +6,14 @@ namespace config
     public class PBCondition
     {
         [ProtoMember(1)] public int comparator { get; set; }
-        [ProtoMember(2)] public int condition2 { get; set; }
-        [ProtoMember(3)] public PBAbilityType leftAbility { get; set; }
-        [ProtoMember(4)] public double leftDouble { get; set; }
-        [ProtoMember(5)] public int leftInt { get; set; }
-        [ProtoMember(6)] public PBCondition.PBVarEnum leftVarEnum { get; set; }
-        [ProtoMember(7)] public PBAbilityType rightAbility { get; set; }
-        [ProtoMember(8)] public double rightDouble { get; set; }
-        [ProtoMember(9)] public int rightInt { get; set; }
-        [ProtoMember(10)] public PBCondition.PBVarEnum rightVarEnum { get; set; }
-        [ProtoMember(11)] public int targetCount { get; set; }
+        [ProtoMember(2)] public PBAbilityType leftAbility { get; set; }
+        [ProtoMember(3)] public double leftDouble { get; set; }
+        [ProtoMember(4)] public int leftInt { get; set; }
+        [ProtoMember(5)] public PBCondition.PBVarEnum leftVarEnum { get; set; }
+        [ProtoMember(6)] public PBAbilityType rightAbility { get; set; }
+        [ProtoMember(7)] public double rightDouble { get; set; }
+        [ProtoMember(8)] public int rightInt { get; set; }
+        [ProtoMember(9)] public PBCondition.PBVarEnum rightVarEnum { get; set; }
 
         public enum PBVarEnum
         {

@@ -7,6 +7,6 @@ namespace config
     public class PBConditionsConf
     {
         [ProtoMember(1)] public List<PBCondition> condition { get; set; } = new List<PBCondition>();
-        [ProtoMember(2)] public view.__U gid { get; set; }
+        [ProtoMember(2)] public int gid { get; set; }
     }
 }

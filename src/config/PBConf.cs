@@ -65,7 +65,7 @@ namespace config
         [ProtoMember(57)] public List<PBScenarioConf> scenarioConfs { get; set; } = new List<PBScenarioConf>();
         [ProtoMember(58)] public List<PBScrollConf> scrolls { get; set; } = new List<PBScrollConf>();
         [ProtoMember(59)] public List<PBSkillConf> skillConf { get; set; } = new List<PBSkillConf>();
-        [ProtoMember(60)] public view.__U skillEffectCompressed { get; set; }
+        [ProtoMember(60)] public bool skillEffectCompressed { get; set; }
         [ProtoMember(61)] public List<PBSkillLevelCost> skillLevelCosts { get; set; } = new List<PBSkillLevelCost>();
         [ProtoMember(62)] public List<PBSoulFragmentConf> soulFragmentConf { get; set; } = new List<PBSoulFragmentConf>();
         [ProtoMember(63)] public List<PBStarChestConf> starChestConfs { get; set; } = new List<PBStarChestConf>();

@@ -6,7 +6,7 @@ namespace config
     [ProtoContract]
     public class PBDailyTaskConf
     {
-        [ProtoMember(1)] public PBCondition condition { get; set; }
+        [ProtoMember(1)] public PBTaskConditionConf condition { get; set; }
         [ProtoMember(2)] public int gid { get; set; }
         [ProtoMember(3)] public string nameId { get; set; }
         [ProtoMember(4)] public List<PBConfReward> rewards { get; set; } = new List<PBConfReward>();

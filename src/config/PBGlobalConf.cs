@@ -46,8 +46,8 @@ namespace config
         [ProtoMember(38)] public int guildWarSkipSwitchLv { get; set; }
         [ProtoMember(39)] public int heroResetMojo { get; set; }
         [ProtoMember(40)] public int homeDefendLevel { get; set; }
-        [ProtoMember(41)] public int hpRecoverRate { get; set; }
-        [ProtoMember(42)] public view.__U idleTime { get; set; }
+        [ProtoMember(41)] public float hpRecoverRate { get; set; }
+        [ProtoMember(42)] public int idleTime { get; set; }
         [ProtoMember(43)] public int idleTimeFrame { get; set; }
         [ProtoMember(44)] public int instanceElitResetItem { get; set; }
         [ProtoMember(45)] public int instanceResetItemId { get; set; }

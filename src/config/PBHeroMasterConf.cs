@@ -16,7 +16,7 @@ namespace config
         {
             [ProtoMember(1)] public List<PBAbilityType> ability { get; set; } = new List<PBAbilityType>();
             [ProtoMember(2)] public int type { get; set; }
-            [ProtoMember(3)] public List<float> value { get; set; } = new List<float>();
+            [ProtoMember(3)] public List<int> value { get; set; } = new List<int>();
         }
     }
 }

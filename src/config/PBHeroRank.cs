@@ -2,11 +2,11 @@ namespace config
 {
     public enum PBHeroRank
     {
-        HeroBanShenXing = 0,
-        HeroChuanQiXing = 1,
-        HeroJingYingXing = 2,
+        HeroJingYingXing = 1,
+        HeroChuanQiXing = 2,
         HeroShenQiXing = 3,
-        HeroTianZuXing = 4,
-        HeroZhanShenXing = 5
+        HeroBanShenXing = 4,
+        HeroZhanShenXing = 5,
+        HeroTianZuXing = 6
     }
 }

@@ -7,6 +7,5 @@ namespace config
     {
         [ProtoMember(1)] public int gid { get; set; }
         [ProtoMember(2)] public string iconId { get; set; }
-        [ProtoMember(3)] public view.__U Split { get; set; }
     }
 }

@@ -6,17 +6,10 @@ namespace config
     [ProtoContract]
     public class PBNewerTaskConf
     {
-        [ProtoMember(1)] public PBNewerTaskConf.PBNewerTaskCondition conditionList { get; set; }
+        [ProtoMember(1)] public PBTaskConditionConf conditionList { get; set; }
         [ProtoMember(2)] public int gid { get; set; }
         [ProtoMember(3)] public List<PBConfReward> rewards { get; set; } = new List<PBConfReward>();
         [ProtoMember(4)] public string target { get; set; }
         [ProtoMember(5)] public int taskLink { get; set; }
-
-        [ProtoContract]
-        public class PBNewerTaskCondition
-        {
-            [ProtoMember(1)] public List<int> condition { get; set; } = new List<int>();
-            [ProtoMember(2)] public int targetCount { get; set; }
-        }
     }
 }

@@ -12,27 +12,27 @@ namespace config
         [ProtoMember(2)] public PBAbilityType extra0Ability { get { return _extra0Ability ?? default(PBAbilityType); } set { _extra0Ability = value; } }
         private PBAbilityType? _extra0Ability;
         public bool extra0AbilitySpecified { get { return _extra0Ability != null; } set { if (value == (_extra0Ability == null)) _extra0Ability = value ? extra0Ability : (PBAbilityType?)null; } }
-        [ProtoMember(3)] public double extra0Float { get { return _extra0Float ?? default(double); } set { _extra0Float = value; } }
-        private double? _extra0Float;
-        public bool extra0FloatSpecified { get { return _extra0Float != null; } set { if (value == (_extra0Float == null)) _extra0Float = value ? extra0Float : (double?)null; } }
-        [ProtoMember(4)] public double extra0Int { get { return _extra0Int ?? default(double); } set { _extra0Int = value; } }
-        private double? _extra0Int;
-        public bool extra0IntSpecified { get { return _extra0Int != null; } set { if (value == (_extra0Int == null)) _extra0Int = value ? extra0Int : (double?)null; } }
+        [ProtoMember(3)] public float extra0Float { get { return _extra0Float ?? default(float); } set { _extra0Float = value; } }
+        private float? _extra0Float;
+        public bool extra0FloatSpecified { get { return _extra0Float != null; } set { if (value == (_extra0Float == null)) _extra0Float = value ? extra0Float : (float?)null; } }
+        [ProtoMember(4)] public int extra0Int { get { return _extra0Int ?? default(int); } set { _extra0Int = value; } }
+        private int? _extra0Int;
+        public bool extra0IntSpecified { get { return _extra0Int != null; } set { if (value == (_extra0Int == null)) _extra0Int = value ? extra0Int : (int?)null; } }
         [ProtoMember(5)] public PBAbilityType extra1Ability { get { return _extra1Ability ?? default(PBAbilityType); } set { _extra1Ability = value; } }
         private PBAbilityType? _extra1Ability;
         public bool extra1AbilitySpecified { get { return _extra1Ability != null; } set { if (value == (_extra1Ability == null)) _extra1Ability = value ? extra1Ability : (PBAbilityType?)null; } }
-        [ProtoMember(6)] public double extra1Float { get { return _extra1Float ?? default(double); } set { _extra1Float = value; } }
-        private double? _extra1Float;
-        public bool extra1FloatSpecified { get { return _extra1Float != null; } set { if (value == (_extra1Float == null)) _extra1Float = value ? extra1Float : (double?)null; } }
-        [ProtoMember(7)] public double extra1Int { get { return _extra1Int ?? default(double); } set { _extra1Int = value; } }
-        private double? _extra1Int;
-        public bool extra1IntSpecified { get { return _extra1Int != null; } set { if (value == (_extra1Int == null)) _extra1Int = value ? extra1Int : (double?)null; } }
-        [ProtoMember(8)] public double extra2Float { get { return _extra2Float ?? default(double); } set { _extra2Float = value; } }
-        private double? _extra2Float;
-        public bool extra2FloatSpecified { get { return _extra2Float != null; } set { if (value == (_extra2Float == null)) _extra2Float = value ? extra2Float : (double?)null; } }
-        [ProtoMember(9)] public double extra2Int { get { return _extra2Int ?? default(double); } set { _extra2Int = value; } }
-        private double? _extra2Int;
-        public bool extra2IntSpecified { get { return _extra2Int != null; } set { if (value == (_extra2Int == null)) _extra2Int = value ? extra2Int : (double?)null; } }
+        [ProtoMember(6)] public float extra1Float { get { return _extra1Float ?? default(float); } set { _extra1Float = value; } }
+        private float? _extra1Float;
+        public bool extra1FloatSpecified { get { return _extra1Float != null; } set { if (value == (_extra1Float == null)) _extra1Float = value ? extra1Float : (float?)null; } }
+        [ProtoMember(7)] public int extra1Int { get { return _extra1Int ?? default(int); } set { _extra1Int = value; } }
+        private int? _extra1Int;
+        public bool extra1IntSpecified { get { return _extra1Int != null; } set { if (value == (_extra1Int == null)) _extra1Int = value ? extra1Int : (int?)null; } }
+        [ProtoMember(8)] public float extra2Float { get { return _extra2Float ?? default(float); } set { _extra2Float = value; } }
+        private float? _extra2Float;
+        public bool extra2FloatSpecified { get { return _extra2Float != null; } set { if (value == (_extra2Float == null)) _extra2Float = value ? extra2Float : (float?)null; } }
+        [ProtoMember(9)] public int extra2Int { get { return _extra2Int ?? default(int); } set { _extra2Int = value; } }
+        private int? _extra2Int;
+        public bool extra2IntSpecified { get { return _extra2Int != null; } set { if (value == (_extra2Int == null)) _extra2Int = value ? extra2Int : (int?)null; } }
         [ProtoMember(10)] public List<int> flags { get; set; } = new List<int>();
         [ProtoMember(11)] public int modifierEnum { get { return _modifierEnum ?? default(int); } set { _modifierEnum = value; } }
         private int? _modifierEnum;

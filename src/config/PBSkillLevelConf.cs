@@ -6,18 +6,21 @@ namespace config
     [ProtoContract]
     public class PBSkillLevelConf
     {
-        [ProtoMember(1)] public view.__U apRate_X10000 { get; set; }
-        public bool apRate_X10000Specified { get { return apRate_X10000 != null; } set { if (!value) apRate_X10000 = null; } }
-        [ProtoMember(2)] public view.__U attackRate_X10000 { get; set; }
-        public bool attackRate_X10000Specified { get { return attackRate_X10000 != null; } set { if (!value) attackRate_X10000 = null; } }
-        [ProtoMember(3)] public view.__U autoSpellDelay { get; set; }
-        [ProtoMember(4)] public view.__U autoSpellDuration { get; set; }
-        [ProtoMember(5)] public view.__U autoSpellLevel { get; set; }
-        [ProtoMember(6)] public view.__U autoSpellType { get; set; }
-        public bool autoSpellTypeSpecified { get { return autoSpellType != null; } set { if (!value) autoSpellType = null; } }
+        [ProtoMember(1)] public int apRate_X10000 { get { return _apRate_X10000 ?? default(int); } set { _apRate_X10000 = value; } }
+        private int? _apRate_X10000;
+        public bool apRate_X10000Specified { get { return _apRate_X10000 != null; } set { if (value == (_apRate_X10000 == null)) _apRate_X10000 = value ? apRate_X10000 : (int?)null; } }
+        [ProtoMember(2)] public int attackRate_X10000 { get { return _attackRate_X10000 ?? default(int); } set { _attackRate_X10000 = value; } }
+        private int? _attackRate_X10000;
+        public bool attackRate_X10000Specified { get { return _attackRate_X10000 != null; } set { if (value == (_attackRate_X10000 == null)) _attackRate_X10000 = value ? attackRate_X10000 : (int?)null; } }
+        [ProtoMember(3)] public int autoSpellDelay { get; set; }
+        [ProtoMember(4)] public int autoSpellDuration { get; set; }
+        [ProtoMember(5)] public int autoSpellLevel { get; set; }
+        [ProtoMember(6)] public int autoSpellType { get { return _autoSpellType ?? default(int); } set { _autoSpellType = value; } }
+        private int? _autoSpellType;
+        public bool autoSpellTypeSpecified { get { return _autoSpellType != null; } set { if (value == (_autoSpellType == null)) _autoSpellType = value ? autoSpellType : (int?)null; } }
         [ProtoMember(7)] public List<PBSkillEffectConf> effects { get; set; } = new List<PBSkillEffectConf>();
-        [ProtoMember(8)] public view.__U extraDamageInt { get; set; }
-        [ProtoMember(9)] public view.__U extraShoot_X10000 { get; set; }
+        [ProtoMember(8)] public int extraDamageInt { get; set; }
+        [ProtoMember(9)] public int extraShoot_X10000 { get; set; }
         [ProtoMember(10)] public float field0 { get { return _field0 ?? default(float); } set { _field0 = value; } }
         private float? _field0;
         public bool field0Specified { get { return _field0 != null; } set { if (value == (_field0 == null)) _field0 = value ? field0 : (float?)null; } }
@@ -48,7 +51,8 @@ namespace config
         [ProtoMember(19)] public float field6 { get { return _field6 ?? default(float); } set { _field6 = value; } }
         private float? _field6;
         public bool field6Specified { get { return _field6 != null; } set { if (value == (_field6 == null)) _field6 = value ? field6 : (float?)null; } }
-        [ProtoMember(20)] public view.__U initialCD { get; set; }
-        public bool initialCDSpecified { get { return initialCD != null; } set { if (!value) initialCD = null; } }
+        [ProtoMember(20)] public int initialCD { get { return _initialCD ?? default(int); } set { _initialCD = value; } }
+        private int? _initialCD;
+        public bool initialCDSpecified { get { return _initialCD != null; } set { if (value == (_initialCD == null)) _initialCD = value ? initialCD : (int?)null; } }
     }
 }

@@ -5,6 +5,6 @@ namespace config
     [ProtoContract]
     public class PBTechLevelConf
     {
-        [ProtoMember(1)] public double techVal { get; set; }
+        [ProtoMember(1)] public int techVal { get; set; }
     }
 }

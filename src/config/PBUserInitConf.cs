@@ -5,5 +5,6 @@ namespace config
     [ProtoContract]
     public class PBUserInitConf
     {
+        [ProtoMember(1)] public int population { get; set; }
     }
 }

@@ -44,11 +44,14 @@ namespace rpc
             [ProtoMember(2)] public List<view.PBViewReward> reward { get; set; } = new List<view.PBViewReward>();
             [ProtoMember(3)] public int star { get; set; }
             [ProtoMember(4)] public view.PBBattleSummaryMessage summary { get; set; }
+            [ProtoMember(5)] public List<view.PBViewReward> extraReward { get; set; } = new List<view.PBViewReward>();
+            [ProtoMember(6)] public List<PBAbyssInstanceFightMessage.PBSweepReward> sweepReward { get; set; } = new List<PBAbyssInstanceFightMessage.PBSweepReward>();
         }
 
         [ProtoContract]
         public class PBSweepReward
         {
+            [ProtoMember(1)] public List<view.PBViewReward> reward { get; set; } = new List<view.PBViewReward>();
         }
     }
 

@@ -23,6 +23,7 @@ namespace rpc
         [ProtoContract]
         public class PBResponse
         {
+            [ProtoMember(1)] public LBE.Data.PlaybackData playback { get; set; }
         }
     }
 

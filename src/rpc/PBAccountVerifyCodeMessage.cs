@@ -20,6 +20,9 @@ namespace rpc
         [ProtoContract]
         public class PBResponse
         {
+            [ProtoMember(1)] public int cooldownTime { get { return _cooldownTime ?? default(int); } set { _cooldownTime = value; } }
+            private int? _cooldownTime;
+            public bool cooldownTimeSpecified { get { return _cooldownTime != null; } set { if (value == (_cooldownTime == null)) _cooldownTime = value ? cooldownTime : (int?)null; } }
         }
     }
 

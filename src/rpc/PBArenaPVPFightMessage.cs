@@ -23,7 +23,7 @@ namespace rpc
         [ProtoContract]
         public class PBResponse
         {
-            [ProtoMember(1)] public List<long> heroData { get; set; } = new List<long>();
+            [ProtoMember(1)] public List<int> heroData { get; set; } = new List<int>();
             [ProtoMember(2)] public string oppName { get; set; }
             [ProtoMember(3)] public List<view.PBViewPVPOpponent> opps { get; set; } = new List<view.PBViewPVPOpponent>();
             [ProtoMember(4)] public LBE.Data.PlaybackData playback { get; set; }

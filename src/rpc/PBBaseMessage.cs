@@ -3,6 +3,10 @@ using ProtoBuf;
 
 namespace rpc
 {
+    /// <summary>
+    /// One request or answer of a batch: action names the sub-message that is set. Each action has one property, named
+    /// as the action with its first letter lowered (Action.BuildingSell: buildingSell), which PBBaseMessageExtension looks up by name.
+    /// </summary>
     [ProtoContract]
     public class PBBaseMessage
     {

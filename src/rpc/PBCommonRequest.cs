@@ -18,7 +18,7 @@ namespace rpc
         [ProtoMember(9)] public int messageId { get; set; }
         [ProtoMember(10)] public int strExtraVersion { get; set; }
         [ProtoMember(11)] public string token { get; set; }
-        [ProtoMember(12)] public int version { get; set; }
+        [ProtoMember(12)] public string version { get; set; }
     }
 
     public sealed class PBCommonRequestSerializer : com.zenmera.ralrorex.ProtoMessageSerializer<PBCommonRequest> { }

@@ -31,15 +31,15 @@ namespace rpc
         [ProtoMember(16)] public List<userconfigs.PBMojoConf> mojoConfs { get; set; } = new List<userconfigs.PBMojoConf>();
         [ProtoMember(17)] public userconfigs.PBMysterySummonConf mysterySummon { get; set; }
         [ProtoMember(18)] public List<view.PBViewNotification> notifications { get; set; } = new List<view.PBViewNotification>();
-        [ProtoMember(19)] public long offsetInMinute { get { return _offsetInMinute ?? default(long); } set { _offsetInMinute = value; } }
-        private long? _offsetInMinute;
-        public bool offsetInMinuteSpecified { get { return _offsetInMinute != null; } set { if (value == (_offsetInMinute == null)) _offsetInMinute = value ? offsetInMinute : (long?)null; } }
+        [ProtoMember(19)] public int offsetInMinute { get { return _offsetInMinute ?? default(int); } set { _offsetInMinute = value; } }
+        private int? _offsetInMinute;
+        public bool offsetInMinuteSpecified { get { return _offsetInMinute != null; } set { if (value == (_offsetInMinute == null)) _offsetInMinute = value ? offsetInMinute : (int?)null; } }
         [ProtoMember(20)] public string server { get; set; }
         public bool serverSpecified { get { return server != null; } set { if (!value) server = null; } }
         [ProtoMember(21)] public int serverTimestamp { get { return _serverTimestamp ?? default(int); } set { _serverTimestamp = value; } }
         private int? _serverTimestamp;
         public bool serverTimestampSpecified { get { return _serverTimestamp != null; } set { if (value == (_serverTimestamp == null)) _serverTimestamp = value ? serverTimestamp : (int?)null; } }
-        [ProtoMember(22)] public view.PBStringExtraConf stringExtraConf { get; set; }
+        [ProtoMember(22)] public byte[] stringExtraConf { get; set; }
         [ProtoMember(23)] public bool success { get; set; }
         [ProtoMember(24)] public view.PBViewUpdate update { get; set; }
     }

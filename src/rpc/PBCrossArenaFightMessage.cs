@@ -14,7 +14,7 @@ namespace rpc
         [ProtoContract]
         public class PBRequest
         {
-            [ProtoMember(1)] public List<long> layout { get; set; } = new List<long>();
+            [ProtoMember(1)] public List<view.PBViewLayout> layout { get; set; } = new List<view.PBViewLayout>();
             [ProtoMember(2)] public int rank { get; set; }
         }
 

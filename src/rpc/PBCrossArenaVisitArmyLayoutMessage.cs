@@ -20,6 +20,8 @@ namespace rpc
         [ProtoContract]
         public class PBResponse
         {
+            [ProtoMember(1)] public List<int> armyData { get; set; } = new List<int>();
+            [ProtoMember(2)] public int version { get; set; }
         }
     }
 

@@ -15,7 +15,7 @@ namespace rpc
         public class PBRequest
         {
             [ProtoMember(1)] public long equipId { get; set; }
-            [ProtoMember(2)] public List<int> gemId { get; set; } = new List<int>();
+            [ProtoMember(2)] public List<long> gemId { get; set; } = new List<long>();
             [ProtoMember(3)] public List<int> slot { get; set; } = new List<int>();
         }
 

@@ -32,7 +32,7 @@ namespace rpc
         [ProtoContract]
         public class PBResponse
         {
-            [ProtoMember(1)] public List<view.PBViewMail> mail { get; set; } = new List<view.PBViewMail>();
+            [ProtoMember(1)] public List<view.PBViewMailTransferContent> mail { get; set; } = new List<view.PBViewMailTransferContent>();
         }
     }
 

@@ -10,7 +10,7 @@ namespace userconfigs
         [ProtoMember(3)] public int gid { get; set; }
         [ProtoMember(4)] public string icon { get; set; }
         [ProtoMember(5)] public string itemId { get; set; }
-        [ProtoMember(6)] public PBMojoConf mojo { get; set; }
+        [ProtoMember(6)] public int mojo { get; set; }
         [ProtoMember(7)] public int mojoPerDay { get; set; }
         [ProtoMember(8)] public string nameId { get; set; }
         [ProtoMember(9)] public int rmbPrice { get; set; }

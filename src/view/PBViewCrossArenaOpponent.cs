@@ -6,7 +6,7 @@ namespace view
     [ProtoContract]
     public class PBViewCrossArenaOpponent
     {
-        [ProtoMember(1)] public List<PBViewHero> heros { get; set; } = new List<PBViewHero>();
+        [ProtoMember(1)] public List<PBViewUserHerosSimple> heros { get; set; } = new List<PBViewUserHerosSimple>();
         [ProtoMember(2)] public PBViewUserSimple userSimple { get; set; }
 
         [ProtoContract]

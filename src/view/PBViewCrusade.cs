@@ -29,14 +29,14 @@ namespace view
         public class PBFriendHero
         {
             [ProtoMember(1)] public string allianceName { get; set; }
-            [ProtoMember(2)] public float energy { get; set; }
+            [ProtoMember(2)] public int energy { get; set; }
             [ProtoMember(3)] public bool friend { get; set; }
             [ProtoMember(4)] public int heroGid { get; set; }
             [ProtoMember(5)] public List<int> heroinfo { get; set; } = new List<int>();
-            [ProtoMember(6)] public float hp { get; set; }
+            [ProtoMember(6)] public int hp { get; set; }
             [ProtoMember(7)] public int soldierLevel { get; set; }
             [ProtoMember(8)] public int status { get; set; }
-            [ProtoMember(9)] public PBViewUser user { get; set; }
+            [ProtoMember(9)] public PBViewUserSimple user { get; set; }
         }
 
         [ProtoContract]

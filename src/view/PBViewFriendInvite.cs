@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using ProtoBuf;
 
 namespace view
@@ -5,6 +6,7 @@ namespace view
     [ProtoContract]
     public class PBViewFriendInvite
     {
+        [ProtoMember(1)] public List<PBViewUserSimple> friends { get; set; } = new List<PBViewUserSimple>();
     }
 
     public sealed class PBViewFriendInviteSerializer : com.zenmera.ralrorex.ProtoMessageSerializer<PBViewFriendInvite> { }

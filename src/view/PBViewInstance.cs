@@ -22,13 +22,10 @@ namespace view
         [ProtoMember(6)] public long lastLevelId { get { return _lastLevelId ?? default(long); } set { _lastLevelId = value; } }
         private long? _lastLevelId;
         public bool lastLevelIdSpecified { get { return _lastLevelId != null; } set { if (value == (_lastLevelId == null)) _lastLevelId = value ? lastLevelId : (long?)null; } }
-        [ProtoMember(7)] public int maxCount { get; set; }
-        [ProtoMember(8)] public int playCount { get; set; }
-        [ProtoMember(9)] public List<int> starData { get; set; } = new List<int>();
-        [ProtoMember(10)] public long sweepCoolDown { get { return _sweepCoolDown ?? default(long); } set { _sweepCoolDown = value; } }
+        [ProtoMember(7)] public List<int> starData { get; set; } = new List<int>();
+        [ProtoMember(8)] public long sweepCoolDown { get { return _sweepCoolDown ?? default(long); } set { _sweepCoolDown = value; } }
         private long? _sweepCoolDown;
         public bool sweepCoolDownSpecified { get { return _sweepCoolDown != null; } set { if (value == (_sweepCoolDown == null)) _sweepCoolDown = value ? sweepCoolDown : (long?)null; } }
-        [ProtoMember(11)] public int type { get; set; }
     }
 
     public sealed class PBViewInstanceSerializer : com.zenmera.ralrorex.ProtoMessageSerializer<PBViewInstance> { }

@@ -5,7 +5,7 @@ namespace view
     [ProtoContract]
     public class PBViewMail
     {
-        [ProtoMember(1)] public __U id { get; set; }
-        [ProtoMember(2)] public __U sender { get; set; }
+        [ProtoMember(1)] public long id { get; set; }
+        [ProtoMember(2)] public string sender { get; set; }
     }
 }

@@ -17,7 +17,7 @@ namespace view
         [ProtoMember(7)] public PBViewUserSimple defenceUser { get; set; }
         [ProtoMember(8)] public long id { get; set; }
         [ProtoMember(9)] public List<PBViewReward> property { get; set; } = new List<PBViewReward>();
-        [ProtoMember(10)] public __U sender { get; set; }
+        [ProtoMember(10)] public PBViewUserSimple sender { get; set; }
         [ProtoMember(11)] public long sendtime { get; set; }
         [ProtoMember(12)] public long status { get; set; }
         [ProtoMember(13)] public string title { get; set; }
@@ -32,10 +32,10 @@ namespace view
         public class Pair
         {
             [ProtoMember(1)] public int key { get; set; }
-            [ProtoMember(2)] public __U playback { get; set; }
+            [ProtoMember(2)] public LBE.Data.PlaybackData playback { get; set; }
             [ProtoMember(3)] public List<PBViewReward> reward { get; set; } = new List<PBViewReward>();
-            [ProtoMember(4)] public __U summary { get; set; }
-            [ProtoMember(5)] public __U userSimpleView { get; set; }
+            [ProtoMember(4)] public PBBattleSummaryMessage summary { get; set; }
+            [ProtoMember(5)] public PBViewUserSimple userSimpleView { get; set; }
             [ProtoMember(6)] public int valueInt { get { return _valueInt ?? default(int); } set { _valueInt = value; } }
             private int? _valueInt;
             public bool valueIntSpecified { get { return _valueInt != null; } set { if (value == (_valueInt == null)) _valueInt = value ? valueInt : (int?)null; } }

@@ -7,7 +7,7 @@ namespace view
     {
         [ProtoMember(1)] public string content { get; set; }
         [ProtoMember(2)] public string title { get; set; }
-        [ProtoMember(3)] public __U type { get; set; }
+        [ProtoMember(3)] public ViewMaintainNotificationType type { get; set; }
 
         public enum PBNotificationKey
         {

@@ -6,9 +6,9 @@ namespace view
     public class PBViewPVPOpponent
     {
         [ProtoMember(1)] public PBViewPVPOpponent.PBGrabProb grabProb { get; set; }
-        [ProtoMember(2)] public PBViewHero heros { get; set; }
+        [ProtoMember(2)] public PBViewUserHerosSimple heros { get; set; }
         [ProtoMember(3)] public int powerRank { get; set; }
-        [ProtoMember(4)] public __U pvpRank { get; set; }
+        [ProtoMember(4)] public PBViewPVPRankItem pvpRank { get; set; }
         [ProtoMember(5)] public PBViewUserSimple userSimple { get; set; }
 
         public enum PBGrabProb

@@ -10,7 +10,7 @@ namespace view
         [ProtoMember(3)] public int level { get; set; }
         [ProtoMember(4)] public string name { get; set; }
         [ProtoMember(5)] public int rank { get; set; }
-        [ProtoMember(6)] public __U score { get; set; }
+        [ProtoMember(6)] public int score { get; set; }
     }
 
     public sealed class PBViewPVPRankItemSerializer : com.zenmera.ralrorex.ProtoMessageSerializer<PBViewPVPRankItem> { }

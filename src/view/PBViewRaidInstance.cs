@@ -6,7 +6,7 @@ namespace view
     [ProtoContract]
     public class PBViewRaidInstance
     {
-        [ProtoMember(1)] public List<PBViewInstance> instances { get; set; } = new List<PBViewInstance>();
+        [ProtoMember(1)] public List<PBViewSingleRaidInstance> instances { get; set; } = new List<PBViewSingleRaidInstance>();
     }
 
     public sealed class PBViewRaidInstanceSerializer : com.zenmera.ralrorex.ProtoMessageSerializer<PBViewRaidInstance> { }

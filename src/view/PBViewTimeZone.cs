@@ -5,8 +5,8 @@ namespace view
     [ProtoContract]
     public class PBViewTimeZone
     {
-        [ProtoMember(1)] public __U id { get; set; }
-        [ProtoMember(2)] public __U l10nName { get; set; }
+        [ProtoMember(1)] public int id { get; set; }
+        [ProtoMember(2)] public PBStringExtraConf l10nName { get; set; }
         [ProtoMember(3)] public int offsetHour { get; set; }
     }
 

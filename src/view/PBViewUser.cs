@@ -17,13 +17,14 @@ namespace view
         [ProtoMember(7)] public List<int> allianceDrops { get; set; } = new List<int>();
         [ProtoMember(8)] public PBViewAllianceMember allianceMember { get; set; }
         [ProtoMember(9)] public PBViewUserAltar altar { get; set; }
-        [ProtoMember(10)] public __U arena { get; set; }
+        [ProtoMember(10)] public PBViewArenaPVP arena { get; set; }
         [ProtoMember(11)] public List<PBViewPVPOpponent> arenaOpps { get; set; } = new List<PBViewPVPOpponent>();
         [ProtoMember(12)] public PBViewArmy army { get; set; }
         [ProtoMember(13)] public List<PBViewHeroArtifact> artifacts { get; set; } = new List<PBViewHeroArtifact>();
         [ProtoMember(14)] public List<PBViewUserArtifactSkill> artSkill { get; set; } = new List<PBViewUserArtifactSkill>();
-        [ProtoMember(15)] public __U bagCapacity { get; set; }
-        public bool bagCapacitySpecified { get { return bagCapacity != null; } set { if (!value) bagCapacity = null; } }
+        [ProtoMember(15)] public int bagCapacity { get { return _bagCapacity ?? default(int); } set { _bagCapacity = value; } }
+        private int? _bagCapacity;
+        public bool bagCapacitySpecified { get { return _bagCapacity != null; } set { if (value == (_bagCapacity == null)) _bagCapacity = value ? bagCapacity : (int?)null; } }
         [ProtoMember(16)] public List<PBViewBuilding> buildings { get; set; } = new List<PBViewBuilding>();
         [ProtoMember(17)] public List<int> busyHelpHeros { get; set; } = new List<int>();
         [ProtoMember(18)] public List<PBViewUserBuyRecord> buyRecord { get; set; } = new List<PBViewUserBuyRecord>();
@@ -56,8 +57,9 @@ namespace view
         [ProtoMember(39)] public List<PBViewUserSimple> friends { get; set; } = new List<PBViewUserSimple>();
         [ProtoMember(40)] public List<PBViewGem> gem { get; set; } = new List<PBViewGem>();
         [ProtoMember(41)] public List<PBViewGemFragment> gemFragment { get; set; } = new List<PBViewGemFragment>();
-        [ProtoMember(42)] public __U giftReceiveNum { get; set; }
-        public bool giftReceiveNumSpecified { get { return giftReceiveNum != null; } set { if (!value) giftReceiveNum = null; } }
+        [ProtoMember(42)] public int giftReceiveNum { get { return _giftReceiveNum ?? default(int); } set { _giftReceiveNum = value; } }
+        private int? _giftReceiveNum;
+        public bool giftReceiveNumSpecified { get { return _giftReceiveNum != null; } set { if (value == (_giftReceiveNum == null)) _giftReceiveNum = value ? giftReceiveNum : (int?)null; } }
         [ProtoMember(43)] public List<PBViewFriendGift> gifts { get; set; } = new List<PBViewFriendGift>();
         [ProtoMember(44)] public List<PBViewGlyphFragment> glyphFragments { get; set; } = new List<PBViewGlyphFragment>();
         [ProtoMember(45)] public List<PBViewGlyph> glyphs { get; set; } = new List<PBViewGlyph>();
@@ -128,69 +130,66 @@ namespace view
         [ProtoMember(78)] public List<PBViewArtifactFragment> heroArtFragments { get; set; } = new List<PBViewArtifactFragment>();
         [ProtoMember(79)] public List<PBViewHero> heroes { get; set; } = new List<PBViewHero>();
         [ProtoMember(80)] public PBViewHomeLayout homeLayout { get; set; }
-        [ProtoMember(81)] public int icon { get; set; }
-        [ProtoMember(82)] public long id { get; set; }
-        [ProtoMember(83)] public PBViewInstance instance { get; set; }
-        [ProtoMember(84)] public __U inviteUsers { get; set; }
-        [ProtoMember(85)] public List<PBViewItem> items { get; set; } = new List<PBViewItem>();
-        [ProtoMember(86)] public List<__U> layoutHeros { get; set; } = new List<__U>();
-        [ProtoMember(87)] public int leftPowerRecoverTime { get { return _leftPowerRecoverTime ?? default(int); } set { _leftPowerRecoverTime = value; } }
+        [ProtoMember(81)] public PBViewInstance instance { get; set; }
+        [ProtoMember(82)] public PBViewFriendInvite inviteUsers { get; set; }
+        [ProtoMember(83)] public List<PBViewItem> items { get; set; } = new List<PBViewItem>();
+        [ProtoMember(84)] public List<PBViewHeroSimple> layoutHeros { get; set; } = new List<PBViewHeroSimple>();
+        [ProtoMember(85)] public int leftPowerRecoverTime { get { return _leftPowerRecoverTime ?? default(int); } set { _leftPowerRecoverTime = value; } }
         private int? _leftPowerRecoverTime;
         public bool leftPowerRecoverTimeSpecified { get { return _leftPowerRecoverTime != null; } set { if (value == (_leftPowerRecoverTime == null)) _leftPowerRecoverTime = value ? leftPowerRecoverTime : (int?)null; } }
-        [ProtoMember(88)] public int leftStaminaRecoverTime { get { return _leftStaminaRecoverTime ?? default(int); } set { _leftStaminaRecoverTime = value; } }
+        [ProtoMember(86)] public int leftStaminaRecoverTime { get { return _leftStaminaRecoverTime ?? default(int); } set { _leftStaminaRecoverTime = value; } }
         private int? _leftStaminaRecoverTime;
         public bool leftStaminaRecoverTimeSpecified { get { return _leftStaminaRecoverTime != null; } set { if (value == (_leftStaminaRecoverTime == null)) _leftStaminaRecoverTime = value ? leftStaminaRecoverTime : (int?)null; } }
-        [ProtoMember(89)] public int level { get { return _level ?? default(int); } set { _level = value; } }
+        [ProtoMember(87)] public int level { get { return _level ?? default(int); } set { _level = value; } }
         private int? _level;
         public bool levelSpecified { get { return _level != null; } set { if (value == (_level == null)) _level = value ? level : (int?)null; } }
-        [ProtoMember(90)] public bool lifeCardEnable { get { return _lifeCardEnable ?? default(bool); } set { _lifeCardEnable = value; } }
+        [ProtoMember(88)] public bool lifeCardEnable { get { return _lifeCardEnable ?? default(bool); } set { _lifeCardEnable = value; } }
         private bool? _lifeCardEnable;
         public bool lifeCardEnableSpecified { get { return _lifeCardEnable != null; } set { if (value == (_lifeCardEnable == null)) _lifeCardEnable = value ? lifeCardEnable : (bool?)null; } }
-        [ProtoMember(91)] public PBViewUserLoopReward loopReward { get; set; }
-        [ProtoMember(92)] public int mojo { get { return _mojo ?? default(int); } set { _mojo = value; } }
+        [ProtoMember(89)] public PBViewUserLoopReward loopReward { get; set; }
+        [ProtoMember(90)] public int mojo { get { return _mojo ?? default(int); } set { _mojo = value; } }
         private int? _mojo;
         public bool mojoSpecified { get { return _mojo != null; } set { if (value == (_mojo == null)) _mojo = value ? mojo : (int?)null; } }
-        [ProtoMember(93)] public int monthCardDays { get { return _monthCardDays ?? default(int); } set { _monthCardDays = value; } }
+        [ProtoMember(91)] public int monthCardDays { get { return _monthCardDays ?? default(int); } set { _monthCardDays = value; } }
         private int? _monthCardDays;
         public bool monthCardDaysSpecified { get { return _monthCardDays != null; } set { if (value == (_monthCardDays == null)) _monthCardDays = value ? monthCardDays : (int?)null; } }
-        [ProtoMember(94)] public PBViewUserMysteryItem mysteryItem { get; set; }
-        [ProtoMember(95)] public string name { get; set; }
-        [ProtoMember(96)] public List<config.PBNewerTaskPatternConf> newerTaskPattern { get; set; } = new List<config.PBNewerTaskPatternConf>();
-        [ProtoMember(97)] public List<PBViewUserNewerTask> newerTasks { get; set; } = new List<PBViewUserNewerTask>();
-        [ProtoMember(98)] public List<__U> optionalGuide { get; set; } = new List<__U>();
-        [ProtoMember(99)] public int power { get { return _power ?? default(int); } set { _power = value; } }
+        [ProtoMember(92)] public PBViewUserMysteryItem mysteryItem { get; set; }
+        [ProtoMember(93)] public List<config.PBNewerTaskPatternConf> newerTaskPattern { get; set; } = new List<config.PBNewerTaskPatternConf>();
+        [ProtoMember(94)] public List<PBViewUserNewerTask> newerTasks { get; set; } = new List<PBViewUserNewerTask>();
+        [ProtoMember(95)] public List<int> optionalGuide { get; set; } = new List<int>();
+        [ProtoMember(96)] public int power { get { return _power ?? default(int); } set { _power = value; } }
         private int? _power;
         public bool powerSpecified { get { return _power != null; } set { if (value == (_power == null)) _power = value ? power : (int?)null; } }
-        [ProtoMember(100)] public long pushSetting { get { return _pushSetting ?? default(long); } set { _pushSetting = value; } }
+        [ProtoMember(97)] public long pushSetting { get { return _pushSetting ?? default(long); } set { _pushSetting = value; } }
         private long? _pushSetting;
         public bool pushSettingSpecified { get { return _pushSetting != null; } set { if (value == (_pushSetting == null)) _pushSetting = value ? pushSetting : (long?)null; } }
-        [ProtoMember(101)] public List<PBViewArenaRevenge> pvpRevengeList { get; set; } = new List<PBViewArenaRevenge>();
-        [ProtoMember(102)] public PBViewRaidInstance raidInstance { get; set; }
-        [ProtoMember(103)] public PBViewUserEnemyAttack randomEventEnemyAttack { get; set; }
-        [ProtoMember(104)] public List<PBViewUserRune> runes { get; set; } = new List<PBViewUserRune>();
-        [ProtoMember(105)] public List<PBViewHeroArtifact> scrolls { get; set; } = new List<PBViewHeroArtifact>();
-        [ProtoMember(106)] public List<PBViewSoulFragment> soulFragments { get; set; } = new List<PBViewSoulFragment>();
-        [ProtoMember(107)] public int stamina { get { return _stamina ?? default(int); } set { _stamina = value; } }
+        [ProtoMember(98)] public List<PBViewArenaRevenge> pvpRevengeList { get; set; } = new List<PBViewArenaRevenge>();
+        [ProtoMember(99)] public PBViewRaidInstance raidInstance { get; set; }
+        [ProtoMember(100)] public PBViewUserEnemyAttack randomEventEnemyAttack { get; set; }
+        [ProtoMember(101)] public List<PBViewUserRune> runes { get; set; } = new List<PBViewUserRune>();
+        [ProtoMember(102)] public List<PBViewHeroArtifact> scrolls { get; set; } = new List<PBViewHeroArtifact>();
+        [ProtoMember(103)] public List<PBViewSoulFragment> soulFragments { get; set; } = new List<PBViewSoulFragment>();
+        [ProtoMember(104)] public int stamina { get { return _stamina ?? default(int); } set { _stamina = value; } }
         private int? _stamina;
         public bool staminaSpecified { get { return _stamina != null; } set { if (value == (_stamina == null)) _stamina = value ? stamina : (int?)null; } }
-        [ProtoMember(108)] public PBViewStarChest starChest { get; set; }
-        [ProtoMember(109)] public List<PBViewUserTask> tasks { get; set; } = new List<PBViewUserTask>();
-        [ProtoMember(110)] public PBViewUserTavern tavern { get; set; }
-        [ProtoMember(111)] public PBViewUserTech tech { get; set; }
-        [ProtoMember(112)] public int usedPopulation { get { return _usedPopulation ?? default(int); } set { _usedPopulation = value; } }
+        [ProtoMember(105)] public PBViewStarChest starChest { get; set; }
+        [ProtoMember(106)] public List<PBViewUserTask> tasks { get; set; } = new List<PBViewUserTask>();
+        [ProtoMember(107)] public PBViewUserTavern tavern { get; set; }
+        [ProtoMember(108)] public PBViewUserTech tech { get; set; }
+        [ProtoMember(109)] public int usedPopulation { get { return _usedPopulation ?? default(int); } set { _usedPopulation = value; } }
         private int? _usedPopulation;
         public bool usedPopulationSpecified { get { return _usedPopulation != null; } set { if (value == (_usedPopulation == null)) _usedPopulation = value ? usedPopulation : (int?)null; } }
-        [ProtoMember(113)] public List<PBViewAllianceSimple> userAppAlliance { get; set; } = new List<PBViewAllianceSimple>();
-        [ProtoMember(114)] public PBViewUserBlackMarker userBlackMarker { get; set; }
-        [ProtoMember(115)] public PBViewUserGuide userGuide { get; set; }
-        [ProtoMember(116)] public PBViewUserSimple userInfo { get; set; }
-        [ProtoMember(117)] public PBViewUserMysteryBox userMysteryBox { get; set; }
-        [ProtoMember(118)] public PBViewUserOpenServerAttr userServerAttr { get; set; }
-        [ProtoMember(119)] public PBViewUserVip vip { get; set; }
-        [ProtoMember(120)] public int wallHp { get { return _wallHp ?? default(int); } set { _wallHp = value; } }
+        [ProtoMember(110)] public List<PBViewAllianceSimple> userAppAlliance { get; set; } = new List<PBViewAllianceSimple>();
+        [ProtoMember(111)] public PBViewUserBlackMarker userBlackMarker { get; set; }
+        [ProtoMember(112)] public PBViewUserGuide userGuide { get; set; }
+        [ProtoMember(113)] public PBViewUserSimple userInfo { get; set; }
+        [ProtoMember(114)] public PBViewUserMysteryBox userMysteryBox { get; set; }
+        [ProtoMember(115)] public PBViewUserOpenServerAttr userServerAttr { get; set; }
+        [ProtoMember(116)] public PBViewUserVip vip { get; set; }
+        [ProtoMember(117)] public int wallHp { get { return _wallHp ?? default(int); } set { _wallHp = value; } }
         private int? _wallHp;
         public bool wallHpSpecified { get { return _wallHp != null; } set { if (value == (_wallHp == null)) _wallHp = value ? wallHp : (int?)null; } }
-        [ProtoMember(121)] public int xp { get { return _xp ?? default(int); } set { _xp = value; } }
+        [ProtoMember(118)] public int xp { get { return _xp ?? default(int); } set { _xp = value; } }
         private int? _xp;
         public bool xpSpecified { get { return _xp != null; } set { if (value == (_xp == null)) _xp = value ? xp : (int?)null; } }
     }

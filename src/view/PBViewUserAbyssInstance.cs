@@ -8,8 +8,8 @@ namespace view
     {
         [ProtoMember(1)] public List<int> deadHero { get; set; } = new List<int>();
         [ProtoMember(2)] public List<int> fightingHero { get; set; } = new List<int>();
-        [ProtoMember(3)] public __U firstReward { get; set; }
-        [ProtoMember(4)] public __U fullStarReward { get; set; }
+        [ProtoMember(3)] public int firstReward { get; set; }
+        [ProtoMember(4)] public int fullStarReward { get; set; }
         [ProtoMember(5)] public int heroChangeCount { get; set; }
         [ProtoMember(6)] public List<int> heroHp { get; set; } = new List<int>();
         [ProtoMember(7)] public int instanceId { get; set; }

@@ -5,10 +5,10 @@ namespace view
     [ProtoContract]
     public class PBViewUserAccount
     {
-        [ProtoMember(1)] public __U channelName { get; set; }
-        [ProtoMember(2)] public __U channelUserId { get; set; }
-        [ProtoMember(3)] public __U deviceId { get; set; }
-        [ProtoMember(4)] public __U deviceModel { get; set; }
+        [ProtoMember(1)] public string channelName { get; set; }
+        [ProtoMember(2)] public string channelUserId { get; set; }
+        [ProtoMember(3)] public string deviceId { get; set; }
+        [ProtoMember(4)] public string deviceModel { get; set; }
         [ProtoMember(5)] public string email { get; set; }
         [ProtoMember(6)] public long id { get; set; }
         [ProtoMember(7)] public int lastServerId { get { return _lastServerId ?? default(int); } set { _lastServerId = value; } }

@@ -8,9 +8,9 @@ namespace view
     {
         [ProtoMember(1)] public int actitityType { get; set; }
         [ProtoMember(2)] public int activityId { get; set; }
-        [ProtoMember(3)] public __U data { get; set; }
+        [ProtoMember(3)] public PBViewUserActivity.PBUserExtendData data { get; set; }
         [ProtoMember(4)] public bool isFinish { get; set; }
-        [ProtoMember(5)] public __U otherView { get; set; }
+        [ProtoMember(5)] public PBViewUserActivity.PBActivityOtherView otherView { get; set; }
         [ProtoMember(6)] public int value1 { get; set; }
         [ProtoMember(7)] public int value2 { get; set; }
         [ProtoMember(8)] public int value3 { get; set; }
@@ -19,11 +19,14 @@ namespace view
         [ProtoContract]
         public class PBActivityOtherView
         {
+            [ProtoMember(1)] public bool hasGotReward { get; set; }
         }
 
         [ProtoContract]
         public class PBUserExtendData
         {
+            [ProtoMember(1)] public List<PBViewUserActivity.PBUserExtendData.PBUserActivityEntry> entry { get; set; } = new List<PBViewUserActivity.PBUserExtendData.PBUserActivityEntry>();
+
             [ProtoContract]
             public class PBUserActivityEntry
             {

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using ProtoBuf;
 
 namespace view
@@ -5,6 +6,7 @@ namespace view
     [ProtoContract]
     public class PBViewUserHerosSimple
     {
+        [ProtoMember(1)] public List<PBViewHeroSimple> heros { get; set; } = new List<PBViewHeroSimple>();
     }
 
     public sealed class PBViewUserHerosSimpleSerializer : com.zenmera.ralrorex.ProtoMessageSerializer<PBViewUserHerosSimple> { }

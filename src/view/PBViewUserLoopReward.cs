@@ -6,19 +6,20 @@ namespace view
     [ProtoContract]
     public class PBViewUserLoopReward
     {
-        [ProtoMember(1)] public __U dailyMojo { get; set; }
+        [ProtoMember(1)] public int dailyMojo { get; set; }
         [ProtoMember(2)] public long endTime { get; set; }
         [ProtoMember(3)] public bool isHighLight { get; set; }
         [ProtoMember(4)] public bool isJoin { get; set; }
         [ProtoMember(5)] public long leftTime { get; set; }
-        [ProtoMember(6)] public List<__U> mojo { get; set; } = new List<__U>();
-        [ProtoMember(7)] public List<__U> rewardArr { get; set; } = new List<__U>();
+        [ProtoMember(6)] public List<int> mojo { get; set; } = new List<int>();
+        [ProtoMember(7)] public List<PBViewUserLoopReward.RewardArray> rewardArr { get; set; } = new List<PBViewUserLoopReward.RewardArray>();
         [ProtoMember(8)] public int serverOpenDay { get; set; }
         [ProtoMember(9)] public long startTime { get; set; }
 
         [ProtoContract]
         public class RewardArray
         {
+            [ProtoMember(1)] public List<PBViewReward> reward { get; set; } = new List<PBViewReward>();
         }
     }
 

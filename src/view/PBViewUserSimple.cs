@@ -27,7 +27,7 @@ namespace view
         public bool levelSpecified { get { return _level != null; } set { if (value == (_level == null)) _level = value ? level : (int?)null; } }
         [ProtoMember(12)] public string name { get; set; }
         public bool nameSpecified { get { return name != null; } set { if (!value) name = null; } }
-        [ProtoMember(13)] public __U powerRank { get; set; }
+        [ProtoMember(13)] public int powerRank { get; set; }
         [ProtoMember(14)] public int rank { get; set; }
         [ProtoMember(15)] public bool reg_finished { get { return _reg_finished ?? default(bool); } set { _reg_finished = value; } }
         private bool? _reg_finished;
@@ -35,13 +35,15 @@ namespace view
         [ProtoMember(16)] public long renameWaitTime { get { return _renameWaitTime ?? default(long); } set { _renameWaitTime = value; } }
         private long? _renameWaitTime;
         public bool renameWaitTimeSpecified { get { return _renameWaitTime != null; } set { if (value == (_renameWaitTime == null)) _renameWaitTime = value ? renameWaitTime : (long?)null; } }
-        [ProtoMember(17)] public __U serverId { get; set; }
-        public bool serverIdSpecified { get { return serverId != null; } set { if (!value) serverId = null; } }
+        [ProtoMember(17)] public int serverId { get { return _serverId ?? default(int); } set { _serverId = value; } }
+        private int? _serverId;
+        public bool serverIdSpecified { get { return _serverId != null; } set { if (value == (_serverId == null)) _serverId = value ? serverId : (int?)null; } }
         [ProtoMember(18)] public string serverName { get; set; }
         [ProtoMember(19)] public string sign { get; set; }
         public bool signSpecified { get { return sign != null; } set { if (!value) sign = null; } }
-        [ProtoMember(20)] public __U tutorial_finished { get; set; }
-        public bool tutorial_finishedSpecified { get { return tutorial_finished != null; } set { if (!value) tutorial_finished = null; } }
+        [ProtoMember(20)] public bool tutorial_finished { get { return _tutorial_finished ?? default(bool); } set { _tutorial_finished = value; } }
+        private bool? _tutorial_finished;
+        public bool tutorial_finishedSpecified { get { return _tutorial_finished != null; } set { if (value == (_tutorial_finished == null)) _tutorial_finished = value ? tutorial_finished : (bool?)null; } }
         [ProtoMember(21)] public long userId { get; set; }
         [ProtoMember(22)] public string userName { get; set; }
         [ProtoMember(23)] public bool vip { get { return _vip ?? default(bool); } set { _vip = value; } }

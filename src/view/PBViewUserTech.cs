@@ -6,8 +6,9 @@ namespace view
     [ProtoContract]
     public class PBViewUserTech
     {
-        [ProtoMember(1)] public __U key { get; set; }
-        public bool keySpecified { get { return key != null; } set { if (!value) key = null; } }
+        [ProtoMember(1)] public int key { get { return _key ?? default(int); } set { _key = value; } }
+        private int? _key;
+        public bool keySpecified { get { return _key != null; } set { if (value == (_key == null)) _key = value ? key : (int?)null; } }
         [ProtoMember(2)] public List<PBViewUserTech.PBViewTechLevel> techLevel { get; set; } = new List<PBViewUserTech.PBViewTechLevel>();
 
         [ProtoContract]

@@ -61,7 +61,7 @@ public static class NGUITools
     }
 
     /// <summary>Destroys every child; they leave the hierarchy at once, so a grid repositioned next sees them gone.</summary>
-    public static void DestroyChildren(Transform t)
+    public static void DestroyChildren(this Transform t)
     {
         if (t == null) return;
         for (int i = t.childCount - 1; i >= 0; i--)

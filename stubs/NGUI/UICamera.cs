@@ -16,7 +16,7 @@ public class UICamera : MonoBehaviour
         public GameObject pressed;
     }
 
-    public static readonly List<UICamera> list = new List<UICamera>();
+    static readonly List<UICamera> list = new List<UICamera>();
 
     /// <summary>The touch whose event is being sent.</summary>
     public static MouseOrTouch currentTouch;

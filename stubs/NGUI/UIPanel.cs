@@ -1,13 +1,10 @@
 // Stand-in for NGUI's UIPanel: the widgets below a panel are drawn by it, with its alpha, in its
 // depth order and, when it clips, inside its clip region (baseClipRegion moved by clipOffset, in
 // the panel's own space; a region of zero size does not clip). Drawing itself is left out.
-using System.Collections.Generic;
 using UnityEngine;
 
 public class UIPanel : UIRect
 {
-    public static readonly List<UIPanel> list = new List<UIPanel>();
-
     [SerializeField] float mAlpha = 1f;
     [SerializeField] int mDepth;
     [SerializeField] Vector4 mClipRange;
@@ -75,8 +72,4 @@ public class UIPanel : UIRect
     {
         foreach (UIWidget w in GetComponentsInChildren<UIWidget>(true)) w.MarkAsChanged();
     }
-
-    void OnEnable() { list.Add(this); }
-
-    void OnDisable() { list.Remove(this); }
 }

@@ -1,12 +1,9 @@
 // Stand-in for NGUI's UIRoot: the top of a UI. It scales itself so that the UI is manualHeight
 // units high whatever the screen's height, and tells how many UI units a screen pixel is.
-using System.Collections.Generic;
 using UnityEngine;
 
 public class UIRoot : MonoBehaviour
 {
-    public static readonly List<UIRoot> list = new List<UIRoot>();
-
     public int manualHeight = 720;
 
     int activeHeight { get { return Mathf.Max(2, manualHeight); } }
@@ -20,10 +17,6 @@ public class UIRoot : MonoBehaviour
         UIRoot root = NGUITools.FindInParents<UIRoot>(go);
         return root != null ? root.pixelSizeAdjustment : 1f;
     }
-
-    void OnEnable() { list.Add(this); }
-
-    void OnDisable() { list.Remove(this); }
 
     void Start() { UpdateScale(); }
 

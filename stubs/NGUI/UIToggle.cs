@@ -6,7 +6,7 @@ using UnityEngine;
 
 public class UIToggle : MonoBehaviour
 {
-    public static readonly List<UIToggle> list = new List<UIToggle>();
+    static readonly List<UIToggle> list = new List<UIToggle>();
 
     /// <summary>The toggle whose onChange is running.</summary>
     public static UIToggle current;

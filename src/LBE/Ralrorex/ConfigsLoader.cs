@@ -1554,6 +1554,8 @@ namespace LBE.Ralrorex
             warriorConfig.category = (WarriorCategory)(int)Enum.Parse(typeof(WarriorCategory), conf.category.ToString(), true);
             warriorConfig.gridHeight = conf.height;
             warriorConfig.gridWidth = conf.width;
+            // The engine needs the range to know when a warrior stops walking and strikes.
+            warriorConfig.attackRange = conf.attackRange;
             warriorConfig.upgrade = upgrade;
             warriorConfig.hpFactor0 = conf.baseHp[upgrade];
             warriorConfig.attackFactor0 = conf.baseAttack[upgrade];

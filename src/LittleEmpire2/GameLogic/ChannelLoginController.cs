@@ -1,4 +1,3 @@
-using PlatformServices;
 using rpc;
 
 namespace LittleEmpire2.GameLogic
@@ -6,8 +5,6 @@ namespace LittleEmpire2.GameLogic
     /// <summary>
     /// Keeps what the sign-in before the game fetched, for the game states to take over: the
     /// server list answer, and the new account's password or the email and password entered.
-    /// cachedChannelToken is the channel user's token, as comma-separated quoted key and value
-    /// pairs.
     /// </summary>
     public class ChannelLoginController : SingletonMonoBehavior<ChannelLoginController>
     {
@@ -19,12 +16,13 @@ namespace LittleEmpire2.GameLogic
 
         public static string LoginCachedPassword = string.Empty;
 
-        public string cachedChannelToken = string.Empty;
-
-        protected override void Awake()
+        /// <summary>
+        /// The token the channel platform handed over at sign-in (ChannelTokenHelper), as
+        /// comma-separated quoted key and value pairs; empty when no channel user is signed in.
+        /// </summary>
+        public string cachedChannelToken
         {
-            base.Awake();
-            cachedChannelToken = ChannelPlatform.Token;
+            get { return ChannelTokenHelper.token ?? string.Empty; }
         }
     }
 }

@@ -142,7 +142,7 @@ namespace LittleEmpire2.GameLogic
 
             if (!string.IsNullOrEmpty(www.error))
             {
-                BuildInUICommon.ShowToast(MultilanguageMgr.GetMutiText("www_error_download_res"), 0.0f);
+                UI.UICommon.ShowToast(MultilanguageMgr.GetMutiText("www_error_download_res"), 0.0f);
                 StartCoroutine(StartDownloadDll(type, remotePath));
             }
             else

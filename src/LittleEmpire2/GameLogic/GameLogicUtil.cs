@@ -52,9 +52,9 @@ namespace LittleEmpire2.GameLogic
                 }
                 if (hero.weaponId == 0)
                 {
-                    if (!needEquipTypeList.Contains((int)Equip.Equip_Weapon))
+                    if (!needEquipTypeList.Contains((int)DataSystem.EquipType.Weapon))
                     {
-                        needEquipTypeList.Add((int)Equip.Equip_Weapon);
+                        needEquipTypeList.Add((int)DataSystem.EquipType.Weapon);
                     }
                 }
                 else
@@ -64,9 +64,9 @@ namespace LittleEmpire2.GameLogic
 
                 if (hero.armetId == 0)
                 {
-                    if (!needEquipTypeList.Contains((int)Equip.Equip_Helmet))
+                    if (!needEquipTypeList.Contains((int)DataSystem.EquipType.Helmet))
                     {
-                        needEquipTypeList.Add((int)Equip.Equip_Helmet);
+                        needEquipTypeList.Add((int)DataSystem.EquipType.Helmet);
                     }
                 }
                 else
@@ -76,9 +76,9 @@ namespace LittleEmpire2.GameLogic
 
                 if (hero.clothId == 0)
                 {
-                    if (!needEquipTypeList.Contains((int)Equip.Equip_Special))
+                    if (!needEquipTypeList.Contains((int)DataSystem.EquipType.Armor))
                     {
-                        needEquipTypeList.Add((int)Equip.Equip_Special);
+                        needEquipTypeList.Add((int)DataSystem.EquipType.Armor);
                     }
                 }
                 else
@@ -88,9 +88,9 @@ namespace LittleEmpire2.GameLogic
 
                 if (hero.decorationLeftId == 0)
                 {
-                    if (!needEquipTypeList.Contains((int)Equip.Equip_Orn))
+                    if (!needEquipTypeList.Contains((int)DataSystem.EquipType.Decoration))
                     {
-                        needEquipTypeList.Add((int)Equip.Equip_Orn);
+                        needEquipTypeList.Add((int)DataSystem.EquipType.Decoration);
                     }
 
                 }
@@ -98,13 +98,13 @@ namespace LittleEmpire2.GameLogic
                 {
                     BuildGemNeedMapForThisEquip(userSysData.ViewUser.equips.Find(e => e.id == hero.decorationLeftId), hero.gid);
                 }
-                // Both ornament slots map to the same Equip_Orn type, so two empty ornament slots
+                // Both ornament slots map to the same Decoration type, so two empty ornament slots
                 // still add only one entry.
                 if (hero.decorationRightId == 0)
                 {
-                    if (!needEquipTypeList.Contains((int)Equip.Equip_Orn))
+                    if (!needEquipTypeList.Contains((int)DataSystem.EquipType.Decoration))
                     {
-                        needEquipTypeList.Add((int)Equip.Equip_Orn);
+                        needEquipTypeList.Add((int)DataSystem.EquipType.Decoration);
                     }
                 }
                 else
@@ -389,7 +389,7 @@ namespace LittleEmpire2.GameLogic
             var userSysData = (DataSystem.DataSysUser)App.Game.DataSysMgr.GetDataSys((int)LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_USER);
             ViewItem = userSysData.ViewUser.items.Find(e =>
             {
-                return App.Game.ConfigureMgr.GetItemConf(e.gid).type == (int)ItemType.ItemType_HeroMastery;
+                return App.Game.ConfigureMgr.GetItemConf(e.gid).type == (int)DataSystem.ItemType.heroMasteryItem;
             });
 
             if (ViewItem == null)
@@ -510,7 +510,7 @@ namespace LittleEmpire2.GameLogic
             // The null check on the item config keeps unknown item gids from throwing inside the
             // search.
             if(userSysData.ViewUser.items.Find(
-                e => App.Game.ConfigureMgr.GetItemConf(e.gid)!=null && App.Game.ConfigureMgr.GetItemConf(e.gid).type == (int)ItemType.ItemType_HeroExp)!=null)
+                e => App.Game.ConfigureMgr.GetItemConf(e.gid)!=null && App.Game.ConfigureMgr.GetItemConf(e.gid).type == (int)DataSystem.ItemType.expItem)!=null)
             {
                 return true;
             }
@@ -1588,7 +1588,7 @@ namespace LittleEmpire2.GameLogic
         static public bool GetGiftPackageIndicator()
         {
             bool haveReward = false;
-            int gid = (int)DataSystem.ActivityID.GiftPackage;
+            int gid = (int)userconfigs.PBActivityConf.PBActivityType.GIFT_PACKAGE;
                 
             DataSystem.DataSysUser userSysData = App.Game.DataSysMgr.GetDataSys((int)LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_USER) as DataSystem.DataSysUser;
             userconfigs.PBActivityConf ShooterConf = userSysData.GetActivityConf(gid);
@@ -1905,7 +1905,7 @@ namespace LittleEmpire2.GameLogic
             }
 
             // Rune tech reset.
-            DataSysRune sysdata = App.Game.DataSysMgr.GetDataSys((int)LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_RUNE) as DataSysRune;
+            DataSystem.DataSysRune sysdata = App.Game.DataSysMgr.GetDataSys((int)LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_RUNE) as DataSystem.DataSysRune;
             sysdata.ReBuildRuneQualityMap();
             sysdata.RefreshCarruedRuneByViewUser();
             
@@ -1953,7 +1953,7 @@ namespace LittleEmpire2.GameLogic
             }
 
             // Rune tech reset.
-            DataSysRune sysdata = App.Game.DataSysMgr.GetDataSys((int)LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_RUNE) as DataSysRune;
+            DataSystem.DataSysRune sysdata = App.Game.DataSysMgr.GetDataSys((int)LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_RUNE) as DataSystem.DataSysRune;
             sysdata.ReBuildRuneQualityMap();
             sysdata.RefreshCarruedRuneByViewUser();
             

@@ -1,4 +1,5 @@
 using config;
+using LittleEmpire2.GameLogic.DataSystem;
 using System;
 using System.Linq;
 using UnityEngine;

@@ -3,6 +3,16 @@ using LittleEmpire2.GameLogic.DataSystem;
 
 namespace LittleEmpire2.GameLogic
 {
+    /// <summary>
+    /// Where a hero's soul fragments stand; the hero list shows the higher states first.
+    /// </summary>
+    public enum SoulRecruitState
+    {
+        eInHerosList = 0,
+        eNotReadyForRecruit = 1,
+        eReadyForRecruit = 2,
+    }
+
     public static class PBViewSoulFragmentExtension
     {
         public static int GetQuality(this view.PBViewSoulFragment fragment)

@@ -1,5 +1,4 @@
 using UnityEngine;
-using LittleEmpire2.GameLogic.Object;
 
 namespace LittleEmpire2.SkillPlayer{
 	/// <summary>

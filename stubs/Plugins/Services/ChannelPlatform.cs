@@ -1,6 +1,6 @@
-// Stand-in for the publishing channel's SDK (its user centre, sign-in token and WeChat share)
-// that the channel bridges (ChannelDockingManager, ChannelLoginController) talk to. No channel
-// platform runs here: there is no channel name, no signed-in channel user and nothing to show.
+// Stand-in for the publishing channel's SDK (its user centre and WeChat share) that the channel
+// bridge (ChannelDockingManager) talks to. No channel platform runs here: there is no channel
+// name and nothing to show or share through.
 using UnityEngine;
 
 namespace PlatformServices
@@ -9,9 +9,6 @@ namespace PlatformServices
     {
         /// <summary>The channel the build is published on: none.</summary>
         public static string Channel { get { return string.Empty; } }
-
-        /// <summary>The signed-in channel user's token: none.</summary>
-        public static string Token { get { return string.Empty; } }
 
         /// <summary>Opens the channel's user centre; there is none to open.</summary>
         public static void ShowUserCenter()

@@ -6,17 +6,12 @@ using LBE.Data;
 using LittleEmpire2;
 using LittleEmpire2.Base;
 using LittleEmpire2.GameLogic;
-using LittleEmpire2.GameLogic.SharedTypes;
-using LittleEmpire2.GameLogic.Script;
 using LittleEmpire2.GameLogic.Camera;
 using LittleEmpire2.GameLogic.Operation;
 using LittleEmpire2.GameLogic.LogicObjs;
 using LittleEmpire2.GameLogic.Conf;
 using LittleEmpire2.GameLogic.DataSystem;
-using LittleEmpire2.GameLogic.Command;
-using LittleEmpire2.GameLogic.Renderer;
 using LittleEmpire2.GameLogic.GameState;
-using LittleEmpire2.GlobalConstants;
 
 namespace Assets.Scripts.Battle
 {

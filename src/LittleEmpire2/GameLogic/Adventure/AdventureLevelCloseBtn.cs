@@ -58,7 +58,7 @@ public class AdventureLevelCloseBtn : MonoBehaviour
                 gameObject.SetActive(false);
                 chapterContainer.ChapterButtonSet.SetActive(true);
                 
-                DataSysAdventure adventure = (DataSysAdventure)App.Game.DataSysMgr.GetDataSys(DataSysID.DSID_ADVENTURE);
+                DataSysAdventure adventure = (DataSysAdventure)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ADVENTURE);
                 if(adventure.NewlyOpenInstanceID != null)
                 {
                     AdventureChapterButton[] chapterButtons = (chapterContainer.ChapterButtonSet.transform.GetComponentsInChildren<AdventureChapterButton>());

@@ -1,10 +1,5 @@
 using LittleEmpire2.GameLogic.Data;
-using LittleEmpire2.GameLogic.Storage.Data.Adventure.v0;
 using LittleEmpire2.GameLogic.DataSystem;
-using LittleEmpire2.GameLogic.Mission;
-using LittleEmpire2.GameLogic.Storage.Data.Task.v0;
-using LittleEmpire2.GameLogic.Event;
-using LittleEmpire2.GameLogic.Storage.Data.Attribute.v0;
 using LittleEmpire2.GameLogic.LogicObjs;
 using LittleEmpire2.GameLogic.Storage;
 using LittleEmpire2.GameLogic.UI;

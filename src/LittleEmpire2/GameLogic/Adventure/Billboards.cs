@@ -16,12 +16,12 @@ namespace LittleEmpire2.GameLogic.Adventure
         /// <summary>
         /// The main camera in step's scene.
         /// </summary>
-        private Camera mainCamera;
+        private UnityEngine.Camera mainCamera;
 
         // Use this for initialization
         void Start()
         {
-            mainCamera = Camera.main;
+            mainCamera = UnityEngine.Camera.main;
         }
 
         // Update is called once per frame

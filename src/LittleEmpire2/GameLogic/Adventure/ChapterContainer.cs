@@ -1,5 +1,4 @@
 using UnityEngine;
-using LittleEmpire2.App;
 using LittleEmpire2.GameLogic;
 using LittleEmpire2.GameLogic.GameState;
 using LittleEmpire2.GameLogic.Camera;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using LittleEmpire2.UnityEx;
-using LittleEmpire2.Unity;
 using LittleEmpire2.GameLogic;
 using LittleEmpire2.GameLogic.GameState;
 using LittleEmpire2.GameLogic.UI;
@@ -10,9 +9,7 @@ using LittleEmpire2.GameLogic.Operation;
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.HttpMsgSender;
 using LittleEmpire2.GameLogic.Conf;
-using LittleEmpire2.GameLogic.Scene;
 using LittleEmpire2.GameLogic.UI.Utils;
-using LittleEmpire2.Unity.Model;
 using LittleEmpire2.Base;
 using LittleEmpire2.Base.Sound;
 using LittleEmpire2.Base.Util;
@@ -63,8 +60,8 @@ namespace LittleEmpire2.GameLogic.Adventure
 
         private List<UISprite> buttons = new List<UISprite>();
         private List<GameObject> activeButtonObjs = new List<GameObject>();
-        Camera mainCamera;
-        Camera uiCamera;
+        UnityEngine.Camera mainCamera;
+        UnityEngine.Camera uiCamera;
         public List<Transform> CameraAnchors = new List<Transform>();   // index = camera_index
         public List<List<Transform>> LevelAnchors = new List<List<Transform>>();    // index[0] = camera_index, index[1] = level_index
         private List<Transform> chapterButtonAnchors;   // index = chapter_index
@@ -185,14 +182,14 @@ namespace LittleEmpire2.GameLogic.Adventure
             InitAnchors();
             shouldShowHeroPanel = false;
             // Register data change event.
-            userData = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataType.User);
+            userData = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER);
             userData.Change += OnDataChange;
             // The full widths are taken from the sprites as laid out, overriding any inspector or
             // XData value, because RefreshUI scales these widths by a ratio.
             EXProgressFullLength = EXProgress.width;
             StaminaProgressFullLength = StaminaProgress.width;
-            mainCamera = GameObject.Find("InstanceCamera").GetComponent<Camera>();
-            uiCamera = transform.parent.Find("UI Root/Camera").GetComponent<Camera>();
+            mainCamera = GameObject.Find("InstanceCamera").GetComponent<UnityEngine.Camera>();
+            uiCamera = transform.parent.Find("UI Root/Camera").GetComponent<UnityEngine.Camera>();
             float timeStamp = UnityEngine.Time.realtimeSinceStartup;
             // Create all buttons.
             for (int i = 0; i < chapterButtonAnchors.Count; i++)
@@ -299,7 +296,7 @@ namespace LittleEmpire2.GameLogic.Adventure
 
         public void RefreshChapterButtonUI()
         {
-            DataSysAdventure advData = (DataSysAdventure)App.Game.DataSysMgr.GetDataSys(DataType.ADVENTURE);
+            DataSysAdventure advData = (DataSysAdventure)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ADVENTURE);
 
             AdventureChapterState state = App.Game.GameStateMgr.ActiveState as AdventureChapterState;
             // Normal mode is used whenever the active state is not an adventure state.
@@ -391,7 +388,7 @@ namespace LittleEmpire2.GameLogic.Adventure
             if (IsButtonResponsable())
             {
                 Logger.Log("Main Task Button clicked.");
-                TaskListFrame.Instance.Category = TaskDefine.MainTaskCategory;
+                TaskListFrame.Instance.Category = 1;
                 App.Game.GUIFrameMgr.Active((int)GameFrameID.TaskListFrame);
                 App.SoundMgr.Play(AudioResources.clickbutton, false, false, 1f);
             }
@@ -402,11 +399,11 @@ namespace LittleEmpire2.GameLogic.Adventure
             if (IsButtonResponsable())
             {
                 Logger.Log("Daily Task Button clicked.");
-                DataSysUser userData = App.Game.DataSysMgr.GetDataSys(DataType.User) as DataSysUser;
+                DataSysUser userData = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
                 int dailyTaskOpenLevel = App.Game.ConfigureMgr.Cfg.globalConf.dailyTaskOpenLevel;
                 if (userData.ViewUser.level >= dailyTaskOpenLevel)
                 {
-                    TaskListFrame.Instance.Category = TaskDefine.DailyTaskCategory;
+                    TaskListFrame.Instance.Category = 2;
                     App.Game.GUIFrameMgr.Active((int)GameFrameID.TaskListFrame);
                     App.SoundMgr.Play(AudioResources.clickbutton, false, false, 1f);
                 }

@@ -16,7 +16,7 @@ namespace LittleEmpire2.GameLogic.Adventure
         void Start()
         {
             // Register data change event.
-            userData = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataType.User);
+            userData = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER);
             userData.Change += OnDataChange;
             UpdateData(userData);
 

@@ -228,7 +228,7 @@ namespace LittleEmpire2.GameLogic.Camera
                         var state = App.Game.GameStateMgr.ActiveState as GameState.AdventureChapterState;
                         // With no chapter state active, the index is stored as the normal-mode
                         // island.
-                        if (state == null || state.Mode == GameState.BattleChapterMode.NormalMode)
+                        if (state == null || state.Mode == GameState.AdventureChapterState.AdventureMode.Normal)
                         {
                             GameState.AdventureChapterState.CurrentIslandIndex = fromIndex = toIndex;
                         }

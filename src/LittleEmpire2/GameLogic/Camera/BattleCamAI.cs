@@ -1,5 +1,4 @@
 using UnityEngine;
-using LittleEmpire2.GameLogic.Battle;
 
 namespace LittleEmpire2.GameLogic.Camera
 {

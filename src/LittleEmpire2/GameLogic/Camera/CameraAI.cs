@@ -49,7 +49,7 @@ namespace LittleEmpire2.GameLogic.Camera
 
         public virtual void DeActive() { }
 
-        public void LinearLerpTo(Vector3 position, Quaternion rotation, float duration, System.Action callback)
+        public void LinearLerpTo(Vector3 position, Quaternion rotation, float duration, System.Action callback = null)
         {
             lerp = new Lerp();
             Transform t = cam.Go.transform;

@@ -1,4 +1,3 @@
-using LittleEmpire2.App;
 using LittleEmpire2.GameLogic.LogicObjs;
 using System.Collections.Generic;
 using UnityEngine;

@@ -1,19 +1,9 @@
-using Assets.Scripts.GameLogic.SceneObjects;
 using LittleEmpire2.Base;
-using LittleEmpire2.GameLogic.RuntimeData;
-using Zalravo.Runtime;
 using System;
 using UnityEngine;
 using LittleEmpire2.GameLogic.GameState;
-using LittleEmpire2.FSMUtil;
-using LittleEmpire2.ResMgr;
-using LittleEmpire2.ResBundle;
 using LittleEmpire2;
-using LittleEmpire2.GameLogic.View;
 using LittleEmpire2.Base.Util;
-using Assets.Scripts.GameLogic.SceneObjects.Manipulation;
-using LittleEmpire2.GameLogic.InnerBuilding;
-using LittleEmpire2.GameLogic.KeyPoint;
 
 namespace LittleEmpire2.GameLogic.Camera
 {

@@ -13,6 +13,7 @@ namespace LittleEmpire2.GameLogic.Conf
 			InstanceID = pbConf.instanceId;
 			NameId = pbConf.nameId;
 			ResetCost = pbConf.resetCost;
+			Rewards = new List<int>(pbConf.rewards);
 			LevelConfigs = new List<AllianceInstanceLevelConfig>();
 		}
 
@@ -22,6 +23,10 @@ namespace LittleEmpire2.GameLogic.Conf
 		/// what opening the island again costs
 		/// </summary>
 		public int ResetCost { get; private set; }
+		/// <summary>
+		/// GIDs of the rewards the island gives out to the alliance, in order
+		/// </summary>
+		public List<int> Rewards { get; private set; }
 		public List<AllianceInstanceLevelConfig> LevelConfigs { get; private set; }
 
 		/// <summary>

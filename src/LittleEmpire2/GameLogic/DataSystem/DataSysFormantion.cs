@@ -192,7 +192,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
 			formation.heroLayoutData.Clear();
 			formation.warriorLayoutData.Clear();
 
-			List<LogicObj> characters = App.Game.LogicSceneMgr.GetLogicObjsByType(LogicObjType.Character);
+			List<LogicObj> characters = App.Game.LogicSceneMgr.GetLogicObjsByType(LogicObjTypeID.OT_CHARACTER);
 			foreach(LogicObj c in characters)
 			{
 				CharacterDataComp data = c.GetComp(LogicObjCompType.CharacterData) as CharacterDataComp;

@@ -111,14 +111,14 @@ namespace LittleEmpire2.GameLogic.DataSystem
         //根据ID确定此玩家与自己的关系
         public int GetOtherUserType(long userId)
         {
-            int type = (int)OtherUserType.emOtherUserType_Stranger;
+            int type = (int)UI.PlayerInteractionFrame.PlayerInteractionUserType.STRANGER;
             if (Friends.ContainsKey(userId))
             {
-                type = (int)OtherUserType.emOtherUserType_Friend;
+                type = (int)UI.PlayerInteractionFrame.PlayerInteractionUserType.FRIEND;
             }
             else if (InviteUsers.ContainsKey(userId))
             {
-                type = (int)OtherUserType.emOtherUserType_InvitedFriend;
+                type = (int)UI.PlayerInteractionFrame.PlayerInteractionUserType.INVITED_FRIEND;
             }
 
             return type;

@@ -11,6 +11,51 @@ namespace LittleEmpire2.GameLogic.DataSystem
     using UnityEngine;
 
     /// <summary>
+    /// A troop a building can recruit, at the level the player has reached for it.
+    /// </summary>
+    public class SoldierRecruitmentInfo
+    {
+        public int Type;
+        public int Level;
+        public string Name;
+        public int CostGold;
+        public int CostPopulation;
+        public float SpendTime;
+        public int CurrnetNum;
+        public bool IsLock;
+        public int NeedBuildingLevel;
+        public int ShowId;
+    }
+
+    /// <summary>
+    /// Troops of one type and level in a building's recruiting queue: ProduceNum still to come,
+    /// PerLeftTime until the next, LeftTime until the last.
+    /// </summary>
+    public class SoldierProduceInfo
+    {
+        public int Type;
+        public int Level;
+        public string Name;
+        public int ProduceNum;
+        public float LeftTime;
+        public float PerLeftTime;
+        public float PerNeedTime;
+        public long OwnerId;
+        public int CostPopulation;
+        public int CostGold;
+    }
+
+    /// <summary>
+    /// One building's recruitment: what it can recruit and what it is recruiting.
+    /// </summary>
+    public class SoldierRecruitmentUnit
+    {
+        public bool BeginRecruit;
+        public List<SoldierRecruitmentInfo> SoldierRecruitmentInfos = new List<SoldierRecruitmentInfo>();
+        public List<SoldierProduceInfo> SoldierProduceInfos = new List<SoldierProduceInfo>();
+    }
+
+    /// <summary>
     /// Per-building recruitment state, keyed by building server id in Units, plus a per-second
     /// production tick.
     /// </summary>

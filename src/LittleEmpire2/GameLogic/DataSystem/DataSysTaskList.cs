@@ -53,7 +53,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
             IndicatorForDayTypeDic.Clear();
             foreach (PBViewUserNewerTask newerTask in ServerPartyTaskViewDic.Values)
             {
-                if (newerTask.status == NewerTaskStatus.NewerTaskNotFinished)
+                if (newerTask.status == (int)TaskStatus.StateNew)
                 {
                     // Tasks missing from the day and tab lookups are skipped, so they never
                     // produce a marker.

@@ -719,7 +719,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
                 foreach (var activity in create.activity)
                 {
                     ViewUser.activity.Add(activity);
-                    if (activity.actitityType == ActivityIds.AVTIVITY_ID_ONE_YUAN_EXCHANGE)
+                    if (activity.actitityType == (int)PBActivityConf.PBActivityType.EXCHANGE_POINT_LIST)
                     {
                         // The next free-refresh time is derived from activity.value1 plus 3 and
                         // persisted in PlayerPrefs under a fixed key. UpdateUpdates writes the
@@ -1065,7 +1065,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
                         if (activitys[i].actitityType == activity.actitityType)
                         {
                             activitys[i] = activity;
-                            if (activity.actitityType == ActivityIds.AVTIVITY_ID_ONE_YUAN_EXCHANGE)
+                            if (activity.actitityType == (int)PBActivityConf.PBActivityType.EXCHANGE_POINT_LIST)
                             {
                                 long nextRefreshTime = TimeUtil.GetDateTimeL(activity.value1 + 3); // 3 次免费刷新
                                 PlayerPrefs.SetString("data_activity_score_exchange_free_time", nextRefreshTime.ToString());

@@ -48,6 +48,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
         expItem = 14,
         heroResetItem = 20,
         heroMasterLevelResetItem = 21,
+        heroMasteryItem = 22,
         lotteryCardx1 = 24,
         lotteryCardx10 = 19,
     }
@@ -115,6 +116,15 @@ namespace LittleEmpire2.GameLogic.DataSystem
         icon1 = 98000011,
         icon2 = 98000012,
         allianceCoin = 98000014,
+    }
+
+    public enum TaskID
+    {
+        /// <summary>
+        /// The daily tasks that give the month card's and the lifetime card's daily reward.
+        /// </summary>
+        MonthCard = 72000039,
+        LifetimeCard = 72000068,
     }
 
     public enum RewardStatus

@@ -4,7 +4,6 @@ using System.Text;
 using LittleEmpire2.Log;
 using LittleEmpire2.GameLogic;
 using LittleEmpire2.GameLogic.DataSystem;
-using LittleEmpire2.GameLogic.DataSystem.Fake;
 using LittleEmpire2.GameLogic.GameEvent;
 using LittleEmpire2.GameLogic.HttpMsgSender;
 using LittleEmpire2.GameLogic.LogicObjs;
@@ -25,9 +24,6 @@ using rpc;
 using config;
 using view;
 using System;
-using log;
-using LittleEmpire2.GameLogic.UI.GuideStep;
-using LittleEmpire2.GameLogic.Guide;
 using Assets.Scripts.Battle;
 using Assets.Scripts.GameLogic.LogicObjs.Weapon;
 
@@ -87,11 +83,6 @@ namespace LittleEmpire2.GameLogic.GameState
         public static void ChangeBattleQuitJumpType(EBattle3DQuitSceneJumpType type)
         {
             battleQuitJumpType = type;
-        }
-
-        public enum BattleQuitSceneJumpType {
-            jumpToMainCity = 1,
-            jumpToInstance = 2,
         }
 
         public int CurrentBattleSpeed
@@ -219,7 +210,7 @@ namespace LittleEmpire2.GameLogic.GameState
 
             startScenarioConfig = null;
             endScenarioConfig = null;
-            DataSysAdventure dataSys = (DataSysAdventure)App.Game.DataSysMgr.GetDataSys(DataSysManager.DataSysIds.ADVENTURE);
+            DataSysAdventure dataSys = (DataSysAdventure)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ADVENTURE);
             // The story scenes are shown only on a level that is not yet ranked and is at or
             // beyond the last level reached.
             if (dataSys.GetLevelRank(levelId) == 0 && dataSys.LastLevelID <= levelId)
@@ -327,7 +318,7 @@ namespace LittleEmpire2.GameLogic.GameState
                     sceneRes = "zc02";
                     break;
                 case EBattle3DType.eExpand:
-                    DataSysUser dataSysUser = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysManager.DataSysIds.USER);
+                    DataSysUser dataSysUser = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER);
                     PBEnlargeInstanceConf config = App.Game.ConfigureMgr.GetEnlargeInstanceConf(dataSysUser.ViewUser.cityLevel + 1, dataSysUser.ViewUser.enlargeProgress);
                     if (config != null)
                     {
@@ -378,7 +369,7 @@ namespace LittleEmpire2.GameLogic.GameState
                     color = UnityEngine.Random.Range(0, 3);
                     break;
                 case EBattle3DType.eExpand:
-                    DataSysUser dataSysUser = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysManager.DataSysIds.USER);
+                    DataSysUser dataSysUser = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER);
                     PBEnlargeInstanceConf config = App.Game.ConfigureMgr.GetEnlargeInstanceConf(dataSysUser.ViewUser.cityLevel + 1, dataSysUser.ViewUser.enlargeProgress);                   
                     if (config != null)
                     {
@@ -425,7 +416,7 @@ namespace LittleEmpire2.GameLogic.GameState
             // clean data
             App.Game.LogicSceneMgr.Clear();
 
-            App.Game.EventMgr.RegisterHandler(EventId.CachedOneAsset, CacheOneAsset);
+            App.Game.EventMgr.RegisterHandler("CachedOneAsset", CacheOneAsset);
 
 
             // keep awake
@@ -532,7 +523,7 @@ namespace LittleEmpire2.GameLogic.GameState
             if (IsSequencePveAndFirstBattlePassed()) {
                 EmbattleOperation.cameraMoveType = EBattleCameraMoveType.eNone;
                 BattleMainFrame.Instance.CallWapperFunction("SetVisible", true);
-                App.Game.GUIFrameMgr.GUIMsgMgr.SendMsg(new GUIMsg(ControlId.BattleAutoFightNext));
+                App.Game.GUIFrameMgr.GUIMsgMgr.SendMsg(new GUIMsg("BattleAutoFightNext"));
             }
             else {
                 App.Game.GUIFrameMgr.Active((int)GameFrameID.BattleFrame).CallWapperFunction("ResetBattle", null);
@@ -688,7 +679,7 @@ namespace LittleEmpire2.GameLogic.GameState
         {
             ForceCloseSkipThisBattle = false;
 
-            App.Game.EventMgr.UnRegisterHandler(EventId.CachedOneAsset, CacheOneAsset);
+            App.Game.EventMgr.UnRegisterHandler("CachedOneAsset", CacheOneAsset);
 
             playingPlayBackIndex = 0;
             Screen.sleepTimeout = originSleepTimeout;
@@ -705,7 +696,7 @@ namespace LittleEmpire2.GameLogic.GameState
             CurrentBattleSpeed = 1;
 
             RemoveBattleEngine();
-            DataSysBattleGrid dataSys = (DataSysBattleGrid)App.Game.DataSysMgr.GetDataSys(DataSysManager.DataSysIds.BATTLEGRID);
+            DataSysBattleGrid dataSys = (DataSysBattleGrid)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_BATTLE);
             dataSys.ClearAllGridData();
             RemoveAll();
             WeaponsPool.Instance.Clear();
@@ -760,7 +751,7 @@ namespace LittleEmpire2.GameLogic.GameState
             {
                 return;
             }
-            DataSysUser dataSys = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysManager.DataSysIds.USER);
+            DataSysUser dataSys = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER);
             PBUserLevelConf config = App.Game.ConfigureMgr.GetUserLevelConf(dataSys.ViewUser.level);
             DataSysBattleGrid.startRow = config.battleRightTopY;
             DataSysBattleGrid.startCol = config.battleRightTopX;
@@ -788,7 +779,7 @@ namespace LittleEmpire2.GameLogic.GameState
                     piece.GetComponent<GameBoardPiece>().Initiate(col + "," + row, GameBoardPiece.GAME_BOARD_TAG_BATTLE_GRID, Color.white);
                     piece.transform.parent = Board.transform;
 
-                    DataSysBattleGrid dataSys2 = (DataSysBattleGrid)App.Game.DataSysMgr.GetDataSys(DataSysManager.DataSysIds.BATTLEGRID);
+                    DataSysBattleGrid dataSys2 = (DataSysBattleGrid)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_BATTLE);
                     BattleGridData data = dataSys2.GetGridData(col, row);
                     if (data != null)
                     {
@@ -846,7 +837,7 @@ namespace LittleEmpire2.GameLogic.GameState
             MainCamera = controller.MainCamera;
             MainCamera.gameObject.SetActive(true);
 
-            App.Game.LogicSceneMgr.Camera.UnityCamera = MainCamera.GetComponent<Camera>();
+            App.Game.LogicSceneMgr.Camera.UnityCamera = MainCamera.GetComponent<UnityEngine.Camera>();
             MainCamera.gameObject.AddComponent<BattleCameraPath>();
         }
 
@@ -856,7 +847,7 @@ namespace LittleEmpire2.GameLogic.GameState
                     if (IsSequencePveAndFirstBattlePassed()) {
                         return;
                     }
-                    DataSysAdventure dataSys = (DataSysAdventure)App.Game.DataSysMgr.GetDataSys(DataSysManager.DataSysIds.ADVENTURE);
+                    DataSysAdventure dataSys = (DataSysAdventure)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ADVENTURE);
                     int difficulty = dataSys.GetLevelRank(CurrInstanceLevelConfig.LevelID);
                     if (InstanceDifficulty < difficulty || CurrInstanceLevelConfig.EnterStage == 0)
                     {
@@ -907,7 +898,7 @@ namespace LittleEmpire2.GameLogic.GameState
             param.near = App.Game.LogicSceneMgr.Camera.UnityCamera.nearClipPlane;
             param.far = App.Game.LogicSceneMgr.Camera.UnityCamera.farClipPlane;
             param.moveSpeed = 0.1f;
-            App.Game.LogicSceneMgr.Camera.ActiveCameraAI(LogicSceneCamera.CamAiTypeEnum.CameraAiPreBattle, param);
+            App.Game.LogicSceneMgr.Camera.ActiveCameraAI(CameraAIID.BattleObserve, param);
         }
 
         public void StartNextBattleTransition()
@@ -929,7 +920,7 @@ namespace LittleEmpire2.GameLogic.GameState
             App.Game.LogicSceneMgr.Clear();
             battleManager.Clear();
             EliteInstanceInfoFrame.Instance.Reset();
-            DataSysBattleGrid dataSys = (DataSysBattleGrid)App.Game.DataSysMgr.GetDataSys(DataSysManager.DataSysIds.BATTLEGRID);
+            DataSysBattleGrid dataSys = (DataSysBattleGrid)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_BATTLE);
             dataSys.ClearAllGridData();
 
             // 客户端重新布局己方队伍
@@ -939,7 +930,7 @@ namespace LittleEmpire2.GameLogic.GameState
 
             if (AutoSkipThisBattle)
             {
-                App.Game.GUIFrameMgr.GUIMsgMgr.SendMsg(new GUIMsg(ControlId.BattleConfirmButton));
+                App.Game.GUIFrameMgr.GUIMsgMgr.SendMsg(new GUIMsg("BattleConfirmButton"));
             }
         }
 
@@ -961,7 +952,7 @@ namespace LittleEmpire2.GameLogic.GameState
             if (!IsSequencePveAndFirstBattlePassed()) {
                 CreateGameBoard();
             }
-            App.Game.LogicSceneMgr.Camera.ActiveCameraAI(LogicSceneCamera.CamAiTypeEnum.CamearAiEmbattle, null);
+            App.Game.LogicSceneMgr.Camera.ActiveCameraAI(CameraAIID.Battle, null);
             App.Game.LogicSceneMgr.OperationMgr.AcceptInput = true;
             battleSceneController.ShowWalls(true);
 
@@ -1104,7 +1095,7 @@ namespace LittleEmpire2.GameLogic.GameState
 
         public bool IsEmptyCell(GridRect rect)
         {
-            DataSysBattleGrid dataSys = (DataSysBattleGrid)App.Game.DataSysMgr.GetDataSys(DataSysManager.DataSysIds.BATTLEGRID);
+            DataSysBattleGrid dataSys = (DataSysBattleGrid)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_BATTLE);
             // Rectangles grow leftward in columns from c and downward in rows from r; for example
             // c=3, width 2 checks columns 3 and 2.
             for (int c = rect.c; c > rect.c - rect.width; c--)
@@ -1163,7 +1154,7 @@ namespace LittleEmpire2.GameLogic.GameState
                         BattleMainFrame.Instance.CallWapperFunction("ShowConfirmButton", true);
                     }
 
-                    DataSysUser dataSys = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysManager.DataSysIds.USER);
+                    DataSysUser dataSys = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER);
                     if (GetFirstEmptyCell(1, 1, 0) != null && dataSys.ViewUser.level == 8)
                     {
                         
@@ -1196,7 +1187,7 @@ namespace LittleEmpire2.GameLogic.GameState
 
             ClearFormation();
 
-            DataSysFormantion dataSys = (DataSysFormantion)App.Game.DataSysMgr.GetDataSys(DataSysManager.DataSysIds.FORMATION);
+            DataSysFormantion dataSys = (DataSysFormantion)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_FORMATION);
             view.PBViewLayout formation = dataSys.LoadFormation(num);
             if (formation == null)
             {
@@ -1227,7 +1218,7 @@ namespace LittleEmpire2.GameLogic.GameState
                 }
 
                 ((EmbattleOperation) App.Game.LogicSceneMgr.OperationMgr).
-                    PutWarriorOnGrid(hero.col, hero.row, warriorConf);
+                    PutWarriorOnGrid(hero.col, hero.row, warriorConf, null);
             }
 
             DataSysCharacter.CurrentActiveCharacterGID.Clear();
@@ -1242,14 +1233,14 @@ namespace LittleEmpire2.GameLogic.GameState
         {
             List<LogicObj> Warriors =
                 App.Game.LogicSceneMgr.GetLogicObjsByType(
-                LogicObjTypeEnum.TempWarroir);
+                LogicObjTypeID.OT_TEMP_WARRIOR);
 
 
             foreach (LogicObj warrior in Warriors)
             {
                 CharacterDataComp ccdata =
                     (CharacterDataComp)warrior.GetComp(
-                    CompTypeEnum.CharacterData);
+                    LogicObjCompID.COMPID_CHARACTER_DATA);
                 if (ccdata.isMyArmy)
                 {
                     ccdata.SetGridsActive(false);
@@ -1257,7 +1248,7 @@ namespace LittleEmpire2.GameLogic.GameState
                         warrior.Guid);
                 }
             }
-            BattleMainFrame.InitCarryedWarroirDic();
+            BattleMainFrame.InitCarryedWarroirDic(true);
         }
 
         /// <summary>战斗加速</summary>
@@ -1433,10 +1424,10 @@ namespace LittleEmpire2.GameLogic.GameState
             IsFreezing = freeze;
             App.Game.EffectMgr.FreezingAll(freeze);
             List<LogicObj> warriors =
-                App.Game.LogicSceneMgr.GetLogicObjsByType(LogicObjTypeEnum.Warroir);
+                App.Game.LogicSceneMgr.GetLogicObjsByType(LogicObjTypeID.OT_WARRIOR);
             foreach (LogicObj warrior in warriors)
             {
-                EffectComp effect = (EffectComp)warrior.GetComp(CompTypeEnum.CharacterEffect);
+                EffectComp effect = (EffectComp)warrior.GetComp(LogicObjCompID.COMPID_EFFECT);
                 if (null != effect)
                 {
                     effect.FreezingInvoke(freeze);
@@ -1446,7 +1437,7 @@ namespace LittleEmpire2.GameLogic.GameState
 
         private void ClearAllTempWarriors()
         {
-            App.Game.LogicSceneMgr.DestroyLogicObjsByType(LogicObjTypeEnum.TempWarroir);
+            App.Game.LogicSceneMgr.DestroyLogicObjsByType(LogicObjTypeID.OT_TEMP_WARRIOR);
         }
 
         private void OnStart()
@@ -1725,7 +1716,7 @@ namespace LittleEmpire2.GameLogic.GameState
 
         private void ClearWeapons()
         {
-            App.Game.LogicSceneMgr.DestroyLogicObjsByType(LogicObjTypeEnum.Weapon);
+            App.Game.LogicSceneMgr.DestroyLogicObjsByType(LogicObjTypeID.OT_WEAPON);
         }
 
         private bool TryToCreateWarriorByOldRes(Warrior warrior)
@@ -1734,10 +1725,10 @@ namespace LittleEmpire2.GameLogic.GameState
             {
                 return false;
             }
-            LogicObj obj = App.Game.LogicSceneMgr.FindLogicObj(LogicObjTypeEnum.TempWarroir,
+            LogicObj obj = App.Game.LogicSceneMgr.FindLogicObj(LogicObjTypeID.OT_TEMP_WARRIOR,
             delegate(LogicObj logicObj)
             {
-                CharacterDataComp data = (CharacterDataComp)logicObj.GetComp(CompTypeEnum.CharacterData);
+                CharacterDataComp data = (CharacterDataComp)logicObj.GetComp(LogicObjCompID.COMPID_CHARACTER_DATA);
                 return null != data && data.isLeftSide == warrior.IsShowingLeft
                     && data.LeftGrid == warrior.InitialLeftGrid && data.TopGrid == warrior.InitialTopGrid;
             });
@@ -1754,10 +1745,10 @@ namespace LittleEmpire2.GameLogic.GameState
 
         private LogicObj CreateTempWarrior(LBE.Data.WarriorInfo info, bool isLeft)
         {
-            LogicObj obj = App.Game.LogicSceneMgr.FindLogicObj(LogicObjTypeEnum.TempWarroir,
+            LogicObj obj = App.Game.LogicSceneMgr.FindLogicObj(LogicObjTypeID.OT_TEMP_WARRIOR,
             delegate(LogicObj logicObj)
             {
-                CharacterDataComp data = (CharacterDataComp)logicObj.GetComp(CompTypeEnum.CharacterData);
+                CharacterDataComp data = (CharacterDataComp)logicObj.GetComp(LogicObjCompID.COMPID_CHARACTER_DATA);
                 return null != data && info != null && data.isLeftSide == isLeft
                     && data.LeftGrid == info.leftGrid && data.TopGrid == info.topGrid;
             });
@@ -1768,7 +1759,7 @@ namespace LittleEmpire2.GameLogic.GameState
 
                 obj = LogicObjFactory.CreateTempWarroir(SysUtil.GenId(), conf, isLeft);
 
-                CharacterDataComp data = (CharacterDataComp)obj.GetComp(CompTypeEnum.CharacterData);
+                CharacterDataComp data = (CharacterDataComp)obj.GetComp(LogicObjCompID.COMPID_CHARACTER_DATA);
 
                 if (CurrentBattleType == EBattle3DType.eLoot)
                 {
@@ -1868,19 +1859,19 @@ namespace LittleEmpire2.GameLogic.GameState
         }
 
         private void TryCancelLaunchedStartEffects() {
-            List<LogicObj> characters = App.Game.LogicSceneMgr.GetLogicObjsByType(LogicObjTypeEnum.Warroir);
+            List<LogicObj> characters = App.Game.LogicSceneMgr.GetLogicObjsByType(LogicObjTypeID.OT_WARRIOR);
             foreach (LogicObj character in characters)
             {
-                EffectComp effectComp = (EffectComp)character.GetComp(CompTypeEnum.CharacterEffect);
+                EffectComp effectComp = (EffectComp)character.GetComp(LogicObjCompID.COMPID_EFFECT);
                 effectComp.TryCancelLaunchedStartEffects();
             }
         }
 
         private void ClearAllBuffEffects() {
-            List<LogicObj> characters = App.Game.LogicSceneMgr.GetLogicObjsByType(LogicObjTypeEnum.Warroir);
+            List<LogicObj> characters = App.Game.LogicSceneMgr.GetLogicObjsByType(LogicObjTypeID.OT_WARRIOR);
             foreach (LogicObj character in characters)
             {
-                EffectComp effectComp = (EffectComp)character.GetComp(CompTypeEnum.CharacterEffect);
+                EffectComp effectComp = (EffectComp)character.GetComp(LogicObjCompID.COMPID_EFFECT);
                 effectComp.DestroyAllEffectEffects();
             }
         }
@@ -2124,18 +2115,18 @@ namespace LittleEmpire2.GameLogic.GameState
 
         public int GetMyCurrentFightCap()
         {
-            DataSysWarrior dataSys = (DataSysWarrior)App.Game.DataSysMgr.GetDataSys(DataSysManager.DataSysIds.WARROIR);
+            DataSysWarrior dataSys = (DataSysWarrior)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_WARRIOR);
 
             ArmyInfo army = GameLogicUtil.GetEmptyArmyInfoWithAllTechSegments();
 
             List<LogicObj> Warriors =
-                App.Game.LogicSceneMgr.GetLogicObjsByType(LogicObjTypeEnum.Warroir);
+                App.Game.LogicSceneMgr.GetLogicObjsByType(LogicObjTypeID.OT_WARRIOR);
 
             foreach (LogicObj warrior in Warriors)
             {
                 CharacterDataComp ccdata =
                     (CharacterDataComp)warrior.GetComp(
-                    CompTypeEnum.CharacterData);
+                    LogicObjCompID.COMPID_CHARACTER_DATA);
                 if (null != ccdata && ccdata.isLeftSide)
                 {
                     PBViewHero hero = dataSys.GetHero(ccdata.ServerId);
@@ -2149,7 +2140,7 @@ namespace LittleEmpire2.GameLogic.GameState
 
             int distrectRank = 0;
             //Building
-            DataSysBuildings dBuildings = (DataSysBuildings)App.Game.DataSysMgr.GetDataSys(DataSysManager.DataSysIds.BUILDING);
+            DataSysBuildings dBuildings = (DataSysBuildings)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_BUILDINGS);
             foreach (view.PBViewBuilding building in dBuildings.BuildList)
             {
                 config.PBBuildingConf buildingConf = App.Game.ConfigureMgr.GetBuildingConf(building.type);
@@ -2192,8 +2183,8 @@ namespace LittleEmpire2.GameLogic.GameState
             rightArmyInfo = new ArmyInfo();
             rightArmyInfo.Initiate(PlaybackElem.ToIntsInts(playback.rightArmyData.ToArray()), playback.versionId);
             
-            DataSysWarrior dWarrior = (DataSysWarrior)App.Game.DataSysMgr.GetDataSys(DataSysManager.DataSysIds.WARROIR);
-            DataSysUser dUser = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysManager.DataSysIds.USER);
+            DataSysWarrior dWarrior = (DataSysWarrior)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_WARRIOR);
+            DataSysUser dUser = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER);
 
             leftArmyInfo = new ArmyInfo();
             leftArmyInfo.Initiate(PlaybackElem.ToIntsInts(playback.leftArmyData.ToArray()), playback.versionId);
@@ -2240,13 +2231,13 @@ namespace LittleEmpire2.GameLogic.GameState
             DataSysPlayBackData.CruadeFriendHeroGids.Clear();
 
             var Warriors =
-                App.Game.LogicSceneMgr.GetLogicObjsByType(LogicObjTypeEnum.Warroir);
+                App.Game.LogicSceneMgr.GetLogicObjsByType(LogicObjTypeID.OT_WARRIOR);
 
 
             foreach (LogicObj warrior in Warriors)
             {
                 var data = (CharacterDataComp)warrior.GetComp(
-                    CompTypeEnum.CharacterData);
+                    LogicObjCompID.COMPID_CHARACTER_DATA);
                 if (null != data && data.isMyArmy)
                 {
                     if (CurrentBattleType == EBattle3DType.eCrusade
@@ -2293,12 +2284,12 @@ namespace LittleEmpire2.GameLogic.GameState
                             if (!IsSequencePveAndFirstBattlePassed()) {
                                 DataSysPlayBackData.fightHeros.Add(data.ServerId);
                                 DataSysPlayBackData.fightHeros.Add(data.Type);
-                                DataSysPlayBackData.fightHeros.Add(data.LeftGrid);
-                                DataSysPlayBackData.fightHeros.Add(data.TopGrid);    
+                                DataSysPlayBackData.fightHeros.Add((long)data.LeftGrid);
+                                DataSysPlayBackData.fightHeros.Add((long)data.TopGrid);    
                             }
                             
 
-                            HeroInfo info = GameLogicUtil.CreateHeroInfo(hero, data.LeftGrid, data.TopGrid);
+                            HeroInfo info = GameLogicUtil.CreateHeroInfo(hero, (int)data.LeftGrid, (int)data.TopGrid);
 
                             switch (CurrentBattleType)
                             {
@@ -2329,7 +2320,7 @@ namespace LittleEmpire2.GameLogic.GameState
                                     AddCrusadeBuff(data, info, dUser);
                                     break;
                                 case EBattle3DType.eAbyss:
-                                    DataSysAbyss dabyss = (DataSysAbyss)App.Game.DataSysMgr.GetDataSys(DataSysManager.DataSysIds.ABYSS);
+                                    DataSysAbyss dabyss = (DataSysAbyss)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ABYSS);
                                     PBViewCrusade.PBHero abyssHero = dabyss.GetAbyssHeroData(data.Type);
                                     if (null != abyssHero) {
                                         info.serverHp = abyssHero.level;
@@ -2497,17 +2488,17 @@ namespace LittleEmpire2.GameLogic.GameState
             else if (CurrentBattleType == EBattle3DType.eAllianceInstance)
             {
                 int fightTime = App.Game.ConfigureMgr.Cfg.globalConf.guildBattleFightTime;
-                BattleConstrain[] cs = new BattleConstrain[] { new BattleConstrain(BattleConstrain.Type.FightTime, fightTime) };
+                BattleConstrain[] cs = new BattleConstrain[] { new BattleConstrain(BattleConstrain.Type.eFightTime, fightTime) };
                 constrains = new BattleConstrains(cs);
             } else if(CurrentBattleType == EBattle3DType.eInstance) {
                 int fightTime = isSequencePve ? App.Game.ConfigureMgr.Cfg.globalConf.newBattleFightTime : App.Game.ConfigureMgr.Cfg.globalConf.battleFightTime;
-                BattleConstrain[] cs = new BattleConstrain[] { new BattleConstrain(BattleConstrain.Type.FightTime, fightTime) };
+                BattleConstrain[] cs = new BattleConstrain[] { new BattleConstrain(BattleConstrain.Type.eFightTime, fightTime) };
                 constrains = new BattleConstrains(cs);
             }
             else
             {
                 int fightTime = App.Game.ConfigureMgr.Cfg.globalConf.battleFightTime;
-                BattleConstrain[] cs = new BattleConstrain[] { new BattleConstrain(BattleConstrain.Type.FightTime, fightTime) };
+                BattleConstrain[] cs = new BattleConstrain[] { new BattleConstrain(BattleConstrain.Type.eFightTime, fightTime) };
                 constrains = new BattleConstrains(cs);
             }
         }
@@ -2582,8 +2573,8 @@ namespace LittleEmpire2.GameLogic.GameState
 
         private static void CacheAvailableWarriors(HashSet<PBWarriorItemConf> confs)
         {
-            DataSysWarrior dWarrior = (DataSysWarrior)App.Game.DataSysMgr.GetDataSys(DataSysManager.DataSysIds.WARROIR);
-            DataSysUser dUser = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysManager.DataSysIds.USER);
+            DataSysWarrior dWarrior = (DataSysWarrior)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_WARRIOR);
+            DataSysUser dUser = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER);
             foreach (long heroid in dWarrior.CarryedHeros)
             {
                 view.PBViewHero hero = dUser.ViewUser.heroes.Find(e => e.id == heroid);
@@ -2731,7 +2722,7 @@ namespace LittleEmpire2.GameLogic.GameState
                 {
                     App.Game.LogicSceneMgr.Clear();
                     EliteInstanceInfoFrame.Instance.Reset();
-                    DataSysBattleGrid dataSys = (DataSysBattleGrid)App.Game.DataSysMgr.GetDataSys(DataSysManager.DataSysIds.BATTLEGRID);
+                    DataSysBattleGrid dataSys = (DataSysBattleGrid)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_BATTLE);
                     dataSys.ClearAllGridData();
                     App.Game.LogicSceneMgr.OperationMgr = new EmbattleOperation();
                     RemoveBattleEngine();
@@ -2814,10 +2805,10 @@ namespace LittleEmpire2.GameLogic.GameState
 
         public bool HaveMyWarriorInBattleField()
         {
-            return App.Game.LogicSceneMgr.FindLogicObj(LogicObjTypeEnum.TempWarroir,
+            return App.Game.LogicSceneMgr.FindLogicObj(LogicObjTypeID.OT_TEMP_WARRIOR,
                 delegate(LogicObj logicObj)
                 {
-                    CharacterDataComp data = (CharacterDataComp)logicObj.GetComp(CompTypeEnum.CharacterData);
+                    CharacterDataComp data = (CharacterDataComp)logicObj.GetComp(LogicObjCompID.COMPID_CHARACTER_DATA);
                     return data.isLeftSide;
                 }) != null;
         }

@@ -1052,7 +1052,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                 // see the complete state.
                 dsUser.TriggerChangeEvent();
 
-                App.Game.EventMgr.SendEvent(new NorGameEvent(GlobalEvents.UpdateHeroToBattleIndicator));
+                App.Game.EventMgr.SendEvent(new NorGameEvent("UpdateHeroToBattleIndicator"));
 
                 if (response.city.arenaOpps != null && response.city.arenaOpps.Count > 0)
                 {

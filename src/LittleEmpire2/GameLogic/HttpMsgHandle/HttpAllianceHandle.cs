@@ -57,7 +57,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
 
                 // The rank data is sent to the rank frame if it is open, else to the alliance list
                 // if that is open, else the list is opened.
-                if (App.Game.GUIFrameMgr.IsActive((int)((UIModuleType.RankAlliance))))
+                if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.RankListFrame))
                 {
                     RankListFrame.Instance.CallWapperFunction("RefreshFromServer", null);
                 }

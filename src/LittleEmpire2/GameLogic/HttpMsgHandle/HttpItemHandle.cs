@@ -620,11 +620,11 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                     if (HttpItemSender.CurUseItemConf != null) //用消耗品则先出现获得物品选征招材卡的招募方式再出现获得物品
                     {
                         bool isUseRecruitCard = false;
-                        if (HttpItemSender.CurUseItemConf.type == ProtoGlobal.ItemType.OnceRecruitCard)
+                        if (HttpItemSender.CurUseItemConf.type == (int)ItemType.lotteryCardx1)
                         {
                             isUseRecruitCard = true;
                         }
-                        else if (HttpItemSender.CurUseItemConf.type == ProtoGlobal.ItemType.TenTimeRecruitCard)
+                        else if (HttpItemSender.CurUseItemConf.type == (int)ItemType.lotteryCardx10)
                         {
                             isUseRecruitCard = true;
                         }
@@ -661,22 +661,22 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                             if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.ArtifactAdventureListFrame))
                             {
                                 App.Game.GUIFrameMgr.DeActive((int)GameFrameID.ArtifactAdventureListFrame);
-                                if (HttpItemSender.CurUseItemConf.type == ProtoGlobal.ItemType.OnceRecruitCard)
+                                if (HttpItemSender.CurUseItemConf.type == (int)ItemType.lotteryCardx1)
                                 {
                                     actionType = BistroFrame.ActionType.AdventureOneRecruitByItemCard;
                                 }
-                                else if (HttpItemSender.CurUseItemConf.type == ProtoGlobal.ItemType.TenTimeRecruitCard)
+                                else if (HttpItemSender.CurUseItemConf.type == (int)ItemType.lotteryCardx10)
                                 {
                                     actionType = BistroFrame.ActionType.AdventureTenRecruitByItemCard;
                                 }
                             }
                             else
                             {
-                                if (HttpItemSender.CurUseItemConf.type == ProtoGlobal.ItemType.OnceRecruitCard)
+                                if (HttpItemSender.CurUseItemConf.type == (int)ItemType.lotteryCardx1)
                                 {
                                     actionType = BistroFrame.ActionType.OneRecruitByItemCard;
                                 }
-                                else if (HttpItemSender.CurUseItemConf.type == ProtoGlobal.ItemType.TenTimeRecruitCard)
+                                else if (HttpItemSender.CurUseItemConf.type == (int)ItemType.lotteryCardx10)
                                 {
                                     actionType = BistroFrame.ActionType.TenRecruitByItemCard;
                                 }

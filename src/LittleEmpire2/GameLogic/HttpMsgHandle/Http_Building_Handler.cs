@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using LBE;
+using LBE.Data;
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.GameEvent;
 using LittleEmpire2.GameLogic.GameState;

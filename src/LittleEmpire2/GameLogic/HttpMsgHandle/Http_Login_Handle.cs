@@ -19,7 +19,6 @@ using view;
 using UnityEngine;
 using LittleEmpire2.GameLogic.Chat;
 using Debug = UnityEngine.Debug;
-using DefineGame = LittleEmpire2.GameLogic.DefineGame;
 using Random = UnityEngine.Random;
 
 namespace LittleEmpire2.GameLogic.HttpMsgHandle
@@ -102,7 +101,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
         public static IEnumerator LoginSuccess(float waitTime)
         {
             yield return new WaitForSeconds(waitTime);
-            App.Game.GUIFrameMgr.DeActive(NetWaitProgressGUIFrameWrapper.ID, false);
+            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.NetWaitProgressGUIFrame, false);
             // From the login screen the state goes through LoginState's own transition; from any
             // other state it switches straight to the building state.
             if (App.Game.GameStateMgr.ActiveState is LoginState)
@@ -167,8 +166,8 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
 					NetWaitProgressGUIFrame.Instance.ReferNumber = ConfigureMgr.ConfServerSize;
 					NetWaitProgressGUIFrame.Instance.addDesc = MultilanguageMgr.GetMutiText("text_2009");
 					UICommon.HideNetWait();
-					App.Game.GUIFrameMgr.Active(NetWaitProgressGUIFrameWrapper.ID);
-                	App.Game.GUIFrameMgr.DeActive(NetWaitUIFrame.ID, false);
+					App.Game.GUIFrameMgr.Active((int)GameFrameID.NetWaitProgressGUIFrame);
+                	App.Game.GUIFrameMgr.DeActive((int)GameFrameID.NetWaitFrame, false);
 					LittleEmpire2.Log.GameTracker.Instance.Track("getConf", "begin");
 					// Sends the local config version, extra string version and active localisation
 					// keys, so the server can answer against what is already on disk.
@@ -231,15 +230,15 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                 dataSysLocalAccount.LoginCachedEmail = RegEmail;
                 dataSysLocalAccount.LoginCachedPassword = RegPass;
 				
-				App.Game.GUIFrameMgr.DeActive(LoginUIFrame.ID);
-				App.Game.GUIFrameMgr.DeActive(LoginRegisterUIFrame.ID);
+				App.Game.GUIFrameMgr.DeActive((int)GameFrameID.AccountLoginFrame);
+				App.Game.GUIFrameMgr.DeActive((int)GameFrameID.AccountRegisterFrame);
 
 				if (App.Game.GameStateMgr.ActiveState is LoginState)
 				{
 					QuickLoginFrame.Instance.OpenQuickLogin();
 				}
                 
-                if (App.Game.GUIFrameMgr.IsActive(ActivityFrame.ID))
+                if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.ActivityFrame))
                 {
                     ActivityFrame.Instance.Refresh();   
                 }
@@ -299,8 +298,8 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                     needResetAccountPasswordForRegister = false;
                 }
                     
-                App.Game.GUIFrameMgr.DeActive(LoginUIFrame.ID);
-                App.Game.GUIFrameMgr.DeActive(LoginRegisterUIFrame.ID);
+                App.Game.GUIFrameMgr.DeActive((int)GameFrameID.AccountLoginFrame);
+                App.Game.GUIFrameMgr.DeActive((int)GameFrameID.AccountRegisterFrame);
 
                 // Uses the account's last server, or the suggested server when the reply gives
                 // none.
@@ -464,8 +463,8 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                     Logger.LogYellow(viewTimeZone.id + "  " + viewTimeZone.l10nName.msg[0].value + "  " + viewTimeZone.offsetHour);
                 }
 
-                App.Game.GUIFrameMgr.DeActive(LoginUIFrame.ID);
-                App.Game.GUIFrameMgr.DeActive(LoginRegisterUIFrame.ID);
+                App.Game.GUIFrameMgr.DeActive((int)GameFrameID.AccountLoginFrame);
+                App.Game.GUIFrameMgr.DeActive((int)GameFrameID.AccountRegisterFrame);
 
                 int lastLoginedServerId = -1;
                 if (response.response.account.lastServerIdSpecified) {
@@ -534,7 +533,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                     VersionUpdateFrame.needUpgrade = response.response.needUpgrade;
                     VersionUpdateFrame.url = response.response.url;
                     VersionUpdateFrame.serverText = response.response.upgradeText;
-                    App.Game.GUIFrameMgr.Active(VersionUpdateFrame.ID);
+                    App.Game.GUIFrameMgr.Active((int)GameFrameID.VersionUpdateFrame);
                 }
             }
             CheckAccountServerInfo = true;
@@ -633,7 +632,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                 CreateNameFrame.Instance.HandleCreateNameSuccess();
 
                 //refresh the player info if the player info frame is opened
-                if (App.Game.GUIFrameMgr.IsActive(PlayerInfoFrame.ID))
+                if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.PlayerInfoFrame))
                 {
                     PlayerInfoFrame.Instance.Refresh();
                 }
@@ -660,7 +659,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                 CommonResponseHandle.Handle(response.commonResponse, false);
                 
 
-                App.Game.GUIFrameMgr.DeActive(RecoverAccountFrame.Instance.GetID(), false);
+                App.Game.GUIFrameMgr.DeActive((int)GameFrameID.AccountRetrievePasswordFrame, false);
 
                 UICommon.ShowToast(MultilanguageMgr.GetMutiText("text_21"), 0);
 			}else{
@@ -704,7 +703,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                     VersionUpdateFrame.needUpgrade = response.response.needUpgrade;
                     VersionUpdateFrame.url = response.response.url;
                     VersionUpdateFrame.serverText = response.response.upgradeText;
-                    App.Game.GUIFrameMgr.Active(VersionUpdateFrame.ID);
+                    App.Game.GUIFrameMgr.Active((int)GameFrameID.VersionUpdateFrame);
                 }
                 else
                 {

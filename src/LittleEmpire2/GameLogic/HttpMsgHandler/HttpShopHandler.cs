@@ -248,7 +248,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandler
             else
             {
                 // Failures go to the common error display with the Discard direction.
-                UICommon.ShowNetErrorCode(pb.commonResponse, (int)HttpCommonInfo.eDirect.Discard);
+                UICommon.ShowNetErrorCode(pb.commonResponse);
                 Logger.Log("HandleGetActivityRewardResponse Error");
             }
         }
@@ -288,7 +288,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandler
             }
             else
             {
-                UICommon.ShowNetErrorCode(pb.commonResponse, (int)HttpCommonInfo.eDirect.Discard);
+                UICommon.ShowNetErrorCode(pb.commonResponse);
                 Logger.Log("HandleGetActivityRewardResponse Error");
             }
         }
@@ -317,7 +317,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandler
             }
             else
             {
-                UICommon.ShowNetErrorCode(pb.commonResponse, (int)HttpCommonInfo.eDirect.Discard);
+                UICommon.ShowNetErrorCode(pb.commonResponse);
                 Logger.Log("PBMysteryRefreshMessage Error");
             }
         }
@@ -343,7 +343,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandler
             }
             else
             {
-                UICommon.ShowNetErrorCode(pb.commonResponse, (int)HttpCommonInfo.eDirect.Discard);
+                UICommon.ShowNetErrorCode(pb.commonResponse);
                 Logger.Log("HandleChargeRewardResponse Error");
             }
         }
@@ -372,7 +372,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandler
             }
             else
             {
-                UICommon.ShowNetErrorCode(pb.commonResponse, (int)HttpCommonInfo.eDirect.Discard);
+                UICommon.ShowNetErrorCode(pb.commonResponse);
                 Logger.Log("HandleOnSaleBuyResponse Error");
             }
         }

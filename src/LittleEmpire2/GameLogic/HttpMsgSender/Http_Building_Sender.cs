@@ -149,8 +149,8 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
         public static void BuildingUpgradeScienceRequest(LogicObj Building)
         {
             PBProduceBuildingMessage message = HttpMessageBuilder.Instance.BuildCommonMessage<PBProduceBuildingMessage>();
-            DataSysScienceUpgrade upgradeDataSys =
-                App.Game.DataSysMgr.GetDataSys(DataSysID.DS_SCIENCEUPGRADE) as DataSysScienceUpgrade;
+            DataSysHeroScienceUpgrade upgradeDataSys =
+                App.Game.DataSysMgr.GetDataSys(DataSysID.DS_SCIENCEUPGRADE) as DataSysHeroScienceUpgrade;
             PBProduceBuildingMessage.PBProduceBuilding build = new PBProduceBuildingMessage.PBProduceBuilding();
             build.key = Building.ServerId;
             // Same message shape as the soldier upgrade, with the science upgrade type and a count

@@ -2,7 +2,6 @@ using System;
 using UnityEngine;
 using LBE;
 using LBE.Utils;
-using Config;
 using Assets.Scripts.GameLogic.LogicObjs;
 
 namespace LittleEmpire2.GameLogic.LogicObjs
@@ -43,7 +42,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
 
         public override int ID
         {
-            get { return (int)ComponentDefine.ANIMATION; }
+            get { return (int)LogicObjCompID.COMPID_ANIMATION; }
         }
 
         public bool IsPlaying 
@@ -103,7 +102,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
             }
         }
 
-        public void Initiate(EffectComp effectComp, float walkSpeedScale)
+        public void Initiate(EffectComp effectComp, float walkSpeedScale = 1.0f)
         {
             this.effectComp = effectComp;
             this.walkSpeedScale = walkSpeedScale;

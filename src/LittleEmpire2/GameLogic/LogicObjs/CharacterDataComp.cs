@@ -20,7 +20,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
 
         public override int ID
         {
-            get { return (int)ComponentDefine.CHARACTER_DATA; }
+            get { return (int)LogicObjCompID.COMPID_CHARACTER_DATA; }
         }
 
         public int Type
@@ -149,7 +149,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
                 return;
             }
 
-            var dataBGSys = App.Game.DataSysMgr.GetDataSys(DataSystemDefine.BATTLE_GRID) as DataSysBattleGrid;
+            var dataBGSys = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_BATTLE) as DataSysBattleGrid;
             for (int i = 0; i < warriorInfo.WidthGrid; ++i)
             {
                 // Columns run leftward from LeftGrid and rows run downward from TopGrid, e.g. left

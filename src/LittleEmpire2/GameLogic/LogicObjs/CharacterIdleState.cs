@@ -1,19 +1,6 @@
-using LittleEmpire2.Base.AssetBundling;
-using LittleEmpire2.Base.Input;
-using LittleEmpire2.Base.Coroutine;
-using org.payonline.unity3d.core;
 using LittleEmpire2.Base;
-using LittleEmpire2.Base.AssetBundling;
-using LittleEmpire2.Base.Input;
-using LittleEmpire2.Base.Core.Camera;
-using LittleEmpire2.Base.Core;
-using LittleEmpire2.Base.Core.Terrain;
 using LittleEmpire2.Base.Util;
 using LittleEmpire2.GameLogic.LogicObjs;
-using LittleEmpire2.Base.Coroutine;
-using LittleEmpire2.GameLogic.LogicObjs.Actor;
-using LittleEmpire2.GUISystem.FrameSystem;
-using LittleEmpire2.Math;
 using UnityEngine;
 using LittleEmpire2.GameLogic.GameEvent;
 
@@ -34,7 +21,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
         {
             // The handler is registered once per state instance, when it is constructed, not on
             // Enter.
-            App.Game.EventMgr.RegisterHandler(EventID.ImageBallArrive, ImageBallArrive);
+            App.Game.EventMgr.RegisterHandler("ImageBallArrive", ImageBallArrive);
         }
 
         public override void Enter()

@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using LittleEmpire2.GameLogic.CommonComp;
 using LBE;
-using LBE.State;
 
 namespace LittleEmpire2.GameLogic.LogicObjs
 {
@@ -197,7 +195,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
             // Zero delta counts as damage here, but ShowHP drops a zero amount anyway.
             if( delta > 0)
             {
-                showType = source.IsHero ? EHPShowType.eIncreaseHpByHero : EHPShowType.eIncreaseHp;
+                showType = source.IsHero ? EHPShowType.eIncreaseHpByHero : EHPShowType.eIncreaseHpByWarrior;
             }
             else
             {
@@ -213,7 +211,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
                     else if(warrior.IsHero)
                         showType = EHPShowType.eDecreaseHpByHero;
                     else
-                        showType = source.IsHero ? EHPShowType.eDecreaseHpByHero : EHPShowType.eDecreaseHp;
+                        showType = source.IsHero ? EHPShowType.eDecreaseHpByHero : EHPShowType.eDecreaseHpByWarrior;
                 }
             }
             ShowHP(showNum, showType, damageType);

@@ -57,7 +57,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
 			var warriorCat = (LBE.WarriorCategory)System.Enum.Parse(typeof (LBE.WarriorCategory),conf.category.ToString(), true);
 
 			// Heroes are drawn at 70% of normal size.
-			float scale = warriorCat == LBE.WarriorCategory.Hero ? 0.7f : 1f;
+			float scale = warriorCat == LBE.WarriorCategory.HERO ? 0.7f : 1f;
 			this.Initiate(conf.model, conf.texture, scale, conf.shadowX, conf.shadowY, conf.effectDetailList, parent);
 		}
 

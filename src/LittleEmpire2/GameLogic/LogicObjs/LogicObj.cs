@@ -2,9 +2,6 @@ using System;
 using System.Linq;
 using UnityEngine;
 using System.Collections.Generic;
-using LittleEmpire2.View;
-using LittleEmpire2.GameLogic.Components;
-using LittleEmpire2.GameLogic.States;
 
 namespace LittleEmpire2.GameLogic.LogicObjs {
     /// <summary>
@@ -285,7 +282,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs {
             }
         }
 
-        public T AddCompImmediate<T>(int id, bool enable, CompHandler<T> initiateHandler = null) where T : LogicObjComp {
+        public T AddCompImmediate<T>(int id, bool enable = true, CompHandler<T> initiateHandler = null) where T : LogicObjComp {
             // Returns null for a duplicate, so callers of AddCompImmediate must handle null.
             if(compDic.ContainsKey(id)) {
                 Logger.LogWarning("duplicate component: " + id);

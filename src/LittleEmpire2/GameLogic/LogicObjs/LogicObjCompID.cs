@@ -21,11 +21,16 @@ namespace LittleEmpire2.GameLogic.LogicObjs
         public const int COMPID_BUILDCLR = 8;                   //建筑物TS限制组件
         public const int COMPID_BUILDCOUNTDOWN = 9;             //建筑物时间控制
         /// <summary>
-        /// Ids 10, 11 and 13 are unused here; ids must stay unique, since each LogicObj holds at
-        /// most one component per id.
+        /// Ids must stay unique, since each LogicObj holds at most one component per id. An id
+        /// whose component is never added (indicator, broken, slave work complete) makes
+        /// EnableComp and GetComp do nothing.
         /// </summary>
+        public const int COMPID_BUILDASTAR = 10;                //建筑物寻路数据组件
+        public const int COMPID_BUILDINDICATOR = 11;            //建筑物可点击提示
         public const int COMPID_BUILDHELPER = 12;                //漆色互助组件
+        public const int COMPID_BUILDBROKEN = 13;               //建筑物损坏组件
         public const int COMPID_BUILDCOLLISION = 14;            //碰撞体组件
+        public const int COMPID_SLAVEWORKCOMPLETE = 15;         //奴隶工作完成组件
 
         //主城组件
         public const int COMPID_AVATARDATA = 101;               //主角组件

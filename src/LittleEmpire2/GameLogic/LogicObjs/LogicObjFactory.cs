@@ -9,7 +9,6 @@ using config;
 using LittleEmpire2.GameLogic.LogicObjs.Adventure;
 using LittleEmpire2.GameLogic.LogicObjs.Avatar;
 using LittleEmpire2.GameLogic.LogicObjs.Building;
-using LittleEmpire2.GameLogic.LogicObjs.Component;
 using LittleEmpire2.GameLogic.LogicObjs.RemoteBuilding;
 using LittleEmpire2.GameLogic.GameState;
 
@@ -79,11 +78,11 @@ namespace LittleEmpire2.GameLogic.LogicObjs
 
             LogicObj obj = loader.owner;
 
-            obj.AddComp<AvatarStartStateComp>(LogicObjCompID.OC_AvatarStartStateComp, delegate( AvatarStartStateComp comp ) {
+            obj.AddComp<AvatarStartStateComp>(LogicObjCompID.COMPID_AVATARSTART, delegate( AvatarStartStateComp comp ) {
                 comp.startState = LogicObjStateID.AST_IDLE;
             });
 
-            obj.AddComp<WanderWarriorComp>( LogicObjCompID.OC_WanderWarriorComp, null );
+            obj.AddComp<WanderWarriorComp>( LogicObjCompID.COMPID_WANDER_WARRIOR, null );
 
             //   ¥˝ª˙◊¥Ã¨
 
@@ -110,13 +109,13 @@ namespace LittleEmpire2.GameLogic.LogicObjs
             if(obj != null)
             {
                 //ai comp
-                obj.AddComp<AvatarStartStateComp>(LogicObjCompID.OC_AvatarStartStateComp, delegate(AvatarStartStateComp comp) {
+                obj.AddComp<AvatarStartStateComp>(LogicObjCompID.COMPID_AVATARSTART, delegate(AvatarStartStateComp comp) {
                     comp.startState = LogicObjStateID.AST_ATTACK;
                 });
 
                 // The path component is added disabled; it is there for the attack state to switch
                 // on when needed.
-                obj.AddCompDisable<AvatarPathComp>(LogicObjCompID.OC_AvatarPathComp, null);
+                obj.AddCompDisable<AvatarPathComp>(LogicObjCompID.COMPID_AVATARPATH, null);
 
                 LogicObjState state = new AvatarAttackState( LogicObjStateID.AST_ATTACK, obj.LogicObjStateMgr );
                 obj.LogicObjStateMgr.AddState(state);
@@ -165,7 +164,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
             LogicObj obj = CreateCharacter(guid, LogicObjTypeID.OT_AVATAR, soldierType, parent, Vector3.zero, 0f);
             if( obj != null )
             {
-                obj.AddComp<AvatarStartStateComp>(LogicObjCompID.OC_AvatarStartStateComp, delegate(AvatarStartStateComp comp) {
+                obj.AddComp<AvatarStartStateComp>(LogicObjCompID.COMPID_AVATARSTART, delegate(AvatarStartStateComp comp) {
                     comp.startState = LogicObjStateID.AST_FadeIn;
                 });
 
@@ -181,7 +180,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
             LogicObj obj = CreateCharacter(guid, LogicObjTypeID.OT_AVATAR, soldierType, parent, Vector3.zero, 0f);
             if( obj != null )
             {
-                obj.AddComp<AvatarStartStateComp>(LogicObjCompID.OC_AvatarStartStateComp, delegate(AvatarStartStateComp comp) {
+                obj.AddComp<AvatarStartStateComp>(LogicObjCompID.COMPID_AVATARSTART, delegate(AvatarStartStateComp comp) {
                     comp.startState = LogicObjStateID.AST_FadeIn;
                 });
 
@@ -243,33 +242,33 @@ namespace LittleEmpire2.GameLogic.LogicObjs
             PBBuildingConf conf = App.Game.ConfigureMgr.GetBuildingConf(type);
             // The ground effect component is added inside the data component's init callback, so
             // it only exists once the data component has been set up.
-            obj.AddComp<SampleBuildingDataComp>( LogicObjCompID.OC_BuildingData, delegate( SampleBuildingDataComp comp ) {
+            obj.AddComp<SampleBuildingDataComp>( LogicObjCompID.COMPID_BUILDINGDATA, delegate( SampleBuildingDataComp comp ) {
                 comp.Initiate(conf, level);
                 comp.BuildingData = build;
 
                 //  地面特效组件
-                obj.AddCompDisable<SampleBuildingGroundEffectComp>( LogicObjCompID.OC_BuildingGroundEffect, null);
+                obj.AddCompDisable<SampleBuildingGroundEffectComp>( LogicObjCompID.COMPID_BUILDGROUNDEFFECT, null);
             });
 
             //   选中动画组件（大地震，房子上下抖动）
 
-            obj.AddCompDisable<SampleBuildingSelectedAnimComp>( LogicObjCompID.OC_BuildingSelAnim, null );
+            obj.AddCompDisable<SampleBuildingSelectedAnimComp>( LogicObjCompID.COMPID_BUILDSELANIM, null );
 
             //    选中特效组件
 
-            obj.AddCompDisable<SampleBuildingSelectEffectComp>( LogicObjCompID.OC_BuildingSelEffect, null );
+            obj.AddCompDisable<SampleBuildingSelectEffectComp>( LogicObjCompID.COMPID_BUILDSELEFFECT, null );
 
             //    清除特效组件
 
-            obj.AddCompDisable<SampleBuildingClrEffectComp>( LogicObjCompID.OC_BuildingClrEffect, null );
+            obj.AddCompDisable<SampleBuildingClrEffectComp>( LogicObjCompID.COMPID_BUILDCLR, null );
 
             //    倒计时组件
 
-            obj.AddCompDisable<SampleBuildingCountDownComp>( LogicObjCompID.OC_BuildingCountDown, null);
+            obj.AddCompDisable<SampleBuildingCountDownComp>( LogicObjCompID.COMPID_BUILDCOUNTDOWN, null);
 
             //   建筑帮助组件（不可见）
 
-            obj.AddCompDisable<SampleBuildingHelperComp>( LogicObjCompID.OC_BuildingHelper, null );
+            obj.AddCompDisable<SampleBuildingHelperComp>( LogicObjCompID.COMPID_BUILDHELPER, null );
 
             //   - AStar组件
 
@@ -298,7 +297,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
                         // component adds its path data.
                         buildingState.pathfindingManager.WaitBuilding(true);
 
-                        obj.AddComp<BuildingAStar>(LogicObjCompID.OC_BuildingAStar, delegate(BuildingAStar comp) {
+                        obj.AddComp<BuildingAStar>(LogicObjCompID.COMPID_BUILDASTAR, delegate(BuildingAStar comp) {
                             comp.Initiate(conf);
                         });
                     }
@@ -317,7 +316,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
 
                     //   定义连接
 
-                    obj.AddComp<ConnectionComp>(LogicObjCompID.OC_Connection,delegate( ConnectionComp comp ) {
+                    obj.AddComp<ConnectionComp>(LogicObjCompID.COMPID_CONNECTION,delegate( ConnectionComp comp ) {
                         comp.Initiate("PrefabRoadSide", ConnectionComp.CT_ROAD, true);
                     });
                 }
@@ -330,7 +329,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
 
                     //   定义连接
 
-                    obj.AddComp<ConnectionComp>(LogicObjCompID.OC_Connection, delegate( ConnectionComp comp ) {
+                    obj.AddComp<ConnectionComp>(LogicObjCompID.COMPID_CONNECTION, delegate( ConnectionComp comp ) {
                         comp.Initiate("CityWallPrefab", ConnectionComp.CT_CITYWALL, false);
                     });
                 }
@@ -411,7 +410,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
             }
             //   加载器参数
 
-            BuildingLoaderParam param = new BuildingLoaderParam(meshName, texName, texName + "_lm", IsRemote: false);
+            BuildingLoaderParam param = new BuildingLoaderParam(meshName, texName, texName + "_lm", RemoteBuilding: false);
 
             param.isAsyncLoad = isAsyncLoad;
             // Asynchronous loading is used only when the caller asks for it. The state change
@@ -448,7 +447,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
             obj.LocalPosition = position;
             //  支持自定义的string类型的数据组件
 
-            obj.AddComp<RemoteBuildingDataComp>(LogicObjCompID.OC_RemoteBuildingData, delegate(RemoteBuildingDataComp comp)
+            obj.AddComp<RemoteBuildingDataComp>(LogicObjCompID.COMPID_REMOTEBUILDINGDATA, delegate(RemoteBuildingDataComp comp)
             {
                 comp.CreateType = type;
                 comp.Level = level;
@@ -465,7 +464,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
 
                     //   定义连接
 
-                    obj.AddComp<ConnectionComp>(LogicObjCompID.OC_Connection, delegate(ConnectionComp connectionComp) {
+                    obj.AddComp<ConnectionComp>(LogicObjCompID.COMPID_CONNECTION, delegate(ConnectionComp connectionComp) {
                         connectionComp.Initiate("PrefabRoadSide", ConnectionComp.CT_ROAD, true);
                     });
                     break;
@@ -478,7 +477,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
 
                     //   定义连接
 
-                    obj.AddComp<ConnectionComp>(LogicObjCompID.OC_Connection, delegate(ConnectionComp comp) {
+                    obj.AddComp<ConnectionComp>(LogicObjCompID.COMPID_CONNECTION, delegate(ConnectionComp comp) {
                         comp.Initiate("CityWallPrefab", ConnectionComp.CT_CITYWALL, false);
                     });
                     break;
@@ -501,7 +500,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
 
             //   加载器参数
 
-            BuildingLoaderParam param = new BuildingLoaderParam(meshName, texName, texName + "_lm", IsRemote: true);
+            BuildingLoaderParam param = new BuildingLoaderParam(meshName, texName, texName + "_lm", RemoteBuilding: true);
 
             // Unlike CreateSampleBuilding, this never sets isAsyncLoad.
             loader.Load( param );
@@ -526,7 +525,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
 
             LogicObj tempWarrior = loader.owner;
 
-            tempWarrior.AddComp<CharacterDataComp>( LogicObjCompID.OC_CharacterData, null );
+            tempWarrior.AddComp<CharacterDataComp>( LogicObjCompID.COMPID_CHARACTER_DATA, null );
 
             LoaderParam param = new CharacterLoaderParam(conf, null);
             loader.Load( param );
@@ -542,7 +541,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
 
             LogicObj tempWarrior = loaderAsyn.owner;
 
-            tempWarrior.AddComp<CharacterDataComp>(LogicObjCompID.OC_CharacterData, null);
+            tempWarrior.AddComp<CharacterDataComp>(LogicObjCompID.COMPID_CHARACTER_DATA, null);
 
             loaderAsyn.Load( new SingleObjectFakeLoaderParam( clone ) );
 
@@ -559,7 +558,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
 
             // The cast assumes the data component was added by one of the temporary warrior
             // creators.
-            CharacterDataComp dataComp = tempWarrior.GetComp( LogicObjCompID.OC_CharacterData ) as CharacterDataComp;
+            CharacterDataComp dataComp = tempWarrior.GetComp( LogicObjCompID.COMPID_CHARACTER_DATA ) as CharacterDataComp;
 
             dataComp.Warrior = warrior;
 
@@ -593,7 +592,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
             LogicObj warriorObj = spawner.owner;
 
             //    ˝æ›Ω·ππ
-            warriorObj.AddComp<CharacterDataComp>(LogicObjCompID.OC_CharacterData, delegate( CharacterDataComp comp ) {
+            warriorObj.AddComp<CharacterDataComp>(LogicObjCompID.COMPID_CHARACTER_DATA, delegate( CharacterDataComp comp ) {
                 comp.Warrior = warrior;
             });
 
@@ -617,19 +616,19 @@ namespace LittleEmpire2.GameLogic.LogicObjs
         /// </summary>
         private static void AddWarriorComps( Warrior warrior, LogicObj obj )
         {
-            EffectComp effectComp = obj.AddCompImmediate<EffectComp>(LogicObjCompID.OC_EffectComp, true, null);
+            EffectComp effectComp = obj.AddCompImmediate<EffectComp>(LogicObjCompID.COMPID_EFFECT, true, null);
 
-            obj.AddComp<AnimationComp>(LogicObjCompID.OC_AnimationComp, delegate(AnimationComp comp) {
+            obj.AddComp<AnimationComp>(LogicObjCompID.COMPID_ANIMATION, delegate(AnimationComp comp) {
                 comp.Initiate(effectComp, WarriorComp.GetWalkSpeedScale(warrior.Type));
             });
 
-            obj.AddComp<HPComp>(LogicObjCompID.OC_HPComp, delegate(HPComp comp) {
+            obj.AddComp<HPComp>(LogicObjCompID.COMPID_HP, delegate(HPComp comp) {
                 comp.Initiate(warrior);
             });
 
             //  战士组件
 
-            obj.AddComp<WarriorComp>(LogicObjCompID.OC_WarriorComp, delegate( WarriorComp comp ) {
+            obj.AddComp<WarriorComp>(LogicObjCompID.COMPID_WARRIOR, delegate( WarriorComp comp ) {
                 comp.Initiate( warrior );
             } );
 
@@ -639,7 +638,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
                 if( warrior.IsHero )
                 {
                     //prespell comp
-                    obj.AddComp<PrespellComp>(LogicObjCompID.OC_PrespellComp, delegate(PrespellComp comp) {
+                    obj.AddComp<PrespellComp>(LogicObjCompID.COMPID_PRESPELL, delegate(PrespellComp comp) {
                         comp.Initiate(warrior);
                     });
                 }
@@ -665,11 +664,11 @@ namespace LittleEmpire2.GameLogic.LogicObjs
 
             //   加载完毕组件
 
-            warriorObj.AddComp<EffectComp>( LogicObjCompID.OC_EffectComp, null );
+            warriorObj.AddComp<EffectComp>( LogicObjCompID.COMPID_EFFECT, null );
 
             //  战士组件
 
-            warriorObj.AddComp<WarriorComp>( LogicObjCompID.OC_WarriorComp, delegate( WarriorComp comp ) {
+            warriorObj.AddComp<WarriorComp>( LogicObjCompID.COMPID_WARRIOR, delegate( WarriorComp comp ) {
                 comp.Initiate( warrior );
             });
 
@@ -692,11 +691,11 @@ namespace LittleEmpire2.GameLogic.LogicObjs
             LogicObj obj = CreateCharacter(guid, LogicObjTypeID.OT_AVATAR, heroType, parent, Vector3.zero, 0f);
             if( obj != null )
             {
-                obj.AddComp<AvatarStartStateComp>(LogicObjCompID.OC_AvatarStartStateComp, delegate(AvatarStartStateComp comp) {
+                obj.AddComp<AvatarStartStateComp>(LogicObjCompID.COMPID_AVATARSTART, delegate(AvatarStartStateComp comp) {
                     comp.startState = LogicObjStateID.AST_FadeIn;
                 });
 
-                obj.AddComp<WanderWarriorComp>(LogicObjCompID.OC_WanderWarriorComp, delegate(WanderWarriorComp comp) {
+                obj.AddComp<WanderWarriorComp>(LogicObjCompID.COMPID_WANDER_WARRIOR, delegate(WanderWarriorComp comp) {
                     comp.warriorType = heroType;
                 });
 
@@ -745,7 +744,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
             LogicObj tarObj = App.Game.LogicSceneMgr.GetLogicObjectByWarrior(action.Source);
             if( tarObj != null )
             {
-                EffectComp effectComp = tarObj.GetComp( LogicObjCompID.OC_EffectComp ) as EffectComp;
+                EffectComp effectComp = tarObj.GetComp( LogicObjCompID.COMPID_EFFECT ) as EffectComp;
                 if( effectComp != null )
                 {
                     if( !effectComp.SkillLinkingPrepared(action.SpellConfig.type) )
@@ -756,7 +755,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
                     LogicObj target = App.Game.LogicSceneMgr.GetLogicObjectByWarrior(action.FirstTarget);
                     if( target != null )
                     {
-                        EffectComp targetComp = target.GetComp( LogicObjCompID.OC_EffectComp ) as EffectComp;
+                        EffectComp targetComp = target.GetComp( LogicObjCompID.COMPID_EFFECT ) as EffectComp;
                         if( targetComp != null )
                         {
                             Object lightObj = Resources.Load(conf.flyEffect);

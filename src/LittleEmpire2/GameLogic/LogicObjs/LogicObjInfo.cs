@@ -1,32 +1,15 @@
 using UnityEngine;
 using LBE.Data;
-using LittleEmpire2.GameLogic.Catapult;
-using LittleEmpire2.GameLogic.Configurations.v0;
 using LittleEmpire2.GameLogic.Conf;
 using LittleEmpire2.GameLogic.DataSystem.Extension;
-using LittleEmpire2.GameLogic.Storage.Data.Attribute.v0;
-using LittleEmpire2.GameLogic.Storage.Data.History.v0;
-using LittleEmpire2.GameLogic.Custom_Script.UI;
 using LittleEmpire2.GameLogic.Data;
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.Operation;
 using LittleEmpire2.Base.ResMgr;
 using LittleEmpire2.GameLogic.LogicObjs;
-using USpriteUtil;
-using LittleEmpire2.GameLogic.Storage.Data.Seed.v0;
-using LittleEmpire2.GameLogic.Storage.Data.Item.v0;
 using LittleEmpire2.GameLogic.Storage;
 using LittleEmpire2.Base.Util;
-using LittleEmpire2.GameLogic.Storage.Data.Account.v0;
-using ArabicSupport;
-using LittleEmpire2.GameLogic.Storage.Data.Building.v0;
-using LittleEmpire2.Base.World;
-using LittleEmpire2.GameLogic.Storage.Data.Artifact.v0;
-using LittleEmpire2.GameLogic.Character;
-using LittleEmpire2.GameLogic.UI.FrameAssistantScript.Hero;
 using LittleEmpire2.GameLogic.UI.FrameAssistantScript;
-using LittleEmpire2.Base.BattleInterface;
-using LittleEmpire2.GameLogic.Guide;
 
 namespace LittleEmpire2.GameLogic.LogicObjs
 {

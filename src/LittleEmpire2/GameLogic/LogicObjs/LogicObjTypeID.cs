@@ -1,5 +1,4 @@
 using UnityEngine;
-using core;
 
 namespace LittleEmpire2.GameLogic.LogicObjs
 {
@@ -18,6 +17,10 @@ namespace LittleEmpire2.GameLogic.LogicObjs
         //   拟真场景-远程建筑
 
         public const int OT_REMOTEBUILDING = 2;
+
+        //   拟真场景-地形
+
+        public const int OT_TERRAIN = 3;
 
     	//   拟真场景-玩家中的小KK
         

@@ -229,9 +229,9 @@ namespace LittleEmpire2.GameLogic.LogicObjs
 			if (null == this.cam)
 			{
 				this.cam = new GameCamera();
-                this.cam.RegisterAI(new NormalCamAI(1, this.cam));
-                this.cam.RegisterAI(new BattleCamAI(2, this.cam));
-                this.cam.RegisterAI(new BattleObserveCamAI(3, this.cam));
+                this.cam.RegisterAI(new NormalCamAI(CameraAIID.Normal, this.cam));
+                this.cam.RegisterAI(new BattleCamAI(CameraAIID.Battle, this.cam));
+                this.cam.RegisterAI(new BattleObserveCamAI(CameraAIID.BattleObserve, this.cam));
                 this.cam.RegisterAI(new AdventureChapterCameraAI(this.cam));
                 this.cam.RegisterAI(new AllianceAdventureCamAI(this.cam));
 			}
@@ -368,7 +368,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
 		public LogicObj SelectBuilding(Ray ray)
 		{
 			LogicObj Obj = null;
-			List<LogicObj> tList = GetLogicObjsByType(LogicObjType.TYPE_BUILDING);
+			List<LogicObj> tList = GetLogicObjsByType(LogicObjTypeID.OT_BUILDING);
 			if (tList.Count != 0)
 			{
 				float fMax = 0;
@@ -701,7 +701,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
 		public int GetBuildingCount(int buildingType)
 		{
 			int count = 0;
-			DataSysBuildings dsBuilding = App.Game.DataSysMgr.GetDataSys(DataSystemType.Building) as DataSysBuildings;
+			DataSysBuildings dsBuilding = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_BUILDINGS) as DataSysBuildings;
 			for (int i = 0; i < dsBuilding.BuildList.Count; ++i)
 			{
 				if (dsBuilding.BuildList[i].type == buildingType)
@@ -716,7 +716,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
 		{
             foreach (LogicObj Obj in this.logicObjsDic.Values)
             {
-                SampleBuildingDataComp buildingDataComp = Obj.GetComp(LogicObjComponentType.BUILDING_DATA_COMP) as SampleBuildingDataComp;
+                SampleBuildingDataComp buildingDataComp = Obj.GetComp(LogicObjCompID.COMPID_BUILDINGDATA) as SampleBuildingDataComp;
                 if (buildingDataComp != null && buildingDataComp.BuildingData.type == type)
                 {
                     return Obj;
@@ -732,7 +732,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
 		/// </summary>
 		public int GetMaxPopulation()
 		{
-			DataSysBuildings dsBuilding = App.Game.DataSysMgr.GetDataSys(DataSystemType.Building) as DataSysBuildings;
+			DataSysBuildings dsBuilding = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_BUILDINGS) as DataSysBuildings;
 			int iPopulation = 0;
             foreach (view.PBViewBuilding building in dsBuilding.BuildList)
 			{
@@ -749,7 +749,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
 				}
 			}
 			//读取初始人口
-			config.PBInitConfig initConfig = App.Game.ConfigureMgr.GetInitConfig();
+			config.PBUserInitConf initConfig = App.Game.ConfigureMgr.GetInitConfig();
 			iPopulation += initConfig.population;
 
             return iPopulation;
@@ -813,16 +813,16 @@ namespace LittleEmpire2.GameLogic.LogicObjs
             {
                 if(IsForbidenBuild(currBuilding.Go.transform.position, currBuilding))
                 {
-                    SampleBuildingDataComp currBuildingDataComp = currBuilding.GetComp(LogicObjComponentType.BUILDING_DATA_COMP) as SampleBuildingDataComp;
+                    SampleBuildingDataComp currBuildingDataComp = currBuilding.GetComp(LogicObjCompID.COMPID_BUILDINGDATA) as SampleBuildingDataComp;
                     // A zero LastValidPos is treated as having no valid position recorded, so the
                     // building is not moved.
                     if (currBuildingDataComp.LastValidPos != Vector3.zero)
                     {
                         currBuilding.Go.transform.position = currBuildingDataComp.LastValidPos;
-                        DataSysBuildings dsBuilding = App.Game.DataSysMgr.GetDataSys(DataSystemType.Building) as DataSysBuildings;
+                        DataSysBuildings dsBuilding = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_BUILDINGS) as DataSysBuildings;
                         dsBuilding.TransformBuilding(currBuilding);
                     }
-                    currBuilding.LogicObjStateMgr.ChangeToState(LogicObjStateType.BUILD_CREATE_TRANSFORMED);
+                    currBuilding.LogicObjStateMgr.ChangeToState(LogicObjStateID.BST_TRANSFORMING);
                 }
             }
         }
@@ -842,7 +842,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
                 return;
             }
 
-            DataSysUser dsUser = App.Game.DataSysMgr.GetDataSys(DataSystemType.User) as DataSysUser;
+            DataSysUser dsUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
             int cityLevel =  dsUser.ViewUser.cityLevel;
 
             GameObject groundRoot = new GameObject("GroundsRoot");
@@ -946,11 +946,11 @@ namespace LittleEmpire2.GameLogic.LogicObjs
         /// </summary>
         public bool IsForbidenCreateBuild(Vector3 pos, int type)
         {
-            DataSysUser dsUser = App.Game.DataSysMgr.GetDataSys(DataSystemType.User) as DataSysUser;
+            DataSysUser dsUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
             int cityLevel =  dsUser.ViewUser.cityLevel;
 
             bool Forbidden = false;
-            List<LogicObj> List = GetLogicObjsByType(LogicObjType.TYPE_BUILDING);
+            List<LogicObj> List = GetLogicObjsByType(LogicObjTypeID.OT_BUILDING);
             float fWidth = App.Game.ConfigureMgr.GetBuildingConf(type).width;
             float fHeigth = App.Game.ConfigureMgr.GetBuildingConf(type).height;
 
@@ -963,7 +963,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
             //!! building collision detect
             foreach (LogicObj mainBuilding in List)
             {
-                SampleBuildingDataComp mainBuildingDataComp = mainBuilding.GetComp(LogicObjComponentType.BUILDING_DATA_COMP) as SampleBuildingDataComp;
+                SampleBuildingDataComp mainBuildingDataComp = mainBuilding.GetComp(LogicObjCompID.COMPID_BUILDINGDATA) as SampleBuildingDataComp;
                 int mainWidth = mainBuildingDataComp.Width;
                 int mainHeight = mainBuildingDataComp.Height;
 
@@ -1041,7 +1041,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
         /// </summary>
         public Vector3 FindFreeBuildingPos(LogicObj newBuilding)
         {
-            SampleBuildingDataComp buildingDataComp = newBuilding.GetComp(LogicObjComponentType.BUILDING_DATA_COMP) as SampleBuildingDataComp;
+            SampleBuildingDataComp buildingDataComp = newBuilding.GetComp(LogicObjCompID.COMPID_BUILDINGDATA) as SampleBuildingDataComp;
             int fWidth = buildingDataComp.Width;
 
             Vector3 pos = Vector3.zero;            
@@ -1079,10 +1079,10 @@ namespace LittleEmpire2.GameLogic.LogicObjs
 
         public bool IsForbidenBuild(Vector3 position, LogicObj currentBuilding)
         {
-            DataSysUser dsUser = App.Game.DataSysMgr.GetDataSys(DataSystemType.User) as DataSysUser;
+            DataSysUser dsUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
             int cityLevel =  dsUser.ViewUser.cityLevel;
 
-            SampleBuildingDataComp currentBuildingDataComp = currentBuilding.GetComp(LogicObjComponentType.BUILDING_DATA_COMP) as SampleBuildingDataComp;
+            SampleBuildingDataComp currentBuildingDataComp = currentBuilding.GetComp(LogicObjCompID.COMPID_BUILDINGDATA) as SampleBuildingDataComp;
             float halfWidth = currentBuildingDataComp.Width * 0.5f;
             float halfHeight = currentBuildingDataComp.Height * 0.5f;
             
@@ -1093,14 +1093,14 @@ namespace LittleEmpire2.GameLogic.LogicObjs
             }
             
             //!!building collision detect
-            List<LogicObj> List = GetLogicObjsByType(LogicObjType.TYPE_BUILDING);           
+            List<LogicObj> List = GetLogicObjsByType(LogicObjTypeID.OT_BUILDING);           
             foreach (LogicObj mainBuilding in List)
             {
                 // Disabled buildings and the building itself are skipped, so a building never
                 // collides with its own current position.
                 if (mainBuilding.enabled && mainBuilding != currentBuilding)
                 {
-                    SampleBuildingDataComp mainBuildingDataComp = mainBuilding.GetComp(LogicObjComponentType.BUILDING_DATA_COMP) as SampleBuildingDataComp;
+                    SampleBuildingDataComp mainBuildingDataComp = mainBuilding.GetComp(LogicObjCompID.COMPID_BUILDINGDATA) as SampleBuildingDataComp;
                     float dx = mainBuildingDataComp.Width * 0.5f + halfWidth;
                     float dy = mainBuildingDataComp.Height * 0.5f + halfHeight;
 
@@ -1141,10 +1141,10 @@ namespace LittleEmpire2.GameLogic.LogicObjs
             // Only timers between 1 and 9999 count. Buildings with nothing pending or with longer
             // timers are ignored.
             long minLeftTime = 10000;
-            List<LogicObj> buildingListL = GetLogicObjsByType(LogicObjType.TYPE_BUILDING);
+            List<LogicObj> buildingListL = GetLogicObjsByType(LogicObjTypeID.OT_BUILDING);
             foreach (LogicObj building in buildingListL)
             {
-                SampleBuildingDataComp buildingDataComp = building.GetComp(LogicObjComponentType.BUILDING_DATA_COMP) as SampleBuildingDataComp;
+                SampleBuildingDataComp buildingDataComp = building.GetComp(LogicObjCompID.COMPID_BUILDINGDATA) as SampleBuildingDataComp;
                 if (buildingDataComp.BuildingData.timeLeft > 0 && buildingDataComp.BuildingData.timeLeft < minLeftTime)
                 {
                     minLeftTime = buildingDataComp.BuildingData.timeLeft;
@@ -1308,7 +1308,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
         public bool HasForbidenBuildling()
 		{
 			bool hasForbidenBuilding = false;
-			List<LogicObj> List = GetLogicObjsByType(LogicObjType.TYPE_BUILDING);
+			List<LogicObj> List = GetLogicObjsByType(LogicObjTypeID.OT_BUILDING);
 
 			foreach (LogicObj Obj in List)
 			{
@@ -1337,10 +1337,10 @@ namespace LittleEmpire2.GameLogic.LogicObjs
 		public LogicObj GetFreeBarracks()
 		{
 			LogicObj findObj = null;
-			List<LogicObj> List = GetLogicObjsByType(LogicObjType.TYPE_BUILDING);
+			List<LogicObj> List = GetLogicObjsByType(LogicObjTypeID.OT_BUILDING);
 			foreach (LogicObj Obj in List)
 			{
-				SampleBuildingDataComp dataComp = Obj.GetComp(LogicObjComponentType.BUILDING_DATA_COMP) as SampleBuildingDataComp;
+				SampleBuildingDataComp dataComp = Obj.GetComp(LogicObjCompID.COMPID_BUILDINGDATA) as SampleBuildingDataComp;
 				if (dataComp.BuildingData.type == 10000008 && dataComp.BuildingData.status == 0)
 				{
 					findObj = Obj;
@@ -1353,10 +1353,10 @@ namespace LittleEmpire2.GameLogic.LogicObjs
 		public LogicObj GetFreeElfTreeHouse()
 		{
 			LogicObj findObj = null;
-			List<LogicObj> List = GetLogicObjsByType(LogicObjType.TYPE_BUILDING);
+			List<LogicObj> List = GetLogicObjsByType(LogicObjTypeID.OT_BUILDING);
 			foreach (LogicObj Obj in List)
 			{
-				SampleBuildingDataComp dataComp = Obj.GetComp(LogicObjComponentType.BUILDING_DATA_COMP) as SampleBuildingDataComp;
+				SampleBuildingDataComp dataComp = Obj.GetComp(LogicObjCompID.COMPID_BUILDINGDATA) as SampleBuildingDataComp;
 				if (dataComp.BuildingData.type == 10000010 && dataComp.BuildingData.status == 0)
 				{
 					findObj = Obj;
@@ -1405,7 +1405,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
 			
 			foreach (LogicObj Obj in logicObjsDic.Values)
 			{
-                if (Obj.Type == LogicObjType.TYPE_HERO && Id == Obj.ServerId)
+                if (Obj.Type == LogicObjTypeID.OT_WARRIOR && Id == Obj.ServerId)
 				{
 					return Obj;
 				}
@@ -1429,7 +1429,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
         public int GetDecoPowerRank()
         {
             int iRank = 0;
-            DataSysBuildings dsBuilding = App.Game.DataSysMgr.GetDataSys(DataSystemType.Building) as DataSysBuildings;
+            DataSysBuildings dsBuilding = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_BUILDINGS) as DataSysBuildings;
             foreach (view.PBViewBuilding building in dsBuilding.BuildList)
             {
                 bool IsDeco = GlobalTypeExtension.IsDecoBuilding((GlobalType)building.type);
@@ -1449,7 +1449,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
 			LogicObj Obj = GetFirstBuildingByType(Type);
 			if(Obj != null)
 			{
-				SampleBuildingDataComp comp = Obj.GetComp(LogicObjComponentType.BUILDING_DATA_COMP) as SampleBuildingDataComp;
+				SampleBuildingDataComp comp = Obj.GetComp(LogicObjCompID.COMPID_BUILDINGDATA) as SampleBuildingDataComp;
 				if(comp != null)
 				{
 					string name = "null";

@@ -22,7 +22,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
         private bool buffRemoved = false;
         private System.Collections.Generic.HashSet<int> spellTypesForSoundUnload = new System.Collections.Generic.HashSet<int>();
 
-        public override int ID { get { return (int)LogicObjCompID.eWarriorComp; } }
+        public override int ID { get { return (int)LogicObjCompID.COMPID_WARRIOR; } }
 
         private SpecialEffect specialEffect;
         //石化
@@ -191,9 +191,9 @@ namespace LittleEmpire2.GameLogic.LogicObjs
         {
             base.OnResLoaded(go);
             this.trans = go.transform;
-            aniComp = this.Owner.GetComp((int)LogicObjCompID.eWarriorAniComp) as AnimationComp;
-            effectComp = this.Owner.GetComp((int)LogicObjCompID.eWarriorEffectComp) as EffectComp;
-            hpComp = this.Owner.GetComp((int)LogicObjCompID.eWarriorHPComp) as HPComp;
+            aniComp = this.Owner.GetComp((int)LogicObjCompID.COMPID_ANIMATION) as AnimationComp;
+            effectComp = this.Owner.GetComp((int)LogicObjCompID.COMPID_EFFECT) as EffectComp;
+            hpComp = this.Owner.GetComp((int)LogicObjCompID.COMPID_HP) as HPComp;
             battleState = App.Game.GameStateMgr.ActiveState as LittleEmpire2.GameLogic.GameState.Battle3DState;
             this.AddListener();
             // Walls are hidden and keep only the HP listener, so none of the code below runs for
@@ -951,7 +951,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
                         //复位开始执行的动作
                         this.AllFlagsOff();
                         this.effectComp.TryCancelLaunchedStartEffects();
-                        var shadow = Owner.GetComp((int)LogicObjCompID.eWarriorDataComp) as CharacterDataComp;
+                        var shadow = Owner.GetComp((int)LogicObjCompID.COMPID_CHARACTER_DATA) as CharacterDataComp;
                         if (null != shadow)
                         {
                             shadow.HideShadow();
@@ -1229,9 +1229,9 @@ namespace LittleEmpire2.GameLogic.LogicObjs
 
                 // The fighter's own children are hidden while the sheep child is shown.
                 // BackFromSheep reverses both steps.
-                trans.DeactivateChildren();
+                Radical.DeactivateChildren(trans);
                 sheep.SetActive(true);
-                sheep.transform.ActivateChildren();
+                Radical.ActivateChildren(sheep.transform);
                 sheepAnimation.Play("hurt");
             }
         }
@@ -1276,7 +1276,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
             {
                 this.isSheep = false;
 
-                trans.ActivateChildren();
+                Radical.ActivateChildren(trans);
                 sheep.SetActive(false);
 
                 // After leaving sheep form, idle starts only if nothing else is already playing.

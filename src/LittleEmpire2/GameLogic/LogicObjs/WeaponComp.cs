@@ -3,7 +3,6 @@ using Assets.Scripts.GameLogic.LogicObjs.Weapon;
 using config;
 using LBE;
 using LBE.Actions;
-using LittleEmpire2.GameLogic.BattleObserver;
 using UnityEngine;
 
 namespace LittleEmpire2.GameLogic.LogicObjs
@@ -89,7 +88,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
 				LogicObj obj = App.Game.LogicSceneMgr.GetLogicObjectByWarrior(weapon.Source);
 				if (null != obj)
 				{
-					WarriorComp wc = obj.GetComp(ObjCompTypes.Warrior) as WarriorComp;
+					WarriorComp wc = obj.GetComp(LogicObjCompID.COMPID_WARRIOR) as WarriorComp;
 					if (null != wc)
 					{
 						wc.RotateToFace(positionUpdator.GetTargetPosition(), 16f);

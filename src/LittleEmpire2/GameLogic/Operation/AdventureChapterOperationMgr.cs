@@ -10,7 +10,6 @@ using LittleEmpire2.GameLogic.GameState;
 using System;
 using view;
 using System.Collections.Generic;
-using LittleEmpire2.GameLogic.Guild;
 using AdventureData = LittleEmpire2.GameLogic.DataSystem.DataSysAdventure;
 using LittleEmpire2.UnityEx;
 
@@ -69,7 +68,7 @@ namespace LittleEmpire2.GameLogic.Operation
 			switch(action.id)
 			{
 
-			case InputActionId.OnePointClick:
+			case InputActionId.IA_OnePointClick:
 				if(!camAi.DuringChapter && !autoMoving)
 				{
 					IA_OnePointClick opc = (IA_OnePointClick)action;
@@ -83,7 +82,7 @@ namespace LittleEmpire2.GameLogic.Operation
 				}
 				break;
 
-			case InputActionId.OnePointDrag:
+			case InputActionId.IA_OnePointDrag:
 				// Set on every drag event, even while input is blocked, so the matching DragExit
 				// must always clear it.
 				InputMgr.ForceUIPenerate = true;
@@ -108,7 +107,7 @@ namespace LittleEmpire2.GameLogic.Operation
 				}
 				break;
 
-			case InputActionId.OnePointDragExit:
+			case InputActionId.IA_OnePointDragExit:
 				InputMgr.ForceUIPenerate = false;
 				if(!camAi.DuringChapter && !autoMoving)
 				{
@@ -179,7 +178,7 @@ namespace LittleEmpire2.GameLogic.Operation
 										}
 
 										AdventureLevelCanvas.ActiveCanvas.gameObject.SetActive(true);
-										AdventureLevelCanvas.ActiveCanvas.SetChapter(conf.ID, isEliteAdventure ? AdventureLevelCanvas.AdventureMode.Challenge : AdventureLevelCanvas.AdventureMode.Normal);
+										AdventureLevelCanvas.ActiveCanvas.SetChapter(conf.ID, isEliteAdventure ? AdventureLevelCanvas.AdventureMode.Elite : AdventureLevelCanvas.AdventureMode.Normal);
 
 										
 										// Check instance reward...

@@ -34,7 +34,7 @@ namespace LittleEmpire2.GameLogic.Operation
 			Logger.Log ("Capture Input Action.");
 			switch(inputAction.id)
 			{
-			case (InputActionId.OnePointPress):
+			case (InputActionId.IA_OnePointPress):
 				if(Application.platform == RuntimePlatform.Android || Application.platform == RuntimePlatform.IPhonePlayer)
 				{
 					IA_OnePointPress opPress = inputAction as IA_OnePointPress;
@@ -45,7 +45,7 @@ namespace LittleEmpire2.GameLogic.Operation
 					ExecuteSelection();
 				}
 				break;
-			case (InputActionId.OnePointClick):
+			case (InputActionId.IA_OnePointClick):
 				if(Application.platform == RuntimePlatform.OSXEditor || Application.platform == RuntimePlatform.WindowsEditor)
 				{
 					IA_OnePointClick opClick = inputAction as IA_OnePointClick;

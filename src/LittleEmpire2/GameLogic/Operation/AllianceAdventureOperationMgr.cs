@@ -41,7 +41,7 @@ namespace LittleEmpire2.GameLogic.Operation
 			{
 				switch (action.id)
 				{
-				case (InputActionId.OnePointDrag):
+				case (InputActionId.IA_OnePointDrag):
 					IA_OnePointDrag op = (IA_OnePointDrag)action;
 
 					Vector2 point = op.pos;
@@ -54,12 +54,12 @@ namespace LittleEmpire2.GameLogic.Operation
 					previousX = point.x;
 					break;
 
-				case (InputActionId.OnePointDragExit):
+				case (InputActionId.IA_OnePointDragExit):
 					previousX = Single.NaN;
 					buildingState.AllianceAdventureField.OnPanExit();
 					break;
 
-				case InputActionId.OnePointClick:
+				case InputActionId.IA_OnePointClick:
 					IA_OnePointClick opClick = (IA_OnePointClick)action;
 					Vector2 clickPos = opClick.pos;
 

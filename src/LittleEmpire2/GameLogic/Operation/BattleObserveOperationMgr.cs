@@ -50,7 +50,7 @@ namespace LittleEmpire2.GameLogic.Operation
 
 			switch (inputAction.id)
 			{
-				case (InputActionId.OnePointDrag):
+				case (InputActionId.IA_OnePointDrag):
 					IA_OnePointDrag op = (IA_OnePointDrag)inputAction;
 					var currentPoint = op.pos;
 					if (this.startDrag)
@@ -64,31 +64,31 @@ namespace LittleEmpire2.GameLogic.Operation
 					this.previousPoint = currentPoint;
 					break;
 
-				case (InputActionId.OnePointDragExit):
+				case (InputActionId.IA_OnePointDragExit):
 					this.startDrag = false;
 					break;
 
-				case (InputActionId.OnePointPress):
+				case (InputActionId.IA_OnePointPress):
 					// Zeroing both angles makes the next two-finger drag record a baseline angle
 					// instead of rotating.
 					currentRotation = oldRotation = 0;
 					camAi.PrepareLookScale();
 					break;
 
-				case (InputActionId.OnePointClick):
+				case (InputActionId.IA_OnePointClick):
 					currentRotation = oldRotation = 0;
 					camAi.PrepareLookScale();
 					break;
 
-				case (InputActionId.TwoPointDragExit):
+				case (InputActionId.IA_TwoPointDragExit):
 					break;
 
-				case (InputActionId.TwoPointPerformed):
+				case (InputActionId.IA_TwoPointClick):
 					currentRotation = oldRotation = 0;
 					camAi.PrepareLookScale();
 					break;
 
-				case (InputActionId.TwoPointDrag):
+				case (InputActionId.IA_TwoPointDrag):
 					IA_TwoPointDrag op0 = (IA_TwoPointDrag)inputAction;
 					float dist0 = Vector2.Distance(op0.pos0, op0.pos1);
 

@@ -1,13 +1,9 @@
 namespace LittleEmpire2.GameLogic.Operation
 {
-    using Assets.Scripts.GameLogic.GameState;
-    using Assets.Scripts.GameLogic.DataSystem;
-    using Assets.Scripts.GameLogic.HttpMsgSender;
     using Assets.Scripts.GameLogic.LogicObjs;
     using Assets.Scripts.GameLogic.LogicObjs.Building;
     using Assets.Scripts.GameLogic.LogicObjs.Component;
     using Assets.Scripts.GameLogic.UI;
-    using Assets.Scripts.GameLogic.UtilityTools;
     using config;
     using LittleEmpire2.Base.InputManager;
     using LittleEmpire2.Base.Sound;
@@ -17,9 +13,7 @@ namespace LittleEmpire2.GameLogic.Operation
     using LittleEmpire2.GameLogic.HttpMsgSender;
     using LittleEmpire2.GameLogic.LogicObjs;
     using LittleEmpire2.GameLogic.LogicObjs.Building;
-    using LittleEmpire2.GameLogic.Newbie;
     using LittleEmpire2.GameLogic.UI;
-    using LittleEmpire2.GameLogic.Triggers;
     using System;
     using System.Collections.Generic;
     using UnityEngine;
@@ -124,7 +118,7 @@ namespace LittleEmpire2.GameLogic.Operation
             // state.
             if ((App.Game.GameStateMgr.ActiveState is BuildingState) && (this.curSelectedObj != null))
             {
-                this.curSelectedObj.LogicObjStateMgr.ChangeToState(LogicObjIdleState.StaticName);
+                this.curSelectedObj.LogicObjStateMgr.ChangeToState(LogicObjStateID.BST_NORMAL);
             }
         }
 
@@ -204,7 +198,7 @@ namespace LittleEmpire2.GameLogic.Operation
             LogicObj monster = App.Game.LogicSceneMgr.SelectMonster(ray);
             if (monster != null)
             {
-                WanderWarriorComp comp = monster.GetComp((int)ObjectCompType.WanderWarrior) as WanderWarriorComp;
+                WanderWarriorComp comp = monster.GetComp((int)LogicObjCompID.COMPID_WANDER_WARRIOR) as WanderWarriorComp;
                 if (comp != null)
                 {
                     comp.RandomActing();
@@ -230,49 +224,49 @@ namespace LittleEmpire2.GameLogic.Operation
             {
                 if (lastSelectedObj.LogicObjStateMgr.currentState is SampleBuildingSelectedState)
                 {
-                    lastSelectedObj.LogicObjStateMgr.ChangeToState(LogicObjIdleState.StaticName);
+                    lastSelectedObj.LogicObjStateMgr.ChangeToState(LogicObjStateID.BST_NORMAL);
                     this.curSelectedObj = null;
                 }
                 else
                 {
-                    SampleBuildingDataComp comp = lastSelectedObj.GetComp((int)ObjectCompType.SampleBuilding) as SampleBuildingDataComp;
+                    SampleBuildingDataComp comp = lastSelectedObj.GetComp((int)LogicObjCompID.COMPID_BUILDINGDATA) as SampleBuildingDataComp;
                     comp.SelectAnim = true;
                     comp.SelectEffect = false;
                     App.SoundMgr.Play((GlobalType)comp.BuildingData.type);
-                    lastSelectedObj.LogicObjStateMgr.ChangeToState(SampleBuildingSelectedState.StaticName);
+                    lastSelectedObj.LogicObjStateMgr.ChangeToState(LogicObjStateID.BST_SELECTED);
                 }
                 this.PressSelectObj = null;
                 return true;
             }
             if (lastSelectedObj != null)
             {
-                lastSelectedObj.LogicObjStateMgr.ChangeToState(LogicObjIdleState.StaticName);
+                lastSelectedObj.LogicObjStateMgr.ChangeToState(LogicObjStateID.BST_NORMAL);
 
                 // When the deselected building was left on a forbidden cell, it snaps back to
                 // where the drag started. A zero LastValidPos is treated as "no valid position
                 // recorded", and the building then stays where it is.
                 if (App.Game.LogicSceneMgr.IsForbidenBuild(lastSelectedObj.Go.transform.position, lastSelectedObj))
                 {
-                    SampleBuildingDataComp comp = lastSelectedObj.GetComp((int)ObjectCompType.SampleBuilding) as SampleBuildingDataComp;
+                    SampleBuildingDataComp comp = lastSelectedObj.GetComp((int)LogicObjCompID.COMPID_BUILDINGDATA) as SampleBuildingDataComp;
                     if (comp.LastValidPos != Vector3.zero)
                     {
                         lastSelectedObj.Go.transform.position = comp.LastValidPos;
 
-                        DataSysBuildings building = App.Game.DataSysMgr.GetDataSys((int)ObjectType.Building) as DataSysBuildings;
+                        DataSysBuildings building = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_BUILDINGS) as DataSysBuildings;
                         building.TransformBuilding(lastSelectedObj);
                     }
                 }
             }
             if ((this.curSelectedObj != lastSelectedObj) && (this.curSelectedObj != null))
             {
-                SampleBuildingDataComp comp2 = this.curSelectedObj.GetComp((int)ObjectCompType.SampleBuilding) as SampleBuildingDataComp;
+                SampleBuildingDataComp comp2 = this.curSelectedObj.GetComp((int)LogicObjCompID.COMPID_BUILDINGDATA) as SampleBuildingDataComp;
                 comp2.SelectAnim = true;
                 comp2.SelectEffect = false;
                 
-                // A goldmine or oil building that has finished producing is harvested by the tap
+                // A goldmine that has finished producing is harvested by the tap
                 // instead of being selected. It stays as curSelectedObj but is not put into the
                 // selected state.
-                if (comp2.BuildingData.type == (int)GlobalType.Goldmine || comp2.BuildingData.type == (int)GlobalType.Petroleum)
+                if (comp2.BuildingData.type == (int)GlobalType.Goldmine)
                 {
                     if (comp2.Owner.LogicObjStateMgr.currentState is SampleBuildingProduceCompleteState)
                     {
@@ -290,7 +284,7 @@ namespace LittleEmpire2.GameLogic.Operation
                 }//end if
 
                 PBBuildingConf conf = App.Game.ConfigureMgr.GetBuildingConf(comp2.BuildingData.type);
-                DataSysUser user = (DataSysUser)App.Game.DataSysMgr.GetDataSys((int)ObjectType.User);
+                DataSysUser user = (DataSysUser)App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER);
                 // A building locked above the player's level shows a toast and clears the
                 // selection. The call still returns true, so the tap is consumed.
                 if (conf != null && user != null && conf.buildingLimitLvSpecified && user.ViewUser.level < conf.buildingLimitLv)
@@ -300,7 +294,7 @@ namespace LittleEmpire2.GameLogic.Operation
                 }
                 else
                 {
-                    this.curSelectedObj.LogicObjStateMgr.ChangeToState(SampleBuildingSelectedState.StaticName);
+                    this.curSelectedObj.LogicObjStateMgr.ChangeToState(LogicObjStateID.BST_SELECTED);
                     App.SoundMgr.Play((GlobalType)comp2.BuildingData.type);
                 }
 
@@ -372,7 +366,7 @@ namespace LittleEmpire2.GameLogic.Operation
             {
                 // Only the first Terrain object is hit-tested. An empty list means the tap is not
                 // handled here.
-                List<LogicObj> logicObjsByType = App.Game.LogicSceneMgr.GetLogicObjsByType((int)ObjectType.Terrain);
+                List<LogicObj> logicObjsByType = App.Game.LogicSceneMgr.GetLogicObjsByType((int)LogicObjTypeID.OT_TERRAIN);
                 if ((logicObjsByType.Count > 0) && App.Game.LogicSceneMgr.HitObj(ray, logicObjsByType[0]))
                 {
                     App.Game.GUIFrameMgr.Active(40);
@@ -396,7 +390,7 @@ namespace LittleEmpire2.GameLogic.Operation
                     this.allGroundsShowing = true;
                 }
                 Vector3 terrainInsect = App.Game.LogicSceneMgr.GetTerrainInsect(this.CurrentClickPos);
-                SampleBuildingDataComp comp = this.curSelectedObj.GetComp((int)ObjectCompType.SampleBuilding) as SampleBuildingDataComp;
+                SampleBuildingDataComp comp = this.curSelectedObj.GetComp((int)LogicObjCompID.COMPID_BUILDINGDATA) as SampleBuildingDataComp;
                 int width = comp.Width;
                 int height = comp.Height;
 
@@ -433,7 +427,7 @@ namespace LittleEmpire2.GameLogic.Operation
                     return;
                 }
                 this.curSelectedObj.LocalPosition = target;
-                SampleBuildingTransformingState state = this.curSelectedObj.LogicObjStateMgr.ChangeToState(SampleBuildingTransformingState.StaticName) as SampleBuildingTransformingState;
+                SampleBuildingTransformingState state = this.curSelectedObj.LogicObjStateMgr.ChangeToState(LogicObjStateID.BST_TRANSFORMING) as SampleBuildingTransformingState;
                 if (App.Game.LogicSceneMgr.IsForbidenBuild(target, this.curSelectedObj))
                 {
                     state.IsValid = false;
@@ -448,7 +442,7 @@ namespace LittleEmpire2.GameLogic.Operation
                 else
                 {
                     state.IsValid = true;
-                    DataSysBuildings building = App.Game.DataSysMgr.GetDataSys((int)ObjectType.Building) as DataSysBuildings;
+                    DataSysBuildings building = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_BUILDINGS) as DataSysBuildings;
                     building.TransformBuilding(this.curSelectedObj);
                     if (((Time.time - this.lastPlacingSoundPlayTime) >= PlacingSoundMinDuration))
                     {
@@ -593,7 +587,7 @@ namespace LittleEmpire2.GameLogic.Operation
                             break;    
                     }
                     break;
-                case (int)InputActionId.IA_OnePointRelease:
+                case (int)InputActionId.IA_OnePointDragExit:
                     InputMgr.ForceUIPenerate = false;
                     this.currentRotation = this.oldRotation = 0f;
                     cameraAI.PrepareLookScale();
@@ -613,19 +607,19 @@ namespace LittleEmpire2.GameLogic.Operation
                         // only for a valid position.
                         if (App.Game.LogicSceneMgr.IsForbidenBuild(this.curSelectedObj.Go.transform.position, this.curSelectedObj))
                         {
-                            SampleBuildingTransformingState state = this.curSelectedObj.LogicObjStateMgr.ChangeToState(SampleBuildingTransformingState.StaticName) as SampleBuildingTransformingState;
+                            SampleBuildingTransformingState state = this.curSelectedObj.LogicObjStateMgr.ChangeToState(LogicObjStateID.BST_TRANSFORMING) as SampleBuildingTransformingState;
                             state.IsValid = false;
                             App.SoundMgr.Play(AudioResources.bad_move, false, true);
                         }
                         else
                         {
-                            SampleBuildingDataComp comp = this.curSelectedObj.GetComp((int)ObjectCompType.SampleBuilding) as SampleBuildingDataComp;
+                            SampleBuildingDataComp comp = this.curSelectedObj.GetComp((int)LogicObjCompID.COMPID_BUILDINGDATA) as SampleBuildingDataComp;
                             comp.SelectAnim = false;
                             // The selection effect is shown only when the finger pressed on this
                             // building, which means it was dragged rather than panned under.
                             comp.SelectEffect = this.PressSelectObj == this.curSelectedObj;
 
-                            this.curSelectedObj.LogicObjStateMgr.ChangeToState(SampleBuildingSelectedState.StaticName);
+                            this.curSelectedObj.LogicObjStateMgr.ChangeToState(LogicObjStateID.BST_SELECTED);
 
                             Http_Building_Sender.SendBuildingTransformChangeRequest();
                         }
@@ -676,7 +670,7 @@ namespace LittleEmpire2.GameLogic.Operation
 
                     }
                     break;
-                case (int)InputActionId.IA_TwoPointRelease:
+                case (int)InputActionId.IA_TwoPointDragExit:
                     {
                         var _cameraAI = cameraAI;
                         _cameraAI.PrepareLookScale();

@@ -4,7 +4,6 @@ using LittleEmpire2.GameLogic.LogicObjs.Building;
 using LittleEmpire2.GameLogic.GameState;
 using UnityEngine;
 using LittleEmpire2.GameLogic.Camera;
-using LittleEmpire2.GameLogic.LogicObjs.LogicObjState;
 namespace LittleEmpire2.GameLogic.Operation
 {
     /// <summary>
@@ -37,7 +36,7 @@ namespace LittleEmpire2.GameLogic.Operation
             App.InputMgr.ActionMgr.UnRegisterListener(this.listener);
             // The building goes back to idle only while the active state is still BuildingState.
             if (App.Game.GameStateMgr.ActiveState is BuildingState && createdObj != null)
-                createdObj.LogicObjStateMgr.ChangeToState(LOSTATE.IDLE);
+                createdObj.LogicObjStateMgr.ChangeToState(LogicObjStateID.BST_NORMAL);
             App.Game.LogicSceneMgr.DestroyGround();
 
         }
@@ -61,7 +60,7 @@ namespace LittleEmpire2.GameLogic.Operation
             {
                 Vector3 dropPoint = App.Game.LogicSceneMgr.GetTerrainInsect(CurrentClickPos);
 
-                SampleBuildingDataComp sbdc = this.curSelectedObj.GetComp((int)LogicObjComp.BUILOD_DATA) as SampleBuildingDataComp;
+                SampleBuildingDataComp sbdc = this.curSelectedObj.GetComp(LogicObjCompID.COMPID_BUILDINGDATA) as SampleBuildingDataComp;
                 int width = sbdc.Width;
                 int height = sbdc.Height;
 
@@ -95,7 +94,7 @@ namespace LittleEmpire2.GameLogic.Operation
 
                 createdObj.LocalPosition = newPos;
 
-                SampleBuildingCreatingState SBC_state = curSelectedObj.LogicObjStateMgr.ChangeToState(LOSTATE.BUILDING_CREATING) as SampleBuildingCreatingState;
+                SampleBuildingCreatingState SBC_state = curSelectedObj.LogicObjStateMgr.ChangeToState(LogicObjStateID.BST_CREATING) as SampleBuildingCreatingState;
 
                 if (App.Game.LogicSceneMgr.IsForbidenBuild(newPos, createdObj))
                 {
@@ -127,7 +126,7 @@ namespace LittleEmpire2.GameLogic.Operation
         {
             switch (inputAction.id)
             {
-                case InputActionID.IA_ONE_POINT_DRAG:
+                case InputActionId.IA_OnePointDrag:
                     {
                         //普通相机移动
 
@@ -164,7 +163,7 @@ namespace LittleEmpire2.GameLogic.Operation
 
                         break;
                     }
-                case InputActionID.IA_ONE_POINT_PRESS:
+                case InputActionId.IA_OnePointPress:
                     {
                         IA_OnePointPress ippi = inputAction as IA_OnePointPress;
                         // Resetting both positions on press keeps the first drag step from using a
@@ -180,7 +179,7 @@ namespace LittleEmpire2.GameLogic.Operation
                         }
                         break;
                     }
-                case InputActionID.IA_ONE_POINT_DRAG_END:
+                case InputActionId.IA_OnePointDragExit:
                     {
                         NormalCamAI baseCam = (App.Game.LogicSceneMgr.Camera.CameraAI as NormalCamAI);
                         baseCam.PrepareLookScale();
@@ -195,7 +194,7 @@ namespace LittleEmpire2.GameLogic.Operation
                         DragBegin = true;
                         break;
                     }
-                case InputActionID.IA_ONE_POINT_CLICK:
+                case InputActionId.IA_OnePointClick:
                     {
 
                         NormalCamAI baseCam = (App.Game.LogicSceneMgr.Camera.CameraAI as NormalCamAI);
@@ -205,11 +204,11 @@ namespace LittleEmpire2.GameLogic.Operation
                         OldRotate = CurrentRotate = Vector2.zero;
                         break;
                     }
-                case InputActionID.IA_ONE_POINT_MOVE:
+                case InputActionId.IA_OnePointCancel:
                     {
                         break;
                     }
-                case InputActionID.IA_TWO_POINT_PINCH:
+                case InputActionId.IA_TwoPointDrag:
                     {
                         NormalCamAI baseCam = (App.Game.LogicSceneMgr.Camera.CameraAI as NormalCamAI);
                         IA_TwoPointDrag itpp = inputAction as IA_TwoPointDrag;
@@ -241,7 +240,7 @@ namespace LittleEmpire2.GameLogic.Operation
                         }
                         break;
                     }
-                case InputActionID.IA_TWO_POINT_DRAG_END:
+                case InputActionId.IA_TwoPointDragExit:
                     {
                         NormalCamAI baseCam = (App.Game.LogicSceneMgr.Camera.CameraAI as NormalCamAI);
                         baseCam.PrepareLookScale();

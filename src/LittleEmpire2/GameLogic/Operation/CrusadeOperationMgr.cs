@@ -51,12 +51,12 @@ namespace LittleEmpire2.GameLogic.Operation
             {               
                 switch (action.id)
                 {
-                    case InputActionID.IA_ONE_POINT_MOVE:
+                    case InputActionId.IA_OnePointCancel:
                         {
                             previousTouchPosition = Vector2.zero;
                             break;
                         }
-                    case InputActionID.IA_ONE_POINT_DRAG:
+                    case InputActionId.IA_OnePointDrag:
                         {                           
                             Vector2 newPosition = (action as IA_OnePointDrag).pos * PanningSpeed;
                             // Y is zeroed so panning follows only horizontal finger motion, after
@@ -71,22 +71,22 @@ namespace LittleEmpire2.GameLogic.Operation
                             previousTouchPosition = newPosition;
                             break;
                         }
-                    case InputActionID.IA_ONE_POINT_DRAG_END:
+                    case InputActionId.IA_OnePointDragExit:
                         {
                             previousTouchPosition = Vector2.zero;
                             break;
                         }
-                    case InputActionID.IA_TWO_POINT_DRAG_END:
+                    case InputActionId.IA_TwoPointDragExit:
                         {
                             previousTouchPosition = Vector2.zero;
                             break;
                         }
-                    case InputActionID.IA_TWO_POINT_PINCH:
+                    case InputActionId.IA_TwoPointDrag:
                         {
                             previousTouchPosition = Vector2.zero;
                             break;
                         }
-                    case InputActionID.IA_ONE_POINT_CLICK:
+                    case InputActionId.IA_OnePointClick:
                         {
                             Vector2 position = (action as IA_OnePointClick).pos;
                             OnOnePointClick(position);

@@ -7,17 +7,14 @@ using LittleEmpire2.Base;
 using LittleEmpire2.Base.InputManager;
 using LittleEmpire2.Base.Sound;
 using LittleEmpire2.Base.Util;
-using LittleEmpire2.Core;
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.GameState;
 using LittleEmpire2.GameLogic.LogicObjs;
 using LittleEmpire2.GameLogic.UI;
-using LittleEmpire2.GameLogic.Utils;
 using LBE;
 using LBE.Data;
 using LBE.Ralrorex;
 using view;
-using message;
 using config;
 
 namespace LittleEmpire2.GameLogic.Operation
@@ -89,8 +86,8 @@ namespace LittleEmpire2.GameLogic.Operation
 
         public void InitBattleGridGameObjectReference()
         {
-            battleGrids = (DataSysBattleGrid)App.Game.DataSysMgr.GetDataSys((int)ESystemType.DataSysType_BattleGrid);
-            warriorSysData = (DataSysWarrior)App.Game.DataSysMgr.GetDataSys((int)ESystemType.DataSysType_Warrior);
+            battleGrids = (DataSysBattleGrid)App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_BATTLE);
+            warriorSysData = (DataSysWarrior)App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_WARRIOR);
         }
 
         public override void Release()
@@ -136,7 +133,7 @@ namespace LittleEmpire2.GameLogic.Operation
 
             switch (inputAction.id)
             {
-                case InputActionType.ONE_POINT_DRAG:
+                case InputActionId.IA_OnePointDrag:
                     {
                         IA_OnePointDrag drag = (IA_OnePointDrag)inputAction;
                         if (isDragScene == true)
@@ -156,7 +153,7 @@ namespace LittleEmpire2.GameLogic.Operation
                                 if (null != actor)
                                 {
                                     //点击到某物，脱离原来的管理，变成操作态
-                                    CharacterDataComp character = actor.GetComp((int)ECompType.LOGICOBJ_COMP_DATA_CHARACTER) as CharacterDataComp;
+                                    CharacterDataComp character = actor.GetComp((int)LogicObjCompID.COMPID_CHARACTER_DATA) as CharacterDataComp;
                                     // Must be set before UpdateCurrentInputAction, so a later drop
                                     // is treated as a move or swap instead of a new placement.
                                     draggingWarrior = character.WarriorInfo;
@@ -166,7 +163,7 @@ namespace LittleEmpire2.GameLogic.Operation
                                     DataSysCharacter.CurrentActiveCharacterGID = character.CharacterIDs;
                                     App.Game.LogicSceneMgr.DestroyLogicObj(actor.Guid);
 
-                                    UpdateCurrentInputAction(drag.pos, (int)InputActionType.ONE_POINT_DRAG);
+                                    UpdateCurrentInputAction(drag.pos, (int)InputActionId.IA_OnePointDrag);
 
                                     // Forces input through the UI while dragging, so the drag
                                     // keeps reaching this handler over UI widgets.
@@ -186,7 +183,7 @@ namespace LittleEmpire2.GameLogic.Operation
                                 // A warrior is already selected, for example from the roster, so
                                 // the drag only moves its preview.
                                 battleGrids.ClearGridMark();
-                                UpdateCurrentInputAction(drag.pos, (int)InputActionType.ONE_POINT_DRAG);
+                                UpdateCurrentInputAction(drag.pos, (int)InputActionId.IA_OnePointDrag);
 
                                 InputMgr.ForceUIPenerate = true;
                                 StopWarriorSelectedByClick();
@@ -194,7 +191,7 @@ namespace LittleEmpire2.GameLogic.Operation
                         }
                     }
                     break;
-                case InputActionType.ONE_POINT_PRESS:
+                case InputActionId.IA_OnePointPress:
                     {
                         IA_OnePointPress press = (IA_OnePointPress)inputAction;
                         // Presses are ignored while a scene drag is active.
@@ -210,14 +207,14 @@ namespace LittleEmpire2.GameLogic.Operation
                             if (null != actor)
                             {
                                 //点击到某物，脱离原来的管理，变成操作态
-                                CharacterDataComp character = actor.GetComp((int)ECompType.LOGICOBJ_COMP_DATA_CHARACTER) as CharacterDataComp;
+                                CharacterDataComp character = actor.GetComp((int)LogicObjCompID.COMPID_CHARACTER_DATA) as CharacterDataComp;
                                 draggingWarrior = character.WarriorInfo;
                                 character.SetGridsActive(false);
                                 DataSysCharacter.CurrentActiveCharacterGID = character.CharacterIDs;
                                 App.Game.LogicSceneMgr.DestroyLogicObj(actor.Guid);
 
                                 battleGrids.ClearGridMark();
-                                UpdateCurrentInputAction(press.pos, (int)InputActionType.ONE_POINT_DRAG);
+                                UpdateCurrentInputAction(press.pos, (int)InputActionId.IA_OnePointDrag);
 
                                 InputMgr.ForceUIPenerate = true;
                                 isDragScene = false;
@@ -226,14 +223,14 @@ namespace LittleEmpire2.GameLogic.Operation
                         else
                         {
                             battleGrids.ClearGridMark();
-                            UpdateCurrentInputAction(press.pos, (int)InputActionType.ONE_POINT_DRAG);
+                            UpdateCurrentInputAction(press.pos, (int)InputActionId.IA_OnePointDrag);
 
                             InputMgr.ForceUIPenerate = true;
                             StopWarriorSelectedByClick();
                         }
                     }
                     break;
-                case InputActionType.ONE_POINT_DRAG_EXIT:
+                case InputActionId.IA_OnePointDragExit:
                     {
                         // Every drag exit ends a scene drag, whether or not a warrior was carried.
                         isDragScene = false;
@@ -246,7 +243,7 @@ namespace LittleEmpire2.GameLogic.Operation
                             IA_OnePointDragExit drag = (IA_OnePointDragExit)inputAction;
                             // Commits the drop at the release point, then refreshes every cell so
                             // the highlights match the real occupancy.
-                            UpdateCurrentInputAction(drag.pos, (int)InputActionType.ONE_POINT_DRAG_EXIT);
+                            UpdateCurrentInputAction(drag.pos, (int)InputActionId.IA_OnePointDragExit);
                             RefreshBattleGrids();
 
                             // The selection is cleared after the drop, so the next press starts a
@@ -259,7 +256,7 @@ namespace LittleEmpire2.GameLogic.Operation
                         }
                     }
                     break;
-                case InputActionType.ONE_POINT_CLICK:
+                case InputActionId.IA_OnePointClick:
                     {
                         IA_OnePointClick oneClick = (IA_OnePointClick)inputAction;
                         //保险起见，我让刷新武将的操作放在界面的OnPress和OnDrag方法中来控制，这边的点击无论如何都做刷新工作
@@ -278,7 +275,7 @@ namespace LittleEmpire2.GameLogic.Operation
                             config.PBWarriorItemConf conf = App.Game.ConfigureMgr.GetWarriorConf(DataSysCharacter.CurrentActiveCharacterGID.GID);
                             // Tap placement uses no screen offset, unlike drag placement, so the
                             // unit lands where the finger tapped.
-                            UpdateDataByWorldPosition(GetWarriorWorldPos(oneClick.pos, Vector2.zero), conf, (int)InputActionType.ONE_POINT_DRAG_EXIT);
+                            UpdateDataByWorldPosition(GetWarriorWorldPos(oneClick.pos, Vector2.zero), conf, (int)InputActionId.IA_OnePointDragExit);
 
                             //自动回退武将
                             if (draggingWarrior != null)
@@ -308,7 +305,7 @@ namespace LittleEmpire2.GameLogic.Operation
         void StopWarriorSelectedByClick()
         {
             // Asks the main embattle frame to stop all alpha tweens.
-            this.App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.BattleFrame).CallWapperFunction("StopAllAlphaTween",null);
+            App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.BattleFrame).CallWapperFunction("StopAllAlphaTween",null);
         }
 
         #region 对用户输入的实际响应函数
@@ -332,7 +329,7 @@ namespace LittleEmpire2.GameLogic.Operation
             //得到对应的配置
             config.PBWarriorItemConf conf = App.Game.ConfigureMgr.GetWarriorConf(DataSysCharacter.CurrentActiveCharacterGID.GID);
 
-            if (InputAction == (int)InputActionType.ONE_POINT_DRAG)
+            if (InputAction == (int)InputActionId.IA_OnePointDrag)
             {
                 // The preview model is created only during drag. A drag exit uses whatever preview
                 // already exists.
@@ -414,9 +411,9 @@ namespace LittleEmpire2.GameLogic.Operation
         {
             // Looks for the first friendly unit that exactly matches the drop rect. If one is
             // found, it moves into the dragged warrior's old slot.
-            return App.Game.LogicSceneMgr.FindLogicObj((int)ELogicType.THREED_BATTLE, (e) =>
+            return App.Game.LogicSceneMgr.FindLogicObj((int)LogicObjTypeID.OT_TEMP_WARRIOR, (e) =>
             {
-                CharacterDataComp _characterInfo = (e.GetComp((int)ECompType.LOGICOBJ_COMP_DATA_CHARACTER) as CharacterDataComp);
+                CharacterDataComp _characterInfo = (e.GetComp((int)LogicObjCompID.COMPID_CHARACTER_DATA) as CharacterDataComp);
                 if (_characterInfo.isMyArmy && _characterInfo.IsPerfectMatch(warriorInfo))
                 {
                     // swap the warriors: set DataComp and LogicObj state
@@ -450,10 +447,10 @@ namespace LittleEmpire2.GameLogic.Operation
         }
         private void RemoveAllWarriorOverLappedThisRectArea(WarriorInfo warriorInfo)
         {
-            List<LogicObj> logicObjs = App.Game.LogicSceneMgr.GetLogicObjsByType((int)ELogicType.THREED_BATTLE);
+            List<LogicObj> logicObjs = App.Game.LogicSceneMgr.GetLogicObjsByType((int)LogicObjTypeID.OT_TEMP_WARRIOR);
             foreach (var logicObj in logicObjs)
             {
-                CharacterDataComp _characterInfo = (logicObj.GetComp((int)ECompType.LOGICOBJ_COMP_DATA_CHARACTER) as CharacterDataComp);
+                CharacterDataComp _characterInfo = (logicObj.GetComp((int)LogicObjCompID.COMPID_CHARACTER_DATA) as CharacterDataComp);
                 // Only friendly heroes that intersect the rect are returned to the roster and
                 // removed from the field.
                 if (_characterInfo.isMyArmy && _characterInfo.IsHero && _characterInfo.Intersect(warriorInfo, true))
@@ -504,7 +501,7 @@ namespace LittleEmpire2.GameLogic.Operation
             //4. 要放武将的时候判断武将的上场人数是否大于最大值.
             if (draggingWarrior == null && BattleMainFrame.EnoughHerosInBattle())
             {
-                var userSys = App.Game.DataSysMgr.GetDataSys((int)ESystemType.DataSysType_User) as DataSysUser;
+                var userSys = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
                 if (Battle3DState.CurrentBattleType == EBattle3DType.eEliteInstance)
                 {
                     // Message text depends on the battle type. Both show the battleCount of the
@@ -528,8 +525,8 @@ namespace LittleEmpire2.GameLogic.Operation
             // field.
             if (App.Game.NewbieGuideMgr.ActiveNewbieGuide != null)
             {
-                if (App.Game.NewbieGuideMgr.ActiveNewbieGuide.PassType == (int)ENewbieGuidePassType.ENEWBIE_BATTLE_PUT_HERO && BattleMainFrame.CurrentHeroInBattleCount() == 1
-                    && App.Game.NewbieGuideMgr.CurNbListGid == Config_Newbie_Guide_List.All_Newbie_Guide_List)
+                if (App.Game.NewbieGuideMgr.ActiveNewbieGuide.PassType == 3 && BattleMainFrame.CurrentHeroInBattleCount() == 1
+                    && App.Game.NewbieGuideMgr.CurNbListGid == 1)
                 {
                     App.Game.NewbieGuideMgr.NextStep();
                 }
@@ -561,7 +558,7 @@ namespace LittleEmpire2.GameLogic.Operation
 
             //场上出现了武将，则创建武将
             LogicObj heroObj = CreateHeroGroup(conf, IDs.ID, col, row, false);
-            CharacterDataComp data = heroObj.GetComp((int)ECompType.LOGICOBJ_COMP_DATA_CHARACTER) as CharacterDataComp;
+            CharacterDataComp data = heroObj.GetComp((int)LogicObjCompID.COMPID_CHARACTER_DATA) as CharacterDataComp;
             // DataComp is set up at once so grid lookups work before the model loads. The load
             // callback sets it up again from heroInfo.
             data.Initiate(IDs.GID, IDs.ID, 0, col, row, true, true);
@@ -668,8 +665,8 @@ namespace LittleEmpire2.GameLogic.Operation
         public Vector3 GetWarriorCenterPosition(int col, int row, int width, int height)
         {
             Vector3 _originPosition = DataSysBattleGrid.boardZeroPosition;
-            float x = _originPosition.x - (DataSysBattleGrid.INTERVAL / 2 + col * DataSysBattleGrid.INTERVAL) + (width - 1) * DataSysBattleGrid.INTERVAL * 0.5f;
-            float z = _originPosition.z - (DataSysBattleGrid.INTERVAL / 2 + row * DataSysBattleGrid.INTERVAL) - (height - 1) * DataSysBattleGrid.INTERVAL * 0.5f;
+            float x = _originPosition.x - (DataSysBattleGrid.EngineGridSize / 2 + col * DataSysBattleGrid.EngineGridSize) + (width - 1) * DataSysBattleGrid.EngineGridSize * 0.5f;
+            float z = _originPosition.z - (DataSysBattleGrid.EngineGridSize / 2 + row * DataSysBattleGrid.EngineGridSize) - (height - 1) * DataSysBattleGrid.EngineGridSize * 0.5f;
             return new Vector3(x, 0, z);
         }
         /// <summary>
@@ -738,7 +735,7 @@ namespace LittleEmpire2.GameLogic.Operation
                 heroTm.Rotate(Vector3.up, 90.0f);
                 // heroInfo is filled here as an out value. The soldier offsets and the hero
                 // DataComp below depend on it.
-                WarriorInfo[] soldiers = App.Game.ConfigureMgr.GetLeadSoldiers(id, leftGrid, topGrid, out heroInfo); // heroInfo out the update date
+                WarriorInfo[] soldiers = App.Game.ConfigureMgr.GetLeadSoldiers(id, leftGrid, topGrid, ref heroInfo); // heroInfo out the update date
                 if (soldiers != null)
                 {
                     //遍历构建士兵
@@ -793,7 +790,7 @@ namespace LittleEmpire2.GameLogic.Operation
             // A null object, a null info or a missing DataComp is skipped without error.
             if (null != logicObj && null != warriorInfo)
             {
-                CharacterDataComp data = logicObj.GetComp((int)ECompType.LOGICOBJ_COMP_DATA_CHARACTER) as CharacterDataComp;
+                CharacterDataComp data = logicObj.GetComp((int)LogicObjCompID.COMPID_CHARACTER_DATA) as CharacterDataComp;
                 if (null != data)
                 {
                     data.Initiate(warriorInfo.Type, warriorInfo.source, warriorInfo.level, warriorInfo.leftGrid, warriorInfo.topGrid, true, true);
@@ -816,11 +813,11 @@ namespace LittleEmpire2.GameLogic.Operation
             // Adding 0.5 and casting rounds to the nearest cell for non-negative values. Example
             // with INTERVAL 2: a point 3.2 past the first center gives (1.6+0.5), which truncates
             // to 2.
-            int col = (int)((DataSysBattleGrid.boardZeroPosition.x - DataSysBattleGrid.INTERVAL / 2 - realPoint.x) / DataSysBattleGrid.INTERVAL + 0.5f);
-            int row = (int)((DataSysBattleGrid.boardZeroPosition.z - DataSysBattleGrid.INTERVAL / 2 - realPoint.z) / DataSysBattleGrid.INTERVAL + 0.5f);
+            int col = (int)((DataSysBattleGrid.boardZeroPosition.x - DataSysBattleGrid.EngineGridSize / 2 - realPoint.x) / DataSysBattleGrid.EngineGridSize + 0.5f);
+            int row = (int)((DataSysBattleGrid.boardZeroPosition.z - DataSysBattleGrid.EngineGridSize / 2 - realPoint.z) / DataSysBattleGrid.EngineGridSize + 0.5f);
             if (col >= 0 && row >= 0 && col < DataSysBattleGrid.battleEndCol && row < DataSysBattleGrid.battleEndRow)
             {
-                DataSysBattleGrid _battleGrids = (DataSysBattleGrid)App.Game.DataSysMgr.GetDataSys((int)ESystemType.DataSysType_BattleGrid);
+                DataSysBattleGrid _battleGrids = (DataSysBattleGrid)App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_BATTLE);
                 BattleGridData gridData = _battleGrids.GetGridData(col, row);
                 // Only friendly units can be picked up. Enemy cells return null.
                 if (gridData != null && gridData.isMyArmy)
@@ -840,20 +837,20 @@ namespace LittleEmpire2.GameLogic.Operation
         {
             // Shifts the pointer from the unit's center to its anchor cell. Example: width 3 with
             // INTERVAL 2 moves x by -2, one full cell.
-            float x = worldPos.x - ((conf.width - 1) * DataSysBattleGrid.INTERVAL * 0.5f);
-            float z = worldPos.z + ((conf.height - 1) * DataSysBattleGrid.INTERVAL * 0.5f);
-            int col = (int)((DataSysBattleGrid.boardZeroPosition.x - DataSysBattleGrid.INTERVAL / 2 - x) / DataSysBattleGrid.INTERVAL + 0.5f);
-            int row = (int)((DataSysBattleGrid.boardZeroPosition.z - DataSysBattleGrid.INTERVAL / 2 - z) / DataSysBattleGrid.INTERVAL + 0.5f);
+            float x = worldPos.x - ((conf.width - 1) * DataSysBattleGrid.EngineGridSize * 0.5f);
+            float z = worldPos.z + ((conf.height - 1) * DataSysBattleGrid.EngineGridSize * 0.5f);
+            int col = (int)((DataSysBattleGrid.boardZeroPosition.x - DataSysBattleGrid.EngineGridSize / 2 - x) / DataSysBattleGrid.EngineGridSize + 0.5f);
+            int row = (int)((DataSysBattleGrid.boardZeroPosition.z - DataSysBattleGrid.EngineGridSize / 2 - z) / DataSysBattleGrid.EngineGridSize + 0.5f);
             bool updateOK = false;
-            float x0 = DataSysBattleGrid.boardZeroPosition.x - DataSysBattleGrid.startCol * DataSysBattleGrid.INTERVAL;
-            float z0 = DataSysBattleGrid.boardZeroPosition.z - DataSysBattleGrid.startRow * DataSysBattleGrid.INTERVAL;
+            float x0 = DataSysBattleGrid.boardZeroPosition.x - DataSysBattleGrid.startCol * DataSysBattleGrid.EngineGridSize;
+            float z0 = DataSysBattleGrid.boardZeroPosition.z - DataSysBattleGrid.startRow * DataSysBattleGrid.EngineGridSize;
             // The anchor must keep the whole rect on the board. col must be at least
             // startCol+width-1, and row at most battleEndRow-height.
             if (!(x > x0 || z > z0)
                 && !(col > DataSysBattleGrid.battleEndCol - 1 || row >= DataSysBattleGrid.battleEndRow - conf.height + 1 || col < DataSysBattleGrid.startCol + conf.width - 1 || row < DataSysBattleGrid.startRow))
             {
                 //在合法区域内的骨架：根据当前状态吸附到战场内或则强行带入战场
-                if (inputAction == (int)InputActionType.ONE_POINT_DRAG)
+                if (inputAction == (int)InputActionId.IA_OnePointDrag)
                 {
                     Vector3 center = GetWarriorCenterPosition(col, row, conf.width, conf.height);
                     float _dis = Vector3.Distance(center, worldPos);
@@ -862,7 +859,7 @@ namespace LittleEmpire2.GameLogic.Operation
                     UpdateDargModalAndClearTempData(_dis < DataSysBattleGrid.AdsorbDistance ? center : worldPos);
                     ChangeGridCachedData(col, row, conf);
                 }
-                else if (inputAction == (int)InputActionType.ONE_POINT_DRAG_EXIT)
+                else if (inputAction == (int)InputActionId.IA_OnePointDragExit)
                 {
                     PutWarriorOnGrid(col, row, conf, fingerModal);
                 }
@@ -870,11 +867,11 @@ namespace LittleEmpire2.GameLogic.Operation
             }
             if (!updateOK)
             {
-                if (inputAction == (int)InputActionType.ONE_POINT_DRAG)
+                if (inputAction == (int)InputActionId.IA_OnePointDrag)
                 {
                     UpdateDargModalAndClearTempData(worldPos);
                 }
-                else if (inputAction == (int)InputActionType.ONE_POINT_DRAG_EXIT)
+                else if (inputAction == (int)InputActionId.IA_OnePointDragExit)
                 {
                     // A field warrior dropped off the board goes back to the roster, and fight
                     // capacity is recomputed.
@@ -908,9 +905,9 @@ namespace LittleEmpire2.GameLogic.Operation
             
             Vector3 realPoint = GetWarriorWorldPos(screenPos, Vector2.zero);
             Vector2 groundPos = new Vector2(realPoint.x, realPoint.z);
-            App.Game.LogicSceneMgr.FindLogicObj((int)ELogicType.THREED_BATTLE, (logicObj) =>
+            App.Game.LogicSceneMgr.FindLogicObj((int)LogicObjTypeID.OT_TEMP_WARRIOR, (logicObj) =>
             {
-                CharacterDataComp _characterInfo = (logicObj.GetComp((int)ECompType.LOGICOBJ_COMP_DATA_CHARACTER) as CharacterDataComp);
+                CharacterDataComp _characterInfo = (logicObj.GetComp((int)LogicObjCompID.COMPID_CHARACTER_DATA) as CharacterDataComp);
                 // Only enemy units are tested. The first hit shows its tips, and the search stops.
                 if (null != _characterInfo && !_characterInfo.isMyArmy && _characterInfo.ClickTest(groundPos))
                 {
@@ -943,7 +940,7 @@ namespace LittleEmpire2.GameLogic.Operation
         public void AutoFormation()
         {
             draggingWarrior = null;  //屏蔽重计算时候使用正在拖动的武将的情况
-            var userSys = App.Game.DataSysMgr.GetDataSys((int)ESystemType.DataSysType_User) as DataSysUser;
+            var userSys = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
             var userLevelConf = App.Game.ConfigureMgr.GetUserLevelConf(userSys.ViewUser.level);
             maxHeroInBattleNum = userLevelConf.battleCount;
             // In elite and raid instances, a BATTLE_NUM constraint replaces the level cap. The
@@ -954,7 +951,7 @@ namespace LittleEmpire2.GameLogic.Operation
                 var constrans = battleState.GetConstrains();
                 foreach (var c in constrans.Constrans)
                 {
-                    if(c.type == BattleConstrain.Type.BATTLE_NUM)
+                    if(c.type == BattleConstrain.Type.eMaxRoles)
                     {
                         maxHeroInBattleNum = c.count;
                         break;
@@ -1135,8 +1132,8 @@ namespace LittleEmpire2.GameLogic.Operation
         private void CreateAllLBEHeroInfos()
         {
             var list = new List<PBViewHero>();
-            var userSys = App.Game.DataSysMgr.GetDataSys((int)ESystemType.DataSysType_User) as DataSysUser;
-            var warriorSys = App.Game.DataSysMgr.GetDataSys((int)ESystemType.DataSysType_Warrior) as DataSysWarrior;
+            var userSys = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
+            var warriorSys = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_WARRIOR) as DataSysWarrior;
             foreach (var heroId in warriorSys.CarryedHeros)
             {
                 var hero = userSys.ViewUser.heroes.Find((e) => e.id == heroId);

@@ -90,7 +90,7 @@ namespace LittleEmpire2.GameLogic.Operation
             NormalCamAI normalCamAi = App.Game.LogicSceneMgr.Camera.CameraAI as NormalCamAI;
             switch (inputAction.id)
             {
-                case InputKey.ONE_POINT_DRAG:
+                case InputActionId.IA_OnePointDrag:
                     // Kept on while panning and cleared again on a click.
                     InputMgr.ForceUIPenerate = true;
                     currentRotation = oldRotation = 0;
@@ -109,9 +109,9 @@ namespace LittleEmpire2.GameLogic.Operation
                     }
                     ExecuteMoveCam();
                     break;
-                case InputKey.ONE_POINT_PRESS:
+                case InputActionId.IA_OnePointPress:
                     break;
-                case InputKey.ONE_POINT_CLICK:
+                case InputActionId.IA_OnePointClick:
                     InputMgr.ForceUIPenerate = false;
                     currentRotation = oldRotation = 0;
                     OldClickPos = CurrentClickPos = Vector2.zero;
@@ -119,7 +119,7 @@ namespace LittleEmpire2.GameLogic.Operation
                     IA_OnePointClick click = inputAction as IA_OnePointClick;
                     Vector2 clickPos = click.pos;
                     break;
-                case InputKey.ONE_POINT_NONE_DRAG:
+                case InputActionId.IA_OnePointDragExit:
                     // Last per-event step of the drag, measured before the positions are reset
                     // below.
                     camMoveSpeed = CurrentClickPos - OldClickPos;
@@ -128,10 +128,10 @@ namespace LittleEmpire2.GameLogic.Operation
                     normalCamAi.PrepareLookScale();
                     OldRotate = CurrentRotate = Vector2.zero;
                     break;
-                case InputKey.ONE_POINT_OTHER_DRAG:
+                case InputActionId.IA_OnePointCancel:
                     OldClickPos = CurrentClickPos = Vector2.zero;
                     break;
-                case InputKey.TWO_POINT_DRAG:
+                case InputActionId.IA_TwoPointDrag:
                     OldClickPos = CurrentClickPos = Vector2.zero;
                     IA_TwoPointDrag actionTWD = inputAction as IA_TwoPointDrag;
                     float dis = Vector2.Distance(actionTWD.pos0, actionTWD.pos1);
@@ -174,7 +174,7 @@ namespace LittleEmpire2.GameLogic.Operation
                         normalCamAi.RotateCam(delta);
                     }
                     break;
-                case InputKey.TWO_POINT_END:
+                case InputActionId.IA_TwoPointDragExit:
                     normalCamAi.PrepareLookScale();
                     OldClickPos = CurrentClickPos = Vector2.zero;
                     // Reset so the next two-finger gesture starts with the first-event branch
@@ -231,7 +231,7 @@ namespace LittleEmpire2.GameLogic.Operation
         {
             switch (inputAction.id)
             {
-                case InputKey.ONE_POINT_DRAG:
+                case InputActionId.IA_OnePointDrag:
                     IA_OnePointDrag actionDrag = inputAction as IA_OnePointDrag;
                     // Zero marks "no drag yet"; the first event only seeds the positions, so the
                     // camera does not jump.
@@ -247,30 +247,30 @@ namespace LittleEmpire2.GameLogic.Operation
                     ExecuteMoveCam();
 
                     break;
-                case InputKey.ONE_POINT_PRESS:
+                case InputActionId.IA_OnePointPress:
                     IA_OnePointPress actionPress = inputAction as IA_OnePointPress;
                     if (CreateAvatarFlag)
                     {
                         CreateAvatar(actionPress.pos);
                     }
                     break;
-                case InputKey.ONE_POINT_NONE_DRAG:
+                case InputActionId.IA_OnePointDragExit:
                     oldCamPos = currentCamPos = Vector2.zero;
                     break;
-                case InputKey.ONE_POINT_CLICK:
+                case InputActionId.IA_OnePointClick:
                     IA_OnePointClick actionClick = inputAction as IA_OnePointClick;
                     if (CreateAvatarFlag)
                     {
                         CreateAvatar(actionClick.pos);
                     }
                     break;
-                case InputKey.TWO_POINT_DRAG:
+                case InputActionId.IA_TwoPointDrag:
                     NormalCamAI normalCamAi = App.Game.LogicSceneMgr.Camera.CameraAI as NormalCamAI;
                     IA_TwoPointDrag actionTWD = inputAction as IA_TwoPointDrag;
                     float Dis = Vector2.Distance(actionTWD.pos0, actionTWD.pos1);
                     normalCamAi.CamLookScale(Dis);
                     break;
-                case InputKey.TWO_POINT_END:
+                case InputActionId.IA_TwoPointDragExit:
                     NormalCamAI normalCamAi1 = App.Game.LogicSceneMgr.Camera.CameraAI as NormalCamAI;
                     normalCamAi1.PrepareLookScale();
                     oldCamPos = currentCamPos = Vector2.zero;
@@ -325,9 +325,9 @@ namespace LittleEmpire2.GameLogic.Operation
             if (App.Game.GameStateMgr.ActiveState is BuildingState)
             {
                 if (curSelectedObj != null)
-                    curSelectedObj.LogicObjStateMgr.ChangeToState(LogicObjState.NORMAL);
+                    curSelectedObj.LogicObjStateMgr.ChangeToState(LogicObjStateID.BST_NORMAL);
                 if (oldSelectedObj != null)
-                    oldSelectedObj.LogicObjStateMgr.ChangeToState(LogicObjState.NORMAL);
+                    oldSelectedObj.LogicObjStateMgr.ChangeToState(LogicObjStateID.BST_NORMAL);
             }
             App.Game.LogicSceneMgr.DestroyGround();
         }
@@ -341,7 +341,7 @@ namespace LittleEmpire2.GameLogic.Operation
             if (curSelectedObj != null)
             {
                 Vector3 temp = App.Game.LogicSceneMgr.GetTerrainInsect(CurrentClickPos);
-                SampleBuildingDataComp dataComp = curSelectedObj.GetComp(SampleBuildingDataComp.COMP_NAME) as SampleBuildingDataComp;
+                SampleBuildingDataComp dataComp = curSelectedObj.GetComp(LogicObjCompID.COMPID_BUILDINGDATA) as SampleBuildingDataComp;
                 int width = dataComp.Width;
                 int height = dataComp.Height;
                 float offSetX = 0;
@@ -384,7 +384,7 @@ namespace LittleEmpire2.GameLogic.Operation
                 	
 					//非法区域不会更改logicInfo
 	                //下一次非法区域起始位置
-	                DataSysBuildings dataSys = App.Game.DataSysMgr.GetDataSys(DataSysIds.BUIDLING) as DataSysBuildings;
+	                DataSysBuildings dataSys = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_BUILDINGS) as DataSysBuildings;
 	                dataSys.TransformBuilding(curSelectedObj);
 	                // LastValidPos is taken only from the first valid spot of each drag.
 	                // BeginMoveBuilding is set back to true when the drag ends.
@@ -414,10 +414,10 @@ namespace LittleEmpire2.GameLogic.Operation
             // event are dropped. A slow drag may not move anything at all.
             Vector2 offset = new Vector2((int)(oldPos.x - newPos.x), (int)(oldPos.z - newPos.z));
 
-            DataSysBuildings dataSys = App.Game.DataSysMgr.GetDataSys(DataSysIds.BUIDLING) as DataSysBuildings;
+            DataSysBuildings dataSys = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_BUILDINGS) as DataSysBuildings;
 
             //行移动，只移动搬运中的建筑
-            List<LogicObj> list = App.Game.LogicSceneMgr.GetLogicObjsByType(SceneObjType.BUILDING);
+            List<LogicObj> list = App.Game.LogicSceneMgr.GetLogicObjsByType(LogicObjTypeID.OT_BUILDING);
             foreach (LogicObj obj in list)
             {
                 if (obj.LogicObjStateMgr.currentState is SampleBuildingTransformingState)
@@ -436,10 +436,10 @@ namespace LittleEmpire2.GameLogic.Operation
 
             Vector2 offset = new Vector2((int)(oldPos.x - newPos.x), (int)(oldPos.z - newPos.z));
 
-            DataSysBuildings dataSys = App.Game.DataSysMgr.GetDataSys(DataSysIds.BUIDLING) as DataSysBuildings;
+            DataSysBuildings dataSys = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_BUILDINGS) as DataSysBuildings;
 
             //全部移动，只移动已经放置区域的领地，搬运中的建筑不会移动
-            List<LogicObj> list = App.Game.LogicSceneMgr.GetLogicObjsByType(SceneObjType.BUILDING);
+            List<LogicObj> list = App.Game.LogicSceneMgr.GetLogicObjsByType(LogicObjTypeID.OT_BUILDING);
             foreach (LogicObj obj in list)
             {
                 // Moves everything except buildings headed to the bag, including the ones being
@@ -482,11 +482,11 @@ namespace LittleEmpire2.GameLogic.Operation
             // Buildings already going to the bag keep that state when they lose the selection.
             if (oldSelectedObj != null && !(oldSelectedObj.LogicObjStateMgr.currentState is SampleBuildingToBagState))
             {
-                oldSelectedObj.LogicObjStateMgr.ChangeToState(LogicObjState.NORMAL);
+                oldSelectedObj.LogicObjStateMgr.ChangeToState(LogicObjStateID.BST_NORMAL);
             }
             if (curSelectedObj != null)
             {
-                curSelectedObj.LogicObjStateMgr.ChangeToState(LogicObjState.SELECTED);
+                curSelectedObj.LogicObjStateMgr.ChangeToState(LogicObjStateID.BST_SELECTED);
             }
         }
 
@@ -515,7 +515,7 @@ namespace LittleEmpire2.GameLogic.Operation
         {
             switch (inputAction.id)
             {
-                case InputKey.ONE_POINT_DRAG:
+                case InputActionId.IA_OnePointDrag:
                     IA_OnePointDrag actionDrag = inputAction as IA_OnePointDrag;
                     if (OldClickPos == Vector2.zero)
                     {
@@ -547,7 +547,7 @@ namespace LittleEmpire2.GameLogic.Operation
                         ExecuteMoveCam();
                     }
                     break;
-                case InputKey.ONE_POINT_PRESS:
+                case InputActionId.IA_OnePointPress:
                     IA_OnePointPress press = inputAction as IA_OnePointPress;
                     // Remembered before the new pick so ExecuteSelect can reset the previous
                     // building.
@@ -569,20 +569,20 @@ namespace LittleEmpire2.GameLogic.Operation
                         ExecuteAllSelect();
                     }
                     break;
-                case InputKey.ONE_POINT_NONE_DRAG:
+                case InputActionId.IA_OnePointDragExit:
                     NormalCamAI normalCamAi = App.Game.LogicSceneMgr.Camera.CameraAI as NormalCamAI;
                     normalCamAi.PrepareLookScale();
                     OldClickPos = CurrentClickPos = Vector2.zero;
                     OldRotate = CurrentRotate = Vector2.zero;
                     BeginMoveBuilding = true;
                     break;
-                case InputKey.ONE_POINT_CLICK:
+                case InputActionId.IA_OnePointClick:
                     NormalCamAI normalCamAi1 = App.Game.LogicSceneMgr.Camera.CameraAI as NormalCamAI;
                     normalCamAi1.PrepareLookScale();
                     OldClickPos = CurrentClickPos = Vector2.zero;
                     OldRotate = CurrentRotate = Vector2.zero;
                     break;
-                case InputKey.TWO_POINT_DRAG:
+                case InputActionId.IA_TwoPointDrag:
                     NormalCamAI normalCamAi2 = App.Game.LogicSceneMgr.Camera.CameraAI as NormalCamAI;
                     IA_TwoPointDrag actionTWD = inputAction as IA_TwoPointDrag;
                     float Dis = Vector2.Distance(actionTWD.pos0, actionTWD.pos1);
@@ -613,7 +613,7 @@ namespace LittleEmpire2.GameLogic.Operation
                     }
 
                     break;
-                case InputKey.TWO_POINT_END:
+                case InputActionId.IA_TwoPointDragExit:
                     NormalCamAI normalCamAi3 = App.Game.LogicSceneMgr.Camera.CameraAI as NormalCamAI;
                     normalCamAi3.PrepareLookScale();
                     OldClickPos = CurrentClickPos = Vector2.zero;

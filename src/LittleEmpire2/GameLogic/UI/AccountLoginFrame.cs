@@ -1,35 +1,10 @@
-using App;
-using App.GameLogic.XE.PVE;
-using DataModelSerializer;
 using LittleEmpire2.Base.Util;
-using LittleEmpire2.Base.Util.IOStream;
 using LittleEmpire2.GameLogic.Conf;
-using LittleEmpire2.GameLogic.DataModel;
 using LittleEmpire2.GameLogic.DataSystem;
-using LittleEmpire2.GameLogic.DomainModel;
 using LittleEmpire2.GameLogic.GameState;
 using LittleEmpire2.GameLogic.HttpMsgSender;
-using LittleEmpire2.GameLogic.NetMsgHandle;
-using LittleEmpire2.GameLogic.NetMsgHandle.B2CNetMsgHandle;
-using LittleEmpire2.GameLogic.NetMsgHandle.C2BNetMsgHandle;
-using LittleEmpire2.GameLogic.Scripts.Ancor;
-using LibNetwork;
 using UnityEngine;
 using view;
-using LittleEmpire2.GameLogic.Scripts.Modules.GemAdventure.DataSystem;
-using LittleEmpire2.GameLogic.StatisticsSdk;
-using game.main;
-using App.GameLogic.PVE.DataObject;
-using LittleEmpire2.GameLogic.DomainModel.Building;
-using App.GameLogic.Event;
-using LittleEmpire2.GameLogic.UIModel;
-using LittleEmpire2.GameLogic.NetMsgHandle.SendCMD;
-using LittleEmpire2.GameLogic.Scripts.SceneLogic.SandTable;
-using LittleEmpire2.GameLogic.Scripts.GameState.PveState.BattleReportHandler;
-using DataModel;
-using LittleEmpire2.GameLogic.Scripts.NetMsgHandle.B2CNetMsgHandle;
-using App.Framework;
-using LittleEmpire2.GameLogic.Scripts.Modules.ExtendFriend;
 
 namespace LittleEmpire2.GameLogic.UI
 {
@@ -86,7 +61,7 @@ namespace LittleEmpire2.GameLogic.UI
                 return;
             }
 
-            DataSysLocalAccount account = App.Game.DataSysMgr.GetDataSys((int)DataSysManager.DataSys.DS_Account) as DataSysLocalAccount;
+            DataSysLocalAccount account = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_LOCAL_ACCOUNT) as DataSysLocalAccount;
             // The typed email and password are cached on the local account before the server-list
             // request is sent. Later login steps can then read them from there.
             account.LoginCachedEmail = msg.account;
@@ -101,7 +76,7 @@ namespace LittleEmpire2.GameLogic.UI
         /// </summary>
         private void HandleCloseAccountLogin(GUIMsg msg)
         {
-            DataSysLocalAccount account = App.Game.DataSysMgr.GetDataSys((int)DataSysManager.DataSys.DS_Account) as DataSysLocalAccount;
+            DataSysLocalAccount account = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_LOCAL_ACCOUNT) as DataSysLocalAccount;
             account.CurrentSelectServerID = account.GetLastLoginServerID();
 
             // The quick-login screen is shown before the login screen is hidden, so there is never

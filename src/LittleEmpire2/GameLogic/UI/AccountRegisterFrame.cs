@@ -3,7 +3,6 @@ using LittleEmpire2.Base.Util;
 using System.Collections.Generic;
 using view;
 using LittleEmpire2.GameLogic.DataSystem;
-using DataModelSerializer;
 using LittleEmpire2.GameLogic.HttpMsgHandle;
 using LittleEmpire2.GameLogic.HttpMsgSender;
 
@@ -90,7 +89,7 @@ namespace LittleEmpire2.GameLogic.UI
                 return;
             }
 
-            DataSysLocalAccount account = App.Game.DataSysMgr.GetDataSys((int)DataSysManager.DataSys.DS_Account) as DataSysLocalAccount;
+            DataSysLocalAccount account = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_LOCAL_ACCOUNT) as DataSysLocalAccount;
             view.PBViewUserAccount user = account.GetLastLoginUserAccount();
 
             // The new credentials are cached even when no last-logged-in account is found, but in

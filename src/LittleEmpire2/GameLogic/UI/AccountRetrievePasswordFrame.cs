@@ -1,11 +1,5 @@
-using App;
-using App.GameLogic.GameProtocol.Model;
-using App.GameLogic.Network;
-using DataModelSerializer;
 using LittleEmpire2.Base.Util;
 using LittleEmpire2.GameLogic.DataSystem;
-using LittleEmpire2.GameLogic.Protocol.Model;
-using LittleEmpire2.GameLogic.StatisticsSdk;
 using UnityEngine;
 using view;
 namespace LittleEmpire2.GameLogic.UI

@@ -1,7 +1,6 @@
 using LittleEmpire2.Base.Network.Http;
 using LittleEmpire2.Base.Util;
 using LittleEmpire2.GameLogic.DataSystem;
-using LittleEmpire2.GameLogic.Util;
 using rpc;
 using UnityEngine;
 

@@ -19,6 +19,12 @@ namespace LittleEmpire2.GameLogic.UI
         public int LevelIndex;
         public int State;
 
+        /// <summary>
+        /// The State of a frame opened from a level on the island map, where the battle button
+        /// shows.
+        /// </summary>
+        public const int MSG_LEVEL_IN_MAP = 1;
+
         private AllianceInstanceLevelConfig levelConfig;
 
         public AllianceAdvLevelInfoFrame(int id) : base(id)

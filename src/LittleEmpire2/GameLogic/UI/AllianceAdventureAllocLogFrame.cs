@@ -1,13 +1,9 @@
-using Game.UI;
 using LittleEmpire2.Base.Util;
 using LittleEmpire2.GameLogic.Conf;
 using LittleEmpire2.GameLogic.DataSystem;
-using LittleEmpire2.GameLogic.Helper;
 using LittleEmpire2.GameLogic.HttpMsgSender;
-using LittleEmpire2.GameLogic.Sound;
 using rpc;
 using UnityEngine;
-using Util;
 namespace LittleEmpire2.GameLogic.UI
 {
     /// <summary>

@@ -1,13 +1,9 @@
-using Game.UI;
 using LittleEmpire2.Base.Util;
 using LittleEmpire2.GameLogic.Conf;
 using LittleEmpire2.GameLogic.DataSystem;
-using LittleEmpire2.GameLogic.Helper;
 using LittleEmpire2.GameLogic.GameEvent;
 using LittleEmpire2.GameLogic.HttpMsgSender;
-using LittleEmpire2.GameLogic.HttpMsgReceiver;
 using rpc;
-using Util;
 using view;
 namespace LittleEmpire2.GameLogic.UI
 {
@@ -85,14 +81,14 @@ namespace LittleEmpire2.GameLogic.UI
             // Subscribes on each activation and unsubscribes in DeActive. The two must stay
             // paired, or repeated opens would add duplicate handlers and the indicator would
             // update more than once per change.
-            var userdata = ((DataSysUser)App.Game.DataSysMgr.GetDataSys((int)DataSysType.ID_UserSys));
+            var userdata = ((DataSysUser)App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER));
             userdata.Change += OnUserDataChange;
         }
 
         public override void DeActive()
         {
             base.DeActive();
-            var userdata = ((DataSysUser)App.Game.DataSysMgr.GetDataSys((int)DataSysType.ID_UserSys));
+            var userdata = ((DataSysUser)App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER));
             userdata.Change -= OnUserDataChange;
         }
 
@@ -128,7 +124,7 @@ namespace LittleEmpire2.GameLogic.UI
             {
                 if (mess.allianceInstanceGetDropsDistList.commonResponse.success)
                 {
-                    var dsa = (DataSysAlliance)(App.Game.DataSysMgr.GetDataSys((int)DataSysType.ID_AllianceSys));
+                    var dsa = (DataSysAlliance)(App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_ALLIANCE));
                     dsa.DistrList = mess.allianceInstanceGetDropsDistList.response.dropList;
                     App.Game.GUIFrameMgr.Active((int)GameFrameID.AllianceAdventureAllocLogFrame);
                 }

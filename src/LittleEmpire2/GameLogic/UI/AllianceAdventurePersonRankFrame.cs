@@ -1,19 +1,8 @@
-using _2dxFx;
-using Game.UI;
-using Holoville.HOTween;
-using LittleEmpire2.Base.Res;
 using LittleEmpire2.Base.Util;
 using LittleEmpire2.GameLogic.Conf;
 using LittleEmpire2.GameLogic.DataSystem;
-using LittleEmpire2.GameLogic.Helper;
 using LittleEmpire2.GameLogic.HttpMsgSender;
-using LittleEmpire2.GameLogic.HttpMsgReceiver;
-using LittleEmpire2.GameLogic.Msg;
-using LittleEmpire2.GameLogic.ObjData;
-using LittleEmpire2.GameLogic.Physics;
-using LittleEmpire2.GameLogic.Sound;
 using UnityEngine;
-using Util;
 
 namespace LittleEmpire2.GameLogic.UI
 {

@@ -1,4 +1,3 @@
-using Game.UI;
 using LittleEmpire2.Base.Util;
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.GameEvent;

@@ -3,10 +3,7 @@ using LittleEmpire2.GameLogic.Conf;
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.GameEvent;
 using LittleEmpire2.GameLogic.HttpMsgSender;
-using LittleEmpire2.GameLogic.HttpMsgReceiver;
-using LittleEmpire2.GameLogic.Sound;
 using UnityEngine;
-using Util;
 
 namespace LittleEmpire2.GameLogic.UI
 {

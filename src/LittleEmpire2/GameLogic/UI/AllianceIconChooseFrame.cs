@@ -2,10 +2,7 @@ using LittleEmpire2.Base.Util;
 using LittleEmpire2.GameLogic.Conf;
 using LittleEmpire2.GameLogic.GameEvent;
 using LittleEmpire2.GameLogic.HttpMsgSender;
-using LittleEmpire2.GameLogic.HttpMsgReceiver;
-using LittleEmpire2.GameLogic.Sound;
 using UnityEngine;
-using Util;
 
 namespace LittleEmpire2.GameLogic.UI
 {

@@ -3,10 +3,8 @@ using LittleEmpire2.GameLogic.Conf;
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.GameEvent;
 using LittleEmpire2.GameLogic.HttpMsgSender;
-using LittleEmpire2.GameLogic.HttpMsgReceiver;
 using view;
 using UnityEngine;
-using Util;
 
 namespace LittleEmpire2.GameLogic.UI
 {

@@ -1,28 +1,18 @@
-using ArabicSupport;
 using config;
 using LittleEmpire2;
-using LittleEmpire2.View;
 using rpc;
 using UnityEngine;
 
 using LittleEmpire2.Base.Util;
 using LittleEmpire2.Base;
 using UnityEngine.UI;
-using LittleEmpire2.Base.Data;
 using LittleEmpire2.GameLogic;
-using LittleEmpire2.GameLogic.Base;
 using LittleEmpire2.GameLogic.DataSystem;
-using LittleEmpire2.GameLogic.DataType;
 using LittleEmpire2.GameLogic.DataSystem.Extension;
-using LittleEmpire2.GameLogic.ResCache;
 using LittleEmpire2.GameLogic.HttpMsgSender;
 using LittleEmpire2.GameLogic.UI.LogicFrame;
-using LittleEmpire2.AssetSystem;
 
-using EventType = LittleEmpire2.Base.GUI.EventType;
-using LittleEmpire2.Framework.Math;
 
-using Config.Logic;
 using LittleEmpire2.GameLogic.Storage.Data.Mail.v0;
 
 namespace LittleEmpire2.GameLogic.UI
@@ -147,7 +137,7 @@ namespace LittleEmpire2.GameLogic.UI
         /// </summary>
         private void HandleOpenAllianceMailMessage(GUIMsg msg)
         {
-            DataSysUser dataUser = App.Game.DataSysMgr.GetDataSys((int)DataSystemID.DataSysUser) as DataSysUser;
+            DataSysUser dataUser = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
             App.Game.GUIFrameMgr.Active((int)GameFrameID.MailComposeFrame);
 
             MailComposeFrame frame = (MailComposeFrame)App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.MailComposeFrame);
@@ -170,7 +160,7 @@ namespace LittleEmpire2.GameLogic.UI
         public static bool QuitAlliance = false;
         private void HandleAllianceQuitMessage(GUIMsg msg)
         {
-            DataSysUser dataUser = App.Game.DataSysMgr.GetDataSys((int)DataSystemID.DataSysUser) as DataSysUser;
+            DataSysUser dataUser = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
 
             view.PBViewAllianceMember member = dataUser.ViewUser.alliance.members.Find((view.PBViewAllianceMember b) =>
                 {
@@ -179,7 +169,7 @@ namespace LittleEmpire2.GameLogic.UI
 
             // A leader may not leave while other members remain. A leader who is the only member
             // goes on to the same confirm dialog as anyone else.
-            if (member.title == (int)AllianceTitle.Leader && dataUser.ViewUser.alliance.members.Count > 1)
+            if (member.title == (int)AllianceTitle.LEADER && dataUser.ViewUser.alliance.members.Count > 1)
             {
                 UICommon.ShowToast(MultilanguageMgr.GetMutiText("text_1200"), 0);
                 return;

@@ -1,27 +1,17 @@
-using ArabicSupport;
 using config;
 using LittleEmpire2;
-using LittleEmpire2.View;
 using rpc;
 using UnityEngine;
 
 using LittleEmpire2.Base.Util;
 using LittleEmpire2.Base;
 using UnityEngine.UI;
-using LittleEmpire2.Base.Data;
 using LittleEmpire2.GameLogic;
-using LittleEmpire2.GameLogic.Base;
 using LittleEmpire2.GameLogic.DataSystem;
-using LittleEmpire2.GameLogic.DataType;
 using LittleEmpire2.GameLogic.DataSystem.Extension;
-using LittleEmpire2.GameLogic.ResCache;
 using LittleEmpire2.GameLogic.HttpMsgSender;
-using LittleEmpire2.AssetSystem;
 
-using EventType = LittleEmpire2.Base.GUI.EventType;
-using LittleEmpire2.Framework.Math;
 
-using Config.Logic;
 
 namespace LittleEmpire2.GameLogic.UI
 {

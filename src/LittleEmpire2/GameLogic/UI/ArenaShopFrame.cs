@@ -1,7 +1,5 @@
-using ArabicSupport;
 using config;
 using LittleEmpire2;
-using LittleEmpire2.View;
 using rpc;
 using System;
 using UnityEngine;
@@ -10,20 +8,12 @@ using LittleEmpire2.Base.Util;
 using LittleEmpire2.Base;
 using LittleEmpire2.Base.Sound;
 using UnityEngine.UI;
-using LittleEmpire2.Base.Data;
 using LittleEmpire2.GameLogic;
-using LittleEmpire2.GameLogic.Base;
 using LittleEmpire2.GameLogic.DataSystem;
-using LittleEmpire2.GameLogic.DataType;
 using LittleEmpire2.GameLogic.DataSystem.Extension;
-using LittleEmpire2.GameLogic.ResCache;
 using LittleEmpire2.GameLogic.HttpMsgSender;
-using LittleEmpire2.AssetSystem;
 
-using EventType = LittleEmpire2.Base.GUI.EventType;
-using LittleEmpire2.Framework.Math;
 
-using Config.Logic;
 
 namespace LittleEmpire2.GameLogic.UI
 {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using LBE;
 using LBE.Data;
-using LittleEmpire2.Base.Network.Core;
 using LittleEmpire2.Base.Network.Http;
 using LittleEmpire2.Base.Util;
 using LittleEmpire2.GameLogic.Conf;
@@ -87,7 +86,7 @@ namespace LittleEmpire2.GameLogic.UI
         /// </summary>
         public static bool EnoughHerosInBattle()
         {
-            DataSysUser userData = App.Game.DataSysMgr.GetDataSys((int)Game.EDataSysType.eUser) as DataSysUser;
+            DataSysUser userData = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
             int needHeroCount = App.Game.ConfigureMgr.GetUserLevelConf(userData.ViewUser.level).battleCount;
 
             if (Battle3DState.CurrentBattleType == EBattle3DType.eEliteInstance ||
@@ -99,7 +98,7 @@ namespace LittleEmpire2.GameLogic.UI
                 BattleConstrains constrains = battleState.GetConstrains();
                 foreach (BattleConstrain constrain in constrains.Constrans)
                 {
-                    if (constrain.type == BattleConstrain.Type.MaxRoles)
+                    if (constrain.type == BattleConstrain.Type.eMaxRoles)
                     {
                         needHeroCount = constrain.count;
                         break;
@@ -181,12 +180,12 @@ namespace LittleEmpire2.GameLogic.UI
 
                         // Only one borrowed friend hero may be on the field at a time: any friend
                         // entry already set to 0 blocks the rest.
-                        if (CarryedFriendHeros.FindIndex((e) => { return e.Value == 0; }) != -1)
+                        if (Radical.FindIndex(CarryedFriendHeros, (e) => { return e.Value == 0; }) != -1)
                         {
                             return false;
                         }
 
-                        DataSysUser userData = App.Game.DataSysMgr.GetDataSys((int)Game.EDataSysType.eUser) as DataSysUser;
+                        DataSysUser userData = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
                         view.PBViewCrusade viewCrusade = userData.ViewUser.crusade;
 
                         var hero = viewCrusade.friendHeros.Find(e =>
@@ -201,7 +200,7 @@ namespace LittleEmpire2.GameLogic.UI
                     }
                     else
                     {
-                        DataSysUser userData = App.Game.DataSysMgr.GetDataSys((int)Game.EDataSysType.eUser) as DataSysUser;
+                        DataSysUser userData = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
                         view.PBViewCrusade viewCrusade = userData.ViewUser.crusade;
 
                         if (viewCrusade.deadHeros.Contains(IdData.GID))
@@ -209,7 +208,7 @@ namespace LittleEmpire2.GameLogic.UI
                             return false;
                         }
 
-                        DataSysWarrior warriorData = App.Game.DataSysMgr.GetDataSys((int)Game.EDataSysType.eDataDefenseHelpFriend) as DataSysWarrior;
+                        DataSysWarrior warriorData = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_WARRIOR) as DataSysWarrior;
                         if (!warriorData.CarryedHeros.Contains(IdData.ID))
                         {
                             return false;
@@ -313,9 +312,9 @@ namespace LittleEmpire2.GameLogic.UI
         public static void InitCarryedWarroirDic(bool refreshUI)
         {
             //武将SYS
-            DataSysWarrior warriorSys = App.Game.DataSysMgr.GetDataSys((int)Game.EDataSysType.eDataDefenseHelpFriend) as DataSysWarrior;
+            DataSysWarrior warriorSys = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_WARRIOR) as DataSysWarrior;
             //用户SYS
-            DataSysUser userSys = App.Game.DataSysMgr.GetDataSys((int)Game.EDataSysType.eUser) as DataSysUser;
+            DataSysUser userSys = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
 
             // All four maps are cleared together because each deployment map is paired with a gid
             // map under the same keys, and later lookups index the gid map directly.
@@ -557,9 +556,9 @@ namespace LittleEmpire2.GameLogic.UI
                 return;
             }
 
-            LogicObj myHero = App.Game.LogicSceneMgr.FindLogicObj((int)LogicUtils.EGameLogicScene.eBattle, (logicObj) =>
+            LogicObj myHero = App.Game.LogicSceneMgr.FindLogicObj((int)LogicObjTypeID.OT_TEMP_WARRIOR, (logicObj) =>
                 {
-                    CharacterDataComp comp = logicObj.GetComp((int)LogicUtils.EComponetType.CharacterData) as CharacterDataComp;
+                    CharacterDataComp comp = logicObj.GetComp((int)LogicObjCompID.COMPID_CHARACTER_DATA) as CharacterDataComp;
                     if (null != comp && comp.isMyArmy)
                     {
                         FormationFrame.OpenType = 0;
@@ -601,7 +600,7 @@ namespace LittleEmpire2.GameLogic.UI
                 return;
             }
 
-            DataSysUser dataUser = App.Game.DataSysMgr.GetDataSys((int)Game.EDataSysType.eUser) as DataSysUser;
+            DataSysUser dataUser = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
 
             if (Battle3DState.CurrentBattleType == EBattle3DType.eArena && dataUser.ViewUser.level < App.Game.ConfigureMgr.Cfg.globalConf.pvpSkipSwitchLv)
             {
@@ -770,8 +769,8 @@ namespace LittleEmpire2.GameLogic.UI
             }
 
             //检查队伍中英雄数量
-            DataSysUser userData = App.Game.DataSysMgr.GetDataSys((int)Game.EDataSysType.eUser) as DataSysUser;
-            DataSysWarrior warriorData = App.Game.DataSysMgr.GetDataSys((int)Game.EDataSysType.eDataDefenseHelpFriend) as DataSysWarrior;
+            DataSysUser userData = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
+            DataSysWarrior warriorData = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_WARRIOR) as DataSysWarrior;
 
             bool enoughHero = EnoughHerosInBattle();
             bool haveCarriedHeroNeedJoinBattle = CurrentHeroInBattleCount() < warriorData.CarryedHeros.Count;
@@ -811,8 +810,8 @@ namespace LittleEmpire2.GameLogic.UI
         /// </summary>
         public void DoFight()
         {
-            DataSysUser userData = App.Game.DataSysMgr.GetDataSys((int)Game.EDataSysType.eUser) as DataSysUser;
-            DataSysFormantion formationSys = App.Game.DataSysMgr.GetDataSys((int)Game.EDataSysType.eFormation) as DataSysFormantion;
+            DataSysUser userData = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
+            DataSysFormantion formationSys = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_FORMATION) as DataSysFormantion;
 
             switch (Battle3DState.CurrentBattleType)
             {
@@ -982,7 +981,7 @@ namespace LittleEmpire2.GameLogic.UI
                 case EBattle3DType.eChickRunHelpFriendEmbattle:
                     {
                         view.PBViewLayout layout = formationSys.GenerateFormantionByActorList();
-                        DataSysChickenRun chickenRun = (App.Game.DataSysMgr.GetDataSys((int)Game.EDataSysType.eChickRun)) as DataSysChickenRun;
+                        DataSysChickenRun chickenRun = (App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_CHICKEN_RUN)) as DataSysChickenRun;
                         HttpChickenRunSender.SendChickenRunHelp(false, layout, chickenRun.CachedFriendChickenId);
                     }
                     break;
@@ -1076,9 +1075,9 @@ namespace LittleEmpire2.GameLogic.UI
                 // case.
                 case EBattle3DType.eInstance:
                     {
-                        LogicObj leftHero = App.Game.LogicSceneMgr.FindLogicObj((int)LogicUtils.EGameLogicScene.eBattle, (logicObj) =>
+                        LogicObj leftHero = App.Game.LogicSceneMgr.FindLogicObj((int)LogicObjTypeID.OT_TEMP_WARRIOR, (logicObj) =>
                             {
-                                CharacterDataComp comp = logicObj.GetComp((int)LogicUtils.EComponetType.CharacterData) as CharacterDataComp;
+                                CharacterDataComp comp = logicObj.GetComp((int)LogicObjCompID.COMPID_CHARACTER_DATA) as CharacterDataComp;
                                 if (null != comp && comp.isLeftSide && !comp.isMyArmy)
                                 {
                                     return true;
@@ -1088,7 +1087,7 @@ namespace LittleEmpire2.GameLogic.UI
                         Battle3DState battleState = App.Game.GameStateMgr.ActiveState as Battle3DState;
                         if (null == leftHero && !battleState.IsSequencePveAndFirstBattlePassed())
                         {
-                            formationSys.SaveFormationToDisk();
+                            formationSys.SaveFormationToDisk(0, true);
                         }
 
                         battleState.StartInstanceFight();
@@ -1104,7 +1103,7 @@ namespace LittleEmpire2.GameLogic.UI
                         {
                             if (msg.allianceInstancePrepare.commonResponse.success)
                             {
-                                formationSys.SaveFormationToDisk();
+                                formationSys.SaveFormationToDisk(0, true);
                                 (App.Game.GameStateMgr.ActiveState as Battle3DState).StartInstanceFight();
                             }
                             else
@@ -1139,7 +1138,7 @@ namespace LittleEmpire2.GameLogic.UI
                         // starts without looking at the response.
                         HttpAbyssSender.SendLockRequest(config.InstanceID, layout.heroLayoutData, (req, resp) =>
                         {
-                            formationSys.SaveFormationToDisk();
+                            formationSys.SaveFormationToDisk(0, true);
                             (App.Game.GameStateMgr.ActiveState as Battle3DState).StartInstanceFight();
                         });
                     }
@@ -1150,7 +1149,7 @@ namespace LittleEmpire2.GameLogic.UI
                 case EBattle3DType.eEliteInstance:
                     //精英副本直接开始战斗
                 case EBattle3DType.eRandomAttack:
-                    formationSys.SaveFormationToDisk();
+                    formationSys.SaveFormationToDisk(0, true);
                     (App.Game.GameStateMgr.ActiveState as Battle3DState).StartInstanceFight();
                     break;
                 case EBattle3DType.eExpand:
@@ -1162,7 +1161,7 @@ namespace LittleEmpire2.GameLogic.UI
                         Logger.LogError("UserData.ViewUser.cityLevel+1 " + (userData.ViewUser.cityLevel + 1) + "  UserData.ViewUser.enlargeProgress " + userData.ViewUser.enlargeProgress);
                     }
 
-                    formationSys.SaveFormationToDisk();
+                    formationSys.SaveFormationToDisk(0, true);
                     (App.Game.GameStateMgr.ActiveState as Battle3DState).StartInstanceFight();
 
                     break;
@@ -1170,7 +1169,7 @@ namespace LittleEmpire2.GameLogic.UI
                     break;
                 case EBattle3DType.eChickRunFight:
                     {
-                        DataSysChickenRun chickenRun = (App.Game.DataSysMgr.GetDataSys((int)Game.EDataSysType.eChickRun)) as DataSysChickenRun;
+                        DataSysChickenRun chickenRun = (App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_CHICKEN_RUN)) as DataSysChickenRun;
                         view.PBViewLayout layout = formationSys.SaveFormationToDisk(0, true);
                         HttpChickenRunSender.SendChickenRunAttack(chickenRun.CurrentLootTarget.ownerId, layout);
                     }

@@ -7,7 +7,6 @@ using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.GameState;
 using LittleEmpire2.GameLogic.HttpMsgSender;
 using LittleEmpire2.GameLogic.UI.LogicFrame;
-using LittleEmpire2.Util;
 using LBE.Data;
 using UnityEngine;
 using JsonFx.Json;
@@ -15,18 +14,6 @@ using view;
 
 namespace LittleEmpire2.GameLogic.UI
 {
-    /// <summary>
-    /// One row for the view: a dead-troop pair or a reward triple; SortIndex is only used for
-    /// ordering.
-    /// </summary>
-    class BattleResultInfo
-    {
-        public int Gid;
-        public int Num;
-        public int Level;
-        public int SortIndex;
-    }
-
     /// <summary>
     /// Result screen fed through static fields that the battle code fills before activation;
     /// Instance is the most recently built frame.
@@ -104,7 +91,7 @@ namespace LittleEmpire2.GameLogic.UI
                     CrusadeFrame.lastBattleWin = Summary.leftWin;
                 }
 
-                var dataSysUser = App.Game.DataSysMgr.GetDataSys(SysModules.User) as DataSysUser;
+                var dataSysUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
 
                 // Own losses show in alliance battles and crusades always, and in other types
                 // except arena, cross arena, chick run and loot only once the player has reached
@@ -362,7 +349,7 @@ namespace LittleEmpire2.GameLogic.UI
             if (Battle3DState.CurrInstanceLevelConfig == null)
                 return;
             //如果当前选择的难度超过本关卡的当前最大难度，则以本关卡最大难度为准
-            DataSysAdventure dataSysAdventure = (DataSysAdventure)App.Game.DataSysMgr.GetDataSys(SysModules.Adventure);
+            DataSysAdventure dataSysAdventure = (DataSysAdventure)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ADVENTURE);
             int level = dataSysAdventure.GetLevelRank(Battle3DState.CurrInstanceLevelConfig.LevelID);
             // Difficulty is clamped to the rank reached on the new stage, e.g. 3 selected with
             // rank 2 sends 2.

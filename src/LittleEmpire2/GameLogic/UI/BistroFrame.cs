@@ -1,14 +1,10 @@
 using LittleEmpire2.GameLogic;
 using UnityEngine;
-using LittleEmpire2.Base.Log;
 using LittleEmpire2.Base.Util;
-using LittleEmpire2.Base.Pool;
 using LittleEmpire2.GameLogic.DataSystem;
 using config;
-using LittleEmpire2.Base.Camera;
 using LittleEmpire2.Base.Sound;
 using LittleEmpire2.GameLogic.Camera;
-using LittleEmpire2.GameLogic.CharactorSystem;
 using LittleEmpire2.GameLogic.GameEvent;
 using LittleEmpire2.GameLogic.HttpMsgSender;
 using LittleEmpire2.GameLogic.LogicObjs;
@@ -162,7 +158,7 @@ namespace LittleEmpire2.GameLogic.UI
                     CallWapperFunction("RefreshMystery");
                 }
 
-                DataSysUser user = (DataSysUser)App.Game.DataSysMgr.GetDataSys((int)eDataSysType.User);
+                DataSysUser user = (DataSysUser)App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER);
                 // Attached only on this path, but DeActive always detaches; removing a handler
                 // that was never added is a no-op for C# events.
                 user.Change += OnUserDataChange;
@@ -189,7 +185,7 @@ namespace LittleEmpire2.GameLogic.UI
         public override void DeActive()
         {
             base.DeActive();
-            DataSysUser user = (DataSysUser)App.Game.DataSysMgr.GetDataSys((int)eDataSysType.User);
+            DataSysUser user = (DataSysUser)App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER);
             user.Change -= OnUserDataChange;
 
             // The user-data handler is removed before this early return, so a missing camera never
@@ -369,7 +365,7 @@ namespace LittleEmpire2.GameLogic.UI
             App.Game.GUIFrameMgr.Active((int)GameFrameID.MainUIFrame);
             fromBistroLottery = false;
 
-            DataSysUser user = (DataSysUser)App.Game.DataSysMgr.GetDataSys((int)eDataSysType.User);
+            DataSysUser user = (DataSysUser)App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER);
             // && binds tighter than ||. The guide shows when the user is at or above promptLevel
             // and either a free small draw is left (cooldown over and daily count not reached) or
             // the middle cooldown is over.

@@ -1,11 +1,7 @@
 using System.Collections.Generic;
-using LittleEmpire2.Base.Log;
 using LittleEmpire2.Base.Util;
-using LittleEmpire2.Base.Pool;
 using LittleEmpire2.GameLogic.DataSystem;
 using config;
-using LittleEmpire2.GameLogic.CharactorSystem;
-using LittleEmpire2.GameLogic.GameObserver;
 using UnityEngine;
 using view;
 

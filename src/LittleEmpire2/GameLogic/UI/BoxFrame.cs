@@ -1,5 +1,4 @@
 using LittleEmpire2.Base;
-using ConfigSerializer;
 
 namespace LittleEmpire2.GameLogic.UI
 {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using LittleEmpire2.Base.Log;
 using LittleEmpire2.Base.Util;
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.LogicObjs;

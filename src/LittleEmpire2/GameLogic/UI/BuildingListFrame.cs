@@ -1,7 +1,5 @@
 using System;
 using UnityEngine;
-using LittleEmpire2.Base.Pool;
-using LittleEmpire2.Base.Log;
 using LittleEmpire2.Base.Util;
 using LittleEmpire2.Base.Sound;
 using LittleEmpire2.GameLogic.Camera;
@@ -9,7 +7,6 @@ using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.GameState;
 using config;
 using view;
-using Ctrl = view.Ctrl;
 
 namespace LittleEmpire2.GameLogic.UI
 {
@@ -62,7 +59,7 @@ namespace LittleEmpire2.GameLogic.UI
             Clked = false;
             base.Active();
 			// The create list is rebuilt before Refresh reads BuildingCreateInfos.
-			DataSysBuildingCreate dataBuild = App.Game.DataSysMgr.GetDataSys((int)eDataSysType.BuildingCreate) as DataSysBuildingCreate;
+			DataSysBuildingCreate dataBuild = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_BUILDINGCREATE) as DataSysBuildingCreate;
 			dataBuild.InitBuildingCreateInfo();
             dataBuild.SetBuildingShowIndicator(false);
             //初始化为第一个标签页
@@ -74,7 +71,7 @@ namespace LittleEmpire2.GameLogic.UI
         {
             base.DeActive();
             App.SoundMgr.Play(AudioResources.bubble);
-            DataSysBuildingCreate dataBuild = App.Game.DataSysMgr.GetDataSys((int)eDataSysType.BuildingCreate) as DataSysBuildingCreate;
+            DataSysBuildingCreate dataBuild = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_BUILDINGCREATE) as DataSysBuildingCreate;
             dataBuild.SetBuildingShowIndicator(false);
 
 			MainUIFrame.Instance.UpdateMainUIValue();
@@ -87,7 +84,7 @@ namespace LittleEmpire2.GameLogic.UI
         public void Refresh(int Category)
         {
             CallWapperFunction("BuildingListClear");
-            DataSysBuildingCreate dataBuild = App.Game.DataSysMgr.GetDataSys((int)eDataSysType.BuildingCreate) as DataSysBuildingCreate;
+            DataSysBuildingCreate dataBuild = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_BUILDINGCREATE) as DataSysBuildingCreate;
             foreach (BuildingCreateInfo info in dataBuild.BuildingCreateInfos)
             {
                 CallWapperFunction("AddBuildingItem", info);
@@ -98,7 +95,7 @@ namespace LittleEmpire2.GameLogic.UI
 
         public void UpdateBuildingItem(int Category)
         {
-			DataSysBuildingCreate dataBuild = App.Game.DataSysMgr.GetDataSys((int)eDataSysType.BuildingCreate) as DataSysBuildingCreate;
+			DataSysBuildingCreate dataBuild = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_BUILDINGCREATE) as DataSysBuildingCreate;
             foreach (BuildingCreateInfo info in dataBuild.BuildingCreateInfos)
             {
                 if (info.Category == Category)
@@ -124,8 +121,8 @@ namespace LittleEmpire2.GameLogic.UI
                 return;
 
             App.Game.LogicSceneMgr.ResetForbiddenBuilding();
-            DataSysUser dataUser = App.Game.DataSysMgr.GetDataSys((int)eDataSysType.User) as DataSysUser;
-            DataSysBuildingCreate dataBuild = App.Game.DataSysMgr.GetDataSys((int)eDataSysType.BuildingCreate) as DataSysBuildingCreate;
+            DataSysUser dataUser = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
+            DataSysBuildingCreate dataBuild = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_BUILDINGCREATE) as DataSysBuildingCreate;
             CreateBuildingMsg cm = msg as CreateBuildingMsg;
 
             BuildingCreateInfo info = cm.Info;
@@ -133,14 +130,14 @@ namespace LittleEmpire2.GameLogic.UI
             // Any other locked cost only shows a toast and leaves the menu open.
             if (info.Reward != null && info.IsRewardLock)
             {
-                if (info.Reward.type == (int)eRewardType.GOLD) //铜币不足
+                if (info.Reward.type == (int)GlobalType.Gold) //铜币不足
                 {
                     ShopFrame.Instance.DealInsufficientGold();
                     App.Game.GUIFrameMgr.DeActive((int)GameFrameID.BuildingListFrame);
                     MainUIFrame.Instance.NormalState();
                     return;
                 }
-                else if (info.Reward.type == (int)eRewardType.MOJO) //魔力不足
+                else if (info.Reward.type == (int)GlobalType.Mojo) //魔力不足
                 {
                     ShopFrame.Instance.DealInsufficientMojo();
                     App.Game.GUIFrameMgr.DeActive((int)GameFrameID.BuildingListFrame);

@@ -9,19 +9,14 @@ using LittleEmpire2.GameLogic.LogicObjs;
 using LittleEmpire2.GameLogic.LogicObjs.Building;
 using LittleEmpire2.Base.Util;
 using LittleEmpire2.GameLogic;
-using LittleEmpire2.Base.GameResManager;
-using LittleEmpire2.GameLogic.NewbieGuide;
 using LittleEmpire2.GameLogic.Data;
 using LittleEmpire2.GameLogic.DataSystem;
+using LittleEmpire2.GameLogic.Chat;
 using LittleEmpire2.GameLogic.Operation;
-using LittleEmpire2.GameLogic.Audio;
 using LittleEmpire2.GameLogic.HttpMsgSender;
 using LittleEmpire2.GameLogic.GameEvent;
 using LittleEmpire2.GameLogic.Camera;
-using LittleEmpire2.GameLogic.MainUI;
 using LittleEmpire2.GameLogic.UI.LogicFrame;
-using LittleEmpire2.GameLogic.MainUI.BattleList;
-using LittleEmpire2.Model;
 using LittleEmpire2.Base.Sound;
 using LittleEmpire2.GameLogic.UI;
 
@@ -102,18 +97,18 @@ namespace LittleEmpire2.GameLogic.UI
         void NormalSetTitle(){
 			if (SelectObj != null)
 			{
-				SampleBuildingDataComp BuildingData = SelectObj.GetComp(ComponentType.Building) as SampleBuildingDataComp;
+				SampleBuildingDataComp BuildingData = SelectObj.GetComp(LogicObjCompID.COMPID_BUILDINGDATA) as SampleBuildingDataComp;
 				PBBuildingConf conf = App.Game.ConfigureMgr.GetBuildingConf(BuildingData.BuildingData.type);
 				// Only these types get a "Lv" suffix. The stored level is 0-based, so level 0
 				// shows as "Lv1".
-				if(BuildingData.BuildingData.type == (int)GlobalType.Towers ||
+				if(BuildingData.BuildingData.type == (int)GlobalType.turret ||
 				   BuildingData.BuildingData.type == (int)GlobalType.Goldmine ||
 				   BuildingData.BuildingData.type == (int)GlobalType.Residence ||
                     BuildingData.BuildingData.type == (int)GlobalType.Warehouse ||
                     BuildingData.BuildingData.type == (int)GlobalType.Knowledgetrees ||
                     BuildingData.BuildingData.type == (int)GlobalType.Barracks ||
                    BuildingData.BuildingData.type == (int)GlobalType.ElfTreeHouse ||
-                   BuildingData.BuildingData.type == (int)GlobalType.ForgingShop ||
+                   BuildingData.BuildingData.type == (int)GlobalType.Forgingshop ||
 				   BuildingData.BuildingData.type == (int)GlobalType.Farm ||
 				   BuildingData.BuildingData.type == (int)GlobalType.Forgingshop ||
 				   BuildingData.BuildingData.type == (int)GlobalType.HeroAltar ||
@@ -147,7 +142,7 @@ namespace LittleEmpire2.GameLogic.UI
 		public bool NeedShowRedMarkEquipFragment()
 		{
 			DataSysUser dataUser =
-				App.Game.DataSysMgr.GetDataSys(DataSysType.User) as DataSysUser;
+				App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
 			foreach(var data in dataUser.ViewUser.equipFragments)
 			{
 				config.PBEquipFragmentConf conf = App.Game.ConfigureMgr.GetEquipFragmentConf(data.gid);
@@ -170,7 +165,7 @@ namespace LittleEmpire2.GameLogic.UI
 			if(DataSysHeroRecruit.smallRecruitCDLeftSeconds <= 0)
 			{
 				config.PBTavernConf conf 
-					= App.Game.ConfigureMgr.GetTavernConf(config.PBHeroRecruitType.NORMAL);
+					= App.Game.ConfigureMgr.GetTavernConf((int)config.PBHeroRecruitType.NORMAL);
 				if(DataSysHeroRecruit.DailyCustomRecuritNum < conf.maxDailyCount)
 				{
 					return true;
@@ -515,7 +510,7 @@ namespace LittleEmpire2.GameLogic.UI
 
             specialSelectState = SpecialBuildingSelectState.NothingSpecial;
 
-            SampleBuildingDataComp BuildingData = SelectObj.GetComp(ComponentType.Building) as SampleBuildingDataComp;
+            SampleBuildingDataComp BuildingData = SelectObj.GetComp(LogicObjCompID.COMPID_BUILDINGDATA) as SampleBuildingDataComp;
 
             bool isMAX = false;
             // The config for the next level being missing is what marks a building as maxed; at
@@ -553,7 +548,7 @@ namespace LittleEmpire2.GameLogic.UI
             switch ((GlobalType)BuildingData.BuildingData.type)
             {
                 case GlobalType.Castle:
-                    SampleBuildingDataComp CastleData = SelectObj.GetComp(ComponentType.Building) as SampleBuildingDataComp;
+                    SampleBuildingDataComp CastleData = SelectObj.GetComp(LogicObjCompID.COMPID_BUILDINGDATA) as SampleBuildingDataComp;
                     if(CastleData.BuildingData.isBurning)
                     {
                         ShowBuildingFeature(1, 4, false);
@@ -583,7 +578,7 @@ namespace LittleEmpire2.GameLogic.UI
                     }
                     break;
                 case GlobalType.Cage:
-                    SampleBuildingDataComp CageData = SelectObj.GetComp(ComponentType.Building) as SampleBuildingDataComp;
+                    SampleBuildingDataComp CageData = SelectObj.GetComp(LogicObjCompID.COMPID_BUILDINGDATA) as SampleBuildingDataComp;
                     // Cage layout depends on status and prisoner count: status 0 with no prisoner,
                     // status 0 with a prisoner, and status 2. Any other status shows no buttons at
                     // all.
@@ -676,7 +671,7 @@ namespace LittleEmpire2.GameLogic.UI
                     SetFeature2Text(MultilanguageMgr.GetMutiText("text_1027"));
                     break;
                 case GlobalType.HeroTavern:
-                    DataSysUser dataUser = App.Game.DataSysMgr.GetDataSys(DataSysType.User) as DataSysUser;
+                    DataSysUser dataUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
                     config.PBVipConf cfg = App.Game.ConfigureMgr.GetVipConf(dataUser.ViewUser.vip.vipLevel);
                     if (cfg.isOpenMysterySummon)
                     {
@@ -760,7 +755,7 @@ namespace LittleEmpire2.GameLogic.UI
 					break;
                 case GlobalType.AllianceTown:
 
-                    DataSysUser dataUser2 = App.Game.DataSysMgr.GetDataSys(DataSysType.User) as DataSysUser;
+                    DataSysUser dataUser2 = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
                     // The alliance war buttons need both membership and the global guild-war
                     // switch; without either only the first alliance button is shown.
                     if (dataUser2.ViewUser.alliance != null &&
@@ -873,7 +868,7 @@ namespace LittleEmpire2.GameLogic.UI
 
             specialSelectState = SpecialBuildingSelectState.NothingSpecial;
 
-            SampleBuildingDataComp BuildingData = SelectObj.GetComp(ComponentType.Building) as SampleBuildingDataComp;
+            SampleBuildingDataComp BuildingData = SelectObj.GetComp(LogicObjCompID.COMPID_BUILDINGDATA) as SampleBuildingDataComp;
 
             ShowSpeedUp(1, 1);
         }
@@ -884,10 +879,10 @@ namespace LittleEmpire2.GameLogic.UI
 
             specialSelectState = SpecialBuildingSelectState.NothingSpecial;
 
-            SampleBuildingDataComp BuildingData = SelectObj.GetComp(ComponentType.Building) as SampleBuildingDataComp;
+            SampleBuildingDataComp BuildingData = SelectObj.GetComp(LogicObjCompID.COMPID_BUILDINGDATA) as SampleBuildingDataComp;
             if (BuildingData.BuildingData.type == (int)GlobalType.Cage)
             {
-                SampleBuildingDataComp CageData = SelectObj.GetComp(ComponentType.Building) as SampleBuildingDataComp;
+                SampleBuildingDataComp CageData = SelectObj.GetComp(LogicObjCompID.COMPID_BUILDINGDATA) as SampleBuildingDataComp;
                 if(CageData.BuildingData.status == 0 && CageData.BuildingData.slave <= 0)
                 {//空笼子
                     ShowBuildingFeature(1, 1, false);
@@ -923,7 +918,7 @@ namespace LittleEmpire2.GameLogic.UI
             HideAll();
             specialSelectState = SpecialBuildingSelectState.NothingSpecial;
 
-            SampleBuildingDataComp BuildingData = SelectObj.GetComp(ComponentType.Building) as SampleBuildingDataComp;
+            SampleBuildingDataComp BuildingData = SelectObj.GetComp(LogicObjCompID.COMPID_BUILDINGDATA) as SampleBuildingDataComp;
 
             switch ((GlobalType)BuildingData.BuildingData.type)
             {
@@ -939,7 +934,7 @@ namespace LittleEmpire2.GameLogic.UI
             {
                 // The building's state is reset before the global unselect so that the highlight
                 // goes away even if Unselect does not touch it.
-                SelectObj.LogicObjStateMgr.ChangeToState(LogicObjState.Default);
+                SelectObj.LogicObjStateMgr.ChangeToState(LogicObjStateID.BST_NORMAL);
             }
             BuildingOperationMgr.Unselect();
         }
@@ -951,7 +946,7 @@ namespace LittleEmpire2.GameLogic.UI
             if (Clked) return;
             Clked = true;
             DataSysUser dataUser
-                = App.Game.DataSysMgr.GetDataSys(DataSysType.User) as DataSysUser;
+                = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
             int rookieProtectLevel = App.Game.ConfigureMgr.Cfg.globalConf.rookieProtectEndLevel;
             
             SetUnSelected();
@@ -967,7 +962,7 @@ namespace LittleEmpire2.GameLogic.UI
             
             BuildingSellInfoFrame Frame = App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.BuildingSellInfoFrame) as BuildingSellInfoFrame;
             string Text = MultilanguageMgr.GetMutiText("text_522");
-            SampleBuildingDataComp BuildingData = SelectObj.GetComp(ComponentType.Building) as SampleBuildingDataComp;
+            SampleBuildingDataComp BuildingData = SelectObj.GetComp(LogicObjCompID.COMPID_BUILDINGDATA) as SampleBuildingDataComp;
             PBBuildingConf conf = App.Game.ConfigureMgr.GetBuildingConf(BuildingData.CreateType);
             string name = MultilanguageMgr.GetMutiText(conf.nameId);
             Text = Text.Replace("{0}", name);
@@ -988,7 +983,7 @@ namespace LittleEmpire2.GameLogic.UI
         {
             if (confirm)
             {
-                SelectObj.LogicObjStateMgr.ChangeToState(LogicObjState.Default);
+                SelectObj.LogicObjStateMgr.ChangeToState(LogicObjStateID.BST_NORMAL);
                 Http_Building_Sender.SellBuildingRequest(SelectObj);
             }
 
@@ -1014,8 +1009,8 @@ namespace LittleEmpire2.GameLogic.UI
             Clked = true;
             SetUnSelected();
             
-            SampleBuildingDataComp SelBuildingData = SelectObj.GetComp(ComponentType.Building) as SampleBuildingDataComp;
-            DataSysUser dataUser = App.Game.DataSysMgr.GetDataSys(DataSysType.User) as DataSysUser;
+            SampleBuildingDataComp SelBuildingData = SelectObj.GetComp(LogicObjCompID.COMPID_BUILDINGDATA) as SampleBuildingDataComp;
+            DataSysUser dataUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
 
             PBBuildingUpgradeConf confNext
             	= App.Game.ConfigureMgr.GetBuildingUpgradeConf(SelBuildingData.BuildingData.type, 
@@ -1036,7 +1031,7 @@ namespace LittleEmpire2.GameLogic.UI
             Clked = true;
             SetUnSelected();
             
-            SampleBuildingDataComp BuildingData = SelectObj.GetComp(ComponentType.Building) as SampleBuildingDataComp;
+            SampleBuildingDataComp BuildingData = SelectObj.GetComp(LogicObjCompID.COMPID_BUILDINGDATA) as SampleBuildingDataComp;
             float MojoNum = 0;
             // timeLeft is in seconds; dividing by 3600 gives hours as a float, so 5400 seconds
             // becomes 1.5 hours.
@@ -1070,7 +1065,7 @@ namespace LittleEmpire2.GameLogic.UI
             // h gives 4 * 1.5 + 1 = 7, and 7 + 1 = 8 gems; zero time left still costs 1.
             int cBoss = (int)(MojoNum + 1);
             
-            DataSysUser dataUser = App.Game.DataSysMgr.GetDataSys(DataSysType.User) as DataSysUser;
+            DataSysUser dataUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
             // The dialog is only opened when the player can pay; otherwise the shop's
             // insufficient-gem flow takes over and SpeedUp is never subscribed.
             if (dataUser.ViewUser.mojo < cBoss)
@@ -1098,7 +1093,7 @@ namespace LittleEmpire2.GameLogic.UI
                 App.SoundMgr.Play(AudioResources.training_finished);
                 Http_Building_Sender.SpeedUpBuildingRequest(SelectObj);
 
-                SampleBuildingDataComp BuildingData = SelectObj.GetComp(ComponentType.Building) as SampleBuildingDataComp; 
+                SampleBuildingDataComp BuildingData = SelectObj.GetComp(LogicObjCompID.COMPID_BUILDINGDATA) as SampleBuildingDataComp; 
                 foreach (PBViewBuilding.PBViewBuildingProduction production in BuildingData.BuildingData.productions)
                 {
                     // Only productions of type 1 raise a harvest event; the speed-up request is
@@ -1115,7 +1110,7 @@ namespace LittleEmpire2.GameLogic.UI
 
         bool HandleBuildingFunctionAvailability(int gid, int index)
         {
-            DataSysUser dataUser = App.Game.DataSysMgr.GetDataSys(DataSysType.User) as DataSysUser;
+            DataSysUser dataUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
             bool handleable = true;
             config.PBBuildingConf cfg = App.Game.ConfigureMgr.GetBuildingConf(gid);
             // The level check is applied only when the config exists and both lists are long
@@ -1135,7 +1130,7 @@ namespace LittleEmpire2.GameLogic.UI
 
         void CityAttackFrame()
         {
-            SampleBuildingDataComp CageData = SelectObj.GetComp(ComponentType.Building) as SampleBuildingDataComp;
+            SampleBuildingDataComp CageData = SelectObj.GetComp(LogicObjCompID.COMPID_BUILDINGDATA) as SampleBuildingDataComp;
             // An opponent refresh is only requested for an empty cage; one that still holds a
             // prisoner gets a toast instead.
             if(CageData.BuildingData.slave > 0)
@@ -1150,7 +1145,7 @@ namespace LittleEmpire2.GameLogic.UI
 					PBCageRefreshOpponent rsp = msg.cageRefreshOpponent;
 					if (rsp.commonResponse.success)
 					{
-						DataSysWarrior dataSysWar = App.Game.DataSysMgr.GetDataSys(DataSysType.Warrior) as DataSysWarrior;
+						DataSysWarrior dataSysWar = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_WARRIOR) as DataSysWarrior;
 						// The cached opponent list is cleared and refilled only on a successful
 						// response, so a failed or null reply leaves the old list in place.
 						dataSysWar.CageOppo.Clear();
@@ -1175,7 +1170,7 @@ namespace LittleEmpire2.GameLogic.UI
             // In the crusade and cross-arena special states SelectObj was set to null, so the
             // building branch must not run; those states route to their own handlers instead.
             if(specialSelectState == SpecialBuildingSelectState.NothingSpecial){
-            	SampleBuildingDataComp Data2 = SelectObj.GetComp(ComponentType.Building) as SampleBuildingDataComp;
+            	SampleBuildingDataComp Data2 = SelectObj.GetComp(LogicObjCompID.COMPID_BUILDINGDATA) as SampleBuildingDataComp;
                 
                 // Index 0 matches the first entry of the building's menuLevelLimit and
                 // menuLevelToast lists; features 2, 3 and 4 pass 1, 2 and 3.
@@ -1234,12 +1229,12 @@ namespace LittleEmpire2.GameLogic.UI
 						case GlobalType.ExpeditionCamp:
 						{
 							EventAdventureFrame frame = (EventAdventureFrame)App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.EventAdventureFrame);
-                            frame.BelongType = (int) EventTile.BELONGTYPE_COMMON;
+                            frame.BelongType = DataSysEventAdventure.BelongTypeNormal;
                             App.Game.GUIFrameMgr.Active((int)GameFrameID.EventAdventureFrame);
                             break;
 						}
                         case GlobalType.Warmill:
-                            ArenaShopFrame.Instance.ShopType = (int)arenaShopType.ARENA_SHOP;
+                            ArenaShopFrame.Instance.ShopType = ArenaShopFrame.ArenaShop;
                             App.Game.GUIFrameMgr.Active((int)GameFrameID.ArenaShopFrame);
                             break;
                         case GlobalType.MysteryLand:
@@ -1250,7 +1245,7 @@ namespace LittleEmpire2.GameLogic.UI
 						}
                             break;
                         case GlobalType.AllianceTown:
-                            DataSysUser dataUser2 = App.Game.DataSysMgr.GetDataSys(DataSysType.User) as DataSysUser;
+                            DataSysUser dataUser2 = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
                             if (dataUser2.ViewUser.alliance != null &&
                                 dataUser2.ViewUser.alliance.allianceSimple != null)
                             {
@@ -1263,7 +1258,7 @@ namespace LittleEmpire2.GameLogic.UI
                             break;
                         case GlobalType.ArtFact:
 						{
-							DataSysUser dataUser = App.Game.DataSysMgr.GetDataSys(DataSysType.User) as DataSysUser;
+							DataSysUser dataUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
 							int grabLevel = App.Game.ConfigureMgr.Cfg.globalConf.grabOpenLevel;
 							if(dataUser.ViewUser.level >= grabLevel)
 							{
@@ -1315,7 +1310,7 @@ namespace LittleEmpire2.GameLogic.UI
         void OnCrossArenaBtn() 
         {
 			HideAll();
-        	DataSysUser dataUser = App.Game.DataSysMgr.GetDataSys(DataSysType.User) as DataSysUser;
+        	DataSysUser dataUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
             if (dataUser.ViewUser.crusade == null ||
                 dataUser.ViewUser.level < App.Game.ConfigureMgr.Cfg.globalConf.crossArenaOpenLevel)
             {
@@ -1333,7 +1328,7 @@ namespace LittleEmpire2.GameLogic.UI
 									
 									if (rsp.commonResponse.success) 
 									{
-										DataSysBattleList dataBattle = App.Game.DataSysMgr.GetDataSys(DataSysType.BattleList) as DataSysBattleList;
+										DataSysBattleList dataBattle = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_BATTLELIST) as DataSysBattleList;
 										foreach(var item in rsp.response.opps)
 										{
 											BattleItemInfo battle = new BattleItemInfo();
@@ -1387,7 +1382,7 @@ namespace LittleEmpire2.GameLogic.UI
 											List<PBViewEquip> readCrossArenaEquips = new List<PBViewEquip>();
 											List<PBViewUserArtifactSkill> readCrossArenaArts = new List<PBViewUserArtifactSkill>();
 											List<PBViewGlyph> readCrossArenaGlyphs = new List<PBViewGlyph>();
-											DataSysUser user = App.Game.DataSysMgr.GetDataSys(DataSysType.User) as DataSysUser;
+											DataSysUser user = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
 													
 											DataSysBattleList.GetCrossArenaViewHeroListByData(
 																							user.ViewUser.crossViewHeros,
@@ -1424,7 +1419,7 @@ namespace LittleEmpire2.GameLogic.UI
         
         void OnCrusadeBtn()
         {
-            DataSysUser dataUser = App.Game.DataSysMgr.GetDataSys(DataSysType.User) as DataSysUser;
+            DataSysUser dataUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
             if (dataUser.ViewUser.crusade == null ||
                 dataUser.ViewUser.level < App.Game.ConfigureMgr.Cfg.globalConf.crusadeOpenLevel)
             {
@@ -1453,7 +1448,7 @@ namespace LittleEmpire2.GameLogic.UI
 			
             if(specialSelectState == SpecialBuildingSelectState.NothingSpecial)
 			{
-				SampleBuildingDataComp Data2 = SelectObj.GetComp(ComponentType.Building) as SampleBuildingDataComp;
+				SampleBuildingDataComp Data2 = SelectObj.GetComp(LogicObjCompID.COMPID_BUILDINGDATA) as SampleBuildingDataComp;
 				
 				if (! HandleBuildingFunctionAvailability(Data2.BuildingData.type, 1))
 					return;
@@ -1462,7 +1457,7 @@ namespace LittleEmpire2.GameLogic.UI
 					switch ((GlobalType)Data2.BuildingData.type)
 					{
 						case GlobalType.Castle:
-							DataSysUser dataUser = App.Game.DataSysMgr.GetDataSys(DataSysType.User) as DataSysUser;
+							DataSysUser dataUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
 							if (dataUser. ViewUser.level >= App.Game.ConfigureMgr.Cfg.globalConf.homeDefendLevel) 
 							{
 	                        	App.Game.GUIFrameMgr.Active((int)GameFrameID.ResourceRobFrame);
@@ -1483,7 +1478,7 @@ namespace LittleEmpire2.GameLogic.UI
 							App.Game.GUIFrameMgr.Active((int)GameFrameID.EquipFrame);
 							break;
 						case GlobalType.AllianceTown:
-							DataSysUser dataUser2 = App.Game.DataSysMgr.GetDataSys(DataSysType.User) as DataSysUser;
+							DataSysUser dataUser2 = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
 							if (dataUser2.ViewUser.alliance != null &&
 								dataUser2.ViewUser.alliance.allianceSimple != null)
 							{
@@ -1511,7 +1506,7 @@ namespace LittleEmpire2.GameLogic.UI
                             frame.SelectObj = SelectObj;
 
                             DataSysSoldierRecruitment dataSoldier
-                                = App.Game.DataSysMgr.GetDataSys((int)DataSysType.Recruitment)
+                                = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_SOLDIERRECRUITMENT)
                                     as DataSysSoldierRecruitment;
                             dataSoldier.CurrentId = SelectObj.ServerId;
                             
@@ -1533,11 +1528,11 @@ namespace LittleEmpire2.GameLogic.UI
 							App.Game.GUIFrameMgr.Active((int)GameFrameID.ArtifactSingleList);
                             break;
                         case GlobalType.AncientBattleG:
-                            DataSysUser dataUser3 = App.Game.DataSysMgr.GetDataSys((int)DataSysType.User) as DataSysUser;
+                            DataSysUser dataUser3 = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
                             if (dataUser3.ViewUser.level >= App.Game.ConfigureMgr.Cfg.globalConf.raidInstanceLevel)
                             {
 								EventAdventureFrame adventureFrame = (EventAdventureFrame)App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.EventAdventureFrame);
-			                    adventureFrame.BelongType = (int) EventTile.BELONGTYPE_RAID;
+			                    adventureFrame.BelongType = DataSysEventAdventure.BelongTypeHero;
 			                    App.Game.GUIFrameMgr.Active((int)GameFrameID.EventAdventureFrame);
                             }
                             else
@@ -1559,7 +1554,7 @@ namespace LittleEmpire2.GameLogic.UI
 						{
 							App.Game.GUIFrameMgr.CloseAllActiveFrm();
 							FadingFrame.Instance.Show(()=>{
-								state.PushToAbyssField(true);
+								state.PushToAbyssField(true, null);
 							});
 						}
 						break;
@@ -1577,7 +1572,7 @@ namespace LittleEmpire2.GameLogic.UI
 			
             if(specialSelectState == SpecialBuildingSelectState.NothingSpecial)
 			{
-				SampleBuildingDataComp Data3 = SelectObj.GetComp(ComponentType.Building) as SampleBuildingDataComp;
+				SampleBuildingDataComp Data3 = SelectObj.GetComp(LogicObjCompID.COMPID_BUILDINGDATA) as SampleBuildingDataComp;
 				
 				if (! HandleBuildingFunctionAvailability(Data3.BuildingData.type, 2))
 					return;
@@ -1611,7 +1606,7 @@ namespace LittleEmpire2.GameLogic.UI
 							ReleaseCageSlave();
 							break;
 						case GlobalType.ArtFact:
-                        	DataSysUser dataUser = App.Game.DataSysMgr.GetDataSys(DataSysType.User) as DataSysUser;
+                        	DataSysUser dataUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
 							int grabLevel = App.Game.ConfigureMgr.Cfg.globalConf.grabOpenLevel;
 							if(dataUser.ViewUser.level >= grabLevel)
 							{
@@ -1632,7 +1627,7 @@ namespace LittleEmpire2.GameLogic.UI
                             break;
 						case GlobalType.AllianceTown:
 						//跨服
-							ArenaShopFrame.Instance.ShopType = (int)arenaShopType.CROSS_ARENA_SHOP;
+							ArenaShopFrame.Instance.ShopType = ArenaShopFrame.AllianceShop;
 							App.Game.GUIFrameMgr.Active((int)GameFrameID.ArenaShopFrame);
 							break;
 						case GlobalType.HeroAltar:
@@ -1654,7 +1649,7 @@ namespace LittleEmpire2.GameLogic.UI
 
         void DispatchCageSlave()
         {
-            SampleBuildingDataComp CageData = SelectObj.GetComp(ComponentType.Building) as SampleBuildingDataComp;
+            SampleBuildingDataComp CageData = SelectObj.GetComp(LogicObjCompID.COMPID_BUILDINGDATA) as SampleBuildingDataComp;
             // Dispatching needs the cage idle (status 0) and holding a prisoner, the same
             // condition under which this button is shown.
             if(CageData.BuildingData.status == 0 && CageData.BuildingData.slave > 0)
@@ -1669,7 +1664,7 @@ namespace LittleEmpire2.GameLogic.UI
 
         void ReleaseCageSlave()
         {
-            SampleBuildingDataComp DataComp = SelectObj.GetComp(ComponentType.Building) as SampleBuildingDataComp;
+            SampleBuildingDataComp DataComp = SelectObj.GetComp(LogicObjCompID.COMPID_BUILDINGDATA) as SampleBuildingDataComp;
             if(DataComp.BuildingData.slave > 0)
             {
                 {
@@ -1682,7 +1677,7 @@ namespace LittleEmpire2.GameLogic.UI
 							   // The prisoner object is hidden only after the server confirms the
 							   // release; a failed or null reply leaves the cage unchanged.
 							   DataComp.Slave.Go.SetActive(false);
-							   SelectObj.LogicObjStateMgr.ChangeToState(LogicObjState.Default);
+							   SelectObj.LogicObjStateMgr.ChangeToState(LogicObjStateID.BST_NORMAL);
 							   UICommon.ShowToast(MultilanguageMgr.GetMutiText("text_1752"), 0);
 							}
 						}
@@ -1703,7 +1698,7 @@ namespace LittleEmpire2.GameLogic.UI
             }
             Clked = true;
             SetUnSelected();
-            SampleBuildingDataComp Data4 = SelectObj.GetComp(ComponentType.Building) as SampleBuildingDataComp;
+            SampleBuildingDataComp Data4 = SelectObj.GetComp(LogicObjCompID.COMPID_BUILDINGDATA) as SampleBuildingDataComp;
             if (!HandleBuildingFunctionAvailability(Data4.BuildingData.type, 3))
                 return;
             else
@@ -1741,7 +1736,7 @@ namespace LittleEmpire2.GameLogic.UI
                         App.Game.GUIFrameMgr.Active((int)GameFrameID.ArtifactSynthesisFrame);
                         break; 
                     case GlobalType.AllianceTown:
-						DataSysUser dataUser = App.Game.DataSysMgr.GetDataSys(DataSysType.User) as DataSysUser;
+						DataSysUser dataUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
                         if (dataUser.ViewUser.alliance != null &&
                             dataUser.ViewUser.alliance.allianceSimple != null)
                         {

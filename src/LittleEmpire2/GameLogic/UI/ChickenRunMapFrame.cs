@@ -5,6 +5,15 @@ namespace LittleEmpire2.GameLogic.UI
     public static ChickenRunMapFrame Instance = null;
     public int OpenModel;
 
+    /// <summary>
+    /// The values of OpenModel: the player's own run, or the loot view.
+    /// </summary>
+    public static class subState
+    {
+      public const int running = 0;
+      public const int loot = 1;
+    }
+
     public ChickenRunMapFrame(int id) : base(id)
     {
       Instance = this;

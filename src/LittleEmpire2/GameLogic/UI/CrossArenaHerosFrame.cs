@@ -1,5 +1,4 @@
 using LittleEmpire2.Base.Util;
-using LittleEmpire2.Config;
 using LittleEmpire2.GameLogic.DataSystem;
 namespace LittleEmpire2.GameLogic.UI{
     /// <summary>

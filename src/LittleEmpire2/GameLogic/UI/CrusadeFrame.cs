@@ -1,15 +1,11 @@
 using System.Collections.Generic;
 using LittleEmpire2.GameLogic.DataSystem;
-using LittleEmpire2.GameLogic.Utils;
-using LittleEmpire2.GameLogic.Intercepters;
 using LittleEmpire2.GameLogic.LogicObjs;
 using UnityEngine;
 using LittleEmpire2.Base.Util;
 using view;
 using config;
 using LittleEmpire2.Base.Sound;
-using Game.GPUSkinning;
-using Game.Role;
 
 namespace LittleEmpire2.GameLogic.UI
 {
@@ -63,7 +59,7 @@ namespace LittleEmpire2.GameLogic.UI
 			InvolvedHeroDic.Clear();
 			InvolvedHeroHpDic.Clear();
 			InvolvedHeroEnergyDic.Clear();
-			DataSysUser userDS = App.Game.DataSysMgr.GetDataSys((int)EDataType.eUser) as DataSysUser;
+			DataSysUser userDS = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
 			PBViewCrusade crusade = userDS.ViewUser.crusade;
 			// Reads i+1 and i+2, so a list whose length is not a multiple of 3 throws on the last
 			// group.

@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using LittleEmpire2.GameLogic.DataSystem;
-using LittleEmpire2.GameLogic.Utils;
-using LittleEmpire2.GameLogic.Intercepters;
 using LittleEmpire2.GameLogic.LogicObjs;
 using UnityEngine;
 using LittleEmpire2.Base.Util;
@@ -37,13 +35,13 @@ namespace LittleEmpire2.GameLogic.UI
 		{
 			base.RegisterHandlers (mgr);
 
-			mgr.RegisterHandler ("OnCrusadeRewardCloseBtn".ToHash (), OnReceiveRewardCloseBtn);
+			mgr.RegisterHandler (SysUtil.StringToHash("OnCrusadeRewardCloseBtn"), OnReceiveRewardCloseBtn);
 		}
 
 		internal override void UnRegisterHandlers (GUIMsgMgr mgr)
 		{
 			base.UnRegisterHandlers (mgr);
-			mgr.UnRegisterHandler ("OnCrusadeRewardCloseBtn".ToHash (), OnReceiveRewardCloseBtn);
+			mgr.UnRegisterHandler (SysUtil.StringToHash("OnCrusadeRewardCloseBtn"), OnReceiveRewardCloseBtn);
 		}
 
 		/// <summary>
@@ -54,7 +52,7 @@ namespace LittleEmpire2.GameLogic.UI
 		{
 			App.Game.GUIFrameMgr.DeActive (ID);
 			CrusadeFrame.Instance.CallWapperFunction ("EnableOppsTween");
-			DataSysUser userDs = App.Game.DataSysMgr.GetDataSys ((int)EDataType.eUser) as DataSysUser;
+			DataSysUser userDs = App.Game.DataSysMgr.GetDataSys ((int)DataSysID.DS_USER) as DataSysUser;
 			PBViewCrusade crusade = userDs.ViewUser.crusade;
 
 			if (crusade.finalFinished) 

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using LittleEmpire2.GameLogic.DataSystem;
 
-using LittleEmpire2.GameLogic.Intercepters;
 using LittleEmpire2.GameLogic.LogicObjs;
 using UnityEngine;
 using LittleEmpire2.Base.Util;
@@ -33,13 +32,13 @@ namespace LittleEmpire2.GameLogic.UI
 		internal override void RegisterHandlers (GUIMsgMgr mgr)
 		{
 			base.RegisterHandlers (mgr);
-			mgr.RegisterHandler ("CloseWarriorReturn".ToHash (), HandleCloseWarriorReturn);
+			mgr.RegisterHandler (SysUtil.StringToHash("CloseWarriorReturn"), HandleCloseWarriorReturn);
 		}
 
 		internal override void UnRegisterHandlers (GUIMsgMgr mgr)
 		{
 			base.UnRegisterHandlers (mgr);
-			mgr.UnRegisterHandler ("CloseWarriorReturn".ToHash (), HandleCloseWarriorReturn);
+			mgr.UnRegisterHandler (SysUtil.StringToHash("CloseWarriorReturn"), HandleCloseWarriorReturn);
 		}
 
 		/// <summary>

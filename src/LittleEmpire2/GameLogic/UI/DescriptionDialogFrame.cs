@@ -1,6 +1,4 @@
 using LittleEmpire2.GameLogic.DataSystem;
-using LittleEmpire2.GameLogic.Utils;
-using LittleEmpire2.GameLogic.Intercepters;
 using LittleEmpire2.GameLogic.LogicObjs;
 using UnityEngine;
 using LittleEmpire2.Base.Util;
@@ -32,15 +30,15 @@ namespace LittleEmpire2.GameLogic.UI
 		internal override void RegisterHandlers (GUIMsgMgr mgr)
 		{
 			base.RegisterHandlers (mgr);
-			mgr.RegisterHandler ("DescriptionDialogClose".ToHash (), HandleDescriptionDialogClose);
-			mgr.RegisterHandler ("OnClkDesc".ToHash (), HandleOnClkDesc);
+			mgr.RegisterHandler (SysUtil.StringToHash("DescriptionDialogClose"), HandleDescriptionDialogClose);
+			mgr.RegisterHandler (SysUtil.StringToHash("OnClkDesc"), HandleOnClkDesc);
 		}
 		
 		internal override void UnRegisterHandlers (GUIMsgMgr mgr)
 		{
 			base.UnRegisterHandlers (mgr);
-			mgr.UnRegisterHandler ("DescriptionDialogClose".ToHash (), HandleDescriptionDialogClose);
-			mgr.UnRegisterHandler ("OnClkDesc".ToHash (), HandleOnClkDesc);
+			mgr.UnRegisterHandler (SysUtil.StringToHash("DescriptionDialogClose"), HandleDescriptionDialogClose);
+			mgr.UnRegisterHandler (SysUtil.StringToHash("OnClkDesc"), HandleOnClkDesc);
 		}
 
 		private void HandleDescriptionDialogClose (GUIMsg msg)

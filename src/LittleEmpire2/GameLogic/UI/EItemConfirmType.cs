@@ -1,20 +1,9 @@
-using LittleEmpire2.GameLogic.Event;
 using LittleEmpire2.BuildIn.UI;
 using LittleEmpire2.GameLogic.Storage;
 
 using LittleEmpire2.GameLogic.DataSystem;
-using LittleEmpire2.GameLogic.Storage.Data.Item.v0;
-using LittleEmpire2.GameLogic.Storage.Data.Seed.v0;
 using LittleEmpire2.Base.ResMgr;
-using USpriteUtil;
 using UnityEngine;
-using ArabicSupport;
-using LittleEmpire2.GameLogic.Text;
-using TextManager;
-using LittleEmpire2.GameLogic.Storage.Data.History.v0;
-using LittleEmpire2.GameLogic.UI.FrameAssistantScript.Hero;
-using LittleEmpire2.GameLogic.Storage.Data.Hero.v0;
-using LittleEmpire2.Base.Analytics;
 
 namespace LittleEmpire2.GameLogic.UI
 {

@@ -1,9 +1,7 @@
 using UnityEngine;
 using LittleEmpire2.Base.Util;
 using LittleEmpire2.GameLogic.DataSystem;
-using LittleEmpire2.GameLogic.Intercepters;
 using LittleEmpire2.GameLogic.LogicObjs;
-using LittleEmpire2.GameLogic.Utils;
 
 namespace LittleEmpire2.GameLogic.UI
 {
@@ -27,13 +25,13 @@ namespace LittleEmpire2.GameLogic.UI
 		internal override void RegisterHandlers(GUIMsgMgr mgr)
 		{
 			base.RegisterHandlers(mgr);
-			mgr.RegisterHandler("XMessage".ToHash(), HandleXMessage);
+			mgr.RegisterHandler(SysUtil.StringToHash("XMessage"), HandleXMessage);
 		}
 
 		internal override void UnRegisterHandlers(GUIMsgMgr mgr)
 		{
 			base.UnRegisterHandlers(mgr);
-			mgr.UnRegisterHandler("XMessage".ToHash(), HandleXMessage);
+			mgr.UnRegisterHandler(SysUtil.StringToHash("XMessage"), HandleXMessage);
 		}
 
 		private void HandleXMessage(GUIMsg msg)

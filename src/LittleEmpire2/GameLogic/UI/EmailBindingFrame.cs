@@ -1,6 +1,4 @@
 using LittleEmpire2.GameLogic.DataSystem;
-using LittleEmpire2.GameLogic.Utils;
-using LittleEmpire2.GameLogic.Intercepters;
 using LittleEmpire2.GameLogic.LogicObjs;
 using UnityEngine;
 using LittleEmpire2.Base.Util;

@@ -1,5 +1,4 @@
 using LittleEmpire2.GameLogic.DataSystem;
-using LittleEmpire2.GameLogic.Intercepters;
 using LittleEmpire2.GameLogic.LogicObjs;
 using UnityEngine;
 using LittleEmpire2.Base.Util;
@@ -29,13 +28,13 @@ namespace LittleEmpire2.GameLogic.UI
 		internal override void RegisterHandlers (GUIMsgMgr mgr)
 		{
 			base.RegisterHandlers (mgr);
-			mgr.RegisterHandler ("XMessage".ToHash (), HandleXMessage);
+			mgr.RegisterHandler (SysUtil.StringToHash("XMessage"), HandleXMessage);
 		}
 		
 		internal override void UnRegisterHandlers (GUIMsgMgr mgr)
 		{
 			base.UnRegisterHandlers (mgr);
-			mgr.UnRegisterHandler ("XMessage".ToHash (), HandleXMessage);
+			mgr.UnRegisterHandler (SysUtil.StringToHash("XMessage"), HandleXMessage);
 		}
 		
 		private void HandleXMessage  (GUIMsg msg)
@@ -57,7 +56,7 @@ namespace LittleEmpire2.GameLogic.UI
 		/// </summary>
 		public void RebuildEquipList()
 		{
-			DataSysItem dataDs = App.Game.DataSysMgr.GetDataSys ((int)EDataType.eItem) as DataSysItem;
+			DataSysItem dataDs = App.Game.DataSysMgr.GetDataSys ((int)DataSysID.DS_ITEM) as DataSysItem;
 			dataDs.ReBuildBagList ();
 			// Any other index calls no script function, so the previous table stays on screen.
 			if(HeroToBattleFrame.ChangeEquipIndex==1)

@@ -1,11 +1,8 @@
 using LittleEmpire2.GameLogic.DataSystem;
-using LittleEmpire2.GameLogic.Utils;
-using LittleEmpire2.GameLogic.Intercepters;
 using LittleEmpire2.GameLogic.LogicObjs;
 using UnityEngine;
 using LittleEmpire2.Base.Util;
 using view;
-using Game.UI;
 using config;
 namespace LittleEmpire2.GameLogic.UI
 {
@@ -25,22 +22,22 @@ namespace LittleEmpire2.GameLogic.UI
 		internal override void RegisterHandlers (GUIMsgMgr mgr)
 		{
 			base.RegisterHandlers (mgr);
-			mgr.RegisterHandler ("CloseEquipDecompose".ToHash (), HandleCloseEquipDecompose);
-			mgr.RegisterHandler ("EquipDecompose".ToHash (), HandleEquipDecompose);
+			mgr.RegisterHandler (SysUtil.StringToHash("CloseEquipDecompose"), HandleCloseEquipDecompose);
+			mgr.RegisterHandler (SysUtil.StringToHash("EquipDecompose"), HandleEquipDecompose);
 			
 		}
 		
 		internal override void UnRegisterHandlers (GUIMsgMgr mgr)
 		{
 			base.UnRegisterHandlers (mgr);
-			mgr.UnRegisterHandler ("CloseEquipDecompose".ToHash (), HandleCloseEquipDecompose);
-			mgr.UnRegisterHandler ("EquipDecompose".ToHash (), HandleEquipDecompose);
+			mgr.UnRegisterHandler (SysUtil.StringToHash("CloseEquipDecompose"), HandleCloseEquipDecompose);
+			mgr.UnRegisterHandler (SysUtil.StringToHash("EquipDecompose"), HandleEquipDecompose);
 		}
 		
 		public override void Active ()
 		{
 			//GetData
-			DataSysItem itemDs = App.Game.DataSysMgr.GetDataSys ((int)EDataType.eItem) as DataSysItem;
+			DataSysItem itemDs = App.Game.DataSysMgr.GetDataSys ((int)DataSysID.DS_ITEM) as DataSysItem;
 			itemDs.ReBuildBagList ();
 			base.Active ();
 			CallWapperFunction ("ReInitUI");

@@ -1,5 +1,4 @@
 using LittleEmpire2.GameLogic.DataSystem;
-using LittleEmpire2.GameLogic.Intercepters;
 using LittleEmpire2.GameLogic.LogicObjs;
 using UnityEngine;
 using LittleEmpire2.Base.Util;
@@ -34,13 +33,13 @@ namespace LittleEmpire2.GameLogic.UI
 		internal override void RegisterHandlers (GUIMsgMgr mgr)
 		{
 			base.RegisterHandlers (mgr);
-			mgr.RegisterHandler ("XMessage".ToHash (), HandleXMessage);
+			mgr.RegisterHandler (SysUtil.StringToHash("XMessage"), HandleXMessage);
 		}
 		
 		internal override void UnRegisterHandlers (GUIMsgMgr mgr)
 		{	
 			base.UnRegisterHandlers (mgr);
-			mgr.UnRegisterHandler ("XMessage".ToHash (), HandleXMessage);
+			mgr.UnRegisterHandler (SysUtil.StringToHash("XMessage"), HandleXMessage);
 		}
 
 		

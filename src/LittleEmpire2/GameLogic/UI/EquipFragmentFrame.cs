@@ -1,5 +1,4 @@
 using LittleEmpire2.GameLogic.DataSystem;
-using LittleEmpire2.GameLogic.Intercepters;
 using LittleEmpire2.GameLogic.LogicObjs;
 using UnityEngine;
 using LittleEmpire2.Base.Util;
@@ -26,13 +25,13 @@ namespace LittleEmpire2.GameLogic.UI
 		internal override void RegisterHandlers (GUIMsgMgr mgr)
 		{
 			base.RegisterHandlers (mgr);
-			mgr.RegisterHandler ("CloseEquipFragmentMsg".ToHash (), HandleCloseEquipFragment);
+			mgr.RegisterHandler (SysUtil.StringToHash("CloseEquipFragmentMsg"), HandleCloseEquipFragment);
 		}
 
 		internal override void UnRegisterHandlers (GUIMsgMgr mgr)
 		{
 			base.UnRegisterHandlers (mgr);
-			mgr.UnRegisterHandler ("CloseEquipFragmentMsg".ToHash (), HandleCloseEquipFragment);
+			mgr.UnRegisterHandler (SysUtil.StringToHash("CloseEquipFragmentMsg"), HandleCloseEquipFragment);
 		}
  
         /// <summary>

@@ -1,8 +1,6 @@
 using LittleEmpire2.Base.Util;
-using LittleEmpire2.GameLogic.cfg;
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.GameEvent;
-using LittleEmpire2.GameLogic.GameItem;
 using LittleEmpire2.GameLogic.HttpMsgSender;
 using System.Collections.Generic;
 using UnityEngine;
@@ -57,7 +55,7 @@ namespace LittleEmpire2.GameLogic.UI
         /// </summary>
         public static void InitAllHeroEquips(PBViewHero viewHero, PBViewEquip  startEquip)
         {
-            DataSysUser userData = App.Game.DataSysMgr.GetDataSys(DataSysMgr.SysType.eSys_User) as DataSysUser;
+            DataSysUser userData = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
 
             allHeroViewEquips.Add(viewHero.weaponId);
             allHeroViewEquips.Add(viewHero.clothId);
@@ -92,7 +90,7 @@ namespace LittleEmpire2.GameLogic.UI
                 else
                     curIndex--;
             }
-            DataSysUser userData = App.Game.DataSysMgr.GetDataSys(DataSysMgr.SysType.eSys_User) as DataSysUser;
+            DataSysUser userData = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
             // Looks the equip up in the user's data by id, so the screen shows the current level
             // and gems rather than an older copy.
             viewEquip = userData.ViewUser.equips.Find(e => e.id == allHeroViewEquips[curIndex]);
@@ -202,7 +200,7 @@ namespace LittleEmpire2.GameLogic.UI
         /// </summary>
         bool HaveEquip(int index)
         {
-            DataSysItem itemData = App.Game.DataSysMgr.GetDataSys(DataSysMgr.SysType.eSys_Item) as DataSysItem;
+            DataSysItem itemData = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ITEM) as DataSysItem;
 
             if (index == 1)
             {
@@ -240,7 +238,7 @@ namespace LittleEmpire2.GameLogic.UI
         //更換裝備
         void HandleEquipInfo_Change(GUIMsg msg)
         {
-            DataSysItem itemData = App.Game.DataSysMgr.GetDataSys(DataSysMgr.SysType.eSys_Item) as DataSysItem;
+            DataSysItem itemData = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ITEM) as DataSysItem;
 
             config.PBEquipConf equipConf = App.Game.ConfigureMgr.GetEquipConf(viewEquip.gid);
 

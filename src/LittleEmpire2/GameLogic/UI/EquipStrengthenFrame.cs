@@ -1,7 +1,5 @@
 using LittleEmpire2.Base.Util;
-using LittleEmpire2.GameLogic.cfg;
 using LittleEmpire2.GameLogic.DataSystem;
-using LittleEmpire2.GameLogic.DataType;
 using LittleEmpire2.GameLogic.HttpMsgSender;
 using UnityEngine;
 using view;
@@ -45,7 +43,7 @@ namespace LittleEmpire2.GameLogic.UI
 
         void HandleEquipStrengtheng(GUIMsg msg)
         {
-            DataSysUser userdata = App.Game.DataSysMgr.GetDataSys(DataSysMgr.SysType.eSys_User) as DataSysUser;
+            DataSysUser userdata = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
             config.PBEquipConf equipConf = App.Game.ConfigureMgr.GetEquipConf(viewEquip.gid);
             config.PBEquipEnhanceConf enhanceconf = App.Game.ConfigureMgr.Cfg.equipEnhanceConfs;
             // The gold cost is indexed by the current level, so the enhanceGold table needs one
@@ -70,7 +68,7 @@ namespace LittleEmpire2.GameLogic.UI
 
         void HandleOneKeyEquipStrengtheng(GUIMsg msg)
         {
-            DataSysUser userdata = App.Game.DataSysMgr.GetDataSys(DataSysMgr.SysType.eSys_User) as DataSysUser;
+            DataSysUser userdata = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
             config.PBEquipConf equipConf = App.Game.ConfigureMgr.GetEquipConf(viewEquip.gid);
             config.PBEquipEnhanceConf enhanceconf = App.Game.ConfigureMgr.Cfg.equipEnhanceConfs;
             if (enhanceconf.enhanceGold[viewEquip.level] > userdata.ViewUser.gold)

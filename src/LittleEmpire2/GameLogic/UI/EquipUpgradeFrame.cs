@@ -1,7 +1,5 @@
 using LittleEmpire2.Base.Util;
-using LittleEmpire2.GameLogic.cfg;
 using LittleEmpire2.GameLogic.DataSystem;
-using LittleEmpire2.GameLogic.DataType;
 using LittleEmpire2.GameLogic.HttpMsgSender;
 using UnityEngine;
 using view;

@@ -1,9 +1,5 @@
 using LittleEmpire2.Base.Util;
-using LittleEmpire2.GameLogic.cfg;
 using LittleEmpire2.GameLogic.DataSystem;
-using LittleEmpire2.GameLogic.GameItem;
-using LittleEmpire2.GameLogic.Role;
-using LittleEmpire2.GameLogic.ShopMsgSender;
 using UnityEngine;
 using view;
 

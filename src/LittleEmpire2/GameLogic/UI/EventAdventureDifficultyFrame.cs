@@ -1,8 +1,6 @@
 using System;
 using LittleEmpire2.Base.Util;
 using LittleEmpire2.GameLogic.Conf;
-using LittleEmpire2.GameLogic.DataModel;
-using LittleEmpire2.GameLogic.GameItem;
 using LittleEmpire2.GameLogic.HttpMsgSender;
 
 namespace LittleEmpire2.GameLogic.UI

@@ -1,5 +1,4 @@
 using LittleEmpire2.Base.Util;
-using LittleEmpire2.GameLogic.cfg;
 using LittleEmpire2.GameLogic.DataSystem;
 using UnityEngine;
 
@@ -51,7 +50,7 @@ namespace LittleEmpire2.GameLogic.UI
 
         void HandleExpandTerrainBattleMsg(GUIMsg msg)
         {
-            DataSysUser userData = App.Game.DataSysMgr.GetDataSys(DataSysMgr.SysType.eSys_User) as DataSysUser;
+            DataSysUser userData = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
 
             // The config is keyed by the next city level and the current expansion progress. If
             // none matches, a message box is shown instead.

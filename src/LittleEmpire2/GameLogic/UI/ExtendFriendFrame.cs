@@ -2,7 +2,6 @@ using UnityEngine;
 using LittleEmpire2.Base.Sound;
 using LittleEmpire2.GameLogic.HttpMsgSender;
 using LittleEmpire2.Base.Util;
-using LittleEmpire2.GameLogic.BattleMsgSender;
 
 namespace LittleEmpire2.GameLogic.UI
 {
@@ -41,12 +40,12 @@ namespace LittleEmpire2.GameLogic.UI
         void HandleExtendFriendOkMsg(GUIMsg msg)
         {
             HttpSocialSender.SendExtendFriendRequset();
-            Game.GUIFrameMgr.DeActive((int)GameFrameID.ExtendFriendFrame, false);
+            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.ExtendFriendFrame, false);
         }
 
         void HandleExtendFriendCancelMsg(GUIMsg msg)
         {
-            Game.GUIFrameMgr.DeActive((int)GameFrameID.ExtendFriendFrame, false);
+            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.ExtendFriendFrame, false);
         }
     }
 }

@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using LittleEmpire2.Base.Util;
-using LittleEmpire2.GameLogic.BuildingLogic;
 
 namespace LittleEmpire2.GameLogic.UI
 {
@@ -29,10 +28,10 @@ namespace LittleEmpire2.GameLogic.UI
         /// </summary>
         public void Show(Action fadeInCallback)
         {
-            if (!Game.GUIFrameMgr.IsActive(id))
+            if (!App.Game.GUIFrameMgr.IsActive(id))
             {
                 this.fadeInCallback = fadeInCallback;
-                Game.GUIFrameMgr.Active(id);
+                App.Game.GUIFrameMgr.Active(id);
             }
         }
 

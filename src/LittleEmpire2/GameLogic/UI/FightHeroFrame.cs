@@ -2,7 +2,6 @@ using UnityEngine;
 using LittleEmpire2.Base.Sound;
 using LittleEmpire2.GameLogic.HttpMsgSender;
 using LittleEmpire2.Base.Util;
-using LittleEmpire2.GameLogic.BattleMsgSender;
 
 namespace LittleEmpire2.GameLogic.UI
 {
@@ -32,7 +31,7 @@ namespace LittleEmpire2.GameLogic.UI
 
         void HandleCloseFightHeroMsg(GUIMsg msg)
         {
-            Game.GUIFrameMgr.DeActive((int)GameFrameID.FightHeroFrame, false);
+            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.FightHeroFrame, false);
         }
     }
 }

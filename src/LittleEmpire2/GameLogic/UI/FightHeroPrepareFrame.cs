@@ -164,7 +164,7 @@ namespace LittleEmpire2.GameLogic.UI
             {
                 CrusadeFrame.RebuildCrusadeInvolvedHeroData();
             }
-            Game.GUIFrameMgr.Active((int)GameFrameID.FightHeroPrepare);
+            App.Game.GUIFrameMgr.Active((int)GameFrameID.FightHeroPrepare);
             // The callback is added after Active, so the UI sees the type and parameter first.
             // Events accumulate, so opening twice without closing keeps both callbacks.
             OnPrepareReady += confirmCallBack;

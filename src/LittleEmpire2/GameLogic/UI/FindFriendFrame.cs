@@ -2,7 +2,6 @@ using UnityEngine;
 using LittleEmpire2.Base.Sound;
 using LittleEmpire2.GameLogic.HttpMsgSender;
 using LittleEmpire2.Base.Util;
-using LittleEmpire2.GameLogic.BattleMsgSender;
 using LittleEmpire2.GameLogic.DataSystem;
 
 namespace LittleEmpire2.GameLogic.UI
@@ -42,7 +41,7 @@ namespace LittleEmpire2.GameLogic.UI
 
         void HandleCloseFindFriendMsg(GUIMsg msg)
         {
-            Game.GUIFrameMgr.DeActive((int)GameFrameID.FindFriendFrame, false);
+            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.FindFriendFrame, false);
         }
 
         public override void Active()

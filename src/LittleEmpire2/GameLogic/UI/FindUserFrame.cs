@@ -2,7 +2,6 @@ using UnityEngine;
 using LittleEmpire2.Base.Sound;
 using LittleEmpire2.GameLogic.HttpMsgSender;
 using LittleEmpire2.Base.Util;
-using LittleEmpire2.GameLogic.BattleMsgSender;
 
 namespace LittleEmpire2.GameLogic.UI
 {
@@ -36,7 +35,7 @@ namespace LittleEmpire2.GameLogic.UI
 
         void HandleCloseFindUserMsg(GUIMsg msg)
         {
-            Game.GUIFrameMgr.DeActive((int)GameFrameID.FindUserFrame, false);
+            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.FindUserFrame, false);
         }
 
         void HandleFindAccountOkMsg(GUIMsg msg)

@@ -36,7 +36,7 @@ namespace LittleEmpire2.GameLogic.UI
         void HandleGetRewardMsg(GUIMsg msg)
         {
             // The dialog closes before the claim is sent, so it is gone even if the request fails.
-            Game.GUIFrameMgr.DeActive((int)GameFrameID.FirstBuyDiamondFrame, false);
+            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.FirstBuyDiamondFrame, false);
 
             DataSysUser mDataSysUser = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
             // The reward is tied to activity 1009. If the user has no such activity, nothing is
@@ -51,7 +51,7 @@ namespace LittleEmpire2.GameLogic.UI
 
         void HandleCloseFirstBuyDiamondMsg(GUIMsg msg)
         {
-            Game.GUIFrameMgr.DeActive((int)GameFrameID.FirstBuyDiamondFrame, false);
+            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.FirstBuyDiamondFrame, false);
             App.SoundMgr.Play(AudioResources.bubble);
         }
         public override void Active()

@@ -39,7 +39,7 @@ namespace LittleEmpire2.GameLogic.UI
 
         void HandleCloseMessage(GUIMsg msg)
         {
-            Game.GUIFrameMgr.DeActive((int)GameFrameID.FormationFrame, false);
+            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.FormationFrame, false);
         }
         public override void Active()
         {

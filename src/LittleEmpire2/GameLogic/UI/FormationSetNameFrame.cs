@@ -44,7 +44,7 @@ namespace LittleEmpire2.GameLogic.UI
 
         void HandleCloseMessage(GUIMsg msg)
         {
-            Game.GUIFrameMgr.DeActive((int)GameFrameID.FormationSetNameFrame, false);
+            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.FormationSetNameFrame, false);
         }
         public override void Active()
         {
@@ -59,8 +59,8 @@ namespace LittleEmpire2.GameLogic.UI
             mDataSysFormantion.SaveFormationToDisk(Index, false, null, name);
             // The formation list is closed as well, so after naming the player goes back past both
             // dialogs.
-            Game.GUIFrameMgr.DeActive((int)GameFrameID.FormationFrame, false);
-            Game.GUIFrameMgr.DeActive((int)GameFrameID.FormationSetNameFrame, false);
+            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.FormationFrame, false);
+            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.FormationSetNameFrame, false);
         }
     }
 }

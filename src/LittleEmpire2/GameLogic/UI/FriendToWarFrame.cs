@@ -63,7 +63,7 @@ namespace LittleEmpire2.GameLogic.UI
         }
         void HandleFriendToWarCloseMsg(GUIMsg msg)
         {
-            Game.GUIFrameMgr.DeActive((int)GameFrameID.FriendToWarFrame, false);
+            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.FriendToWarFrame, false);
             App.SoundMgr.Play(AudioResources.bubble);
         }
 
@@ -110,12 +110,12 @@ namespace LittleEmpire2.GameLogic.UI
             }
             HttpCrusadeSender.SendPBCrusadeChangeStatusMessage((int)view.ECrusadeStatus.ECrusadeStatus_WAR, WarFriends, heroIds);
             // Closes the confirm dialog, not this frame.
-            Game.GUIFrameMgr.DeActive((int)GameFrameID.CommonDialogFrame, false);
+            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.CommonDialogFrame, false);
         }
 
         public void CancelConfirm()
         {
-            Game.GUIFrameMgr.DeActive((int)GameFrameID.CommonDialogFrame, false);
+            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.CommonDialogFrame, false);
         }
 
         public override void Active()

@@ -6,7 +6,6 @@ using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.GameEvent;
 using LittleEmpire2.GameLogic.HttpMsgSender;
 using LittleEmpire2.Base.Util;
-using LittleEmpire2.GameLogic.GUIStateHistories;
 using LittleEmpire2.Base;
 
 namespace LittleEmpire2.GameLogic.UI
@@ -152,7 +151,7 @@ namespace LittleEmpire2.GameLogic.UI
             if (CurTab == 0)
             {
                 CallWapperFunction("SetTabFriend", null);
-                DataSysFriends dsf = App.Game.DataSysMgr.GetDataSys((int)DataSysMgr.DataSystemType.eDataSysFriends) as DataSysFriends;
+                DataSysFriends dsf = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_FRIENDS) as DataSysFriends;
                 List<FriendInfo> selist = new List<FriendInfo>();
                 foreach (FriendInfo fi in dsf.Friends.Values)
                 {
@@ -189,7 +188,7 @@ namespace LittleEmpire2.GameLogic.UI
             {
                 CallWapperFunction("SetTabGift", null);
 
-                DataSysFriends dsf = App.Game.DataSysMgr.GetDataSys((int)DataSysMgr.DataSystemType.eDataSysFriends) as DataSysFriends;
+                DataSysFriends dsf = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_FRIENDS) as DataSysFriends;
 
                 CallWapperFunction("ClearPowerList", null);
 

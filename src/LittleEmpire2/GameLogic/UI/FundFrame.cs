@@ -3,7 +3,6 @@ using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.Base.InfiniteList;
 using LittleEmpire2.GameLogic.GameEvent;
 using LittleEmpire2.GameLogic.HttpMsgSender;
-using LittleEmpire2.GameLogic.GameData;
 using LittleEmpire2.Base;
 
 namespace LittleEmpire2.GameLogic.UI
@@ -53,7 +52,7 @@ namespace LittleEmpire2.GameLogic.UI
         {
             // Closes the frame first, then plays the button sound.
             App.Game.GUIFrameMgr.DeActive((int)GameFrameID.FundFrame);
-            App.SoundMgr.Play(Sound.AudioResources.bubble);
+            App.SoundMgr.Play(Base.Sound.AudioResources.bubble);
         }
        
     }

@@ -1,4 +1,3 @@
-using LittleEmpire2.GameLogic.MainUI;
 
 namespace LittleEmpire2.GameLogic.UI
 {

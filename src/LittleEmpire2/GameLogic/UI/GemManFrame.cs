@@ -1,6 +1,5 @@
 namespace LittleEmpire2.GameLogic.UI
 {
-    using GameData;
 
     /// <summary>
     /// Modal gem management screen whose only handler closes it.

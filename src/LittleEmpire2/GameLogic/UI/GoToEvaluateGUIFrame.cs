@@ -1,4 +1,3 @@
-using LittleEmpire2.Base.Battle;
 using LittleEmpire2.Base.Util;
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.GameEvent;
@@ -116,7 +115,7 @@ namespace LittleEmpire2.GameLogic.UI
             }
             else
             {
-                DataSysUser du = App.Game.DataSysMgr.GetDataSys((int)DataSysMgr.DataSystemType.eDataSysUser) as DataSysUser;
+                DataSysUser du = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
                 if (du.ViewUser.level < 2)
                 {
                     return;

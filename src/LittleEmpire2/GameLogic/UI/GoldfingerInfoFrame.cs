@@ -1,8 +1,6 @@
 using UnityEngine;
 using LittleEmpire2.Base.Util;
 using LittleEmpire2.GameLogic.DataSystem;
-using LittleEmpire2.GameLogic.DataSystem.DataModel;
-using LittleEmpire2.GameLogic.SceneBehaviour;
 using view;
 using LBE;
 
@@ -52,7 +50,7 @@ namespace LittleEmpire2.GameLogic.UI
             // Item id of the gold bonus in the shop; HandleUseGoldfingerMsg uses the same id, so
             // change both together.
             int itemGid = 50000007;
-            DataSysShop dataSysShop = App.Game.DataSysMgr.GetDataSys((EDataSystem.EDS_SHOP)) as DataSysShop;
+            DataSysShop dataSysShop = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_SHOP) as DataSysShop;
             int cost = dataSysShop.CalSingleShopItemMojo(itemGid);
 
             config.PBItemConf itemConf = App.Game.ConfigureMgr.GetItemConf(itemGid);
@@ -62,7 +60,7 @@ namespace LittleEmpire2.GameLogic.UI
             view.PBViewUserBuyRecord record = dataSysShop.GetBuyRecord(itemGid);
 
             //获取玩家等级
-            DataSysUser dataSysUser = App.Game.DataSysMgr.GetDataSys((EDataSystem.EDS_USER)) as DataSysUser;
+            DataSysUser dataSysUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
             // The base gold amount shown comes from the level config of the player's current
             // level.
             config.PBUserLevelConf levelConf = App.Game.ConfigureMgr.GetUserLevelConf(dataSysUser.ViewUser.level);
@@ -86,7 +84,7 @@ namespace LittleEmpire2.GameLogic.UI
         private void HandleUseGoldfingerMsg(GUIMsg msg)
         {
             int itemGid = 50000007;
-            DataSysShop dataSysShop = App.Game.DataSysMgr.GetDataSys((EDataSystem.EDS_SHOP)) as DataSysShop;
+            DataSysShop dataSysShop = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_SHOP) as DataSysShop;
             int cost = dataSysShop.CalSingleShopItemMojo(itemGid);
 
             // 判断有无购买次数限制

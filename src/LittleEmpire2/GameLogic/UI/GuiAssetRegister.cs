@@ -1,4 +1,3 @@
-using App.GameLogic.Scripts;
 using LittleEmpire2.GameLogic.GameState;
 using UnityEngine;
 namespace LittleEmpire2.GameLogic.UI

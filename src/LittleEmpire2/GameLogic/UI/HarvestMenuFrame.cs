@@ -1,6 +1,5 @@
 using LittleEmpire2.Base.Util;
 using LittleEmpire2.GameLogic.DataSystem;
-using LittleEmpire2.GameLogic.DataSystem.DataModel;
 using LittleEmpire2.GameLogic.HttpMsgSender;
 using LittleEmpire2.GameLogic.LogicObjs;
 using LittleEmpire2.GameLogic.LogicObjs.Building;
@@ -46,7 +45,7 @@ namespace LittleEmpire2.GameLogic.UI
 
             //面板时间为0
             LogicObj harvest = App.Game.LogicSceneMgr.GetObjByServerId(harvestmsg.Building.ServerId);
-            SampleBuildingDataComp toProduce = harvest.GetComp(Constants.Comp.ECOMP_SAMPLEBUILDING) as SampleBuildingDataComp;
+            SampleBuildingDataComp toProduce = harvest.GetComp(LogicObjCompID.COMPID_BUILDINGDATA) as SampleBuildingDataComp;
             // Buildings without the sample building component skip the timer reset but are still
             // harvested.
             if (toProduce != null)
@@ -67,7 +66,7 @@ namespace LittleEmpire2.GameLogic.UI
             HarvestSelectMsg harvestmsg = msg as HarvestSelectMsg;
 
             LogicObj harvest = App.Game.LogicSceneMgr.GetObjByServerId(harvestmsg.Building.ServerId);
-            SampleBuildingDataComp toProduce = harvest.GetComp(Constants.Comp.ECOMP_SAMPLEBUILDING) as SampleBuildingDataComp;
+            SampleBuildingDataComp toProduce = harvest.GetComp(LogicObjCompID.COMPID_BUILDINGDATA) as SampleBuildingDataComp;
             if (toProduce != null)
             {
                 toProduce.BuildingData.timeLeft = 0;

@@ -1,8 +1,6 @@
 using LittleEmpire2.Base.Util;
 using LittleEmpire2.GameLogic.DataSystem;
-using LittleEmpire2.GameLogic.DataSystem.DataModel;
 using LittleEmpire2.GameLogic.HttpMsgSender;
-using UI;
 using LittleEmpire2.GameLogic.LogicObjs;
 using UnityEngine;
 
@@ -44,8 +42,8 @@ namespace LittleEmpire2.GameLogic.UI
             {
                 // The object switches to the invite state locally before the request is sent, with
                 // no rollback here.
-                SelectObj.LogicObjStateMgr.ChangeToState(LogicObjState.ELOS_InviteFriend);
-                DataSysUser dataSys = App.Game.DataSysMgr.GetDataSys(EDataSystem.EDS_USER) as DataSysUser;
+                SelectObj.LogicObjStateMgr.ChangeToState(LogicObjStateID.BST_BUILDING_COUNTDOWN);
+                DataSysUser dataSys = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
 
                 long serverId = SelectObj.ServerId;
                 HttpSocialSender.SendHelpSpeedUpRequset(dataSys.ViewUser.userInfo.id, serverId);

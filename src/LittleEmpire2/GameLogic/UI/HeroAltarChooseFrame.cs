@@ -1,8 +1,6 @@
 using UnityEngine;
 using LittleEmpire2.Base.Util;
 using LittleEmpire2.GameLogic.DataSystem;
-using LittleEmpire2.GameLogic.DataSystem.DataModel;
-using LittleEmpire2.GameLogic.SceneBehaviour;
 using view;
 using System.Collections.Generic;
 using LBE;

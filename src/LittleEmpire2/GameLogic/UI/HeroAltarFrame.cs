@@ -1,8 +1,6 @@
 using UnityEngine;
 using LittleEmpire2.Base.Util;
 using LittleEmpire2.GameLogic.DataSystem;
-using LittleEmpire2.GameLogic.DataSystem.DataModel;
-using LittleEmpire2.GameLogic.SceneBehaviour;
 using LittleEmpire2.GameLogic.UI.LogicFrame;
 using view;
 using System.Collections.Generic;
@@ -98,7 +96,7 @@ namespace LittleEmpire2.GameLogic.UI
 
         public List<PBViewSoulFragment> GetAltarSoulList()
         {
-            DataSysWarrior dataSys = App.Game.DataSysMgr.GetDataSys(EDataSystem.EDS_WARRIOR) as DataSysWarrior;
+            DataSysWarrior dataSys = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_WARRIOR) as DataSysWarrior;
             Dictionary<int, PBViewSoulFragment> souldic = dataSys.GetSoulDic();
 
             return souldic.Values.ToList();
@@ -108,7 +106,7 @@ namespace LittleEmpire2.GameLogic.UI
         {
             List<PBViewHero> result = new List<PBViewHero>();
 
-            DataSysWarrior dataSys = App.Game.DataSysMgr.GetDataSys(EDataSystem.EDS_WARRIOR) as DataSysWarrior;
+            DataSysWarrior dataSys = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_WARRIOR) as DataSysWarrior;
             Dictionary<long, PBViewHero> herodic = dataSys.GetHeroDic();
             foreach (PBViewHero hero in herodic.Values)
             {
@@ -229,7 +227,7 @@ namespace LittleEmpire2.GameLogic.UI
         private void CheckQuality()
         {
             bool noHigh = true;
-            DataSysWarrior dataSys = App.Game.DataSysMgr.GetDataSys(EDataSystem.EDS_WARRIOR) as DataSysWarrior;
+            DataSysWarrior dataSys = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_WARRIOR) as DataSysWarrior;
             foreach (long heroId in msgHeroList)
             {
                 view.PBViewHero hero = dataSys.GetHero(heroId);
@@ -303,7 +301,7 @@ namespace LittleEmpire2.GameLogic.UI
             if (ResetPbHero != null)
             {
                 int cost = GetResetCost();
-                DataSysUser dataUser = App.Game.DataSysMgr.GetDataSys(EDataSystem.EDS_USER) as DataSysUser;
+                DataSysUser dataUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
                 // The currency check here only gives early feedback before the request is sent.
                 if (dataUser.ViewUser.mojo < cost)
                 {

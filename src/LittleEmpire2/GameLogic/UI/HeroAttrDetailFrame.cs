@@ -1,5 +1,4 @@
 using LittleEmpire2.Base.Util;
-using LittleEmpire2.GameLogic.DataSystem.DataModel;
 using view;
 using LBE;
 using LittleEmpire2.Base.Sound;

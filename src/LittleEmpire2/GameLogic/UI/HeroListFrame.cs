@@ -187,7 +187,7 @@ namespace LittleEmpire2.GameLogic.UI
 
         private void SendUseItemMsg(int itemGid, int count,long heroId)
         {
-            DataSysItem dataSys = App.Game.DataSysMgr.GetDataSys((int)DataSystemType.Item) as DataSysItem;
+            DataSysItem dataSys = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_ITEM) as DataSysItem;
             HttpItemSender.SendPBItemUseMessage(dataSys.GetItemId(itemGid), count, heroId);
         }
 
@@ -245,7 +245,7 @@ namespace LittleEmpire2.GameLogic.UI
 
             Logger.Log("select hero in hero list - index: " + quickParamMsg._long);
 
-            DataSysWarrior dataSysWarrior = App.Game.DataSysMgr.GetDataSys((int)DataSystemType.Warrior) as DataSysWarrior;
+            DataSysWarrior dataSysWarrior = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_WARRIOR) as DataSysWarrior;
 
             view.PBViewHero selectHero = dataSysWarrior.GetHero((long)quickParamMsg._long);
 
@@ -262,7 +262,7 @@ namespace LittleEmpire2.GameLogic.UI
         {
             QuickParamMsg quickParamMsg = msg as QuickParamMsg;
 
-            DataSysWarrior dataSysWarrior = App.Game.DataSysMgr.GetDataSys((int)DataSystemType.Warrior) as DataSysWarrior;
+            DataSysWarrior dataSysWarrior = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_WARRIOR) as DataSysWarrior;
 
             view.PBViewHero selectHero = dataSysWarrior.GetHeroBySoulID((int)quickParamMsg._int);
 

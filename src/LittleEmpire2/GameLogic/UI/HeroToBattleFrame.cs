@@ -6,10 +6,7 @@ using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.Base.Util;
 using config;
 using UnityEngine;
-using UnityTable;
 using System;
-using LittleEmpire2.Base.HTTP;
-using LittleEmpire2.GameLogic.UI.MsgBoxFrame;
 
 namespace LittleEmpire2.GameLogic.UI
 {
@@ -68,7 +65,7 @@ namespace LittleEmpire2.GameLogic.UI
         /// Replaces all cached data of the viewed player with what is decoded from armyData.
         /// PowerList is kept as it was when ServerPowerList is null.
         /// </summary>
-        public void InitOtherDatasWithArmyData(List<int> armyData, int version, List<int> ServerPowerList)
+        public void InitOtherDatasWithArmyData(List<int> armyData, int version, List<int> ServerPowerList = null)
         {
             List<PBViewHero> heros = new List<PBViewHero>();
             List<PBViewEquip> equips = new List<PBViewEquip>();
@@ -219,7 +216,7 @@ namespace LittleEmpire2.GameLogic.UI
 				return 0;
 			}
 
-			DataSysUser dataSys = App.Game.DataSysMgr.GetDataSys((int)SysModuleType.User) as DataSysUser;
+			DataSysUser dataSys = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
 			view.PBViewEquip equip = dataSys.ViewUser.equips.Find(e => e.id == equipId);
 			if (null == equip)
 			{
@@ -262,7 +259,7 @@ namespace LittleEmpire2.GameLogic.UI
         /// </summary>
         private void HandleChangeBattleHeroMsg(GUIMsg msg)
         {
-            DataSysWarrior wDataSys = App.Game.DataSysMgr.GetDataSys((int)SysModuleType.Warrior) as DataSysWarrior;
+            DataSysWarrior wDataSys = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_WARRIOR) as DataSysWarrior;
             int[] heroGids = wDataSys.GetAllOnHomeHeroGid();
             if (heroGids.Length == 0)
             {
@@ -296,7 +293,7 @@ namespace LittleEmpire2.GameLogic.UI
             {
                 return;
             }
-            DataSysWarrior wDataSys = App.Game.DataSysMgr.GetDataSys((int)SysModuleType.Warrior) as DataSysWarrior;
+            DataSysWarrior wDataSys = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_WARRIOR) as DataSysWarrior;
             int[] heroGids = wDataSys.GetAllOnHomeHeroGid();
             if (heroGids.Length == 0)
             {
@@ -427,7 +424,7 @@ namespace LittleEmpire2.GameLogic.UI
         /// </summary>
         private void HandleChangeArtifactMsg(GUIMsg msg)
         {
-            DataSysUser dataSys = App.Game.DataSysMgr.GetDataSys((int)SysModuleType.User) as DataSysUser;
+            DataSysUser dataSys = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
             if (dataSys.ViewUser.level < App.Game.ConfigureMgr.Cfg.globalConf.grabOpenLevel && !ViewOthersHeros)
             {
                 UICommon.ShowToast(string.Format(MultilanguageMgr.GetMutiText("text_1311"), (App.Game.ConfigureMgr.Cfg.globalConf.grabOpenLevel + 1).ToString()), 0);
@@ -528,7 +525,7 @@ namespace LittleEmpire2.GameLogic.UI
         /// </summary>
         private void OpenFrame(long id)
         {            
-            DataSysItem itemDataSys = App.Game.DataSysMgr.GetDataSys((int)SysModuleType.Item) as DataSysItem;
+            DataSysItem itemDataSys = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_ITEM) as DataSysItem;
             itemDataSys.ReBuildBagList();
             HeroToBattleFrameWrapper.CurEquipId = id;
             PBViewEquip equip = null;
@@ -674,7 +671,7 @@ namespace LittleEmpire2.GameLogic.UI
         {            
             if (!ViewOthersHeros)
             {
-                DataSysWarrior dataSys = App.Game.DataSysMgr.GetDataSys((int)SysModuleType.Warrior) as DataSysWarrior;
+                DataSysWarrior dataSys = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_WARRIOR) as DataSysWarrior;
                 if (CurHero != null)
                 {
                     if (dataSys.GetHero(CurHero.id) != null)
@@ -714,7 +711,7 @@ namespace LittleEmpire2.GameLogic.UI
             PBViewHero hero = null;
             if (!ViewOthersHeros)
             {
-                DataSysUser dataSys = App.Game.DataSysMgr.GetDataSys((int)SysModuleType.User) as DataSysUser;
+                DataSysUser dataSys = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
                 foreach (PBViewHero temp in dataSys.ViewUser.heroes)
                 {
                     if (temp.pos == Pos)

@@ -1,20 +1,12 @@
 using System.Collections.Generic;
-using LittleEmpire2.GameLogic.Account;
-using LittleEmpire2.GameLogic.Component;
 using LittleEmpire2.GameLogic.Controller;
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.GameEvent;
 using LittleEmpire2.GameLogic.HttpMsgSender;
-using LittleEmpire2.GameLogic.Lang;
-using LittleEmpire2.GameLogic.NewWorld;
-using LittleEmpire2.GameLogic.RemoteConfigs;
-using LittleEmpire2.GameLogic.Scene;
 using LittleEmpire2.GameLogic.Storage;
 using LittleEmpire2.Base.Sound;
 using LittleEmpire2.Base.Util;
 using userconfigs ;
-using LBE.GLManager;
-using protocol;
 using view;
 
 namespace LittleEmpire2.GameLogic.UI
@@ -415,7 +407,7 @@ namespace LittleEmpire2.GameLogic.UI
         {
             // The cast result is not checked, so the local account data system has to be
             // registered before an account is selected.
-            DataSysLocalAccount localAccount = App.Game.DataSysMgr.GetDataSys(EDataSys.DS_LocalAccount) as DataSysLocalAccount;
+            DataSysLocalAccount localAccount = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_LOCAL_ACCOUNT) as DataSysLocalAccount;
             localAccount.LoginCachedEmail = account.email;
             localAccount.LoginCachedPassword = account.password;
 

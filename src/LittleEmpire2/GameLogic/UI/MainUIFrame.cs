@@ -1,23 +1,14 @@
 using System;
 using System.Collections.Generic;
-using Assets.Scripts.GameLogic.HUDText;
 using Assets.Scripts.GameLogic.LogicObjs.Building;
-using Assets.scripts.GameLogic.LogicObjs.Character;
-using ImageEffects;
-using LittleEmpire.Core;
 using LittleEmpire2.Base;
 using LittleEmpire2.Base.Util;
 using LittleEmpire2.GameLogic;
 using LittleEmpire2.GameLogic.Camera;
-using LittleEmpire2.GameLogic.DateTimeUtil;
-using LittleEmpire2.GameLogic.DataConfig;
-using LittleEmpire2.GameLogic.DataEnumType;
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.GameState;
-using LittleEmpire2.GameLogic.HttpMessageHandler;
 using LittleEmpire2.GameLogic.HttpMsgSender;
 using LittleEmpire2.GameLogic.LogicObjs;
-using LittleEmpire2.GameLogic.Msg;
 using LittleEmpire2.GameLogic.Operation;
 using LittleEmpire2.GameLogic.UI.Utils;
 using UnityEngine;
@@ -188,7 +179,7 @@ namespace LittleEmpire2.GameLogic.UI
             }
             // Frame 67 is shared by several reward types, so ActivityType is chosen before
             // activating it.
-            ActivityRewardFrame.Instance.ActivityType = (int)E_ActivityType.EveryDayLogin;
+            ActivityRewardFrame.Instance.ActivityType = (int)userconfigs.PBActivityConf.PBActivityType.SIGN_ACCUMULATED;
             App.Game.GUIFrameMgr.Active(67);
         }
 
@@ -198,7 +189,7 @@ namespace LittleEmpire2.GameLogic.UI
             {
                 return;
             }
-            ActivityRewardFrame.Instance.ActivityType = (int)E_ActivityType.FirstLevelUp;
+            ActivityRewardFrame.Instance.ActivityType = (int)userconfigs.PBActivityConf.PBActivityType.NEW_LEVEL;
             App.Game.GUIFrameMgr.Active(67);
         }
 
@@ -226,7 +217,7 @@ namespace LittleEmpire2.GameLogic.UI
             {
                 return;
             }
-            ActivityRewardFrame.Instance.ActivityType = (int)E_ActivityType.FirstLogin;
+            ActivityRewardFrame.Instance.ActivityType = (int)userconfigs.PBActivityConf.PBActivityType.LOGIN;
             App.Game.GUIFrameMgr.Active(67);
         }
 
@@ -293,7 +284,7 @@ namespace LittleEmpire2.GameLogic.UI
         {
             var normalCamAi = App.Game.LogicSceneMgr.Camera.CameraAI as NormalCamAI;
             return normalCamAi != null &&
-                   ((normalCamAi.CameraSurroundState != NormalCamAI.SurroundState.Static &&
+                   ((normalCamAi.CameraSurroundState != NormalCamAI.SurroundState.NotSurrounding &&
                      normalCamAi.CameraSurroundState != NormalCamAI.SurroundState.Pause) ||
                     normalCamAi.ChangeViewBegin);
         }

@@ -55,7 +55,7 @@ namespace LittleEmpire2.GameLogic.UI
             // Clear first so repeated activations do not stack items from the previous hero.
             CallWapperFunction("MasterItemClear", null);
 
-            if (HeroInformationFrame.masterDetailUseType == MasterDetailFrameWrapper.UseType.Master)
+            if (HeroInformationFrame.masterDetailUseType == MasterDetailFrameWrapper.UseType.MaseterDetail)
             {
                 var heroConfig = App.Game.ConfigureMgr.GetWarriorConf(HeroInformationFrame.Hero.gid);
                 // masteryType is 1-based, so type 1 reads typeConf[0]; a type of 0 would index -1
@@ -79,7 +79,7 @@ namespace LittleEmpire2.GameLogic.UI
             }
             else if (HeroInformationFrame.masterDetailUseType == MasterDetailFrameWrapper.UseType.Glyph)
             {
-                var dataSysUser = (DataSysUser)App.Game.DataSysMgr.GetDataSys(ESystemType.eUser);
+                var dataSysUser = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER);
                
                 // OtherGlyph takes priority over the hero; with neither set, no glyph items are
                 // added.

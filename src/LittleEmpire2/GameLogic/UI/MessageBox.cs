@@ -1,8 +1,6 @@
-using BuildInUIFramework;
 using UnityEngine;
 using ChartboostSDK;
 using NativeDialogModes;
-using DataModel;
 using LittleEmpire2.Base.ResMgr;
 using LittleEmpire2.BuildIn.UI;
 using LittleEmpire2.Base.InputManager;

@@ -3,7 +3,6 @@ using config;
 using LittleEmpire2.Base.Util;
 using LittleEmpire2.GameLogic.DataSystem;
 using view;
-using LittleEmpire2.UnityShare;
 using UnityEngine;
 using LittleEmpire2.Base.Sound;
 using LittleEmpire2.GameLogic.GameEvent;
@@ -111,7 +110,7 @@ namespace LittleEmpire2.GameLogic.UI
         /// </summary>
         public void ShowMysteryShopFrame()
         {
-            var dataSysShop = App.Game.DataSysMgr.GetDataSys(ESystemType.eShop) as DataSysShop;
+            var dataSysShop = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_SHOP) as DataSysShop;
           
             // Reads the static Instance flags, not this object's, so the call assumes Instance is
             // this frame.
@@ -170,8 +169,8 @@ namespace LittleEmpire2.GameLogic.UI
         /// </summary>
         private void HandleClickRefreshMsg(GUIMsg msg)
         {
-            var dataSysUser = App.Game.DataSysMgr.GetDataSys(ESystemType.eUser) as DataSysUser;
-            var dataSysShop = App.Game.DataSysMgr.GetDataSys(ESystemType.eShop) as DataSysShop;
+            var dataSysUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
+            var dataSysShop = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_SHOP) as DataSysShop;
   
             if (IsMysteryShop)
             {

@@ -1,14 +1,10 @@
 using System;
 
-using LittleEmpire2.Base.Logging;
 using System.Collections.Generic;
 using rpc;
 using System.Linq;
 using UnityEngine;
-using UI;
 using LittleEmpire2.Base.Util;
-using LittleEmpire2.UnityShare;
-using LittleEmpire2.Core.Base;
 using Object = UnityEngine.Object;
 
 namespace LittleEmpire2.GameLogic.UI

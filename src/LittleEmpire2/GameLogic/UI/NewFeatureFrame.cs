@@ -5,7 +5,6 @@ using LittleEmpire2.GameLogic.GameEvent;
 using LittleEmpire2.GameLogic.GameState;
 
 using LittleEmpire2.GameLogic.HttpMsgSender;
-using LittleEmpire2.UnityShare;
 using UnityEngine;
 using view;
 
@@ -48,7 +47,7 @@ namespace LittleEmpire2.GameLogic.UI
             base.Active();
 
             root.GetComponent<NewFeatureFrameWrapper>().ShowNewFeature(this.Conf);
-            var dataSysAdventure = (DataSysAdventure)App.Game.DataSysMgr.GetDataSys(ESystemType.eAdventure);
+            var dataSysAdventure = (DataSysAdventure)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ADVENTURE);
 
             // Pending instance rewards are taken and discarded, so they are not shown elsewhere
             // afterwards.

@@ -1,11 +1,7 @@
-using IFacebook;
-using LittleEmpire2.Base.Connection;
-using LittleEmpire2.Base.ResLoader;
 using LittleEmpire2.Base.Sound;
 using LittleEmpire2.Base.Util;
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.HttpMsgSender;
-using protobuf;
 using System;
 using UnityEngine;
 
@@ -73,7 +69,7 @@ namespace LittleEmpire2.GameLogic.UI
 
         void HandleChangeNameMsg(GUIMsg msg)
         {
-            DataSysUser dsUser = App.Game.DataSysMgr.GetDataSys(DataSysType.USER_DATA) as DataSysUser;
+            DataSysUser dsUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
             // While the rename cooldown is running, the dialog only shows the remaining time. No
             // cost check or rename path is offered.
             if (dsUser.SetNameLeftTime > 0)
@@ -188,7 +184,7 @@ namespace LittleEmpire2.GameLogic.UI
                 // An unchanged signature costs no round trip.
                 if (String.Compare(str, Sign) != 0)
                 {
-                    DataSysUser dsUser = App.Game.DataSysMgr.GetDataSys(DataSysType.USER_DATA) as DataSysUser;
+                    DataSysUser dsUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
                     // The local user data is updated before the request, presumably because the
                     // sender reads the new signature from there.
                     dsUser.ViewUser.userInfo.sign = str;

@@ -14,6 +14,17 @@ namespace LittleEmpire2.GameLogic.UI
     /// </summary>
     class PlayerInteractionFrame : GUIFrame
     {
+        /// <summary>
+        /// The UserType codes that callers name.
+        /// </summary>
+        public enum PlayerInteractionUserType
+        {
+            FRIEND = 0,
+            STRANGER = 1,
+            INVITED_FRIEND = 2,
+            FROM_ALLIANCE_INVITATION = 4,
+        }
+
         public long UserId;
 
         public string Text = String.Empty;
@@ -155,7 +166,7 @@ namespace LittleEmpire2.GameLogic.UI
             // alliance application.
             if (UserType == 1 || UserType == 4)
             {
-                DataSysUser dsUser = App.Game.DataSysMgr.GetDataSys(DataSysType.USER_DATA) as DataSysUser;
+                DataSysUser dsUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
 
                 if (UserId == dsUser.ViewUser.userInfo.id)
                 {
@@ -163,7 +174,7 @@ namespace LittleEmpire2.GameLogic.UI
                     return;
                 }
 
-                DataSysFriends dsFriends = App.Game.DataSysMgr.GetDataSys(DataSysType.Friends) as DataSysFriends;
+                DataSysFriends dsFriends = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_FRIENDS) as DataSysFriends;
 
                 // The limit check uses greater than, so a request is still allowed at exactly 50
                 // friends.
@@ -192,7 +203,7 @@ namespace LittleEmpire2.GameLogic.UI
         {
             Logger.Log("HandleVisitFriendMsgHandleVisitFriendMsg");
 
-            DataSysUser dsUser = App.Game.DataSysMgr.GetDataSys(DataSysType.USER_DATA) as DataSysUser;
+            DataSysUser dsUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
 
             // Visiting yourself is refused before the panel closes, so the panel stays open behind
             // the toast.
@@ -203,7 +214,7 @@ namespace LittleEmpire2.GameLogic.UI
             }
 
             App.Game.GUIFrameMgr.DeActive((int)GameFrameID.PlayerInteractionFrame);
-            DataSysFriends dsFriends = App.Game.DataSysMgr.GetDataSys(DataSysType.Friends) as DataSysFriends;
+            DataSysFriends dsFriends = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_FRIENDS) as DataSysFriends;
             // The visit type is stored before the request so the visit flow can read it when the
             // response arrives.
             dsFriends.VisitType = UserType;

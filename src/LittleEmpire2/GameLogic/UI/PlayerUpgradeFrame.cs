@@ -1,6 +1,5 @@
 using System;
 using LittleEmpire2.Base.Util;
-using LittleEmpire2.Base.ResLoader;
 using UnityEngine;
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.Base.Sound;
@@ -47,7 +46,7 @@ namespace LittleEmpire2.GameLogic.UI
 
         public bool NeedShow()
         {
-            DataSysUser dsUser = App.Game.DataSysMgr.GetDataSys(DataSysType.USER_DATA) as DataSysUser;
+            DataSysUser dsUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
             int userLv = dsUser.ViewUser.level;
 
             // Compares levels without updating heroNewLv, unlike TryToShow.
@@ -56,7 +55,7 @@ namespace LittleEmpire2.GameLogic.UI
 		
         public void TryToShow()
         {
-            DataSysUser dsUser = App.Game.DataSysMgr.GetDataSys(DataSysType.USER_DATA) as DataSysUser;
+            DataSysUser dsUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
             int userLv = dsUser.ViewUser.level;
             if (userLv > heroNewLv)
             {
@@ -104,12 +103,12 @@ namespace LittleEmpire2.GameLogic.UI
             }
 
             //facebook
-            DataSysUser dsUser = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysType.USER_DATA);
-            var activeConf = dsUser.GetActivityConf((int)userconfigs.PBActivityConf.PBActivityType.LVUP);
+            DataSysUser dsUser = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER);
+            var activeConf = dsUser.GetActivityConf((int)userconfigs.PBActivityConf.PBActivityType.ACTIVITY_TYPE_4_PLAYER_LVUP);
             // The share runs only when a level-up activity config exists for this user.
             if(activeConf != null)
             {
-                GameLogicUtil.FacebookShare(userconfigs.PBActivityConf.PBActivityType.LVUP);
+                GameLogicUtil.FacebookShare(userconfigs.PBActivityConf.PBActivityType.ACTIVITY_TYPE_4_PLAYER_LVUP);
                 
             }
         }

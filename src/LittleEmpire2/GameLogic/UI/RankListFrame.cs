@@ -1,6 +1,5 @@
 using LittleEmpire2.Base.Util;
 using LittleEmpire2.GameLogic.DataSystem;
-using LittleEmpire2.GameLogic.Net;
 using view;
 
 namespace LittleEmpire2.GameLogic.UI

@@ -3,7 +3,6 @@ using LittleEmpire2.Base.Util;
 namespace LittleEmpire2.GameLogic.UI
 {
     using LittleEmpire2.GameLogic.DataSystem;
-    using LittleEmpire2.GameLogic.Net;
     using UnityEngine;
     using view;
 

@@ -2,7 +2,6 @@ namespace LittleEmpire2.GameLogic.UI
 {
     using LittleEmpire2.Base.Util;
     using System.Collections.Generic;
-    using transfer;
     using view;
 
     /// <summary>

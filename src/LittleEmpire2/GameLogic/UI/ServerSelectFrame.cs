@@ -1,6 +1,5 @@
 namespace LittleEmpire2.GameLogic.UI
 {
-    using Base.Chat;
     using LittleEmpire2.Base.Util;
     using LittleEmpire2.GameLogic.DataSystem;
 

@@ -202,7 +202,7 @@ namespace LittleEmpire2.GameLogic.UI
             if (!this.swiching)
             {
                 // A level above the device's MaxQuality shows a toast and changes nothing.
-                if (LittleEmpire2.Main.MaxQuality < quality)
+                if (Main.MaxQuality < quality)
                 {
                     UICommon.ShowToast(MultilanguageMgr.GetMutiText("text_1354"), 0f);
                 }

@@ -13,6 +13,7 @@ namespace LittleEmpire2.GameLogic.UI
         public CallbackTwoInt CallbackClickConfirm;
         public CallbackOneInt CallbackNumberChange;
         public static ShopCountFrame Instance;
+        public static readonly int FrameID = 0x2bd;
         public int MaxValue;
         public int ShopBuyNumber;
         public int ShopItemGid;

@@ -134,7 +134,7 @@ namespace LittleEmpire2.GameLogic.UI
             return false;
         }
 
-        public bool HasEnoughGold(int goldCost, string showTips)
+        public bool HasEnoughGold(int goldCost, string showTips = null)
         {
             DataSysUser dataSys = App.Game.DataSysMgr.GetDataSys(14) as DataSysUser;
             if (dataSys.ViewUser.gold >= goldCost)

@@ -5,13 +5,8 @@ using LittleEmpire2.Base.Util;
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.GameState;
 using LittleEmpire2.GameLogic.LogicObjs.Building;
-using LittleEmpire2.GameLogic.Resource;
-using LittleEmpire2.GameLogic.Trigger;
 using LittleEmpire2.GameLogic.UI.LogicFrame;
-using LittleEmpire2.GameLogic.Util;
 using UnityEngine;
-using LittleEmpire2.GameLogic.Service;
-using LittleEmpire2.GameLogic.Operate;
 
 #endregion
 

@@ -1,14 +1,8 @@
 using LittleEmpire2.Base.Sound;
 using LittleEmpire2.Base.Util;
 using LittleEmpire2.GameLogic.DataSystem;
-using LittleEmpire2.GameLogic.Net;
 using System;
-using LittleEmpire2.GameLogic.Resource;
 using LittleEmpire2.GameLogic.UI.LogicFrame;
-using LittleEmpire2.GameLogic.Service;
-using LittleEmpire2.GameLogic.HttpRequest;
-using LittleEmpire2.GameLogic.Crusade.AssistTool;
-using LittleEmpire2.GameLogic.Trigger;
 
 namespace LittleEmpire2.GameLogic.UI
 {

@@ -1,9 +1,6 @@
 using LittleEmpire2.Base.Sound;
 using LittleEmpire2.Base.Util;
 using LittleEmpire2.GameLogic.DataSystem;
-using LittleEmpire2.GameLogic.Resource;
-using LittleEmpire2.GameLogic.Service;
-using LittleEmpire2.GameLogic.Util;
 
 namespace LittleEmpire2.GameLogic.UI
 {

@@ -2,11 +2,6 @@ using System;
 using LittleEmpire2.Base.Sound;
 using LittleEmpire2.Base.Util;
 using LittleEmpire2.GameLogic.DataSystem;
-using LittleEmpire2.GameLogic.HttpRequest;
-using LittleEmpire2.GameLogic.Resource;
-using LittleEmpire2.GameLogic.Service;
-using LittleEmpire2.GameLogic.Trigger;
-using LittleEmpire2.GameLogic.Util;
 using LittleEmpire2.GameLogic.UI.LogicFrame;
 using LittleEmpire2.GameLogic.LogicObjs;
 
@@ -60,7 +55,7 @@ namespace LittleEmpire2.GameLogic.UI
             // The list is cleared first because Refresh only appends items.
             CallWapperFunction("SoldierUpgradeItemClear", null);
 
-            DataSysSoldierUpgrade DataSysSoldierUpgrade = App.Game.DataSysMgr.GetDataSys((int)EDataSystem.eSoldierUpgrade) as DataSysSoldierUpgrade;
+            DataSysSoldierUpgrade DataSysSoldierUpgrade = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_SOLDIERUPGRADE) as DataSysSoldierUpgrade;
             // The upgrade data is rebuilt for this building before it is listed, so each opening
             // shows that building's data.
             DataSysSoldierUpgrade.InitSoldierUpgradeInfo(SelectObj.ServerId);

@@ -2,9 +2,6 @@ using System;
 using LittleEmpire2.Base.Sound;
 using LittleEmpire2.Base.Util;
 using LittleEmpire2.GameLogic.DataSystem;
-using LittleEmpire2.GameLogic.Resource;
-using LittleEmpire2.GameLogic.Service;
-using LittleEmpire2.GameLogic.Util;
 using LittleEmpire2.GameLogic.HttpMsgSender;
 
 namespace LittleEmpire2.GameLogic.UI
@@ -52,11 +49,11 @@ namespace LittleEmpire2.GameLogic.UI
 
 		void HandleSoldierInformationOkMsg(GUIMsg msg)
 		{
-            DataSysSoldierUpgrade DataSysSoldierUpgrade = App.Game.DataSysMgr.GetDataSys((int)EDataSystem.eSoldierUpgrade) as DataSysSoldierUpgrade;
+            DataSysSoldierUpgrade DataSysSoldierUpgrade = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_SOLDIERUPGRADE) as DataSysSoldierUpgrade;
             // UpgradeInfo is stored before the gold check, so it stays set even when gold is
             // insufficient.
             DataSysSoldierUpgrade.UpgradeInfo = Info;
-            DataSysUser DataUser = App.Game.DataSysMgr.GetDataSys((int)EDataSystem.eUser) as DataSysUser;
+            DataSysUser DataUser = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
             // A strict less-than check: gold equal to the cost is allowed.
             if(DataUser.ViewUser.gold < Info.CostGold)
             {

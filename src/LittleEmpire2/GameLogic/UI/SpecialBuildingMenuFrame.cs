@@ -1,19 +1,11 @@
 using System;
 using config;
-using DataModel;
 using LittleEmpire2.Base.Util;
 using LittleEmpire2.GameLogic.DataSystem;
-using LittleEmpire2.GameLogic.Game;
 using LittleEmpire2.GameLogic.GameState;
 using LittleEmpire2.GameLogic.HttpMsgSender;
-using LittleEmpire2.GameLogic.HttpRequest;
 using LittleEmpire2.GameLogic.UI.LogicFrame;
-using LittleEmpire2.GameLogic.Util;
 using LittleEmpire2.GameLogic.LogicObjs;
-using LittleEmpire2.GameLogic.Service;
-using LittleEmpire2.GameLogic.Service.Data;
-using LittleEmpire2.GameLogic.Resource;
-using LittleEmpire2.GameLogic.Crusade.AssistTool;
 
 namespace LittleEmpire2.GameLogic.UI
 {
@@ -60,7 +52,7 @@ namespace LittleEmpire2.GameLogic.UI
 
         void HandleBuildingFeatureMsg(GUIMsg Msg)
         {
-            DataSysUser dataUser = App.Game.DataSysMgr.GetDataSys((int)EDataSystem.eUser) as DataSysUser;
+            DataSysUser dataUser = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
             // Opening requires crusade data and the configured crossArenaOpenLevel. A level equal
             // to the config value passes, so the toast shows the config value plus one.
             if (dataUser.ViewUser.crusade == null ||

@@ -3,7 +3,6 @@ using LittleEmpire2.GameLogic;
 using LittleEmpire2.GameLogic.LogicObjs.Building;
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.LogicObjs;
-using LittleEmpire2.GameLogic.Notification;
 using LittleEmpire2.GameLogic.HttpMsgSender;
 using LittleEmpire2.Base;
 using LittleEmpire2.Base.Util;
@@ -56,7 +55,7 @@ namespace LittleEmpire2.GameLogic.UI
             {
                 return;
             }
-            SampleBuildingDataComp comp = building.GetComp((int)RelationDefine.CompIDEnum.BUILDINGDATACOMPRELATIONID)
+            SampleBuildingDataComp comp = building.GetComp((int)LogicObjCompID.COMPID_BUILDINGDATA)
                     as SampleBuildingDataComp;
             // Cost grows piecewise with hours left; the pieces meet at 0.5 h (3) and 2 h (9), but
             // jump at 12 h (39 to 41) and 24 h (63 to 43). Example: 3 hours left costs 3*3+3 = 12.

@@ -1,6 +1,5 @@
 using LittleEmpire2.GameLogic;
 using view;
-using user;
 using LittleEmpire2.Base;
 using LittleEmpire2.Base.Util;
 using LittleEmpire2.Base.Sound;

@@ -5,16 +5,13 @@ using LittleEmpire2.Base.Util;
 using LittleEmpire2.GameLogic.DataSystem;
 using UnityEngine;
 using System.Collections;
-using LittleEmpire2.Base.Asset;
 using LittleEmpire2.GameLogic.GameState;
 using LittleEmpire2.Base.Sound;
 using LittleEmpire2.GameLogic.LogicObjs;
 using LittleEmpire2.GameLogic.UI.Utils;
-using LittleEmpire2.GameLogic.WarTimer;
-using LittleEmpire2.DataModel.IAPData.Json;
-using LittleEmpire2.DataModel.IAPData;
 using config;
-using LittleEmpire2.GameLogic.DataSystem.SkirmishData;
+using LittleEmpire2.GameLogic.Conf;
+using LittleEmpire2.GameLogic.UI.LogicFrame;
 
 
 namespace LittleEmpire2.GameLogic.UI
@@ -73,7 +70,7 @@ namespace LittleEmpire2.GameLogic.UI
             // request too.
             Clked = true;
             TaskLinkClkMsg m = msg as TaskLinkClkMsg;
-            if (m.Info.TaskType == (int)TaskType.TRACK)
+            if (m.Info.TaskType == (int)TaskInfo.TASK_TYPE.MAIN_TASK)
             {
                 PBTaskConf taskconf = App.Game.ConfigureMgr.GetTaskConf(m.Info.Task.taskGid);
                 // A mask of -1 has every bit set, so every difficulty stays selectable.
@@ -87,7 +84,7 @@ namespace LittleEmpire2.GameLogic.UI
                 // taskconf is dereferenced here even when the lookup above found nothing.
                 DoTaskLink(taskconf.taskLink, difficultMask);
             }
-            if (m.Info.TaskType == (int)TaskType.DAILY)
+            if (m.Info.TaskType == (int)TaskInfo.TASK_TYPE.DAILY_TASK)
             {
                 PBDailyTaskConf taskconf = App.Game.ConfigureMgr.GetDailyTaskConf(m.Info.DailyTask.taskGid);
                 int difficultMask = -1;
@@ -115,8 +112,8 @@ namespace LittleEmpire2.GameLogic.UI
                 InstanceLevelConfig lc = App.Game.ConfigureMgr.InstanceConfMgr.GetInstanceLevelConfig(Link);
                 if (lc != null)
                 {
-                    DataSysUser user = App.Game.DataSysMgr.GetDataSys((int)DataSysList.User) as DataSysUser;
-                    DataSysAdventure das = (DataSysAdventure)App.Game.DataSysMgr.GetDataSys((int)DataSysList.AdventureData);
+                    DataSysUser user = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
+                    DataSysAdventure das = (DataSysAdventure)App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_ADVENTURE);
                     // The level opens only when the user meets its minimum level and the level is
                     // unlocked; otherwise a toast is shown and the list stays open.
                     if (user.ViewUser.level >= lc.MinUserLevel && !das.IsLevelLocked(Link))
@@ -187,7 +184,7 @@ namespace LittleEmpire2.GameLogic.UI
                         {
                             SoldierRecruitmentFrame frame = App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.SoldierRecruitmentFrame) as SoldierRecruitmentFrame;
                             frame.SelectObj = bks;
-                            DataSysSoldierRecruitment ds = App.Game.DataSysMgr.GetDataSys((int)DataSysList.DataSysSoldierRecruitment) as DataSysSoldierRecruitment;
+                            DataSysSoldierRecruitment ds = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_SOLDIERRECRUITMENT) as DataSysSoldierRecruitment;
                             ds.CurrentId = bks.ServerId;
                             App.Game.GUIFrameMgr.Active((int)GameFrameID.SoldierRecruitmentFrame);
                         }
@@ -207,7 +204,7 @@ namespace LittleEmpire2.GameLogic.UI
                         {
                             SoldierRecruitmentFrame frame = App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.SoldierRecruitmentFrame) as SoldierRecruitmentFrame;
                             frame.SelectObj = bks;
-                            DataSysSoldierRecruitment ds = App.Game.DataSysMgr.GetDataSys((int)DataSysList.DataSysSoldierRecruitment) as DataSysSoldierRecruitment;
+                            DataSysSoldierRecruitment ds = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_SOLDIERRECRUITMENT) as DataSysSoldierRecruitment;
                             ds.CurrentId = bks.ServerId;
                             App.Game.GUIFrameMgr.Active((int)GameFrameID.SoldierRecruitmentFrame);
                         }
@@ -430,12 +427,12 @@ namespace LittleEmpire2.GameLogic.UI
             {
                 CurTaskInfo = null;
                 CallWapperFunction("TaskListClear", null);
-                DataSysTaskList ds = App.Game.DataSysMgr.GetDataSys((int)DataSysList.DataSysTaskList) as DataSysTaskList;
+                DataSysTaskList ds = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_TASKLIST) as DataSysTaskList;
 
                 List<TaskInfo> slist = new List<TaskInfo>();
                 foreach (var t in ds.TaskDic.Values)
                 {
-                    if (t.TaskType == (int)TaskType.TRACK)
+                    if (t.TaskType == (int)TaskInfo.TASK_TYPE.MAIN_TASK)
                     {
                         slist.Add(t);
                     }
@@ -447,7 +444,7 @@ namespace LittleEmpire2.GameLogic.UI
                 foreach (var t in slist)
                 {
                     // Repeats the TRACK filter above; every entry already passes it.
-                    if (t.TaskType == (int)TaskType.TRACK)
+                    if (t.TaskType == (int)TaskInfo.TASK_TYPE.MAIN_TASK)
                     {
                         if (CurTaskInfo == null)
                         {
@@ -462,13 +459,13 @@ namespace LittleEmpire2.GameLogic.UI
             {
                 CurTaskInfo = null;
                 CallWapperFunction("TaskListClear", null);
-                DataSysTaskList ds = App.Game.DataSysMgr.GetDataSys((int)DataSysList.DataSysTaskList) as DataSysTaskList;
+                DataSysTaskList ds = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_TASKLIST) as DataSysTaskList;
 
                 List<TaskInfo> slist = new List<TaskInfo>();
                 foreach (var t in ds.DailyTaskDic.Values)
                 {
                     // Daily tasks already claimed (Complete) are hidden from the list.
-                    if (t.TaskType == (int)TaskType.DAILY && t.DailyTask.status != (int)TaskComplete.Complete) // 每日任务显示除领取完状态显示显示
+                    if (t.TaskType == (int)TaskInfo.TASK_TYPE.DAILY_TASK && t.DailyTask.status != (int)TaskInfo.TASK_STATUS.TS_REWARDED) // 每日任务显示除领取完状态显示显示
                     {
                         slist.Add(t);
                     }
@@ -479,7 +476,7 @@ namespace LittleEmpire2.GameLogic.UI
                 ArrayList tmpList = new ArrayList();
                 foreach (var t in slist)
                 {
-                    if (t.TaskType == (int)TaskType.DAILY)
+                    if (t.TaskType == (int)TaskInfo.TASK_TYPE.DAILY_TASK)
                     {
                         if (CurTaskInfo == null)
                         {
@@ -513,12 +510,12 @@ namespace LittleEmpire2.GameLogic.UI
             }
             TaskDetailMsg m = msg as TaskDetailMsg;
             CurTaskInfo = m.Info;
-            if (CurTaskInfo.TaskType == (int)TaskType.TRACK && CurTaskInfo.Task.status == (int)TaskComplete.InComplete)
+            if (CurTaskInfo.TaskType == (int)TaskInfo.TASK_TYPE.MAIN_TASK && CurTaskInfo.Task.status == (int)TaskInfo.TASK_STATUS.TS_FINISHED)
             {
                 HttpMsgSender.Http_Building_Sender.CompleteTaskRequest(CurTaskInfo.Task.taskId);
                 Clked = true;
             }
-            if (CurTaskInfo.TaskType == (int)TaskType.DAILY && CurTaskInfo.DailyTask.status == (int)TaskComplete.InComplete)
+            if (CurTaskInfo.TaskType == (int)TaskInfo.TASK_TYPE.DAILY_TASK && CurTaskInfo.DailyTask.status == (int)TaskInfo.TASK_STATUS.TS_FINISHED)
             {
                 // TaskCompleteFrame gets the gid before the request is sent.
                 TaskCompleteFrame.Instance.TaskId = CurTaskInfo.DailyTask.taskGid;

@@ -3,27 +3,15 @@ using System.Collections.Generic;
 
 using UnityEngine;
 
-using LittleEmpire2.Base.Event;
 using LittleEmpire2.GameLogic.Data;
-using LittleEmpire2.GameLogic.Data.ConfigureEntry;
-using LittleEmpire2.GameLogic.Data.ConfigureEntry.Reward;
 using LittleEmpire2.GameLogic.DataSystem;
-using LittleEmpire2.GameLogic.Formula;
 using LittleEmpire2.GameLogic.GameState;
-using LittleEmpire2.GameLogic.GUI.ViewData;
 using LittleEmpire2.GameLogic.HttpMsgSender;
-using LittleEmpire2.GameLogic.KakaoSystem;
 using LittleEmpire2.GameLogic.UI.LogicFrame;
 using LittleEmpire2.GameLogic.UI.Utils;
-using LittleEmpire2.GameLogic.VO;
-using LittleEmpire2.GameLogic.VO.Item;
-using LittleEmpire2.GameLogic.VO.Trade;
-using LittleEmpire2.Model.Faction;
 using LittleEmpire2.UnityEx;
 
 using LittleEmpire2.Base.Util;
-using LittleEmpire2.DataModel.Vo;
-using LittleEmpire2.DataUtl;
 
 
 namespace LittleEmpire2.GameLogic.UI
@@ -87,7 +75,7 @@ namespace LittleEmpire2.GameLogic.UI
                 // fails on a null load.
                 GameObject obj = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("ToastUI"));
                 toastWrapper = obj.EnsureComponent<ToastView>();
-                Camera componentInChildren = obj.GetComponentInChildren<Camera>();
+                UnityEngine.Camera componentInChildren = obj.GetComponentInChildren<UnityEngine.Camera>();
                 // Depth 1000 draws the toast camera over the other UI cameras, so the toast stays
                 // visible above open dialogs.
                 componentInChildren.depth = 1000f;
@@ -126,8 +114,8 @@ namespace LittleEmpire2.GameLogic.UI
         //通过商城购买体力
         public static void ShopShowBuyStaminaDlg(int gid)
         {
-            DataSysUser dataSys = App.Game.DataSysMgr.GetDataSys((ulong)GameDataSystem.User) as DataSysUser;
-            DataSysShop dataSys1 = App.Game.DataSysMgr.GetDataSys((ulong)GameDataSystem.Shop) as DataSysShop;
+            DataSysUser dataSys = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
+            DataSysShop dataSys1 = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_SHOP) as DataSysShop;
             // Starts at int.MaxValue so that an unrecognised gid always fails the mojo check and
             // leads to the diamond prompt.
             int staminaAmount = int.MaxValue;
@@ -232,8 +220,8 @@ namespace LittleEmpire2.GameLogic.UI
 
         private static void ShowBuyStaminaPanel()
         {
-            DataSysShop shopData = App.Game.DataSysMgr.GetDataSys((ulong)GameDataSystem.Shop) as DataSysShop;
-            DataSysUser userData = (DataSysUser)App.Game.DataSysMgr.GetDataSys((ulong)GameDataSystem.User);
+            DataSysShop shopData = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_SHOP) as DataSysShop;
+            DataSysUser userData = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER);
 
             int buyStaminaNeedMojo = shopData.CalSingleShopItemMojo(BuyStaminValueGid);
 
@@ -312,7 +300,7 @@ namespace LittleEmpire2.GameLogic.UI
             ReceiveRewardFrame frame = (ReceiveRewardFrame)App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.ReceiveRewardFrame);
             // ShowNumZero keeps items the player owns 0 of in the list, so every configured
             // stamina or power item appears.
-            frame.ViewType = (int)ViewType.UsePower;                                       //显示type为使用体力
+            frame.ViewType = ReceiveRewardFrame.UseStaminaItem;                                       //显示type为使用体力
             frame.ShowNumZero = true;
             if (frame.Rewards == null)
             {
@@ -320,7 +308,7 @@ namespace LittleEmpire2.GameLogic.UI
             }
             // The list is reused across openings, so it is cleared before being refilled.
             frame.Rewards.Clear();
-            DataSysUser userData = (DataSysUser)App.Game.DataSysMgr.GetDataSys((ulong)GameDataSystem.User);
+            DataSysUser userData = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER);
 
             List<int> items = new List<int>();
 

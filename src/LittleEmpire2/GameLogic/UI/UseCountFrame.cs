@@ -1,12 +1,10 @@
 using System;
 using System.Linq;
 using LittleEmpire2.Base.Util;
-using GameProperty;
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.HttpMsgSender;
 using LittleEmpire2.Base;
 using UnityEngine;
-using LittleEmpire2.Base.Asset;
 using LittleEmpire2.GameLogic.Conf;
 using LittleEmpire2.Base.Sound;
 namespace LittleEmpire2.GameLogic.UI
@@ -93,7 +91,7 @@ namespace LittleEmpire2.GameLogic.UI
         {
             UseItemGid = itemGid;
             UseItemId = itemId;
-            DataSysUser user = App.Game.DataSysMgr.GetDataSys((int)DataSysList.User) as DataSysUser;
+            DataSysUser user = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
             // The item must exist in the user's list; Find returns null otherwise and reading
             // count throws.
             MaxValue = Mathf.Min(maxValue, user.ViewUser.items.Find(e => e.id == itemId).count);

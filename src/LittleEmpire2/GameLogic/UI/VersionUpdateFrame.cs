@@ -2,12 +2,8 @@ using LittleEmpire2.Base;
 using LittleEmpire2.Base.Util;
 using UnityEngine;
 using LittleEmpire2.GameLogic.DataSystem;
-using LittleEmpire2.Base.Asset;
 using LittleEmpire2.GameLogic.GameState;
 using LittleEmpire2.Base.Sound;
-using LittleEmpire2.DataModel.IAPData.Json;
-using LittleEmpire2.DataModel.IAPData;
-using LittleEmpire2.GameLogic.ConfigData;
 
 namespace LittleEmpire2.GameLogic.UI
 {

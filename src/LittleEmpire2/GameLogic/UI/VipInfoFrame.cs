@@ -1,7 +1,6 @@
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.Base.Util;
 using config;
-using CombatData;
 using LittleEmpire2.Base.Sound;
 namespace LittleEmpire2.GameLogic.UI
 {

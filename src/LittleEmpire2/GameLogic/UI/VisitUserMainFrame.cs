@@ -2,13 +2,10 @@ using LittleEmpire2.Base.Util;
 using LittleEmpire2.Base;
 using LittleEmpire2.GameLogic.DataSystem;
 using UnityEngine;
-using LittleEmpire2.Base.Asset;
 using LittleEmpire2.GameLogic.GameState;
 using LittleEmpire2.GameLogic.LogicObjs;
 using LittleEmpire2.Base.Sound;
-using LittleEmpire2.Base.Log;
 using LittleEmpire2.GameLogic.Conf;
-using LittleEmpire2.GameLogic.Container;
 using config;
 
 
@@ -52,7 +49,7 @@ namespace LittleEmpire2.GameLogic.UI
 
         private void HandleButtonRescrueMsg(GUIMsg msg)
         {
-            DataSysFriends ds = App.Game.DataSysMgr.GetDataSys((int)DataSysList.DataSysFriends) as DataSysFriends;
+            DataSysFriends ds = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_FRIENDS) as DataSysFriends;
             // The visited user's id is stored statically before the state switch, so the building
             // state started with true knows whom to help.
             DataSysWarrior.HelpUserId = ds.VisitUser.id;
@@ -74,7 +71,7 @@ namespace LittleEmpire2.GameLogic.UI
 
         void HandleButtonOtherHeroMsg(GUIMsg msg)
         {
-            DataSysFriends ds = App.Game.DataSysMgr.GetDataSys((int)DataSysList.DataSysFriends) as DataSysFriends;
+            DataSysFriends ds = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_FRIENDS) as DataSysFriends;
             // The visited player's army data feeds the hero screen; ViewOthersHeros is set after
             // init so the screen opens read-only for those heroes.
             HeroToBattleFrame.Instance.InitOtherDatasWithArmyData(ds.VisitArmyData, ds.VisitArmyVersion, ds.HeroPowerList);

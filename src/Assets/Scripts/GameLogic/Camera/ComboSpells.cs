@@ -1,8 +1,5 @@
 using Assets.Scripts.Battle;
-using Config;
-using ConfigSerializer;
 using LBE.Utils;
-using LittleEmpire2.App;
 using LittleEmpire2.GameLogic.Camera;
 using LittleEmpire2.GameLogic.LogicObjs;
 using LittleEmpire2.UnityEx;

@@ -16,13 +16,13 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Avatar
         /// </summary>
         public override void Enter()
         {
-            LogicObjComp comp = Mgr.Owner.GetComp(ComponentID.AvatarTopMenuComp);
+            LogicObjComp comp = Mgr.Owner.GetComp(LogicObjCompID.COMPID_AVATARTOPMENU);
             if (comp != null)
             {
                 comp.enabled = true;
             }
 
-            comp = Mgr.Owner.GetComp(ComponentID.AvatarPathComp);
+            comp = Mgr.Owner.GetComp(LogicObjCompID.COMPID_AVATARPATH);
             if (comp != null)
             {
                 comp.enabled = true;
@@ -31,13 +31,13 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Avatar
 
         public override void Exit()
         {
-            LogicObjComp comp = Mgr.Owner.GetComp(ComponentID.AvatarTopMenuComp);
+            LogicObjComp comp = Mgr.Owner.GetComp(LogicObjCompID.COMPID_AVATARTOPMENU);
             if (comp != null)
             {
                 comp.enabled = false;
             }
 
-            comp = Mgr.Owner.GetComp(ComponentID.AvatarPathComp);
+            comp = Mgr.Owner.GetComp(LogicObjCompID.COMPID_AVATARPATH);
             if (comp != null)
             {
                 comp.enabled = false;

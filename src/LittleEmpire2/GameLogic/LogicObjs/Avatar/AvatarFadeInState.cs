@@ -10,7 +10,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Avatar
         private readonly float waitTime;
         private readonly float speed;
         
-        public int nextStateType = StateType.AvatarFollowBuilding;
+        public int nextStateType = LogicObjStateID.AST_FollowBuilding;
         
         MaterialModifier modifier;
         SkinnedMeshRenderer render;
@@ -24,7 +24,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Avatar
         /// second while fading.
         /// </summary>
         public AvatarFadeInState(LogicObjStateMgr mgr, long buildingKey, float waitTime = 0, float speed = 2.5F)
-            : base(StateType.AvatarAppear, mgr)
+            : base(LogicObjStateID.AST_FadeIn, mgr)
         {
             this.buildingKey = buildingKey;
             this.waitTime = waitTime;

@@ -21,7 +21,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Avatar
         private float delayTime;
 
         public AvatarFadeOutState(LogicObjStateMgr mgr)
-            : base(StateType.AvatarDisappear, mgr)
+            : base(LogicObjStateID.AST_FadeOut, mgr)
         {
         }
 

@@ -1,4 +1,5 @@
 using UnityEngine;
+using Pathfinding;
 using LittleEmpire2.GameLogic.GameEvent;
 
 namespace LittleEmpire2.GameLogic.LogicObjs.Avatar
@@ -13,7 +14,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Avatar
         private Vector3 finalTarget;
 
         public AvatarFollowBuildingState(LogicObjStateMgr mgr, int soldierType, long targetBuildingKey) :
-            base(StateType.AvatarFollowBuilding, mgr)
+            base(LogicObjStateID.AST_FollowBuilding, mgr)
         {
             this.targetBuildingKey = targetBuildingKey;
             this.soldierType = soldierType;
@@ -58,13 +59,13 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Avatar
                 {
                     // finalTarget is handed over before the switch because the fade-out state's
                     // Enter walks to it.
-                    AvatarFadeOutState state = Mgr.GetState(StateType.AvatarDisappear) as AvatarFadeOutState;
+                    AvatarFadeOutState state = Mgr.GetState(LogicObjStateID.AST_FadeOut) as AvatarFadeOutState;
                     if (null != state)
                     {
                         state.finalTarget = finalTarget;
                     }
 
-                    Mgr.ChangeToState(StateType.AvatarDisappear);
+                    Mgr.ChangeToState(LogicObjStateID.AST_FadeOut);
                 
                     App.Game.EventMgr.SendEvent(new ArriveHomeEvent(soldierType, targetBuildingKey));
                 }

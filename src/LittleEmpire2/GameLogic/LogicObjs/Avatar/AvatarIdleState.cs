@@ -1,4 +1,5 @@
 using UnityEngine;
+using Pathfinding;
 using Assets.Scripts.GameLogic.LogicObjs.Avatar;
 using LittleEmpire2.GameLogic.GameState;
 
@@ -44,7 +45,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Avatar
                 }
             }
 
-            warriorComp = Mgr.Owner.GetComp(LittleEmpire2.GameLogic.LogicObjs.ComponentID.WanderWarriorComp)
+            warriorComp = Mgr.Owner.GetComp(LogicObjCompID.COMPID_WANDER_WARRIOR)
                 as Assets.Scripts.GameLogic.LogicObjs.Component.WanderWarriorComp;
             
             Animator control = Mgr.Owner.Go.GetComponent<Animator>();
@@ -89,7 +90,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Avatar
                     // wandering on.
                     if (accumulatedTime > totalTime)
                     {
-                        Mgr.ChangeToState(StateType.AvatarFollowBuilding);
+                        Mgr.ChangeToState(LogicObjStateID.AST_FollowBuilding);
                         return;
                     }
 

@@ -14,7 +14,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Avatar
         {
             get
             {
-                return ComponentID.AvatarPathComp;
+                return LogicObjCompID.COMPID_AVATARPATH;
             }
         }
 
@@ -46,7 +46,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Avatar
         {
             base.OnResLoaded(go);
             pathFollower.controller = go;
-            DataSysUser dataSysUser = App.Game.DataSysMgr.GetDataSys(DataSysName.User) as DataSysUser;
+            DataSysUser dataSysUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
 
             cityLevel = dataSysUser.ViewUser.cityLevel;
 

@@ -8,7 +8,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Avatar
         {
             get
             {
-                return ComponentID.AvatarTopMenuComp;
+                return LogicObjCompID.COMPID_AVATARTOPMENU;
             }
         }
 
@@ -33,7 +33,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Avatar
             if(null != MenuGo)
             {
                 Transform camera = MenuGo.transform.FindChild("Camera");
-                Vector3 guiPos = camera.GetComponent<Camera>().ScreenToWorldPoint(screenPos);
+                Vector3 guiPos = camera.GetComponent<UnityEngine.Camera>().ScreenToWorldPoint(screenPos);
                 Transform menuPos = MenuGo.transform.FindChild("Camera/Anchor/Panel/MenuPos");
                 if (null != menuPos)
                 {
@@ -51,7 +51,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Avatar
             // Needs MenuGo from OnResLoaded. Places the menu at the feet without the height
             // offset; Update adds the offset from the next frame on.
             Transform camera = MenuGo.transform.FindChild("Camera");
-            Vector3 guiPos = camera.GetComponent<Camera>().ScreenToWorldPoint(screenPos);
+            Vector3 guiPos = camera.GetComponent<UnityEngine.Camera>().ScreenToWorldPoint(screenPos);
             Transform menuPos = MenuGo.transform.FindChild("Camera/Anchor/Panel/MenuPos");
             if (null != menuPos)
             {

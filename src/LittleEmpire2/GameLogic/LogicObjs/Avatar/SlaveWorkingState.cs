@@ -1,7 +1,5 @@
-using LittleEmpire2.GameLogic.CSV;
 using LittleEmpire2.GameLogic.LogicObjs.Building;
 using UnityEngine;
-using LittleEmpire2.GameLogic.Path;
 using LittleEmpire2.GameLogic;
 
 namespace LittleEmpire2.GameLogic.LogicObjs.Avatar

@@ -1,6 +1,5 @@
 using UnityEngine;
 using LittleEmpire2.GameLogic;
-using LittleEmpire2.App;
 
 
 namespace LittleEmpire2.GameLogic.LogicObjs.Building
@@ -12,7 +11,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
     {
         private Texture2D HitBackTex;
         private Texture2D mArrowTex;
-        private Camera camera;
+        private UnityEngine.Camera camera;
         
         public float mAnimationTime = 0;
         public float mAnimationDuring = 3;
@@ -38,7 +37,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
         {
             mArrowTex = Resources.Load("icon_shou") as Texture2D;
             HitBackTex = Resources.Load("panel_hitpg") as Texture2D;
-            camera = Game.LogicSceneMgr.Camera.UnityCamera;
+            camera = App.Game.LogicSceneMgr.Camera.UnityCamera;
         }
 
         /// <summary>
@@ -86,7 +85,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
             Graphics.DrawTexture(rc, mArrowTex);
 
         }
-        Vector2 GetScreenPos(Camera camera,Transform transform)
+        Vector2 GetScreenPos(UnityEngine.Camera camera,Transform transform)
         {
             var t = camera.WorldToScreenPoint(transform.position);
             var x = t.x;
@@ -98,7 +97,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
         public void OnGUI()
         {
             // The hint is hidden while a modal frame is open.
-            var modelframe = Game.GUIFrameMgr.GetTopMostModelFrame();
+            var modelframe = App.Game.GUIFrameMgr.GetTopMostModelFrame();
             if (modelframe != null)
                 return;
 

@@ -2,9 +2,6 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 using LittleEmpire2.GameLogic.GameState;
-using Assets.Scripts.Common.Util;
-using Assets.Scripts.Common.Input;
-using LittleEmpire2.GameLogic.CameraAction;
 
 namespace LittleEmpire2.GameLogic.LogicObjs.Building
 {
@@ -14,6 +11,11 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
     /// </summary>
     public class ConnectionComp : LogicObjComp
     {
+        // The grid gap between the centres of two linked pieces, by connection type: roads and
+        // walls are one tile wide.
+        public const int CT_ROAD = 1;
+        public const int CT_CITYWALL = 1;
+
         internal event EventHandler OnTested;
         internal WallConnection bottomTarget;
         internal WallConnection leftTarget;
@@ -28,7 +30,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
 
         public override int ID
         {
-            get { return ComponentID.Connection; }
+            get { return LogicObjCompID.COMPID_CONNECTION; }
         }
 
         public void Initiate(string resName, int gap, bool revert)
@@ -170,11 +172,11 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
             // while viewing another city; in any other state nothing is linked.
             if (App.Game.GameStateMgr.ActiveState is BuildingState)
             {
-                objs = App.Game.LogicSceneMgr.GetLogicObjsByType((int)GlobalType.Sample);
+                objs = App.Game.LogicSceneMgr.GetLogicObjsByType(LogicObjTypeID.OT_BUILDING);
             }
             else if (App.Game.GameStateMgr.ActiveState is ViewOtherState)
             {
-                objs = App.Game.LogicSceneMgr.GetLogicObjsByType((int)GlobalType.OtherCity);
+                objs = App.Game.LogicSceneMgr.GetLogicObjsByType(LogicObjTypeID.OT_REMOTEBUILDING);
             }
             else
             {

@@ -1,7 +1,5 @@
 using System;
 using UnityEngine;
-using Assets.Scripts.Common.Util;
-using Assets.Scripts.GameAssets.Camera;
 
 namespace LittleEmpire2.GameLogic.LogicObjs.Building
 {
@@ -20,7 +18,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
 
         public override void Enter()
         {
-            this.Mgr.Owner.EnableComp(ComponentID.BuildingBroken, true);
+            this.Mgr.Owner.EnableComp(LogicObjCompID.COMPID_BUILDBROKEN, true);
 
             UnityEngine.Object res = App.ResourceMgr.LoadRes("building/sc_chengbaohuo");
             if (res != null)
@@ -36,7 +34,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
 
         public override void Exit()
         {
-            this.Mgr.Owner.EnableComp(ComponentID.BuildingBroken, false);
+            this.Mgr.Owner.EnableComp(LogicObjCompID.COMPID_BUILDBROKEN, false);
             if (childGo != null)
             {
                 // Only the fire effect instance is destroyed; the building is left intact.

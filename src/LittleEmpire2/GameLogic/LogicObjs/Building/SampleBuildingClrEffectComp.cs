@@ -17,7 +17,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
  
         public override int ID
         {
-            get { return ComponentID.BuildingClrEffect; }
+            get { return LogicObjCompID.COMPID_BUILDCLR; }
         }
 
         void Update()

@@ -4,10 +4,8 @@ using LittleEmpire2.Base.Util;
 using LittleEmpire2.GameLogic;
 using System;
 using config;
-using LittleEmpire2.GameLogic.LogicObjs.Barracks;
 using LittleEmpire2.GameLogic.UI;
 using view;
-using LittleEmpire2.GameLogic.LogicObjs.TrainingInstitute;
 
 namespace LittleEmpire2.GameLogic.LogicObjs.Building
 {
@@ -31,7 +29,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
 
         public override int ID
         {
-            get { return ComponentID.BuildingCountDown; }
+            get { return LogicObjCompID.COMPID_BUILDCOUNTDOWN; }
         }
 
         void Update()
@@ -67,14 +65,14 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
                             // at least one entry here.
                             iconSprite.spriteName = App.Game.ConfigureMgr.GetWarriorConf(
                                 dataComp.BuildingData.productions[0].production).icon;
-                            timeLabel.text = dataComp.BuildingData.timeLeft.SecToStr();
+                            timeLabel.text = SysUtil.SecToStr(dataComp.BuildingData.timeLeft);
                         }break;
                         case GlobalType.Cage:
                         {
                             // Cage countdowns have no icon; the bar is scaled against the global
                             // slave send time.
                             this.iconSprite.gameObject.SetActive(false);
-                            timeLabel.text = dataComp.BuildingData.timeLeft.SecToStr();
+                            timeLabel.text = SysUtil.SecToStr(dataComp.BuildingData.timeLeft);
                             float time = App.Game.ConfigureMgr.Cfg.globalConf.slaveSendTime;
                             var p = dataComp.BuildingData.timeLeft/time;
                             this.progress.gameObject.transform.localScale = new Vector3(p, 1, 1);
@@ -86,7 +84,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
 
             // Upgrade countdown; CountTime comes from the next level's upgrade time set when
             // enabling.
-            timeLabel.text = dataComp.BuildingData.timeLeft.SecToStr();
+            timeLabel.text = SysUtil.SecToStr(dataComp.BuildingData.timeLeft);
             float percent = dataComp.BuildingData.timeLeft/dataComp.CountTime;
             this.progress.gameObject.transform.localScale = new Vector3(percent, 1, 1);
         }
@@ -94,7 +92,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
         protected override void OnEnableInternal()
         {
             base.OnEnableInternal();
-            this.dataComp = this.Owner.GetComp(ComponentID.BuildingData) as SampleBuildingDataComp;
+            this.dataComp = this.Owner.GetComp(LogicObjCompID.COMPID_BUILDINGDATA) as SampleBuildingDataComp;
             this.buildingKey = dataComp.BuildingData.key;
             try
             {

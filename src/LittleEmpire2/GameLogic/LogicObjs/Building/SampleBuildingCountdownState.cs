@@ -17,20 +17,20 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
 
         public override void Enter()
         {
-            SampleBuildingDataComp dataComp = this.Mgr.Owner.GetComp(ComponentID.BuildingData) as SampleBuildingDataComp;
+            SampleBuildingDataComp dataComp = this.Mgr.Owner.GetComp(LogicObjCompID.COMPID_BUILDINGDATA) as SampleBuildingDataComp;
             if (dataComp.BuildingData.timeLeft <= 0)
             {
                 // With no time left the components stay off, but Exit still disables the
                 // countdown.
                 return;
             }
-            this.Mgr.Owner.EnableComp(ComponentID.BuildingCountDown, true);
-            this.Mgr.Owner.EnableComp(ComponentID.BuildingBroken, true);
+            this.Mgr.Owner.EnableComp(LogicObjCompID.COMPID_BUILDCOUNTDOWN, true);
+            this.Mgr.Owner.EnableComp(LogicObjCompID.COMPID_BUILDBROKEN, true);
         }
 
         public override void Exit()
         {
-            this.Mgr.Owner.EnableComp(ComponentID.BuildingCountDown, false);
+            this.Mgr.Owner.EnableComp(LogicObjCompID.COMPID_BUILDCOUNTDOWN, false);
         }
     }
 }

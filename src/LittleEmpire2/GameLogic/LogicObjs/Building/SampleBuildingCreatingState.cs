@@ -4,7 +4,6 @@ using LittleEmpire2.GameLogic.UI;
 using LittleEmpire2.GameLogic.GameState;
 using System;
 using LittleEmpire2.GameLogic.Camera;
-using LittleEmpire2.GameLogic.Timer;
 using Assets.Scripts.GameLogic.LogicObjs.Building;
 
 namespace LittleEmpire2.GameLogic.LogicObjs.Building
@@ -79,13 +78,13 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
                 MenuTm.position = uiCamera.ScreenToWorldPoint(plyrVec);
             }
 
-            var comp = Mgr.Owner.GetComp(ComponentID.BuildingSelectEffect) as SampleBuildingSelectEffectComp;
+            var comp = Mgr.Owner.GetComp(LogicObjCompID.COMPID_BUILDSELEFFECT) as SampleBuildingSelectEffectComp;
             if (comp != null) comp.enabled = true;
 
-            var compClrEffect = Mgr.Owner.GetComp(ComponentID.BuildingClrEffect) as SampleBuildingClrEffectComp;
+            var compClrEffect = Mgr.Owner.GetComp(LogicObjCompID.COMPID_BUILDCLR) as SampleBuildingClrEffectComp;
             if (compClrEffect != null) compClrEffect.enabled = true;
 
-            var compAStar = Mgr.Owner.GetComp(ComponentID.BuildingAStar) as BuildingAStar;
+            var compAStar = Mgr.Owner.GetComp(LogicObjCompID.COMPID_BUILDASTAR) as BuildingAStar;
             if (compAStar != null) compAStar.RequestRefresh();
 
             // Reapplies the stored flag now that dataComp and okButton exist so ground and button
@@ -110,10 +109,10 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
         {
             dataComp.HideGround();
 
-            SampleBuildingSelectEffectComp comp = Mgr.Owner.GetComp(ComponentID.BuildingSelectEffect) as SampleBuildingSelectEffectComp;
+            SampleBuildingSelectEffectComp comp = Mgr.Owner.GetComp(LogicObjCompID.COMPID_BUILDSELEFFECT) as SampleBuildingSelectEffectComp;
             if (comp != null) comp.enabled = false;
 
-            SampleBuildingClrEffectComp compClrEffect = Mgr.Owner.GetComp(ComponentID.BuildingClrEffect) as SampleBuildingClrEffectComp;
+            SampleBuildingClrEffectComp compClrEffect = Mgr.Owner.GetComp(LogicObjCompID.COMPID_BUILDCLR) as SampleBuildingClrEffectComp;
             if (compClrEffect != null) compClrEffect.enabled = false;
 
             App.Game.GUIFrameMgr.DeActive((int)GameFrameID.BuildingMenuCreateFrame);

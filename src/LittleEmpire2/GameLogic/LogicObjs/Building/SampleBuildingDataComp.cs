@@ -1,6 +1,5 @@
 namespace LittleEmpire2.GameLogic.LogicObjs.Building
 {
-    using App = LittleEmpire2.GameLogic.App;
     using config;
     using LittleEmpire2.Base.Util;
     using LittleEmpire2.GameLogic;
@@ -9,7 +8,6 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
     using LittleEmpire2.GameLogic.HttpMsgSender;
     using LittleEmpire2.GameLogic.LogicObjs;
     using LittleEmpire2.GameLogic.UI.Utils;
-    using protobuf;
     using System;
     using UnityEngine;
     using view;
@@ -154,7 +152,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
         {
             if (this.buildingData != null)
             {
-                bool buildingFlag = mgr.GetBuildingFlag(this.buildingData.key);
+                bool buildingFlag = mgr.GetBuildingFlag((GlobalType)this.buildingData.type);
                 this.EnableIndicator(buildingFlag);
             }
         }

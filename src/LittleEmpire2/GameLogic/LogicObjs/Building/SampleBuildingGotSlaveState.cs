@@ -1,6 +1,5 @@
 namespace LittleEmpire2.GameLogic.LogicObjs.Building
 {
-    using App = LittleEmpire2.GameLogic.App;
     using LittleEmpire2.GameLogic;
     using LittleEmpire2.GameLogic.LogicObjs;
     using UnityEngine;

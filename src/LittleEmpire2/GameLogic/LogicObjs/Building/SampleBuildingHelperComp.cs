@@ -1,6 +1,5 @@
 namespace LittleEmpire2.GameLogic.LogicObjs.Building
 {
-    using App = LittleEmpire2.GameLogic.App;
     using Assets.Scripts.GameLogic.LogicObjs;
     using System;
     using UnityEngine;

@@ -1,7 +1,6 @@
 using Assets.Scripts.GameLogic.LogicObjs.Building;
 namespace LittleEmpire2.GameLogic.LogicObjs.Building
 {
-    using App = LittleEmpire2.GameLogic.App;
     using config;
     using LittleEmpire2.Base.Util;
     using LittleEmpire2.GameLogic;
@@ -9,8 +8,6 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
     using LittleEmpire2.GameLogic.DataSystem;
     using LittleEmpire2.GameLogic.HttpMsgSender;
     using LittleEmpire2.GameLogic.LogicObjs;
-    using MapGridNS;
-    using protobuf;
     using UnityEngine;
     using view;
 

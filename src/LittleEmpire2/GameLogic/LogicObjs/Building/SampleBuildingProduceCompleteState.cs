@@ -1,7 +1,5 @@
 namespace LittleEmpire2.GameLogic.LogicObjs.Building
 {
-    using App = LittleEmpire2.GameLogic.App;
-    using MapGridNS;
     using LittleEmpire2.GameLogic;
     using LittleEmpire2.GameLogic.DataSystem;
     using LittleEmpire2.GameLogic.HttpMsgSender;

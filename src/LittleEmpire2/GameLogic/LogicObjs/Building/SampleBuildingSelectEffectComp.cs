@@ -1,22 +1,8 @@
-using LittleEmpire2.Base.AssetBundling;
-using LittleEmpire2.Base.Input;
-using LittleEmpire2.Base.Coroutine;
-using org.payonline.unity3d.core;
 using LittleEmpire2.Base;
-using LittleEmpire2.Base.AssetBundling;
-using LittleEmpire2.Base.Input;
-using LittleEmpire2.Base.Core.Camera;
-using LittleEmpire2.Base.Core;
-using LittleEmpire2.Base.Core.Terrain;
 using LittleEmpire2.Base.Util;
 using LittleEmpire2.GameLogic.LogicObjs;
-using LittleEmpire2.Base.Coroutine;
-using LittleEmpire2.GameLogic.LogicObjs.Actor;
 using LittleEmpire2.GameLogic.Camera;
-using LittleEmpire2.GUISystem.FrameSystem;
-using LittleEmpire2.Math;
 using LittleEmpire2.UnityEx;
-using LittleEmpire2.Core;
 using UnityEngine;
 using Object = UnityEngine.Object;
 
@@ -45,7 +31,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
 
         public override int ID
         {
-            get { return LogicObjCompIDs.SampleBuildingSelectEffectCompID; }
+            get { return LogicObjCompID.COMPID_BUILDSELEFFECT; }
         }
 
         /// <summary>
@@ -74,7 +60,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
             ArrowUp = Object.Instantiate(arrow) as GameObject;
             ArrowDown = Object.Instantiate(arrow) as GameObject;
 
-            dataComp = Owner.GetComp(LogicObjCompIDs.SampleBuildingDataID) as SampleBuildingDataComp;
+            dataComp = Owner.GetComp(LogicObjCompID.COMPID_BUILDINGDATA) as SampleBuildingDataComp;
 
             // Pads buildings with an even width by half a unit and odd widths by a whole unit. For
             // example, width 4 puts the left arrow 4/2 + 0.5 = 2.5 units from the centre.
@@ -140,7 +126,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
             ArrowRight.SetActive(true);
             ArrowUp.SetActive(true);
             ArrowDown.SetActive(true);
-            connectionComp = Owner.GetComp(LogicObjCompIDs.ConnectionComp) as ConnectionComp;
+            connectionComp = Owner.GetComp(LogicObjCompID.COMPID_CONNECTION) as ConnectionComp;
 
             if (connectionComp != null)
             {

@@ -1,25 +1,11 @@
-using LittleEmpire2.Base.AssetBundling;
-using LittleEmpire2.Base.Input;
-using LittleEmpire2.Base.Coroutine;
-using org.payonline.unity3d.core;
 using LittleEmpire2.Base;
-using LittleEmpire2.Base.AssetBundling;
-using LittleEmpire2.Base.Input;
-using LittleEmpire2.Base.Core.Camera;
-using LittleEmpire2.Base.Core;
-using LittleEmpire2.Base.Core.Terrain;
 using LittleEmpire2.Base.Util;
 using LittleEmpire2.GameLogic.LogicObjs;
-using LittleEmpire2.Base.Coroutine;
-using LittleEmpire2.GameLogic.LogicObjs.Actor;
-using LittleEmpire2.GUISystem.FrameSystem;
-using LittleEmpire2.Math;
 using LittleEmpire2.GameLogic.UI;
 using UnityEngine;
 using LittleEmpire2.GameLogic.Operation;
 using LittleEmpire2.GameLogic.GameState;
 using LittleEmpire2.Base.Sound;
-using LittleEmpire2.Core;
 
 namespace LittleEmpire2.GameLogic.LogicObjs.Building
 {
@@ -98,19 +84,19 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
         /// </summary>
         public override void Enter()
         {
-            dataComp = Mgr.Owner.GetComp(LogicObjCompIDs.SampleBuildingDataID) as SampleBuildingDataComp;
+            dataComp = Mgr.Owner.GetComp(LogicObjCompID.COMPID_BUILDINGDATA) as SampleBuildingDataComp;
 
             var selectMenu = App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.BuildingMenuSelectFrame) as BuildingMenuSelectFrame;
             selectMenu.SelectObj = Mgr.Owner;
             ShowCurrentMenu();
 
-            Mgr.Owner.EnableComp(LogicObjCompIDs.SampleBuildingSelectEffectCompID, true);
+            Mgr.Owner.EnableComp(LogicObjCompID.COMPID_BUILDSELEFFECT, true);
             if (dataComp.SelectAnim)
             {
-                Mgr.Owner.EnableComp(LogicObjCompIDs.SampleBuildingSelectedAnimCompID, true);
+                Mgr.Owner.EnableComp(LogicObjCompID.COMPID_BUILDSELANIM, true);
             }
 
-            Mgr.Owner.EnableComp(LogicObjCompIDs.BuildingIndicatorCompID, true);
+            Mgr.Owner.EnableComp(LogicObjCompID.COMPID_BUILDINDICATOR, true);
             if (dataComp.SelectEffect)
             {
                 PlayDustEffect(Mgr.Owner.Go.transform, dataComp.Width / 2);
@@ -143,10 +129,10 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
             {
                 mainUI.NormalState();
             }
-            Mgr.Owner.EnableComp(LogicObjCompIDs.SampleBuildingSelectEffectCompID, false);
-            Mgr.Owner.EnableComp(LogicObjCompIDs.SampleBuildingSelectedAnimCompID, false);
-            Mgr.Owner.EnableComp(LogicObjCompIDs.BuildingIndicatorCompID, false);
-            Mgr.Owner.EnableComp(LogicObjCompIDs.SampleBuildingSlaveWorkCompleteCompID, false);
+            Mgr.Owner.EnableComp(LogicObjCompID.COMPID_BUILDSELEFFECT, false);
+            Mgr.Owner.EnableComp(LogicObjCompID.COMPID_BUILDSELANIM, false);
+            Mgr.Owner.EnableComp(LogicObjCompID.COMPID_BUILDINDICATOR, false);
+            Mgr.Owner.EnableComp(LogicObjCompID.COMPID_SLAVEWORKCOMPLETE, false);
         }
 
         private void ShowCurrentMenu()
@@ -168,16 +154,16 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
             }
             switch (dataComp.BuildingData.status)
             {
-                case LittleEmpire2.Core.SConstants.BuildingStatus.Normal:
+                case 0:
                     selectMenu.ShowNormalSelect();
                     break;
-                case LittleEmpire2.Core.SConstants.BuildingStatus.Construct:
+                case 1:
                     selectMenu.ShowConstructSelect();
                     break;
-                case LittleEmpire2.Core.SConstants.BuildingStatus.Produce:
+                case 2:
                     selectMenu.ShowProduceSelect();
                     break;
-                case LittleEmpire2.Core.SConstants.BuildingStatus.Upgrade:
+                case 4:
                     selectMenu.ShowUpgradeSelect();
                     break;
             }
@@ -200,7 +186,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
             var op = new TranslateBuildingOperation(Mgr.Owner);
             App.Game.LogicSceneMgr.OperationMgr = op;
 
-            Mgr.Owner.LogicObjStateMgr.ChangeToState(LogicObjStateIDs.SampleBuildingTransforming);
+            Mgr.Owner.LogicObjStateMgr.ChangeToState(LogicObjStateID.BST_TRANSFORMING);
         }
     }
 }

@@ -1,21 +1,7 @@
-using LittleEmpire2.Base.AssetBundling;
-using LittleEmpire2.Base.Input;
-using LittleEmpire2.Base.Coroutine;
-using org.payonline.unity3d.core;
 using LittleEmpire2.Base;
-using LittleEmpire2.Base.AssetBundling;
-using LittleEmpire2.Base.Input;
-using LittleEmpire2.Base.Core.Camera;
-using LittleEmpire2.Base.Core;
-using LittleEmpire2.Base.Core.Terrain;
 using LittleEmpire2.Base.Util;
 using LittleEmpire2.GameLogic.LogicObjs;
-using LittleEmpire2.Base.Coroutine;
-using LittleEmpire2.GameLogic.LogicObjs.Actor;
-using LittleEmpire2.GUISystem.FrameSystem;
-using LittleEmpire2.Math;
 using UnityEngine;
-using LittleEmpire2.Core;
 
 namespace LittleEmpire2.GameLogic.LogicObjs.Building
 {
@@ -39,21 +25,21 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
             // back on.
             Mgr.Owner.enabled = false;
             Debug.Log("Enter SlaveWorkComplete State");
-            SampleBuildingDataComp comp = Mgr.Owner.GetComp(LogicObjCompIDs.SampleBuildingDataID) as SampleBuildingDataComp;
+            SampleBuildingDataComp comp = Mgr.Owner.GetComp(LogicObjCompID.COMPID_BUILDINGDATA) as SampleBuildingDataComp;
             if (comp.BuildingData.timeLeft <= 0)
             {
             }
-            Mgr.Owner.EnableComp(LogicObjCompIDs.SampleBuildingSlaveWorkCompleteCompID, true);
-            SampleBuildingDataComp dataComp = Mgr.Owner.GetComp(LogicObjCompIDs.SampleBuildingDataID) as SampleBuildingDataComp;
+            Mgr.Owner.EnableComp(LogicObjCompID.COMPID_SLAVEWORKCOMPLETE, true);
+            SampleBuildingDataComp dataComp = Mgr.Owner.GetComp(LogicObjCompID.COMPID_BUILDINGDATA) as SampleBuildingDataComp;
             dataComp.Slave.Go.SetActive(true);
-            dataComp.Slave.LogicObjStateMgr.ChangeToState(LogicObjStateIDs.SampleActorIdle);
+            dataComp.Slave.LogicObjStateMgr.ChangeToState(LogicObjStateID.AST_SLAVEIDLE);
             EnableIndicator(true);
         }
 
         public override void Exit()
         {
             Mgr.Owner.enabled = true;
-            Mgr.Owner.EnableComp(LogicObjCompIDs.SampleBuildingSlaveWorkCompleteCompID, false);
+            Mgr.Owner.EnableComp(LogicObjCompID.COMPID_SLAVEWORKCOMPLETE, false);
             EnableIndicator(false);
         }
 

@@ -1,21 +1,7 @@
-using LittleEmpire2.Base.AssetBundling;
-using LittleEmpire2.Base.Input;
-using LittleEmpire2.Base.Coroutine;
-using org.payonline.unity3d.core;
 using LittleEmpire2.Base;
-using LittleEmpire2.Base.AssetBundling;
-using LittleEmpire2.Base.Input;
-using LittleEmpire2.Base.Core.Camera;
-using LittleEmpire2.Base.Core;
-using LittleEmpire2.Base.Core.Terrain;
 using LittleEmpire2.Base.Util;
 using LittleEmpire2.GameLogic.LogicObjs;
-using LittleEmpire2.Base.Coroutine;
-using LittleEmpire2.GameLogic.LogicObjs.Actor;
-using LittleEmpire2.GUISystem.FrameSystem;
-using LittleEmpire2.Math;
 using UnityEngine;
-using LittleEmpire2.Core;
 
 namespace LittleEmpire2.GameLogic.LogicObjs.Building
 {

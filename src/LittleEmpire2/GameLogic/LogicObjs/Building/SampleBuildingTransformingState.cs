@@ -1,21 +1,7 @@
-using LittleEmpire2.Base.AssetBundling;
-using LittleEmpire2.Base.Input;
-using LittleEmpire2.Base.Coroutine;
-using org.payonline.unity3d.core;
 using LittleEmpire2.Base;
-using LittleEmpire2.Base.AssetBundling;
-using LittleEmpire2.Base.Input;
-using LittleEmpire2.Base.Core.Camera;
-using LittleEmpire2.Base.Core;
-using LittleEmpire2.Base.Core.Terrain;
 using LittleEmpire2.Base.Util;
 using LittleEmpire2.GameLogic.LogicObjs;
-using LittleEmpire2.Base.Coroutine;
-using LittleEmpire2.GameLogic.LogicObjs.Actor;
-using LittleEmpire2.GUISystem.FrameSystem;
-using LittleEmpire2.Math;
 using UnityEngine;
-using LittleEmpire2.Core;
 
 namespace LittleEmpire2.GameLogic.LogicObjs.Building
 {
@@ -36,7 +22,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
             set
             {
                 valid = value;
-                dataComp.ShowGround(valid ? DynamicTileMapComp.Valid : DynamicTileMapComp.Invalid);
+                dataComp.ShowGround(valid ? 1 : 2);
             }
         }
 
@@ -47,12 +33,12 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
 
         public override void Enter()
         {
-            dataComp = Mgr.Owner.GetComp(LogicObjCompIDs.SampleBuildingDataID) as SampleBuildingDataComp;
+            dataComp = Mgr.Owner.GetComp(LogicObjCompID.COMPID_BUILDINGDATA) as SampleBuildingDataComp;
             // Starts out as valid. IsValid is then expected to be set as the building moves.
-            dataComp.ShowGround(DynamicTileMapComp.Valid);
+            dataComp.ShowGround(1);
 
-            Mgr.Owner.EnableComp(LogicObjCompIDs.SampleBuildingSelectEffectCompID, true);
-            Mgr.Owner.EnableComp(LogicObjCompIDs.BuildingIndicatorCompID, true);
+            Mgr.Owner.EnableComp(LogicObjCompID.COMPID_BUILDSELEFFECT, true);
+            Mgr.Owner.EnableComp(LogicObjCompID.COMPID_BUILDINDICATOR, true);
         }
 
         public override void Exit()
@@ -60,8 +46,8 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
             // The ground is hidden before the effects are turned off so no tint is left behind.
             dataComp.HideGround();
 
-            Mgr.Owner.EnableComp(LogicObjCompIDs.SampleBuildingSelectEffectCompID, false);
-            Mgr.Owner.EnableComp(LogicObjCompIDs.BuildingIndicatorCompID, false);
+            Mgr.Owner.EnableComp(LogicObjCompID.COMPID_BUILDSELEFFECT, false);
+            Mgr.Owner.EnableComp(LogicObjCompID.COMPID_BUILDINDICATOR, false);
         }
     }
 }

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using LittleEmpire2.DataModel;
 
 namespace LittleEmpire2.GameLogic.LogicObjs.RemoteBuilding
 {
@@ -20,7 +19,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs.RemoteBuilding
             // Enter and Exit mirror each other. Exit turns the owner back on and the collision
             // component off, so keep these pairs in step.
             Mgr.Owner.enabled = false;
-            Mgr.Owner.EnableComp(LogicObjCompType.CollisionComp, true);
+            Mgr.Owner.EnableComp(LogicObjCompID.COMPID_BUILDCOLLISION, true);
             UnityEngine.Object obj = App.ResourceMgr.LoadRes("building/sc_chengbaohuo");
             // If the effect resource fails to load, the state still applies without any visual,
             // and childGo stays null.
@@ -40,7 +39,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs.RemoteBuilding
 		public override void Exit()
 		{
             Mgr.Owner.enabled = true;
-            Mgr.Owner.EnableComp(LogicObjCompType.CollisionComp, false);
+            Mgr.Owner.EnableComp(LogicObjCompID.COMPID_BUILDCOLLISION, false);
             // Guards the case where the effect never loaded in Enter.
             if (childGo != null)
             {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using LittleEmpire2.DataModel;
 
 namespace LittleEmpire2.GameLogic.LogicObjs.RemoteBuilding
 {
@@ -17,7 +16,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs.RemoteBuilding
 
         public override int ID
         {
-            get { return (int)LogicObjCompType.RemoteBuildingDataComp; }
+            get { return (int)LogicObjCompID.COMPID_REMOTEBUILDINGDATA; }
         }
 
         internal int Width

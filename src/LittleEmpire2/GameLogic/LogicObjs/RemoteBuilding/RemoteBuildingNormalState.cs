@@ -1,5 +1,4 @@
 using UnityEngine;
-using LittleEmpire2.DataModel;
 
 namespace LittleEmpire2.GameLogic.LogicObjs.RemoteBuilding
 {
@@ -17,12 +16,13 @@ namespace LittleEmpire2.GameLogic.LogicObjs.RemoteBuilding
         public override void Enter()
         {
             Logger.Log("remote building normal state");
-            RemoteBuildingDataComp buildingData = Mgr.Owner.GetComp((int)LogicObjCompType.RemoteBuildingDataComp) as RemoteBuildingDataComp;
-            // Only obstacles that the server marks as burning switch state. This assumes
-            // BuildingData is already set on the data component.
-            if (buildingData.BuildingData.type == (int)BuildingType.Obstacle && buildingData.BuildingData.isBurning)
+            RemoteBuildingDataComp buildingData = Mgr.Owner.GetComp((int)LogicObjCompID.COMPID_REMOTEBUILDINGDATA) as RemoteBuildingDataComp;
+            // Only a castle (the one building given a broken state) that the server marks as
+            // burning switches state. This assumes BuildingData is already set on the data
+            // component.
+            if (buildingData.BuildingData.type == (int)GlobalType.Castle && buildingData.BuildingData.isBurning)
             {
-                Mgr.ChangeToState(RemoteBuildingStateType.Burning);
+                Mgr.ChangeToState(LogicObjStateID.StRemoteBuildingBroken);
             }
         }
 

@@ -1,5 +1,4 @@
 using UnityEngine;
-using LittleEmpire2.DataModel;
 
 namespace LittleEmpire2.GameLogic.LogicObjs.Terrain
 {
@@ -12,7 +11,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Terrain
 
         public override int ID
         {
-            get { return (int)LogicObjCompType.TerrainDataComp; }
+            get { return (int)LogicObjCompID.COMPID_TERRAINDATA; }
         }
     }
 }

@@ -9,7 +9,7 @@ namespace Assets.Scripts.GameLogic.LogicObjs.Avatar
         {
             get
             {
-                return ComponentID.AvatarStartStateComp;
+                return LogicObjCompID.COMPID_AVATARSTART;
             }
         }
 

@@ -1,11 +1,9 @@
 using System;
 using LittleEmpire2.GameLogic.GameState;
-using LittleEmpire2.GameLogic.Path;
 using UnityEngine;
 using LittleEmpire2.GameLogic;
+using LittleEmpire2;
 using LittleEmpire2.GameLogic.LogicObjs;
-using LittleEmpire2.App;
-using LittleEmpire2.GameLogic.Utils;
 
 namespace Assets.Scripts.GameLogic.LogicObjs.Building
 {
@@ -23,7 +21,7 @@ namespace Assets.Scripts.GameLogic.LogicObjs.Building
 
         public override int ID
         {
-            get { return (int)EntityCompType.eCompAStar; }
+            get { return (int)LogicObjCompID.COMPID_BUILDASTAR; }
         }
 
         public void Initiate(config.PBBuildingConf conf)
@@ -47,7 +45,7 @@ namespace Assets.Scripts.GameLogic.LogicObjs.Building
         {
             if (bc != null && !oldBounds.Equals(bc.bounds))
             {
-                BuildingState state = Game.GameStateMgr.ActiveState as BuildingState;
+                BuildingState state = App.Game.GameStateMgr.ActiveState as BuildingState;
                 if (state != null)
                 {
                     state.pathfindingManager.UpdateGraphs(oldBounds);
@@ -64,7 +62,7 @@ namespace Assets.Scripts.GameLogic.LogicObjs.Building
             {
                 if (connectionComp == null)
                 {
-                    connectionComp = Owner.GetComp(EntityCompType.eCompConnection) as LittleEmpire2.GameLogic.LogicObjs.Building.ConnectionComp;
+                    connectionComp = Owner.GetComp(LogicObjCompID.COMPID_CONNECTION) as LittleEmpire2.GameLogic.LogicObjs.Building.ConnectionComp;
                     if (connectionComp != null)
                     {
                         connectionComp.OnTested += connectionComp_OnTested;
@@ -83,7 +81,7 @@ namespace Assets.Scripts.GameLogic.LogicObjs.Building
                     CalBC();
                     oldBounds = bc.bounds;
                 }
-                BuildingState state = Game.GameStateMgr.ActiveState as BuildingState;
+                BuildingState state = App.Game.GameStateMgr.ActiveState as BuildingState;
                 if (state != null)
                 {
                     state.pathfindingManager.WaitBuilding(false);
@@ -96,7 +94,7 @@ namespace Assets.Scripts.GameLogic.LogicObjs.Building
             if (bc != null)
             {
                 GameObject.Destroy(bc.gameObject);
-                BuildingState state = Game.GameStateMgr.ActiveState as BuildingState;
+                BuildingState state = App.Game.GameStateMgr.ActiveState as BuildingState;
                 if (state != null)
                 {
                     // Rebuilds the area the collider covered so units can walk there again;

@@ -1,25 +1,15 @@
 using System;
-using Assets.Scripts.Language;
 using LBE.Data;
-using LittleEmpire2.GameLogic.CSV;
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.Camera;
 using LittleEmpire2.GameLogic.GameState;
-using LittleEmpire2.GameLogic.Utils;
 using UnityEngine;
 using LittleEmpire2.GameLogic;
-using LittleEmpire2.App;
+using LittleEmpire2;
 using LittleEmpire2.Base.Util;
 using LittleEmpire2.GameLogic.LogicObjs;
 using LittleEmpire2.GameLogic.UI;
-using LittleEmpire2.NetEngine;
-using LittleEmpire2.GameLogic.Path;
-using LittleEmpire2.GameLogic.LogicObjs.Deamon;
-using LittleEmpire2.GameLogic.LogicObjs.Activity;
-using LittleEmpire2.GameLogic.Sound;
 using view;
-using LittleEmpire2.GameLogic.Model;
-using LittleEmpire2.GameLogic.AchievementTask;
 
 namespace Assets.Scripts.GameLogic.LogicObjs.Building
 {
@@ -38,7 +28,7 @@ namespace Assets.Scripts.GameLogic.LogicObjs.Building
             parentTransform.localScale = new Vector3(scale, scale, scale);
             parentTransform.localPosition = new Vector3(offsetX,0, offsetZ);
 
-            DataSysUser userData = Game.DataSysMgr.GetDataSys((int)DataSysType.DataSysUser) as DataSysUser;
+            DataSysUser userData = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
             int cityLevel = userData.ViewUser.cityLevel;
 
             InitTerrain(cityLevel);
@@ -61,7 +51,7 @@ namespace Assets.Scripts.GameLogic.LogicObjs.Building
 
         void InitBuildings(Transform parentTransform)
         {
-            DataSysBuildings bd = Game.DataSysMgr.GetDataSys((int)DataSysType.DataSysBuilding) as DataSysBuildings;
+            DataSysBuildings bd = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_BUILDINGS) as DataSysBuildings;
             foreach (var buildView in bd.BuildList)
             {
                 CreateBuilding(buildView, parentTransform);
@@ -90,9 +80,9 @@ namespace Assets.Scripts.GameLogic.LogicObjs.Building
 
         public static void Start(PlaybackData playbackData)
         {
-            DataSysUser userData = Game.DataSysMgr.GetDataSys((int)DataSysType.DataSysUser) as DataSysUser;
+            DataSysUser userData = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
             int cityLevel = userData.ViewUser.cityLevel;
-            Rect[] rects = Game.LogicSceneMgr.GetTerrainRects(cityLevel);
+            Rect[] rects = App.Game.LogicSceneMgr.GetTerrainRects(cityLevel);
 
             Rect rect = rects[0];
             var bd = new Battle3DStateParam(EBattle3DType.eBattleReport, "zhucheng", playbackData);

@@ -6,7 +6,7 @@ using LittleEmpire2.GameLogic.GameState;
 using LittleEmpire2.GameLogic.Operation;
 using UnityEngine;
 using LittleEmpire2.GameLogic;
-using LittleEmpire2.App;
+using LittleEmpire2;
 
 namespace Assets.Scripts.GameLogic.LogicObjs.Building
 {
@@ -53,35 +53,35 @@ namespace Assets.Scripts.GameLogic.LogicObjs.Building
         /// </summary>
         void OnEnable()
         {
-            var ai = Game.LogicSceneMgr.Camera.CameraAI as NormalCamAI;
+            var ai = App.Game.LogicSceneMgr.Camera.CameraAI as NormalCamAI;
             originPosition = ai.Camera.Position;
             originRotation = ai.Camera.Rotation;
             ai.SetConstrain(constrain);
 
-            Game.LogicSceneMgr.OperationMgr = new ClanMapOperationMgr();
+            App.Game.LogicSceneMgr.OperationMgr = new ClanMapOperationMgr();
 
             ai.BezierLerpTo(cameraPosition, cameraRotation, controlPoint, 1, () =>
                                                                                  {
-                                                                                     var state = Game.GameStateMgr.ActiveState as BuildingState;
+                                                                                     var state = App.Game.GameStateMgr.ActiveState as BuildingState;
                                                                                      // The city root is hidden only once the fly-in ends.
                                                                                      state.root.gameObject.SetActive(false);
                                                                                  });
 
-            Game.EventMgr.RegisterHandler("BackFromClan", BackFromClan);
+            App.Game.EventMgr.RegisterHandler("BackFromClan", BackFromClan);
         }
 
         void OnDisable()
         {
-            Game.EventMgr.UnRegisterHandler("BackFromClan", BackFromClan);
-            var ai = Game.LogicSceneMgr.Camera.CameraAI as NormalCamAI;
+            App.Game.EventMgr.UnRegisterHandler("BackFromClan", BackFromClan);
+            var ai = App.Game.LogicSceneMgr.Camera.CameraAI as NormalCamAI;
             if (ai != null)
             {
                 ai.ResetConstrain();
             }
 
-            if (Game.GameStateMgr.ActiveState is BuildingState)
+            if (App.Game.GameStateMgr.ActiveState is BuildingState)
             {
-                Game.LogicSceneMgr.OperationMgr = new BuildingOperationMgr();
+                App.Game.LogicSceneMgr.OperationMgr = new BuildingOperationMgr();
             }
 
             foreach (var v in showingHeros)
@@ -146,11 +146,11 @@ namespace Assets.Scripts.GameLogic.LogicObjs.Building
 
         public void BackFromClan(LittleEmpire2.GameLogic.GameEvent.Event e)
         {
-            var state = Game.GameStateMgr.ActiveState as BuildingState;
+            var state = App.Game.GameStateMgr.ActiveState as BuildingState;
             // The city is shown before the camera flies back; LeaveClanMap runs when the flight
             // ends.
             state.root.gameObject.SetActive(true);
-            var ai = Game.LogicSceneMgr.Camera.CameraAI as NormalCamAI;
+            var ai = App.Game.LogicSceneMgr.Camera.CameraAI as NormalCamAI;
             ai.BezierLerpTo(originPosition, originRotation, controlPoint, 1, () => state.LeaveClanMap());
         }
     }

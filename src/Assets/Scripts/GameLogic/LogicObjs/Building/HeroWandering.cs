@@ -44,11 +44,11 @@ namespace Assets.Scripts.GameLogic.LogicObjs.Building
         void OnEnable()
         {
             App.Game.EventMgr.RegisterHandler("ArriveHome", BackHome);
-            LogicObj hotel = App.Game.LogicSceneMgr.GetFirstBuildingByType((int)GlobalType.Hotel);
+            LogicObj hotel = App.Game.LogicSceneMgr.GetFirstBuildingByType((int)GlobalType.HeroTavern);
             this.buildingKey = hotel.ServerId;
 
             this.allHeroTypes.Clear();
-            var wds = App.Game.DataSysMgr.GetDataSys((int)DataSystemType.Warriors) as DataSysWarrior;
+            var wds = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_WARRIOR) as DataSysWarrior;
             var dic = wds.GetHeroDic();
             foreach (var pbh in dic.Values)
             {
@@ -56,7 +56,7 @@ namespace Assets.Scripts.GameLogic.LogicObjs.Building
             }
 
             wonderingHeros.Clear();
-            var us = App.Game.DataSysMgr.GetDataSys((int)DataSystemType.User) as DataSysUser;
+            var us = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
             var cityLevel = us.ViewUser.cityLevel;
             // Cap grows with city level, e.g. level 5 gives 5/2 + 1 = 3 heroes out at once.
             this.maxWanders = cityLevel/2 + 1;

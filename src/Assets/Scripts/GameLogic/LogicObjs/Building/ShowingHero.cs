@@ -1,11 +1,8 @@
 using UnityEngine;
 using LittleEmpire2.GameLogic.LogicObjs;
-using DataModel;
 using LittleEmpire2.Base;
 using Assets.Scripts.GameLogic.LogicObjs.Building;
-using LittleEmpire2.Base.Core.Camera;
 using LittleEmpire2.GameLogic.Camera;
-using LittleEmpire2.Core;
 
 namespace Assets.Scripts.GameLogic.LogicObjs.Building
 {
@@ -60,14 +57,14 @@ namespace Assets.Scripts.GameLogic.LogicObjs.Building
                 // Places the hero 2.5 units forward along Z under the root.
                 go = LittleEmpire2.GameLogic.LogicObjs.LogicObjFactory.CreateCharacter(
                     LittleEmpire2.Base.Util.SysUtil.GenId(),
-                    LogicObjTypeIDConstants.SampleActorType, heroType,
+                    LogicObjTypeID.OT_CLAN_HERO, heroType,
                     root,
                     new Vector3(0, 0, 2.5f), 7);
                 Logger.LogYellow("Hero Root: " + root.transform.position);
-                go.AddCompImmediate<ShowingHeroComp>(LogicObjCompIDs.ShowingHeroComp, true, null);
+                go.AddCompImmediate<ShowingHeroComp>(LogicObjCompID.COMPID_CLAN_HERO, true, null);
             }
 
-            var heroComp = go.GetComp<ShowingHeroComp>(LogicObjCompIDs.ShowingHeroComp);
+            var heroComp = go.GetComp<ShowingHeroComp>(LogicObjCompID.COMPID_CLAN_HERO);
             heroComp.ShowAsDead(dead);
             heroComp.ClickDelegate = clickDelegate;
         }

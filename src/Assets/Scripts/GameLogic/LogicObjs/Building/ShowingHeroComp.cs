@@ -1,10 +1,7 @@
 using UnityEngine;
 using LittleEmpire2.GameLogic.LogicObjs;
-using DataModel;
 using LittleEmpire2.Base;
-using LittleEmpire2.Base.Core.Camera;
 using LittleEmpire2.GameLogic.Camera;
-using LittleEmpire2.Core;
 
 namespace Assets.Scripts.GameLogic.LogicObjs.Building
 {
@@ -17,7 +14,7 @@ namespace Assets.Scripts.GameLogic.LogicObjs.Building
 
         public override int ID
         {
-            get { return LogicObjCompIDs.ShowingHeroComp; }
+            get { return LogicObjCompID.COMPID_CLAN_HERO; }
         }
 
         public System.Action ClickDelegate
@@ -99,10 +96,10 @@ namespace Assets.Scripts.GameLogic.LogicObjs.Building
             switch (choice)
             {
                 case 0:
-                    PlayAnimationOnce(SampleGoAnimEventName.Play);
+                    PlayAnimationOnce("play");
                     break;
                 case 1:
-                    PlayAnimationOnce(SampleGoAnimEventName.Skill);
+                    PlayAnimationOnce("skill");
                     break;
             }
         }

@@ -9,7 +9,6 @@ using LittleEmpire2;
 using LittleEmpire2.GameLogic;
 using LittleEmpire2.GameLogic.GameState;
 using LittleEmpire2.GameLogic.DataSystem;
-using LittleEmpire2.Core;
 
 namespace Assets.Scripts.GameLogic.LogicObjs.Building
 {
@@ -27,14 +26,14 @@ namespace Assets.Scripts.GameLogic.LogicObjs.Building
         HashSet<long> runningKeys = new HashSet<long>();
         public void OnEnable()
         {
-            App.Game.EventMgr.RegisterHandler(EventID.HarvestSoldier, HarvestSoldier);
-            App.Game.EventMgr.RegisterHandler(EventID.SoldierGo, SoldierGo);
+            App.Game.EventMgr.RegisterHandler("HarvestSoldier", HarvestSoldier);
+            App.Game.EventMgr.RegisterHandler("SoldierGo", SoldierGo);
 
         }
         public void OnDisable()
         {
-            App.Game.EventMgr.UnRegisterHandler(EventID.HarvestSoldier, HarvestSoldier);
-            App.Game.EventMgr.UnRegisterHandler(EventID.SoldierGo, SoldierGo);
+            App.Game.EventMgr.UnRegisterHandler("HarvestSoldier", HarvestSoldier);
+            App.Game.EventMgr.UnRegisterHandler("SoldierGo", SoldierGo);
             // Queued harvests are dropped when the component is disabled, because their events can
             // no longer arrive.
             harvestEvents.Clear();
@@ -87,8 +86,8 @@ namespace Assets.Scripts.GameLogic.LogicObjs.Building
             var c = theEvent.count;
             var key = theEvent.buildingKey;
             var baseId = DataSysUser.IsHero(t)
-                ? BuildingConstant.Type.HeroBase
-                : BuildingConstant.Type.RandomBase;
+                ? (int)GlobalType.HeroTavern
+                : (int)GlobalType.Barracks;
             StartCoroutine(DelayCoroutine(t, c, key, baseId));
         }
         IEnumerator DelayCoroutine(int soldierType, int count, long buildingKey, int targetBuildingType)

@@ -1,6 +1,5 @@
 using LBE;
-using LBE.Resource;
-using LBE.State;
+using LBE.Actions;
 using LittleEmpire2;
 using LittleEmpire2.GameLogic.LogicObjs;
 using UnityEngine;
@@ -39,6 +38,8 @@ namespace Assets.Scripts.GameLogic.LogicObjs.Component
                 {
                     bigSpell.Trigged += OnTriggered;
                     source.OnStateChanged += OnStateChanged;
+                    source.OnMiss += OnMiss;
+                    source.OnDeltaHp += OnDeltaHp;
                     return;
                 }
             }
@@ -48,11 +49,23 @@ namespace Assets.Scripts.GameLogic.LogicObjs.Component
         {
             switch(newState)
             {
-                case Warrior.State.Dodge:
-                case Warrior.State.Hurt:
-                case Warrior.State.Death:
+                case Warrior.State.eDead:
                     DeactiveSpellHint();
                     break;
+            }
+        }
+
+        // A dodge and a hurt are events of the warrior, not states.
+        void OnMiss(Warrior self, Bullet bullet)
+        {
+            DeactiveSpellHint();
+        }
+
+        void OnDeltaHp(Warrior attacker, int spellType, float delta, DamageType damageType)
+        {
+            if (delta < 0)
+            {
+                DeactiveSpellHint();
             }
         }
 
@@ -96,6 +109,8 @@ namespace Assets.Scripts.GameLogic.LogicObjs.Component
             {
                 bigSpell.Trigged -= OnTriggered;
                 source.OnStateChanged -= OnStateChanged;
+                source.OnMiss -= OnMiss;
+                source.OnDeltaHp -= OnDeltaHp;
             }
             GameObject.Destroy(spellHint);
         }

@@ -4,8 +4,6 @@ using System.Collections.Generic;
 using System;
 using LittleEmpire2;
 using LittleEmpire2.GameLogic.LogicObjs;
-using manager;
-using LittleEmpire2.GameLogic.LogicResource;
 
 namespace Assets.Scripts.GameLogic.LogicObjs.Weapon
 {

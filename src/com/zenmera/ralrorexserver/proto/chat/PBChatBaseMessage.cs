@@ -3,6 +3,9 @@ using ProtoBuf;
 
 namespace com.zenmera.ralrorexserver.proto.chat
 {
+    /// <summary>
+    /// One request or answer to the chat server: action names the sub-message that is set.
+    /// </summary>
     [ProtoContract]
     public class PBChatBaseMessage
     {

@@ -1,6 +1,0 @@
-namespace config
-{
-    public enum PBBuildingType
-    {
-    }
-}

@@ -1,9 +1,0 @@
-using ProtoBuf;
-
-namespace view
-{
-    [ProtoContract]
-    public class __U
-    {
-    }
-}
