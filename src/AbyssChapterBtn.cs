@@ -42,7 +42,7 @@ public class AbyssChapterBtn : UnityEngine.MonoBehaviour
     {
         if (this.userData == null)
         {
-            this.userData = App.Game.DataSysMgr.GetDataSys(DataSysGid.DATA_SYS_USER) as DataSysUser;
+            this.userData = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
         }
     }
 
@@ -63,7 +63,7 @@ public class AbyssChapterBtn : UnityEngine.MonoBehaviour
         // Levels are zero-based in config and shown from 1.
         this.BaseType.LevelLabel.text = MultilanguageMgr.GetMutiText("extra_level") + (config.OpenLevel + 1);
 
-        DataSysAbyss dataSysAbyss = App.Game.DataSysMgr.GetDataSys(DataSysGid.DATA_SYS_ABYSS) as DataSysAbyss;
+        DataSysAbyss dataSysAbyss = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ABYSS) as DataSysAbyss;
 
         PBViewUserAbyssInstance instanceData = dataSysAbyss.GetInstanceData(this.config.InstanceID);
 

@@ -199,7 +199,7 @@ public class AbyssField : MonoBehaviour {
 	public void OnChapterBtn(LittleEmpire2.GameLogic.Conf.AbyssInstanceConfig config, bool fromInfoBtn) {
 		var dsUser = App.Game.DataSysMgr.DataSysUser;
 		if (AbyssFrameWrapper.ActiveInstance != null && dsUser != null) {
-			var dsAbyss = (LittleEmpire2.GameLogic.DataSystem.DataSysAbyss)App.Game.DataSysMgr.GetDataSys(LittleEmpire2.GameLogic.DataSystemDefine.Abyss);
+			var dsAbyss = (LittleEmpire2.GameLogic.DataSystem.DataSysAbyss)App.Game.DataSysMgr.GetDataSys(LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_ABYSS);
 			var instanceData = dsAbyss.GetInstanceData(config.InstanceID);
 			if (instanceData == null || instanceData.status == InstanceStatusReset || fromInfoBtn) {
 				LittleEmpire2.GameLogic.UI.AbyssChapterFrame.ShowFrame(config);

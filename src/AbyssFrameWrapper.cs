@@ -306,7 +306,7 @@ public class AbyssFrameWrapper : MonoBehaviour
     private void EnsureUserData()
     {
         if (userData == null)
-            userData = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysModName.DataSysUser);
+            userData = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER);
     }
 
     public bool IsInsufficientLevel(int level)
@@ -338,7 +338,7 @@ public class AbyssFrameWrapper : MonoBehaviour
 
         if (activeInstance != null)
         {
-            var itemSys = (DataSysItem)App.Game.DataSysMgr.GetDataSys(DataSysModName.DataSysItem);
+            var itemSys = (DataSysItem)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ITEM);
             BaseType.TicketLabel.text = itemSys.GetItemCount(activeInstance.OpenCost.type).ToString();
         }
     }
@@ -376,7 +376,7 @@ public class AbyssFrameWrapper : MonoBehaviour
             BaseType.TitleLabel.text = MultilanguageMgr.GetMutiText(config.NameID);
             BaseType.SwitchCountLabel.gameObject.SetActive(true);
 
-            var abyssSys = (DataSysAbyss)App.Game.DataSysMgr.GetDataSys(DataSysModName.DataSysAbyss);
+            var abyssSys = (DataSysAbyss)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ABYSS);
             var instanceData = abyssSys.GetInstanceData(config.InstanceID);
             var currentLevelId = abyssSys.GetCurrentLevelID(config.InstanceID);
             // Shows used hero changes against the configured limit; with no instance data, used
@@ -450,7 +450,7 @@ public class AbyssFrameWrapper : MonoBehaviour
             var itemConf = App.Game.ConfigureMgr.GetItemConf(config.OpenCost.type);
             BaseType.TicketSprite.spriteName = itemConf.icon;
 
-            var itemSys = (DataSysItem)App.Game.DataSysMgr.GetDataSys(DataSysModName.DataSysItem);
+            var itemSys = (DataSysItem)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ITEM);
             BaseType.TicketLabel.text = itemSys.GetItemCount(config.OpenCost.type).ToString();
         }
         else
@@ -463,7 +463,7 @@ public class AbyssFrameWrapper : MonoBehaviour
     {
         if (activeInstance != null)
         {
-            var abyssSys = (DataSysAbyss)App.Game.DataSysMgr.GetDataSys(DataSysModName.DataSysAbyss);
+            var abyssSys = (DataSysAbyss)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ABYSS);
             if (abyssSys != null)
             {
                 var instanceData = abyssSys.GetInstanceData(activeInstance.InstanceID);
@@ -522,8 +522,8 @@ public class AbyssFrameWrapper : MonoBehaviour
 
     public void OnSweepBtn()
     {
-        var abyssSys = (DataSysAbyss)App.Game.DataSysMgr.GetDataSys(DataSysModName.DataSysAbyss);
-        var itemSys = (DataSysItem)App.Game.DataSysMgr.GetDataSys(DataSysModName.DataSysItem);
+        var abyssSys = (DataSysAbyss)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ABYSS);
+        var itemSys = (DataSysItem)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ITEM);
 
         // Sweep checks run in order: chapter must be fully starred, not already at its last level,
         // and the sweep item count must cover every unfinished level.
@@ -585,7 +585,7 @@ public class AbyssFrameWrapper : MonoBehaviour
 
     public void OnResetBtn()
     {
-        var itemSys = (DataSysItem)App.Game.DataSysMgr.GetDataSys(DataSysModName.DataSysItem);
+        var itemSys = (DataSysItem)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ITEM);
         // Reset needs at least OpenCost.count of the ticket item; the server request is sent only
         // after the player confirms.
         if (itemSys.GetItemCount(activeInstance.OpenCost.type) < activeInstance.OpenCost.count)

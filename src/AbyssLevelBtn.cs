@@ -75,7 +75,7 @@ public class AbyssLevelBtn : MonoBehaviour
     {
         if (this.abyssData == null)
         {
-            this.abyssData = App.Game.DataSysMgr.GetDataSys(DataSysGid.DATA_SYS_ABYSS) as DataSysAbyss;
+            this.abyssData = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ABYSS) as DataSysAbyss;
         }
     }
 

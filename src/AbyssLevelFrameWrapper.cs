@@ -63,7 +63,7 @@ public class AbyssLevelFrameWrapper : MonoBehaviour {
 
         var instanceConfig = App.Game.ConfigureMgr.AbyssInstanceConfigMgr.GetInstanceConfig(config.InstanceID);
         var levelIdx = App.Game.ConfigureMgr.AbyssInstanceConfigMgr.GetLevelIndex(config);
-        var abyssSys = (DataSysAbyss)App.Game.DataSysMgr.GetDataSys(DataSysModName.DataSysAbyss);
+        var abyssSys = (DataSysAbyss)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ABYSS);
         var levelData = abyssSys.GetLevelData(config.LevelID);
         var levelStar = abyssSys.GetLevelStar(config.LevelID);
 
@@ -152,7 +152,7 @@ public class AbyssLevelFrameWrapper : MonoBehaviour {
     public void OnRecordBtn()
     {
         Logger.Log("OnRecordBtn invoked.");
-        var abyssSys = (DataSysAbyss)App.Game.DataSysMgr.GetDataSys(DataSysModName.DataSysAbyss);
+        var abyssSys = (DataSysAbyss)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ABYSS);
         var rankData = abyssSys.GetLevelRank(config.LevelID);
         // Asks for the top record's replay; the reply shows the record holder as the self side,
         // with empty opponent data.
@@ -176,7 +176,7 @@ public class AbyssLevelFrameWrapper : MonoBehaviour {
 
     public void OnFightBtn()
     {
-        var abyssSys = (DataSysAbyss)App.Game.DataSysMgr.GetDataSys(DataSysModName.DataSysAbyss);
+        var abyssSys = (DataSysAbyss)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ABYSS);
         // Fighting is allowed only on the chapter's current level while its status is still
         // InstanceLevelPassNone.
         if (abyssSys.GetCurrentLevelID(config.InstanceID) != config.LevelID

@@ -30,7 +30,7 @@ public class AccountLoginFrameWapper : MonoBehaviour
     public GameObject FindPassBackButton;
     void Start()
     {
-        DataSysLocalAccount localAccountDataSys = Game.DataSysMgr.GetDataSys((int)DataSysMgr.DataSysID.LocalAccount) as DataSysLocalAccount;
+        DataSysLocalAccount localAccountDataSys = Game.DataSysMgr.GetDataSys((int)DataSysID.DS_LOCAL_ACCOUNT) as DataSysLocalAccount;
         PBViewUserAccount p = localAccountDataSys.GetLastLoginUserAccount();
         if (p != null)
         {

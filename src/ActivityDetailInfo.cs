@@ -38,7 +38,7 @@ public class ActivityIconItem : MonoBehaviour
     {
         ActivityType = type;
 
-        DataSysUser user_info = App.Game.DataSysMgr.GetDataSys(DataSysGid.DATA_SYS_USER) as DataSysUser;
+        DataSysUser user_info = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
         userconfigs.PBActivityConf conf = user_info.GetActivityConf(type);
         if (conf != null)
         {

@@ -154,7 +154,7 @@ public class ActivityFrameWrapper : MonoBehaviour
 
     void Start()
     {
-        DataSysUser userData = App.Game.DataSysMgr.GetDataSys((int)GameLogic.DataSystem.DataSysType.DataSysUser) as DataSysUser;
+        DataSysUser userData = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
         userData.Change += OnDataChange;
     }
 
@@ -162,7 +162,7 @@ public class ActivityFrameWrapper : MonoBehaviour
     {
         // The data system may already be gone during teardown, so the null check is needed before
         // unsubscribing.
-        DataSysUser userData = App.Game.DataSysMgr.GetDataSys((int)GameLogic.DataSystem.DataSysType.DataSysUser) as DataSysUser;
+        DataSysUser userData = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
         if (userData != null)
             userData.Change -= OnDataChange;
     }
@@ -213,7 +213,7 @@ public class ActivityFrameWrapper : MonoBehaviour
     private int OffsetNotGet = -1;
     void InitActivityScoreExchangeFrame(int Type)
     {
-        DataSysUser userData = App.Game.DataSysMgr.GetDataSys((int)GameLogic.DataSystem.DataSysType.DataSysUser) as DataSysUser;
+        DataSysUser userData = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
         PBActivityConf Conf = userData.GetActivityConf(Type);
         if (Conf == null)
         {
@@ -350,7 +350,7 @@ public class ActivityFrameWrapper : MonoBehaviour
 
     void RefreshScoreLotteryPoint()
     {
-        DataSysUser userData = App.Game.DataSysMgr.GetDataSys((int)GameLogic.DataSystem.DataSysType.DataSysUser) as DataSysUser;
+        DataSysUser userData = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
 
         foreach (view.PBViewUserActivity userActivity in userData.ViewUser.activity)
         {
@@ -466,7 +466,7 @@ public class ActivityFrameWrapper : MonoBehaviour
         Offset = -1;
         Index = 0;
         ClearRewardList();
-        DataSysUser userData = App.Game.DataSysMgr.GetDataSys((int)GameLogic.DataSystem.DataSysType.DataSysUser) as DataSysUser;
+        DataSysUser userData = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
         PBActivityConf Conf = userData.GetActivityConf(Type);
         if (Conf == null)
         {
@@ -609,7 +609,7 @@ public class ActivityFrameWrapper : MonoBehaviour
     int HasGotRewardNewLevel(int Level, view.PBViewUserActivity Activity)
     {
         int gotRewardState = (int)GotRewardState.CantGet;
-        DataSysUser userData = App.Game.DataSysMgr.GetDataSys((int)GameLogic.DataSystem.DataSysType.DataSysUser) as DataSysUser;
+        DataSysUser userData = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
         // The user level is stored from zero, while config levels start at one, hence the +1.
         // Claimed levels in valueIntArray are stored zero-based, hence the check n == Level - 1.
         if (userData.ViewUser.level + 1 >= Level)
@@ -667,7 +667,7 @@ public class ActivityFrameWrapper : MonoBehaviour
     public void InitPhoneActivityPage()
     {
         ClearPhoneItem();
-        DataSysUser userData = App.Game.DataSysMgr.GetDataSys((int)GameLogic.DataSystem.DataSysType.DataSysUser) as DataSysUser;
+        DataSysUser userData = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
         PBActivityConf Conf = userData.GetActivityConf((int)GameLogicConstant.ActiveType.ActiveTypeMobileBind);
         if (Conf == null)
         {
@@ -837,7 +837,7 @@ public class ActivityFrameWrapper : MonoBehaviour
     {
         List<PBActivityConf> actives = new List<PBActivityConf>();
 
-        DataSysUser userData = App.Game.DataSysMgr.GetDataSys((int)GameLogic.DataSystem.DataSysType.DataSysUser) as DataSysUser;
+        DataSysUser userData = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
 
         PBActivityConf Conf = userData.ActivityConfs.Find(e => e.type == (int)GameLogicConstant.ActiveType.ActiveTypeNewLevel);
         if (Conf != null)
@@ -922,7 +922,7 @@ public class ActivityFrameWrapper : MonoBehaviour
     {
         LeftTime.SetActive(false);
 
-        DataSysUser userData = App.Game.DataSysMgr.GetDataSys((int)GameLogic.DataSystem.DataSysType.DataSysUser) as DataSysUser;
+        DataSysUser userData = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
         PBActivityConf Conf = userData.GetActivityConf((int)GameLogicConstant.ActiveType.ActiveTypeFund);
         if (Conf == null)
         {
@@ -965,7 +965,7 @@ public class ActivityFrameWrapper : MonoBehaviour
         {
             return gotRewardState;
         }
-        DataSysUser userData = App.Game.DataSysMgr.GetDataSys((int)GameLogic.DataSystem.DataSysType.DataSysUser) as DataSysUser;
+        DataSysUser userData = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
         // Same offsets as HasGotRewardNewLevel: the zero-based user level is compared with a
         // one-based config level. A null Activity means the fund has not been joined, so nothing
         // can be claimed.
@@ -994,7 +994,7 @@ public class ActivityFrameWrapper : MonoBehaviour
     {
         LeftTime.SetActive(true);
 
-        DataSysUser userData = App.Game.DataSysMgr.GetDataSys((int)GameLogic.DataSystem.DataSysType.DataSysUser) as DataSysUser;
+        DataSysUser userData = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
         PBActivityConf Conf = userData.GetActivityConf(Type);
         if (Conf == null)
         {
@@ -1075,7 +1075,7 @@ public class ActivityFrameWrapper : MonoBehaviour
     void InitOtherActivity(int type)
     {
         LeftTime.SetActive(true);
-        DataSysUser userData = App.Game.DataSysMgr.GetDataSys((int)GameLogic.DataSystem.DataSysType.DataSysUser) as DataSysUser;
+        DataSysUser userData = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
         PBActivityConf Conf = userData.GetActivityConf(type);
         if (Conf == null)
         {
@@ -1123,7 +1123,7 @@ public class ActivityFrameWrapper : MonoBehaviour
         {
             Type = (int)GameLogicConstant.ActiveType.ActiveTypeNewMonth;
         }
-        DataSysUser userData = App.Game.DataSysMgr.GetDataSys((int)GameLogic.DataSystem.DataSysType.DataSysUser) as DataSysUser;
+        DataSysUser userData = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
         PBActivityConf Conf = userData.GetActivityConf(Type);
         if (Conf == null)
         {
@@ -1227,7 +1227,7 @@ public class ActivityFrameWrapper : MonoBehaviour
         {
             return;
         }
-        DataSysUser userData = App.Game.DataSysMgr.GetDataSys((int)GameLogic.DataSystem.DataSysType.DataSysUser) as DataSysUser;
+        DataSysUser userData = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
         PBActivityConf conf = userData.GetActivityConf(activityType);
         view.PBViewUserActivity Activity = userData.GetActivity(activityType);
 
@@ -1413,7 +1413,7 @@ public class ActivityFrameWrapper : MonoBehaviour
     {
         if (CanBuyGiftPackage == 0)
         {
-            DataSysUser userData = App.Game.DataSysMgr.GetDataSys((int)GameLogic.DataSystem.DataSysType.DataSysUser) as DataSysUser;
+            DataSysUser userData = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
             // The price is read back from the label set from value3, so value3 must be a plain
             // integer. Enough mojo is required before any request is sent.
             if (userData.ViewUser.mojo >= int.Parse(GiftPackCurPrice.text))
@@ -1457,7 +1457,7 @@ public class ActivityFrameWrapper : MonoBehaviour
     void InitGiftPackageActivity(int activityType, bool ByCurSel = false)
     {
         ClearGiftPacks();
-        DataSysUser userData = App.Game.DataSysMgr.GetDataSys((int)GameLogic.DataSystem.DataSysType.DataSysUser) as DataSysUser;
+        DataSysUser userData = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
         PBActivityConf Conf = userData.GetActivityConf(activityType);
         if (Conf == null)
         {
@@ -1612,7 +1612,7 @@ public class ActivityFrameWrapper : MonoBehaviour
 
     public void InitMonthCardActivity()
     {
-        DataSysUser userData = App.Game.DataSysMgr.GetDataSys((int)GameLogic.DataSystem.DataSysType.DataSysUser) as DataSysUser;
+        DataSysUser userData = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
         // MojoConfs must have at least one entry. Price type 1 drives the month card and type 2
         // drives the life card. Either group stays hidden when its price is missing.
         PBMojoPriceConf mojoPrice = userData.MojoConfs[0].prices.Find(e => e.type == 1);
@@ -1640,7 +1640,7 @@ public class ActivityFrameWrapper : MonoBehaviour
                 MonthCardGetBtn.GetComponentInChildren<UILabel>().text = MultilanguageMgr.GetMutiText("text_494");
                 MonthCardLeftDays.text = MultilanguageMgr.GetMutiText("text_918").Replace("{0}", userData.ViewUser.monthCardDays.ToString());
 
-                DataSysTaskList dataSysTaskList = App.Game.DataSysMgr.GetDataSys((int)GameLogic.DataSystem.DataSysType.DataSysTaskList) as DataSysTaskList;
+                DataSysTaskList dataSysTaskList = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_TASKLIST) as DataSysTaskList;
                 PBViewUserDailyTask pBViewUserDailyTask = dataSysTaskList.GetDailyTask(72000039);
                 if (pBViewUserDailyTask != null)
                 {
@@ -1684,7 +1684,7 @@ public class ActivityFrameWrapper : MonoBehaviour
             {
                 LifeCardGetBtn.GetComponentInChildren<UILabel>().text = MultilanguageMgr.GetMutiText("text_494");
 
-                DataSysTaskList dataSysTaskList = App.Game.DataSysMgr.GetDataSys((int)GameLogic.DataSystem.DataSysType.DataSysTaskList) as DataSysTaskList;
+                DataSysTaskList dataSysTaskList = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_TASKLIST) as DataSysTaskList;
                 PBViewUserDailyTask pBViewUserDailyTask = dataSysTaskList.GetDailyTask(72000068);
                 if (pBViewUserDailyTask != null)
                 {
@@ -1728,7 +1728,7 @@ public class ActivityFrameWrapper : MonoBehaviour
 
     void OnMonthCardGet()
     {
-        DataSysUser userData = App.Game.DataSysMgr.GetDataSys((int)GameLogic.DataSystem.DataSysType.DataSysUser) as DataSysUser;
+        DataSysUser userData = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
         // Only exactly 0 days opens the store. A negative value falls through to the claim
         // request, unlike the <= 0 check used for display.
         if (userData.ViewUser.monthCardDays == 0)
@@ -1744,7 +1744,7 @@ public class ActivityFrameWrapper : MonoBehaviour
 
     void OnLifeCardGet()
     {
-        DataSysUser userData = App.Game.DataSysMgr.GetDataSys((int)GameLogic.DataSystem.DataSysType.DataSysUser) as DataSysUser;
+        DataSysUser userData = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
         if (!userData.ViewUser.lifeCardEnable)
         {
             // 跳转购买钻石卡

@@ -115,7 +115,7 @@ public class AdventureAutoPopRewardFrameWrapper : MonoBehaviour
 	{
 		this.instanceID = instanceID;
 
-		DataSysAdventure dataAdventure = (DataSysAdventure)(Game.DataSysMgr.GetDataSys((int)DataSysManager.DATASYS_TYPE.ADVENTURE));
+		DataSysAdventure dataAdventure = (DataSysAdventure)(Game.DataSysMgr.GetDataSys((int)DataSysID.DS_ADVENTURE));
 		if (dataAdventure != null)
 		{
 			// A fetchLevel of -1 means no explicit level was set, so the lowest withdrawable chest
@@ -131,7 +131,7 @@ public class AdventureAutoPopRewardFrameWrapper : MonoBehaviour
 	void OnScreenTap()
 	{
 		Game.GUIFrameMgr.DeActive((int)LittleEmpire2.GameLogic.UI.GameFrameID.AdventureAutoPopReward);
-		DataSysAdventure dataAdventure = (DataSysAdventure)(Game.DataSysMgr.GetDataSys((int)DataSysManager.DATASYS_TYPE.ADVENTURE));
+		DataSysAdventure dataAdventure = (DataSysAdventure)(Game.DataSysMgr.GetDataSys((int)DataSysID.DS_ADVENTURE));
 
 		int level = fetchLevel == -1 ? dataAdventure.GetMinWidrawableChestLevel(instanceID) : fetchLevel;
 		// A negative level means no chest can be opened, so no request is sent. The tips frame is

@@ -66,8 +66,8 @@ public class AdventureChapterButton : MonoBehaviour
 	/// </summary>
 	private void Start()
 	{
-		userDataForEvent = App.Game.DataSysMgr.GetDataSys(GameDataSys.User) as DataSysUser;
-		adventureDataForEvent = App.Game.DataSysMgr.GetDataSys(GameDataSys.Adventure) as DataSysAdventure;
+		userDataForEvent = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
+		adventureDataForEvent = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ADVENTURE) as DataSysAdventure;
 		if (userDataForEvent != null)
 		{
 			userDataForEvent.Change += OnUserDataChange;
@@ -201,8 +201,8 @@ public class AdventureChapterButton : MonoBehaviour
 		}
 		NameLabel.text = App.Game.ConfigureMgr.InstanceConfMgr.GetInstanceName(config.ID);
 
-		DataSysAdventure adventureData = App.Game.DataSysMgr.GetDataSys(GameDataSys.Adventure) as DataSysAdventure;
-		DataSysUser userData = App.Game.DataSysMgr.GetDataSys(GameDataSys.User) as DataSysUser;
+		DataSysAdventure adventureData = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ADVENTURE) as DataSysAdventure;
+		DataSysUser userData = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
 		previousUserLevel = userData.ViewUser.level;
 
 		int earnedStarCount = adventureData.GetTotalLevelRank(config.ID);

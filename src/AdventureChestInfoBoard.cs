@@ -49,7 +49,7 @@ public class AdventureChestInfoBoard : MonoBehaviour
     private void Start()
     {
         Logger.LogCyan("Adventure chest info board starts.");
-        userData = App.Game.DataSysMgr.GetDataSys(GameDataSys.User) as DataSysUser;
+        userData = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
         userData.Change += OnDataChange;
     }
     
@@ -92,7 +92,7 @@ public class AdventureChestInfoBoard : MonoBehaviour
     /// </summary>
     public void PopChestPanelIfFull()
     {
-        DataSysAdventure adventureData = App.Game.DataSysMgr.GetDataSys(GameDataSys.Adventure) as DataSysAdventure;
+        DataSysAdventure adventureData = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ADVENTURE) as DataSysAdventure;
         if (adventureData != null)
         {
             int earnedStarCount = adventureData == null ? 0 : adventureData.GetTotalLevelRank(instanceID);
@@ -121,7 +121,7 @@ public class AdventureChestInfoBoard : MonoBehaviour
     {
         Logger.LogYellow("Refresh chest state for instance ID: " + instanceID);
         
-        DataSysAdventure adventureData = App.Game.DataSysMgr.GetDataSys(GameDataSys.Adventure) as DataSysAdventure;
+        DataSysAdventure adventureData = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ADVENTURE) as DataSysAdventure;
 
         int earnedStarCount = adventureData == null ? 0 : adventureData.GetTotalLevelRank(instanceID);
         int totalStarCount  = App.Game.ConfigureMgr.InstanceConfMgr.GetInstanceTotalStarCount(instanceID);
@@ -195,7 +195,7 @@ public class AdventureChestInfoBoard : MonoBehaviour
             }
         }
 
-        DataSysAdventure adventureData = App.Game.DataSysMgr.GetDataSys(GameDataSys.Adventure) as DataSysAdventure;
+        DataSysAdventure adventureData = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ADVENTURE) as DataSysAdventure;
         int earnedStarCount = adventureData == null ? 0 : adventureData.GetTotalLevelRank(instanceID);
         List<int> counts = App.Game.ConfigureMgr.InstanceConfMgr.GetInstanceStarChestOpenCounts(instanceID);
         // An earned, unwithdrawn chest is shown as open and claimed. Any other chest opens the

@@ -145,7 +145,7 @@ public partial class AdventureHost : MonoBehaviour
         }
         else
         {
-            var dataAdventure = App.Game.DataSysMgr.GetDataSys(LittleEmpire2.GameLogic.DataSystem.GameDataSys.Adventure) as LittleEmpire2.GameLogic.DataSystem.DataSysAdventure;
+            var dataAdventure = App.Game.DataSysMgr.GetDataSys(LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_ADVENTURE) as LittleEmpire2.GameLogic.DataSystem.DataSysAdventure;
             firstLoadIslandIndex = App.Game.ConfigureMgr.InstanceConfMgr.GetIslandIndex(dataAdventure.GetFirstLockedInstanceIndex() - 1);
         }
 

@@ -188,8 +188,8 @@ public class AdventureLevelButton : MonoBehaviour
         // button.
         heroObj = null;
 
-        DataSysAdventure dsAdventrue = (DataSysAdventure)App.Game.DataSysMgr.GetDataSys(DataSysID.DSID_ADVENTURE);
-		DataSysUser dsUser = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysID.DSID_USER);
+        DataSysAdventure dsAdventrue = (DataSysAdventure)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ADVENTURE);
+		DataSysUser dsUser = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER);
         InstanceLevelConfig levelConfig = App.Game.ConfigureMgr.InstanceConfMgr.GetInstanceLevelConfig(levelID);
 
         // Hard levels show "BOSS" instead of their index number.
@@ -270,7 +270,7 @@ public class AdventureLevelButton : MonoBehaviour
             // hero applies.
             int targetGID = ScenarioFrameWrapper.QueryFirstSuitableHero().gid;
 
-            var dsWarrior = (DataSysWarrior)App.Game.DataSysMgr.GetDataSys(DataSysID.DSID_WARRIOR);
+            var dsWarrior = (DataSysWarrior)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_WARRIOR);
             if (dsWarrior != null)
             {
                 if (dsWarrior.CarryedHeros.Exists(id =>
@@ -312,13 +312,13 @@ public class AdventureLevelButton : MonoBehaviour
 
     private void OnClick()
     {
-        DataSysAdventure dsAdventrue = (DataSysAdventure)App.Game.DataSysMgr.GetDataSys(DataSysID.DSID_ADVENTURE);
+        DataSysAdventure dsAdventrue = (DataSysAdventure)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ADVENTURE);
         if (!dsAdventrue.IsLevelLocked(levelID))
         {
             // The toast shows MinUserLevel + 1, while entry is blocked only when the user level is
             // below MinUserLevel.
             int levelMinRequirement = App.Game.ConfigureMgr.InstanceConfMgr.GetInstanceLevelConfig(levelID).MinUserLevel;
-			DataSysUser dsUser = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysID.DSID_USER);
+			DataSysUser dsUser = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER);
 			int userCurrentLevel = dsUser.ViewUser.level;
             if (userCurrentLevel < levelMinRequirement)
             {

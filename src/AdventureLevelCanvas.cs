@@ -186,7 +186,7 @@ public class AdventureLevelCanvas : MonoBehaviour
 	
 		ChapterTitleLabel.text = App.Game.ConfigureMgr.InstanceConfMgr.GetInstanceName(instanceID);
 	
-		DataSysAdventure dsAdventrue = (DataSysAdventure)App.Game.DataSysMgr.GetDataSys(DataSysID.DSID_ADVENTURE);
+		DataSysAdventure dsAdventrue = (DataSysAdventure)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ADVENTURE);
 
         int newlyOpenLevelID = dsAdventrue.NewlyRankedLevelID.HasValue ? dsAdventrue.NewlyRankedLevelID.Value : 0;
         // Kept away from int.MaxValue so a later comparison cannot overflow.

@@ -165,7 +165,7 @@ public class AdventureLevelInfoFrameWrapper : MonoBehaviour
     {
         // This subscribes to user data changes; OnDestroy unsubscribes so the event does not keep
         // a destroyed panel alive.
-        userDataForEvent = App.Game.DataSysMgr.GetDataSys((uint) DataSysType.eUser) as DataSysUser;
+        userDataForEvent = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
         userDataForEvent.Change += OnDataChange;
     }
 
@@ -255,7 +255,7 @@ public class AdventureLevelInfoFrameWrapper : MonoBehaviour
 
     void RefreshUI()
     {
-        adventureData = App.Game.DataSysMgr.GetDataSys((uint)DataSysType.eAdventure) as DataSysAdventure;
+        adventureData = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ADVENTURE) as DataSysAdventure;
 
         // Setup of the toggles runs once, on the first refresh; while initializingToggle is true,
         // OnSelectionChange ignores toggle events, so setting the first toggle here does not feed
@@ -388,8 +388,8 @@ public class AdventureLevelInfoFrameWrapper : MonoBehaviour
 
     void OnSweepCoolingDown(int difficulty)
     {
-        DataSysUser dataSysUser = (DataSysUser)App.Game.DataSysMgr.GetDataSys((uint)DataSysType.eUser);
-        DataSysShop dataSysShop = App.Game.DataSysMgr.GetDataSys((uint)DataSysType.eShop) as DataSysShop;
+        DataSysUser dataSysUser = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER);
+        DataSysShop dataSysShop = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_SHOP) as DataSysShop;
         int sweepItemID = App.Game.ConfigureMgr.Cfg.globalConf.sweepItemId;
         int sweepItemStoreID = App.Game.ConfigureMgr.Cfg.globalConf.sweepItemShopGid;
         int requiredMojo = dataSysShop.CalSingleShopItemMojo(sweepItemStoreID);
@@ -492,9 +492,9 @@ public class AdventureLevelInfoFrameWrapper : MonoBehaviour
 
     public void Sweep(bool once)
     {
-        DataSysUser userData = (DataSysUser)App.Game.DataSysMgr.GetDataSys((uint)DataSysType.eUser);
+        DataSysUser userData = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER);
         var vipConf = App.Game.ConfigureMgr.GetVipConf(userData.ViewUser.vip.vipLevel);
-        DataSysAdventure dataSysAdventure = App.Game.DataSysMgr.GetDataSys((uint)DataSysType.eAdventure) as DataSysAdventure;
+        DataSysAdventure dataSysAdventure = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ADVENTURE) as DataSysAdventure;
         int sweepTimesLeft = dataSysAdventure.GetLevelSweepCountLeft(config.LevelID);
         // Single sweep asks for at most one run; with zero runs left this gives 0, which the
         // sweepTimesLeft == 0 branch below catches before any item or stamina check. A full sweep
@@ -683,8 +683,8 @@ public class AdventureLevelInfoFrameWrapper : MonoBehaviour
 
     public void OnFightBtn()
     {
-        DataSysUser userData = (DataSysUser)App.Game.DataSysMgr.GetDataSys((uint)DataSysType.eUser);
-        DataSysAdventure adventureData = App.Game.DataSysMgr.GetDataSys((uint)DataSysType.eAdventure) as DataSysAdventure;
+        DataSysUser userData = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER);
+        DataSysAdventure adventureData = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ADVENTURE) as DataSysAdventure;
         int rank = adventureData.GetLevelRank(config.LevelID);
 
         // Difficulty indexes are compared with the level's star rank, so a difficulty opens only

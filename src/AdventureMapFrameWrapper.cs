@@ -44,7 +44,7 @@ public class AdventureMapFrameWrapper : MonoBehaviour
 		// shortened width.
 		this.EXProgressFullLength = this.BaseType.ExProgress.width;
 		this.StaminaProgressFullLength = this.BaseType.StaminaProgress.width;
-		var adventureDataSys = (DataSysAdventure)App.Game.DataSysMgr.GetDataSys(DataSysName.ADVENTURE);
+		var adventureDataSys = (DataSysAdventure)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ADVENTURE);
 		// Pending chapter rewards are taken and cleared in one call, so they are shown once, when
 		// the screen starts.
 		var instanceRewards = adventureDataSys.PopInstanceRewardsAndClear();
@@ -82,7 +82,7 @@ public class AdventureMapFrameWrapper : MonoBehaviour
 		// subscribed to.
 		if (userData == null)
 		{
-			userData = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysName.USER);
+			userData = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER);
 		}
 		userData.Change += OnDataChange;
 	}
@@ -138,7 +138,7 @@ public class AdventureMapFrameWrapper : MonoBehaviour
 		bool flag = Mode == AdventureMode.Normal;
 		this.BaseType.ChestGroup.SetActive(flag);
 		this.BaseType.ModeLabel.text = MultilanguageMgr.GetMutiText(flag ? "text_1066" : "text_1065");
-		DataSysUser dataSysUser = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysName.USER);
+		DataSysUser dataSysUser = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER);
 		// Stored levels start at zero, so one is added for display; level 0 shows as 1.
 		this.BaseType.LevelLabel.text = MultilanguageMgr.GetMutiText("extra_level") + (dataSysUser.ViewUser.level + 1);
 		int xp = dataSysUser.ViewUser.xp;
@@ -166,7 +166,7 @@ public class AdventureMapFrameWrapper : MonoBehaviour
 		this.BaseType.StaminaProgress.width = ((stamina2 == 0) ? StaminaProgressFullLength : Mathf.Min(StaminaProgressFullLength * stamina / stamina2, StaminaProgressFullLength));
 		this.BaseType.StaminaProgress.gameObject.SetActive(stamina > 0 || stamina2 == 0);
 		this.BaseType.PrevChapterBtn.isEnabled = CanNavigateToChapter(CurrentChapterIndex - 1);
-		DataSysAdventure dataSysAdventure = (DataSysAdventure)App.Game.DataSysMgr.GetDataSys(DataSysName.ADVENTURE);
+		DataSysAdventure dataSysAdventure = (DataSysAdventure)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ADVENTURE);
 		int instanceID = App.Game.ConfigureMgr.InstanceConfMgr.GetInstanceLevelConfig(dataSysAdventure.LastLevelID).InstanceID;
 		int instanceIndex = App.Game.ConfigureMgr.InstanceConfMgr.GetInstanceIndex(instanceID);
 		int instanceCount = App.Game.ConfigureMgr.InstanceConfMgr.GetInstanceCount();
@@ -242,7 +242,7 @@ public class AdventureMapFrameWrapper : MonoBehaviour
 	private int lastNavigatableChapterIndex;
 	public void OnNextChapter()
 	{
-		var adventureDataSys = (DataSysAdventure)App.Game.DataSysMgr.GetDataSys(DataSysName.ADVENTURE);
+		var adventureDataSys = (DataSysAdventure)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ADVENTURE);
 		var instanceID = App.Game.ConfigureMgr.InstanceConfMgr.GetInstanceLevelConfig(adventureDataSys.LastLevelID).InstanceID;
 		Logger.LogYellow("OnNextChapter invoked, current index: " + CurrentChapterIndex + ", last navigatable index: " + lastNavigatableChapterIndex);
 		var targetChapterIndex = CurrentChapterIndex + 1;
@@ -266,7 +266,7 @@ public class AdventureMapFrameWrapper : MonoBehaviour
 		{
 			App.Game.NewbieGuideMgr.NextStep();
 		}
-		var userDataSys = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysName.USER);
+		var userDataSys = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER);
 		if (userDataSys.ViewUser.level < App.Game.ConfigureMgr.Cfg.globalConf.eliteInstanceOpenLevel)
 		{
 			// The open level is stored zero-based, so one is added to match the level the player
@@ -276,7 +276,7 @@ public class AdventureMapFrameWrapper : MonoBehaviour
 		}
 		Mode = (Mode == AdventureMode.Normal) ? AdventureMode.Elite : AdventureMode.Normal;
 		Logger.LogYellow("OnSwitchMode invoked, switch to: " + Mode);
-		var dataSysAdventure = (DataSysAdventure)App.Game.DataSysMgr.GetDataSys(DataSysName.ADVENTURE);
+		var dataSysAdventure = (DataSysAdventure)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ADVENTURE);
 		int levelID = (Mode == AdventureMode.Elite) ? dataSysAdventure.LastEliteLevelID : dataSysAdventure.LastLevelID;
 		var instanceConfigMgr = App.Game.ConfigureMgr.InstanceConfMgr;
 		// Jumps to the chapter of the last level played in the new mode, clamped so the index
@@ -304,7 +304,7 @@ public class AdventureMapFrameWrapper : MonoBehaviour
 	}
 	public void OnDailyTaskBtn()
 	{
-		var userDataSys = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysName.USER);
+		var userDataSys = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER);
 		int conditionLevel = App.Game.ConfigureMgr.Cfg.globalConf.dailyTaskOpenLevel;
 		if (userDataSys.ViewUser.level >= conditionLevel)
 		{
@@ -325,7 +325,7 @@ public class AdventureMapFrameWrapper : MonoBehaviour
 		// Cleared first so the indicator turns off when no task is ready. Status 1 marks a task as
 		// ready; unlike the daily loop, this one does not stop at the first match.
 		BaseType.NewTaskIndicator.SetActive(false);
-		DataSysTaskList dataSysTaskList = App.Game.DataSysMgr.GetDataSys(DataSysName.TASKLIST) as DataSysTaskList;
+		DataSysTaskList dataSysTaskList = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_TASKLIST) as DataSysTaskList;
 		foreach (TaskInfo current in dataSysTaskList.TaskDic.Values)
 		{
 			if (current.TaskType == 1 && current.Task.status == 1)
@@ -340,7 +340,7 @@ public class AdventureMapFrameWrapper : MonoBehaviour
 		if (BaseType.NewDailyTaskIndicator != null)
 		{
 			BaseType.NewDailyTaskIndicator.SetActive(false);
-			DataSysTaskList dataSysTaskList = App.Game.DataSysMgr.GetDataSys(DataSysName.TASKLIST) as DataSysTaskList;
+			DataSysTaskList dataSysTaskList = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_TASKLIST) as DataSysTaskList;
 			foreach (TaskInfo current in dataSysTaskList.DailyTaskDic.Values)
 			{
 				if (current.TaskType == 2 && current.DailyTask.status == 1)

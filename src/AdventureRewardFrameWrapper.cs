@@ -49,7 +49,7 @@ public class AdventureRewardFrameWrapper : MonoBehaviour
 	public UIGrid[] Grid;
 	private void Start()
 	{
-		userData = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysName.USER);
+		userData = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER);
 		userData.Change += OnDataChange;
 	}
 	private void OnDestroy()
@@ -70,7 +70,7 @@ public class AdventureRewardFrameWrapper : MonoBehaviour
 	}
 	private void RefreshUI()
 	{
-		var dataSysAdventure = (DataSysAdventure)App.Game.DataSysMgr.GetDataSys(DataSysName.ADVENTURE);
+		var dataSysAdventure = (DataSysAdventure)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ADVENTURE);
 		// Stars count as zero when there is no adventure data. Later in this method the data is
 		// used without that check.
 		var totalStarCount = (dataSysAdventure == null) ? 0 : dataSysAdventure.GetTotalLevelRank(instanceID);
@@ -136,7 +136,7 @@ public class AdventureRewardFrameWrapper : MonoBehaviour
 	}
 	public void WithdrawImpl(int level)
 	{
-		var dataSysAdventure = (DataSysAdventure)App.Game.DataSysMgr.GetDataSys(DataSysName.ADVENTURE);
+		var dataSysAdventure = (DataSysAdventure)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ADVENTURE);
 		var totalStarCount = (dataSysAdventure == null) ? 0 : dataSysAdventure.GetTotalLevelRank(instanceID);
 		var starChestOpenCounts = App.Game.ConfigureMgr.InstanceConfMgr.GetInstanceStarChestOpenCounts(instanceID);
 		// The star count is checked on the client only to show the toast early; the chest is still

@@ -151,7 +151,7 @@ baseType.FinishIndicatorTweener.PlayForward();
 LittleEmpire2.GameLogic.UI.LogicFrame.AdventureSweepResultFrame.Instance.IsAnimating = false;
 
 //random event
-var type = LittleEmpire2.App.Game.DataSysMgr.GetDataSys((int)LittleEmpire2.GameData.DataSysType.DSYS_RANDOM_EVENTS) as LittleEmpire2.GameLogic.DataSystem.DataSysRandomEvent;
+var type = LittleEmpire2.App.Game.DataSysMgr.GetDataSys((int)LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_RANDOM_EVENT) as LittleEmpire2.GameLogic.DataSystem.DataSysRandomEvent;
 type.CheckHightlightEvent();
 if (LittleEmpire2.App.Game.GameStateMgr.ActiveState is LittleEmpire2.GameLogic.GameState.BuildingState)
 {

@@ -50,7 +50,7 @@ public class AllianceAdvAllocMemberItem : MonoBehaviour {
         if (uid > 0)
         {
             showTitle(false);
-            DataSysUser dataSysUser = App.Game.DataSysMgr.GetDataSys(DataSysMgr.DATA_ID_USER) as DataSysUser;
+            DataSysUser dataSysUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
             view.PBViewAllianceMember info = dataSysUser.GetAllianceMember(uid);
             // If the member is not found, uid and gid keep their old values, so OnConfirm would
             // send those values.

@@ -122,7 +122,7 @@ public class AllianceAdventureCanvas : MonoBehaviour {
 	}
 
 	private void UpdateLevelModelState(int levelid) {
-		var dsAlliance = App.Game.DataSysMgr.GetDataSys(LittleEmpire2.GameLogic.DataSystemDefine.Alliance) as LittleEmpire2.GameLogic.DataSystem.DataSysAlliance;
+		var dsAlliance = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ALLIANCE) as LittleEmpire2.GameLogic.DataSystem.DataSysAlliance;
 		var allianceData = dsAlliance.GetAllianceInstanceByIndex(islandIndex);
 		// Island state 2 greys every model; otherwise a level is grey only when its level state is
 		// 0.
@@ -180,7 +180,7 @@ public class AllianceAdventureCanvas : MonoBehaviour {
 	}
 
 	private void BuildIslandButtons() {
-		var dsAlliance = App.Game.DataSysMgr.GetDataSys(LittleEmpire2.GameLogic.DataSystemDefine.Alliance) as LittleEmpire2.GameLogic.DataSystem.DataSysAlliance;
+		var dsAlliance = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ALLIANCE) as LittleEmpire2.GameLogic.DataSystem.DataSysAlliance;
 		var islandMgr = App.Game.ConfigureMgr.AllianceInstanceConfigMgr;
 		ClearButtons();
 		islandButtons = new AllianceAdventureIslandButton[islandAnchors.Length];
@@ -197,7 +197,7 @@ public class AllianceAdventureCanvas : MonoBehaviour {
 	}
 
 	private void BuildLevelButtons() {
-		var dsAlliance = App.Game.DataSysMgr.GetDataSys(LittleEmpire2.GameLogic.DataSystemDefine.Alliance) as LittleEmpire2.GameLogic.DataSystem.DataSysAlliance;
+		var dsAlliance = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ALLIANCE) as LittleEmpire2.GameLogic.DataSystem.DataSysAlliance;
 		var islandMgr = App.Game.ConfigureMgr.AllianceInstanceConfigMgr;
 		var islandConfig = islandMgr.GetIslandConfig (this.islandIndex);
 		var dsInstance = dsAlliance.GetAllianceInstanceByInstId(islandConfig.InstanceID);

@@ -110,7 +110,7 @@ public class AllianceAdventureDamageItem : MonoBehaviour {
         }
         Damage.text = args.Info.dps.ToString();
         
-        DataSysUser dataSysUser = App.Game.DataSysMgr.GetDataSys(DataSysMgr.DATA_ID_USER) as DataSysUser;
+        DataSysUser dataSysUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
 
         view.PBViewAllianceMember allianceInfo = dataSysUser.GetAllianceMember(args.Info.userId);
         if (allianceInfo == null)

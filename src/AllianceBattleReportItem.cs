@@ -37,7 +37,7 @@ public class AllianceBattleReportItem : MonoBehaviour {
 	void InitiateByData(object data) {
         report = (PBAllianceWarReportList.PBWarSimpleView)data;
 
-		DataSysUser d=Game.DataSysMgr.GetDataSys(DataSysType.DATA_USER) as DataSysUser;
+		DataSysUser d=Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
 		PBViewAllianceSimple our = d.ViewUser.alliance.allianceSimple;
 
 		LeftIcon.RefreshItemByGid(our.icon, 0, 0);

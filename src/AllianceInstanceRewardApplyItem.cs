@@ -27,7 +27,7 @@ public class AllianceInstanceRewardApplyItem : MonoBehaviour {
     /// </summary>
     public void InitAllianceInstanceRewardApplyItem(long Id, int gid, int rank)
     {
-        DataSysUser dataSysUser = App.Game.DataSysMgr.GetDataSys(DataSysMgr.DATA_ID_USER) as DataSysUser;
+        DataSysUser dataSysUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
         view.PBViewAllianceMember info = dataSysUser.GetAllianceMember(Id);
         if (info == null)
         {

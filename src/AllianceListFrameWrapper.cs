@@ -83,7 +83,7 @@ public class AllianceListFrameWrapper : UnityEngine.MonoBehaviour
             }
         }
 
-        DataSysUser dataUser = App.Game.DataSysMgr.GetDataSys((uint)LittleEmpire2.GameLogic.DataSystem.DataSysMgr.DataSysID.TypeUsers)as DataSysUser;
+        DataSysUser dataUser = App.Game.DataSysMgr.GetDataSys(LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_USER)as DataSysUser;
 
         // A player already in an alliance cannot create or browse for one, so only the ranking tab
         // is left and it starts selected.
@@ -125,7 +125,7 @@ public class AllianceListFrameWrapper : UnityEngine.MonoBehaviour
             listPopulatorRank.transform.parent.gameObject.SetActive(true);
         }
 
-        DataSysAlliance dataAlliance = App.Game.DataSysMgr.GetDataSys((uint)DataSysMgr.DataSysID.TypeAlliance) as DataSysAlliance;
+        DataSysAlliance dataAlliance = App.Game.DataSysMgr.GetDataSys(LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_ALLIANCE) as DataSysAlliance;
 
         var items = new ArrayList();
 
@@ -145,8 +145,8 @@ public class AllianceListFrameWrapper : UnityEngine.MonoBehaviour
 
     void RefreshAllianceByRandom ()
     {
-        DataSysAlliance dataAlliance = App.Game.DataSysMgr.GetDataSys((uint)DataSysMgr.DataSysID.TypeAlliance) as DataSysAlliance;
-        DataSysUser dataUser = App.Game.DataSysMgr.GetDataSys((uint)LittleEmpire2.GameLogic.DataSystem.DataSysMgr.DataSysID.TypeUsers) as DataSysUser;
+        DataSysAlliance dataAlliance = App.Game.DataSysMgr.GetDataSys(LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_ALLIANCE) as DataSysAlliance;
+        DataSysUser dataUser = App.Game.DataSysMgr.GetDataSys(LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_USER) as DataSysUser;
 
         var items = new ArrayList();
         // Alliances the player has applied to come first, and their keys filter them out of the

@@ -42,7 +42,7 @@ public class AllianceMainFrameWrapper : UnityEngine.MonoBehaviour
     /// </summary>
     void RefreshApplyListNumer()
     {
-        DataSysUser dataUser = App.Game.DataSysMgr.GetDataSys((uint)LittleEmpire2.GameLogic.DataSystem.DataSysMgr.DataSysID.TypeUsers)as DataSysUser;
+        DataSysUser dataUser = App.Game.DataSysMgr.GetDataSys(LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_USER)as DataSysUser;
         int applicantCount = dataUser.ViewUser.alliance.applicant.Count;
         // The count labels and the management indicator are hidden when there are no applicants.
         ApplyNum.gameObject.SetActive(0 != applicantCount);
@@ -62,7 +62,7 @@ public class AllianceMainFrameWrapper : UnityEngine.MonoBehaviour
 
     public void RefreshIcon()
     {
-        DataSysUser dataUser = App.Game.DataSysMgr.GetDataSys((uint)LittleEmpire2.GameLogic.DataSystem.DataSysMgr.DataSysID.TypeUsers) as DataSysUser;
+        DataSysUser dataUser = App.Game.DataSysMgr.GetDataSys(LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_USER) as DataSysUser;
         var allianceSimple = dataUser.ViewUser.alliance.allianceSimple;
 
         Icon.RefreshItemByGid(allianceSimple.icon, 0);
@@ -70,7 +70,7 @@ public class AllianceMainFrameWrapper : UnityEngine.MonoBehaviour
 
     void InitAllianceInformation ()
     {
-        DataSysUser dataUser = App.Game.DataSysMgr.GetDataSys((uint)LittleEmpire2.GameLogic.DataSystem.DataSysMgr.DataSysID.TypeUsers)as DataSysUser;
+        DataSysUser dataUser = App.Game.DataSysMgr.GetDataSys(LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_USER)as DataSysUser;
         var allianceSimple = dataUser.ViewUser.alliance.allianceSimple;
 
         Icon.RefreshItemByGid(allianceSimple.icon, 0);
@@ -137,7 +137,7 @@ public class AllianceMainFrameWrapper : UnityEngine.MonoBehaviour
     /// </summary>
     public void CheckAllianceSing ()
     {
-        DataSysUser dataUser = App.Game.DataSysMgr.GetDataSys((uint)LittleEmpire2.GameLogic.DataSystem.DataSysMgr.DataSysID.TypeUsers) as DataSysUser;
+        DataSysUser dataUser = App.Game.DataSysMgr.GetDataSys(LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_USER) as DataSysUser;
 
         // Unlike InitAllianceInformation, this guards against no alliance and a missing member
         // entry.

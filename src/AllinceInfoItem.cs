@@ -32,7 +32,7 @@ public class AllinceInfoItem : MonoBehaviour {
 	/// </summary>
 	void InitAllianceItem(view.PBViewAllianceSimple alliance){
 		this.cachedAlliance = alliance;
-		DataSysUser d=Game.DataSysMgr.GetDataSys(DataSysType.DATA_USER) as DataSysUser;
+		DataSysUser d=Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
 		Icon.RefreshItemByGid(alliance.icon, 0, 0);
 		Score.text=alliance.score.ToString();
 		Name.text=alliance.allianceName.ToString();

@@ -39,7 +39,7 @@ public class AllinceMemberItem : MonoBehaviour {
 		else{
 			StatusIcon.spriteName="null";
 		}
-		DataSysUser d=Game.DataSysMgr.GetDataSys(DataSysType.DATA_USER) as DataSysUser;
+		DataSysUser d=Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
 		// The player's own row is tinted so it stands out. Every other row is reset to white,
 		// because rows are reused.
 		if (d.ViewUser.userInfo.id == member.id)
@@ -55,7 +55,7 @@ public class AllinceMemberItem : MonoBehaviour {
 	
     void OnClick()
     {
-		DataSysUser dataUser = Game.DataSysMgr.GetDataSys(DataSysType.DATA_USER) as DataSysUser;
+		DataSysUser dataUser = Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
 		// Tapping your own row does nothing.
 		if (member.id == dataUser.ViewUser.userInfo.id)
 			return;

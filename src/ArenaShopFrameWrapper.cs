@@ -67,7 +67,7 @@ public class ArenaShopFrameWrapper : MonoBehaviour {
     {
         // Runs after a buy succeeds. It rereads the arena score and lets every row update its own
         // bought state, without rebuilding the list.
-        DataSysUser dsUser = (DataSysUser)App.Game.DataSysMgr.GetDataSys(SysDefine.SYS_USER);
+        DataSysUser dsUser = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER);
         Score.text = dsUser.ViewUser.arena.score.ToString();
         foreach (KeyValuePair<int, GameObject> kv in shopObjs)
         {
@@ -85,7 +85,7 @@ public class ArenaShopFrameWrapper : MonoBehaviour {
     ///刷新购买成功后的联盟兑换项
     private void RefreshBuyAllianceShopItem()
     {
-        DataSysUser dsUser = (DataSysUser)App.Game.DataSysMgr.GetDataSys(SysDefine.SYS_USER);
+        DataSysUser dsUser = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER);
         Score.text = dsUser.ViewUser.allianceMember.allianceCoin.ToString();
         foreach (KeyValuePair<int, GameObject> kv in shopObjs)
         {
@@ -101,7 +101,7 @@ public class ArenaShopFrameWrapper : MonoBehaviour {
     ///刷新购买成功战争兑换项
     private void RefreshBuyCrusadeShopItem()
     {
-        DataSysUser dsUser = (DataSysUser)App.Game.DataSysMgr.GetDataSys(SysDefine.SYS_USER);
+        DataSysUser dsUser = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER);
         // This reads crusadeCoin directly, while InitWarShopItemList checks crusade for null
         // before showing the coin.
         Score.text = dsUser.ViewUser.crusadeCoin.ToString();
@@ -129,7 +129,7 @@ public class ArenaShopFrameWrapper : MonoBehaviour {
         //竞技场商店物品信息列表
         Dictionary<int, PBArenaShopConf> conf = App.Game.ConfigureMgr.GetBattleShopDic();
         //用户信息
-        DataSysUser dsUser = (DataSysUser)App.Game.DataSysMgr.GetDataSys(SysDefine.SYS_USER);
+        DataSysUser dsUser = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER);
         //已购买记录
         Dictionary<int, PBViewUserBuyRecord> disBuyRecord = dsUser.ViewUser.buyRecord.ToDictionary(dic => dic.gid);
         //初始化商店列表
@@ -177,7 +177,7 @@ public class ArenaShopFrameWrapper : MonoBehaviour {
         //联盟商店物品信息列表
         Dictionary<int, PBAllianceShopConf> conf = App.Game.ConfigureMgr.GetAllianceShopDic();
         //用户信息
-        DataSysUser dsUser = (DataSysUser)App.Game.DataSysMgr.GetDataSys(SysDefine.SYS_USER);
+        DataSysUser dsUser = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER);
         //已购买记录
         Dictionary<int, PBViewUserBuyRecord> disBuyRecord = dsUser.ViewUser.buyRecord.ToDictionary(dic => dic.gid);
         //初始化商店列表
@@ -222,7 +222,7 @@ public class ArenaShopFrameWrapper : MonoBehaviour {
         //战争商店物品信息列表
         Dictionary<int, PBCrusadeShopConf> conf = App.Game.ConfigureMgr.GetCrusadeShopDic();
         //用户信息
-        DataSysUser dsUser = (DataSysUser)App.Game.DataSysMgr.GetDataSys(SysDefine.SYS_USER);
+        DataSysUser dsUser = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER);
         //已购买记录
         Dictionary<int, PBViewUserBuyRecord> disBuyRecord = dsUser.ViewUser.buyRecord.ToDictionary(dic => dic.gid);
         //初始化商店列表

@@ -70,7 +70,7 @@ public class ArtSynItem : LotteryItem
         }
         else
         {
-            LittleEmpire2.GameLogic.DataSystem.DataSysUser dataSys = LittleEmpire2.App.Game.DataSysMgr.GetDataSys(GlobalType.DataSys_Yard) as LittleEmpire2.GameLogic.DataSystem.DataSysUser;             
+            LittleEmpire2.GameLogic.DataSystem.DataSysUser dataSys = LittleEmpire2.App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as LittleEmpire2.GameLogic.DataSystem.DataSysUser;             
             // Non-scroll artifacts count the unoccupied copies plus the one being used; scrolls
             // use the raw count.
             rNum = dataSys.GetUnoccupiedArtifactCount(viewArtifact.gid) + 1;
@@ -141,7 +141,7 @@ public class ArtSynItem : LotteryItem
 	public bool RefreshFragmentData()
 	{
 		this.showNumModel = this.ShowItemType;
-        LittleEmpire2.GameLogic.DataSystem.DataSysUser dataSys = LittleEmpire2.App.Game.DataSysMgr.GetDataSys(GlobalType.DataSys_Yard) as LittleEmpire2.GameLogic.DataSystem.DataSysUser;
+        LittleEmpire2.GameLogic.DataSystem.DataSysUser dataSys = LittleEmpire2.App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as LittleEmpire2.GameLogic.DataSystem.DataSysUser;
         // Looks up the view data again by the last gid. If it is missing, the slot falls back to
         // the masked zero-count state.
         viewArtifact = dataSys.GetViewHeroArtifact(dontHaveArtifactGid);
@@ -171,7 +171,7 @@ public class ArtSynItem : LotteryItem
 
     public void RefreshFragment(view.PBViewHeroArtifact viewArtifact)
     {
-        LittleEmpire2.GameLogic.DataSystem.DataSysUser dataSys = LittleEmpire2.App.Game.DataSysMgr.GetDataSys(GlobalType.DataSys_Yard) as LittleEmpire2.GameLogic.DataSystem.DataSysUser;
+        LittleEmpire2.GameLogic.DataSystem.DataSysUser dataSys = LittleEmpire2.App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as LittleEmpire2.GameLogic.DataSystem.DataSysUser;
         this.viewArtifact = viewArtifact;
         dontHaveArtifactGid = viewArtifact.gid;
         if (GlobalTypeExtension.IsScroll((GlobalType)viewArtifact.gid))
@@ -307,7 +307,7 @@ public class ArtSynItem : LotteryItem
             }
         }
 
-        LittleEmpire2.GameLogic.DataSystem.DataSysUser dataSysUser = LittleEmpire2.App.Game.DataSysMgr.GetDataSys(GlobalType.DataSys_Yard) as LittleEmpire2.GameLogic.DataSystem.DataSysUser;
+        LittleEmpire2.GameLogic.DataSystem.DataSysUser dataSysUser = LittleEmpire2.App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as LittleEmpire2.GameLogic.DataSystem.DataSysUser;
         foreach (var artifactGidItem in _subArtifacts)
         {
             int fragmentGid = artifactGidItem;

@@ -117,7 +117,7 @@ public class ArtifactAdventureListWrapper : MonoBehaviour
             }
         }
 
-        DataSysUser dsUser = (DataSysUser)App.Game.DataSysMgr.GetDataSys(SysDefine.SYS_USER);
+        DataSysUser dsUser = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER);
 
         foreach (int fragmentGid in synthesisMatrialList)
         {
@@ -139,7 +139,7 @@ public class ArtifactAdventureListWrapper : MonoBehaviour
     /// </summary>
     private void GoToLoot()
     {
-		DataSysUser user = (DataSysUser)App.Game.DataSysMgr.GetDataSys(SysDefine.SYS_USER);
+		DataSysUser user = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER);
 
 		int  lootOpenLevel = App.Game.ConfigureMgr.Cfg.globalConf.grabOpenLevel;
 		// grabOpenLevel counts from 0. The toast shows it plus 1, so a value of 9 is shown as
@@ -155,7 +155,7 @@ public class ArtifactAdventureListWrapper : MonoBehaviour
 
         if (CanThisArtifactBeLooted(fragConfig.synthesisArtifactGid))
         {
-            DataSysUser dsUser = (DataSysUser)App.Game.DataSysMgr.GetDataSys(SysDefine.SYS_USER);
+            DataSysUser dsUser = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER);
             int powerShopGid = App.Game.ConfigureMgr.Cfg.globalConf.powerShopGid;
             // With 1 stamina or less on the stamina item version, the buy stamina dialog opens
             // instead of the loot list.
@@ -180,9 +180,9 @@ public class ArtifactAdventureListWrapper : MonoBehaviour
     /// </summary>
     public void BuyStamina()
     {
-        DataSysUser dsUser = (DataSysUser)App.Game.DataSysMgr.GetDataSys(SysDefine.SYS_USER);
+        DataSysUser dsUser = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER);
         PBStoreConf conf = App.Game.ConfigureMgr.GetStoreItemConf(GlobalType.ITEM_STAMINA, 0);
-        DataSysShop shopdata = (DataSysShop)App.Game.DataSysMgr.GetDataSys(SysDefine.SYS_SHOP);
+        DataSysShop shopdata = (DataSysShop)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_SHOP);
         int mojo = shopdata.CalSingleShopItemMojo(GlobalType.ITEM_STAMINA);
         if (!ShopFrame.Instance.HasEnoughMojo(mojo))
         {
@@ -203,7 +203,7 @@ public class ArtifactAdventureListWrapper : MonoBehaviour
     /// </summary>
     public void UserItem()
     {
-        DataSysUser dsUser = (DataSysUser)App.Game.DataSysMgr.GetDataSys(SysDefine.SYS_USER);
+        DataSysUser dsUser = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER);
         PBViewItem item = dsUser.GetItem(GlobalType.ITEM_STAMINA);
         if (item == null || item.count <= 0)
         {
@@ -224,7 +224,7 @@ public class ArtifactAdventureListWrapper : MonoBehaviour
             GoToLootButton.SetActive(false);
         }
 
-		DataSysUser userData = (DataSysUser)App.Game.DataSysMgr.GetDataSys(SysDefine.SYS_USER);
+		DataSysUser userData = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER);
 
         ItemDescriptionLabel.text = string.Empty;
         SoulIconItem.SetActive(false);

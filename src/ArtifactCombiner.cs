@@ -295,7 +295,7 @@ public class ArtifactCombiner : MonoBehaviour
         totalComponents = artifactConf.synConf.Count;
 
         // 需要特殊处理图标和名字
-        var userDataSys = (DataSysUser)LittleEmpire2.App.Game.DataSysMgr.GetDataSys((int)DataSysOrderDefine.DataSys_User);
+        var userDataSys = (DataSysUser)LittleEmpire2.App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER);
         // The item stays hidden only when all three are true: it is not in chartArtGid, the
         // player's level is below showLevel, and there is no scroll fragment for it. A hidden item
         // is greyed out, its name shows the unlock level, and no slots are built.

@@ -46,7 +46,7 @@ public class ArtifactEnhanceFrameWrapper : MonoBehaviour
 	{
 		Current = this;
 		
-		DataSysUser userData = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysId.User);
+		DataSysUser userData = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER);
 		// Subscribed here and removed in OnDestroy; without the removal the user data would keep
 		// calling a destroyed panel.
 		userData.Change += OnDataChange;
@@ -59,7 +59,7 @@ public class ArtifactEnhanceFrameWrapper : MonoBehaviour
 			Current = null;
 		}
 		
-		DataSysUser userData = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysId.User);
+		DataSysUser userData = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER);
 		userData.Change -= OnDataChange;
 	}
 	

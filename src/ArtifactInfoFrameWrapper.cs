@@ -53,7 +53,7 @@ public class ArtifactInfoFrameWrapper : MonoBehaviour
 	{
 		RightButtonLabel.text = MultilanguageMgr.GetMutiText("text_325");
 		
-		userData = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysId.User);
+		userData = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER);
 		
 		userData.ArtifactChange += OnDataChange;
 	}
@@ -83,7 +83,7 @@ public class ArtifactInfoFrameWrapper : MonoBehaviour
 			if(isRichMode && targetHeroID != 0)
 			{
 				//Refresh in rich mode.
-				DataSysWarrior warriorData = (DataSysWarrior)App.Game.DataSysMgr.GetDataSys(DataSysId.Warrior);
+				DataSysWarrior warriorData = (DataSysWarrior)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_WARRIOR);
 				
 				PBViewHero heroData = warriorData.GetHero(targetHeroID);
 				// A hero with artifactGid 0 has no relic, and the view keeps the previous data.

@@ -117,7 +117,7 @@ public class ArtifactListItem : UnityEngine.MonoBehaviour
                 CountLabel.text = artifact.count.ToString();
             }
         } else {
-            DataSysUser userData = (DataSysUser)App.Game.DataSysMgr.GetDataSys((uint)eDataSys.eDataSys_User);
+            DataSysUser userData = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER);
             int ownCount = userData.ViewUser.artifacts.Count(e => e.gid == artifact.gid);
             if (CountLabel != null)
             {
@@ -260,7 +260,7 @@ public class ArtifactListItem : UnityEngine.MonoBehaviour
                     int selectCountInContainer = SelectionContainer.ContainArtifactCount(artifact.gid);
                     if (artifact.GetConfType() == (int)view.EArtifactType.HERO_TYPE)
                     {
-                        DataSysUser userData = (DataSysUser)App.Game.DataSysMgr.GetDataSys((uint)eDataSys.eDataSys_User);
+                        DataSysUser userData = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER);
                         var Currentartifacts = userData.ViewUser.artifacts;
                         int ownCount = Currentartifacts.Count(e => e.gid == artifact.gid);
                         // A hero artifact can be selected only while fewer of its gid are selected

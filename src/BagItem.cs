@@ -118,7 +118,7 @@ public class BagItem : MonoBehaviour
             startIndex = 0;
         BagFrameWrapper.NextRefreshStartIndex = startIndex;
 
-        var dataSysUser = App.Game.DataSysMgr.GetDataSys((int)DataSysType.USER) as DataSysUser;
+        var dataSysUser = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
         if (((GlobalType)gid).IsItem())
         {
             PBItemConf itemConf = App.Game.ConfigureMgr.GetItemConf(this.gid);

@@ -60,7 +60,7 @@ public class BattleHeroItem : MonoBehaviour {
 			Star.spriteName = UIUtils.GetStarSpriteByHeroStar(In.Hero.star);
 			if(HeroToBattleFrame.isOpenInCrusade)
 			{
-				DataSysUser user = App.Game.DataSysMgr.GetDataSys(DataSystemCategory.USER) as DataSysUser;
+				DataSysUser user = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
 				view.PBViewCrusade crusade = user.ViewUser.crusade;
 				// A hero already dead in the crusade shows the mask and no bars.
 				if (crusade.deadHeros.Contains(In.Hero.gid))

@@ -66,12 +66,12 @@ public class BattleItem : MonoBehaviour
             // to the next ranking reward.
             if (!BattleListFrame.viewMulServerPvpHeros)
             {
-                var dataList        = App.Game.DataSysMgr.GetDataSys(DataSysId.BattleList) as DataSysBattleList;
+                var dataList        = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_BATTLELIST) as DataSysBattleList;
                 TimeLabel.text      = SysUtil.SecToStr(dataList.RewardLeftTime);
             }
             else
             {
-                var dataUser        = App.Game.DataSysMgr.GetDataSys(DataSysId.User) as DataSysUser;
+                var dataUser        = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
                 TimeLabel.text      = SysUtil.SecToStr(dataUser.ViewUser.crossArenaInfo.leftToArenaFinish);    
             }
         }
@@ -102,7 +102,7 @@ public class BattleItem : MonoBehaviour
         
         if(In.Self)
         {
-            var dataUser    = App.Game.DataSysMgr.GetDataSys(DataSysId.User) as DataSysUser;
+            var dataUser    = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
 
             // Stored levels and ranks are zero-based, so the display adds 1. For example, level 9
             // shows as "Lv10" and rank 0 shows as "1".
@@ -205,7 +205,7 @@ public class BattleItem : MonoBehaviour
     {
         Info        = In;
 
-        DataSysUser dataSysUser = App.Game.DataSysMgr.GetDataSys(DataSysId.User) as DataSysUser;
+        DataSysUser dataSysUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
 
         if(RewardGroup != null)
         {
@@ -324,7 +324,7 @@ public class BattleItem : MonoBehaviour
     /// </summary>
     public void OnSweep()
     {
-        var dataSysUser = App.Game.DataSysMgr.GetDataSys(DataSysId.User) as DataSysUser;
+        var dataSysUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
 
         // The comparison uses the zero-based level while the toast shows the required level plus
         // one. This matches the "Lv" display.

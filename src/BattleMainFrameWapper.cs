@@ -318,17 +318,17 @@ public class BattleMainFrameWapper : MonoBehaviour
 	{
 		if (CurCrossArenaFormation == 1)
 		{
-			DataSysFormantion dataSysFormantion = (DataSysFormantion)App.Game.DataSysMgr.GetDataSys(DataSysManager.DATASYS_NAMES.DATA_SYS_FORMATION);
+			DataSysFormantion dataSysFormantion = (DataSysFormantion)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_FORMATION);
 			dataSysFormantion.SaveFormationToDisk(21);
 		}
 		else if (CurCrossArenaFormation == 2)
 		{
-			DataSysFormantion dataSysFormantion = (DataSysFormantion)App.Game.DataSysMgr.GetDataSys(DataSysManager.DATASYS_NAMES.DATA_SYS_FORMATION);
+			DataSysFormantion dataSysFormantion = (DataSysFormantion)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_FORMATION);
 			dataSysFormantion.SaveFormationToDisk(22);
 		}
 		else if (CurCrossArenaFormation == 3)
 		{
-			DataSysFormantion dataSysFormantion = (DataSysFormantion)App.Game.DataSysMgr.GetDataSys(DataSysManager.DATASYS_NAMES.DATA_SYS_FORMATION);
+			DataSysFormantion dataSysFormantion = (DataSysFormantion)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_FORMATION);
 			dataSysFormantion.SaveFormationToDisk(23);
 		}
 	}
@@ -459,7 +459,7 @@ public class BattleMainFrameWapper : MonoBehaviour
 		int num = 0;
 		carriedHeros.Clear();
 		carriedFriendHeros.Clear();
-		DataSysWarrior dataSysWarrior = (DataSysWarrior)App.Game.DataSysMgr.GetDataSys(DataSysManager.DATASYS_NAMES.DATA_SYS_WARRIOR);
+		DataSysWarrior dataSysWarrior = (DataSysWarrior)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_WARRIOR);
 		carriedHeros.AddRange(dataSysWarrior.CarryedHeros);
 		num += dataSysWarrior.CarryedHeros.Count;
 		// In cross arena the shared CarryedHeros list is overwritten with the heroes of the chosen
@@ -490,7 +490,7 @@ public class BattleMainFrameWapper : MonoBehaviour
 		}
 		if (Battle3DState.CurrentBattleType == EBattle3DType.eCrusade)
 		{
-			DataSysUser dataSysUser = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysManager.DATASYS_NAMES.DATA_SYS_USER);
+			DataSysUser dataSysUser = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER);
 			PBViewCrusade crusade = dataSysUser.ViewUser.crusade;
 			foreach (PBViewCrusade.PBFriendHero friendHero in crusade.friendHeros)
 			{
@@ -681,7 +681,7 @@ public class BattleMainFrameWapper : MonoBehaviour
 
 	public void RefreshUserInfo()
 	{
-		DataSysUser dataSysUser = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysManager.DATASYS_NAMES.DATA_SYS_USER);
+		DataSysUser dataSysUser = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER);
 		string userIcon = UIUtils.GetUserIcon(dataSysUser.ViewUser.userInfo.icon);
 		if (App.Game.NeedCg)
 		{
@@ -721,7 +721,7 @@ public class BattleMainFrameWapper : MonoBehaviour
 		}
 		case EBattle3DType.eChickRunFight:
 		{
-			DataSysChickenRun dataSysChickenRun = (DataSysChickenRun)App.Game.DataSysMgr.GetDataSys(DataSysManager.DATASYS_NAMES.DATA_SYS_CHICK_RUN);
+			DataSysChickenRun dataSysChickenRun = (DataSysChickenRun)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_CHICKEN_RUN);
 			string userIcon3 = UIUtils.GetUserIcon(dataSysChickenRun.CurrentLootTarget.owner.icon);
 			SetRightIconAndName(userIcon3, dataSysChickenRun.CurrentLootTarget.owner.nickname, dataSysChickenRun.CurrentLootTarget.owner.level + 1);
 			break;
@@ -758,7 +758,7 @@ public class BattleMainFrameWapper : MonoBehaviour
 			}
 			else if (Battle3DState.CurrentReportType == EBattle3DReportType.eChicken)
 			{
-				DataSysChickenRun dataSysChickenRun2 = (DataSysChickenRun)App.Game.DataSysMgr.GetDataSys(DataSysManager.DATASYS_NAMES.DATA_SYS_CHICK_RUN);
+				DataSysChickenRun dataSysChickenRun2 = (DataSysChickenRun)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_CHICKEN_RUN);
 				Battle3DState battle3DState2 = (Battle3DState)App.Game.GameStateMgr.GetState(8);
 				PBBattleReport pBBattleReport = dataSysChickenRun2.CachedLootPlaybackReports[battle3DState2.CurPlayingPlaybackIndex];
 				SetLeftIconAndName(UIUtils.GetUserIcon(pBBattleReport.attack.icon), pBBattleReport.attack.nickname, pBBattleReport.attack.level + 1);
@@ -906,7 +906,7 @@ public class BattleMainFrameWapper : MonoBehaviour
 			SoldierPanel.SetActive(true);
 			SmallControlBoard.SetActive(true);
 		}
-		DataSysUser dataSysUser = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysManager.DATASYS_NAMES.DATA_SYS_USER);
+		DataSysUser dataSysUser = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER);
 		SetLeftWallHp(dataSysUser.ViewUser.wallHp);
 		switch (Battle3DState.CurrentBattleType)
 		{
@@ -943,7 +943,7 @@ public class BattleMainFrameWapper : MonoBehaviour
 			{
 				InstanceLevelConfig instanceLevelConfig = App.Game.ConfigureMgr.InstanceConfMgr.GetInstanceLevelConfig(Battle3DState.CurrInstanceLevelConfig.LevelID);
 				SetRightWallHp(instanceLevelConfig.WallHp);
-				DataSysAdventure dataSysAdventure = (DataSysAdventure)App.Game.DataSysMgr.GetDataSys(DataSysManager.DATASYS_NAMES.DATA_SYS_ADVENTURE);
+				DataSysAdventure dataSysAdventure = (DataSysAdventure)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ADVENTURE);
 				int levelRank = dataSysAdventure.GetLevelRank(Battle3DState.CurrInstanceLevelConfig.LevelID);
 				if (Battle3DState.InstanceDifficulty < levelRank || Battle3DState.CurrInstanceLevelConfig.EnterStage == 0)
 				{
@@ -1010,7 +1010,7 @@ public class BattleMainFrameWapper : MonoBehaviour
 		{
 		case EBattle3DType.eInstance:
 		{
-			DataSysAdventure dataSysAdventure = (DataSysAdventure)App.Game.DataSysMgr.GetDataSys(DataSysManager.DATASYS_NAMES.DATA_SYS_ADVENTURE);
+			DataSysAdventure dataSysAdventure = (DataSysAdventure)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ADVENTURE);
 			int levelRank = dataSysAdventure.GetLevelRank(Battle3DState.CurrInstanceLevelConfig.LevelID);
 			// For an instance level with no rank yet, the saved auto-skill choice is not applied
 			// if this level is the player's latest level or one beyond it.
@@ -1114,7 +1114,7 @@ public class BattleMainFrameWapper : MonoBehaviour
 		EnemyHeadInfoObject.SetActive(true);
 		UserHeadInfoObject.SetActive(true);
 		CancelInvoke("ShowSurrenderButton");
-		DataSysUser dataSysUser = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysManager.DATASYS_NAMES.DATA_SYS_USER);
+		DataSysUser dataSysUser = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER);
 		showHintArrow = App.Game.NeedCg;
 		ChangeSpeedUpText(1);
 		UpdateHerosWalls();
@@ -1129,7 +1129,7 @@ public class BattleMainFrameWapper : MonoBehaviour
 			{
 			case EBattle3DType.eInstance:
 			{
-				DataSysAdventure dataSysAdventure = (DataSysAdventure)App.Game.DataSysMgr.GetDataSys(DataSysManager.DATASYS_NAMES.DATA_SYS_ADVENTURE);
+				DataSysAdventure dataSysAdventure = (DataSysAdventure)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ADVENTURE);
 				int levelRank = dataSysAdventure.GetLevelRank(Battle3DState.CurrInstanceLevelConfig.LevelID);
 				int num = ((!Battle3DState.CurrInstanceLevelConfig.IsNormalLevel) ? dataSysAdventure.LastEliteLevelID : dataSysAdventure.LastLevelID);
 				bool isLevelFinished = ((!Battle3DState.CurrInstanceLevelConfig.IsNormalLevel) ? dataSysAdventure.LastEliteInstanceFinished : dataSysAdventure.LastLevelFinished);
@@ -1200,7 +1200,7 @@ public class BattleMainFrameWapper : MonoBehaviour
 				break;
 			case EBattle3DType.eAbyss:
 			{
-				DataSysAbyss dataSysAbyss = (DataSysAbyss)App.Game.DataSysMgr.GetDataSys(DataSysManager.DATASYS_NAMES.DATA_SYS_ABYSS);
+				DataSysAbyss dataSysAbyss = (DataSysAbyss)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ABYSS);
 				SkipBattleButton.SetActive(3 == dataSysAbyss.GetLevelStar(Battle3DState.CurrAbyssConfig.LevelID));
 				AutoSkill.SetActive(true);
 				break;
@@ -1347,7 +1347,7 @@ public class BattleMainFrameWapper : MonoBehaviour
 		Hero[] array2 = army.Heros.ToArray();
 		if (array2.Length > 0)
 		{
-			DataSysWarrior dataSysWarrior = (DataSysWarrior)App.Game.DataSysMgr.GetDataSys(DataSysManager.DATASYS_NAMES.DATA_SYS_WARRIOR);
+			DataSysWarrior dataSysWarrior = (DataSysWarrior)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_WARRIOR);
 			// Heroes are sorted by type so that each one lands in a predictable skill-button slot.
 			// Slots whose hero is dead keep their hero and are passed over.
 			Array.Sort(array2, new CompareChain<Warrior>().Add((Warrior item) => item.Type));

@@ -64,7 +64,7 @@ public class BattleReportFrameWrapper : MonoBehaviour
         // Subscribes so the revenge button is re-evaluated whenever revenge data changes.
         // OnDestroy removes the handler, which keeps the data system from calling back into a
         // destroyed frame.
-        revengeDataForNotification = (DataSysRevenge)App.Game.DataSysMgr.GetDataSys(DataSysID.Revenge);        
+        revengeDataForNotification = (DataSysRevenge)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_REVENGE);        
         revengeDataForNotification.Change += OnDataChange;
     }
 
@@ -249,7 +249,7 @@ public class BattleReportFrameWrapper : MonoBehaviour
     /// </summary>
     private void RefreshRevegeBtn()
     {
-        DataSysRevenge datasysRevenge = (DataSysRevenge)App.Game.DataSysMgr.GetDataSys(DataSysID.Revenge);
+        DataSysRevenge datasysRevenge = (DataSysRevenge)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_REVENGE);
         bool enableRevenge = datasysRevenge.IsReportRevengable(item);
         RevengeIcon.alpha = enableRevenge ? 1f : 0.5f;
         RevengeIcon.GetComponent<UIButton>().isEnabled = enableRevenge;
@@ -555,7 +555,7 @@ public class BattleReportFrameWrapper : MonoBehaviour
 
     public void GoFight()
     {
-        DataSysUser datasysUser = App.Game.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
+        DataSysUser datasysUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
 
         // Stamina below the PvP cost offers two ways out: buying a ticket with mojo, or using one
         // the player already owns.
@@ -567,9 +567,9 @@ public class BattleReportFrameWrapper : MonoBehaviour
             string promt = MultilanguageMgr.GetMutiText("text_516");
             promt = promt.Replace("{0}", itemConf.power.ToString());
 
-            DataSysItem dataItem = App.Game.DataSysMgr.GetDataSys(DataSysID.Item) as DataSysItem;
-            DataSysUser dataUser = App.Game.DataSysMgr.GetDataSys(DataSysID.User) as DataSysUser;
-            DataSysShop shopData = App.Game.DataSysMgr.GetDataSys(DataSysID.Shop) as DataSysShop;
+            DataSysItem dataItem = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ITEM) as DataSysItem;
+            DataSysUser dataUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
+            DataSysShop shopData = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_SHOP) as DataSysShop;
             int havenMojio = shopData.CalSingleShopItemMojo(ArenaTicketItemID);
             string confirmText = MultilanguageMgr.GetMutiText("text_452");
             string cancelText = MultilanguageMgr.GetMutiText("text_453");

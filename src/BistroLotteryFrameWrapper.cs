@@ -641,7 +641,7 @@ public class BistroLotteryFrameWrapper : MonoBehaviour
         {
             PBWarriorItemConf heroConf = GameApp.Game.ConfigureMgr.GetWarriorConf(rewardType);
             currentHeroConf = heroConf;
-            var userData = GameApp.Game.DataSysMgr.GetDataSys((int)DataSysID.UserData) as DataSysUser;
+            var userData = GameApp.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
 
             RewardName.text = _T.GetMutiText(heroConf.nameId);
             RewardDesc.text = _T.GetMutiText(heroConf.descId);
@@ -653,7 +653,7 @@ public class BistroLotteryFrameWrapper : MonoBehaviour
             soulNum.text = string.Empty;
             if (!IsTenRecruit())
             {
-                DataSysWarrior warrior = GameApp.Game.DataSysMgr.GetDataSys((int)DataSysID.HeroData) as DataSysWarrior;
+                DataSysWarrior warrior = GameApp.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_WARRIOR) as DataSysWarrior;
                 Dictionary<long, PBViewHero> heroDic = warrior.GetHeroDic();
                 // Heroes of quality 3 or more get the full 3D reveal. Any hero gets it while the
                 // player owns 3 or fewer. Quality 4 uses surround type 1 and other qualities type
@@ -687,7 +687,7 @@ public class BistroLotteryFrameWrapper : MonoBehaviour
         {
             SoulPieceIcon.SetActive(true);
             config.PBSoulFragmentConf soulConf = GameApp.Game.ConfigureMgr.GetSoulConf(rewardType);
-            var warrior = GameApp.Game.DataSysMgr.GetDataSys((int)DataSysID.HeroData) as DataSysWarrior;
+            var warrior = GameApp.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_WARRIOR) as DataSysWarrior;
             PBViewSoulFragment viewSoul = warrior.GetSoul(soulConf.gid);
             PBWarriorItemConf conf = GameApp.Game.ConfigureMgr.GetWarriorConf(soulConf.recruitHeroId);
             currentHeroConf = conf;
@@ -739,7 +739,7 @@ public class BistroLotteryFrameWrapper : MonoBehaviour
 
     void SetResourceBarData()
     {
-        var userData = GameApp.Game.DataSysMgr.GetDataSys((int) DataSysID.UserData) as DataSysUser;
+        var userData = GameApp.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
         UserGoldLabel.text = userData.ViewUser.gold.ToString();
         UserMojoLabel.text = userData.ViewUser.mojo.ToString();
     }
@@ -756,7 +756,7 @@ public class BistroLotteryFrameWrapper : MonoBehaviour
             this.ShareBtn.SetActive(false);
             if (GameApp.Game.ConfigureMgr.Cfg.globalConf.shareButton)
             {
-                DataSysUser userData = (GameApp.Game.DataSysMgr.GetDataSys((int)DataSysID.UserData)) as DataSysUser;
+                DataSysUser userData = (GameApp.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER)) as DataSysUser;
                 PBActivityConf normalActivity = userData.GetActivityConf((int)PBActivityConf.PBActivityType.ACT_NORMAL);
                 if(normalActivity != null)
                 {
@@ -1051,7 +1051,7 @@ public class BistroLotteryFrameWrapper : MonoBehaviour
 
     public void UpdateResourceUIValue()
     {
-        DataSysUser userData = GameApp.Game.DataSysMgr.GetDataSys((int) DataSysID.UserData) as DataSysUser;
+        DataSysUser userData = GameApp.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
         UserGoldLabel.text = userData.ViewUser.gold.ToString();
         UserMojoLabel.text = userData.ViewUser.mojo.ToString();
     }

@@ -141,9 +141,9 @@ public class BuildingUpgradeFrameWrapper : MonoBehaviour {
         // text below.
         Label.text = App.Game.ConfigureMgr.GetCostGold(BuildingConf).ToString();
 
-        DataSysUser user = (DataSysUser)App.Game.DataSysMgr.GetDataSys((int)DataSystemType.USER_DATA);
+        DataSysUser user = (DataSysUser)App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER);
         PBConfReward config = App.Game.ConfigureMgr.GetReward(BuildingConf);
-        DataSysItem item = (DataSysItem)App.Game.DataSysMgr.GetDataSys((int)DataSystemType.ITEM_DATA);
+        DataSysItem item = (DataSysItem)App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_ITEM);
 
         if (config != null)
         {
@@ -232,7 +232,7 @@ public class BuildingUpgradeFrameWrapper : MonoBehaviour {
             InitHouseGroup();
         }
 
-        DataSysUser UserData = (DataSysUser)App.Game.DataSysMgr.GetDataSys((int)DataSystemType.USER_DATA);
+        DataSysUser UserData = (DataSysUser)App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER);
         PBBuildingUpgradeConf UpgradeBuildingConf = App.Game.ConfigureMgr.GetBuildingUpgradeConf(Data.Type, Data.CurLevel + 1);
         // The displayed requirement adds 1 to userLevel, in the same zero-based style as CurLevel.
         // The upgrade button is hidden while the requirement is not met.
@@ -344,7 +344,7 @@ public class BuildingUpgradeFrameWrapper : MonoBehaviour {
     {
         int Ret = -1;
         PBBuildingConf conf = App.Game.ConfigureMgr.GetBuildingConf(UpgradeData.Type);
-        DataSysWarrior sys = (DataSysWarrior)App.Game.DataSysMgr.GetDataSys((int)DataSystemType.WARRIOR_DATA);
+        DataSysWarrior sys = (DataSysWarrior)App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_WARRIOR);
 
         foreach (PBBuildingProductionConf i in conf.productionConf)
         {
@@ -361,7 +361,7 @@ public class BuildingUpgradeFrameWrapper : MonoBehaviour {
     private void ShowUnLockSoldierGrade()
     {
         UnlockUpgradeListClear();
-        DataSysWarrior sys = (DataSysWarrior)App.Game.DataSysMgr.GetDataSys((int)DataSystemType.WARRIOR_DATA);
+        DataSysWarrior sys = (DataSysWarrior)App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_WARRIOR);
         PBBuildingConf conf = App.Game.ConfigureMgr.GetBuildingConf(UpgradeData.Type);
         // Sorts the shared config list in place by productionLevel, so entries appear in ascending
         // level order.

@@ -91,7 +91,7 @@ public class BuyDiamondFrameWrapper : MonoBehaviour
 	
 	private void SetBaseInfo()
 	{
-		DataSysUser DataUser =  App.Game.DataSysMgr.GetDataSys((int)DataSystemIds.User) as DataSysUser;
+		DataSysUser DataUser =  App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
 		
         //Add 1 because vip level is start from 0
         CurVip.text = (DataUser.ViewUser.vip.vipLevel+1).ToString();
@@ -134,7 +134,7 @@ public class BuyDiamondFrameWrapper : MonoBehaviour
 	
 	private int GetVipGiftCount()
 	{
-		DataSysUser DataUser =  App.Game.DataSysMgr.GetDataSys((int)DataSystemIds.User) as DataSysUser;
+		DataSysUser DataUser =  App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
         int countReward = DataUser.ViewUser.vip.vipLevel- DataUser.ViewUser.vip.buyRewardLevel.Count;
 		return countReward;
 	}
@@ -143,7 +143,7 @@ public class BuyDiamondFrameWrapper : MonoBehaviour
 	{
 		ClearItemList();
 		
-		DataSysUser DataUser =  App.Game.DataSysMgr.GetDataSys((int)DataSystemIds.User) as DataSysUser;
+		DataSysUser DataUser =  App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
 		foreach(PBMojoPriceConf  ShopConf in DataUser.MojoConfs[0].prices)
 		{
 			AddItem(  ShopConf );

@@ -53,7 +53,7 @@ namespace LittleEmpire2
                             LittleEmpire2.GameLogic.LogicObjs.LogicObj enemyLogicObj = App.Game.LogicSceneMgr.GetLogicObjectByWarrior(weapon.FirstTarget);
                             if (null != enemyLogicObj)
                             {
-                                LittleEmpire2.GameLogic.LogicObjs.EffectComp enemyEffectComp = enemyLogicObj.GetComp((int)LittleEmpire2.GameLogic.LogicObjs.LogicObjCompType.EffectComp) as LittleEmpire2.GameLogic.LogicObjs.EffectComp;
+                                LittleEmpire2.GameLogic.LogicObjs.EffectComp enemyEffectComp = enemyLogicObj.GetComp(LittleEmpire2.GameLogic.LogicObjs.LogicObjCompID.COMPID_EFFECT) as LittleEmpire2.GameLogic.LogicObjs.EffectComp;
                                 if (null != enemyEffectComp)
                                 {
                                     if (skillConf.hitBone == 1)

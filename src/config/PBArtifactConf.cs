@@ -21,15 +21,19 @@ namespace config
         [ProtoMember(13)] public int type { get; set; }
 
         public const int ARTIFACT = (int)PBArtifactType.ARTIFACT;
-        public const int SYN_MATERIAL = 4;
-        public const int ATTRCLASS = 5;
+        public const int SYN_MATERIAL = (int)PBArtifactType.SYN_MATERIAL;
+        public const int ATTRCLASS = (int)PBArtifactType.ATTRCLASS;
 
         public enum PBArtifactType
         {
             _PBArtType_Normal = 0,
             SCROLL = 1,
             ARTIFACT_SOUL = 2,
-            ARTIFACT = 3
+            ARTIFACT = 3,
+            SYN_MATERIAL = 4,
+            ATTRCLASS = 5,
+            COMMON_HELPER = 6,
+            COMMON_HERO = 7
         }
     }
 }

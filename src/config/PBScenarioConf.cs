@@ -9,6 +9,6 @@ namespace config
         [ProtoMember(1)] public int gid { get; set; }
         [ProtoMember(2)] public int levelId { get; set; }
         [ProtoMember(3)] public List<PBScenarioLineConf> lines { get; set; } = new List<PBScenarioLineConf>();
-        [ProtoMember(4)] public string timePoint { get; set; }
+        [ProtoMember(4)] public int timePoint { get; set; }
     }
 }

@@ -9,7 +9,7 @@ namespace view
         [ProtoMember(1)] public float centerX { get; set; }
         [ProtoMember(2)] public float centerY { get; set; }
         [ProtoMember(3)] public bool isBurning { get; set; }
-        [ProtoMember(4)] public string key { get; set; }
+        [ProtoMember(4)] public long key { get; set; }
         [ProtoMember(5)] public int level { get; set; }
         [ProtoMember(6)] public List<PBViewBuilding.PBViewBuildingProduction> productions { get; set; } = new List<PBViewBuilding.PBViewBuildingProduction>();
         [ProtoMember(7)] public int slave { get; set; }

@@ -67,12 +67,48 @@ namespace UnityEngine
                 foreach (var f in t.GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly))
                 {
                     if (f.IsInitOnly || f.IsNotSerialized || !(engine || f.IsPublic || f.IsDefined(typeof(SerializeField), true))) continue;
-                    object v = f.GetValue(this);
-                    if (v is Object o && map.TryGetValue(o, out Object mapped)) v = mapped;
-                    else if (engine && v is Array a) v = a.Clone();
-                    f.SetValue(copy, v);
+                    if (!engine && !Serialized(f.FieldType)) continue;
+                    f.SetValue(copy, CopyValue(f.GetValue(this), map, 0));
                 }
             }
+        }
+
+        /// <summary>What the engine's serializer keeps: plain values, engine objects, arrays and lists of them, [Serializable] classes of the scripts.</summary>
+        static bool Serialized(Type t)
+        {
+            if (t.IsValueType || t == typeof(string) || typeof(Object).IsAssignableFrom(t)) return true;
+            if (t.IsArray) return Serialized(t.GetElementType());
+            if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) return Serialized(t.GetGenericArguments()[0]);
+            return t.IsClass && !typeof(Delegate).IsAssignableFrom(t) && t.IsDefined(typeof(SerializableAttribute), false)
+                && !(t.Namespace ?? "").StartsWith("System");
+        }
+
+        /// <summary>A clone's own copy of a serialized value: lists, arrays and [Serializable] classes by value, engine objects inside the copied tree pointed at their copies.</summary>
+        static object CopyValue(object v, Dictionary<Object, Object> map, int depth)
+        {
+            if (v == null || v is string || v.GetType().IsValueType) return v;
+            if (v is Object o) return map.TryGetValue(o, out Object mapped) ? mapped : o;
+            if (depth > 7) return null;
+            if (v is Array a)
+            {
+                Array c = (Array)a.Clone();
+                for (int i = 0; i < c.Length; i++) c.SetValue(CopyValue(a.GetValue(i), map, depth + 1), i);
+                return c;
+            }
+            if (v is System.Collections.IList list)
+            {
+                System.Collections.IList c = (System.Collections.IList)Activator.CreateInstance(v.GetType());
+                foreach (object e in list) c.Add(CopyValue(e, map, depth + 1));
+                return c;
+            }
+            object copy = Activator.CreateInstance(v.GetType(), true);
+            for (Type t = v.GetType(); t != null && t != typeof(object); t = t.BaseType)
+                foreach (var f in t.GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly))
+                {
+                    if (f.IsInitOnly || f.IsNotSerialized || !(f.IsPublic || f.IsDefined(typeof(SerializeField), true)) || !Serialized(f.FieldType)) continue;
+                    f.SetValue(copy, CopyValue(f.GetValue(v), map, depth + 1));
+                }
+            return copy;
         }
     }
 

@@ -11,7 +11,7 @@ namespace LittleEmpire2.Base.InputManager
         public const int IA_OnePointDrag = 3;
         public const int IA_OnePointDragExit = 4;
         public const int IA_OnePointPress = 5;
-        // A one-point gesture given up without a drag end; no action of InputMgr carries it yet.
+        // A one-point gesture given up without a drag end (a second finger came down).
         public const int IA_OnePointCancel = 6;
 
         public const int IA_TwoPointClick = 10;

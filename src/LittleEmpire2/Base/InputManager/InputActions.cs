@@ -45,6 +45,14 @@ namespace LittleEmpire2.Base.InputManager
             id = 4;
         }
     }
+    class IA_OnePointCancel : InputAction
+    {
+        public Vector2 pos;
+        public IA_OnePointCancel()
+        {
+            id = 6;
+        }
+    }
     class IA_TwoPointClick : InputAction
     {
         public Vector2 pos0;

@@ -156,10 +156,15 @@ namespace LittleEmpire2.Base.InputManager
         {
             if (lastCount < 2)
             {
-                // The second finger ends what the first one was doing.
+                // The second finger ends what the first one was doing: a drag ends, a press is
+                // given up.
                 if (lastCount == 1 && dragging)
                 {
                     Dispatch(new IA_OnePointDragExit { pos = lastPos0 });
+                }
+                else if (lastCount == 1)
+                {
+                    Dispatch(new IA_OnePointCancel { pos = lastPos0 });
                 }
                 dragging = false;
             }
