@@ -1,5 +1,5 @@
 using UnityEngine;
-using LittleEmpire2.App;
+using LittleEmpire2;
 using LittleEmpire2.GameLogic.UI;
 using LittleEmpire2.GameLogic.DataSystem;
 
@@ -31,7 +31,7 @@ public class ABmemberItem : MonoBehaviour {
     }
 	void InitMemberItem(rpc.PBAllianceWarReportDetail.PBWarPlayer member){
 		this.cachedPlayer = member;
-		DataSysUser d=Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
+		DataSysUser d=App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
 		// Level is stored zero-based and shown one-based, so 0 displays as "1".
 		this.Level.text =(member.level+1).ToString();
 		this.Name.text =member.name;

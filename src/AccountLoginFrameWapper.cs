@@ -3,7 +3,6 @@ using UnityEngine.UI;
 using LittleEmpire2.GameLogic.UI;
 using LittleEmpire2.GameLogic.Task.NetTask;
 using LittleEmpire2;
-using LittleEmpire2.App;
 using rpc;
 using LittleEmpire2.View;
 using view;
@@ -30,7 +29,7 @@ public class AccountLoginFrameWapper : MonoBehaviour
     public GameObject FindPassBackButton;
     void Start()
     {
-        DataSysLocalAccount localAccountDataSys = Game.DataSysMgr.GetDataSys((int)DataSysID.DS_LOCAL_ACCOUNT) as DataSysLocalAccount;
+        DataSysLocalAccount localAccountDataSys = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_LOCAL_ACCOUNT) as DataSysLocalAccount;
         PBViewUserAccount p = localAccountDataSys.GetLastLoginUserAccount();
         if (p != null)
         {
@@ -94,13 +93,13 @@ public class AccountLoginFrameWapper : MonoBehaviour
         msg.account = Account.value;
         msg.password = input.value;
         Logger.LogYellow("Account info " + Account.value);
-        Game.GUIFrameMgr.GUIMsgMgr.SendMsg(msg);
+        App.Game.GUIFrameMgr.GUIMsgMgr.SendMsg(msg);
     }
 
 
     void FindAccountMsg()
     {
-        Game.GUIFrameMgr.Active((int)GameFrameID.AccountRetrievePasswordFrame);
+        App.Game.GUIFrameMgr.Active((int)GameFrameID.AccountRetrievePasswordFrame);
     }
 
 

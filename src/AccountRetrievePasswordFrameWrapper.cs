@@ -3,7 +3,6 @@ using UnityEngine.UI;
 using LittleEmpire2.GameLogic.UI;
 using LittleEmpire2.GameLogic.Task.NetTask;
 using LittleEmpire2;
-using LittleEmpire2.App;
 using rpc;
 using LittleEmpire2.GameLogic.HttpMsgSender;
 
@@ -23,7 +22,7 @@ public class AccountRetrievePasswordFrameWrapper : MonoBehaviour
 
     void CloseUI()
     {
-        Game.GUIFrameMgr.DeActive((int)GameFrameID.AccountRetrievePasswordFrame, false);
+        App.Game.GUIFrameMgr.DeActive((int)GameFrameID.AccountRetrievePasswordFrame, false);
     }
 
     void FindAccountMsg()

@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using LittleEmpire2.GameLogic.DataSystem;
-using LittleEmpire2.App;
+using LittleEmpire2;
 using LittleEmpire2.GameLogic;
 
 /// <summary>
@@ -171,7 +171,7 @@ public class ActivityRewardFrameWrapper : MonoBehaviour
 		
 		RewardPanel.SetActive(true);
 		SignPanel.SetActive(false);
-		DataSysUser dataUser = (DataSysUser)(Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER));
+		DataSysUser dataUser = (DataSysUser)(App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER));
 		// A null config logs and returns before the list is rebuilt. The old rows are already
 		// destroyed by then, so the panel is left empty.
 		userconfigs.PBActivityConf Conf = dataUser.GetActivityConf(Type);
@@ -298,7 +298,7 @@ public class ActivityRewardFrameWrapper : MonoBehaviour
 	int HasGotRewardNewLevel(int Level, view.PBViewUserActivity Activity)
 	{
 		int HasRewardFlag = 0; // 0 is not start ,1 can get reward,2 reward has been get
-		DataSysUser dataUser = (DataSysUser)(Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER));
+		DataSysUser dataUser = (DataSysUser)(App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER));
 		// The +1 makes the row unlock one level early. For example, a player at level 4 unlocks
 		// the rule for level 5.
 		if (dataUser.ViewUser.level + 1 >= Level)
@@ -429,7 +429,7 @@ public class ActivityRewardFrameWrapper : MonoBehaviour
 	
 	void UpdateSignTab()
 	{
-		DataSysUser dataUser = (DataSysUser)(Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER));
+		DataSysUser dataUser = (DataSysUser)(App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER));
 		userconfigs.PBActivityConf Conf = dataUser.GetActivityConf((int)ActivityType.VIP_SIGN_ACCUMULATED);
 		if (Conf == null)
 		{
@@ -448,7 +448,7 @@ public class ActivityRewardFrameWrapper : MonoBehaviour
 		ClearSignRewardItems();
 		RewardPanel.SetActive(false);
 		SignPanel.SetActive(true);
-		DataSysUser dataUser = (DataSysUser)(Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER));
+		DataSysUser dataUser = (DataSysUser)(App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER));
 		userconfigs.PBActivityConf Conf = dataUser.GetActivityConf((int)ActivityType.SIGN_ACCUMULATED);
 		if (Conf == null)
 		{
@@ -523,7 +523,7 @@ public class ActivityRewardFrameWrapper : MonoBehaviour
 		ClearSignRewardItems();
 		RewardPanel.SetActive(false);
 		SignPanel.SetActive(true);
-		DataSysUser dataUser = (DataSysUser)(Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER));
+		DataSysUser dataUser = (DataSysUser)(App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER));
 		userconfigs.PBActivityConf Conf = dataUser.GetActivityConf((int)ActivityType.VIP_SIGN_ACCUMULATED);
 		if (Conf == null)
 		{

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using LittleEmpire2;
-using LittleEmpire2.App;
 using LittleEmpire2.Base.Sound;
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.HttpMsgHandler;
@@ -53,10 +52,10 @@ public class AdventureAutoPopRewardFrameWrapper : MonoBehaviour
 
 	IEnumerator SoundCoroutine()
 	{
-		SoundMgr.Play ("baoxiang", false, 1f, false);
+		App.SoundMgr.Play ("baoxiang", false, 1f, false);
 		// Delays the opening sound so it comes 1.23 s after the chest sound.
 		yield return new WaitForSeconds(1.23f);
-		SoundMgr.Play ("baoxiangopen", false, 1f, false);
+		App.SoundMgr.Play ("baoxiangopen", false, 1f, false);
 	}
 	
 	/// <summary>
@@ -115,13 +114,13 @@ public class AdventureAutoPopRewardFrameWrapper : MonoBehaviour
 	{
 		this.instanceID = instanceID;
 
-		DataSysAdventure dataAdventure = (DataSysAdventure)(Game.DataSysMgr.GetDataSys((int)DataSysID.DS_ADVENTURE));
+		DataSysAdventure dataAdventure = (DataSysAdventure)(App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_ADVENTURE));
 		if (dataAdventure != null)
 		{
 			// A fetchLevel of -1 means no explicit level was set, so the lowest withdrawable chest
 			// level is used instead.
 			int level = fetchLevel == -1 ? dataAdventure.GetMinWidrawableChestLevel(instanceID) : fetchLevel;
-			int starCount = Game.ConfigureMgr.InstanceConfMgr.GetInstanceTotalStarCount(instanceID);
+			int starCount = App.Game.ConfigureMgr.InstanceConfMgr.GetInstanceTotalStarCount(instanceID);
 			// Integer division: with 10 total stars and level 1, the result is (10/3)*2 = 6.
 			int star = (starCount / 3) * (level + 1);
 			baseType.MessageLabel.text = string.Format(MultilanguageMgr.GetMutiText("text_1468"), star);
@@ -130,8 +129,8 @@ public class AdventureAutoPopRewardFrameWrapper : MonoBehaviour
 
 	void OnScreenTap()
 	{
-		Game.GUIFrameMgr.DeActive((int)LittleEmpire2.GameLogic.UI.GameFrameID.AdventureAutoPopReward);
-		DataSysAdventure dataAdventure = (DataSysAdventure)(Game.DataSysMgr.GetDataSys((int)DataSysID.DS_ADVENTURE));
+		App.Game.GUIFrameMgr.DeActive((int)LittleEmpire2.GameLogic.UI.GameFrameID.AdventureAutoPopReward);
+		DataSysAdventure dataAdventure = (DataSysAdventure)(App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_ADVENTURE));
 
 		int level = fetchLevel == -1 ? dataAdventure.GetMinWidrawableChestLevel(instanceID) : fetchLevel;
 		// A negative level means no chest can be opened, so no request is sent. The tips frame is
@@ -144,20 +143,20 @@ public class AdventureAutoPopRewardFrameWrapper : MonoBehaviour
 				// closed.
 				if (message != null)
 				{
-					ReceiveRewardFrame frame = (ReceiveRewardFrame)Game.GUIFrameMgr.GetFrame((int)LittleEmpire2.GameLogic.UI.GameFrameID.ReceiveRewardFrame);
+					ReceiveRewardFrame frame = (ReceiveRewardFrame)App.Game.GUIFrameMgr.GetFrame((int)LittleEmpire2.GameLogic.UI.GameFrameID.ReceiveRewardFrame);
 					frame.Rewards = message.response.reward;
-					Game.GUIFrameMgr.Active((int)LittleEmpire2.GameLogic.UI.GameFrameID.ReceiveRewardFrame);
+					App.Game.GUIFrameMgr.Active((int)LittleEmpire2.GameLogic.UI.GameFrameID.ReceiveRewardFrame);
 					Logger.Log("Obtain chest rewards: " + string.Join(",", frame.Rewards.Select(e => "(" + e.type + ", " + e.level + ", " + e.count + ")").ToArray()));	
-					SoundMgr.Play (AudioResources.reward, false, false, 1f);
+					App.SoundMgr.Play (AudioResources.reward, false, false, 1f);
 				}
 				else
 				{
-					Game.GUIFrameMgr.DeActive((int)LittleEmpire2.GameLogic.UI.GameFrameID.AdventureAutoPopReward);
+					App.Game.GUIFrameMgr.DeActive((int)LittleEmpire2.GameLogic.UI.GameFrameID.AdventureAutoPopReward);
 					Logger.Log("Network error on HttpInstanceChestSender.SendStarChestOpenRequest.");
 				}
 			});
 		}
 
-		Game.GUIFrameMgr.DeActive((int)LittleEmpire2.GameLogic.UI.GameFrameID.AdventureAutoPopReward);
+		App.Game.GUIFrameMgr.DeActive((int)LittleEmpire2.GameLogic.UI.GameFrameID.AdventureAutoPopReward);
 	}
 }

@@ -1,6 +1,6 @@
 using UnityEngine;
 using LittleEmpire2.GameLogic.Conf;
-using LittleEmpire2.App;
+using LittleEmpire2;
 using LittleEmpire2.GameLogic.UI.Utils;
 
 /// <summary>
@@ -31,7 +31,7 @@ public class AdventureHeroAvatar : MonoBehaviour
     {
         this.opponentInfo = opponentInfo;
         //Image
-        config.PBWarriorItemConf warriorConf = Game.ConfigureMgr.GetWarriorConf(opponentInfo.Gid);
+        config.PBWarriorItemConf warriorConf = App.Game.ConfigureMgr.GetWarriorConf(opponentInfo.Gid);
         if (warriorConf == null)
         {
             Logger.LogYellow("Failed to find warrior conf of GID: " + opponentInfo.Gid);

@@ -1,6 +1,5 @@
 using UnityEngine;
 using LittleEmpire2;
-using LittleEmpire2.App;
 using LittleEmpire2.UnityEx;
 using LittleEmpire2.GameLogic;
 using LittleEmpire2.GameLogic.GameState;

@@ -1,7 +1,7 @@
 using UnityEngine;
 using rpc;
 using view;
-using LittleEmpire2.App;
+using LittleEmpire2;
 using LittleEmpire2.GameLogic.UI;
 
 public class AllianceApplyItem : MonoBehaviour {
@@ -34,7 +34,7 @@ public class AllianceApplyItem : MonoBehaviour {
 		// The frame reads these static fields, so they must be set before Active is called.
 		AllianceMemberInfoFrame.User = user;
 		AllianceMemberInfoFrame.ShowPanel = false;
-		Game.GUIFrameMgr.Active((int)GameFrameID.AllianceMemberInfoFrame);
+		App.Game.GUIFrameMgr.Active((int)GameFrameID.AllianceMemberInfoFrame);
 	}
 	public void DenyApply()
 	{

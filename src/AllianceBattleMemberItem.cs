@@ -1,5 +1,5 @@
 using UnityEngine;
-using LittleEmpire2.App;
+using LittleEmpire2;
 using view;
 using LittleEmpire2.GameLogic.UI.Utils;
 using System.Collections.Generic;

@@ -1,7 +1,7 @@
 using UnityEngine;
 using view;
 using rpc;
-using LittleEmpire2.App;
+using LittleEmpire2;
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.HttpMsgSender;
 using LittleEmpire2.Base.Util;
@@ -37,7 +37,7 @@ public class AllianceBattleReportItem : MonoBehaviour {
 	void InitiateByData(object data) {
         report = (PBAllianceWarReportList.PBWarSimpleView)data;
 
-		DataSysUser d=Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
+		DataSysUser d=App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
 		PBViewAllianceSimple our = d.ViewUser.alliance.allianceSimple;
 
 		LeftIcon.RefreshItemByGid(our.icon, 0, 0);

@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using LittleEmpire2;
-using LittleEmpire2.App;
 using LittleEmpire2.Base.InfiniteList;
 using LittleEmpire2.Base.Util;
 using LittleEmpire2.GameLogic;
@@ -20,7 +19,7 @@ public class AllianceChoosePlayerToBattleFrameWrapper : MonoBehaviour
 
 	private void InitUI()
 	{
-		DataSysUser dataSysUser = Game.DataSysMgr.GetDataSys(14) as DataSysUser;
+		DataSysUser dataSysUser = App.Game.DataSysMgr.GetDataSys(14) as DataSysUser;
 		// Sorts the alliance's shared member list in place, so every later reader sees this order:
 		// title descending, then powerRank ascending, then level ascending as tie-breakers.
 		dataSysUser.ViewUser.alliance.members.Sort(new CompareChain<PBViewAllianceMember>(ascending: false).Add((CompareChain<PBViewAllianceMember>.FieldGetter<int>)((PBViewAllianceMember item) => item.title), false).Add((CompareChain<PBViewAllianceMember>.FieldGetter<int>)((PBViewAllianceMember item) => item.powerRank), true)
@@ -38,7 +37,7 @@ public class AllianceChoosePlayerToBattleFrameWrapper : MonoBehaviour
 
 	private void BattlePlayerConfirm()
 	{
-		int guildWarMaxMember = Game.ConfigureMgr.Cfg.globalConf.guildWarMaxMember;
+		int guildWarMaxMember = App.Game.ConfigureMgr.Cfg.globalConf.guildWarMaxMember;
 		// Exactly the maximum sends at once; fewer asks for confirmation first; more only shows a
 		// toast and sends nothing.
 		if (guildWarMaxMember == AllianceBattleMemberItem.AllianceSelectedMembers.Count)
@@ -57,7 +56,7 @@ public class AllianceChoosePlayerToBattleFrameWrapper : MonoBehaviour
 					CloseUI();
 				}
 				// Frame 499 is deactivated whether the player confirms or cancels.
-				Game.GUIFrameMgr.DeActive(499);
+				App.Game.GUIFrameMgr.DeActive(499);
 			});
 		}
 		else
@@ -70,12 +69,12 @@ public class AllianceChoosePlayerToBattleFrameWrapper : MonoBehaviour
 	{
 		// Shows the count as "selected/max", for example "3/5" with three picked and a maximum of
 		// five.
-		PlayerCount.text = AllianceBattleMemberItem.AllianceSelectedMembers.Count + "/" + Game.ConfigureMgr.Cfg.globalConf.guildWarMaxMember;
+		PlayerCount.text = AllianceBattleMemberItem.AllianceSelectedMembers.Count + "/" + App.Game.ConfigureMgr.Cfg.globalConf.guildWarMaxMember;
 	}
 
 	private void CloseUI()
 	{
-		Game.GUIFrameMgr.DeActive(511);
+		App.Game.GUIFrameMgr.DeActive(511);
 	}
 
 	/// <summary>

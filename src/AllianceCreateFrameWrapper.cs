@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using config;
 using LittleEmpire2;
-using LittleEmpire2.App;
 using LittleEmpire2.GameLogic;
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.HttpMsgSender;
@@ -24,7 +23,7 @@ public class AllianceCreateFrameWrapper : MonoBehaviour
 		List<string> list2 = new List<string>();
 		// Builds parallel lists of unique icons and a gid for each; only the first artifact or
 		// skill with a given icon gives its gid, and empty icons are skipped.
-		foreach (PBArtifactConf artifact in Game.ConfigureMgr.Cfg.artifacts)
+		foreach (PBArtifactConf artifact in App.Game.ConfigureMgr.Cfg.artifacts)
 		{
 			if (!string.IsNullOrEmpty(artifact.icon))
 			{
@@ -35,7 +34,7 @@ public class AllianceCreateFrameWrapper : MonoBehaviour
 				}
 			}
 		}
-		foreach (PBSkillConf item in Game.ConfigureMgr.Cfg.skillConf)
+		foreach (PBSkillConf item in App.Game.ConfigureMgr.Cfg.skillConf)
 		{
 			if (!string.IsNullOrEmpty(item.icon))
 			{
@@ -46,7 +45,7 @@ public class AllianceCreateFrameWrapper : MonoBehaviour
 				}
 			}
 		}
-		DataSysAlliance dataSysAlliance = Game.DataSysMgr.GetDataSys(250) as DataSysAlliance;
+		DataSysAlliance dataSysAlliance = App.Game.DataSysMgr.GetDataSys(250) as DataSysAlliance;
 		// Picks a random starting icon. Random.Range with int bounds excludes the maximum, so the
 		// index stays in range; with no icons it is 0 and list[0] throws.
 		int index = Random.Range(0, list.Count);
@@ -55,7 +54,7 @@ public class AllianceCreateFrameWrapper : MonoBehaviour
 		// left from an earlier visit.
 		dataSysAlliance.AllianceName = string.Empty;
 		dataSysAlliance.Announcement = string.Empty;
-		CostMoju.text = Game.ConfigureMgr.Cfg.globalConf.allianceCreateMojo.ToString();
+		CostMoju.text = App.Game.ConfigureMgr.Cfg.globalConf.allianceCreateMojo.ToString();
 		RefreshUI();
 	}
 
@@ -68,23 +67,23 @@ public class AllianceCreateFrameWrapper : MonoBehaviour
 			UICommon.ShowToast(MultilanguageMgr.GetMutiText("text_198"));
 			return;
 		}
-		if (!ShopFrame.Instance.HasEnoughMojo(Game.ConfigureMgr.Cfg.globalConf.allianceCreateMojo))
+		if (!ShopFrame.Instance.HasEnoughMojo(App.Game.ConfigureMgr.Cfg.globalConf.allianceCreateMojo))
 		{
 			ShopFrame.Instance.DealInsufficientMojo();
 			return;
 		}
-		DataSysAlliance dataSysAlliance = Game.DataSysMgr.GetDataSys(250) as DataSysAlliance;
+		DataSysAlliance dataSysAlliance = App.Game.DataSysMgr.GetDataSys(250) as DataSysAlliance;
 		dataSysAlliance.AllianceName = Name.value;
 		dataSysAlliance.Announcement = Announcement.value;
 		// The frame closes before the request goes out, using the values just stored in
 		// DataSysAlliance.
-		Game.GUIFrameMgr.DeActive(505);
+		App.Game.GUIFrameMgr.DeActive(505);
 		HttpAllianceSender.SendAllianceCreateRequset(dataSysAlliance.AllianceName, dataSysAlliance.Announcement, dataSysAlliance.IconRelatedGid);
 	}
 
 	private void RefreshUI()
 	{
-		DataSysAlliance dataSysAlliance = Game.DataSysMgr.GetDataSys(250) as DataSysAlliance;
+		DataSysAlliance dataSysAlliance = App.Game.DataSysMgr.GetDataSys(250) as DataSysAlliance;
 		Icon.RefreshItemByGid(dataSysAlliance.IconRelatedGid);
 		Name.value = dataSysAlliance.AllianceName;
 		Announcement.value = dataSysAlliance.Announcement;
@@ -95,13 +94,13 @@ public class AllianceCreateFrameWrapper : MonoBehaviour
 	/// </summary>
 	private void RefreshIcon()
 	{
-		DataSysAlliance dataSysAlliance = Game.DataSysMgr.GetDataSys(250) as DataSysAlliance;
+		DataSysAlliance dataSysAlliance = App.Game.DataSysMgr.GetDataSys(250) as DataSysAlliance;
 		Icon.RefreshItemByGid(dataSysAlliance.IconRelatedGid);
 	}
 
 	private void OpenIconChooseUI()
 	{
-		Game.GUIFrameMgr.Active(502);
+		App.Game.GUIFrameMgr.Active(502);
 	}
 
 	private void Awake()

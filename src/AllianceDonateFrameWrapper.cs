@@ -1,4 +1,4 @@
-using LittleEmpire2.App;
+using LittleEmpire2;
 using LittleEmpire2.GameLogic;
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.UI;
@@ -41,12 +41,12 @@ public class AllianceDonateFrameWrapper : MonoBehaviour
 	{
 		// int.Parse throws if the label does not hold a whole number.
 		int num = int.Parse(Number.GetComponent<UILabel>().text);
-		DataSysUser dataSysUser = Game.DataSysMgr.GetDataSys(14) as DataSysUser;
+		DataSysUser dataSysUser = App.Game.DataSysMgr.GetDataSys(14) as DataSysUser;
 	}
 
 	public void MaxMyDonate()
 	{
-		DataSysUser dataSysUser = Game.DataSysMgr.GetDataSys(14) as DataSysUser;
+		DataSysUser dataSysUser = App.Game.DataSysMgr.GetDataSys(14) as DataSysUser;
 		if (currentType == 98000002)
 		{
 			Number.GetComponent<UILabel>().text = dataSysUser.ViewUser.mojo.ToString();
@@ -71,7 +71,7 @@ public class AllianceDonateFrameWrapper : MonoBehaviour
 
 	private void InitUI()
 	{
-		DataSysUser dataSysUser = Game.DataSysMgr.GetDataSys(14) as DataSysUser;
+		DataSysUser dataSysUser = App.Game.DataSysMgr.GetDataSys(14) as DataSysUser;
 		ConfirmPanel.SetActive(false);
 	}
 

@@ -1,5 +1,4 @@
 using LittleEmpire2;
-using LittleEmpire2.App;
 using LittleEmpire2.GameLogic;
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.DialogEvent;
@@ -31,7 +30,7 @@ public class AllianceHostDashBoardFrameWrapper : MonoBehaviour
 
 	private void InitUI()
 	{
-		DataSysUser dataUser = Game.DataSysMgr.GetDataSys(14) as DataSysUser;
+		DataSysUser dataUser = App.Game.DataSysMgr.GetDataSys(14) as DataSysUser;
 		// Finds the viewing player's own membership record; Find returns null when it is absent,
 		// and the next line would then throw.
 		PBViewAllianceMember pBViewAllianceMember = dataUser.ViewUser.alliance.members.Find((PBViewAllianceMember member) => member.id == dataUser.ViewUser.userInfo.id);
@@ -62,7 +61,7 @@ public class AllianceHostDashBoardFrameWrapper : MonoBehaviour
 			TransferButton.SetActive(false);
 			DemotionButton.SetActive(false);
 		}
-		DataSysFriends dataSysFriends = Game.DataSysMgr.GetDataSys(105) as DataSysFriends;
+		DataSysFriends dataSysFriends = App.Game.DataSysMgr.GetDataSys(105) as DataSysFriends;
 		// The friend button is disabled and its collider turned off when the member is already a
 		// friend, so it can neither be pressed nor take input.
 		if (dataSysFriends.IsMyFriend(AllianceHostDashBoardFrame.CachedMember.id))
@@ -86,7 +85,7 @@ public class AllianceHostDashBoardFrameWrapper : MonoBehaviour
 
 	private void SendMail()
 	{
-		MailComposeFrame mailComposeFrame = (MailComposeFrame)Game.GUIFrameMgr.GetFrame(24);
+		MailComposeFrame mailComposeFrame = (MailComposeFrame)App.Game.GUIFrameMgr.GetFrame(24);
 		MailItem mailItem = new MailItem();
 		mailItem.Sender = AllianceHostDashBoardFrame.CachedMember.name;
 		mailItem.SenderID = AllianceHostDashBoardFrame.CachedMember.id;
@@ -95,7 +94,7 @@ public class AllianceHostDashBoardFrameWrapper : MonoBehaviour
 		// as the reply-to sender.
 		mailComposeFrame.IsAllianceMail = false;
 		mailComposeFrame.OriginMailItem = mailItem;
-		Game.GUIFrameMgr.Active(24);
+		App.Game.GUIFrameMgr.Active(24);
 		CloseUI();
 	}
 
@@ -151,7 +150,7 @@ public class AllianceHostDashBoardFrameWrapper : MonoBehaviour
 
 	private void CloseUI()
 	{
-		Game.GUIFrameMgr.DeActive(508);
+		App.Game.GUIFrameMgr.DeActive(508);
 	}
 
 	private void Awake()

@@ -1,7 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
 using config;
-using LittleEmpire2.App;
+using LittleEmpire2;
 using LittleEmpire2.Base.InfiniteList;
 using LittleEmpire2.GameLogic;
 using LittleEmpire2.GameLogic.DataSystem;
@@ -30,7 +30,7 @@ public class AllianceIconChooseFrameWrapper : MonoBehaviour
 	{
 		List<int> list = new List<int>();
 		List<string> list2 = new List<string>();
-		foreach (PBArtifactConf artifact in Game.ConfigureMgr.Cfg.artifacts)
+		foreach (PBArtifactConf artifact in App.Game.ConfigureMgr.Cfg.artifacts)
 		{
 			// Same first-icon-wins de-duplication as the create screen, but empty icons are not
 			// skipped here, so the first empty one can still take a slot.
@@ -40,7 +40,7 @@ public class AllianceIconChooseFrameWrapper : MonoBehaviour
 				list.Add(artifact.gid);
 			}
 		}
-		foreach (PBSkillConf item in Game.ConfigureMgr.Cfg.skillConf)
+		foreach (PBSkillConf item in App.Game.ConfigureMgr.Cfg.skillConf)
 		{
 			if (!list2.Contains(item.icon))
 			{
@@ -69,19 +69,19 @@ public class AllianceIconChooseFrameWrapper : MonoBehaviour
 
 	private void ChooseAllianceIcon(int gid)
 	{
-		DataSysAlliance dataSysAlliance = Game.DataSysMgr.GetDataSys(250) as DataSysAlliance;
+		DataSysAlliance dataSysAlliance = App.Game.DataSysMgr.GetDataSys(250) as DataSysAlliance;
 		dataSysAlliance.IconRelatedGid = gid;
 		// OpenType 1 changes the icon of an existing alliance on the server; any other value only
 		// updates the create screen's preview.
 		if (AllianceIconChooseFrame.OpenType == 1)
 		{
 			HttpAllianceSender.SendPBAllianceChangeIconMessageMessage(gid);
-			Game.GUIFrameMgr.DeActive(502);
+			App.Game.GUIFrameMgr.DeActive(502);
 		}
 		else
 		{
 			AllianceCreateFrame.Instance.CallWapperFunction("RefreshIcon");
-			Game.GUIFrameMgr.DeActive(502);
+			App.Game.GUIFrameMgr.DeActive(502);
 		}
 	}
 

@@ -1,6 +1,6 @@
 using UnityEngine;
 using config;
-using LittleEmpire2.App;
+using LittleEmpire2;
 using System.Collections.Generic;
 
 public class AllianceIconContainer : MonoBehaviour {

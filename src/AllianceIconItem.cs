@@ -1,6 +1,6 @@
 using UnityEngine;
 using config;
-using LittleEmpire2.App;
+using LittleEmpire2;
 using LittleEmpire2.GameLogic.UI;
 
 public class AllianceIconItem : MonoBehaviour {
@@ -25,17 +25,17 @@ public class AllianceIconItem : MonoBehaviour {
 		if(GlobalTypeExtension.IsEquip((GlobalType)gid))
 		{
 			Icon.atlas = IconAtlas;
-			Icon.spriteName = Game.ConfigureMgr.GetEquipConf(gid).icon;
+			Icon.spriteName = App.Game.ConfigureMgr.GetEquipConf(gid).icon;
 		}
 		else if(GlobalTypeExtension.IsArtifact((GlobalType)gid))
 		{
 			Icon.atlas = ArtifactAtlas;
-			Icon.spriteName = Game.ConfigureMgr.GetArtifactConf(gid).icon;
+			Icon.spriteName = App.Game.ConfigureMgr.GetArtifactConf(gid).icon;
 		}
 		else if(GlobalTypeExtension.IsSkill((GlobalType)gid))
 		{
 			Icon.atlas = SkillAtlas;
-			Icon.spriteName = Game.ConfigureMgr.GetSkillConf(gid).icon;
+			Icon.spriteName = App.Game.ConfigureMgr.GetSkillConf(gid).icon;
 		}
 	}
 
@@ -43,7 +43,7 @@ public class AllianceIconItem : MonoBehaviour {
 	{
 		// The stored gid travels upward with the message, so the chosen emblem is the one last set
 		// on this item.
-		Game.GUIFrameMgr.GUIMsgMgr.SendMsg(new GUISendUpwardsMsg(gameObject, "ChooseAllianceIcon", iconRelatedGid));
+		App.Game.GUIFrameMgr.GUIMsgMgr.SendMsg(new GUISendUpwardsMsg(gameObject, "ChooseAllianceIcon", iconRelatedGid));
 	}
 	
 	void Awake () 

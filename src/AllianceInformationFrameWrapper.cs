@@ -1,4 +1,4 @@
-using LittleEmpire2.App;
+using LittleEmpire2;
 using LittleEmpire2.GameLogic;
 using LittleEmpire2.GameLogic.DataSystem;
 using UnityEngine;
@@ -27,7 +27,7 @@ public class AllianceInformationFrameWrapper : MonoBehaviour
 		Icon.RefreshItemByGid(alliance.icon);
 		// The capacity is the fixed DataSysAlliance.AllianceMaxMember, not a per-alliance value.
 		InitContent(alliance.allianceName, alliance.leaderName, alliance.count, DataSysAlliance.AllianceMaxMember, alliance.rank, alliance.sign);
-		DataSysUser dataSysUser = Game.DataSysMgr.GetDataSys(14) as DataSysUser;
+		DataSysUser dataSysUser = App.Game.DataSysMgr.GetDataSys(14) as DataSysUser;
 		// A player already in an alliance sees neither button. A player who applied to this
 		// alliance sees only withdraw. Otherwise both buttons stay as they were.
 		if (dataSysUser.ViewUser.alliance != null && dataSysUser.ViewUser.alliance.allianceSimple != null)

@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using LittleEmpire2.App;
+using LittleEmpire2;
 using LittleEmpire2.GameLogic;
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.HttpMsgSender;
@@ -64,7 +64,7 @@ public class AllianceInstanceRewardApplyListFrameWrapper : MonoBehaviour
 				List<long> uid = msg.allianceInstanceDropAppDetail.response.uid;
 				Logger.LogYellow("Alliance drop app detail, List count: " + uid.Count);
 				int num = -1;
-				PBViewUser viewUser = Game.DataSysMgr.DataSysUser.ViewUser;
+				PBViewUser viewUser = App.Game.DataSysMgr.DataSysUser.ViewUser;
 				long id = viewUser.userInfo.id;
 				for (int i = 0; i < uid.Count; i++)
 				{

@@ -1,5 +1,5 @@
 using UnityEngine;
-using LittleEmpire2.App;
+using LittleEmpire2;
 using LittleEmpire2.GameLogic.UI;
 using rpc;
 using System.Collections.Generic;

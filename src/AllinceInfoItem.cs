@@ -1,5 +1,5 @@
 using UnityEngine;
-using LittleEmpire2.App;
+using LittleEmpire2;
 using LittleEmpire2.GameLogic.UI;
 using rpc;
 using view;
@@ -32,7 +32,7 @@ public class AllinceInfoItem : MonoBehaviour {
 	/// </summary>
 	void InitAllianceItem(view.PBViewAllianceSimple alliance){
 		this.cachedAlliance = alliance;
-		DataSysUser d=Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
+		DataSysUser d=App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
 		Icon.RefreshItemByGid(alliance.icon, 0, 0);
 		Score.text=alliance.score.ToString();
 		Name.text=alliance.allianceName.ToString();
@@ -122,7 +122,7 @@ public class AllinceInfoItem : MonoBehaviour {
 	{
 		// The frame reads this static field, so it is set before the frame is activated.
 		AllianceInformationFrame.cachedAlliance = cachedAlliance;
-		Game.GUIFrameMgr.Active((int)GameFrameID.AllianceInformationFrame);
+		App.Game.GUIFrameMgr.Active((int)GameFrameID.AllianceInformationFrame);
 	}
 	
 	void Awake () 

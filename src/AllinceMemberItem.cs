@@ -1,5 +1,5 @@
 using UnityEngine;
-using LittleEmpire2.App;
+using LittleEmpire2;
 using LittleEmpire2.GameLogic.UI;
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.UI.Utils;
@@ -39,7 +39,7 @@ public class AllinceMemberItem : MonoBehaviour {
 		else{
 			StatusIcon.spriteName="null";
 		}
-		DataSysUser d=Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
+		DataSysUser d=App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
 		// The player's own row is tinted so it stands out. Every other row is reset to white,
 		// because rows are reused.
 		if (d.ViewUser.userInfo.id == member.id)
@@ -55,7 +55,7 @@ public class AllinceMemberItem : MonoBehaviour {
 	
     void OnClick()
     {
-		DataSysUser dataUser = Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
+		DataSysUser dataUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
 		// Tapping your own row does nothing.
 		if (member.id == dataUser.ViewUser.userInfo.id)
 			return;
@@ -64,7 +64,7 @@ public class AllinceMemberItem : MonoBehaviour {
 		// host dashboard for that member.
 		if(h.title==4)
 		{
-			PlayerInteractionFrame frame = Game.GUIFrameMgr.GetFrame((int)GameFrameID.PlayerInteractionFrame) as PlayerInteractionFrame;
+			PlayerInteractionFrame frame = App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.PlayerInteractionFrame) as PlayerInteractionFrame;
 			frame.UserId = member.id;
 			frame.UserType = 4;
 			frame.Text = member.name;
@@ -73,7 +73,7 @@ public class AllinceMemberItem : MonoBehaviour {
 		else
 		{
 			AllianceHostDashBoardFrame.CachedMember = member;
-			Game.GUIFrameMgr.Active((int)GameFrameID.AllianceHostDashBoardFrame);
+			App.Game.GUIFrameMgr.Active((int)GameFrameID.AllianceHostDashBoardFrame);
 		}
 	}
 	

@@ -4,7 +4,7 @@ using LittleEmpire2.Util;
 using LittleEmpire2.GameLogic.SysMessage;
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic;
-using LittleEmpire2.App;
+using LittleEmpire2;
 using LittleEmpire2.Base.InfiniteList;
 
 /// <summary>

@@ -1,6 +1,5 @@
 using System.Security.Cryptography;
 using LittleEmpire2;
-using LittleEmpire2.App;
 using LittleEmpire2.Base.Sound;
 using LittleEmpire2.Base.Util;
 using LittleEmpire2.GameLogic;

@@ -18,7 +18,6 @@ using LittleEmpire2.GameLogic.Storage.Data;
 using LittleEmpire2.GameLogic.Storage.Data.Mail.v0;
 using LittleEmpire2.UnityEx;
 using System.Collections.Generic;
-using Logger = global::Logger;
 
 public class BattleReportFrameWrapper : MonoBehaviour
 {

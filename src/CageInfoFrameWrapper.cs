@@ -2,23 +2,17 @@ using UnityEngine;
 
 using LittleEmpire2;
 using LittleEmpire2.GameLogic.UI;
-using LittleEmpire2.App;
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.UI.Utils;
 
 using view;
 using config;
 using LittleEmpire2.GameLogic.HttpMsgSender;
-using LittleEmpire2.GameLogic.Utils;
 using LittleEmpire2.Base;
 using LittleEmpire2.Base.Util;
 using LittleEmpire2.GameLogic;
 
-using LittleEmpire2.GameLogic.Service;
 
-using Logic.Report.Common.Packet;
-using Logic.Report.Common.CustomPayload.PayloadDataDefinition;
-using Logic.Report.Common.CustomPayload.PayloadParser;
 
 public class CageInfoFrameWrapper : MonoBehaviour
 {

@@ -2,12 +2,9 @@ using System.Collections.Generic;
 using UnityEngine;
 
 using LittleEmpire2;
-using LittleEmpire2.App;
 using LittleEmpire2.GameLogic.DataSystem;
-using LittleEmpire2.GameLogic.Service;
 using LittleEmpire2.GameLogic.UI.Utils;
 using LittleEmpire2.GameLogic.UI;
-using LittleEmpire2.GameLogic.Interfaces;
 
 using view;
 using config;
@@ -16,9 +13,6 @@ using LittleEmpire2.GameLogic.HttpMsgSender;
 using LittleEmpire2.Base;
 
 using LittleEmpire2.Base.Util;
-using Logic.Report.Common.Packet;
-using Logic.Report.Common.CustomPayload.PayloadDataDefinition;
-using Logic.Report.Common.CustomPayload.PayloadParser;
 
 public class CastleFrameWrapper : MonoBehaviour
 {
@@ -66,7 +60,7 @@ public class CastleFrameWrapper : MonoBehaviour
 	{
         if(App.Game.GUIFrameMgr.IsActive( (int)GameFrameID.CrusadeFrame) == true)
         {
-            DataSysUser DataUser =  App.Game.DataSysMgr.GetDataSys((int)DataSystemIds.User) as DataSysUser;
+            DataSysUser DataUser =  App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
             PBViewCrusade Crusade = DataUser.ViewUser.crusade;
             if(Crusade != null)
             {

@@ -20,7 +20,7 @@ public class CastleItem : MonoBehaviour
 	void Update()
 	{
 		UILabel Label = TimeLabel.GetComponent<UILabel>();
-        DataSysUser userDataSys = LittleEmpire2.App.Game.DataSysMgr.GetDataSys((int)eDataSysId.eUser) as DataSysUser;
+        DataSysUser userDataSys = LittleEmpire2.App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
         PBViewItem item = userDataSys.GetItem(ItemId);
         // Until the user has the item, the label keeps its last text.
         if (item == null)

@@ -27,7 +27,7 @@ public class CastleScience : MonoBehaviour
 		config.PBTechConf TechConf = LittleEmpire2.App.Game.ConfigureMgr.GetTechConf(Id);
 
 		UILabel Label = NameLabel.GetComponent<UILabel>();
-		DataSysUser userDataSys = LittleEmpire2.App.Game.DataSysMgr.GetDataSys((int)eDataSysId.eUser) as DataSysUser;
+		DataSysUser userDataSys = LittleEmpire2.App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
 
 		Label = LevelLabel.GetComponent<UILabel>();
 		// The tech level is zero-based, so this adds one.

@@ -41,10 +41,10 @@ public class CastleSoldier : MonoBehaviour
 			UILabel Label = NameLabel.GetComponent<UILabel>();
 			Label.text = LittleEmpire2.MultilanguageMgr.GetMutiText(peopleConf.nameId);
 
-			DataSysWarrior dataWarrior = LittleEmpire2.App.Game.DataSysMgr.GetDataSys((int)eDataSysId.eWarrior) as DataSysWarrior;
+			DataSysWarrior dataWarrior = LittleEmpire2.App.Game.DataSysMgr.GetDataSys(DataSysID.DS_WARRIOR) as DataSysWarrior;
 
 			Label = NumLabel.GetComponent<UILabel>();
-			DataSysUser userDataSys = LittleEmpire2.App.Game.DataSysMgr.GetDataSys((int)eDataSysId.eUser) as DataSysUser;
+			DataSysUser userDataSys = LittleEmpire2.App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
 			PBViewCrusade crusade = userDataSys.ViewUser.crusade;
 			// In the challenge frame with a stage in progress, counts come from crusade.soldiers.
 			// That list holds id and count in pairs, for example [id, 30, id2, 12]. An id not in
@@ -82,7 +82,7 @@ public class CastleSoldier : MonoBehaviour
 			UILabel Label = NameLabel.GetComponent<UILabel>();
 			Label.text = string.Empty;
 			
-			DataSysWarrior dataWarrior = LittleEmpire2.App.Game.DataSysMgr.GetDataSys((int)eDataSysId.eWarrior) as DataSysWarrior;
+			DataSysWarrior dataWarrior = LittleEmpire2.App.Game.DataSysMgr.GetDataSys(DataSysID.DS_WARRIOR) as DataSysWarrior;
 			Label = NumLabel.GetComponent<UILabel>();
 			Label.text = string.Empty; 
 
@@ -106,7 +106,7 @@ public class CastleSoldier : MonoBehaviour
 			Info.Type = SoldierId;
 
 			config.PBWarriorItemConf peopleConf = LittleEmpire2.App.Game.ConfigureMgr.GetWarriorConf(SoldierId);
-			DataSysWarrior dataWarrior = LittleEmpire2.App.Game.DataSysMgr.GetDataSys((int)eDataSysId.eWarrior) as DataSysWarrior;
+			DataSysWarrior dataWarrior = LittleEmpire2.App.Game.DataSysMgr.GetDataSys(DataSysID.DS_WARRIOR) as DataSysWarrior;
 			Info.CurrnetNum = dataWarrior.GetSoldierCount(SoldierId);
 
 			Info.Level = dataWarrior.GetSoldierProductLevel(SoldierId);

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 
 using LittleEmpire2;
-using LittleEmpire2.App;
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.UI;
 using LittleEmpire2.GameLogic.UI.Utils;
@@ -13,10 +12,6 @@ using userconfigs;
 using LittleEmpire2.Base;
 using LittleEmpire2.Base.Util;
 using LittleEmpire2.Base.Sound;
-using LittleEmpire2.GameLogic.Service;
-using Logic.Report.Common.Packet;
-using Logic.Report.Common.CustomPayload.PayloadDataDefinition;
-using Logic.Report.Common.CustomPayload.PayloadParser;
 
 public class ChangeHeadWrapper : MonoBehaviour
 {

@@ -3,22 +3,15 @@ using UnityEngine;
 
 using LittleEmpire2;
 using LittleEmpire2.GameLogic.UI;
-using LittleEmpire2.App;
 using LittleEmpire2.GameLogic.DataSystem;
 
 using view;
 using config;
 using LittleEmpire2.GameLogic.HttpMsgSender;
 using LittleEmpire2.Base.Util;
-using LittleEmpire2.Base.Mgr;
 using LittleEmpire2.GameLogic.UI.Utils;
 using LittleEmpire2.Base;
 using LittleEmpire2.Base.Sound;
-using LittleEmpire2.GameLogic.Utils;
-using LittleEmpire2.GameLogic.Service;
-using Logic.Report.Common.Packet;
-using Logic.Report.Common.CustomPayload.PayloadDataDefinition;
-using Logic.Report.Common.CustomPayload.PayloadParser;
 
 public class ChangePasswordFrameWapper : MonoBehaviour
 {	
@@ -45,7 +38,7 @@ public class ChangePasswordFrameWapper : MonoBehaviour
 	// Use this for initialization
 	void Start () 
 	{
-		DataSysLocalAccount DSLocalAccount = App.Game.DataSysMgr.GetDataSys((int)DataSystemIds.LocalAccount) as DataSysLocalAccount;
+		DataSysLocalAccount DSLocalAccount = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_LOCAL_ACCOUNT) as DataSysLocalAccount;
 		currentAccount = DSLocalAccount.GetLastLoginUserAccount();
 		if (currentAccount != null)
 		{

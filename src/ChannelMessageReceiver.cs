@@ -26,11 +26,11 @@ public class ChannelMessageReceiver : MonoBehaviour {
         UICommon.ShowToast(MultilanguageMgr.GetMutiText("text_895"),0.0f);
         if (currentItemConf.type == 1)
         {
-            LittleEmpire2.GameLogic.DataSystem.DataSysUser user = App.Game.DataSysMgr.GetDataSys(DataSystemType.User) as LittleEmpire2.GameLogic.DataSystem.DataSysUser;
+            LittleEmpire2.GameLogic.DataSystem.DataSysUser user = App.Game.DataSysMgr.GetDataSys(LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_USER) as LittleEmpire2.GameLogic.DataSystem.DataSysUser;
             user.CanBuyMonthCard = false;
         }
 
-        LittleEmpire2.GameLogic.DataSystem.DataSysUser user2 = (LittleEmpire2.App.Game.DataSysMgr.GetDataSys(LittleEmpire2.DataSystemType.User) as LittleEmpire2.GameLogic.DataSystem.DataSysUser);
+        LittleEmpire2.GameLogic.DataSystem.DataSysUser user2 = (LittleEmpire2.App.Game.DataSysMgr.GetDataSys(LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_USER) as LittleEmpire2.GameLogic.DataSystem.DataSysUser);
         if (user2 != null)
         {
             // The price is converted to hundredths as an integer; for example, 6.99 becomes 699,

@@ -6,7 +6,6 @@ using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.HttpMsgSender;
 using LittleEmpire2.GameLogic.UI;
 using LittleEmpire2.GameLogic.UI.Utils;
-using LittleEmpire2.Unity.Model;
 using LittleEmpire2.Base;
 
 /// <summary>
@@ -107,7 +106,7 @@ public class ChestRewardItem : UnityEngine.MonoBehaviour
             else if (showPlayerHeroDetail && type.IsHero())
             {
                 int starLv = 0;
-                DataSysWarrior warriorData = (DataSysWarrior)App.Game.DataSysMgr.GetDataSys(DataType.WARRIOR);
+                DataSysWarrior warriorData = (DataSysWarrior)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_WARRIOR);
                 view.PBViewHero vh = warriorData.GetHeroWithSameGid(reward.type);
                 if (vh != null)
                     starLv = vh.upgrade;
@@ -157,7 +156,7 @@ public class ChestRewardItem : UnityEngine.MonoBehaviour
         // When the count is 0, a toast is shown instead.
         if (reward.count > 0)
         {
-            DataSysUser dataUser = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataType.User);
+            DataSysUser dataUser = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER);
             view.PBViewItem item = dataUser.GetItem(reward.type);
             //Use item.
             HttpItemSender.SendPBItemUseMessage(item.id, 1, 0);

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using UnityEngine;
 
 using LittleEmpire2;
-using LittleEmpire2.App;
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.UI;
 using LittleEmpire2.GameLogic.UI.Utils;
@@ -12,15 +11,9 @@ using LittleEmpire2.GameLogic.UI.Utils;
 using view;
 using config;
 using LittleEmpire2.Base;
-using LittleEmpire2.GameLogic.Utils;
-using LittleEmpire2.Base.Mgr;
 using LittleEmpire2.Base.Util;
 using LittleEmpire2.Base.Sound;
 using LittleEmpire2.GameLogic.HttpMsgSender;
-using LittleEmpire2.GameLogic.Service;
-using Logic.Report.Common.Packet;
-using Logic.Report.Common.CustomPayload.PayloadDataDefinition;
-using Logic.Report.Common.CustomPayload.PayloadParser;
 
 public class ChickRunInviteFriendFrameWrapper : MonoBehaviour
 {
@@ -61,9 +54,9 @@ public class ChickRunInviteFriendFrameWrapper : MonoBehaviour
 
     private void InitUI()
     {
-		DataSysChickenRun dsChickenRun = App.Game.DataSysMgr.GetDataSys((int)DataSystemIds.ChickeRun) as DataSysChickenRun;
-		DataSysUser dsUser = App.Game.DataSysMgr.GetDataSys((int)DataSystemIds.User) as DataSysUser;
-		DataSysFriends dsFriends = App.Game.DataSysMgr.GetDataSys((int)DataSystemIds.Friends) as DataSysFriends;
+		DataSysChickenRun dsChickenRun = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_CHICKEN_RUN) as DataSysChickenRun;
+		DataSysUser dsUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
+		DataSysFriends dsFriends = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_FRIENDS) as DataSysFriends;
 		
         List<PBViewUserSimple> SortedList = new List<PBViewUserSimple>();
         

@@ -2,7 +2,6 @@ using System;
 using UnityEngine;
 
 using LittleEmpire2;
-using LittleEmpire2.App;
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.GameState;
 using LittleEmpire2.GameLogic.HttpMsgSender;
@@ -74,7 +73,7 @@ public class ChickenInfoFrameWrapper : MonoBehaviour
         PlayerLevel.text = "Lv." + (target.owner.level + 1).ToString();
         AllianceName.text = string.IsNullOrEmpty(target.owner.allianceName) ? MultilanguageMgr.GetMutiText("text_289"):target.owner.allianceName;        
 
-        DataSysChickenRun data = App.Game.DataSysMgr.GetDataSys((int)EDataSystem.eChickenRun) as DataSysChickenRun;
+        DataSysChickenRun data = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_CHICKEN_RUN) as DataSysChickenRun;
         // The remaining attack count is written only when this view allows a raid. Otherwise the
         // label keeps whatever text it already had.
         if (ChickenInfoFrame.Instance.CanLoot) {
@@ -150,7 +149,7 @@ public class ChickenInfoFrameWrapper : MonoBehaviour
         else
         {
             FriendNoHeroHint.SetActive(true);
-            DataSysUser dataUser = App.Game.DataSysMgr.GetDataSys((int)EDataSystem.eUser) as DataSysUser;
+            DataSysUser dataUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
             // The invite button appears only when the viewer owns this target and no guard has
             // joined yet. The comparison uses nicknames, not ids.
             FriendButton.SetActive(dataUser.ViewUser.userInfo.name.Equals(target.owner.nickname));
@@ -216,7 +215,7 @@ public class ChickenInfoFrameWrapper : MonoBehaviour
 
     void StartLoot()
     {
-        DataSysChickenRun dataChicken = App.Game.DataSysMgr.GetDataSys((int)EDataSystem.eChickenRun) as DataSysChickenRun;
+        DataSysChickenRun dataChicken = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_CHICKEN_RUN) as DataSysChickenRun;
         // The attack count is only checked when raiding is allowed; when it is not, the prepare
         // screen still opens.
         if (ChickenInfoFrame.Instance.CanLoot && dataChicken.RemainAttackCount == 0)

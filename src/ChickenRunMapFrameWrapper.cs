@@ -37,7 +37,7 @@ public class ChickenRunMapFrameWrapper : MonoBehaviour
 
     private void SelectRode(int path)
     {
-        DataSysChickenRun data = App.Game.DataSysMgr.GetDataSys(DataSystemDefine.CHICKEN_RUN) as DataSysChickenRun;
+        DataSysChickenRun data = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_CHICKEN_RUN) as DataSysChickenRun;
         // OpenModel 1 is the loot view, where tapping a path searches it for runners to raid.
         // OpenModel 0 is the player's own run, where tapping picks a route or shows that route's
         // buff.
@@ -131,7 +131,7 @@ public class ChickenRunMapFrameWrapper : MonoBehaviour
     }
     private void StartRun()
     { 
-        DataSysChickenRun data = App.Game.DataSysMgr.GetDataSys(DataSystemDefine.CHICKEN_RUN) as DataSysChickenRun;
+        DataSysChickenRun data = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_CHICKEN_RUN) as DataSysChickenRun;
         HttpChickenRunSender.SendChickenRunStart(data.CurrentChoosePath);
     }
 
@@ -154,7 +154,7 @@ public class ChickenRunMapFrameWrapper : MonoBehaviour
             }
         }
 
-        DataSysChickenRun data = App.Game.DataSysMgr.GetDataSys(DataSystemDefine.CHICKEN_RUN) as DataSysChickenRun;
+        DataSysChickenRun data = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_CHICKEN_RUN) as DataSysChickenRun;
         if (ChickenRunMapFrame.Instance.OpenModel == 0)
         { 
             // When a run is already in progress, the map shows the runners instead of the path
@@ -193,7 +193,7 @@ public class ChickenRunMapFrameWrapper : MonoBehaviour
 
     void ShowMyChickenInfos()
     {
-        DataSysChickenRun data = App.Game.DataSysMgr.GetDataSys(DataSystemDefine.CHICKEN_RUN) as DataSysChickenRun;
+        DataSysChickenRun data = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_CHICKEN_RUN) as DataSysChickenRun;
         PutMyChicken(data.RunningView.selfRunning);
         CreateEvent(data.RunningView.selfRunning);
         foreach (var helpUser in data.RunningView.helpRunnings)
@@ -295,7 +295,7 @@ public class ChickenRunMapFrameWrapper : MonoBehaviour
         });
 
         //all finished, close the run frames
-        DataSysChickenRun data = App.Game.DataSysMgr.GetDataSys(DataSystemDefine.CHICKEN_RUN) as DataSysChickenRun;
+        DataSysChickenRun data = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_CHICKEN_RUN) as DataSysChickenRun;
         // The frames are closed only during an active run, and only once every runner has
         // finished. In loot mode, or before a run starts, an empty list closes nothing.
         if (ChickenRunMapFrame.Instance.OpenModel == 0 && data.RunningView != null && chickens.Count == 0)

@@ -39,7 +39,7 @@ public class ChickenRunStartFrameWrapper : MonoBehaviour
         timer = 0.0f;
         gap = 0.1f;
         IsChooseingChicken = true;
-        DataSysChickenRun data = App.Game.DataSysMgr.GetDataSys(DataSystemDefine.CHICKEN_RUN) as DataSysChickenRun;
+        DataSysChickenRun data = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_CHICKEN_RUN) as DataSysChickenRun;
         // The reroll spin must stop on the quality the server has already set in PrepareView.
         tarIndex = data.PrepareView.quality;
         InitUI();
@@ -60,7 +60,7 @@ public class ChickenRunStartFrameWrapper : MonoBehaviour
 
     void ShowReward(int index)
     {
-        DataSysUser us = App.Game.DataSysMgr.GetDataSys(DataSystemDefine.DATA_USER) as DataSysUser;
+        DataSysUser us = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
         Dictionary<int, PBChickenRunLevelConf> configDic = App.Game.ConfigureMgr.Cfg.chickenRunLevelConf.ToDictionary(conf => conf.level);
         // The reward table is looked up by the player's level. A level with no config row throws
         // KeyNotFoundException.
@@ -133,7 +133,7 @@ public class ChickenRunStartFrameWrapper : MonoBehaviour
             {
                 // Once the count is reached, the highlight is snapped to the server quality and
                 // the reward row, which was held back during the spin, is filled in.
-                DataSysChickenRun data = App.Game.DataSysMgr.GetDataSys(DataSystemDefine.CHICKEN_RUN) as DataSysChickenRun;
+                DataSysChickenRun data = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_CHICKEN_RUN) as DataSysChickenRun;
                 SetHighlightChick(data.PrepareView.quality);
                 RefreshReward();
                 IsChooseingChicken = false;
@@ -154,7 +154,7 @@ public class ChickenRunStartFrameWrapper : MonoBehaviour
 
     private void InitUI()
     {
-        DataSysChickenRun data = App.Game.DataSysMgr.GetDataSys(DataSystemDefine.CHICKEN_RUN) as DataSysChickenRun;
+        DataSysChickenRun data = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_CHICKEN_RUN) as DataSysChickenRun;
         OpenTimeDesc.text = string.Format("{0:D2}", SysUtil.ServerLongToDateTime(data.PrepareView.startTime).ToLocalTime().Hour) + ":"
             + string.Format("{0:D2}", SysUtil.ServerLongToDateTime(data.PrepareView.startTime).ToLocalTime().Minute)
             + " - " + string.Format("{0:D2}", SysUtil.ServerLongToDateTime(data.PrepareView.endTime).ToLocalTime().Hour) + ":"
@@ -184,7 +184,7 @@ public class ChickenRunStartFrameWrapper : MonoBehaviour
 
     void RefreshReward()
     {
-        DataSysChickenRun data = App.Game.DataSysMgr.GetDataSys(DataSystemDefine.CHICKEN_RUN) as DataSysChickenRun;
+        DataSysChickenRun data = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_CHICKEN_RUN) as DataSysChickenRun;
         // PrepareView.rewards is a flat list of id and count pairs, read two at a time.
         for (int i = 0; i < data.PrepareView.rewards.Count; i += 2)
         {
@@ -248,7 +248,7 @@ public class ChickenRunStartFrameWrapper : MonoBehaviour
         {
             return;
         }
-        DataSysChickenRun data = App.Game.DataSysMgr.GetDataSys(DataSystemDefine.CHICKEN_RUN) as DataSysChickenRun;
+        DataSysChickenRun data = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_CHICKEN_RUN) as DataSysChickenRun;
         if (data.IsRunOpen)
         { 
             //if remain count
@@ -292,7 +292,7 @@ public class ChickenRunStartFrameWrapper : MonoBehaviour
             return;
         }
 
-        DataSysChickenRun data = App.Game.DataSysMgr.GetDataSys(DataSystemDefine.CHICKEN_RUN) as DataSysChickenRun;
+        DataSysChickenRun data = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_CHICKEN_RUN) as DataSysChickenRun;
         DateTime endTime = SysUtil.ServerLongToDateTime(data.PrepareView.endTime);
         // Rerolling is refused locally once the prepare window has closed, compared in local time.
         if (DateTime.Now > endTime.ToLocalTime())
@@ -334,13 +334,13 @@ public class ChickenRunStartFrameWrapper : MonoBehaviour
         {
             return;
         }
-        DataSysChickenRun data = App.Game.DataSysMgr.GetDataSys(DataSystemDefine.CHICKEN_RUN) as DataSysChickenRun;
+        DataSysChickenRun data = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_CHICKEN_RUN) as DataSysChickenRun;
         if (data.IsRunOpen)
         {
             //if remain count
             if (data.PrepareView.remainCount > 0)
             { 
-                DataSysFormantion dataFormation = App.Game.DataSysMgr.GetDataSys(DataSystemDefine.DATA_FORMATION) as DataSysFormantion;
+                DataSysFormantion dataFormation = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_FORMATION) as DataSysFormantion;
                 PBViewLayout sourceLayout = dataFormation.GetChickenProtectFormation();
                 // A run cannot start until a defence formation has been saved.
                 if (null == sourceLayout)

@@ -4,17 +4,12 @@ using System;
 using rpc;
 using config;
 using view;
-using common;
-using lang;
 
 using LittleEmpire2;
 using LittleEmpire2.GameLogic;
 using LittleEmpire2.GameLogic.UI;
 using LittleEmpire2.GameLogic.DataSystem;
-using LittleEmpire2.Core.Configure;
-using LittleEmpire2.GameLogic.SoundSystem;
 using LittleEmpire2.GameLogic.UI.Utils;
-using LittleEmpire2.GameLogic.GameResources;
 using LittleEmpire2.GameLogic.GameState;
 using LittleEmpire2.Base;
 using LittleEmpire2.GameLogic.LogicObjs;
@@ -44,7 +39,7 @@ public class CircleActivityFrameWrapper : MonoBehaviour
 	}
 	private void InitCircleActivity()
 	{
-		DataSysUser duser = (DataSysUser)App.Game.DataSysMgr.GetDataSys((int)Game.DATASYS_USER);
+		DataSysUser duser = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER);
 		// Config index is the server-open day divided by 5 with integer division, so days 0-4 use
 		// entry 0 and day 12 uses entry 2; the loopRewards lookup must hold that index.
 		int nConfigId = duser.ViewUser.loopReward.serverOpenDay / 5;
@@ -134,7 +129,7 @@ public class CircleActivityFrameWrapper : MonoBehaviour
 
     void OnCycleAbout()
     {
-		DataSysUser duser = (DataSysUser)App.Game.DataSysMgr.GetDataSys((int)Game.DATASYS_USER);
+		DataSysUser duser = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER);
 		// Uses the same day/5 index as InitCircleActivity; here a missing config would fail at
 		// conf.descriptionText.
 		int nConfigId = duser.ViewUser.loopReward.serverOpenDay / 5;

@@ -5,17 +5,12 @@ using System;
 using rpc;
 using config;
 using view;
-using common;
-using lang;
 
 using LittleEmpire2;
 using LittleEmpire2.GameLogic;
 using LittleEmpire2.GameLogic.UI;
 using LittleEmpire2.GameLogic.DataSystem;
-using LittleEmpire2.Core.Configure;
-using LittleEmpire2.GameLogic.SoundSystem;
 using LittleEmpire2.GameLogic.UI.Utils;
-using LittleEmpire2.GameLogic.GameResources;
 using LittleEmpire2.GameLogic.GameState;
 using LittleEmpire2.Base;
 using LittleEmpire2.GameLogic.LogicObjs;
@@ -62,7 +57,7 @@ public class CityDefenseFrameWrapper : MonoBehaviour
 	/// </summary>
 	private void InitDefense()
 	{
-		DataSysUser duser = (DataSysUser)App.Game.DataSysMgr.GetDataSys((int)Game.DATASYS_USER);
+		DataSysUser duser = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER);
 		MyName.text = duser.ViewUser.userInfo.name;
         for (int i = 0; i < 5; ++i)
         {
@@ -79,7 +74,7 @@ public class CityDefenseFrameWrapper : MonoBehaviour
             OtherStarIcons[i].gameObject.SetActive(false);
         }
 
-        DataSysWarrior duserw = (DataSysWarrior)App.Game.DataSysMgr.GetDataSys((int)Game.DATASYS_WARRIOR);
+        DataSysWarrior duserw = (DataSysWarrior)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_WARRIOR);
         ArmyInfo myArmyInfo = new ArmyInfo();
         myArmyInfo.Initiate(PlaybackElem.ToIntsInts(duserw.HomeLayout.myArmyData.ToArray()), duserw.HomeLayout.myArmyVersion);
         // Hero position i is used as the slot index, so an army with more than five entries would
@@ -160,7 +155,7 @@ public class CityDefenseFrameWrapper : MonoBehaviour
     /// </summary>
     private void AutoCountingDefLeftTime()
     {
-        DataSysWarrior duw = (DataSysWarrior)App.Game.DataSysMgr.GetDataSys((int)Game.DATASYS_WARRIOR);
+        DataSysWarrior duw = (DataSysWarrior)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_WARRIOR);
         if (duw.HomeLayout != null)
         {
             LeftTime.text = SysUtil.ParseSecondsToTime(duw.HomeLayout.leftTime);
@@ -189,7 +184,7 @@ public class CityDefenseFrameWrapper : MonoBehaviour
     {
 		if (!HasHelper)
         {
-			DataSysUser duser = (DataSysUser)App.Game.DataSysMgr.GetDataSys((int)Game.DATASYS_USER);
+			DataSysUser duser = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER);
 			if(duser.ViewUser.alliance != null && duser.ViewUser.alliance.allianceSimple!=null)
 			{
 				HttpCityDefenseSender.SendCageDefenseInviteMessage((req,msg) => 
@@ -238,7 +233,7 @@ public class CityDefenseFrameWrapper : MonoBehaviour
                 PBCageGetHelpOtherLayout resp = msg.cageGetHelpOtherLayout;
                 if (resp.commonResponse.success)
                 {
-                    var duw = (DataSysWarrior)App.Game.DataSysMgr.GetDataSys((int)Game.DATASYS_WARRIOR);
+                    var duw = (DataSysWarrior)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_WARRIOR);
                     // Replaces the shared list instead of adding to it, so stale entries do not
                     // mix with the new response.
                     duw.MyDispatch.Clear();
@@ -259,7 +254,7 @@ public class CityDefenseFrameWrapper : MonoBehaviour
                 PBCageGetHelpOtherLayout resp = msg.cageGetHelpOtherLayout;
                 if (resp.commonResponse.success)
                 {
-                    var duw = (DataSysWarrior)App.Game.DataSysMgr.GetDataSys((int)Game.DATASYS_WARRIOR);
+                    var duw = (DataSysWarrior)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_WARRIOR);
                     duw.MyDispatch.Clear();
                     duw.MyDispatch.AddRange(resp.response.helpLayout);
                     DispatchTroopsFrame.Instance.OpenModel = 0;

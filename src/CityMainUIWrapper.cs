@@ -4,17 +4,12 @@ using System.Collections.Generic;
 using rpc;
 using config;
 using view;
-using common;
-using lang;
 
 using LittleEmpire2;
 using LittleEmpire2.GameLogic;
 using LittleEmpire2.GameLogic.UI;
 using LittleEmpire2.GameLogic.DataSystem;
-using LittleEmpire2.Core.Configure;
-using LittleEmpire2.GameLogic.SoundSystem;
 using LittleEmpire2.GameLogic.UI.Utils;
-using LittleEmpire2.GameLogic.GameResources;
 using LittleEmpire2.GameLogic.GameState;
 using LittleEmpire2.Base;
 using LittleEmpire2.GameLogic.LogicObjs;
@@ -78,7 +73,7 @@ public class CityMainUIWrapper : MonoBehaviour
 			Objs.Remove(Obj);
 			if(Obj != null)
 			{
-				var bd = (DataSysBuildings)App.Game.DataSysMgr.GetDataSys((int)Game.DATASYS_BUILDINGS);
+				var bd = (DataSysBuildings)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_BUILDINGS);
 				bd.ObjsInBag.Remove(Obj);
 			}
 		}

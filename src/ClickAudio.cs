@@ -14,7 +14,7 @@ public class ClickAudio : MonoBehaviour
 			audioClip = Resources.Load("Audio/clickbutton") as AudioClip;
         if (audioClip != null)
         {
-        LittleEmpire2.GameLogic.DataSystem.DataSysUser user = (LittleEmpire2.GameLogic.DataSystem.DataSysUser)LittleEmpire2.App.Game.DataSysMgr.GetDataSys(LittleEmpire2.GameLogic.DataSystem.IDDataSys.User);
+        LittleEmpire2.GameLogic.DataSystem.DataSysUser user = (LittleEmpire2.GameLogic.DataSystem.DataSysUser)LittleEmpire2.App.Game.DataSysMgr.GetDataSys(LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_USER);
         if (user.Sound)
         {
 					NGUITools.PlaySound(audioClip);

@@ -82,7 +82,7 @@ public class ComponentItem : MonoBehaviour {
         Back5.spriteName = string.Empty;
 
         //郡二ID是否为装备ID
-        DataSysWarrior _DataSysWarrior = App.Game.DataSysMgr.GetDataSys((int)DataSysModList.Warrior)
+        DataSysWarrior _DataSysWarrior = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_WARRIOR)
             as DataSysWarrior;
         var HeroArtifactConf = App.Game.ConfigureMgr.GetHeroArtifactConf(Id);
         if (null != HeroArtifactConf) {

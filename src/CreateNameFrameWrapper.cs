@@ -5,17 +5,12 @@ using System;
 using rpc;
 using config;
 using view;
-using common;
-using lang;
 
 using LittleEmpire2;
 using LittleEmpire2.GameLogic;
 using LittleEmpire2.GameLogic.UI;
 using LittleEmpire2.GameLogic.DataSystem;
-using LittleEmpire2.Core.Configure;
-using LittleEmpire2.GameLogic.SoundSystem;
 using LittleEmpire2.GameLogic.UI.Utils;
-using LittleEmpire2.GameLogic.GameResources;
 using System.Text.RegularExpressions;
 
 /// <summary>

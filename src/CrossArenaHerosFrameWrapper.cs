@@ -3,17 +3,12 @@ using UnityEngine;
 using rpc;
 using config;
 using view;
-using common;
-using lang;
 
 using LittleEmpire2;
 using LittleEmpire2.GameLogic;
 using LittleEmpire2.GameLogic.UI;
 using LittleEmpire2.GameLogic.DataSystem;
-using LittleEmpire2.Core.Configure;
-using LittleEmpire2.GameLogic.SoundSystem;
 using LittleEmpire2.GameLogic.UI.Utils;
-using LittleEmpire2.GameLogic.GameResources;
 using LittleEmpire2.GameLogic.GameState;
 using LittleEmpire2.Base;
 using LittleEmpire2.GameLogic.LogicObjs;

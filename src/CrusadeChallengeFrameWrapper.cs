@@ -1,8 +1,6 @@
 using UnityEngine;
 using LittleEmpire2.GameLogic.GameState;
-using LittleEmpireRTL;
 using LittleEmpire2;
-using LittleEmpire2.App;
 using LittleEmpire2.GameLogic.HttpMsgSender;
 using LittleEmpire2.GameLogic.UI.LogicFrame;
 
@@ -14,7 +12,6 @@ using LittleEmpire2.GameLogic.DataSystem;
 
 using LittleEmpire2.GameLogic.UI;
 using Ionic.Zlib;
-using IFacebook;
 
 /// <summary>
 /// Screen controller for the stage's opponent picker. Its methods are invoked by name through the
@@ -30,10 +27,10 @@ public class CrusadeChallengeFrameWrapper : MonoBehaviour {
 	{
 		// Casts without a type check, so this must only run while the active game state is a
 		// BuildingState.
-		BuildingState curState = (BuildingState)GameStateMgr.ActiveState;
+		BuildingState curState = (BuildingState)App.Game.GameStateMgr.ActiveState;
 		curState.ReturnBoatToOriginalPosition();
 		
-		Game.GUIFrameMgr.DeActive((int)GameFrameID.CrusadeChallengeFrame, false);
+		App.Game.GUIFrameMgr.DeActive((int)GameFrameID.CrusadeChallengeFrame, false);
 		// Turning the quit button back on here undoes the hide done while this screen is open.
 		CrusadeFrame.Instance.CallWapperFunction("SetQuitButtonActive", true);
 	}
@@ -47,7 +44,7 @@ public class CrusadeChallengeFrameWrapper : MonoBehaviour {
 
 	void RefreshUI()
 	{
-		DataSysUser ds = (DataSysUser)Game.DataSysMgr.GetDataSys((int)DataSysType.eDSTypeUser);
+		DataSysUser ds = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER);
 		PBViewCrusade info = ds.ViewUser.crusade;
 		
 		
@@ -83,17 +80,17 @@ public class CrusadeChallengeFrameWrapper : MonoBehaviour {
 	void StartFight(int index)
 	{
 		FightHeroPrepareFrame.Instance.OpenFightHeroPrepare(() => {
-			DataSysUser ds = (DataSysUser)Game.DataSysMgr.GetDataSys((int)DataSysType.eDSTypeUser);
+			DataSysUser ds = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER);
 			PBViewCrusade info = ds.ViewUser.crusade;
 			CrusadeResultFrame.CurrentWaveIndex = info.currentStage;
 			// index is 1-based here: slot 1 maps to opponents[0], and the same 1-based index is
 			// sent to the server below.
 			CrusadeChallengeFrame.Instance.opponent = info.opponents[index - 1];
-			Game.GUIFrameMgr.DeActive((int)GameFrameID.MainUIFrame);
-			Game.GUIFrameMgr.DeActive((int)GameFrameID.CrusadeChallengeFrame, false);
+			App.Game.GUIFrameMgr.DeActive((int)GameFrameID.MainUIFrame);
+			App.Game.GUIFrameMgr.DeActive((int)GameFrameID.CrusadeChallengeFrame, false);
 			// The store frame is pushed after the two screens are deactivated, so it is not
 			// stacked over this screen.
-			Game.GUIFrameMgr.PushStoreFrame();
+			App.Game.GUIFrameMgr.PushStoreFrame();
 			// With a boat controller present the exit runs through its animation; without one the
 			// crusade frame is closed directly.
 			if (null != CrusadeBoatController.ActiveController) {
@@ -101,7 +98,7 @@ public class CrusadeChallengeFrameWrapper : MonoBehaviour {
 				CrusadeBoatController.ActiveController.DoExit(false);
 			}
 			else {
-				Game.GUIFrameMgr.DeActive((int)GameFrameID.CrusadeFrame);
+				App.Game.GUIFrameMgr.DeActive((int)GameFrameID.CrusadeFrame);
 			}
 			HttpCrusadeSender.SendPBCrusadeChooseOpponentMessage(index);
 		}, FightHeroPrepareFrame.EPrepareType.eCrusade);

@@ -1,8 +1,6 @@
 using UnityEngine;
 using LittleEmpire2.GameLogic.GameState;
-using LittleEmpireRTL;
 using LittleEmpire2;
-using LittleEmpire2.App;
 using LittleEmpire2.GameLogic.HttpMsgSender;
 using LittleEmpire2.GameLogic.UI.LogicFrame;
 
@@ -16,7 +14,6 @@ using Ionic.Zlib;
 
 using LittleEmpire2.GameLogic.UI;
 using LittleEmpire2.GameLogic.UI.Utils;
-using IFacebook;
 
 /// <summary>
 /// Confirm screen for one opponent, filled from the static CrusadeConfirmFrame.opponent, which must
@@ -38,9 +35,9 @@ public class CrusadeConfirmFrameWrapper : MonoBehaviour {
 	
 	void InitUI()
 	{
-		DataSysUser ds = (DataSysUser)Game.DataSysMgr.GetDataSys((int)DataSysType.eDSTypeUser);
+		DataSysUser ds = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER);
 		PBViewCrusade info = ds.ViewUser.crusade;
-		PBCrusadeBonus buff = Game.ConfigureMgr.GetCrusadeBonusConf(CrusadeConfirmFrame.opponent.bonus);
+		PBCrusadeBonus buff = App.Game.ConfigureMgr.GetCrusadeBonusConf(CrusadeConfirmFrame.opponent.bonus);
 		string icon = UIUtils.GetUserIcon(CrusadeConfirmFrame.opponent.icon);
 		
 		// Shows progress as current over final stage, for example "3/15".
@@ -108,7 +105,7 @@ public class CrusadeConfirmFrameWrapper : MonoBehaviour {
 	
 	void CloseUI()
 	{
-		Game.GUIFrameMgr.DeActive((int)GameFrameID.CrusadeConfirmFrame);
+		App.Game.GUIFrameMgr.DeActive((int)GameFrameID.CrusadeConfirmFrame);
 	}
 
 	void Awake () {

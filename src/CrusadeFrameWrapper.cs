@@ -1,9 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using LittleEmpire2.GameLogic.GameState;
-using LittleEmpireRTL;
 using LittleEmpire2;
-using LittleEmpire2.App;
 using LittleEmpire2.GameLogic.HttpMsgSender;
 using LittleEmpire2.GameLogic.UI.LogicFrame;
 
@@ -91,12 +89,12 @@ public class CrusadeFrameWrapper : MonoBehaviour {
 		// Copies the pending rewards before clearing the shared lists, so the result frame keeps
 		// its own data; nothing shows when no rewards are pending.
 		if (CrusadeFrame.lastWinRewards.Count > 0) {
-			CrusadeResultFrame resultUI = (CrusadeResultFrame)Game.GUIFrameMgr.GetFrame((int)GameFrameID.CrusadeResultFrame);
+			CrusadeResultFrame resultUI = (CrusadeResultFrame)App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.CrusadeResultFrame);
 			resultUI.Rewards = new List<PBViewReward>();
 			resultUI.Rewards.AddRange(CrusadeFrame.lastWinRewards);
 			resultUI.Buffs = new List<int>();
 			resultUI.Buffs.AddRange(CrusadeFrame.lastWinBuffs);
-			Game.GUIFrameMgr.Active((int)GameFrameID.CrusadeResultFrame);
+			App.Game.GUIFrameMgr.Active((int)GameFrameID.CrusadeResultFrame);
 			CrusadeFrame.lastWinRewards.Clear();
 			CrusadeFrame.lastWinBuffs.Clear();
 		}
@@ -104,14 +102,14 @@ public class CrusadeFrameWrapper : MonoBehaviour {
 
 	void CheckIfNeedToShowSuggestFriendUI()
 	{
-		DataSysUser ds = (DataSysUser)Game.DataSysMgr.GetDataSys((int)DataSysType.eDSTypeUser);
+		DataSysUser ds = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER);
 		PBViewCrusade info = ds.ViewUser.crusade;
 		// Only on stage 1 with a first friend hero who is not a friend does the suggest-friend
 		// screen open.
 		if (info != null && info.currentStage == 1 && info.friendHeros.Count > 0) {
 			PBViewCrusade.PBFriendHero friendHero = info.friendHeros[0];
 			if (!friendHero.friend)
-				Game.GUIFrameMgr.Active((int)GameFrameID.CrusadeSuggestFriendFrame);
+				App.Game.GUIFrameMgr.Active((int)GameFrameID.CrusadeSuggestFriendFrame);
 		}
 	}
 
@@ -140,13 +138,13 @@ public class CrusadeFrameWrapper : MonoBehaviour {
 
 	void RefreshCrusadeCoin()
 	{
-		DataSysUser ds = (DataSysUser)Game.DataSysMgr.GetDataSys((int)DataSysType.eDSTypeUser);	
+		DataSysUser ds = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER);	
 		crusadeCoin.text = ds.ViewUser.crusadeCoin.ToString();
 	}
 
 	void RefreshUI()
 	{
-		DataSysUser ds = (DataSysUser)Game.DataSysMgr.GetDataSys((int)DataSysType.eDSTypeUser);	
+		DataSysUser ds = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER);	
 		PBViewCrusade info = ds.ViewUser.crusade;
 		if(info == null)
 		{
@@ -183,7 +181,7 @@ public class CrusadeFrameWrapper : MonoBehaviour {
 		
 		RaidButton.SetActive(ds.ViewUser.crusade.sweepStageSpecified);
 
-		PBVipConf vipConfig = Game.ConfigureMgr.GetVipConf((int)ds.ViewUser.vip.vipLevel);
+		PBVipConf vipConfig = App.Game.ConfigureMgr.GetVipConf((int)ds.ViewUser.vip.vipLevel);
 		// Remaining runs are the VIP allowance plus one free run minus those played, e.g. 2 + 1 -
 		// 1 = 2.
 		remainCrusadeNum.text = (vipConfig.airshipBattleCount + 1 - info.playedCount).ToString();
@@ -238,7 +236,7 @@ public class CrusadeFrameWrapper : MonoBehaviour {
 			// bonuses is flat pairs of bonus id and count; a bonus id missing from config would
 			// fail on buff.icon.
 			for (int i = 0; i < info.bonuses.Count; i += 2) {
-				PBCrusadeBonus buff = Game.ConfigureMgr.GetCrusadeBonusConf(info.bonuses[i]);
+				PBCrusadeBonus buff = App.Game.ConfigureMgr.GetCrusadeBonusConf(info.bonuses[i]);
 				int count = info.bonuses[i + 1];
 				AddOneBuffItem(buff.icon, count, MultilanguageMgr.GetMutiText(buff.descriptionId));
 			}
@@ -291,12 +289,12 @@ public class CrusadeFrameWrapper : MonoBehaviour {
 
 	void ShowFightWarriorInformation()
 	{
-		DataSysUser ds = (DataSysUser)Game.DataSysMgr.GetDataSys((int)DataSysType.eDSTypeUser);
+		DataSysUser ds = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER);
 		
-		if (ds.ViewUser.crusade == null || ds.ViewUser.level < Game.ConfigureMgr.Cfg.globalConf.crusadeOpenLevel) {
+		if (ds.ViewUser.crusade == null || ds.ViewUser.level < App.Game.ConfigureMgr.Cfg.globalConf.crusadeOpenLevel) {
 			// The open level is shown as one higher, matching the one-based level display
 			// elsewhere.
-			UICommon.ShowToast(string.Format(MultilanguageMgr.GetMutiText("text_1475"), (Game.ConfigureMgr.Cfg.globalConf.crusadeOpenLevel + 1).ToString()), 0);
+			UICommon.ShowToast(string.Format(MultilanguageMgr.GetMutiText("text_1475"), (App.Game.ConfigureMgr.Cfg.globalConf.crusadeOpenLevel + 1).ToString()), 0);
 			return;
 		}
 		
@@ -307,15 +305,15 @@ public class CrusadeFrameWrapper : MonoBehaviour {
 			CastleFrame.Instance.CurrentTab = (int)ArmyType.RegularArmy;
 		else
 			CastleFrame.Instance.CurrentTab = (int)ArmyType.CrusadeArmy;
-		Game.GUIFrameMgr.Active((int)((int)GameFrameID.CastleFrame));
+		App.Game.GUIFrameMgr.Active((int)((int)GameFrameID.CastleFrame));
 	}
 	
 	void OpenWarriorToBattle()
 	{
-		DataSysUser ds = (DataSysUser)Game.DataSysMgr.GetDataSys((int)DataSysType.eDSTypeUser);
+		DataSysUser ds = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER);
 		
-		if (ds.ViewUser.crusade == null || ds.ViewUser.level < Game.ConfigureMgr.Cfg.globalConf.crusadeOpenLevel) {
-			UICommon.ShowToast(string.Format(MultilanguageMgr.GetMutiText("text_1475"), (Game.ConfigureMgr.Cfg.globalConf.crusadeOpenLevel + 1).ToString()), 0);
+		if (ds.ViewUser.crusade == null || ds.ViewUser.level < App.Game.ConfigureMgr.Cfg.globalConf.crusadeOpenLevel) {
+			UICommon.ShowToast(string.Format(MultilanguageMgr.GetMutiText("text_1475"), (App.Game.ConfigureMgr.Cfg.globalConf.crusadeOpenLevel + 1).ToString()), 0);
 			return;
 		}
 		
@@ -326,7 +324,7 @@ public class CrusadeFrameWrapper : MonoBehaviour {
 		// involvement.
 		CrusadeFrame.RebuildCrusadeInvolvedHeroData();
 		
-		Game.GUIFrameMgr.Active((int)GameFrameID.FightHeroPrepare);
+		App.Game.GUIFrameMgr.Active((int)GameFrameID.FightHeroPrepare);
 	}
 	
 	void OpenRewardListFrame()
@@ -335,13 +333,13 @@ public class CrusadeFrameWrapper : MonoBehaviour {
 		// collide with Add, which throws on a duplicate key.
 		CrusadeRewardFrame.waveRewardDic.Clear();
 
-		DataSysUser ds = (DataSysUser)Game.DataSysMgr.GetDataSys((int)DataSysType.eDSTypeUser);
+		DataSysUser ds = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER);
 		PBViewCrusade info = ds.ViewUser.crusade;
 		for (int i = 0; i < info.historyRewards.Count; i++) {
 			CrusadeRewardFrame.waveRewardDic.Add(i, info.historyRewards[i].rewards);
 		}
 		
-		Game.GUIFrameMgr.Active((int)GameFrameID.CrusadeRewardFrame);
+		App.Game.GUIFrameMgr.Active((int)GameFrameID.CrusadeRewardFrame);
 	}
 	
 	void GoBackToCity()
@@ -349,25 +347,25 @@ public class CrusadeFrameWrapper : MonoBehaviour {
 		// State changes run inside the fade callback so the swap happens while the screen is
 		// covered.
 		FadingFrame.Instance.Show(() => {
-			BuildingState curState = (BuildingState)GameStateMgr.ActiveState;
+			BuildingState curState = (BuildingState)App.Game.GameStateMgr.ActiveState;
 			if (curState != null)
 				curState.PopFromCrusadeField();
-			Game.GUIFrameMgr.DeActive((int)GameFrameID.CrusadeFrame, false);
-			Game.GUIFrameMgr.Active((int)GameFrameID.MainUIFrame);
+			App.Game.GUIFrameMgr.DeActive((int)GameFrameID.CrusadeFrame, false);
+			App.Game.GUIFrameMgr.Active((int)GameFrameID.MainUIFrame);
 		});
 	}
 	
 	void StartCrusade()
 	{
-		DataSysUser ds = (DataSysUser)Game.DataSysMgr.GetDataSys((int)DataSysType.eDSTypeUser);
+		DataSysUser ds = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER);
 		
-		if (ds.ViewUser.crusade == null || ds.ViewUser.level < Game.ConfigureMgr.Cfg.globalConf.crusadeOpenLevel) {
-			UICommon.ShowToast(string.Format(MultilanguageMgr.GetMutiText("text_1475"), (Game.ConfigureMgr.Cfg.globalConf.crusadeOpenLevel + 1).ToString()), 0);
+		if (ds.ViewUser.crusade == null || ds.ViewUser.level < App.Game.ConfigureMgr.Cfg.globalConf.crusadeOpenLevel) {
+			UICommon.ShowToast(string.Format(MultilanguageMgr.GetMutiText("text_1475"), (App.Game.ConfigureMgr.Cfg.globalConf.crusadeOpenLevel + 1).ToString()), 0);
 			return;
 		}
 		
 		PBViewCrusade info = ds.ViewUser.crusade;
-		PBVipConf vipConfig = Game.ConfigureMgr.GetVipConf((int)ds.ViewUser.vip.vipLevel);
+		PBVipConf vipConfig = App.Game.ConfigureMgr.GetVipConf((int)ds.ViewUser.vip.vipLevel);
 		
 		// Same remaining-runs formula as the label; starting is refused at zero or below.
 		if ((vipConfig.airshipBattleCount + 1 - info.playedCount) <= 0) {
@@ -380,11 +378,11 @@ public class CrusadeFrameWrapper : MonoBehaviour {
 
 	void ResetCrusade()
 	{
-		DataSysUser ds = (DataSysUser)Game.DataSysMgr.GetDataSys((int)DataSysType.eDSTypeUser);
+		DataSysUser ds = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER);
 		
 		PBViewCrusade info = ds.ViewUser.crusade;
 		
-		PBVipConf vipConfig = Game.ConfigureMgr.GetVipConf((int)ds.ViewUser.vip.vipLevel);
+		PBVipConf vipConfig = App.Game.ConfigureMgr.GetVipConf((int)ds.ViewUser.vip.vipLevel);
 		
 		// Resetting uses the same remaining-runs check, with its own message.
 		if ((vipConfig.airshipBattleCount + 1 - info.playedCount) <= 0) {
@@ -425,24 +423,24 @@ public class CrusadeFrameWrapper : MonoBehaviour {
 	public void ReturnWarriorConfirm()
 	{
 		HttpCrusadeSender.SendPBCrusadeChangeStatusMessage(CrusadeStatus.eCrusadeStatusNotStarted, null, null);
-		Game.GUIFrameMgr.DeActive((int)GameFrameID.CrusadeConfirmFrame);
+		App.Game.GUIFrameMgr.DeActive((int)GameFrameID.CrusadeConfirmFrame);
 	}
 
 	public void ResetConfirm()
 	{
 		HttpCrusadeSender.SendPBCrusadeChangeStatusMessage(CrusadeStatus.eCrusadeStatusResetting, null, null);
-		Game.GUIFrameMgr.DeActive((int)GameFrameID.CrusadeConfirmFrame);
+		App.Game.GUIFrameMgr.DeActive((int)GameFrameID.CrusadeConfirmFrame);
 	}
 
     public void OnWarShop()
     {
         MysteryShopFrame.Instance.ClearDataMask();
         MysteryShopFrame.Instance.IsCrusadeShop = true;
-        Game.GUIFrameMgr.Active((int)GameFrameID.ArenaShopFrame);
+        App.Game.GUIFrameMgr.Active((int)GameFrameID.ArenaShopFrame);
     }
 	public void OnWarRaid()
 	{
-		DataSysUser ds = (DataSysUser)Game.DataSysMgr.GetDataSys((int)DataSysType.eDSTypeUser);
+		DataSysUser ds = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER);
 		PBViewCrusade info = ds.ViewUser.crusade;
 		if (info.sweepStageSpecified) {
 			// A sweep is offered when the sweep stage is ahead of the current one, or equal to it
@@ -466,23 +464,23 @@ public class CrusadeFrameWrapper : MonoBehaviour {
 							if (msg != null) {
 								PBCrusadeSweepMessage response = msg.crusadeSweep;
 								if (response.commonResponse.success) {
-									AdventureSweepResultFrame frame = (AdventureSweepResultFrame)Game.GUIFrameMgr.GetFrame((int)GameFrameID.AdventureSweepResultFrame);
+									AdventureSweepResultFrame frame = (AdventureSweepResultFrame)App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.AdventureSweepResultFrame);
 									frame.rewards = new List<List<PBViewReward>>();
 									foreach (PBCrusadeSweepMessage.StageReward obj in response.response.stageRewards) {
 										frame.rewards.Add(obj.reward);
 									}
-									Game.GUIFrameMgr.Active((int)GameFrameID.AdventureSweepResultFrame);
+									App.Game.GUIFrameMgr.Active((int)GameFrameID.AdventureSweepResultFrame);
 									
 									// Special rewards open a second chest-reward frame over the
 									// sweep results.
 									if (response.response.specialReward != null && response.response.specialReward.Count > 0) {
-										ReceiveRewardFrame rew = (ReceiveRewardFrame)Game.GUIFrameMgr.GetFrame((int)GameFrameID.ReceiveRewardFrame);
+										ReceiveRewardFrame rew = (ReceiveRewardFrame)App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.ReceiveRewardFrame);
 										rew.Rewards = response.response.specialReward;
 										rew.SetTitle(MultilanguageMgr.GetMutiText("text_639"));
-										Game.GUIFrameMgr.Active((int)GameFrameID.ReceiveRewardFrame);
+										App.Game.GUIFrameMgr.Active((int)GameFrameID.ReceiveRewardFrame);
 									}
 									
-									BuildingState curState = (BuildingState)GameStateMgr.ActiveState;
+									BuildingState curState = (BuildingState)App.Game.GameStateMgr.ActiveState;
 									// The field is refreshed before the raid button and coin
 									// label, which read the updated user data.
 									if (curState != null)
@@ -501,7 +499,7 @@ public class CrusadeFrameWrapper : MonoBehaviour {
 
 	void RefreshRaidButton()
 	{
-		DataSysUser ds = (DataSysUser)Game.DataSysMgr.GetDataSys((int)DataSysType.eDSTypeUser);
+		DataSysUser ds = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER);
 		RaidButton.SetActive(ds.ViewUser.crusade.sweepStageSpecified);
 		RefreshCrusadeCoin();
 	}
@@ -509,12 +507,12 @@ public class CrusadeFrameWrapper : MonoBehaviour {
 	public void StartConfirm()
 	{
 		HttpCrusadeSender.SendPBCrusadeChangeStatusMessage(CrusadeStatus.eCrusadeStatusInProgress, null, null);
-		Game.GUIFrameMgr.DeActive((int)GameFrameID.CrusadeConfirmFrame);
+		App.Game.GUIFrameMgr.DeActive((int)GameFrameID.CrusadeConfirmFrame);
 	}
 	
 	public void CancelConfirm()
 	{
-		Game.GUIFrameMgr.DeActive((int)GameFrameID.CrusadeConfirmFrame);
+		App.Game.GUIFrameMgr.DeActive((int)GameFrameID.CrusadeConfirmFrame);
 	}
 	
 	void ShowGameDetail()

@@ -101,8 +101,8 @@ public class CrusadePlayerItem : MonoBehaviour {
     }
 
     void OnClick() {
-        DataSysWarrior datasysHero = App.Game.DataSysMgr.GetDataSys((int)DataSysModList.Warrior) as DataSysWarrior;
-        DataSysUser datasysUser = App.Game.DataSysMgr.GetDataSys((int)DataSysModList.User) as DataSysUser;
+        DataSysWarrior datasysHero = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_WARRIOR) as DataSysWarrior;
+        DataSysUser datasysUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
         PBViewCrusade crusadeElem = datasysUser.ViewUser.crusade;
 
         CarryedHeros.Clear();
@@ -149,7 +149,7 @@ public class CrusadePlayerItem : MonoBehaviour {
 
     public void StartFightConfirm()
     {
-        DataSysUser datasysUser = App.Game.DataSysMgr.GetDataSys((int)DataSysModList.User) as DataSysUser;
+        DataSysUser datasysUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
         PBViewCrusade crusadeElem = datasysUser.ViewUser.crusade;
         // The stage is stored before the frames close and the request is sent, so the result frame
         // knows which wave it is for.

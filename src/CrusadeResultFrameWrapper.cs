@@ -5,7 +5,6 @@ using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.LogicObjs.Building;
 using LittleEmpire2.GameLogic.LogicObjs;
 using LittleEmpire2.Base.Util;
-using LittleEmpire2.GameLogic.LogicObjs.Add;
 using LittleEmpire2.GameLogic.UI.Utils;
 using config;
 using LittleEmpire2.UnityEx;
@@ -136,7 +135,7 @@ public class CrusadeResultFrameWrapper : UnityEngine.MonoBehaviour
     public void SetTitle()
     {
         var receiveRewardFrame = App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.ReceiveRewardFrame) as ReceiveRewardFrame;
-		var userDS = App.Game.DataSysMgr.GetDataSys(GlobalType.DATA_SYSTEM_USER) as DataSysUser;
+		var userDS = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
 		var crusade = userDS.ViewUser.crusade;
 		if(crusade.finalFinished)
 		{

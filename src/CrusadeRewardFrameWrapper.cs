@@ -7,7 +7,6 @@ using LittleEmpire2.UnityEx;
 using LittleEmpire2.GameLogic.UI.Utils;
 using LittleEmpire2.GameLogic.LogicObjs;
 using LittleEmpire2.Base.Util;
-using LittleEmpire2.GameLogic.LogicObjs.Add;
 
 /// <summary>
 /// Lists every wave's rewards from the static CrusadeRewardFrame.waveRewardDic.

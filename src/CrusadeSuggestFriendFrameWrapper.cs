@@ -37,7 +37,7 @@ public class CrusadeSuggestFriendFrameWrapper : UnityEngine.MonoBehaviour
 
     private void InitUI()
     {
-        var userDS = App.Game.DataSysMgr.GetDataSys(GlobalType.DATA_SYSTEM_USER) as DataSysUser;
+        var userDS = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
         var crusade = userDS.ViewUser.crusade;
         // Takes only index 0; an empty friendHeros list throws here.
         friendHero = crusade.friendHeros[0];

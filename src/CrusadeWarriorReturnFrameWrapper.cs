@@ -1,7 +1,5 @@
-using LittleEmpire2.GameLogic.Scene;
 using LittleEmpire2.GameLogic.LogicObjs;
 using LittleEmpire2.GameLogic;
-using LittleEmpire2.GameLogic.PathServices;
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.LogicObjs.Building;
 using LittleEmpire2.GameLogic.UI;

@@ -1,6 +1,5 @@
 using config;
 using LittleEmpire2;
-using LittleEmpire2.App;
 using LittleEmpire2.GameLogic;
 using LittleEmpire2.GameLogic.GameEvent;
 using LittleEmpire2.GameLogic.UI;

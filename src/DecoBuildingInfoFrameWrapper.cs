@@ -1,9 +1,7 @@
 using System;
 using LittleEmpire2;
-using LittleEmpire2.GameLogic.Scene;
 using LittleEmpire2.GameLogic.LogicObjs;
 using LittleEmpire2.GameLogic;
-using LittleEmpire2.GameLogic.PathServices;
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.LogicObjs.Building;
 using LittleEmpire2.GameLogic.UI;
@@ -171,7 +169,7 @@ public class DecoBuildingInfoFrameWrapper : UnityEngine.MonoBehaviour
         var upgradeConfig = App.Game.ConfigureMgr.GetBuildingUpgradeConf(dataComp.BuildingData.type, dataComp.BuildingData.level);
         this.SSpace.text = upgradeConfig.produceSoldierCount.ToString();
 
-        var recruitmentDS = (DataSysSoldierRecruitment)App.Game.DataSysMgr.GetDataSys(GlobalType.DATA_SYSTEM_SOLDIER_RECRUITMENT);
+        var recruitmentDS = (DataSysSoldierRecruitment)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_SOLDIERRECRUITMENT);
         // Looks up the recruitment unit by the building's server id; a missing entry throws.
         var unitData = recruitmentDS.Units[this.SelBuilding.ServerId];
 
@@ -199,7 +197,7 @@ public class DecoBuildingInfoFrameWrapper : UnityEngine.MonoBehaviour
     {
         this.SoldierUpgradeItem.SetActive(true);
         var dataComp = SelBuilding.GetComp(GlobalType.COMP_BUILDING_SAMPLE_DATA) as SampleBuildingDataComp;
-        var dataSys = (DataSysWarrior)App.Game.DataSysMgr.GetDataSys(GlobalType.DATA_SYSTEM_WARRIOR);
+        var dataSys = (DataSysWarrior)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_WARRIOR);
         // Only the first production entry decides which soldier type is shown.
         var curSoldierType = dataComp.BuildingData.productions[0].production;
         var level = dataSys.GetSoldierProductLevel(curSoldierType);

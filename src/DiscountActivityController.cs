@@ -142,7 +142,7 @@ public class DiscountActivityController : MonoBehaviour
 
     private userconfigs.PBActivityConf GetConfig()
     {
-        DataSysUser userDataSys = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataConst.DataSys.UserData);
+        DataSysUser userDataSys = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER);
         userconfigs.PBActivityConf config = userDataSys.ActivityConfs.Find(
             e => e.type == ActivityConfigType);
         return config;
@@ -150,7 +150,7 @@ public class DiscountActivityController : MonoBehaviour
 
     private view.PBViewUserActivity GetData()
     {
-        DataSysUser userDataSys = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataConst.DataSys.UserData);
+        DataSysUser userDataSys = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER);
         view.PBViewUserActivity data = userDataSys.GetActivity(ActivityConfigType);
         return data;
     }

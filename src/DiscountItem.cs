@@ -43,7 +43,7 @@ public class DiscountItem : MonoBehaviour {
     void OnEnable()
     {
         if (userData == null) {
-            userData = (LittleEmpire2.GameLogic.DataSystem.DataSysUser)LittleEmpire2.App.Game.DataSysMgr.GetDataSys (DataConst.DataSys.UserData);
+            userData = (LittleEmpire2.GameLogic.DataSystem.DataSysUser)LittleEmpire2.App.Game.DataSysMgr.GetDataSys (DataSysID.DS_USER);
         }
         userData.Change += OnDataChange;
     }
@@ -75,7 +75,7 @@ public class DiscountItem : MonoBehaviour {
     view.PBViewUserActivity GetActivityData()
     {
         if (userData == null) {
-            userData = (DataSysUser)LittleEmpire2.App.Game.DataSysMgr.GetDataSys (DataConst.DataSys.UserData);
+            userData = (DataSysUser)LittleEmpire2.App.Game.DataSysMgr.GetDataSys (DataSysID.DS_USER);
         }
         return userData.GetActivity(DiscountActivityController.ActivityConfigType);
     }
@@ -143,7 +143,7 @@ public class DiscountItem : MonoBehaviour {
             BaseType.FunctionTitleLabel.text = MultilanguageMgr.GetMutiText("text_452");
             buttonFunc = () =>
             {
-                DataSysUser playerData = (DataSysUser)LittleEmpire2.App.Game.DataSysMgr.GetDataSys(DataConst.DataSys.UserData);
+                DataSysUser playerData = (DataSysUser)LittleEmpire2.App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER);
                 // Checks mojo on the client before sending, so an insufficient balance goes to the
                 // shop prompt with no request.
                 if (playerData.ViewUser.mojo < currentPrice)

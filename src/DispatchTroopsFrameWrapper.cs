@@ -57,7 +57,7 @@ public class DispatchTroopsFrameWrapper : MonoBehaviour {
         {
             // 增兵与收兵
             Title.text = MultilanguageMgr.GetMutiText("text_1694");
-            DataSysWarrior dataSys = App.Game.DataSysMgr.GetDataSys(GlobalType.DATASYS_WARRIOR) as DataSysWarrior;
+            DataSysWarrior dataSys = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_WARRIOR) as DataSysWarrior;
             foreach (var layout in dataSys.MyDispatch)
             {
                 if (layout.leftTime > 0)
@@ -72,7 +72,7 @@ public class DispatchTroopsFrameWrapper : MonoBehaviour {
         {
             // 红包助阵
             Title.text = MultilanguageMgr.GetMutiText("text_1694");
-            DataSysUser dataSys = App.Game.DataSysMgr.GetDataSys(GlobalType.DATASYS_USER) as DataSysUser;
+            DataSysUser dataSys = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
             // Both the escort block and its item list can be null; in that case the hint is hidden
             // rather than shown as empty.
             if (null != dataSys.ViewUser.chickenRunEscort
@@ -94,7 +94,7 @@ public class DispatchTroopsFrameWrapper : MonoBehaviour {
         {
             // 打援
             Title.text = MultilanguageMgr.GetMutiText("text_1706");
-            DataSysWarrior dataSys = App.Game.DataSysMgr.GetDataSys(GlobalType.DATASYS_WARRIOR) as DataSysWarrior;
+            DataSysWarrior dataSys = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_WARRIOR) as DataSysWarrior;
             foreach (var layout in dataSys.MyDispatch)
             {
                 if (layout.leftTime <= 0)

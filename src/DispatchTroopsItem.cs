@@ -14,7 +14,6 @@ using LittleEmpire2.Base;
 using LittleEmpire2.GameLogic;
 using LittleEmpire2.UnityEx;
 using System;
-using LittleEmpire2.Base.Myclass;
 
 /// <summary>
 /// One row of the dispatch screen. It shows either a help layout (DispatchTroopItem) or a
@@ -191,7 +190,7 @@ public class DispatchTroopsItem : MonoBehaviour
             QuaIcons[i].gameObject.SetActive(false);
             StarIcons[i].gameObject.SetActive(false);
         }
-        DataSysWarrior dsw = App.Game.DataSysMgr.GetDataSys(DataConst.DataSys.Warrior) as DataSysWarrior;
+        DataSysWarrior dsw = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_WARRIOR) as DataSysWarrior;
         for (int i = 0; i < escort.heroIds.Count; i++)
         {
             PBViewHero hi = dsw.GetHeroWithSameGid(escort.heroIds[i]);
@@ -247,7 +246,7 @@ public class DispatchTroopsItem : MonoBehaviour
                     PBCageFriendCancelLayout cfcl = msg.cageFriendCancelLayout;
                     if (cfcl.commonResponse.success)
                     {
-                        DataSysWarrior dsw = App.Game.DataSysMgr.GetDataSys(DataConst.DataSys.Warrior) as DataSysWarrior;
+                        DataSysWarrior dsw = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_WARRIOR) as DataSysWarrior;
                         dsw.MyDispatch.Clear();
                         dsw.MyDispatch.AddRange(cfcl.response.helpLayout);
                         DispatchTroopsFrame.Instance.Refresh();
@@ -282,7 +281,7 @@ public class DispatchTroopsItem : MonoBehaviour
                     PBCageDefenseHarvest cdh = msg.cageDefenseHarvest;
                     if (cdh.commonResponse.success)
                     {
-                        DataSysWarrior dsw = App.Game.DataSysMgr.GetDataSys(DataConst.DataSys.Warrior) as DataSysWarrior;
+                        DataSysWarrior dsw = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_WARRIOR) as DataSysWarrior;
                         dsw.MyDispatch.Clear();
                         dsw.MyDispatch.AddRange(cdh.response.helpLayout);
                         DispatchTroopsFrame.Instance.Refresh();

@@ -1,7 +1,5 @@
-using SDK.Lib;
 using UnityEngine;
 using Assets.Scripts.Base.ResMgr;
-using Assets.Scripts.PlayerTask;
 using System;
 
 public class ElectricArcPlayer : MonoBehaviour, PersistentScript

@@ -105,8 +105,8 @@ public class EliteAdventureLevelInfoFrameWrapper : MonoBehaviour
     private void RefreshUI()
     {
         TitleLabel.text = MultilanguageMgr.GetMutiText(config.NameID);
-        DataSysUser dataSysUser = (DataSysUser)(App.Game.DataSysMgr.GetDataSys(GlobalType.DATASYS_USER));
-        DataSysAdventure adventureSys = (DataSysAdventure)(App.Game.DataSysMgr.GetDataSys(GlobalType.DATASYS_ADVENTURE));
+        DataSysUser dataSysUser = (DataSysUser)(App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER));
+        DataSysAdventure adventureSys = (DataSysAdventure)(App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ADVENTURE));
 
         StaminaLabel.color = dataSysUser.ViewUser.stamina < config.StaminaCost ? Color.red : staminaCountDefaultColor;
         StaminaLabel.text = config.StaminaCost.ToString();
@@ -165,8 +165,8 @@ public class EliteAdventureLevelInfoFrameWrapper : MonoBehaviour
     public void OnFightBtn()
     {
          Logger.LogCyan("Fight button trigger for elite instance w/ ID: " + config.InstanceID);
-        DataSysUser dataSysUser = (DataSysUser)(App.Game.DataSysMgr.GetDataSys(GlobalType.DATASYS_USER));
-        DataSysAdventure adventureSys = (DataSysAdventure)(App.Game.DataSysMgr.GetDataSys(GlobalType.DATASYS_ADVENTURE));
+        DataSysUser dataSysUser = (DataSysUser)(App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER));
+        DataSysAdventure adventureSys = (DataSysAdventure)(App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ADVENTURE));
         int CurrDayCount = adventureSys.GetLevelCount(PlayCountMockupID);
         // Checks the same limit as RefreshUI, in case the count changed while the panel was open.
         if (CurrDayCount >= App.Game.ConfigureMgr.Cfg.globalConf.eliteInstanceDayCount)

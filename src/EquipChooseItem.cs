@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using MsgHelper;
 using LittleEmpire2;
 using LittleEmpire2.GameLogic.UI;
 using LittleEmpire2.GameLogic.DataSystem;

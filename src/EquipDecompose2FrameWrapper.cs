@@ -7,9 +7,7 @@ using LittleEmpire2;
 using LittleEmpire2.GameLogic;
 using LittleEmpire2.GameLogic.UI;
 using LittleEmpire2.GameLogic.UI.LogicFrame;
-using LittleEmpire2.Base.Const;
 using LittleEmpire2.Base.Util;
-using LittleEmpire2.App;
 using LittleEmpire2.GameLogic.DataSystem;
 
 public class EquipDecompose2FrameWrapper : MonoBehaviour {

@@ -3,10 +3,8 @@ using System.Collections.Generic;
 using config;
 using view;
 using LittleEmpire2.GameLogic.UI;
-using LittleEmpire2.Base.Const;
 using LittleEmpire2.GameLogic.UI.LogicFrame;
 using LittleEmpire2.GameLogic.HttpMsgSender;
-using LittleEmpire2.App;
 using LittleEmpire2.GameLogic.DataSystem;
 
 public class EquipDecomposeFrameWrapper : MonoBehaviour

@@ -1,11 +1,8 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-using Device;
 using config;
-using proto.common;
 using LittleEmpire2;
-using LittleEmpire2.GameLogic.UI.Const;
 using LittleEmpire2.GameLogic.UI.Utils;
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.UI.LogicFrame;

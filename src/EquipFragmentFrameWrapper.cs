@@ -5,11 +5,9 @@ using UnityEngine;
 using LittleEmpire2;
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.UI;
-using LittleEmpire2.GameLogic.UI.Const;
 using LittleEmpire2.GameLogic.HttpMsgSender;
 using LittleEmpire2.GameLogic.UI.LogicFrame;
 using LittleEmpire2.GameLogic.UI.Utils;
-using LittleEmpire2.Assets.Scripts;
 using LittleEmpire2.UnityEx;
 
 
@@ -44,7 +42,7 @@ public class EquipFragmentFrameWrapper : MonoBehaviour
     /// <returns>The successful frag G id.</returns>
     private int GetSuccessFragGid()
     {
-        DataSysUser userData = App.Game.DataSysMgr.GetDataSys(DataSysID.VIEW_USER) as DataSysUser;
+        DataSysUser userData = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
         var viewFraList =  userData.ViewUser.equipFragments;
         // The first cached gid whose count now differs, or which has disappeared from the current
         // list, is treated as the combined fragment. The result is -1 when nothing changed.
@@ -70,7 +68,7 @@ public class EquipFragmentFrameWrapper : MonoBehaviour
 
     private void EquipFragmentSynthesisSuccess(long id)
     {
-        DataSysUser userData = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysID.VIEW_USER);
+        DataSysUser userData = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER);
         
         // FindLast is used, so if more than one equip has this id, the last one in the list is
         // chosen. The result can be null if no equip matches.
@@ -87,7 +85,7 @@ public class EquipFragmentFrameWrapper : MonoBehaviour
     private void ShowEquipFragmentFrame()
     {
         Clear();
-        DataSysUser userData = App.Game.DataSysMgr.GetDataSys(DataSysID.VIEW_USER) as DataSysUser;
+        DataSysUser userData = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
         var listEquipFragment = userData.ViewUser.gemFragment;
         // The "no fragments" hint shows only when the list is empty, and in that case no rows are
         // built.

@@ -9,7 +9,6 @@ using config;
 using LittleEmpire2;
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.UI;
-using LittleEmpire2.GameLogic.UI.Const;
 using LittleEmpire2.GameLogic.UI.Utils;
 using LittleEmpire2.GameLogic.UI.LogicFrame;
 using LittleEmpire2.Base.Util;
@@ -153,7 +152,7 @@ public class EquipFrameWrapper : MonoBehaviour
                     // disabled view keeps stale content.
                     if (WeaponDrag.enabled)
                     {
-                        DataSysItem dataSysItem = App.Game.DataSysMgr.GetDataSys(DataSysID.VIEW_ITEM) as DataSysItem;
+                        DataSysItem dataSysItem = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ITEM) as DataSysItem;
                         this.BuildTable(dataSysItem.GetWeaponList());
                     }
                 }
@@ -162,7 +161,7 @@ public class EquipFrameWrapper : MonoBehaviour
                 {
                     if (HelmetDrag.enabled)
                     {
-                        DataSysItem dataSysItem = App.Game.DataSysMgr.GetDataSys(DataSysID.VIEW_ITEM) as DataSysItem;
+                        DataSysItem dataSysItem = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ITEM) as DataSysItem;
                         this.BuildTable(dataSysItem.GetHelmetList());
                     }
                 }
@@ -171,7 +170,7 @@ public class EquipFrameWrapper : MonoBehaviour
                 {
                     if (ArmorDrag.enabled)
                     {
-                        DataSysItem dataSysItem = App.Game.DataSysMgr.GetDataSys(DataSysID.VIEW_ITEM) as DataSysItem;
+                        DataSysItem dataSysItem = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ITEM) as DataSysItem;
                         this.BuildTable(dataSysItem.GetArmorList());
                     }
                 }
@@ -180,7 +179,7 @@ public class EquipFrameWrapper : MonoBehaviour
                 {
                     if (DecorationDrag.enabled)
                     {
-                        DataSysItem dataSysItem = App.Game.DataSysMgr.GetDataSys(DataSysID.VIEW_ITEM) as DataSysItem;
+                        DataSysItem dataSysItem = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ITEM) as DataSysItem;
                         this.BuildTable(dataSysItem.GetDecorationList());
                     }
                 }
@@ -193,7 +192,7 @@ public class EquipFrameWrapper : MonoBehaviour
     /// </summary>
     public void InitAllTables()
     {
-        DataSysItem dataSysItem = App.Game.DataSysMgr.GetDataSys(DataSysID.VIEW_ITEM) as DataSysItem;
+        DataSysItem dataSysItem = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ITEM) as DataSysItem;
         dataSysItem.ReBuildBagList();
     }
 
@@ -205,7 +204,7 @@ public class EquipFrameWrapper : MonoBehaviour
     {
         List<UIGameItem> list = new List<UIGameItem>();
 
-		var dataSysHero = (DataSysWarrior) App.Game.DataSysMgr.GetDataSys(DataSysID.LOCAL_WARRIOR);
+		var dataSysHero = (DataSysWarrior) App.Game.DataSysMgr.GetDataSys(DataSysID.DS_WARRIOR);
 		// The guide arrow points at the first row's item, so the guided equip gid is placed at the
 		// front. Without this, normal sorting could move it away from the arrow.
 		if (App.Game.NewbieGuideMgr.ActiveNewbieGuide != null && App.Game.NewbieGuideMgr.ActiveNewbieGuide.mArrow.mNameTarget == "Contents/All/Grid/item0/EquipItem")

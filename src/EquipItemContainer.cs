@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 
-using LittleEmpire2.GameLogic.UI.ExtendableGui;
 
 public class EquipItemContainer : MonoBehaviour
 {

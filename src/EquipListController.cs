@@ -3,14 +3,12 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using LittleEmpire2;
-using LittleEmpire2.ConfigureMgr;
 using config;
 using view;
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.Base.Util;
 
 using UnityEngine;
-using LittleEmpire2.GameLogic.UI.ExtendableGui;
 using LittleEmpire2.Base.InfiniteList;
 using LittleEmpire2.GameLogic.UI.Utils;
 
@@ -76,7 +74,7 @@ public class EquipListController : MonoBehaviour
     public void RefreshUI(List<long> selectedIDs)
     {
         Logger.LogYellow("Refresh Equip List Controlller w/ Type: " + EquipType + ", selected IDs: " + string.Join(" ", selectedIDs.Select(e => e.ToString()).ToArray()));
-		DataSysItem dataSysItem = (App.Game.DataSysMgr.GetDataSys(GameDataGlobals.DataSysItemID) as DataSysItem);
+		DataSysItem dataSysItem = (App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ITEM) as DataSysItem);
 		List<UIGameItem> equipList = new List<UIGameItem>();
 		equipList.AddRange(dataSysItem.GetEquipList().FindAll(e => App.Game.ConfigureMgr.GetEquipConf(e.ViewEquip.gid).type == (int)EquipType));
 		equipList.Sort(new CompareChain<UIGameItem>(false).Add(item => item.Quality, false).Add(item => item.ViewEquip.level, false));

@@ -1,6 +1,5 @@
 using config;
 using LittleEmpire2;
-using LittleEmpire2.App;
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.UI.Utils;
 using UnityEngine;
@@ -69,7 +68,7 @@ public class EquipStrengthenFrameWrapper : MonoBehaviour
 
         Level.text = "Lv." + (viewEquip.level + 1);
 
-        var dataSystemUser = App.Game.DataSysMgr.GetDataSys((int)DATASYS.DATA_USER) as DataSysUser;
+        var dataSystemUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
         // The cap is the player's level shown one-based, in the same way as the equip level.
         MaxLevel.text = string.Format(MultilanguageMgr.GetMutiText("equip_strengthen_max_level"), dataSystemUser.ViewUser.level + 1);
 

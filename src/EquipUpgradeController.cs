@@ -1,6 +1,5 @@
 using System;
 using LittleEmpire2;
-using LittleEmpire2.ConfigureMgr;
 using config;
 using view;
 using LittleEmpire2.GameLogic.DataSystem;
@@ -99,7 +98,7 @@ public class EquipUpgradeController : MonoBehaviour
 	public void RefreshTotal(PBViewEquip pbViewEquip)
 	{
 		PBEquipConf conf = App.Game.ConfigureMgr.GetEquipConf( pbViewEquip.gid );
-		DataSysUser dataSysUser = App.Game.DataSysMgr.GetDataSys( GameDataGlobals.DataSysUserID ) as DataSysUser;
+		DataSysUser dataSysUser = App.Game.DataSysMgr.GetDataSys( DataSysID.DS_USER ) as DataSysUser;
 		
 		RefreshIcon(conf.icon,MultilanguageMgr.GetMutiText(conf.nameId),conf.quality,conf.distinctionLevel);
 		
@@ -143,7 +142,7 @@ public class EquipUpgradeController : MonoBehaviour
 
 		// Equipment is capped at the user's level, so an equipment level equal to or above it
 		// counts as maxed.
-		bool maxed = (App.Game.DataSysMgr.GetDataSys(GameDataGlobals.DataSysUserID) as DataSysUser).ViewUser.level <=
+		bool maxed = (App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser).ViewUser.level <=
                 viewEquip.level;
 
 		// 设置等级信息
@@ -274,7 +273,7 @@ public class EquipUpgradeController : MonoBehaviour
         ignoreMessage = true;
         Invoke("CloseIgnore", 0.2f);
 
-        DataSysUser dataSystemUser = App.Game.DataSysMgr.GetDataSys(GameDataGlobals.DataSysUserID) as DataSysUser;
+        DataSysUser dataSystemUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
         PBEquipConf conf = App.Game.ConfigureMgr.GetEquipConf(viewEquip.gid);
         PBEquipEnhanceConf pbEquipEnhanceConf = App.Game.ConfigureMgr.Cfg.equipEnhanceConfs;
 

@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using LittleEmpire2;
-using LittleEmpire2.App;
 using config;
 using view;
 using LittleEmpire2.Base.Util;

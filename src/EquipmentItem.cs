@@ -1,11 +1,9 @@
 using LittleEmpire2;
-using LittleEmpire2.ConfigureMgr;
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.UI;
 using config;
 using UnityEngine;
 using LittleEmpire2.GameLogic.UI.Utils;
-using LittleEmpire2.GameLogic.UI.ExtendableGui;
 
 public class EquipmentItem : MonoBehaviour 
 {

@@ -4,7 +4,6 @@ using System.Linq;
 using LittleEmpire2.GameLogic.LogicObjs;
 using System;
 using LittleEmpire2;
-using LittleEmpire2.Base.ServiceTools.ProtobufExts;
 using LittleEmpire2.Base.ResMgr;
 using LittleEmpire2.UnityEx;
 using config;
@@ -13,8 +12,6 @@ using LittleEmpire2.GameLogic.UI;
 using LittleEmpire2.GameLogic.Conf;
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.GameState;
-using LittleEmpire2.GameLogic.ConfigEx;
-using LittleEmpire2.GameLogic.ConfigKV;
 
 
 /// <summary>

@@ -57,7 +57,7 @@ public class EventAdventureLevelBtn : MonoBehaviour
 
     private bool IsLockedByLevel()
     {
-        var dSUser = App.Game.DataSysMgr.GetDataSys(GameDataGlobals.DataSysUserID) as DataSysUser;
+        var dSUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
         // The button is locked while the user level is below MinUserLevel; a level equal to it
         // unlocks.
         return dSUser.ViewUser.level < config.MinUserLevel;
@@ -79,9 +79,9 @@ public class EventAdventureLevelBtn : MonoBehaviour
             return;
         }
 
-        var eventDS = (DataSysEventAdventure)App.Game.DataSysMgr.GetDataSys(DataSysGlobals.EventAdventureID);
+        var eventDS = (DataSysEventAdventure)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_EVENT_ADVENTURE);
         DataSysEventAdventure.Data data = eventDS.GetData(config.EventInstanceConfig.Type);
-        var dSUser = (DataSysUser)App.Game.DataSysMgr.GetDataSys(GameDataGlobals.DataSysUserID);
+        var dSUser = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER);
 
         // Checks run in order: level lock, daily plays, then stamina; only when all pass does the
         // info frame open.

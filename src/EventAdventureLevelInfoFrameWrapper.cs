@@ -99,7 +99,7 @@ public class EventAdventureLevelInfoFrameWrapper : MonoBehaviour
 
 	public void RefreshUI()
 	{
-		var dataSysUser = App.Game.DataSysMgr.GetDataSys((int)DataSysManager.DataSysList.DATASYS_USER) as DataSysUser;
+		var dataSysUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
 		var dataSysEventAdventure = App.Game.DataSysMgr.GetDataSys (302) as DataSysEventAdventure;
 		var data = dataSysEventAdventure.GetData (config.EventInstanceConfig.Type);
 
@@ -152,7 +152,7 @@ public class EventAdventureLevelInfoFrameWrapper : MonoBehaviour
 
 	public void OnFightBtn0()
 	{
-		var dataStamina = App.Game.DataSysMgr.GetDataSys((int)DataSysManager.DataSysList.DATASYS_USER) as DataSysUser;
+		var dataStamina = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
 		var eventInstanceData = App.Game.DataSysMgr.GetDataSys(302) as DataSysEventAdventure;
 		var data = eventInstanceData.GetData (config.EventInstanceConfig.Type);
 		// The attempt limit is checked before stamina, so a player out of both only sees the

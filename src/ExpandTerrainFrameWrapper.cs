@@ -100,7 +100,7 @@ public class ExpandTerrainFrameWrapper: MonoBehaviour
     {
         int MaxLevelCount = GetMaxLevelCount();
        
-        DataSysUser DataSys = App.Game.DataSysMgr.GetDataSys((int)DataSysManager.DataSysList.DATASYS_USER) as DataSysUser;
+        DataSysUser DataSys = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
         for (int i = 1; i <= MaxLevelCount; i++)
         {
             PBEnlargeInstanceConf EnlargeInstanceConf = App.Game.ConfigureMgr.GetEnlargeInstanceConf((int)DataSys.ViewUser.cityLevel + 1, i);

@@ -73,7 +73,7 @@ public class ExpandTerrainMonsterItem : MonoBehaviour
             App.Game.NewbieGuideMgr.NextStep();
         }
 
-        DataSysUser dSUser = App.Game.DataSysMgr.GetDataSys(GameDataGlobals.DataSysUserID) as DataSysUser;
+        DataSysUser dSUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
         if (dSUser.ViewUser.level < Info.NeedLevel)
         {
             string str = MultilanguageMgr.GetMutiText("text_915");

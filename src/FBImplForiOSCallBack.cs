@@ -1,7 +1,6 @@
 using UnityEngine;
 
 using LittleEmpire2.GameLogic.UI;
-using IFacebook;
 
 public class FBImplForiOSCallBack : MonoBehaviour 
 {

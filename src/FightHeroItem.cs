@@ -34,8 +34,8 @@ public class FightHeroItem : MonoBehaviour
 
         // The two trailing zeros are passed on to LotteryItem unchanged.
         HeroIcon.RefreshItemByGid(viewHero.gid, 0, 0);
-        DataSysWarrior warriorSys = App.Game.DataSysMgr.GetDataSys( (uint)DATASYSTEM.WARRIOR ) as DataSysWarrior;
-        DataSysUser userSys = App.Game.DataSysMgr.GetDataSys( (uint)DATASYSTEM.USER ) as DataSysUser;
+        DataSysWarrior warriorSys = App.Game.DataSysMgr.GetDataSys( DataSysID.DS_WARRIOR ) as DataSysWarrior;
+        DataSysUser userSys = App.Game.DataSysMgr.GetDataSys( DataSysID.DS_USER ) as DataSysUser;
 
         ///征伐//
         if (FightHeroPrepareFrame.Instance.PrepareType == FightHeroPrepareFrame.EPrepareType.eCrusade)
@@ -90,7 +90,7 @@ public class FightHeroItem : MonoBehaviour
                 hpProgress.gameObject.SetActive(true);
                 energyProgress.gameObject.SetActive(true);
 
-                DataSysAbyss aySys = (DataSysAbyss)App.Game.DataSysMgr.GetDataSys((uint)DATASYSTEM.ABYSS);
+                DataSysAbyss aySys = (DataSysAbyss)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ABYSS);
                 // As in the crusade branch, a missing record means a fresh hero: full health, no
                 // energy.
                 PBViewCrusade.PBHero hero1 = aySys.GetAbyssHeroData(hero.gid);
@@ -129,7 +129,7 @@ public class FightHeroItem : MonoBehaviour
         ///跨服竞技场///
         else if (FightHeroPrepareFrame.Instance.PrepareType == FightHeroPrepareFrame.EPrepareType.eCrossArena || FightHeroPrepareFrame.Instance.PrepareType == FightHeroPrepareFrame.EPrepareType.eCrossArenaDef)
         {
-            DataSysWarrior warrior = App.Game.DataSysMgr.GetDataSys((uint)DATASYSTEM.WARRIOR) as DataSysWarrior;
+            DataSysWarrior warrior = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_WARRIOR) as DataSysWarrior;
             // Cross arena heroes are looked up by id, not gid, unlike the other modes.
             if (FightHeroPrepareFrameWrapper.IsCrossArenaContains(hero.id))
             {
@@ -144,7 +144,7 @@ public class FightHeroItem : MonoBehaviour
         }
         else if (FightHeroPrepareFrame.Instance.PrepareType == FightHeroPrepareFrame.EPrepareType.eHelpDefense)
         {
-            DataSysWarrior warrior = App.Game.DataSysMgr.GetDataSys((uint)DATASYSTEM.WARRIOR) as DataSysWarrior;
+            DataSysWarrior warrior = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_WARRIOR) as DataSysWarrior;
             // A hero already placed in the home layout cannot help defend. The busy check below
             // can only add the mask, never take it away.
             DeadMask.SetActive(warrior.HomeLayout.myArmyData.Contains(hero.gid));
@@ -168,7 +168,7 @@ public class FightHeroItem : MonoBehaviour
         }
         else if (FightHeroPrepareFrame.Instance.PrepareType == FightHeroPrepareFrame.EPrepareType.eChickenAttack)
         {
-            DataSysChickenRun chickenSys = App.Game.DataSysMgr.GetDataSys( (uint)DATASYSTEM.CHICKENRUN ) as DataSysChickenRun;
+            DataSysChickenRun chickenSys = App.Game.DataSysMgr.GetDataSys( DataSysID.DS_CHICKEN_RUN ) as DataSysChickenRun;
             // Heroes that are already escorting cannot attack.
             DeadMask.SetActive(chickenSys.EscortHeros.Contains(hero.gid));
             if (DeadMask.activeSelf)
@@ -228,7 +228,7 @@ public class FightHeroItem : MonoBehaviour
     {
         if (FightHeroPrepareFrame.Instance.PrepareType == FightHeroPrepareFrame.EPrepareType.eCrusade)
         {
-            DataSysUser userSys = App.Game.DataSysMgr.GetDataSys((uint)DATASYSTEM.USER) as DataSysUser;
+            DataSysUser userSys = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
             PBViewCrusade crusade = userSys.ViewUser.crusade;
             if (crusade.deadHeros.Contains(viewHero.gid))
             {
@@ -245,7 +245,7 @@ public class FightHeroItem : MonoBehaviour
         }
         else if (FightHeroPrepareFrame.Instance.PrepareType == FightHeroPrepareFrame.EPrepareType.eCityDefense)
         {
-            DataSysUser userSys = App.Game.DataSysMgr.GetDataSys((uint)DATASYSTEM.USER) as DataSysUser;
+            DataSysUser userSys = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
             if (null != userSys.ViewUser.busyHelpHeros && userSys.ViewUser.busyHelpHeros.Contains(viewHero.gid))
             {
                 return;
@@ -253,12 +253,12 @@ public class FightHeroItem : MonoBehaviour
         }
         else if (FightHeroPrepareFrame.Instance.PrepareType == FightHeroPrepareFrame.EPrepareType.eHelpDefense)
         {
-            DataSysWarrior warrior = App.Game.DataSysMgr.GetDataSys((uint)DATASYSTEM.WARRIOR) as DataSysWarrior;
+            DataSysWarrior warrior = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_WARRIOR) as DataSysWarrior;
             if (warrior.HomeLayout.myArmyData.Contains(viewHero.gid))
             {
                 return;
             }
-            DataSysUser userSys = App.Game.DataSysMgr.GetDataSys((uint)DATASYSTEM.USER) as DataSysUser;
+            DataSysUser userSys = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
             if (null != userSys.ViewUser.busyHelpHeros && userSys.ViewUser.busyHelpHeros.Contains(viewHero.gid))
             {
                 return;
@@ -266,7 +266,7 @@ public class FightHeroItem : MonoBehaviour
         }
         else if (FightHeroPrepareFrame.Instance.PrepareType == FightHeroPrepareFrame.EPrepareType.eChickenAttack)
         {
-            DataSysChickenRun chickenSys = App.Game.DataSysMgr.GetDataSys((uint)DATASYSTEM.CHICKENRUN) as DataSysChickenRun;
+            DataSysChickenRun chickenSys = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_CHICKEN_RUN) as DataSysChickenRun;
             if (chickenSys.EscortHeros.Contains(viewHero.gid))
             {
                 return;
@@ -274,7 +274,7 @@ public class FightHeroItem : MonoBehaviour
         }
         else if (FightHeroPrepareFrame.Instance.PrepareType == FightHeroPrepareFrame.EPrepareType.eCrossArena || FightHeroPrepareFrame.Instance.PrepareType == FightHeroPrepareFrame.EPrepareType.eCrossArenaDef)
         {
-            DataSysWarrior warrior = App.Game.DataSysMgr.GetDataSys((uint)DATASYSTEM.WARRIOR) as DataSysWarrior;
+            DataSysWarrior warrior = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_WARRIOR) as DataSysWarrior;
             if (FightHeroPrepareFrameWrapper.IsCrossArenaContains(viewHero.id))
             {
                 return;
@@ -282,7 +282,7 @@ public class FightHeroItem : MonoBehaviour
         }
         else if (FightHeroPrepareFrame.Instance.PrepareType == FightHeroPrepareFrame.EPrepareType.eChickenDefence)
         {
-            DataSysUser userSys = App.Game.DataSysMgr.GetDataSys((uint)DATASYSTEM.USER) as DataSysUser;
+            DataSysUser userSys = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
             if (userSys.ViewUser.chickenRunEscort != null)
             {
                 if (userSys.ViewUser.chickenRunEscort.self != null && userSys.ViewUser.chickenRunEscort.self.heroIds.Contains(viewHero.gid))
@@ -301,7 +301,7 @@ public class FightHeroItem : MonoBehaviour
                 }
             }
         }
-        DataSysWarrior warriorSys = App.Game.DataSysMgr.GetDataSys((uint)DATASYSTEM.WARRIOR) as DataSysWarrior;
+        DataSysWarrior warriorSys = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_WARRIOR) as DataSysWarrior;
         // The team holds at most 5 heroes. A hero already in the team can still be tapped when it
         // is full, so it can be taken out.
         if (warriorSys.CarryedHeros.Count == 5 && !warriorSys.CarryedHeros.Contains(viewHero.id))
@@ -317,7 +317,7 @@ public class FightHeroItem : MonoBehaviour
 
     void RefreshSelectedMask()
     {
-        DataSysWarrior warriorSys = App.Game.DataSysMgr.GetDataSys((uint)DATASYSTEM.WARRIOR) as DataSysWarrior;
+        DataSysWarrior warriorSys = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_WARRIOR) as DataSysWarrior;
         SelectedMask.SetActive(warriorSys.CarryedHeros.Contains(viewHero.id));
     }
 

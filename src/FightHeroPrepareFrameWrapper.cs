@@ -6,19 +6,15 @@ using UnityEngine;
 using view;
 using userconfigs;
 using config;
-using proto.common;
 using LittleEmpire2;
-using LittleEmpire2.App;
 using LittleEmpire2.UnityEx;
 using LittleEmpire2.Base;
 using LittleEmpire2.Base.Util;
 using LittleEmpire2.GameLogic;
-using LittleEmpire2.GameLogic.Event;
 using LittleEmpire2.GameLogic.UI;
 using LittleEmpire2.GameLogic.LogicObjs;
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.Base.InfiniteList;
-using LittleEmpire2.Base.Events.G2UI;
 
 /// <summary>
 /// Hero selection screen for a battle. ModeIdArray holds the hero id shown in each of the five
@@ -182,7 +178,7 @@ public class FightHeroPrepareFrameWrapper : MonoBehaviour
 		SetLastCrossArenaHeros();
 		FightHeroPrepareFrame.curCrossArenaArmyType = 1;
 		
-		DataSysWarrior warriorData = (DataSysWarrior)App.Game.DataSysMgr.GetDataSys(SysNames.Warrior);
+		DataSysWarrior warriorData = (DataSysWarrior)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_WARRIOR);
 		warriorData.CarryedHeros.Clear();
 		warriorData.CarryedHeros.AddRange(warriorData.CrossArena1Heros);
 		
@@ -193,7 +189,7 @@ public class FightHeroPrepareFrameWrapper : MonoBehaviour
 		SetLastCrossArenaHeros();
 		FightHeroPrepareFrame.curCrossArenaArmyType = 2;
 		
-		DataSysWarrior warriorData = (DataSysWarrior)App.Game.DataSysMgr.GetDataSys(SysNames.Warrior);
+		DataSysWarrior warriorData = (DataSysWarrior)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_WARRIOR);
 		warriorData.CarryedHeros.Clear();
 		warriorData.CarryedHeros.AddRange(warriorData.CrossArena2Heros);
 		
@@ -204,7 +200,7 @@ public class FightHeroPrepareFrameWrapper : MonoBehaviour
 		SetLastCrossArenaHeros();
 		FightHeroPrepareFrame.curCrossArenaArmyType = 3;
 		
-		DataSysWarrior warriorData = (DataSysWarrior)App.Game.DataSysMgr.GetDataSys(SysNames.Warrior);
+		DataSysWarrior warriorData = (DataSysWarrior)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_WARRIOR);
 		warriorData.CarryedHeros.Clear();
 		warriorData.CarryedHeros.AddRange(warriorData.CrossArena3Heros);
 		
@@ -213,7 +209,7 @@ public class FightHeroPrepareFrameWrapper : MonoBehaviour
 	
 	/////////////////// 保存英雄阵型到丰富用户数据
 	void SetLastCrossArenaHeros(){
-		DataSysWarrior warriorData = (DataSysWarrior)App.Game.DataSysMgr.GetDataSys(SysNames.Warrior);
+		DataSysWarrior warriorData = (DataSysWarrior)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_WARRIOR);
 		if(FightHeroPrepareFrame.curCrossArenaArmyType == 1){
 			warriorData.CrossArena1Heros.Clear();
 			warriorData.CrossArena1Heros.AddRange(warriorData.CarryedHeros);
@@ -234,7 +230,7 @@ public class FightHeroPrepareFrameWrapper : MonoBehaviour
 	// 是否是其他对阵保存的数据 true-其他阵型已包含 false-(没有或只包含本阵) //////////
 	public static bool IsCrossArenaContains(long Id){
 		bool isContains = false;
-		DataSysWarrior warriorData = (DataSysWarrior)App.Game.DataSysMgr.GetDataSys(SysNames.Warrior);
+		DataSysWarrior warriorData = (DataSysWarrior)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_WARRIOR);
 		
 		if(FightHeroPrepareFrame.curCrossArenaArmyType == 1){
 			if(warriorData.CrossArena2Heros.Contains(Id) || warriorData.CrossArena3Heros.Contains(Id)){
@@ -257,7 +253,7 @@ public class FightHeroPrepareFrameWrapper : MonoBehaviour
 	
 	public void InitUI()
 	{
-		DataSysUser dataUser = App.Game.DataSysMgr.GetDataSys(SysNames.User) as DataSysUser;
+		DataSysUser dataUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
 		
 		if (ShareBtn != null)
 		{
@@ -300,11 +296,11 @@ public class FightHeroPrepareFrameWrapper : MonoBehaviour
 		}
 		
 		
-		DataSysRune dataRune = App.Game.DataSysMgr.GetDataSys(SysNames.Rune) as DataSysRune;
+		DataSysRune dataRune = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_RUNE) as DataSysRune;
 		dataRune.ReBuildRuneQualityMap();
 		dataRune.RefreshCarruedRuneByViewUser();
 		
-		DataSysWarrior dataWarrior = App.Game.DataSysMgr.GetDataSys(SysNames.Warrior) as DataSysWarrior;
+		DataSysWarrior dataWarrior = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_WARRIOR) as DataSysWarrior;
 		// The saved line-up is only loaded from disk when the in-memory list is empty. Edits made
 		// in this session are kept.
 		if (dataWarrior.CarryedHeros.Count == 0)
@@ -380,7 +376,7 @@ public class FightHeroPrepareFrameWrapper : MonoBehaviour
 				}
 				else if (FightHeroPrepareFrame.Instance.PrepareType == FightHeroPrepareFrame.EPrepareType.eChickenAttack)
 				{
-					DataSysChickenRun chickenData = App.Game.DataSysMgr.GetDataSys(SysNames.ChickenRun) as DataSysChickenRun;
+					DataSysChickenRun chickenData = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_CHICKEN_RUN) as DataSysChickenRun;
 					if(chickenData.EscortHeros.Contains(viewHero.gid))
 					{
 						removeIds.Add(viewHero.id);
@@ -389,7 +385,7 @@ public class FightHeroPrepareFrameWrapper : MonoBehaviour
 				}
 				else if (FightHeroPrepareFrame.Instance.PrepareType == FightHeroPrepareFrame.EPrepareType.eCityDefense)
 				{
-					DataSysUser dataSysUser = App.Game.DataSysMgr.GetDataSys(SysNames.User) as DataSysUser;
+					DataSysUser dataSysUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
 					if(dataSysUser.ViewUser.busyHelpHeros.Contains(viewHero.gid))
 					{
 						removeIds.Add(viewHero.id);
@@ -407,14 +403,14 @@ public class FightHeroPrepareFrameWrapper : MonoBehaviour
 				}
 				else if (FightHeroPrepareFrame.Instance.PrepareType == FightHeroPrepareFrame.EPrepareType.eHelpDefense)
 				{
-					DataSysWarrior dataSysWarrior = App.Game.DataSysMgr.GetDataSys(SysNames.Warrior) as DataSysWarrior;
+					DataSysWarrior dataSysWarrior = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_WARRIOR) as DataSysWarrior;
 					if(dataSysWarrior.HomeLayout.myArmyData.Contains(viewHero.gid))
 					{
 						removeIds.Add(viewHero.id);
 						continue;
 					}
 					
-					DataSysUser dataSysUser = App.Game.DataSysMgr.GetDataSys(SysNames.User) as DataSysUser;
+					DataSysUser dataSysUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
 					if(dataSysUser.ViewUser.busyHelpHeros.Contains(viewHero.gid))
 					{
 						removeIds.Add(viewHero.id);
@@ -423,7 +419,7 @@ public class FightHeroPrepareFrameWrapper : MonoBehaviour
 				}
 				else if (FightHeroPrepareFrame.Instance.PrepareType == FightHeroPrepareFrame.EPrepareType.eChickenDefence)
 				{
-					DataSysUser dataSysUser = App.Game.DataSysMgr.GetDataSys(SysNames.User) as DataSysUser;
+					DataSysUser dataSysUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
 					if(dataSysUser.ViewUser.chickenRunEscort != null)
 					{
 						if((dataSysUser.ViewUser.chickenRunEscort.self != null) && dataSysUser.ViewUser.chickenRunEscort.self.heroIds.Contains(viewHero.gid))
@@ -480,7 +476,7 @@ public class FightHeroPrepareFrameWrapper : MonoBehaviour
 		}
 		currentHeroType = heroType;
 		
-		DataSysUser dataUser = App.Game.DataSysMgr.GetDataSys(SysNames.User) as DataSysUser;
+		DataSysUser dataUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
 	
 		List<PBViewHero> viewHeroList = new List<PBViewHero>();
 
@@ -538,7 +534,7 @@ public class FightHeroPrepareFrameWrapper : MonoBehaviour
 	}
 	private void OpenRuneChooseFrame(int index)
 	{
-		DataSysUser dataUser = App.Game.DataSysMgr.GetDataSys(SysNames.User) as DataSysUser;
+		DataSysUser dataUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
 		// The dictionary is keyed by rune count, so slot index 0 needs the level for count 1.
 		int requireLevel=runeOpenCountToLevelDic[index+1];
 		if(dataUser.ViewUser.level<requireLevel)
@@ -561,9 +557,9 @@ public class FightHeroPrepareFrameWrapper : MonoBehaviour
 	
 	private void RefreshSelectedRunes()
 	{
-		DataSysRune dataRune = App.Game.DataSysMgr.GetDataSys(SysNames.Rune) as DataSysRune;
+		DataSysRune dataRune = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_RUNE) as DataSysRune;
 		
-		DataSysUser dataUser = App.Game.DataSysMgr.GetDataSys(SysNames.User) as DataSysUser;
+		DataSysUser dataUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
 		// The indicator appears only when runes are unlocked, none are equipped, and at least one
 		// is activated.
 		if (dataUser.ViewUser.level >= runeOpenCountToLevelDic[1] && dataRune.EquipedRune.Count == 0 && dataRune.ActivedRunesCount > 0)
@@ -650,8 +646,8 @@ public class FightHeroPrepareFrameWrapper : MonoBehaviour
 	/// </summary>
 	private void ReCalculatePower()
 	{
-		DataSysWarrior dataWarrior = App.Game.DataSysMgr.GetDataSys(SysNames.Warrior) as DataSysWarrior;
-		DataSysUser dataUser = App.Game.DataSysMgr.GetDataSys(SysNames.User) as DataSysUser;
+		DataSysWarrior dataWarrior = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_WARRIOR) as DataSysWarrior;
+		DataSysUser dataUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
 		LBE.Data.ArmyInfo info = GameLogicUtil.GetEmptyArmyInfoWithAllTechSegments();
 		
 		foreach (var id in dataWarrior.CarryedHeros)
@@ -678,7 +674,7 @@ public class FightHeroPrepareFrameWrapper : MonoBehaviour
 	/// <param name="viewHero"></param>
 	private void ClickOnFightHero(PBViewHero viewHero)
 	{
-		DataSysWarrior wariorSys = App.Game.DataSysMgr.GetDataSys(SysNames.Warrior) as DataSysWarrior;
+		DataSysWarrior wariorSys = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_WARRIOR) as DataSysWarrior;
 		
 		if (wariorSys.CarryedHeros.Contains(viewHero.id))
 		{
@@ -703,8 +699,8 @@ public class FightHeroPrepareFrameWrapper : MonoBehaviour
 	/// </summary>
 	private bool RefreshAbyssHeroCount(long heroId, bool Add)
 	{
-		DataSysUser dataUser = App.Game.DataSysMgr.GetDataSys(SysNames.User) as DataSysUser;
-		DataSysWarrior dataWarrior = App.Game.DataSysMgr.GetDataSys(SysNames.Warrior) as DataSysWarrior;
+		DataSysUser dataUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
+		DataSysWarrior dataWarrior = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_WARRIOR) as DataSysWarrior;
 		if (Add)
 		{
 			dataWarrior.CarryedHeros.Add(heroId);
@@ -712,7 +708,7 @@ public class FightHeroPrepareFrameWrapper : MonoBehaviour
 		
 		PBViewUserAbyssInstance abyssInstance = (PBViewUserAbyssInstance)FightHeroPrepareFrame.Instance.PrepareParam;
 		int availableToReplace = App.Game.ConfigureMgr.AbyssInstanceConfigMgr.GetInstanceConfig(abyssInstance.instanceId).HeroChangeCount - abyssInstance.heroChangeCount;
-		DataSysAbyss dataAbyssSys = (DataSysAbyss)App.Game.DataSysMgr.GetDataSys(SysNames.Abyss);
+		DataSysAbyss dataAbyssSys = (DataSysAbyss)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ABYSS);
 		
 		int changeAmount = 0;
 		// 计算已经选择上阵的人
@@ -756,7 +752,7 @@ public class FightHeroPrepareFrameWrapper : MonoBehaviour
 		}
 		if (addToCarryedHeros)
 		{
-			DataSysWarrior dataWarrior = App.Game.DataSysMgr.GetDataSys(SysNames.Warrior) as DataSysWarrior;
+			DataSysWarrior dataWarrior = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_WARRIOR) as DataSysWarrior;
 			dataWarrior.CarryedHeros.Add(heroId);
 			
 			GameLogicUtil.PlayHeroSound(heroGid,1,false);
@@ -777,7 +773,7 @@ public class FightHeroPrepareFrameWrapper : MonoBehaviour
 			ModeIdArray[index] = 0;
 			TryHideTargetIndexShowingModel(index);
 			
-			DataSysWarrior dataWarrior = App.Game.DataSysMgr.GetDataSys(SysNames.Warrior) as DataSysWarrior;
+			DataSysWarrior dataWarrior = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_WARRIOR) as DataSysWarrior;
 			dataWarrior.CarryedHeros.Remove(heroId);
 			if (FightHeroPrepareFrame.Instance.PrepareType == FightHeroPrepareFrame.EPrepareType.eAbyss)
 			{
@@ -793,7 +789,7 @@ public class FightHeroPrepareFrameWrapper : MonoBehaviour
 		int index = GetHeroIndexById(heroId);
 		if (index >= 0)
 		{
-			DataSysWarrior dataWarrior = App.Game.DataSysMgr.GetDataSys(SysNames.Warrior) as DataSysWarrior;
+			DataSysWarrior dataWarrior = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_WARRIOR) as DataSysWarrior;
 			dataWarrior.CarryedHeros.Remove(heroId);			
 			ModeIdArray[index] = 0;
 			TryHideTargetIndexShowingModel(index);
@@ -883,7 +879,7 @@ public class FightHeroPrepareFrameWrapper : MonoBehaviour
 	/// </summary>
 	void ConfirmFight()
 	{
-		DataSysWarrior dataWarrior = App.Game.DataSysMgr.GetDataSys(SysNames.Warrior) as DataSysWarrior;
+		DataSysWarrior dataWarrior = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_WARRIOR) as DataSysWarrior;
 		if(! FightHeroPrepareFrame.viewMulServerPvpHeros){    // 如果不是多服则要保存到本地
 			if (dataWarrior.CarryedHeros.Count == 0)
 			{

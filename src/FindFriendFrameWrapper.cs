@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using LittleEmpire2.GameLogic.DataSystem;
-using LittleEmpire2.GameLogic.Type;
 
 public class FindFriendFrameWrapper : MonoBehaviour
 {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using LittleEmpire2.GameLogic.Message;
 using view;
 
 public class FindUserFrameWrapper : MonoBehaviour

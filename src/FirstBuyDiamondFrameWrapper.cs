@@ -61,7 +61,7 @@ public class FirstBuyDiamondFrameWrapper : MonoBehaviour
   	void InitFirstBuyDiamondItemList()
   	{
   		ClearItemList();
-  		DataSysUser tSysUser = (App.Game.DataSysMgr.GetDataSys((int)DataSysType.DST_USER)) as DataSysUser;
+  		DataSysUser tSysUser = (App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER)) as DataSysUser;
   		// Only the first Mojo config's price list is read; an empty MojoConfs list throws here.
   		foreach( PBMojoPriceConf tConf in tSysUser.MojoConfs[0].prices)
   		{
@@ -84,7 +84,7 @@ public class FirstBuyDiamondFrameWrapper : MonoBehaviour
 	
   	void InitRewardsList()
   	{
-  		DataSysUser tSysUser = (App.Game.DataSysMgr.GetDataSys((int)DataSysType.DST_USER)) as DataSysUser;
+  		DataSysUser tSysUser = (App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER)) as DataSysUser;
   		// Activity 1009 supplies the first-purchase rewards; without it the list and the claim
   		// button stay as they are.
   		userconfigs.PBActivityConf tConf = tSysUser.GetActivityConf(1009);
@@ -109,7 +109,7 @@ public class FirstBuyDiamondFrameWrapper : MonoBehaviour
   		}
 		RewardGrid.GetComponent<UIGrid>().repositionNow = true;
 		
-		tSysUser = (App.Game.DataSysMgr.GetDataSys((int)DataSysType.DST_USER)) as DataSysUser;
+		tSysUser = (App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER)) as DataSysUser;
 		// The claim button shows only once the player has charged at least once.
 		if (tSysUser.ViewUser.vip.chargeCount > 0)
 		{

@@ -29,7 +29,7 @@ public class FormationFrameWrapper : MonoBehaviour
 		// hides every slot after it.
 		for(int i=1; i<=8; i++)
 		{
-			DataSysFormantion DataSysFormation = App.Game.DataSysMgr.GetDataSys((int)DataSysType.DST_FORMATION) as DataSysFormantion;
+			DataSysFormantion DataSysFormation = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_FORMATION) as DataSysFormantion;
 			PBViewLayout FormationData = DataSysFormation.LoadFormation(i);
 			if(FormationData != null)
 			{

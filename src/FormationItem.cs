@@ -61,7 +61,7 @@ public class FormationItem : MonoBehaviour
         }
         else if (type == 0)
         {
-            DataSysFormantion formationSys = App.Game.DataSysMgr.GetDataSys((uint)DATASYSTEM.FORMATION) as DataSysFormantion;
+            DataSysFormantion formationSys = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_FORMATION) as DataSysFormantion;
             // A saved slot opens the rename window prefilled with the stored name; this expects a
             // saved formation at that index.
             var layout = formationSys.LoadFormation(index);

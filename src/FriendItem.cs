@@ -118,7 +118,7 @@ public class FriendItem : MonoBehaviour
 
         UserType = 1;
 
-        DataSysWarrior warriorSys = App.Game.DataSysMgr.GetDataSys((uint)DATASYSTEM.WARRIOR) as DataSysWarrior;
+        DataSysWarrior warriorSys = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_WARRIOR) as DataSysWarrior;
         // Shows the enemy mark when this player is in the CageEnemy list.
         PBViewUserSimple enemy = warriorSys.CageEnemy.Find(e =>
         {
@@ -151,7 +151,7 @@ public class FriendItem : MonoBehaviour
 
         UserType = 2;
 
-        DataSysWarrior warriorSys = App.Game.DataSysMgr.GetDataSys((uint)DATASYSTEM.WARRIOR) as DataSysWarrior;
+        DataSysWarrior warriorSys = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_WARRIOR) as DataSysWarrior;
         PBViewUserSimple enemy = warriorSys.CageEnemy.Find(e =>
         {
             return e.id == Info.User.id;
@@ -168,7 +168,7 @@ public class FriendItem : MonoBehaviour
     void InitPowerListItem(PowerFriendInfo In)
     {
         BInfo = In;
-        DataSysFriends Friends = App.Game.DataSysMgr.GetDataSys((uint)DATASYSTEM.FRIENDS) as DataSysFriends;
+        DataSysFriends Friends = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_FRIENDS) as DataSysFriends;
         FriendInfo Info = Friends.GetFriendInfo(BInfo.Gift.friendId);
         // If the gift sender is no longer a friend, the row is left unfilled and UserType stays
         // unchanged.

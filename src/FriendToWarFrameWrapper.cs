@@ -37,7 +37,7 @@ public class FriendToWarFrameWrapper : MonoBehaviour
 	
 	void UpdateFriendList()
 	{
-		DataSysFriends DataSysFriend = App.Game.DataSysMgr.GetDataSys((int)DataSysType.DST_FRIEND) as DataSysFriends;
+		DataSysFriends DataSysFriend = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_FRIENDS) as DataSysFriends;
 		
 		// Friends are grouped into rows of 4 for the infinite list; 10 friends give rows of 4, 4
 		// and 2.

@@ -51,7 +51,7 @@ public class FriendToWarItem : MonoBehaviour {
     private bool IsLastWarFriend(long id)
     {
         bool isWarFriend=false;
-        DataSysUser dataSysProxy = App.Game.DataSysMgr.GetDataSys(DataSysManager.DATA_SYS_PROXY_USER) as DataSysUser;
+        DataSysUser dataSysProxy = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
         for (int i = 0; i < dataSysProxy.ViewUser.crusade.lastFriends.Count; ++i)
         {
             if (id == dataSysProxy.ViewUser.crusade.lastFriends[i])
@@ -72,7 +72,7 @@ public class FriendToWarItem : MonoBehaviour {
         this.Lv.text = "LV." + (Info.user.level+1);
 
         //最近英雄
-        DataSysUser dataSysProxy = App.Game.DataSysMgr.GetDataSys(DataSysManager.DATA_SYS_PROXY_USER) as DataSysUser;
+        DataSysUser dataSysProxy = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
         // With no recent crusade friends, the first card filled while WarFriends is empty is
         // auto-selected; every other card starts unselected.
         if(dataSysProxy.ViewUser.crusade == null||dataSysProxy.ViewUser.crusade.lastFriends == null||dataSysProxy.ViewUser.crusade.lastFriends.Count==0)

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using LittleEmpire2;
 using LittleEmpire2.GameLogic.DataSystem;
-using LittleEmpire2.GameLogic.Type;
 
 public class FriendsFrameWrapper : MonoBehaviour
 {
@@ -44,7 +43,7 @@ public class FriendsFrameWrapper : MonoBehaviour
 	
 	void SetTabFriend()
 	{
-		DataSysFriends DataSysFriend = App.Game.DataSysMgr.GetDataSys((int)DataSysType.DST_FRIEND) as DataSysFriends;
+		DataSysFriends DataSysFriend = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_FRIENDS) as DataSysFriends;
 		FriendTitle2.gameObject.SetActive(false);
 		FriendTitle.gameObject.SetActive(true);
 		
@@ -69,7 +68,7 @@ public class FriendsFrameWrapper : MonoBehaviour
 	
 	void SetTabGift()
 	{
-		DataSysFriends DataSysFriend = App.Game.DataSysMgr.GetDataSys((int)DataSysType.DST_FRIEND) as DataSysFriends;
+		DataSysFriends DataSysFriend = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_FRIENDS) as DataSysFriends;
 		
 		FriendTitle.gameObject.SetActive(false);
 		FriendTitle2.gameObject.SetActive(true);
@@ -82,11 +81,11 @@ public class FriendsFrameWrapper : MonoBehaviour
 	
 	void UpdateFriendNum()
 	{
-		DataSysUser DataSysUsers = App.Game.DataSysMgr.GetDataSys((int)DataSysType.DST_USER) as DataSysUser;
+		DataSysUser DataSysUsers = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
 		// Shows the gift receives left for today as the server reports them.
 		LeftTimes.text = (DataSysUsers.ViewUser.giftReceiveNum).ToString();
 		
-		DataSysFriends DataSysFriend = App.Game.DataSysMgr.GetDataSys((int)DataSysType.DST_FRIEND) as DataSysFriends;
+		DataSysFriends DataSysFriend = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_FRIENDS) as DataSysFriends;
 		if(DataSysFriend.PowerList.Values.Count == 0)
 		{
 			BtnGetAll.SetActive(false);
@@ -180,7 +179,7 @@ public class FriendsFrameWrapper : MonoBehaviour
 	
 	void AddPowerListItem(PowerFriendInfo Info)
 	{
-		DataSysFriends DataSysFriend = App.Game.DataSysMgr.GetDataSys((int)DataSysType.DST_FRIEND) as DataSysFriends;
+		DataSysFriends DataSysFriend = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_FRIENDS) as DataSysFriends;
 		
 		// Gifts from players who are no longer friends are skipped and never shown.
 		FriendInfo friend = DataSysFriend.GetFriendInfo(Info.Gift.friendId);

@@ -23,7 +23,7 @@ public class FundFrameWrapper : MonoBehaviour
 	
 	void InitFundFrame()
 	{
-		DataSysUser tSysUser = (App.Game.DataSysMgr.GetDataSys((int)DataSysType.DST_USER)) as DataSysUser;
+		DataSysUser tSysUser = (App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER)) as DataSysUser;
 		// Activity 1010 holds the fund config: each rule's value2 is the unlock level as a string,
 		// and int.Parse throws if it is not numeric.
 		userconfigs.PBActivityConf tConf = tSysUser.GetActivityConf(1010);
@@ -93,7 +93,7 @@ public class FundFrameWrapper : MonoBehaviour
 			return tState;
 		}
 
-		DataSysUser tSysUser = (App.Game.DataSysMgr.GetDataSys((int)DataSysType.DST_USER)) as DataSysUser;
+		DataSysUser tSysUser = (App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER)) as DataSysUser;
 		// The level is compared as the player's level plus one, so a reward at level 25 unlocks at
 		// player level 24.
 		if (tSysUser.ViewUser.level + 1 >= Level)
@@ -118,7 +118,7 @@ public class FundFrameWrapper : MonoBehaviour
 	
 	void JoinInFund()
 	{
-		DataSysUser tSysUser = (App.Game.DataSysMgr.GetDataSys((int)DataSysType.DST_USER)) as DataSysUser;
+		DataSysUser tSysUser = (App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER)) as DataSysUser;
 		
 		// Joining needs VIP 3 or higher and more than 999 mojo. Otherwise the player gets a toast
 		// or the not-enough-mojo flow.
@@ -143,7 +143,7 @@ public class FundFrameWrapper : MonoBehaviour
 	
 	void SentFund(int Lv)
 	{
-		DataSysUser tSysUser = (App.Game.DataSysMgr.GetDataSys((int)DataSysType.DST_USER)) as DataSysUser;
+		DataSysUser tSysUser = (App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER)) as DataSysUser;
 		view.PBViewUserActivity tViewActivity = tSysUser.GetActivity(1010);
 		if(tViewActivity != null)
 		{

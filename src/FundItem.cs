@@ -80,7 +80,7 @@ public class FundItem : MonoBehaviour
     /// </summary>
     public void SentFund()
     {
-        DataSysUser dataSysProxy = App.Game.DataSysMgr.GetDataSys(DataSysManager.DATA_SYS_PROXY_USER) as DataSysUser;
+        DataSysUser dataSysProxy = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
         view.PBViewUserActivity activity = dataSysProxy.GetActivity((int)GemUpgradeHelpAction.ACT_TYPE.Level);
         if (activity != null)
         {

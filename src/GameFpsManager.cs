@@ -1,17 +1,12 @@
 using UnityEngine;
 using System.Collections;
 using LittleEmpire2.App.Game;
-using LittleEmpire2.GameLogic.GameState.LoadingStates;
 using LittleEmpire2.GameLogic.DataSystem;
-using LittleEmpire2.SoundSystem;
 using System.Collections.Generic;
 using LittleEmpire2.App.Game.SubSystem;
-using DataModel;
 using LittleEmpire2.GameLogic.GameState;
 using LittleEmpire2.App.Game.ShowTextSystem;
-using LittleEmpire2.GameLogic.Bag;
 using LittleEmpire2.App.Payment;
-using LittleEmpire2.Sound;
 
 public class GameFpsManager : MonoBehaviour
 {
@@ -58,16 +53,16 @@ public class GameFpsManager : MonoBehaviour
     }
     private void SwitchLowFps()
     {
-        DataSysUser du = Game.DataSysMgr.GetDataSys((int)DataSysManager.eDataSys.DS_User) as DataSysUser;
+        DataSysUser du = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
         // With LowFps set, the timer stops after this tick, but this tick can still lower the
         // rate.
         if (du.LowFps)
             this.CancelInvoke("SwitchLowFps");
-        bool isBattle =Game.GameStateMgr.ActiveState is Battle3DState;
-        bool isLogin = Game.GameStateMgr.ActiveState is LoginState;
+        bool isBattle =App.Game.GameStateMgr.ActiveState is Battle3DState;
+        bool isLogin = App.Game.GameStateMgr.ActiveState is LoginState;
         // Battle, login and cutscenes keep the high rate; the timer keeps running, so the check
         // repeats later.
-        if (!isBattle && !isLogin && !Game.NeedCg)
+        if (!isBattle && !isLogin && !App.Game.NeedCg)
             SetLowFps();
     }
 
@@ -85,7 +80,7 @@ public class GameFpsManager : MonoBehaviour
     }
     public void UserTouchAnything()
     {
-        DataSysUser du = Game.DataSysMgr.GetDataSys((int)DataSysManager.eDataSys.DS_User) as DataSysUser;
+        DataSysUser du = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
         // With LowFps set, touches neither restore the high rate nor restart the timer.
         if (du.LowFps)
             return;

@@ -18,7 +18,7 @@ public class GameLogicReceiver : MonoBehaviour
         // Ignored while a newbie guide is active so the window cannot open over a guided step.
         if (App.Game.NewbieGuideMgr.ActiveNewbieGuide == null)
         {
-            DataSysUser dataSysUser = App.Game.DataSysMgr.GetDataSys(DataSysManager.DATA_SYS_PROXY_USER) as DataSysUser;
+            DataSysUser dataSysUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
             if (dataSysUser != null)
             {
                 PBViewUserBlackMarker blackMarker = dataSysUser.ViewUser.userBlackMarker;

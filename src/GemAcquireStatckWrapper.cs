@@ -1,12 +1,10 @@
 using Assets.Scripts.GameLogic.UI.Components;
 using config;
-using Google.ProtocolBuffers.Collections;
 using LittleEmpire2;
 using LittleEmpire2.GameLogic.Conf;
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.HttpMsgSender;
 using LittleEmpire2.GameLogic.UI;
-using LittleEmpire2.Network;
 using LittleEmpire2.UnityEx;
 using System;
 using System.Collections.Generic;
@@ -109,7 +107,7 @@ public class GemAcquireStatckWrapper : MonoBehaviour
             UICommon.ShowToast(string.Format(MultilanguageMgr.GetMutiText("text_1043"), gemConf.equipLevel + 1));
             return;
         }
-        var gemSys = App.Game.DataSysMgr.GetDataSys((int)FrameInfos.eFrame_DataSys_User) as DataSysUser;
+        var gemSys = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
         int idx = gemSys.ViewUser.gem.FindIndex(Gem => Gem.gid == GemAcquireStatckFrame.GemGid);
         // A request is sent only if the player owns this gem. The frame closes in either case.
         if (idx != -1)
@@ -140,7 +138,7 @@ public class GemAcquireStatckWrapper : MonoBehaviour
         // A gem with a fragment recipe goes through the fragment request, which uses the
         // fragment's own gold cost. Otherwise the gem's own cost and request are used.
         var currentGemFragment = App.Game.ConfigureMgr.GetGemFragmentConfByGemID(currentGid);
-        var gemSys = App.Game.DataSysMgr.GetDataSys((int)FrameInfos.eFrame_DataSys_User) as DataSysUser;
+        var gemSys = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
         if (currentGemFragment == null)
         {
             var gemConfig = App.Game.ConfigureMgr.GetGemConf(currentGid);
@@ -197,7 +195,7 @@ public class GemAcquireStatckWrapper : MonoBehaviour
     public void RefreshMainGemCount()
     {
 
-        DataSysUser gemSys = (DataSysUser)App.Game.DataSysMgr.GetDataSys((int)FrameInfos.eFrame_DataSys_User);
+        DataSysUser gemSys = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER);
         int idx = gemSys.ViewUser.gem.FindIndex(Gem => Gem.gid == GemAcquireStatckFrame.GemGid);
         int count = 0;
         if (idx == -1)
@@ -391,7 +389,7 @@ public class GemAcquireStatckWrapper : MonoBehaviour
 
         var pbAttributeConf = App.Game.ConfigureMgr.GetAttributeConf(gemconf.ability);
 
-        DataSysUser gemSys = (DataSysUser)App.Game.DataSysMgr.GetDataSys((int)FrameInfos.eFrame_DataSys_User);
+        DataSysUser gemSys = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER);
         int idx = gemSys.ViewUser.gem.FindIndex(Gem => Gem.gid == gid);
         int count = 0;
         if (idx == -1)
@@ -440,7 +438,7 @@ public class GemAcquireStatckWrapper : MonoBehaviour
             conductDiff = gemFrag.flopGuideDifficuty;
 
         }
-        DataSysUser gemSys = (DataSysUser)App.Game.DataSysMgr.GetDataSys((int)FrameInfos.eFrame_DataSys_User);
+        DataSysUser gemSys = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER);
 
         focusGameLabel.text = pbType.GetName();
         // The label follows the top crumb horizontally and keeps its own y and z.

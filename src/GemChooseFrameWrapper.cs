@@ -129,7 +129,7 @@ public class GemChooseFrameWrapper : MonoBehaviour
         ClearAllTableContent();
 
         //创建数据序列
-        DataSysItem item = App.Game.DataSysMgr.GetDataSys((uint)DataSys.DStype.ITEM) as DataSysItem;
+        DataSysItem item = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ITEM) as DataSysItem;
         // The all list gets every gem, while each gem also goes to exactly one typed list: type 1
         // is attack, type 2 is defence, and any other type, including unknown ones, is other.
         List<UIGameItem> list = item.GetGemList();

@@ -7,7 +7,6 @@ using LittleEmpire2;
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.HttpMsgSender;
 using LittleEmpire2.GameLogic.UI;
-using DataModel;
 
 /// <summary>
 /// Gem breakdown screen: fixed slot widgets show a selection of gem types with counts, and a single
@@ -50,7 +49,7 @@ public class GemDecomposeFrameWrapper : MonoBehaviour
 
     public void OnSlotBtn()
     {
-        DataSysUser user = (DataSysUser)App.Game.DataSysMgr.GetDataSys((uint)DataSys.DStype.USER);
+        DataSysUser user = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER);
         if (user.ViewUser.gem.Count == 0)
         {
             // Toast - 分解列表无可分解物品.

@@ -1,17 +1,11 @@
 using System;
 using UnityEngine;
-using EG;
 using config;
 using LittleEmpire2;
 using view;
-using LittleEmpire2.UI;
 using LittleEmpire2.GameLogic.UI;
 using LittleEmpire2.GameLogic.UI.Utils;
-using LittleEmpire2.GameLogic.UI.Utils.EditorUI;
-using LittleEmpire2.GameLogic.UI.Model;
-using LittleEmpire2.GameLogic.UI.Command;
 using LittleEmpire2.GameLogic.DataSystem;
-using LittleEmpire2.TimerSystem;
 
 /// <summary>
 /// 装备详情界面。

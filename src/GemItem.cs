@@ -1,7 +1,6 @@
 using UnityEngine;
 using LittleEmpire2;
 using LittleEmpire2.GameLogic.UI;
-using LittleEmpire2.App;
 using LittleEmpire2.GameLogic.DataSystem;
 
 /// <summary>
@@ -75,7 +74,7 @@ public class GemItem : GameItem {
 		if(null == gameItem || null == gameItem.ViewGem)
 			return;
 		
-		DataSysItem ds = App.Game.DataSysMgr.GetDataSys(LittleEmpire2.DataSysType.DataSys_Item) as DataSysItem;
+		DataSysItem ds = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ITEM) as DataSysItem;
 
 		view.PBViewGem gem = ds.GetGem( id );
 

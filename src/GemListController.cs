@@ -82,7 +82,7 @@ public class GemListController : UnityEngine.MonoBehaviour
 		if(GemDecomposeFrameWrapper.ActiveInstance!=null)
 			preSelectDict = GemDecomposeFrameWrapper.ActiveInstance.SelectedDict;
 
-        userData = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysManager.DATA_SYS_PROXY_USER);
+        userData = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER);
 
 		RefreshUI();
 		// Cleared after the first build so later refreshes start with no selection.
@@ -120,7 +120,7 @@ public class GemListController : UnityEngine.MonoBehaviour
     void RefreshUI()
     {
         // filter gems
-        DataSysUser userData = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysManager.DATA_SYS_PROXY_USER);
+        DataSysUser userData = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER);
         // Config lookups per gem run on every refresh.
         List<PBViewGem> gemFiltered = userData.ViewUser.gem.FindAll(e => filters[(int)Filter](e)).ToList();
         // arrange to list items

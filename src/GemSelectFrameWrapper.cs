@@ -1,15 +1,11 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using EG;
 using config;
 using LittleEmpire2;
 using view;
-using LittleEmpire2.UI;
 using LittleEmpire2.GameLogic.UI;
 using LittleEmpire2.GameLogic.UI.Utils;
-using LittleEmpire2.GameLogic.UI.Command;
-using LittleEmpire2.GameLogic.UI.Model;
 using LittleEmpire2.GameLogic.DataSystem;
 
 public class GemSelectFrameWrapper : MonoBehaviour

@@ -1,7 +1,6 @@
 using UnityEngine;
 using LittleEmpire2;
 using LittleEmpire2.GameLogic.UI.Utils;
-using LittleEmpire2.App;
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.UI;
 
@@ -32,7 +31,7 @@ public class GemSynItem : MonoBehaviour {
 	{
 		this.gid = gid;
 
-		DataSysUser ds = App.Game.DataSysMgr.GetDataSys(DataSysType.DataSys_User) as DataSysUser;
+		DataSysUser ds = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
 
 		if(GlobalTypeExtension.IsGem((GlobalType)gid))
 		{
@@ -102,7 +101,7 @@ public class GemSynItem : MonoBehaviour {
 		
 		config.PBGemConf gemConf = App.Game.ConfigureMgr.GetGemConf( gid );
 		
-		DataSysUser ds = App.Game.DataSysMgr.GetDataSys(DataSysType.DataSys_User) as DataSysUser;
+		DataSysUser ds = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
 		
 		int index = ds.ViewUser.gemFragment.FindIndex(gemFragment => gemFragment.gid == GemFragConfig.gid);
 		

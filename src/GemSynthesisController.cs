@@ -5,7 +5,6 @@ using config;
 using LittleEmpire2;
 using view;
 using LittleEmpire2.GameLogic.DataSystem;
-using userMessage;
 using LittleEmpire2.GameLogic;
 
 /// <summary>
@@ -190,7 +189,7 @@ public class GemSynthesisController : MonoBehaviour {
     /// </summary>
     private void RefreshGoldColor() 
     {
-        DataSysUser user = (App.Game.DataSysMgr.GetDataSys((int) GlobalType.DATA_USER) as DataSysUser);
+        DataSysUser user = (App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser);
         if (synthesisNum * currentCostGold > user.ViewUser.gold)
         {
             GoldLabel.color = new Color(1f, 64f/255f, 0f, 1f);

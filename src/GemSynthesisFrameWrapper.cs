@@ -1,11 +1,7 @@
 using UnityEngine;
-using EG;
 using config;
 using LittleEmpire2.GameLogic.UI;
 using LittleEmpire2.GameLogic.UI.Utils;
-using LittleEmpire2.GameLogic.UI.Utils.EditorUI;
-using LittleEmpire2.GameLogic.UI.Model;
-using LittleEmpire2.GameLogic.UI.Command;
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2;
 
@@ -139,7 +135,7 @@ public class GemSynthesisFrameWrapper : MonoBehaviour
 
     private void RefreshGoldColor()
     {
-        DataSysUser user = (DataSysUser)App.Game.DataSysMgr.GetDataSys((int)LittleEmpire2.GameLogic.DataSystem.DataSysType.eUserType);
+        DataSysUser user = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER);
 
         // The gold text turns orange-red when the total cost is more than the user's current gold.
         if (GemSynthesisFrame.SynthesisNum * currentCostGold > user.ViewUser.gold)

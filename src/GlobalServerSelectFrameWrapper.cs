@@ -1,15 +1,11 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using EG;
 using config;
 using LittleEmpire2;
 using view;
-using LittleEmpire2.UI;
 using LittleEmpire2.GameLogic.UI;
 using LittleEmpire2.GameLogic.UI.Utils;
-using LittleEmpire2.GameLogic.UI.Command;
-using LittleEmpire2.GameLogic.UI.Model;
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.Base.InfiniteList;
 
@@ -35,7 +31,7 @@ public class GlobalServerSelectFrameWrapper : MonoBehaviour
         // -1 is the recent-logins entry and always goes first, ahead of one icon per known time
         // zone.
         AddServerIcon(-1);
-        DataSysLocalAccount dataAccount = App.Game.DataSysMgr.GetDataSys((int)DataSysType.eUserLocalAccount) as DataSysLocalAccount;
+        DataSysLocalAccount dataAccount = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_LOCAL_ACCOUNT) as DataSysLocalAccount;
         foreach (int zoneId in dataAccount.zoneInfoDic.Keys)
         {
             AddServerIcon(zoneId);
@@ -67,7 +63,7 @@ public class GlobalServerSelectFrameWrapper : MonoBehaviour
     /// </summary>
     void RefreshUI(int timeZoneId)
     {
-        DataSysLocalAccount dataAccount = App.Game.DataSysMgr.GetDataSys((int)DataSysType.eUserLocalAccount) as DataSysLocalAccount;
+        DataSysLocalAccount dataAccount = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_LOCAL_ACCOUNT) as DataSysLocalAccount;
         ServerPoplator.SetActive(-1 != timeZoneId);
         TimeZonePoplator.SetActive(-1 == timeZoneId);
         RecentTitle.SetActive(-1 == timeZoneId);
@@ -147,7 +143,7 @@ public class GlobalServerSelectFrameWrapper : MonoBehaviour
 
     void SelectLastLoginServer()
     {
-        DataSysLocalAccount dataAccount = App.Game.DataSysMgr.GetDataSys((int)DataSysType.eUserLocalAccount) as DataSysLocalAccount;
+        DataSysLocalAccount dataAccount = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_LOCAL_ACCOUNT) as DataSysLocalAccount;
         if (dataAccount.lastLoginedServers.Count > 0)
         {
             // Selection goes through the GUI message system instead of calling SelectServer
@@ -160,7 +156,7 @@ public class GlobalServerSelectFrameWrapper : MonoBehaviour
 
     private void SelectServer(int serverId)
     {
-        DataSysLocalAccount dataAccount = App.Game.DataSysMgr.GetDataSys((int)DataSysType.eUserLocalAccount) as DataSysLocalAccount;
+        DataSysLocalAccount dataAccount = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_LOCAL_ACCOUNT) as DataSysLocalAccount;
         dataAccount.CurrentSelectServerID = serverId;
         // The login state must be set before the login frame is activated, so that it handles a
         // server switch.

@@ -2,15 +2,11 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using EG;
 using config;
 using LittleEmpire2;
 using view;
 using LittleEmpire2.GameLogic.UI;
 using LittleEmpire2.GameLogic.UI.Utils;
-using LittleEmpire2.GameLogic.UI.Utils.EditorUI;
-using LittleEmpire2.GameLogic.UI.Model;
-using LittleEmpire2.GameLogic.UI.Command;
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.Base.InfiniteList;
 
@@ -33,7 +29,7 @@ public class GlyphAllViewhWapper : MonoBehaviour
     #region Init Data
     void InitData(int filterQuality)
     {
-        userData = (DataSysUser)App.Game.DataSysMgr.GetDataSys((int)DataSysType.eUserType);
+        userData = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER);
         allGlyphs = userData.GetAllGlyph(filterQuality);
 
         listPopulator = scroll.GetComponentInChildren<InfiniteListPopulator>();

@@ -4,7 +4,6 @@ using System.Linq;
 using config;
 using LittleEmpire2;
 using LittleEmpire2.Base;
-using LittleEmpire2.Base.Describer;
 using LittleEmpire2.Base.Util;
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.HttpMsgSender;
@@ -62,7 +61,7 @@ public class GlyphDecomposeFrameWrapper : MonoBehaviour
 	private void Start()
 	{
 		CostLabel.text = String.Empty;
-		userData = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSystemType.User);
+		userData = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER);
 		RefreshUI();
 	}
 

@@ -67,7 +67,7 @@ public class GlyphDecomposeItem : MonoBehaviour {
 
         SetDataInternal();
 
-        DataSysUser dataSysUser = (DataSysUser)App.Game.DataSysMgr.GetDataSys((int)GlobalType.DATA_USER);
+        DataSysUser dataSysUser = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER);
         // Reads the user's held count of this fragment; it assumes the user data has an entry for
         // that gid.
         Count.text = dataSysUser.GetGlyphFragment(glyphFragmentGid).count.ToString();

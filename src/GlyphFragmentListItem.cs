@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using config;
 using LittleEmpire2;
 using LittleEmpire2.Base;
-using LittleEmpire2.Base.Describer;
 using LittleEmpire2.Base.InfiniteList;
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.HttpMsgSender;
@@ -13,7 +12,6 @@ using LittleEmpire2.GameLogic.UI.Utils;
 using rpc;
 using view;
 using UnityEngine;
-using LittleEmpire.Framework.BaseWindow.TabConatinerView;
 
 
 /// <summary>

@@ -8,7 +8,6 @@ using LittleEmpire2.Base;
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.HttpMsgSender;
 using LittleEmpire2.GameLogic.UI;
-using LittleEmpire.Framework.BaseWindow.TabConatinerView;
 using LittleEmpire2.GameLogic.UI.LogicFrame;
 using LittleEmpire2.Base.Util;
 using LittleEmpire2.Base.InfiniteList;
@@ -16,8 +15,6 @@ using LittleEmpire2.GameLogic.UI.Utils;
 using UnityEngine;
 using view;
 using rpc;
-using EmpireCore;
-using Facebook.MiniJSON;
 
 /// <summary>
 /// Fragment list screen. It filters fragments by hero type and lays them out two per row in an
@@ -50,7 +47,7 @@ public class GlyphFragmentViewWapper : MonoBehaviour {
         if (inited) return;
 
         listPopulator = GridGo.transform.parent.GetComponentInChildren<InfiniteListPopulator>();
-        userData = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSystemType.User);
+        userData = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER);
         // curIndex is the fragment category taken from the current tab.
         glyphFragments = userData.GetAllGlyphFragment(curIndex);
 

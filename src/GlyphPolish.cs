@@ -114,7 +114,7 @@ public class GlyphPolish : MonoBehaviour
 
     private void InitLeftInfo()
     {
-        UserData = App.Game.DataSysMgr.GetDataSys((int)DataSystemType.ENUM_DATA_SYSTEM_TYPE_USER) as DataSysUser;
+        UserData = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
         // 原始数据
         oriGlyph = UserData.GetGlyph(glyphId);
         // 固定属性
@@ -189,7 +189,7 @@ public class GlyphPolish : MonoBehaviour
     {
         // The user data is fetched again so the counts include anything spent or gained since the
         // screen opened.
-        UserData = App.Game.DataSysMgr.GetDataSys((int)DataSystemType.ENUM_DATA_SYSTEM_TYPE_USER) as DataSysUser;
+        UserData = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
         CalcCost();
     }
 

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using LittleEmpire2.GameLogic.DataBackend;
 using LittleEmpire2.GameLogic.LogicObjs;
 using LittleEmpire2.GameLogic;
 

@@ -1,7 +1,5 @@
 using UnityEngine;
-using LittleEmpire2.GameLogic.DataBackend;
 using LittleEmpire2.GameLogic;
-using LittleEmpire2.GameLogic.Utility;
 
 /// <summary>
 /// Holds the password change form's account label and three input fields.

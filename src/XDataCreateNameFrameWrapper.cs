@@ -1,7 +1,5 @@
 using UnityEngine;
-using LittleEmpire2.GameLogic.DataBackend;
 using LittleEmpire2.GameLogic;
-using LittleEmpire2.GameLogic.Utility;
 
 /// <summary>
 /// Holds the name creation screen's single NGUI input field.

@@ -1,8 +1,6 @@
 using UnityEngine;
-using LittleEmpire2.GameLogic.DataBackend;
 using LittleEmpire2.GameLogic.LogicObjs;
 using LittleEmpire2.GameLogic;
-using LittleEmpire2.GameLogic.AzureSDK;
 
 /// <summary>
 /// Holds the cross arena hero panel's parallel slot arrays, a level label and a name label.

@@ -1,6 +1,5 @@
 using UnityEngine;
 using LittleEmpire2.GameLogic;
-using LittleEmpire2.GameLogic.DataBackend;
 
 /// <summary>
 /// Holds the crusade challenge screen's player entries and title.

@@ -1,6 +1,5 @@
 using UnityEngine;
 using LittleEmpire2.GameLogic;
-using LittleEmpire2.GameLogic.DataBackend;
 
 
 /// <summary>

@@ -1,6 +1,5 @@
 using LittleEmpire2.GameLogic;
 using LittleEmpire2.GameLogic.UI.FrameAssistantScript.Artifact;
-using LittleEmpire2.NetLib;
 using UnityEngine;
 
 public class XDataEnhanceInputSelectionContainter : MonoBehaviour

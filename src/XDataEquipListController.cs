@@ -1,8 +1,6 @@
 using LBE;
 using LittleEmpire2.Base.InfiniteList;
 using LittleEmpire2.GameLogic;
-using LittleEmpire2.JsonConfig;
-using LittleEmpire2.NetLib;
 using UnityEngine;
 
     /// <summary>

@@ -1,9 +1,6 @@
-using Config;
 using LBE;
-using LBE.Base;
 using LittleEmpire2.Base.InfiniteList;
 using LittleEmpire2.GameLogic;
-using LittleEmpire2.JsonConfig;
 using UnityEngine;
 
     /// <summary>
