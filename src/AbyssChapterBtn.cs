@@ -1,10 +1,8 @@
 using LittleEmpire2;
-using LittleEmpire2.Common.BinaryResources;
 using LittleEmpire2.GameLogic.Conf;
 using LittleEmpire2.GameLogic.City;
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.UI.Utils;
-using LittleEmpire2.GameLogic.Utils;
 using view;
 
 public class AbyssChapterBtn : UnityEngine.MonoBehaviour

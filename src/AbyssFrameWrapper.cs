@@ -474,15 +474,15 @@ public class AbyssFrameWrapper : MonoBehaviour
                         var btn = BaseType.ChestBtn0.GetComponent<UIButton>();
                         // Chest 0 reflects the first-pass reward and chest 1 the full-star reward;
                         // glow marks a claimable reward, icon 1 an already claimed one.
-                        var taken = instanceData != null && instanceData.firstReward == Protocol.FirstRewardRecvedSuccess;
-                        BaseType.ChestGlow0.SetActive(instanceData.firstReward == Protocol.FirstRewardCanRecvSuccess);
+                        var taken = instanceData != null && instanceData.firstReward == (int)RewardStatus.Withdrawn;
+                        BaseType.ChestGlow0.SetActive(instanceData.firstReward == (int)RewardStatus.Available);
                         btn.normalSprite = btn.pressedSprite = btn.hoverSprite = btn.disabledSprite = chestSprite.spriteName = FirstPassIconNames[taken ? 1 : 0];
                     }
                     {
                         var chestSprite = BaseType.ChestBtn1.GetComponent<UISprite>();
                         var btn = BaseType.ChestBtn1.GetComponent<UIButton>();
-                        var taken = instanceData != null && instanceData.fullStarReward == Protocol.FirstRewardRecvedSuccess;
-                        BaseType.ChestGlow1.SetActive(instanceData.fullStarReward == Protocol.FirstRewardCanRecvSuccess);
+                        var taken = instanceData != null && instanceData.fullStarReward == (int)RewardStatus.Withdrawn;
+                        BaseType.ChestGlow1.SetActive(instanceData.fullStarReward == (int)RewardStatus.Available);
                         btn.normalSprite = btn.pressedSprite = btn.hoverSprite = btn.disabledSprite = chestSprite.spriteName = FullPassIconNames[taken ? 1 : 0];
                     }
                 }
@@ -559,7 +559,7 @@ public class AbyssFrameWrapper : MonoBehaviour
         }
         else
         {
-            HttpMsgSender.HttpAbyssSender.SendSweepRequest(activeInstance.InstanceID, (req, resp) =>
+            LittleEmpire2.GameLogic.HttpMsgSender.HttpAbyssSender.SendSweepRequest(activeInstance.InstanceID, (req, resp) =>
             {
                 // Copies the reply into the adventure sweep result message so the shared sweep
                 // result frame can show it.
@@ -598,7 +598,7 @@ public class AbyssFrameWrapper : MonoBehaviour
             {
                 if (confirm)
                 {
-                    HttpMsgSender.HttpAbyssSender.SendEnterRequest(activeInstance.InstanceID, (req, resp) =>
+                    LittleEmpire2.GameLogic.HttpMsgSender.HttpAbyssSender.SendEnterRequest(activeInstance.InstanceID, (req, resp) =>
                     {
                         UICommon.ShowToast(MultilanguageMgr.GetMutiText("text_1904"));
                     });

@@ -1,11 +1,9 @@
 using System;
 using LittleEmpire2;
-using LittleEmpire2.Common.BinaryResources;
 using LittleEmpire2.GameLogic.City;
 using LittleEmpire2.GameLogic.Conf;
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.UI;
-using LittleEmpire2.GameLogic.Utils;
 using LittleEmpire2.UnityEx;
 using UnityEngine;
 

@@ -4,7 +4,6 @@ using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.UI;
 using LittleEmpire2.UnityEx;
 using UnityEngine;
-using LittleEmpire2.GameLogic.Net;
 using LittleEmpire2;
 using rpc;
 using LittleEmpire2.Base.Sound;
@@ -93,7 +92,7 @@ public class AbyssLevelFrameWrapper : MonoBehaviour {
             BaseType.RecordNameLabel.text = rankData.name;
             BaseType.RecordAllianceLabel.text = rankData.allianceName;
             BaseType.RecordTimeLabel.text = rankData.passTime.ToMinuteSecondString();
-            BaseType.RecordAvatar.spriteName = rankData.icon.GetUserIcon();
+            BaseType.RecordAvatar.spriteName = UIUtils.GetUserIcon(rankData.icon);
         }
         else
         {
@@ -156,7 +155,7 @@ public class AbyssLevelFrameWrapper : MonoBehaviour {
         var rankData = abyssSys.GetLevelRank(config.LevelID);
         // Asks for the top record's replay; the reply shows the record holder as the self side,
         // with empty opponent data.
-        HttpMsgSender.HttpAbyssSender.SendAbyssInstanceRankPlaybackMessage(config.InstanceID, config.LevelID, rankData.rankId, 0, (req, resp) =>
+        LittleEmpire2.GameLogic.HttpMsgSender.HttpAbyssSender.SendAbyssInstanceRankPlaybackMessage(config.InstanceID, config.LevelID, rankData.rankId, 0, (req, resp) =>
         {
             var response = resp.abyssInstanceRankPlayback.response;
             BattleMainFrame.SelfIconID = rankData.icon;
@@ -177,10 +176,10 @@ public class AbyssLevelFrameWrapper : MonoBehaviour {
     public void OnFightBtn()
     {
         var abyssSys = (DataSysAbyss)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ABYSS);
-        // Fighting is allowed only on the chapter's current level while its status is still
-        // InstanceLevelPassNone.
+        // Fighting is allowed only on the chapter's current level while the chapter run is
+        // still in battle.
         if (abyssSys.GetCurrentLevelID(config.InstanceID) != config.LevelID
-            || abyssSys.GetCurrentInstanceStatus(config.InstanceID) != Protocol.InstanceLevelPassNone)
+            || abyssSys.GetCurrentInstanceStatus(config.InstanceID) != AbyssField.InstanceStatusInBattle)
         {
             UICommon.ShowToast(MultilanguageMgr.GetMutiText("text_1903"));
         }
@@ -195,7 +194,7 @@ public class AbyssLevelFrameWrapper : MonoBehaviour {
             {
                 App.Game.GUIFrameMgr.DeActive((int)GameFrameID.AbyssLevelFrame);
                 Battle3DState.CurrAbyssConfig = config;
-                HttpMsgSender.HttpAbyssSender.SendPrepareRequest(config.LevelID);
+                LittleEmpire2.GameLogic.HttpMsgSender.HttpAbyssSender.SendPrepareRequest(config.LevelID);
             }, FightHeroPrepareFrame.EPrepareType.eAbyss, instanceData);
         }
 

@@ -1,10 +1,8 @@
 using UnityEngine;
 using UnityEngine.UI;
 using LittleEmpire2.GameLogic.UI;
-using LittleEmpire2.GameLogic.Task.NetTask;
 using LittleEmpire2;
 using rpc;
-using LittleEmpire2.View;
 using view;
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.HttpMsgSender;

@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using LittleEmpire2.GameLogic.UI;
-using LittleEmpire2.GameLogic.Task.NetTask;
 using LittleEmpire2;
 using rpc;
 using LittleEmpire2.GameLogic.HttpMsgSender;

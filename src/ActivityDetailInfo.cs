@@ -1,8 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using LittleEmpire2;
-using LittleEmpire2.Common.BinaryResources;
-using LittleEmpire2.Network;
 using view;
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.UI;

@@ -10,17 +10,13 @@ using LittleEmpire2.GameLogic.UI;
 using App = LittleEmpire2.App;
 using GameLogic = LittleEmpire2.GameLogic;
 using Base = LittleEmpire2.Base;
-using DataModel;
 using userconfigs;
 using LittleEmpire2.GameLogic.UI.Utils;
 using view;
-using LittleEmpire2.DataModel.Common;
 using LittleEmpire2.GameLogic.HttpMsgSender;
 using rpc;
-using LittleEmpire2.GameLogic.UI.ActivityDetail;
 using LittleEmpire2.GameLogic.UI.LogicFrame;
 using LittleEmpire2.Base.InfiniteList;
-using LittleEmpire2.GameLogic.UI.IAPConfirm.Remote;
 
 public class ActivityFrameWrapper : MonoBehaviour
 {

@@ -5,8 +5,6 @@ using System.Collections.Generic;
 using System.Linq;
 using LittleEmpire2.GameLogic.Conf;
 using LittleEmpire2.GameLogic.GameState;
-using LittleEmpire2.GameLogic.GameItems;
-using LittleEmpire2.GameLogic.GameResource;
 using LittleEmpire2.GameLogic.UI;
 using LittleEmpire2.GameLogic.UI.LogicFrame;
 

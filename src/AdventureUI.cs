@@ -5,11 +5,9 @@ using LittleEmpire2.GameLogic;
 using LittleEmpire2.GameLogic.GameState;
 using LittleEmpire2.GameLogic.Camera;
 using LittleEmpire2.GameLogic.Operation;
-using LittleEmpire2.GameLogic.Utility;
 using LittleEmpire2.GameLogic.Controller;
 using LittleEmpire2.GameLogic.UI;
 using LittleEmpire2.GameLogic.DataSystem;
-using LittleEmpire2.GameLogic.DataSystem.DataStructure;
 
 /// <summary>
 /// UI root for adventure scene.

@@ -1,6 +1,5 @@
 using rpc;
 using System.Collections.Generic;
-using Config;
 using LittleEmpire2.GameLogic.UI;
 using LittleEmpire2.UnityEx;
 using UnityEngine;

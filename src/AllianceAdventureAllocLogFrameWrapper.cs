@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Linq;
-using Config;
 using LittleEmpire2;
 using LittleEmpire2.Base.InfiniteList;
 using LittleEmpire2.Base.Util;

@@ -1,4 +1,3 @@
-using Config;
 using LittleEmpire2;
 using LittleEmpire2.GameLogic;
 using LittleEmpire2.GameLogic.Conf;

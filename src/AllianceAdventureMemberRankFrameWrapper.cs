@@ -2,13 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using LittleEmpire2.Base.Func;
 using LittleEmpire2.GameLogic.HttpMsgSender;
-using LittleEmpire2.GameData;
-using LittleEmpire2.GameData.DataObject;
 using LittleEmpire2.GameLogic.UI;
-using LittleEmpire2.GameLogic.Sync;
-using LittleEmpire2.GameLogic.UI.Menu;
 using rpc;
 using LittleEmpire2.GameLogic.Data;
 

@@ -1,4 +1,5 @@
 using UnityEngine;
+using LittleEmpire2.GameLogic;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
@@ -12,7 +13,6 @@ using LittleEmpire2.GameLogic.GameState;
 using LittleEmpire2.GameLogic.HttpMsgSender;
 using LittleEmpire2.UnityEx;
 using LittleEmpire2.Base.Util;
-using GameP.XDataLoader;
 using LittleEmpire2;
 using Assets.Scripts.GameLogic.LogicObjs.Building;
 

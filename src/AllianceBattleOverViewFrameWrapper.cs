@@ -5,7 +5,6 @@ using UnityEngine;
 using LittleEmpire2;
 using LittleEmpire2.Base.InfiniteList;
 using LittleEmpire2.Base.Util;
-using LittleEmpire2.UI;
 using LittleEmpire2.GameLogic.DataSystem;
 using view;
 using LittleEmpire2.GameLogic.HttpMsgSender;

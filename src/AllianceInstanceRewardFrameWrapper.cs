@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using App = LittleEmpire2.App;
 using DataSysUser = LittleEmpire2.GameLogic.DataSystem.DataSysUser;
-using DataSysBonus = LittleEmpire2.GameLogic.DataSystem.DataSysBonus;
 using HttpAllianceSender = LittleEmpire2.GameLogic.HttpMsgSender.HttpAllianceSender;
 using IEnumerator = System.Collections.IEnumerator;
 using MultilanguageMgr = LittleEmpire2.MultilanguageMgr;

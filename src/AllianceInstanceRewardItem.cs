@@ -79,7 +79,7 @@ public class AllianceInstanceRewardItem : MonoBehaviour {
             // Only the first entry of allianceDrops is treated as the current application.
             int orgGid = user.allianceDrops[0];
 
-            HttpMsgSender.HttpAllianceSender.SendPBAllianceInstanceDropAppDetail(orgGid, (req, msg) =>
+            LittleEmpire2.GameLogic.HttpMsgSender.HttpAllianceSender.SendPBAllianceInstanceDropAppDetail(orgGid, (req, msg) =>
             {
                 if (msg.allianceInstanceDropAppDetail.commonResponse.success)
                 {
@@ -106,7 +106,7 @@ public class AllianceInstanceRewardItem : MonoBehaviour {
 
     private void ApplyRequest()
     {
-        HttpMsgSender.HttpAllianceSender.SendPBAllianceInstanceDropApply(CurGid, (req, msg) =>
+        LittleEmpire2.GameLogic.HttpMsgSender.HttpAllianceSender.SendPBAllianceInstanceDropApply(CurGid, (req, msg) =>
         {
             PBAllianceInstanceDropApply response = msg.allianceInstanceDropApply;
             if (response.commonResponse.success)
@@ -133,7 +133,7 @@ public class AllianceInstanceRewardItem : MonoBehaviour {
     public void OnCancelApply()
     {
         PBViewUser user = App.Game.DataSysMgr.DataSysUser.ViewUser;
-        HttpMsgSender.HttpAllianceSender.SendPBAllianceInstanceDropAppDetail(CurGid, (req, msg) =>
+        LittleEmpire2.GameLogic.HttpMsgSender.HttpAllianceSender.SendPBAllianceInstanceDropAppDetail(CurGid, (req, msg) =>
         {
             if (msg.allianceInstanceDropAppDetail.commonResponse.success)
             {

@@ -6,7 +6,6 @@ using DataSysUser = LittleEmpire2.GameLogic.DataSystem.DataSysUser;
 using HttpAllianceSender = LittleEmpire2.GameLogic.HttpMsgSender.HttpAllianceSender;
 using IEnumerator = System.Collections.IEnumerator;
 using InfiniteListPopulator = LittleEmpire2.Base.InfiniteList.InfiniteListPopulator;
-using InfiniteListPopulated = LittleEmpire2.Base.InfiniteList.InfiniteListPopulated;
 using MultilanguageMgr = LittleEmpire2.MultilanguageMgr;
 using SysUtil = LittleEmpire2.Base.Util.SysUtil;
 using UnityExtension = LittleEmpire2.UnityEx.GameObjectExtension;

@@ -1,8 +1,5 @@
-using BattleConst = LittleEmpire2.GameLogic.BattleConst;
 using MultilanguageMgr = LittleEmpire2.MultilanguageMgr;
-using Quad5D = LittleEmpire2.Base.AstarPathfind.Quad5D;
 using SysUtil = LittleEmpire2.Base.Util.SysUtil;
-using UISelectGUI = LittleEmpire2.UnityEx.UI.UISelectGUI;
 /// <summary>
 /// Member detail panel; the controls and the agree button are shown exclusively of each other.
 /// </summary>

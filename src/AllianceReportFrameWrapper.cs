@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using App = LittleEmpire2.App;
 using InfiniteListPopulator = LittleEmpire2.Base.InfiniteList.InfiniteListPopulator;
-using InfiniteListPopulated = LittleEmpire2.Base.InfiniteList.InfiniteListPopulated;
 using IEnumerator = System.Collections.IEnumerator;
 using QueryForAllianceReport = LittleEmpire2.GameLogic.HttpMsgSender.HttpAllianceSender.QueryForAllianceReport;
 using SysUtil = LittleEmpire2.Base.Util.SysUtil;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Object = UnityEngine.Object;
-using LittleEmpire2.UI;
 using LittleEmpire2.GameLogic.UI;
 using LittleEmpire2;
 using LittleEmpire2.GameLogic.DataSystem;
@@ -12,11 +11,6 @@ using LittleEmpire2.GameLogic;
 using config;
 using view;
 using LittleEmpire2.UnityEx;
-using UnitySturct;
-using LittleEmpire2.Graphic;
-using protocol;
-using msg;
-using time;
 
 /// <summary>
 /// Lists the arena, alliance and war exchange goods in one grid, keyed by gid, and shows the

@@ -4,18 +4,13 @@ using UnityEngine;
 using Object = UnityEngine.Object;
 using config;
 using view;
-using time;
-using protocol;
-using msg;
 using LittleEmpire2;
 using LittleEmpire2.GameLogic;
 using LittleEmpire2.GameLogic.Conf;
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.HttpMsgSender;
-using LittleEmpire2.UI;
 using LittleEmpire2.GameLogic.UI;
 using LittleEmpire2.UnityEx;
-using LittleEmpire2.Graphic;
 
 /// <summary>
 /// Item detail panel. Exactly one of the six config fields is set at a time, and RefreshUI fills

@@ -1,4 +1,5 @@
 using UnityEngine;
+using LittleEmpire2.GameLogic;
 using LittleEmpire2.GameLogic.UI;
 using LittleEmpire2.GameLogic.UI.Utils;
 using view;
@@ -6,7 +7,6 @@ using LittleEmpire2.GameLogic.DataSystem;
 using System.Collections.Generic;
 using config;
 using System;
-using LittleEmpire2.GameLogic.Sound;
 using ProtoBuf;
 using LittleEmpire2;
 

@@ -1,11 +1,11 @@
 using UnityEngine;
+using LittleEmpire2;
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.DataSystem.Extension;
 using config;
 using view;
 using rpc;
 using LittleEmpire2.GameLogic.HttpMsgSender;
-using LittleEmpire2.GameLogic.GameResource;
 using LittleEmpire2.GameLogic.HttpMsgHandler;
 using LittleEmpire2.Base.Sound;
 using LittleEmpire2.GameLogic.UI;

@@ -1,10 +1,9 @@
 using UnityEngine;
+using LittleEmpire2;
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.DataSystem.Extension;
 using rpc;
 using LittleEmpire2.GameLogic.UI.LogicFrame;
-using LittleEmpire2.GameLogic.GameResource;
-using LittleEmpire2.GameLogic.GameResource.ImageLoader;
 using config;
 using LittleEmpire2.GameLogic.HttpMsgHandler;
 using LittleEmpire2.GameLogic.UI.GUIWapper;

@@ -1,4 +1,5 @@
 using UnityEngine;
+using LittleEmpire2;
 using System.Collections.Generic;
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.DataSystem.Extension;
@@ -6,7 +7,6 @@ using config;
 using view;
 using rpc;
 using LittleEmpire2.GameLogic.UI.LogicFrame;
-using LittleEmpire2.GameLogic.GameResource;
 using LittleEmpire2.GameLogic.HttpMsgSender;
 using LittleEmpire2.GameLogic.UI;
 using LittleEmpire2.UnityEx;

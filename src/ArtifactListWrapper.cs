@@ -9,7 +9,6 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using view;
-using XUI.AutoScript;
 using LittleEmpire2.Base.InfiniteList;
 /// <summary>
 /// 神器单个列表组件

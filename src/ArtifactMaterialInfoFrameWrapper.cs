@@ -3,7 +3,6 @@ using LittleEmpire2.GameLogic.DataSystem.Extension;
 using LittleEmpire2.UnityEx;
 using UnityEngine;
 using view;
-using XUI.AutoScript;
 
 /// <summary>
 /// Shows one artifact: icon, name, description, an optional owned count and the artifacts it is

@@ -7,17 +7,14 @@ using System.Linq;
 using LittleEmpire2;
 using LittleEmpire2.Base.InfiniteList;
 
-using system;
 using LittleEmpire2.Base;
 using LittleEmpire2.GameLogic;
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.Base.Sound;
-using LittleEmpire2.GameLogic.SocialNetworkSystem;
 using LittleEmpire2.GameLogic.HttpMsgHandle;
 using LittleEmpire2.GameLogic.HttpMsgSender;
 using LittleEmpire2.GameLogic.UI;
 using LittleEmpire2.Base.Util;
-using nethelper;
 using ProtoBuf;
 using config;
 using view;

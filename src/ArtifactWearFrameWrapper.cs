@@ -1,7 +1,4 @@
 using UnityEngine;
-using XNetwork;
-using LittleEmpire2.Util;
-using LittleEmpire2.GameLogic.SysMessage;
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic;
 using LittleEmpire2;

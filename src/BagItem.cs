@@ -5,7 +5,6 @@ using LittleEmpire2.GameLogic.UI.Utils;
 using LittleEmpire2.GameLogic.DataSystem;
 using LogicFrame = LittleEmpire2.GameLogic.UI.LogicFrame;
 using config;
-using MsgHelper;
 
 public class BagItem : MonoBehaviour
 {

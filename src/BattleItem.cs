@@ -4,12 +4,10 @@ using LittleEmpire2.Base.Sound;
 using LittleEmpire2.Base.Util;
 using LittleEmpire2.GameLogic;
 using LittleEmpire2.GameLogic.DataSystem;
-using LittleEmpire2.GameLogic.PacketHandler;
 using LittleEmpire2.GameLogic.UI;
 using LittleEmpire2.GameLogic.UI.LogicFrame;
 using LittleEmpire2.GameLogic.UI.Utils;
 using UnityEngine;
-using il2cpp;
 using rpc;
 using config;
 using view;
@@ -341,7 +339,7 @@ public class BattleItem : MonoBehaviour
         {
             // The reward frame is filled and opened only inside the response callback. Nothing is
             // shown if the request never answers.
-            HttpMsgSender.HttpPvpSender.SendArenaPVPSweepRequset(Info.Opponent.userSimple.id, 
+            LittleEmpire2.GameLogic.HttpMsgSender.HttpPvpSender.SendArenaPVPSweepRequset(Info.Opponent.userSimple.id, 
                 (req, resp) =>{
                     
                     ReceiveRewardFrame  frm = App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.ReceiveRewardFrame) as ReceiveRewardFrame;

@@ -4,16 +4,13 @@ using LittleEmpire2.Base.Sound;
 using LittleEmpire2.Base.Util;
 using LittleEmpire2.GameLogic;
 using LittleEmpire2.GameLogic.DataSystem;
-using LittleEmpire2.GameLogic.PacketHandler;
 using LittleEmpire2.GameLogic.UI;
 using LittleEmpire2.GameLogic.UI.LogicFrame;
 using LittleEmpire2.GameLogic.UI.Utils;
 using UnityEngine;
-using il2cpp;
 using rpc;
 using config;
 using view;
-using ConfigSerializer;
 
 /// <summary>
 /// Click handler for a list row. It starts a battle against the row's opponent.

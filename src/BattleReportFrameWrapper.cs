@@ -4,7 +4,6 @@ using LittleEmpire2.GameLogic;
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.UI;
 using LittleEmpire2.GameLogic.UI.LogicFrame;
-using LittleEmpire2.GameLogic.Util;
 using LittleEmpire2.GameLogic.GameState;
 using LittleEmpire2.GameLogic.Controller;
 using LittleEmpire2.GameLogic.HttpMsgSender;

@@ -1,5 +1,4 @@
 using config;
-using DataModel;
 using LittleEmpire2;
 using LittleEmpire2.GameLogic;
 using LittleEmpire2.GameLogic.DataSystem;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using protocol;
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.UI;
 using config;

@@ -1,11 +1,8 @@
 using UnityEngine;
-using LittleEmpire2.GameLogic.Scene;
 using LittleEmpire2.GameLogic.LogicObjs;
 using LittleEmpire2.GameLogic.DataSystem;
-using LittleEmpire2.GameLogic.Event;
 using LittleEmpire2;
 using LittleEmpire2.Base.ResMgr;
-using LittleEmpire2.Base.Neutral.SoundMgr;
 using config;
 
 /// <summary>

@@ -1,13 +1,10 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using LittleEmpire2.GameLogic.Scene;
 using LittleEmpire2.GameLogic.LogicObjs;
 using LittleEmpire2.GameLogic.DataSystem;
-using LittleEmpire2.GameLogic.Event;
 using LittleEmpire2;
 using LittleEmpire2.Base.ResMgr;
-using LittleEmpire2.Base.Neutral.SoundMgr;
 using LittleEmpire2.Base;
 using LittleEmpire2.GameLogic.UI;
 using LittleEmpire2.Base.Util;

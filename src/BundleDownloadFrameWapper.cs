@@ -2,13 +2,10 @@ using System;
 using System.Linq;
 using System.Text;
 using UnityEngine;
-using LittleEmpire2.GameLogic.Scene;
 using LittleEmpire2.GameLogic.LogicObjs;
 using LittleEmpire2.GameLogic.DataSystem;
-using LittleEmpire2.GameLogic.Event;
 using LittleEmpire2;
 using LittleEmpire2.Base.ResMgr;
-using LittleEmpire2.Base.Neutral.SoundMgr;
 using config;
 using LittleEmpire2.GameLogic.GameState;
 

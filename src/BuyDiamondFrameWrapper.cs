@@ -5,7 +5,6 @@ using LittleEmpire2;
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.UI;
 using LittleEmpire2.GameLogic.UI.Utils;
-using LittleEmpire2.Base.Mgr;
 
 using view;
 using config;
@@ -15,11 +14,7 @@ using LittleEmpire2.Base.Util;
 using LittleEmpire2.Base.Sound;
 
 using LittleEmpire2.GameLogic.HttpMsgSender;
-using LittleEmpire2.GameLogic.Service;
 
-using Logic.Report.Common.Packet;
-using Logic.Report.Common.CustomPayload.PayloadDataDefinition;
-using Logic.Report.Common.CustomPayload.PayloadParser;
 
 public class BuyDiamondFrameWrapper : MonoBehaviour
 {

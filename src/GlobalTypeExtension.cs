@@ -4,6 +4,16 @@
 /// </summary>
 public static class GlobalTypeExtension
 {
+    /// <summary>
+    /// A building menu button's 0-based slot, as ShowBuildingIndicatorByTypeEvent sends it and
+    /// IndicatorMgr.GetBuildingButtonFlag reads it.
+    /// </summary>
+    public const int SoldierUpgradeBuildingBtnIndex = 3;
+    public const int GemFactoryGemShopBuildingBtnIndex = 1;
+    public const int ExpeditionCampBuildingBtnIndex = 0;
+    public const int AncientBattleGBuildingBtnIndex = 0;
+    public const int MysteryLandBuildingLandBtnIndex = 0;
+
     public static bool IsBuilding(this GlobalType type)
     {
         return (int)type >= 10000000 && (int)type <= 10999999;

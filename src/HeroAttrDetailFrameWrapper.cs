@@ -138,7 +138,7 @@ public class HeroAttrDetailFrameWrapper : MonoBehaviour
         // Growth values come from the owned hero with the same gid. If no such hero is held, hero
         // is null here.
         PBWarriorItemConf HeroConf = App.Game.ConfigureMgr.GetWarriorConf(HeroAttrDetailFrame.Instance.HeroGid);
-        DataSysWarrior dataSys = App.Game.DataSysMgr.GetDataSys((int)DATASYS.War) as DataSysWarrior;
+        DataSysWarrior dataSys = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_WARRIOR) as DataSysWarrior;
         PBViewHero hero = dataSys.GetHeroWithSameGid(HeroAttrDetailFrame.Instance.HeroGid);
         // Growth tables store ten times the real value and are indexed by star. For example, 125
         // displays as "12.5".

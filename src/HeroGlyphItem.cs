@@ -46,7 +46,7 @@ public class HeroGlyphItem : MonoBehaviour
     void Start()
     {
         glyphOpenConf = App.Game.ConfigureMgr.GetGlyphOpenConf();
-        userData = App.Game.DataSysMgr.GetDataSys(DataSysConsts.UserDataSys) as DataSysUser;
+        userData = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
     }
 
     // Update is called once per frame
@@ -57,7 +57,7 @@ public class HeroGlyphItem : MonoBehaviour
 
     void OnClick()
     {
-        userData = App.Game.DataSysMgr.GetDataSys(DataSysConsts.UserDataSys) as DataSysUser;
+        userData = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
 
         // opened, equiped and heroLvEngoughOpen are set only by InitHeroGlyphItem, so a click
         // before that call sees them all false and takes the "level not reached" branch.
@@ -184,7 +184,7 @@ public class HeroGlyphItem : MonoBehaviour
         CopyField();
         long retGlyphId = 0;
 
-        DataSysWarrior datasTotal = App.Game.DataSysMgr.GetDataSys(DataSysConsts.WarriorDataSys) as DataSysWarrior;
+        DataSysWarrior datasTotal = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_WARRIOR) as DataSysWarrior;
         // This assumes the user owns a hero with this gid. If none is found, hero is null and the
         // next line throws.
         hero = userData.ViewUser.heroes.Find(t => t.gid == heroGid);

@@ -63,7 +63,7 @@ public class HeroGroupItem : MonoBehaviour
         Name4.color = gray;
         Desc4.color = gray;
 
-        DataSysWarrior HerosData = App.Game.DataSysMgr.GetDataSys(DataSysConsts.WarriorDataSys) as DataSysWarrior;
+        DataSysWarrior HerosData = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_WARRIOR) as DataSysWarrior;
     }
 
     /// <summary>

@@ -53,7 +53,7 @@ public class HeroImprintItem : MonoBehaviour {
     }
     void InitUIbysoulID(PBSoulFragmentConf soulConf)
     {
-        DataSysWarrior datasTotal = App.Game.DataSysMgr.GetDataSys(DataSysConsts.WarriorDataSys) as DataSysWarrior;
+        DataSysWarrior datasTotal = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_WARRIOR) as DataSysWarrior;
         view.PBViewSoulFragment soulview = datasTotal.GetSoul(soulConf.gid);
         // A soul that is not in the warrior data counts as zero fragments, so the item shows 0 /
         // cost and cannot recruit.

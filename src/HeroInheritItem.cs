@@ -27,7 +27,7 @@ public class HeroInheritItem : MonoBehaviour
     void InitHeroItem(long heroID)
     {
         ID = heroID;
-        DataSysWarrior datas = App.Game.DataSysMgr.GetDataSys(DataSysConsts.WarriorDataSys) as DataSysWarrior;
+        DataSysWarrior datas = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_WARRIOR) as DataSysWarrior;
         view.PBViewHero heroItem = datas.GetHero(heroID);
         PBWarriorItemConf conf = App.Game.ConfigureMgr.GetWarriorConf(heroItem.gid);
         Name.GetComponent<UILabel>().text = LittleEmpire2.MultilanguageMgr.GetMutiText(conf.nameId);

@@ -124,7 +124,7 @@ public class HeroInheritWapper : MonoBehaviour {
 	void FillHeros() {
 		ClearHeroChildren();
 		RewardRoot.SetActive(false);
-		DataSysWarrior warriorDataSys = App.Game.DataSysMgr.GetDataSys((long)EDataSysType.eWarrior) as DataSysWarrior;
+		DataSysWarrior warriorDataSys = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_WARRIOR) as DataSysWarrior;
 		var heroDictionary = warriorDataSys.GetHeroDic();
 		int heroCount = 0;
 		
@@ -154,7 +154,7 @@ public class HeroInheritWapper : MonoBehaviour {
 	{
 		ConfirmButton.isEnabled = false;
 		currentHeroID = heroID;
-		DataSysWarrior warriorDataSys = App.Game.DataSysMgr.GetDataSys((long)EDataSysType.eWarrior) as DataSysWarrior;
+		DataSysWarrior warriorDataSys = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_WARRIOR) as DataSysWarrior;
 		PBViewHero oldheroinfo = warriorDataSys.GetHero(heroID);
 
 		PBWarriorItemConf warriorConf = App.Game.ConfigureMgr.GetWarriorConf(oldheroinfo.gid);
@@ -199,7 +199,7 @@ public class HeroInheritWapper : MonoBehaviour {
 	void InitInheritHero(long heroID)
 	{
 		ConfirmButton.isEnabled = true;
-		DataSysWarrior warriorDataSys = App.Game.DataSysMgr.GetDataSys((long)EDataSysType.eWarrior) as DataSysWarrior;
+		DataSysWarrior warriorDataSys = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_WARRIOR) as DataSysWarrior;
 		PBViewHero oldheroinfo = warriorDataSys.GetHero(heroID);
 		PBWarriorItemConf warriorConf = App.Game.ConfigureMgr.GetWarriorConf(oldheroinfo.gid);
 		NewHeroName.GetComponent<UILabel>().text = MultilanguageMgr.GetMutiText(warriorConf.nameId);

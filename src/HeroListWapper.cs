@@ -160,7 +160,7 @@ public class HeroListWapper : MonoBehaviour {
 		if(!HeroListFrame.viewMulServerPvpHeros)
 		{
 			ArrayList contentList = new ArrayList();
-			DataSysWarrior warriorDataSys = App.Game.DataSysMgr.GetDataSys((long)EDataSysType.eWarrior) as DataSysWarrior;
+			DataSysWarrior warriorDataSys = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_WARRIOR) as DataSysWarrior;
 			Dictionary<long, PBViewHero> heroDictionary = warriorDataSys.GetHeroDic();
 			// The count covers every owned hero, not just the filtered type.
 			HeroCount.text = heroDictionary.Count.ToString();
@@ -274,7 +274,7 @@ public class HeroListWapper : MonoBehaviour {
 		else
 		{
 			ArrayList contentList = new ArrayList();
-			DataSysWarrior warriorDataSys = App.Game.DataSysMgr.GetDataSys((long)EDataSysType.eWarrior) as DataSysWarrior;
+			DataSysWarrior warriorDataSys = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_WARRIOR) as DataSysWarrior;
 			HeroCount.text = DataSysBattleList.crossViewHeroList.Count.ToString();
 			List<PBViewHero> heroViewList = DataSysBattleList.crossViewHeroList.Where(
 				hero => herotype == 0 || hero.GetConf().type == herotype

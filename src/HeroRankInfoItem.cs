@@ -37,7 +37,7 @@ public class HeroRankInfoItem : MonoBehaviour {
 		uid = data.userId;
 		heroGid = data.gid;
 		
-		DataSysUser d=Game.DataSysMgr.GetDataSys(DataSysType.DATA_USER) as DataSysUser;
+		DataSysUser d=Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
 		Icon.RefreshHero(data.gid, 0, 0f, 0f, false, data.upgrade, data.star);
 		
 		PBWarriorItemConf pc = Game.ConfigureMgr.GetWarriorConf(data.gid);

@@ -321,7 +321,7 @@ public class HeroToBattleFrameWrapper : MonoBehaviour
         // The gain is growth times the number of levels gained; with attrGrowth 150 and a rise
         // from level 3 to 5, the gain is 300.
         int deltaLevel = toLevel - startLevel;
-        DataSysUser UserDta = (DataSysUser) App.Game.DataSysMgr.GetDataSys(DataSysIndex.User.ToInt());
+        DataSysUser UserDta = (DataSysUser) App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER);
         PBViewEquip viewEquip = UserDta.ViewUser.equips.Find(e => e.id == equipId);
         PBEquipConf equipConf = App.Game.ConfigureMgr.GetEquipConf(viewEquip.gid);
         int pIndex = 0;
@@ -367,7 +367,7 @@ public class HeroToBattleFrameWrapper : MonoBehaviour
         }
         TweenPosition tweenPos1 = HeroAttTweens[0];
         TweenPosition tweenPos2 = HeroAttTweens[1];
-        DataSysUser UserDta = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysIndex.User.ToInt());
+        DataSysUser UserDta = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER);
         // An id not found among the user's equips is handed to the artifact variant instead.
         PBViewEquip viewEquip = UserDta.ViewUser.equips.Find(e => e.id == CurEquipId);
         if(viewEquip == null)
@@ -634,8 +634,8 @@ public class HeroToBattleFrameWrapper : MonoBehaviour
         List<PBViewHero> Heros = new List<PBViewHero>();
         if (!HeroToBattleFrame.Instance.ViewOthersHeros)
         {
-            DataSysUser UserData = (DataSysUser) App.Game.DataSysMgr.GetDataSys(DataSysIndex.User.ToInt());
-            DataSysWarrior WarriorData = (DataSysWarrior) App.Game.DataSysMgr.GetDataSys(DataSysIndex.Warrior.ToInt());
+            DataSysUser UserData = (DataSysUser) App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER);
+            DataSysWarrior WarriorData = (DataSysWarrior) App.Game.DataSysMgr.GetDataSys(DataSysID.DS_WARRIOR);
             foreach (long heroId in WarriorData.CarryedHeros)
             {
                 long tempHeroId = heroId;
@@ -799,7 +799,7 @@ public class HeroToBattleFrameWrapper : MonoBehaviour
         {
             return false;
         }
-        DataSysUser UserData = (DataSysUser) App.Game.DataSysMgr.GetDataSys(DataSysIndex.User.ToInt());
+        DataSysUser UserData = (DataSysUser) App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER);
         PBViewEquip viewEquip = UserData.ViewUser.equips.Find(e => e.id == equipId);
         if (viewEquip == null)
         {
@@ -1050,7 +1050,7 @@ public class HeroToBattleFrameWrapper : MonoBehaviour
         ClothGem.gameObject.SetActive(false);
         WeaponGem.gameObject.SetActive(false);
 
-        DataSysItem ItemData = (DataSysItem)App.Game.DataSysMgr.GetDataSys(DataSysIndex.Item.ToInt());
+        DataSysItem ItemData = (DataSysItem)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ITEM);
 
         if (Hero.weaponId != 0)
         {
@@ -1426,7 +1426,7 @@ public class HeroToBattleFrameWrapper : MonoBehaviour
     public static bool CanEquipUpgrade(PBViewHero Hero)
     {
         bool CanUpgrade = false;
-        DataSysItem ItemData = (DataSysItem)App.Game.DataSysMgr.GetDataSys(DataSysIndex.Item.ToInt());
+        DataSysItem ItemData = (DataSysItem)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ITEM);
         PBViewEquip viewEquip;
 
         int armetState = 0;
@@ -1488,7 +1488,7 @@ public class HeroToBattleFrameWrapper : MonoBehaviour
     /// </summary>
     public static bool HasEquip(int ChangeEquipIndex)
     {
-        DataSysItem ItemData = (DataSysItem)App.Game.DataSysMgr.GetDataSys(DataSysIndex.Item.ToInt());
+        DataSysItem ItemData = (DataSysItem)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ITEM);
         bool HasEquip = false;
         if (ChangeEquipIndex == 1)
         {
@@ -1521,7 +1521,7 @@ public class HeroToBattleFrameWrapper : MonoBehaviour
     public static bool GetCanUseEquip(List<UIGameItem> equipList)
     {
         bool HasEquip = false;
-        DataSysItem ItemData = (DataSysItem)App.Game.DataSysMgr.GetDataSys(DataSysIndex.Item.ToInt());
+        DataSysItem ItemData = (DataSysItem)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ITEM);
         ItemData.ReBuildBagList();
 
         return HasEquip;

@@ -55,7 +55,7 @@ public class ItemBackground : MonoBehaviour
             // When not querying, or the player has no such hero, grade 0 is used.
             if (QueryPlayerHeroGrade)
             {
-                var warriorSystem = (DataSysWarrior)App.Game.DataSysMgr.GetDataSys(IDDataSys.Warrior);
+                var warriorSystem = (DataSysWarrior)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_WARRIOR);
                 var hero = warriorSystem.GetHeroWithSameGid((int)type);
                 if (hero != null)
                 {

@@ -65,7 +65,7 @@ public class ItemFrame : MonoBehaviour
             // When not querying, or the player lacks this hero, the frame for grade 0 is used.
             if (QueryPlayerHeroGrade)
             {
-                var warriorSystem = (DataSysWarrior)App.Game.DataSysMgr.GetDataSys(IDDataSys.Warrior);
+                var warriorSystem = (DataSysWarrior)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_WARRIOR);
                 var hero = warriorSystem.GetHeroWithSameGid((int)type);
                 if (hero != null)
                 {

@@ -139,7 +139,7 @@ public class LanguageSelectionFrameWrapper : MonoBehaviour
 
 		if (LittleEmpire2.App.Game.ConfigureMgr.Cfg.strExtraConf == null)
 			return;
-		var dslocalAcc = App.Game.DataSysMgr.GetDataSys((int)LittleEmpire2.GameLogic.DataType.LOCAL_ACCOUNT) as DataSysLocalAccount;
+		var dslocalAcc = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_LOCAL_ACCOUNT) as DataSysLocalAccount;
 		if (dslocalAcc == null)
 			return;
 

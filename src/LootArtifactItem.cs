@@ -55,7 +55,7 @@ public class LootArtifactItem : LotteryItem {
 		if (null != ArtIcon)
 		{
 			config.PBArtifactConf conf = LittleEmpire2.App.Game.ConfigureMgr.GetArtifactConf(Gid);
-			DataSysUser ds = App.Game.DataSysMgr.GetDataSys(DataSysType.DataSys_User) as DataSysUser; 
+			DataSysUser ds = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser; 
 
 			ArtIcon.color = Color.white;
 			

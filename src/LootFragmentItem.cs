@@ -121,7 +121,7 @@ public class LootFragmentItem : LotteryItem
     /// </summary>
     public bool RefreshFragmentData()
     {
-        var dataSysUser = App.Game.DataSysMgr.GetDataSys((int)HttpMsgID.Enum.ID_G2C_USER_DETAIL) as DataSysUser;
+        var dataSysUser = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
         viewFragment = dataSysUser.GetArtifactFragment(dontHaveFragmentGid);
         if (viewFragment == null)
         {
@@ -216,7 +216,7 @@ public class LootFragmentItem : LotteryItem
 
     void ShowArtifactFragmentInfo()
     {
-        var dataSysUser = App.Game.DataSysMgr.GetDataSys((int)HttpMsgID.Enum.ID_G2C_USER_DETAIL) as DataSysUser;
+        var dataSysUser = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
         if (viewFragment == null)
         {
             // Inside the combine frame, a missing fragment opens the adventure list instead of the
@@ -294,9 +294,9 @@ public class LootFragmentItem : LotteryItem
 
     public void BuyStamina()
     {
-        var dataSysUser = App.Game.DataSysMgr.GetDataSys((int)HttpMsgID.Enum.ID_G2C_USER_DETAIL) as DataSysUser;
+        var dataSysUser = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
         PBStoreConf storeConf = App.Game.ConfigureMgr.GetStoreItemConf(50000004, 0);
-        DataSysShop dataSysShop = App.Game.DataSysMgr.GetDataSys((int)HttpMsgID.Enum.ID_G2C_MOJO_SINGLE_PURCHASE) as DataSysShop;
+        DataSysShop dataSysShop = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_SHOP) as DataSysShop;
 
         int pay = dataSysShop.CalSingleShopItemMojo(50000004);
         // Mojo is checked before the remaining sale count, so a player short on mojo sees the mojo
@@ -319,7 +319,7 @@ public class LootFragmentItem : LotteryItem
 
     public void UserItem()
     {
-        DataSysUser dataSysUser = App.Game.DataSysMgr.GetDataSys((int)HttpMsgID.Enum.ID_G2C_USER_DETAIL) as DataSysUser;
+        DataSysUser dataSysUser = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
         PBViewItem item = dataSysUser.GetItem(50000004);
         // A missing item and a zero count are treated alike. A toast is shown and no request is
         // sent.

@@ -319,7 +319,7 @@ public class LootListItem : MonoBehaviour
     /// </summary>
     public void OnSweepButton()
     {
-        DataSysUser user = App.Game.DataSysMgr.GetDataSys(DataSysUser.Gid) as DataSysUser;
+        DataSysUser user = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
         if (user.ViewUser.level < App.Game.ConfigureMgr.Cfg.globalConf.grabSweepLevel)
         {
             // The threshold is shown plus one, the same way the level label is, so the message
@@ -445,7 +445,7 @@ public class LootListItem : MonoBehaviour
             // -1 clears any mail-arena link left over from an earlier battle.
             Battle3DState.PVPArenaMailId = -1;
 
-            DataSysUser user = App.Game.DataSysMgr.GetDataSys(DataSysUser.Gid) as DataSysUser;
+            DataSysUser user = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
             // Against a real player within 5 levels in either direction, skipping the battle is
             // forced off. Example: levels 20 and 25 differ by 5, so skipping is off.
             if (!player.userSimple.isRobot && Mathf.Abs(player.userSimple.level - user.ViewUser.level) <= 5)

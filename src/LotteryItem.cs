@@ -255,7 +255,7 @@ public class LotteryItem : MonoBehaviour
         {
             PBWarriorItemConf hero = App.Game.ConfigureMgr.GetWarriorConf(reward.type);
             iconName = hero.icon;
-			DataSysUser sys = App.Game.DataSysMgr.GetDataSys((int)GlobalType.DATASYS_USER_DATA) as DataSysUser;
+			DataSysUser sys = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
             quality = hero.quality;
             // The player's hero level is only looked up when no outer upgrade is given; otherwise
             // viewLevel keeps its previous value.
@@ -310,7 +310,7 @@ public class LotteryItem : MonoBehaviour
             }
             iconName = hero.icon;
             itemName = MultilanguageMgr.GetMutiText(soulConf.nameId);
-			DataSysUser sys = App.Game.DataSysMgr.GetDataSys ((int)GlobalType.DATASYS_USER_DATA) as DataSysUser;
+			DataSysUser sys = App.Game.DataSysMgr.GetDataSys ((int)DataSysID.DS_USER) as DataSysUser;
             quality = hero.quality;
             // Soul tiles take quality-based frames because refreshStarNotQuality is true only for
             // heroes. The upgrade and star are still read for HeroStarSprite.
@@ -405,7 +405,7 @@ public class LotteryItem : MonoBehaviour
         }
         else if (GlobalTypeExtension.IsRunes((GlobalType)reward.type))
         {
-            DataSysRune sys = App.Game.DataSysMgr.GetDataSys((int)GlobalType.DATASYS_RUNE_DATA) as DataSysRune;
+            DataSysRune sys = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_RUNE) as DataSysRune;
             PBHeroRuneConf conf = App.Game.ConfigureMgr.GetRuneConf(reward.type);
             Icon.atlas = HeadAtlas;
             if (outerRuneQuality == -1)

@@ -105,7 +105,7 @@ public class MainUIFrameWapper : MonoBehaviour
 
     public void ShowAdventureIndicatorIfNeed()
     {
-        DataSysUser data = (DataSysUser)App.Game.DataSysMgr.GetDataSys((int)DataCenter.DataCenterType.USER);
+        DataSysUser data = (DataSysUser)App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER);
 
         // This only ever switches the indicator on. The level limit is compared against the
         // zero-based level, so it covers displayed levels up to 11, and it is skipped while a
@@ -150,7 +150,7 @@ public class MainUIFrameWapper : MonoBehaviour
     /// </summary>
     void UpdateGoldValue()
     {
-        this.UserData = App.Game.DataSysMgr.GetDataSys((int)DataCenter.DataCenterType.USER) as DataSysUser;
+        this.UserData = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
         if (this.UserData == null || this.UserData.ViewUser == null)
             return;
         UILabel label = this.Gold.GetComponent<UILabel>();
@@ -160,7 +160,7 @@ public class MainUIFrameWapper : MonoBehaviour
     public void UpdateChatIndicator()
     {
         
-        this.UserData = App.Game.DataSysMgr.GetDataSys((int)DataCenter.DataCenterType.USER) as DataSysUser;
+        this.UserData = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
         if (this.UserData == null || this.UserData.ViewUser == null)
             return;
         // The badge and its count show only for a positive count. Zero hides it.
@@ -180,7 +180,7 @@ public class MainUIFrameWapper : MonoBehaviour
     public void UpdateCycleActivityIndicator()
     {
 
-        this.UserData = App.Game.DataSysMgr.GetDataSys((int)DataCenter.DataCenterType.USER) as DataSysUser;
+        this.UserData = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
         // With no loop reward data the badge is hidden, not left in its old state.
         if (this.UserData == null || this.UserData.ViewUser == null || this.UserData.ViewUser.loopReward == null)
         {
@@ -200,7 +200,7 @@ public class MainUIFrameWapper : MonoBehaviour
 
     public void UpdateNewBuildingIndicator()
     {
-        DataSysBuildingCreate buildingData= App.Game.DataSysMgr.GetDataSys((int)DataCenter.DataCenterType.BUILDING_CREATE) as DataSysBuildingCreate;
+        DataSysBuildingCreate buildingData= App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_BUILDINGCREATE) as DataSysBuildingCreate;
         // The flag is kept for UpdateExpIndicator.
         this.IndicatorBuilding.SetActive(buildingData.ShowIndicator);
         IndicatorBuildingFlag = buildingData.ShowIndicator;
@@ -214,7 +214,7 @@ public class MainUIFrameWapper : MonoBehaviour
     {
         this.IndicatorFriend.SetActive(false);
         IndicatorFriendFlag = false;
-        DataSysFriends data = App.Game.DataSysMgr.GetDataSys((int)DataCenter.DataCenterType.FRIENDS) as DataSysFriends;
+        DataSysFriends data = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_FRIENDS) as DataSysFriends;
         // The friend badge lights when either the power list or the invite list is non-empty.
         if (data.PowerList.Count > 0 || data.InviteUsers.Count>0 )
         {
@@ -271,7 +271,7 @@ public class MainUIFrameWapper : MonoBehaviour
     {
         this.IndicatorFirstBuy.SetActive(false);
 
-        DataSysUser data = App.Game.DataSysMgr.GetDataSys((int)DataCenter.DataCenterType.USER) as DataSysUser;
+        DataSysUser data = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
         PBViewUserActivity FirstBuyAct = data.GetActivity((int)CActivityType.ActivityFirstPayCoupon);
 
         //1:首冲双倍
@@ -382,7 +382,7 @@ public class MainUIFrameWapper : MonoBehaviour
     }
     void UpdateMainUIValue()
     {
-        this.UserData = App.Game.DataSysMgr.GetDataSys((int)DataCenter.DataCenterType.USER) as DataSysUser;
+        this.UserData = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
         if (this.UserData == null || this.UserData.ViewUser == null)
             return;
         UILabel label = this.Gold.GetComponent<UILabel>();
@@ -512,8 +512,8 @@ public class MainUIFrameWapper : MonoBehaviour
     void UpdateServerPartyIndicator()
     {
         IndicatorServerParty.SetActive(false);
-        DataSysTaskList dataSysTaskList = App.Game.DataSysMgr.GetDataSys((int)DataCenter.DataCenterType.TASK_LIST) as DataSysTaskList;
-        DataSysUser data = (DataSysUser)App.Game.DataSysMgr.GetDataSys((int)DataCenter.DataCenterType.USER);
+        DataSysTaskList dataSysTaskList = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_TASKLIST) as DataSysTaskList;
+        DataSysUser data = (DataSysUser)App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER);
 
         bool showIndictor = false;
         if (data.ViewUser.userServerAttr != null)
@@ -556,7 +556,7 @@ public class MainUIFrameWapper : MonoBehaviour
     void RefreshTaskIndicator()
     {
         TaskIcon.SetActive(false);
-        DataSysTaskList dataSysTaskList = App.Game.DataSysMgr.GetDataSys((int)DataCenter.DataCenterType.TASK_LIST) as DataSysTaskList;
+        DataSysTaskList dataSysTaskList = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_TASKLIST) as DataSysTaskList;
         // The loop does not break, so any normal task with status 1 lights the icon.
         foreach (TaskInfo item in dataSysTaskList.TaskDic.Values)
         {
@@ -581,7 +581,7 @@ public class MainUIFrameWapper : MonoBehaviour
     void RefreshDailyTaskIndicator()
     {
         DailyTaskIcon.SetActive(false);
-        DataSysTaskList dataSysTaskList = App.Game.DataSysMgr.GetDataSys((int)DataCenter.DataCenterType.TASK_LIST) as DataSysTaskList;
+        DataSysTaskList dataSysTaskList = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_TASKLIST) as DataSysTaskList;
         foreach (TaskInfo item in dataSysTaskList.DailyTaskDic.Values)
         {
             if (item.TaskType == TaskType.DAILY && item.DailyTask.status == 1)
@@ -649,7 +649,7 @@ public class MainUIFrameWapper : MonoBehaviour
     {
         Logger.LogCyan("Stamina icon clicked.");
 
-        DataSysUser user = (DataSysUser)App.Game.DataSysMgr.GetDataSys((int)DataCenter.DataCenterType.USER);
+        DataSysUser user = (DataSysUser)App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER);
 
         int leftSec = user.ViewUser.leftStaminaRecoverTime;//活力恢复时间
         int recoverTime = App.Game.ConfigureMgr.Cfg.globalConf.staminaRecoverTime;//活力的单个恢复时间
@@ -695,7 +695,7 @@ public class MainUIFrameWapper : MonoBehaviour
 
     public void OnPowerIcon()
     {
-        DataSysUser user = (DataSysUser)App.Game.DataSysMgr.GetDataSys((int)DataCenter.DataCenterType.USER);
+        DataSysUser user = (DataSysUser)App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER);
 
         int leftSec = user.ViewUser.leftPowerRecoverTime;//功勋恢复时间
         int recoverTime = App.Game.ConfigureMgr.Cfg.globalConf.powerRecoverTime;//功勋的单个恢复时间
@@ -732,7 +732,7 @@ public class MainUIFrameWapper : MonoBehaviour
 
     public void OnPopulationIcon()
     {
-        DataSysUser user = (DataSysUser)App.Game.DataSysMgr.GetDataSys((int)DataCenter.DataCenterType.USER);
+        DataSysUser user = (DataSysUser)App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER);
 
         int curPop = user.ViewUser.usedPopulation;
         int maxPop = user.GetMaxPopulation();

@@ -60,7 +60,7 @@ public class MonthCardFrameWrapper : MonoBehaviour
         // The total assumes a 30-day card: 100 per day shows 3000.
         TotalGet.text = (MonthCardFrame.Instance.PBGoldenMineConf.mojoPerDay * 30).ToString();
         Gift.text = MonthCardFrame.Instance.PBGoldenMineConf.mojo.ToString();
-		DataSysUser tmpSys = App.Game.DataSysMgr.GetDataSys(DataSysType.DataSys_User) as DataSysUser;
+		DataSysUser tmpSys = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
 		// Rewards come from activity 1007's first rule; without that activity only the text is
 		// filled in and no reward rows appear.
 		PBActivityConf tmpCfg = tmpSys.GetActivityConf(1007);

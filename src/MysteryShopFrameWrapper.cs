@@ -60,7 +60,7 @@ public class MysteryShopFrameWrapper : MonoBehaviour
 	/// </summary>
 	public void SetRefreshTime()
 	{
-		DataSysShop dataSysShop = (App.Game.DataSysMgr.GetDataSys((ulong)DataSysType.Shop) as DataSysShop); 
+		DataSysShop dataSysShop = (App.Game.DataSysMgr.GetDataSys(DataSysID.DS_SHOP) as DataSysShop); 
 		
 		float leftTime = 0;
 		
@@ -90,7 +90,7 @@ public class MysteryShopFrameWrapper : MonoBehaviour
 	/// </summary>
 	private void RememberPosition(int ItemId)
     {
-        DataSysUser dataSysUser = (App.Game.DataSysMgr.GetDataSys((ulong)DataSysType.User) as DataSysUser);
+        DataSysUser dataSysUser = (App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser);
 
 		if (LittleEmpire2.GameLogic.UI.MysteryShopFrame.Instance.IsGlyphShop)  { //海市蜃楼
 			List<int> list = 	dataSysUser.ViewUser.glyphShop.shopItem;
@@ -217,7 +217,7 @@ public class MysteryShopFrameWrapper : MonoBehaviour
 		// ToDictionary throws ArgumentException if two config entries share a gid.
 		var mysteryshopConfMap = mysteryShopConfigs.ToDictionary(conf => conf.gid);
 		
-		DataSysUser dataSysUser = (App.Game.DataSysMgr.GetDataSys((ulong)DataSysType.User) as DataSysUser);
+		DataSysUser dataSysUser = (App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser);
 			
 		LabelNumValue.text = dataSysUser.ViewUser.altar.sacrificePoint.ToString();
 		List<int> totalItems	= 	dataSysUser.ViewUser.mysteryItem.mysteryShopItem;
@@ -278,7 +278,7 @@ public class MysteryShopFrameWrapper : MonoBehaviour
 		var shopConfigs = App.Game.ConfigureMgr.Cfg.crusadeShopConf;
 		var shopConfMap = shopConfigs.ToDictionary(conf => conf.gid);
 		
-		DataSysUser dataSysUser = (App.Game.DataSysMgr.GetDataSys((ulong)DataSysType.User) as DataSysUser);
+		DataSysUser dataSysUser = (App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser);
 			
 		LabelNumValue.text 		= dataSysUser.ViewUser.crusadeCoin.ToString();
 		List<int> totalItems		= dataSysUser.ViewUser.crusadeShop.shopItem;
@@ -325,7 +325,7 @@ public class MysteryShopFrameWrapper : MonoBehaviour
 		var glyphConfMap = glyphConfigs.ToDictionary(conf => conf.gid);
 		
 		
-		DataSysUser dataSysUser = (App.Game.DataSysMgr.GetDataSys((ulong)DataSysType.User) as DataSysUser);
+		DataSysUser dataSysUser = (App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser);
 		
 		LabelNumValue.text 		= dataSysUser.ViewUser.glyphStone.ToString();
 		
@@ -374,7 +374,7 @@ public class MysteryShopFrameWrapper : MonoBehaviour
 		var blackShopConfigs = App.Game.ConfigureMgr.Cfg.blackMarkerShop;
 		var blackShopConfMap = blackShopConfigs.ToDictionary(conf => conf.gid);
 		
-		DataSysUser dataSysUser = (App.Game.DataSysMgr.GetDataSys((ulong)DataSysType.User) as DataSysUser);
+		DataSysUser dataSysUser = (App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser);
 		
 		LabelNumValue.text 		= dataSysUser.ViewUser.mojo.ToString();
 		

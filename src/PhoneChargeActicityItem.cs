@@ -47,7 +47,7 @@ public class PhoneChargeActicityItem : UnityEngine.MonoBehaviour {
         maxValue = max;
         state = st;
         entryData = activityEntry;
-        DataSysUser User = Game.DataSysMgr.GetDataSys((int)GameConsts.EDataSys.EUser) as DataSysUser;
+        DataSysUser User = Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
         Title.text = title;
         // State decides the button look before the per-key branch below, which may overwrite the
         // label or hide the button again.
@@ -133,7 +133,7 @@ public class PhoneChargeActicityItem : UnityEngine.MonoBehaviour {
             }
         } else if (activityIndex == 2) {
             if (state == (int)PhoneChargeActivityState.IsActive) {
-                DataSysUser User = Game.DataSysMgr.GetDataSys((int)GameConsts.EDataSys.EUser) as DataSysUser;
+                DataSysUser User = Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
                 var activity = User.GetActivity((int)GameConsts.GuildActivity.RecruitFriend);
                 // Throws if no entry has key "2", and int.Parse throws on a non-numeric key.
                 var entry = activity.data.entry.Find(e => int.Parse(e.key) == 2);

@@ -102,7 +102,7 @@ public class PlayerInfoFrameWrapper : MonoBehaviour
     {
         // Everything below is recomputed every frame from the live user data, so the labels follow
         // the recovery timers without any event wiring.
-        DataSysUser dataSysUser = App.Game.DataSysMgr.GetDataSys(DataSysCfg.USERSYS) as DataSysUser;
+        DataSysUser dataSysUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
         float xpMax;
         // Level config xp is cumulative, so the bar range is this level's total minus the previous
         // one; level 0 has no previous entry. Example: totals 100 and 250 give a range of 150 at
@@ -178,7 +178,7 @@ public class PlayerInfoFrameWrapper : MonoBehaviour
     /// <returns>The request add item.</returns>
     private IEnumerator HttpRequestAddItem()
     {
-        DataSysUser userData = App.Game.DataSysMgr.GetDataSys(DataSysCfg.USERSYS)
+        DataSysUser userData = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER)
             as DataSysUser;
 
         Dictionary<string, string> netParams = new Dictionary<string, string>();
@@ -225,9 +225,9 @@ public class PlayerInfoFrameWrapper : MonoBehaviour
     /// <returns>The request advise.</returns>
     private IEnumerator HttpRequestAdvise()
     {
-        DataSysUser userData = App.Game.DataSysMgr.GetDataSys(DataSysCfg.USERSYS)
+        DataSysUser userData = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER)
             as DataSysUser;
-        DataSysLocalAccount accountData = App.Game.DataSysMgr.GetDataSys(DataSysCfg.LOCALACCOUNT)
+        DataSysLocalAccount accountData = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_LOCAL_ACCOUNT)
             as DataSysLocalAccount;
 
         Dictionary<string, string> netParams = new Dictionary<string, string>();
@@ -257,7 +257,7 @@ public class PlayerInfoFrameWrapper : MonoBehaviour
     /// </summary>
     private void SetPlayerInfo()
     {
-        DataSysUser userData = App.Game.DataSysMgr.GetDataSys(DataSysCfg.USERSYS)
+        DataSysUser userData = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER)
             as DataSysUser;
 
         HeadIcon.spriteName = UIUtils.GetUserIcon(userData.ViewUser.userInfo.icon);

@@ -162,7 +162,7 @@ public class PlayerInteractionFrameWrapper : MonoBehaviour
             // The friend button takes the fixed position here, with z -3.
             BtnFriend.transform.localPosition = new Vector3(0, -124, -3);
             BtnFriend.SetActive(true);
-            DataSysFriends data = App.Game.DataSysMgr.GetDataSys(DataSysCfg.FRIENDS) as DataSysFriends;
+            DataSysFriends data = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_FRIENDS) as DataSysFriends;
             // For someone already a friend, the button stays visible but is disabled and its
             // collider switched off so it receives no clicks.
             if (data.IsMyFriend(PlayerInteractionFrame.Instance.UserId))

@@ -282,7 +282,7 @@ public class PlayerUpgradeFrameWrapper : MonoBehaviour
 		List<int> oldValues = new List<int>();
 		List<int> newValues = new List<int>();
 		
-		DataSysUser userDS = App.Game.DataSysMgr.GetDataSys((uint)GameConst.eDataSys.User) as DataSysUser;
+		DataSysUser userDS = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
 		
 		// Levels are shown one-based, so config level N is displayed as N+1.
 		if (curConf.userLevel >= 0)
@@ -413,7 +413,7 @@ public class PlayerUpgradeFrameWrapper : MonoBehaviour
 	/// </summary>
 	public void OnRussiaShare()
 	{
-		DataSysUser userDS = App.Game.DataSysMgr.GetDataSys((uint)GameConst.eDataSys.User) as DataSysUser;
+		DataSysUser userDS = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
 		GameLogicUtil.FacebookShare(PBActivityConf.PBActivityType.ACTIVITY_TYPE_4_PLAYER_LVUP);
 	}
 	
@@ -427,7 +427,7 @@ public class PlayerUpgradeFrameWrapper : MonoBehaviour
 			
 			if (App.Game.ConfigureMgr.Cfg.globalConf.shareButton)
 			{
-				DataSysUser ds = App.Game.DataSysMgr.GetDataSys((uint)GameConst.eDataSys.User) as DataSysUser;
+				DataSysUser ds = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
 				PBActivityConf pbActivityConf = ds.GetActivityConf( (uint)PBActivityConf.PBActivityType.ACTIVITY_TYPE_4_PLAYER_LVUP);
 				
 				if (pbActivityConf != null)

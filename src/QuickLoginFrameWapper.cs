@@ -64,7 +64,7 @@ public class QuickLoginFrameWapper : MonoBehaviour
 		NewUserButton.SetActive(false);
 		
 		
-		DataSysLocalAccount dsLocalAccount = App.Game.DataSysMgr.GetDataSys((uint)GameConst.eDataSys.LocalAccount) as DataSysLocalAccount;
+		DataSysLocalAccount dsLocalAccount = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_LOCAL_ACCOUNT) as DataSysLocalAccount;
 		
 		view.PBViewUserAccount viewUserAccount = dsLocalAccount.GetLastLoginUserAccount();
 		

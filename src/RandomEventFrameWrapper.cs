@@ -141,7 +141,7 @@ public class RandomEventFrameWrapper : MonoBehaviour
     /// </summary>
     private void RefreshUI()
     {
-        DataSysUser userDS = App.Game.DataSysMgr.GetDataSys((uint)GameConst.eDataSys.User) as DataSysUser;
+        DataSysUser userDS = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
         if (userDS != null)
         {
             PBViewUserBlackMarker blackMarker = userDS.ViewUser.userBlackMarker;

@@ -27,7 +27,7 @@ public class RecentServerItem : UnityEngine.MonoBehaviour {
     private void InitiateByData(object data) {
         userServerInfo = (view.PBViewUserServerInfo)data;
 
-        var GameState = Game.DataSysMgr.GetDataSys((int)GameConsts.EDataSys.ELocalAccount) as DataSysLocalAccount;
+        var GameState = Game.DataSysMgr.GetDataSys((int)DataSysID.DS_LOCAL_ACCOUNT) as DataSysLocalAccount;
 
         // Throws if serverIdInt is not a key of serverLists.
         var server = GameState.serverLists[userServerInfo.serverIdInt];

@@ -103,7 +103,7 @@ public class RequestListFrameWrapper : MonoBehaviour
         InitFriendItemGrid();
         GridClone.gameObject.SetActive(true);
 
-        DataSysUser dataSysUser = LittleEmpire2.App.Game.DataSysMgr.GetDataSys((int)DataSysIDs.DSYS_USER) as DataSysUser;
+        DataSysUser dataSysUser = LittleEmpire2.App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
         foreach (PBViewUserSimple user in dataSysUser.ViewUser.alliance.applicant)
         {
             InviteUserInfo Info = new InviteUserInfo();

@@ -55,7 +55,7 @@ public class ResourceRobFrameWrapper : MonoBehaviour {
 
         ClearRobList();
 
-        DataSysWarrior dataSysWarrior = LittleEmpire2.App.Game.DataSysMgr.GetDataSys((int)DataSysIDs.DSYS_WARRIOR) as DataSysWarrior;
+        DataSysWarrior dataSysWarrior = LittleEmpire2.App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_WARRIOR) as DataSysWarrior;
         foreach (PBViewUserSimple user in dataSysWarrior.CageOppo)
         {
             AddRobItem(user);
@@ -78,7 +78,7 @@ public class ResourceRobFrameWrapper : MonoBehaviour {
             RefreshBtn.SetActive(false);
             ClearRobList();
 
-            DataSysWarrior dataSysWarrior = LittleEmpire2.App.Game.DataSysMgr.GetDataSys((int)DataSysIDs.DSYS_WARRIOR) as DataSysWarrior;
+            DataSysWarrior dataSysWarrior = LittleEmpire2.App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_WARRIOR) as DataSysWarrior;
             foreach (PBViewUserSimple user in dataSysWarrior.CageEnemy)
             {
                 AddEnemyItem(user);
@@ -131,7 +131,7 @@ public class ResourceRobFrameWrapper : MonoBehaviour {
                     PBCageGetEnemy res = msg.cageGetEnemy;
                     if (res.commonResponse.success)
                     {
-                        DataSysWarrior dataSysWarrior = LittleEmpire2.App.Game.DataSysMgr.GetDataSys((int)DataSysIDs.DSYS_WARRIOR) as DataSysWarrior;
+                        DataSysWarrior dataSysWarrior = LittleEmpire2.App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_WARRIOR) as DataSysWarrior;
                         dataSysWarrior.CageEnemy.Clear();
                         dataSysWarrior.CageEnemy.AddRange(res.response.enemy);
                         InitEnemy();
@@ -153,7 +153,7 @@ public class ResourceRobFrameWrapper : MonoBehaviour {
                     PBCageRefreshOpponent res = msg.cageRefreshOpponent;
                     if (res.commonResponse.success)
                     {
-                        DataSysWarrior dataSysWarrior = LittleEmpire2.App.Game.DataSysMgr.GetDataSys((int)DataSysIDs.DSYS_WARRIOR) as DataSysWarrior;
+                        DataSysWarrior dataSysWarrior = LittleEmpire2.App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_WARRIOR) as DataSysWarrior;
                         dataSysWarrior.CageOppo.Clear();
                         dataSysWarrior.CageOppo.AddRange(res.response.users);
                         InitRob();

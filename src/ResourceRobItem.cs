@@ -68,7 +68,7 @@ public class ResourceRobItem : UnityEngine.MonoBehaviour {
     }
 
     public void OnClkAttack() {
-        var User = Game.DataSysMgr.GetDataSys((int)GameConsts.EDataSys.EUser) as DataSysUser;
+        var User = Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
         // Static target ids are set before either flow; HelpUserId is zeroed so no earlier help
         // target carries over.
         DataSysWarrior.RobUserId = OppoUser.id;

@@ -44,7 +44,7 @@ public class RuneChooseItem : UnityEngine.MonoBehaviour {
         var runeConf = Game.ConfigureMgr.GetRuneConf(currentHeroTeamId);
         RuneIcon.spriteName = runeConf.icon;
 
-        DataSysRune dataSysRune = Game.DataSysMgr.GetDataSys((int)GameConsts.EDataSys.ERune) as DataSysRune;
+        DataSysRune dataSysRune = Game.DataSysMgr.GetDataSys((int)DataSysID.DS_RUNE) as DataSysRune;
         int currQuality = dataSysRune.GetCurrentRuneQuality(currentHeroTeamId);
         if (null != RuneName) {
             RuneName.text = MultilanguageMgr.GetMutiText(runeConf.nameId);
@@ -96,7 +96,7 @@ public class RuneChooseItem : UnityEngine.MonoBehaviour {
 
 
     private void RefreshSelectedMask() {
-        DataSysRune dataSysRune = Game.DataSysMgr.GetDataSys((int)GameConsts.EDataSys.ERune) as DataSysRune;
+        DataSysRune dataSysRune = Game.DataSysMgr.GetDataSys((int)DataSysID.DS_RUNE) as DataSysRune;
 
         if(null != SelectedHint) {
             SelectedHint.SetActive(dataSysRune.EquipedRune.Contains(currentHeroTeamId));
@@ -133,8 +133,8 @@ public class RuneChooseItem : UnityEngine.MonoBehaviour {
 
     private void OnClick() {
         if(null != SelectedHint) {
-            DataSysRune dataSysRune = Game.DataSysMgr.GetDataSys((int)GameConsts.EDataSys.ERune) as DataSysRune;
-            DataSysUser dataSysUser = Game.DataSysMgr.GetDataSys((int)GameConsts.EDataSys.EUser) as DataSysUser;
+            DataSysRune dataSysRune = Game.DataSysMgr.GetDataSys((int)DataSysID.DS_RUNE) as DataSysRune;
+            DataSysUser dataSysUser = Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
             // Blocks selecting a new rune when no more can be equipped, while still allowing an
             // equipped rune to be deselected.
             if (!dataSysRune.CanEquipedMoreRune() && !dataSysRune.EquipedRune.Contains(currentHeroTeamId)) {

@@ -53,8 +53,8 @@ public class RuneItem : MonoBehaviour
 		RuneName.text = MultilanguageMgr.GetMutiText(runeConfig.nameId);
 		RuneIcon.spriteName = runeConfig.icon;
 
-		DataSysRune runeSys = App.Game.DataSysMgr.GetDataSys((int)SysType.SYS_TYPE_HERO_RUNE) as DataSysRune;
-		DataSysUser userSys = App.Game.DataSysMgr.GetDataSys((int)SysType.SYS_TYPE_USER) as DataSysUser; 
+		DataSysRune runeSys = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_RUNE) as DataSysRune;
+		DataSysUser userSys = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser; 
 		
 		int quality = runeSys.GetCurrentRuneQuality(currentRuneId);
 		

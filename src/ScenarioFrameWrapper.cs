@@ -342,7 +342,7 @@ public class ScenarioFrameWrapper : MonoBehaviour
 
     public static config.PBWarriorItemConf QueryFirstSuitableHero()
     {
-        var carriedWarriorDataSys = Game.DataSysMgr.GetDataSys((int)DataSystemType.DATA_SYS_WARRIOR) as DataSysWarrior;
+        var carriedWarriorDataSys = Game.DataSysMgr.GetDataSys((int)DataSysID.DS_WARRIOR) as DataSysWarrior;
         config.PBWarriorItemConf heroConf = null;
         // Takes only the first carried hero; the loop exits on its first pass.
         foreach (var heroGid in carriedWarriorDataSys.CarryedHeros)
@@ -352,7 +352,7 @@ public class ScenarioFrameWrapper : MonoBehaviour
         }
         if (heroConf == null)
         {
-            LittleEmpire2.GameLogic.DataSystem.DataSysUser userDataSys = Game.DataSysMgr.GetDataSys((int)DataSystemType.DATA_SYS_USER) as LittleEmpire2.GameLogic.DataSystem.DataSysUser;
+            LittleEmpire2.GameLogic.DataSystem.DataSysUser userDataSys = Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as LittleEmpire2.GameLogic.DataSystem.DataSysUser;
             PBViewHero hero = null;
             if (userDataSys.ViewUser.heroes.Count > 0)
             {
@@ -482,7 +482,7 @@ public class ScenarioFrameWrapper : MonoBehaviour
 
             if (lineConfig.TalkerType != ScenarioConfig.PBInterlocutorType.NPC)
             {
-                    var heroDataSys = Game.DataSysMgr.GetDataSys((int)DataSystemType.DATA_SYS_WARRIOR)
+                    var heroDataSys = Game.DataSysMgr.GetDataSys((int)DataSysID.DS_WARRIOR)
                         as DataSysWarrior;
 
                     var hero = heroDataSys.GetHeroWithSameGid(warriorConf.gid);

@@ -22,7 +22,7 @@ public class ScoreLotteryFrameWrapper : MonoBehaviour
 
 	private void Start()
 	{
-		userData = App.Game.DataSysMgr.GetDataSys(GlobalType.DataSYS_User) as DataSysUser;
+		userData = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
 		BuyOneLabel.text = string.Format(MultilanguageMgr.GetMutiText("text_1959"), 1);
 		BuyTenLabel.text = string.Format(MultilanguageMgr.GetMutiText("text_1959"), 10);
 	}

@@ -45,7 +45,7 @@ public class ServerPartyFrameWrapper : MonoBehaviour
 
 	private void Start()
 	{
-		DataSysUser dataSysUser = App.Game.DataSysMgr.GetDataSys(GlobalType.DataSYS_User) as DataSysUser;
+		DataSysUser dataSysUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
 		serverAtt = dataSysUser.ViewUser.userServerAttr;
 	}
 
@@ -62,7 +62,7 @@ public class ServerPartyFrameWrapper : MonoBehaviour
 	{
 		if (serverAtt != null)
 		{
-			DataSysTaskList dataSysTaskList = App.Game.DataSysMgr.GetDataSys(GlobalType.DataSYS_TaskList) as DataSysTaskList;
+			DataSysTaskList dataSysTaskList = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_TASKLIST) as DataSysTaskList;
 			long num = SysUtil.currentTimeMillis();
 			// End times are stored in seconds and compared in milliseconds.
 			if (dataSysTaskList.NewerTaskActiveEndTime * 1000L < num)
@@ -100,7 +100,7 @@ public class ServerPartyFrameWrapper : MonoBehaviour
 	{
 		// The first tick runs almost immediately, then once per second.
 		InvokeRepeating("RefreshLeftTime", 0.02f, 1f);
-		DataSysTaskList dataSysTaskList = App.Game.DataSysMgr.GetDataSys(GlobalType.DataSYS_TaskList) as DataSysTaskList;
+		DataSysTaskList dataSysTaskList = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_TASKLIST) as DataSysTaskList;
 		foreach (int key in dataSysTaskList.ServerPartyDayToTasksDic.Keys)
 		{
 			GameObject obj = Object.Instantiate(DayItem) as GameObject;
@@ -112,7 +112,7 @@ public class ServerPartyFrameWrapper : MonoBehaviour
 		}
 		DayItemGrid.GetComponent<UIGrid>().repositionNow = true;
 		int day = 1;
-		DataSysUser dataSysUser = App.Game.DataSysMgr.GetDataSys(GlobalType.DataSYS_User) as DataSysUser;
+		DataSysUser dataSysUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
 		if (dataSysUser.ViewUser.userServerAttr != null)
 		{
 			// openDay counts from 0, so openDay 0 shows day 1. The result is capped at day 7.
@@ -129,7 +129,7 @@ public class ServerPartyFrameWrapper : MonoBehaviour
 
 	private void SetSmallTitleName()
 	{
-		DataSysTaskList dataSysTaskList = App.Game.DataSysMgr.GetDataSys(GlobalType.DataSYS_TaskList) as DataSysTaskList;
+		DataSysTaskList dataSysTaskList = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_TASKLIST) as DataSysTaskList;
 		Dictionary<int, List<PBNewerTaskConf>> dictionary = dataSysTaskList.ServerPartyDayToTasksDic[currentDay];
 		int num = 0;
 		// Assumes no more task types per day than there are TaskTypeNames, TaskTypeNamesBack and
@@ -154,7 +154,7 @@ public class ServerPartyFrameWrapper : MonoBehaviour
 		// items would still be laid out by the grid this frame.
 		TaskItemGrid.transform.DeactivateChildren();
 		NGUITools.DestroyChildren(TaskItemGrid.transform);
-		DataSysTaskList dataTasks = App.Game.DataSysMgr.GetDataSys(GlobalType.DataSYS_TaskList) as DataSysTaskList;
+		DataSysTaskList dataTasks = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_TASKLIST) as DataSysTaskList;
 		Dictionary<int, List<PBNewerTaskConf>> dictionary = dataTasks.ServerPartyDayToTasksDic[currentDay];
 		if (dictionary.ContainsKey(currentType))
 		{
@@ -251,7 +251,7 @@ public class ServerPartyFrameWrapper : MonoBehaviour
 
 	private void RefreshDayIndicators()
 	{
-		DataSysTaskList data = App.Game.DataSysMgr.GetDataSys(GlobalType.DataSYS_TaskList) as DataSysTaskList;
+		DataSysTaskList data = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_TASKLIST) as DataSysTaskList;
 		ServerPartyDayItem[] componentsInChildren = DayItemGrid.GetComponentsInChildren<ServerPartyDayItem>(true);
 		ServerPartyDayItem[] array = componentsInChildren;
 		foreach (ServerPartyDayItem serverPartyDayItem in array)

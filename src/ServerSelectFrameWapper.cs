@@ -29,7 +29,7 @@ public class ServerSelectFrameWapper : MonoBehaviour
 
 	private void InitServerList()
 	{
-		DataSysLocalAccount Data = App.Game.DataSysMgr.GetDataSys(GlobalType.DataSYS_LocalAccount) as DataSysLocalAccount;
+		DataSysLocalAccount Data = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_LOCAL_ACCOUNT) as DataSysLocalAccount;
 		ArrayList arrayList = new ArrayList();
 		List<ServerItem> list = new List<ServerItem>();
 		foreach (int key2 in Data.serverLists.Keys)

@@ -71,7 +71,7 @@ public class ShopCountFrameWrapper : MonoBehaviour
             ShopCountFrame.Instance.CallbackNumberChange(setValue);
         else
         {
-            DataSysShop dataSysShop = App.Game.DataSysMgr.GetDataSys((int)DataSysManager.DataSysType.Shop) as DataSysShop;
+            DataSysShop dataSysShop = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_SHOP) as DataSysShop;
             PBStoreConf config = dataSysShop.GetShopItemById(shopItemGid);
             SetTotalCost(0 * setValue);
         }
@@ -204,7 +204,7 @@ public class ShopCountFrameWrapper : MonoBehaviour
 
     private void SetTypeStyle()
     {
-        DataSysShop dataSysShop = App.Game.DataSysMgr.GetDataSys((int)DataSysManager.DataSysType.Shop) as DataSysShop;
+        DataSysShop dataSysShop = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_SHOP) as DataSysShop;
         PBStoreConf config = dataSysShop.GetShopItemById(shopItemGid);
         PBViewUserBuyRecord vub = dataSysShop.GetBuyRecord(shopItemGid);
 
@@ -256,7 +256,7 @@ public class ShopCountFrameWrapper : MonoBehaviour
         SetTypeStyle();
 
         // Init icon, name.
-        DataSysShop dataSysShop = App.Game.DataSysMgr.GetDataSys((int)DataSysManager.DataSysType.Shop) as DataSysShop;
+        DataSysShop dataSysShop = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_SHOP) as DataSysShop;
         PBStoreConf config = dataSysShop.GetShopItemById(shopItemGid);
 
         PBViewReward viewReward = new PBViewReward();

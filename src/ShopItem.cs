@@ -115,7 +115,7 @@ public class ShopItem : MonoBehaviour
 
     private int GetCost(int shopItemGid)
     {
-        var dataSys = App.Game.DataSysMgr.GetDataSys((int) DataSysResource.DataSysShop) as DataSysShop;
+        var dataSys = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_SHOP) as DataSysShop;
         return dataSys.CalSingleShopItemMojo(shopItemGid);
     }
 

@@ -52,7 +52,7 @@ public class SignRewardFrameWrapper : MonoBehaviour
         // The list is cleared first, so SignObjs.Add never sees a duplicate key when it is
         // rebuilt.
         ClearSignRewardItems();
-        DataSysUser cDataSysUser = App.Game.DataSysMgr.GetDataSys((int)DataSysManager.DataSysType.User) as DataSysUser;
+        DataSysUser cDataSysUser = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
 
         userconfigs.PBActivityConf c = cDataSysUser.GetActivityConf((int)DataSysUser.ActivityType.CheckIn2);
         // If the config is missing, the list stays empty after the clear and an error is logged.
@@ -84,7 +84,7 @@ public class SignRewardFrameWrapper : MonoBehaviour
     private void InitVipSignRewardItems()
     {
         ClearSignRewardItems();
-        DataSysUser cDataSysUser = App.Game.DataSysMgr.GetDataSys((int)DataSysManager.DataSysType.User) as DataSysUser;
+        DataSysUser cDataSysUser = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
 
         userconfigs.PBActivityConf c = cDataSysUser.GetActivityConf((int)DataSysUser.ActivityType.VipCheckIn);
         if (c == null)

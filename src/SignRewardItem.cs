@@ -95,7 +95,7 @@ public class SignRewardItem : MonoBehaviour {
 				}
 			}
 			else if (this.RewardState == 3) {
-				LittleEmpire2.GameLogic.DataSystem.DataSysUser viewUser = LittleEmpire2.App.Game.DataSysMgr.GetDataSys(LittleEmpire2.GameLogic.DataSysType.DATA_SYS_USER) as LittleEmpire2.GameLogic.DataSystem.DataSysUser;
+				LittleEmpire2.GameLogic.DataSystem.DataSysUser viewUser = LittleEmpire2.App.Game.DataSysMgr.GetDataSys(LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_USER) as LittleEmpire2.GameLogic.DataSystem.DataSysUser;
 				// value2 holds the required VIP display level; the stored vipLevel is compared
 				// against it minus one, so value2 "5" requires vipLevel 4 or more. int.Parse
 				// throws if value2 is not numeric.
@@ -134,7 +134,7 @@ public class SignRewardItem : MonoBehaviour {
 			}
 		}
 		else if (this.RewardState == 3 || this.RewardState == 2) {
-			LittleEmpire2.GameLogic.DataSystem.DataSysUser viewUser2 = LittleEmpire2.App.Game.DataSysMgr.GetDataSys(LittleEmpire2.GameLogic.DataSysType.DATA_SYS_USER) as LittleEmpire2.GameLogic.DataSystem.DataSysUser;
+			LittleEmpire2.GameLogic.DataSystem.DataSysUser viewUser2 = LittleEmpire2.App.Game.DataSysMgr.GetDataSys(LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_USER) as LittleEmpire2.GameLogic.DataSystem.DataSysUser;
 			if (!string.IsNullOrEmpty(this.RuleConf.value2) && viewUser2.ViewUser.vip.vipLevel < int.Parse(this.RuleConf.value2) - 1) {
 				string msg2 = LittleEmpire2.MultilanguageMgr.GetMutiText("text_1418").Replace("{0}", this.RuleConf.value2);
 				LittleEmpire2.GameLogic.UI.UICommon.ShowCommonDlg(msg2, delegate(bool confirm) {
@@ -165,7 +165,7 @@ public class SignRewardItem : MonoBehaviour {
 		this.Idx = Idx;
 		this.RuleConf = Conf;
 		this.VipSign = Vip;
-		LittleEmpire2.GameLogic.DataSystem.DataSysUser viewUser = LittleEmpire2.App.Game.DataSysMgr.GetDataSys(LittleEmpire2.GameLogic.DataSysType.DATA_SYS_USER) as LittleEmpire2.GameLogic.DataSystem.DataSysUser;
+		LittleEmpire2.GameLogic.DataSystem.DataSysUser viewUser = LittleEmpire2.App.Game.DataSysMgr.GetDataSys(LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_USER) as LittleEmpire2.GameLogic.DataSystem.DataSysUser;
 		view.PBViewUserActivity PBViewUserAct = viewUser.GetActivityById((int)Conf.activityId);
 		this.GetEffect.SetActive(false);
 		// value1 of the player's activity is the count of days already claimed; with no activity

@@ -87,7 +87,7 @@ public class SkillLevelUpFrameWrapper : MonoBehaviour
             tipType = 2;
         }
 
-        DataSysItem sItem = App.Game.DataSysMgr.GetDataSys((int)DataSysManager.DataSysType.Item) as DataSysItem;
+        DataSysItem sItem = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_ITEM) as DataSysItem;
         PBViewItem item = sItem.GetCurSkillFragment();
         // With no fragments held, the count is 0.
         float n = 0;
@@ -107,7 +107,7 @@ public class SkillLevelUpFrameWrapper : MonoBehaviour
         // Gold is checked last, so too little gold overrides every other code, including max
         // level.
         float gold = (float)(cost.costGold[SkillLevelUpFrame.skillLevel]);
-        DataSysUser data = App.Game.DataSysMgr.GetDataSys((int)DataSysManager.DataSysType.User) as DataSysUser;
+        DataSysUser data = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
         if (data.ViewUser.gold < gold)
         {
             tipType = 4;

@@ -76,7 +76,7 @@ public class SoldierItem : MonoBehaviour {
 
 	private void InitSoldierItem(SoldierRecruitmentInfo In) {
 		this.Info = In;
-		DataSysWarrior warriorDS = App.Game.DataSysMgr.GetDataSys(DataSysType.DATA_SYS_WARRIOR) as DataSysWarrior;
+		DataSysWarrior warriorDS = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_WARRIOR) as DataSysWarrior;
 		// Overwrites the level from the warrior data so the shown level is always current.
 		this.Info.Level = warriorDS.GetSoldierProductLevel(this.Info.Type);
 
@@ -115,7 +115,7 @@ public class SoldierItem : MonoBehaviour {
 
 			L = this.GoldLabel.GetComponent<UILabel>();
 			L.text = this.Info.CostGold.ToString();
-			DataSysUser viewUserDS = App.Game.DataSysMgr.GetDataSys(DataSysType.DATA_SYS_USER) as DataSysUser;
+			DataSysUser viewUserDS = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
 			// Turns the cost red-orange when the player cannot afford it.
 			if (viewUserDS.ViewUser.gold < this.Info.CostGold) {
 				L.color = new Color(1, 64 / 255f, 0);

@@ -39,7 +39,7 @@ public class SoldierRecruitmentFrameWapper : MonoBehaviour
     /// </summary>
     private void RefreshSoldierRecruitmentFrame()
     {
-        DataSysSoldierRecruitment SoldierRecruitment = (DataSysSoldierRecruitment)App.Game.DataSysMgr.GetDataSys((int)DATA_SYS_ENUM.DSE_soldier_recruitment_type);
+        DataSysSoldierRecruitment SoldierRecruitment = (DataSysSoldierRecruitment)App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_SOLDIERRECRUITMENT);
 
 
         LogicObj Obj = App.Game.LogicSceneMgr.GetObjByServerId(SoldierRecruitment.CurrentId);
@@ -84,7 +84,7 @@ public class SoldierRecruitmentFrameWapper : MonoBehaviour
         if(!Active)
         {
             Desc.gameObject.SetActive(true);
-			DataSysUser User = (DataSysUser)App.Game.DataSysMgr.GetDataSys((int)DATA_SYS_ENUM.DSE_user_type);
+			DataSysUser User = (DataSysUser)App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER);
 			Int32 curPop = User.ViewUser.usedPopulation;
             if (curPop >= User.GetMaxPopulation())
             {

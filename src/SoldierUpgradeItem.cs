@@ -62,7 +62,7 @@ public class SoldierUpgradeItem : MonoBehaviour
             name.text = LittleEmpire2.MultilanguageMgr.GetMutiText(soldierConf.nameId);
 
             name = LevelLabel.GetComponent<UILabel>();
-            LittleEmpire2.GameLogic.DataSystem.DataSysWarrior warriorDataSys = LittleEmpire2.App.Game.DataSysMgr.GetDataSys(GlobalType.DataSys_Warrior) as LittleEmpire2.GameLogic.DataSystem.DataSysWarrior;
+            LittleEmpire2.GameLogic.DataSystem.DataSysWarrior warriorDataSys = LittleEmpire2.App.Game.DataSysMgr.GetDataSys(LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_WARRIOR) as LittleEmpire2.GameLogic.DataSystem.DataSysWarrior;
             // The stored level is zero-based, so a stored 2 shows as "Lv 3".
             int level = warriorDataSys.GetSoldierProductLevel(Info.Type);
             name.text = "Lv " + (level + 1);
@@ -70,7 +70,7 @@ public class SoldierUpgradeItem : MonoBehaviour
             name = GoldLabel.GetComponent<UILabel>();
             name.text = Info.CostGold.ToString();
 
-            LittleEmpire2.GameLogic.DataSystem.DataSysUser userData = LittleEmpire2.App.Game.DataSysMgr.GetDataSys(GlobalType.DataSys_Yard) as LittleEmpire2.GameLogic.DataSystem.DataSysUser;
+            LittleEmpire2.GameLogic.DataSystem.DataSysUser userData = LittleEmpire2.App.Game.DataSysMgr.GetDataSys(LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_USER) as LittleEmpire2.GameLogic.DataSystem.DataSysUser;
             // The cost turns orange-red when gold is short, e.g. 90 gold against a cost of 100;
             // otherwise it is reset to white because the item may be reused.
             if(userData.ViewUser.gold < Info.CostGold)

@@ -169,7 +169,7 @@ public class TalkVoiceItem : MonoBehaviour
                 }
                 else
                 {
-                    DataSysUser dataUser = (DataSysUser)App.Game.DataSysMgr.GetDataSys((int)DataSysManager.eDATA_TYPE.User);
+                    DataSysUser dataUser = (DataSysUser)App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER);
 
                     // For the user's own voice message once the server has given it an id, the
                     // locally recorded file is moved into the id-keyed cache. Later clicks then
@@ -195,7 +195,7 @@ public class TalkVoiceItem : MonoBehaviour
         // Default text color. Help and raid calls from other players turn green below.
         Text.color = new Color(112f / 255f, 54f / 255f, 0f);
         Text.text = info.Msg.message;
-        DataSysUser dataSys = (DataSysUser)App.Game.DataSysMgr.GetDataSys((int)DataSysManager.eDATA_TYPE.User);
+        DataSysUser dataSys = (DataSysUser)App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER);
         if (Info.Msg.type == MessageType.WARRIOR_HELP)
         {
             if (userId != dataSys.ViewUser.userInfo.id)
@@ -232,7 +232,7 @@ public class TalkVoiceItem : MonoBehaviour
         // user's member list. Otherwise Title stays empty.
         if (Info.Msg.roomType == MessageRoomType.ALLIANCE)
         {
-            DataSysUser dataUser = (DataSysUser)App.Game.DataSysMgr.GetDataSys((int)DataSysManager.eDATA_TYPE.User);
+            DataSysUser dataUser = (DataSysUser)App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER);
             PBViewAllianceSimple simpleAlliance = dataUser.ViewUser.alliance.allianceSimple;
 
             PBViewAllianceMember member = null;
@@ -502,7 +502,7 @@ public class TalkVoiceItem : MonoBehaviour
 
     public void OnClkText()
     {
-        DataSysUser dataUser = (DataSysUser)App.Game.DataSysMgr.GetDataSys((int)DataSysManager.eDATA_TYPE.User);
+        DataSysUser dataUser = (DataSysUser)App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER);
         // Help and raid calls can only be acted on when they were sent by another player.
         if (userId != dataUser.ViewUser.userInfo.id)
         {
@@ -549,8 +549,8 @@ public class TalkVoiceItem : MonoBehaviour
 
     public void PlayerContact()
     {
-        DataSysUser dataUsr = (DataSysUser)App.Game.DataSysMgr.GetDataSys((int)DataSysManager.eDATA_TYPE.User);
-        DataSysFriends dataFriend = (DataSysFriends)App.Game.DataSysMgr.GetDataSys((int)DataSysManager.eDATA_TYPE.Friends);
+        DataSysUser dataUsr = (DataSysUser)App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER);
+        DataSysFriends dataFriend = (DataSysFriends)App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_FRIENDS);
         // Contact is offered only for other players. The frame fields are set before ShowFrame,
         // which receives the id and type again.
         if (userId != dataUsr.ViewUser.userInfo.id)

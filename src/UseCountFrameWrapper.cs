@@ -57,7 +57,7 @@ public class UseCountFrameWrapper : MonoBehaviour {
 
         if (UseCountFrame.SellItem)
         {
-            DataSysUser _dataUser = (DataSysUser)App.Game.DataSysMgr.GetDataSys((int)DataSystemType.User);
+            DataSysUser _dataUser = (DataSysUser)App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER);
             var confs = App.Game.ConfigureMgr.GetItemConf(UseCountFrame.Instance.UseItemGid);
             // Sell price is the count times the first sellPrice entry, e.g. 7 items at 15 each
             // shows 105. Only sellPrice[0] is used.
@@ -194,7 +194,7 @@ public class UseCountFrameWrapper : MonoBehaviour {
     void SetTypeStyle()
     {  
         LabelTitleBar.text = MultilanguageMgr.GetMutiText("text_1317");
-        DataSysUser _dataUser = (DataSysUser)App.Game.DataSysMgr.GetDataSys((int)DataSystemType.User);
+        DataSysUser _dataUser = (DataSysUser)App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER);
         var itemConf = App.Game.ConfigureMgr.GetItemConf(shopItemGid);
         // Types 5 and 6 show how many can be opened, capped by the owned count of the linked box
         // (boxGid) or key (boxKey). Find returns null if that item isn't owned, and item.count
@@ -233,7 +233,7 @@ public class UseCountFrameWrapper : MonoBehaviour {
         }
         SetTypeStyle();
         var shopItem = App.Game.ConfigureMgr.GetItemConf(itemGid);
-        DataSysUser _dataUser = (DataSysUser)App.Game.DataSysMgr.GetDataSys((int)DataSystemType.User);
+        DataSysUser _dataUser = (DataSysUser)App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER);
         // Reuses the total-cost label to show the owned count of this item. This requires the item
         // to be in the bag, since Find returns null otherwise.
         SetTotalCost(_dataUser.ViewUser.items.Find(e => e.gid == itemGid).count);

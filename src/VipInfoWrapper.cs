@@ -141,7 +141,7 @@ public class VipInfoWrapper : MonoBehaviour
 
     public void UpdateVipInfo()
     {
-        DataSysUser _dataUser = (DataSysUser)App.Game.DataSysMgr.GetDataSys((int)DataSystemType.User);
+        DataSysUser _dataUser = (DataSysUser)App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER);
 
         CurVip.text =(_dataUser.ViewUser.vip.vipLevel+1).ToString();
 
@@ -184,7 +184,7 @@ public class VipInfoWrapper : MonoBehaviour
     int GetBuyType(int Lv)
     {
         int result = 0;
-        DataSysUser dataUser = (DataSysUser)App.Game.DataSysMgr.GetDataSys((int)DataSystemType.User);
+        DataSysUser dataUser = (DataSysUser)App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER);
         if (dataUser.ViewUser.vip.vipLevel >= Lv)
         {
             result = 1;
@@ -209,7 +209,7 @@ public class VipInfoWrapper : MonoBehaviour
         {
             return;
         }
-        DataSysUser dataUser = (DataSysUser)App.Game.DataSysMgr.GetDataSys((int)DataSystemType.User);
+        DataSysUser dataUser = (DataSysUser)App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER);
         PBVipConf conf = App.Game.ConfigureMgr.GetVipConf(curVipIdx);
         //货币不足
         if (dataUser.ViewUser.mojo < conf.giftBagPrice)

@@ -1,7 +1,5 @@
-using Config;
 using LBE;
 using LittleEmpire2.GameLogic;
-using LittleEmpire2.JsonConfig;
 using UnityEngine;
 
 public class XDataAbyssLevelBtn : MonoBehaviour

@@ -1,9 +1,6 @@
-using Pelnerix_Cards.Pelnerix.Utilities;
 using LBE;
 using LittleEmpire2.GameLogic;
 using LittleEmpire2.GameLogic.UI.FrameAssistantScript.Artifact;
-using LittleEmpire2.JsonConfig;
-using LittleEmpire2.NetLib;
 using UnityEngine;
 
 

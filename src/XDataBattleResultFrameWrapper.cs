@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using LittleEmpire2.GameLogic.DataBackend;
 using LittleEmpire2.GameLogic;
 
 /// <summary>

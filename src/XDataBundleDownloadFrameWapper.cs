@@ -1,5 +1,4 @@
 using UnityEngine;
-using LittleEmpire2.GameLogic.DataBackend;
 using LittleEmpire2.GameLogic;
 
 /// <summary>

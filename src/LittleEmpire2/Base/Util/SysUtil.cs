@@ -66,11 +66,12 @@ namespace LittleEmpire2.Base.Util
         }
 
         /// <summary>
-        /// "hh:mm:ss"; a negative count shows as "00:00:00".
+        /// "hh:mm:ss" of whole seconds (callers pass counts and float spans); a negative count
+        /// shows as "00:00:00".
         /// </summary>
-        public static string SecToStr(long seconds)
+        public static string SecToStr(double totalSeconds)
         {
-            if (seconds < 0) seconds = 0;
+            long seconds = totalSeconds < 0 ? 0 : (long)totalSeconds;
             long h = seconds / 3600;
             long m = (seconds % 3600) / 60;
             long s = seconds % 60;

@@ -121,20 +121,20 @@ namespace LittleEmpire2.GameLogic.GameState {
 			// the island before the first locked instance.
 			if (!activeLevel) {
 				if (!CurrentIslandIndex.HasValue) {
-					DataSysAdventure advData = (DataSysAdventure)(App.Game.DataSysMgr.GetDataSys((int)DataSysName.adventure));
+					DataSysAdventure advData = (DataSysAdventure)(App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_ADVENTURE));
 					int? index = App.Game.ConfigureMgr.InstanceConfMgr.GetIslandIndex(advData.GetFirstLockedInstanceIndex() - 1);
 					InitIslandIndex = index;
 					CurrentIslandIndex = index;
 				}
 				
 				if (!CurrentEliteIslandIndex.HasValue) {
-					DataSysAdventure advData = (DataSysAdventure)(App.Game.DataSysMgr.GetDataSys((int)DataSysName.adventure));
+					DataSysAdventure advData = (DataSysAdventure)(App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_ADVENTURE));
 					CurrentEliteIslandIndex = App.Game.ConfigureMgr.InstanceConfMgr.GetIslandIndexByID(advData.GetLastOpenEliteInstanceID());
 				}
 			}
 
 			AdventureChapterCameraParam camParam = new AdventureChapterCameraParam(fromLevel, activeLevel, InitIslandIndex);
-			App.Game.LogicSceneMgr.Camera.ActiveCameraAI((int)CameraType.AdventureChapterCam, camParam);
+			App.Game.LogicSceneMgr.Camera.ActiveCameraAI(CameraAIID.AdventureChapter, camParam);
 
 			if (activeLevel) {
 				opMgr.ActiveChapterByID(instanceID, isEliteLevel);

@@ -171,7 +171,7 @@ namespace LittleEmpire2.GameLogic.GameState
 		/// </summary>
 		public void CheckRandomEvents()
 		{
-			DataSysUser dataSysUser = App.Game.DataSysMgr.GetDataSys(DataSysMgr.DataId.eUser) as DataSysUser;
+			DataSysUser dataSysUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
 			if (dataSysUser != null)
 			{
 				view.PBViewUserBlackMarker userBlackMarker = dataSysUser.ViewUser.userBlackMarker;
@@ -336,8 +336,8 @@ namespace LittleEmpire2.GameLogic.GameState
 		private void BuildingCreate(Event even)
 		{
 			Logger.Log("BuildingCreate");
-			DataSysUser dataSysUser = App.Game.DataSysMgr.GetDataSys(DataSysMgr.DataId.eUser) as DataSysUser;
-			DataSysBuildings dataSysBuildings = App.Game.DataSysMgr.GetDataSys(DataSysMgr.DataId.eBuilding) as DataSysBuildings;
+			DataSysUser dataSysUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
+			DataSysBuildings dataSysBuildings = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_BUILDINGS) as DataSysBuildings;
 			if (dataSysUser.Creates == null || dataSysUser.Creates.buildings == null)
 			{
 				return;
@@ -434,8 +434,8 @@ namespace LittleEmpire2.GameLogic.GameState
 		private void BuildingDelete(Event even)
 		{
 			Logger.Log("BuildingDelete");
-			DataSysUser dataSysUser = App.Game.DataSysMgr.GetDataSys(DataSysMgr.DataId.eUser) as DataSysUser;
-			DataSysBuildings dataSysBuildings = App.Game.DataSysMgr.GetDataSys(DataSysMgr.DataId.eBuilding) as DataSysBuildings;
+			DataSysUser dataSysUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
+			DataSysBuildings dataSysBuildings = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_BUILDINGS) as DataSysBuildings;
 			foreach (view.PBViewBuilding current in dataSysUser.Deletes.buildings)
 			{
 				LogicObj objByServerId = App.Game.LogicSceneMgr.GetObjByServerId(current.key);
@@ -444,7 +444,7 @@ namespace LittleEmpire2.GameLogic.GameState
 					continue;
 				}
 				App.Game.LogicSceneMgr.DestroyLogicObjImm(objByServerId.Guid);
-				DataSysSoldierRecruitment dataSysSoldierRecruitment = App.Game.DataSysMgr.GetDataSys(DataSysMgr.DataId.eSoldier_Recruitment) as DataSysSoldierRecruitment;
+				DataSysSoldierRecruitment dataSysSoldierRecruitment = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_SOLDIERRECRUITMENT) as DataSysSoldierRecruitment;
 				dataSysSoldierRecruitment.DeleteUnit(objByServerId.ServerId);
 
 				// [DEBUG] 记录building的删除
@@ -467,10 +467,10 @@ namespace LittleEmpire2.GameLogic.GameState
 		private bool CanContinueBuild(int Type)
 		{
 			bool result = true;
-			DataSysUser dataSysUser = App.Game.DataSysMgr.GetDataSys(DataSysMgr.DataId.eUser) as DataSysUser;
+			DataSysUser dataSysUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
 			config.PBBuildingUpgradeConf
 				buildingUpgradeConf = App.Game.ConfigureMgr.GetBuildingUpgradeConf(Type, 0);
-			DataSysItem dataSysItem = App.Game.DataSysMgr.GetDataSys(DataSysMgr.DataId.eItem) as DataSysItem;
+			DataSysItem dataSysItem = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ITEM) as DataSysItem;
 			// The level-0 upgrade cost is checked against mojo, gold or an item stack, depending
 			// on the reward type.
 			config.PBConfReward reward = App.Game.ConfigureMgr.GetReward(buildingUpgradeConf);
@@ -513,8 +513,8 @@ namespace LittleEmpire2.GameLogic.GameState
 		/// </summary>
 		private void BuildingUpdate(Event even)
 		{
-			DataSysUser dataSysUser = App.Game.DataSysMgr.GetDataSys(DataSysMgr.DataId.eUser) as DataSysUser;
-			DataSysBuildings dataSysBuildings = App.Game.DataSysMgr.GetDataSys(DataSysMgr.DataId.eBuilding) as DataSysBuildings;
+			DataSysUser dataSysUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
+			DataSysBuildings dataSysBuildings = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_BUILDINGS) as DataSysBuildings;
 			foreach (view.PBViewBuilding current in dataSysUser.Updates.buildings)
 			{
 
@@ -563,7 +563,7 @@ namespace LittleEmpire2.GameLogic.GameState
 			// is assumed to return a unit for this key.
 			if (Building.type == 10000008 || Building.type == 10000010)
 			{
-				DataSysSoldierRecruitment dataSysSoldierRecruitment = App.Game.DataSysMgr.GetDataSys(DataSysMgr.DataId.eSoldier_Recruitment) as DataSysSoldierRecruitment;
+				DataSysSoldierRecruitment dataSysSoldierRecruitment = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_SOLDIERRECRUITMENT) as DataSysSoldierRecruitment;
 				SoldierRecruitmentUnit unit = dataSysSoldierRecruitment.GetUnit(Building.key);
 				unit.BeginRecruit = true;
 			}
@@ -645,7 +645,7 @@ namespace LittleEmpire2.GameLogic.GameState
 						gameObject2.transform.position = objByServerId.Go.transform.position + new Vector3(0f, component.size.y * y + 2f, 0f);
 						gameObject2.transform.localScale = new Vector3(0.03f / y, 0.03f / y, 1f);
 						gameObject2.transform.forward = App.Game.LogicSceneMgr.Camera.UnityCamera.transform.forward;
-						DataSysUser dataSysUser = App.Game.DataSysMgr.GetDataSys(DataSysMgr.DataId.eUser) as DataSysUser;
+						DataSysUser dataSysUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
 						gameObject2.GetComponent<HarvestGoldNum>().GoldNum.text = dataSysUser.HarvestGold.ToString();
 						App.SoundMgr.Play(AudioResources.coins_collect, false, false, 1f);
 					}
@@ -661,7 +661,7 @@ namespace LittleEmpire2.GameLogic.GameState
 		{
 			if (Building.type == 10000008 || Building.type == 10000010)
 			{
-				DataSysSoldierRecruitment dataSysSoldierRecruitment = App.Game.DataSysMgr.GetDataSys(DataSysMgr.DataId.eSoldier_Recruitment) as DataSysSoldierRecruitment;
+				DataSysSoldierRecruitment dataSysSoldierRecruitment = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_SOLDIERRECRUITMENT) as DataSysSoldierRecruitment;
 				SoldierRecruitmentUnit unit = dataSysSoldierRecruitment.GetUnit(Building.key);
 				unit.BeginRecruit = false;
 				unit.SoldierProduceInfos.Clear();
@@ -676,7 +676,7 @@ namespace LittleEmpire2.GameLogic.GameState
 		{
 			if (Building.type == 10000003 || (Building.type >= 10100001 && Building.type <= 10100014))
 			{
-				DataSysUser dataSysUser = App.Game.DataSysMgr.GetDataSys(DataSysMgr.DataId.eUser) as DataSysUser;
+				DataSysUser dataSysUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
 				dataSysUser.SetMaxPopulation(App.Game.LogicSceneMgr.GetMaxPopulation());
 			}
 		}
@@ -691,16 +691,16 @@ namespace LittleEmpire2.GameLogic.GameState
 
 			// [DEBUG] 销毁原有的motherobj
 			App.Game.LogicSceneMgr.DestroyLogicObjImm(logicObj.Guid);
-			DataSysSoldierRecruitment dataSysSoldierRecruitment = App.Game.DataSysMgr.GetDataSys(DataSysMgr.DataId.eSoldier_Recruitment) as DataSysSoldierRecruitment;
+			DataSysSoldierRecruitment dataSysSoldierRecruitment = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_SOLDIERRECRUITMENT) as DataSysSoldierRecruitment;
 			dataSysSoldierRecruitment.DeleteUnit(logicObj.ServerId);
 
 			// The replacement is built from the new server data so it shows the upgraded level.
 			// Creation info and the population cap are refreshed because both depend on the
 			// building.
 			logicObj = CreateBuilding(building, this.global);
-			DataSysBuildingCreate dataSysBuildingCreate = App.Game.DataSysMgr.GetDataSys(DataSysMgr.DataId.eBuildingCreate) as DataSysBuildingCreate;
+			DataSysBuildingCreate dataSysBuildingCreate = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_BUILDINGCREATE) as DataSysBuildingCreate;
 			dataSysBuildingCreate.InitBuildingCreateInfo();
-			DataSysUser dataSysUser = App.Game.DataSysMgr.GetDataSys(DataSysMgr.DataId.eUser) as DataSysUser;
+			DataSysUser dataSysUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
 			dataSysUser.SetMaxPopulation(App.Game.LogicSceneMgr.GetMaxPopulation());
 			return logicObj;
 		}
@@ -791,15 +791,15 @@ namespace LittleEmpire2.GameLogic.GameState
 				this.renderSettingData.Paste("zhucheng/LightmapFar-");
 			}
 			this.ShowEverything(true);
-			InputManager.InputMgr.ForceUIPenerate = false;
+			InputMgr.ForceUIPenerate = false;
 			OperationMgr curMgr = new BuildingOperationMgr();
 			App.Game.LogicSceneMgr.OperationMgr = curMgr;
-			DataSysAdventure dataSysAdventure = (DataSysAdventure)App.Game.DataSysMgr.GetDataSys(DataSysMgr.DataId.eAdventure);
+			DataSysAdventure dataSysAdventure = (DataSysAdventure)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ADVENTURE);
 			if (dataSysAdventure != null)
 			{
 				dataSysAdventure.ResetNewlyOpenLevel();
 			}
-			DataSysUser dataSysUser = App.Game.DataSysMgr.GetDataSys(DataSysMgr.DataId.eUser) as DataSysUser;
+			DataSysUser dataSysUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
 			int cityLevel = dataSysUser.ViewUser.cityLevel;
 			// Order matters here. The camera must exist before the GUI and buildings, terrain
 			// before pathfinding, and buildings before the terrain expansion popup.
@@ -844,11 +844,11 @@ namespace LittleEmpire2.GameLogic.GameState
 			{
 				buildingStateParam.ExecuteOnEnter();
 			}
-			DataSysWarrior dataSysWarrior = App.Game.DataSysMgr.GetDataSys(DataSysMgr.DataId.eWarrior) as DataSysWarrior;
+			DataSysWarrior dataSysWarrior = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_WARRIOR) as DataSysWarrior;
 			dataSysWarrior.LoadCarryedHerosFormDisk();
 			if (buildingStateParam.GotoSummonCallback != null)
 			{
-				DataSysBuildings dataSysBuildings = App.Game.DataSysMgr.GetDataSys(DataSysMgr.DataId.eBuilding) as DataSysBuildings;
+				DataSysBuildings dataSysBuildings = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_BUILDINGS) as DataSysBuildings;
 				// Waits until the building of global type 10000006 has loaded before running the
 				// summon callback. That building must exist in the data.
 				view.PBViewBuilding buildingDataByGlobalType = dataSysBuildings.GetBuildingDataByGlobalType(10000006);
@@ -891,7 +891,7 @@ namespace LittleEmpire2.GameLogic.GameState
 		/// </summary>
 		public bool NeedShowRedMarkSoul()
 		{
-			DataSysUser dataSysUser = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysMgr.DataId.eUser);
+			DataSysUser dataSysUser = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER);
 			using (List<view.PBViewSoulFragment>.Enumerator enumerator = dataSysUser.ViewUser.soulFragments.GetEnumerator())
 			{
 				while (enumerator.MoveNext())
@@ -912,7 +912,7 @@ namespace LittleEmpire2.GameLogic.GameState
 
 		public bool NeedShowRedMarkEquipFragment()
 		{
-			DataSysUser dataSysUser = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysMgr.DataId.eUser);
+			DataSysUser dataSysUser = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER);
 			foreach (view.PBViewEquipFragment current in dataSysUser.ViewUser.equipFragments)
 			{
 				config.PBEquipFragmentConf equipFragmentConf = App.Game.ConfigureMgr.GetEquipFragmentConf(current.gid);
@@ -968,7 +968,7 @@ namespace LittleEmpire2.GameLogic.GameState
 
 		private void ShowTerrainExpand()
 		{
-			DataSysUser dataSysUser = App.Game.DataSysMgr.GetDataSys(DataSysMgr.DataId.eUser) as DataSysUser;
+			DataSysUser dataSysUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
 			bool needShowExpandTerrainRet = dataSysUser.NeedShowExpandTerrainRet;
 			if (needShowExpandTerrainRet)
 			{
@@ -987,7 +987,7 @@ namespace LittleEmpire2.GameLogic.GameState
 
 		public void InitMonster()
 		{
-			DataSysUser dataSysUser = App.Game.DataSysMgr.GetDataSys(DataSysMgr.DataId.eUser) as DataSysUser;
+			DataSysUser dataSysUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
 			// Spawns the boss for the next expansion at the current progress. No config means no
 			// monster.
 			config.PBEnlargeInstanceConf enlargeInstanceConf = App.Game.ConfigureMgr.GetEnlargeInstanceConf(dataSysUser.ViewUser.cityLevel + 1, dataSysUser.ViewUser.enlargeProgress);
@@ -1067,7 +1067,7 @@ namespace LittleEmpire2.GameLogic.GameState
 			{
 				App.Game.GUIFrameMgr.ClearFrameNeedRestoreStack();
 			}
-			DataSysUser dataSysUser = App.Game.DataSysMgr.GetDataSys(DataSysMgr.DataId.eUser) as DataSysUser;
+			DataSysUser dataSysUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
 			bool needShowExpandTerrainRet = dataSysUser.NeedShowExpandTerrainRet;
 			if (needShowExpandTerrainRet)
 			{
@@ -1116,13 +1116,13 @@ namespace LittleEmpire2.GameLogic.GameState
 
 		private void InitBuildings()
 		{
-			DataSysBuildings dataSysBuildings = App.Game.DataSysMgr.GetDataSys(DataSysMgr.DataId.eBuilding) as DataSysBuildings;
+			DataSysBuildings dataSysBuildings = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_BUILDINGS) as DataSysBuildings;
 			foreach (view.PBViewBuilding current in dataSysBuildings.BuildList)
 			{
 				BuildingState.CreateBuilding(current, this.global);
 			}
 
-			DataSysUser userData = App.Game.DataSysMgr.GetDataSys(DataSysMgr.DataId.eUser) as DataSysUser;
+			DataSysUser userData = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
 			userData.SetMaxPopulation(App.Game.LogicSceneMgr.GetMaxPopulation());
 			// The escort prompt, creation info and activity panel run only on the first entry into
 			// this state.
@@ -1147,7 +1147,7 @@ namespace LittleEmpire2.GameLogic.GameState
 						App.Game.GUIFrameMgr.DeActive(499, false);
 					});
 				}
-				DataSysBuildingCreate dataSysBuildingCreate = App.Game.DataSysMgr.GetDataSys(DataSysMgr.DataId.eBuildingCreate) as DataSysBuildingCreate;
+				DataSysBuildingCreate dataSysBuildingCreate = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_BUILDINGCREATE) as DataSysBuildingCreate;
 				dataSysBuildingCreate.InitBuildingCreateInfo();
 				this.firstEnter = false;
 				if (!App.Game.NewbieGuideMgr.HasNewGuide && userData.ViewUser.level > App.Game.ConfigureMgr.Cfg.globalConf.activityPanelLevel)
@@ -1169,7 +1169,7 @@ namespace LittleEmpire2.GameLogic.GameState
 			LogicObj logicObj = LogicObjFactory.CreateSampleBuilding(SysUtil.GenId(), centerPosition, buildView.type, global, buildView.level, buildView, needTransformWithRotate);
 			if (buildView.type == 10000008 || buildView.type == 10000010)
 			{
-				DataSysSoldierRecruitment dataSysSoldierRecruitment = App.Game.DataSysMgr.GetDataSys(DataSysMgr.DataId.eSoldier_Recruitment) as DataSysSoldierRecruitment;
+				DataSysSoldierRecruitment dataSysSoldierRecruitment = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_SOLDIERRECRUITMENT) as DataSysSoldierRecruitment;
 				dataSysSoldierRecruitment.AddUnitSoldierInfo(buildView.key);
 				// Status 2 rebuilds the production queue from server data. The remaining time is
 				// the per-unit time multiplied by the count.
@@ -1181,7 +1181,7 @@ namespace LittleEmpire2.GameLogic.GameState
 					unit.SoldierProduceInfos.Clear();
 					foreach (view.PBViewBuilding.PBViewBuildingProduction current in buildView.productions)
 					{
-						DataSysWarrior dataSysWarrior = App.Game.DataSysMgr.GetDataSys(DataSysMgr.DataId.eWarrior) as DataSysWarrior;
+						DataSysWarrior dataSysWarrior = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_WARRIOR) as DataSysWarrior;
 						int soldierProductLevel = dataSysWarrior.GetSoldierProductLevel(current.production);
 						SoldierProduceInfo soldierProduceInfo = new SoldierProduceInfo();
 						config.PBBuildingProductionConf buildingProductionConf = App.Game.ConfigureMgr.GetBuildingProductionConf(buildView.type, soldierProductLevel, current.production);
@@ -1207,7 +1207,7 @@ namespace LittleEmpire2.GameLogic.GameState
 			}
 			if (buildView.type == 10000011 || buildView.type == 10000013)
 			{
-				DataSysSoldierUpgrade dataSysSoldierUpgrade = App.Game.DataSysMgr.GetDataSys(DataSysMgr.DataId.eSoldierUpgrade) as DataSysSoldierUpgrade;
+				DataSysSoldierUpgrade dataSysSoldierUpgrade = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_SOLDIERUPGRADE) as DataSysSoldierUpgrade;
 				dataSysSoldierUpgrade.InitSoldierUpgradeInfo(buildView.key);
 			}
 			return logicObj;
@@ -1451,7 +1451,7 @@ namespace LittleEmpire2.GameLogic.GameState
 		/// </summary>
 		public void OutOfBag()
 		{
-			DataSysBuildings dataSysBuildings = App.Game.DataSysMgr.GetDataSys(DataSysMgr.DataId.eBuilding) as DataSysBuildings;
+			DataSysBuildings dataSysBuildings = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_BUILDINGS) as DataSysBuildings;
 			if (dataSysBuildings.ObjsInBag.Count > 0)
 			{
 				LogicObj logicObj = dataSysBuildings.ObjsInBag[0];
@@ -1470,7 +1470,7 @@ namespace LittleEmpire2.GameLogic.GameState
 
 		public void StoreAllBuildingPos()
 		{
-			DataSysBuildings dataSysBuildings = App.Game.DataSysMgr.GetDataSys(DataSysMgr.DataId.eBuilding) as DataSysBuildings;
+			DataSysBuildings dataSysBuildings = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_BUILDINGS) as DataSysBuildings;
 			dataSysBuildings.BuildingOriPosDic.Clear();
 			List<LogicObj> logicObjsByType = App.Game.LogicSceneMgr.GetLogicObjsByType(1);
 			using (List<LogicObj>.Enumerator enumerator = logicObjsByType.GetEnumerator())
@@ -1485,7 +1485,7 @@ namespace LittleEmpire2.GameLogic.GameState
 
 		public void RestoreAllBuildingPos()
 		{
-			DataSysBuildings dataSysBuildings = App.Game.DataSysMgr.GetDataSys(DataSysMgr.DataId.eBuilding) as DataSysBuildings;
+			DataSysBuildings dataSysBuildings = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_BUILDINGS) as DataSysBuildings;
 			foreach (long current in dataSysBuildings.BuildingOriPosDic.Keys)
 			{
 				LogicObj obj = App.Game.LogicSceneMgr.GetObj(current);
@@ -1614,7 +1614,7 @@ namespace LittleEmpire2.GameLogic.GameState
 		public void PushToCrusadeField(bool needAnimation)
 		{
 			this.crusadeField = this.EnsureComponent<CrusadeField>("/ROOT/root/CrusadeField");
-			DataSysUser dataSysUser = App.Game.DataSysMgr.GetDataSys(DataSysMgr.DataId.eUser) as DataSysUser;
+			DataSysUser dataSysUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
 			view.PBViewCrusade crusade = dataSysUser.ViewUser.crusade;
 			// A missing crusade or stage 0 always enters with animation at stage -1. Otherwise
 			// stages are converted from 1-based to 0-based.
@@ -1631,7 +1631,7 @@ namespace LittleEmpire2.GameLogic.GameState
 		public void PushToCrusadeFieldRefresh()
 		{
 			this.crusadeField = this.EnsureComponent<CrusadeField>("/ROOT/root/CrusadeField");
-			DataSysUser dataSysUser = App.Game.DataSysMgr.GetDataSys(DataSysMgr.DataId.eUser) as DataSysUser;
+			DataSysUser dataSysUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
 			view.PBViewCrusade crusade = dataSysUser.ViewUser.crusade;
 			// Unlike PushToCrusadeField, this has no guard for a null crusade.
 			this.crusadeField.PushToCrusadeFieldRefresh(crusade.currentStage - 1, false, null);
@@ -1699,7 +1699,7 @@ namespace LittleEmpire2.GameLogic.GameState
 		private void SaveLocalBuildingData()
 		{
 			List<LogicObj> logicObjsByType = App.Game.LogicSceneMgr.GetLogicObjsByType(1);
-			DataSysBuildings dataSysBuildings = App.Game.DataSysMgr.GetDataSys(DataSysMgr.DataId.eBuilding) as DataSysBuildings;
+			DataSysBuildings dataSysBuildings = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_BUILDINGS) as DataSysBuildings;
 			dataSysBuildings.BuildList.Clear();
 			foreach (LogicObj current in logicObjsByType)
 			{

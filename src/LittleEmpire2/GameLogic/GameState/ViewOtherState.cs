@@ -33,7 +33,7 @@ namespace LittleEmpire2.GameLogic.GameState
             // this state goes through it.
             OperationMgr om = new OtherViewOperationMgr();
             App.Game.LogicSceneMgr.OperationMgr = om;
-            DataSysFriends df = App.Game.DataSysMgr.GetDataSys((int)(DataSysModuleType.Friend)) as DataSysFriends;
+            DataSysFriends df = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_FRIENDS) as DataSysFriends;
             InitCam();
             // Terrain and buildings both come from the friend data system, so that data must
             // already be filled before this state is entered.
@@ -42,7 +42,7 @@ namespace LittleEmpire2.GameLogic.GameState
             RenderSettingData originsetting = new RenderSettingData();
             originsetting.Copy();
 
-            App.Game.GUIFrameMgr.Active((int)((DataSysModuleType.GWVisit)));
+            App.Game.GUIFrameMgr.Active((int)GameFrameID.VisitUserMainGUIFrame);
         }
 
 
@@ -57,7 +57,7 @@ namespace LittleEmpire2.GameLogic.GameState
 
         void InitBuilding()
         {
-            DataSysFriends df = App.Game.DataSysMgr.GetDataSys((int)(DataSysModuleType.Friend)) as DataSysFriends;
+            DataSysFriends df = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_FRIENDS) as DataSysFriends;
             foreach (PBViewBuilding buildView in df.VisitBuilding)
             {
                 CreateRemoteBuilding(buildView);
@@ -99,7 +99,7 @@ namespace LittleEmpire2.GameLogic.GameState
             aiParam.rotation = camObj.transform.localRotation;
             aiParam.near = App.Game.LogicSceneMgr.Camera.UnityCamera.nearClipPlane;
             aiParam.far = App.Game.LogicSceneMgr.Camera. UnityCamera.farClipPlane;
-            App.Game.LogicSceneMgr.Camera.ActiveCameraAI(CameraAIType.Normal, aiParam);
+            App.Game.LogicSceneMgr.Camera.ActiveCameraAI(CameraAIID.Normal, aiParam);
         }
 
         /// <summary>
@@ -107,7 +107,7 @@ namespace LittleEmpire2.GameLogic.GameState
         /// </summary>
         public override void Exit()
         {
-            App.Game.GUIFrameMgr.DeActive((int)((DataSysModuleType.GWVisit)), false);
+            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.VisitUserMainGUIFrame, false);
             App.Game.GUIFrameMgr.CloseAllActiveFrm();
             App.Game.LogicSceneMgr.Clear();
         }

@@ -97,7 +97,7 @@ namespace LittleEmpire2.GameLogic.UI.LogicFrame
             // Alliance mail has no individual sender to visit.
             if (Item.Type != Mail.MailType.AllianceNormal)
             {
-                DataSysFriends dsFriend = App.Game.DataSysMgr.GetDataSys(DataSysType.Friends) as DataSysFriends;
+                DataSysFriends dsFriend = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_FRIENDS) as DataSysFriends;
                 if (dsFriend != null)
                 {
                     // The visit type is resolved from the sender's relationship before the visit
@@ -212,7 +212,7 @@ namespace LittleEmpire2.GameLogic.UI.LogicFrame
                 case Mail.MailType.AllianceNormal:
                     break;
                 case Mail.MailType.ChikenRunInviteLetter:
-                    DataSysChickenRun dsChickenRun = (DataSysChickenRun)App.Game.DataSysMgr.GetDataSys(DataSysType.ChickenRun);
+                    DataSysChickenRun dsChickenRun = (DataSysChickenRun)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_CHICKEN_RUN);
                     // The sender id is cached before the help request so the embattle flow knows
                     // which friend asked for help.
                     dsChickenRun.CachedFriendIdForHelpEmbattle = Item.SenderID;

@@ -160,12 +160,12 @@ namespace LittleEmpire2.GameLogic.UI.Utils
 			// id.
 			if(((GlobalType)iconId).IsHero())
 			{
-				config.PBWarriorItemConf warriorConf = GameApp.Game.ConfigureMgr.GetWarriorConf(iconId);
+				config.PBWarriorItemConf warriorConf = App.Game.ConfigureMgr.GetWarriorConf(iconId);
 				return warriorConf != null ? warriorConf.icon : string.Empty;
 			}
 			else
 			{
-				return GameApp.Game.ConfigureMgr.GetAvatarIconName(iconId);
+				return App.Game.ConfigureMgr.GetAvatarIconName(iconId);
 			}
         }
 
@@ -598,7 +598,7 @@ namespace LittleEmpire2.GameLogic.UI.Utils
         /// <summary> 根据碎片取到拥有对应属性的英雄 </summary>
         public static PBViewHero CreatePBViewHeroBySoulGid(int soulGid)
         {
-            var soulConf = GameApp.Game.ConfigureMgr.GetSoulConf(soulGid);
+            var soulConf = App.Game.ConfigureMgr.GetSoulConf(soulGid);
             return CreatePBViewHeroByHeroGid(soulConf.recruitHeroId);
         }
         /// <summary> 创建镜像显示英雄 </summary>
@@ -624,7 +624,7 @@ namespace LittleEmpire2.GameLogic.UI.Utils
         /// <summary>返回pbViewEquip </summary>
         private static PBViewEquip CreatePBViewEquipByGid(int equipGid)
         {
-            config.PBEquipConf equipConfig = GameApp.Game.ConfigureMgr.GetEquipConf(equipGid);
+            config.PBEquipConf equipConfig = App.Game.ConfigureMgr.GetEquipConf(equipGid);
             PBViewEquip viewEquip= new PBViewEquip();
             viewEquip.gid = equipGid;
             viewEquip.level = 0;
@@ -699,7 +699,7 @@ namespace LittleEmpire2.GameLogic.UI.Utils
                 return false;
 
             bool result = false;
-            config.PBEquipConf ec = GameApp.Game.ConfigureMgr.GetEquipConf(Equip.gid);
+            config.PBEquipConf ec = App.Game.ConfigureMgr.GetEquipConf(Equip.gid);
             // Expects materialList to have at least gemSlot entries; slots numbered 6 and higher
             // are never treated as filled.
             for (int i = 0; i < ec.gemSlot; i++)
@@ -715,7 +715,7 @@ namespace LittleEmpire2.GameLogic.UI.Utils
                     // The result is true as soon as one open slot exists and the gem's required
                     // level is at or below the equipment level. Which gem the slot's material list
                     // wants is not checked.
-                    config.PBGemConf GemConf = GameApp.Game.ConfigureMgr.GetGemConf(GemGid);
+                    config.PBGemConf GemConf = App.Game.ConfigureMgr.GetGemConf(GemGid);
                     if (GemConf!=null)
                     {
                         if (GemConf.equipLevel <= Equip.level)
@@ -742,12 +742,12 @@ namespace LittleEmpire2.GameLogic.UI.Utils
             if (viewEquip == null)
                 return 0;
 
-            config.PBEquipConf ec = GameApp.Game.ConfigureMgr.GetEquipConf(viewEquip.gid);
+            config.PBEquipConf ec = App.Game.ConfigureMgr.GetEquipConf(viewEquip.gid);
 
             if (ec == null)
                 return 0;
             
-            DataSysUser dsUser = GameApp.Game.DataSysMgr.GetDataSys((int)DataSysType.DATASYS_USER) as DataSysUser;
+            DataSysUser dsUser = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
 
             int LockGemCount = 0;
             int CanInLayGemCount = 0;
@@ -763,7 +763,7 @@ namespace LittleEmpire2.GameLogic.UI.Utils
                     continue;
                 }
                 //查看主宝石是否存在
-                config.PBGemConf mainGemConf = GameApp.Game.ConfigureMgr.GetGemConf(gem);
+                config.PBGemConf mainGemConf = App.Game.ConfigureMgr.GetGemConf(gem);
 
                 //查看主宝石的数量
                 int index = dsUser.ViewUser.gem.FindIndex((Gem) => { return Gem.gid == gem; });
@@ -788,7 +788,7 @@ namespace LittleEmpire2.GameLogic.UI.Utils
                 if (mainGemConf.material.Count == 0)
                 {
                     //碎片合成
-                    config.PBGemFragmentConf GemFragConfig = GameApp.Game.ConfigureMgr.GetGemFragmentConfByGemID(gem);
+                    config.PBGemFragmentConf GemFragConfig = App.Game.ConfigureMgr.GetGemFragmentConfByGemID(gem);
                     if (GemFragConfig != null)
                     {
                         //查找用户是否有碎片                              
@@ -818,7 +818,7 @@ namespace LittleEmpire2.GameLogic.UI.Utils
                         if (GemIndex == -1)
                         {
                             //如果没有宝石材料，继续查看碎片
-                            config.PBGemFragmentConf GemFragConfig = GameApp.Game.ConfigureMgr.GetGemFragmentConfByGemID(mainGemConf.material[mainGemMatIndex].type);
+                            config.PBGemFragmentConf GemFragConfig = App.Game.ConfigureMgr.GetGemFragmentConfByGemID(mainGemConf.material[mainGemMatIndex].type);
                             if (GemFragConfig != null)
                             {
                                 int GemFragIndex = dsUser.ViewUser.gemFragment.FindIndex((gemFragment) => { return gemFragment.gid == GemFragConfig.gid; });
@@ -858,7 +858,7 @@ namespace LittleEmpire2.GameLogic.UI.Utils
             // Fragments show the tooltip of the equipment they make.
             if (((GlobalType)itemGid).IsEquipFragment())
             {
-                var fragConf = GameApp.Game.ConfigureMgr.GetEquipFragmentConf(itemGid);
+                var fragConf = App.Game.ConfigureMgr.GetEquipFragmentConf(itemGid);
                 itemGid = fragConf.equipGid;
             }
             
@@ -866,21 +866,21 @@ namespace LittleEmpire2.GameLogic.UI.Utils
             // These static fields must be set before Active so the frame reads them when it opens.
             EquipInformationFrame.OpenModel = EquipInformationFrame.OpenModeShowTipsInfo;
             EquipInformationFrame.viewEquip = viewEquip;
-			EquipInformationFrame eif = GameApp.Game.GUIFrameMgr.GetFrame((int)GameFrameID.EquipInformationFrame) as EquipInformationFrame;
-            GameApp.Game.GUIFrameMgr.Active((int)GameFrameID.EquipInformationFrame);
+			EquipInformationFrame eif = App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.EquipInformationFrame) as EquipInformationFrame;
+            App.Game.GUIFrameMgr.Active((int)GameFrameID.EquipInformationFrame);
         }
 
         public static int GetHeroAdvItemCount(int itemGid)
         {
             int num = 0;
-            DataSysUser dsUser = GameApp.Game.DataSysMgr.GetDataSys((int)DataSysType.DATASYS_USER) as DataSysUser;
+            DataSysUser dsUser = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
             if (((GlobalType)itemGid).IsEquip())
             {
                 num = dsUser.GetHeroAdvCanUseEquip(itemGid);// 材料
             }
             else if (((GlobalType)itemGid).IsItem())
             {
-                DataSysItem dsItem = GameApp.Game.DataSysMgr.GetDataSys((int)DataSysType.DATASYS_ITEM) as DataSysItem;
+                DataSysItem dsItem = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_ITEM) as DataSysItem;
                 num = dsItem.GetItemCount(itemGid);// 材料
             }
             return num;
@@ -971,7 +971,7 @@ namespace LittleEmpire2.GameLogic.UI.Utils
             }
             else if (((GlobalType)itemGid).IsArtifact())
             {
-                var dsUser = GameApp.Game.DataSysMgr.DataSysUser;
+                var dsUser = App.Game.DataSysMgr.DataSysUser;
                 var artifact = dsUser.GetViewHeroArtifact(itemGid);
                 if (artifact == null)
                 {
@@ -983,12 +983,12 @@ namespace LittleEmpire2.GameLogic.UI.Utils
                 switch (artifact.GetConfType())
                 {
                     case config.PBArtifactConf.ARTIFACT:
-                        var artifactFrame = GameApp.Game.GUIFrameMgr.GetFrame((int)GameFrameID.ArtifactInfoFrame) as ArtifactInfoFrame;
+                        var artifactFrame = App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.ArtifactInfoFrame) as ArtifactInfoFrame;
                         artifactFrame.ShowCount = needShowNum;
                         artifactFrame.Artifact = artifact;
                         artifactFrame.IsRichMode = false;
                         artifactFrame.IsPreview = true;
-                        GameApp.Game.GUIFrameMgr.Active((int)GameFrameID.ArtifactInfoFrame);
+                        App.Game.GUIFrameMgr.Active((int)GameFrameID.ArtifactInfoFrame);
                         break;
                     case config.PBArtifactConf.SYN_MATERIAL:
                         LittleEmpire2.GameLogic.UI.LogicFrame.ArtifactMaterialInfoFrame.ShowFrame(artifact,needShowNum);
@@ -1002,7 +1002,7 @@ namespace LittleEmpire2.GameLogic.UI.Utils
             }
             else if (((GlobalType)itemGid).IsArtifactFragment())
             {
-                var pieceConf = GameApp.Game.ConfigureMgr.GetArtifactFragmentConf(itemGid);
+                var pieceConf = App.Game.ConfigureMgr.GetArtifactFragmentConf(itemGid);
                 GlobalType synArtifactType = (GlobalType)pieceConf.synthesisArtifactGid;
                 if(synArtifactType.IsScroll())
                 {
@@ -1022,7 +1022,7 @@ namespace LittleEmpire2.GameLogic.UI.Utils
                 HeroInformationFrame.operGlyphId = itemGid;
                 HeroInformationFrame.HeroID = 0;
                 HeroInformationFrame.EnableGlyphPolishAndReCast = false;
-                GameApp.Game.GUIFrameMgr.Active((int)GameFrameID.HeroInformationFrame);
+                App.Game.GUIFrameMgr.Active((int)GameFrameID.HeroInformationFrame);
             }
             else if (((GlobalType)itemGid).IsGem() || ((GlobalType)itemGid).IsGemFragment() || ((GlobalType)itemGid).IsItem() || ((GlobalType)itemGid).IsArtifactFragment()
                 || ((GlobalType)itemGid).IsCursadeBuff() || ((GlobalType)itemGid).IsScroll() || ((GlobalType)itemGid).IsGlyphFragment())
@@ -1042,7 +1042,7 @@ namespace LittleEmpire2.GameLogic.UI.Utils
         /// </summary>
         public static int GetSweepItemCount()
         {
-            DataSysItem itemDS = (DataSysItem)App.Game.DataSysMgr.GetDataSys((int)DataSysType.DATASYS_ITEM);
+            DataSysItem itemDS = (DataSysItem)App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_ITEM);
             if (itemDS == null) return 0;
 
             return itemDS.GetItemCount(App.Game.ConfigureMgr.Cfg.globalConf.sweepItemId);
@@ -1087,7 +1087,7 @@ namespace LittleEmpire2.GameLogic.UI.Utils
 
             if (DataSysUser.IsEquip(reward.type))
             {
-                config.PBEquipConf equip = GameApp.Game.ConfigureMgr.GetEquipConf(reward.type);
+                config.PBEquipConf equip = App.Game.ConfigureMgr.GetEquipConf(reward.type);
                 spriteFrame.spriteName = GetSpriteNameByQuality(equip.quality);
                 spriteFrameBg.spriteName = GetBackgroundNameByQuality(equip.quality);
                 spriteIcon.spriteName = equip.icon;
@@ -1097,8 +1097,8 @@ namespace LittleEmpire2.GameLogic.UI.Utils
             }
             else if (((GlobalType)reward.type).IsEquipFragment())
             {
-                config.PBEquipFragmentConf equipFrag = GameApp.Game.ConfigureMgr.GetEquipFragmentConf(reward.type);
-                config.PBEquipConf equip = GameApp.Game.ConfigureMgr.GetEquipConf(equipFrag.equipGid);
+                config.PBEquipFragmentConf equipFrag = App.Game.ConfigureMgr.GetEquipFragmentConf(reward.type);
+                config.PBEquipConf equip = App.Game.ConfigureMgr.GetEquipConf(equipFrag.equipGid);
                 spriteFrame.spriteName = GetSpriteNameByQuality(equip.quality);
                 spriteFrameBg.spriteName = GetBackgroundNameByQuality(equip.quality);
                 spriteIcon.spriteName = equip.icon;
@@ -1113,7 +1113,7 @@ namespace LittleEmpire2.GameLogic.UI.Utils
             }
             else if (DataSysUser.IsGem(reward.type))
             {
-                config.PBGemConf gem = GameApp.Game.ConfigureMgr.GetGemConf(reward.type);
+                config.PBGemConf gem = App.Game.ConfigureMgr.GetGemConf(reward.type);
                 spriteFrame.spriteName = GetSpriteNameByQuality(gem.quality);
                 spriteFrameBg.spriteName = GetBackgroundNameByQuality(gem.quality);
                 spriteIcon.spriteName = gem.icon;
@@ -1121,14 +1121,14 @@ namespace LittleEmpire2.GameLogic.UI.Utils
                 labelNameStr = MultilanguageMgr.GetMutiText(gem.nameId);
 
                 //装备宝石增加的属性：
-                config.PBAttributeConf attribute = GameApp.Game.ConfigureMgr.GetAttributeConf(gem.ability);
+                config.PBAttributeConf attribute = App.Game.ConfigureMgr.GetAttributeConf(gem.ability);
                 // Percentage abilities are stored times 100: 250 shows as "2.5%".
                 labelDescriptionStr = string.Format(MultilanguageMgr.GetMutiText("gem_020000"), MultilanguageMgr.GetMutiText(attribute.nameId), DataSysUser.IsAbilityTypePercentageShow(gem.ability) ? (gem.abilityValue / 100f).ToString() + "%" : gem.abilityValue.ToString());
             }
             else if (DataSysUser.IsGemFrag(reward.type))
             {
-                config.PBGemFragmentConf gemFrag = GameApp.Game.ConfigureMgr.GetGemFragmentConf(reward.type);
-                config.PBGemConf gem = GameApp.Game.ConfigureMgr.GetGemConf(gemFrag.gemGid);
+                config.PBGemFragmentConf gemFrag = App.Game.ConfigureMgr.GetGemFragmentConf(reward.type);
+                config.PBGemConf gem = App.Game.ConfigureMgr.GetGemConf(gemFrag.gemGid);
                 spriteFrame.spriteName = GetSpriteNameByQuality(gem.quality);
                 spriteFrameBg.spriteName = GetBackgroundNameByQuality(gem.quality);
                 spriteIcon.spriteName = gem.icon;
@@ -1136,9 +1136,9 @@ namespace LittleEmpire2.GameLogic.UI.Utils
                 labelNameStr = MultilanguageMgr.GetMutiText(gemFrag.nameId);
 
                 //查找对应的主宝石能加什么属性
-                config.PBAttributeConf attribute = GameApp.Game.ConfigureMgr.GetAttributeConf(gem.ability);
+                config.PBAttributeConf attribute = App.Game.ConfigureMgr.GetAttributeConf(gem.ability);
                 //装备宝石说明：20个（key）*XX
-                labelDescriptionStr = string.Format(MultilanguageMgr.GetMutiText("text_1125"), gemFrag.needCount, MultilanguageMgr.GetMutiText(GameApp.Game.ConfigureMgr.GetGemConf(gemFrag.gemGid).nameId));                     
+                labelDescriptionStr = string.Format(MultilanguageMgr.GetMutiText("text_1125"), gemFrag.needCount, MultilanguageMgr.GetMutiText(App.Game.ConfigureMgr.GetGemConf(gemFrag.gemGid).nameId));                     
                 if (ArtFrg != null)
                 {
                     ArtFrg.SetActive(true);
@@ -1148,15 +1148,15 @@ namespace LittleEmpire2.GameLogic.UI.Utils
             {
                 // The glyph branch sets no background or icon name, so those keep their values
                 // from the slot's last use.
-                config.PBGlyphConf glyph = GameApp.Game.ConfigureMgr.GetGlyphConf(reward.type);
+                config.PBGlyphConf glyph = App.Game.ConfigureMgr.GetGlyphConf(reward.type);
                 spriteFrame.spriteName = GetGlyphQualitySpriteName(glyph.quality);
                 spriteIcon.atlas = HeadAtlas;
                 labelNameStr = MultilanguageMgr.GetMutiText(glyph.nameId);
             }
             else if (DataSysUser.IsGlyphFrag(reward.type))
             {
-                config.PBGlyphPieceConf glyphFrag = GameApp.Game.ConfigureMgr.GetGlyphFragmentConf(reward.type);
-                config.PBGlyphConf glyph = GameApp.Game.ConfigureMgr.GetGlyphConf(glyphFrag.glyphId);
+                config.PBGlyphPieceConf glyphFrag = App.Game.ConfigureMgr.GetGlyphFragmentConf(reward.type);
+                config.PBGlyphConf glyph = App.Game.ConfigureMgr.GetGlyphConf(glyphFrag.glyphId);
                 spriteFrame.spriteName = GetGlyphQualitySpriteName(glyph.quality);
                 spriteIcon.spriteName = glyph.icon;
                 spriteIcon.atlas = HeadAtlas;
@@ -1165,7 +1165,7 @@ namespace LittleEmpire2.GameLogic.UI.Utils
             }
             else if (DataSysUser.IsItem(reward.type))
             {
-                config.PBItemConf item = GameApp.Game.ConfigureMgr.GetItemConf(reward.type);
+                config.PBItemConf item = App.Game.ConfigureMgr.GetItemConf(reward.type);
                 spriteFrame.spriteName = GetSpriteNameByQuality(item.quality);
                 spriteFrameBg.spriteName = GetBackgroundNameByQuality(item.quality);
                 spriteIcon.spriteName = item.icon;
@@ -1175,14 +1175,14 @@ namespace LittleEmpire2.GameLogic.UI.Utils
             }
 			else if(DataSysUser.IsSoul(reward.type))
 			{
-				config.PBSoulFragmentConf soulFrag = GameApp.Game.ConfigureMgr.GetSoulConf(reward.type);
-				config.PBWarriorItemConf warrior = GameApp.Game.ConfigureMgr.GetWarriorConf(soulFrag.recruitHeroId);
+				config.PBSoulFragmentConf soulFrag = App.Game.ConfigureMgr.GetSoulConf(reward.type);
+				config.PBWarriorItemConf warrior = App.Game.ConfigureMgr.GetWarriorConf(soulFrag.recruitHeroId);
 				spriteFrame.spriteName = GetSpriteNameByQuality(warrior.quality);
                 spriteFrameBg.spriteName = GetBackgroundNameByQuality(warrior.quality);
 				spriteIcon.spriteName = warrior.icon;
 				spriteIcon.atlas = HeadAtlas;
 				labelNameStr = MultilanguageMgr.GetMutiText(soulFrag.nameId);
-                labelDescriptionStr = string.Format(MultilanguageMgr.GetMutiText("text_1124"), soulFrag.recruitCost, MultilanguageMgr.GetMutiText(GameApp.Game.ConfigureMgr.GetWarriorConf(soulFrag.recruitHeroId).nameId));
+                labelDescriptionStr = string.Format(MultilanguageMgr.GetMutiText("text_1124"), soulFrag.recruitCost, MultilanguageMgr.GetMutiText(App.Game.ConfigureMgr.GetWarriorConf(soulFrag.recruitHeroId).nameId));
 
 				if (SoulFrg != null)
 				{
@@ -1191,7 +1191,7 @@ namespace LittleEmpire2.GameLogic.UI.Utils
 			}
             else if( ((GlobalType)reward.type).IsHero() || ((GlobalType)reward.type).IsMonster() )
             {
-                config.PBWarriorItemConf WarriorItem = GameApp.Game.ConfigureMgr.GetWarriorConf(reward.type);
+                config.PBWarriorItemConf WarriorItem = App.Game.ConfigureMgr.GetWarriorConf(reward.type);
                 spriteFrame.spriteName = GetSpriteNameByQuality(EQuality.White);
                 spriteFrameBg.spriteName = GetBackgroundNameByQuality(EQuality.White);
                 spriteIcon.spriteName = WarriorItem.icon;
@@ -1201,7 +1201,7 @@ namespace LittleEmpire2.GameLogic.UI.Utils
             }
             else if (((GlobalType)reward.type).IsSoldier())
             {
-                config.PBWarriorItemConf WarriorItem = GameApp.Game.ConfigureMgr.GetWarriorConf(reward.type);
+                config.PBWarriorItemConf WarriorItem = App.Game.ConfigureMgr.GetWarriorConf(reward.type);
                 spriteFrame.spriteName = GetSpriteNameByQuality(EQuality.Green);
                 spriteFrameBg.spriteName = GetBackgroundNameByQuality(EQuality.Green);
                 spriteIcon.spriteName = WarriorItem.icon;
@@ -1210,7 +1210,7 @@ namespace LittleEmpire2.GameLogic.UI.Utils
             }
             else if (DataSysUser.IsArtifact(reward.type))
             {
-                config.PBArtifactConf artifact = GameApp.Game.ConfigureMgr.GetArtifactConf(reward.type);
+                config.PBArtifactConf artifact = App.Game.ConfigureMgr.GetArtifactConf(reward.type);
                 spriteFrame.spriteName = GetSpriteNameByQuality(artifact.quality);
                 spriteFrameBg.spriteName = GetBackgroundNameByQuality(artifact.quality);
                 spriteIcon.spriteName = artifact.icon;
@@ -1224,7 +1224,7 @@ namespace LittleEmpire2.GameLogic.UI.Utils
             }
             else if (GlobalTypeExtension.IsScroll((GlobalType)reward.type))
             {
-                config.PBScrollConf scroll = GameApp.Game.ConfigureMgr.GetScrollConf(reward.type);
+                config.PBScrollConf scroll = App.Game.ConfigureMgr.GetScrollConf(reward.type);
                 spriteFrame.spriteName = GetSpriteNameByQuality( scroll.quality) ;
                 spriteFrameBg.spriteName = GetBackgroundNameByQuality(scroll.quality);
                 spriteIcon.spriteName = scroll.icon;
@@ -1234,17 +1234,17 @@ namespace LittleEmpire2.GameLogic.UI.Utils
             }
             else if(DataSysUser.IsArtifactFragment(reward.type))
             {
-                config.PBArtifactFragmentConf artifactFrg = GameApp.Game.ConfigureMgr.GetArtifactFragmentConf(reward.type);
+                config.PBArtifactFragmentConf artifactFrg = App.Game.ConfigureMgr.GetArtifactFragmentConf(reward.type);
                 int Quality = 0;
                 if (DataSysUser.IsScorll(artifactFrg.synthesisArtifactGid))
                 {
-                    config.PBScrollConf scroll = GameApp.Game.ConfigureMgr.GetScrollConf(artifactFrg.synthesisArtifactGid);
+                    config.PBScrollConf scroll = App.Game.ConfigureMgr.GetScrollConf(artifactFrg.synthesisArtifactGid);
                     Quality = scroll.quality;
                     labelDescriptionStr = MultilanguageMgr.GetMutiText(artifactFrg.desc);
                 }
                 else
                 {
-                    config.PBArtifactConf artifact = GameApp.Game.ConfigureMgr.GetArtifactConf(artifactFrg.synthesisArtifactGid);
+                    config.PBArtifactConf artifact = App.Game.ConfigureMgr.GetArtifactConf(artifactFrg.synthesisArtifactGid);
                     Quality = artifact.quality;
 
                     if (ArtFrg != null)//碎片需要符号显示
@@ -1270,7 +1270,7 @@ namespace LittleEmpire2.GameLogic.UI.Utils
             }
             else if (((GlobalType)reward.type).IsCursadeBuff())
             {
-                config.PBCrusadeBonus crusadeBonus = GameApp.Game.ConfigureMgr.GetCrusadeBonusConf(reward.type);
+                config.PBCrusadeBonus crusadeBonus = App.Game.ConfigureMgr.GetCrusadeBonusConf(reward.type);
                 spriteFrame.spriteName = GetSpriteNameByQuality(crusadeBonus.quality);
                 spriteFrameBg.spriteName = GetBackgroundNameByQuality(crusadeBonus.quality);
                 spriteIcon.spriteName = crusadeBonus.icon;

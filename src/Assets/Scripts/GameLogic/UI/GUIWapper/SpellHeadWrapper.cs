@@ -32,7 +32,7 @@ namespace Assets.Scripts.GameLogic.UI.GUIWapper
         {
             this.hero = hero;
             this.Reset();
-            DataSysUser userProfile = LittleEmpire2.App.Game.DataSysMgr.GetDataSys(DataSysType.DToU_User) as DataSysUser;
+            DataSysUser userProfile = LittleEmpire2.App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
             // The tutorial hint is only raised for a player whose user level is 0.
             needShowGuider = (userProfile.ViewUser.level == 0);
         }

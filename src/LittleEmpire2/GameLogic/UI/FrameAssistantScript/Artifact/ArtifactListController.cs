@@ -70,7 +70,7 @@ namespace LittleEmpire2.GameLogic.UI.FrameAssistantScript.Artifact
         void Start()
         {
 
-            userData = (DataSysUser)App.Game.DataSysMgr.GetDataSys((uint)eDataSys.eDataSys_User);
+            userData = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER);
             // Subscribed in Start and removed in OnDestroy; the null check there covers objects
             // destroyed before Start ran.
             userData.ArtifactChange += OnDataChange;
