@@ -286,7 +286,7 @@ public class ActivityFrameWrapper : MonoBehaviour
 
         foreach (view.PBViewUserActivity userActivity in userData.ViewUser.activity)
         {
-            if (userActivity.actitityType == (int)GameLogic.GameLogicConstant.ActiveType.ActiveTypeScoreExchange)
+            if (userActivity.actitityType == (int)PBActivityConf.PBActivityType.EXCHANGE_POINT_LIST)
             {
                 BistroFrame.Instance.ScoreLotteryActivityId = userActivity.activityId;
                 ScoreLotteryTotalScore.text = userActivity.value2.ToString();
@@ -350,7 +350,7 @@ public class ActivityFrameWrapper : MonoBehaviour
 
         foreach (view.PBViewUserActivity userActivity in userData.ViewUser.activity)
         {
-            if (userActivity.actitityType == (int)GameLogic.GameLogicConstant.ActiveType.ActiveTypeScoreExchange)
+            if (userActivity.actitityType == (int)PBActivityConf.PBActivityType.EXCHANGE_POINT_LIST)
             {
                 ScoreLotteryTotalScore.text = userActivity.value2.ToString();
                 ScoreLotteryExchangeHit.SetActive(false);
@@ -473,15 +473,15 @@ public class ActivityFrameWrapper : MonoBehaviour
         foreach (PBActivityRuleConf rConf in Conf.rules)
         {
             // 签到活动
-            if (Conf.type == (int)GameLogicConstant.ActiveType.ActiveTypeSign)
+            if (Conf.type == (int)PBActivityConf.PBActivityType.SIGN_IN_ACTIVITY)
             {
 				SetSignInRewardItem(rConf, Activity, rConf.activityId, ref T);
             }
-            else if (Conf.type == (int)GameLogicConstant.ActiveType.ActiveTypeNewLogin)
+            else if (Conf.type == (int)PBActivityConf.PBActivityType.NEW_LOGIN)
             {
 				SetLoginRewardItem(rConf, Activity, rConf.activityId, ref T);
             }
-            else if (Conf.type == (int)GameLogicConstant.ActiveType.ActiveTypeNewLevel)
+            else if (Conf.type == (int)PBActivityConf.PBActivityType.NEW_LEVEL)
             {
 				SetNewLevelRewardItem(rConf, Activity, rConf.activityId, ref T);
             }
@@ -514,19 +514,19 @@ public class ActivityFrameWrapper : MonoBehaviour
         // hasGotReward flag. Later days cannot be claimed yet.
         if (Activity != null && Activity.value1 > configDay)
         {
-            gotRewardState = (int)GotRewardState.HasGotReward;
+            gotRewardState = (int)RewardStatus.Withdrawn;
             OffsetNotGet = Index;
         }
         else if (Activity != null && Activity.value1 == configDay)
         {
             if (Activity.otherView.hasGotReward)
             {
-                gotRewardState = (int)GotRewardState.HasGotReward;
+                gotRewardState = (int)RewardStatus.Withdrawn;
                 OffsetNotGet = Index;
             }
             else
             {
-                gotRewardState = (int)GotRewardState.CanGet;
+                gotRewardState = (int)RewardStatus.Available;
                 if (Offset == -1)
                 {
                     Offset = Index;
@@ -535,7 +535,7 @@ public class ActivityFrameWrapper : MonoBehaviour
         }
         else
         {
-            gotRewardState = (int)GotRewardState.CantGet;
+            gotRewardState = (int)RewardStatus.Unavailable;
         }
         string RewardDesc = GameLogicUtil.GetRewardDesc(RConf);
         ActivityRewardInfo data = new ActivityRewardInfo();
@@ -551,11 +551,11 @@ public class ActivityFrameWrapper : MonoBehaviour
     {
         int Day = int.Parse(RConf.value1);
         int gotRewardState = HasGotRewardLogin(Day, Activity);
-        if (gotRewardState == (int)GotRewardState.CanGet && Offset == -1)
+        if (gotRewardState == (int)RewardStatus.Available && Offset == -1)
         {
             Offset = Index;
         }
-        if (gotRewardState == (int)GotRewardState.HasGotReward)
+        if (gotRewardState == (int)RewardStatus.Withdrawn)
         {
             OffsetNotGet = Index;
         }
@@ -584,11 +584,11 @@ public class ActivityFrameWrapper : MonoBehaviour
     {
         int Day = int.Parse(RConf.value1);
         int gotRewardState = HasGotRewardNewLevel(Day, Activity);
-        if (gotRewardState == (int)GotRewardState.CanGet && Offset == -1)
+        if (gotRewardState == (int)RewardStatus.Available && Offset == -1)
         {
             Offset = Index;
         }
-        if (gotRewardState == (int)GotRewardState.HasGotReward)
+        if (gotRewardState == (int)RewardStatus.Withdrawn)
         {
             OffsetNotGet = Index;
         }
@@ -604,13 +604,13 @@ public class ActivityFrameWrapper : MonoBehaviour
     }
     int HasGotRewardNewLevel(int Level, view.PBViewUserActivity Activity)
     {
-        int gotRewardState = (int)GotRewardState.CantGet;
+        int gotRewardState = (int)RewardStatus.Unavailable;
         DataSysUser userData = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
         // The user level is stored from zero, while config levels start at one, hence the +1.
         // Claimed levels in valueIntArray are stored zero-based, hence the check n == Level - 1.
         if (userData.ViewUser.level + 1 >= Level)
         {
-            gotRewardState = (int)GotRewardState.CanGet;
+            gotRewardState = (int)RewardStatus.Available;
             if (Activity != null && Activity.data != null)
             {
                 if (Activity.data.entry.Count > 0 && Activity.data.entry[0] != null)
@@ -619,7 +619,7 @@ public class ActivityFrameWrapper : MonoBehaviour
 
 						if (n == Level - 1)
 						{
-							gotRewardState = (int)GotRewardState.HasGotReward;
+							gotRewardState = (int)RewardStatus.Withdrawn;
 							break;
 						}
 					}
@@ -630,14 +630,14 @@ public class ActivityFrameWrapper : MonoBehaviour
     }
     int HasGotRewardLogin(int day, view.PBViewUserActivity Activity)
     {
-        int gotRewardState = (int)GotRewardState.CantGet;
+        int gotRewardState = (int)RewardStatus.Unavailable;
         if (Activity != null)
         {
             // A row is claimable once the counted login days reach that row's day. A matching
             // entry in valueIntArray overrides this to already claimed.
             if (Activity.value1 >= day)
             {
-                gotRewardState = (int)GotRewardState.CanGet;
+                gotRewardState = (int)RewardStatus.Available;
             }
             if (Activity.data != null)
             {
@@ -650,7 +650,7 @@ public class ActivityFrameWrapper : MonoBehaviour
 						// -1 offset, unlike the level rewards.
 						if (n == day)
 						{
-							gotRewardState = (int)GotRewardState.HasGotReward;
+							gotRewardState = (int)RewardStatus.Withdrawn;
 							break;
 						}
 					}
@@ -664,14 +664,14 @@ public class ActivityFrameWrapper : MonoBehaviour
     {
         ClearPhoneItem();
         DataSysUser userData = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
-        PBActivityConf Conf = userData.GetActivityConf((int)GameLogicConstant.ActiveType.ActiveTypeMobileBind);
+        PBActivityConf Conf = userData.GetActivityConf((int)PBActivityConf.PBActivityType.MOBILE_BIND);
         if (Conf == null)
         {
             Logger.Log("Conf == null");
             return;
         }
 
-        view.PBViewUserActivity Activity = userData.GetActivity((int)GameLogicConstant.ActiveType.ActiveTypeMobileBind);
+        view.PBViewUserActivity Activity = userData.GetActivity((int)PBActivityConf.PBActivityType.MOBILE_BIND);
         Logger.Log("entry count:" + Activity.data.entry.Count);
         Logger.Log("state value1:" + Activity.value1);
         Logger.Log("state value2:" + Activity.value2);
@@ -835,10 +835,10 @@ public class ActivityFrameWrapper : MonoBehaviour
 
         DataSysUser userData = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
 
-        PBActivityConf Conf = userData.ActivityConfs.Find(e => e.type == (int)GameLogicConstant.ActiveType.ActiveTypeNewLevel);
+        PBActivityConf Conf = userData.ActivityConfs.Find(e => e.type == (int)PBActivityConf.PBActivityType.NEW_LEVEL);
         if (Conf != null)
         {
-            view.PBViewUserActivity Activity = userData.GetActivity((int)GameLogicConstant.ActiveType.ActiveTypeNewLevel);
+            view.PBViewUserActivity Activity = userData.GetActivity((int)PBActivityConf.PBActivityType.NEW_LEVEL);
             // A finished activity gets no icon. A missing user record still counts as unfinished.
             if (Activity == null || !Activity.isFinish)
             {
@@ -846,7 +846,7 @@ public class ActivityFrameWrapper : MonoBehaviour
             }
         }
 
-        Conf = userData.ActivityConfs.Find(e => e.type == (int)GameLogicConstant.ActiveType.ActiveTypeMonthcard);
+        Conf = userData.ActivityConfs.Find(e => e.type == (int)PBActivityConf.PBActivityType.MONTH_LIFE_CARD);
         if (Conf != null)
         {
             actives.Add(Conf);
@@ -889,8 +889,8 @@ public class ActivityFrameWrapper : MonoBehaviour
             {
                 // When no newbie guide is running, the last score-exchange or shooter activity in
                 // the list becomes the initial selection instead.
-                if(activityConf.type == (int)GameLogicConstant.ActiveType.ActiveTypeScoreExchange ||
-                    activityConf.type == (int)GameLogicConstant.ActiveType.ActiveTypeShooter)
+                if(activityConf.type == (int)PBActivityConf.PBActivityType.EXCHANGE_POINT_LIST ||
+                    activityConf.type == (int)PBActivityConf.PBActivityType.MANUAL_SHOOTER)
                 {
                     firstActivity = activityConf.type;
                 }
@@ -919,13 +919,13 @@ public class ActivityFrameWrapper : MonoBehaviour
         LeftTime.SetActive(false);
 
         DataSysUser userData = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
-        PBActivityConf Conf = userData.GetActivityConf((int)GameLogicConstant.ActiveType.ActiveTypeFund);
+        PBActivityConf Conf = userData.GetActivityConf((int)PBActivityConf.PBActivityType.FUND);
         if (Conf == null)
         {
             Logger.Log("Conf == null");
             return;
         }
-        view.PBViewUserActivity Activity = userData.GetActivity((int)GameLogicConstant.ActiveType.ActiveTypeFund);
+        view.PBViewUserActivity Activity = userData.GetActivity((int)PBActivityConf.PBActivityType.FUND);
         int Pos = 0;
         foreach (PBActivityRuleConf rConf in Conf.rules)
         {
@@ -956,7 +956,7 @@ public class ActivityFrameWrapper : MonoBehaviour
 
     int HasGotRewardNewLv(int Level, view.PBViewUserActivity Activity)
     {
-        int gotRewardState = (int)GotRewardState.CantGet;
+        int gotRewardState = (int)RewardStatus.Unavailable;
         if (Activity == null)
         {
             return gotRewardState;
@@ -967,7 +967,7 @@ public class ActivityFrameWrapper : MonoBehaviour
         // can be claimed.
         if (userData.ViewUser.level + 1 >= Level)
         {
-            gotRewardState = (int)GotRewardState.CanGet;
+            gotRewardState = (int)RewardStatus.Available;
             if (Activity.data != null)
             {
                 if (Activity.data.entry.Count > 0 && Activity.data.entry[0] != null)
@@ -976,7 +976,7 @@ public class ActivityFrameWrapper : MonoBehaviour
 
 						if (n == Level - 1)
 						{
-							gotRewardState = (int)GotRewardState.HasGotReward;
+							gotRewardState = (int)RewardStatus.Withdrawn;
                             break;
 						}
 					}
@@ -1002,8 +1002,8 @@ public class ActivityFrameWrapper : MonoBehaviour
         int Pos = 0;
         foreach (PBActivityRuleConf rConf in Conf.rules)
         {
-            if (Conf.type == (int)GameLogicConstant.ActiveType.ActiveTypeBuy 
-                || Conf.type == (int)GameLogicConstant.ActiveType.ActiveTypeSell)
+            if (Conf.type == (int)PBActivityConf.PBActivityType.BUY 
+                || Conf.type == (int)PBActivityConf.PBActivityType.SELL)
             {
                 AddShopItem(rConf, Pos, Activity, Conf.type);
                 Pos++;
@@ -1028,12 +1028,12 @@ public class ActivityFrameWrapper : MonoBehaviour
 
     int HasGotRewardNewVal(int Val, view.PBViewUserActivity Activity)
     {
-        int gotRewardState = (int)GotRewardState.CantGet;
+        int gotRewardState = (int)RewardStatus.Unavailable;
         if (Activity != null)
         {
             if (Activity.value1 >= Val)
             {
-                gotRewardState = (int)GotRewardState.CanGet;
+                gotRewardState = (int)RewardStatus.Available;
             }
             if (Activity.data != null)
             {
@@ -1044,7 +1044,7 @@ public class ActivityFrameWrapper : MonoBehaviour
 
 						if (n == Val)
 						{
-							gotRewardState = (int)GotRewardState.HasGotReward;
+							gotRewardState = (int)RewardStatus.Withdrawn;
                             break;
 						}
 					}
@@ -1082,7 +1082,7 @@ public class ActivityFrameWrapper : MonoBehaviour
         TimeLeft.text = GetLeftTime(Conf.endTime);
 		OtherActivityName.text = GameLogicUtil.GetTitle(Conf);
 		string activityDesc = GameLogicUtil.GetDesc(Conf);
-		if (type == (int)GameLogicConstant.ActiveType.ActiveTypeLimit) {
+		if (type == (int)PBActivityConf.PBActivityType.LIMIT) {
 			view.PBViewUserActivity Activity = userData.GetActivity(type); 
 			int limitTodayBuyNum = 0;
 			if (Activity != null) {
@@ -1109,15 +1109,15 @@ public class ActivityFrameWrapper : MonoBehaviour
         int Type = 0;
         if (T == 0)
         {
-            Type = (int)GameLogicConstant.ActiveType.ActiveTypeRechargeSpree;
+            Type = (int)PBActivityConf.PBActivityType.RECHARGE_SPREE;
         }
         else if (T == 1)
         {
-            Type = (int)GameLogicConstant.ActiveType.ActiveTypeConsumeSpree;
+            Type = (int)PBActivityConf.PBActivityType.CONSUME_SPREE;
         }
         else if (T == 2)
         {
-            Type = (int)GameLogicConstant.ActiveType.ActiveTypeNewMonth;
+            Type = (int)PBActivityConf.PBActivityType.NEW_MONTH;
         }
         DataSysUser userData = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
         PBActivityConf Conf = userData.GetActivityConf(Type);
@@ -1191,18 +1191,18 @@ public class ActivityFrameWrapper : MonoBehaviour
         RewardGrid.GetComponent<UIGrid>().repositionNow = true;
         ObjActivityReward.Add(Idx, Obj);
         int Reqval = 0;
-        int gotRewardState = (int)GotRewardState.CantGet;
+        int gotRewardState = (int)RewardStatus.Unavailable;
 
-        if (ActivityType == (int)GameLogicConstant.ActiveType.ActiveTypeRechargeSpree 
-            || RConf.activityId == (int)GameLogicConstant.ActiveType.ActiveTypeConsumeSpree)
+        if (ActivityType == (int)PBActivityConf.PBActivityType.RECHARGE_SPREE 
+            || RConf.activityId == (int)PBActivityConf.PBActivityType.CONSUME_SPREE)
         {
             Reqval = int.Parse(RConf.value1);
-            gotRewardState = (int)GotRewardState.CantGet;
+            gotRewardState = (int)RewardStatus.Unavailable;
         }
-        else if (ActivityType == (int)GameLogicConstant.ActiveType.ActiveTypeNewMonth)
+        else if (ActivityType == (int)PBActivityConf.PBActivityType.NEW_MONTH)
         {
             // New-month rows start as claimable. The other types start as not claimable.
-            gotRewardState = (int)GotRewardState.CanGet;
+            gotRewardState = (int)RewardStatus.Available;
         }
         string RewardDesc = GameLogicUtil.GetRewardDesc(RConf);
         Item.InitActivityRewardInfo(RConf.packageMessage.rewards, gotRewardState, RewardDesc, RConf, Reqval, ActivityType);
@@ -1227,7 +1227,7 @@ public class ActivityFrameWrapper : MonoBehaviour
         PBActivityConf conf = userData.GetActivityConf(activityType);
         view.PBViewUserActivity Activity = userData.GetActivity(activityType);
 
-        if (activityType == (int)GameLogicConstant.ActiveType.ActiveTypeGiftpack)
+        if (activityType == (int)PBActivityConf.PBActivityType.GIFT_PACKAGE)
         {
             // 限购几次
             GiftPackMostBuy.text = MultilanguageMgr.GetMutiText("text_1949").Replace("{0}", RConf.value1.ToString());
@@ -1306,7 +1306,7 @@ public class ActivityFrameWrapper : MonoBehaviour
             GiftPackButtonCharge.SetActive(false);
             GiftPackActivityDesc.gameObject.SetActive(false);
         }
-        else if (activityType == (int)GameLogicConstant.ActiveType.ActiveTypeDaySale)
+        else if (activityType == (int)PBActivityConf.PBActivityType.DAY_ACCUMULATE_PAY)
         {
             // 持续累积活动
             // 1 清除oncharge indicatior
@@ -1421,7 +1421,7 @@ public class ActivityFrameWrapper : MonoBehaviour
                         PBBuyActivityPackageMessage test = msg.buyActivityPackage;
                         if (test.commonResponse.success == true)
                         {
-                            int activityType = (int)GameLogicConstant.ActiveType.ActiveTypeGiftpack;
+                            int activityType = (int)PBActivityConf.PBActivityType.GIFT_PACKAGE;
                             // Rebuilds the pack list after a purchase, keeping the currently
                             // selected rule so the buy count and limit on screen refresh.
                             InitGiftPackageActivity(activityType, true);
@@ -1522,7 +1522,7 @@ public class ActivityFrameWrapper : MonoBehaviour
         HideAllActivity();
         switch (CurActivityType)
         {
-            case (int)GameLogicConstant.ActiveType.ActiveTypeFund:
+            case (int)PBActivityConf.PBActivityType.FUND:
                 // Each case shows its page before or after filling it. The phone list is cleared
                 // on pages that don't use it.
                 FundActiviy.SetActive(true);
@@ -1530,68 +1530,68 @@ public class ActivityFrameWrapper : MonoBehaviour
                 InitFundItems();
                 ClearPhoneItem();
                 break;
-            case (int)GameLogicConstant.ActiveType.ActiveTypeBuy:
-            case (int)GameLogicConstant.ActiveType.ActiveTypeSell:
+            case (int)PBActivityConf.PBActivityType.BUY:
+            case (int)PBActivityConf.PBActivityType.SELL:
                 ShopActivity.SetActive(true);
                 ClearShopItem();
                 InitShopItems(CurActivityType);
                 ClearPhoneItem();
                 break;
-            case (int)GameLogicConstant.ActiveType.ActiveTypeRechargeSpree:
+            case (int)PBActivityConf.PBActivityType.RECHARGE_SPREE:
                 ClearActivityReward();
                 BuySellActivity.SetActive(true);
                 InitActivityRewardItem(0);
                 ClearPhoneItem();
                 break;
-            case (int)GameLogicConstant.ActiveType.ActiveTypeConsumeSpree:
+            case (int)PBActivityConf.PBActivityType.CONSUME_SPREE:
                 ClearActivityReward();
                 BuySellActivity.SetActive(true);
                 InitActivityRewardItem(1);
                 ClearPhoneItem();
                 break;
-            case (int)GameLogicConstant.ActiveType.ActiveTypeNewMonth:
+            case (int)PBActivityConf.PBActivityType.NEW_MONTH:
                 ClearActivityReward();
                 BuySellActivity.SetActive(true);
                 InitActivityRewardItem(2);
                 ClearPhoneItem();
                 break;
-            case (int)GameLogicConstant.ActiveType.ActiveTypeMobileBind:
+            case (int)PBActivityConf.PBActivityType.MOBILE_BIND:
                 ClearActivityReward();
                 PhoneBillActiviy.SetActive(true);
                 InitPhoneActivityPage();
                 break;
-            case (int)GameLogicConstant.ActiveType.ActiveTypeNewLogin:
-            case (int)GameLogicConstant.ActiveType.ActiveTypeNewLevel:                
+            case (int)PBActivityConf.PBActivityType.NEW_LOGIN:
+            case (int)PBActivityConf.PBActivityType.NEW_LEVEL:                
                 ClearActivityReward();
                 NewLevelOrNewLoginActiviy.SetActive(true);
                 InitActivityRewardFrame(CurActivityType);
                 break;
-            case (int)GameLogicConstant.ActiveType.ActiveTypeGiftpack:
+            case (int)PBActivityConf.PBActivityType.GIFT_PACKAGE:
                 GiftActivity.SetActive(true);
-                InitGiftPackageActivity((int)GameLogicConstant.ActiveType.ActiveTypeGiftpack);
+                InitGiftPackageActivity((int)PBActivityConf.PBActivityType.GIFT_PACKAGE);
                 break;
-            case (int)GameLogicConstant.ActiveType.ActiveTypeDaySale:
+            case (int)PBActivityConf.PBActivityType.DAY_ACCUMULATE_PAY:
                 GiftActivity.SetActive(true);
-                InitGiftPackageActivity((int)GameLogicConstant.ActiveType.ActiveTypeDaySale);
+                InitGiftPackageActivity((int)PBActivityConf.PBActivityType.DAY_ACCUMULATE_PAY);
                 break;
-            case (int)GameLogicConstant.ActiveType.ActiveTypeMonthcard:
+            case (int)PBActivityConf.PBActivityType.MONTH_LIFE_CARD:
                 MonthCardActivity.SetActive(true);
                 InitMonthCardActivity();
                 break;
-            case (int)GameLogicConstant.ActiveType.ActiveTypeScoreExchange:
+            case (int)PBActivityConf.PBActivityType.EXCHANGE_POINT_LIST:
                 // The page is filled before it is shown.
                 InitActivityScoreExchangeFrame(CurActivityType);
                 ScoreLotteryActivity.SetActive(true);
                 break;
-            case (int)GameLogicConstant.ActiveType.ActiveTypeDiscount:
+            case (int)PBActivityConf.PBActivityType.DISCOUNT_PURCHASE:
                 BaseType.DiscountActivity.SetActive(true);
                 InitDiscountActivity();
                 break;
-            case (int)GameLogicConstant.ActiveType.ActiveTypeShooter:
+            case (int)PBActivityConf.PBActivityType.MANUAL_SHOOTER:
                 BaseType.ShooterActivity.SetActive(true);
                 InitShooterActivity();
                 break;
-            case (int)GameLogicConstant.ActiveType.ActiveTypeEmailBind:
+            case (int)PBActivityConf.PBActivityType.EMAIL_BIND:
                 EmailBindingActivity.SetActive(true);
                 EmailBindingActivity.GetComponent<BindEmailActivityWrapper>().InitUI();
                 LeftTime.SetActive(false);

@@ -118,7 +118,7 @@ public class ActivityRewardFrameWrapper : MonoBehaviour
 	{
 		switch(ActivtiyType)
 		{
-		case (int)ActivityType.SIGN_ACCUMULATED: //current checkin signe reward
+		case (int)userconfigs.PBActivityConf.PBActivityType.SIGN_ACCUMULATED: //current checkin signe reward
 		{
 			Sel1.SetActive(true);
 			
@@ -128,7 +128,7 @@ public class ActivityRewardFrameWrapper : MonoBehaviour
 			
 		}
 			break;
-		case (int)ActivityType.NEW_LEVEL: // new level reward
+		case (int)userconfigs.PBActivityConf.PBActivityType.NEW_LEVEL: // new level reward
 		{
 			Sel2.SetActive(true);
 			
@@ -137,7 +137,7 @@ public class ActivityRewardFrameWrapper : MonoBehaviour
 			Sel4.SetActive(false);
 		}
 			break;
-		case (int)ActivityType.LOGIN: // login reward
+		case (int)userconfigs.PBActivityConf.PBActivityType.LOGIN: // login reward
 		{
 			Sel3.SetActive(true);
 			
@@ -146,7 +146,7 @@ public class ActivityRewardFrameWrapper : MonoBehaviour
 			Sel4.SetActive(false);
 		}
 			break;
-		case (int)ActivityType.VIP_SIGN_ACCUMULATED: //vip sign reward
+		case (int)userconfigs.PBActivityConf.PBActivityType.VIP_SIGN_ACCUMULATED: //vip sign reward
 		{
 			Sel4.SetActive(true);
 			
@@ -187,15 +187,15 @@ public class ActivityRewardFrameWrapper : MonoBehaviour
 		{
 			// Each rule is routed by the config's type, not the rule's. A type matching none of
 			// these branches adds no row, but Index still advances.
-			if (Conf.type == (int)ActivityType.SIGN_IN)//signe   
+			if (Conf.type == (int)userconfigs.PBActivityConf.PBActivityType.SIGN_IN_ACTIVITY)//signe   
 			{
 				SetSignInRewardItem(r, activity,r.activityId,ref list);
 			}
-			if (Conf.type == (int)ActivityType.LOGIN)//login activity
+			if (Conf.type == (int)userconfigs.PBActivityConf.PBActivityType.LOGIN)//login activity
 			{
 				SetLoginRewardItem(r, activity, r.activityId,ref list);// 
 			}
-			if (Conf.type == (int)ActivityType.NEW_LEVEL)// new level activity
+			if (Conf.type == (int)userconfigs.PBActivityConf.PBActivityType.NEW_LEVEL)// new level activity
 			{
 				SetNewLevelRewardItem(r, activity, r.activityId,ref list);//
 			}
@@ -307,7 +307,7 @@ public class ActivityRewardFrameWrapper : MonoBehaviour
 			// A missing activity or empty data leaves the flag at 1, meaning claimable.
 			if (Activity != null && Activity.data != null && Activity.data.entry.Count > 0 && Activity.data.entry[0] != null)
 			{
-				int[] Array = Activity.data.entry[0].valueIntArray;
+				var Array = Activity.data.entry[0].valueIntArray;
 				foreach (var v in Array)
 				{
 					// Claimed levels are stored one lower than the rule's level. A rule for level
@@ -369,7 +369,7 @@ public class ActivityRewardFrameWrapper : MonoBehaviour
 			// even when value1 is below it.
 			if (Activity != null && Activity.data != null && Activity.data.entry.Count > 0 && Activity.data.entry[0] != null)
 			{
-				int[] Array = Activity.data.entry[0].valueIntArray;
+				var Array = Activity.data.entry[0].valueIntArray;
 				foreach (var v in Array)
 				{
 					if (v == day )
@@ -430,7 +430,7 @@ public class ActivityRewardFrameWrapper : MonoBehaviour
 	void UpdateSignTab()
 	{
 		DataSysUser dataUser = (DataSysUser)(App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER));
-		userconfigs.PBActivityConf Conf = dataUser.GetActivityConf((int)ActivityType.VIP_SIGN_ACCUMULATED);
+		userconfigs.PBActivityConf Conf = dataUser.GetActivityConf((int)userconfigs.PBActivityConf.PBActivityType.VIP_SIGN_ACCUMULATED);
 		if (Conf == null)
 		{
 			// The VIP tab is shown only when a VIP sign-in config exists.
@@ -449,7 +449,7 @@ public class ActivityRewardFrameWrapper : MonoBehaviour
 		RewardPanel.SetActive(false);
 		SignPanel.SetActive(true);
 		DataSysUser dataUser = (DataSysUser)(App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER));
-		userconfigs.PBActivityConf Conf = dataUser.GetActivityConf((int)ActivityType.SIGN_ACCUMULATED);
+		userconfigs.PBActivityConf Conf = dataUser.GetActivityConf((int)userconfigs.PBActivityConf.PBActivityType.SIGN_ACCUMULATED);
 		if (Conf == null)
 		{
 			Logger.LogError("checkin Conf == null");
@@ -524,7 +524,7 @@ public class ActivityRewardFrameWrapper : MonoBehaviour
 		RewardPanel.SetActive(false);
 		SignPanel.SetActive(true);
 		DataSysUser dataUser = (DataSysUser)(App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER));
-		userconfigs.PBActivityConf Conf = dataUser.GetActivityConf((int)ActivityType.VIP_SIGN_ACCUMULATED);
+		userconfigs.PBActivityConf Conf = dataUser.GetActivityConf((int)userconfigs.PBActivityConf.PBActivityType.VIP_SIGN_ACCUMULATED);
 		if (Conf == null)
 		{
 			Logger.LogError("vip checkin Conf == null");

@@ -192,6 +192,44 @@ public partial class AdventureHost : MonoBehaviour
     }
 
     /// <summary>
+    /// Puts the island model groups under WorldTransform, one a frame in GenLoadSequence order so
+    /// the player's island shows first, each lit by its IslandLightmapSettings entry; then the
+    /// shared art models and the lightmaps they all use.
+    /// </summary>
+    private IEnumerator LoadModels()
+    {
+        foreach (int index in GenLoadSequence())
+        {
+            yield return null;
+            GameObject group = LoadModelGroup(GetModelGroupPath(index));
+            if (group != null && index < IslandLightmapSettings.Length)
+            {
+                foreach (Renderer renderer in group.GetComponentsInChildren<Renderer>(true))
+                {
+                    renderer.lightmapIndex = IslandLightmapSettings[index].Index;
+                    renderer.lightmapScaleOffset = IslandLightmapSettings[index].ScaleOffset;
+                }
+            }
+        }
+        LoadModelGroup(PostLoadModelGroupPath);
+        yield return StartCoroutine(LoadLightmaps());
+    }
+
+    private GameObject LoadModelGroup(string path)
+    {
+        GameObject prefab = LittleEmpire2.App.ResourceMgr.LoadRes(path) as GameObject;
+        if (prefab == null)
+        {
+            Logger.LogWarning("Adventure model group not found: " + path);
+            return null;
+        }
+        GameObject group = (GameObject)Instantiate(prefab);
+        group.transform.parent = WorldTransform;
+        items.Add(group);
+        return group;
+    }
+
+    /// <summary>
     /// Copies the world transform and enabled state from the XData component when it is present.
     /// </summary>
     private void Awake()

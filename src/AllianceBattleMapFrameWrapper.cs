@@ -13,6 +13,7 @@ using LittleEmpire2.GameLogic.GameState;
 using LittleEmpire2.GameLogic.HttpMsgSender;
 using LittleEmpire2.UnityEx;
 using LittleEmpire2.Base.Util;
+using GameP.XDataLoader;
 using LittleEmpire2;
 using Assets.Scripts.GameLogic.LogicObjs.Building;
 

@@ -80,7 +80,7 @@ public class CastleFrameWrapper : MonoBehaviour
     
     public void ReturnWarriorConfirm()
     {
-        HttpCrusadeSender.SendPBCrusadeChangeStatusMessage( (int)CrusadeOptType.CRUSADE_RETURN, null, null);	
+        HttpCrusadeSender.SendPBCrusadeChangeStatusMessage( (int)ECrusadeStatus.ECrusadeStatus_NOT_STARTED, null, null);	
         App.Game.GUIFrameMgr.DeActive((int)GameFrameID.CommonDialogFrame, false);
         App.Game.GUIFrameMgr.DeActive((int)GameFrameID.CastleFrame, false);
 	}

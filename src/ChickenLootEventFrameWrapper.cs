@@ -68,15 +68,15 @@ public class ChickenLootEventFrameWrapper : MonoBehaviour
             reward.SetActive(true);
             int type = lootEvent.lootItems[i];
             int count = lootEvent.lootItems[i + 1];
-            if (type == (int)GlobalType.gold)
+            if (type == (int)GlobalType.Gold)
             {
                 reward.GetComponent<UISprite>().spriteName = "icon_gold";
             }
-            if (type == (int)GlobalType.blstamina)
+            if (type == (int)GlobalType.PlayerXP)
             {
                 reward.GetComponent<UISprite>().spriteName = "icon_fatigue";
             }
-            if (type == (int)GlobalType.arenaCoin || type == (int)GlobalType.allianceCoin)
+            if (type == (int)GlobalType.Mojo || type == (int)GlobalType.BindMojo)
             {
                 reward.GetComponent<UISprite>().spriteName = "icon_mojo";
             }

@@ -89,11 +89,11 @@ public class CreateNameFrameWrapper : MonoBehaviour
 		// UserMojo decides which set-name request is sent; only an empty name is rejected here.
 		if (!CreateNameFrame.Instance.UserMojo)
         {
-            HttpMsgSender.Http_Login_Sender.SendSetNameRequest(Name);
+            LittleEmpire2.GameLogic.HttpMsgSender.Http_Login_Sender.SendSetNameRequest(Name);
         }
         else
         {
-            HttpMsgSender.Http_Login_Sender.SendMojoSetNameRequest(Name);
+            LittleEmpire2.GameLogic.HttpMsgSender.Http_Login_Sender.SendMojoSetNameRequest(Name);
         }
 
 	}

@@ -49,7 +49,7 @@ public class CrusadeConfirmFrameWrapper : MonoBehaviour {
 		else {
 			buffIcon.spriteName = buff.icon;
 			buffIcon.MarkAsChanged();
-			buffIcon.gameObject.AddComponent<QuickShowItemInfo>().Init(buff.gid);
+			buffIcon.gameObject.AddComponent<QuickShowItemInfo>().Init(buff.gid, 0);
 			// The remaining-duration label only shows for bonuses with a positive lastTime, though
 			// its text is always set.
 			buffLiftTime.gameObject.SetActive(buff.lastTime > 0);

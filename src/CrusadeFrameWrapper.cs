@@ -301,10 +301,11 @@ public class CrusadeFrameWrapper : MonoBehaviour {
 		PBViewCrusade info = ds.ViewUser.crusade;
 		// The info == null branch can't be reached after the check above, so the tab depends only
 		// on whether stage is 0.
+		// Castle tab 1 lists the soldiers at home, tab 6 the crusade's soldiers.
 		if (info == null || info.currentStage == 0)
-			CastleFrame.Instance.CurrentTab = (int)ArmyType.RegularArmy;
+			CastleFrame.Instance.CurrentTab = 1;
 		else
-			CastleFrame.Instance.CurrentTab = (int)ArmyType.CrusadeArmy;
+			CastleFrame.Instance.CurrentTab = 6;
 		App.Game.GUIFrameMgr.Active((int)((int)GameFrameID.CastleFrame));
 	}
 	
@@ -422,13 +423,13 @@ public class CrusadeFrameWrapper : MonoBehaviour {
 
 	public void ReturnWarriorConfirm()
 	{
-		HttpCrusadeSender.SendPBCrusadeChangeStatusMessage(CrusadeStatus.eCrusadeStatusNotStarted, null, null);
+		HttpCrusadeSender.SendPBCrusadeChangeStatusMessage((int)ECrusadeStatus.ECrusadeStatus_NOT_STARTED, null, null);
 		App.Game.GUIFrameMgr.DeActive((int)GameFrameID.CrusadeConfirmFrame);
 	}
 
 	public void ResetConfirm()
 	{
-		HttpCrusadeSender.SendPBCrusadeChangeStatusMessage(CrusadeStatus.eCrusadeStatusResetting, null, null);
+		HttpCrusadeSender.SendPBCrusadeChangeStatusMessage((int)ECrusadeStatus.ECrusadeStatus_RESETTING, null, null);
 		App.Game.GUIFrameMgr.DeActive((int)GameFrameID.CrusadeConfirmFrame);
 	}
 
@@ -506,7 +507,7 @@ public class CrusadeFrameWrapper : MonoBehaviour {
 
 	public void StartConfirm()
 	{
-		HttpCrusadeSender.SendPBCrusadeChangeStatusMessage(CrusadeStatus.eCrusadeStatusInProgress, null, null);
+		HttpCrusadeSender.SendPBCrusadeChangeStatusMessage((int)ECrusadeStatus.ECrusadeStatus_IN_PROGRESS, null, null);
 		App.Game.GUIFrameMgr.DeActive((int)GameFrameID.CrusadeConfirmFrame);
 	}
 	

@@ -116,10 +116,9 @@ public class CrusadeResultFrameWrapper : UnityEngine.MonoBehaviour
             gobj.transform.parent = this.BuffGrid.transform;
             gobj.transform.ResetLocalTRS();
 
-            // Each buff tile shows its info when tapped, keyed by the bonus id and the
-            // crusade-bonus item type.
-            gobj.AddComponent<QuickShowItemInfo>().Init(buffs[i],ItemAssistant.TYPE_CRUSADE_BONUS);
             var bonusConf = App.Game.ConfigureMgr.GetCrusadeBonusConf(buffs[i]);
+            // Each buff tile shows its bonus item's info when tapped.
+            gobj.AddComponent<QuickShowItemInfo>().Init(bonusConf.gid, 0);
             gobj.transform.FindChild("Icon").GetComponent<UISprite>().spriteName = bonusConf.icon;
             // A lastTime of zero or less leaves the count label empty instead of showing 0.
             gobj.transform.FindChild("CountLabel").GetComponent<UILabel>().text = bonusConf.lastTime > 0 ? bonusConf.lastTime.ToString() : string.Empty;
@@ -146,7 +145,7 @@ public class CrusadeResultFrameWrapper : UnityEngine.MonoBehaviour
 		    ButtonLabel.text=MultilanguageMgr.GetMutiText("text_1011");
 		}
         // Battle-record views get a fixed title. Every other view shows the current wave number.
-        if (receiveRewardFrame.ViewType == GlobalType.ENUM_REWARD_VIEW_TYPE_CRUSADE_BATTLE_RECORD)
+        if (receiveRewardFrame.ViewType == (int)ReceiveRewardFrame.VIEW_TYPE.ARENA)
         {
             LabelTitle.text = MultilanguageMgr.GetMutiText("text_751");
             LabelTitleShadow.text = MultilanguageMgr.GetMutiText("text_751");

@@ -25,7 +25,7 @@ public class CrusadeRewardItem : MonoBehaviour {
 
         // Old items are deactivated before destruction so the Reposition below skips them, since
         // Destroy only takes effect at frame end.
-        Radical.DeactivateChildren(rewardGrid);
+        Radical.DeactivateChildren(rewardGrid.transform);
         NGUITools.DestroyChildren(rewardGrid.transform);
 
         // wave is zero-based, so wave 0 is shown as 1.

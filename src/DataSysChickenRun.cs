@@ -71,7 +71,7 @@ public class DataSysChickenRun : LittleEmpire2.GameLogic.DataSystem.DataSys
 			// passes over them.
 			App.Game.GUIFrameMgr.PushStoreFrame();
 
-			GameState.Battle3DState.EnterBattle(GameState.EBattle3DType.eChickRunHelpFriendEmbattle, null, true);
+			LittleEmpire2.GameLogic.GameState.Battle3DState.EnterBattle(LittleEmpire2.GameLogic.GameState.EBattle3DType.eChickRunHelpFriendEmbattle, null, true);
 		}, FightHeroPrepareFrame.EPrepareType.eChickenDefence);
 	}
 	#endregion

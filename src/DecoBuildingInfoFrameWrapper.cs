@@ -53,7 +53,7 @@ public class DecoBuildingInfoFrameWrapper : UnityEngine.MonoBehaviour
     /// </summary>
     private void RefreshDecoUI()
     {
-        var dataComp = SelBuilding.GetComp(GlobalType.COMP_BUILDING_SAMPLE_DATA) as SampleBuildingDataComp;
+        var dataComp = SelBuilding.GetComp(LogicObjCompID.COMPID_BUILDINGDATA) as SampleBuildingDataComp;
         this.Grid.gameObject.SetActive(true);
         var buildingConf = App.Game.ConfigureMgr.GetBuildingConf(dataComp.BuildingData.type);
         if (buildingConf != null)
@@ -92,7 +92,7 @@ public class DecoBuildingInfoFrameWrapper : UnityEngine.MonoBehaviour
     /// </summary>
     public void RefreshCommonUI()
     { 
-		var dataComp = SelBuilding.GetComp(GlobalType.COMP_BUILDING_SAMPLE_DATA) as SampleBuildingDataComp;
+		var dataComp = SelBuilding.GetComp(LogicObjCompID.COMPID_BUILDINGDATA) as SampleBuildingDataComp;
         //显示资源图标用
         var upgradeConfig = App.Game.ConfigureMgr.GetBuildingUpgradeConf(dataComp.BuildingData.type, dataComp.BuildingData.level);
         if (upgradeConfig != null)
@@ -112,7 +112,7 @@ public class DecoBuildingInfoFrameWrapper : UnityEngine.MonoBehaviour
     /// </summary>
     private void RefreshResidenceUI()
     {
-        var dataComp = SelBuilding.GetComp(GlobalType.COMP_BUILDING_SAMPLE_DATA) as SampleBuildingDataComp;
+        var dataComp = SelBuilding.GetComp(LogicObjCompID.COMPID_BUILDINGDATA) as SampleBuildingDataComp;
         this.Grid.gameObject.SetActive(true);
         var buildingConf = App.Game.ConfigureMgr.GetBuildingConf(dataComp.BuildingData.type);
         if (buildingConf != null)
@@ -138,7 +138,7 @@ public class DecoBuildingInfoFrameWrapper : UnityEngine.MonoBehaviour
     private void RefreshGoldUI()
     {
         GoldItem.SetActive(true);
-        var dataComp = SelBuilding.GetComp(GlobalType.COMP_BUILDING_SAMPLE_DATA) as SampleBuildingDataComp;
+        var dataComp = SelBuilding.GetComp(LogicObjCompID.COMPID_BUILDINGDATA) as SampleBuildingDataComp;
         var buildingConf = App.Game.ConfigureMgr.GetBuildingConf(dataComp.BuildingData.type);
 
         // Placeholders are filled by string replacement rather than string.Format, so text that
@@ -165,7 +165,7 @@ public class DecoBuildingInfoFrameWrapper : UnityEngine.MonoBehaviour
     private void RefreshSoldierUI()
     {
         this.SoldierItem.SetActive(true);
-        var dataComp = SelBuilding.GetComp(GlobalType.COMP_BUILDING_SAMPLE_DATA) as SampleBuildingDataComp;
+        var dataComp = SelBuilding.GetComp(LogicObjCompID.COMPID_BUILDINGDATA) as SampleBuildingDataComp;
         var upgradeConfig = App.Game.ConfigureMgr.GetBuildingUpgradeConf(dataComp.BuildingData.type, dataComp.BuildingData.level);
         this.SSpace.text = upgradeConfig.produceSoldierCount.ToString();
 
@@ -196,7 +196,7 @@ public class DecoBuildingInfoFrameWrapper : UnityEngine.MonoBehaviour
     private void RefreshSoldierUpgradeUI()
     {
         this.SoldierUpgradeItem.SetActive(true);
-        var dataComp = SelBuilding.GetComp(GlobalType.COMP_BUILDING_SAMPLE_DATA) as SampleBuildingDataComp;
+        var dataComp = SelBuilding.GetComp(LogicObjCompID.COMPID_BUILDINGDATA) as SampleBuildingDataComp;
         var dataSys = (DataSysWarrior)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_WARRIOR);
         // Only the first production entry decides which soldier type is shown.
         var curSoldierType = dataComp.BuildingData.productions[0].production;
@@ -233,48 +233,48 @@ public class DecoBuildingInfoFrameWrapper : UnityEngine.MonoBehaviour
         this.SoldierItem.SetActive(false);
         this.SoldierUpgradeItem.SetActive(false);
 
-        var dataComp = SelBuilding.GetComp(GlobalType.COMP_BUILDING_SAMPLE_DATA) as SampleBuildingDataComp;
+        var dataComp = SelBuilding.GetComp(LogicObjCompID.COMPID_BUILDINGDATA) as SampleBuildingDataComp;
         // The decoration check comes first, so decoration types never reach the other branches.
-        if (dataComp.BuildingData.type.IsDecoBuilding())
+        if (((GlobalType)dataComp.BuildingData.type).IsDecoBuilding())
         {
             RefreshDecoUI();//装饰用
         }
-        else if (dataComp.BuildingData.type == GlobalType.BUILDING_ID_GOLD_MINE)//黄金矿
+        else if (dataComp.BuildingData.type == (int)GlobalType.Goldmine)//黄金矿
         {
-            if (dataComp.BuildingData.status == GlobalType.BUILDING_WORK_STATUS_NORMAL)//工作中
+            if (dataComp.BuildingData.status == 0)//工作中
             {
                 RefreshGoldUI();
             }
         }
-        else if (dataComp.BuildingData.type == GlobalType.BUILDING_ID_RESIDENCE)//居住
+        else if (dataComp.BuildingData.type == (int)GlobalType.Residence)//居住
         {
-            if (dataComp.BuildingData.status == GlobalType.BUILDING_WORK_STATUS_NORMAL)//工作中
+            if (dataComp.BuildingData.status == 0)//工作中
             {
                 RefreshResidenceUI();
             }
         }
-        else if (dataComp.BuildingData.type == GlobalType.BUILDING_ID_INFANTRY_CAMP ||
-                 dataComp.BuildingData.type == GlobalType.BUILDING_ID_CAVALRY_CAMP)//步兵营 骑兵营
+        else if (dataComp.BuildingData.type == (int)GlobalType.Barracks ||
+                 dataComp.BuildingData.type == (int)GlobalType.ElfTreeHouse)//步兵营 骑兵营
         {
             // An idle camp (normal status) shows the idle section; a camp that is producing lists
             // its queue.
-            if (dataComp.BuildingData.status == GlobalType.BUILDING_WORK_STATUS_NORMAL)//工作中
+            if (dataComp.BuildingData.status == 0)//工作中
             {
                 RefreshIdleUI();
             }
-            else if (dataComp.BuildingData.status == GlobalType.BUILDING_WORK_STATUS_PRODUCE)
+            else if (dataComp.BuildingData.status == 2)
             {
                 RefreshSoldierUI();
             }
         }
-        else if (dataComp.BuildingData.type == GlobalType.BUILDING_ID_INFANTRY_CAMP_UPGRADE || 
-            dataComp.BuildingData.type==GlobalType.BUILDING_ID_CAVALRY_CAMP_UPGRADE)//步兵营突破 骑兵营突破
+        else if (dataComp.BuildingData.type == (int)GlobalType.TrainingInstitute || 
+            dataComp.BuildingData.type==(int)GlobalType.Knowledgetrees)//步兵营突破 骑兵营突破
         {
-            if (dataComp.BuildingData.status == GlobalType.BUILDING_WORK_STATUS_NORMAL)//工作中
+            if (dataComp.BuildingData.status == 0)//工作中
             {
                 RefreshIdleUI();
             }
-            else if (dataComp.BuildingData.status == GlobalType.BUILDING_WORK_STATUS_PRODUCE)
+            else if (dataComp.BuildingData.status == 2)
             {
                 RefreshSoldierUpgradeUI();
             }

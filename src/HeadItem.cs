@@ -5,7 +5,6 @@ using LittleEmpire2.GameLogic.UI;
 using LittleEmpire2.GameLogic.HttpMsgSender;
 using config;
 using LittleEmpire2.GameLogic.UI.Utils;
-using userMessage;
 
 /// <summary>
 /// One choice in the face picker; clicking it makes its icon the player's avatar.

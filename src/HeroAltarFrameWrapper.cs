@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using view;
 using LittleEmpire2;
 using LittleEmpire2.GameLogic.UI;
-using Utils;
 using LittleEmpire2.GameLogic.UI.Utils;
 using LittleEmpire2.GameLogic.DataSystem;
 using ProtoBuf;

@@ -1,4 +1,3 @@
-using OccupyWarCommon;
 using UnityEngine;
 using LittleEmpire2;
 using LittleEmpire2.GameLogic.DataSystem;

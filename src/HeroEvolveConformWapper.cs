@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using LittleEmpire2;
-using LittleEmpire2.Procedure;
 using LittleEmpire2.GameLogic;
 using LittleEmpire2.Base.ResMgr;
 using LittleEmpire2.GameLogic.DataSystem;

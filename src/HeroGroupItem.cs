@@ -3,7 +3,6 @@ using LittleEmpire2;
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.UI.LogicFrame;
 using LittleEmpire2.GameLogic.UI;
-using LittleEmpire2.GameLogic.UI.Common;
 
 /// <summary>
 /// Shows a hero's name and four group-bonus name/description pairs. Each pair is reset to hidden

@@ -1,7 +1,6 @@
 using UnityEngine;
 using rpc;
 using LittleEmpire2;
-using LittleEmpire2.App;
 using LittleEmpire2.GameLogic.UI;
 using LittleEmpire2.GameLogic.DataSystem;
 using config;
@@ -37,10 +36,10 @@ public class HeroRankInfoItem : MonoBehaviour {
 		uid = data.userId;
 		heroGid = data.gid;
 		
-		DataSysUser d=Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
+		DataSysUser d=App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
 		Icon.RefreshHero(data.gid, 0, 0f, 0f, false, data.upgrade, data.star);
 		
-		PBWarriorItemConf pc = Game.ConfigureMgr.GetWarriorConf(data.gid);
+		PBWarriorItemConf pc = App.Game.ConfigureMgr.GetWarriorConf(data.gid);
 		HeroName.text = MultilanguageMgr.GetMutiText(pc.nameId);
 		Level.text = "lv." + (data.heroLevel + 1);
 

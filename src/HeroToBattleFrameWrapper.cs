@@ -8,15 +8,12 @@ using LBE.Ralrorex;
 using LBE.Utils;
 using LittleEmpire2;
 using LittleEmpire2.Base.Util;
-using LittleEmpire2.Configs;
-using LittleEmpire2.Data;
 using LittleEmpire2.GameLogic;
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.UI;
 using LittleEmpire2.GameLogic.UI.Utils;
 using UnityEngine;
 using view;
-using GemInfo = LittleEmpire2.GameLogic.UI.GemInfo;
 
 
 /// <summary>

@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using LittleEmpire2.GameLogic.Utils;
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.UI.Utils;
 using LittleEmpire2.Base;
@@ -9,7 +8,6 @@ using rpc;
 using view;
 using LittleEmpire2.GameLogic.LogicObjs;
 using userconfigs;
-using LittleEmpire2.GameLogic.Resource;
 using LittleEmpire2.GameLogic.UI.LogicFrame;
 
 /// <summary>

@@ -4,7 +4,6 @@ using LittleEmpire2;
 using LittleEmpire2.GameLogic.UI.LogicFrame;
 using LittleEmpire2.GameLogic;
 using LittleEmpire2.GameLogic.DataSystem;
-using LittleEmpire2.GameLogic.DataSystem.UIData;
 using LittleEmpire2.Base;
 using System.Collections.Generic;
 using userconfigs;

@@ -3,17 +3,12 @@ using LittleEmpire2;
 using System;
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic;
-using LittleEmpire2.GameLogic.DataSystem.UIData;
 using view;
 using userconfigs;
 using rpc;
 using LittleEmpire2.Base;
 using LittleEmpire2.GameLogic.UI.LogicFrame;
 using LittleEmpire2.GameLogic.UI.Utils;
-using ALNOTOCodec;
-using ALNOTOCodec.Optimizer;
-using LittleEmpire2.GameLogic.Resource;
-using InputUtils = LittleEmpire2.Base.InputUtils;
 using LittleEmpire2.GameLogic.UI;
 public class IntegralShopItem : MonoBehaviour
 {

@@ -1,9 +1,7 @@
 using UnityEngine;
-using DataModel;
 using LittleEmpire2.GameLogic.UI.Utils;
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2;
-using protobuf;
 
 public class ItemBackground : MonoBehaviour
 {

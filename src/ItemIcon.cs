@@ -1,8 +1,6 @@
 using UnityEngine;
-using DataModel;
 using LittleEmpire2.GameLogic.UI.Utils;
 using LittleEmpire2;
-using protobuf;
 using config;
 
 public class ItemIcon : MonoBehaviour

@@ -1,4 +1,3 @@
-using LittleEmpire2.GameLogic.DataSystem.UIData;
 using LittleEmpire2.GameLogic.UI.Utils;
 using UnityEngine;
 

@@ -1,16 +1,9 @@
 using UnityEngine;
 using App = LittleEmpire2.App;
 using MultilanguageMgr = LittleEmpire2.MultilanguageMgr;
-using DataType = LittleEmpire2.GameLogic.DataType;
-using GameCore = LittleEmpire2.GameLogic.GameCore;
-using CommonLogic = LittleEmpire2.GameLogic.CommonLogic;
-using DataLib = LittleEmpire2.GameLogic.DataLib;
 using DataSystem = LittleEmpire2.GameLogic.DataSystem;
-using ItemLib = LittleEmpire2.GameLogic.ItemLib;
 using UICommon = LittleEmpire2.GameLogic.UI.UICommon;
-using GUIFrameCommonData = LittleEmpire2.GameLogic.UI.GUIFrameCommonData;
 using MessageBoxFrame = LittleEmpire2.GameLogic.UI.MessageBoxFrame;
-using UIInputCheckFrame = LittleEmpire2.GameLogic.UI.UIInputCheckFrame;
 using UtilsHelp = LittleEmpire2.GameLogic.UI.Utils.UIUtils;
 
 /// <summary>

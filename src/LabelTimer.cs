@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Collections;
 using UnityEngine;
 
-using LittleEmpire2.GameLogic.Utils;
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.UI.Utils;
 using LittleEmpire2.Base;
@@ -11,7 +10,6 @@ using rpc;
 using view;
 using LittleEmpire2.GameLogic.LogicObjs;
 using userconfigs;
-using LittleEmpire2.GameLogic.LogicObjs.Plants;
 
 /// <summary>
 /// Counts down to an end time in milliseconds, refreshing the label about once a second and firing

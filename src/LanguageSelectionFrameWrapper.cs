@@ -3,19 +3,10 @@ using System.Collections.Generic;
 
 using UnityEngine;
 
-using GameCore = LittleEmpire2.GameLogic.GameCore;
 using view;
-using ItemLib = LittleEmpire2.GameLogic.ItemLib;
-using CommonLogic = LittleEmpire2.GameLogic.CommonLogic;
 using DataSystem = LittleEmpire2.GameLogic.DataSystem;
-using DataLib = LittleEmpire2.GameLogic.DataLib;
-using UIResLoader = LittleEmpire2.GameLogic.UI.UIResLoader;
-using UITable = LittleEmpire2.GameLogic.UI.UITable;
 using UICommon = LittleEmpire2.GameLogic.UI.UICommon;
-using GUIFrameCommonData = LittleEmpire2.GameLogic.UI.GUIFrameCommonData;
 using MessageBoxFrame = LittleEmpire2.GameLogic.UI.MessageBoxFrame;
-using MultilanguageHelp = LittleEmpire2.UI.Help.MultilanguageHelp;
-using UIBaseConfigure = LittleEmpire2.GameLogic.UI.UIBaseConfigure;
 using LittleEmpire2;
 using LittleEmpire2.UnityEx;
 using LittleEmpire2.GameLogic.DataSystem;

@@ -2,7 +2,6 @@ using UnityEngine;
 using System;
 using LittleEmpire2;
 using LittleEmpire2.GameLogic.UI.Utils;
-using LittleEmpire2.App;
 using LittleEmpire2.GameLogic.DataSystem;
 
 /// <summary>

@@ -1,5 +1,4 @@
 using LittleEmpire2;
-using LittleEmpire2.App;
 using LittleEmpire2.GameLogic.HttpMsgSender;
 using LittleEmpire2.GameLogic.UI;
 using LittleEmpire2.GameLogic.UI.LogicFrame;

@@ -6,8 +6,6 @@ using LittleEmpire2.GameLogic;
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.Base.Util;
 using LittleEmpire2.GameLogic.UI;
-using LittleEmpire2.GameLogic.UI.MsgBox;
-using LittleEmpire2.GameLogic.UI.Event;
 using LittleEmpire2.Base.Sound;
 using LittleEmpire2.GameLogic.Controller;
 using NSpeex;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using LittleEmpire2.App;
 
 /// <summary>
 /// Empty lifecycle methods; only OnFinished acts, by deactivating the frame with this FrmId.
@@ -24,7 +23,7 @@ public class MessageBoxCloseAnim : MonoBehaviour
 
     private void OnFinished()
     {
-        Game.GUIFrameMgr.DeActive(FrmId, false);
+        LittleEmpire2.App.Game.GUIFrameMgr.DeActive(FrmId, false);
     }
 
     private void Start()

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using LittleEmpire2;
 using LittleEmpire2.GameLogic.UI;
-using system_elements;
 using LittleEmpire2.GameLogic.DataSystem;
 using userconfigs;
 using UnityEngine;

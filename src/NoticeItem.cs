@@ -2,15 +2,12 @@ using UnityEngine;
 
 using LittleEmpire2;
 using LittleEmpire2.GameLogic.DataSystem;
-using LittleEmpire2.GameLogic.DataSystem.UIData;
 using rpc;
 using LittleEmpire2.GameLogic.UI.LogicFrame;
 using LittleEmpire2.GameLogic;
 using LittleEmpire2.GameLogic.UI;
 using LittleEmpire2.GameLogic.UI.Utils;
-using LittleEmpire2.GameLogic.Utils;
 using view;
-using ALNOTOCodec;
 using System;
 
 public class NoticeItem : MonoBehaviour {

@@ -1,4 +1,3 @@
-using LittleEmpire2.App;
 
 /// <summary>
 /// Disables its own collider on click and re-enables it once more than five seconds have passed,

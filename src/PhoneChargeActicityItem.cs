@@ -1,8 +1,6 @@
 using LittleEmpire2.GameLogic.UI;
 using LittleEmpire2.GameLogic.UI.Utils;
 using config;
-using LittleEmpire2.GameLogic.WebMsgSender;
-using LittleEmpire2.App;
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2;
 using LittleEmpire2.GameLogic.HttpMsgSender;
@@ -47,7 +45,7 @@ public class PhoneChargeActicityItem : UnityEngine.MonoBehaviour {
         maxValue = max;
         state = st;
         entryData = activityEntry;
-        DataSysUser User = Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
+        DataSysUser User = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
         Title.text = title;
         // State decides the button look before the per-key branch below, which may overwrite the
         // label or hide the button again.
@@ -133,7 +131,7 @@ public class PhoneChargeActicityItem : UnityEngine.MonoBehaviour {
             }
         } else if (activityIndex == 2) {
             if (state == (int)PhoneChargeActivityState.IsActive) {
-                DataSysUser User = Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
+                DataSysUser User = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
                 var activity = User.GetActivity((int)GameConsts.GuildActivity.RecruitFriend);
                 // Throws if no entry has key "2", and int.Parse throws on a non-numeric key.
                 var entry = activity.data.entry.Find(e => int.Parse(e.key) == 2);
@@ -151,13 +149,13 @@ public class PhoneChargeActicityItem : UnityEngine.MonoBehaviour {
         } else if (activityIndex == 3) {
             if (state == (int)PhoneChargeActivityState.IsActive) {
                 ActivityRewardFrame.Instance.IsSignActivity = true;
-                Game.GUIFrameMgr.Active((int)GameFrameID.TaskCompleteFrame);
+                App.Game.GUIFrameMgr.Active((int)GameFrameID.TaskCompleteFrame);
             } else if (state == (int)PhoneChargeActivityState.CompleteaWithNoCharge) {
                 HttpActivitySender.SendCompletePhoneChargeActivityMessage(activityIndex, FunButton);
             }
         } else if (activityIndex == 4) {
             if (state == (int)PhoneChargeActivityState.IsActive) {
-                Game.GUIFrameMgr.Active((int)GameFrameID.GoToEvaluateGUIFrame);
+                App.Game.GUIFrameMgr.Active((int)GameFrameID.GoToEvaluateGUIFrame);
             } else if (state == (int)PhoneChargeActivityState.CompleteaWithNoCharge) {
                 HttpActivitySender.SendCompletePhoneChargeActivityMessage(activityIndex, FunButton);
             }

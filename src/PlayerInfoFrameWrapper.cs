@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Text;
 
 using LittleEmpire2;
-using LittleEmpire2.Base.AppFramework;
 using LittleEmpire2.Base.Util;
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.UI;

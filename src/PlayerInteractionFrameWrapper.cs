@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 
 using LittleEmpire2;
-using LittleEmpire2.Base.AppFramework;
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.UI;
 using LittleEmpire2.GameLogic.UI.Utils;

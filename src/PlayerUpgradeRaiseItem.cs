@@ -1,5 +1,4 @@
 using LittleEmpire2.GameLogic.UI.Utils;
-using LittleEmpire2.App;
 using LittleEmpire2.GameLogic.DataSystem;
 using config;
 

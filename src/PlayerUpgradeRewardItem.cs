@@ -1,5 +1,4 @@
 using LittleEmpire2.GameLogic.UI.Utils;
-using LittleEmpire2.App;
 using LittleEmpire2.GameLogic.DataSystem;
 using view;
 using UnityEngine;
@@ -41,8 +40,8 @@ public class PlayerUpgradeRewardItem : UnityEngine.MonoBehaviour {
         // Glyph fragments get the icon of the whole glyph, looked up through the fragment's
         // glyphId.
         if (type.IsGlyphFragment()) {
-            var pieceConf = Game.ConfigureMgr.GetGlyphFragmentConf(reward.type);
-            var conf = Game.ConfigureMgr.GetGlyphConf(pieceConf.glyphId);
+            var pieceConf = LittleEmpire2.App.Game.ConfigureMgr.GetGlyphFragmentConf(reward.type);
+            var conf = LittleEmpire2.App.Game.ConfigureMgr.GetGlyphConf(pieceConf.glyphId);
             UIUtils.SetGlyphIconInfo(conf, SpriteIcon, GlyphSpeBoard, GlyphSpeIcon);
         }
     }

@@ -1,8 +1,5 @@
 using UnityEngine;
 using System;
-using LittleEmpire2.Common.BinaryResources;
-using LittleEmpire2.GameLogic.Logic;
-using LittleEmpire2.Network;
 using view;
 using LittleEmpire2.UnityEx;
 

@@ -1,5 +1,4 @@
 using UnityEngine;
-using LittleEmpire2.App;
 using LittleEmpire2.GameLogic.UI;
 
 /// <summary>
@@ -96,14 +95,14 @@ public class QuickButton : MonoBehaviour
         // Receivers other than the two handled here send nothing.
         if (receiver == XDataQuickButton.Receiver.GUIFrameMgr)
         {
-            Game.GUIFrameMgr.GUIMsgMgr.SendMsg(new GUIMsg(functionName));
+            LittleEmpire2.App.Game.GUIFrameMgr.GUIMsgMgr.SendMsg(new GUIMsg(functionName));
 
         }
         else if (receiver == XDataQuickButton.Receiver.UIRoot)
         {
             // Sent through the message manager with a null parameter; a missing handler is not an
             // error.
-            Game.GUIFrameMgr.GUIMsgMgr.SendMsg(new GUISendUpwardsMsg(gameObject, functionName, null, SendMessageOptions.DontRequireReceiver));
+            LittleEmpire2.App.Game.GUIFrameMgr.GUIMsgMgr.SendMsg(new GUISendUpwardsMsg(gameObject, functionName, null, SendMessageOptions.DontRequireReceiver));
         }
     }
 

@@ -1,5 +1,4 @@
 using UnityEngine;
-using LittleEmpire2.App;
 using LittleEmpire2.GameLogic.UI;
 
 /// <summary>
@@ -92,7 +91,7 @@ public class QuickIntMessage : MonoBehaviour
         // There is no receiver choice: messages always go upwards through the message manager with
         // param, and a missing handler is not an error.
         if (!string.IsNullOrEmpty(functionName))
-            Game.GUIFrameMgr.GUIMsgMgr.SendMsg(new GUISendUpwardsMsg(gameObject, functionName, param, SendMessageOptions.DontRequireReceiver));
+            LittleEmpire2.App.Game.GUIFrameMgr.GUIMsgMgr.SendMsg(new GUISendUpwardsMsg(gameObject, functionName, param, SendMessageOptions.DontRequireReceiver));
     }
 
     #endregion Event Triggers

@@ -6,7 +6,6 @@ using LittleEmpire2.GameLogic;
 using LittleEmpire2.GameLogic.UI;
 using view;
 using LittleEmpire2.GameLogic.DataSystem;
-using LittleEmpire2.GameLogic.Login;
 
 /// <summary>
 /// Quick-login screen: shows the version, notices, a register hint, and the account, player and

@@ -1,5 +1,4 @@
 using UnityEngine;
-using LittleEmpire2.App;
 using LittleEmpire2.GameLogic.UI;
 
 /// <summary>
@@ -105,7 +104,7 @@ public class QuickParamButton : MonoBehaviour
             receiverMsg._float = _float;
             receiverMsg._string = _string;
 
-            Game.GUIFrameMgr.GUIMsgMgr.SendMsg(receiverMsg);
+            LittleEmpire2.App.Game.GUIFrameMgr.GUIMsgMgr.SendMsg(receiverMsg);
         }
         else if (receiver == XDataQuickParamButton.Receiver.UIRoot)
         {

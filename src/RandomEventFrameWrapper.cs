@@ -6,12 +6,10 @@ using LittleEmpire2.GameLogic;
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.UI;
 using LittleEmpire2.GameLogic.UI.LogicFrame;
-using LittleEmpire2.Data;
 using LittleEmpire2.GameLogic.UI.FrameAssistantScript;
 using LittleEmpire2.UnityEx;
 using LittleEmpire2.GameLogic.LogicObjs;
 using view;
-using LittleEmpire2.GameLogic.Battle;
 
 /// <summary>
 /// Random-events panel, with slot 0 for the black market, 1 for the mystery chest and 2 for the

@@ -1,6 +1,5 @@
 using LittleEmpire2.GameLogic.UI;
 using LittleEmpire2.GameLogic.GameState;
-using LittleEmpire2.App;
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2;
 using config;
@@ -27,7 +26,7 @@ public class RecentServerItem : UnityEngine.MonoBehaviour {
     private void InitiateByData(object data) {
         userServerInfo = (view.PBViewUserServerInfo)data;
 
-        var GameState = Game.DataSysMgr.GetDataSys((int)DataSysID.DS_LOCAL_ACCOUNT) as DataSysLocalAccount;
+        var GameState = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_LOCAL_ACCOUNT) as DataSysLocalAccount;
 
         // Throws if serverIdInt is not a key of serverLists.
         var server = GameState.serverLists[userServerInfo.serverIdInt];
@@ -56,7 +55,7 @@ public class RecentServerItem : UnityEngine.MonoBehaviour {
     private void OnClick() {
         QuickParamMsg msg = new QuickParamMsg("SelectServer");
         msg._int = (userServerInfo.serverIdInt);
-        Game.GUIFrameMgr.GUIMsgMgr.SendMsg(msg);
+        App.Game.GUIFrameMgr.GUIMsgMgr.SendMsg(msg);
     }
 
     // Update is called once per frame

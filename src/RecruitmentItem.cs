@@ -1,4 +1,3 @@
-using LittleEmpire2.App;
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.UI;
 using config;
@@ -42,7 +41,7 @@ public class RecruitmentItem : UnityEngine.MonoBehaviour {
         LeftTimeLabelcom.text = (In.LeftTime).ToString();
 
         UISprite IconCom = Icon.GetComponent<UISprite>();
-        config.PBWarriorItemConf item = Game.ConfigureMgr.GetWarriorConf(Info.Type);
+        config.PBWarriorItemConf item = LittleEmpire2.App.Game.ConfigureMgr.GetWarriorConf(Info.Type);
         // Without a warrior config the previous sprite stays.
         if (item != null)
             IconCom.spriteName = item.icon;
@@ -51,7 +50,7 @@ public class RecruitmentItem : UnityEngine.MonoBehaviour {
     private void OnClick() {
         RecruitmentItemMsg msg = new RecruitmentItemMsg("RecruitmentItemMsg");
         msg.Info = Info;
-        Game.GUIFrameMgr.GUIMsgMgr.SendMsg(msg);
+        LittleEmpire2.App.Game.GUIFrameMgr.GUIMsgMgr.SendMsg(msg);
     }
 
     private void Awake() {

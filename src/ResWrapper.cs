@@ -1,18 +1,14 @@
 using UnityEngine;
 using LittleEmpire2.GameLogic.DataSystem;
-using LittleEmpire2.App.Game;
-using system;
 using LittleEmpire2.GameLogic.UI;
 using view;
 using LittleEmpire2.GameLogic.HttpMsgSender;
 using LittleEmpire2.Base.Util;
-using LittleEmpire2.Core;
 using LittleEmpire2.Base;
 using LBE;
 #if SOCIAL_LIBRARY_DEFINED
 using SocialLib;
 #endif
-using system.invite;
 using LittleEmpire2;
 
 public class ResWrapper : MonoBehaviour {

@@ -2,21 +2,16 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using LittleEmpire2.GameLogic.DataSystem;
-using LittleEmpire2.App.Game;
-using system;
 using LittleEmpire2.GameLogic.UI;
 using view;
 using rpc;
 using LittleEmpire2.GameLogic.HttpMsgSender;
 using LittleEmpire2.Base.Util;
-using LittleEmpire2.Core;
 using LittleEmpire2.Base;
-using LittleEmpire2.Resource;
 using LBE;
 #if SOCIAL_LIBRARY_DEFINED
 using SocialLib;
 #endif
-using system.invite;
 using LittleEmpire2;
 
 public class ResourceRobFrameWrapper : MonoBehaviour {

@@ -1,10 +1,8 @@
 using LittleEmpire2.GameLogic.DataSystem;
-using LittleEmpire2.App;
 using LittleEmpire2.GameLogic.UI.Utils;
 using LittleEmpire2.GameLogic.UI;
 using view;
 using LittleEmpire2.GameLogic.GameState;
-using LittleEmpire2.GameLogic.WebMsgSender;
 using LittleEmpire2;
 using LittleEmpire2.GameLogic.HttpMsgSender;
 
@@ -68,7 +66,7 @@ public class ResourceRobItem : UnityEngine.MonoBehaviour {
     }
 
     public void OnClkAttack() {
-        var User = Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
+        var User = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
         // Static target ids are set before either flow; HelpUserId is zeroed so no earlier help
         // target carries over.
         DataSysWarrior.RobUserId = OppoUser.id;
@@ -77,7 +75,7 @@ public class ResourceRobItem : UnityEngine.MonoBehaviour {
             // Normal raids go straight to hero preparation, then fly to the arena only if the
             // active state is a BuildingState.
             FightHeroPrepareFrame.Instance.OpenFightHeroPrepare(() => {
-                var state = Game.GameStateMgr.ActiveState as global::LittleEmpire2.GameLogic.GameState.BuildingState;
+                var state = App.Game.GameStateMgr.ActiveState as global::LittleEmpire2.GameLogic.GameState.BuildingState;
                 if (state != null) {
                     state.FlyToArena(EBattle3DType.eRobSlave);
                 }
@@ -88,12 +86,12 @@ public class ResourceRobItem : UnityEngine.MonoBehaviour {
             UICommon.ShowCommonDlg(MultilanguageMgr.GetMutiText("text_1701"), false, string.Empty, string.Empty, string.Empty, string.Empty,
                 MultilanguageMgr.GetMutiText("text_1702"), MultilanguageMgr.GetMutiText("text_1703"), string.Empty, null, () => {
                 FightHeroPrepareFrame.Instance.OpenFightHeroPrepare(() => {
-                    var state = Game.GameStateMgr.ActiveState as global::LittleEmpire2.GameLogic.GameState.BuildingState;
+                    var state = App.Game.GameStateMgr.ActiveState as global::LittleEmpire2.GameLogic.GameState.BuildingState;
                     if (state != null) {
                         state.FlyToArena(EBattle3DType.eRobSlave);
                     }
                 }, FightHeroPrepareFrame.EPrepareType.eNormal);
-                Game.GUIFrameMgr.DeActive((int)GameFrameID.ResourceRobFrame);
+                App.Game.GUIFrameMgr.DeActive((int)GameFrameID.ResourceRobFrame);
             }, () => {
                 // Players without an alliance only get a toast; the frame stays open.
                 if (User.ViewUser.alliance != null && User.ViewUser.alliance.allianceSimple != null) {
@@ -107,7 +105,7 @@ public class ResourceRobItem : UnityEngine.MonoBehaviour {
                     });
                     // The revenge frame closes right away; the success toast appears later when
                     // the response arrives.
-                    Game.GUIFrameMgr.DeActive((int)GameFrameID.ResourceRobFrame);
+                    App.Game.GUIFrameMgr.DeActive((int)GameFrameID.ResourceRobFrame);
                 } else {
                     UICommon.ShowToast(MultilanguageMgr.GetMutiText("text_1777"));
                 }

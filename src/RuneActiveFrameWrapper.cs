@@ -4,7 +4,6 @@ using LittleEmpire2.Base;
 using LittleEmpire2.Base.InfiniteList;
 using LittleEmpire2.GameLogic.UI;
 using LittleEmpire2.GameLogic.DataSystem;
-using LittleEmpire2.App.Game;
 
 /// <summary>
 /// Shows runes that have just become available, as a scrolling list driven by the populator.

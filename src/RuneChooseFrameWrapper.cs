@@ -8,7 +8,6 @@ using LittleEmpire2.GameLogic;
 using LittleEmpire2.GameLogic.UI;
 using LittleEmpire2.Base.Util;
 using LittleEmpire2.GameLogic.DataSystem;
-using LittleEmpire2.App.Game;
 using LittleEmpire2.GameLogic.HttpMsgSender;
 using config;
 

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using LittleEmpire2.GameLogic.UI;
 using LittleEmpire2.GameLogic.UI.Utils;
-using LittleEmpire2.App;
 using LittleEmpire2.GameLogic.DataSystem;
 using config;
 
@@ -41,10 +40,10 @@ public class RuneChooseItem : UnityEngine.MonoBehaviour {
 
        
         currentHeroTeamId = gid;
-        var runeConf = Game.ConfigureMgr.GetRuneConf(currentHeroTeamId);
+        var runeConf = LittleEmpire2.App.Game.ConfigureMgr.GetRuneConf(currentHeroTeamId);
         RuneIcon.spriteName = runeConf.icon;
 
-        DataSysRune dataSysRune = Game.DataSysMgr.GetDataSys((int)DataSysID.DS_RUNE) as DataSysRune;
+        DataSysRune dataSysRune = LittleEmpire2.App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_RUNE) as DataSysRune;
         int currQuality = dataSysRune.GetCurrentRuneQuality(currentHeroTeamId);
         if (null != RuneName) {
             RuneName.text = MultilanguageMgr.GetMutiText(runeConf.nameId);
@@ -63,7 +62,7 @@ public class RuneChooseItem : UnityEngine.MonoBehaviour {
                 // qualityConf is indexed by current quality and values in step with ability, so
                 // both must be at least that long.
                 int abValue = runeConf.qualityConf[currQuality].values[i];
-                PBAttributeConf item = Game.ConfigureMgr.GetAttributeConf(runeConf.ability[i]);
+                PBAttributeConf item = LittleEmpire2.App.Game.ConfigureMgr.GetAttributeConf(runeConf.ability[i]);
                 string text = string.Empty;
                 text += MultilanguageMgr.GetMutiText(item.nameId) + "+";
                 // Percentage stats are stored times 100 and divided in integers, e.g. 1550 shows
@@ -96,7 +95,7 @@ public class RuneChooseItem : UnityEngine.MonoBehaviour {
 
 
     private void RefreshSelectedMask() {
-        DataSysRune dataSysRune = Game.DataSysMgr.GetDataSys((int)DataSysID.DS_RUNE) as DataSysRune;
+        DataSysRune dataSysRune = LittleEmpire2.App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_RUNE) as DataSysRune;
 
         if(null != SelectedHint) {
             SelectedHint.SetActive(dataSysRune.EquipedRune.Contains(currentHeroTeamId));
@@ -133,8 +132,8 @@ public class RuneChooseItem : UnityEngine.MonoBehaviour {
 
     private void OnClick() {
         if(null != SelectedHint) {
-            DataSysRune dataSysRune = Game.DataSysMgr.GetDataSys((int)DataSysID.DS_RUNE) as DataSysRune;
-            DataSysUser dataSysUser = Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
+            DataSysRune dataSysRune = LittleEmpire2.App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_RUNE) as DataSysRune;
+            DataSysUser dataSysUser = LittleEmpire2.App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
             // Blocks selecting a new rune when no more can be equipped, while still allowing an
             // equipped rune to be deselected.
             if (!dataSysRune.CanEquipedMoreRune() && !dataSysRune.EquipedRune.Contains(currentHeroTeamId)) {
@@ -147,7 +146,7 @@ public class RuneChooseItem : UnityEngine.MonoBehaviour {
             SelectedHint.SetActive(!SelectedHint.activeSelf);
         }
 
-        Game.GUIFrameMgr.GUIMsgMgr.SendMsg(new GUISendUpwardsMsg(this.gameObject, "ChooseRune", currentHeroTeamId));
+        LittleEmpire2.App.Game.GUIFrameMgr.GUIMsgMgr.SendMsg(new GUISendUpwardsMsg(this.gameObject, "ChooseRune", currentHeroTeamId));
     }
 
     private void Awake() {

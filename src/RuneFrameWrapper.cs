@@ -4,9 +4,7 @@ using UnityEngine;
 using config;
 using LittleEmpire2;
 using LittleEmpire2.GameLogic;
-using LittleEmpire2.Base.Extension;
 using LittleEmpire2.Base.InfiniteList;
-using LittleEmpire2.GameLogic.RuneSys;
 using LittleEmpire2.Base.Util;
 
 /// <summary>

@@ -2,9 +2,7 @@ using System.Collections;
 using UnityEngine;
 using config;
 using LittleEmpire2;
-using LittleEmpire2.Base.Extension;
 using LittleEmpire2.Base.InfiniteList;
-using LittleEmpire2.GameLogic.RuneSys;
 
 public class RuneInfomationFrameWrapper : MonoBehaviour
 {

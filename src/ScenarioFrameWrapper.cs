@@ -1,5 +1,4 @@
 using LittleEmpire2;
-using LittleEmpire2.App;
 using LittleEmpire2.Base.Util;
 using LittleEmpire2.GameLogic.Conf;
 using LittleEmpire2.GameLogic.DataSystem;
@@ -342,17 +341,17 @@ public class ScenarioFrameWrapper : MonoBehaviour
 
     public static config.PBWarriorItemConf QueryFirstSuitableHero()
     {
-        var carriedWarriorDataSys = Game.DataSysMgr.GetDataSys((int)DataSysID.DS_WARRIOR) as DataSysWarrior;
+        var carriedWarriorDataSys = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_WARRIOR) as DataSysWarrior;
         config.PBWarriorItemConf heroConf = null;
         // Takes only the first carried hero; the loop exits on its first pass.
         foreach (var heroGid in carriedWarriorDataSys.CarryedHeros)
         {
-            heroConf = Game.ConfigureMgr.GetHeroConf(heroGid);
+            heroConf = App.Game.ConfigureMgr.GetHeroConf(heroGid);
             break;
         }
         if (heroConf == null)
         {
-            LittleEmpire2.GameLogic.DataSystem.DataSysUser userDataSys = Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as LittleEmpire2.GameLogic.DataSystem.DataSysUser;
+            LittleEmpire2.GameLogic.DataSystem.DataSysUser userDataSys = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as LittleEmpire2.GameLogic.DataSystem.DataSysUser;
             PBViewHero hero = null;
             if (userDataSys.ViewUser.heroes.Count > 0)
             {
@@ -457,7 +456,7 @@ public class ScenarioFrameWrapper : MonoBehaviour
             var renderer = go.GetComponentInChildren<SkinnedMeshRenderer>();
             if (renderer != null)
             {
-                if (Game.GameStateMgr.ActiveState is Battle3DState)
+                if (App.Game.GameStateMgr.ActiveState is Battle3DState)
                 {
                     MaterialModifier.ModifySkinnedMeshMaterial(go, material =>
                     {
@@ -466,7 +465,7 @@ public class ScenarioFrameWrapper : MonoBehaviour
                         material.shader = Shader.Find("Mobile/Diffuse");
                         material.mainTexture = texture;
                     });
-                } else if (Game.GameStateMgr.ActiveState is BuildingState)
+                } else if (App.Game.GameStateMgr.ActiveState is BuildingState)
                 {
                     MaterialModifier.ModifySkinnedMeshMaterial(go, material =>
                     {
@@ -482,7 +481,7 @@ public class ScenarioFrameWrapper : MonoBehaviour
 
             if (lineConfig.TalkerType != ScenarioConfig.PBInterlocutorType.NPC)
             {
-                    var heroDataSys = Game.DataSysMgr.GetDataSys((int)DataSysID.DS_WARRIOR)
+                    var heroDataSys = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_WARRIOR)
                         as DataSysWarrior;
 
                     var hero = heroDataSys.GetHeroWithSameGid(warriorConf.gid);

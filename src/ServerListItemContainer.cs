@@ -3,12 +3,9 @@ using LittleEmpire2;
 using LittleEmpire2.GameLogic.UI;
 using LittleEmpire2.GameLogic.UI.LogicFrame;
 using LittleEmpire2.GameLogic;
-using LittleEmpire2.GameLogic.Utils;
-using Util;
 using LittleEmpire2.GameLogic.DataSystem;
 using rpc;
 using LittleEmpire2.GameLogic.HttpMsgSender;
-using LittleEmpire2.GameLogic.UI.Tips;
 using LittleEmpire2.GameLogic.UI.Utils;
 using System;
 /// <summary>

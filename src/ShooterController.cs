@@ -7,7 +7,6 @@ using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.HttpMsgSender;
 using LittleEmpire2.GameLogic.UI;
 using LittleEmpire2.GameLogic.UI.LogicFrame;
-using LittleEmpire2.Resource;
 using LittleEmpire2.UnityEx;
 using UnityEngine;
 

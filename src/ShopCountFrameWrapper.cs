@@ -3,15 +3,10 @@ using LittleEmpire2;
 using UnityEngine;
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.UI;
-using LittleEmpire2.GameLogic.UI.GUIFrame;
-using LittleEmpire2.GameLogic.UI.SubFrames;
 using LittleEmpire2.GameLogic.UI.Utils;
-using LittleEmpire2.GameLogic.UI.wrapper.SubFrameWrapper;
 using view;
 using userconfigs;
-using heroconfigs;
 using config;
-using heros;
 using rpc;
 
 /// <summary>

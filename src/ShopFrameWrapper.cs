@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using LittleEmpire2;
-using LittleEmpire2.GameLogic.UI.GUIFrame;
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.Base.InfiniteList;
 using LittleEmpire2.GameLogic.UI.Utils;

@@ -3,7 +3,6 @@ using LittleEmpire2;
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.UI;
 using LittleEmpire2.GameLogic.UI.Utils;
-using LittleEmpire2.Resource;
 using UnityEngine;
 
 public class ShopItem : MonoBehaviour

@@ -3,11 +3,8 @@ using LittleEmpire2.GameLogic.Conf.Extension;
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.HttpMsgSender;
 using LittleEmpire2.GameLogic.UI;
-using LittleEmpire2.GameLogic.UI.GUIFrame;
-using LittleEmpire2.GameLogic.UI.SubFrames;
 using UnityEngine;
 using config;
-using heros;
 using view;
 
 /// <summary>

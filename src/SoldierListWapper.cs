@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using LittleEmpire2.GameLogic.UI.GUIView;
 using LittleEmpire2.GameLogic.DataSystem;
 
 /// <summary>

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 using LittleEmpire2;
-using LittleEmpire2.GameLogic.UI.GUIView;
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.LogicObjs;
 using LittleEmpire2.GameLogic.LogicObjs.Building;

@@ -1,13 +1,10 @@
 using System.Collections.Generic;
 using UnityEngine;
-using Module.Log;
 using config;
 using LittleEmpire2;
 using LittleEmpire2.GameLogic;
 using LittleEmpire2.GameLogic.UI;
 using LittleEmpire2.GameLogic.DataSystem;
-using LittleEmpire2.GameLogic.UI.GUIView;
-using LittleEmpire2.Base.LocalMessage;
 using LittleEmpire2.Base;
 using LittleEmpire2.Base.Sound;
 using NSpeex;

@@ -1,10 +1,7 @@
 using UnityEngine;
-using Module.Log;
 using config;
 using LittleEmpire2.GameLogic;
 using LittleEmpire2.GameLogic.DataSystem;
-using LittleEmpire2.GameLogic.UI.GUIView;
-using LittleEmpire2.Base.LocalMessage;
 
 
 

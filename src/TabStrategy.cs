@@ -1,5 +1,4 @@
 using System.Collections;
-using LittleEmpire2.GameLogic.Storage.Data.Hero.v0;
 using LittleEmpire2.GameLogic.UI;
 using UnityEngine;
 

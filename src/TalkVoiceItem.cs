@@ -14,7 +14,6 @@ using rpc;
 using view;
 using UnityEngine;
 using LBE.Data;
-using Config;
 
 /// <summary>
 /// Chat list row for one message. Shows sender, rank and time, and either text or a voice clip with

@@ -3,7 +3,6 @@ using UnityEngine;
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.UI;
 using LittleEmpire2;
-using LittleEmpire2.Extends.Utils;
 /// <summary>
 /// Fills the scrolling grid with one instantiated task entry per TaskInfo and tracks each instance
 /// in Objs so the list can be cleared.

@@ -1,6 +1,5 @@
 using UnityEngine;
 using LittleEmpire2;
-using LittleEmpire2.GameLogic.GameObj;
 using LittleEmpire2.GameLogic.DataSystem;
 
 /// <summary>

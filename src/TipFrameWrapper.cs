@@ -1,8 +1,6 @@
 using UnityEngine;
-using LittleEmpire2.GameLogic.Utils;
 using LittleEmpire2.GameLogic.UI;
 using LittleEmpire2;
-using LittleEmpire2.Extends.Render;
 /// <summary>
 /// Tooltip that writes its text, places the label and arrow from a stored position, and closes
 /// itself when clicked.

@@ -1,7 +1,6 @@
 using System;
 using config;
 using LittleEmpire2;
-using LittleEmpire2.App;
 using view;
 
 /// <summary>

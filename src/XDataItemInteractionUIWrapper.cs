@@ -1,5 +1,4 @@
 using UnityEngine;
-using ArtifactSprites;
 
 /// <summary>
 /// Holds the item detail screen: name, description, count, icon frames and the artifact, fragment

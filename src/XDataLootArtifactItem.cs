@@ -1,6 +1,4 @@
 using LittleEmpire2.GameLogic;
-using LittleEmpire2.JsonConfig;
-using LittleEmpire2.NetLib;
 using System;
 using UnityEngine;
 

@@ -1,8 +1,5 @@
 using LBE;
-using LBE.UI;
 using LittleEmpire2.GameLogic;
-using LittleEmpire2.JsonConfig;
-using LittleEmpire2.NetLib;
 using System;
 using UnityEngine;
 

@@ -1,7 +1,5 @@
 using LBE;
 using LittleEmpire2.GameLogic;
-using LittleEmpire2.JsonConfig;
-using LittleEmpire2.NetLib;
 using UnityEngine;
 
 /// <summary>

@@ -1,10 +1,7 @@
 using LBE;
-using LBE.Resource;
 using LittleEmpire2.GameLogic;
-using LittleEmpire2.NetLib;
 using UnityEngine;
 using LittleEmpire2.GameLogic.UI.FrameAssistantScript.Mail;
-using LittleEmpire2.GameLogic.DataType;
 
 public class XDataMailListItem : MonoBehaviour
 {

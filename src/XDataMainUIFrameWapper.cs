@@ -1,6 +1,5 @@
 using LittleEmpire2.GameLogic;
 using UnityEngine;
-using LittleEmpire2.Controller;
 using LittleEmpire2.GameLogic.Data;
 
 /// <summary>

@@ -1,5 +1,4 @@
 using LittleEmpire2.GameLogic;
-using LittleEmpire2.JsonConfig;
 using UnityEngine;
 
 public class XDataRecruitLotteryItem : MonoBehaviour

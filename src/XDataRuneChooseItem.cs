@@ -1,6 +1,5 @@
 using LBE;
 using LittleEmpire2.GameLogic;
-using LittleEmpire2.JsonConfig;
 using UnityEngine;
 
 public class XDataRuneChooseItem : MonoBehaviour

@@ -1,7 +1,6 @@
 using LittleEmpire2.GameLogic.Data;
 using LittleEmpire2.Base.InfiniteList;
 using UnityEngine;
-using LittleEmpire2.GameLogic.Utils;
 
 /// <summary>
 /// Holds the rune info list and rune name label.

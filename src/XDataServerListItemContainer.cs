@@ -1,5 +1,4 @@
 using LBE;
-using Tools.UI;
 using UnityEngine;
 
     /// <summary>
