@@ -104,7 +104,7 @@ public class AdventureLevelButton : MonoBehaviour
 
     private bool isUnlockAnimationPlaying = false;
 
-    private FrameAssistantScript.ResourcePieces pieces = null;
+    private LittleEmpire2.GameLogic.UI.FrameAssistantScript.ResourcePieces pieces = null;
     private GameObject heroObj;
 
     private Vector3 nextDirPosition;
@@ -363,7 +363,7 @@ public class AdventureLevelButton : MonoBehaviour
 
         // A fresh pieces object per call, so a callback from an earlier load checks the new object
         // and cannot build once only its own half has arrived.
-        pieces = new FrameAssistantScript.ResourcePieces();
+        pieces = new LittleEmpire2.GameLogic.UI.FrameAssistantScript.ResourcePieces();
 
         Action OnResourcePiecesReady = () => {
             // Both load callbacks call this; it builds only once both pieces have arrived, and

@@ -340,7 +340,7 @@ public class AdventureLevelInfoFrameWrapper : MonoBehaviour
             SoulIndicatorObj[i].SetActive(itemId.IsHeroSoul());
             if (itemId.IsArtifact()) {
                 var artifactConf = App.Game.ConfigureMgr.GetArtifactConf((int)itemId);
-                ArtifactIndicatorObj[i].SetActive(artifactConf == null || artifactConf.type != PBArtifactConf.PBArtifactType.ARTIFACT_SOUL);
+                ArtifactIndicatorObj[i].SetActive(artifactConf == null || artifactConf.type != (int)PBArtifactConf.PBArtifactType.ARTIFACT_SOUL);
             } else
             {
                 ArtifactIndicatorObj[i].SetActive(false);
@@ -522,20 +522,20 @@ public class AdventureLevelInfoFrameWrapper : MonoBehaviour
         else if (!once && !vipConf.canSweepRepeatedly)
         {
             UICommon.ShowCommonDlg(MultilanguageMgr.GetMutiText("text_916"),
-                bMultiButton:false,
-                fistIcon:string.Empty,
-                secondIcon:string.Empty,
-                firstText:string.Empty,
-                secondText:string.Empty,
-                firstButtonText:MultilanguageMgr.GetMutiText("text_1133"),
-                secondButtonText:MultilanguageMgr.GetMutiText("text_1132"),
-                checkBoxDescText:string.Empty,
-                delegateHandle:null,
-                delegateFeature1:() =>
+                false,
+                string.Empty,
+                string.Empty,
+                string.Empty,
+                string.Empty,
+                MultilanguageMgr.GetMutiText("text_1133"),
+                MultilanguageMgr.GetMutiText("text_1132"),
+                string.Empty,
+                null,
+                () =>
                 {
                     App.Game.GUIFrameMgr.DeActive(499, false);
                 },
-                delegateFeature2:() =>
+                () =>
                 {
                     App.Game.GUIFrameMgr.Active(63);
                     App.Game.GUIFrameMgr.DeActive(499, false);
@@ -556,7 +556,7 @@ public class AdventureLevelInfoFrameWrapper : MonoBehaviour
         else if (sweepTimesLeft == 0)
         {
             // Under no circumstance that player can sweep a level not enough times to serve the player
-            GameResourceUtil.OnInsufficientChallengeCount(config);
+            GameResourceUtil.OnInsufficientChallengeCount(config, currentDifficulty);
         }
         else if (sweepItemCount < times)
         {

@@ -77,13 +77,13 @@ public class AdventureSweepRound : MonoBehaviour
         {
             var reward = sweepReward[i];
 
-            if (reward.type == (int)GlobalType.USER_GOLD)
+            if (reward.type == (int)GlobalType.Gold)
             {
                 GoldLabel.text = reward.count.ToString();
                 continue;
             }
 
-            if (sweepReward [i].type == (int) GlobalType.ADVENTURE_POINT)
+            if (sweepReward [i].type == (int) GlobalType.PlayerXP)
             {
                 EXLabel.text = reward.count.ToString ();
                 hasEx = true;

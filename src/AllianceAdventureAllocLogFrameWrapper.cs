@@ -33,7 +33,7 @@ ArrayList listdatas = new ArrayList();
 // Sorts the shared DistrList in place, newest distTime first, so other readers of it see this
 // order too.
 dataSys.DistrList.Sort(new CompareChain<PBViewAllianceInstanceDropDistr>(true)
-.Add<int>(e => e.distTime, false)); //降序显示
+.Add<long>(e => e.distTime, false)); //降序显示
 dataSys.DistrList.ForEach(e => listdatas.Add(e) );
 
 // With no log entries the list is not initialized and only the empty-state object shows.

@@ -5,6 +5,7 @@ using LittleEmpire2;
 using LittleEmpire2.GameLogic.City;
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.LogicObjs;
+using LittleEmpire2.UnityEx;
 
 /// <summary>
 /// Places NGUI buttons over 3D island or level anchors each frame and loads one monster model per

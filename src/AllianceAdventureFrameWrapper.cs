@@ -52,10 +52,10 @@ ChallengeTimeObj.SetActive(true);
 InstanceTitle.gameObject.SetActive(true);
 
 var self = App.Game.DataSysMgr.DataSysUser.ViewUser;
-// Only R4 and R5 alliance members see the reset button.
+// Only the leader and the vice-leader see the reset button.
 if (self.allianceMember != null &&
-(self.allianceMember.title == PB_AllianceMemberPosition.R4 ||
-self.allianceMember.title == PB_AllianceMemberPosition.R5)) {
+(self.allianceMember.title == (int)LittleEmpire2.GameLogic.AllianceTitle.VICELEADER ||
+self.allianceMember.title == (int)LittleEmpire2.GameLogic.AllianceTitle.LEADER)) {
 ResetBtn.SetActive(true);
 } else {
 ResetBtn.SetActive(false);
@@ -69,7 +69,7 @@ InstanceTitle.text = MultilanguageMgr.GetMutiText(instCfg.NameId);
 var dataSys = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_ALLIANCE) as DataSysAlliance;
 PBViewAllianceInstance viewInst = dataSys.GetAllianceInstanceByInstId(instId);
 // A passed instance shows a passed text in place of the remaining-challenge count.
-if (viewInst.state == PBAllianceInstanceState.PASSED_INSTANCE_ALLIANCEINSTANCE) {
+if (viewInst.state == (int)PBAllianceInstanceState.PASSED_INSTANCE_ALLIANCEINSTANCE) {
 string passed = MultilanguageMgr.GetMutiText("text_1780");
 ChangeTimes.text = passed;
 } else {

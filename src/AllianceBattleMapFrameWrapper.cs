@@ -320,7 +320,7 @@ public class AllianceBattleMapFrameWrapper : MonoBehaviour
                 player.name,
                 playerIndex == i ? HeroUIItem.IndicatorStatus.Selected :
                     player.userId == playerId ? HeroUIItem.IndicatorStatus.Self :
-                                           HeroUIItem.IndicatorStatus.NotSelected);
+                                           HeroUIItem.IndicatorStatus.None);
             HeroUIItems.Add(newItem.GetComponent<HeroUIItem>());
         }
     }

@@ -47,10 +47,10 @@ public class AllianceBattleMemberItem : MonoBehaviour {
 		Power.text=member.powerRank.ToString();
 		if(null!=IsActiveMember)
 			IsActiveMember.enabled = me.active;
-		if(member.title==(int)AllianceTitle.leader){
+		if(member.title==(int)LittleEmpire2.GameLogic.AllianceTitle.LEADER){
 			StatusIcon.spriteName="icon_leader";
 		}
-		else if(member.title==(int)AllianceTitle.coleader){
+		else if(member.title==(int)LittleEmpire2.GameLogic.AllianceTitle.VICELEADER){
 			StatusIcon.spriteName="icon_leader2";
 		}
 		else{

@@ -80,7 +80,7 @@ public class AllianceBattleOverViewFrameWrapper : MonoBehaviour
         // below would then throw.
         PBViewAllianceMember myMe = dataUser.ViewUser.alliance.members.Find(delegate (PBViewAllianceMember member) { return member.id == dataUser.ViewUser.userInfo.id; });
         // Only elites and the leader see the button that changes the fighting lineup.
-        if (myMe.title == (int)eAllianceTitle.eElite || myMe.title == (int)eAllianceTitle.eLeader)
+        if (myMe.title == (int)LittleEmpire2.GameLogic.AllianceTitle.VICELEADER || myMe.title == (int)LittleEmpire2.GameLogic.AllianceTitle.LEADER)
         {
             ChangeFightPlayerButton.SetActive(true);
         }
@@ -99,19 +99,19 @@ public class AllianceBattleOverViewFrameWrapper : MonoBehaviour
         DataSysUser dataUser = App.Game.DataSysMgr.GetDataSys(14) as DataSysUser;
         PBViewAllianceSimple allianceSimple = dataUser.ViewUser.alliance.allianceSimple;
         // A war status outside these four leaves TimeDesc with whatever text it held before.
-        if(allianceSimple.warStatus == (int)ePBAllianceWarStatus.eNoAllianceWar)
+        if(allianceSimple.warStatus == (int)PBViewAllianceSimple.AllianceWarStatus.AW_READY)
         {
             TimeDesc.text = MultilanguageMgr.GetMutiText("text_1232");
         }
-        else if(allianceSimple.warStatus == (int)ePBAllianceWarStatus.eAllianceWarPreparing)
+        else if(allianceSimple.warStatus == (int)PBViewAllianceSimple.AllianceWarStatus.AWS_MATCHING)
         {
             TimeDesc.text = MultilanguageMgr.GetMutiText("text_1170");
         }
-        else if (allianceSimple.warStatus == (int)ePBAllianceWarStatus.eAllianceWarFighting)
+        else if (allianceSimple.warStatus == (int)PBViewAllianceSimple.AllianceWarStatus.AWS_FIGHTING)
         {
             TimeDesc.text = MultilanguageMgr.GetMutiText("text_1169");
         }
-        else if (allianceSimple.warStatus == (int)ePBAllianceWarStatus.eAllianceWarFinished)
+        else if (allianceSimple.warStatus == (int)PBViewAllianceSimple.AllianceWarStatus.AWS_FINISHED)
         {
             TimeDesc.text = MultilanguageMgr.GetMutiText("text_1233");
         }
@@ -163,11 +163,11 @@ public class AllianceBattleOverViewFrameWrapper : MonoBehaviour
         PBViewAllianceMember myInfo = dataUser.ViewUser.alliance.members.Find(delegate (PBViewAllianceMember allMember) {
             return (allMember.id == dataUser.ViewUser.userInfo.id);
         });
-        if (myInfo.title == (int)eAllianceTitle.eMember)
+        if (myInfo.title == (int)LittleEmpire2.GameLogic.AllianceTitle.MEMBER)
         {
             return;
         }
-        if (allianceSimple.warStatus != (int)ePBAllianceWarStatus.eAllianceWarPreparing)
+        if (allianceSimple.warStatus != (int)PBViewAllianceSimple.AllianceWarStatus.AWS_MATCHING)
         {
             // A current war id of zero means no war has been scheduled, which gets a different
             // message than a war already under way.
@@ -186,7 +186,7 @@ public class AllianceBattleOverViewFrameWrapper : MonoBehaviour
         DataSysUser dataUser = App.Game.DataSysMgr.GetDataSys(14) as DataSysUser;
 
         PBViewAllianceSimple allianceSimple = dataUser.ViewUser.alliance.allianceSimple;
-        if(allianceSimple.warStatus != (int)ePBAllianceWarStatus.eAllianceWarPreparing)
+        if(allianceSimple.warStatus != (int)PBViewAllianceSimple.AllianceWarStatus.AWS_MATCHING)
         {
             if (allianceSimple.currentWarId == 0)
                 UICommon.ShowToast(MultilanguageMgr.GetMutiText("text_1303"), 0);
@@ -230,7 +230,7 @@ public class AllianceBattleOverViewFrameWrapper : MonoBehaviour
         PBViewAllianceSimple allianceSimple = dataUser.ViewUser.alliance.allianceSimple;
         // The map exists if there was an earlier war, or if the current war is finished or
         // fighting with its countdown run out.
-        if (allianceSimple.lastWarId > 0 || (allianceSimple.currentWarId > 0 && ((allianceSimple.warStatus == (int)ePBAllianceWarStatus.eAllianceWarFighting && DataSysAlliance.AllianceBattleLeftTimeSeconds <= 0) || allianceSimple.warStatus >= (int)ePBAllianceWarStatus.eAllianceWarFinished)))
+        if (allianceSimple.lastWarId > 0 || (allianceSimple.currentWarId > 0 && ((allianceSimple.warStatus == (int)PBViewAllianceSimple.AllianceWarStatus.AWS_FIGHTING && DataSysAlliance.AllianceBattleLeftTimeSeconds <= 0) || allianceSimple.warStatus >= (int)PBViewAllianceSimple.AllianceWarStatus.AWS_FINISHED)))
         {
             // Zero war id and no callback; the response is expected to open the map.
             HttpAllianceSender.SendPBAllianceWarMapMessage(0L, null);

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using App = LittleEmpire2.App;
 using InfiniteListPopulator = LittleEmpire2.Base.InfiniteList.InfiniteListPopulator;
 using IEnumerator = System.Collections.IEnumerator;
-using QueryForAllianceReport = LittleEmpire2.GameLogic.HttpMsgSender.HttpAllianceSender.QueryForAllianceReport;
 using SysUtil = LittleEmpire2.Base.Util.SysUtil;
 /// <summary>
 /// Alliance event log, built from AllianceReportController data when the frame starts.

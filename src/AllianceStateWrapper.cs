@@ -27,7 +27,7 @@ public class AllianceStateWrapper : MonoBehaviour {
         BuildingOperationMgr opMgr = App.Game.LogicSceneMgr.OperationMgr as BuildingOperationMgr;
         if (opMgr != null)
         {
-            List<LogicObj> list = App.Game.LogicSceneMgr.GetLogicObjsByType((int)ELogicObjType.BUILDING);
+            List<LogicObj> list = App.Game.LogicSceneMgr.GetLogicObjsByType(LittleEmpire2.GameLogic.LogicObjs.LogicObjTypeID.OT_BUILDING);
             foreach (LogicObj logicObj in list)
             {
                 if (logicObj != null && logicObj.Go == transform.parent.gameObject

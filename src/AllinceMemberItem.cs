@@ -30,10 +30,10 @@ public class AllinceMemberItem : MonoBehaviour {
 		// The Honor label shows the member's vitality value.
 		Honor.text=member.vitality.ToString();
 		JailObj.SetActive(me.isSlave);
-		if(member.title==(int)AllianceTitle.leader){
+		if(member.title==(int)LittleEmpire2.GameLogic.AllianceTitle.LEADER){
 			StatusIcon.spriteName="icon_leader";
 		}
-		else if(member.title==(int)AllianceTitle.coleader){
+		else if(member.title==(int)LittleEmpire2.GameLogic.AllianceTitle.VICELEADER){
 			StatusIcon.spriteName="icon_leader2";
 		}
 		else{

@@ -176,20 +176,20 @@ public class ArtifactAdventureListWrapper : MonoBehaviour
     public void BuyStamina()
     {
         DataSysUser dsUser = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER);
-        PBStoreConf conf = App.Game.ConfigureMgr.GetStoreItemConf(GlobalType.ITEM_STAMINA, 0);
+        PBStoreConf conf = App.Game.ConfigureMgr.GetStoreItemConf((int)GlobalType.StaminaItem, 0);
         DataSysShop shopdata = (DataSysShop)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_SHOP);
-        int mojo = shopdata.CalSingleShopItemMojo(GlobalType.ITEM_STAMINA);
+        int mojo = shopdata.CalSingleShopItemMojo((int)GlobalType.StaminaItem);
         if (!ShopFrame.Instance.HasEnoughMojo(mojo))
         {
             ShopFrame.Instance.DealInsufficientMojo();
             return;
         }
-        if (ShopFrame.Instance.GetMaxBuyNumber(GlobalType.ITEM_STAMINA) <= 0)
+        if (ShopFrame.Instance.GetMaxBuyNumber((int)GlobalType.StaminaItem) <= 0)
         {
             UICommon.ShowToast(MultilanguageMgr.GetMutiText("text_1474"));
             return;
         }
-        HttpItemSender.SendBuyItemRequset(GlobalType.ITEM_STAMINA, 0, 1);
+        HttpItemSender.SendBuyItemRequset((int)GlobalType.StaminaItem, 0, 1);
     }
 
     /// <summary>
@@ -199,7 +199,7 @@ public class ArtifactAdventureListWrapper : MonoBehaviour
     public void UserItem()
     {
         DataSysUser dsUser = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER);
-        PBViewItem item = dsUser.GetItem(GlobalType.ITEM_STAMINA);
+        PBViewItem item = dsUser.GetItem((int)GlobalType.StaminaItem);
         if (item == null || item.count <= 0)
         {
             UICommon.ShowToast(MultilanguageMgr.GetMutiText("text_655"));

@@ -2,6 +2,7 @@ using UnityEngine;
 using LittleEmpire2.GameLogic;
 using LittleEmpire2.GameLogic.UI;
 using LittleEmpire2.GameLogic.UI.Utils;
+using LittleEmpire2.GameLogic.UI.LogicFrame;
 using view;
 using LittleEmpire2.GameLogic.DataSystem;
 using System.Collections.Generic;

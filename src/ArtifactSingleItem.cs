@@ -234,7 +234,7 @@ public class ArtifactSingleItem : MonoBehaviour
         if (HeroListFrame.viewMulServerPvpHeros)
         {
             int artifactGid = artifactData.GetGid();
-            HttpMulServerPvpSender.SendCrossArenaHeroArtOperationRequest(artifactGid);
+            HttpMulServerPvpSender.SendCrossArenaHeroArtOperationRequest(artifactGid, null);
         }
         else
         {

@@ -134,7 +134,7 @@ public class BagFrameWrapper : MonoBehaviour
                     );
                 foreach (var item in dataUser.ViewUser.artifacts)
                 {
-                    if (item.GetConfType() != (int)ArtifactType.ARTIFACT)
+                    if (item.GetConfType() != (int)global::config.PBArtifactConf.PBArtifactType.ARTIFACT)
                         continue;
                     // Artifacts are passed with no view object, unlike the other tabs.
                     list.Add(new BagSortItem(item.gid, item.count, null));
@@ -157,8 +157,9 @@ public class BagFrameWrapper : MonoBehaviour
                         continue;
                     ids.Add(item.gid);
                     var config = App.Game.ConfigureMgr.GetArtifactConf(item.gid);
-                    // Soul and stronghold artifact types are left out of the material tab.
-                    if (config.type == (int)ArtifactType.SOUL || config.type == (int)ArtifactType.STONGHOLD)
+                    // Artifact souls and the heroes' artifacts (their own tab) are left out of the
+                    // material tab.
+                    if (config.type == (int)global::config.PBArtifactConf.PBArtifactType.ARTIFACT_SOUL || config.type == (int)global::config.PBArtifactConf.PBArtifactType.ARTIFACT)
                         continue;
                     list.Add(new BagSortItem(item.gid, item.count, item));
                 }
@@ -174,7 +175,7 @@ public class BagFrameWrapper : MonoBehaviour
                 foreach (var item in dataUser.ViewUser.heroArtFragments)
                 {
                     var conf = App.Game.ConfigureMgr.GetArtifactFragmentConf(item.gid);
-                    if (conf.type == (int)ArtifactType.SOUL || ((GlobalType)conf.synthesisArtifactGid).IsScroll())
+                    if (conf.type == (int)global::config.PBArtifactConf.PBArtifactType.ARTIFACT_SOUL || ((GlobalType)conf.synthesisArtifactGid).IsScroll())
                         continue;
                     list.Add(new BagSortItem(item.gid, item.count, item));
                 }

@@ -315,17 +315,17 @@ public class BattleMainFrameWapper : MonoBehaviour
 		if (CurCrossArenaFormation == 1)
 		{
 			DataSysFormantion dataSysFormantion = (DataSysFormantion)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_FORMATION);
-			dataSysFormantion.SaveFormationToDisk(21);
+			dataSysFormantion.SaveFormationToDisk(21, false);
 		}
 		else if (CurCrossArenaFormation == 2)
 		{
 			DataSysFormantion dataSysFormantion = (DataSysFormantion)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_FORMATION);
-			dataSysFormantion.SaveFormationToDisk(22);
+			dataSysFormantion.SaveFormationToDisk(22, false);
 		}
 		else if (CurCrossArenaFormation == 3)
 		{
 			DataSysFormantion dataSysFormantion = (DataSysFormantion)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_FORMATION);
-			dataSysFormantion.SaveFormationToDisk(23);
+			dataSysFormantion.SaveFormationToDisk(23, false);
 		}
 	}
 
@@ -979,7 +979,7 @@ public class BattleMainFrameWapper : MonoBehaviour
 		// The carried warrior list is rebuilt first, and then each left-side unit already on the
 		// stage is marked as used.
 		BattleMainFrame.InitCarryedWarroirDic(true);
-		List<LogicObj> logicObjsByType = App.Game.LogicSceneMgr.GetLogicObjsByType(LOGICSCENE_TYPE.STAGE_OBJ);
+		List<LogicObj> logicObjsByType = App.Game.LogicSceneMgr.GetLogicObjsByType(LittleEmpire2.GameLogic.LogicObjs.LogicObjTypeID.OT_TEMP_WARRIOR);
 		foreach (LogicObj item in logicObjsByType)
 		{
 			CharacterDataComp characterDataComp = (CharacterDataComp)item.GetComp(200);

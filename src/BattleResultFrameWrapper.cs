@@ -731,7 +731,7 @@ public class BattleResultFrameWrapper : MonoBehaviour {
             List<GameObject> targetGoList = new List<GameObject>();
             foreach (int i in loseHintTypes)
             {
-                // LoseHintItems is indexed by the ELoseHintType value, so the array must have an
+                // LoseHintItems is indexed by the LoseHintPriority value, so the array must have an
                 // entry for every value that CalculateLoseHintTypes can return.
                 targetGoList.Add(LoseHintItems[i]);
             }
@@ -2201,7 +2201,7 @@ public class BattleResultFrameWrapper : MonoBehaviour {
     {
         DataSysUser User = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
         DataSysShop shop = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_SHOP) as DataSysShop;
-        int totalMojo = shop.CalSingleShopItemMojo((int)GlobalType.GlOBAL_ITEM_GID_1);
+        int totalMojo = shop.CalSingleShopItemMojo((int)GlobalType.BeerItem);
         // The user's mojo must be strictly greater than the item's cost. Equal mojo counts as not
         // enough.
         if (User.ViewUser.mojo <= totalMojo)
@@ -2211,18 +2211,18 @@ public class BattleResultFrameWrapper : MonoBehaviour {
         }
 
         // Stops when the shop allows no more purchases of the item.
-        if (ShopFrame.Instance.GetMaxBuyNumber((int)GlobalType.GlOBAL_ITEM_GID_1) <= 0)
+        if (ShopFrame.Instance.GetMaxBuyNumber((int)GlobalType.BeerItem) <= 0)
         {
             UICommon.ShowToast(MultilanguageMgr.GetMutiText("text_1474"), 0f);
             return;
         }
 
-        HttpItemSender.SendBuyItemRequset((int)GlobalType.GlOBAL_ITEM_GID_1, 0, 1);
+        HttpItemSender.SendBuyItemRequset((int)GlobalType.BeerItem, 0, 1);
     }
     public void UserBeer()
     {
         LittleEmpire2.GameLogic.DataSystem.DataSysUser dataSysUser = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as LittleEmpire2.GameLogic.DataSystem.DataSysUser;
-        view.PBViewItem wine = dataSysUser.GetItem((int)LittleEmpire2.GlobalType.GlOBAL_ITEM_GID_1);
+        view.PBViewItem wine = dataSysUser.GetItem((int)GlobalType.BeerItem);
         // A missing item and a count of zero are both treated as none owned.
         if (null == wine || wine.count <= 0)
         {
@@ -2253,9 +2253,9 @@ public class BattleResultFrameWrapper : MonoBehaviour {
                 || GameLogicUtil.IsHeroHaveWearArtifact(heroId) 
                 )
             {
-                if (!ret.Contains((int)ELoseHintType.eLeveling))
+                if (!ret.Contains(LoseHintPriority.CanLevelUpHero))
                 {
-                    ret.Add((int)ELoseHintType.eLeveling);
+                    ret.Add(LoseHintPriority.CanLevelUpHero);
                 }
 
             }
@@ -2263,25 +2263,25 @@ public class BattleResultFrameWrapper : MonoBehaviour {
             if (GameLogicUtil.IsHeroHaveEquipCanStrengthen(heroId)
                 || GameLogicUtil.IsHeroHaveEquipCanUpgrade(heroId))
             {
-                if (!ret.Contains((int)ELoseHintType.eEquip))
+                if (!ret.Contains(LoseHintPriority.CanEvolveEquipOrCanStrengthenEquip))
                 {
-                    ret.Add((int)ELoseHintType.eEquip);
+                    ret.Add(LoseHintPriority.CanEvolveEquipOrCanStrengthenEquip);
                 }
             }
 
             if (GameLogicUtil.IsHeroCanLevelUpSoldier(heroId))
             {
-                if (!ret.Contains((int)ELoseHintType.eSoldier))
+                if (!ret.Contains(LoseHintPriority.CanSoldierLevelUp))
                 {
-                    ret.Add((int)ELoseHintType.eSoldier);
+                    ret.Add(LoseHintPriority.CanSoldierLevelUp);
                 }
             }
 
             if (GameLogicUtil.IsHeroHaveSkillCanLevelUp(heroId) )
             {
-                if (!ret.Contains((int)ELoseHintType.eSkill))
+                if (!ret.Contains(LoseHintPriority.CanSkillLevelUp))
                 {
-                    ret.Add((int)ELoseHintType.eSkill);
+                    ret.Add(LoseHintPriority.CanSkillLevelUp);
                 }
             }
         }

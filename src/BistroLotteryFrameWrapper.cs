@@ -341,7 +341,7 @@ public class BistroLotteryFrameWrapper : MonoBehaviour
         else
         {
             config.PBTavernConf tavern;
-            if (BistroFrame.RecruitType == (int)RecruitType.Normal)
+            if (BistroFrame.RecruitType == (int)config.PBHeroRecruitType.NORMAL)
             {
                 tavern = GameApp.Game.ConfigureMgr.GetTavernConf(0);
                 Mojo.GetComponent<UISprite>().spriteName = "icon_gold";
@@ -370,7 +370,7 @@ public class BistroLotteryFrameWrapper : MonoBehaviour
         {
             // The count is shown only for single non-normal draws. Normal, ten-draw and mystery
             // draws leave it empty.
-            if (BistroFrame.RecruitType != (int) RecruitType.Normal && !BistroFrame.IsTenRecruit)
+            if (BistroFrame.RecruitType != (int)config.PBHeroRecruitType.NORMAL && !BistroFrame.IsTenRecruit)
             {
                 // Shows how many elite draws remain in the current block of ten. ElitRecuritNum 13
                 // gives (12 % 10) = 2, so 10 - 2 = 8 remain. ElitRecuritNum 10 gives 9, so 1
@@ -765,7 +765,7 @@ public class BistroLotteryFrameWrapper : MonoBehaviour
             }
         }
         ItemNum.text = string.Empty;
-        heroTavern = GameApp.Game.LogicSceneMgr.GetFirstBuildingByType((int) GlobalType.BUILD_HEROTAVERN);
+        heroTavern = GameApp.Game.LogicSceneMgr.GetFirstBuildingByType((int) GlobalType.HeroTavern);
         // The tavern is moved to the HeroInfo layer, like the effects and the model, so
         // buildingCamera can render it. CloseUI puts it back on Default.
         heroTavern.Go.SetLayerRecursively(LayerMask.NameToLayer("HeroInfo"));
@@ -964,7 +964,7 @@ public class BistroLotteryFrameWrapper : MonoBehaviour
             BuildingState state = GameApp.Game.GameStateMgr.ActiveState as BuildingState;
             if (state != null)
             {
-                LogicObj tavern = GameApp.Game.LogicSceneMgr.GetFirstBuildingByType((int) GlobalType.BUILD_HEROMANAGERbuilding);
+                LogicObj tavern = GameApp.Game.LogicSceneMgr.GetFirstBuildingByType((int) GlobalType.HeroAltar);
                 LogicObjFactory.CreateBornHero(SysUtil.GenId(), heroType, tavern.ServerId,
                     heroTavern.ServerId, state.root);
             }
@@ -1074,7 +1074,7 @@ public class BistroLotteryFrameWrapper : MonoBehaviour
             // A draw is free only when the cooldown has run out and today's free count is below
             // tavern.maxDailyCount. Any other case is flagged as paid. For non-normal draws, a
             // ten-draw is always treated as paid.
-            if (BistroFrame.RecruitType == (int) RecruitType.Normal)
+            if (BistroFrame.RecruitType == (int)config.PBHeroRecruitType.NORMAL)
                 BistroFrame.IsRecruitByCost =
                     !(DataSysHeroRecruit.smallRecruitCDLeftSeconds <= 0 &&
                       DataSysHeroRecruit.DailyCustomRecuritNum < tavern.maxDailyCount);

@@ -30,7 +30,7 @@ public class BoxItem : MonoBehaviour
 	{
 
 		LObj = Obj;
-		LittleEmpire2.GameLogic.LogicObjs.Building.SampleBuildingDataComp Comp = LObj.GetComp(ProtoEnum.DataCompType.BuildingData) as LittleEmpire2.GameLogic.LogicObjs.Building.SampleBuildingDataComp;
+		LittleEmpire2.GameLogic.LogicObjs.Building.SampleBuildingDataComp Comp = LObj.GetComp(LittleEmpire2.GameLogic.LogicObjs.LogicObjCompID.COMPID_BUILDINGDATA) as LittleEmpire2.GameLogic.LogicObjs.Building.SampleBuildingDataComp;
 		if (Comp == null) {
 			Logger.LogError("InitBoxItemIDInitBoxItemID");
 			return;

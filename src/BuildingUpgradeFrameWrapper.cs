@@ -144,7 +144,7 @@ public class BuildingUpgradeFrameWrapper : MonoBehaviour {
 
         if (config != null)
         {
-            if (config.type == (int)GlobalType.Gold_Type)
+            if (config.type == (int)GlobalType.Gold)
             {
                 CostResIcon.spriteName = "icon_gold";
 
@@ -159,7 +159,7 @@ public class BuildingUpgradeFrameWrapper : MonoBehaviour {
                     Label.color = Color.white;
                 }
             }
-            else if (config.type == (int)GlobalType.Mojo_Type)
+            else if (config.type == (int)GlobalType.Mojo)
             {
                 CostResIcon.spriteName = "icon_mojo";
                 if (user.ViewUser.mojo < config.count)
@@ -211,19 +211,19 @@ public class BuildingUpgradeFrameWrapper : MonoBehaviour {
 
         // Picks one stat group by building type. Types not matched here leave every group as it
         // was before.
-        if (Data.Type == (int)GlobalType.Barrack_Class1_Type || Data.Type == (int)GlobalType.Barrack_Class2_Type)
+        if (Data.Type == (int)GlobalType.Barracks || Data.Type == (int)GlobalType.ElfTreeHouse)
         {
             InitBarracksGroup();
         }
-        else if (Data.Type == (int)GlobalType.TrainingInstitute_Type || Data.Type == (int)GlobalType.TrainingInstitute_Redemptionists_Type)
+        else if (Data.Type == (int)GlobalType.TrainingInstitute || Data.Type == (int)GlobalType.Knowledgetrees)
         {
             InitTrainingInstituteGroup();
         }
-        else if (Data.Type == (int)GlobalType.GoldMine_Type)
+        else if (Data.Type == (int)GlobalType.Goldmine)
         {
             InitGoldmineGroup();
         }
-        else if (Data.Type == (int)GlobalType.Decoration_Type || Data.Type == (int)GlobalType.Resident_Type 
+        else if (Data.Type == (int)GlobalType.Warehouse || Data.Type == (int)GlobalType.Residence 
             || (GlobalTypeExtension.IsDecoBuilding((GlobalType)Data.Type)))
         {
             InitHouseGroup();
@@ -391,7 +391,7 @@ public class BuildingUpgradeFrameWrapper : MonoBehaviour {
         GoldmineGroup.SetActive(false);
         HouseGroup.SetActive(true);
 
-        if (UpgradeData.Type == (int)GlobalType.Decoration_Type)
+        if (UpgradeData.Type == (int)GlobalType.Warehouse)
         {
             GoldIcon.spriteName = "icon_gold";
             GoldTitle.text = MultilanguageMgr.GetMutiText("text_605");
@@ -400,7 +400,7 @@ public class BuildingUpgradeFrameWrapper : MonoBehaviour {
             GoldCurValue.text = "no config";
             GoldNextValue.text = "no config + 1";
         }
-        else if (UpgradeData.Type == (int)GlobalType.Resident_Type)
+        else if (UpgradeData.Type == (int)GlobalType.Residence)
         {
             GoldIcon.spriteName = "icon_population";
             GoldTitle.text = MultilanguageMgr.GetMutiText("text_604");
@@ -433,7 +433,7 @@ public class BuildingUpgradeFrameWrapper : MonoBehaviour {
         GoldmineGroup.SetActive(true);
         HouseGroup.SetActive(false);
 
-        if (UpgradeData.Type == (int)GlobalType.GoldMine_Type)
+        if (UpgradeData.Type == (int)GlobalType.Goldmine)
         {
             GoldIcon.spriteName = "icon_gold";
             GoldTitle.text = MultilanguageMgr.GetMutiText("text_600");

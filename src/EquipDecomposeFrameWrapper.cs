@@ -51,6 +51,20 @@ public class EquipDecomposeFrameWrapper : MonoBehaviour
     {
         
     }
+
+	/// <summary>
+	/// EquipDecomposeFrame calls it on every Active, after the bag list is rebuilt: the screen
+	/// opens with no materials listed.
+	/// </summary>
+	void ReInitUI()
+	{
+		MaterialDataDic.Clear();
+		if (Icons != null)
+		{
+			foreach (GameObject icon in Icons)
+				icon.SetActive(false);
+		}
+	}
 	
 
 	void Awake()

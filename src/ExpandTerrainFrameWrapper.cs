@@ -157,7 +157,7 @@ public class ExpandTerrainFrameWrapper: MonoBehaviour
         // config makes this lookup return null.
         PBEnlargeInstanceConf EnlargeInstanceConf2 = App.Game.ConfigureMgr.GetEnlargeInstanceConf((int)DataSys.ViewUser.cityLevel + 1, (int)DataSys.ViewUser.enlargeProgress);
         UILabel DescLabel = Desc.GetComponent<UILabel>();
-        DescLabel.text = MultilanguageMgr.GetMutiText((int)EnlargeInstanceConf2.descriptionId);
+        DescLabel.text = MultilanguageMgr.GetMutiText(EnlargeInstanceConf2.descriptionId);
     }
 
     #region 界面迁移适配

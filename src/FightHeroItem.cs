@@ -61,13 +61,13 @@ public class FightHeroItem : MonoBehaviour
                 PBViewCrusade.PBHero hero1 = CrusadeFrame.GetInCrusadeHero(hero.gid);
                 if (hero1 != null)
                 {
-                    hpProgress.SetProgress(hero1.hpRate, false);
-                    energyProgress.SetProgress(hero1.energyRate, false);
+                    hpProgress.SetProgress(hero1.hpRate, 0);
+                    energyProgress.SetProgress(hero1.energyRate, 0);
                 }
                 else
                 {
-                    hpProgress.SetProgress(1.0f, false);
-                    energyProgress.SetProgress(0.0f, false);
+                    hpProgress.SetProgress(1.0f, 0);
+                    energyProgress.SetProgress(0.0f, 0);
                 }
             }
             
@@ -96,13 +96,13 @@ public class FightHeroItem : MonoBehaviour
                 PBViewCrusade.PBHero hero1 = aySys.GetAbyssHeroData(hero.gid);
                 if (hero1 != null)
                 {
-                    hpProgress.SetProgress(hero1.hpRate, false);
-                    energyProgress.SetProgress(hero1.energyRate, false);
+                    hpProgress.SetProgress(hero1.hpRate, 0);
+                    energyProgress.SetProgress(hero1.energyRate, 0);
                 }
                 else
                 {
-                    hpProgress.SetProgress(1.0f, false);
-                    energyProgress.SetProgress(0.0f, false);
+                    hpProgress.SetProgress(1.0f, 0);
+                    energyProgress.SetProgress(0.0f, 0);
                 }
             }
             

@@ -661,7 +661,7 @@ public class FightHeroPrepareFrameWrapper : MonoBehaviour
 			
 			if (viewHero != null)
 			{
-				var heroInfo = GameLogicUtil.CreateHeroInfo(viewHero, Vector3.zero);
+				var heroInfo = GameLogicUtil.CreateHeroInfo(viewHero, -1, -1);
 				LBE.Ralrorex.PlaybackUtils.AddHeroGroup(info, heroInfo, viewHero.soldierLevel, true);
 			}
 		}
@@ -838,7 +838,7 @@ public class FightHeroPrepareFrameWrapper : MonoBehaviour
 			// With no hero config, the entry stays cached without a model, and no load is started.
 			if(hero == null)	return;
 			
-			var charMaker = new SkillPlayer.CharMaker(hero, true, false, (GameObject go, bool hasNormalMap) => {
+			var charMaker = new LittleEmpire2.SkillPlayer.CharMaker(hero, true, false, (GameObject go, bool hasNormalMap) => {
 				heroModel.OnResReady(go);
 			});
 			

@@ -81,7 +81,7 @@ public class FundItem : MonoBehaviour
     public void SentFund()
     {
         DataSysUser dataSysProxy = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
-        view.PBViewUserActivity activity = dataSysProxy.GetActivity((int)GemUpgradeHelpAction.ACT_TYPE.Level);
+        view.PBViewUserActivity activity = dataSysProxy.GetActivity((int)userconfigs.PBActivityConf.PBActivityType.FUND);
         if (activity != null)
         {
             HttpShopSender.GetActivityRewardRequest(activity.activityId, Level);

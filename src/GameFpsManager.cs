@@ -1,12 +1,9 @@
 using UnityEngine;
+using LittleEmpire2;
 using System.Collections;
-using LittleEmpire2.App.Game;
 using LittleEmpire2.GameLogic.DataSystem;
 using System.Collections.Generic;
-using LittleEmpire2.App.Game.SubSystem;
 using LittleEmpire2.GameLogic.GameState;
-using LittleEmpire2.App.Game.ShowTextSystem;
-using LittleEmpire2.App.Payment;
 
 public class GameFpsManager : MonoBehaviour
 {
@@ -33,16 +30,16 @@ public class GameFpsManager : MonoBehaviour
         // and ends.
         while (true)
         {
-            if (ConfigureMgr.Cfg != null)
+            if (App.Game.ConfigureMgr.Cfg != null)
             {
                 Logger.LogYellow(string.Format("Initialize idle mechanism with time: {0}, {1}",
-                    ConfigureMgr.Cfg.globalConf.idleTime,
-                    ConfigureMgr.Cfg.globalConf.idleTime));
+                    App.Game.ConfigureMgr.Cfg.globalConf.idleTime,
+                    App.Game.ConfigureMgr.Cfg.globalConf.idleTime));
                 // The first check fires after idleTime seconds and then repeats every idleTime
                 // seconds.
                 InvokeRepeating("SwitchLowFps", 
-                    (float)ConfigureMgr.Cfg.globalConf.idleTime, 
-                    (float)ConfigureMgr.Cfg.globalConf.idleTime);
+                    (float)App.Game.ConfigureMgr.Cfg.globalConf.idleTime, 
+                    (float)App.Game.ConfigureMgr.Cfg.globalConf.idleTime);
                 break;
             }
 
@@ -72,11 +69,11 @@ public class GameFpsManager : MonoBehaviour
     }
     public void SetLowFps()
     {
-        Application.targetFrameRate = ConfigureMgr.Cfg.globalConf.idleTimeFrame;
+        Application.targetFrameRate = App.Game.ConfigureMgr.Cfg.globalConf.idleTimeFrame;
     }
     public void SetPowerSavingFps()
     {
-        Application.targetFrameRate = ConfigureMgr.Cfg.globalConf.powerSavingFrame;
+        Application.targetFrameRate = App.Game.ConfigureMgr.Cfg.globalConf.powerSavingFrame;
     }
     public void UserTouchAnything()
     {
@@ -90,10 +87,10 @@ public class GameFpsManager : MonoBehaviour
             this.CancelInvoke("SwitchLowFps");
             SetHighFps();
             // Before the config loads, the timer is re-armed only by the launch coroutine.
-            if (ConfigureMgr.Cfg != null)
+            if (App.Game.ConfigureMgr.Cfg != null)
                 this.InvokeRepeating("SwitchLowFps",
-                    (float)ConfigureMgr.Cfg.globalConf.idleTime,
-                    (float)ConfigureMgr.Cfg.globalConf.idleTime);
+                    (float)App.Game.ConfigureMgr.Cfg.globalConf.idleTime,
+                    (float)App.Game.ConfigureMgr.Cfg.globalConf.idleTime);
         }
 
     }

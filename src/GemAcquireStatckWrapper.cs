@@ -174,7 +174,7 @@ public class GemAcquireStatckWrapper : MonoBehaviour
             GemInlayConfirmFrame.GemGid = GemAcquireStatckFrame.GemGid;
             GemInlayConfirmFrame.Slot = GemAcquireStatckFrame.Slot;
             if (GemInlayConfirmFrame.InlayState == XDataGemInlayItem.EGemSoltCurState.eCanSynThesis ||
-                GemInlayConfirmFrame.InlayState == XDataGemInlayItem.EGemSoltCurState.eUnset)
+                GemInlayConfirmFrame.InlayState == XDataGemInlayItem.EGemSoltCurState.eNoGemFit)
             {
                 GemInlayConfirmFrame.InlayState = XDataGemInlayItem.EGemSoltCurState.eCanInlay;
             }

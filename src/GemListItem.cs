@@ -20,7 +20,7 @@ public class GemListItem : UnityEngine.MonoBehaviour
 
     public GameObject SelectIndicatorObj = null;
 	public UITweener SelectedTween = null;
-	public XDataGemListItem.ItemClickBehavior ClickBehavior = XDataGemListItem.ItemClickBehavior.ShowSelectFrame;
+	public XDataGemListItem.ItemClickBehavior ClickBehavior = XDataGemListItem.ItemClickBehavior.Select;
 	
 
     GemListController.GemItemData gemData;
@@ -49,7 +49,7 @@ public class GemListItem : UnityEngine.MonoBehaviour
 
     void OnClick()
     {
-		if (ClickBehavior == XDataGemListItem.ItemClickBehavior.ShowSelectFrame)
+		if (ClickBehavior == XDataGemListItem.ItemClickBehavior.Select)
         {
             if (SelectLabel != null)
             {

@@ -82,9 +82,8 @@ public class GlyphDecomposeFrameWrapper : MonoBehaviour
 			Logger.LogCyan(String.Format("Slot {0} is clicked.", index));
 
             List<PBViewGlyph> glyphs = userData.GetAllIdleGlyph();
-            // Only the SanXingShi and WuJiaoXing fragment types count toward whether there is
-            // anything to pick.
-            int fragmentsCount = userData.GetAllGlyphFragment(GlyphFragmentType.SanXingShi).Count + userData.GetAllGlyphFragment(GlyphFragmentType.WuJiaoXing).Count;
+            // Quality 0 takes every fragment, as the select panel's fragment tab lists them.
+            int fragmentsCount = userData.GetAllGlyphFragment(0).Count;
             if (glyphs.Count == 0 && fragmentsCount == 0)
             {
                 UICommon.ShowToast(MultilanguageMgr.GetMutiText("text_1901"), 0);

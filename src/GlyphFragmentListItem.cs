@@ -73,7 +73,7 @@ public class GlyphFragmentListItem : MonoBehaviour {
 	private void OnClick () {
         // The button only sends a request when currCount reaches needCount, both of which Init
         // sets.
-        if (this.useType == XDataGlyphListItem.UseType.GlyphCombin)
+        if (this.useType == XDataGlyphListItem.UseType.AllView)
         {
             if (currCount >= needCount)
             {

@@ -56,7 +56,7 @@ public class GlyphListItem : MonoBehaviour
 
     void OnClick()
     {
-        if (useType == XDataGlyphListItem.UseType.ToHeroSlot)
+        if (useType == XDataGlyphListItem.UseType.GlyphList)
         {
             // On a successful equip response, the list and detail frames are closed and hero glyph
             // info is refreshed. A null msg leaves the UI unchanged.

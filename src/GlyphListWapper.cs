@@ -65,7 +65,7 @@ public class GlyphListWapper : MonoBehaviour
                 {
                     filterGlyph.Add(g.id);
                 }
-                else if (useType == XDataGlyphListWapper.UseType.ToHeroSlot) { filterGlyph.Add(g.gid); }
+                else if (useType == XDataGlyphListWapper.UseType.Choose) { filterGlyph.Add(g.gid); }
             }
         }
 
@@ -79,7 +79,7 @@ public class GlyphListWapper : MonoBehaviour
                 {
                     continue;
                 }
-            }else if (useType == XDataGlyphListWapper.UseType.ToHeroSlot)
+            }else if (useType == XDataGlyphListWapper.UseType.Choose)
             {
                 if (filterGlyph.Contains(g.gid))
                 {

@@ -113,24 +113,24 @@ public class HeroAttrDetailFrameWrapper : MonoBehaviour
     }
     private void SetAttrDetailValue(Ability[] Abi)
     {
-        V1.text = ((int)GetValue(AbilityType.HPMAX, Abi)).ToString();
-        V2.text = ((int)GetValue(AbilityType.ATK, Abi)).ToString();
-        V3.text = ((int)GetValue(AbilityType.PDEF, Abi)).ToString();
-        V4.text = ((int)GetValue(AbilityType.MDEF, Abi)).ToString();
+        V1.text = ((int)GetValue(AbilityType.HP, Abi)).ToString();
+        V2.text = ((int)GetValue(AbilityType.ATTACK, Abi)).ToString();
+        V3.text = ((int)GetValue(AbilityType.PHYSICAL_ARMOR, Abi)).ToString();
+        V4.text = ((int)GetValue(AbilityType.MAGIC_ARMOR, Abi)).ToString();
         V5.text = ((int)GetValue(AbilityType.AP, Abi)).ToString();
         V6.text = ((int)GetValue(AbilityType.APPENETRATE, Abi)).ToString();
-        V7.text = ((int)GetValue(AbilityType.PHYNEGLECT, Abi)).ToString();
-        V8.text = ((int)GetValue(AbilityType.MAGNEGLECT, Abi)).ToString();
+        V7.text = ((int)GetValue(AbilityType.REAL_PHYSICAL, Abi)).ToString();
+        V8.text = ((int)GetValue(AbilityType.REAL_MAGIC, Abi)).ToString();
         V9.text = ((int)GetValue(AbilityType.HEAL, Abi)).ToString();
         V10.text = ((int)GetValue(AbilityType.HEALED, Abi)).ToString();
         V11.text = ((int)GetValue(AbilityType.PHYSICALHURTABSORPTION, Abi)).ToString();
         V12.text = ((int)GetValue(AbilityType.MAGICHURTABSORPTION, Abi)).ToString();
-        V13.text = ((int)GetValue(AbilityType.ACTUALHURTABSORPTION, Abi)).ToString();
+        V13.text = ((int)GetValue(AbilityType.DAMAGE_FREE, Abi)).ToString();
         // WJFQ在EUI中 占用此值 进行显示
         V14.text = ((int)GetValue(AbilityType.Invalid, Abi)).ToString();
-        V15.text = ((int)GetValue(AbilityType.SHOOTING, Abi)).ToString();
+        V15.text = ((int)GetValue(AbilityType.SHOOT, Abi)).ToString();
         V16.text = ((int)GetValue(AbilityType.DODGE, Abi)).ToString();
-        V17.text = ((int)GetValue(AbilityType.CRIT, Abi)).ToString();
+        V17.text = ((int)GetValue(AbilityType.CRITICAL, Abi)).ToString();
         V18.text = ((int)GetValue(AbilityType.TENACITY, Abi)).ToString();
 
         // Action speed is stored as a fraction, so 0.125 displays as "12.5%".

@@ -124,7 +124,7 @@ public class HeroEquipItem : MonoBehaviour
     /// EquipState 1 shows the gem marker, 2 the embeddable indicator, anything else neither. Level
     /// is zero-based and shown plus one, e.g. 0 reads "LV 1".
     /// </summary>
-    public void InitHeroEquipItem(int Gid, int Level, int EquipState, long Id)
+    public void InitHeroEquipItem(int Gid, int Level, int EquipState, long Id = -1)
     {
         ItemGid = Gid;
         ItemLevel = Level;

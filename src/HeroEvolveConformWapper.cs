@@ -99,9 +99,9 @@ public class HeroEvolveConformWapper : MonoBehaviour {
 
         // The "after" column shows the hero's computed abilities as they stand.
         Hp2.text = "" + GetValue(LBE.AbilityType.HP, abis);
-        Atk2.text = "" + GetValue(LBE.AbilityType.PHYSICAL_ATTACK, abis);
+        Atk2.text = "" + GetValue(LBE.AbilityType.ATTACK, abis);
         Def2.text = "" + GetValue(LBE.AbilityType.PHYSICAL_ARMOR, abis);
-        Fq2.text = "" + GetValue(LBE.AbilityType.MAGIC_ATTACK, abis);
+        Fq2.text = "" + GetValue(LBE.AbilityType.AP, abis);
         Mk2.text = "" + GetValue(LBE.AbilityType.MAGIC_ARMOR, abis);
         
         // The "before" value subtracts the base stat gain between grades from the current ability,

@@ -705,7 +705,7 @@ public class HeroInformationFrameWapper : MonoBehaviour
 							});
                             if (previousWarriorSameTypeAbility != null && currentValue > previousWarriorSameTypeAbility.value)
                             {
-							  addAbilities.Add(new Ability(abilityTypes[j], currentValue - previousWarriorSameTypeAbility.value));
+							  addAbilities.Add(new Ability((AbilityType)(int)abilityTypes[j], currentValue - previousWarriorSameTypeAbility.value));
 							}
 						}
 					}
@@ -1089,9 +1089,9 @@ public class HeroInformationFrameWapper : MonoBehaviour
         Ability[] abi = curHero.Abilities;
         Hp.text = GetValue(AbilityType.HP, abi).ToString();
         Atk.text = GetValue(AbilityType.ATTACK, abi).ToString();
-        Def.text = GetValue(AbilityType.ARMOR, abi).ToString();
-        Fq.text = GetValue(AbilityType.SPEED, abi).ToString();
-        Mk.text = GetValue(AbilityType.MAGIC_RESIST, abi).ToString();
+        Def.text = GetValue(AbilityType.PHYSICAL_ARMOR, abi).ToString();
+        Fq.text = GetValue(AbilityType.ACTIONSPEED, abi).ToString();
+        Mk.text = GetValue(AbilityType.MAGIC_ARMOR, abi).ToString();
         AtkDistance.text = warriorConf.attackRange.ToString();
 
         PBWarriorItemConf conf = App.Game.ConfigureMgr.GetWarriorConf(Hero.gid);
@@ -1555,7 +1555,7 @@ public class HeroInformationFrameWapper : MonoBehaviour
                 equipItem.HeroGid = Hero.gid;
                 if (equipItem != null)
                 {
-                    long artifactGid = Hero.artifactGid;
+                    int artifactGid = Hero.artifactGid;
                     if (artifactGid > 0)
                     {
                         int level = 0;
@@ -1813,7 +1813,7 @@ public class HeroInformationFrameWapper : MonoBehaviour
         go.SetActive(false);
 
         go.AddComponent<HitEffectPlayer>();
-        var warrior = go.AddComponent<WarriorComp>();
+        var warrior = go.AddComponent<LittleEmpire2.SkillPlayer.WarriorComp>();
 
         warrior.gid = targetGid;
         warrior.conf = App.Game.ConfigureMgr.GetWarriorConf(targetGid);
@@ -1835,7 +1835,7 @@ public class HeroInformationFrameWapper : MonoBehaviour
         go.transform.localPosition = Vector3.zero;
         go.transform.localRotation = Quaternion.Euler(new Vector3(0f, 90f, 0f));
         go.layer = LayerMask.NameToLayer("HeroInfoChar");
-        WarriorComp wc = go.AddComponent<WarriorComp>();
+        LittleEmpire2.SkillPlayer.WarriorComp wc = go.AddComponent<LittleEmpire2.SkillPlayer.WarriorComp>();
         go.AddComponent<HitEffectPlayer>();
         wc.gid = targetGid;
         wc.conf = App.Game.ConfigureMgr.GetWarriorConf(targetGid);
@@ -1915,10 +1915,10 @@ public class HeroInformationFrameWapper : MonoBehaviour
         if (null != heroGo)
         {
             heroGo.GetComponent<Animator>().SetTrigger("idle");
-            StartEffectPlayer[] sep = heroGo.GetComponents<StartEffectPlayer>();
+            LittleEmpire2.SkillPlayer.StartEffectPlayer[] sep = heroGo.GetComponents<LittleEmpire2.SkillPlayer.StartEffectPlayer>();
             if (sep != null)
             {
-                foreach (StartEffectPlayer s in sep)
+                foreach (LittleEmpire2.SkillPlayer.StartEffectPlayer s in sep)
                 {
                     s.DestoryEffect();
                 }
@@ -2250,8 +2250,8 @@ public class HeroInformationFrameWapper : MonoBehaviour
 
         if (forceSwitch)
         {
-            StartEffectPlayer[] sep = heroGo.GetComponents<StartEffectPlayer>();
-            foreach (StartEffectPlayer s in sep)
+            LittleEmpire2.SkillPlayer.StartEffectPlayer[] sep = heroGo.GetComponents<LittleEmpire2.SkillPlayer.StartEffectPlayer>();
+            foreach (LittleEmpire2.SkillPlayer.StartEffectPlayer s in sep)
             {
                 s.DestoryEffect();
             }
@@ -2299,7 +2299,7 @@ public class HeroInformationFrameWapper : MonoBehaviour
             // remove their effects later.
             foreach (PBSkillEffectDetailConf bd in skillConf.effectDetailList)
             {
-                StartEffectPlayer sep = heroGo.AddComponent<StartEffectPlayer>();
+                LittleEmpire2.SkillPlayer.StartEffectPlayer sep = heroGo.AddComponent<LittleEmpire2.SkillPlayer.StartEffectPlayer>();
                 sep.Execute(bd);
             }
         }

@@ -136,7 +136,7 @@ public class HeroInheritWapper : MonoBehaviour {
 		list.Sort(DefaultComparator);
 
 		foreach (var hero in list) {
-			if (currentHeroID != hero.id && hero.level > 0 && hero.heroState == (int)EHeroState.eHeroNormal) {
+			if (currentHeroID != hero.id && hero.level > 0 && hero.heroState == (int)LBE.HeroState.Normal) {
 				AddHeroItem(hero.id);
 				++heroCount;
 			}

@@ -363,7 +363,7 @@ public class HeroListItem : UnityEngine.MonoBehaviour
         {
             // A press becomes a hold after 0.5 seconds. During a hold, fractional counts build up
             // each frame and only the whole part is spent.
-            if (state == OperationState.OperationClicked)
+            if (state == OperationState.OperationStartPress)
             {
                 pressTime += UnityEngine.Time.deltaTime;
                 if (pressTime > pressDelay)
@@ -407,7 +407,7 @@ public class HeroListItem : UnityEngine.MonoBehaviour
         if (LittleEmpire2.GameLogic.UI.HeroListFrame.eOpenModel == LittleEmpire2.GameLogic.UI.HeroListFrameOpenModel.eHeroExp)
         {
             // Releasing the press ends the hold; a new press restarts the 0.5-second timer.
-            state = isPressed ? OperationState.OperationClicked : OperationState.OperationNone;
+            state = isPressed ? OperationState.OperationStartPress : OperationState.OperationNone;
             pressTime = 0f;
             pressing = isPressed;
             if (!isPressed)

@@ -756,7 +756,7 @@ public class HeroToBattleFrameWrapper : MonoBehaviour
         }
         Ability[] Abi = null;
         Abi = Hero.Abilities;
-        return GetValue(AbilityType.SoldierCount, Abi);
+        return GetValue(AbilityType.HP, Abi);
     }
 
     /// <summary>
@@ -876,11 +876,11 @@ public class HeroToBattleFrameWrapper : MonoBehaviour
             float HeroPower = PowerRankManager.Instance.ComputeHero((HeroInfo)LBEHero.WarriorInfo);
             BattlePower.text = ((int)HeroPower).ToString();
         }
-        Hp.text = GetValue(AbilityType.SoldierCount, Abis).ToString();
-        Atk.text = GetValue(AbilityType.Attack, Abis).ToString();
-        Def.text = GetValue(AbilityType.Defence, Abis).ToString();
-        Fq.text = GetValue(AbilityType.AttackSpeed, Abis).ToString();
-        Mk.text = GetValue(AbilityType.Moral, Abis).ToString();
+        Hp.text = GetValue(AbilityType.HP, Abis).ToString();
+        Atk.text = GetValue(AbilityType.ATTACK, Abis).ToString();
+        Def.text = GetValue(AbilityType.PHYSICAL_ARMOR, Abis).ToString();
+        Fq.text = GetValue(AbilityType.ACTIONSPEED, Abis).ToString();
+        Mk.text = GetValue(AbilityType.MAGIC_ARMOR, Abis).ToString();
         AtkDistance.text = Conf.attackRange.ToString();
         HeroTypeIcon.spriteName = UIUtils.GetHeroNewTypeIcon(Conf.type);
         MasterLv.text = Hero.masteryLevel.ToString();

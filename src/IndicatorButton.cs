@@ -26,7 +26,7 @@ public class IndicatorButton : MonoBehaviour
         // Does nothing unless the scene's operation manager is a BuildingOperationMgr.
         if (OperationMgr != null)
         {
-            List<LogicObj> buildingObjs = LittleEmpire2.App.Game.LogicSceneMgr.GetLogicObjsByType(LogicObj.ObjType.BUILDING);
+            List<LogicObj> buildingObjs = LittleEmpire2.App.Game.LogicSceneMgr.GetLogicObjsByType(LogicObjTypeID.OT_BUILDING);
             foreach (var buildingObj in buildingObjs)
             {
                 if (buildingObj != null && buildingObj.Go == this.transform.parent.gameObject)

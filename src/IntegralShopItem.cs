@@ -33,12 +33,12 @@ public class IntegralShopItem : MonoBehaviour
     /// </summary>
     public void OnBuyItem()
     {
-        HttpMsgSender.HttpActivitySender.SendGetActivityReward(conf.activityId, (int)conf.id, (PBBaseMessage req, PBBaseMessage resp) =>
+        LittleEmpire2.GameLogic.HttpMsgSender.HttpActivitySender.SendGetActivityReward(conf.activityId, (int)conf.id, (PBBaseMessage req, PBBaseMessage resp) =>
         {
             var ExchangeResp = resp.getActivityReward;
             var DSys = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
 
-            PBViewUserActivity activity = DSys.GetActivity((int)ActivityType.EXCHANGE_POINT_LIST);
+            PBViewUserActivity activity = DSys.GetActivity((int)PBActivityConf.PBActivityType.EXCHANGE_POINT_LIST);
 
             // The remaining score is read back from the user activity data after the response, so
             // the shop frame shows the updated balance.
@@ -92,7 +92,7 @@ public class IntegralShopItem : MonoBehaviour
         Cost.text = conf.value2;
 
         DataSysUser DSys = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
-        PBViewUserActivity activity = DSys.GetActivity((int)ActivityType.EXCHANGE_POINT_LIST);
+        PBViewUserActivity activity = DSys.GetActivity((int)PBActivityConf.PBActivityType.EXCHANGE_POINT_LIST);
         var entry = activity.data.entry.Find(e => long.Parse(e.key) == conf.id);
         int leftBuyTime = Int32.Parse(conf.value4);
         if (entry != null)

@@ -159,7 +159,7 @@ public class LanguageSelectionFrameWrapper : MonoBehaviour
 				// Forcing the building state reloads the UI so every screen picks up the new
 				// language.
 				LittleEmpire2.App.Game.GameStateMgr.ForceSwitch(GameStateID.ST_BUILDING, 
-				                                                new BuildingStateParam(EBattle3DType.eNormal, false,(int)NGUITweener.Style.Once));
+				                                                new BuildingStateParam(EBattle3DType.eNormal, false,(int)UITweener.Style.Once));
 				LittleEmpire2.App.Game.GUIFrameMgr.DeActive((int)LittleEmpire2.GameLogic.UI.GameFrameID.LanguageSelectionFrame, false);
 			}
 			else 
@@ -184,7 +184,7 @@ public class LanguageSelectionFrameWrapper : MonoBehaviour
 						{
 							MultilanguageMgr.StoreLanguageIDSetting(newLanguage);
 							LittleEmpire2.App.Game.GameStateMgr.ForceSwitch(
-								GameStateID.ST_BUILDING, new BuildingStateParam(EBattle3DType.eNormal, false,(int)NGUITweener.Style.Once));
+								GameStateID.ST_BUILDING, new BuildingStateParam(EBattle3DType.eNormal, false,(int)UITweener.Style.Once));
 							LittleEmpire2.App.Game.GUIFrameMgr.DeActive((int)LittleEmpire2.GameLogic.UI.GameFrameID.LanguageSelectionFrame, false);
 						}
 						else 

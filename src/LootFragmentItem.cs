@@ -181,7 +181,7 @@ public class LootFragmentItem : LotteryItem
 
     void OnClick()
     {
-        SoundMgr.Play("clickbutton", false, 1f, false);
+        App.SoundMgr.Play("clickbutton", false, 1f, false);
 
         int gid;
         if (viewFragment == null)

@@ -327,7 +327,7 @@ public class LotteryItem : MonoBehaviour
             quality = conf.quality;
             needShowStar = false;
             Icon.atlas = ArtifactAtlas;
-            if (conf.type == (int)GlobalType.ITEM_TYPE_ARIFACT_EQUIP && null != ArtifactBoarder)
+            if (conf.type == (int)PBArtifactConf.PBArtifactType.ARTIFACT && null != ArtifactBoarder)
             {
                 ArtifactBoarder.SetActive(true);
             }

@@ -270,7 +270,7 @@ public class MainUIFrameWapper : MonoBehaviour
         this.IndicatorFirstBuy.SetActive(false);
 
         DataSysUser data = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
-        PBViewUserActivity FirstBuyAct = data.GetActivity((int)CActivityType.ActivityFirstPayCoupon);
+        PBViewUserActivity FirstBuyAct = data.GetActivity((int)PBActivityConf.PBActivityType.FIRST_BUY);
 
         //1:首冲双倍
         if (FirstBuyAct != null && FirstBuyAct.isFinish == true)
@@ -296,8 +296,8 @@ public class MainUIFrameWapper : MonoBehaviour
             CircleActBtn.SetActive(false);
         }
         //签到
-        PBActivityConf mokoin = data.GetActivityConf((int)CActivityType.ActivityMoKoin);
-        PBActivityConf login = data.GetActivityConf((int)CActivityType.ActivityLogin);
+        PBActivityConf mokoin = data.GetActivityConf((int)PBActivityConf.PBActivityType.SIGN_ACCUMULATED);
+        PBActivityConf login = data.GetActivityConf((int)PBActivityConf.PBActivityType.LOGIN);
         // The sign-in button shows when either of the two activity configs exists.
         if (mokoin == null && login == null)
         {
@@ -309,7 +309,7 @@ public class MainUIFrameWapper : MonoBehaviour
         }
 
         ShareActBtn.SetActive(false);
-        PBActivityConf share = data.GetActivityConf((int)CActivityType.ActivityQQShareReward);
+        PBActivityConf share = data.GetActivityConf((int)PBActivityConf.PBActivityType.GET_MOJO_FOR_SHARE);
         if (share != null)
         {
             ShareActBtn.SetActive(true);
@@ -558,7 +558,7 @@ public class MainUIFrameWapper : MonoBehaviour
         // The loop does not break, so any normal task with status 1 lights the icon.
         foreach (TaskInfo item in dataSysTaskList.TaskDic.Values)
         {
-            if (item.TaskType == TaskType.NORMAL && item.Task.status == 1)
+            if (item.TaskType == (int)TaskInfo.TASK_TYPE.MAIN_TASK && item.Task.status == 1)
             {
                 TaskIcon.SetActive(true);
             }
@@ -568,11 +568,11 @@ public class MainUIFrameWapper : MonoBehaviour
         // switched off otherwise.
         if (dataSysTaskList.TaskDic.ContainsKey(71003028) && dataSysTaskList.TaskDic[71003028].Task.status == 0)
         {
-            App.Game.NewbieGuideMgr.SetWeakNewbieguide(LittleEmpire2.GameLogic.DataSystem.NewbieGuideMgr.ViewNewbie.StaminaNear2LevelupTask, true);
+            App.Game.NewbieGuideMgr.SetWeakNewbieguide(4, true);
         }
         else
         {
-            App.Game.NewbieGuideMgr.SetWeakNewbieguide(LittleEmpire2.GameLogic.DataSystem.NewbieGuideMgr.ViewNewbie.StaminaNear2LevelupTask, false);
+            App.Game.NewbieGuideMgr.SetWeakNewbieguide(4, false);
         }
     }
 
@@ -582,7 +582,7 @@ public class MainUIFrameWapper : MonoBehaviour
         DataSysTaskList dataSysTaskList = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_TASKLIST) as DataSysTaskList;
         foreach (TaskInfo item in dataSysTaskList.DailyTaskDic.Values)
         {
-            if (item.TaskType == TaskType.DAILY && item.DailyTask.status == 1)
+            if (item.TaskType == (int)TaskInfo.TASK_TYPE.DAILY_TASK && item.DailyTask.status == 1)
             {
                 DailyTaskIcon.SetActive(true);
             }

@@ -14,7 +14,7 @@ public class OnceButton : UnityEngine.MonoBehaviour {
     private void Update() {
         // The timer runs every frame even while the collider is enabled, so the lockout can end
         // sooner than five seconds after a click.
-        time += Clock.DeltaTimeSec;
+        time += LittleEmpire2.App.Clock.DeltaTimeSec;
         if (time > 5f) {
             time = 0;
             GetComponent<UnityEngine.BoxCollider>().enabled = true;

@@ -132,7 +132,7 @@ public class PhoneChargeActicityItem : UnityEngine.MonoBehaviour {
         } else if (activityIndex == 2) {
             if (state == (int)PhoneChargeActivityState.IsActive) {
                 DataSysUser User = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
-                var activity = User.GetActivity((int)GameConsts.GuildActivity.RecruitFriend);
+                var activity = User.GetActivity((int)userconfigs.PBActivityConf.PBActivityType.ACT_NORMAL);
                 // Throws if no entry has key "2", and int.Parse throws on a non-numeric key.
                 var entry = activity.data.entry.Find(e => int.Parse(e.key) == 2);
                 Logger.Log("my activation code:" + entry.valueString);

@@ -16,6 +16,21 @@ using view;
 /// </summary>
 public class PlayerInteractionFrameWrapper : MonoBehaviour
 {
+    /// <summary>
+    /// The user types PlayerInteractionFrame.UserType holds (its codes 0 to 5: friend, stranger,
+    /// invited friend, blacklist entry, from an alliance invitation, alliance applicant), named by
+    /// the buttons this frame shows for each.
+    /// </summary>
+    public enum EUserType
+    {
+        EUSERTYPE_SELF = 0,
+        EUSERTYPE_RECENT = 1,
+        EUSERTYPE_FRIEND = 2,
+        EUSERTYPE_BLACKLIST = 3,
+        EUSERTYPE_NOTSELF = 4,
+        EUSERTYPE_BLACKWORLD = 5,
+    }
+
     /// <summary>The user name label.</summary>
     public GameObject NameLabel;
     /// <summary>The Delete button.</summary>
@@ -126,13 +141,13 @@ public class PlayerInteractionFrameWrapper : MonoBehaviour
         UILabel label = NameLabel.GetComponent<UILabel>();
         label.text = PlayerInteractionFrame.Instance.User.name;
         BtnVisit.SetActive(true);
-        if(UserType == (int)LittleEmpire2.GameLogic.UI.PlayerInteractionFrameWrapper.EUserType.EUSERTYPE_SELF)
+        if(UserType == (int)EUserType.EUSERTYPE_SELF)
         {
             BtnDelete.SetActive(true);
             BtnMail.SetActive(true);
             BtnFriend.SetActive(false);
         }
-        else if(UserType == (int)LittleEmpire2.GameLogic.UI.PlayerInteractionFrameWrapper.EUserType.EUSERTYPE_RECENT)
+        else if(UserType == (int)EUserType.EUSERTYPE_RECENT)
         {
             BtnDelete.SetActive(false);
             BtnMail.SetActive(true);
@@ -141,20 +156,20 @@ public class PlayerInteractionFrameWrapper : MonoBehaviour
             BtnMail.transform.localPosition = new Vector3(0, -124, 0);
             BtnFriend.SetActive(true);
         }
-        else if (UserType == (int)LittleEmpire2.GameLogic.UI.PlayerInteractionFrameWrapper.EUserType.EUSERTYPE_FRIEND)
+        else if (UserType == (int)EUserType.EUSERTYPE_FRIEND)
         {
             BtnDelete.SetActive(false);
             BtnMail.SetActive(true);
             BtnMail.transform.localPosition = new Vector3(0, -124, 0);
             BtnFriend.SetActive(true);
         }
-        else if (UserType == (int)LittleEmpire2.GameLogic.UI.PlayerInteractionFrameWrapper.EUserType.EUSERTYPE_BLACKLIST)
+        else if (UserType == (int)EUserType.EUSERTYPE_BLACKLIST)
         {
             // Mail keeps its previous visibility here, since this branch does not set it.
             BtnDelete.SetActive(true);
             BtnFriend.SetActive(false);
         }
-        else if (UserType == (int)LittleEmpire2.GameLogic.UI.PlayerInteractionFrameWrapper.EUserType.EUSERTYPE_NOTSELF)
+        else if (UserType == (int)EUserType.EUSERTYPE_NOTSELF)
         {
             BtnDelete.SetActive(false);
             BtnMail.SetActive(true);
@@ -170,7 +185,7 @@ public class PlayerInteractionFrameWrapper : MonoBehaviour
                 BtnFriend.GetComponent<BoxCollider>().enabled = false;
             }
         }
-        else if (UserType == (int)LittleEmpire2.GameLogic.UI.PlayerInteractionFrameWrapper.EUserType.EUSERTYPE_BLACKWORLD)
+        else if (UserType == (int)EUserType.EUSERTYPE_BLACKWORLD)
         {
             BtnDelete.SetActive(false);
             BtnMail.SetActive(false);

@@ -428,7 +428,7 @@ public class PlayerUpgradeFrameWrapper : MonoBehaviour
 			if (App.Game.ConfigureMgr.Cfg.globalConf.shareButton)
 			{
 				DataSysUser ds = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
-				PBActivityConf pbActivityConf = ds.GetActivityConf( (uint)PBActivityConf.PBActivityType.ACTIVITY_TYPE_4_PLAYER_LVUP);
+				PBActivityConf pbActivityConf = ds.GetActivityConf( (int)PBActivityConf.PBActivityType.ACTIVITY_TYPE_4_PLAYER_LVUP);
 				
 				if (pbActivityConf != null)
 				{

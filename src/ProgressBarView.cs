@@ -37,7 +37,7 @@ public class ProgressBarView : MonoBehaviour
 		}		
 	}
 	
-    public void SetProgress(float progress, int level)
+    public void SetProgress(float progress, int level = 0)
     {
         // A pending delayed animation is cancelled so it cannot overwrite this direct value.
         CancelInvoke("PlayAnimation");

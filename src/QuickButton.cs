@@ -93,7 +93,7 @@ public class QuickButton : MonoBehaviour
         if (string.IsNullOrEmpty(functionName)) return;
 
         // Receivers other than the two handled here send nothing.
-        if (receiver == XDataQuickButton.Receiver.GUIFrameMgr)
+        if (receiver == XDataQuickButton.Receiver.FrameMgr)
         {
             LittleEmpire2.App.Game.GUIFrameMgr.GUIMsgMgr.SendMsg(new GUIMsg(functionName));
 

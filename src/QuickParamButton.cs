@@ -96,7 +96,7 @@ public class QuickParamButton : MonoBehaviour
         if (string.IsNullOrEmpty(functionName)) return;
 
         // Both branches build the same message; they differ only in delivery.
-        if (receiver == XDataQuickParamButton.Receiver.GUIFrameMgr)
+        if (receiver == XDataQuickParamButton.Receiver.FrameMgr)
         {
             QuickParamMsg receiverMsg = new QuickParamMsg(functionName);
             receiverMsg._int = this._int;

@@ -10,6 +10,7 @@ using LittleEmpire2.GameLogic.UI.FrameAssistantScript;
 using LittleEmpire2.UnityEx;
 using LittleEmpire2.GameLogic.LogicObjs;
 using view;
+using config;
 
 /// <summary>
 /// Random-events panel, with slot 0 for the black market, 1 for the mystery chest and 2 for the
@@ -80,14 +81,14 @@ public class RandomEventFrameWrapper : MonoBehaviour
                 return;
             }
 
-            HttpMsgSender.HttpActivitySender.RandomEventGetRewardsMessage();
+            LittleEmpire2.GameLogic.HttpMsgSender.HttpActivitySender.RandomEventGetRewardsMessage();
         }
         else if (index == 2 && OpenRoots[2].activeSelf)
         {
             FightHeroPrepareFrame.Instance.OpenFightHeroPrepare(
                 () =>
                 {
-                    HttpMsgSender.HttpActivitySender.RandomEventEnemyPrepareMessage();
+                    LittleEmpire2.GameLogic.HttpMsgSender.HttpActivitySender.RandomEventEnemyPrepareMessage();
                 },
                 FightHeroPrepareFrame.EPrepareType.eNormal, null);
         }

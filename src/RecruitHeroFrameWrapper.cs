@@ -158,7 +158,7 @@ public class RecruitHeroFrameWrapper : MonoBehaviour
             CharacterLoader.CopyAnimation(go, aniObj, "idle");
 
             Texture tex = textureObj as Texture;
-            go.ModifySkinnedMeshMaterial((material) =>
+            MaterialModifier.ModifySkinnedMeshMaterial(go, (material) =>
             {
                 material.shader = Shader.Find("Mobile/Diffuse");
                 material.mainTexture = tex;

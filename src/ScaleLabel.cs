@@ -157,4 +157,17 @@ public partial class ScaleLabel : Rects
 
         tempVerticesIndex +=4;
     }
+
+    /// <summary>
+    /// The sprite's rectangle in the atlas as texture coordinates. Atlas pixels count down from
+    /// the top, texture coordinates up from the bottom.
+    /// </summary>
+    private void GetOuterUvs(UISpriteData spriteData, ref Rect uvRect)
+    {
+        uvRect = Rect.MinMaxRect(
+            (float)spriteData.x / atlasWidth,
+            1f - (float)(spriteData.y + spriteData.height) / atlasHeight,
+            (float)(spriteData.x + spriteData.width) / atlasWidth,
+            1f - (float)spriteData.y / atlasHeight);
+    }
 }

@@ -579,7 +579,7 @@ public class ScenarioFrameWrapper : MonoBehaviour
                     }
                     // Queues a return to idle after the one-off animation.
                     var script = activeTalkerObj.AddComponent<PlayAniQueued>();
-					script.Launch("idle");
+					script.Launch("idle", 1.5f);
 				}
 
 				#region Dialog sound playback.

@@ -152,7 +152,7 @@ public class ServerPartyFrameWrapper : MonoBehaviour
 		SetSmallTitleName();
 		// Children are deactivated before destruction because Destroy is deferred; otherwise old
 		// items would still be laid out by the grid this frame.
-		TaskItemGrid.transform.DeactivateChildren();
+		Radical.DeactivateChildren(TaskItemGrid.transform);
 		NGUITools.DestroyChildren(TaskItemGrid.transform);
 		DataSysTaskList dataTasks = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_TASKLIST) as DataSysTaskList;
 		Dictionary<int, List<PBNewerTaskConf>> dictionary = dataTasks.ServerPartyDayToTasksDic[currentDay];

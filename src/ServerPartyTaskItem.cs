@@ -522,12 +522,13 @@ public class ServerPartyTaskItem : MonoBehaviour
                 break;
             case 108: //车队护送
                 var User7 = (LittleEmpire2.App.Game.DataSysMgr.GetDataSys((int)LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_USER) as LittleEmpire2.GameLogic.DataSystem.DataSysUser);
-                // The open level comes from the level-0 upgrade config of the train ground. The
-                // player also needs to own one; otherwise text_1715 is shown.
-                var openLevelUI = LittleEmpire2.App.Game.ConfigureMgr.GetBuildingUpgradeConf((int)LittleEmpire2.Define.BUILDING_TYPE.ARMY_TRAIN_GROUND, 0).userLevel;
+                // The open level comes from the level-0 upgrade config of the farm, the building
+                // whose menu starts the escort too. The player also needs to own one; otherwise
+                // text_1715 is shown.
+                var openLevelUI = LittleEmpire2.App.Game.ConfigureMgr.GetBuildingUpgradeConf((int)GlobalType.Farm, 0).userLevel;
                 if (User7.ViewUser.level >= openLevelUI)
                 {
-                    var building = User7.ViewUser.buildings.Find(e => e.type == (int)LittleEmpire2.Define.BUILDING_TYPE.ARMY_TRAIN_GROUND);
+                    var building = User7.ViewUser.buildings.Find(e => e.type == (int)GlobalType.Farm);
                     if (building != null)
                     {
                         // The escort request is sent directly; no frame is opened for it.
@@ -547,17 +548,17 @@ public class ServerPartyTaskItem : MonoBehaviour
                 break;
             case 109: //建筑加速
                 var User8 = (LittleEmpire2.App.Game.DataSysMgr.GetDataSys((int)LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_USER) as LittleEmpire2.GameLogic.DataSystem.DataSysUser);
-                var openLevelUI2 = LittleEmpire2.App.Game.ConfigureMgr.GetBuildingUpgradeConf((int)LittleEmpire2.Define.BUILDING_TYPE.HERO_ALTAR, 0).userLevel;
+                var openLevelUI2 = LittleEmpire2.App.Game.ConfigureMgr.GetBuildingUpgradeConf((int)GlobalType.HeroAltar, 0).userLevel;
                 if (User8.ViewUser.level >= openLevelUI2)
                 {
-                    var buildingList = User8.ViewUser.buildings.FindAll(e => e.type == (int)LittleEmpire2.Define.BUILDING_TYPE.HERO_ALTAR);
+                    var buildingList = User8.ViewUser.buildings.FindAll(e => e.type == (int)GlobalType.HeroAltar);
                     if (buildingList != null && buildingList.Count > 0)
                     {
-                        // An altar that is finished and has no time left is preferred. Failing
-                        // that, any altar not yet finished is used. The indicator is added to
-                        // whichever one is found. If neither kind exists, nothing is marked but
-                        // the event panel still closes.
-                        var finishedBuilding = buildingList.Find(e => e.status == (int)LittleEmpire2.Define.BuildingStatus.FINISHED && e.timeLeft == 0);
+                        // An altar that is finished (status 0) and has no time left is
+                        // preferred. Failing that, any altar not yet finished is used. The
+                        // indicator is added to whichever one is found. If neither kind exists,
+                        // nothing is marked but the event panel still closes.
+                        var finishedBuilding = buildingList.Find(e => e.status == 0 && e.timeLeft == 0);
                         if (finishedBuilding != null)
                         {
                             var obj2 = LittleEmpire2.App.Game.LogicSceneMgr.GetObjByServerId(finishedBuilding.key);
@@ -565,7 +566,7 @@ public class ServerPartyTaskItem : MonoBehaviour
                         }
                         else
                         {
-                            finishedBuilding = buildingList.Find(e => e.status != (int)LittleEmpire2.Define.BuildingStatus.FINISHED);
+                            finishedBuilding = buildingList.Find(e => e.status != 0);
                             if (finishedBuilding != null)
                             {
                                 var obj2 = LittleEmpire2.App.Game.LogicSceneMgr.GetObjByServerId(finishedBuilding.key);

@@ -51,7 +51,7 @@ public class SignRewardFrameWrapper : MonoBehaviour
         ClearSignRewardItems();
         DataSysUser cDataSysUser = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
 
-        userconfigs.PBActivityConf c = cDataSysUser.GetActivityConf((int)DataSysUser.ActivityType.CheckIn2);
+        userconfigs.PBActivityConf c = cDataSysUser.GetActivityConf((int)userconfigs.PBActivityConf.PBActivityType.SIGN_ACCUMULATED);
         // If the config is missing, the list stays empty after the clear and an error is logged.
         if (c == null)
         {
@@ -83,7 +83,7 @@ public class SignRewardFrameWrapper : MonoBehaviour
         ClearSignRewardItems();
         DataSysUser cDataSysUser = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
 
-        userconfigs.PBActivityConf c = cDataSysUser.GetActivityConf((int)DataSysUser.ActivityType.VipCheckIn);
+        userconfigs.PBActivityConf c = cDataSysUser.GetActivityConf((int)userconfigs.PBActivityConf.PBActivityType.VIP_SIGN_ACCUMULATED);
         if (c == null)
         {
             Logger.LogError("vip checkin Conf == null");

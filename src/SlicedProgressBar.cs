@@ -182,4 +182,21 @@ public class SlicedProgressBar : Rects {
 		uv.Add(uv3);
 		tempVerticesIndex += 4;
 	}
+
+	/// <summary>
+	/// The sprite's rectangle in the atlas, and the same rectangle less its borders, as texture
+	/// coordinates. Atlas pixels count down from the top, texture coordinates up from the bottom.
+	/// </summary>
+	private void GetOuterInnerUvs(UISpriteData spriteData, ref Rect outUvs, ref Rect innerUvs)
+	{
+		outUvs = ToUvs (spriteData.x, spriteData.y, spriteData.x + spriteData.width, spriteData.y + spriteData.height);
+		innerUvs = ToUvs (spriteData.x + spriteData.borderLeft, spriteData.y + spriteData.borderTop,
+			spriteData.x + spriteData.width - spriteData.borderRight, spriteData.y + spriteData.height - spriteData.borderBottom);
+	}
+
+	private static Rect ToUvs(int left, int top, int right, int bottom)
+	{
+		return Rect.MinMaxRect ((float)left / atlasWidth, 1f - (float)bottom / atlasHeight,
+			(float)right / atlasWidth, 1f - (float)top / atlasHeight);
+	}
 }

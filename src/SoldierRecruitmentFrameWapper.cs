@@ -43,7 +43,7 @@ public class SoldierRecruitmentFrameWapper : MonoBehaviour
 
         LogicObj Obj = App.Game.LogicSceneMgr.GetObjByServerId(SoldierRecruitment.CurrentId);
 
-        SampleBuildingDataComp Comp = (SampleBuildingDataComp)Obj.GetComp((int)eLogicCompType.LCT_DATA);
+        SampleBuildingDataComp Comp = (SampleBuildingDataComp)Obj.GetComp(LogicObjCompID.COMPID_BUILDINGDATA);
 
         PBBuildingUpgradeConf conf = App.Game.ConfigureMgr.GetBuildingUpgradeConf(Comp.BuildingData.type, Comp.BuildingData.level);
         int TotalLeftTime = 0;

@@ -33,7 +33,7 @@ public class TypewritterLabelEffect : MonoBehaviour {
 		finishCallback = null;		
 	}
 
-	public void ShowText(string content, Action finishCallback) {
+	public void ShowText(string content, Action finishCallback = null) {
 		Reset();
 		this.content = content;
 		// Counts only the base delay per character, not the punctuation pause; 40 characters at

@@ -174,7 +174,7 @@ public class WarriorItem : MonoBehaviour {
             LBE.Warrior heroWarrior = GameLogicUtil.CreateWarrior(warrior);
             for(int j = 0; j < heroWarrior.Abilities.Length; j++)
             {
-                if (heroWarrior.Abilities[j].type == AbilityType.eHP)
+                if (heroWarrior.Abilities[j].type == AbilityType.HP)
                 {
 					maxHP = heroWarrior.Abilities[j].value;
                     break;

@@ -1,5 +1,9 @@
 namespace config
 {
+    /// <summary>
+    /// The attributes configs name. The engine's names come first, in LBE.AbilityType's order, because ConfigsLoader
+    /// turns these values into LBE.AbilityType by name; the names after eResumeFromFrozen are the ones only the UI uses.
+    /// </summary>
     public enum PBAbilityType
     {
         Invalid = 0,

@@ -24,6 +24,10 @@ namespace config
         public const int SYN_MATERIAL = (int)PBArtifactType.SYN_MATERIAL;
         public const int ATTRCLASS = (int)PBArtifactType.ATTRCLASS;
 
+        /// <summary>
+        /// The kinds of PBArtifactConf.type; UIUtils switches on the ARTIFACT, SYN_MATERIAL and ATTRCLASS constants
+        /// of the same numbers.
+        /// </summary>
         public enum PBArtifactType
         {
             _PBArtType_Normal = 0,

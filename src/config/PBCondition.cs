@@ -15,6 +15,9 @@ namespace config
         [ProtoMember(8)] public int rightInt { get; set; }
         [ProtoMember(9)] public PBCondition.PBVarEnum rightVarEnum { get; set; }
 
+        /// <summary>
+        /// The names ConfigsLoader.LoadParamGetter compares, case sensitive.
+        /// </summary>
         public enum PBVarEnum
         {
             FixValue = 0,

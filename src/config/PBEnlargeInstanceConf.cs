@@ -6,7 +6,7 @@ namespace config
     public class PBEnlargeInstanceConf
     {
         [ProtoMember(1)] public int cityLevel { get; set; }
-        [ProtoMember(2)] public long descriptionId { get; set; }
+        [ProtoMember(2)] public string descriptionId { get; set; }
         [ProtoMember(3)] public float heroExp { get; set; }
         [ProtoMember(4)] public int levelIndex { get; set; }
         [ProtoMember(5)] public int mapMasterId { get; set; }

@@ -1,5 +1,8 @@
 namespace config
 {
+    /// <summary>
+    /// Upgrade grades; HeroInformationFrameWapper.GetClrTextByGrade compares ranges of them.
+    /// </summary>
     public enum PBHeroRank
     {
         HeroJingYingXing = 1,

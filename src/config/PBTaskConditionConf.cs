@@ -3,6 +3,9 @@ using ProtoBuf;
 
 namespace config
 {
+    /// <summary>
+    /// The condition of a task, a daily task or a server-party task.
+    /// </summary>
     [ProtoContract]
     public class PBTaskConditionConf
     {

@@ -15,36 +15,47 @@ namespace userconfigs
         [ProtoMember(7)] public List<PBActivityRuleConf> rules { get; set; } = new List<PBActivityRuleConf>();
         [ProtoMember(8)] public int type { get; set; }
 
+        /// <summary>
+        /// Activity ids. Frames also use some as plain numbers: 1010 the fund, 1037 the share reward, 1050 the score
+        /// exchange, 1100 the shooter.
+        /// </summary>
         public enum PBActivityType
         {
             OPEN_SERVER = 1001,
             LOGIN = 1002,
             NEW_LEVEL = 1003,
-            EXCHANGE_POINT_LIST = 1008,
             FIRST_BUY = 1009,
+            FUND = 1010,
             SIGN_ACCUMULATED = 1023,
             VIP_SIGN_ACCUMULATED = 1024,
             EMAIL_BIND = 1025,
-            ACT_NORMAL = 1026,
-            ACTIVITY_TYPE_4_PLAYER_LVUP = 1027,
-            DAY_ACCUMULATE_PAY = 1028,
-            DISCOUNT_PURCHASE = 1029,
-            EVERY_DAY_GIFT = 1030,
-            EVERY_DAY_RECRUIT = 1031,
-            EVERYDAYFREESHOP = 1032,
-            FACEBOOK_SHARE = 1033,
-            FEE_CHIPS_ACTIVITY = 1034,
-            FEE_VIP_CHIPS_ACTIVITY = 1035,
-            GET_MOJO_FOR_SHARE = 1036,
-            GIFT_PACKAGE = 1037,
-            LVUP = 1038,
-            MANUAL_SHOOTER = 1039,
-            MONTH_LIFE_CARD = 1040,
-            NEW_LOGIN = 1041,
-            RUSSIAN_FESTIVAL = 1042,
-            SIGN_IN_ACTIVITY = 1043,
-            WEEKEND_GUILD_LOVE_RECRUIT = 1044,
-            WEIBO_SHARE = 1045
+            GET_MOJO_FOR_SHARE = 1037,
+            EXCHANGE_POINT_LIST = 1050,
+            MANUAL_SHOOTER = 1100,
+            BUY = 1101,
+            CONSUME_SPREE = 1102,
+            LIMIT = 1103,
+            MOBILE_BIND = 1104,
+            NEW_MONTH = 1105,
+            RECHARGE_SPREE = 1106,
+            SELL = 1107,
+            ACT_NORMAL = 1108,
+            ACTIVITY_TYPE_4_PLAYER_LVUP = 1109,
+            DAY_ACCUMULATE_PAY = 1110,
+            DISCOUNT_PURCHASE = 1111,
+            EVERY_DAY_GIFT = 1112,
+            EVERY_DAY_RECRUIT = 1113,
+            EVERYDAYFREESHOP = 1114,
+            FACEBOOK_SHARE = 1115,
+            FEE_CHIPS_ACTIVITY = 1116,
+            FEE_VIP_CHIPS_ACTIVITY = 1117,
+            GIFT_PACKAGE = 1118,
+            MONTH_LIFE_CARD = 1119,
+            NEW_LOGIN = 1120,
+            RUSSIAN_FESTIVAL = 1121,
+            SIGN_IN_ACTIVITY = 1122,
+            WEEKEND_GUILD_LOVE_RECRUIT = 1123,
+            WEIBO_SHARE = 1124
         }
 
         [ProtoContract]

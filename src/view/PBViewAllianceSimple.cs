@@ -22,8 +22,10 @@ namespace view
         public enum AllianceWarStatus
         {
             AW_READY = 0,
-            AWS_FIGHTING = 1,
-            AWS_WAITING = 2
+            AWS_MATCHING = 1,
+            AWS_WAITING = 2,
+            AWS_FIGHTING = 3,
+            AWS_FINISHED = 4
         }
     }
 

@@ -7,7 +7,7 @@ namespace view
     {
         [ProtoMember(1)] public string crossChatServer { get; set; }
         [ProtoMember(2)] public int leftFightCount { get; set; }
-        [ProtoMember(3)] public long leftToArenaFinish { get; set; }
+        [ProtoMember(3)] public double leftToArenaFinish { get; set; }
 
         public enum PBCrossArenaStatus
         {

@@ -9,6 +9,7 @@ namespace UnityEngine
 
         public bool enabled { get; set; } = true;
         public int lightmapIndex { get; set; } = -1;
+        public Vector4 lightmapScaleOffset { get; set; } = new Vector4(1, 1, 0, 0);
         public bool isVisible { get { return false; } }
 
         public Material sharedMaterial

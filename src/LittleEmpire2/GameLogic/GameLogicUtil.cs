@@ -1066,7 +1066,7 @@ namespace LittleEmpire2.GameLogic
                 {
                     LBE.Data.HeroInfo heroInfo = GameLogicUtil.CreateHeroInfo(hero);
 
-                    LBE.Ralrorex.PlaybackUtils.AddHeroGroup(armyInfo, heroInfo, hero.soldierLevel);
+                    LBE.Ralrorex.PlaybackUtils.AddHeroGroup(armyInfo, heroInfo, hero.soldierLevel, true);
                 }
             }
 
@@ -1737,7 +1737,7 @@ namespace LittleEmpire2.GameLogic
             }
             Dictionary<int, int> materialCheckList = new Dictionary<int, int>();
             //检查碎片够不够
-            if(artifactConf.type == (int)global::Artifact.Type.HERO)
+            if(artifactConf.type == (int)config.PBArtifactConf.PBArtifactType.ARTIFACT)
             {
                 foreach (var mat in artifactConf.synConf)
                 {
@@ -1754,8 +1754,8 @@ namespace LittleEmpire2.GameLogic
                 }
             }
             //检查另外两种类型的  是不是有一项合成包中
-            else if (artifactConf.type == (int)global::Artifact.Type.COMMON_HELPER ||
-                artifactConf.type == (int)global::Artifact.Type.COMMON_HERO)
+            else if (artifactConf.type == (int)config.PBArtifactConf.PBArtifactType.COMMON_HELPER ||
+                artifactConf.type == (int)config.PBArtifactConf.PBArtifactType.COMMON_HERO)
             {
                 foreach (var mat in artifactConf.synConf)
                 {

@@ -86,21 +86,21 @@ namespace LittleEmpire2.GameLogic
             int val = 0;
             switch (ability)
             {
-                case AbilityType.Ap:
+                case AbilityType.AP:
                     // No range check here: an upgrade beyond the per-upgrade arrays throws.
                     // Abilities not listed return 0.
                     val = warriorConf.baseAp[upgrade];
                     break;
-                case AbilityType.Atk:
+                case AbilityType.ATTACK:
                     val = warriorConf.baseAttack[upgrade];
                     break;
-                case AbilityType.Hp:
+                case AbilityType.HP:
                     val = warriorConf.baseHp[upgrade];
                     break;
-                case AbilityType.MagicArmor:
+                case AbilityType.MAGIC_ARMOR:
                     val = warriorConf.baseMagicArmor[upgrade];
                     break;
-                case AbilityType.PhysicalArmor:
+                case AbilityType.PHYSICAL_ARMOR:
                     val = warriorConf.basePhysicalArmor[upgrade];
                     break;
             }
@@ -116,19 +116,19 @@ namespace LittleEmpire2.GameLogic
             int val = 0;
             switch (ability)
             {
-                case AbilityType.Ap:
+                case AbilityType.AP:
                     val = (int)warriorConf2.apGrow[star];
                     break;
-                case AbilityType.Atk:
+                case AbilityType.ATTACK:
                     val = (int)warriorConf2.attackGrow[star];
                     break;
-                case AbilityType.Hp:
+                case AbilityType.HP:
                     val = (int)warriorConf2.hpGrow[star];
                     break;
-                case AbilityType.MagicArmor:
+                case AbilityType.MAGIC_ARMOR:
                     val = (int)warriorConf2.magicArmorGrow[star];
                     break;
-                case AbilityType.PhysicalArmor:
+                case AbilityType.PHYSICAL_ARMOR:
                     val = (int)warriorConf2.physicalArmorGrow[star];
                     break;
             }

@@ -70,7 +70,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
                 // refused. Empty cells or cells without that data allow it.
                 if (occupied && referencedActor != null)
                 {
-                    var cbdc =  referencedActor.GetComp<GameLogic.LogicObjs.CharacterDataComp>((int)CompType.CT_CHARACTER_DATA);
+                    var cbdc =  referencedActor.GetComp<GameLogic.LogicObjs.CharacterDataComp>(GameLogic.LogicObjs.LogicObjCompID.COMPID_CHARACTER_DATA);
                     if (cbdc != null)
                     {
                         if (cbdc.isMyArmy == false)

@@ -285,7 +285,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
 					var items = techSegment.techInfo.GetItems();
 					if(items!=null)
 					{
-						var runeItems = items.FindAll(e=>e.target==TechTarget.Soldier);
+						var runeItems = items.FindAll(e=>e.target==TechTarget.Warrior);
 						if(runeItems!=null)
 						{
 							foreach(var runeItem in runeItems)

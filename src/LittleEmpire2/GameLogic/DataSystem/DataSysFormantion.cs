@@ -100,7 +100,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
 		/// A null formation is built from the heroes now in the scene; the name is always
 		/// overwritten, so leaving it out stores an empty name.
 		/// </summary>
-		public PBViewLayout SaveFormationToDisk(int formationIndex, bool updateCarriedHeros, PBViewLayout formation = null, string formatinName = "")
+		public PBViewLayout SaveFormationToDisk(int formationIndex, bool updateCarriedHeros = false, PBViewLayout formation = null, string formatinName = "")
 		{
 			if(null == formation)
 			{
@@ -195,7 +195,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
 			List<LogicObj> characters = App.Game.LogicSceneMgr.GetLogicObjsByType(LogicObjTypeID.OT_CHARACTER);
 			foreach(LogicObj c in characters)
 			{
-				CharacterDataComp data = c.GetComp(LogicObjCompType.CharacterData) as CharacterDataComp;
+				CharacterDataComp data = c.GetComp(LogicObjCompID.COMPID_CHARACTER_DATA) as CharacterDataComp;
 				// Only heroes in the player's own army are stored; warriors are skipped, so
 				// warriorLayoutData stays empty.
 				if(null != data && data.isMyArmy)

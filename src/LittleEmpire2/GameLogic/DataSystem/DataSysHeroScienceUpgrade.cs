@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 namespace LittleEmpire2.GameLogic.DataSystem
 {
-    public class HeroScienceUpgradeInfo
+    public class ScienceUpgradeInfo
     {
         public int Type;  	 
         public int Level;  	   			
@@ -11,14 +11,16 @@ namespace LittleEmpire2.GameLogic.DataSystem
         public long LeftTime;
         public string Desc = string.Empty;
         public long OwnerId;
+        public bool IsLock;
+        public string Name = string.Empty;
     }
 
     public class DataSysHeroScienceUpgrade : DataSys
     {
-        public HeroScienceUpgradeInfo UpgradeInfo;
+        public ScienceUpgradeInfo UpgradeInfo;
         public bool BeginUpgrade;
 
-        public List<HeroScienceUpgradeInfo> HeroScienceUpgradeInfos = new List<HeroScienceUpgradeInfo>();
+        public List<ScienceUpgradeInfo> HeroScienceUpgradeInfos = new List<ScienceUpgradeInfo>();
         public DataSysHeroScienceUpgrade(int id) : base(id) 
         {
             InitHeroScienceUpgradeInfo();
@@ -31,35 +33,35 @@ namespace LittleEmpire2.GameLogic.DataSystem
         private void InitHeroScienceUpgradeInfo()
         {
 
-            HeroScienceUpgradeInfo hsuInfo = new HeroScienceUpgradeInfo();
+            ScienceUpgradeInfo hsuInfo = new ScienceUpgradeInfo();
             hsuInfo.Type = 1;
             hsuInfo.Level = 1;
             hsuInfo.Desc = "asdfasl;fkas;lf;lsadfkl;";
             HeroScienceUpgradeInfos.Add(hsuInfo);
 
 
-            hsuInfo = new HeroScienceUpgradeInfo();
+            hsuInfo = new ScienceUpgradeInfo();
             hsuInfo.Type = 1;
             hsuInfo.Level = 1;
             hsuInfo.Desc = "asfaeftrhfghf ";
             HeroScienceUpgradeInfos.Add(hsuInfo);
 
 
-            hsuInfo = new HeroScienceUpgradeInfo();
+            hsuInfo = new ScienceUpgradeInfo();
             hsuInfo.Type = 1;
             hsuInfo.Level = 1;
             hsuInfo.Desc = "sdfsdfogohpphjhj";
             HeroScienceUpgradeInfos.Add(hsuInfo);
 
 
-            hsuInfo = new HeroScienceUpgradeInfo();
+            hsuInfo = new ScienceUpgradeInfo();
             hsuInfo.Type = 1;
             hsuInfo.Level = 1;
             hsuInfo.Desc = "itikfkfjfdjdjfjdfg";
             HeroScienceUpgradeInfos.Add(hsuInfo);
 
 
-            hsuInfo = new HeroScienceUpgradeInfo();
+            hsuInfo = new ScienceUpgradeInfo();
             hsuInfo.Type = 1;
             hsuInfo.Level = 1;
             hsuInfo.Desc = "osiufiuodfgdofig";

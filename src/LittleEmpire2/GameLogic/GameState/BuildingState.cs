@@ -791,7 +791,7 @@ namespace LittleEmpire2.GameLogic.GameState
 				this.renderSettingData.Paste("zhucheng/LightmapFar-");
 			}
 			this.ShowEverything(true);
-			InputMgr.ForceUIPenerate = false;
+			Base.InputManager.InputMgr.ForceUIPenerate = false;
 			OperationMgr curMgr = new BuildingOperationMgr();
 			App.Game.LogicSceneMgr.OperationMgr = curMgr;
 			DataSysAdventure dataSysAdventure = (DataSysAdventure)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ADVENTURE);
@@ -1611,7 +1611,7 @@ namespace LittleEmpire2.GameLogic.GameState
 			}
 		}
 
-		public void PushToCrusadeField(bool needAnimation)
+		public void PushToCrusadeField(bool needAnimation = false)
 		{
 			this.crusadeField = this.EnsureComponent<CrusadeField>("/ROOT/root/CrusadeField");
 			DataSysUser dataSysUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;

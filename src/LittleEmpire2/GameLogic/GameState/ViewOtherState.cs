@@ -1,4 +1,4 @@
-using Assets.Scripts.Base.Util;using LittleEmpire2.Base;using LittleEmpire2.Base.Util;using LittleEmpire2.GameLogic.Camera;using LittleEmpire2.GameLogic.DataSystem;using LittleEmpire2.GameLogic.LogicObjs;using LittleEmpire2.GameLogic.Operation;using System.Collections.Generic;using UnityEngine;using view;
+using Assets.Scripts.Base.Util;using LittleEmpire2.Base;using LittleEmpire2.Base.Util;using LittleEmpire2.GameLogic.Camera;using LittleEmpire2.GameLogic.DataSystem;using LittleEmpire2.GameLogic.LogicObjs;using LittleEmpire2.GameLogic.Operation;using LittleEmpire2.GameLogic.UI;using System.Collections.Generic;using UnityEngine;using view;
 
 namespace LittleEmpire2.GameLogic.GameState
 {

@@ -266,7 +266,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
             LittleEmpire2.Base.NetWork.HttpMgr.Instance.Request(new LittleEmpire2.Base.NetWork.HttpMsg(baseMessage));
         }
 
-        public static void EliteInstancePrepareRequest(int id, int version)
+        public static void EliteInstancePrepareRequest(int id, int version = 0)
         {
         }
 

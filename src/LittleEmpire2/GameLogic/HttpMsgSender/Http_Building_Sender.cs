@@ -32,7 +32,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
                 return;
             // Assumes the data component is a SampleBuildingDataComp; any other type gives null
             // here and throws on CreateType.
-            SampleBuildingDataComp buildingComp = Building.GetComp((int)LController.Data) as SampleBuildingDataComp;
+            SampleBuildingDataComp buildingComp = Building.GetComp(LogicObjCompID.COMPID_BUILDINGDATA) as SampleBuildingDataComp;
             PBCreateBuildingMessage message = HttpMessageBuilder.Instance.BuildCommonMessage<PBCreateBuildingMessage>();
             // World X and Z map to server centX and centY; height (Y) is not sent.
             message.request.centX = Building.Go.transform.position.x;

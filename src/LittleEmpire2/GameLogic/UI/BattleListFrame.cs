@@ -18,7 +18,7 @@ namespace LittleEmpire2.GameLogic.UI
 		{
 			Instance = this;
 			isModal = true;
-			needResBarType = GUIFrame.ENeedResBarType.eNeed;
+			needResBarType = ENeedResBarType.eNeed;
 		}
 
         internal override void RegisterHandlers(GUIMsgMgr mgr)

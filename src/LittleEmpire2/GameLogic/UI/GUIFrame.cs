@@ -9,23 +9,18 @@ namespace LittleEmpire2.GameLogic.UI
     /// </summary>
     public class GUIFrame
     {
-        /// <summary>
-        /// Whether the main asset bar shows while this frame is the top one that cares.
-        /// </summary>
-        public enum ENeedResBarType
-        {
-            eNeed,
-            eNotNeed,
-            eIgnore,
-        }
-
         protected int id;
         protected GameObject root = null;
         // Modal frames take the input: the newbie guide and the back button look at the topmost one.
         public bool isModal = false;
         public bool needBlurScene = true;
         public bool haveShowAnimation = true;
+        // Whether the main asset bar shows while this frame is the top one that cares.
         public ENeedResBarType needResBarType = ENeedResBarType.eIgnore;
+        // Whether the logic scene stops while this frame is open; a frame that keeps it running says false.
+        public bool pauseLogicSceneManager = true;
+        // The id of the frame group this frame belongs to (the battle frames are 3xx).
+        public int AttachID = 0;
 
         // Set by GUIShowAnim: the close animation has played, so the next DeActive closes at once.
         public bool IsCloseAniDone = false;

@@ -305,10 +305,10 @@ namespace LittleEmpire2.GameLogic.UI
         {
             for (int i = activeFrames.Count - 1; i >= 0; i--)
             {
-                GUIFrame.ENeedResBarType type = activeFrames[i].needResBarType;
-                if (type != GUIFrame.ENeedResBarType.eIgnore)
+                ENeedResBarType type = activeFrames[i].needResBarType;
+                if (type != ENeedResBarType.eIgnore)
                 {
-                    SetMainAssetBarActive(type == GUIFrame.ENeedResBarType.eNeed);
+                    SetMainAssetBarActive(type == ENeedResBarType.eNeed);
                     return;
                 }
             }

@@ -75,7 +75,7 @@ namespace LittleEmpire2.GameLogic.UI
             if (!IsAllBackgroundRequests(requests))
             {
                 // A batch with a config download shows the progress bar instead of the spinner.
-                Instance.isProgressMode = requests.Any((e) => e.action == PBBaseMessage.Action.DownloadConfig);
+                Instance.isProgressMode = requests.Any((e) => e.action == PBBaseMessage.Action.GetConf);
                 App.Game.GUIFrameMgr.Active((int)GameFrameID.NetWaitProgressGUIFrame);
 
                 // A lone server time request shows the spinner without its fade-in so a quick

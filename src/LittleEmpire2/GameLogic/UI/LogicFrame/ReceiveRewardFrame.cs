@@ -40,6 +40,18 @@ namespace LittleEmpire2.GameLogic.UI.LogicFrame
         public const int UseStaminaItem = 5;
 
         /// <summary>
+        /// The views with a title of their own, by the numbers above; arena and task rewards
+        /// have the next two.
+        /// </summary>
+        public enum VIEW_TYPE
+        {
+            REGENERATE_SOUL = ViewTypeForHeroReset,
+            EXPEDITIONRESULT = CrusadePreviewReward,
+            ARENA = 6,
+            TASK = 7,
+        }
+
+        /// <summary>
         /// 显示类型
         /// </summary>
         public int ViewType = ViewTypeForDefault;
