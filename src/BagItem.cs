@@ -129,7 +129,7 @@ public class BagItem : MonoBehaviour
             // 可批量使用
             else if (itemConf.manyUse && ((view.PBViewItem)this.view).count > 1)
             {
-                if (itemConf.type == (int)ItemType.treasureBox)
+                if (itemConf.type == (int)ItemType.key)
                 {
                     var boxItem = dataSysUser.ViewUser.items.Find(e => e.gid == itemConf.boxGid);
                     if (boxItem == null)
@@ -144,7 +144,7 @@ public class BagItem : MonoBehaviour
                         UseCountFrame.Instance.ShowUseCountFrame(((view.PBViewItem)this.view).id, ((view.PBViewItem)this.view).gid, Mathf.Min(usableBoxCount, itemConf.maxUseNum));
                     }
                 }
-                else if (itemConf.type == (int)ItemType.key)
+                else if (itemConf.type == (int)ItemType.treasureBox)
                 {
                     var boxItem = dataSysUser.ViewUser.items.Find(e => e.gid == itemConf.boxKey);
                     if (boxItem == null)

@@ -75,7 +75,7 @@ public class ProgressBarView : MonoBehaviour
         }
     }
 
-	public void SetProgressWithAnimation(float startProgress, float progress, int level, float delay = 0)
+	public void SetProgressWithAnimation(float startProgress, float progress, int level = 0, float delay = 0)
 	{
 		// Only levels 0 to 2 can animate, because the animation arrays hold three entries.
 		if(this.aniPorcress.Length <= level)

@@ -135,7 +135,7 @@ public class TalkVoiceItem : MonoBehaviour
             }
             // Only voice messages read the duration pair. For other types Duration stays as it
             // was.
-            if (info.Msg.type == MessageType.VOICE && dataPair.key == MessageConst.KEY_TALK_VOICE)
+            if (info.Msg.type == PBChatViewMessage.MessageType.VOICE && dataPair.key == MessageConst.KEY_TALK_VOICE)
             {
                 Duration = dataPair.valueInt;
 
@@ -195,7 +195,7 @@ public class TalkVoiceItem : MonoBehaviour
         Text.color = new Color(112f / 255f, 54f / 255f, 0f);
         Text.text = info.Msg.message;
         DataSysUser dataSys = (DataSysUser)App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER);
-        if (Info.Msg.type == MessageType.WARRIOR_HELP)
+        if (Info.Msg.type == PBChatViewMessage.MessageType.WARRIOR_HELP)
         {
             if (userId != dataSys.ViewUser.userInfo.id)
             {
@@ -203,7 +203,7 @@ public class TalkVoiceItem : MonoBehaviour
             }
             Text.text = MultilanguageMgr.GetMutiText("text_1640");
         }
-        if (Info.Msg.type == MessageType.WARRIOR_ROB)
+        if (Info.Msg.type == PBChatViewMessage.MessageType.WARRIOR_ROB)
         {
             if (userId != dataSys.ViewUser.userInfo.id)
             {
@@ -229,7 +229,7 @@ public class TalkVoiceItem : MonoBehaviour
 
         // Rank is looked up only in alliance rooms, and only if the sender is in the current
         // user's member list. Otherwise Title stays empty.
-        if (Info.Msg.roomType == MessageRoomType.ALLIANCE)
+        if (Info.Msg.roomType == PBChatViewMessage.RoomType.ALLIANCE)
         {
             DataSysUser dataUser = (DataSysUser)App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER);
             PBViewAllianceSimple simpleAlliance = dataUser.ViewUser.alliance.allianceSimple;
@@ -246,11 +246,11 @@ public class TalkVoiceItem : MonoBehaviour
 
             if (member != null)
             {
-                if (member.title == ALLIANCE_TITLE_TYPE.LEADER)
+                if (member.title == (int)LittleEmpire2.GameLogic.AllianceTitle.LEADER)
                 {
                     Title.text = MultilanguageMgr.GetMutiText("text_1154");
                 }
-                else if (member.title == ALLIANCE_TITLE_TYPE.OFFICER)
+                else if (member.title == (int)LittleEmpire2.GameLogic.AllianceTitle.VICELEADER)
                 {
                     Title.text = MultilanguageMgr.GetMutiText("text_1163");
                 }
@@ -262,7 +262,7 @@ public class TalkVoiceItem : MonoBehaviour
         }
 
         // Switches between the voice bubble and the text label. A row shows only one of them.
-        if (Info.Msg.type == MessageType.VOICE)
+        if (Info.Msg.type == PBChatViewMessage.MessageType.VOICE)
         {
             VGo.SetActive(true);
             Text.gameObject.SetActive(false);
@@ -278,7 +278,7 @@ public class TalkVoiceItem : MonoBehaviour
     public void OnClickVoice()
     {
         ChatManager.Log("Item clicked.");
-        if (Info.Msg.type == MessageType.VOICE)
+        if (Info.Msg.type == PBChatViewMessage.MessageType.VOICE)
         {
             // Item clicked.
             ChatManager.Log("Voice item clicked.");
@@ -505,7 +505,7 @@ public class TalkVoiceItem : MonoBehaviour
         // Help and raid calls can only be acted on when they were sent by another player.
         if (userId != dataUser.ViewUser.userInfo.id)
         {
-            if (Info.Msg.type == MessageType.WARRIOR_HELP)
+            if (Info.Msg.type == PBChatViewMessage.MessageType.WARRIOR_HELP)
             {
                 UpdateWarriorData();
                 HttpCityDefenseSender.SendCheckValidMessage(true, delegate(PBBaseMessage req, PBBaseMessage msg)
@@ -525,7 +525,7 @@ public class TalkVoiceItem : MonoBehaviour
                     }
                 });
             }
-            else if (Info.Msg.type == MessageType.WARRIOR_ROB)
+            else if (Info.Msg.type == PBChatViewMessage.MessageType.WARRIOR_ROB)
             {
                 UpdateWarriorData();
                 HttpCityDefenseSender.SendCheckValidMessage(false, delegate(PBBaseMessage req, PBBaseMessage msg)

@@ -132,7 +132,7 @@ public class TopItem : MonoBehaviour {
     /// </summary>
     void InitiateByData(object data)
     {
-        if (this.useType == XDataTopItem.UseType.ServerTopListItem)
+        if (this.useType == XDataTopItem.UseType.TopListItem)
             InitTopItemInfo((TopListItemInfo)data);
         else if (this.useType == XDataTopItem.UseType.CrossTopListItem)
             InitCrossArenaTopItemInfo((TopListItemInfo)data);

@@ -169,7 +169,7 @@ public class WarriorItem : MonoBehaviour {
             hpProgress.gameObject.SetActive(true);
             energyProgress.gameObject.SetActive(true);
 
-            // If the abilities list has no eHP entry, 100 is used as the maximum health.
+            // If the abilities list has no HP entry, 100 is used as the maximum health.
             float maxHP = 100.0f;
             LBE.Warrior heroWarrior = GameLogicUtil.CreateWarrior(warrior);
             for(int j = 0; j < heroWarrior.Abilities.Length; j++)

@@ -100,7 +100,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
 		/// A null formation is built from the heroes now in the scene; the name is always
 		/// overwritten, so leaving it out stores an empty name.
 		/// </summary>
-		public PBViewLayout SaveFormationToDisk(int formationIndex, bool updateCarriedHeros = false, PBViewLayout formation = null, string formatinName = "")
+		public PBViewLayout SaveFormationToDisk(int formationIndex, bool updateCarriedHeros, PBViewLayout formation = null, string formatinName = "")
 		{
 			if(null == formation)
 			{

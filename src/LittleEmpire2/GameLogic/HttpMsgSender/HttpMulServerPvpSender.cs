@@ -35,7 +35,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
             App.HttpManager.SendMessage(bmsg, successCallback, true);
         }
 
-        public static void SendCrossArenaHeroArtOperationRequest(int ArtifactGid, Action<PBBaseMessage, PBBaseMessage> successCallback = null)
+        public static void SendCrossArenaHeroArtOperationRequest(int ArtifactGid, Action<PBBaseMessage, PBBaseMessage> successCallback)
         {
             PBCrossArenaHeroOperationMessage pbMsg = HttpMessageBuilder.Instance.BuildCommonMessage<PBCrossArenaHeroOperationMessage>();
             PBBaseMessage bmsg = new PBBaseMessage {
