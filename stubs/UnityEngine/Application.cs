@@ -46,7 +46,15 @@ namespace UnityEngine
         public static NetworkReachability internetReachability { get { return NetworkReachability.ReachableViaLocalAreaNetwork; } }
         public static bool isQuitting { get; private set; }
 
-        public static string dataPath { get { return Dir("Data"); } }
+        /// <summary>The game's data (its Resources): UNITY_DATA_PATH, which the player sets, else a folder under the player's data.</summary>
+        public static string dataPath
+        {
+            get
+            {
+                string shipped = Environment.GetEnvironmentVariable("UNITY_DATA_PATH");
+                return string.IsNullOrEmpty(shipped) ? Dir("Data") : Path.GetFullPath(shipped);
+            }
+        }
         public static string persistentDataPath { get { return Dir("Persistent"); } }
         public static string temporaryCachePath { get { return Dir("Cache"); } }
         public static string streamingAssetsPath { get { return Path.Combine(dataPath, "StreamingAssets"); } }

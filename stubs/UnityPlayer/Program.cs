@@ -2,7 +2,9 @@
 // scripts' assembly Assembly-CSharp, creates the scene object that carries the class named Main
 // (found by name, as the engine finds it), and runs frames through the engine stand-in, the log
 // going to the console.
-//   UnityPlayer [--frames N] [--dt SECONDS]
+//   UnityPlayer [--frames N] [--dt SECONDS] [--data FOLDER]
+// --data is the game's data folder, where its Resources are (Application.dataPath); by default
+// src/Assets under the working directory, as the editor plays the project's Assets folder.
 using System;
 using System.Globalization;
 using System.Reflection;
@@ -14,11 +16,14 @@ static class Program
     {
         int frames = 100;
         float dt = 1f / 30f;
+        string data = System.IO.Path.Combine("src", "Assets");
         for (int i = 0; i + 1 < args.Length; i++)
         {
             if (args[i] == "--frames") frames = int.Parse(args[++i], CultureInfo.InvariantCulture);
             else if (args[i] == "--dt") dt = float.Parse(args[++i], CultureInfo.InvariantCulture);
+            else if (args[i] == "--data") data = args[++i];
         }
+        if (System.IO.Directory.Exists(data)) Environment.SetEnvironmentVariable("UNITY_DATA_PATH", data);
         Type main = Assembly.Load("Assembly-CSharp").GetType("Main", false);
         if (main == null || !typeof(MonoBehaviour).IsAssignableFrom(main))
         {
