@@ -228,7 +228,7 @@ public class ChickenInfoFrameWrapper : MonoBehaviour
         // This frame is then closed without the CancelInvoke that CloseUI does.
         FightHeroPrepareFrame.Instance.OpenFightHeroPrepare(delegate { 
             dataChicken.CurrentLootTarget = ChickenInfoFrame.Instance.Target;
-            Battle3DState.EnterBattle(EBattle3DType.eChickRunFight);
+            Battle3DState.EnterBattle(EBattle3DType.eChickRunFight, null);
             App.Game.GUIFrameMgr.DeActive((int)GameFrameID.ChickenInfoFrame);
         }, FightHeroPrepareFrame.EPrepareType.eChickenAttack);
     }

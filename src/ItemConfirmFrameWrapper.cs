@@ -7,7 +7,9 @@ using MessageBoxFrame = LittleEmpire2.GameLogic.UI.MessageBoxFrame;
 using MultilanguageMgr = LittleEmpire2.MultilanguageMgr;
 
 /// <summary>
-/// Holds references for the item confirm dialog; all behaviour sits elsewhere.
+/// The item confirm dialog: the bag's item (BagFrame.viewItem) and how many of it
+/// (ItemConfirmFrame.confirmNum), which the two buttons raise and lower between 1 and the count
+/// held.
 /// </summary>
 public class ItemConfirmFrameWrapper : MonoBehaviour 
 {
@@ -22,6 +24,32 @@ public class ItemConfirmFrameWrapper : MonoBehaviour
 
 	void Update() 
 	{
+	}
+
+	/// <summary>
+	/// Called by ItemConfirmFrame each time it opens.
+	/// </summary>
+	public void BuildUI()
+	{
+		if (UIEventListener.Get(Increase).onClick == null)
+		{
+			UIEventListener.Get(Increase).onClick = go => ChangeNum(1);
+			UIEventListener.Get(Decrease).onClick = go => ChangeNum(-1);
+		}
+		PBViewItem item = LittleEmpire2.GameLogic.UI.BagFrame.viewItem;
+		if (item != null)
+		{
+			Icon.GetComponent<UISprite>().spriteName = App.Game.ConfigureMgr.GetItemConf(item.gid).icon;
+		}
+		Num.GetComponent<UILabel>().text = LittleEmpire2.GameLogic.UI.ItemConfirmFrame.confirmNum.ToString();
+	}
+
+	private void ChangeNum(int delta)
+	{
+		PBViewItem item = LittleEmpire2.GameLogic.UI.BagFrame.viewItem;
+		int max = item != null ? item.count : 1;
+		LittleEmpire2.GameLogic.UI.ItemConfirmFrame.confirmNum = Mathf.Clamp(LittleEmpire2.GameLogic.UI.ItemConfirmFrame.confirmNum + delta, 1, max);
+		Num.GetComponent<UILabel>().text = LittleEmpire2.GameLogic.UI.ItemConfirmFrame.confirmNum.ToString();
 	}
 
 	void Awake() 

@@ -112,6 +112,19 @@ namespace LittleEmpire2.GameLogic.Chat
             return message.messageDownload.commonRequest.id;
         }
 
+        /// <summary>
+        /// Sends a line of text to the world or the alliance channel; returns the ID its answer
+        /// carries.
+        /// </summary>
+        public int SendChatMessage(PBChatViewMessage.RoomType roomType, string text)
+        {
+            PBChatBaseMessage message = new PBChatBaseMessage { action = PBChatBaseMessage.Action.SEND };
+            message.send = new PBChatSendMessage { commonRequest = NewCommonRequest(), request = new PBChatSendMessage.PBRequest() };
+            message.send.request.message = new PBChatViewMessage.PBMessage { message = text, roomType = roomType, type = PBChatViewMessage.MessageType.NORMAL };
+            Send(message);
+            return message.send.commonRequest.id;
+        }
+
         private void Login()
         {
             if (string.IsNullOrEmpty(serverUrl) || DataSysUser.Token == null)
@@ -191,7 +204,39 @@ namespace LittleEmpire2.GameLogic.Chat
                         AllianceSendDuration = answer.login.response.conf.allianceSendDuration;
                     }
                 }
+                if (answer.sync != null && answer.sync.response != null)
+                {
+                    StoreMessages(answer.sync.response.messages);
+                }
                 MessageDistributor.Instance.Distribute(answer);
+            }
+        }
+
+        /// <summary>
+        /// Keeps the received lines in DataSysTalk, on the main thread where the talk frame reads
+        /// them; the listeners' own posts come after.
+        /// </summary>
+        private static void StoreMessages(List<PBChatViewMessage.PBMessage> messages)
+        {
+            Action store = () =>
+            {
+                DataSysTalk talk = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_TALK) as DataSysTalk;
+                if (talk == null)
+                {
+                    return;
+                }
+                foreach (PBChatViewMessage.PBMessage m in messages)
+                {
+                    talk.AddOrUpdateInfo(new TalkItemInfo { Msg = m, MsgId = m.id });
+                }
+            };
+            if (MainThreadExecutor.Instance != null)
+            {
+                MainThreadExecutor.Instance.PostExecution(store);
+            }
+            else
+            {
+                store();
             }
         }
     }

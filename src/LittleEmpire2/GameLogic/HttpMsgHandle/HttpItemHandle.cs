@@ -487,7 +487,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                 // With the speaker frame open, the talk data is reset and the speaker count is
                 // refreshed before OnSend, so the send uses the newly bought count. The return
                 // skips the pack sale and fallback tips.
-                if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.SpeakerTestFrame))
+                if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.TalkFrame))
                 {
                     var talks = (DataSysTalk)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_TALK);
                     talks.Reset();
@@ -758,7 +758,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                     LootFrame.Instance.CallWapperFunction("RefreshStamina");
                 }
 
-                if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.SpeakerTestFrame))
+                if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.TalkFrame))
                 {
                     var talks = (DataSysTalk)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_TALK);
                     talks.Reset();

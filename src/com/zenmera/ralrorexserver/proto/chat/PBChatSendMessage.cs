@@ -14,6 +14,7 @@ namespace com.zenmera.ralrorexserver.proto.chat
         [ProtoContract]
         public class PBRequest
         {
+            [ProtoMember(1)] public PBChatViewMessage.PBMessage message { get; set; }
         }
 
         [ProtoContract]

@@ -19,6 +19,7 @@ namespace com.zenmera.ralrorexserver.proto.chat
         [ProtoContract]
         public class PBResponse
         {
+            [ProtoMember(1)] public List<PBChatViewMessage.PBMessage> messages { get; set; } = new List<PBChatViewMessage.PBMessage>();
         }
     }
 

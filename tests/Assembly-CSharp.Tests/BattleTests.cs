@@ -1,0 +1,113 @@
+using config;
+using LBE;
+using LBE.Data;
+using LBE.Ralrorex;
+using Xunit;
+
+namespace AssemblyCSharp.Tests
+{
+    public class BattleTests
+    {
+        const int Hero = 21000001, Soldier = 22000001, FightTime = 90;
+
+        static PBSkillConf Attack(int gid)
+        {
+            var skill = new PBSkillConf { gid = gid, cooldown = 1 };
+            skill.attackDoTimes.Add(0.3f); skill.attackTotalTimes.Add(1); skill.animationWeights.Add(1);
+            skill.levelConfs.Add(new PBSkillLevelConf { attackRate_X10000 = 10000 });
+            return skill;
+        }
+
+        static PBWarriorItemConf Warrior(int gid, PBWarriorCategory category, int hp, int attack, float range)
+        {
+            var warrior = new PBWarriorItemConf { gid = gid, category = category, width = 1, height = 1, attackRange = range, upgradeCount = 1 };
+            warrior.baseHp.Add(hp); warrior.baseAttack.Add(attack); warrior.baseAp.Add(0);
+            warrior.basePhysicalArmor.Add(20); warrior.baseMagicArmor.Add(20); warrior.moveSpeed_X10.Add(15);
+            warrior.hpGrow_X10.Add(100); warrior.attackGrow_X10.Add(20); warrior.apGrow_X10.Add(0);
+            warrior.physicalArmorGrow_X10.Add(0); warrior.magicArmorGrow_X10.Add(0);
+            return warrior;
+        }
+
+        // The fewest tables ConfigsLoader.Load needs: a hero leading one escort (petInfo: one group
+        // of [position 0, soldier 1]) and the soldier it leads, each with a plain attack.
+        static void LoadConfigs()
+        {
+            var conf = new PBConf { version = 3, attrMapping = new PBAttrMappingConf(), newWarriorConf = new PBNewWarriorConf(), powerRankConf = new PBPowerRankConf(), heroMasterConf = new PBHeroMasterConf() };
+            // Rates rise from 0 at 0 points to 0.5 at 100 points; the soldier's 100 dodge makes
+            // half the blows miss, so the fight's course hangs on its seeded random sequence.
+            conf.attrMapping.shoot.AddRange(new float[] { 0, 100 }); conf.attrMapping.dodge.AddRange(new float[] { 0, 100 });
+            conf.attrMapping.critical.AddRange(new float[] { 0, 100 }); conf.attrMapping.tenacity.AddRange(new float[] { 0, 100 });
+            conf.attrMapping.value.AddRange(new float[] { 0, 5000 });
+            conf.skillConf.Add(Attack(1));
+            PBWarriorItemConf hero = Warrior(Hero, PBWarriorCategory.HERO, 5000, 300, 1);
+            hero.petInfo.AddRange(new[] { 2, 0, 1 });
+            conf.newWarriorConf.warriors.Add(hero);
+            PBWarriorItemConf soldier = Warrior(Soldier, PBWarriorCategory.SOLDIER, 1000, 5, 1);
+            soldier.baseDodge.Add(100);
+            conf.newWarriorConf.warriors.Add(soldier);
+            conf.heroSkillConf.Add(new PBHeroSkillConf { gid = Hero, skill0 = 1 });
+            conf.monsterSkillConf.Add(new PBHeroSkillConf { gid = Soldier, skill0 = 1 });
+            conf.levelConf.Add(new PBUserLevelConf { userLevel = 1 });
+            conf.powerRankConf.skillF.Add(1);
+            new ConfigsLoader().Load(conf);
+        }
+
+        static BattleConstrains Constrains()
+        {
+            return new BattleConstrains(new[] { new BattleConstrain(BattleConstrain.Type.eFightTime, FightTime) });
+        }
+
+        // As Battle3DState.StartFight and Update do: the left side's constraints, Fight, then one
+        // engine step per 1/30 s frame until OnFinish.
+        static int PlayToEnd(BattleManager battle)
+        {
+            int finished = 0;
+            battle.OnFinish += () => finished++;
+            battle.LeftArmy.ArmyInfo.ConstrainChecker = Constrains();
+            battle.Fight();
+            for (int frame = 0; frame < (FightTime + 5) * 30 && finished == 0; frame++)
+            {
+                battle.Update(1 / 30f);
+            }
+            return finished;
+        }
+
+        static BattleManager NewBattle()
+        {
+            // Battle3DState.InitBattleEngine with Battle3DStateParam's grid.
+            return new BattleManager(0.6F, 6, 6, 2, 1.95f, -4.2000003f);
+        }
+
+        [Fact]
+        public void StrongHeroGroupBeatsOneSoldierAndItsReplayEndsTheSame()
+        {
+            LoadConfigs();
+            var left = new ArmyInfo();
+            left.AddHeroGroup((HeroInfo)WarriorInfo.Create(Hero, 10, 0, 0, 0, 1, 2), 0, true);
+            var right = new ArmyInfo();
+            right.AddWarrior(WarriorInfo.Create(Soldier, 0, 0, 0, 0, 0, 2));
+
+            BattleManager battle = NewBattle();
+            battle.PrepareFight(left, right, BattleMode.Default);
+            Assert.Equal(1, PlayToEnd(battle));
+
+            Assert.True(battle.Result.IsLeftWin);
+            Assert.False(battle.FailedByConstrain);
+            Assert.Equal(2, battle.LeftArmy.Warriors.Count);
+            Assert.Empty(battle.Result.LeftDeadWarriors);
+            Assert.Equal(Soldier, Assert.Single(battle.RightArmy.DeadWarriors).Type);
+            Assert.True(battle.FrameCount < FightTime * 30);
+            System.IO.File.AppendAllText("/tmp/battletest-dbg.txt", $"frames={battle.FrameCount} rand={battle.RandomCount}\n");
+
+            // As Battle3DState saves the fight (SavePlayBack) and plays it again (PlayPlayback).
+            PlaybackData saved = PlaybackUtils.Encode(battle.GetPlayback());
+            BattleManager replay = NewBattle();
+            replay.PrepareReplay(PlaybackUtils.Decode(saved), false);
+            Assert.Equal(1, PlayToEnd(replay));
+
+            Assert.True(replay.Result.IsLeftWin);
+            Assert.Equal(battle.FrameCount, replay.FrameCount);
+            Assert.Equal(battle.RandomCount, replay.RandomCount);
+        }
+    }
+}
