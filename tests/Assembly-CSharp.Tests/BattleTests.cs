@@ -13,7 +13,6 @@ namespace AssemblyCSharp.Tests
         static PBSkillConf Attack(int gid)
         {
             var skill = new PBSkillConf { gid = gid, cooldown = 1 };
-            skill.attackDoTimes.Add(0.3f); skill.attackTotalTimes.Add(1); skill.animationWeights.Add(1);
             skill.levelConfs.Add(new PBSkillLevelConf { attackRate_X10000 = 10000 });
             return skill;
         }
@@ -23,8 +22,6 @@ namespace AssemblyCSharp.Tests
             var warrior = new PBWarriorItemConf { gid = gid, category = category, width = 1, height = 1, attackRange = range, upgradeCount = 1 };
             warrior.baseHp.Add(hp); warrior.baseAttack.Add(attack); warrior.baseAp.Add(0);
             warrior.basePhysicalArmor.Add(20); warrior.baseMagicArmor.Add(20); warrior.moveSpeed_X10.Add(15);
-            warrior.hpGrow_X10.Add(100); warrior.attackGrow_X10.Add(20); warrior.apGrow_X10.Add(0);
-            warrior.physicalArmorGrow_X10.Add(0); warrior.magicArmorGrow_X10.Add(0);
             return warrior;
         }
 
@@ -47,8 +44,6 @@ namespace AssemblyCSharp.Tests
             conf.newWarriorConf.warriors.Add(soldier);
             conf.heroSkillConf.Add(new PBHeroSkillConf { gid = Hero, skill0 = 1 });
             conf.monsterSkillConf.Add(new PBHeroSkillConf { gid = Soldier, skill0 = 1 });
-            conf.levelConf.Add(new PBUserLevelConf { userLevel = 1 });
-            conf.powerRankConf.skillF.Add(1);
             new ConfigsLoader().Load(conf);
         }
 
@@ -78,18 +73,25 @@ namespace AssemblyCSharp.Tests
             return new BattleManager(0.6F, 6, 6, 2, 1.95f, -4.2000003f);
         }
 
-        [Fact]
-        public void StrongHeroGroupBeatsOneSoldierAndItsReplayEndsTheSame()
+        // The left army as Battle3DState builds it from the player's heroes (a hero group), the
+        // right as one weak soldier; fought live to its end.
+        static BattleManager FightOneSoldier()
         {
             LoadConfigs();
             var left = new ArmyInfo();
             left.AddHeroGroup((HeroInfo)WarriorInfo.Create(Hero, 10, 0, 0, 0, 1, 2), 0, true);
             var right = new ArmyInfo();
             right.AddWarrior(WarriorInfo.Create(Soldier, 0, 0, 0, 0, 0, 2));
-
             BattleManager battle = NewBattle();
             battle.PrepareFight(left, right, BattleMode.Default);
             Assert.Equal(1, PlayToEnd(battle));
+            return battle;
+        }
+
+        [Fact]
+        public void StrongHeroGroupBeatsOneSoldier()
+        {
+            BattleManager battle = FightOneSoldier();
 
             Assert.True(battle.Result.IsLeftWin);
             Assert.False(battle.FailedByConstrain);
@@ -97,7 +99,12 @@ namespace AssemblyCSharp.Tests
             Assert.Empty(battle.Result.LeftDeadWarriors);
             Assert.Equal(Soldier, Assert.Single(battle.RightArmy.DeadWarriors).Type);
             Assert.True(battle.FrameCount < FightTime * 30);
-            System.IO.File.AppendAllText("/tmp/battletest-dbg.txt", $"frames={battle.FrameCount} rand={battle.RandomCount}\n");
+        }
+
+        [Fact]
+        public void ReplayOfTheSavedPlaybackEndsTheSame()
+        {
+            BattleManager battle = FightOneSoldier();
 
             // As Battle3DState saves the fight (SavePlayBack) and plays it again (PlayPlayback).
             PlaybackData saved = PlaybackUtils.Encode(battle.GetPlayback());
