@@ -253,7 +253,7 @@ namespace LittleEmpire2.GameLogic.GameState
             return battleType != EBattle3DType.eInstance || !(App.Game.GameStateMgr.ActiveState is Battle3DState);
         }
 
-        public static void EnterBattle(EBattle3DType battleType, PlaybackData[] playbackDatas, bool switchScene = true)
+        public static void EnterBattle(EBattle3DType battleType, PlaybackData[] playbackDatas = null, bool switchScene = true)
         {
             EnterBattle(new Battle3DStateParam(battleType, GetSceneName(battleType), playbackDatas), switchScene);
         }
