@@ -1,7 +1,8 @@
 // Stand-in for the Unity player: does what the player does with the start scene. It loads the
 // scripts' assembly Assembly-CSharp, creates the scene object that carries the class named Main
 // (found by name, as the engine finds it), and runs frames through the engine stand-in, the log
-// going to the console.
+// going to the console. After the frames it closes as the player does (Application.Quit, which
+// sends OnApplicationQuit), and exits non-zero when any exception was logged.
 //   UnityPlayer [--frames N] [--dt SECONDS] [--data FOLDER]
 // --data is the game's data folder, where its Resources are (Application.dataPath); by default
 // src/Assets under the working directory, as the editor plays the project's Assets folder.
@@ -30,11 +31,18 @@ static class Program
             Console.Error.WriteLine("Main is not in the assembly Assembly-CSharp: nothing to start.");
             return 1;
         }
+        // Exceptions count whether the engine logged them or the scripts caught and logged them as
+        // errors ("... Exception: ...").
         int errors = 0;
-        Debug.logged += (text, type) => { if (type == LogType.Exception) errors++; };
+        Debug.logged += (text, type) =>
+        {
+            if (type == LogType.Exception || (type == LogType.Error && text.Contains("Exception: "))) errors++;
+        };
         GameObject go = new GameObject("Main");
         go.AddComponent(main);
         for (int f = 0; f < frames && !Application.isQuitting; f++) PlayerLoop.RunFrame(dt);
+        // The player closes after its frames, and closing sends OnApplicationQuit.
+        Application.Quit();
         Console.WriteLine("Player: ran " + Time.frameCount + " frames, " + errors + " exceptions.");
         return errors == 0 ? 0 : 1;
     }

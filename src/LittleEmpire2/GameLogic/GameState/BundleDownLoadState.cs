@@ -10,8 +10,8 @@ using UnityEngine;
 namespace LittleEmpire2.GameLogic.GameState
 {
     /// <summary>
-    /// Applies the cached server-list response, then either shows the upgrade prompt or downloads
-    /// the required bundles, and finally switches to login.
+    /// Asks for the server list and applies the response, then either shows the upgrade prompt or
+    /// downloads the required bundles, and finally switches to login.
     /// </summary>
     public class BundleDownLoadState:GameState 
     {
@@ -32,7 +32,7 @@ namespace LittleEmpire2.GameLogic.GameState
             GamePrepare();
             App.Game.LogicSceneMgr.OperationMgr = null;
             App.Game.GUIFrameMgr.Active(150);
-            ParseCachedData();
+            ChannelLoginController.Instance.RequestServerList(ParseCachedData);
         }
 
         void ParseCachedData()
