@@ -5,16 +5,16 @@ namespace config
         public enum ITEM_TYPE
         {
             ITEM_TYPE_NONE = 0,
-            ITEM_TYPE_BOX = 1,
-            ITEM_TYPE_KEY = 2,
+            ITEM_TYPE_SP = 1,
+            ITEM_TYPE_POWER = 2,
             ITEM_TYPE_GOLD = 3,
             ITEM_TYPE_MOJO = 4,
-            ITEM_TYPE_SP = 5,
-            ITEM_TYPE_POWER = 6,
-            ITEM_TYPE_ENERGE = 7,
-            ITEM_TYPE_RESET = 8,
-            ITEM_TYPE_MASTER_LEVEL = 9,
-            ITEM_TYPE_EXPERIENCECARD = 10
+            ITEM_TYPE_KEY = 5,
+            ITEM_TYPE_BOX = 6,
+            ITEM_TYPE_EXPERIENCECARD = 8,
+            ITEM_TYPE_ENERGE = 14,
+            ITEM_TYPE_RESET = 20,
+            ITEM_TYPE_MASTER_LEVEL = 22
         }
     }
 }
