@@ -81,7 +81,6 @@ namespace UnityEngine
                 object y = top.Current;
                 if (y is IEnumerator nested) { stack.Push(nested); continue; }
                 waitUntil = Wait(y);
-                if (waitUntil == null) continue;
                 return;
             }
         }
