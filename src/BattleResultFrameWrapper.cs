@@ -1820,7 +1820,7 @@ public class BattleResultFrameWrapper : MonoBehaviour {
         HeroToBattleFrame.Instance.InitOtherDatasWithArmyData(resultPlayback.rightArmyData, resultPlayback.versionId);
         HeroToBattleFrame.Instance.ViewOthersHeros = true;
 
-        App.Game.GUIFrameMgr.Active((int)GameFrameID.HeroInformationFrame);
+        App.Game.GUIFrameMgr.Active((int)GameFrameID.HeroToBattleFrame);
     }
 
     /// <summary>

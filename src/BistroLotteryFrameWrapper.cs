@@ -260,14 +260,14 @@ public class BistroLotteryFrameWrapper : MonoBehaviour
         {
             BistroFrame.Instance.CloseHeroRecruit();
             BistroFrame.Instance.SetNormalRecruit();
-            GameApp.Game.GUIFrameMgr.Active((int)GameFrameID.RecruitHeroFrame);
+            GameApp.Game.GUIFrameMgr.Active((int)GameFrameID.BagFrame);
         }
         else if(BistroFrame.Instance.IsAdventureItemCardRecruit())
         {
             BistroFrame.Instance.CloseHeroRecruit();
             BistroFrame.Instance.SetNormalRecruit();
-            GameApp.Game.GUIFrameMgr.Active((int)GameFrameID.RecruitSoulFrame);
-            GameApp.Game.GUIFrameMgr.Active((int)GameFrameID.RecruitHeroFrame);
+            GameApp.Game.GUIFrameMgr.Active((int)GameFrameID.ArtifactAdventureListFrame);
+            GameApp.Game.GUIFrameMgr.Active((int)GameFrameID.BagFrame);
         }
     }
 

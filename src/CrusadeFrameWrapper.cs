@@ -437,7 +437,7 @@ public class CrusadeFrameWrapper : MonoBehaviour {
     {
         MysteryShopFrame.Instance.ClearDataMask();
         MysteryShopFrame.Instance.IsCrusadeShop = true;
-        App.Game.GUIFrameMgr.Active((int)GameFrameID.ArenaShopFrame);
+        App.Game.GUIFrameMgr.Active((int)GameFrameID.MysteryShopFrame);
     }
 	public void OnWarRaid()
 	{

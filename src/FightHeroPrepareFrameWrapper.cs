@@ -552,7 +552,7 @@ public class FightHeroPrepareFrameWrapper : MonoBehaviour
 			return;
 		}
 
-		App.Game.GUIFrameMgr.Active((int)GameFrameID.RuneFrame);
+		App.Game.GUIFrameMgr.Active((int)GameFrameID.RuneChooseFrame);
 	}
 	
 	private void RefreshSelectedRunes()

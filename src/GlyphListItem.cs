@@ -67,7 +67,7 @@ public class GlyphListItem : MonoBehaviour
                     HeroInformationFrame.operGlyphId = glyphId;
                     App.Game.GUIFrameMgr.DeActive((int)GameFrameID.GlyphSingleList);
                     App.Game.GUIFrameMgr.GUIMsgMgr.SendMsg(new GUIMsg("RefreshHeroGlyphInfo"));
-                    App.Game.GUIFrameMgr.DeActive((int)GameFrameID.HeroGlyphFrame);
+                    App.Game.GUIFrameMgr.DeActive((int)GameFrameID.HeroGlyphInfoFrame);
                 }
             });
         }
@@ -83,7 +83,7 @@ public class GlyphListItem : MonoBehaviour
             HeroInformationFrame.EnableGlyphPolishAndReCast = true;
             HeroInformationFrame.GlyphDetailType = HeroInformationFrame.GlyphDetailInformationType.ListView;
             App.Game.GUIFrameMgr.DeActive((int)GameFrameID.GlyphSingleList);
-            App.Game.GUIFrameMgr.Active((int)GameFrameID.HeroGlyphFrame);
+            App.Game.GUIFrameMgr.Active((int)GameFrameID.HeroGlyphInfoFrame);
         }
         else if (useType == XDataGlyphListItem.UseType.Preview)
         {
@@ -94,7 +94,7 @@ public class GlyphListItem : MonoBehaviour
             HeroInformationFrame.HeroID = 0;
             HeroInformationFrame.EnableGlyphPolishAndReCast = true;
             HeroInformationFrame.GlyphDetailType = HeroInformationFrame.GlyphDetailInformationType.Preview;
-            App.Game.GUIFrameMgr.Active((int)GameFrameID.HeroGlyphFrame);
+            App.Game.GUIFrameMgr.Active((int)GameFrameID.HeroGlyphInfoFrame);
         }
     }
 

@@ -149,7 +149,7 @@ public class PhoneChargeActicityItem : UnityEngine.MonoBehaviour {
         } else if (activityIndex == 3) {
             if (state == (int)PhoneChargeActivityState.IsActive) {
                 ActivityRewardFrame.Instance.IsSignActivity = true;
-                App.Game.GUIFrameMgr.Active((int)GameFrameID.TaskCompleteFrame);
+                App.Game.GUIFrameMgr.Active((int)GameFrameID.ActivityRewardFrame);
             } else if (state == (int)PhoneChargeActivityState.CompleteaWithNoCharge) {
                 HttpActivitySender.SendCompletePhoneChargeActivityMessage(activityIndex, FunButton);
             }

@@ -92,7 +92,7 @@ public class ScoreLotteryFrameWrapper : MonoBehaviour
 
 	public void OnInfoClick()
 	{
-		App.Game.GUIFrameMgr.Active((int)GameFrameID.DescriptionDialogFrame);
+		App.Game.GUIFrameMgr.Active((int)GameFrameID.IntegralInfoUIFrame);
 	}
 
 	/// <summary>

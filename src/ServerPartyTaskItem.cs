@@ -453,7 +453,7 @@ public class ServerPartyTaskItem : MonoBehaviour
                 // The flag is cleared on the shared shop instance before the crusade shop panel
                 // opens.
                 LittleEmpire2.GameLogic.UI.MysteryShopFrame.Instance.IsCrusadeShop = false;
-                LittleEmpire2.App.Game.GUIFrameMgr.Active((int)LittleEmpire2.GameLogic.UI.GameFrameID.ArenaShopFrame);
+                LittleEmpire2.App.Game.GUIFrameMgr.Active((int)LittleEmpire2.GameLogic.UI.GameFrameID.MysteryShopFrame);
                 break;
             case 27: // monument
                 LittleEmpire2.App.Game.GUIFrameMgr.Active((int)LittleEmpire2.GameLogic.UI.GameFrameID.RankListFrame);

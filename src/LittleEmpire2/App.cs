@@ -110,6 +110,7 @@ namespace LittleEmpire2{
 			game.Update();
 			resMgr.Update();
 			httpManager.OnUpdate();
+			httpMgr.MsgMgr.Update();
 		}
 		
 		public void LateUpdate()

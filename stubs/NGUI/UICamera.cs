@@ -1,6 +1,7 @@
 // Stand-in for NGUI's UICamera: the UI's event system on a camera. It sends the UI's events
 // (OnClick, OnPress, OnDrag...) to objects as messages; the stand-in reads no device, so a caller
-// that drives input sets currentTouch and hoveredObject and sends events with Notify.
+// that drives input sets currentTouch and hoveredObject and sends events with Notify, or taps an
+// object with Tap (the player's input script, PlayerInput).
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -38,6 +39,20 @@ public class UICamera : MonoBehaviour
         if (!NGUITools.GetActive(go)) return;
         if (list.Count > 0 && !list.Exists(c => (c.eventReceiverMask & (1 << go.layer)) != 0)) return;
         go.SendMessage(funcName, obj, SendMessageOptions.DontRequireReceiver);
+    }
+
+    /// <summary>A finger's tap on the object: what NGUI sends it, the press, the release and the click, while currentTouch is that touch.</summary>
+    public static void Tap(GameObject go)
+    {
+        MouseOrTouch before = currentTouch;
+        currentTouch = new MouseOrTouch { current = go, pressed = go };
+        try
+        {
+            Notify(go, "OnPress", true);
+            Notify(go, "OnPress", false);
+            Notify(go, "OnClick", null);
+        }
+        finally { currentTouch = before; }
     }
 
     /// <summary>The UI camera that draws the layer, or failing that any camera that does.</summary>

@@ -44,7 +44,7 @@ namespace UnityEngine
         public static string bundleIdentifier { get; set; } = "";
         public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.English;
         public static NetworkReachability internetReachability { get { return NetworkReachability.ReachableViaLocalAreaNetwork; } }
-        public static bool isQuitting { get; private set; }
+        public static bool isQuitting { get; internal set; }
 
         /// <summary>The game's data (its Resources): UNITY_DATA_PATH, which the player sets, else a folder under the player's data.</summary>
         public static string dataPath
@@ -67,9 +67,15 @@ namespace UnityEngine
         }
 
         /// <summary>Loads the named scene at the end of the frame: the objects of the scene before go, except those
-        /// kept by DontDestroyOnLoad. The stand-in's scenes hold no objects of their own.</summary>
+        /// kept by DontDestroyOnLoad. The stand-in's scenes hold no objects of their own. A scene the project does not
+        /// hold (a NAME.unity file under dataPath) is an error, as in a player built without it, and nothing is loaded.</summary>
         public static void LoadLevel(string name)
         {
+            if (string.IsNullOrEmpty(name) || !Directory.Exists(dataPath) || Directory.GetFiles(dataPath, name + ".unity", SearchOption.AllDirectories).Length == 0)
+            {
+                Debug.LogError("LoadLevel: the scene '" + name + "' is not in the project; nothing is loaded.");
+                return;
+            }
             PlayerLoop.AtFrameEnd(() =>
             {
                 GameObject.UnloadScene();

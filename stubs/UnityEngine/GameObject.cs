@@ -11,6 +11,8 @@ namespace UnityEngine
 
         internal readonly List<Component> components = new List<Component>();
         internal bool keptOnLoad;
+        /// <summary>A prefab asset's object (Resources.Load): in no scene, never woken, found by no Find, kept across loads.</summary>
+        internal bool dormant;
         bool activeSelfValue = true;
         bool lastActiveInHierarchy = true;
 
@@ -34,10 +36,18 @@ namespace UnityEngine
             foreach (Type t in components) AddComponent(t);
         }
 
-        /// <summary>A new level: every root object not kept by DontDestroyOnLoad is destroyed.</summary>
-        internal static void UnloadScene()
+        /// <summary>An object of a prefab asset: dormant, outside the scene.</summary>
+        internal static GameObject NewDormant(string name)
         {
-            foreach (GameObject root in roots.ToArray()) if (!root.keptOnLoad) root.OnDestroyObject();
+            GameObject go = new GameObject(name) { dormant = true, lastActiveInHierarchy = false };
+            roots.Remove(go);
+            return go;
+        }
+
+        /// <summary>A new level: every root object not kept by DontDestroyOnLoad is destroyed (all of them when all is set).</summary>
+        internal static void UnloadScene(bool all = false)
+        {
+            foreach (GameObject root in roots.ToArray()) if (all || !root.keptOnLoad) root.OnDestroyObject();
         }
 
         internal static IEnumerable<GameObject> AllObjects()
@@ -56,7 +66,7 @@ namespace UnityEngine
         internal void ParentChanged()
         {
             roots.Remove(this);
-            if (transform.parent == null && !destroyed) roots.Add(this);
+            if (transform.parent == null && !destroyed && !dormant) roots.Add(this);
             RefreshActive();
         }
 
@@ -64,7 +74,7 @@ namespace UnityEngine
 
         public bool activeInHierarchy
         {
-            get { return activeSelfValue && !destroyed && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); }
+            get { return activeSelfValue && !destroyed && !dormant && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); }
         }
 
         [Obsolete] public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
@@ -107,7 +117,7 @@ namespace UnityEngine
             foreach (RequireComponent req in componentType.GetCustomAttributes(typeof(RequireComponent), true))
                 foreach (Type t in new[] { req.m_Type0, req.m_Type1, req.m_Type2 })
                     if (t != null && GetComponent(t) == null) AddComponent(t);
-            c.Attach();
+            if (!dormant) c.Attach();
             return c;
         }
 

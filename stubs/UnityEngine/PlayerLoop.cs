@@ -60,6 +60,23 @@ namespace UnityEngine
 
         static bool inFrame;
 
+        /// <summary>What quitting the player and starting it again does: the quit (OnApplicationQuit), then every
+        /// object goes, those kept by DontDestroyOnLoad too (OnDisable, OnDestroy), with the timers, coroutines and
+        /// destroys still due; Time starts again from zero, and the prefabs and text assets are loaded anew.</summary>
+        public static void Reset()
+        {
+            inFrame = false;
+            Application.Quit();
+            GameObject.UnloadScene(true);
+            behaviours.Clear();
+            timers.Clear();
+            delayed.Clear();
+            endOfFrame.Clear();
+            Time.Reset();
+            Resources.Clear();
+            Application.isQuitting = false;
+        }
+
         /// <summary>Runs the action at the end of this frame, or now between frames.</summary>
         internal static void AtFrameEnd(Action action)
         {
@@ -145,12 +162,20 @@ namespace UnityEngine
         /// <summary>A type of the loaded scripts by name, as AddComponent(string) and the player find them.</summary>
         public static Type FindType(string name)
         {
-            foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
+            if (types.TryGetValue(name, out Type found)) return found;
+            // The player has all the game's assemblies loaded; here one is loaded at its first use,
+            // so those the loaded ones reference are looked in too.
+            for (int pass = 0; pass < 2 && found == null; pass++)
             {
-                Type t = a.GetType(name, false);
-                if (t != null) return t;
+                if (pass == 1)
+                    foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
+                        foreach (AssemblyName r in a.GetReferencedAssemblies()) try { Assembly.Load(r); } catch (Exception) { }
+                foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
+                    if ((found = a.GetType(name, false)) != null) break;
             }
-            return null;
+            return types[name] = found;
         }
+
+        static readonly Dictionary<string, Type> types = new Dictionary<string, Type>();
     }
 }

@@ -1,7 +1,7 @@
-// Stand-in for UnityEngine.Resources, TextAsset, AssetBundle and Caching. The project ships no
-// assets with its scripts: Resources.Load finds only text files placed under
-// Application.dataPath/Resources (as TextAssets, by their path without the extension), an asset
-// bundle holds nothing and no bundle is cached.
+// Stand-in for UnityEngine.Resources, TextAsset, AssetBundle and Caching. Resources.Load finds,
+// under Application.dataPath/Resources by their path without the extension, text files (.txt,
+// .bytes, .json, .xml, .csv) as TextAssets and prefabs (.prefab, see Prefab.cs) as dormant
+// GameObjects; an asset bundle holds nothing and no bundle is cached.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -28,18 +28,24 @@ namespace UnityEngine
         /// <summary>The asset at path (without extension) of that type, or null.</summary>
         public static Object Load(string path, Type systemTypeInstance)
         {
-            if (string.IsNullOrEmpty(path) || !systemTypeInstance.IsAssignableFrom(typeof(TextAsset))) return null;
-            if (loaded.TryGetValue(path, out Object o) && o != null) return o;
+            if (string.IsNullOrEmpty(path)) return null;
+            if (loaded.TryGetValue(path, out Object o) && o != null) return systemTypeInstance.IsInstanceOfType(o) ? o : null;
             string dir = Path.Combine(Application.dataPath, "Resources", Path.GetDirectoryName(path) ?? "");
             if (!Directory.Exists(dir)) return null;
             foreach (string file in Directory.GetFiles(dir, Path.GetFileName(path) + ".*"))
             {
                 string ext = Path.GetExtension(file).ToLowerInvariant();
+                if (ext == ".prefab" && systemTypeInstance.IsAssignableFrom(typeof(GameObject)))
+                    return loaded[path] = Prefab.Load(file, Path.GetFileName(path));
                 if (ext != ".txt" && ext != ".bytes" && ext != ".json" && ext != ".xml" && ext != ".csv") continue;
+                if (!systemTypeInstance.IsAssignableFrom(typeof(TextAsset))) continue;
                 return loaded[path] = new TextAsset(Path.GetFileName(path), File.ReadAllBytes(file));
             }
             return null;
         }
+
+        /// <summary>Forgets the loaded assets (the player starting anew).</summary>
+        internal static void Clear() { loaded.Clear(); }
 
         public static Object[] FindObjectsOfTypeAll(Type type) { return Object.Live().FindAll(type.IsInstanceOfType).ToArray(); }
 

@@ -21,6 +21,14 @@ namespace UnityEngine
         public static int renderedFrameCount { get { return frameCount; } }
         public static float realtimeSinceStartup { get { return (float)clock.Elapsed.TotalSeconds; } }
 
+        internal static void Reset()
+        {
+            clock.Restart();
+            time = deltaTime = unscaledTime = unscaledDeltaTime = 0f;
+            frameCount = 0;
+            timeScale = 1f;
+        }
+
         internal static void Advance(float dt)
         {
             frameCount++;

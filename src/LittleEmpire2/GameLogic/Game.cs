@@ -95,6 +95,7 @@ namespace LittleEmpire2.GameLogic {
             gameStMgr.Update();
             effectMgr.Update();
             logicSceneMgr.Update();
+            dataMgr.Update();
             eventMgr.Update();
             newbieguideMgr.Update();
         }

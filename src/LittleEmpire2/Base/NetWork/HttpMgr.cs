@@ -60,13 +60,9 @@ namespace LittleEmpire2.Base.NetWork
             {
                 DataSysNet.Instance.SaveMsg = msg;
             }
-            App.HttpManager.SendMessage(msg.Message, (req, resp) =>
-            {
-                if (HttpMsgFact.HandlerMap.ContainsKey(req.action))
-                {
-                    HttpMsgFact.HandlerMap[req.action](resp);
-                }
-            }, true);
+            // The reply goes to the message manager, which hands it to the handler HttpMsgFact
+            // registered for its action on its next Update.
+            App.HttpManager.SendMessage(msg.Message, (req, resp) => msgMgr.AddMsg(resp), true);
         }
     }
 }

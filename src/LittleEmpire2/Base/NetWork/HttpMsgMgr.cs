@@ -88,6 +88,14 @@ namespace LittleEmpire2.Base.NetWork
         }
 
         /// <summary>
+        /// Queues a reply already decoded, as HttpMgr's requests get theirs.
+        /// </summary>
+        public void AddMsg(PBBaseMessage msg)
+        {
+            msgQ.Enqueue(new HttpMsg(msg, false));
+        }
+
+        /// <summary>
         /// Drains the whole queue each frame; every dequeued reply hides the wait indicator, even
         /// one with no handler or no message.
         /// </summary>

@@ -14,6 +14,20 @@ namespace LittleEmpire2.GameLogic.DataSystem
         {
         }
 
+        /// <summary>
+        /// Runs each frame: the active systems count their timers down (an item's leftTime).
+        /// </summary>
+        public void Update()
+        {
+            foreach (DataSys ds in dataSystems.Values)
+            {
+                if (ds.IsActive)
+                {
+                    ds.Update();
+                }
+            }
+        }
+
         public void Shutdown()
         {
             foreach (DataSys ds in dataSystems.Values)

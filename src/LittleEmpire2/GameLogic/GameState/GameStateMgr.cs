@@ -38,6 +38,8 @@ namespace LittleEmpire2.GameLogic.GameState
         /// <summary>
         /// Leaves the active state and enters the one with the id. With switchScene, the scene
         /// named by param is loaded first, unless the state says its scene is still there.
+        /// Without switchScene, the active state stays as it runs, its data kept: a battle's next
+        /// wave or level goes on in the running Battle3DState.
         /// </summary>
         public void SwitchTo(int id, GameStateParam param, bool switchScene = false)
         {
@@ -45,6 +47,10 @@ namespace LittleEmpire2.GameLogic.GameState
             if (target == null)
             {
                 Logger.LogError("GameStateMgr.SwitchTo: no state " + id);
+                return;
+            }
+            if (target == activeState && !switchScene)
+            {
                 return;
             }
             Switch(target, param, switchScene && target.NeedSwitchingScene);

@@ -249,7 +249,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
             if (msg.allianceWarMemberList.commonResponse.success)
             {
                 // check if push ui is shown
-                if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.AllianceChoosePlayerToBattleFrame))
+                if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.AllianceBattleOverViewFrame))
                 {
                     // The countdown is stored with the local real time of this sync, so the time
                     // left can be reckoned later from how long has passed since.
@@ -275,7 +275,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
         {
             if (msg.allianceWarSelectPlayer.commonResponse.success)
             {
-                if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.AllianceChoosePlayerToBattleFrame))
+                if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.AllianceBattleOverViewFrame))
                 {
                     AllianceBattleOverViewFrame.Instance.CallWapperFunction("RefreshUIByServerData", null);
                 }

@@ -133,7 +133,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                 EquipInformationFrame.viewEquip = response.response.newEquip;
                 EquipInformationFrame.Instance.CallWapperFunction("InitUI",
                     EquipInformationFrame.viewEquip);
-                App.Game.GUIFrameMgr.Active((int)GameFrameID.TipFrame);
+                App.Game.GUIFrameMgr.Active((int)GameFrameID.EquipEvolveConfirmFrame);
 
                 if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.EquipFrame))
                 {

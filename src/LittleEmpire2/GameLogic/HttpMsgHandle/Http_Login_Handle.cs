@@ -659,7 +659,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                 CommonResponseHandle.Handle(response.commonResponse, false);
                 
 
-                App.Game.GUIFrameMgr.DeActive((int)GameFrameID.AccountRetrievePasswordFrame, false);
+                App.Game.GUIFrameMgr.DeActive((int)GameFrameID.FindUserFrame, false);
 
                 UICommon.ShowToast(MultilanguageMgr.GetMutiText("text_21"), 0);
 			}else{

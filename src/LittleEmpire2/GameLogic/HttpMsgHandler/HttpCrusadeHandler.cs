@@ -47,11 +47,11 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandler
                         bs.StartCrusade();
                     }
                 }
-                // The reward screen is closed on any successful status change, whether or not the
+                // The friend-to-war screen is closed on any successful status change, whether or not the
                 // campaign screen is open.
-                if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.CrusadeRewardFrame))
+                if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.FriendToWarFrame))
                 {
-                    App.Game.GUIFrameMgr.DeActive((int)GameFrameID.CrusadeRewardFrame, false);
+                    App.Game.GUIFrameMgr.DeActive((int)GameFrameID.FriendToWarFrame, false);
                 }
             }
         }
@@ -141,7 +141,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandler
                     // instead of throwing.
                     friends.CrusadeList[hero.user.id] = hero;
                 }
-                App.Game.GUIFrameMgr.Active((int)GameFrameID.CrusadeRewardFrame);
+                App.Game.GUIFrameMgr.Active((int)GameFrameID.FriendToWarFrame);
             }
         }
     }

@@ -31,9 +31,9 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
             dataRune.RefreshCarruedRuneByViewUser();
             App.HttpManager.SendMessage(bmsg, new HttpCallback(delegate (PBBaseMessage req, PBBaseMessage resp) {
                 dataRune.RefreshCarruedRuneByViewUser();
-                // On success the rune preview closes, and an open hero preparation screen redraws
+                // On success the rune chooser closes, and an open hero preparation screen redraws
                 // its runes.
-                App.Game.GUIFrameMgr.DeActive((int)LittleEmpire2.GameLogic.UI.GameFrameID.RuneInformationFrame, false);
+                App.Game.GUIFrameMgr.DeActive((int)LittleEmpire2.GameLogic.UI.GameFrameID.RuneChooseFrame, false);
                 if (App.Game.GUIFrameMgr.IsActive((int)LittleEmpire2.GameLogic.UI.GameFrameID.FightHeroPrepare))
                 {
                     FightHeroPrepareFrame.Instance.CallWapperFunction("RefreshSelectedRunes", null);

@@ -21,11 +21,12 @@ namespace LittleEmpire2.GameLogic.LogicObjs
         public const int COMPID_BUILDCLR = 8;                   //建筑物TS限制组件
         public const int COMPID_BUILDCOUNTDOWN = 9;             //建筑物时间控制
         /// <summary>
-        /// Ids must stay unique, since each LogicObj holds at most one component per id. An id
-        /// whose component is never added (indicator, broken, slave work complete) makes
-        /// EnableComp and GetComp do nothing.
+        /// Each LogicObj holds at most one component per id. 14 is the A* data of a city building
+        /// (SampleBuildingNormalState looks it up by 14) and also COMPID_BUILDCOLLISION, which only
+        /// remote buildings, that never get A* data, enable. An id whose component is never added
+        /// (indicator, broken, slave work complete) makes EnableComp and GetComp do nothing.
         /// </summary>
-        public const int COMPID_BUILDASTAR = 10;                //建筑物寻路数据组件
+        public const int COMPID_BUILDASTAR = 14;                //建筑物寻路数据组件
         public const int COMPID_BUILDINDICATOR = 11;            //建筑物可点击提示
         public const int COMPID_BUILDHELPER = 12;                //漆色互助组件
         public const int COMPID_BUILDBROKEN = 13;               //建筑物损坏组件

@@ -191,13 +191,13 @@ namespace LittleEmpire2.GameLogic.UI
                 null,
                 () =>
                 {
-                    App.Game.GUIFrameMgr.DeActive((int)GameFrameID.CommonBtnListFrame);
+                    App.Game.GUIFrameMgr.DeActive((int)GameFrameID.CommonDialogFrame);
                 },
                 () =>
                 {
                     QuitAlliance = true;
                     HttpAllianceSender.SendPBAllianceDismissMemberMessage(dataUser.ViewUser.userInfo.id);
-                    App.Game.GUIFrameMgr.DeActive((int)GameFrameID.CommonBtnListFrame);
+                    App.Game.GUIFrameMgr.DeActive((int)GameFrameID.CommonDialogFrame);
                 });
         }
 

@@ -240,7 +240,7 @@ namespace LittleEmpire2.GameLogic.UI
                             // The flag is set after the data is loaded, so the hero frame opens in
                             // read-only view of another player's army.
                             HeroToBattleFrame.Instance.ViewOthersHeros = true;
-                            App.Game.GUIFrameMgr.Active((int)GameFrameID.HeroListFrame);
+                            App.Game.GUIFrameMgr.Active((int)GameFrameID.HeroToBattleFrame);
                         }
                     }
                 });

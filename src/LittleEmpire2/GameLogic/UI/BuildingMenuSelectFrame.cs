@@ -1153,7 +1153,7 @@ namespace LittleEmpire2.GameLogic.UI
 						// The building id is stored statically so the challenge frame can tell
 						// which cage the capture belongs to.
 						DataSysWarrior.SlaveBuildingId = SelectObj.ServerId;
-						App.Game.GUIFrameMgr.Active((int)GameFrameID.MulServerPvpFrame);
+						App.Game.GUIFrameMgr.Active((int)GameFrameID.ResourceRobFrame);
 					}
 				}
 			});
@@ -1475,7 +1475,7 @@ namespace LittleEmpire2.GameLogic.UI
 							App.Game.GUIFrameMgr.Active((int)GameFrameID.HeroAltarFrame);
 							break;
 						case GlobalType.Forgingshop:
-							App.Game.GUIFrameMgr.Active((int)GameFrameID.EquipFrame);
+							App.Game.GUIFrameMgr.Active((int)GameFrameID.EquipFragmentFrame);
 							break;
 						case GlobalType.AllianceTown:
 							DataSysUser dataUser2 = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
@@ -1519,7 +1519,7 @@ namespace LittleEmpire2.GameLogic.UI
                             App.Game.GUIFrameMgr.Active((int)GameFrameID.SoldierUpgradeFrame);
                             break;
                         case GlobalType.Warmill:
-							App.Game.GUIFrameMgr.Active((int)GameFrameID.SoldierUpgradeFrame);
+							App.Game.GUIFrameMgr.Active((int)GameFrameID.BattleListFrame);
                             break;
                         case GlobalType.ArtFact:
 						 	ArtifactSingleList artifactFrame = (ArtifactSingleList)App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.ArtifactSingleList);

@@ -316,7 +316,7 @@ namespace LittleEmpire2.GameLogic.UI
         void HandleEquipInfo_GemInlay(GUIMsg msg)
         {
             GemInlayFrame.viewEquip = viewEquip;
-            App.Game.GUIFrameMgr.Active((int)GameFrameID.EquipInlayFrame);
+            App.Game.GUIFrameMgr.Active((int)GameFrameID.GemInlayFrame);
             App.Game.GUIFrameMgr.DeActive((int)GameFrameID.EquipInformationFrame, false);
         }
         //一键镶嵌

@@ -5,7 +5,8 @@ namespace LittleEmpire2.GameLogic.UI
     /// <summary>
     /// The logic half of a window. GUIFrameMgr builds it under its GameFrameID and registers its
     /// message handlers; its view (the asset GuiAssetRegister names for the id, whose wrapper the
-    /// frame calls by name through CallWapperFunction) is loaded the first time it is activated.
+    /// frame calls by name through CallWapperFunction) is made anew each time the frame opens and
+    /// destroyed when it closes, so the wrapper's Awake and Start run on each opening.
     /// </summary>
     public class GUIFrame
     {
@@ -45,7 +46,7 @@ namespace LittleEmpire2.GameLogic.UI
         }
 
         /// <summary>
-        /// Null until the view is loaded by the first activation.
+        /// Null while the frame is closed.
         /// </summary>
         public GameObject Root
         {
@@ -66,15 +67,10 @@ namespace LittleEmpire2.GameLogic.UI
         }
 
         /// <summary>
-        /// Shows the view, loading it first if needed. Subclasses call this before talking to
-        /// their wrapper.
+        /// Shows the view, which GUIFrameMgr has made before calling this.
         /// </summary>
         public virtual void Active()
         {
-            if (root == null)
-            {
-                LoadView();
-            }
             isActive = true;
             root.SetActive(true);
         }
@@ -85,6 +81,8 @@ namespace LittleEmpire2.GameLogic.UI
             if (root != null)
             {
                 root.SetActive(false);
+                Object.Destroy(root);
+                root = null;
             }
         }
 
@@ -159,18 +157,22 @@ namespace LittleEmpire2.GameLogic.UI
         }
 
         /// <summary>
-        /// The view is the asset registered for the frame's id. Its wrapper binds itself when the
-        /// prefab is made, and its labels get the current language. Without the prefab an empty
-        /// view stands in, so the frame still works.
+        /// Makes the view, unless the frame has one: an instance of the asset registered for the
+        /// frame's id, named by the engine ("GlyphInformationUI(Clone)"). Its wrapper binds itself
+        /// when the prefab is made, and its labels get the current language. Without the prefab an
+        /// empty view stands in, so the frame still works.
         /// </summary>
-        void LoadView()
+        internal void LoadView()
         {
+            if (root != null)
+            {
+                return;
+            }
             string viewName = App.Game.GUIFrameMgr.GUIFrameBuilder.GetGuiAsset(id);
             Object prefab = Resources.Load(viewName);
             if (prefab != null)
             {
                 root = (GameObject)Object.Instantiate(prefab);
-                root.name = viewName;
             }
             else
             {

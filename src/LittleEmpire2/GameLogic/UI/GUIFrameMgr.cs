@@ -125,7 +125,8 @@ namespace LittleEmpire2.GameLogic.UI
 
         /// <summary>
         /// Opens the frame on top of the others and returns it. Opening an open frame brings it to
-        /// the top and runs its Active again, which refreshes it.
+        /// the top and runs its Active again, which refreshes it. The view is made before the
+        /// frame's Active, which may talk to its wrapper before base.Active().
         /// </summary>
         public GUIFrame Active(int id)
         {
@@ -138,6 +139,7 @@ namespace LittleEmpire2.GameLogic.UI
             activeFrames.Remove(frame);
             activeFrames.Add(frame);
             frame.IsCloseAniDone = false;
+            frame.LoadView();
             frame.Active();
             RefreshAssetBar();
             return frame;
@@ -145,12 +147,13 @@ namespace LittleEmpire2.GameLogic.UI
 
         /// <summary>
         /// Closes the frame. With playAnimation the frame's close animation plays first, and it
-        /// closes the frame when it ends.
+        /// closes the frame when it ends. The frame leaves the open ones before its DeActive runs,
+        /// so a DeActive that closes the frame again finds it closed.
         /// </summary>
         public void DeActive(int id, bool playAnimation = true)
         {
             GUIFrame frame = GetFrame(id);
-            if (frame == null || !frame.IsActive)
+            if (frame == null || !frame.IsActive || !activeFrames.Contains(frame))
             {
                 return;
             }

@@ -269,7 +269,7 @@ namespace LittleEmpire2.GameLogic.UI
             if (CurHero != null)
             {
                 HeroChooseFrame.HeroPos = CurHero.pos;
-                App.Game.GUIFrameMgr.Active((int)GameFrameID.MainUIFrame);
+                App.Game.GUIFrameMgr.Active((int)GameFrameID.HeroChooseFrame);
             }
         }
 
@@ -303,7 +303,7 @@ namespace LittleEmpire2.GameLogic.UI
             ActiveHeroMsg ahMsg = msg as ActiveHeroMsg;
             HeroChooseFrame.ReplaceHero = null;
             HeroChooseFrame.HeroPos = ahMsg.HeroPos;
-            App.Game.GUIFrameMgr.Active((int)GameFrameID.MainUIFrame);
+            App.Game.GUIFrameMgr.Active((int)GameFrameID.HeroChooseFrame);
         }
         
         private void OnHeroItemDragFinish()
@@ -542,7 +542,7 @@ namespace LittleEmpire2.GameLogic.UI
                 EquipInformationFrame.viewEquip = equip;
                 EquipInformationFrame.ChangeEquipIndex = ChangeEquipIndex;
                 EquipInformationFrame.OpenModel = EquipInformationFrame.OpenModeDefault;
-                App.Game.GUIFrameMgr.Active((int)GameFrameID.EquipEvolveConfirmFrame);
+                App.Game.GUIFrameMgr.Active((int)GameFrameID.EquipInformationFrame);
                 // The preview open mode for others is assigned after the frame is activated.
                 if (ViewOthersHeros)
                 {

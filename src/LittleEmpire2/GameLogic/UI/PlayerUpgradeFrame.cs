@@ -98,7 +98,7 @@ namespace LittleEmpire2.GameLogic.UI
                 if (!String.IsNullOrEmpty(conf.popText))
                 {
                     NewFeatureFrame.Instance.Conf = conf;
-                    App.Game.GUIFrameMgr.Active((int)GameFrameID.DescriptionDialogFrame);
+                    App.Game.GUIFrameMgr.Active((int)GameFrameID.NewFeatureFrame);
                 }
             }
 

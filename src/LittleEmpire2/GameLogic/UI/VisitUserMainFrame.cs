@@ -76,7 +76,7 @@ namespace LittleEmpire2.GameLogic.UI
             // init so the screen opens read-only for those heroes.
             HeroToBattleFrame.Instance.InitOtherDatasWithArmyData(ds.VisitArmyData, ds.VisitArmyVersion, ds.HeroPowerList);
             HeroToBattleFrame.Instance.ViewOthersHeros = true;
-            App.Game.GUIFrameMgr.Active((int)GameFrameID.PlayerInteractionFrame);
+            App.Game.GUIFrameMgr.Active((int)GameFrameID.HeroToBattleFrame);
         }
 
         public override void Active()

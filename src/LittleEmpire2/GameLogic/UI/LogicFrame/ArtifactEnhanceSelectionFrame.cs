@@ -80,7 +80,7 @@ namespace LittleEmpire2.GameLogic.UI.LogicFrame
                 {
                     // The dialog frame is activated first, and its text, mode and confirm handler
                     // are set afterwards.
-                    App.Game.GUIFrameMgr.Active((int)GameFrameID.CommonBtnListFrame);
+                    App.Game.GUIFrameMgr.Active((int)GameFrameID.CommonDialogFrame);
                     CommonDialogFrame.Instance.ShowText = MultilanguageMgr.GetMutiText("text_328");
                     CommonDialogFrame.Instance.NormalShow = true;
                     CommonDialogFrame.Instance.OnDialogConfirm += (bool confirm) =>

@@ -1022,7 +1022,7 @@ namespace LittleEmpire2.GameLogic.UI.Utils
                 HeroInformationFrame.operGlyphId = itemGid;
                 HeroInformationFrame.HeroID = 0;
                 HeroInformationFrame.EnableGlyphPolishAndReCast = false;
-                App.Game.GUIFrameMgr.Active((int)GameFrameID.HeroInformationFrame);
+                App.Game.GUIFrameMgr.Active((int)GameFrameID.HeroGlyphInfoFrame);
             }
             else if (((GlobalType)itemGid).IsGem() || ((GlobalType)itemGid).IsGemFragment() || ((GlobalType)itemGid).IsItem() || ((GlobalType)itemGid).IsArtifactFragment()
                 || ((GlobalType)itemGid).IsCursadeBuff() || ((GlobalType)itemGid).IsScroll() || ((GlobalType)itemGid).IsGlyphFragment())

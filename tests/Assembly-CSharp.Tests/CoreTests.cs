@@ -1,0 +1,159 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using System.Runtime.CompilerServices;
+using LittleEmpire2;
+using LittleEmpire2.GameLogic.DataSystem;
+using LittleEmpire2.GameLogic.GameState;
+using LittleEmpire2.GameLogic.UI;
+using LittleEmpire2.GameLogic.UI.LogicFrame;
+using rpc;
+using UnityEngine;
+using view;
+using Xunit;
+
+// The program lives in static state (App, the player loop, the engine's objects): tests that start
+// it must not run side by side.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace AssemblyCSharp.Tests
+{
+    /// <summary>
+    /// The rules of the core (game states, frames, data systems, the reply path) that the jobs rest
+    /// on, through the program as it starts and joins them.
+    /// </summary>
+    public class CoreTests
+    {
+        const float Frame = 1f / 30f;
+
+        static string RepoRoot([CallerFilePath] string file = "")
+        {
+            return Path.GetFullPath(Path.Combine(Path.GetDirectoryName(file), "..", ".."));
+        }
+
+        // The program as the player starts it, up to BundleDownLoadState (it waits there for a
+        // server), unless a test started it already: the tests share it, in whatever state.
+        static void StartProgram()
+        {
+            if (App.Instance != null)
+            {
+                return;
+            }
+            Environment.SetEnvironmentVariable("UNITY_DATA_PATH", Path.Combine(RepoRoot(), "src", "Assets"));
+            Environment.SetEnvironmentVariable("UNITY_PLAYER_DATA", Path.Combine(Path.GetTempPath(), "core-test-" + Guid.NewGuid().ToString("N")));
+            new GameObject("Main").AddComponent(Assembly.Load("Assembly-CSharp").GetType("Main", true));
+            for (int f = 0; f < 100 && !(App.Instance != null && App.Game.GameStateMgr.ActiveState is BundleDownLoadState); f++)
+            {
+                PlayerLoop.RunFrame(Frame);
+            }
+        }
+
+        // A frame of the global UI, as GUIFrameFact.BuildGlobalUI builds it once the bundles are in.
+        static T GlobalFrame<T>(GameFrameID id) where T : GUIFrame
+        {
+            return App.Game.GUIFrameMgr.GetFrame((int)id) as T ?? App.Game.GUIFrameMgr.GUIFrameBuilder.BuildGuiFrame<T>((int)id);
+        }
+
+        // Game states
+
+        [Fact]
+        public void SwitchToTheRunningStateWithoutSceneKeepsItRunning()
+        {
+            StartProgram();
+            GameStateMgr states = App.Game.GameStateMgr;
+            GameState running = states.ActiveState;
+            List<string> log = new List<string>();
+            Action<string, LogType> listen = (text, type) => log.Add(text);
+            Debug.logged += listen;
+
+            // As BattleSceneController.Transit goes on to a battle's next wave.
+            states.SwitchTo(running.ID, null);
+            Debug.logged -= listen;
+
+            Assert.Same(running, states.ActiveState);
+            // Neither left nor entered again (GameStateMgr logs each entry), so its data stays.
+            Assert.DoesNotContain(log, text => text.Contains("enter state"));
+        }
+
+        // Frames
+
+        [Fact]
+        public void FrameWhoseDeActiveClosesItselfCloses()
+        {
+            StartProgram();
+            GlobalFrame<GoToEvaluateGUIFrame>(GameFrameID.GoToEvaluateGUIFrame);
+            GUIFrameMgr frames = App.Game.GUIFrameMgr;
+            frames.Active((int)GameFrameID.GoToEvaluateGUIFrame);
+
+            // GoToEvaluateGUIFrame.DeActive closes the frame by its id again (Clean).
+            frames.DeActive((int)GameFrameID.GoToEvaluateGUIFrame, false);
+
+            Assert.False(frames.IsActive((int)GameFrameID.GoToEvaluateGUIFrame));
+        }
+
+        [Fact]
+        public void FrameGetsANewViewAtEachOpeningAndDropsItOnClosing()
+        {
+            StartProgram();
+            GUIFrame frame = GlobalFrame<GoToEvaluateGUIFrame>(GameFrameID.GoToEvaluateGUIFrame);
+            GUIFrameMgr frames = App.Game.GUIFrameMgr;
+
+            frames.Active(frame.ID);
+            GameObject first = frame.Root;
+            Assert.True(first.activeSelf);
+            frames.DeActive(frame.ID, false);
+            PlayerLoop.RunFrame(Frame);
+            Assert.Null(frame.Root);
+            Assert.True(first == null);
+
+            // A wrapper that reads its data only in Start reads it again.
+            frames.Active(frame.ID);
+            Assert.NotNull(frame.Root);
+            Assert.NotSame(first, frame.Root);
+            frames.DeActive(frame.ID, false);
+        }
+
+        // Data systems
+
+        [Fact]
+        public void DataSystemsCountDownEachFrame()
+        {
+            StartProgram();
+            DataSysUser user = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER);
+            PBViewItem item = new PBViewItem { leftTime = 5 };
+            user.ViewUser.items.Add(item);
+
+            // DataSysItem takes a second off each running item's leftTime once a second has passed.
+            for (int f = 0; f < 60 && item.leftTime == 5; f++)
+            {
+                PlayerLoop.RunFrame(Frame);
+            }
+            user.ViewUser.items.Remove(item);
+
+            Assert.Equal(4, item.leftTime);
+        }
+
+        // The reply path
+
+        [Fact]
+        public void ReplyToAnHttpMgrRequestReachesItsHandlerOnTheNextFrame()
+        {
+            StartProgram();
+            ReceiveRewardFrame rewardFrame = GlobalFrame<ReceiveRewardFrame>(GameFrameID.ReceiveRewardFrame);
+            // A harvest's reply as HttpMgr.Request's callback hands it on: to HttpMgr's message
+            // manager, where HttpMsgFact registered Http_Building_Handler for it.
+            PBBaseMessage reply = new PBBaseMessage { action = PBBaseMessage.Action.BuildingHarvest, buildingHarvest = new PBHarvestBuildingMessage() };
+            reply.buildingHarvest.commonResponse = new PBCommonResponse { success = true };
+            reply.buildingHarvest.response = new PBHarvestBuildingMessage.PBResponse();
+            reply.buildingHarvest.response.rewards.Add(new PBViewReward { type = 1, count = 300 });
+
+            App.HttpMgr.MsgMgr.AddMsg(reply);
+            PlayerLoop.RunFrame(Frame);
+
+            Assert.True(rewardFrame.IsActive);
+            Assert.Same(reply.buildingHarvest.response.rewards, rewardFrame.Rewards);
+            App.Game.GUIFrameMgr.DeActive(rewardFrame.ID, false);
+        }
+    }
+}
