@@ -13,10 +13,6 @@ using UnityEngine;
 using view;
 using Xunit;
 
-// The program lives in static state (App, the player loop, the engine's objects): tests that start
-// it must not run side by side.
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
-
 namespace AssemblyCSharp.Tests
 {
     /// <summary>
@@ -27,26 +23,10 @@ namespace AssemblyCSharp.Tests
     {
         const float Frame = 1f / 30f;
 
-        static string RepoRoot([CallerFilePath] string file = "")
-        {
-            return Path.GetFullPath(Path.Combine(Path.GetDirectoryName(file), "..", ".."));
-        }
-
-        // The program as the player starts it, up to BundleDownLoadState (it waits there for a
-        // server), unless a test started it already: the tests share it, in whatever state.
+        // The program, logged in and in the city state; the tests share it.
         static void StartProgram()
         {
-            if (App.Instance != null)
-            {
-                return;
-            }
-            Environment.SetEnvironmentVariable("UNITY_DATA_PATH", Path.Combine(RepoRoot(), "src", "Assets"));
-            Environment.SetEnvironmentVariable("UNITY_PLAYER_DATA", Path.Combine(Path.GetTempPath(), "core-test-" + Guid.NewGuid().ToString("N")));
-            new GameObject("Main").AddComponent(Assembly.Load("Assembly-CSharp").GetType("Main", true));
-            for (int f = 0; f < 100 && !(App.Instance != null && App.Game.GameStateMgr.ActiveState is BundleDownLoadState); f++)
-            {
-                PlayerLoop.RunFrame(Frame);
-            }
+            Assert.NotNull(GameClient.Shared);
         }
 
         // A frame of the global UI, as GUIFrameFact.BuildGlobalUI builds it once the bundles are in.

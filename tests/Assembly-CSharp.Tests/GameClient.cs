@@ -16,6 +16,10 @@ using rpc;
 using UnityEngine;
 using Xunit;
 
+// The program lives in static state (App, the player loop, the engine's objects): tests that start
+// it must not run side by side.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace AssemblyCSharp.Tests
 {
     /// <summary>
@@ -29,15 +33,12 @@ namespace AssemblyCSharp.Tests
     {
         public const float Frame = 1f / 30f;
 
-        static GameClient shared;
+        // Started once; a start that failed fails every test that needs it.
+        static readonly Lazy<GameClient> shared = new Lazy<GameClient>(() => new GameClient());
 
         public static GameClient Shared
         {
-            get
-            {
-                if (shared == null) shared = new GameClient();
-                return shared;
-            }
+            get { return shared.Value; }
         }
 
         public readonly GameServer.Server Server;
