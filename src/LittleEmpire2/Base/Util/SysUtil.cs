@@ -170,12 +170,11 @@ namespace LittleEmpire2.Base.Util
         }
 
         /// <summary>
-        /// 6 to 20 letters, digits or underscores.
+        /// 6 characters or more, as registration asks of a new password.
         /// </summary>
         public static bool isValidPassword(string password)
         {
-            if (string.IsNullOrEmpty(password)) return false;
-            return Regex.IsMatch(password, @"^\w{6,20}$");
+            return !string.IsNullOrEmpty(password) && password.Length >= 6;
         }
 
         static string JoinList<T>(IList<T> list)

@@ -92,11 +92,11 @@ namespace LittleEmpire2.GameLogic.GameState
             downloadOver = false;
             timer = 0;
             // This runs before the wrapper is fetched. When no bundle is required, BundleLoadOver
-            // switches to login inside this call.
+            // switches to login inside this call, and the download view is closed by then.
             LoadChecksumAndStartDownloadedIfNecessary();
 
             BundleDownloadFrame frame = App.Game.GUIFrameMgr.GetFrame(150) as BundleDownloadFrame;
-            if( frame != null )
+            if( frame != null && frame.IsActive )
             {
                 this.downloadWrapper = frame.Root.GetComponent<BundleDownloadFrameWapper>();
                 this.downloadWrapper.StartDownloadBaseCheckSum();

@@ -151,6 +151,8 @@ namespace LittleEmpire2.GameLogic.GameState
 
         public void EnterBuildingState()
         {
+            PBViewUser user = (App.Game.DataSysMgr.GetDataSys(14) as DataSysUser).ViewUser;
+            Logger.Log("Login State: " + user.userInfo.name + " Lv." + user.level + " enters the city");
             if (App.Game.NeedCg)
             {
                 // Enter clears NeedCg, so this branch runs only if it was set again after the

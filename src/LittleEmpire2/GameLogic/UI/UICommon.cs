@@ -416,8 +416,10 @@ namespace LittleEmpire2.GameLogic.UI
         /// <param name="onConfirm">对话框中"放弃"和“重试”的回调，此处null</param>
         public static void ShowNetError(string errorInfo, string contentStr, DialogEventHandler onConfirm)
         {
-            NetErrorDialogFrame frame = App.Game.GUIFrameMgr.Active((int)GameFrameID.NetErrorDialogFrame) as NetErrorDialogFrame;
+            // The info is set before the frame is activated, so the frame shows it when it opens.
+            NetErrorDialogFrame frame = App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.NetErrorDialogFrame) as NetErrorDialogFrame;
             frame.SetInfo(errorInfo, contentStr, onConfirm);
+            App.Game.GUIFrameMgr.Active((int)GameFrameID.NetErrorDialogFrame);
             // Forced newbie guidance is turned off so the error dialog can take input. OnRetry
             // turns it back on after a resend.
             App.Game.NewbieGuideMgr.Force = false;
