@@ -337,10 +337,10 @@ public class ArtifactInfoFrameWrapper : MonoBehaviour
 		}
 		else
 		{
-			App.Game.GUIFrameMgr.Active((int)GameFrameID.ArtifactEnhanceFrame);
 	        ArtifactEnhanceFrame frame = (ArtifactEnhanceFrame)App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.ArtifactEnhanceFrame);
-			// The upgrade frame is opened before its Artifact is set, then this panel is closed.
+			// The upgrade frame gets its Artifact before it opens, then this panel is closed.
 			frame.Artifact = artifact.GetConf();
+			App.Game.GUIFrameMgr.Active((int)GameFrameID.ArtifactEnhanceFrame);
 	        App.Game.GUIFrameMgr.DeActive((int)GameFrameID.ArtifactInfoFrame, false);
 		}
 	}

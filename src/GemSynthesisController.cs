@@ -124,6 +124,32 @@ public class GemSynthesisController : MonoBehaviour {
     /// <param name="gem"></param>
     public void SetGem(PBViewGem gem) 
     {
+        viewGem = gem;
+        synthesisNum = 1;
+        // The gem fused from this one is the gem whose material it is; a gem that makes none
+        // leaves the panel empty.
+        conf = gem == null ? null : App.Game.ConfigureMgr.Cfg.gemConf.Find(e => e.material.Exists(m => m.type == gem.gid));
+        if (conf == null)
+        {
+            ClearUI();
+            return;
+        }
+        PBGemConf gemConf = App.Game.ConfigureMgr.GetGemConf(gem.gid);
+        currentCostNum = conf.material.Find(m => m.type == gem.gid).count;
+        currentCostGold = conf.costGold;
+        CostIcon.spriteName = gemConf.icon;
+        TargetIcon.spriteName = conf.icon;
+        BeforeNameLabel.text = MultilanguageMgr.GetMutiText(gemConf.nameId);
+        AfterNameLabel.text = MultilanguageMgr.GetMutiText(conf.nameId);
+        BeforeAttLabel.text = MultilanguageMgr.GetMutiText(App.Game.ConfigureMgr.GetAttributeConf(gemConf.ability).nameId);
+        AfterAttLabel.text = MultilanguageMgr.GetMutiText(App.Game.ConfigureMgr.GetAttributeConf(conf.ability).nameId);
+        BeforeAttNumberLabel.text = DataSysUser.IsAbilityTypePercentageShow(gemConf.ability) ? (gemConf.abilityValue / 100f) + "%" : gemConf.abilityValue.ToString();
+        AfterAttNumberLabel.text = DataSysUser.IsAbilityTypePercentageShow(conf.ability) ? (conf.abilityValue / 100f) + "%" : conf.abilityValue.ToString();
+        SynthesisNumLabel.text = synthesisNum.ToString();
+        CostNumLabel.text = viewGem.count.ToString() + " / " + (synthesisNum * currentCostNum);
+        GoldLabel.text = (synthesisNum * currentCostGold).ToString();
+        RefreshGemCostColor();
+        RefreshGoldColor();
     }
 
     /// <summary>
@@ -204,16 +230,47 @@ public class GemSynthesisController : MonoBehaviour {
         ignoreMessage = false;
     }
 
+    /// <summary>
+    /// The fuse button: asks how many to fuse, up to what the gems held allow.
+    /// </summary>
     public void HandleGemSynthesis()
     {
+        if (viewGem == null || conf == null) return;
+        if (viewGem.count < currentCostNum)
+        {
+            UICommon.ShowToast(MultilanguageMgr.GetMutiText("gem_synthesis_need_more_gem"));
+            return;
+        }
+        UseCountFrame.Instance.UseItemId = viewGem.id;
+        UseCountFrame.Instance.UseItemGid = conf.gid;
+        UseCountFrame.Instance.MaxValue = viewGem.count / currentCostNum;
+        UseCountFrame.Instance.CallbackNumberChange = OnNumberChange;
+        UseCountFrame.Instance.CallbackClickConfirm = OnConfirmGemSynthesis;
+        App.Game.GUIFrameMgr.Active((int)GameFrameID.UseCountFrame);
     }
 
     private void OnNumberChange(int amount)
     {
+        UseCountFrame.Instance.SetTotalCost(amount * currentCostGold);
     }
 
+    /// <summary>
+    /// Sends one gemSynthesis request for each gem to fuse; GemFrame keeps the amount for the
+    /// toast on the reply.
+    /// </summary>
     private void OnConfirmGemSynthesis(int amount, int totalCost)
     {
+        DataSysUser user = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
+        if (totalCost > user.ViewUser.gold)
+        {
+            ShopFrame.Instance.DealInsufficientGold();
+            return;
+        }
+        GemFrame.Instance.SendGemSynthesisMsg(conf.gid, 0, totalCost, amount);
+        for (int i = 0; i < amount; i++)
+        {
+            LittleEmpire2.GameLogic.HttpMsgSender.HttpItemSender.SendGemSynthesisRequset(conf.gid);
+        }
     }
 
     #endregion

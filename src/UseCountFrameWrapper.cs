@@ -153,7 +153,13 @@ public class UseCountFrameWrapper : MonoBehaviour {
 
     void OnConfirmBuy(GameObject go)
     {
-        if (!UseCountFrame.SellItem)
+        // A caller that asked for the count (gem synthesis) takes it with the total cost shown.
+        if (UseCountFrame.Instance.CallbackClickConfirm != null)
+        {
+            UseCountFrame.Instance.CallbackClickConfirm(GetCurrentUseNumber(), int.Parse(LabelTotalCost.text));
+            App.Game.GUIFrameMgr.DeActive(702);
+        }
+        else if (!UseCountFrame.SellItem)
         {
 
             // The frame is closed right after sending, without waiting for the server reply.
@@ -231,12 +237,16 @@ public class UseCountFrameWrapper : MonoBehaviour {
             UIEventListener.Get(GODelButtonMulti).onClick = OnDelMulti;
             UIEventListener.Get(GOConfirmButton).onClick = OnConfirmBuy;
         }
-        SetTypeStyle();
         var shopItem = App.Game.ConfigureMgr.GetItemConf(itemGid);
-        DataSysUser _dataUser = (DataSysUser)App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER);
-        // Reuses the total-cost label to show the owned count of this item. This requires the item
-        // to be in the bag, since Find returns null otherwise.
-        SetTotalCost(_dataUser.ViewUser.items.Find(e => e.gid == itemGid).count);
+        // An item of the bag: its limits, and the total-cost label reused for the owned count (the
+        // item must be in the bag, since Find returns null otherwise). A caller with its own
+        // confirm (gem synthesis) sets the cost through CallbackNumberChange instead.
+        if (UseCountFrame.Instance.CallbackClickConfirm == null)
+        {
+            SetTypeStyle();
+            DataSysUser _dataUser = (DataSysUser)App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER);
+            SetTotalCost(_dataUser.ViewUser.items.Find(e => e.gid == itemGid).count);
+        }
 
         PBViewReward reward = new PBViewReward();
         reward.count = 1;

@@ -21,6 +21,7 @@ namespace rpc
         [ProtoContract]
         public class PBResponse
         {
+            [ProtoMember(1)] public List<view.PBViewReward> reward { get; set; } = new List<view.PBViewReward>();
         }
     }
 

@@ -218,6 +218,10 @@ namespace rpc
         [ProtoMember(206)] public PBVisitArmyDetailMessage visitArmyDetail { get; set; }
         [ProtoMember(207)] public PBVisitArmyLayoutMessage visitArmyLayout { get; set; }
         [ProtoMember(208)] public PBVisitUserMessage visitUser { get; set; }
+        [ProtoMember(209)] public PBResortBagMessage ACT_RESORT_BAG { get; set; }
+        [ProtoMember(211)] public PBEliteInstancePrepareMessage ACT_ELITE_PREPARE { get; set; }
+        [ProtoMember(212)] public PBEliteInstanceFightMessage ACT_ELITE_CONFIRM { get; set; }
+        [ProtoMember(210)] public PBHeroSacrificeMessage ACT_HERO_SACRIFICE { get; set; }
 
         public enum Action
         {

@@ -220,6 +220,8 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                 {
                     viewUser.runes.Clear();
                     viewUser.runes.AddRange(otherInfo.runes);
+                    viewUser.carryRune.Clear();
+                    viewUser.carryRune.AddRange(otherInfo.carryRune);
                 }
 
                 if(otherInfo.crusadeCoinSpecified)

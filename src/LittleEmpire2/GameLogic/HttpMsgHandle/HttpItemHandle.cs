@@ -162,7 +162,6 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                 // frame read the new gem counts.
                 var itemManager = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ITEM) as DataSysItem;
                 itemManager.ReBuildBagList();
-                GemAcquireStatckFrame.Instance.CallWapperFunction("OnSynthesisSuccess");
                 if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.EquipInformationFrame))
                 {
                     EquipInformationFrame.Instance.CallWapperFunction("InitUI",
@@ -172,6 +171,12 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                 if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.GemAcquireStatckFrame))
                 {
                     GemAcquireStatckFrame.Instance.CallWapperFunction("OnSynthesisSuccess");
+                }
+
+                if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.GemFrame))
+                {
+                    GemFrame.Instance.SynthesisSuccess();
+                    GemFrame.Instance.CallWapperFunction("OnSynthesisSuccess");
                 }
             }
         }
@@ -242,7 +247,13 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                 if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.EquipChooseFrame))
                 {
                     var ef = App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.EquipChooseFrame) as EquipChooseFrame;
-                    ef.CallWapperFunction("UpdateItem", GemInlayFrame.viewEquip);
+                    ef.CallWapperFunction("UpdateItem", EquipInformationFrame.viewEquip);
+                }
+
+                if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.EquipInlayFrame))
+                {
+                    EquipInlayFrame.ViewEquip = itemManager.GetEquip(EquipInlayFrame.ViewEquip.id);
+                    EquipInlayFrame.Instance.CallWapperFunction("OnInlaySuccess", EquipInlayFrame.ViewEquip);
                 }
 
                 if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.EquipFrame))
@@ -308,7 +319,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                 if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.EquipFrame))
                 {
                     var ef = App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.EquipFrame) as EquipFrame;
-                    ef.CallWapperFunction("UpdateItem", GemInlayFrame.viewEquip);
+                    ef.CallWapperFunction("UpdateItem", GemChooseFrame.ViewEquip);
                 }
                 App.Game.EventMgr.SendEvent(new NorGameEvent("UpdateHeroToBattleIndicator"));
 

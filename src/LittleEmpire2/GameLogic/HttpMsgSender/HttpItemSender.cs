@@ -33,7 +33,13 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
         /// <param name="type">0、按物品类型  1、按物品品质</param>
         public static void SendBagResortRequset(int type)
         {
-
+            PBResortBagMessage request = HttpMessageBuilder.Instance.BuildCommonMessage<PBResortBagMessage>();
+            request.request.type = type;
+            PBBaseMessage msg = new PBBaseMessage();
+            msg.action = PBBaseMessage.Action.ACT_RESORT_BAG;
+            msg.ACT_RESORT_BAG = request;
+            HttpMgr.Instance.Request(new HttpMsg(msg));
+            Logger.Log("SendBagResortRequset type:" + type);
         }
 
         /// <summary>

@@ -77,6 +77,7 @@ namespace LittleEmpire2.GameLogic.UI
 
         void HandleSellBagItem(GUIMsg msg)
         {
+            ItemConfirmFrame.confirmType = EItemConfirmType.ESellItem;
             App.Game.GUIFrameMgr.Active(401);
             UITooltip.ShowText(null);
         }
@@ -93,6 +94,8 @@ namespace LittleEmpire2.GameLogic.UI
 
         public static void BagSellItem(view.PBViewItem item)
         {
+            // Stored statically, as BagUseItem does, so the item confirm shows and sells it.
+            viewItem = item;
             // A single item is sold at once with count 1; larger stacks open the count picker
             // instead. A count of 0 or less does nothing.
             if (1 == item.count)

@@ -69,9 +69,9 @@ namespace LittleEmpire2.GameLogic.UI
         /// </summary>
         public void ChangeToNextEquip(bool toLeft)
         {
-            // Sets the flag before the count guard, so a pending enhance batch is still marked
-            // even when the switch is refused.
-            Instance.BoolBatchMessage = true;
+            // The enhance taps batched for the equip shown are sent before switching, so later
+            // taps start a batch of their own on the next equip.
+            CheckUpgradeBatchMessages();
             if (allHeroViewEquips.Count != 5)
                 return;
             int curIndex = allHeroViewEquips.FindIndex(p => p == viewEquip.id);

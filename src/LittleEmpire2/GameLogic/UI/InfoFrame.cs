@@ -187,8 +187,21 @@ namespace LittleEmpire2.GameLogic.UI
             App.Game.GUIFrameMgr.DeActive(401);
         }
 
+        /// <summary>
+        /// Sells or uses confirmNum of the bag's item (BagFrame.viewItem), then closes.
+        /// </summary>
         private void HandleItemConfirm(GUIMsg msg)
         {
+            PBViewItem item = BagFrame.viewItem;
+            if (confirmType == EItemConfirmType.ESellItem)
+            {
+                HttpItemSender.SendSellBagItemRequset(item.id, item.gid, confirmNum);
+            }
+            else
+            {
+                HttpItemSender.SendPBItemUseMessage(item.id, confirmNum);
+            }
+            App.Game.GUIFrameMgr.DeActive(401);
         }
     }
 
