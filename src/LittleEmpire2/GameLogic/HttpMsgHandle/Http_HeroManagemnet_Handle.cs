@@ -204,11 +204,13 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
             }
         }
 
-        /// <summary>
-        /// Intentionally does nothing on a reply.
-        /// </summary>
         public static void HandleHeroSacrificeResponse(PBBaseMessage msg)
         {
+            PBHeroSacrificeMessage sacrificeMsg = msg.ACT_HERO_SACRIFICE;
+            if (sacrificeMsg.commonResponse.success)
+            {
+                HeroAltarFrame.Instance.HeroSacrificeSuccess();
+            }
         }
 
         public static void HandleHeroEvolveResponse(PBBaseMessage msg)

@@ -159,10 +159,21 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
 
 
         /// <summary>
-        /// The body is empty, so calling it sends nothing.
+        /// Sends the chosen heroes, and each chosen soul fragment gid with its count.
         /// </summary>
         public static void SendHeroSacrificeRequest(List<long> heroList,Dictionary<int,int> imprintList)
         {
+            PBHeroSacrificeMessage message = HttpMessageBuilder.Instance.BuildCommonMessage<rpc.PBHeroSacrificeMessage>();
+            message.request.heroes.AddRange(heroList);
+            foreach (KeyValuePair<int, int> imprint in imprintList)
+            {
+                message.request.soulFragments.Add(new view.PBViewSoulFragment { gid = imprint.Key, count = imprint.Value });
+            }
+            PBBaseMessage baseMessage = new PBBaseMessage();
+            baseMessage.action = PBBaseMessage.Action.ACT_HERO_SACRIFICE;
+            baseMessage.ACT_HERO_SACRIFICE = message;
+            HttpMgr.Instance.Request(new HttpMsg(baseMessage));
+            Logger.Log("SendHeroSacrificeRequest -- heroes:" + heroList.Count + "  souls:" + imprintList.Count);
         }
 
         public static void SendHeroEvolveRequest( int HeroGid,int nextUpgrade)
