@@ -241,9 +241,9 @@ public class FriendItem : MonoBehaviour
             PlayerInteractionFrame frame = App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.PlayerInteractionFrame) as PlayerInteractionFrame;
             // Sets the frame's fields before ShowFrame, which also gets the id and the type.
             frame.UserId = IInfo.User.id;
-            frame.UserType = (int)PlayerInteractionFrame.PlayerInteractionUserType.FROM_ALLIANCE_INVITATION;
+            frame.UserType = (int)PlayerInteractionFrame.PlayerInteractionUserType.ZHENGYING;
             frame.Text = IInfo.User.name;
-            PlayerInteractionFrame.Instance.ShowFrame(IInfo.User.id, (int)PlayerInteractionFrame.PlayerInteractionUserType.FROM_ALLIANCE_INVITATION);
+            PlayerInteractionFrame.Instance.ShowFrame(IInfo.User.id, (int)PlayerInteractionFrame.PlayerInteractionUserType.ZHENGYING);
         }
     }
 

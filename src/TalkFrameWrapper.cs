@@ -1,4 +1,6 @@
+using System;
 using System.Collections;
+using System.Collections.Generic;
 using com.zenmera.ralrorexserver.proto.chat;
 using LittleEmpire2;
 using LittleEmpire2.Base.InfiniteList;
@@ -6,6 +8,7 @@ using LittleEmpire2.GameLogic;
 using LittleEmpire2.GameLogic.Chat;
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.UI;
+using NSpeex;
 using UnityEngine;
 
 /// <summary>
@@ -16,6 +19,10 @@ using UnityEngine;
 public class TalkFrameWrapper : MonoBehaviour
 {
     private const float SyncInterval = 5f;
+    // A voice message is Speex, narrow band (8 kHz, 160 samples a frame), each frame after its
+    // length in four bytes.
+    private const int VoiceFrequency = 8000;
+    private const int VoiceFrameSize = 160;
 
     public GameObject SpeakFlag;
     public GameObject TextFlag;
@@ -208,6 +215,7 @@ public class TalkFrameWrapper : MonoBehaviour
             }
             if ((int)info.Msg.roomType == Channel)
             {
+                info.PlayVoice = PlayVoice;
                 lines.Add(info);
             }
         }
@@ -221,6 +229,29 @@ public class TalkFrameWrapper : MonoBehaviour
         int unread = allianceMsgNum - seenAllianceMsgNum;
         LabelUnReadAllianceMsgNum.gameObject.SetActive(unread > 0);
         LabelUnReadAllianceMsgNum.text = unread.ToString();
+    }
+
+    /// <summary>
+    /// Plays a voice message of the list through the frame's audio source.
+    /// </summary>
+    private void PlayVoice(byte[] voice)
+    {
+        SpeexDecoder decoder = new SpeexDecoder(BandMode.Narrow, true);
+        List<float> samples = new List<float>();
+        for (int i = 0; i + 4 <= voice.Length; )
+        {
+            int length = BitConverter.ToInt32(voice, i);
+            short[] frame = new short[Math.Max(length, VoiceFrameSize)];
+            int count = decoder.Decode(voice, i + 4, length, frame, 0, false);
+            for (int k = 0; k < count; k++)
+            {
+                samples.Add((float)frame[k] / short.MaxValue);
+            }
+            i += 4 + length;
+        }
+        RecordAudio.clip = AudioClip.Create("Voice", samples.Count, 1, VoiceFrequency, false);
+        RecordAudio.clip.SetData(samples.ToArray(), 0);
+        RecordAudio.Play();
     }
 
     private void RefreshCountdown()

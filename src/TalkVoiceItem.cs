@@ -369,6 +369,17 @@ public class TalkVoiceItem : MonoBehaviour
                 // Clears both ids so a repeated or late reply with the same id cannot restart
                 // playback state.
                 ResetRequestIDs();
+                // The clip is kept in the cache, where the next click finds it, and played.
+                byte[] voice = message.messageDownload.response != null ? message.messageDownload.response.voice : null;
+                if (voice != null)
+                {
+                    File.WriteAllBytes(StorageConfig.Instance.GetCachePathOfAudioID(Info.Msg.id), voice);
+                    cached = true;
+                    if (playDelegate != null)
+                    {
+                        playDelegate.Invoke(voice);
+                    }
+                }
                 SetDownloadState(DownloadIndicatorState.Playing);
                 Invoke("ResetVoiceState", (float)Duration);
             }

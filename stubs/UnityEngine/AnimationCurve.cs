@@ -24,6 +24,10 @@ namespace UnityEngine
     {
         Keyframe[] keyframes;
 
+        public AnimationCurve() : this(new Keyframe[0])
+        {
+        }
+
         public AnimationCurve(params Keyframe[] keys)
         {
             keyframes = keys == null ? new Keyframe[0] : (Keyframe[])keys.Clone();

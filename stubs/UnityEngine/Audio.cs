@@ -12,6 +12,11 @@ namespace UnityEngine
 
         internal float Seconds { get { return frequency > 0 ? (float)samples / frequency : 0f; } }
 
+        public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream)
+        {
+            return Make(name, lengthSamples, channels, frequency);
+        }
+
         internal static AudioClip Make(string name, int samples, int channels, int frequency)
         {
             return new AudioClip { name = name, samples = samples, channels = channels, frequency = frequency, data = new float[samples * channels] };

@@ -65,12 +65,15 @@ namespace AssemblyCSharp.Tests
                 if (type == LogType.Exception || (type == LogType.Error && text.Contains("Exception: "))) Exceptions.Add(text);
             };
 
-            new GameObject("Main").AddComponent(Assembly.Load("Assembly-CSharp").GetType("Main", true));
+            Main main = new GameObject("Main").AddComponent<Main>();
             RunUntil(() => App.Instance != null && App.Game.GameStateMgr.ActiveState is LoginState && App.Game.GUIFrameMgr.IsActive(100), 20);
             Send(new GUIMsg("QuickLogin"));
             RunUntil(() => App.Game.GameStateMgr.ActiveState is BuildingState, 20);
             // BuildingState.Enter stops at its first lookup of the city scene's objects; the frames
-            // it would build next are built as its InitGUI builds them.
+            // it would build next are built as its InitGUI builds them. Main quits on that error
+            // (after a while, and when the server has its report): with the scene it would not.
+            main.CancelInvoke("ForceQuitOnError");
+            LittleEmpire2.GameLogic.HttpMsgHandle.HttpErrorReportHandler.ReportCallback = null;
             Exceptions.Clear();
             typeof(BuildingState).GetMethod("InitGUI", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(App.Game.GameStateMgr.ActiveState, null);
             RunFrames(2);

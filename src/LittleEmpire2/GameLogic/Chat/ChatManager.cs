@@ -7,6 +7,7 @@ using com.zenmera.ralrorex;
 using com.zenmera.ralrorexserver.proto.chat;
 using LittleEmpire2.GameLogic.DataSystem;
 using ProtoBuf;
+using UnityEngine;
 
 namespace LittleEmpire2.GameLogic.Chat
 {
@@ -131,6 +132,13 @@ namespace LittleEmpire2.GameLogic.Chat
             {
                 Log("No chat server or no game login yet.");
                 return;
+            }
+            // The listeners of the answers post to the main thread through it.
+            if (MainThreadExecutor.Instance == null)
+            {
+                GameObject executor = new GameObject("MainThreadExecutor");
+                UnityEngine.Object.DontDestroyOnLoad(executor);
+                executor.AddComponent<MainThreadExecutor>();
             }
             PBChatBaseMessage login = new PBChatBaseMessage { action = PBChatBaseMessage.Action.LOGIN };
             login.login = new PBChatLoginMessage { commonRequest = NewCommonRequest(), request = new PBChatLoginMessage.PBRequest() };

@@ -1,6 +1,7 @@
 using UnityEngine;
 using LittleEmpire2.GameLogic.Camera;
 using LittleEmpire2.GameLogic.GameState;
+using LittleEmpire2.GameLogic.HttpMsgSender;
 using LittleEmpire2.GameLogic.Operation;
 using LittleEmpire2.GameLogic.UI;
 using LittleEmpire2.UnityEx;
@@ -119,6 +120,8 @@ namespace LittleEmpire2.GameLogic.City
             AllianceAdventureFrame.Instance.IslandIndex = index;
             AllianceAdventureFrame.Instance.SetInIsland(true);
             ShowLevels(index);
+            // The island's levels, fighters and boss come with its instance view.
+            HttpAllianceSender.SendPBAllianceGetInstanceViewMessage(AllianceAdventureFrame.Instance.InstanceId, RefreshLastIsland);
 
             Vector3 target = LookAtPosition(cam, transform.GetChild(index).position);
             if (animating)

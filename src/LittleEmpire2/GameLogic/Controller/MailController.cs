@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using Assets.Scripts.Base.Util;
+using LittleEmpire2.GameLogic.HttpMsgHandle;
 using LittleEmpire2.GameLogic.HttpMsgSender;
 using LittleEmpire2.GameLogic.Storage.Data.Mail.v0;
 
@@ -136,7 +137,8 @@ namespace LittleEmpire2.GameLogic.Controller
 
             if (serverFlags.Count > 0)
             {
-                HttpMailSender.SendMailDownloadRequest(new List<long>(serverFlags.Keys));
+                // A delete, favourite or claim whose reply brought these ids keeps its callback.
+                HttpMailSender.SendMailDownloadRequest(new List<long>(serverFlags.Keys), HttpMailHandler.MailOperationCallback);
             }
         }
 

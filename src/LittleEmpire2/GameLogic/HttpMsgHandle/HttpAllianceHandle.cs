@@ -275,6 +275,9 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
         {
             if (msg.allianceWarSelectPlayer.commonResponse.success)
             {
+                // The overview shows the fighters as they were sent.
+                AllianceBattleOverViewFrame.AllianceSelectedMembers.Clear();
+                AllianceBattleOverViewFrame.AllianceSelectedMembers.AddRange(AllianceBattleMemberItem.AllianceSelectedMembers);
                 if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.AllianceBattleOverViewFrame))
                 {
                     AllianceBattleOverViewFrame.Instance.CallWapperFunction("RefreshUIByServerData", null);

@@ -226,7 +226,7 @@ namespace LittleEmpire2.GameLogic.NetWork
             FactCenter(PBBaseMessage.Action.BuyOnSaleItem, HttpShopHandler.HandleOnSaleBuyResponse, mgr);
             FactCenter(PBBaseMessage.Action.ActivityRecuite, HttpShopHandler.HandleActivityRecuiteResponse, mgr);
             //system
-            FactCenter(PBBaseMessage.Action.ACT_EXCEPTION, HttpErrorReportHandler.HandleExceptionMessage, mgr);
+            FactCenter(PBBaseMessage.Action.SendClientError, HttpErrorReportHandler.HandleExceptionMessage, mgr);
 
         }
 

@@ -23,6 +23,8 @@ namespace LittleEmpire2.GameLogic.UI
             STRANGER = 1,
             INVITED_FRIEND = 2,
             FROM_ALLIANCE_INVITATION = 4,
+            // An alliance applicant: the add button approves the application.
+            ZHENGYING = 5,
         }
 
         public long UserId;
@@ -120,8 +122,8 @@ namespace LittleEmpire2.GameLogic.UI
         {
             App.Game.GUIFrameMgr.Active((int)GameFrameID.MailComposeFrame);
 
-            // The compose frame is activated before configuring, so whatever its Active shows runs
-            // before these fields are set.
+            // The compose frame is activated before configuring; its view shows the receiver once
+            // it starts.
             LogicFrame.MailComposeFrame frame = App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.MailComposeFrame) as LogicFrame.MailComposeFrame;
             frame.IsAllianceMail = false;
             // A blank mail item is created only to carry the recipient, so the compose frame

@@ -35,6 +35,14 @@ namespace LittleEmpire2.GameLogic.UI.GUIWapper
         }
 
         /// <summary>
+        /// Callers fill the receiver in after opening the frame, so it is shown once they have.
+        /// </summary>
+        void Start()
+        {
+            SetOriginMailOfReceiver(((MailComposeFrame)App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.MailComposeFrame)).OriginMailItem);
+        }
+
+        /// <summary>
         /// Nothing to show: the frame's own IsAllianceMail decides at send time, as callers may set
         /// it after opening the frame.
         /// </summary>

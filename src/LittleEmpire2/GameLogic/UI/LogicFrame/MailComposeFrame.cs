@@ -13,8 +13,8 @@ using StorageData = LittleEmpire2.GameLogic.Storage.Data;
 namespace LittleEmpire2.GameLogic.UI.LogicFrame
 {
     /// <summary>
-    /// Mail compose window; OriginMailItem and IsAllianceMail are set by the caller before
-    /// activation and are both passed to the view in Active.
+    /// Mail compose window; OriginMailItem and IsAllianceMail are set by the caller, its callers
+    /// just after activation: the view shows the receiver once it starts and reads both at send.
     /// </summary>
     public class MailComposeFrame : GUIFrame
     {

@@ -20,6 +20,8 @@ namespace com.zenmera.ralrorexserver.proto.chat
         [ProtoContract]
         public class PBResponse
         {
+            /// <summary>The voice message's content, as its sender recorded and encoded it.</summary>
+            [ProtoMember(1)] public byte[] voice { get; set; }
         }
     }
 
