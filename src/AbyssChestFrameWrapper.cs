@@ -2,6 +2,8 @@ using LittleEmpire2;
 using LittleEmpire2.GameLogic.Conf;
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.UI;
+using LittleEmpire2.GameLogic.UI.LogicFrame;
+using LittleEmpire2.UnityEx;
 using UnityEngine;
 using view;
 
@@ -63,6 +65,20 @@ public class AbyssChestFrameWrapper : MonoBehaviour
         var button = BaseType.WithdrawBtnObj.GetComponent<UIButton>();
         if (button != null)
             button.isEnabled = status == (int)RewardStatus.Available;
+
+        // The chest's rewards: their names and counts, and an item each in the grid.
+        var rewards = isFirstPass ? config.FirstReward : config.FullStarReward;
+        var lines = new string[rewards.Count];
+        BaseType.Grid.gameObject.RemoveAllChildren();
+        for (int i = 0; i < rewards.Count; ++i)
+        {
+            lines[i] = ((GlobalType)rewards[i].type).GetName(rewards[i].level) + " x" + rewards[i].count;
+            var go = NGUITools.AddChild(BaseType.Grid.gameObject, BaseType.XDropItem.gameObject);
+            go.SetActive(true);
+            go.EnsureComponent<AbyssDropItem>().SetGid(rewards[i].type);
+        }
+        BaseType.DescLabel.text = string.Join("\n", lines);
+        BaseType.Grid.repositionNow = true;
     }
 
     public void OnCloseBtn()
@@ -77,6 +93,10 @@ public class AbyssChestFrameWrapper : MonoBehaviour
         LittleEmpire2.GameLogic.HttpMsgSender.HttpAbyssSender.SendFetchRewardRequest(config.InstanceID, isFirstPass ? ChestFirstPass : ChestFullStar, (req, resp) =>
         {
             RefreshUI();
+            // What the chest held, shown as the other chests show theirs.
+            var frame = (ReceiveRewardFrame)App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.ReceiveRewardFrame);
+            frame.Rewards = resp.abyssInstanceGetReward.response.reward;
+            App.Game.GUIFrameMgr.Active((int)GameFrameID.ReceiveRewardFrame);
         });
     }
 }

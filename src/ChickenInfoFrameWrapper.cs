@@ -168,7 +168,7 @@ public class ChickenInfoFrameWrapper : MonoBehaviour
             {
                 reward.GetComponent<UISprite>().spriteName = "icon_gold";
             }
-            if (type == (int) GlobalType.PlayerXP)
+            if (type == (int) GlobalType.Stamina)
             {
                 reward.GetComponent<UISprite>().spriteName = "icon_fatigue";
             }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using ProtoBuf;
 
 namespace config
@@ -10,5 +11,7 @@ namespace config
         [ProtoMember(3)] public string nameId { get; set; }
         [ProtoMember(4)] public PBConfReward openCost { get; set; }
         [ProtoMember(5)] public int openLevel { get; set; }
+        [ProtoMember(6)] public List<PBConfReward> firstReward { get; set; } = new List<PBConfReward>();
+        [ProtoMember(7)] public List<PBConfReward> fullStarReward { get; set; } = new List<PBConfReward>();
     }
 }

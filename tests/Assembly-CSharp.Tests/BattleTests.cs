@@ -1,6 +1,7 @@
 using config;
 using LBE;
 using LBE.Data;
+using LBE.Configs;
 using LBE.Ralrorex;
 using Xunit;
 
@@ -8,7 +9,7 @@ namespace AssemblyCSharp.Tests
 {
     public class BattleTests
     {
-        const int Hero = 21000001, Soldier = 22000001, FightTime = 90;
+        internal const int Hero = 21000001, Soldier = 22000001, FightTime = 90;
 
         static PBSkillConf Attack(int gid)
         {
@@ -27,7 +28,7 @@ namespace AssemblyCSharp.Tests
 
         // The fewest tables ConfigsLoader.Load needs: a hero leading one escort (petInfo: one group
         // of [position 0, soldier 1]) and the soldier it leads, each with a plain attack.
-        static void LoadConfigs()
+        internal static void LoadConfigs(System.Action<PBConf> more = null)
         {
             var conf = new PBConf { version = 3, attrMapping = new PBAttrMappingConf(), newWarriorConf = new PBNewWarriorConf(), powerRankConf = new PBPowerRankConf(), heroMasterConf = new PBHeroMasterConf() };
             // Rates rise from 0 at 0 points to 0.5 at 100 points; the soldier's 100 dodge makes
@@ -44,6 +45,7 @@ namespace AssemblyCSharp.Tests
             conf.newWarriorConf.warriors.Add(soldier);
             conf.heroSkillConf.Add(new PBHeroSkillConf { gid = Hero, skill0 = 1 });
             conf.monsterSkillConf.Add(new PBHeroSkillConf { gid = Soldier, skill0 = 1 });
+            if (more != null) more(conf);
             new ConfigsLoader().Load(conf);
         }
 
@@ -54,7 +56,7 @@ namespace AssemblyCSharp.Tests
 
         // As Battle3DState.StartFight and Update do: the left side's constraints, Fight, then one
         // engine step per 1/30 s frame until OnFinish.
-        static int PlayToEnd(BattleManager battle)
+        internal static int PlayToEnd(BattleManager battle)
         {
             int finished = 0;
             battle.OnFinish += () => finished++;
@@ -115,6 +117,50 @@ namespace AssemblyCSharp.Tests
             Assert.True(replay.Result.IsLeftWin);
             Assert.Equal(battle.FrameCount, replay.FrameCount);
             Assert.Equal(battle.RandomCount, replay.RandomCount);
+        }
+
+        [Fact]
+        public void MonsterCastsEachRushSkillOfItsLevelOnceAtItsRushTimeWithItsApRate()
+        {
+            const int Monster = 23000001;
+            LoadConfigs(conf =>
+            {
+                conf.skillConf.Add(Attack(3));
+                conf.skillConf.Add(Attack(4));
+                conf.skillConf.Add(Attack(5));
+                conf.newWarriorConf.warriors.Add(Warrior(Monster, PBWarriorCategory.MONSTER, 100000, 5, 1));
+                // skillinfo groups: skill, apRate x10000, rushTime, rushLevel; a level 5 monster
+                // has the skills of rush levels 1 and 3, not of 9.
+                var skills = new PBHeroSkillConf { gid = Monster, skill0 = 1 };
+                skills.skillinfo.AddRange(new[] { 3, 20000, 2, 1, 4, 5000, 4, 3, 5, 10000, 1, 9 });
+                conf.monsterSkillConf.Add(skills);
+            });
+            var left = new ArmyInfo();
+            left.AddHeroGroup((HeroInfo)WarriorInfo.Create(Hero, 10, 0, 0, 0, 1, 2), 0, true);
+            var right = new ArmyInfo();
+            right.AddWarrior(WarriorInfo.Create(Monster, 5, 0, 0, 0, 0, 2));
+            BattleManager battle = NewBattle();
+            battle.PrepareFight(left, right, BattleMode.Default);
+            var casts = new System.Collections.Generic.List<float[]>();
+            battle.RightArmy.Warriors[0].OnStartAction += action =>
+            {
+                if (action.SpellConfig.type != 1) casts.Add(new[] { action.SpellConfig.type, action.SpellConfig.apRate, battle.FightingTotalTime });
+            };
+            battle.LeftArmy.ArmyInfo.ConstrainChecker = Constrains();
+            battle.Fight();
+            for (int frame = 0; frame < 8 * 30; frame++)
+            {
+                battle.Update(1 / 30f);
+            }
+
+            // Counted, as every skill's initial cooldown, from when the warriors begin (0.5 s in).
+            Assert.Equal(2, casts.Count);
+            Assert.Equal(new[] { 3f, 2f }, new[] { casts[0][0], casts[0][1] });
+            Assert.InRange(casts[0][2], 2.45f, 2.5f);
+            Assert.Equal(new[] { 4f, 0.5f }, new[] { casts[1][0], casts[1][1] });
+            Assert.InRange(casts[1][2], 4.45f, 4.5f);
+            // The skill's own table stays as it was.
+            Assert.Equal(0f, ConfigsManager.Instance.GetSpellConfig(3, 0).apRate);
         }
     }
 }

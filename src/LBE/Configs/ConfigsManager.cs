@@ -117,6 +117,30 @@ namespace LBE.Configs
             return levels[System.Math.Max(0, System.Math.Min(level, levels.Length - 1))];
         }
 
+        /// <summary>
+        /// A monster's rush skills at a level: [skill, apRate (x10000), rushTime, ...] of the
+        /// highest rush level up to it (each rush level holds the skills of the levels below it
+        /// too), ordered from the latest rushTime to the earliest; null for a type with none.
+        /// </summary>
+        public int[] GetMonsterSpells(int type, int level)
+        {
+            SortedDictionary<int, int[]> levels;
+            if (!monsterSpells.TryGetValue(type, out levels))
+            {
+                return null;
+            }
+            int[] found = null;
+            foreach (KeyValuePair<int, int[]> entry in levels)
+            {
+                if (entry.Key > level)
+                {
+                    break;
+                }
+                found = entry.Value;
+            }
+            return found;
+        }
+
         public ArtifactConfig GetArtifactConfig(int gid)
         {
             ArtifactConfig config;

@@ -145,6 +145,14 @@ namespace LBE.Configs
             this.level = level;
         }
 
+        /// <summary>
+        /// A copy to change for one warrior; its effects and other tables are shared.
+        /// </summary>
+        public SpellConfig Clone()
+        {
+            return (SpellConfig)MemberwiseClone();
+        }
+
         public void SetExtra(int[] extras)
         {
             this.extras = extras;

@@ -38,6 +38,7 @@ namespace LBE.Data
 
         protected override void AddExtraSpells(List<SpellConfig> spells)
         {
+            base.AddExtraSpells(spells);
             for (int i = 0; i + 1 < SpellsInfo.Length; i += 2)
             {
                 AddSpell(spells, SpellsInfo[i], SpellsInfo[i + 1]);

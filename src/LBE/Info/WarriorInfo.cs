@@ -122,8 +122,26 @@ namespace LBE.Data
             return spells.ToArray();
         }
 
+        /// <summary>
+        /// A monster's rush skills, each a spell of its own with the rush entry's apRate, cast once
+        /// at its rushTime: seconds counted, as every skill's initial cooldown, from when the
+        /// warriors begin.
+        /// </summary>
         protected virtual void AddExtraSpells(List<SpellConfig> spells)
         {
+            int[] rush = ConfigsManager.Instance.GetMonsterSpells(Type, level);
+            for (int i = 0; rush != null && i + 2 < rush.Length; i += 3)
+            {
+                SpellConfig spell = ConfigsManager.Instance.GetSpellConfig(rush[i], 0);
+                if (spell != null)
+                {
+                    spell = spell.Clone();
+                    spell.apRate = ConfigsManager.ValueToScale(rush[i + 1]);
+                    spell.initialCD = rush[i + 2];
+                    spell.coolDownTime = float.MaxValue;
+                    spells.Add(spell);
+                }
+            }
         }
 
         protected static void AddSpell(List<SpellConfig> spells, int type, int level)

@@ -723,17 +723,18 @@ namespace LBE.Ralrorex
         }
 
         /// <summary>
-        /// Flattens the set into [skillId, apRate, ...] in the set's order, which is rushTime from
-        /// highest to lowest. The rushTime itself is dropped.
+        /// Flattens the set into [skillId, apRate, rushTime, ...] in the set's order, which is
+        /// rushTime from highest to lowest.
         /// </summary>
         private int[] getSkillData(SortedDictionary<int[], bool> set)
         {
-            int[] data = new int[set.Count * 2];
+            int[] data = new int[set.Count * 3];
             int index = 0;
             foreach (int[] val in set.Keys)
             {
                 data[index++] = (val[1]);
                 data[index++] = (val[2]);
+                data[index++] = (val[0]);
             }
 
             return data;

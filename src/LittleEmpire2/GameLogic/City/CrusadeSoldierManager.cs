@@ -15,8 +15,8 @@ namespace LittleEmpire2.GameLogic.City
         private List<LogicObj> soldiers = new List<LogicObj>();
 
         /// <summary>
-        /// Soldier i of the user's crusade view goes to stage position i; stages past the end of
-        /// the list stay empty. Soldiers of an earlier call are removed first.
+        /// The user's crusade view lists its soldiers as (type, count) pairs: one soldier of pair i
+        /// goes to stage position i; stages past the end of the list stay empty. Soldiers of an earlier call are removed first.
         /// </summary>
         public void Spawn(Vector3[] stagePositions)
         {
@@ -29,12 +29,12 @@ namespace LittleEmpire2.GameLogic.City
                 return;
             }
 
-            int count = Mathf.Min(stagePositions.Length, viewCrusade.soldiers.Count);
+            int count = Mathf.Min(stagePositions.Length, viewCrusade.soldiers.Count / 2);
             for (int i = 0; i < count; ++i)
             {
                 Vector3 localPosition = transform.InverseTransformPoint(stagePositions[i]);
                 LogicObj soldier = LogicObjFactory.CreateCharacter(Base.Util.SysUtil.GenId(), LogicObjTypeID.OT_CHARACTER,
-                    viewCrusade.soldiers[i], transform, localPosition);
+                    viewCrusade.soldiers[2 * i], transform, localPosition);
                 if (soldier != null)
                 {
                     soldiers.Add(soldier);

@@ -1,4 +1,6 @@
+using System.Collections.Generic;
 using config;
+using view;
 
 namespace LittleEmpire2.GameLogic.Conf
 {
@@ -14,6 +16,8 @@ namespace LittleEmpire2.GameLogic.Conf
 			OpenLevel = pbConf.openLevel;
 			OpenCost = pbConf.openCost;
 			HeroChangeCount = pbConf.heroChangeCount;
+			FirstReward = App.Game.ConfigureMgr.ConvertToViewReward(pbConf.firstReward);
+			FullStarReward = App.Game.ConfigureMgr.ConvertToViewReward(pbConf.fullStarReward);
 		}
 
 		public int InstanceID { get; private set; }
@@ -30,5 +34,10 @@ namespace LittleEmpire2.GameLogic.Conf
 		/// how often the heroes may be changed in one run
 		/// </summary>
 		public int HeroChangeCount { get; private set; }
+		/// <summary>
+		/// the chests' rewards: on the chapter's first pass, and with all its stars
+		/// </summary>
+		public List<PBViewReward> FirstReward { get; private set; }
+		public List<PBViewReward> FullStarReward { get; private set; }
 	}
 }

@@ -192,7 +192,8 @@ namespace LittleEmpire2.GameLogic.DataSystem
 			formation.heroLayoutData.Clear();
 			formation.warriorLayoutData.Clear();
 
-			List<LogicObj> characters = App.Game.LogicSceneMgr.GetLogicObjsByType(LogicObjTypeID.OT_CHARACTER);
+			// The heroes the embattle operation placed on the grid.
+			List<LogicObj> characters = App.Game.LogicSceneMgr.GetLogicObjsByType(LogicObjTypeID.OT_TEMP_WARRIOR);
 			foreach(LogicObj c in characters)
 			{
 				CharacterDataComp data = c.GetComp(LogicObjCompID.COMPID_CHARACTER_DATA) as CharacterDataComp;

@@ -113,8 +113,13 @@ namespace LittleEmpire2.GameLogic.GameState
         }
         bool isFreezing = false;
 
+        /// <summary>
+        /// The game runs at the battle speed, and at normal speed while a big spell freezes the
+        /// field.
+        /// </summary>
         private void UpdateTimeScale()
         {
+            Time.timeScale = isFreezing ? 1F : currentBattleSpeed;
         }
 
         public int CurPlayingPlaybackIndex

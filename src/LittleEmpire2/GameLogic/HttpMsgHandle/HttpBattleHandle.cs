@@ -337,10 +337,41 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
 
         public static void HandlePBEliteInstancePrepareMessage(PBBaseMessage msg)
         {
+            PBEliteInstancePrepareMessage m_GuildChange = msg.ACT_ELITE_PREPARE;
+            if (m_GuildChange.commonResponse.success)
+            {
+                Battle3DState.TryFadeinBattle(EBattle3DType.eEliteInstance, new PlaybackData[] { m_GuildChange.response.playback });
+            }
         }
 
         public static void HandlePBEliteInstanceFightMessage(PBBaseMessage msg)
         {
+            PBEliteInstanceFightMessage m_GuildChange = msg.ACT_ELITE_CONFIRM;
+            if (m_GuildChange.commonResponse.success)
+            {
+                if (m_GuildChange.response.summary != null)
+                {
+                    BattleResultFrame.Summary.leftWin = m_GuildChange.response.summary.leftWin;
+                    BattleResultFrame.Summary.leftWarriorDead.Clear();
+                    BattleResultFrame.Summary.leftWarriorDead.AddRange(m_GuildChange.response.summary.leftWarriorDead);
+                    BattleResultFrame.Summary.rightWarriorDead.Clear();
+                    BattleResultFrame.Summary.rightWarriorDead.AddRange(m_GuildChange.response.summary.rightWarriorDead);
+                }
+                else
+                {
+                    Logger.LogError("No Summary");
+                }
+                BattleResultFrame.rewards.Clear();
+                foreach (var reward in m_GuildChange.response.reward)
+                {
+                    BattleResultFrame.rewards.Add(reward.type);
+                    BattleResultFrame.rewards.Add(reward.count);
+                    BattleResultFrame.rewards.Add(reward.level);
+                }
+                BattleResultFrame.heroLevelUps.Clear();
+                BattleResultFrame.heroLevelUps.AddRange(m_GuildChange.response.heroLevelUp);
+                Battle3DState.BattleResultMessageBack = true;
+            }
         }
     }
 }

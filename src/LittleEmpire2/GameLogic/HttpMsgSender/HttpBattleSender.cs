@@ -268,10 +268,28 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
 
         public static void EliteInstancePrepareRequest(int id, int version = 0)
         {
+            PBEliteInstancePrepareMessage message =
+                HttpMessageBuilder.Instance.BuildCommonMessage<PBEliteInstancePrepareMessage>();
+            message.request.instanceId = id;
+            message.request.version = version;
+            PBBaseMessage baseMessage = new PBBaseMessage();
+            baseMessage.action = PBBaseMessage.Action.ACT_ELITE_PREPARE;
+            baseMessage.ACT_ELITE_PREPARE = message;
+            LittleEmpire2.Base.NetWork.HttpMgr.Instance.Request(new LittleEmpire2.Base.NetWork.HttpMsg(baseMessage));
         }
 
         public static void EliteInstanceFightRequest(LBE.Data.PlaybackData playback, bool leftWin, int levelID)
         {
+            PBEliteInstanceFightMessage message =
+                HttpMessageBuilder.Instance.BuildCommonMessage<PBEliteInstanceFightMessage>();
+            message.request.instanceId = levelID;
+            message.request.playback = playback;
+            message.request.resultType = leftWin ? PBResultType.WIN : PBResultType.LOSE;
+            message.request.heroLayoutData.AddRange(LittleEmpire2.GameLogic.DataSystem.DataSysPlayBackData.fightHeros);
+            PBBaseMessage baseMessage = new PBBaseMessage();
+            baseMessage.action = PBBaseMessage.Action.ACT_ELITE_CONFIRM;
+            baseMessage.ACT_ELITE_CONFIRM = message;
+            LittleEmpire2.Base.NetWork.HttpMgr.Instance.Request(new LittleEmpire2.Base.NetWork.HttpMsg(baseMessage));
         }
 
         /// <summary>

@@ -4,7 +4,7 @@ using LittleEmpire2.GameLogic.DataSystem;
 namespace LittleEmpire2.GameLogic.UI
 {
     /// <summary>
-    /// Raised when the player confirms the prepare screen. Listeners are dropped on every DeActive.
+    /// Raised when the player confirms the prepare screen. Each opening sets its one listener.
     /// </summary>
     public delegate void FightHeroPrepareReadyEventHandler();
     public class FightHeroPrepareFrame : GUIFrame
@@ -124,8 +124,6 @@ namespace LittleEmpire2.GameLogic.UI
         public override void DeActive()
         {
             base.DeActive();
-            // Clearing here means a confirm callback never carries over into the next opening.
-            OnPrepareReady = null;
             PrepareType = EPrepareType.eNormal;
             curCrossArenaArmyType = 1;
 
@@ -165,9 +163,10 @@ namespace LittleEmpire2.GameLogic.UI
                 CrusadeFrame.RebuildCrusadeInvolvedHeroData();
             }
             App.Game.GUIFrameMgr.Active((int)GameFrameID.FightHeroPrepare);
-            // The callback is added after Active, so the UI sees the type and parameter first.
-            // Events accumulate, so opening twice without closing keeps both callbacks.
-            OnPrepareReady += confirmCallBack;
+            // The callback is set after Active, so the UI sees the type and parameter first. It
+            // outlives the frame's close, which the fight button does before it runs the callback,
+            // and never carries over into the next opening.
+            OnPrepareReady = confirmCallBack;
             // Advances the newbie guide only when its arrow points at the fight button.
             if (App.Game.NewbieGuideMgr.ActiveNewbieGuide != null && App.Game.NewbieGuideMgr.ActiveNewbieGuide.mArrow.mNameTarget== "TweenRoot/FightButton")
             {
