@@ -16,7 +16,7 @@ namespace view
         [ProtoMember(8)] public List<PBViewHeroArtifact> artfacts { get; set; } = new List<PBViewHeroArtifact>();
         [ProtoMember(9)] public List<PBViewUserArtifactSkill> artSkill { get; set; } = new List<PBViewUserArtifactSkill>();
         [ProtoMember(10)] public List<PBViewBuilding> buildings { get; set; } = new List<PBViewBuilding>();
-        [ProtoMember(11)] public PBViewUserBuyRecord buyRecords { get; set; }
+        [ProtoMember(11)] public List<PBViewUserBuyRecord> buyRecords { get; set; } = new List<PBViewUserBuyRecord>();
         [ProtoMember(12)] public List<int> chartArtifactGid { get; set; } = new List<int>();
         [ProtoMember(13)] public List<PBViewEquipFragment> equipFragments { get; set; } = new List<PBViewEquipFragment>();
         [ProtoMember(14)] public List<PBViewEquip> equips { get; set; } = new List<PBViewEquip>();

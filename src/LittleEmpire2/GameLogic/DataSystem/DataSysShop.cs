@@ -105,18 +105,18 @@ namespace LittleEmpire2.GameLogic.DataSystem
         }
 
         /// <summary>
-        /// The mojo of one bought after boughtCount today: buyCosts holds the price of each
-        /// purchase of the day in turn, and the last one holds for all after it.
+        /// The mojo of one bought after boughtCount today: the cost (the first non-zero count of
+        /// buyCosts), risen by addPrice for each one bought before.
         /// </summary>
         public int CalSingleShopItemMojo(int itemGid, int boughtCount)
         {
             PBStoreConf conf = GetShopItemById(itemGid);
-            if (conf == null || conf.buyCosts.Count == 0)
+            PBConfReward cost = conf == null ? null : conf.buyCosts.Find(e => e.count != 0);
+            if (cost == null)
             {
                 return 0;
             }
-            int index = System.Math.Min(System.Math.Max(boughtCount, 0), conf.buyCosts.Count - 1);
-            return conf.buyCosts[index].count;
+            return cost.count + conf.addPrice * System.Math.Max(boughtCount, 0);
         }
 
         /// <summary>

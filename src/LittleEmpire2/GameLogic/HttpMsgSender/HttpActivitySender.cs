@@ -32,7 +32,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
                 // the player closed it, the rewards are not shown here.
                 if (App.Game.GUIFrameMgr.IsActive(0x456))
                 {
-                    RandomEventFrame.Instance.CallWapperFunction("PrepareChestShow", new object[] { resp.randomEventGetRewards.response.rewards });
+                    RandomEventFrame.Instance.CallWapperFunction("PrepareChestShow", resp.randomEventGetRewards.response.rewards);
                 }
             }, true));
             Logger.Log("RandomEventGetRewardsMessage:");

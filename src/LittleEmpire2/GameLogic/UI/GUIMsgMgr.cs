@@ -73,6 +73,13 @@ namespace LittleEmpire2.GameLogic.UI
             {
                 handler(msg);
             }
+            // A step of the newbie guide is passed by the message its arrow names, once the frames
+            // have handled it.
+            NewbieGuideManager.NewbieGuide step = App.Game.NewbieGuideMgr.ActiveNewbieGuide;
+            if (step != null && step.mArrow.mGuiMsgName == msg.Name)
+            {
+                App.Game.NewbieGuideMgr.NextStep();
+            }
         }
 
         public void Clear()

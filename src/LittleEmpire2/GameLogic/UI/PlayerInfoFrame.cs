@@ -149,6 +149,7 @@ namespace LittleEmpire2.GameLogic.UI
 
         void HandleChangePasswordMsg(GUIMsg msg)
         {
+            App.Game.GUIFrameMgr.Active((int)GameFrameID.AccountChangePasswordFrame);
         }
 
         void HandleChangeAccountMsg(GUIMsg msg)
