@@ -255,6 +255,7 @@ namespace AssemblyCSharp.Tests
 
             // Closing the main view sends the signature the leader typed.
             Frames.Active((int)GameFrameID.AllianceMainFrame);
+            Client.RunUntil(() => App.HttpManager.State == LittleEmpire2.Base.Network.Http.HttpManagerBase.SendingState.Idle);
             Client.RunFrames(2);
             Component main = Frame(GameFrameID.AllianceMainFrame).Root.AddComponent(Class("AllianceMainFrameWrapper"));
             UIInput desc = new GameObject("Desc").AddComponent<UIInput>();

@@ -73,7 +73,7 @@ namespace AssemblyCSharp.Tests
         }
 
         [Fact]
-        public void FrameGetsANewViewAtEachOpeningAndDropsItOnClosing()
+        public void FrameGetsANewViewAtEachOpeningAndDropsItAfterClosing()
         {
             StartProgram();
             GUIFrame frame = GlobalFrame<GoToEvaluateGUIFrame>(GameFrameID.GoToEvaluateGUIFrame);
@@ -82,14 +82,16 @@ namespace AssemblyCSharp.Tests
             frames.Active(frame.ID);
             GameObject first = frame.Root;
             Assert.True(first.activeSelf);
+            // The closing code may still read the view (PlayerInfoFrame reads the sign after
+            // closing); it is gone once the frame has ended.
             frames.DeActive(frame.ID, false);
+            Assert.Same(first, frame.Root);
             PlayerLoop.RunFrame(Frame);
-            Assert.Null(frame.Root);
-            Assert.True(first == null);
+            Assert.True(frame.Root == null);
 
             // A wrapper that reads its data only in Start reads it again.
             frames.Active(frame.ID);
-            Assert.NotNull(frame.Root);
+            Assert.True(frame.Root != null);
             Assert.NotSame(first, frame.Root);
             frames.DeActive(frame.ID, false);
         }

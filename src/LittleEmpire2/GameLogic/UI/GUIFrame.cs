@@ -5,8 +5,9 @@ namespace LittleEmpire2.GameLogic.UI
     /// <summary>
     /// The logic half of a window. GUIFrameMgr builds it under its GameFrameID and registers its
     /// message handlers; its view (the asset GuiAssetRegister names for the id, whose wrapper the
-    /// frame calls by name through CallWapperFunction) is made anew each time the frame opens and
-    /// destroyed when it closes, so the wrapper's Awake and Start run on each opening.
+    /// frame calls by name through CallWapperFunction) is made anew each time the frame opens, so
+    /// the wrapper's Awake and Start run on each opening, and destroyed at the end of the frame it
+    /// closes in, so the closing code may still read it.
     /// </summary>
     public class GUIFrame
     {
@@ -46,7 +47,7 @@ namespace LittleEmpire2.GameLogic.UI
         }
 
         /// <summary>
-        /// Null while the frame is closed.
+        /// Null until the frame first opens, and again once its view is destroyed after closing.
         /// </summary>
         public GameObject Root
         {
@@ -82,7 +83,6 @@ namespace LittleEmpire2.GameLogic.UI
             {
                 root.SetActive(false);
                 Object.Destroy(root);
-                root = null;
             }
         }
 
@@ -157,14 +157,14 @@ namespace LittleEmpire2.GameLogic.UI
         }
 
         /// <summary>
-        /// Makes the view, unless the frame has one: an instance of the asset registered for the
+        /// Makes the view, unless the frame is open: an instance of the asset registered for the
         /// frame's id, named by the engine ("GlyphInformationUI(Clone)"). Its wrapper binds itself
         /// when the prefab is made, and its labels get the current language. Without the prefab an
         /// empty view stands in, so the frame still works.
         /// </summary>
         internal void LoadView()
         {
-            if (root != null)
+            if (root != null && isActive)
             {
                 return;
             }
