@@ -155,8 +155,8 @@ namespace LittleEmpire2.GameLogic.DataSystem
 		
 		/// <summary>
 		/// Idle gold mines build up time, and idle work buildings count down slaveRelease. A null
-		/// entry, or a non-idle building whose timer has already run out, ends the whole pass, so
-		/// the buildings after it are not ticked this second.
+		/// entry ends the whole pass; a non-idle building whose timer has already run out is
+		/// skipped, and the buildings after it are still ticked.
 		/// </summary>
 		public void UpdataPerSec(int Delta)
 		{
@@ -180,7 +180,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
 				}
 				
 				if(b.timeLeft <=0)
-					return;
+					continue;
 				
 				b.timeLeft	-=Delta;
 			}

@@ -1428,10 +1428,11 @@ namespace LittleEmpire2.GameLogic.GameState
 				Obj.LogicObjStateMgr.ChangeToState(4);
 			}
 			CityMainUIFrame cityMainUIFrame = App.Game.GUIFrameMgr.GetFrame(17) as CityMainUIFrame;
-			cityMainUIFrame.TransformState();
 			App.Game.GUIFrameMgr.DeActive(10, false);
 			App.Game.GUIFrameMgr.DeActive(5, false);
+			// The buttons are set once the frame is open: a closed frame has no view.
 			App.Game.GUIFrameMgr.Active(17);
+			cityMainUIFrame.TransformState();
 		}
 
 		public void ToNormalOperation()

@@ -103,13 +103,24 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
         /// <param name="Building"></param>
         public static void BuildingProduceRequest(LogicObj Building)
         {
-            // Sends the building key with no production entries. The recruitment data system is
-            // fetched but not used in the message.
+            // Sends the building key with the troops queued in its recruitment unit (the type and
+            // count of each entry); a building with no unit (the cage) sends the key alone.
             PBProduceBuildingMessage message = HttpMessageBuilder.Instance.BuildCommonMessage<PBProduceBuildingMessage>();
             DataSysSoldierRecruitment recruitmentDataSys =
                 App.Game.DataSysMgr.GetDataSys(DataSysID.DS_SOLDIERRECRUITMENT) as DataSysSoldierRecruitment;
             PBProduceBuildingMessage.PBProduceBuilding build = new PBProduceBuildingMessage.PBProduceBuilding();
             build.key = Building.ServerId;
+            SoldierRecruitmentUnit unit = recruitmentDataSys.GetUnit(Building.ServerId);
+            if (unit != null)
+            {
+                foreach (SoldierProduceInfo info in unit.SoldierProduceInfos)
+                {
+                    PBProduceBuildingMessage.PBBuildingProduction soldier = new PBProduceBuildingMessage.PBBuildingProduction();
+                    soldier.production = info.Type;
+                    soldier.productionCount = info.ProduceNum;
+                    build.productions.Add(soldier);
+                }
+            }
             message.request.buildings.Add(build);
             PBBaseMessage baseMessage = new PBBaseMessage();
             baseMessage.action = PBBaseMessage.Action.BuildingProduce;

@@ -93,6 +93,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
         {
             base.OnEnableInternal();
             this.dataComp = this.Owner.GetComp(LogicObjCompID.COMPID_BUILDINGDATA) as SampleBuildingDataComp;
+            this.dataSoldierRecruit = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_SOLDIERRECRUITMENT) as DataSysSoldierRecruitment;
             this.buildingKey = dataComp.BuildingData.key;
             try
             {

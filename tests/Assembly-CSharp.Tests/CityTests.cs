@@ -1,0 +1,775 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using config;
+using LittleEmpire2;
+using LittleEmpire2.Base.Network.Http;
+using LittleEmpire2.GameLogic.Camera;
+using LittleEmpire2.GameLogic.DataSystem;
+using LittleEmpire2.GameLogic.GameState;
+using LittleEmpire2.GameLogic.HttpMsgSender;
+using LittleEmpire2.GameLogic.LogicObjs;
+using LittleEmpire2.GameLogic.LogicObjs.Building;
+using LittleEmpire2.GameLogic.Operation;
+using LittleEmpire2.GameLogic.UI;
+using rpc;
+using UnityEngine;
+using view;
+using LittleEmpire2.Base.InputManager;
+using LittleEmpire2.GameLogic.UI.LogicFrame;
+using Xunit;
+
+namespace AssemblyCSharp.Tests
+{
+    /// <summary>
+    /// The city's jobs, from the messages their buttons send to the city's frames on, through the
+    /// server stand-in and the reply path to what the client holds.
+    /// </summary>
+    public class CityTests
+    {
+        const int Castle = 10000001, Goldmine = 10000002, Warehouse = 10000004, Barracks = 10000008, Cage = 10000024, Totem = 10100013, Soldier = 21000001, Goldfinger = 50000007;
+        static long nextKey = 500;
+        static int nextPlace;
+
+        static GameClient Client
+        {
+            get { return GameClient.Shared; }
+        }
+
+        static T Data<T>(int id) where T : DataSys
+        {
+            return (T)App.Game.DataSysMgr.GetDataSys(id);
+        }
+
+        /// <summary>
+        /// The city state with the parts of its scene that BuildingState.Enter finds (the main
+        /// camera, the pathfinding on APath, the buildings' panel) and the normal operation mode
+        /// it sets.
+        /// </summary>
+        static BuildingState City()
+        {
+            GameClient client = Client;
+            BuildingState city = (BuildingState)App.Game.GameStateMgr.ActiveState;
+            client.Exceptions.Clear();
+            if (city.global != null)
+            {
+                // Buildings other jobs' tests made wait for art the bundles never give: the blank
+                // model their loader would give.
+                foreach (LogicObj waiting in App.Game.LogicSceneMgr.GetLogicObjsByType(LogicObjTypeID.OT_BUILDING).Where(b => b.Go == null))
+                {
+                    GameObject model = new GameObject("model");
+                    model.AddComponent<BoxCollider>();
+                    model.transform.parent = city.global;
+                    waiting.Go = model;
+                }
+                // Back to the normal mode a test may have left, once the camera has settled.
+                if (!(App.Game.LogicSceneMgr.OperationMgr is BuildingOperationMgr)) city.ToNormalOperation();
+                NormalCamAI view = (NormalCamAI)App.Game.LogicSceneMgr.Camera.CameraAI;
+                client.RunUntil(() => !view.ChangeViewBegin && (view.CameraSurroundState == NormalCamAI.SurroundState.NotSurrounding || view.CameraSurroundState == NormalCamAI.SurroundState.Pause));
+                return city;
+            }
+            GameObject camera = new GameObject("Main Camera");
+            camera.AddComponent<UnityEngine.Camera>();
+            city.mainCamGo = camera;
+            Call(city, "InitCam");
+            // The pathfinding is found, not started (it waits for the terrain).
+            city.pathfindingManager = new GameObject("APath").AddComponent<PathfindingManager>();
+            city.pathfindingManager.enabled = false;
+            city.global = new GameObject("GlobalPanel").transform;
+            city.ToNormalOperation();
+            // The game's configuration: a count of each building for each player level, the
+            // starting population.
+            foreach (PBBuildingConf conf in App.Game.ConfigureMgr.Cfg.buildingConf) Counts(conf);
+            if (App.Game.ConfigureMgr.Cfg.initConf == null) App.Game.ConfigureMgr.Cfg.initConf = new PBUserInitConf { population = 20 };
+            if (App.Game.ConfigureMgr.Cfg.globalConf == null) App.Game.ConfigureMgr.Cfg.globalConf = new PBGlobalConf();
+            // The art the bundles would give, with its material: the buildings' ground, the cage's
+            // prisoner.
+            Art("BuildingGroundPrefab").AddComponent<MeshRenderer>().sharedMaterial = new Material((Shader)null);
+            GameObject prisoner = Art("NewWorker1");
+            prisoner.AddComponent<SkinnedMeshRenderer>().sharedMaterial = new Material((Shader)null);
+            prisoner.AddComponent<Animator>();
+            // The game's texts have the tips the net wait shows (TipLabel keeps the keys it found).
+            PBConfStringExtraConf tip = new PBConfStringExtraConf { key = "tips_1" };
+            tip.msg.Add(new PBConfStringExtraConf.PBConfExtraMsg { l10nKey = (int)PBConfStringExtraConf.PBExtraL10n.ANY_L10N, value = "Tip" });
+            MultilanguageMgr.PerformStringUpdateFromConfig(new List<PBConfStringExtraConf> { tip });
+            Set(typeof(TipLabel), "tipKeys", null);
+            return city;
+        }
+
+        /// <summary>
+        /// The configuration of a building type, as the game's has it: open at the player's level,
+        /// a level-0 row (its construction) and a level-1 row. Its art, which the bundles would
+        /// give (they are not served here), is in the bundles' cache: a blank model with its
+        /// collider and blank textures.
+        /// </summary>
+        static PBBuildingConf Conf(int type)
+        {
+            PBBuildingConf conf;
+            if (!App.Game.ConfigureMgr.GetBuildingConfDic().TryGetValue(type, out conf))
+            {
+                conf = new PBBuildingConf { gId = type, nameId = "building_" + type, width = 2, height = 2 };
+                App.Game.ConfigureMgr.GetBuildingConfDic().Add(type, conf);
+                App.Game.ConfigureMgr.Cfg.buildingConf.Add(conf);
+            }
+            conf.buildingLimitLv = 1;
+            Counts(conf);
+            for (int level = 0; level <= 1; level++)
+            {
+                if (conf.upgradeConf.Any(u => u.level == level)) continue;
+                PBBuildingUpgradeConf row = new PBBuildingUpgradeConf { level = level, userLevel = 1, useTime = 30, model = "model_" + type + "_" + level, sellGold = 50, produceSoldierCount = 5 };
+                row.cost.Add(new PBConfReward { type = (int)GlobalType.Gold, count = 100 });
+                conf.upgradeConf.Insert(level, row);
+            }
+            if (type == Barracks && conf.productionConf.Count == 0)
+            {
+                PBBuildingProductionConf soldier = new PBBuildingProductionConf { productionId = Soldier, productionLevel = 1, buildingLevel = 0, useTime = 10 };
+                soldier.cost.Add(new PBConfReward { type = (int)GlobalType.Gold, count = 10 });
+                conf.productionConf.Add(soldier);
+            }
+            if (type == Goldmine && conf.goldenMineConf.Count == 0)
+                for (int level = 0; level <= 1; level++) conf.goldenMineConf.Add(new PBGoldenMineConf { level = level, minHarvestScale = 10, productionPerHour = 360, storage = 500 });
+            foreach (PBBuildingUpgradeConf row in conf.upgradeConf)
+                if (!ArtCache.Contains(row.model + ".prefab")) Art(row.model + ".prefab").AddComponent<BoxCollider>();
+            string texture = conf.upgradeConf.First(u => u.level == 0).texture;
+            ArtCache[texture + ".png"] = new Texture2D();
+            ArtCache[texture + "_lm.png"] = new Texture2D();
+            return conf;
+        }
+
+        /// <summary>How many of the building the player may have at each of his levels.</summary>
+        static void Counts(PBBuildingConf conf)
+        {
+            for (int level = 0; level <= 10; level++)
+                if (conf.countConf.All(c => c.userLevel != level)) conf.countConf.Add(new PBBuildingCountConf { userLevel = level, count = 5 });
+        }
+
+        /// <summary>The assets the bundles have given (BundleMgr2's cache).</summary>
+        static IDictionary ArtCache
+        {
+            get { return (IDictionary)Get(Get(App.ResourceMgr, "bundleMgr"), "bundleAssets"); }
+        }
+
+        /// <summary>A blank model in the bundles' cache under the name.</summary>
+        static GameObject Art(string name)
+        {
+            GameObject model = new GameObject(name);
+            ArtCache[name] = model;
+            return model;
+        }
+
+        /// <summary>A building of the player's city as BuildingState.InitBuildings creates it.</summary>
+        static LogicObj Building(int type, int level = 0, int status = 0, long timeLeft = 0)
+        {
+            BuildingState city = City();
+            Conf(type);
+            // Each on a free spot of the city's ground (level 1: x -24..0, z 0..24).
+            int place = nextPlace++;
+            PBViewBuilding data = new PBViewBuilding { key = nextKey++, type = type, level = level, status = status, timeLeft = timeLeft, centerX = -3 - 2 * (place % 10), centerY = 3 + 2 * (place / 10) };
+            Data<DataSysUser>(DataSysID.DS_USER).ViewUser.buildings.Add(data);
+            Data<DataSysBuildings>(DataSysID.DS_BUILDINGS).BuildList.Add(data);
+            LogicObj building = (LogicObj)Call(typeof(BuildingState), "CreateBuilding", data, city.global);
+            Client.RunFrames(2);
+            return building;
+        }
+
+        // What the scene's objects or the server's replies set is private to the program.
+        const BindingFlags Any = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static;
+
+        static object Get(object target, string name)
+        {
+            Type type = target as Type ?? target.GetType();
+            object owner = target is Type ? null : target;
+            FieldInfo field = type.GetField(name, Any);
+            return field != null ? field.GetValue(owner) : type.GetProperty(name, Any).GetValue(owner);
+        }
+
+        static void Set(object target, string name, object value)
+        {
+            Type type = target as Type ?? target.GetType();
+            object owner = target is Type ? null : target;
+            FieldInfo field = type.GetField(name, Any);
+            if (field != null) field.SetValue(owner, value);
+            else type.GetProperty(name, Any).SetValue(owner, value);
+        }
+
+        static object Call(object target, string name, params object[] args)
+        {
+            Type type = target as Type ?? target.GetType();
+            return type.GetMethods(Any).Single(m => m.Name == name && m.GetParameters().Length == args.Length).Invoke(target is Type ? null : target, args);
+        }
+
+        static GUIFrame Frame(GameFrameID id)
+        {
+            return App.Game.GUIFrameMgr.GetFrame((int)id);
+        }
+
+        /// <summary>The tap on a building, once the operation mode's ray found it.</summary>
+        static void Tap(LogicObj building)
+        {
+            ((BuildingOperationMgr)App.Game.LogicSceneMgr.OperationMgr).SelectBuilding(building);
+        }
+
+        /// <summary>A finger's drag, as InputMgr makes it from the touches.</summary>
+        static void Drag(Vector2 pos)
+        {
+            App.InputMgr.ActionMgr.Dispatch(new IA_OnePointDrag { pos = pos });
+        }
+
+        /// <summary>The text of a label of a frame's view.</summary>
+        static string Shown(GameFrameID id, string path)
+        {
+            return Frame(id).Root.transform.Find(path).GetComponent<UILabel>().text;
+        }
+
+        static SampleBuildingDataComp DataOf(LogicObj building)
+        {
+            return (SampleBuildingDataComp)building.GetComp(LogicObjCompID.COMPID_BUILDINGDATA);
+        }
+
+        /// <summary>A second of the city scene's clock (TimeCtl) on the buildings' countdowns.</summary>
+        static void Second()
+        {
+            Data<DataSysBuildings>(DataSysID.DS_BUILDINGS).UpdataPerSec(1);
+            Client.RunFrames(2);
+        }
+
+        static PBViewBuilding Held(LogicObj building)
+        {
+            return Data<DataSysBuildings>(DataSysID.DS_BUILDINGS).GetBuildingDataById(building.ServerId);
+        }
+
+        /// <summary>
+        /// The server's answer to the action: the test fills the reply's common response and
+        /// response.
+        /// </summary>
+        static void Answer(PBBaseMessage.Action action, Action<PBCommonResponse, PBBaseMessage> fill)
+        {
+            string name = action.ToString().Substring(0, 1).ToLower() + action.ToString().Substring(1);
+            Client.Server.Answering = (request, reply) =>
+            {
+                if (request.action == action) fill((PBCommonResponse)Get(Get(reply, name), "commonResponse"), reply);
+            };
+        }
+
+        /// <summary>The server's answer to the action: the buildings it changed.</summary>
+        static void Answer(PBBaseMessage.Action action, params PBViewBuilding[] updated)
+        {
+            Answer(action, (common, reply) =>
+            {
+                common.update = new PBViewUpdate();
+                common.update.buildings.AddRange(updated);
+            });
+        }
+
+        static PBBaseMessage Wait(PBBaseMessage.Action action, int mark)
+        {
+            try
+            {
+                return Client.WaitFor(action, mark);
+            }
+            finally
+            {
+                Client.Server.Answering = null;
+            }
+        }
+
+        [Fact]
+        public void UpgradeCountsDownThenItsHarvestRaisesTheLevel()
+        {
+            GameClient client = Client;
+            LogicObj mine = Building(Goldmine);
+            long key = mine.ServerId;
+            Tap(mine);
+            client.Send(new GUIMsg("UpgradeBuildingMsg"));
+            Assert.True(App.Game.GUIFrameMgr.IsActive((int)GameFrameID.BuildingUpgradeInfoFrame));
+            Answer(PBBaseMessage.Action.BuildingUpgrade, new PBViewBuilding { key = key, type = Goldmine, level = 0, status = 4, timeLeft = 2 });
+            int mark = client.ReceivedCount;
+
+            client.Send(new GUIMsg("BuildingUpgradeMsg"));
+            PBBaseMessage upgrade = Wait(PBBaseMessage.Action.BuildingUpgrade, mark);
+
+            Assert.Equal(key, upgrade.buildingUpgrade.request.key);
+            Assert.Equal(4, Held(mine).status);
+            Assert.IsType<SampleBuildingCountdownState>(mine.LogicObjStateMgr.currentState);
+
+            Answer(PBBaseMessage.Action.BuildingHarvestUpgrade, new PBViewBuilding { key = key, type = Goldmine, level = 1, status = 0 });
+            mark = client.ReceivedCount;
+            Second();
+            Assert.Equal(1, Held(mine).timeLeft);
+            Second();
+            PBBaseMessage harvest = Wait(PBBaseMessage.Action.BuildingHarvestUpgrade, mark);
+
+            Assert.Equal(key, harvest.buildingHarvestUpgrade.request.key);
+            Assert.Equal(1, Held(mine).level);
+            LogicObj upgraded = App.Game.LogicSceneMgr.GetObjByServerId(key);
+            Assert.NotSame(mine, upgraded);
+            Assert.Equal(1, DataOf(upgraded).BuildingData.level);
+            Assert.Empty(client.Exceptions);
+        }
+
+        [Fact]
+        public void CountdownGoesOnPastABuildingWhoseTimeIsUp()
+        {
+            GameClient client = Client;
+            Building(Goldmine, status: 4, timeLeft: 0);
+            LogicObj counting = Building(Goldmine, status: 4, timeLeft: 2);
+            int mark = client.ReceivedCount;
+
+            Second();
+            Second();
+            PBBaseMessage harvest = client.WaitFor(PBBaseMessage.Action.BuildingHarvestUpgrade, mark);
+
+            Assert.Equal(0, Held(counting).timeLeft);
+            Assert.Equal(counting.ServerId, harvest.buildingHarvestUpgrade.request.key);
+        }
+
+        [Fact]
+        public void HarvestOfAFullMineGivesTheGoldAndHidesTheNetWait()
+        {
+            GameClient client = Client;
+            LogicObj mine = Building(Goldmine, timeLeft: 60);
+            Assert.IsType<SampleBuildingProduceCompleteState>(mine.LogicObjStateMgr.currentState);
+            DataSysUser user = Data<DataSysUser>(DataSysID.DS_USER);
+            int gold = user.ViewUser.gold;
+            Answer(PBBaseMessage.Action.BuildingHarvest, (common, reply) =>
+            {
+                common.update = new PBViewUpdate();
+                common.update.buildings.Add(new PBViewBuilding { key = mine.ServerId, type = Goldmine, status = 0, timeLeft = 0 });
+                common.city = new PBViewUser { gold = gold + 60 };
+            });
+            int mark = client.ReceivedCount;
+
+            // The harvest button over the mine.
+            client.Send(new HarvestMsg("HarvestMsg") { Building = mine });
+            Assert.True(App.Game.GUIFrameMgr.IsActive((int)GameFrameID.NetWaitFrame));
+            PBBaseMessage harvest = Wait(PBBaseMessage.Action.BuildingHarvest, mark);
+
+            Assert.Equal(mine.ServerId, harvest.buildingHarvest.request.key);
+            Assert.False(App.Game.GUIFrameMgr.IsActive((int)GameFrameID.NetWaitFrame));
+            Assert.Equal(gold + 60, user.ViewUser.gold);
+            Assert.Equal(60, user.HarvestGold);
+            Assert.Equal("60", mine.Go.GetComponentInChildren<HarvestGoldNum>().GoldNum.text);
+            Assert.Equal(0, Held(mine).timeLeft);
+            Assert.IsType<SampleBuildingNormalState>(mine.LogicObjStateMgr.currentState);
+            Assert.Empty(client.Exceptions);
+        }
+
+        [Fact]
+        public void SellAfterTheDialogRemovesTheBuildingAndPaysItsGold()
+        {
+            GameClient client = Client;
+            LogicObj mine = Building(Goldmine);
+            long key = mine.ServerId;
+            DataSysUser user = Data<DataSysUser>(DataSysID.DS_USER);
+            int gold = user.ViewUser.gold;
+            Answer(PBBaseMessage.Action.BuildingSell, (common, reply) =>
+            {
+                common.delete = new PBViewDelete();
+                common.delete.buildings.Add(new PBViewBuilding { key = key, type = Goldmine });
+                common.city = new PBViewUser { gold = gold + 50 };
+            });
+            Tap(mine);
+            int mark = client.ReceivedCount;
+
+            client.Send(new GUIMsg("SellBuildingMsg"));
+            Assert.True(App.Game.GUIFrameMgr.IsActive((int)GameFrameID.CommonDialogFrame));
+            client.Send(new GUIMsg("CommonDialogSure"));
+            PBBaseMessage sell = Wait(PBBaseMessage.Action.BuildingSell, mark);
+
+            Assert.Equal(key, sell.buildingSell.request.key);
+            Assert.Null(App.Game.LogicSceneMgr.GetObjByServerId(key));
+            Assert.Null(Held(mine));
+            Assert.Equal(gold + 50, user.ViewUser.gold);
+            Assert.Empty(client.Exceptions);
+        }
+
+        [Fact]
+        public void SpeedUpForMojoEndsTheUpgradeAndHarvestsIt()
+        {
+            GameClient client = Client;
+            LogicObj mine = Building(Goldmine, status: 4, timeLeft: 60);
+            long key = mine.ServerId;
+            DataSysUser user = Data<DataSysUser>(DataSysID.DS_USER);
+            int mojo = user.ViewUser.mojo;
+            Answer(PBBaseMessage.Action.SpeedUpBuilding, (common, reply) =>
+            {
+                common.update = new PBViewUpdate();
+                common.update.buildings.Add(new PBViewBuilding { key = key, type = Goldmine, status = 4, timeLeft = 0 });
+                common.city = new PBViewUser { mojo = mojo - 1 };
+            });
+            Tap(mine);
+            int mark = client.ReceivedCount;
+
+            client.Send(new GUIMsg("SpeedupMsg"));
+            Assert.True(App.Game.GUIFrameMgr.IsActive((int)GameFrameID.CommonDialogFrame));
+            client.Send(new GUIMsg("CommonDialogSure"));
+            PBBaseMessage speedUp = Wait(PBBaseMessage.Action.SpeedUpBuilding, mark);
+            PBBaseMessage harvest = client.WaitFor(PBBaseMessage.Action.BuildingHarvestUpgrade, mark);
+
+            Assert.Equal(key, speedUp.speedUpBuilding.request.key);
+            Assert.Equal(mojo - 1, user.ViewUser.mojo);
+            Assert.Equal(key, harvest.buildingHarvestUpgrade.request.key);
+            Assert.Empty(client.Exceptions);
+        }
+
+        [Fact]
+        public void ProduceSendsTheQueuedTroopsAndStartsRecruiting()
+        {
+            GameClient client = Client;
+            LogicObj barracks = Building(Barracks);
+            long key = barracks.ServerId;
+            SoldierRecruitmentUnit unit = Data<DataSysSoldierRecruitment>(DataSysID.DS_SOLDIERRECRUITMENT).GetUnit(key);
+            PBViewBuilding producing = new PBViewBuilding { key = key, type = Barracks, status = 2, timeLeft = 20 };
+            producing.productions.Add(new PBViewBuilding.PBViewBuildingProduction { production = Soldier, productionCount = 2 });
+            Answer(PBBaseMessage.Action.BuildingProduce, producing);
+            Tap(barracks);
+            client.Send(new GUIMsg("BuildingFeature2Msg"));
+            Assert.True(App.Game.GUIFrameMgr.IsActive((int)GameFrameID.SoldierRecruitmentFrame));
+            int mark = client.ReceivedCount;
+
+            // Two taps on the soldier's item, then OK.
+            client.Send(new SoldierItemMsg("SoldierItemMsg") { Info = unit.SoldierRecruitmentInfos[0] });
+            client.Send(new SoldierItemMsg("SoldierItemMsg") { Info = unit.SoldierRecruitmentInfos[0] });
+            client.Send(new GUIMsg("SoldierRecruimentOkMsg"));
+            PBBaseMessage produce = Wait(PBBaseMessage.Action.BuildingProduce, mark);
+
+            PBProduceBuildingMessage.PBProduceBuilding sent = produce.buildingProduce.request.buildings.Single();
+            Assert.Equal(key, sent.key);
+            Assert.Equal(Soldier, sent.productions.Single().production);
+            Assert.Equal(2, sent.productions.Single().productionCount);
+            Assert.True(unit.BeginRecruit);
+            Assert.Equal(2, Held(barracks).status);
+            Assert.IsType<SampleBuildingProduceState>(barracks.LogicObjStateMgr.currentState);
+            Assert.Empty(client.Exceptions);
+        }
+
+        [Fact]
+        public void MoveInEditModeSendsTheBuildingsNewPlace()
+        {
+            GameClient client = Client;
+            LogicObj mine = Building(Goldmine);
+            Tap(mine);
+            client.Send(new GUIMsg("TransformBuildingMsg"));
+            Assert.IsType<SampleBuildingTransformingState>(mine.LogicObjStateMgr.currentState);
+            Assert.True(App.Game.GUIFrameMgr.IsActive((int)GameFrameID.CityMainUIFrame));
+            // The main UI's closing sent the moves pending so far; their reply clears the pending
+            // moves, so the drag waits for it.
+            client.RunUntil(() => App.HttpManager.State == HttpManagerBase.SendingState.Idle);
+            client.RunFrames(2);
+
+            // With the camera looking down on a free corner of the ground, at (-30, 0, 6), the
+            // finger drags the building to the middle of the screen; then edit mode is saved and
+            // the building list opened, which sends the moves.
+            App.Game.LogicSceneMgr.Camera.UnityCamera.transform.position = new Vector3(-30, 30, 6);
+            App.Game.LogicSceneMgr.Camera.UnityCamera.transform.rotation = Quaternion.Euler(90, 0, 0);
+            Vector2 middle = new Vector2(Screen.width / 2, Screen.height / 2);
+            Drag(middle + new Vector2(0, 40));
+            Drag(middle);
+            client.Send(new GUIMsg("TransformSaveMsg"));
+            City();
+            int mark = client.ReceivedCount;
+            client.Send(new GUIMsg("CreateBuildingFrameMsg"));
+            PBBaseMessage move = client.WaitFor(PBBaseMessage.Action.MoveBuilding, mark);
+
+            PBMoveBuildingMessage.PBMoveMessage sent = move.moveBuilding.request.buildings.Single();
+            Assert.Equal(mine.ServerId, sent.key);
+            Assert.Equal(-30, sent.centerX);
+            Assert.Equal(6, sent.centerY);
+            Assert.Equal(-30, Held(mine).centerX);
+            Assert.Empty(Data<DataSysBuildings>(DataSysID.DS_BUILDINGS).TransformedBuildings);
+            Assert.Empty(client.Exceptions);
+            client.Send(new GUIMsg("BuildingListCloseMsg"));
+        }
+
+        [Fact]
+        public void BoxTakesTheBuildingOffTheGroundAndHoldsTheSave()
+        {
+            GameClient client = Client;
+            LogicObj mine = Building(Goldmine);
+            Tap(mine);
+            client.Send(new GUIMsg("TransformBuildingMsg"));
+
+            client.Send(new GUIMsg("ToBoxMsg"));
+            client.Send(new GUIMsg("TransformSaveMsg"));
+
+            Assert.Contains(mine, Data<DataSysBuildings>(DataSysID.DS_BUILDINGS).ObjsInBag);
+            Assert.IsType<SampleBuildingToBagState>(mine.LogicObjStateMgr.currentState);
+            // Saving waits for the box to be emptied: edit mode stays.
+            Assert.True(App.Game.GUIFrameMgr.IsActive((int)GameFrameID.CityMainUIFrame));
+            Assert.Empty(client.Exceptions);
+            client.Send(new GUIMsg("TransformCancelMsg"));
+        }
+
+        [Fact]
+        public void PlaceFromTheListSendsTheNewBuildingAndStartsItsConstruction()
+        {
+            GameClient client = Client;
+            City();
+            Conf(Warehouse).countConf.Single(c => c.userLevel == Data<DataSysUser>(DataSysID.DS_USER).ViewUser.level).count = 1;
+            client.Send(new GUIMsg("CreateBuildingFrameMsg"));
+            Assert.True(App.Game.GUIFrameMgr.IsActive((int)GameFrameID.BuildingListFrame));
+            BuildingCreateInfo warehouse = Data<DataSysBuildingCreate>(DataSysID.DS_BUILDINGCREATE).BuildingCreateInfos.Single(i => i.Type == Warehouse);
+
+            // The warehouse's item of the list: the building is shown where it fits.
+            client.Send(new CreateBuildingMsg("CreateBuildingMsg") { Info = warehouse });
+            LogicObj placed = ((CreateBuildingOperation)App.Game.LogicSceneMgr.OperationMgr).createdObj;
+            Assert.IsType<SampleBuildingCreatingState>(placed.LogicObjStateMgr.currentState);
+            Vector3 at = placed.Go.transform.position;
+            Answer(PBBaseMessage.Action.CreateBuilding, (common, reply) =>
+            {
+                common.create = new PBViewCreate();
+                common.create.buildings.Add(new PBViewBuilding { key = nextKey, type = Warehouse, status = 1, timeLeft = 30, centerX = at.x, centerY = at.z });
+            });
+            int mark = client.ReceivedCount;
+            client.Send(new GUIMsg("CreateBuildingOkMsg"));
+            PBBaseMessage create = Wait(PBBaseMessage.Action.CreateBuilding, mark);
+
+            Assert.Equal(Warehouse, create.createBuilding.request.type);
+            Assert.Equal(at.x, create.createBuilding.request.centX);
+            Assert.Equal(at.z, create.createBuilding.request.centY);
+            Assert.Equal(nextKey++, placed.ServerId);
+            Assert.Equal(1, Held(placed).status);
+            Assert.IsType<SampleBuildingCountdownState>(placed.LogicObjStateMgr.currentState);
+            Assert.Empty(client.Exceptions);
+        }
+
+        /// <summary>A cage holding a prisoner, idle, its release 100 s away.</summary>
+        static LogicObj CageWithPrisoner()
+        {
+            LogicObj cage = Building(Cage);
+            PBViewBuilding data = Held(cage);
+            data.slave = 7;
+            data.slaveRelease = 100;
+            data.slaveSimple = new PBViewUserSimple { userId = 7, name = "Prisoner" };
+            Client.RunFrames(2);
+            return cage;
+        }
+
+        [Fact]
+        public void CageCaptureAsksForOpponentsAndOpensTheRob()
+        {
+            GameClient client = Client;
+            LogicObj cage = Building(Cage);
+            Answer(PBBaseMessage.Action.CageRefreshOpponent, (common, reply) => reply.cageRefreshOpponent.response.users.Add(new PBViewUserSimple { userId = 9, name = "Opponent" }));
+            Tap(cage);
+            int mark = client.ReceivedCount;
+
+            client.Send(new GUIMsg("BuildingFeatureMsg"));
+            Wait(PBBaseMessage.Action.CageRefreshOpponent, mark);
+
+            DataSysWarrior warriors = Data<DataSysWarrior>(DataSysID.DS_WARRIOR);
+            Assert.Equal(9, warriors.CageOppo.Single().userId);
+            Assert.Equal(cage.ServerId, DataSysWarrior.SlaveBuildingId);
+            Assert.True(App.Game.GUIFrameMgr.IsActive((int)GameFrameID.ResourceRobFrame));
+            Assert.Empty(client.Exceptions);
+            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.ResourceRobFrame, false);
+        }
+
+        [Fact]
+        public void CageDispatchSendsThePrisonerToWork()
+        {
+            GameClient client = Client;
+            LogicObj cage = CageWithPrisoner();
+            PBViewBuilding working = new PBViewBuilding { key = cage.ServerId, type = Cage, status = 2, timeLeft = 60, slave = 7 };
+            Answer(PBBaseMessage.Action.BuildingProduce, working);
+            Tap(cage);
+            int mark = client.ReceivedCount;
+
+            client.Send(new GUIMsg("BuildingFeature2Msg"));
+            PBBaseMessage produce = Wait(PBBaseMessage.Action.BuildingProduce, mark);
+
+            PBProduceBuildingMessage.PBProduceBuilding sent = produce.buildingProduce.request.buildings.Single();
+            Assert.Equal(cage.ServerId, sent.key);
+            Assert.Empty(sent.productions);
+            Assert.Equal(2, Held(cage).status);
+            Assert.IsType<SampleBuildingProduceState>(cage.LogicObjStateMgr.currentState);
+            Assert.Empty(client.Exceptions);
+        }
+
+        [Fact]
+        public void CageReleaseFreesThePrisoner()
+        {
+            GameClient client = Client;
+            LogicObj cage = CageWithPrisoner();
+            Answer(PBBaseMessage.Action.CageReleaseSlave, new PBViewBuilding { key = cage.ServerId, type = Cage, status = 0, slave = 0 });
+            Tap(cage);
+            int mark = client.ReceivedCount;
+
+            client.Send(new GUIMsg("BuildingFeature3Msg"));
+            PBBaseMessage release = Wait(PBBaseMessage.Action.CageReleaseSlave, mark);
+
+            Assert.Equal(cage.ServerId, release.cageReleaseSlave.request.buildingId);
+            Assert.Equal(0, Held(cage).slave);
+            Assert.False(DataOf(cage).Slave.Go.activeSelf);
+            Assert.IsType<SampleBuildingNormalState>(cage.LogicObjStateMgr.currentState);
+            Assert.Empty(client.Exceptions);
+        }
+
+        [Fact]
+        public void CageInfoShowsThePrisonerAndTheTimeToRelease()
+        {
+            GameClient client = Client;
+            LogicObj cage = CageWithPrisoner();
+            Tap(cage);
+
+            client.Send(new GUIMsg("BuildingFeature4Msg"));
+
+            CageInfoFrame info = (CageInfoFrame)Frame(GameFrameID.CageInfoFrame);
+            Assert.True(info.IsActive);
+            Assert.Equal("Prisoner", info.SlaveInfo.name);
+            Assert.Equal(100, info.LeftTime);
+            Assert.Empty(client.Exceptions);
+            App.Game.GUIFrameMgr.DeActive(info.ID, false);
+        }
+
+        [Fact]
+        public void DecorationShowsItsInfo()
+        {
+            GameClient client = Client;
+            LogicObj totem = Building(Totem);
+            Tap(totem);
+
+            client.Send(new GUIMsg("BuildingFeatureMsg"));
+
+            DecoBuildingInfoFrame info = (DecoBuildingInfoFrame)Frame(GameFrameID.DecoBuildingInfoFrame);
+            Assert.True(info.IsActive);
+            Assert.Same(totem, info.SelBuilding);
+            Assert.Empty(client.Exceptions);
+            client.Send(new GUIMsg("OnDecoBuildingInfoCloseBtn"));
+        }
+
+        [Fact]
+        public void CastleDefenseShowsTheHomeAndDispatchListsTheTroopsSent()
+        {
+            GameClient client = Client;
+            LogicObj castle = Building(Castle);
+            // The city's home defence, as the city's reply gives it.
+            Data<DataSysWarrior>(DataSysID.DS_WARRIOR).HomeLayout = new PBViewHomeLayout { friendName = "" };
+            Answer(PBBaseMessage.Action.CageGetHelpOtherLayout, (common, reply) => reply.cageGetHelpOtherLayout.response.helpLayout.Add(new PBViewHelpLayout { id = 3, friendName = "Friend", leftTime = 600 }));
+            Tap(castle);
+
+            client.Send(new GUIMsg("BuildingFeature4Msg"));
+            Assert.True(App.Game.GUIFrameMgr.IsActive((int)GameFrameID.CityDefenseFrame));
+            Assert.Equal("Player", Shown(GameFrameID.CityDefenseFrame, "MyName"));
+            int mark = client.ReceivedCount;
+            // Its "my dispatch" button.
+            Frame(GameFrameID.CityDefenseFrame).Root.SendMessage("MyDispatchMsg");
+            PBBaseMessage dispatch = Wait(PBBaseMessage.Action.CageGetHelpOtherLayout, mark);
+
+            Assert.False(dispatch.cageGetHelpOtherLayout.request.isIncome);
+            Assert.Equal("Friend", Data<DataSysWarrior>(DataSysID.DS_WARRIOR).MyDispatch.Single().friendName);
+            DispatchTroopsFrame troops = (DispatchTroopsFrame)Frame(GameFrameID.DispatchTroopsFrame);
+            Assert.True(troops.IsActive);
+            Assert.Equal(0, troops.OpenModel);
+            Assert.Empty(client.Exceptions);
+            App.Game.GUIFrameMgr.CloseAllActiveFrm();
+        }
+
+        [Fact]
+        public void ExpandTerrainFightIsPreparedFromTheExpandFrame()
+        {
+            GameClient client = Client;
+            City();
+            DataSysUser user = Data<DataSysUser>(DataSysID.DS_USER);
+            App.Game.ConfigureMgr.Cfg.enlargeInstanceItems.Add(new PBEnlargeInstanceConf { cityLevel = user.ViewUser.cityLevel + 1, levelIndex = user.ViewUser.enlargeProgress });
+            // The battle it prepares needs its scene, which is not here: the server turns it down.
+            Answer(PBBaseMessage.Action.EnlargeCityPrepare, (common, reply) => common.success = false);
+            App.Game.GUIFrameMgr.Active((int)GameFrameID.ExpandTerrainFrame);
+            int mark = client.ReceivedCount;
+
+            client.Send(new GUIMsg("ExpandTerrainBattleMsg"));
+            Assert.True(App.Game.GUIFrameMgr.IsActive((int)GameFrameID.FightHeroPrepare));
+            // The prepare frame's fight button.
+            FightHeroPrepareFrame.Instance.ExcuteCallBack();
+            Wait(PBBaseMessage.Action.EnlargeCityPrepare, mark);
+
+            Assert.False(App.Game.GUIFrameMgr.IsActive((int)GameFrameID.ExpandTerrainFrame));
+            App.Game.GUIFrameMgr.CloseAllActiveFrm();
+        }
+
+        [Fact]
+        public void ExpandTerrainWinRaisesTheCityAndShowsItsHintBackInTheCity()
+        {
+            GameClient client = Client;
+            BuildingState city = City();
+            DataSysUser user = Data<DataSysUser>(DataSysID.DS_USER);
+            int cityLevel = user.ViewUser.cityLevel;
+            App.Game.ConfigureMgr.Cfg.enlargeInstanceItems.Add(new PBEnlargeInstanceConf { cityLevel = cityLevel + 1, levelIndex = 5, sucessHintID = "The city grows" });
+            Answer(PBBaseMessage.Action.EnlargeCityFight, (common, reply) =>
+            {
+                common.city = new PBViewUser { cityLevel = cityLevel + 1, enlargeProgress = 0 };
+                reply.enlargeCityFight.response.summary = new PBBattleSummaryMessage { leftWin = true };
+                reply.enlargeCityFight.response.reward.Add(new PBViewReward { type = (int)GlobalType.Gold, count = 500 });
+            });
+            int mark = client.ReceivedCount;
+
+            // As the expansion's battle ends, won; then back in the city.
+            Http_Building_Sender.ExpandTerrainFightRequest(new LBE.Data.PlaybackData(), true);
+            PBBaseMessage fight = Wait(PBBaseMessage.Action.EnlargeCityFight, mark);
+            Call(city, "ShowTerrainExpand");
+
+            Assert.Equal(cityLevel, fight.enlargeCityFight.request.cityLevel);
+            Assert.Equal(PBEnlargeCityFightMessage.PBResultType.WIN, fight.enlargeCityFight.request.type);
+            Assert.True(BattleResultFrame.Summary.leftWin);
+            Assert.Equal(new List<int> { (int)GlobalType.Gold, 500, 0 }, BattleResultFrame.rewards);
+            Assert.Equal(cityLevel + 1, user.ViewUser.cityLevel);
+            Assert.True(App.Game.GUIFrameMgr.IsActive((int)GameFrameID.ExpandTerrainWinFrame));
+            Assert.Equal("The city grows", Shown(GameFrameID.ExpandTerrainWinFrame, "Camera/Anchor/Panel/DescLabel"));
+            Assert.Empty(client.Exceptions);
+            client.Send(new GUIMsg("ExpandTerrainCloseMsg"));
+            // The other tests' city stays at its level.
+            user.ViewUser.cityLevel = user.OriCityLevel = cityLevel;
+        }
+
+        [Fact]
+        public void VisitShowsTheVisitedPlayersHeroes()
+        {
+            GameClient client = Client;
+            City();
+            // The visited city, as the visit's reply leaves it.
+            DataSysFriends friends = Data<DataSysFriends>(DataSysID.DS_FRIENDS);
+            friends.VisitUser = new PBViewUserSimple { userId = 9, name = "Neighbour" };
+            friends.VisitArmyData = new List<int>();
+            friends.HeroPowerList = new List<int>();
+            App.Game.GUIFrameMgr.Active((int)GameFrameID.VisitUserMainGUIFrame);
+
+            client.Send(new GUIMsg("ButtonOtherHeroMsg"));
+
+            Assert.True(App.Game.GUIFrameMgr.IsActive((int)GameFrameID.HeroToBattleFrame));
+            Assert.True(HeroToBattleFrame.Instance.ViewOthersHeros);
+            Assert.Empty(client.Exceptions);
+            App.Game.GUIFrameMgr.CloseAllActiveFrm();
+        }
+
+        [Fact]
+        public void GoldfingerForMojoShowsTheGoldGained()
+        {
+            GameClient client = Client;
+            City();
+            // The goldfinger item and its shop entry, as the game's configuration has them.
+            Dictionary<int, PBItemConf> items = (Dictionary<int, PBItemConf>)Get(App.Game.ConfigureMgr, "itemConfDic");
+            items[Goldfinger] = new PBItemConf { gid = Goldfinger, nameId = "Goldfinger", descId = "Gold for mojo" };
+            PBStoreConf store = new PBStoreConf { itemGid = Goldfinger, dailyQuantity = 5 };
+            store.buyCosts.Add(new PBConfReward { type = (int)GlobalType.Mojo, count = 10 });
+            ((Dictionary<KeyValuePair<int, int>, PBStoreConf>)Get(App.Game.ConfigureMgr, "storeConfDic"))[new KeyValuePair<int, int>(Goldfinger, 0)] = store;
+            Answer(PBBaseMessage.Action.useGoldenFinger, (common, reply) => reply.useGoldenFinger.response.golds.Add(new PBUseGoldenFingerMessage.PBGoldInfo { gold = 300, multiple = 2 }));
+            App.Game.GUIFrameMgr.Active((int)GameFrameID.GoldfingerInfoFrame);
+            Assert.Equal("Goldfinger", Shown(GameFrameID.GoldfingerInfoFrame, "Name"));
+            Assert.Equal("10", Shown(GameFrameID.GoldfingerInfoFrame, "DiamondNum"));
+            int mark = client.ReceivedCount;
+
+            client.Send(new GUIMsg("UseGoldfingerMsg"));
+            PBBaseMessage use = Wait(PBBaseMessage.Action.useGoldenFinger, mark);
+
+            Assert.Equal(1, use.useGoldenFinger.request.count);
+            GoldfingerInfoFrame frame = (GoldfingerInfoFrame)Frame(GameFrameID.GoldfingerInfoFrame);
+            Assert.Equal(300, frame.GoldTotal);
+            Assert.Equal(2, frame.Times);
+            Assert.True(frame.Root.transform.Find("GoldTimes").gameObject.activeSelf);
+            Assert.Empty(client.Exceptions);
+            client.Send(new GUIMsg("CloseGoldfingerMsg"));
+        }
+    }
+}
