@@ -36,7 +36,7 @@ namespace UnityEngine
                 mb.started = true;
                 Call(mb, "Start", null);
             }
-            foreach (MonoBehaviour mb in behaviours.ToArray()) if (Live(mb)) Call(mb, "Update", null);
+            foreach (MonoBehaviour mb in behaviours.ToArray()) if (Live(mb) && mb.started) Call(mb, "Update", null);
             foreach (Timer t in timers.ToArray()) RunTimer(t);
             foreach (var d in delayed.ToArray())
             {

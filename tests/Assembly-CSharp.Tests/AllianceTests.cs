@@ -4,6 +4,7 @@ using System.Linq;
 using System.Reflection;
 using LittleEmpire2;
 using LittleEmpire2.GameLogic.DataSystem;
+using LittleEmpire2.GameLogic.GameState;
 using LittleEmpire2.GameLogic.UI;
 using LittleEmpire2.GameLogic.UI.LogicFrame;
 using LittleEmpire2.GameLogic.UI.GUIWapper;
@@ -475,10 +476,16 @@ namespace AssemblyCSharp.Tests
             using (Answer(PBBaseMessage.Action.AllianceWarMap, r => r.allianceWarMap.response.warId = 31))
                 Alliance(PBBaseMessage.Action.AllianceWarMap, "SendPBAllianceWarMapMessage", 0L, (Action<PBAllianceWarMap>)(map => shown = map));
 
-            // (The clan map's island then takes the city scene's camera, which is not in the project.)
             Assert.Equal(31L, shown.response.warId);
             Assert.False(Frames.IsActive((int)GameFrameID.AllianceBattleOverViewFrame));
             Assert.True(Frames.IsActive((int)GameFrameID.AllianceBattleMapFrame));
+            // The camera flies to the clan's island for a second, then hides the city scene's
+            // root, which is not in the project: a stand-in of it takes that here.
+            BuildingState city = (BuildingState)App.Game.GameStateMgr.ActiveState;
+            if (city.root == null) city.root = new GameObject("root").transform;
+            Client.RunFrames(40);
+            Assert.False(city.root.gameObject.activeSelf);
+            city.root.gameObject.SetActive(true);
         }
 
         [Fact]

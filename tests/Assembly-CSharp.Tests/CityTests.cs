@@ -276,6 +276,22 @@ namespace AssemblyCSharp.Tests
         }
 
         [Fact]
+        public void MainUIShowsThePlayersValues()
+        {
+            GameClient client = Client;
+            City();
+            DataSysUser user = Data<DataSysUser>(DataSysID.DS_USER);
+
+            Assert.True(App.Game.GUIFrameMgr.IsActive((int)GameFrameID.MainUIFrame));
+            Assert.Equal(user.ViewUser.gold.ToString(), Shown(GameFrameID.MainUIFrame, "Values/Gold"));
+            Assert.Equal(user.ViewUser.mojo.ToString(), Shown(GameFrameID.MainUIFrame, "Values/Mojo"));
+            Assert.Equal("Player", Shown(GameFrameID.MainUIFrame, "Values/Name"));
+            Assert.Equal((user.ViewUser.level + 1).ToString(), Shown(GameFrameID.MainUIFrame, "Values/UserLevel"));
+            Assert.Equal(user.ViewUser.usedPopulation + "/" + user.GetMaxPopulation(), Shown(GameFrameID.MainUIFrame, "Values/Population"));
+            Assert.Empty(client.Exceptions);
+        }
+
+        [Fact]
         public void UpgradeCountsDownThenItsHarvestRaisesTheLevel()
         {
             GameClient client = Client;

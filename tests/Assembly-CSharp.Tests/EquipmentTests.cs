@@ -158,6 +158,37 @@ namespace AssemblyCSharp.Tests
             Client.Send(new GUIMsg(name));
         }
 
+        /// <summary>
+        /// A part of a view that is not in the project, made in the test: each of its object and
+        /// widget fields gets an object of its own under the part.
+        /// </summary>
+        static T ViewPart<T>(string name) where T : MonoBehaviour
+        {
+            T part = new GameObject(name).AddComponent<T>();
+            foreach (FieldInfo field in typeof(T).GetFields().Where(f => f.FieldType == typeof(GameObject) || typeof(Component).IsAssignableFrom(f.FieldType)))
+            {
+                GameObject child = new GameObject(field.Name);
+                child.transform.parent = part.transform;
+                field.SetValue(part, field.FieldType == typeof(GameObject) ? (object)child : child.AddComponent(field.FieldType));
+            }
+            return part;
+        }
+
+        /// <summary>The player's hero as a reply gives it back, changed.</summary>
+        static PBViewHero Changed(PBViewHero hero, Action<PBViewHero> change)
+        {
+            PBViewHero copy = ProtoBuf.Serializer.DeepClone(hero);
+            change(copy);
+            return copy;
+        }
+
+        /// <summary>Puts the player's hero back as it was before the test's reply.</summary>
+        static void PutBack(PBViewHero hero)
+        {
+            User.ViewUser.heroes[User.ViewUser.heroes.FindIndex(h => h.id == hero.id)] = hero;
+            ((DataSysWarrior)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_WARRIOR)).UpdateHero(hero);
+        }
+
         static void Close(GameFrameID id)
         {
             Frames.DeActive((int)id, false);
@@ -176,6 +207,31 @@ namespace AssemblyCSharp.Tests
 
             Assert.False(Frames.IsActive((int)GameFrameID.BagFrame));
             Assert.Equal("eItem", Get("BagFrame", "currentFilter").ToString());
+        }
+
+        [Fact]
+        public void BagTabShowsItsKindOfEntriesInRowsOfFour()
+        {
+            User.ViewUser.gem.Clear();
+            GiveGem(406, 7);
+            Press("ButtonInventroyMsg");
+            GameObject view = Frame(GameFrameID.BagFrame).Root;
+            BagFrameWrapper bag = view.GetComponent<BagFrameWrapper>();
+            Assert.True(bag.UpButtons[0].activeSelf);
+
+            // As the gem tab's tap does.
+            bag.OnClickFilterButton(2);
+            Func<BagListItemContainer> row = () => view.transform.Find("List/Grid/item0").GetComponent<BagListItemContainer>();
+            Func<LotteryItem> cell = () => row().Items[0].GetComponent<BagItem>().lotteryItem;
+            Client.RunUntil(() => cell().Icon.spriteName == "gem_1" && row().Items[0].activeSelf);
+
+            Assert.Equal(BagFrame.EBagFilterType.eGem, BagFrame.currentFilter);
+            Assert.True(bag.UpButtons[2].activeSelf);
+            Assert.False(bag.UpButtons[0].activeSelf);
+            Assert.Equal("7", cell().NumText.text);
+            Assert.False(row().Items[1].activeSelf);
+            Assert.Null(view.transform.Find("List/Grid/item1"));
+            Press("CloseBag");
         }
 
         [Fact]
@@ -642,6 +698,34 @@ namespace AssemblyCSharp.Tests
         }
 
         [Fact]
+        public void GlyphSlotOpensForItsGoldAndShowsOpen()
+        {
+            Configure(conf => conf.glyphOpenConf = new PBGlyphOpenConf { golds = { 100, 200 }, heroLevels = { 0, 0 } });
+            PBViewHero hero = User.ViewUser.heroes.First(h => h.id == 1);
+            User.ViewUser.gold = 1000;
+            // The hero's first slot in the hero information's view (HeroInformationFrameWapper).
+            HeroGlyphItem slot = ViewPart<HeroGlyphItem>("GlyphSlot");
+            slot.glyphSlot = 1;
+            Client.RunFrames(1);
+            slot.InitHeroGlyphItem(hero.gid);
+            Assert.False(slot.addIcon.gameObject.activeSelf);
+
+            slot.SendMessage("OnClick");
+            Assert.True(Frames.IsActive((int)GameFrameID.CommonDialogFrame));
+            PBBaseMessage sent = Run(PBBaseMessage.Action.GlyphOperation, () => Press("CommonDialogSure"),
+                (request, reply) => reply.glyphOperation.commonResponse.update = Update(u => u.heroes.Add(Changed(hero, h => h.glyphCount = 1))));
+
+            Assert.Equal(PBGlyphOperationMessage.Operation.PB_OPEN_SLOT, sent.glyphOperation.request.operation);
+            Assert.Equal(hero.id, sent.glyphOperation.request.heroId);
+            Assert.Equal(1, sent.glyphOperation.request.slot);
+            Assert.Equal(1, User.GetHeroGlyphCountByGid(hero.gid));
+            Assert.False(slot.lockGo.activeSelf);
+            Assert.True(slot.addIcon.gameObject.activeSelf);
+            PutBack(hero);
+            UnityEngine.Object.DestroyImmediate(slot.gameObject);
+        }
+
+        [Fact]
         public void GlyphSelectOpensInDecomposeModeAndItsCloseLeavesIt()
         {
             GlyphSelectFrame.ShowPanel(ids => { }, new List<long> { 601 });
@@ -709,6 +793,71 @@ namespace AssemblyCSharp.Tests
                 if (!conf.artifacts.Any(a => a.gid == 31000002)) conf.artifacts.Add(new PBArtifactConf { gid = 31000002, nameId = "artifact_31000002", icon = "artifact_2", quality = 2, maxLevel = 5, type = PBArtifactConf.ARTIFACT });
                 if (!conf.artifacts.Any(a => a.gid == 31000003)) conf.artifacts.Add(new PBArtifactConf { gid = 31000003, nameId = "artifact_31000003", icon = "material_1", quality = 1, type = PBArtifactConf.SYN_MATERIAL });
             });
+        }
+
+        [Fact]
+        public void ArtifactListShowsTheHerosArtifactsAndWearPutsOneOn()
+        {
+            ArtifactConfs();
+            Configure(conf =>
+            {
+                List<int> recommended = conf.newWarriorConf.warriors.First(w => w.gid == 20000001).recommendArt;
+                if (!recommended.Contains(31000002)) recommended.Add(31000002);
+            });
+            User.ViewUser.artSkill.RemoveAll(s => s.gid == 31000002);
+            User.ViewUser.artSkill.Add(new PBViewUserArtifactSkill { gid = 31000002 });
+            PBViewHero hero = User.ViewUser.heroes.First(h => h.id == 1);
+            // As the artifact information's change button (ArtifactInfoFrameWrapper.OnChangeButton) opens it.
+            ArtifactSingleList list = (ArtifactSingleList)Frame(GameFrameID.ArtifactSingleList);
+            list.ShowOneTab = true;
+            list.TargetHeroID = hero.id;
+            Frames.Active((int)GameFrameID.ArtifactSingleList);
+            Func<ArtifactSingleItem> row = () => list.Root.GetComponentInChildren<ArtifactSingleItem>();
+            Client.RunUntil(() => row() != null && row().NameLabel.text == MultilanguageMgr.GetMutiText("artifact_31000002"));
+            Assert.True(row().EquipButton.activeSelf);
+            Assert.False(row().EquipedObj.activeSelf);
+
+            // As the row's wear button does.
+            PBBaseMessage sent = Run(PBBaseMessage.Action.EquipHero, () => row().OnWearBtn(),
+                (request, reply) => reply.equipHero.commonResponse.update = Update(u => u.heroes.Add(Changed(hero, h => h.artifactGid = 31000002))));
+
+            Assert.Equal(31000002, sent.equipHero.request.artGid);
+            Assert.Equal(hero.id, sent.equipHero.request.heroId);
+            Assert.Equal(31000002, User.ViewUser.heroes.First(h => h.id == 1).artifactGid);
+            Client.RunUntil(() => row().EquipedObj.activeSelf);
+            Assert.False(row().EquipButton.activeSelf);
+            PutBack(hero);
+            Close(GameFrameID.ArtifactSingleList);
+        }
+
+        [Fact]
+        public void ACombinedScrollShowsItsInformationThatLeadsToItsArtifact()
+        {
+            const int ScrollGid = 34000001;
+            Configure(conf =>
+            {
+                if (!conf.scrolls.Any(s => s.gid == ScrollGid)) conf.scrolls.Add(new PBScrollConf { gid = ScrollGid, nameId = "scroll_34000001", info = "scroll_info_34000001", icon = "scroll_1", quality = 1, synthesisArt = 31000001 });
+            });
+            // The combiner of the synthesis view, showing the scroll as the view's list sets it.
+            ArtifactCombiner combiner = ViewPart<ArtifactCombiner>("Combiner");
+            combiner.InitiateByData(new ArtifactCombiner.CombinerInfinitInitItem { model = 0, artifactGid = ScrollGid, fragmentList = new List<PBViewArtifactFragment>() });
+
+            // As the synthesis reply does (ArtifactSynthesisFrameWrapper.SynthesisArtifactOver).
+            combiner.SynthesisArtifact(ScrollGid);
+            Client.RunUntil(() => Frames.IsActive((int)GameFrameID.ScrollShowInfoFrame));
+            ScrollShowInfoFrameWapper info = Frame(GameFrameID.ScrollShowInfoFrame).Root.GetComponent<ScrollShowInfoFrameWapper>();
+            Assert.Equal(MultilanguageMgr.GetMutiText("scroll_34000001"), info.name.text);
+            Assert.Equal(MultilanguageMgr.GetMutiText("scroll_info_34000001"), info.desc.text);
+            Assert.Equal("scroll_1", info.script.Icon.spriteName);
+            Assert.True(info.GoToSynButton.activeSelf);
+
+            // As its synthesis button does.
+            info.SendMessage("GoToArtifactSynFrame");
+            Assert.False(Frames.IsActive((int)GameFrameID.ScrollShowInfoFrame));
+            Assert.True(Frames.IsActive((int)GameFrameID.ArtifactSynthesisFrame));
+            Assert.Equal(31000001, ArtifactSynthesisFrameWrapper.currentCombineGid);
+            Close(GameFrameID.ArtifactSynthesisFrame);
+            UnityEngine.Object.DestroyImmediate(combiner.gameObject);
         }
 
         [Fact]

@@ -416,6 +416,64 @@ namespace AssemblyCSharp.Tests
         }
 
         [Fact]
+        public void ARecruitCardShowsTheLotteryAndItsCloseReopensTheBagAndTheLootList()
+        {
+            const int cardGid = 50000101;
+            Configure(conf =>
+            {
+                conf.items.RemoveAll(c => c.gid == cardGid);
+                conf.items.Add(new PBItemConf { gid = cardGid, type = (int)ItemType.lotteryCardx1 });
+            });
+            Tavern();
+            City();
+            // The tavern the camera flies to (the city's objects join the scene on its next frame),
+            // with the blank model its loader would give: the art is not in the project.
+            LogicObj tavern = App.Game.LogicSceneMgr.GetFirstBuildingByType((int)GlobalType.HeroTavern);
+            if (tavern == null) tavern = Building((int)GlobalType.HeroTavern);
+            if (tavern.Go == null)
+            {
+                tavern.Go = new GameObject("model");
+                tavern.Go.AddComponent<BoxCollider>();
+            }
+            Client.RunFrames(1);
+            PBViewItem card = new PBViewItem { id = 121, gid = cardGid, count = 2 };
+            User.ViewUser.items.Add(card);
+            ((DataSysItem)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ITEM)).ReBuildBagList();
+
+            // The card used from the bag, and then from the bag over the loot list.
+            foreach (bool fromLootList in new[] { false, true })
+            {
+                Press("ButtonInventroyMsg");
+                if (fromLootList) Frames.Active((int)GameFrameID.ArtifactAdventureListFrame);
+                PBBaseMessage sent = Run(PBBaseMessage.Action.itemUse, () => BagFrame.BagUseItem(card),
+                    (request, reply) => reply.itemUse.response.generateRewards.Add(new PBViewReward { type = HeroGid, count = 1 }));
+                Assert.Equal(card.id, sent.itemUse.request.userItemId);
+                Assert.False(Frames.IsActive((int)GameFrameID.BagFrame));
+                Assert.False(Frames.IsActive((int)GameFrameID.ArtifactAdventureListFrame));
+                // The lottery shows once the camera has flown to the tavern.
+                Client.RunUntil(() => Frames.IsActive((int)GameFrameID.BistroLotteryFrame));
+                Assert.Equal(HeroGid, BistroLotteryFrame.Instance.rewards.Single().type);
+
+                // The lottery view's close button, through its wrapper (the view, with its cameras
+                // and models, is not in the project).
+                GameObject view = Frames.GetFrame((int)GameFrameID.BistroLotteryFrame).Root;
+                view.AddComponent<BistroLotteryFrameWrapper>().buildingCamera = new GameObject("BuildingCamera").AddComponent<Camera>();
+                Press("CloseUI");
+
+                Assert.False(Frames.IsActive((int)GameFrameID.BistroLotteryFrame));
+                Assert.False(Frames.IsActive((int)GameFrameID.BistroFrame));
+                Assert.True(Frames.IsActive((int)GameFrameID.BagFrame));
+                Assert.Equal(fromLootList, Frames.IsActive((int)GameFrameID.ArtifactAdventureListFrame));
+                Assert.Equal(BistroFrame.ActionType.None, BistroFrame.Instance.CameraMoveDoneAction);
+                Frames.DeActive((int)GameFrameID.ArtifactAdventureListFrame, false);
+                Press("CloseBag");
+                // The camera flies back from the tavern (0.3 s), which holds the main UI's buttons.
+                Client.RunFrames(15);
+            }
+            User.ViewUser.items.Remove(card);
+        }
+
+        [Fact]
         public void PaidRecruitsSendTheirKindWhenThePlayerHasTheMojo()
         {
             Tavern();
@@ -568,6 +626,27 @@ namespace AssemblyCSharp.Tests
             Assert.Equal(1, building.productions.Single().productionCount);
             Assert.False(Frames.IsActive((int)GameFrameID.SoldierUpgradeInformationFrame));
             Assert.False(Frames.IsActive((int)GameFrameID.SoldierUpgradeFrame));
+        }
+
+        [Fact]
+        public void WarMillsBattleButtonOpensTheArenaOnItsOpponents()
+        {
+            LogicObj mill = Building((int)GlobalType.Warmill);
+            // The opponents, as a reply's city gives them (CommonResponseHandle).
+            DataSysBattleList list = (DataSysBattleList)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_BATTLELIST);
+            list.BattleItemInfos.Clear();
+            list.BattleItemInfos.Add(1003, new BattleItemInfo { Opponent = new PBViewPVPOpponent { userSimple = new PBViewUserSimple { id = 1003 } }, Index = -1 });
+
+            BuildingMenuSelectFrame.Instance.SelectObj = mill;
+            Press("BuildingFeature2Msg");
+
+            Assert.True(Frames.IsActive((int)GameFrameID.BattleListFrame));
+            Assert.Equal(0, BattleListFrame.Instance.CurTab);
+            Assert.Equal(0, list.BattleItemInfos[1003].Index);
+            Transform board = Frames.GetFrame((int)GameFrameID.BattleListFrame).Root.transform.Find("Panel/Contents/PvpBoard");
+            Assert.Equal(Vector3.zero, board.GetComponent<SpringPanel>().target);
+            Press("CloseBattleListMsg");
+            Assert.False(Frames.IsActive((int)GameFrameID.BattleListFrame));
         }
 
         [Fact]

@@ -362,6 +362,7 @@ namespace LittleEmpire2.GameLogic.UI
                         normalCamAI.PinchBackFlag = true;
                     });
             }
+            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.BistroFrame, false);
             App.Game.GUIFrameMgr.Active((int)GameFrameID.MainUIFrame);
             fromBistroLottery = false;
 
