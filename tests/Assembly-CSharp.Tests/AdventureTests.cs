@@ -12,7 +12,9 @@ using LittleEmpire2.GameLogic.GameState;
 using LittleEmpire2.GameLogic.HttpMsgHandler;
 using LittleEmpire2.GameLogic.HttpMsgSender;
 using LittleEmpire2.GameLogic.LogicObjs;
+using LittleEmpire2.GameLogic.Storage.Data.Mail.v0;
 using LittleEmpire2.GameLogic.UI;
+using LittleEmpire2.GameLogic.UI.FrameAssistantScript.Mail;
 using LittleEmpire2.GameLogic.UI.LogicFrame;
 using rpc;
 using UnityEngine;
@@ -73,7 +75,10 @@ namespace AssemblyCSharp.Tests
             right.AddWarrior(WarriorInfo.Create(BattleTests.Soldier, 0, 0, 0, 0, 0, 2));
             BattleManager battle = new BattleManager(0.6F, 6, 6, 2, 1.95f, -4.2000003f);
             battle.PrepareFight(new ArmyInfo(), right, BattleMode.Default);
-            return PlaybackUtils.Encode(battle.GetPlayback());
+            PlaybackData prepared = PlaybackUtils.Encode(battle.GetPlayback());
+            // The client's own tables again, for what follows.
+            new ConfigsLoader().Load(App.Game.ConfigureMgr.Cfg);
+            return prepared;
         }
 
         /// <summary>
@@ -108,6 +113,9 @@ namespace AssemblyCSharp.Tests
             FieldInfo transition = typeof(BuildingState).GetField("transition", BindingFlags.Instance | BindingFlags.NonPublic);
             var flight = new GameObject("Flight").AddComponent<CityToBattleTransition>();
             transition.SetValue(city, flight);
+            // Without the city scene no camera flies (another test may have left the city's).
+            LittleEmpire2.GameLogic.Camera.CameraAI camera = App.Game.LogicSceneMgr.Camera.CameraAI;
+            App.Game.LogicSceneMgr.Camera.CameraAI = null;
             try
             {
                 PBBaseMessage request = exchange();
@@ -117,8 +125,66 @@ namespace AssemblyCSharp.Tests
             finally
             {
                 transition.SetValue(city, null);
+                App.Game.LogicSceneMgr.Camera.CameraAI = camera;
                 UnityEngine.Object.Destroy(flight.gameObject);
             }
+        }
+
+        /// <summary>A game state that keeps the param it is entered with.</summary>
+        sealed class Probe : LittleEmpire2.GameLogic.GameState.GameState
+        {
+            public GameStateParam Entered;
+
+            public Probe(int id) : base(id) { }
+
+            public override void Enter(GameStateParam param) { Entered = param; }
+        }
+
+        /// <summary>
+        /// Runs body with a probe in the city's place as the active state: the city's scene is not
+        /// here, and BuildingState.Exit and the city's flights look up its objects.
+        /// </summary>
+        static void OffCity(Action body)
+        {
+            GameStateMgr states = App.Game.GameStateMgr;
+            FieldInfo active = typeof(GameStateMgr).GetField("activeState", BindingFlags.Instance | BindingFlags.NonPublic);
+            LittleEmpire2.GameLogic.GameState.GameState city = states.ActiveState;
+            LittleEmpire2.GameLogic.Camera.CameraAI camera = App.Game.LogicSceneMgr.Camera.CameraAI;
+            active.SetValue(states, new Probe(GameStateID.ST_BUILDING));
+            try
+            {
+                body();
+            }
+            finally
+            {
+                active.SetValue(states, city);
+                App.Game.LogicSceneMgr.Camera.CameraAI = camera;
+                SwitchingState.CloseSwitchingManually();
+                App.Game.GUIFrameMgr.ClearFrameNeedRestoreStack();
+            }
+        }
+
+        /// <summary>
+        /// An exchange whose reply switches the game state to target, whose scene is not here: a
+        /// probe takes the target's place. Returns the param the target was entered with.
+        /// </summary>
+        static GameStateParam Switching(int target, Func<PBBaseMessage> exchange, out PBBaseMessage request)
+        {
+            GameStateMgr states = App.Game.GameStateMgr;
+            LittleEmpire2.GameLogic.GameState.GameState real = states.GetState(target);
+            var probe = new Probe(target);
+            PBBaseMessage sent = null;
+            states.Register(probe);
+            try
+            {
+                OffCity(() => { sent = exchange(); Client.RunUntil(() => probe.Entered != null); });
+            }
+            finally
+            {
+                states.Register(real);
+            }
+            request = sent;
+            return probe.Entered;
         }
 
         static void Summary(Action<PBBattleSummaryMessage> set, bool leftWin)
@@ -231,6 +297,78 @@ namespace AssemblyCSharp.Tests
             {
                 battle.CurrentBattleSpeed = 1;
             }
+        }
+
+        [Fact]
+        public void LevelFightTakesTheHeroesPlacedOnTheField()
+        {
+            Assert.NotNull(Client);
+            Battle3DState battle = (Battle3DState)App.Game.GameStateMgr.GetState(GameStateMgr.GAME_STATE_BATTLE3D);
+            // The skills' power factors, which the game data leaves out.
+            List<float> skillF = App.Game.ConfigureMgr.Cfg.powerRankConf.skillF;
+            skillF.AddRange(new float[] { 1, 1, 1, 1 });
+            new ConfigsLoader().Load(App.Game.ConfigureMgr.Cfg);
+            // The player's hero 1 as the embattle operation places it.
+            LogicObj hero = LogicObjFactory.CreateTempWarroir(LittleEmpire2.Base.Util.SysUtil.GenId(), new GameObject("hero"));
+            hero.GetComp<CharacterDataComp>(LogicObjCompID.COMPID_CHARACTER_DATA).Initiate(20000001, 1, 1, 2, 1, true, true);
+            Client.RunFrames(2);
+            Battle3DState.CurrentBattleType = EBattle3DType.eInstance;
+            Battle3DState.CurrInstanceLevelConfig = App.Game.ConfigureMgr.InstanceConfMgr.GetInstanceLevelConfig(Level);
+            battle.GetPlayback().Add(new PlaybackData());
+            try
+            {
+                // The fight power the battle frame shows while heroes are placed.
+                Assert.True(battle.GetMyCurrentFightCap() > 0);
+                // As the battle frame's fight button starts a level's fight.
+                battle.StartInstanceFight();
+
+                // The hero fights and is reported in the fight request's layout.
+                Assert.Equal(new List<long> { 1, 20000001, 2, 1 }, DataSysPlayBackData.fightHeros);
+                Assert.Equal(new List<long> { 1 }, BattleResultFrame.carriedHeros);
+            }
+            finally
+            {
+                battle.GetPlayback().Clear();
+                skillF.Clear();
+                new ConfigsLoader().Load(App.Game.ConfigureMgr.Cfg);
+                App.Game.LogicSceneMgr.DestroyLogicObj(hero.Guid);
+                Client.RunFrames(2);
+            }
+        }
+
+        // Battle reports
+
+        [Fact]
+        public void BattleReportReplayFliesToTheReportsFightsWithItsResult()
+        {
+            Assert.NotNull(Client);
+            var report = new ReportItem
+            {
+                leftWin = true, leftArmyData = "1,2", rightArmyData = "3,4", randomSeed = 7, versionId = 3,
+                leftArmyData2 = "5", rightArmyData2 = "6", randomSeed2 = 9,
+            };
+            report.BattleRewards.Add(new ReportItem.ReportReward { type = 98000001, count = 10 });
+            report.LootRewards.Add(new ReportItem.ReportReward { type = 32000001, count = 1 });
+            var button = new GameObject("DetailButton").AddComponent<BattleReportDetailButton>();
+            button.Item = report;
+            App.Game.GUIFrameMgr.PushStoreFrame();
+            List<PlaybackData> carried;
+            try
+            {
+                // As a report's replay button in the mail does.
+                Flying(() => { button.gameObject.SendMessage("OnClick"); return null; }, out carried);
+            }
+            finally
+            {
+                UnityEngine.Object.Destroy(button.gameObject);
+                App.Game.GUIFrameMgr.PopStoreFrame();
+            }
+
+            Assert.Equal(new[] { 7, 9 }, carried.ConvertAll(p => p.randomSeed));
+            Assert.Equal(new List<int> { 1, 2 }, carried[0].leftArmyData);
+            Assert.Equal(new List<int> { 6 }, carried[1].rightArmyData);
+            Assert.True(BattleResultFrame.Summary.leftWin);
+            Assert.Equal(new List<int> { 98000001, 10, 0, 32000001, 1, 0 }, BattleResultFrame.rewards);
         }
 
         // Elite adventure
@@ -476,7 +614,6 @@ namespace AssemblyCSharp.Tests
             Assert.Equal(Instance, enter.abyssInstanceEnter.request.instanceId);
             Assert.Equal(LevelId, abyss.GetCurrentLevelID(Instance));
 
-            // (The level's prepare switches straight into the battle state, whose scene is not here.)
             PlaybackData enemy = Enemy();
             // The sweep and the record's replay go to their callers.
             PBBaseMessage swept = null, record = null;
@@ -489,7 +626,40 @@ namespace AssemblyCSharp.Tests
             Assert.Equal(enemy.randomSeed, record.abyssInstanceRankPlayback.response.playback.randomSeed);
         }
 
+        [Fact]
+        public void AbyssPrepareEntersTheAbyssBattleWithTheReplysArmy()
+        {
+            Assert.NotNull(Client);
+            var enemy = new PlaybackData { randomSeed = 5 };
+            PBBaseMessage prepare;
+            // As the abyss level frame's fight does once the hero prepare is confirmed.
+            Battle3DState.CurrAbyssConfig = new AbyssInstanceLevelConfig(new config.PBAbyssInstanceConf { instanceId = 83000002, levelId = 84000001, scene = "zc05" });
+            var param = (Battle3DStateParam)Switching(GameStateID.ST_BATTLE3D, () => Exchange(PBBaseMessage.Action.abyssInstancePrepare,
+                () => HttpAbyssSender.SendPrepareRequest(Battle3DState.CurrAbyssConfig.LevelID), reply => reply.abyssInstancePrepare.response.playback = enemy), out prepare);
+
+            Assert.Equal(84000001, prepare.abyssInstancePrepare.request.levelId);
+            Assert.Equal(EBattle3DType.eAbyss, param.battleType);
+            Assert.Equal("zc05", param.Scene);
+            Assert.Equal(enemy.randomSeed, Assert.Single(param.playbackDatas).randomSeed);
+            Assert.Equal(EBattle3DType.eAbyss, Battle3DState.CurrentBattleType);
+        }
+
         // Crusade
+
+        [Fact]
+        public void CrusadeOpponentChoiceSendsTheOpponentAndClosesTheChoosingFrames()
+        {
+            Assert.NotNull(Client);
+            App.Game.GUIFrameMgr.Active((int)GameFrameID.CrusadeSuggestFriendFrame);
+            PBBaseMessage choose = null;
+            // As the challenge frame's fight does once the hero prepare is confirmed. The flight to
+            // the airboat that the handler starts from the city needs the city scene's "ROOT".
+            OffCity(() => choose = Exchange(PBBaseMessage.Action.CrusadeChooseOpponent, () => HttpCrusadeSender.SendPBCrusadeChooseOpponentMessage(2),
+                reply => reply.crusadeChooseOpponent.response.playback = new PlaybackData()));
+
+            Assert.Equal(2, choose.crusadeChooseOpponent.request.id);
+            Assert.False(App.Game.GUIFrameMgr.IsActive((int)GameFrameID.CrusadeSuggestFriendFrame));
+        }
 
         [Fact]
         public void CrusadeFightReportsItsFriendsAndKeepsTheBonusAndRevivedHero()
@@ -700,7 +870,6 @@ namespace AssemblyCSharp.Tests
             Assert.Equal(new List<long> { 1002, 1003 }, chicken.InvitedFriends);
             Assert.False(App.Game.GUIFrameMgr.IsActive((int)GameFrameID.ChickRunInviteFriendFrame));
 
-            // (The loot search of a path switches to the bridge state, whose scene is not here.)
             // The attack on a target, as the battle frame's fight button sends it.
             chicken.CurrentLootTarget = new PBChickenRunLootSearchMessage.PBTarget { ownerId = 2002, quality = 1 };
             chicken.RemainAttackCount = 3;
@@ -715,6 +884,32 @@ namespace AssemblyCSharp.Tests
             Assert.True(BattleResultFrame.Summary.leftWin);
             Assert.Equal(new List<int> { 98000001, 60, 0 }, BattleResultFrame.rewards);
             Assert.Equal(2, chicken.RemainAttackCount);
+        }
+
+        [Fact]
+        public void ChickenRunLootSearchKeepsThePathsTargetsAndGoesToTheLootChooseMap()
+        {
+            Assert.NotNull(Client);
+            var chicken = Data<DataSysChickenRun>(DataSysID.DS_CHICKEN_RUN);
+            PBBaseMessage search;
+            // As a path of the chicken run map does.
+            var param = (BridgeStateParam)Switching(GameStateID.ST_BRIDGE, () => Exchange(PBBaseMessage.Action.ChickenRunLootSearch,
+                () => HttpChickenRunSender.SendChickenRunLootSearch(2),
+                reply =>
+                {
+                    PBChickenRunLootSearchMessage.PBResponse response = reply.chickenRunLootSearch.response;
+                    response.targets.Add(new PBChickenRunLootSearchMessage.PBTarget { ownerId = 2002, quality = 1 });
+                    response.pathBuffInfo.AddRange(new[] { 7, 3 });
+                    response.escortHeros.Add(20000001);
+                    response.remainAttackCount = 4;
+                }), out search);
+
+            Assert.Equal(2, search.chickenRunLootSearch.request.path);
+            Assert.Equal(BridgeState.EUsefulType.eChickenLootChoose, param.usefulType);
+            Assert.Equal("zc01", param.Scene);
+            Assert.Equal(2002, Assert.Single(chicken.CurrentPathTargets).ownerId);
+            Assert.Equal(new[] { 2, 7, 3, 4 }, new[] { chicken.CurrentTargetsPathIndex, chicken.CurrentTargetsPathBuffId, chicken.CurrentTargetsPathBuffLevel, chicken.RemainAttackCount });
+            Assert.Equal(new List<int> { 20000001 }, chicken.EscortHeros);
         }
 
         [Fact]

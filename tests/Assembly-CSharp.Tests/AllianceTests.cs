@@ -471,6 +471,15 @@ namespace AssemblyCSharp.Tests
         public void WarMapOpensOnTheMapTheServerSends()
         {
             InAlliance();
+            BuildingState city = (BuildingState)App.Game.GameStateMgr.ActiveState;
+            if (App.Game.LogicSceneMgr.Camera.CameraAI == null)
+            {
+                // The city scene's main camera, which BuildingState.InitCam hands to the city's
+                // camera and the clan map flies.
+                city.mainCamGo = new GameObject("Main Camera");
+                city.mainCamGo.AddComponent<UnityEngine.Camera>();
+                typeof(BuildingState).GetMethod("InitCam", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(city, null);
+            }
             Frames.Active((int)GameFrameID.AllianceBattleOverViewFrame);
             PBAllianceWarMap shown = null;
             using (Answer(PBBaseMessage.Action.AllianceWarMap, r => r.allianceWarMap.response.warId = 31))
@@ -481,7 +490,6 @@ namespace AssemblyCSharp.Tests
             Assert.True(Frames.IsActive((int)GameFrameID.AllianceBattleMapFrame));
             // The camera flies to the clan's island for a second, then hides the city scene's
             // root, which is not in the project: a stand-in of it takes that here.
-            BuildingState city = (BuildingState)App.Game.GameStateMgr.ActiveState;
             if (city.root == null) city.root = new GameObject("root").transform;
             Client.RunFrames(40);
             Assert.False(city.root.gameObject.activeSelf);

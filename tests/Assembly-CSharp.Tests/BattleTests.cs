@@ -7,7 +7,7 @@ using Xunit;
 
 namespace AssemblyCSharp.Tests
 {
-    public class BattleTests
+    public class BattleTests : System.IDisposable
     {
         internal const int Hero = 21000001, Soldier = 22000001, FightTime = 90;
 
@@ -47,6 +47,12 @@ namespace AssemblyCSharp.Tests
             conf.monsterSkillConf.Add(new PBHeroSkillConf { gid = Soldier, skill0 = 1 });
             if (more != null) more(conf);
             new ConfigsLoader().Load(conf);
+        }
+
+        // The engine's tables are the running program's too: its own again after each test.
+        public void Dispose()
+        {
+            if (LittleEmpire2.App.Instance != null && LittleEmpire2.App.Game.ConfigureMgr.Cfg != null) new ConfigsLoader().Load(LittleEmpire2.App.Game.ConfigureMgr.Cfg);
         }
 
         static BattleConstrains Constrains()

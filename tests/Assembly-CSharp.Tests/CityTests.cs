@@ -757,6 +757,8 @@ namespace AssemblyCSharp.Tests
             Assert.True(HeroToBattleFrame.Instance.ViewOthersHeros);
             Assert.Empty(client.Exceptions);
             App.Game.GUIFrameMgr.CloseAllActiveFrm();
+            // Back in the player's own city (not in the project), the heroes shown are the player's.
+            HeroToBattleFrame.Instance.ViewOthersHeros = false;
         }
 
         [Fact]

@@ -2125,7 +2125,7 @@ namespace LittleEmpire2.GameLogic.GameState
             ArmyInfo army = GameLogicUtil.GetEmptyArmyInfoWithAllTechSegments();
 
             List<LogicObj> Warriors =
-                App.Game.LogicSceneMgr.GetLogicObjsByType(LogicObjTypeID.OT_WARRIOR);
+                App.Game.LogicSceneMgr.GetLogicObjsByType(LogicObjTypeID.OT_TEMP_WARRIOR);
 
             foreach (LogicObj warrior in Warriors)
             {
@@ -2236,7 +2236,7 @@ namespace LittleEmpire2.GameLogic.GameState
             DataSysPlayBackData.CruadeFriendHeroGids.Clear();
 
             var Warriors =
-                App.Game.LogicSceneMgr.GetLogicObjsByType(LogicObjTypeID.OT_WARRIOR);
+                App.Game.LogicSceneMgr.GetLogicObjsByType(LogicObjTypeID.OT_TEMP_WARRIOR);
 
 
             foreach (LogicObj warrior in Warriors)
