@@ -278,6 +278,9 @@ public class ServerPartyTaskItem : MonoBehaviour
                 break;
 
             case 7: //训练营
+                // The upgrade frame lists the soldiers of the player's training institute, as its
+                // building menu opens it.
+                LittleEmpire2.GameLogic.UI.SoldierUpgradeFrame.Instance.SelectObj = LittleEmpire2.App.Game.LogicSceneMgr.GetFirstBuildingByType((int)GlobalType.TrainingInstitute);
                 LittleEmpire2.App.Game.GUIFrameMgr.Active((int)LittleEmpire2.GameLogic.UI.GameFrameID.SoldierUpgradeFrame);
                 break;
 

@@ -5,6 +5,7 @@ using System.Reflection;
 using config;
 using LittleEmpire2;
 using LittleEmpire2.GameLogic.DataSystem;
+using LittleEmpire2.GameLogic.LogicObjs;
 using LittleEmpire2.GameLogic.UI;
 using rpc;
 using view;
@@ -51,6 +52,13 @@ namespace AssemblyCSharp.Tests
         static void Close(GameFrameID id)
         {
             Frames.DeActive((int)id, false);
+        }
+
+        /// <summary>The main UI's view, open as the city shows it (another job's test may have closed it).</summary>
+        static MainUIFrameWapper MainUI()
+        {
+            if (!IsOpen(GameFrameID.MainUIFrame)) Frames.Active((int)GameFrameID.MainUIFrame);
+            return MainUIFrame.Instance.Root.GetComponent<MainUIFrameWapper>();
         }
 
         // A field of one of the program's frames, most of which are internal.
@@ -141,6 +149,39 @@ namespace AssemblyCSharp.Tests
             List<PBViewReward> shown = ((LittleEmpire2.GameLogic.UI.LogicFrame.ReceiveRewardFrame)Frame(GameFrameID.ReceiveRewardFrame)).Rewards;
             Close(GameFrameID.ReceiveRewardFrame);
             return shown;
+        }
+
+        /// <summary>A building of the player's city as BuildingState.InitBuildings creates it from the city's data.</summary>
+        static LogicObj Building(int type)
+        {
+            Configure(conf =>
+            {
+                if (conf.buildingConf.Any(c => c.gId == type)) return;
+                PBBuildingConf building = new PBBuildingConf { gId = type, width = 2, height = 2, buildingLimitLv = 1 };
+                for (int level = 0; level <= 1; level++) building.upgradeConf.Add(new PBBuildingUpgradeConf { level = level, model = "building", texture = "building", icon = "building" });
+                conf.buildingConf.Add(building);
+            });
+            LittleEmpire2.GameLogic.GameState.BuildingState city = (LittleEmpire2.GameLogic.GameState.BuildingState)App.Game.GameStateMgr.ActiveState;
+            if (App.Game.LogicSceneMgr.Camera.CameraAI == null)
+            {
+                // The city scene's main camera, which InitCam hands to the city's camera.
+                city.mainCamGo = new GameObject("Main Camera");
+                city.mainCamGo.AddComponent<UnityEngine.Camera>();
+                typeof(LittleEmpire2.GameLogic.GameState.BuildingState).GetMethod("InitCam", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(city, null);
+            }
+            if (city.pathfindingManager == null)
+            {
+                // The city scene's pathfinding, left off: its first scan starts the scene, which is not in the project.
+                city.pathfindingManager = new GameObject("APath").AddComponent<PathfindingManager>();
+                city.pathfindingManager.enabled = false;
+            }
+            PBViewBuilding data = new PBViewBuilding { key = 9301, type = type, level = 1, centerX = 12, centerY = 12 };
+            User.ViewUser.buildings.Add(data);
+            ((DataSysBuildings)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_BUILDINGS)).BuildList.Add(data);
+            LogicObj created = (LogicObj)typeof(LittleEmpire2.GameLogic.GameState.BuildingState).GetMethod("CreateBuilding", BindingFlags.Static | BindingFlags.NonPublic)
+                .Invoke(null, new object[] { data, new GameObject("GlobalPanel").transform });
+            Client.RunFrames(1);
+            return created;
         }
 
         // Tasks
@@ -289,6 +330,28 @@ namespace AssemblyCSharp.Tests
             Assert.False(IsOpen(GameFrameID.ActivityFrame));
             Assert.Null(guides.ActiveNewbieGuide);
             Assert.True(guides.CurNewbieGuideDone);
+        }
+
+        [Fact]
+        public void WeakGuidePointsAtTheTaskButtonWhileTheGuidedTaskIsNewAndStopsOnceItIsFinished()
+        {
+            const int guided = 71003028;
+            LittleEmpire2.GameLogic.NewbieGuideManager.NewbieGuideMgr guides = App.Game.NewbieGuideMgr;
+            LittleEmpire2.GameLogic.NewbieGuideManager.WeakNewbieGuide hint = guides.WeakNgDic[4];
+            Transform button = MainUI().transform.Find("Camera/Panel/BottomRight/ButtonTask");
+            int log = Client.Log.Count;
+
+            // A reply whose city carries the task, new: the main UI refreshes its task button.
+            Sync(common => common.city = new PBViewUser { tasks = { new PBViewUserTask { taskId = 9005, taskGid = guided, status = 0 } } });
+            Assert.Contains(4, guides.activeWeakGuides);
+            Client.RunFrames(30);
+            Assert.Equal(button, hint.GetTransform());
+            Assert.NotNull(Field(hint, "camera"));
+            Assert.True(hint.mAnimationTime > 0);
+            Assert.DoesNotContain(Client.Log.Skip(log), line => line.Contains("UICamera == null"));
+
+            Sync(common => common.city = new PBViewUser { tasks = { new PBViewUserTask { taskId = 9005, taskGid = guided, status = 1 } } });
+            Assert.DoesNotContain(4, guides.activeWeakGuides);
         }
 
         // Activity rewards and sign-in
@@ -484,6 +547,24 @@ namespace AssemblyCSharp.Tests
         }
 
         [Fact]
+        public void ServerPartyTaskLinkToTheTrainingInstituteOpensItsSoldierUpgrade()
+        {
+            LogicObj institute = App.Game.LogicSceneMgr.GetFirstBuildingByType((int)GlobalType.TrainingInstitute) ?? Building((int)GlobalType.TrainingInstitute);
+            Press("ServerPartyMsg");
+            // A task of the list with no server entry yet, whose button goes to the training institute.
+            ServerPartyTaskItem row = new GameObject("ServerPartyTaskItem").AddComponent<ServerPartyTaskItem>();
+            SetField(row, "taskConf", new PBNewerTaskConf { gid = 73000902, taskLink = 7, conditionList = new PBTaskConditionConf() });
+
+            row.ClickOnButton();
+            UnityEngine.Object.Destroy(row.gameObject);
+
+            Assert.True(IsOpen(GameFrameID.SoldierUpgradeFrame));
+            Assert.Same(institute, SoldierUpgradeFrame.Instance.SelectObj);
+            Assert.False(IsOpen(GameFrameID.ServerPartyFrame));
+            Press("SoldierUpgradeCloseMsg");
+        }
+
+        [Fact]
         public void CycleActivityStaysClosedWhileTheGameHasItOff()
         {
             Configure(conf => conf.globalConf.loopActivity = false);
@@ -491,6 +572,30 @@ namespace AssemblyCSharp.Tests
             Press("CircleActivityMsg");
 
             Assert.False(IsOpen(GameFrameID.CircleActivityFrame));
+        }
+
+        [Fact]
+        public void CycleActivityOpensAndTellsTheServerItsIndicatorWasSeen()
+        {
+            Configure(conf => conf.globalConf.loopActivity = true);
+            try
+            {
+                // The server lights the activity's indicator on the main UI.
+                GameObject indicator = MainUI().IndicatorCycleAct;
+                Sync(common => common.city = new PBViewUser { loopReward = new PBViewUserLoopReward { isHighLight = true } });
+                Assert.True(indicator.activeSelf);
+
+                PBBaseMessage sent = Run(PBBaseMessage.Action.ClickRefreshIcon, () => Press("CircleActivityMsg"));
+
+                Assert.True(IsOpen(GameFrameID.CircleActivityFrame));
+                Assert.Equal(1, sent.clickRefreshIcon.request.iconType);
+                Assert.False(indicator.activeSelf);
+                Close(GameFrameID.CircleActivityFrame);
+            }
+            finally
+            {
+                Configure(conf => conf.globalConf.loopActivity = false);
+            }
         }
 
         // Player upgrade, new feature, evaluate
