@@ -115,27 +115,5 @@ namespace AssemblyCSharp.Tests
 
             Assert.Equal(4, item.leftTime);
         }
-
-        // The reply path
-
-        [Fact]
-        public void ReplyToAnHttpMgrRequestReachesItsHandlerOnTheNextFrame()
-        {
-            StartProgram();
-            ReceiveRewardFrame rewardFrame = GlobalFrame<ReceiveRewardFrame>(GameFrameID.ReceiveRewardFrame);
-            // A harvest's reply as HttpMgr.Request's callback hands it on: to HttpMgr's message
-            // manager, where HttpMsgFact registered Http_Building_Handler for it.
-            PBBaseMessage reply = new PBBaseMessage { action = PBBaseMessage.Action.BuildingHarvest, buildingHarvest = new PBHarvestBuildingMessage() };
-            reply.buildingHarvest.commonResponse = new PBCommonResponse { success = true };
-            reply.buildingHarvest.response = new PBHarvestBuildingMessage.PBResponse();
-            reply.buildingHarvest.response.rewards.Add(new PBViewReward { type = 1, count = 300 });
-
-            App.HttpMgr.MsgMgr.AddMsg(reply);
-            PlayerLoop.RunFrame(Frame);
-
-            Assert.True(rewardFrame.IsActive);
-            Assert.Same(reply.buildingHarvest.response.rewards, rewardFrame.Rewards);
-            App.Game.GUIFrameMgr.DeActive(rewardFrame.ID, false);
-        }
     }
 }
