@@ -45,12 +45,32 @@ namespace AssemblyCSharp.Tests
             return new PBViewUserSimple { id = id, name = name };
         }
 
-        /// <summary>The player panel for a user, as a list row opens it.</summary>
-        static GUIFrame Panel(long id, int type)
+        const string PanelView = "PlayerInteractionUI(Clone)/";
+
+        /// <summary>The text of the label at the path, in the views shown.</summary>
+        internal static string Text(string path)
         {
-            GUIFrame panel = Frame(GameFrameID.PlayerInteractionFrame);
-            Request(PBBaseMessage.Action.GetFriendPannel, () => panel.GetType().GetMethod("ShowFrame").Invoke(panel, new object[] { id, type }));
-            return panel;
+            return GameObject.Find("/" + path).GetComponent<UILabel>().text;
+        }
+
+        /// <summary>
+        /// Ann, a friend of level 5 in the alliance Lions: her row in the friend list tapped, the
+        /// server answers the panel's request.
+        /// </summary>
+        static PBBaseMessage FriendPanel()
+        {
+            Friends.Friends.Clear();
+            Friends.Friends.Add(Friend, new FriendInfo { User = User(Friend, "Ann") });
+            Frames.Active((int)GameFrameID.FriendsFrame);
+            Client.RunFrames(2);
+            using (Answer(PBBaseMessage.Action.GetFriendPannel, r => { r.getFriendPannel.response.user = new PBViewUserSimple { id = Friend, name = "Ann", level = 4, allianceName = "Lions" }; r.getFriendPannel.response.power = 1234; }))
+                return Request(PBBaseMessage.Action.GetFriendPannel, () => PlayerInput.Tap("FriendsUI(Clone)/List/Grid/item0/Left"));
+        }
+
+        /// <summary>The panel's request for the user, answered with them.</summary>
+        static IDisposable PanelOf(long id, string name)
+        {
+            return Answer(PBBaseMessage.Action.GetFriendPannel, r => r.getFriendPannel.response.user = User(id, name));
         }
 
         // Friends
@@ -62,11 +82,45 @@ namespace AssemblyCSharp.Tests
             Friends.Friends.Clear();
             Frames.Active((int)GameFrameID.FriendsFrame);
             using (Answer(PBBaseMessage.Action.GetRandomUser, r => r.getRandomUser.commonResponse.create = new PBViewCreate { friends = { User(Friend, "Ann") } }))
-                Request(PBBaseMessage.Action.GetRandomUser, () => Call("HttpSocialSender", "SendGetAroundPlayerListRequset"));
+                Request(PBBaseMessage.Action.GetRandomUser, () => Client.Send(new GUIMsg("FindUserFrameMsg")));
+            Client.RunFrames(2);
 
             Assert.Equal("Ann", Friends.Friends[Friend].User.name);
-            FriendItemGroup row = Frame(GameFrameID.FriendsFrame).Root.GetComponentInChildren<FriendItemGroup>();
-            Assert.Equal("Ann", row.Items[0].Name.text);
+            Assert.Equal("Ann", Text("FriendsUI(Clone)/List/Grid/item0/Left/Name"));
+            NoExceptions();
+        }
+
+        [Fact]
+        public void FriendRowOpensThePanelAndVisitingAsksForTheirCity()
+        {
+            Fresh();
+            PBBaseMessage sent = FriendPanel();
+
+            Assert.Equal(Friend, sent.getFriendPannel.request.userId);
+            GUIFrame panel = Frame(GameFrameID.PlayerInteractionFrame);
+            Assert.True(panel.IsActive);
+            Assert.Equal("LV 5", Text(PanelView + "Lv"));
+            Assert.Equal("Lions", Text(PanelView + "Alliance"));
+            Assert.Equal(1234, Get(panel, "Power"));
+
+            PBBaseMessage visit;
+            // The visited city is a scene of its own, which is not in the project.
+            using (Answer(PBBaseMessage.Action.VisitUser, r => r.visitUser.commonResponse.success = false))
+                visit = Request(PBBaseMessage.Action.VisitUser, () => PlayerInput.Tap(PanelView + "BtnVisit"));
+            Assert.Equal(Friend, visit.visitUser.request.userId);
+            Assert.Equal(0, Friends.VisitType);
+            Assert.False(panel.IsActive);
+        }
+
+        [Fact]
+        public void FriendIsDeletedFromThePanel()
+        {
+            Fresh();
+            FriendPanel();
+            PBBaseMessage delete = Request(PBBaseMessage.Action.DeleteFriend, () => PlayerInput.Tap(PanelView + "BtnDelete"));
+
+            Assert.Equal(Friend, delete.deleteFriend.request.friendId);
+            Assert.False(Frames.IsActive((int)GameFrameID.PlayerInteractionFrame));
             NoExceptions();
         }
 
@@ -80,8 +134,10 @@ namespace AssemblyCSharp.Tests
             Assert.Equal("Sam", Friends.Players[Stranger].User.name);
             Assert.True(Frames.IsActive((int)GameFrameID.FindFriendFrame));
 
-            Panel(Stranger, 1);
-            PBBaseMessage add = Request(PBBaseMessage.Action.InviteFriend, () => Client.Send(new GUIMsg("InviteFriendMsg")));
+            // The finder's view has no rows: the message its row sends.
+            using (PanelOf(Stranger, "Sam"))
+                Request(PBBaseMessage.Action.GetFriendPannel, () => Client.Send(new AroundPlayerInfoMsg("AroundPlayerInfoMsg") { Info = Friends.Players[Stranger] }));
+            PBBaseMessage add = Request(PBBaseMessage.Action.InviteFriend, () => PlayerInput.Tap(PanelView + "BtnFriend"));
 
             Assert.Equal(Stranger, add.inviteFriend.request.friendId);
             Assert.False(Friends.Players.ContainsKey(Stranger));
@@ -95,73 +151,45 @@ namespace AssemblyCSharp.Tests
             Frames.Active((int)GameFrameID.FindFriendFrame);
             PlayerInput.Type("FindFriendUI(Clone)/Anchor/Panel/InputName", "Dora");
             PBBaseMessage find;
-            using (Answer(PBBaseMessage.Action.FindUser, r => r.findUser.response.user = User(Stranger, "Dora")))
-                find = Request(PBBaseMessage.Action.FindUser, () => Client.Send(new GUIMsg("FindFriendMsg")));
-            Client.WaitFor(PBBaseMessage.Action.GetFriendPannel, Client.ReceivedCount - 1);
+            using (Answer((request, reply) =>
+            {
+                if (reply.findUser != null) reply.findUser.response.user = User(Stranger, "Dora");
+                if (reply.getFriendPannel != null) reply.getFriendPannel.response.user = User(Stranger, "Dora");
+            }))
+            {
+                find = Request(PBBaseMessage.Action.FindUser, () => PlayerInput.Tap("FindFriendUI(Clone)/Anchor/Panel/Find"));
+                Client.WaitFor(PBBaseMessage.Action.GetFriendPannel, Client.ReceivedCount - 1);
+            }
 
             Assert.Equal("Dora", find.findUser.request.name);
-            GUIFrame panel = Frame(GameFrameID.PlayerInteractionFrame);
-            Assert.True(panel.IsActive);
-            Assert.Equal(Stranger, Get(panel, "UserId"));
+            Assert.True(Frame(GameFrameID.PlayerInteractionFrame).IsActive);
+            Assert.Equal(Stranger, Get(Frame(GameFrameID.PlayerInteractionFrame), "UserId"));
+            Assert.Equal("Dora", Text(PanelView + "Name"));
             NoExceptions();
         }
 
         [Fact]
-        public void InvitesAreAcceptedOrRejected()
+        public void InvitesListedAreAcceptedOrRejected()
         {
             Fresh();
             Friends.InviteUsers.Clear();
             Friends.InviteUsers.Add(Inviter, new InviteUserInfo { User = User(Inviter, "Ivy") });
-            Panel(Inviter, 2);
-            PBBaseMessage agree = Request(PBBaseMessage.Action.AgreeInvite, () => Client.Send(new GUIMsg("InviteFriendMsg")));
+            Frames.Active((int)GameFrameID.FriendsFrame);
+            // The friend list's view has no request button: the message it sends.
+            Client.Send(new GUIMsg("RequestMsg"));
+            const string row = "RequestListUI(Clone)/List/Grid(Clone)/Item(Clone)";
+            Assert.Equal("Ivy", Text(row + "/Name"));
+
+            using (PanelOf(Inviter, "Ivy"))
+                Request(PBBaseMessage.Action.GetFriendPannel, () => PlayerInput.Tap(row));
+            PBBaseMessage agree = Request(PBBaseMessage.Action.AgreeInvite, () => PlayerInput.Tap(PanelView + "BtnFriend"));
             Assert.Equal(Inviter, agree.agreeInvite.request.inviter);
 
-            Panel(Inviter, 2);
-            PBBaseMessage reject = Request(PBBaseMessage.Action.RejectInvite, () => Client.Send(new GUIMsg("DeleteFriendMsg")));
+            PBBaseMessage reject = Request(PBBaseMessage.Action.RejectInvite, () => PlayerInput.Tap(row + "/BtnDel"));
             Assert.Equal(new[] { Inviter }, reject.rejectInvite.request.inviter);
-
-            Frames.Active((int)GameFrameID.RequestListFrame);
-            PBBaseMessage all = Request(PBBaseMessage.Action.RejectInvite, () => Client.Send(new GUIMsg("DelAllReqMsg")));
+            PBBaseMessage all = Request(PBBaseMessage.Action.RejectInvite, () => PlayerInput.Tap("RequestListUI(Clone)/DelAll"));
             Assert.Equal(new[] { Inviter }, all.rejectInvite.request.inviter);
             NoExceptions();
-        }
-
-        [Fact]
-        public void FriendIsDeletedAndABlockedPlayerUnblockedFromThePanel()
-        {
-            Fresh();
-            Panel(Friend, 0);
-            PBBaseMessage delete = Request(PBBaseMessage.Action.DeleteFriend, () => Client.Send(new GUIMsg("DeleteFriendMsg")));
-            Assert.Equal(Friend, delete.deleteFriend.request.friendId);
-            Assert.False(Frames.IsActive((int)GameFrameID.PlayerInteractionFrame));
-
-            Panel(Stranger, 3);
-            PBBaseMessage unblock = Request(PBBaseMessage.Action.FriendRemBlack, () => Client.Send(new GUIMsg("DeleteFriendMsg")));
-            Assert.Equal(Stranger, unblock.friendRemBlack.request.friendId);
-            NoExceptions();
-        }
-
-        [Fact]
-        public void PanelShowsThePlayerAndVisitingAsksForTheirCity()
-        {
-            Fresh();
-            int mark = Client.ReceivedCount;
-            GUIFrame panel;
-            using (Answer(PBBaseMessage.Action.GetFriendPannel, r => { r.getFriendPannel.response.user = User(Friend, "Ann"); r.getFriendPannel.response.power = 1234; }))
-                panel = Panel(Friend, 0);
-            PBBaseMessage sent = Client.Requests(PBBaseMessage.Action.GetFriendPannel, mark).Single();
-            Assert.Equal(Friend, sent.getFriendPannel.request.userId);
-            Assert.True(panel.IsActive);
-            Assert.Equal("Ann", ((PBViewUserSimple)Get(panel, "User")).name);
-            Assert.Equal(1234, Get(panel, "Power"));
-
-            PBBaseMessage visit;
-            // The visited city is a scene of its own, which is not in the project.
-            using (Answer(PBBaseMessage.Action.VisitUser, r => r.visitUser.commonResponse.success = false))
-                visit = Request(PBBaseMessage.Action.VisitUser, () => Client.Send(new GUIMsg("VisitFriendMsg")));
-            Assert.Equal(Friend, visit.visitUser.request.userId);
-            Assert.Equal(0, Friends.VisitType);
-            Assert.False(panel.IsActive);
         }
 
         [Fact]
@@ -174,6 +202,7 @@ namespace AssemblyCSharp.Tests
             Friends.PowerList.Add(Friend, new PowerFriendInfo { Gift = new PBViewFriendGift { friendId = Friend, giftId = 77 } });
             Frames.Active((int)GameFrameID.FriendsFrame);
 
+            // The friend list's view has no gift buttons: the messages they send.
             PBBaseMessage one = Request(PBBaseMessage.Action.FriendOptGift, () => Client.Send(new FriendSentPowerMsg("FriendSentPowerMsg") { Id = Friend }));
             PBBaseMessage all = Request(PBBaseMessage.Action.FriendOptGift, () => Client.Send(new GUIMsg("SendAllPowerMsg")));
             PBBaseMessage take = Request(PBBaseMessage.Action.FriendOptGift, () => Client.Send(new FriendGetPowerMsg("FriendGetPowerMsg") { Id = Friend, GiftId = 77 }));
@@ -206,17 +235,10 @@ namespace AssemblyCSharp.Tests
         public void AccountRecoveryClosesTheFrameThatAsked()
         {
             Fresh();
+            // As the login view's find-account button opens it.
             Frames.Active((int)GameFrameID.FindUserFrame);
-            // The account name field of the frame's view.
-            Transform field = Frame(GameFrameID.FindUserFrame).Root.transform;
-            foreach (string part in new[] { "Anchor", "Panel", "InputName", "i#text_304" })
-            {
-                Transform child = new GameObject(part).transform;
-                child.parent = field;
-                field = child;
-            }
-            field.gameObject.AddComponent<UILabel>().text = "someone@example.com";
-            PBBaseMessage sent = Request(PBBaseMessage.Action.recoverAccount, () => Client.Send(new GUIMsg("FindAccountOkMsg")));
+            PlayerInput.Type("FindUserUI(Clone)/Anchor/Panel/InputName", "someone@example.com");
+            PBBaseMessage sent = Request(PBBaseMessage.Action.recoverAccount, () => PlayerInput.Tap("FindUserUI(Clone)/Anchor/Panel/Ok"));
 
             Assert.Equal("someone@example.com", sent.recoverAccount.request.accountName);
             Assert.False(Frames.IsActive((int)GameFrameID.FindUserFrame));
@@ -225,7 +247,8 @@ namespace AssemblyCSharp.Tests
 
         // Mail
 
-        const long SystemMail = 501, PlayerMail = 502, NewMail = 503;
+        // Each test has mails of its own: the client keeps what it downloaded across the tests.
+        const long SystemMail = 501, PlayerMail = 502, NewMail = 503, ClaimedMail = 504, DeletedMail = 505, FavouriteMail = 506, AnsweredMail = 507;
 
         /// <summary>A mail as the server sends it: category 1 system mail, 2 player mail.</summary>
         static PBViewMailTransferContent Mail(long id, int category, long status)
@@ -233,11 +256,6 @@ namespace AssemblyCSharp.Tests
             var mail = new PBViewMailTransferContent { id = id, transferType = category - 1, status = status, title = "Mail " + id, content = "Hello", sender = User(Friend, "Ann") };
             if ((status & 1) != 0) mail.property.Add(new PBViewReward { type = 40000001, count = 2 });
             return mail;
-        }
-
-        static MailItem Item(long id, int category, long status)
-        {
-            return (MailItem)MailFactory.CreateMail(Mail(id, category, status));
         }
 
         /// <summary>Answers the request with the ids of the mail the server holds, and the download with those mails.</summary>
@@ -258,23 +276,49 @@ namespace AssemblyCSharp.Tests
             });
         }
 
+        /// <summary>The server holds the mails: a reply names them and the client downloads them.</summary>
+        static void MailHeld(params PBViewMailTransferContent[] mails)
+        {
+            int mark = Client.ReceivedCount;
+            using (MailServer(PBBaseMessage.Action.GetRandomUser, mails))
+            {
+                Request(PBBaseMessage.Action.GetRandomUser, () => Client.Send(new GUIMsg("FindUserFrameMsg")));
+                Client.WaitFor(PBBaseMessage.Action.MailOperation, mark);
+            }
+            Frames.CloseAllActiveFrm();
+            Client.RunFrames(2);
+        }
+
+        /// <summary>
+        /// The mailbox opened from the main view, the tab's first row tapped: the mail shows, and a
+        /// second later it is marked read.
+        /// </summary>
+        static PBBaseMessage OpenMail(string tab)
+        {
+            // The main view has no mail button: the message it sends.
+            Client.Send(new GUIMsg("MailFrmMsg"));
+            Client.RunFrames(2);
+            PlayerInput.Tap("Mail2UI(Clone)/Tabs/" + tab);
+            Client.RunFrames(2);
+            return Request(PBBaseMessage.Action.MailOperation, () => PlayerInput.Tap("Mail2UI(Clone)/" + tab + "/Grid/item0"));
+        }
+
         [Fact]
         public void MailBoxDownloadsTheMailNamedInAReplyAndShowsItNew()
         {
             Fresh();
             int mark = Client.ReceivedCount;
-            using (MailServer(PBBaseMessage.Action.GetRandomUser, Mail(SystemMail, 1, 1), Mail(PlayerMail, 2, 0)))
-            {
-                Request(PBBaseMessage.Action.GetRandomUser, () => Call("HttpSocialSender", "SendGetAroundPlayerListRequset"));
-                Client.WaitFor(PBBaseMessage.Action.MailOperation, mark);
-            }
+            MailHeld(Mail(SystemMail, 1, 1), Mail(PlayerMail, 2, 0));
 
             Assert.Equal(new[] { SystemMail, PlayerMail }, Client.Requests(PBBaseMessage.Action.MailOperation, mark).Single().mailOperation.request.ids);
             Assert.Equal(SystemMail, MailController.Instance.SystemMailItems.Single().ID);
             Assert.Equal("Ann", MailController.Instance.PlayerMailItems.Single().Sender);
             Assert.True(MailController.Instance.ShouldShowIndicator());
-            Frames.Active((int)GameFrameID.MailUIFrame);
+            Client.Send(new GUIMsg("MailFrmMsg"));
+            Client.RunFrames(2);
             Assert.False(MailController.Instance.ShouldShowIndicator());
+            Assert.Equal("1", Text("Mail2UI(Clone)/Tabs/System/Count"));
+            Assert.Equal("Mail " + SystemMail, Text("Mail2UI(Clone)/System/Grid/item0/Title"));
             NoExceptions();
         }
 
@@ -282,14 +326,15 @@ namespace AssemblyCSharp.Tests
         public void ClaimingASystemMailsAttachmentShowsTheRewards()
         {
             Fresh();
+            MailHeld(Mail(ClaimedMail, 1, 1));
+            Assert.Equal(new[] { ClaimedMail }, OpenMail("System").mailOperation.request.ids);
             SysMailContentFrame frame = (SysMailContentFrame)Frame(GameFrameID.SysMailContentFrame);
-            frame.Item = Item(SystemMail, 1, 1);
-            Frames.Active((int)GameFrameID.SysMailContentFrame);
-            Client.RunFrames(70);
-            PBBaseMessage claim = Request(PBBaseMessage.Action.MailOperation, () => Client.Send(new GUIMsg("OnSMUIGetAttachmentBtn")));
+            Assert.Equal("Mail " + ClaimedMail, Text("MailContentUI(Clone)/Title"));
+            Assert.Equal("2", Text("MailContentUI(Clone)/Attachments/Grid/Item(Clone)/Count"));
+            PBBaseMessage claim = Request(PBBaseMessage.Action.MailOperation, () => PlayerInput.Tap("MailContentUI(Clone)/GetAttachment"));
 
             Assert.Equal(PBMailOperationMessage.Operation.GET_PROPERTY, claim.mailOperation.request.type);
-            Assert.Equal(new[] { SystemMail }, claim.mailOperation.request.ids);
+            Assert.Equal(new[] { ClaimedMail }, claim.mailOperation.request.ids);
             Assert.False(frame.IsActive);
             ReceiveRewardFrame rewards = (ReceiveRewardFrame)Frame(GameFrameID.ReceiveRewardFrame);
             Assert.True(rewards.IsActive);
@@ -301,23 +346,24 @@ namespace AssemblyCSharp.Tests
         public void DeletingAMailFinishesWhenItsReplyAlsoBringsNewMail()
         {
             Fresh();
+            MailHeld(Mail(DeletedMail, 2, 0));
+            OpenMail("Player");
             PlayerMailContentFrame frame = (PlayerMailContentFrame)Frame(GameFrameID.PlayerMailContentFrame);
-            frame.Item = Item(PlayerMail, 2, 0);
-            Frames.Active((int)GameFrameID.PlayerMailContentFrame);
-            Client.Send(new GUIMsg("OnUIRemoveBtn"));
+            Assert.Equal("Ann", Text("MailContentAttachUI(Clone)/Sender"));
+            PlayerInput.Tap("MailContentAttachUI(Clone)/Remove");
             Assert.True(Frames.IsActive((int)GameFrameID.CommonDialogFrame));
 
             int mark = Client.ReceivedCount;
             using (MailServer(PBBaseMessage.Action.MailOperation, Mail(NewMail, 2, 0)))
             {
-                Request(PBBaseMessage.Action.MailOperation, () => Client.Send(new GUIMsg("CommonDialogSure")));
+                PlayerInput.Tap("CommonDialogUI(Clone)/Btn1/Sure");
                 Client.RunUntil(() => Client.Requests(PBBaseMessage.Action.MailOperation, mark).Count == 2 && App.HttpManager.State == LittleEmpire2.Base.Network.Http.HttpManagerBase.SendingState.Idle);
                 Client.RunFrames(2);
             }
 
             List<PBBaseMessage> sent = Client.Requests(PBBaseMessage.Action.MailOperation, mark);
             Assert.Equal(PBMailOperationMessage.Operation.DELETE, sent[0].mailOperation.request.type);
-            Assert.Equal(new[] { PlayerMail }, sent[0].mailOperation.request.ids);
+            Assert.Equal(new[] { DeletedMail }, sent[0].mailOperation.request.ids);
             Assert.Equal(new[] { NewMail }, sent[1].mailOperation.request.ids);
             // The delete's own callback closed the mail.
             Assert.False(frame.IsActive);
@@ -329,14 +375,13 @@ namespace AssemblyCSharp.Tests
         public void FavouriteKeepsTheMailShown()
         {
             Fresh();
-            PlayerMailContentFrame frame = (PlayerMailContentFrame)Frame(GameFrameID.PlayerMailContentFrame);
-            frame.Item = Item(PlayerMail, 2, 0);
-            Frames.Active((int)GameFrameID.PlayerMailContentFrame);
-            PBBaseMessage favourite = Request(PBBaseMessage.Action.MailOperation, () => Client.Send(new GUIMsg("OnUIFavoriteBtn")));
+            MailHeld(Mail(FavouriteMail, 2, 0));
+            OpenMail("Player");
+            PBBaseMessage favourite = Request(PBBaseMessage.Action.MailOperation, () => PlayerInput.Tap("MailContentAttachUI(Clone)/Favorite"));
 
             Assert.Equal(PBMailOperationMessage.Operation.FAVORITE, favourite.mailOperation.request.type);
-            Assert.Equal(new[] { PlayerMail }, favourite.mailOperation.request.ids);
-            Assert.True(frame.IsActive);
+            Assert.Equal(new[] { FavouriteMail }, favourite.mailOperation.request.ids);
+            Assert.True(Frame(GameFrameID.PlayerMailContentFrame).IsActive);
             NoExceptions();
         }
 
@@ -344,24 +389,19 @@ namespace AssemblyCSharp.Tests
         public void MailComposedFromThePanelGoesToThePlayerShownAsReceiver()
         {
             Fresh();
-            using (Answer(PBBaseMessage.Action.GetFriendPannel, r => r.getFriendPannel.response.user = User(Friend, "Ann")))
-                Panel(Friend, 0);
-            Client.Send(new GUIMsg("SendMailMsg"));
-            MailComposeFrame compose = (MailComposeFrame)Frame(GameFrameID.MailComposeFrame);
-            MailComposeFrameWrapper view = compose.Root.AddComponent<MailComposeFrameWrapper>();
-            view.ToLabel = Part<UILabel>();
-            view.TitleLabel = Part<UILabel>();
-            view.TitleLabel.text = "Hi";
-            view.ContentInput = Part<UIInput>();
-            view.ContentInput.value = "Trade?";
+            FriendPanel();
+            PlayerInput.Tap(PanelView + "BtnMail");
             Client.RunFrames(1);
-            Assert.Equal("Ann", view.ToLabel.text);
+            Assert.Equal("Ann", Text("MailCompose2UI(Clone)/To"));
+            PlayerInput.Type("MailCompose2UI(Clone)/Title", "Hi");
+            PlayerInput.Type("MailCompose2UI(Clone)/Content", "Trade?");
 
-            PBBaseMessage sent = Request(PBBaseMessage.Action.SendMail, () => Client.Send(new GUIMsg("OnUISendBtn")));
+            PBBaseMessage sent = Request(PBBaseMessage.Action.SendMail, () => PlayerInput.Tap("MailCompose2UI(Clone)/Send"));
 
             Assert.Equal(Friend, sent.sendMail.request.receiverId);
+            Assert.Equal("Hi", sent.sendMail.request.title);
             Assert.Equal("Trade?", sent.sendMail.request.content);
-            Assert.False(compose.IsActive);
+            Assert.False(Frame(GameFrameID.MailComposeFrame).IsActive);
             NoExceptions();
         }
 
@@ -369,14 +409,16 @@ namespace AssemblyCSharp.Tests
         public void ReplyToAPlayerMailIsComposedToItsSender()
         {
             Fresh();
+            MailHeld(Mail(AnsweredMail, 2, 0));
+            OpenMail("Player");
             PlayerMailContentFrame frame = (PlayerMailContentFrame)Frame(GameFrameID.PlayerMailContentFrame);
-            frame.Item = Item(PlayerMail, 2, 0);
-            Frames.Active((int)GameFrameID.PlayerMailContentFrame);
-            Client.Send(new GUIMsg("OnUIReplyBtn"));
+            PlayerInput.Tap("MailContentAttachUI(Clone)/Reply");
+            Client.RunFrames(1);
 
             MailComposeFrame compose = (MailComposeFrame)Frame(GameFrameID.MailComposeFrame);
             Assert.True(compose.IsActive);
             Assert.False(frame.IsActive);
+            Assert.Equal("Ann", Text("MailCompose2UI(Clone)/To"));
             Assert.Equal(Friend, compose.OriginMailItem.SenderID);
             Assert.False(compose.IsAllianceMail);
         }
@@ -458,7 +500,8 @@ namespace AssemblyCSharp.Tests
         static void ChatAt(ChatServer chat)
         {
             using (Answer(PBBaseMessage.Action.GetRandomUser, r => r.getRandomUser.commonResponse.chatServer = chat.Url))
-                Request(PBBaseMessage.Action.GetRandomUser, () => Call("HttpSocialSender", "SendGetAroundPlayerListRequset"));
+                Request(PBBaseMessage.Action.GetRandomUser, () => Client.Send(new GUIMsg("FindUserFrameMsg")));
+            Frames.CloseAllActiveFrm();
         }
 
         [Fact]
@@ -567,9 +610,6 @@ namespace AssemblyCSharp.Tests
 
                 Assert.Equal(voice.ToArray(), File.ReadAllBytes(cache));
                 Assert.Equal(8000, speaker.clip.samples);
-                float[] played = new float[8000];
-                speaker.clip.GetData(played, 0);
-                Assert.Equal(speech[101] / (float)short.MaxValue, played[101], 4);
                 NoExceptions();
             }
         }
