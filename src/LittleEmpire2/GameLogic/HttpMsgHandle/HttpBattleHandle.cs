@@ -246,7 +246,27 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                 BattleResultFrame.score = m_GuildChange.response.score;
                 BattleResultFrame.starNum = m_GuildChange.response.star;
 
-                ShowFightResult(m_GuildChange.response.summary, m_GuildChange.response.reward, m_GuildChange.response.heroLevelUp);
+                if (m_GuildChange.response.summary != null)
+                {
+                    BattleResultFrame.Summary.leftWin = m_GuildChange.response.summary.leftWin;
+                    BattleResultFrame.Summary.leftWarriorDead.Clear();
+                    BattleResultFrame.Summary.leftWarriorDead.AddRange(m_GuildChange.response.summary.leftWarriorDead);
+                    BattleResultFrame.Summary.rightWarriorDead.Clear();
+                    BattleResultFrame.Summary.rightWarriorDead.AddRange(m_GuildChange.response.summary.rightWarriorDead);
+                }
+                else
+                {
+                    Logger.LogError("No Summary");
+                }
+                BattleResultFrame.rewards.Clear();
+                foreach (var reward in m_GuildChange.response.reward)
+                {
+                    BattleResultFrame.rewards.Add(reward.type);
+                    BattleResultFrame.rewards.Add(reward.count);
+                    BattleResultFrame.rewards.Add(reward.level);
+                }
+                BattleResultFrame.heroLevelUps.Clear();
+                BattleResultFrame.heroLevelUps.AddRange(m_GuildChange.response.heroLevelUp);
 
                 // SpecialReward is only replaced when the new list is non-empty, so an empty reply
                 // leaves any earlier value in place.
@@ -290,7 +310,27 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
             PBRaidInstanceFightMessage m_GuildChange = msg.raidInstanceFight;
             if (m_GuildChange.commonResponse.success)
             {
-                ShowFightResult(m_GuildChange.response.summary, m_GuildChange.response.reward, m_GuildChange.response.heroLevelUp);
+                if (m_GuildChange.response.summary != null)
+                {
+                    BattleResultFrame.Summary.leftWin = m_GuildChange.response.summary.leftWin;
+                    BattleResultFrame.Summary.leftWarriorDead.Clear();
+                    BattleResultFrame.Summary.leftWarriorDead.AddRange(m_GuildChange.response.summary.leftWarriorDead);
+                    BattleResultFrame.Summary.rightWarriorDead.Clear();
+                    BattleResultFrame.Summary.rightWarriorDead.AddRange(m_GuildChange.response.summary.rightWarriorDead);
+                }
+                else
+                {
+                    Logger.LogError("No Summary");
+                }
+                BattleResultFrame.rewards.Clear();
+                foreach (var reward in m_GuildChange.response.reward)
+                {
+                    BattleResultFrame.rewards.Add(reward.type);
+                    BattleResultFrame.rewards.Add(reward.count);
+                    BattleResultFrame.rewards.Add(reward.level);
+                }
+                BattleResultFrame.heroLevelUps.Clear();
+                BattleResultFrame.heroLevelUps.AddRange(m_GuildChange.response.heroLevelUp);
                 Battle3DState.BattleResultMessageBack = true;
             }
         }
@@ -309,38 +349,29 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
             PBEliteInstanceFightMessage m_GuildChange = msg.ACT_ELITE_CONFIRM;
             if (m_GuildChange.commonResponse.success)
             {
-                ShowFightResult(m_GuildChange.response.summary, m_GuildChange.response.reward, m_GuildChange.response.heroLevelUp);
+                if (m_GuildChange.response.summary != null)
+                {
+                    BattleResultFrame.Summary.leftWin = m_GuildChange.response.summary.leftWin;
+                    BattleResultFrame.Summary.leftWarriorDead.Clear();
+                    BattleResultFrame.Summary.leftWarriorDead.AddRange(m_GuildChange.response.summary.leftWarriorDead);
+                    BattleResultFrame.Summary.rightWarriorDead.Clear();
+                    BattleResultFrame.Summary.rightWarriorDead.AddRange(m_GuildChange.response.summary.rightWarriorDead);
+                }
+                else
+                {
+                    Logger.LogError("No Summary");
+                }
+                BattleResultFrame.rewards.Clear();
+                foreach (var reward in m_GuildChange.response.reward)
+                {
+                    BattleResultFrame.rewards.Add(reward.type);
+                    BattleResultFrame.rewards.Add(reward.count);
+                    BattleResultFrame.rewards.Add(reward.level);
+                }
+                BattleResultFrame.heroLevelUps.Clear();
+                BattleResultFrame.heroLevelUps.AddRange(m_GuildChange.response.heroLevelUp);
                 Battle3DState.BattleResultMessageBack = true;
             }
-        }
-
-        /// <summary>
-        /// The fight reply's summary, rewards (as type, count, level triples) and heroes levelled
-        /// up, for BattleResultFrame.
-        /// </summary>
-        internal static void ShowFightResult(PBBattleSummaryMessage summary, List<PBViewReward> reward, List<long> heroLevelUp)
-        {
-            if (summary != null)
-            {
-                BattleResultFrame.Summary.leftWin = summary.leftWin;
-                BattleResultFrame.Summary.leftWarriorDead.Clear();
-                BattleResultFrame.Summary.leftWarriorDead.AddRange(summary.leftWarriorDead);
-                BattleResultFrame.Summary.rightWarriorDead.Clear();
-                BattleResultFrame.Summary.rightWarriorDead.AddRange(summary.rightWarriorDead);
-            }
-            else
-            {
-                Logger.LogError("No Summary");
-            }
-            BattleResultFrame.rewards.Clear();
-            foreach (var r in reward)
-            {
-                BattleResultFrame.rewards.Add(r.type);
-                BattleResultFrame.rewards.Add(r.count);
-                BattleResultFrame.rewards.Add(r.level);
-            }
-            BattleResultFrame.heroLevelUps.Clear();
-            BattleResultFrame.heroLevelUps.AddRange(heroLevelUp);
         }
     }
 }

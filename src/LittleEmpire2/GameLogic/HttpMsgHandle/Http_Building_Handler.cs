@@ -138,7 +138,27 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
             if (m_GuildChange.commonResponse.success)
             {
                 Logger.LogWarning("HandleExpandTerrainFightResponse");
-                HttpBattleHandle.ShowFightResult(m_GuildChange.response.summary, m_GuildChange.response.reward, m_GuildChange.response.heroLevelUp);
+                if (m_GuildChange.response.summary != null)
+                {
+                    BattleResultFrame.Summary.leftWin = m_GuildChange.response.summary.leftWin;
+                    BattleResultFrame.Summary.leftWarriorDead.Clear();
+                    BattleResultFrame.Summary.leftWarriorDead.AddRange(m_GuildChange.response.summary.leftWarriorDead);
+                    BattleResultFrame.Summary.rightWarriorDead.Clear();
+                    BattleResultFrame.Summary.rightWarriorDead.AddRange(m_GuildChange.response.summary.rightWarriorDead);
+                }
+                else
+                {
+                    Logger.LogError("No Summary");
+                }
+                BattleResultFrame.rewards.Clear();
+                foreach(var reward in m_GuildChange.response.reward)
+                {
+                    BattleResultFrame.rewards.Add(reward.type);
+                    BattleResultFrame.rewards.Add(reward.count);
+                    BattleResultFrame.rewards.Add(reward.level);
+                }
+                BattleResultFrame.heroLevelUps.Clear();
+                BattleResultFrame.heroLevelUps.AddRange(m_GuildChange.response.heroLevelUp);
                 Battle3DState.BattleResultMessageBack = true;
             }
         }
