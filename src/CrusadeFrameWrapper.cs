@@ -301,11 +301,10 @@ public class CrusadeFrameWrapper : MonoBehaviour {
 		PBViewCrusade info = ds.ViewUser.crusade;
 		// The info == null branch can't be reached after the check above, so the tab depends only
 		// on whether stage is 0.
-		// Castle tab 1 lists the soldiers at home, tab 6 the crusade's soldiers.
 		if (info == null || info.currentStage == 0)
-			CastleFrame.Instance.CurrentTab = 1;
+			CastleFrame.Instance.CurrentTab = (int)ArmyType.RegularArmy;
 		else
-			CastleFrame.Instance.CurrentTab = 6;
+			CastleFrame.Instance.CurrentTab = (int)ArmyType.CrusadeArmy;
 		App.Game.GUIFrameMgr.Active((int)((int)GameFrameID.CastleFrame));
 	}
 	

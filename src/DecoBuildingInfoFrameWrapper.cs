@@ -8,6 +8,7 @@ using LittleEmpire2.GameLogic.UI;
 using LittleEmpire2.GameLogic.UI.Utils;
 using LittleEmpire2.Base.Util;
 using LittleEmpire2.UnityEx;
+using LittleEmpire2.Core;
 
 
 /// <summary>
@@ -241,14 +242,14 @@ public class DecoBuildingInfoFrameWrapper : UnityEngine.MonoBehaviour
         }
         else if (dataComp.BuildingData.type == (int)GlobalType.Goldmine)//黄金矿
         {
-            if (dataComp.BuildingData.status == 0)//工作中
+            if (dataComp.BuildingData.status == SConstants.BuildingStatus.Normal)//工作中
             {
                 RefreshGoldUI();
             }
         }
         else if (dataComp.BuildingData.type == (int)GlobalType.Residence)//居住
         {
-            if (dataComp.BuildingData.status == 0)//工作中
+            if (dataComp.BuildingData.status == SConstants.BuildingStatus.Normal)//工作中
             {
                 RefreshResidenceUI();
             }
@@ -258,11 +259,11 @@ public class DecoBuildingInfoFrameWrapper : UnityEngine.MonoBehaviour
         {
             // An idle camp (normal status) shows the idle section; a camp that is producing lists
             // its queue.
-            if (dataComp.BuildingData.status == 0)//工作中
+            if (dataComp.BuildingData.status == SConstants.BuildingStatus.Normal)//工作中
             {
                 RefreshIdleUI();
             }
-            else if (dataComp.BuildingData.status == 2)
+            else if (dataComp.BuildingData.status == SConstants.BuildingStatus.Produce)
             {
                 RefreshSoldierUI();
             }
@@ -270,11 +271,11 @@ public class DecoBuildingInfoFrameWrapper : UnityEngine.MonoBehaviour
         else if (dataComp.BuildingData.type == (int)GlobalType.TrainingInstitute || 
             dataComp.BuildingData.type==(int)GlobalType.Knowledgetrees)//步兵营突破 骑兵营突破
         {
-            if (dataComp.BuildingData.status == 0)//工作中
+            if (dataComp.BuildingData.status == SConstants.BuildingStatus.Normal)//工作中
             {
                 RefreshIdleUI();
             }
-            else if (dataComp.BuildingData.status == 2)
+            else if (dataComp.BuildingData.status == SConstants.BuildingStatus.Produce)
             {
                 RefreshSoldierUpgradeUI();
             }

@@ -561,7 +561,7 @@ public class ServerPartyTaskItem : MonoBehaviour
                         // preferred. Failing that, any altar not yet finished is used. The
                         // indicator is added to whichever one is found. If neither kind exists,
                         // nothing is marked but the event panel still closes.
-                        var finishedBuilding = buildingList.Find(e => e.status == 0 && e.timeLeft == 0);
+                        var finishedBuilding = buildingList.Find(e => e.status == LittleEmpire2.Core.SConstants.BuildingStatus.Normal && e.timeLeft == 0);
                         if (finishedBuilding != null)
                         {
                             var obj2 = LittleEmpire2.App.Game.LogicSceneMgr.GetObjByServerId(finishedBuilding.key);
@@ -569,7 +569,7 @@ public class ServerPartyTaskItem : MonoBehaviour
                         }
                         else
                         {
-                            finishedBuilding = buildingList.Find(e => e.status != 0);
+                            finishedBuilding = buildingList.Find(e => e.status != LittleEmpire2.Core.SConstants.BuildingStatus.Normal);
                             if (finishedBuilding != null)
                             {
                                 var obj2 = LittleEmpire2.App.Game.LogicSceneMgr.GetObjByServerId(finishedBuilding.key);

@@ -388,7 +388,7 @@ namespace LittleEmpire2.GameLogic.Adventure
             if (IsButtonResponsable())
             {
                 Logger.Log("Main Task Button clicked.");
-                TaskListFrame.Instance.Category = 1;
+                TaskListFrame.Instance.Category = (int)TaskInfo.TASK_TYPE.MAIN_TASK;
                 App.Game.GUIFrameMgr.Active((int)GameFrameID.TaskListFrame);
                 App.SoundMgr.Play(AudioResources.clickbutton, false, false, 1f);
             }
@@ -403,7 +403,7 @@ namespace LittleEmpire2.GameLogic.Adventure
                 int dailyTaskOpenLevel = App.Game.ConfigureMgr.Cfg.globalConf.dailyTaskOpenLevel;
                 if (userData.ViewUser.level >= dailyTaskOpenLevel)
                 {
-                    TaskListFrame.Instance.Category = 2;
+                    TaskListFrame.Instance.Category = (int)TaskInfo.TASK_TYPE.DAILY_TASK;
                     App.Game.GUIFrameMgr.Active((int)GameFrameID.TaskListFrame);
                     App.SoundMgr.Play(AudioResources.clickbutton, false, false, 1f);
                 }

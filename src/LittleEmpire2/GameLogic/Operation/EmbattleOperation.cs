@@ -7,6 +7,7 @@ using LittleEmpire2.Base;
 using LittleEmpire2.Base.InputManager;
 using LittleEmpire2.Base.Sound;
 using LittleEmpire2.Base.Util;
+using LittleEmpire2.Core;
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.GameState;
 using LittleEmpire2.GameLogic.LogicObjs;
@@ -525,8 +526,8 @@ namespace LittleEmpire2.GameLogic.Operation
             // field.
             if (App.Game.NewbieGuideMgr.ActiveNewbieGuide != null)
             {
-                if (App.Game.NewbieGuideMgr.ActiveNewbieGuide.PassType == 3 && BattleMainFrame.CurrentHeroInBattleCount() == 1
-                    && App.Game.NewbieGuideMgr.CurNbListGid == 1)
+                if (App.Game.NewbieGuideMgr.ActiveNewbieGuide.PassType == (int)ENewbieGuidePassType.ENEWBIE_BATTLE_PUT_HERO && BattleMainFrame.CurrentHeroInBattleCount() == 1
+                    && App.Game.NewbieGuideMgr.CurNbListGid == Config_Newbie_Guide_List.All_Newbie_Guide_List)
                 {
                     App.Game.NewbieGuideMgr.NextStep();
                 }

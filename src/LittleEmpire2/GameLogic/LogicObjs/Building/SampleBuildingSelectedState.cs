@@ -154,16 +154,16 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
             }
             switch (dataComp.BuildingData.status)
             {
-                case 0:
+                case LittleEmpire2.Core.SConstants.BuildingStatus.Normal:
                     selectMenu.ShowNormalSelect();
                     break;
-                case 1:
+                case LittleEmpire2.Core.SConstants.BuildingStatus.Construct:
                     selectMenu.ShowConstructSelect();
                     break;
-                case 2:
+                case LittleEmpire2.Core.SConstants.BuildingStatus.Produce:
                     selectMenu.ShowProduceSelect();
                     break;
-                case 4:
+                case LittleEmpire2.Core.SConstants.BuildingStatus.Upgrade:
                     selectMenu.ShowUpgradeSelect();
                     break;
             }

@@ -2,6 +2,7 @@ using LittleEmpire2.Base;
 using LittleEmpire2.Base.Util;
 using LittleEmpire2.GameLogic.LogicObjs;
 using UnityEngine;
+using LittleEmpire2.Core;
 
 namespace LittleEmpire2.GameLogic.LogicObjs.Building
 {
@@ -22,7 +23,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
             set
             {
                 valid = value;
-                dataComp.ShowGround(valid ? 1 : 2);
+                dataComp.ShowGround(valid ? DynamicTileMapComp.Valid : DynamicTileMapComp.Invalid);
             }
         }
 
@@ -35,7 +36,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
         {
             dataComp = Mgr.Owner.GetComp(LogicObjCompID.COMPID_BUILDINGDATA) as SampleBuildingDataComp;
             // Starts out as valid. IsValid is then expected to be set as the building moves.
-            dataComp.ShowGround(1);
+            dataComp.ShowGround(DynamicTileMapComp.Valid);
 
             Mgr.Owner.EnableComp(LogicObjCompID.COMPID_BUILDSELEFFECT, true);
             Mgr.Owner.EnableComp(LogicObjCompID.COMPID_BUILDINDICATOR, true);
