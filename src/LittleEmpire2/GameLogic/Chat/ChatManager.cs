@@ -1,8 +1,7 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.IO;
-using System.Threading;
-using System.Threading.Tasks;
 using com.zenmera.ralrorex;
 using com.zenmera.ralrorexserver.proto.chat;
 using LittleEmpire2.GameLogic.DataSystem;
@@ -14,15 +13,14 @@ namespace LittleEmpire2.GameLogic.Chat
     /// <summary>
     /// The chat client. The game server names the chat server (the cross arena has its own); after
     /// the game login the client logs in there and enters the chat. Requests go to the chat server
-    /// as length-prefixed PBChatBaseMessage over HTTP, each with its own request ID; the answers are
-    /// read on a worker thread and handed to MessageDistributor, so their listeners post to the
-    /// main thread. A request that fails closes the connection.
+    /// as length-prefixed PBChatBaseMessage over HTTP, each with its own request ID; like the game's
+    /// own HTTP client, a request is checked once a frame on the game's thread (a coroutine of the
+    /// MainThreadExecutor) and its answers are handed to MessageDistributor. A request that fails
+    /// closes the connection.
     /// </summary>
     public class ChatManager
     {
         private static ChatManager instance;
-
-        private const int WaitStepMilliseconds = 20;
 
         private readonly DataModelSerializer serializer = new DataModelSerializer();
         private string serverUrl;
@@ -133,13 +131,6 @@ namespace LittleEmpire2.GameLogic.Chat
                 Log("No chat server or no game login yet.");
                 return;
             }
-            // The listeners of the answers post to the main thread through it.
-            if (MainThreadExecutor.Instance == null)
-            {
-                GameObject executor = new GameObject("MainThreadExecutor");
-                UnityEngine.Object.DontDestroyOnLoad(executor);
-                executor.AddComponent<MainThreadExecutor>();
-            }
             PBChatBaseMessage login = new PBChatBaseMessage { action = PBChatBaseMessage.Action.LOGIN };
             login.login = new PBChatLoginMessage { commonRequest = NewCommonRequest(), request = new PBChatLoginMessage.PBRequest() };
             login.login.request.token = DataSysUser.Token;
@@ -151,7 +142,7 @@ namespace LittleEmpire2.GameLogic.Chat
 
         private PBChatCommonRequest NewCommonRequest()
         {
-            return new PBChatCommonRequest { id = Interlocked.Increment(ref lastRequestID) };
+            return new PBChatCommonRequest { id = ++lastRequestID };
         }
 
         private void Send(params PBChatBaseMessage[] messages)
@@ -170,23 +161,30 @@ namespace LittleEmpire2.GameLogic.Chat
                 }
                 body = stream.ToArray();
             }
+            // The executor runs the wait; the listeners of the answers post to it as well.
+            if (MainThreadExecutor.Instance == null)
+            {
+                GameObject executor = new GameObject("MainThreadExecutor");
+                UnityEngine.Object.DontDestroyOnLoad(executor);
+                executor.AddComponent<MainThreadExecutor>();
+            }
             HTTP.Request request = new HTTP.Request("POST", serverUrl, body);
             request.Send();
-            Task.Run(() => Receive(request));
+            MainThreadExecutor.Instance.StartCoroutine(Receive(request));
         }
 
-        private void Receive(HTTP.Request request)
+        private IEnumerator Receive(HTTP.Request request)
         {
             while (!request.isDone)
             {
-                Thread.Sleep(WaitStepMilliseconds);
+                yield return null;
             }
             if (request.exception != null || request.response == null || request.response.status != 200)
             {
                 Log("Chat request failed: " + (request.exception != null ? request.exception.Message : (request.response == null ? "no response" : "HTTP " + request.response.status)));
                 loggedIn = false;
                 MessageDistributor.Instance.CloseConnection();
-                return;
+                yield break;
             }
             List<PBChatBaseMessage> answers = new List<PBChatBaseMessage>();
             try
@@ -199,7 +197,7 @@ namespace LittleEmpire2.GameLogic.Chat
             catch (Exception e)
             {
                 Log("Bad chat answer: " + e.Message);
-                return;
+                yield break;
             }
             foreach (PBChatBaseMessage answer in answers)
             {
@@ -221,30 +219,19 @@ namespace LittleEmpire2.GameLogic.Chat
         }
 
         /// <summary>
-        /// Keeps the received lines in DataSysTalk, on the main thread where the talk frame reads
-        /// them; the listeners' own posts come after.
+        /// Keeps the received lines in DataSysTalk, where the talk frame reads them, before the
+        /// listeners hear of them.
         /// </summary>
         private static void StoreMessages(List<PBChatViewMessage.PBMessage> messages)
         {
-            Action store = () =>
+            DataSysTalk talk = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_TALK) as DataSysTalk;
+            if (talk == null)
             {
-                DataSysTalk talk = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_TALK) as DataSysTalk;
-                if (talk == null)
-                {
-                    return;
-                }
-                foreach (PBChatViewMessage.PBMessage m in messages)
-                {
-                    talk.AddOrUpdateInfo(new TalkItemInfo { Msg = m, MsgId = m.id });
-                }
-            };
-            if (MainThreadExecutor.Instance != null)
-            {
-                MainThreadExecutor.Instance.PostExecution(store);
+                return;
             }
-            else
+            foreach (PBChatViewMessage.PBMessage m in messages)
             {
-                store();
+                talk.AddOrUpdateInfo(new TalkItemInfo { Msg = m, MsgId = m.id });
             }
         }
     }
