@@ -247,7 +247,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandler
             }
             else
             {
-                // Failures go to the common error display with the Discard direction.
+                // Failures go to the common error display.
                 UICommon.ShowNetErrorCode(pb.commonResponse);
                 Logger.Log("HandleGetActivityRewardResponse Error");
             }

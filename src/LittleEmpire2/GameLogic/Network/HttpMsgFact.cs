@@ -53,7 +53,7 @@ namespace LittleEmpire2.GameLogic.NetWork
             FactCenter(PBBaseMessage.Action.ChangePassword, Http_Login_Handle.HandleChangePasswordRequest, mgr);
 
             FactCenter(PBBaseMessage.Action.SetName, Http_Login_Handle.HandleSetNameRequest, mgr);
-            // Renaming with mojo is its own action, distinct from ACT_SETNAME, and needs its own
+            // Renaming with mojo is its own action, distinct from SetName, and needs its own
             // line.
             FactCenter(PBBaseMessage.Action.SetNameUseMojo, Http_Login_Handle.HandleSetNameUseMojoRequest, mgr);
 
@@ -74,8 +74,8 @@ namespace LittleEmpire2.GameLogic.NetWork
             FactCenter(PBBaseMessage.Action.VisitArmyLayout, Http_HeroManagemnet_Handle.HandleVisitArmyLayeroutResponse, mgr);
             FactCenter(PBBaseMessage.Action.VisitArmyDetail, Http_HeroManagemnet_Handle.HandleVisitArmyDetailResponse, mgr);
             FactCenter(PBBaseMessage.Action.EnhanceHeroSkill, Http_HeroManagemnet_Handle.HandlePBEnhanceHeroSkillMessage, mgr);
-            // ACT_RECRUIT_NIGHT_MAN is handled by the hero handler. The shop variant,
-            // ACT_SHOP_RECRUIT_NIGHT_EXCHANGE, is registered separately further down.
+            // MysterySummon is handled by the hero handler. The shop variant,
+            // ActivityRecuite, is registered separately further down.
             FactCenter(PBBaseMessage.Action.MysterySummon, Http_HeroManagemnet_Handle.HandleMysteryRecuritResponse, mgr);
             FactCenter(PBBaseMessage.Action.EnhanceHeroAllEquip, Http_HeroManagemnet_Handle.HandlePBEnhanceHeroAllEquipMessage, mgr);
 

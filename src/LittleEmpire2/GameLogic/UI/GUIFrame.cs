@@ -41,11 +41,6 @@ namespace LittleEmpire2.GameLogic.UI
             get { return id; }
         }
 
-        public int GetID()
-        {
-            return id;
-        }
-
         /// <summary>
         /// Null until the frame first opens, and again once its view is destroyed after closing.
         /// </summary>
