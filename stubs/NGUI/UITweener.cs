@@ -1,7 +1,8 @@
 // Stand-in for NGUI's UITweener: the base of the tweens. A tween moves its value from `from` to
 // `to` over `duration` seconds (after `delay`), once, looping or ping-ponging, on each Update
 // while enabled; played forward or back, and when a Once tween reaches its end it disables
-// itself and runs onFinished with UITweener.current set to it.
+// itself and runs onFinished with UITweener.current set to it, and sends callWhenFinished (the
+// tween as its value) to eventReceiver.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -22,6 +23,9 @@ public abstract class UITweener : MonoBehaviour
     /// <summary>Tells the tweens of one object apart.</summary>
     public int tweenGroup;
     public List<EventDelegate> onFinished = new List<EventDelegate>();
+    /// <summary>NGUI's older finish call: the message sent to eventReceiver when a Once tween ends.</summary>
+    public GameObject eventReceiver;
+    public string callWhenFinished;
 
     bool mStarted;
     float mStartTime;
@@ -64,6 +68,7 @@ public abstract class UITweener : MonoBehaviour
             UITweener before = current;
             current = this;
             EventDelegate.Execute(onFinished);
+            if (eventReceiver != null && !string.IsNullOrEmpty(callWhenFinished)) eventReceiver.SendMessage(callWhenFinished, this, SendMessageOptions.DontRequireReceiver);
             current = before;
         }
         else Sample(mFactor, false);

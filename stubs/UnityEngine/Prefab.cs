@@ -8,7 +8,8 @@
 // Vector3, Color and other structs as arrays of their numbers, arrays and lists as arrays,
 // [Serializable] classes as objects, and references: {"path": "Progress/Bar"} an object of this
 // prefab by its path below the root ("" the root), with "type": "UISprite" to name a component of
-// it (else the field's type picks it), and {"prefab": "Name"} another prefab.
+// it (else the field's type picks it), {"prefab": "Name"} another prefab, and {"asset": "Name"}
+// a blank asset (art: a font, a texture) of the field's type.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -75,6 +76,8 @@ namespace UnityEngine
             if (v.ValueKind == JsonValueKind.Null) return null;
             if (typeof(Object).IsAssignableFrom(t))
             {
+                // Art the project does not hold: a blank asset of the field's type.
+                if (v.TryGetProperty("asset", out JsonElement asset)) { Object blank = (Object)Activator.CreateInstance(t, true); blank.name = asset.GetString(); return blank; }
                 GameObject go = v.TryGetProperty("prefab", out JsonElement prefab)
                     ? Resources.Load(prefab.GetString(), typeof(GameObject)) as GameObject
                     : root.transform.Find(v.GetProperty("path").GetString())?.gameObject;

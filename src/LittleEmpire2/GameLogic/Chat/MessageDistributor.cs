@@ -4,8 +4,8 @@ using com.zenmera.ralrorexserver.proto.chat;
 namespace LittleEmpire2.GameLogic.Chat
 {
     /// <summary>
-    /// Hands the chat server's answers to their listeners by kind. ChatManager reads the answers on
-    /// a worker thread, so the listeners are called there.
+    /// Hands the chat server's answers to their listeners by kind, on the game's thread, as
+    /// ChatManager reads them.
     /// </summary>
     public class MessageDistributor
     {

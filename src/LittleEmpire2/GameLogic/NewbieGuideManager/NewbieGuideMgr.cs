@@ -4,6 +4,12 @@ using UnityEngine;
 using LittleEmpire2.GameLogic.GameState;
 namespace LittleEmpire2.GameLogic.NewbieGuideManager {
     public class NewbieGuideMgr {
+        /// <summary>
+        /// Keys of the weak hints (WeakNgDic, SetWeakNewbieguide).
+        /// </summary>
+        public static class ViewNewbie {
+            public const int StaminaNear2LevelupTask = 4;
+        }
         public NewbieGuide ActiveNewbieGuide;
         public System.Collections.Generic.List<NewbieGuide> CurNbList;
         public int CurNbListGid;
