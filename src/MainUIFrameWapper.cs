@@ -568,11 +568,11 @@ public class MainUIFrameWapper : MonoBehaviour
         // switched off otherwise.
         if (dataSysTaskList.TaskDic.ContainsKey(71003028) && dataSysTaskList.TaskDic[71003028].Task.status == 0)
         {
-            App.Game.NewbieGuideMgr.SetWeakNewbieguide(4, true);
+            App.Game.NewbieGuideMgr.SetWeakNewbieguide(LittleEmpire2.GameLogic.NewbieGuideManager.NewbieGuideMgr.ViewNewbie.StaminaNear2LevelupTask, true);
         }
         else
         {
-            App.Game.NewbieGuideMgr.SetWeakNewbieguide(4, false);
+            App.Game.NewbieGuideMgr.SetWeakNewbieguide(LittleEmpire2.GameLogic.NewbieGuideManager.NewbieGuideMgr.ViewNewbie.StaminaNear2LevelupTask, false);
         }
     }
 
