@@ -557,8 +557,8 @@ namespace AssemblyCSharp.Tests
                 talk.IsForbidden = false;
                 Frames.Active((int)GameFrameID.TalkFrame);
                 TalkFrameWrapper view = Frame(GameFrameID.TalkFrame).Root.GetComponent<TalkFrameWrapper>();
-                view.Inp.value = "Hello all";
-                view.OnSend();
+                PlayerInput.Type("TalkUI(Clone)/Input", "Hello all");
+                PlayerInput.Tap("TalkUI(Clone)/BtnSend");
                 Client.RunUntil(() => chat.Of(PBChatBaseMessage.Action.SEND).Count == 1 && view.GetComponentsInChildren<TalkVoiceItem>().Any(row => row.Text.text == "Hello all"));
 
                 PBChatViewMessage.PBMessage sent = chat.Of(PBChatBaseMessage.Action.SEND).Single().send.request.message;
@@ -566,6 +566,7 @@ namespace AssemblyCSharp.Tests
                 Assert.Equal(PBChatViewMessage.RoomType.WORLD, sent.roomType);
                 Assert.True(talk.IsForbidden);
                 Assert.Equal(string.Empty, view.Inp.value);
+                Assert.Equal("Hello all", view.GetComponentsInChildren<TalkVoiceItem>().Single(row => row.Text.text == "Hello all").Text.text);
                 NoExceptions();
             }
         }
@@ -604,7 +605,7 @@ namespace AssemblyCSharp.Tests
                 TalkVoiceItem row = null;
                 Client.RunUntil(() => (row = view.GetComponentsInChildren<TalkVoiceItem>().FirstOrDefault(r => r.Dur.text == "1s")) != null);
 
-                row.OnClickVoice();
+                PlayerInput.Tap("TalkUI(Clone)/List/Grid/" + row.name + "/Voice");
                 AudioSource speaker = view.GetComponent<AudioSource>();
                 Client.RunUntil(() => speaker.isPlaying);
 
@@ -612,6 +613,30 @@ namespace AssemblyCSharp.Tests
                 Assert.Equal(8000, speaker.clip.samples);
                 NoExceptions();
             }
+        }
+    
+        [Fact]
+        public void SpeakerTestRecordsAndShowsTheSizes()
+        {
+            Fresh();
+            Frames.Active((int)GameFrameID.TalkFrame);
+            // Speaking instead of typing shows the speak button.
+            PlayerInput.Tap("TalkUI(Clone)/TextFlag");
+            PlayerInput.Tap("TalkUI(Clone)/BtnSpeak");
+            Assert.True(Frame(GameFrameID.SpeakerTestFrame).IsActive);
+            string saved = Path.Combine(Application.persistentDataPath, "voice.wav");
+            File.Delete(saved);
+
+            PlayerInput.Tap("SpeakerTest(Clone)/Record");
+            Assert.True(GameObject.Find("/SpeakerTest(Clone)/Record/Pressed") != null);
+            PlayerInput.Tap("SpeakerTest(Clone)/Stop");
+
+            // Ten seconds at 8 kHz, as 4-byte samples.
+            Assert.StartsWith("Raw Size: 312KB", Text("SpeakerTest(Clone)/Info"));
+            Assert.True(File.Exists(saved));
+            PlayerInput.Tap("SpeakerTest(Clone)/Close");
+            PlayerInput.Tap("TalkUI(Clone)/SpeakFlag");
+            NoExceptions();
         }
     }
 }
