@@ -100,6 +100,7 @@ public class AllianceCreateFrameWrapper : MonoBehaviour
 
 	private void OpenIconChooseUI()
 	{
+		AllianceIconChooseFrame.OpenType = 0;
 		App.Game.GUIFrameMgr.Active(502);
 	}
 
