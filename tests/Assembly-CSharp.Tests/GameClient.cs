@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -9,6 +10,7 @@ using System.Runtime.CompilerServices;
 using System.Threading;
 using LittleEmpire2;
 using LittleEmpire2.Base.Network.Http;
+using LittleEmpire2.Base.ResMgr;
 using LittleEmpire2.Deployment;
 using LittleEmpire2.GameLogic.GameState;
 using LittleEmpire2.GameLogic.UI;
@@ -25,9 +27,9 @@ namespace AssemblyCSharp.Tests
     /// <summary>
     /// The program as the player starts it, in this process, with the game server's stand-in
     /// answering on this machine: started once and logged in with the quick login, then left in the
-    /// city state, whose scene is not in the project. The city's frames are built as
-    /// BuildingState.InitGUI builds them, so the jobs behind the scene run from their frames'
-    /// messages on. The tests share it (the program lives in static state).
+    /// city state, whose scene is not in the project: blank objects stand in for the scene's, so
+    /// that the state's own Enter builds the city (its camera, frames, terrain, pathfinding and the
+    /// player's buildings). The tests share it (the program lives in static state).
     /// </summary>
     public sealed class GameClient
     {
@@ -65,18 +67,94 @@ namespace AssemblyCSharp.Tests
                 if (type == LogType.Exception || (type == LogType.Error && text.Contains("Exception: "))) Exceptions.Add(text);
             };
 
-            Main main = new GameObject("Main").AddComponent<Main>();
+            new GameObject("Main").AddComponent<Main>();
             RunUntil(() => App.Instance != null && App.Game.GameStateMgr.ActiveState is LoginState && App.Game.GUIFrameMgr.IsActive(100), 20);
+            CityScene();
             Send(new GUIMsg("QuickLogin"));
             RunUntil(() => App.Game.GameStateMgr.ActiveState is BuildingState, 20);
-            // BuildingState.Enter stops at its first lookup of the city scene's objects; the frames
-            // it would build next are built as its InitGUI builds them. Main quits on that error
-            // (after a while, and when the server has its report): with the scene it would not.
-            main.CancelInvoke("ForceQuitOnError");
-            LittleEmpire2.GameLogic.HttpMsgHandle.HttpErrorReportHandler.ReportCallback = null;
-            Exceptions.Clear();
-            typeof(BuildingState).GetMethod("InitGUI", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(App.Game.GameStateMgr.ActiveState, null);
             RunFrames(2);
+        }
+
+        /// <summary>
+        /// The city scene's objects (the engine scene "zhucheng" is not in the project): blank, by
+        /// the names and paths that BuildingState.Enter and its steps find, with the components they
+        /// read. Kept across the scene loads, as the loaded scene would hold them.
+        /// </summary>
+        void CityScene()
+        {
+            GameObject scene = new GameObject("ROOT");
+            UnityEngine.Object.DontDestroyOnLoad(scene);
+            GameObject camera = SceneObject(scene, "Main Camera");
+            camera.tag = "MainCamera";
+            camera.AddComponent<Camera>();
+            SceneObject(scene, "TempCamera");
+            SceneObject(scene, "root/zhucheng");
+            SceneObject(scene, "root/APath/GlobalPanel");
+            GameObject path = SceneObject(scene, "root/APath");
+            path.AddComponent<AstarPath>();
+            path.AddComponent<PathfindingManager>();
+            foreach (string name in new[] { "battle_anchor", "battle_island", "ocean" }) SceneObject(scene, "other/" + name);
+            SceneObject(scene, "env");
+            // The art the bundles would give the city (they are not served here): blank models and
+            // textures of the buildings, of the heroes and soldiers, of the workers walking the
+            // city, and the buildings' ground.
+            foreach (config.PBBuildingConf building in Server.Conf.buildingConf)
+                foreach (config.PBBuildingUpgradeConf level in building.upgradeConf)
+                {
+                    if (!ArtCache.Contains(level.model + ".prefab")) Art(level.model + ".prefab").AddComponent<MeshRenderer>().sharedMaterial = new Material((Shader)null);
+                    ArtCache[level.texture + ".png"] = new Texture2D();
+                    ArtCache[level.texture + "_lm.png"] = new Texture2D();
+                }
+            foreach (config.PBWarriorItemConf warrior in Server.Conf.newWarriorConf.warriors)
+            {
+                GameObject model = Art(warrior.model + ".prefab");
+                model.AddComponent<SkinnedMeshRenderer>().sharedMaterial = new Material((Shader)null);
+                model.AddComponent<Animator>();
+                ArtCache[warrior.texture + ".png"] = new Texture2D { name = warrior.texture };
+            }
+            foreach (string worker in new[] { "NewWorker1", "NewWorker2" })
+            {
+                GameObject model = Art(worker);
+                model.AddComponent<SkinnedMeshRenderer>().sharedMaterial = new Material((Shader)null);
+                model.AddComponent<Animator>();
+            }
+            Art("BuildingGroundPrefab").AddComponent<MeshRenderer>().sharedMaterial = new Material((Shader)null);
+        }
+
+        /// <summary>The assets the bundles have given (BundleMgr2's cache).</summary>
+        public static IDictionary ArtCache
+        {
+            get
+            {
+                const BindingFlags hidden = BindingFlags.Instance | BindingFlags.NonPublic;
+                object bundles = typeof(ResourceMgr).GetField("bundleMgr", hidden).GetValue(App.ResourceMgr);
+                return (IDictionary)bundles.GetType().GetField("bundleAssets", hidden).GetValue(bundles);
+            }
+        }
+
+        /// <summary>A blank model in the bundles' cache under the name.</summary>
+        public static GameObject Art(string name)
+        {
+            GameObject model = new GameObject(name);
+            ArtCache[name] = model;
+            return model;
+        }
+
+        /// <summary>The object at the path under the root, made with those on the way where missing.</summary>
+        static GameObject SceneObject(GameObject root, string path)
+        {
+            Transform at = root.transform;
+            foreach (string name in path.Split('/'))
+            {
+                Transform child = at.Find(name);
+                if (child == null)
+                {
+                    child = new GameObject(name).transform;
+                    child.parent = at;
+                }
+                at = child;
+            }
+            return at.gameObject;
         }
 
         static int FreePort()
