@@ -1054,7 +1054,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                 // see the complete state.
                 dsUser.TriggerChangeEvent();
 
-                App.Game.EventMgr.SendEvent(new NorGameEvent("UpdateHeroToBattleIndicator"));
+                App.Game.EventMgr.SendEvent(new NorGameEvent(EventID.UpdateHeroToBattleIndicator));
 
                 if (response.city.arenaOpps != null && response.city.arenaOpps.Count > 0)
                 {
