@@ -472,14 +472,6 @@ namespace AssemblyCSharp.Tests
         {
             InAlliance();
             BuildingState city = (BuildingState)App.Game.GameStateMgr.ActiveState;
-            if (App.Game.LogicSceneMgr.Camera.CameraAI == null)
-            {
-                // The city scene's main camera, which BuildingState.InitCam hands to the city's
-                // camera and the clan map flies.
-                city.mainCamGo = new GameObject("Main Camera");
-                city.mainCamGo.AddComponent<UnityEngine.Camera>();
-                typeof(BuildingState).GetMethod("InitCam", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(city, null);
-            }
             Frames.Active((int)GameFrameID.AllianceBattleOverViewFrame);
             PBAllianceWarMap shown = null;
             using (Answer(PBBaseMessage.Action.AllianceWarMap, r => r.allianceWarMap.response.warId = 31))
@@ -488,9 +480,7 @@ namespace AssemblyCSharp.Tests
             Assert.Equal(31L, shown.response.warId);
             Assert.False(Frames.IsActive((int)GameFrameID.AllianceBattleOverViewFrame));
             Assert.True(Frames.IsActive((int)GameFrameID.AllianceBattleMapFrame));
-            // The camera flies to the clan's island for a second, then hides the city scene's
-            // root, which is not in the project: a stand-in of it takes that here.
-            if (city.root == null) city.root = new GameObject("root").transform;
+            // The camera flies to the clan's island for a second, then hides the city scene's root.
             Client.RunFrames(40);
             Assert.False(city.root.gameObject.activeSelf);
             city.root.gameObject.SetActive(true);
@@ -535,22 +525,19 @@ namespace AssemblyCSharp.Tests
         {
             InAlliance();
             Islands();
-            Frames.Active((int)GameFrameID.AllianceAdventureFrame);
-            // The field on the city scene, entered: its child is the island.
-            GameObject map = new GameObject("AllianceAdventureField");
-            new GameObject("Island").transform.parent = map.transform;
-            var field = map.AddComponent<LittleEmpire2.GameLogic.City.AllianceAdventureField>();
-            Set(field, "inField", true);
-            App.Game.LogicSceneMgr.Camera.UnityCamera = new GameObject("Main Camera").AddComponent<UnityEngine.Camera>();
+            // The alliance town's field on the city scene, entered as its building's menu does; the
+            // tap on its island.
+            BuildingState city = (BuildingState)App.Game.GameStateMgr.ActiveState;
+            city.PushToAllianceAdventureField();
 
             PBBaseMessage sent;
             using (Answer(PBBaseMessage.Action.AllianceGetInstanceList, r => r.allianceGetInstanceList.response.allianceInstance.Add(Fought(40))))
-                sent = Request(PBBaseMessage.Action.AllianceGetInstanceList, () => field.PushToIsland(0, false));
+                sent = Request(PBBaseMessage.Action.AllianceGetInstanceList, () => city.AllianceAdventureField.PushToIsland(0, false));
 
             Assert.Equal(Island, sent.allianceGetInstanceList.request.instanceId);
             Assert.Equal(new[] { Boss, 0, 0, 0, 40 }, Data.GetAllianceInstanceByInstId(Island).bossType);
-            UnityEngine.Object.Destroy(map);
             NoExceptions();
+            city.PopFromAllianceAdventureField();
         }
 
         [Fact]

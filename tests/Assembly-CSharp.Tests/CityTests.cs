@@ -12,6 +12,7 @@ using LittleEmpire2.GameLogic.GameState;
 using LittleEmpire2.GameLogic.HttpMsgSender;
 using LittleEmpire2.GameLogic.LogicObjs;
 using LittleEmpire2.GameLogic.LogicObjs.Building;
+using LittleEmpire2.GameLogic.LogicObjs.RemoteBuilding;
 using LittleEmpire2.GameLogic.Operation;
 using LittleEmpire2.GameLogic.UI;
 using rpc;
@@ -29,9 +30,8 @@ namespace AssemblyCSharp.Tests
     /// </summary>
     public class CityTests
     {
-        const int Castle = 10000001, Goldmine = 10000002, Warehouse = 10000004, Barracks = 10000008, Cage = 10000024, Totem = 10100013, Soldier = 21000001, Goldfinger = 50000007;
+        const int Goldmine = 10000002, Warehouse = 10000004, Barracks = 10000008, Cage = 10000024, Soldier = 21000001, Goldfinger = 50000007;
         static long nextKey = 500;
-        static int nextPlace;
 
         static GameClient Client
         {
@@ -44,137 +44,31 @@ namespace AssemblyCSharp.Tests
         }
 
         /// <summary>
-        /// The city state with the parts of its scene that BuildingState.Enter finds (the main
-        /// camera, the pathfinding on APath, the buildings' panel) and the normal operation mode
-        /// it sets.
+        /// The city state as BuildingState.Enter built it, back in its normal operation mode once
+        /// its camera has settled (a test may have left another).
         /// </summary>
         static BuildingState City()
         {
             GameClient client = Client;
             BuildingState city = (BuildingState)App.Game.GameStateMgr.ActiveState;
             client.Exceptions.Clear();
-            if (city.global != null)
-            {
-                // Buildings other jobs' tests made wait for art the bundles never give: the blank
-                // model their loader would give.
-                foreach (LogicObj waiting in App.Game.LogicSceneMgr.GetLogicObjsByType(LogicObjTypeID.OT_BUILDING).Where(b => b.Go == null))
-                {
-                    GameObject model = new GameObject("model");
-                    model.AddComponent<BoxCollider>();
-                    model.transform.parent = city.global;
-                    waiting.Go = model;
-                }
-                // Back to the normal mode a test may have left, once the camera has settled.
-                if (!(App.Game.LogicSceneMgr.OperationMgr is BuildingOperationMgr)) city.ToNormalOperation();
-                NormalCamAI view = (NormalCamAI)App.Game.LogicSceneMgr.Camera.CameraAI;
-                client.RunUntil(() => !view.ChangeViewBegin && (view.CameraSurroundState == NormalCamAI.SurroundState.NotSurrounding || view.CameraSurroundState == NormalCamAI.SurroundState.Pause));
-                return city;
-            }
-            GameObject camera = new GameObject("Main Camera");
-            camera.AddComponent<UnityEngine.Camera>();
-            city.mainCamGo = camera;
-            Call(city, "InitCam");
-            // The pathfinding is found, not started (it waits for the terrain).
-            city.pathfindingManager = new GameObject("APath").AddComponent<PathfindingManager>();
-            city.pathfindingManager.enabled = false;
-            city.global = new GameObject("GlobalPanel").transform;
-            city.ToNormalOperation();
-            // The game's configuration: a count of each building for each player level, the
-            // starting population.
-            foreach (PBBuildingConf conf in App.Game.ConfigureMgr.Cfg.buildingConf) Counts(conf);
-            if (App.Game.ConfigureMgr.Cfg.initConf == null) App.Game.ConfigureMgr.Cfg.initConf = new PBUserInitConf { population = 20 };
-            if (App.Game.ConfigureMgr.Cfg.globalConf == null) App.Game.ConfigureMgr.Cfg.globalConf = new PBGlobalConf();
-            // The art the bundles would give, with its material: the buildings' ground, the cage's
-            // prisoner.
-            Art("BuildingGroundPrefab").AddComponent<MeshRenderer>().sharedMaterial = new Material((Shader)null);
-            GameObject prisoner = Art("NewWorker1");
-            prisoner.AddComponent<SkinnedMeshRenderer>().sharedMaterial = new Material((Shader)null);
-            prisoner.AddComponent<Animator>();
-            // The game's texts have the tips the net wait shows (TipLabel keeps the keys it found).
-            PBConfStringExtraConf tip = new PBConfStringExtraConf { key = "tips_1" };
-            tip.msg.Add(new PBConfStringExtraConf.PBConfExtraMsg { l10nKey = (int)PBConfStringExtraConf.PBExtraL10n.ANY_L10N, value = "Tip" });
-            MultilanguageMgr.PerformStringUpdateFromConfig(new List<PBConfStringExtraConf> { tip });
-            Set(typeof(TipLabel), "tipKeys", null);
+            if (!(App.Game.LogicSceneMgr.OperationMgr is BuildingOperationMgr)) city.ToNormalOperation();
+            NormalCamAI view = (NormalCamAI)App.Game.LogicSceneMgr.Camera.CameraAI;
+            client.RunUntil(() => !view.ChangeViewBegin && (view.CameraSurroundState == NormalCamAI.SurroundState.NotSurrounding || view.CameraSurroundState == NormalCamAI.SurroundState.Pause));
             return city;
         }
 
         /// <summary>
-        /// The configuration of a building type, as the game's has it: open at the player's level,
-        /// a level-0 row (its construction) and a level-1 row. Its art, which the bundles would
-        /// give (they are not served here), is in the bundles' cache: a blank model with its
-        /// collider and blank textures.
+        /// A building of the player's city, by its key in the server's data (GameData.json), as
+        /// BuildingState.InitBuildings created it.
         /// </summary>
-        static PBBuildingConf Conf(int type)
+        static LogicObj Building(long key)
         {
-            PBBuildingConf conf;
-            if (!App.Game.ConfigureMgr.GetBuildingConfDic().TryGetValue(type, out conf))
-            {
-                conf = new PBBuildingConf { gId = type, nameId = "building_" + type, width = 2, height = 2 };
-                App.Game.ConfigureMgr.GetBuildingConfDic().Add(type, conf);
-                App.Game.ConfigureMgr.Cfg.buildingConf.Add(conf);
-            }
-            conf.buildingLimitLv = 1;
-            Counts(conf);
-            for (int level = 0; level <= 1; level++)
-            {
-                if (conf.upgradeConf.Any(u => u.level == level)) continue;
-                PBBuildingUpgradeConf row = new PBBuildingUpgradeConf { level = level, userLevel = 1, useTime = 30, model = "model_" + type + "_" + level, sellGold = 50, produceSoldierCount = 5 };
-                row.cost.Add(new PBConfReward { type = (int)GlobalType.Gold, count = 100 });
-                conf.upgradeConf.Insert(level, row);
-            }
-            if (type == Barracks && conf.productionConf.Count == 0)
-            {
-                PBBuildingProductionConf soldier = new PBBuildingProductionConf { productionId = Soldier, productionLevel = 1, buildingLevel = 0, useTime = 10 };
-                soldier.cost.Add(new PBConfReward { type = (int)GlobalType.Gold, count = 10 });
-                conf.productionConf.Add(soldier);
-            }
-            if (type == Goldmine && conf.goldenMineConf.Count == 0)
-                for (int level = 0; level <= 1; level++) conf.goldenMineConf.Add(new PBGoldenMineConf { level = level, minHarvestScale = 10, productionPerHour = 360, storage = 500 });
-            foreach (PBBuildingUpgradeConf row in conf.upgradeConf)
-                if (!ArtCache.Contains(row.model + ".prefab")) Art(row.model + ".prefab").AddComponent<BoxCollider>();
-            string texture = conf.upgradeConf.First(u => u.level == 0).texture;
-            ArtCache[texture + ".png"] = new Texture2D();
-            ArtCache[texture + "_lm.png"] = new Texture2D();
-            return conf;
+            City();
+            return App.Game.LogicSceneMgr.GetObjByServerId(key);
         }
 
-        /// <summary>How many of the building the player may have at each of his levels.</summary>
-        static void Counts(PBBuildingConf conf)
-        {
-            for (int level = 0; level <= 10; level++)
-                if (conf.countConf.All(c => c.userLevel != level)) conf.countConf.Add(new PBBuildingCountConf { userLevel = level, count = 5 });
-        }
-
-        /// <summary>The assets the bundles have given (BundleMgr2's cache).</summary>
-        static IDictionary ArtCache
-        {
-            get { return (IDictionary)Get(Get(App.ResourceMgr, "bundleMgr"), "bundleAssets"); }
-        }
-
-        /// <summary>A blank model in the bundles' cache under the name.</summary>
-        static GameObject Art(string name)
-        {
-            GameObject model = new GameObject(name);
-            ArtCache[name] = model;
-            return model;
-        }
-
-        /// <summary>A building of the player's city as BuildingState.InitBuildings creates it.</summary>
-        static LogicObj Building(int type, int level = 0, int status = 0, long timeLeft = 0)
-        {
-            BuildingState city = City();
-            Conf(type);
-            // Each on a free spot of the city's ground (level 1: x -24..0, z 0..24).
-            int place = nextPlace++;
-            PBViewBuilding data = new PBViewBuilding { key = nextKey++, type = type, level = level, status = status, timeLeft = timeLeft, centerX = -3 - 2 * (place % 10), centerY = 3 + 2 * (place / 10) };
-            Data<DataSysUser>(DataSysID.DS_USER).ViewUser.buildings.Add(data);
-            Data<DataSysBuildings>(DataSysID.DS_BUILDINGS).BuildList.Add(data);
-            LogicObj building = (LogicObj)Call(typeof(BuildingState), "CreateBuilding", data, city.global);
-            Client.RunFrames(2);
-            return building;
-        }
-
-        // What the scene's objects or the server's replies set is private to the program.
+        // What the server's replies set is private to the program.
         const BindingFlags Any = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static;
 
         static object Get(object target, string name)
@@ -183,21 +77,6 @@ namespace AssemblyCSharp.Tests
             object owner = target is Type ? null : target;
             FieldInfo field = type.GetField(name, Any);
             return field != null ? field.GetValue(owner) : type.GetProperty(name, Any).GetValue(owner);
-        }
-
-        static void Set(object target, string name, object value)
-        {
-            Type type = target as Type ?? target.GetType();
-            object owner = target is Type ? null : target;
-            FieldInfo field = type.GetField(name, Any);
-            if (field != null) field.SetValue(owner, value);
-            else type.GetProperty(name, Any).SetValue(owner, value);
-        }
-
-        static object Call(object target, string name, params object[] args)
-        {
-            Type type = target as Type ?? target.GetType();
-            return type.GetMethods(Any).Single(m => m.Name == name && m.GetParameters().Length == args.Length).Invoke(target is Type ? null : target, args);
         }
 
         static GUIFrame Frame(GameFrameID id)
@@ -295,7 +174,7 @@ namespace AssemblyCSharp.Tests
         public void UpgradeCountsDownThenItsHarvestRaisesTheLevel()
         {
             GameClient client = Client;
-            LogicObj mine = Building(Goldmine);
+            LogicObj mine = Building(11);
             long key = mine.ServerId;
             Tap(mine);
             client.Send(new GUIMsg("UpgradeBuildingMsg"));
@@ -329,9 +208,17 @@ namespace AssemblyCSharp.Tests
         public void CountdownGoesOnPastABuildingWhoseTimeIsUp()
         {
             GameClient client = Client;
-            Building(Goldmine, status: 4, timeLeft: 0);
-            LogicObj counting = Building(Goldmine, status: 4, timeLeft: 2);
+            // Mine 12 is upgrading with its time up (its harvest not yet answered); mine 13, after
+            // it in the city's list, starts an upgrade of 2 s.
+            Assert.Equal(4, Held(Building(12)).status);
+            LogicObj counting = Building(13);
+            Tap(counting);
+            client.Send(new GUIMsg("UpgradeBuildingMsg"));
+            Answer(PBBaseMessage.Action.BuildingUpgrade, new PBViewBuilding { key = counting.ServerId, type = Goldmine, status = 4, timeLeft = 2 });
             int mark = client.ReceivedCount;
+            client.Send(new GUIMsg("BuildingUpgradeMsg"));
+            Wait(PBBaseMessage.Action.BuildingUpgrade, mark);
+            mark = client.ReceivedCount;
 
             Second();
             Second();
@@ -345,7 +232,7 @@ namespace AssemblyCSharp.Tests
         public void HarvestOfAFullMineGivesTheGoldAndHidesTheNetWait()
         {
             GameClient client = Client;
-            LogicObj mine = Building(Goldmine, timeLeft: 60);
+            LogicObj mine = Building(14);
             Assert.IsType<SampleBuildingProduceCompleteState>(mine.LogicObjStateMgr.currentState);
             DataSysUser user = Data<DataSysUser>(DataSysID.DS_USER);
             int gold = user.ViewUser.gold;
@@ -376,7 +263,7 @@ namespace AssemblyCSharp.Tests
         public void SellAfterTheDialogRemovesTheBuildingAndPaysItsGold()
         {
             GameClient client = Client;
-            LogicObj mine = Building(Goldmine);
+            LogicObj mine = Building(15);
             long key = mine.ServerId;
             DataSysUser user = Data<DataSysUser>(DataSysID.DS_USER);
             int gold = user.ViewUser.gold;
@@ -405,7 +292,7 @@ namespace AssemblyCSharp.Tests
         public void SpeedUpForMojoEndsTheUpgradeAndHarvestsIt()
         {
             GameClient client = Client;
-            LogicObj mine = Building(Goldmine, status: 4, timeLeft: 60);
+            LogicObj mine = Building(16);
             long key = mine.ServerId;
             DataSysUser user = Data<DataSysUser>(DataSysID.DS_USER);
             int mojo = user.ViewUser.mojo;
@@ -434,7 +321,7 @@ namespace AssemblyCSharp.Tests
         public void ProduceSendsTheQueuedTroopsAndStartsRecruiting()
         {
             GameClient client = Client;
-            LogicObj barracks = Building(Barracks);
+            LogicObj barracks = Building(21);
             long key = barracks.ServerId;
             SoldierRecruitmentUnit unit = Data<DataSysSoldierRecruitment>(DataSysID.DS_SOLDIERRECRUITMENT).GetUnit(key);
             PBViewBuilding producing = new PBViewBuilding { key = key, type = Barracks, status = 2, timeLeft = 20 };
@@ -465,7 +352,7 @@ namespace AssemblyCSharp.Tests
         public void MoveInEditModeSendsTheBuildingsNewPlace()
         {
             GameClient client = Client;
-            LogicObj mine = Building(Goldmine);
+            LogicObj mine = Building(17);
             Tap(mine);
             client.Send(new GUIMsg("TransformBuildingMsg"));
             Assert.IsType<SampleBuildingTransformingState>(mine.LogicObjStateMgr.currentState);
@@ -503,7 +390,7 @@ namespace AssemblyCSharp.Tests
         public void BoxTakesTheBuildingOffTheGroundAndHoldsTheSave()
         {
             GameClient client = Client;
-            LogicObj mine = Building(Goldmine);
+            LogicObj mine = Building(18);
             Tap(mine);
             client.Send(new GUIMsg("TransformBuildingMsg"));
 
@@ -523,7 +410,6 @@ namespace AssemblyCSharp.Tests
         {
             GameClient client = Client;
             City();
-            Conf(Warehouse).countConf.Single(c => c.userLevel == Data<DataSysUser>(DataSysID.DS_USER).ViewUser.level).count = 1;
             client.Send(new GUIMsg("CreateBuildingFrameMsg"));
             Assert.True(App.Game.GUIFrameMgr.IsActive((int)GameFrameID.BuildingListFrame));
             BuildingCreateInfo warehouse = Data<DataSysBuildingCreate>(DataSysID.DS_BUILDINGCREATE).BuildingCreateInfos.Single(i => i.Type == Warehouse);
@@ -551,23 +437,11 @@ namespace AssemblyCSharp.Tests
             Assert.Empty(client.Exceptions);
         }
 
-        /// <summary>A cage holding a prisoner, idle, its release 100 s away.</summary>
-        static LogicObj CageWithPrisoner()
-        {
-            LogicObj cage = Building(Cage);
-            PBViewBuilding data = Held(cage);
-            data.slave = 7;
-            data.slaveRelease = 100;
-            data.slaveSimple = new PBViewUserSimple { userId = 7, name = "Prisoner" };
-            Client.RunFrames(2);
-            return cage;
-        }
-
         [Fact]
         public void CageCaptureAsksForOpponentsAndOpensTheRob()
         {
             GameClient client = Client;
-            LogicObj cage = Building(Cage);
+            LogicObj cage = Building(22);
             Answer(PBBaseMessage.Action.CageRefreshOpponent, (common, reply) => reply.cageRefreshOpponent.response.users.Add(new PBViewUserSimple { userId = 9, name = "Opponent" }));
             Tap(cage);
             int mark = client.ReceivedCount;
@@ -587,7 +461,8 @@ namespace AssemblyCSharp.Tests
         public void CageDispatchSendsThePrisonerToWork()
         {
             GameClient client = Client;
-            LogicObj cage = CageWithPrisoner();
+            // A cage holding a prisoner, idle.
+            LogicObj cage = Building(23);
             PBViewBuilding working = new PBViewBuilding { key = cage.ServerId, type = Cage, status = 2, timeLeft = 60, slave = 7 };
             Answer(PBBaseMessage.Action.BuildingProduce, working);
             Tap(cage);
@@ -608,7 +483,7 @@ namespace AssemblyCSharp.Tests
         public void CageReleaseFreesThePrisoner()
         {
             GameClient client = Client;
-            LogicObj cage = CageWithPrisoner();
+            LogicObj cage = Building(24);
             Answer(PBBaseMessage.Action.CageReleaseSlave, new PBViewBuilding { key = cage.ServerId, type = Cage, status = 0, slave = 0 });
             Tap(cage);
             int mark = client.ReceivedCount;
@@ -627,7 +502,7 @@ namespace AssemblyCSharp.Tests
         public void CageInfoShowsThePrisonerAndTheTimeToRelease()
         {
             GameClient client = Client;
-            LogicObj cage = CageWithPrisoner();
+            LogicObj cage = Building(25);
             Tap(cage);
 
             client.Send(new GUIMsg("BuildingFeature4Msg"));
@@ -635,7 +510,7 @@ namespace AssemblyCSharp.Tests
             CageInfoFrame info = (CageInfoFrame)Frame(GameFrameID.CageInfoFrame);
             Assert.True(info.IsActive);
             Assert.Equal("Prisoner", info.SlaveInfo.name);
-            Assert.Equal(100, info.LeftTime);
+            Assert.Equal(Held(cage).slaveRelease, info.LeftTime);
             Assert.Empty(client.Exceptions);
             App.Game.GUIFrameMgr.DeActive(info.ID, false);
         }
@@ -644,7 +519,7 @@ namespace AssemblyCSharp.Tests
         public void DecorationShowsItsInfo()
         {
             GameClient client = Client;
-            LogicObj totem = Building(Totem);
+            LogicObj totem = Building(26);
             Tap(totem);
 
             client.Send(new GUIMsg("BuildingFeatureMsg"));
@@ -660,7 +535,7 @@ namespace AssemblyCSharp.Tests
         public void CastleDefenseShowsTheHomeAndDispatchListsTheTroopsSent()
         {
             GameClient client = Client;
-            LogicObj castle = Building(Castle);
+            LogicObj castle = Building(1);
             // The city's home defence, as the city's reply gives it.
             Data<DataSysWarrior>(DataSysID.DS_WARRIOR).HomeLayout = new PBViewHomeLayout { friendName = "" };
             Answer(PBBaseMessage.Action.CageGetHelpOtherLayout, (common, reply) => reply.cageGetHelpOtherLayout.response.helpLayout.Add(new PBViewHelpLayout { id = 3, friendName = "Friend", leftTime = 600 }));
@@ -709,7 +584,7 @@ namespace AssemblyCSharp.Tests
         public void ExpandTerrainWinRaisesTheCityAndShowsItsHintBackInTheCity()
         {
             GameClient client = Client;
-            BuildingState city = City();
+            City();
             DataSysUser user = Data<DataSysUser>(DataSysID.DS_USER);
             int cityLevel = user.ViewUser.cityLevel;
             App.Game.ConfigureMgr.Cfg.enlargeInstanceItems.Add(new PBEnlargeInstanceConf { cityLevel = cityLevel + 1, levelIndex = 5, sucessHintID = "The city grows" });
@@ -721,10 +596,13 @@ namespace AssemblyCSharp.Tests
             });
             int mark = client.ReceivedCount;
 
-            // As the expansion's battle ends, won; then back in the city.
+            // As the expansion's battle ends, won; the hint waits for the player's next entry
+            // into the city, here back from a visit.
             Http_Building_Sender.ExpandTerrainFightRequest(new LBE.Data.PlaybackData(), true);
             PBBaseMessage fight = Wait(PBBaseMessage.Action.EnlargeCityFight, mark);
-            Call(city, "ShowTerrainExpand");
+            Assert.True(user.NeedShowExpandTerrainRet);
+            Visit();
+            Home();
 
             Assert.Equal(cityLevel, fight.enlargeCityFight.request.cityLevel);
             Assert.Equal(PBEnlargeCityFightMessage.PBResultType.WIN, fight.enlargeCityFight.request.type);
@@ -739,26 +617,62 @@ namespace AssemblyCSharp.Tests
             user.ViewUser.cityLevel = user.OriCityLevel = cityLevel;
         }
 
+        /// <summary>
+        /// The visit of player 9's city from his panel: the server gives his city (a castle, at
+        /// city level 2) and heroes, which ViewOtherState shows with the visit's frame.
+        /// </summary>
+        static void Visit()
+        {
+            GameClient client = Client;
+            PBViewUserSimple neighbour = new PBViewUserSimple { id = 9, userId = 9, name = "Neighbour" };
+            Answer(PBBaseMessage.Action.GetFriendPannel, (common, reply) => reply.getFriendPannel.response.user = neighbour);
+            int mark = client.ReceivedCount;
+            PlayerInteractionFrame.Instance.ShowFrame(9, 0);
+            Wait(PBBaseMessage.Action.GetFriendPannel, mark);
+            Answer(PBBaseMessage.Action.VisitUser, (common, reply) =>
+            {
+                reply.visitUser.response.user = neighbour;
+                reply.visitUser.response.cityLevel = 2;
+                reply.visitUser.response.building.Add(new PBViewBuilding { key = 1, type = (int)GlobalType.Castle, level = 1 });
+            });
+            mark = client.ReceivedCount;
+            client.Send(new GUIMsg("VisitFriendMsg"));
+            Wait(PBBaseMessage.Action.VisitUser, mark);
+            client.RunUntil(() => App.Game.GameStateMgr.ActiveState is ViewOtherState);
+        }
+
+        /// <summary>Back home from the visit: the city state builds the player's city again.</summary>
+        static void Home()
+        {
+            Client.Send(new GUIMsg("ToHomeMsg"));
+            Client.RunUntil(() => App.Game.GameStateMgr.ActiveState is BuildingState);
+            Client.RunFrames(2);
+        }
+
         [Fact]
-        public void VisitShowsTheVisitedPlayersHeroes()
+        public void VisitShowsTheVisitedCityAndPlayersHeroesThenHomeTheOwnCity()
         {
             GameClient client = Client;
             City();
-            // The visited city, as the visit's reply leaves it.
-            DataSysFriends friends = Data<DataSysFriends>(DataSysID.DS_FRIENDS);
-            friends.VisitUser = new PBViewUserSimple { userId = 9, name = "Neighbour" };
-            friends.VisitArmyData = new List<int>();
-            friends.HeroPowerList = new List<int>();
-            App.Game.GUIFrameMgr.Active((int)GameFrameID.VisitUserMainGUIFrame);
+            int own = App.Game.LogicSceneMgr.GetLogicObjsByType(LogicObjTypeID.OT_BUILDING).Count;
 
+            Visit();
+
+            Assert.True(App.Game.GUIFrameMgr.IsActive((int)GameFrameID.VisitUserMainGUIFrame));
+            LogicObj visited = App.Game.LogicSceneMgr.GetLogicObjsByType(LogicObjTypeID.OT_REMOTEBUILDING).Single();
+            Assert.Equal((int)GlobalType.Castle, ((RemoteBuildingDataComp)visited.GetComp(LogicObjCompID.COMPID_REMOTEBUILDINGDATA)).CreateType);
             client.Send(new GUIMsg("ButtonOtherHeroMsg"));
-
             Assert.True(App.Game.GUIFrameMgr.IsActive((int)GameFrameID.HeroToBattleFrame));
             Assert.True(HeroToBattleFrame.Instance.ViewOthersHeros);
-            Assert.Empty(client.Exceptions);
-            App.Game.GUIFrameMgr.CloseAllActiveFrm();
-            // Back in the player's own city (not in the project), the heroes shown are the player's.
+            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.HeroToBattleFrame, false);
             HeroToBattleFrame.Instance.ViewOthersHeros = false;
+
+            Home();
+
+            Assert.Equal(own, App.Game.LogicSceneMgr.GetLogicObjsByType(LogicObjTypeID.OT_BUILDING).Count);
+            Assert.Empty(App.Game.LogicSceneMgr.GetLogicObjsByType(LogicObjTypeID.OT_REMOTEBUILDING));
+            Assert.True(App.Game.GUIFrameMgr.IsActive((int)GameFrameID.MainUIFrame));
+            Assert.Empty(client.Exceptions);
         }
 
         [Fact]

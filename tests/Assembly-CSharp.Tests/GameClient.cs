@@ -94,10 +94,13 @@ namespace AssemblyCSharp.Tests
             path.AddComponent<AstarPath>();
             path.AddComponent<PathfindingManager>();
             foreach (string name in new[] { "battle_anchor", "battle_island", "ocean" }) SceneObject(scene, "other/" + name);
+            // The fields BuildingState enters (crusade, abyss, cross-server arena, the alliance's
+            // islands).
+            foreach (string name in new[] { "root/CrusadeField", "root/AbyssField", "root/Arena", "root/AllianceAdventureField/Island" }) SceneObject(scene, name);
             SceneObject(scene, "env");
             // The art the bundles would give the city (they are not served here): blank models and
             // textures of the buildings, of the heroes and soldiers, of the workers walking the
-            // city, and the buildings' ground.
+            // city, and the buildings' ground and shadow.
             foreach (config.PBBuildingConf building in Server.Conf.buildingConf)
                 foreach (config.PBBuildingUpgradeConf level in building.upgradeConf)
                 {
@@ -119,10 +122,11 @@ namespace AssemblyCSharp.Tests
                 model.AddComponent<Animator>();
             }
             Art("BuildingGroundPrefab").AddComponent<MeshRenderer>().sharedMaterial = new Material((Shader)null);
+            Art("BuildingShadowPrefab");
         }
 
         /// <summary>The assets the bundles have given (BundleMgr2's cache).</summary>
-        public static IDictionary ArtCache
+        static IDictionary ArtCache
         {
             get
             {
@@ -133,7 +137,7 @@ namespace AssemblyCSharp.Tests
         }
 
         /// <summary>A blank model in the bundles' cache under the name.</summary>
-        public static GameObject Art(string name)
+        static GameObject Art(string name)
         {
             GameObject model = new GameObject(name);
             ArtCache[name] = model;

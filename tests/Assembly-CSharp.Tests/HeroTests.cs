@@ -76,29 +76,6 @@ namespace AssemblyCSharp.Tests
             App.Game.ConfigureMgr.InitGameConfig(App.Game.ConfigureMgr.Cfg);
         }
 
-        /// <summary>
-        /// The parts of the city's scene (not in the project) that BuildingState.Enter finds: the
-        /// main camera, which InitCam hands to the city's camera, and the buildings' pathfinding.
-        /// </summary>
-        static BuildingState City()
-        {
-            BuildingState city = (BuildingState)App.Game.GameStateMgr.ActiveState;
-            if (App.Game.LogicSceneMgr.Camera.CameraAI == null)
-            {
-                GameObject camera = new GameObject("Main Camera");
-                camera.AddComponent<Camera>();
-                city.mainCamGo = camera;
-                typeof(BuildingState).GetMethod("InitCam", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(city, null);
-            }
-            if (city.pathfindingManager == null)
-            {
-                // Left off: its first scan starts the city's scene, which is not in the project.
-                city.pathfindingManager = new GameObject("APath").AddComponent<PathfindingManager>();
-                city.pathfindingManager.enabled = false;
-            }
-            return city;
-        }
-
         /// <summary>The tavern's configuration, and the player's tavern as the login's reply gives it.</summary>
         static void Tavern()
         {
@@ -113,28 +90,10 @@ namespace AssemblyCSharp.Tests
             DataSysHeroRecruit.UpdateDataFromServer(new PBViewUserTavern { nextGetRewardElitTime = 3600 });
         }
 
-        static long buildingKey = 9100;
-
-        /// <summary>
-        /// A building of the player's city as BuildingState.InitBuildings creates it from the
-        /// city's data and the game's configuration.
-        /// </summary>
-        static LogicObj Building(int type, Action<PBBuildingConf> edit = null)
+        /// <summary>The player's first building of the type, as BuildingState.InitBuildings created it from the city's data.</summary>
+        static LogicObj Building(GlobalType type)
         {
-            Configure(conf =>
-            {
-                conf.buildingConf.RemoveAll(c => c.gId == type);
-                PBBuildingConf building = new PBBuildingConf { gId = type, width = 2, height = 2, buildingLimitLv = 1 };
-                for (int level = 0; level <= 1; level++) building.upgradeConf.Add(new PBBuildingUpgradeConf { level = level, model = "building", texture = "building", icon = "building" });
-                if (edit != null) edit(building);
-                conf.buildingConf.Add(building);
-            });
-            City();
-            PBViewBuilding data = new PBViewBuilding { key = buildingKey++, type = type, level = 1, centerX = 10, centerY = 10 };
-            User.ViewUser.buildings.Add(data);
-            ((DataSysBuildings)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_BUILDINGS)).BuildList.Add(data);
-            return (LogicObj)typeof(BuildingState).GetMethod("CreateBuilding", BindingFlags.Static | BindingFlags.NonPublic)
-                .Invoke(null, new object[] { data, new GameObject("GlobalPanel").transform });
+            return App.Game.LogicSceneMgr.GetFirstBuildingByType((int)type);
         }
 
         /// <summary>Closes the tavern and lets the camera fly back (0.3 s), which holds the main UI's buttons.</summary>
@@ -378,7 +337,6 @@ namespace AssemblyCSharp.Tests
                 conf.soulFragmentConf.Add(new PBSoulFragmentConf { gid = soulGid, recruitHeroId = newHeroGid, quality = 1 });
             });
 
-            City();
             Press("ButtonHeroMsg");
             PBBaseMessage sent = Run(PBBaseMessage.Action.ConvertSoulToHero, () => Client.Send(new QuickParamMsg("ConvertSoulToHero") { _int = soulGid }),
                 (request, reply) => reply.convertSoulToHero.commonResponse.city = CityWith(new PBViewHero { id = 111, gid = newHeroGid }));
@@ -395,7 +353,6 @@ namespace AssemblyCSharp.Tests
         public void SmallRecruitSendsAFreeDrawAndShowsTheHeroesDrawn()
         {
             Tavern();
-            City();
 
             Frames.Active((int)GameFrameID.BistroFrame);
             PBBaseMessage sent = Run(PBBaseMessage.Action.RecruitHero, () => Press("SamllRecruit"),
@@ -425,17 +382,6 @@ namespace AssemblyCSharp.Tests
                 conf.items.Add(new PBItemConf { gid = cardGid, type = (int)ItemType.lotteryCardx1 });
             });
             Tavern();
-            City();
-            // The tavern the camera flies to (the city's objects join the scene on its next frame),
-            // with the blank model its loader would give: the art is not in the project.
-            LogicObj tavern = App.Game.LogicSceneMgr.GetFirstBuildingByType((int)GlobalType.HeroTavern);
-            if (tavern == null) tavern = Building((int)GlobalType.HeroTavern);
-            if (tavern.Go == null)
-            {
-                tavern.Go = new GameObject("model");
-                tavern.Go.AddComponent<BoxCollider>();
-            }
-            Client.RunFrames(1);
             PBViewItem card = new PBViewItem { id = 121, gid = cardGid, count = 2 };
             User.ViewUser.items.Add(card);
             ((DataSysItem)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ITEM)).ReBuildBagList();
@@ -478,7 +424,6 @@ namespace AssemblyCSharp.Tests
         {
             Tavern();
             User.ViewUser.mojo = 1000;
-            City();
             Frames.Active((int)GameFrameID.BistroFrame);
 
             // The middle draw is paid while its cooldown runs.
@@ -606,8 +551,8 @@ namespace AssemblyCSharp.Tests
         public void SoldierUpgradeInTheTrainingInstituteSendsTheSoldierForTheBuilding()
         {
             const int soldier = 21000001;
-            LogicObj institute = Building((int)GlobalType.TrainingInstitute, conf =>
-                conf.productionConf.Add(new PBBuildingProductionConf { productionId = soldier, productionLevel = 1, buildingLevel = 1, useTime = 60, cost = { new PBConfReward { type = (int)ResourceType.gold, count = 100 } } }));
+            // The institute trains the soldier for 100 gold (the game's configuration).
+            LogicObj institute = Building(GlobalType.TrainingInstitute);
             User.ViewUser.gold = 1000;
 
             BuildingMenuSelectFrame.Instance.SelectObj = institute;
@@ -631,7 +576,7 @@ namespace AssemblyCSharp.Tests
         [Fact]
         public void WarMillsBattleButtonOpensTheArenaOnItsOpponents()
         {
-            LogicObj mill = Building((int)GlobalType.Warmill);
+            LogicObj mill = Building(GlobalType.Warmill);
             // The opponents, as a reply's city gives them (CommonResponseHandle).
             DataSysBattleList list = (DataSysBattleList)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_BATTLELIST);
             list.BattleItemInfos.Clear();
@@ -654,7 +599,6 @@ namespace AssemblyCSharp.Tests
         {
             Tavern();
             User.ViewUser.mojo = 0;
-            City();
             Frames.Active((int)GameFrameID.BistroFrame);
             int mark = Client.ReceivedCount;
 
@@ -676,7 +620,6 @@ namespace AssemblyCSharp.Tests
         public void RecruitPreviewOpensFromTheTavern()
         {
             Tavern();
-            City();
             Frames.Active((int)GameFrameID.BistroFrame);
 
             Press("PreviewRecruit");

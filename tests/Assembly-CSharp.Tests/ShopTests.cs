@@ -151,39 +151,6 @@ namespace AssemblyCSharp.Tests
             return shown;
         }
 
-        /// <summary>A building of the player's city as BuildingState.InitBuildings creates it from the city's data.</summary>
-        static LogicObj Building(int type)
-        {
-            Configure(conf =>
-            {
-                if (conf.buildingConf.Any(c => c.gId == type)) return;
-                PBBuildingConf building = new PBBuildingConf { gId = type, width = 2, height = 2, buildingLimitLv = 1 };
-                for (int level = 0; level <= 1; level++) building.upgradeConf.Add(new PBBuildingUpgradeConf { level = level, model = "building", texture = "building", icon = "building" });
-                conf.buildingConf.Add(building);
-            });
-            LittleEmpire2.GameLogic.GameState.BuildingState city = (LittleEmpire2.GameLogic.GameState.BuildingState)App.Game.GameStateMgr.ActiveState;
-            if (App.Game.LogicSceneMgr.Camera.CameraAI == null)
-            {
-                // The city scene's main camera, which InitCam hands to the city's camera.
-                city.mainCamGo = new GameObject("Main Camera");
-                city.mainCamGo.AddComponent<UnityEngine.Camera>();
-                typeof(LittleEmpire2.GameLogic.GameState.BuildingState).GetMethod("InitCam", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(city, null);
-            }
-            if (city.pathfindingManager == null)
-            {
-                // The city scene's pathfinding, left off: its first scan starts the scene, which is not in the project.
-                city.pathfindingManager = new GameObject("APath").AddComponent<PathfindingManager>();
-                city.pathfindingManager.enabled = false;
-            }
-            PBViewBuilding data = new PBViewBuilding { key = 9301, type = type, level = 1, centerX = 12, centerY = 12 };
-            User.ViewUser.buildings.Add(data);
-            ((DataSysBuildings)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_BUILDINGS)).BuildList.Add(data);
-            LogicObj created = (LogicObj)typeof(LittleEmpire2.GameLogic.GameState.BuildingState).GetMethod("CreateBuilding", BindingFlags.Static | BindingFlags.NonPublic)
-                .Invoke(null, new object[] { data, new GameObject("GlobalPanel").transform });
-            Client.RunFrames(1);
-            return created;
-        }
-
         // Tasks
 
         // The task list as its Refresh leaves it when it shows (its view is not in the project):
@@ -549,7 +516,8 @@ namespace AssemblyCSharp.Tests
         [Fact]
         public void ServerPartyTaskLinkToTheTrainingInstituteOpensItsSoldierUpgrade()
         {
-            LogicObj institute = App.Game.LogicSceneMgr.GetFirstBuildingByType((int)GlobalType.TrainingInstitute) ?? Building((int)GlobalType.TrainingInstitute);
+            // The player's training institute, as BuildingState.InitBuildings created it from the city's data.
+            LogicObj institute = App.Game.LogicSceneMgr.GetFirstBuildingByType((int)GlobalType.TrainingInstitute);
             Press("ServerPartyMsg");
             // A task of the list with no server entry yet, whose button goes to the training institute.
             ServerPartyTaskItem row = new GameObject("ServerPartyTaskItem").AddComponent<ServerPartyTaskItem>();
