@@ -171,6 +171,23 @@ namespace AssemblyCSharp.Tests
         }
 
         [Fact]
+        public void EnteringTheCityBuildsThePlayersBuildingsFromItsData()
+        {
+            BuildingState city = City();
+
+            // Each building of the city's data stands on the city's panel, with its model.
+            foreach (PBViewBuilding data in Data<DataSysBuildings>(DataSysID.DS_BUILDINGS).BuildList)
+            {
+                LogicObj building = App.Game.LogicSceneMgr.GetObjByServerId(data.key);
+                Assert.Equal(data.type, DataOf(building).BuildingData.type);
+                Assert.Same(city.global, building.Go.transform.parent);
+            }
+            Assert.Equal(App.Game.LogicSceneMgr.GetMaxPopulation(), Data<DataSysUser>(DataSysID.DS_USER).GetMaxPopulation());
+            Assert.NotEmpty(AstarPath.active.astarData.graphs);
+            Assert.IsType<NormalCamAI>(App.Game.LogicSceneMgr.Camera.CameraAI);
+        }
+
+        [Fact]
         public void UpgradeCountsDownThenItsHarvestRaisesTheLevel()
         {
             GameClient client = Client;

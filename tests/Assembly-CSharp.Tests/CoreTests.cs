@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Reflection;
 using System.Runtime.CompilerServices;
 using LittleEmpire2;
 using LittleEmpire2.GameLogic.DataSystem;
