@@ -21,7 +21,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
         {
             // The handler is registered once per state instance, when it is constructed, not on
             // Enter.
-            App.Game.EventMgr.RegisterHandler("ImageBallArrive", ImageBallArrive);
+            App.Game.EventMgr.RegisterHandler(EventID.ImageBallArrive, ImageBallArrive);
         }
 
         public override void Enter()

@@ -2,6 +2,7 @@ using UnityEngine;
 using LittleEmpire2.GameLogic.LogicObjs;
 using LittleEmpire2.Base;
 using LittleEmpire2.GameLogic.Camera;
+using LittleEmpire2.Core;
 
 namespace Assets.Scripts.GameLogic.LogicObjs.Building
 {
@@ -96,10 +97,10 @@ namespace Assets.Scripts.GameLogic.LogicObjs.Building
             switch (choice)
             {
                 case 0:
-                    PlayAnimationOnce("play");
+                    PlayAnimationOnce(SampleGoAnimEventName.Play);
                     break;
                 case 1:
-                    PlayAnimationOnce("skill");
+                    PlayAnimationOnce(SampleGoAnimEventName.Skill);
                     break;
             }
         }

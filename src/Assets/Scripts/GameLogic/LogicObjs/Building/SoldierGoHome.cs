@@ -9,6 +9,7 @@ using LittleEmpire2;
 using LittleEmpire2.GameLogic;
 using LittleEmpire2.GameLogic.GameState;
 using LittleEmpire2.GameLogic.DataSystem;
+using LittleEmpire2.Core;
 
 namespace Assets.Scripts.GameLogic.LogicObjs.Building
 {
@@ -26,14 +27,14 @@ namespace Assets.Scripts.GameLogic.LogicObjs.Building
         HashSet<long> runningKeys = new HashSet<long>();
         public void OnEnable()
         {
-            App.Game.EventMgr.RegisterHandler("HarvestSoldier", HarvestSoldier);
-            App.Game.EventMgr.RegisterHandler("SoldierGo", SoldierGo);
+            App.Game.EventMgr.RegisterHandler(EventID.HarvestSoldier, HarvestSoldier);
+            App.Game.EventMgr.RegisterHandler(EventID.SoldierGo, SoldierGo);
 
         }
         public void OnDisable()
         {
-            App.Game.EventMgr.UnRegisterHandler("HarvestSoldier", HarvestSoldier);
-            App.Game.EventMgr.UnRegisterHandler("SoldierGo", SoldierGo);
+            App.Game.EventMgr.UnRegisterHandler(EventID.HarvestSoldier, HarvestSoldier);
+            App.Game.EventMgr.UnRegisterHandler(EventID.SoldierGo, SoldierGo);
             // Queued harvests are dropped when the component is disabled, because their events can
             // no longer arrive.
             harvestEvents.Clear();
