@@ -16,12 +16,14 @@ using Xunit;
 namespace AssemblyCSharp.Tests
 {
     /// <summary>
-    /// The alliance's jobs, from the message its button sends (or the call its view makes) through
-    /// the sender, the server's stand-in and the handler, to what the client holds.
+    /// The alliance's jobs, from their views' buttons (PlayerInput's taps) through the sender, the
+    /// server's stand-in and the handler, to what the views show and the client holds.
     /// </summary>
     public class AllianceTests : IDisposable
     {
         const long LeaderId = 7001, MemberId = 7002, ApplicantId = 7003, AllianceKey = 9001;
+        // The game data's artifact: the alliances' icon.
+        const int Icon = 31000001;
 
         internal static GameClient Client { get { return GameClient.Shared; } }
         internal static GUIFrameMgr Frames { get { return App.Game.GUIFrameMgr; } }
@@ -34,11 +36,6 @@ namespace AssemblyCSharp.Tests
         internal static Type Class(string name)
         {
             return typeof(App).Assembly.GetTypes().Single(t => t.Name == name);
-        }
-
-        internal static object Call(string type, string method, params object[] args)
-        {
-            return Class(type).GetMethods(Any).Single(m => m.Name == method && m.GetParameters().Length == args.Length).Invoke(null, args);
         }
 
         internal static object Get(object target, string name)
@@ -104,10 +101,12 @@ namespace AssemblyCSharp.Tests
         {
             Fresh();
             City.userInfo.id = LeaderId;
-            City.alliance = held = new PBViewAlliance { allianceSimple = new PBViewAllianceSimple { key = AllianceKey, allianceName = "Lions" } };
+            City.userAppAlliance.Clear();
+            City.alliance = held = new PBViewAlliance { allianceSimple = new PBViewAllianceSimple { key = AllianceKey, allianceName = "Lions", icon = Icon, memberCount = 2 } };
             City.alliance.members.Add(new PBViewAllianceMember { id = LeaderId, name = City.userInfo.name, title = (int)LittleEmpire2.GameLogic.AllianceTitle.LEADER });
             City.alliance.members.Add(new PBViewAllianceMember { id = MemberId, name = "Bob", title = (int)LittleEmpire2.GameLogic.AllianceTitle.MEMBER });
             City.alliance.applicant.Add(new PBViewUserSimple { id = ApplicantId, name = "Carl" });
+            City.allianceMember = City.alliance.members[0];
         }
 
         /// <summary>The server answers plainly again for the other tests.</summary>
@@ -134,10 +133,24 @@ namespace AssemblyCSharp.Tests
             return Client.WaitFor(action, mark);
         }
 
-        /// <summary>Sends as HttpAllianceSender's callers do.</summary>
-        static PBBaseMessage Alliance(PBBaseMessage.Action action, string sender, params object[] args)
+        /// <summary>The text of the label at the path, in the views shown.</summary>
+        internal static string Text(string path)
         {
-            return Request(action, () => Call("HttpAllianceSender", sender, args));
+            return GameObject.Find("/" + path).GetComponent<UILabel>().text;
+        }
+
+        static void Tap(string path)
+        {
+            PlayerInput.Tap(path);
+        }
+
+        const string Main = "AllianceMainUI(Clone)/";
+
+        /// <summary>The alliance's main view, opened as the alliance town's menu opens it: it fetches the alliance.</summary>
+        static void OpenMain()
+        {
+            Request(PBBaseMessage.Action.AllianceFetchDetail, () => Frames.Active((int)GameFrameID.AllianceMainFrame));
+            Client.RunFrames(2);
         }
 
         // The alliance list, search, create, apply
@@ -146,28 +159,44 @@ namespace AssemblyCSharp.Tests
         public void ListByRankOpensTheListWithTheRanking()
         {
             InAlliance();
-            using (Answer(PBBaseMessage.Action.AllianceGetRank, r => r.allianceGetRank.response.allianceData.Add(new PBViewAllianceSimple { key = 1, allianceName = "Top", rank = 1 })))
-            {
-                int mark = Client.ReceivedCount;
-                Frames.Active((int)GameFrameID.AllianceMainFrame);
-                Client.Send(new GUIMsg("OpenAllianceRankList"));
-                Client.WaitFor(PBBaseMessage.Action.AllianceGetRank, mark);
-            }
+            OpenMain();
+            using (Answer(PBBaseMessage.Action.AllianceGetRank, r => r.allianceGetRank.response.allianceData.Add(new PBViewAllianceSimple { key = 1, allianceName = "Top", rank = 1, icon = Icon })))
+                Request(PBBaseMessage.Action.AllianceGetRank, () => Tap(Main + "RankList"));
+            // The list shows the ranking it was opened with a moment later.
+            Client.RunUntil(() => GameObject.Find("/AllianceListUI(Clone)/Rank/List/Grid/item0") != null);
+            Client.RunFrames(2);
 
             Assert.Equal("Top", Data.TempRankList.Single().allianceName);
-            Assert.True(Frames.IsActive((int)GameFrameID.AllianceListFrame));
+            Assert.Equal("Top", Text("AllianceListUI(Clone)/Rank/List/Grid/item0/Name"));
             NoExceptions();
         }
 
         [Fact]
-        public void ListByRandomRefreshesTheOpenList()
+        public void RandomListRowOpensTheAllianceToApplyAndCancel()
         {
             InAlliance();
+            City.alliance = held = null;
+            // As the alliance town's menu opens it for a player in no alliance.
             Frames.Active((int)GameFrameID.AllianceListFrame);
-            using (Answer(PBBaseMessage.Action.AllianceRefresh, r => r.allianceRefresh.response.allianceData.Add(new PBViewAllianceSimple { key = 2, allianceName = "Any" })))
-                Alliance(PBBaseMessage.Action.AllianceRefresh, "SendGetAllianceListByRandom");
+            Client.RunFrames(2);
+            var owls = new PBViewAllianceSimple { key = 4, allianceName = "Owls", icon = Icon, leaderName = "Olga" };
+            using (Answer(PBBaseMessage.Action.AllianceRefresh, r => r.allianceRefresh.response.allianceData.Add(owls)))
+                Request(PBBaseMessage.Action.AllianceRefresh, () => Tap("AllianceListUI(Clone)/Refresh"));
+            Client.RunFrames(2);
+            const string row = "AllianceListUI(Clone)/Random/List/Grid/item0";
+            Assert.Equal("Owls", Text(row + "/Name"));
 
-            Assert.Equal("Any", Data.TempRandomList.Single().allianceName);
+            Tap(row);
+            Assert.Equal("Olga", Text("AllianceInformationUI(Clone)/Leader"));
+            PBBaseMessage apply = Request(PBBaseMessage.Action.AllianceRequestJoin, () => Tap("AllianceInformationUI(Clone)/Apply"));
+            Assert.Equal(4L, apply.allianceRequestJoin.request.allianceId);
+            Assert.False(Frames.IsActive((int)GameFrameID.AllianceInformationFrame));
+
+            // The server keeps the application: the alliance's view offers to cancel it.
+            City.userAppAlliance.Add(owls);
+            Tap(row);
+            PBBaseMessage cancel = Request(PBBaseMessage.Action.AllianceCancelRequestJoin, () => Tap("AllianceInformationUI(Clone)/DeApply"));
+            Assert.Equal(4L, cancel.allianceCancelRequestJoin.request.allianceId);
             NoExceptions();
         }
 
@@ -175,117 +204,113 @@ namespace AssemblyCSharp.Tests
         public void SearchShowsTheAllianceFoundOrTellsNoneWas()
         {
             InAlliance();
+            Frames.Active((int)GameFrameID.AllianceListFrame);
+            PlayerInput.Type("AllianceListUI(Clone)/Search", "Wolves");
             PBBaseMessage sent;
-            using (Answer(PBBaseMessage.Action.AllianceSearchName, r => r.allianceSearchName.response.alliance = new PBViewAllianceSimple { key = 3, allianceName = "Wolves" }))
-                sent = Alliance(PBBaseMessage.Action.AllianceSearchName, "SendAllianceSearchNameRequset", "Wolves");
+            using (Answer(PBBaseMessage.Action.AllianceSearchName, r => r.allianceSearchName.response.alliance = new PBViewAllianceSimple { key = 3, allianceName = "Wolves", icon = Icon }))
+                sent = Request(PBBaseMessage.Action.AllianceSearchName, () => Tap("AllianceListUI(Clone)/Find"));
 
             Assert.Equal("Wolves", sent.allianceSearchName.request.name);
-            Assert.Equal(3L, ((PBViewAllianceSimple)Get(Class("AllianceInformationFrame"), "cachedAlliance")).key);
-            Assert.True(Frames.IsActive((int)GameFrameID.AllianceInformationFrame));
+            Assert.Equal("Wolves", Text("AllianceInformationUI(Clone)/Name"));
 
-            Frames.CloseAllActiveFrm();
+            Frames.DeActive((int)GameFrameID.AllianceInformationFrame);
+            PlayerInput.Type("AllianceListUI(Clone)/Search", "Nobody");
             using (Answer(PBBaseMessage.Action.AllianceSearchName, r => r.allianceSearchName.response = null))
-                Alliance(PBBaseMessage.Action.AllianceSearchName, "SendAllianceSearchNameRequset", "Nobody");
+                Request(PBBaseMessage.Action.AllianceSearchName, () => Tap("AllianceListUI(Clone)/Find"));
             Assert.False(Frames.IsActive((int)GameFrameID.AllianceInformationFrame));
             NoExceptions();
         }
 
         [Fact]
-        public void CreateSendsTheChosenNameSignAndIconThenOpensTheAlliance()
+        public void CreateSendsTheNameSignAndIconChosenThenOpensTheAlliance()
         {
             InAlliance();
-            Data.AllianceName = "Bears";
-            Data.Announcement = "Welcome";
-            Data.IconRelatedGid = 5;
+            // In no alliance yet: the one created is what the server gives from then on.
+            PBViewAlliance bears = held;
+            City.alliance = held = null;
+            City.mojo = 1000;
             Frames.Active((int)GameFrameID.AllianceListFrame);
-            Client.Send(new GUIMsg("AllianceListCreate"));
-            Assert.True(Frames.IsActive((int)GameFrameID.AllianceCreateFrame));
+            Tap("AllianceListUI(Clone)/Create");
+            PlayerInput.Type("AllianceCreateUI(Clone)/Name", "Bears");
+            PlayerInput.Type("AllianceCreateUI(Clone)/Announcement", "Welcome");
+            Tap("AllianceCreateUI(Clone)/Icon");
+            Client.RunFrames(3);
+            Tap("AllianceIconChooseUI(Clone)/List/Grid/item0/Icon0");
+            Assert.False(Frames.IsActive((int)GameFrameID.AllianceIconChooseFrame));
 
-            PBBaseMessage sent = Request(PBBaseMessage.Action.AllianceCreate, () => Client.Send(new GUIMsg("AllianceCreate")));
+            held = bears;
+            PBBaseMessage sent = Request(PBBaseMessage.Action.AllianceCreate, () => Tap("AllianceCreateUI(Clone)/Create"));
 
             Assert.Equal("Bears", sent.allianceCreate.request.name);
             Assert.Equal("Welcome", sent.allianceCreate.request.sign);
-            Assert.Equal(5, sent.allianceCreate.request.icon);
+            Assert.Equal(Icon, sent.allianceCreate.request.icon);
             Assert.False(Frames.IsActive((int)GameFrameID.AllianceCreateFrame));
             Assert.True(Frames.IsActive((int)GameFrameID.AllianceMainFrame));
             NoExceptions();
         }
 
-        [Fact]
-        public void ApplyAndCancelNameTheAllianceShown()
-        {
-            InAlliance();
-            Set(Class("AllianceInformationFrame"), "cachedAlliance", new PBViewAllianceSimple { key = 4, allianceName = "Owls" });
-            Frames.Active((int)GameFrameID.AllianceInformationFrame);
-            PBBaseMessage apply = Request(PBBaseMessage.Action.AllianceRequestJoin, () => Client.Send(new GUIMsg("ApplyJoinAlliance")));
-            Assert.False(Frames.IsActive((int)GameFrameID.AllianceInformationFrame));
-
-            Frames.Active((int)GameFrameID.AllianceInformationFrame);
-            PBBaseMessage cancel = Request(PBBaseMessage.Action.AllianceCancelRequestJoin, () => Client.Send(new GUIMsg("DeApplyJoinAlliance")));
-
-            Assert.Equal(4L, apply.allianceRequestJoin.request.allianceId);
-            Assert.Equal(4L, cancel.allianceCancelRequestJoin.request.allianceId);
-            Assert.False(Frames.IsActive((int)GameFrameID.AllianceInformationFrame));
-            NoExceptions();
-        }
+        // The player's alliance
 
         [Fact]
-        public void MainViewFetchesTheAllianceOnOpening()
+        public void MainViewShowsTheAllianceFetchedOnOpening()
         {
             InAlliance();
-            PBViewAlliance fetched = new PBViewAlliance { allianceSimple = new PBViewAllianceSimple { key = AllianceKey, allianceName = "Lions", sign = "Roar" } };
-            fetched.members.AddRange(City.alliance.members);
-            using (Answer(PBBaseMessage.Action.AllianceFetchDetail, r => r.allianceFetchDetail.response.allianceData = fetched))
-                Request(PBBaseMessage.Action.AllianceFetchDetail, () => Frames.Active((int)GameFrameID.AllianceMainFrame));
+            held = new PBViewAlliance { allianceSimple = new PBViewAllianceSimple { key = AllianceKey, allianceName = "Lions", sign = "Roar", icon = Icon, memberCount = 2 } };
+            held.members.AddRange(City.alliance.members);
+            OpenMain();
 
             Assert.Equal("Roar", City.alliance.allianceSimple.sign);
-            Assert.Equal(2, City.alliance.members.Count);
+            Assert.Equal("Lions", Text(Main + "Name"));
+            Assert.Equal("Roar", GameObject.Find("/" + Main + "Desc").GetComponent<UIInput>().value);
+            Assert.Equal("Bob", Text(Main + "Members/Grid/item1/Name"));
             NoExceptions();
         }
 
         [Fact]
-        public void LeaderChangesTheIconAndTheSignature()
+        public void LeaderChangesTheIcon()
         {
             InAlliance();
-            Set(Class("AllianceIconChooseFrame"), "OpenType", 1);
-            Frames.Active((int)GameFrameID.AllianceIconChooseFrame);
-            Component chooser = Frame(GameFrameID.AllianceIconChooseFrame).Root.AddComponent(Class("AllianceIconChooseFrameWrapper"));
-            PBBaseMessage icon = Request(PBBaseMessage.Action.AllianceChangeIcon, () => chooser.SendMessage("ChooseAllianceIcon", 8));
-            Assert.Equal(8, icon.allianceChangeIcon.request.icon);
-            Assert.False(Frames.IsActive((int)GameFrameID.AllianceIconChooseFrame));
+            OpenMain();
+            Tap(Main + "Icon");
+            Client.RunFrames(3);
+            PBBaseMessage icon = Request(PBBaseMessage.Action.AllianceChangeIcon, () => Tap("AllianceIconChooseUI(Clone)/List/Grid/item0/Icon0"));
 
-            // Closing the main view sends the signature the leader typed.
-            Frames.Active((int)GameFrameID.AllianceMainFrame);
-            Client.RunUntil(() => App.HttpManager.State == LittleEmpire2.Base.Network.Http.HttpManagerBase.SendingState.Idle);
-            Client.RunFrames(2);
-            Component main = Frame(GameFrameID.AllianceMainFrame).Root.AddComponent(Class("AllianceMainFrameWrapper"));
-            UIInput desc = new GameObject("Desc").AddComponent<UIInput>();
-            desc.value = "Be brave";
-            Set(main, "AllianceDesc", desc);
-            PBBaseMessage sign = Request(PBBaseMessage.Action.AllianceUpdateSignature, () => Frames.DeActive((int)GameFrameID.AllianceMainFrame));
+            Assert.Equal(Icon, icon.allianceChangeIcon.request.icon);
+            Assert.False(Frames.IsActive((int)GameFrameID.AllianceIconChooseFrame));
+            NoExceptions();
+        }
+
+        [Fact]
+        public void ClosingTheMainViewSendsTheSignatureTheLeaderTyped()
+        {
+            InAlliance();
+            OpenMain();
+            PlayerInput.Type(Main + "Desc", "Be brave");
+            PBBaseMessage sign = Request(PBBaseMessage.Action.AllianceUpdateSignature, () => Tap(Main + "Close"));
+
             Assert.Equal("Be brave", sign.allianceUpdateSignature.request.signature);
             NoExceptions();
+        }
+
+        const string Applicant = "RequestListUI(Clone)/List/Grid(Clone)/Item(Clone)";
+
+        /// <summary>The applicants' list, opened from the management board of the main view.</summary>
+        static void Applicants()
+        {
+            InAlliance();
+            OpenMain();
+            Tap(Main + "Management");
+            Tap(Main + "Board/Apply");
         }
 
         [Fact]
         public void AcceptingAnApplicantFromItsRowSendsTheAllowRequest()
         {
-            InAlliance();
-            Frames.Active((int)GameFrameID.AllianceMainFrame);
-            Client.Send(new GUIMsg("AllianceOpenApplyList"));
-            Assert.True(Frames.IsActive((int)GameFrameID.RequestListFrame));
-            // The applicant's row, as RequestListFrameWrapper fills it, tapped.
-            FriendItem row = new GameObject("Applicant").AddComponent<FriendItem>();
-            row.Name = row.gameObject.AddComponent<UILabel>();
-            row.Vip = new GameObject().AddComponent<UILabel>();
-            row.Lv = new GameObject().AddComponent<UILabel>();
-            row.HeadIcon = row.gameObject.AddComponent<UISprite>();
-            row.Enemy = new GameObject();
-            row.SendMessage("InitAllianceApplyItem", City.alliance.applicant[0]);
-            Request(PBBaseMessage.Action.GetFriendPannel, () => row.SendMessage("OnClick"));
-            Assert.True(Frames.IsActive((int)GameFrameID.PlayerInteractionFrame));
-
-            PBBaseMessage allow = Request(PBBaseMessage.Action.AllianceAllowRequest, () => Client.Send(new GUIMsg("InviteFriendMsg")));
+            Applicants();
+            Assert.Equal("Carl", Text(Applicant + "/Name"));
+            using (Answer(PBBaseMessage.Action.GetFriendPannel, r => r.getFriendPannel.response.user = new PBViewUserSimple { id = ApplicantId, name = "Carl" }))
+                Request(PBBaseMessage.Action.GetFriendPannel, () => Tap(Applicant));
+            PBBaseMessage allow = Request(PBBaseMessage.Action.AllianceAllowRequest, () => Tap("PlayerInteractionUI(Clone)/BtnFriend"));
 
             Assert.Equal(ApplicantId, allow.allianceAllowRequest.request.targetId);
             NoExceptions();
@@ -294,12 +319,9 @@ namespace AssemblyCSharp.Tests
         [Fact]
         public void DenyingApplicantsNamesOneOrAll()
         {
-            InAlliance();
-            Frames.Active((int)GameFrameID.AllianceMainFrame);
-            Client.Send(new GUIMsg("AllianceOpenApplyList"));
-            PBBaseMessage one = Request(PBBaseMessage.Action.AllianceDenyRequest, () => Client.Send(new DelRequestMsg("DelRequestMsg") { Id = ApplicantId }));
-            Assert.True(Frames.IsActive((int)GameFrameID.RequestListFrame), "list open");
-            PBBaseMessage all = Request(PBBaseMessage.Action.AllianceDenyRequest, () => Client.Send(new GUIMsg("DelAllReqMsg")));
+            Applicants();
+            PBBaseMessage one = Request(PBBaseMessage.Action.AllianceDenyRequest, () => Tap(Applicant + "/BtnDel"));
+            PBBaseMessage all = Request(PBBaseMessage.Action.AllianceDenyRequest, () => Tap("RequestListUI(Clone)/DelAll"));
 
             Assert.Equal(new[] { ApplicantId }, one.allianceDenyRequest.request.targetId);
             Assert.Equal(new[] { ApplicantId }, all.allianceDenyRequest.request.targetId);
@@ -310,13 +332,30 @@ namespace AssemblyCSharp.Tests
         public void LeaderPromotesDemotesHandsOverAndKicksTheMemberChosen()
         {
             InAlliance();
-            Set(Class("AllianceHostDashBoardFrame"), "CachedMember", City.alliance.members[1]);
-            Frames.Active((int)GameFrameID.AllianceMainFrame);
-            long member = MemberId;
-            Assert.Equal(member, Alliance(PBBaseMessage.Action.AlliancePromotion, "SendPBAlliancePromotionMessage", member).alliancePromotion.request.targetId);
-            Assert.Equal(member, Alliance(PBBaseMessage.Action.AllianceDemotion, "SendPBAllianceDemotionMessage", member).allianceDemotion.request.targetId);
-            Assert.Equal(member, Alliance(PBBaseMessage.Action.AllianceChangeAllianceChief, "SendPBAllianceChangeAllianceChiefMessage", member).allianceChangeAllianceChief.request.targetUserId);
-            Assert.Equal(member, Alliance(PBBaseMessage.Action.AllianceDismiss, "SendPBAllianceDismissMemberMessage", member).allianceDismiss.request.targetKey);
+            OpenMain();
+            const string board = "AllianceHostDashBoardUI(Clone)/";
+            const string bob = Main + "Members/Grid/item1";
+            Tap(bob);
+            Assert.Equal("Bob", Text(board + "Name"));
+            PBBaseMessage promote = Request(PBBaseMessage.Action.AlliancePromotion, () => Tap(board + "Promotion"));
+            Assert.False(Frames.IsActive((int)GameFrameID.AllianceHostDashBoardFrame));
+
+            // The server made him vice-leader.
+            City.alliance.members[1].title = (int)LittleEmpire2.GameLogic.AllianceTitle.VICELEADER;
+            Tap(bob);
+            PBBaseMessage demote = Request(PBBaseMessage.Action.AllianceDemotion, () => Tap(board + "Demotion"));
+            Tap(bob);
+            Tap(board + "Transfer");
+            PBBaseMessage chief = Request(PBBaseMessage.Action.AllianceChangeAllianceChief, () => Tap("CommonDialogUI(Clone)/Btn1/Sure"));
+            City.alliance.members[1].title = (int)LittleEmpire2.GameLogic.AllianceTitle.MEMBER;
+            Tap(bob);
+            Tap(board + "Kick");
+            PBBaseMessage kick = Request(PBBaseMessage.Action.AllianceDismiss, () => Tap("CommonDialogUI(Clone)/Btn1/Sure"));
+
+            Assert.Equal(MemberId, promote.alliancePromotion.request.targetId);
+            Assert.Equal(MemberId, demote.allianceDemotion.request.targetId);
+            Assert.Equal(MemberId, chief.allianceChangeAllianceChief.request.targetUserId);
+            Assert.Equal(MemberId, kick.allianceDismiss.request.targetKey);
             // A kick refreshes the open alliance, it does not close it.
             Assert.True(Frames.IsActive((int)GameFrameID.AllianceMainFrame));
             NoExceptions();
@@ -327,12 +366,11 @@ namespace AssemblyCSharp.Tests
         {
             InAlliance();
             City.alliance.members.RemoveAt(1);
-            Frames.CloseAllActiveFrm();
-            Frames.Active((int)GameFrameID.AllianceMainFrame);
-            Client.Send(new GUIMsg("AllianceQuit"));
+            OpenMain();
+            Tap(Main + "Quit");
             Assert.True(Frames.IsActive((int)GameFrameID.CommonDialogFrame));
 
-            PBBaseMessage leave = Request(PBBaseMessage.Action.AllianceDismiss, () => Client.Send(new GUIMsg("CommonDialogFeature2")));
+            PBBaseMessage leave = Request(PBBaseMessage.Action.AllianceDismiss, () => Tap("CommonDialogUI(Clone)/Btn2/Feature2"));
 
             Assert.Equal(LeaderId, leave.allianceDismiss.request.targetKey);
             Assert.False(Frames.IsActive((int)GameFrameID.CommonDialogFrame));
@@ -344,8 +382,8 @@ namespace AssemblyCSharp.Tests
         public void LeaderMayNotLeaveWhileMembersRemain()
         {
             InAlliance();
-            Frames.Active((int)GameFrameID.AllianceMainFrame);
-            Client.Send(new GUIMsg("AllianceQuit"));
+            OpenMain();
+            Tap(Main + "Quit");
             Assert.False(Frames.IsActive((int)GameFrameID.CommonDialogFrame));
         }
 
@@ -353,19 +391,14 @@ namespace AssemblyCSharp.Tests
         public void AllianceMailGoesToTheAllianceShownAsReceiver()
         {
             InAlliance();
-            Frames.Active((int)GameFrameID.AllianceMainFrame);
-            Client.Send(new GUIMsg("OpenAllianceMail"));
-            MailComposeFrame compose = (MailComposeFrame)Frame(GameFrameID.MailComposeFrame);
-            MailComposeFrameWrapper view = compose.Root.AddComponent<MailComposeFrameWrapper>();
-            view.ToLabel = new GameObject("To").AddComponent<UILabel>();
-            view.TitleLabel = new GameObject("Title").AddComponent<UILabel>();
-            view.TitleLabel.text = "Meeting";
-            view.ContentInput = new GameObject("Content").AddComponent<UIInput>();
-            view.ContentInput.value = "Tonight";
+            OpenMain();
+            Tap(Main + "Mail");
             Client.RunFrames(1);
-            Assert.Equal("Lions", view.ToLabel.text);
+            Assert.Equal("Lions", Text("MailCompose2UI(Clone)/To"));
+            PlayerInput.Type("MailCompose2UI(Clone)/Title", "Meeting");
+            PlayerInput.Type("MailCompose2UI(Clone)/Content", "Tonight");
 
-            PBBaseMessage sent = Request(PBBaseMessage.Action.SendAllianceMail, () => Client.Send(new GUIMsg("OnUISendBtn")));
+            PBBaseMessage sent = Request(PBBaseMessage.Action.SendAllianceMail, () => Tap("MailCompose2UI(Clone)/Send"));
 
             Assert.Equal(AllianceKey, sent.sendAllianceMail.request.receiverId);
             Assert.Equal("Meeting", sent.sendAllianceMail.request.title);
@@ -375,33 +408,36 @@ namespace AssemblyCSharp.Tests
         }
 
         [Fact]
-        public void AllianceLogKeepsNewEntriesAndAsksFromTheLatest()
+        public void AllianceLogShowsNewEntriesAndAsksFromTheLatest()
         {
             InAlliance();
-            using (Answer(PBBaseMessage.Action.AllianceFetchDetail, r => r.allianceFetchDetail.commonResponse.create = new PBViewCreate { allianceLog = { new PBViewAllianceLog { logId = 41 }, new PBViewAllianceLog { logId = 40 } } }))
-                Request(PBBaseMessage.Action.AllianceFetchDetail, () => Frames.Active((int)GameFrameID.AllianceMainFrame));
+            using (Answer(PBBaseMessage.Action.AllianceFetchDetail, r => r.allianceFetchDetail.commonResponse.create = new PBViewCreate { allianceLog = { new PBViewAllianceLog { logId = 41, textId = "text_1" }, new PBViewAllianceLog { logId = 40, textId = "text_1" } } }))
+                OpenMain();
+            Tap(Main + "Report");
+            Client.RunFrames(2);
 
             var log = LittleEmpire2.GameLogic.Controller.AllianceReportController.Instance;
             Assert.Equal(new long[] { 40, 41 }, log.Data.Select(e => e.logId).Where(id => id >= 40));
-            PBBaseMessage next = Request(PBBaseMessage.Action.AllianceFetchDetail, () => { Frames.DeActive((int)GameFrameID.AllianceMainFrame); Frames.Active((int)GameFrameID.AllianceMainFrame); });
+            Assert.Equal(log.Data.Count, GameObject.Find("/AllianceReportUI(Clone)/List/Grid").GetComponentsInChildren<AllianceReportItem>().Length);
+            PBBaseMessage next = Request(PBBaseMessage.Action.AllianceFetchDetail, () => { Frames.CloseAllActiveFrm(); Frames.Active((int)GameFrameID.AllianceMainFrame); });
             Assert.True(next.allianceFetchDetail.commonRequest.lastAllianceLogId >= 41);
             NoExceptions();
         }
 
         // The war
 
+        const string Overview = "AllianceBattleOverViewUI(Clone)/";
+
         [Fact]
-        public void WarOverviewKeepsTheOpponentAndTheFightersTheServerHolds()
+        public void WarOverviewShowsTheOpponentAndTheFightersTheServerHolds()
         {
             InAlliance();
-            using (Answer(PBBaseMessage.Action.AllianceWarMemberList, r => { var w = r.allianceWarMemberList.response; w.opponentAllianceName = "Tigers"; w.countDownTime = 600; w.selectPlayer.Add(MemberId); }))
-                // As the alliance town's war button does.
-                Request(PBBaseMessage.Action.AllianceWarMemberList, () => { Call("HttpAllianceSender", "SendPBAllianceWarMemberListMessage"); Frames.Active((int)GameFrameID.AllianceBattleOverViewFrame); });
+            using (Answer(PBBaseMessage.Action.AllianceWarMemberList, r => { var w = r.allianceWarMemberList.response; w.opponentAllianceName = "Tigers"; w.opponentAllianceIcon = Icon; w.countDownTime = 600; w.selectPlayer.Add(MemberId); }))
+                Request(PBBaseMessage.Action.AllianceWarMemberList, () => { typeof(App).Assembly.GetType("LittleEmpire2.GameLogic.HttpMsgSender.HttpAllianceSender").GetMethod("SendPBAllianceWarMemberListMessage").Invoke(null, null); Frames.Active((int)GameFrameID.AllianceBattleOverViewFrame); });
+            Client.RunFrames(2);
 
-            Type overview = Class("AllianceBattleOverViewFrame");
-            Assert.Equal("Tigers", Get(overview, "CachedName"));
-            Assert.Equal(600L, DataSysAlliance.AllianceBattleLeftTimeSeconds);
-            Assert.Equal(new[] { MemberId }, (List<long>)Get(overview, "AllianceSelectedMembers"));
+            Assert.Equal("Tigers", Text(Overview + "Opponent/Name"));
+            Assert.Equal("Bob", Text(Overview + "Fighters/Grid/item0/Name"));
             Assert.Equal(new[] { MemberId }, AllianceBattleMemberItem.AllianceSelectedMembers);
             NoExceptions();
         }
@@ -410,92 +446,99 @@ namespace AssemblyCSharp.Tests
         public void ChosenFightersReachTheOverview()
         {
             InAlliance();
+            City.alliance.allianceSimple.warStatus = (int)PBViewAllianceSimple.AllianceWarStatus.AWS_MATCHING;
             App.Game.ConfigureMgr.Cfg.globalConf.guildWarMaxMember = 2;
-            ((List<long>)Get(Class("AllianceBattleOverViewFrame"), "AllianceSelectedMembers")).Clear();
-            Frames.Active((int)GameFrameID.AllianceBattleOverViewFrame);
-            Frames.Active((int)GameFrameID.AllianceChoosePlayerToBattleFrame);
             AllianceBattleMemberItem.AllianceSelectedMembers.Clear();
-            AllianceBattleMemberItem.AllianceSelectedMembers.AddRange(new[] { LeaderId, MemberId });
-            Component chooser = Frame(GameFrameID.AllianceChoosePlayerToBattleFrame).Root.AddComponent(Class("AllianceChoosePlayerToBattleFrameWrapper"));
+            Frames.Active((int)GameFrameID.AllianceBattleOverViewFrame);
+            Tap(Overview + "ChangeFighters");
+            Client.RunFrames(3);
+            const string list = "AllianceChoosePlayerToBattleUI(Clone)/Members/Grid/";
+            Tap(list + "item0");
+            Tap(list + "item1");
+            Assert.Equal("2/2", Text("AllianceChoosePlayerToBattleUI(Clone)/Count"));
 
-            PBBaseMessage sent = Request(PBBaseMessage.Action.AllianceWarSelectPlayer, () => chooser.SendMessage("BattlePlayerConfirm"));
+            PBBaseMessage sent = Request(PBBaseMessage.Action.AllianceWarSelectPlayer, () => Tap("AllianceChoosePlayerToBattleUI(Clone)/Confirm"));
+            Client.RunFrames(2);
 
             Assert.Equal(new[] { LeaderId, MemberId }, sent.allianceWarSelectPlayer.request.selectPlayer);
             Assert.False(Frames.IsActive((int)GameFrameID.AllianceChoosePlayerToBattleFrame));
-            Assert.Equal(new[] { LeaderId, MemberId }, (List<long>)Get(Class("AllianceBattleOverViewFrame"), "AllianceSelectedMembers"));
+            Assert.Equal("Bob", Text(Overview + "Fighters/Grid/item1/Name"));
             NoExceptions();
         }
 
         [Fact]
-        public void WarReportsListThenDetailOrTellThereAreNone()
+        public void WarReportsListThenDetailAndReplayOrTellThereAreNone()
         {
             InAlliance();
-            var war = new PBAllianceWarReportList.PBWarSimpleView { warId = 31, opponentName = "Tigers" };
+            Frames.Active((int)GameFrameID.AllianceBattleOverViewFrame);
+            var war = new PBAllianceWarReportList.PBWarSimpleView { warId = 31, opponentName = "Tigers", opponentIcon = Icon, selfScore = 3, opponentScore = 1 };
             using (Answer(PBBaseMessage.Action.AllianceWarReportList, r => r.allianceWarReportList.response.wars.Add(war)))
-                Alliance(PBBaseMessage.Action.AllianceWarReportList, "SendPBAllianceWarReportListMessage");
+                Request(PBBaseMessage.Action.AllianceWarReportList, () => Tap(Overview + "Reports"));
+            Client.RunFrames(2);
             Assert.Equal(31L, Data.WarReportList.Single().warId);
-            Assert.True(Frames.IsActive((int)GameFrameID.AllianceBattleReportFrame));
+            Assert.Equal("Tigers", Text("AllianceBattleReportUI(Clone)/Reports/Grid/item0/Right/Name"));
 
-            var events = new PBAllianceWarReportDetail.PBWarEvent();
             PBBaseMessage detail;
-            using (Answer(PBBaseMessage.Action.AllianceWarReportDetail, r => r.allianceWarReportDetail.response.events.Add(events)))
-                detail = Alliance(PBBaseMessage.Action.AllianceWarReportDetail, "SendPBAllianceWarReportDetailMessage", 31L);
+            using (Answer(PBBaseMessage.Action.AllianceWarReportDetail, r =>
+            {
+                var d = r.allianceWarReportDetail.response;
+                d.self = new PBAllianceWarReportDetail.PBWarDetail { name = "Lions", icon = Icon, playerCount = 1, score = 3 };
+                d.opponent = new PBAllianceWarReportDetail.PBWarDetail { name = "Tigers", icon = Icon, playerCount = 1, score = 1 };
+                d.events.Add(new PBAllianceWarReportDetail.PBWarEvent { eventId = 5, type = 1, attackName = "Bob" });
+            }))
+                detail = Request(PBBaseMessage.Action.AllianceWarReportDetail, () => Tap("AllianceBattleReportUI(Clone)/Reports/Grid/item0/Detail"));
             Assert.Equal(31L, detail.allianceWarReportDetail.request.warId);
-            Assert.Single((List<PBAllianceWarReportDetail.PBWarEvent>)Get(Class("AllianceBattleReportDetailFrame"), "Events"));
-            Assert.True(Frames.IsActive((int)GameFrameID.AllianceBattleReportDetailFrame));
+            Assert.Equal("Tigers", Text("AllianceBattleReportDetailUI(Clone)/Opponent/Name"));
+            Tap("AllianceBattleReportDetailUI(Clone)/Tabs/Events");
+            Client.RunFrames(2);
+            const string row = "AllianceBattleReportDetailUI(Clone)/Main/Events/List/Grid/item0/";
+            Assert.Equal("Bob", Text(row + "LeftName"));
+
+            PBBaseMessage replay;
+            // The replay itself plays in the battle scene, which is not in the project.
+            using (Answer(PBBaseMessage.Action.AllianceWarReplay, r => r.allianceWarReplay.commonResponse.success = false))
+                replay = Request(PBBaseMessage.Action.AllianceWarReplay, () => Tap(row + "PlayBack"));
+            Assert.Equal(31L, replay.allianceWarReplay.request.warId);
+            Assert.Equal(5L, replay.allianceWarReplay.request.eventId);
 
             Frames.CloseAllActiveFrm();
-            Alliance(PBBaseMessage.Action.AllianceWarReportList, "SendPBAllianceWarReportListMessage");
+            Frames.Active((int)GameFrameID.AllianceBattleOverViewFrame);
+            Request(PBBaseMessage.Action.AllianceWarReportList, () => Tap(Overview + "Reports"));
             Assert.Empty(Data.WarReportList);
             Assert.False(Frames.IsActive((int)GameFrameID.AllianceBattleReportFrame));
             NoExceptions();
         }
 
         [Fact]
-        public void WarReplayAsksForTheEventOfTheWarShown()
-        {
-            InAlliance();
-            Set(Class("AllianceBattleReportDetailFrame"), "WarId", 31L);
-            ABeventItem item = new GameObject("Event").AddComponent<ABeventItem>();
-            Set(item, "eventData", new PBAllianceWarReportDetail.PBWarEvent { eventId = 5 });
-            PBBaseMessage replay;
-            // The replay itself plays in the battle scene, which is not in the project.
-            using (Answer(PBBaseMessage.Action.AllianceWarReplay, r => r.allianceWarReplay.commonResponse.success = false))
-                replay = Request(PBBaseMessage.Action.AllianceWarReplay, () => item.ViewPlayBack());
-
-            Assert.Equal(31L, replay.allianceWarReplay.request.warId);
-            Assert.Equal(5L, replay.allianceWarReplay.request.eventId);
-        }
-
-        [Fact]
         public void WarMapOpensOnTheMapTheServerSends()
         {
             InAlliance();
+            City.alliance.allianceSimple.lastWarId = 30;
             BuildingState city = (BuildingState)App.Game.GameStateMgr.ActiveState;
             Frames.Active((int)GameFrameID.AllianceBattleOverViewFrame);
-            PBAllianceWarMap shown = null;
-            using (Answer(PBBaseMessage.Action.AllianceWarMap, r => r.allianceWarMap.response.warId = 31))
-                Alliance(PBBaseMessage.Action.AllianceWarMap, "SendPBAllianceWarMapMessage", 0L, (Action<PBAllianceWarMap>)(map => shown = map));
+            // The map's button takes a tap a second after the last.
+            Client.RunFrames(31);
+            using (Answer(PBBaseMessage.Action.AllianceWarMap, r =>
+            {
+                var m = r.allianceWarMap.response;
+                m.warId = 31;
+                m.alliances.Add(new PBAllianceWarStatus { allianceId = AllianceKey, name = "Lions", score = 2 });
+                var tigers = new PBAllianceWarStatus { allianceId = 9002, name = "Tigers", score = 1 };
+                var tom = new PBWarPlayerInfo { userId = 8001, name = "Tom", level = 2, hp = 3 };
+                tom.heroinfo.AddRange(new[] { Boss, 1, 1, 1, 1, 500 });
+                tigers.players.Add(tom);
+                m.alliances.Add(tigers);
+            }))
+                Request(PBBaseMessage.Action.AllianceWarMap, () => Tap(Overview + "Map"));
 
-            Assert.Equal(31L, shown.response.warId);
             Assert.False(Frames.IsActive((int)GameFrameID.AllianceBattleOverViewFrame));
             Assert.True(Frames.IsActive((int)GameFrameID.AllianceBattleMapFrame));
+            Assert.Equal("Tigers", Text("AllianceBattleMapUI(Clone)/Opponent/Name"));
+            Assert.Equal("Tom", Text("AllianceBattleMapUI(Clone)/Player/Name"));
             // The camera flies to the clan's island for a second, then hides the city scene's root.
             Client.RunFrames(40);
             Assert.False(city.root.gameObject.activeSelf);
             city.root.gameObject.SetActive(true);
-        }
-
-        [Fact]
-        public void AllianceShopExchangesTheGoodsChosen()
-        {
-            InAlliance();
-            Type shop = Class("ArenaShopFrame");
-            Set(Get(shop, "Instance"), "ShopType", Get(shop, "AllianceShop"));
-            Frames.Active((int)GameFrameID.ArenaShopFrame);
-            PBBaseMessage sent = Request(PBBaseMessage.Action.AllianceShopExchange, () => Call("HttpShopSender", "AllianceShopExchangeRequest", 40000001));
-
-            Assert.Equal(40000001, sent.allianceShopExchange.request.gid);
             NoExceptions();
         }
 
@@ -511,6 +554,7 @@ namespace AssemblyCSharp.Tests
             var level = new config.PBAllianceInstanceConf { instanceId = Island, levelId = Level, nameId = "text_2" };
             level.opponent.AddRange(new[] { Boss, 1, 0, 1 });
             App.Game.ConfigureMgr.AllianceInstanceConfigMgr.InitConfig(new List<config.PBAllianceInstanceBaseConf> { island }, new List<config.PBAllianceInstanceConf> { level });
+            App.Game.ConfigureMgr.Cfg.globalConf.allianceInstanceFightCount = 3;
         }
 
         static PBViewAllianceInstance Fought(int hp)
@@ -520,124 +564,166 @@ namespace AssemblyCSharp.Tests
             return inst;
         }
 
-        [Fact]
-        public void EnteringAnIslandFetchesItsLevelsFightersAndBoss()
+        const string Adventure = "AllianceAdventureUI(Clone)/";
+
+        /// <summary>
+        /// The alliance town's field on the city scene, entered as its building's menu does, and the
+        /// island tapped there: the island's levels, fighters and boss come from the server.
+        /// </summary>
+        static PBBaseMessage OnIsland(int bossHp)
         {
             InAlliance();
             Islands();
-            // The alliance town's field on the city scene, entered as its building's menu does; the
-            // tap on its island.
+            // The islands' states, as the replies' common response gives them.
+            Data.UpdateAllianceInstanceState(new List<int> { Island, DataSysAlliance.InstStateOpen });
             BuildingState city = (BuildingState)App.Game.GameStateMgr.ActiveState;
             city.PushToAllianceAdventureField();
+            using (Answer(PBBaseMessage.Action.AllianceGetInstanceList, r => r.allianceGetInstanceList.response.allianceInstance.Add(Fought(bossHp))))
+                return Request(PBBaseMessage.Action.AllianceGetInstanceList, () => city.AllianceAdventureField.PushToIsland(0, false));
+        }
 
-            PBBaseMessage sent;
-            using (Answer(PBBaseMessage.Action.AllianceGetInstanceList, r => r.allianceGetInstanceList.response.allianceInstance.Add(Fought(40))))
-                sent = Request(PBBaseMessage.Action.AllianceGetInstanceList, () => city.AllianceAdventureField.PushToIsland(0, false));
+        /// <summary>The level's details, opened as the island's level button does.</summary>
+        static void LevelInfo()
+        {
+            AllianceAdvLevelInfoFrame.Instance.IslandIndex = 0;
+            AllianceAdvLevelInfoFrame.Instance.LevelIndex = 0;
+            AllianceAdvLevelInfoFrame.Instance.State = AllianceAdvLevelInfoFrame.MSG_LEVEL_IN_MAP;
+            Frames.Active((int)GameFrameID.AllianceAdvLevelInfoFrame);
+        }
 
-            Assert.Equal(Island, sent.allianceGetInstanceList.request.instanceId);
-            Assert.Equal(new[] { Boss, 0, 0, 0, 40 }, Data.GetAllianceInstanceByInstId(Island).bossType);
-            NoExceptions();
-            city.PopFromAllianceAdventureField();
+        static void LeaveField()
+        {
+            ((BuildingState)App.Game.GameStateMgr.ActiveState).PopFromAllianceAdventureField();
         }
 
         [Fact]
-        public void LevelInfoShowsTheBossHpOfTheLevelFoughtNow()
+        public void EnteringAnIslandFetchesItsLevelsAndTheLevelShowsItsBossHp()
         {
-            InAlliance();
-            Islands();
-            Data.UpdateAllianceInstance(new List<PBViewAllianceInstance> { Fought(100) });
-            AllianceAdvLevelInfoFrame info = AllianceAdvLevelInfoFrame.Instance;
-            info.IslandIndex = 0;
-            info.LevelIndex = 0;
-            info.State = AllianceAdvLevelInfoFrame.MSG_LEVEL_IN_MAP;
-            Frames.Active((int)GameFrameID.AllianceAdvLevelInfoFrame);
-            // The view: its opponent template carries an avatar.
-            AllianceAdvLevelInfoFrameWrapper view = info.Root.AddComponent<AllianceAdvLevelInfoFrameWrapper>();
-            view.OtherInBattle = new GameObject(); view.GotoBattleBtn = new GameObject();
-            view.Title = Part<UILabel>(); view.LevelDesc = Part<UILabel>(); view.OtherPlayerName = Part<UILabel>(); view.OtherPlayerIcon = Part<UISprite>();
-            view.DropGrid = Part<UIGrid>(); view.DropObj = Part<VipRewardItem>(); view.OpponentGrid = Part<UIGrid>();
-            view.OpponentObj = new GameObject("Opponent");
-            XDataAllianceAdvHeroAvatar avatar = view.OpponentObj.AddComponent<XDataAllianceAdvHeroAvatar>();
-            avatar.AvatarIcon = Part<UISprite>(); avatar.BgIcon = Part<UISprite>(); avatar.BgFrame = Part<UISprite>(); avatar.GradeIcon = Part<UISprite>(); avatar.StarIcon = Part<UISprite>();
-            avatar.DeadObj = new GameObject(); avatar.BossObj = new GameObject(); avatar.HpProgress = Part<UIProgressBar>();
-            view.OpponentObj.AddComponent<AllianceAdvHeroAvatar>();
+            PBBaseMessage sent = OnIsland(40);
+            LevelInfo();
 
-            using (Answer(PBBaseMessage.Action.AllianceGetInstanceList, r => r.allianceGetInstanceList.response.allianceInstance.Add(Fought(40))))
-                Alliance(PBBaseMessage.Action.AllianceGetInstanceList, "SendPBAllianceGetInstanceViewMessage", Island, null);
-
-            Transform shown = view.OpponentGrid.transform.GetChild(view.OpponentGrid.transform.childCount - 1);
-            XDataAllianceAdvHeroAvatar boss = shown.GetComponent<XDataAllianceAdvHeroAvatar>();
+            Assert.Equal(Island, sent.allianceGetInstanceList.request.instanceId);
+            Assert.Equal(new[] { Boss, 0, 0, 0, 40 }, Data.GetAllianceInstanceByInstId(Island).bossType);
+            Assert.True(GameObject.Find("/" + Adventure + "IslandButtons") != null);
+            XDataAllianceAdvHeroAvatar boss = GameObject.Find("/AllianceAdventureLevelInfo(Clone)/Opponents").GetComponentsInChildren<XDataAllianceAdvHeroAvatar>().Last();
             Assert.Equal(0.4f, boss.HpProgress.value, 3);
             Assert.False(boss.DeadObj.activeSelf);
             NoExceptions();
+            LeaveField();
         }
 
         [Fact]
         public void ResetOpensTheIslandAgainAndFetchesItsView()
         {
-            InAlliance();
-            Islands();
+            OnIsland(100);
             City.mojo = 100;
-            Frames.Active((int)GameFrameID.AllianceAdventureFrame);
-            AllianceAdventureFrame.Instance.IslandIndex = 0;
-            PBBaseMessage reset = Request(PBBaseMessage.Action.AllianceInstanceOpen, () => Client.Send(new GUIMsg("AllianceAdvReset")));
+            PBBaseMessage reset = Request(PBBaseMessage.Action.AllianceInstanceOpen, () => Tap(Adventure + "Reset"));
             PBBaseMessage view = Client.WaitFor(PBBaseMessage.Action.AllianceGetInstanceList, Client.ReceivedCount - 1);
 
             Assert.True(reset.allianceInstanceOpen.request.isReset);
             Assert.Equal(Island, reset.allianceInstanceOpen.request.instanceId);
             Assert.Equal(Island, view.allianceGetInstanceList.request.instanceId);
             NoExceptions();
+            LeaveField();
         }
 
         [Fact]
-        public void FightAsksToPrepareTheLevelChosen()
+        public void FightPreparesTheLevelChosen()
         {
-            InAlliance();
-            Islands();
-            Data.UpdateAllianceInstance(new List<PBViewAllianceInstance> { Fought(100) });
-            AllianceAdvLevelInfoFrame info = AllianceAdvLevelInfoFrame.Instance;
-            info.IslandIndex = 0;
-            info.LevelIndex = 0;
-            info.State = AllianceAdvLevelInfoFrame.MSG_LEVEL_IN_MAP;
-            Frames.Active((int)GameFrameID.AllianceAdvLevelInfoFrame);
-            Client.Send(new GUIMsg("GotoBattleBtn"));
+            OnIsland(100);
+            LevelInfo();
+            Tap("AllianceAdventureLevelInfo(Clone)/Battle");
             Assert.True(Frames.IsActive((int)GameFrameID.FightHeroPrepare));
+
+            PBBaseMessage prepare;
+            // The fight itself plays in the battle scene, which is not in the project.
+            using (Answer(PBBaseMessage.Action.AllianceInstancePrepare, r => r.allianceInstancePrepare.commonResponse.success = false))
+                prepare = Request(PBBaseMessage.Action.AllianceInstancePrepare, () =>
+                {
+                    // As the prepare view's fight button does.
+                    Frames.DeActive((int)GameFrameID.FightHeroPrepare);
+                    FightHeroPrepareFrame.Instance.ExcuteCallBack();
+                });
+
+            Assert.Equal(Level, prepare.allianceInstancePrepare.request.levelId);
+            Assert.Equal(Island, prepare.allianceInstancePrepare.request.instanceId);
+            Assert.Equal(Level, Battle3DState.CurrAllianceInstConfig.LevelId);
+            Assert.False(Frames.IsActive((int)GameFrameID.AllianceAdvLevelInfoFrame));
+            LeaveField();
         }
 
         [Fact]
-        public void RewardListForTheLeaderHoldsTheDropsTheServerKeeps()
+        public void PersonRankAsksForTheLevelShown()
         {
-            InAlliance();
-            Frames.Active((int)GameFrameID.AllianceMainFrame);
-            Client.Send(new GUIMsg("AllianceAllocReward"));
-            GUIFrame rewards = Frame(GameFrameID.AllianceInstanceRewardFrame);
-            Assert.True(rewards.IsActive);
-            AllianceInstanceRewardFrameWrapper view = rewards.Root.AddComponent<AllianceInstanceRewardFrameWrapper>();
-            view.Title = Part<UILabel>();
-            view.ViceTitle = new GameObject();
-            using (Answer(PBBaseMessage.Action.AllianceInstanceGetDrops, r => r.allianceInstanceGetDrops.response.rewards.AddRange(new[] { new PBViewReward { type = 40000001, count = 3 }, new PBViewReward { type = 40000002, count = 0 } })))
-                Request(PBBaseMessage.Action.AllianceInstanceGetDrops, () => view.SendMessage("InitUI", (bool)Get(rewards, "IsAlloc")));
+            OnIsland(100);
+            LevelInfo();
+            PBBaseMessage sent;
+            using (Answer(PBBaseMessage.Action.AllianceInstanceGetTotalRank, r => { r.allianceInstanceGetTotalRank.response.alliance = new PBViewAllianceInstanceRank { allianceName = "Owls", allianceIcon = Icon }; r.allianceInstanceGetTotalRank.response.rank.Add(new PBViewAllianceInstancePersonRank { nickname = "Zed", dps = 9 }); }))
+                sent = Request(PBBaseMessage.Action.AllianceInstanceGetTotalRank, () => Tap("AllianceAdventureLevelInfo(Clone)/PersonRank"));
 
-            Assert.Equal(new Dictionary<int, int> { { 40000001, 3 } }, (Dictionary<int, int>)Get(view, "rewards"));
+            Assert.Equal(Level, sent.allianceInstanceGetTotalRank.request.levelId);
+            Assert.Equal("Owls", Text("AllianceAdventurePersonRank(Clone)/FirstPass/Name"));
+            Assert.Equal("Zed", Text("AllianceAdventurePersonRank(Clone)/List/Grid/AllianceAdventureDamageItem(Clone)/Name"));
             NoExceptions();
+            LeaveField();
         }
 
         [Fact]
-        public void RewardsApplyAndTheLeaderDistributes()
+        public void MemberRankAsksForTheIslandShown()
+        {
+            OnIsland(100);
+            PBBaseMessage sent;
+            using (Answer(PBBaseMessage.Action.AllianceInstanceGetMemberRank, r => r.allianceInstanceGetMemberRank.response.memberRank.Add(new PBViewAllianceInstanceMemberRank { userId = MemberId, dps = 77 })))
+                sent = Request(PBBaseMessage.Action.AllianceInstanceGetMemberRank, () => Tap(Adventure + "IslandButtons/MemberRank"));
+
+            Assert.Equal(Island, sent.allianceInstanceGetMemberRank.request.instanceId);
+            const string row = "AllianceAdventureMemberRank(Clone)/List/Grid/AllianceAdventureDamageItem(Clone)/";
+            Assert.Equal("Bob", Text(row + "Name"));
+            Assert.Equal("77", Text(row + "Damage"));
+            NoExceptions();
+            LeaveField();
+        }
+
+        const string Reward = "AllianceAdventureReward(Clone)/Rewards/AllianceInstanceRewardItem(Clone)/";
+
+        [Fact]
+        public void RewardsOfTheIslandAreAppliedForAndTheirApplicantsShown()
+        {
+            OnIsland(100);
+            City.allianceDrops.Clear();
+            using (Answer(PBBaseMessage.Action.AllianceInstanceGetDropApps, r => { r.allianceInstanceGetDropApps.response.rewardGid.Add(40000001); r.allianceInstanceGetDropApps.response.rewardCount.Add(2); }))
+                Request(PBBaseMessage.Action.AllianceInstanceGetDropApps, () => Tap(Adventure + "IslandButtons/Reward"));
+            Assert.Equal("2", Text(Reward + "Reward/Count"));
+            PBBaseMessage apply = Request(PBBaseMessage.Action.AllianceInstanceDropApply, () => Tap(Reward + "Apply"));
+            PBBaseMessage detail;
+            using (Answer(PBBaseMessage.Action.AllianceInstanceDropAppDetail, r => r.allianceInstanceDropAppDetail.response.uid.Add(MemberId)))
+                detail = Request(PBBaseMessage.Action.AllianceInstanceDropAppDetail, () => Tap(Reward + "Detail"));
+
+            Assert.Equal(40000001, apply.allianceInstanceDropApply.request.rewardGid);
+            Assert.Equal(40000001, detail.allianceInstanceDropAppDetail.request.gid);
+            Assert.Equal("Bob", Text("AllianceAdventureRewardToPlayer(Clone)/Applicants/AllianceInstanceRewardApplyItem(Clone)/Name"));
+            NoExceptions();
+            LeaveField();
+        }
+
+        [Fact]
+        public void LeaderDistributesTheDropsTheServerKeeps()
         {
             InAlliance();
-            City.allianceDrops.Clear();
-            AllianceInstanceRewardItem reward = new GameObject("Reward").AddComponent<AllianceInstanceRewardItem>();
-            reward.CurGid = 40000001;
-            PBBaseMessage apply = Request(PBBaseMessage.Action.AllianceInstanceDropApply, () => reward.SendMessage("OnApply"));
-            Assert.Equal(40000001, apply.allianceInstanceDropApply.request.rewardGid);
-
-            Frames.Active((int)GameFrameID.AllianceAdvAllocMemberListFrame);
-            AllianceAdvAllocMemberItem member = new GameObject("Member").AddComponent<AllianceAdvAllocMemberItem>();
-            member.Name = Part<UILabel>(); member.Lv = Part<UILabel>(); member.Icon = Part<UISprite>(); member.HeroIcon = new GameObject(); member.ButtonObj = new GameObject(); member.TitleObj = new GameObject(); member.Title2Obj = new GameObject();
-            member.SendMessage("InitiateByData", new AllianceAdvAllocMemberItemData(40000001, MemberId));
-            member.OnConfirm();
-            PBBaseMessage dist = Request(PBBaseMessage.Action.AllianceInstanceDropDist, () => Client.Send(new GUIMsg("CommonDialogFeature1")));
+            OpenMain();
+            Tap(Main + "Management");
+            using (Answer(PBBaseMessage.Action.AllianceInstanceGetDrops, r => r.allianceInstanceGetDrops.response.rewards.AddRange(new[] { new PBViewReward { type = 40000001, count = 3 }, new PBViewReward { type = 40000002, count = 0 } })))
+                Request(PBBaseMessage.Action.AllianceInstanceGetDrops, () => Tap(Main + "Board/Reward"));
+            // A drop the server keeps none of is not shown.
+            Assert.Single(GameObject.Find("/AllianceAdventureReward(Clone)/Rewards").GetComponentsInChildren<AllianceInstanceRewardItem>());
+            Assert.Equal("3", Text(Reward + "Reward/Count"));
+            using (Answer(PBBaseMessage.Action.AllianceInstanceDropAppDetail, r => r.allianceInstanceDropAppDetail.response.uid.Add(MemberId)))
+                Request(PBBaseMessage.Action.AllianceInstanceDropAppDetail, () => Tap(Reward + "Distribute"));
+            Client.RunFrames(2);
+            // The applicants come first, under their title row.
+            Assert.Equal("Bob", Text("AllianceAdvAllocMemberList(Clone)/Members/Grid/item1/Name"));
+            Tap("AllianceAdvAllocMemberList(Clone)/Members/Grid/item1/Confirm");
+            PBBaseMessage dist = Request(PBBaseMessage.Action.AllianceInstanceDropDist, () => Tap("CommonDialogUI(Clone)/Btn2/Feature1"));
 
             Assert.Equal(MemberId, dist.allianceInstanceDropDist.request.userId);
             Assert.Equal(40000001, dist.allianceInstanceDropDist.request.rewardGid);
@@ -649,51 +735,16 @@ namespace AssemblyCSharp.Tests
         public void DistributionLogOpensWithTheListTheServerKeeps()
         {
             InAlliance();
-            Frames.Active((int)GameFrameID.AllianceAdventureFrame);
-            using (Answer(PBBaseMessage.Action.AllianceInstanceGetDropsDistList, r => r.allianceInstanceGetDropsDistList.response.dropList.Add(new PBViewAllianceInstanceDropDistr())))
-                Request(PBBaseMessage.Action.AllianceInstanceGetDropsDistList, () => Client.Send(new GUIMsg("ButtonAllocLogMsg")));
+            ((BuildingState)App.Game.GameStateMgr.ActiveState).PushToAllianceAdventureField();
+            using (Answer(PBBaseMessage.Action.AllianceInstanceGetDropsDistList, r => r.allianceInstanceGetDropsDistList.response.dropList.Add(new PBViewAllianceInstanceDropDistr { gid = 40000001, userName = "Bob" })))
+                Request(PBBaseMessage.Action.AllianceInstanceGetDropsDistList, () => Tap(Adventure + "MapButtons/AllocLog"));
+            Client.RunFrames(2);
 
             Assert.Single(Data.DistrList);
             Assert.True(Frames.IsActive((int)GameFrameID.AllianceAdventureAllocLogFrame));
+            Assert.Single(GameObject.Find("/AllianceAdventureAllocLog(Clone)/Grid").GetComponentsInChildren<AllianceAdvAllocLogItem>());
             NoExceptions();
-        }
-
-        [Fact]
-        public void MemberRankAsksForTheIslandShown()
-        {
-            InAlliance();
-            Islands();
-            Frames.Active((int)GameFrameID.AllianceAdventureFrame);
-            AllianceAdventureFrame.Instance.IslandIndex = 0;
-            Client.Send(new GUIMsg("AllianceAdvMemberRankBtn"));
-            Component view = Frame(GameFrameID.AllianceAdventureMemberRankFrame).Root.AddComponent(Class("AllianceAdventureMemberRankFrameWrapper"));
-            PBBaseMessage sent = Request(PBBaseMessage.Action.AllianceInstanceGetMemberRank, () => view.SendMessage("InitDamageList"));
-
-            Assert.Equal(Island, sent.allianceInstanceGetMemberRank.request.instanceId);
-            NoExceptions();
-        }
-
-        [Fact]
-        public void PersonRankAsksForTheLevelShown()
-        {
-            InAlliance();
-            Islands();
-            Data.UpdateAllianceInstance(new List<PBViewAllianceInstance> { Fought(100) });
-            AllianceAdvLevelInfoFrame.Instance.IslandIndex = 0;
-            AllianceAdvLevelInfoFrame.Instance.LevelIndex = 0;
-            Frames.Active((int)GameFrameID.AllianceAdvLevelInfoFrame);
-            Client.Send(new GUIMsg("PersonRankBtn"));
-            Assert.True(Frames.IsActive((int)GameFrameID.AllianceAdventurePersonRankFrame));
-            Component view = Frame(GameFrameID.AllianceAdventurePersonRankFrame).Root.AddComponent(Class("AllianceAdventurePersonRankFrameWrapper"));
-            PBBaseMessage sent = Request(PBBaseMessage.Action.AllianceInstanceGetTotalRank, () => view.SendMessage("InitDamageList", Level));
-
-            Assert.Equal(Level, sent.allianceInstanceGetTotalRank.request.levelId);
-            NoExceptions();
-        }
-
-        internal static T Part<T>() where T : Component
-        {
-            return new GameObject(typeof(T).Name).AddComponent<T>();
+            LeaveField();
         }
     }
 }

@@ -47,12 +47,6 @@ namespace AssemblyCSharp.Tests
 
         const string PanelView = "PlayerInteractionUI(Clone)/";
 
-        /// <summary>The text of the label at the path, in the views shown.</summary>
-        internal static string Text(string path)
-        {
-            return GameObject.Find("/" + path).GetComponent<UILabel>().text;
-        }
-
         /// <summary>
         /// Ann, a friend of level 5 in the alliance Lions: her row in the friend list tapped, the
         /// server answers the panel's request.
