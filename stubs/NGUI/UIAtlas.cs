@@ -12,7 +12,8 @@ public class UIAtlas : MonoBehaviour
 
     public UIAtlas() { loaded.Add(this); }
 
-    public Texture texture { get { return material != null ? material.mainTexture : null; } }
+    /// <summary>The atlas's texture; an atlas loaded after the start's check gets its blank one here.</summary>
+    public Texture texture { get { if (material == null || material.mainTexture == null) CheckTextures(); return material.mainTexture; } }
 
     public List<UISpriteData> spriteList
     {

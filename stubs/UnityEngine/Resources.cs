@@ -1,7 +1,7 @@
 // Stand-in for UnityEngine.Resources, TextAsset, AssetBundle and Caching. Resources.Load finds,
 // under Application.dataPath/Resources by their path without the extension, text files (.txt,
-// .bytes, .json, .xml, .csv) as TextAssets and prefabs (.prefab, see Prefab.cs) as dormant
-// GameObjects; an asset bundle holds nothing and no bundle is cached.
+// .bytes, .json, .xml, .csv) as TextAssets, prefabs (.prefab, see Prefab.cs) as dormant
+// GameObjects and materials (.mat, art) as blank Materials; an asset bundle holds nothing and no bundle is cached.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -37,6 +37,8 @@ namespace UnityEngine
                 string ext = Path.GetExtension(file).ToLowerInvariant();
                 if (ext == ".prefab" && systemTypeInstance.IsAssignableFrom(typeof(GameObject)))
                     return loaded[path] = Prefab.Load(file, Path.GetFileName(path));
+                if (ext == ".mat" && systemTypeInstance.IsAssignableFrom(typeof(Material)))
+                    return loaded[path] = new Material((Shader)null) { name = Path.GetFileName(path) };
                 if (ext != ".txt" && ext != ".bytes" && ext != ".json" && ext != ".xml" && ext != ".csv") continue;
                 if (!systemTypeInstance.IsAssignableFrom(typeof(TextAsset))) continue;
                 return loaded[path] = new TextAsset(Path.GetFileName(path), File.ReadAllBytes(file));

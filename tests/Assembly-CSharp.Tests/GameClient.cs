@@ -98,6 +98,9 @@ namespace AssemblyCSharp.Tests
             // islands).
             foreach (string name in new[] { "root/CrusadeField", "root/AbyssField", "root/Arena", "root/AllianceAdventureField/Island" }) SceneObject(scene, name);
             SceneObject(scene, "env");
+            // The camera of the scene's UI: NGUI's events reach the views through it (InitCam's
+            // UICamera on the main camera only takes the building menus' layer).
+            SceneObject(scene, "UI Camera").AddComponent<Camera>().gameObject.AddComponent<UICamera>();
             // The art the bundles would give the city (they are not served here): blank models and
             // textures of the buildings, of the heroes and soldiers, of the workers walking the
             // city, and the buildings' ground and shadow.
