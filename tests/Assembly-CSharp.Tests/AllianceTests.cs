@@ -5,6 +5,7 @@ using System.Reflection;
 using LittleEmpire2;
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.GameState;
+using LittleEmpire2.GameLogic.Operation;
 using LittleEmpire2.GameLogic.UI;
 using LittleEmpire2.GameLogic.UI.LogicFrame;
 using LittleEmpire2.GameLogic.UI.GUIWapper;
@@ -22,8 +23,8 @@ namespace AssemblyCSharp.Tests
     public class AllianceTests : IDisposable
     {
         const long LeaderId = 7001, MemberId = 7002, ApplicantId = 7003, AllianceKey = 9001;
-        // The game data's artifact: the alliances' icon.
-        const int Icon = 31000001;
+        // The game data's artifact: the alliances' icon; the player's alliance town.
+        const int Icon = 31000001, TownKey = 29;
 
         internal static GameClient Client { get { return GameClient.Shared; } }
         internal static GUIFrameMgr Frames { get { return App.Game.GUIFrameMgr; } }
@@ -33,23 +34,12 @@ namespace AssemblyCSharp.Tests
         // Many of the program's classes are internal: their statics are reached by name.
         const BindingFlags Any = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static | BindingFlags.Instance;
 
-        internal static Type Class(string name)
-        {
-            return typeof(App).Assembly.GetTypes().Single(t => t.Name == name);
-        }
-
         internal static object Get(object target, string name)
         {
             Type type = target as Type ?? target.GetType();
             object owner = target is Type ? null : target;
             FieldInfo field = type.GetField(name, Any);
             return field != null ? field.GetValue(owner) : type.GetProperty(name, Any).GetValue(owner);
-        }
-
-        internal static void Set(object target, string name, object value)
-        {
-            Type type = target as Type ?? target.GetType();
-            type.GetField(name, Any).SetValue(target is Type ? null : target, value);
         }
 
         /// <summary>
@@ -144,12 +134,24 @@ namespace AssemblyCSharp.Tests
             PlayerInput.Tap(path);
         }
 
+        /// <summary>
+        /// The player's alliance town tapped in the city, and the button of its menu that sends the
+        /// message (the menu's view has no button components yet).
+        /// </summary>
+        static void Town(string feature)
+        {
+            BuildingState city = (BuildingState)App.Game.GameStateMgr.ActiveState;
+            if (!(App.Game.LogicSceneMgr.OperationMgr is BuildingOperationMgr)) city.ToNormalOperation();
+            ((BuildingOperationMgr)App.Game.LogicSceneMgr.OperationMgr).SelectBuilding(App.Game.LogicSceneMgr.GetObjByServerId(TownKey));
+            Client.Send(new GUIMsg(feature));
+        }
+
         const string Main = "AllianceMainUI(Clone)/";
 
-        /// <summary>The alliance's main view, opened as the alliance town's menu opens it: it fetches the alliance.</summary>
+        /// <summary>The alliance's main view, opened from the town: it fetches the alliance.</summary>
         static void OpenMain()
         {
-            Request(PBBaseMessage.Action.AllianceFetchDetail, () => Frames.Active((int)GameFrameID.AllianceMainFrame));
+            Request(PBBaseMessage.Action.AllianceFetchDetail, () => Town("BuildingFeatureMsg"));
             Client.RunFrames(2);
         }
 
@@ -176,8 +178,7 @@ namespace AssemblyCSharp.Tests
         {
             InAlliance();
             City.alliance = held = null;
-            // As the alliance town's menu opens it for a player in no alliance.
-            Frames.Active((int)GameFrameID.AllianceListFrame);
+            Town("BuildingFeatureMsg");
             Client.RunFrames(2);
             var owls = new PBViewAllianceSimple { key = 4, allianceName = "Owls", icon = Icon, leaderName = "Olga" };
             using (Answer(PBBaseMessage.Action.AllianceRefresh, r => r.allianceRefresh.response.allianceData.Add(owls)))
@@ -204,7 +205,8 @@ namespace AssemblyCSharp.Tests
         public void SearchShowsTheAllianceFoundOrTellsNoneWas()
         {
             InAlliance();
-            Frames.Active((int)GameFrameID.AllianceListFrame);
+            City.alliance = held = null;
+            Town("BuildingFeatureMsg");
             PlayerInput.Type("AllianceListUI(Clone)/Search", "Wolves");
             PBBaseMessage sent;
             using (Answer(PBBaseMessage.Action.AllianceSearchName, r => r.allianceSearchName.response.alliance = new PBViewAllianceSimple { key = 3, allianceName = "Wolves", icon = Icon }))
@@ -229,7 +231,7 @@ namespace AssemblyCSharp.Tests
             PBViewAlliance bears = held;
             City.alliance = held = null;
             City.mojo = 1000;
-            Frames.Active((int)GameFrameID.AllianceListFrame);
+            Town("BuildingFeatureMsg");
             Tap("AllianceListUI(Clone)/Create");
             PlayerInput.Type("AllianceCreateUI(Clone)/Name", "Bears");
             PlayerInput.Type("AllianceCreateUI(Clone)/Announcement", "Welcome");
@@ -419,7 +421,7 @@ namespace AssemblyCSharp.Tests
             var log = LittleEmpire2.GameLogic.Controller.AllianceReportController.Instance;
             Assert.Equal(new long[] { 40, 41 }, log.Data.Select(e => e.logId).Where(id => id >= 40));
             Assert.Equal(log.Data.Count, GameObject.Find("/AllianceReportUI(Clone)/List/Grid").GetComponentsInChildren<AllianceReportItem>().Length);
-            PBBaseMessage next = Request(PBBaseMessage.Action.AllianceFetchDetail, () => { Frames.CloseAllActiveFrm(); Frames.Active((int)GameFrameID.AllianceMainFrame); });
+            PBBaseMessage next = Request(PBBaseMessage.Action.AllianceFetchDetail, () => { Frames.CloseAllActiveFrm(); Town("BuildingFeatureMsg"); });
             Assert.True(next.allianceFetchDetail.commonRequest.lastAllianceLogId >= 41);
             NoExceptions();
         }
@@ -433,7 +435,7 @@ namespace AssemblyCSharp.Tests
         {
             InAlliance();
             using (Answer(PBBaseMessage.Action.AllianceWarMemberList, r => { var w = r.allianceWarMemberList.response; w.opponentAllianceName = "Tigers"; w.opponentAllianceIcon = Icon; w.countDownTime = 600; w.selectPlayer.Add(MemberId); }))
-                Request(PBBaseMessage.Action.AllianceWarMemberList, () => { typeof(App).Assembly.GetType("LittleEmpire2.GameLogic.HttpMsgSender.HttpAllianceSender").GetMethod("SendPBAllianceWarMemberListMessage").Invoke(null, null); Frames.Active((int)GameFrameID.AllianceBattleOverViewFrame); });
+                Request(PBBaseMessage.Action.AllianceWarMemberList, () => Town("BuildingFeature2Msg"));
             Client.RunFrames(2);
 
             Assert.Equal("Tigers", Text(Overview + "Opponent/Name"));
@@ -449,7 +451,7 @@ namespace AssemblyCSharp.Tests
             City.alliance.allianceSimple.warStatus = (int)PBViewAllianceSimple.AllianceWarStatus.AWS_MATCHING;
             App.Game.ConfigureMgr.Cfg.globalConf.guildWarMaxMember = 2;
             AllianceBattleMemberItem.AllianceSelectedMembers.Clear();
-            Frames.Active((int)GameFrameID.AllianceBattleOverViewFrame);
+            Request(PBBaseMessage.Action.AllianceWarMemberList, () => Town("BuildingFeature2Msg"));
             Tap(Overview + "ChangeFighters");
             Client.RunFrames(3);
             const string list = "AllianceChoosePlayerToBattleUI(Clone)/Members/Grid/";
@@ -470,7 +472,7 @@ namespace AssemblyCSharp.Tests
         public void WarReportsListThenDetailAndReplayOrTellThereAreNone()
         {
             InAlliance();
-            Frames.Active((int)GameFrameID.AllianceBattleOverViewFrame);
+            Request(PBBaseMessage.Action.AllianceWarMemberList, () => Town("BuildingFeature2Msg"));
             var war = new PBAllianceWarReportList.PBWarSimpleView { warId = 31, opponentName = "Tigers", opponentIcon = Icon, selfScore = 3, opponentScore = 1 };
             using (Answer(PBBaseMessage.Action.AllianceWarReportList, r => r.allianceWarReportList.response.wars.Add(war)))
                 Request(PBBaseMessage.Action.AllianceWarReportList, () => Tap(Overview + "Reports"));
@@ -502,7 +504,7 @@ namespace AssemblyCSharp.Tests
             Assert.Equal(5L, replay.allianceWarReplay.request.eventId);
 
             Frames.CloseAllActiveFrm();
-            Frames.Active((int)GameFrameID.AllianceBattleOverViewFrame);
+            Request(PBBaseMessage.Action.AllianceWarMemberList, () => Town("BuildingFeature2Msg"));
             Request(PBBaseMessage.Action.AllianceWarReportList, () => Tap(Overview + "Reports"));
             Assert.Empty(Data.WarReportList);
             Assert.False(Frames.IsActive((int)GameFrameID.AllianceBattleReportFrame));
@@ -515,7 +517,7 @@ namespace AssemblyCSharp.Tests
             InAlliance();
             City.alliance.allianceSimple.lastWarId = 30;
             BuildingState city = (BuildingState)App.Game.GameStateMgr.ActiveState;
-            Frames.Active((int)GameFrameID.AllianceBattleOverViewFrame);
+            Request(PBBaseMessage.Action.AllianceWarMemberList, () => Town("BuildingFeature2Msg"));
             // The map's button takes a tap a second after the last.
             Client.RunFrames(31);
             using (Answer(PBBaseMessage.Action.AllianceWarMap, r =>
@@ -567,8 +569,8 @@ namespace AssemblyCSharp.Tests
         const string Adventure = "AllianceAdventureUI(Clone)/";
 
         /// <summary>
-        /// The alliance town's field on the city scene, entered as its building's menu does, and the
-        /// island tapped there: the island's levels, fighters and boss come from the server.
+        /// The alliance town's field on the city scene, entered from the town's menu, and the island
+        /// tapped there: the island's levels, fighters and boss come from the server.
         /// </summary>
         static PBBaseMessage OnIsland(int bossHp)
         {
@@ -577,7 +579,7 @@ namespace AssemblyCSharp.Tests
             // The islands' states, as the replies' common response gives them.
             Data.UpdateAllianceInstanceState(new List<int> { Island, DataSysAlliance.InstStateOpen });
             BuildingState city = (BuildingState)App.Game.GameStateMgr.ActiveState;
-            city.PushToAllianceAdventureField();
+            Town("BuildingFeature4Msg");
             using (Answer(PBBaseMessage.Action.AllianceGetInstanceList, r => r.allianceGetInstanceList.response.allianceInstance.Add(Fought(bossHp))))
                 return Request(PBBaseMessage.Action.AllianceGetInstanceList, () => city.AllianceAdventureField.PushToIsland(0, false));
         }
@@ -735,7 +737,7 @@ namespace AssemblyCSharp.Tests
         public void DistributionLogOpensWithTheListTheServerKeeps()
         {
             InAlliance();
-            ((BuildingState)App.Game.GameStateMgr.ActiveState).PushToAllianceAdventureField();
+            Town("BuildingFeature4Msg");
             using (Answer(PBBaseMessage.Action.AllianceInstanceGetDropsDistList, r => r.allianceInstanceGetDropsDistList.response.dropList.Add(new PBViewAllianceInstanceDropDistr { gid = 40000001, userName = "Bob" })))
                 Request(PBBaseMessage.Action.AllianceInstanceGetDropsDistList, () => Tap(Adventure + "MapButtons/AllocLog"));
             Client.RunFrames(2);
