@@ -93,6 +93,7 @@ namespace AssemblyCSharp.Tests
             Assert.Equal(Friend, sent.getFriendPannel.request.userId);
             GUIFrame panel = Frame(GameFrameID.PlayerInteractionFrame);
             Assert.True(panel.IsActive);
+            Assert.Equal("Ann", Text(PanelView + "Name"));
             Assert.Equal("LV 5", Text(PanelView + "Lv"));
             Assert.Equal("Lions", Text(PanelView + "Alliance"));
             Assert.Equal(1234, Get(panel, "Power"));

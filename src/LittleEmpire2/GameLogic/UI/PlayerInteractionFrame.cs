@@ -229,7 +229,12 @@ namespace LittleEmpire2.GameLogic.UI
             base.Active();
 
             CallWapperFunction("InitPlayerInteractionFrame", UserType);
-            CallWapperFunction("SetPlayerInteractionName", Text);
+            // A name given by the opener stands for this opening only, in place of the user's.
+            if (!String.IsNullOrEmpty(Text))
+            {
+                CallWapperFunction("SetPlayerInteractionName", Text);
+                Text = String.Empty;
+            }
         }
 
         void HandleOk(GUIMsg msg)

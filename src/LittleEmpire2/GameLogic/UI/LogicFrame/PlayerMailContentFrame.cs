@@ -76,9 +76,9 @@ namespace LittleEmpire2.GameLogic.UI.LogicFrame
 
         public void OnUIRemoveBtn(GUIMsg message)
         {
-            App.Game.GUIFrameMgr.Active((int)GameFrameID.CommonDialogFrame);
             CommonDialogFrame.Instance.ShowText = MultilanguageMgr.GetMutiText("text_621"); // Common dialog frame;
             CommonDialogFrame.Instance.NormalShow = true; // Common dialog frame
+            App.Game.GUIFrameMgr.Active((int)GameFrameID.CommonDialogFrame);
             // Each press adds another handler to the shared dialog event. Repeated presses may
             // fire OnConfirmRemoval more than once for a single confirm.
             CommonDialogFrame.Instance.OnDialogConfirm += new DialogEventHandler(this.OnConfirmRemoval); // Common dialog frame           
@@ -86,9 +86,9 @@ namespace LittleEmpire2.GameLogic.UI.LogicFrame
 
         public void OnUIBlockBtn(GUIMsg message)
         {
-            App.Game.GUIFrameMgr.Active((int)GameFrameID.CommonDialogFrame);
             CommonDialogFrame.Instance.ShowText = MultilanguageMgr.GetMutiText("text_509") ; // Common dialog frame;
             CommonDialogFrame.Instance.NormalShow = true; // Common dialog frame
+            App.Game.GUIFrameMgr.Active((int)GameFrameID.CommonDialogFrame);
             CommonDialogFrame.Instance.OnDialogConfirm += new DialogEventHandler(this.OnConfirmBlock); // Common dialog frame           
         }
 

@@ -80,10 +80,10 @@ namespace LittleEmpire2.GameLogic.UI.LogicFrame
 
         private void OnUIRemoveBtn(GUIMsg msg)
         {
-            App.Game.GUIFrameMgr.Active(499);
             CommonDialogFrame.Instance.ShowText = MultilanguageMgr.GetMutiText("text_621");
             CommonDialogFrame.Instance.BtnLabel3 = MultilanguageMgr.GetMutiText("text_13");
             CommonDialogFrame.Instance.NormalShow = true;
+            App.Game.GUIFrameMgr.Active(499);
             // Each removal click adds one more subscriber to the shared dialog, so a confirm can
             // run OnConfirmRemoval once per earlier subscription.
             CommonDialogFrame.Instance.OnDialogConfirm += OnConfirmRemoval;
