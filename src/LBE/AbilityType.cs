@@ -74,6 +74,17 @@ namespace LBE
         eAddCriRate,
         /// <summary>Reported when a frozen warrior moves again.</summary>
         eResumeFromFrozen,
+        /// <summary>The names runes give their attributes by (their configs' PBAbilityType).</summary>
+        ABILITY_ATT_MAGIC = AP,
+        ABILITY_ATT_PHY = ATTACK,
+        ABILITY_DEF_MAGIC = MAGIC_ARMOR,
+        ABILITY_DEF_PHY = PHYSICAL_ARMOR,
+        ABILITY_HP = HP,
+        Ap = AP,
+        Attack = ATTACK,
+        Defense = PHYSICAL_ARMOR,
+        HpValue = HP,
+        MagicArmor = MAGIC_ARMOR,
     }
 
     public class Ability

@@ -88,6 +88,12 @@ namespace UnityEngine
 
         public AnimationClip clip { get; set; }
 
+        /// <summary>The clips the object holds, each under its name (the list the editor saves with the object).</summary>
+        public AnimationClip[] clips
+        {
+            set { foreach (AnimationClip c in value) AddClip(c, c.name); }
+        }
+
         public AnimationState this[string name]
         {
             get { foreach (AnimationState s in states) if (s.name == name) return s; return null; }

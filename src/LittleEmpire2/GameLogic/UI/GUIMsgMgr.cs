@@ -60,21 +60,22 @@ namespace LittleEmpire2.GameLogic.UI
                 {
                     upwards.Sender.SendMessageUpwards(upwards.Name, upwards.Param, upwards.Options);
                 }
-                return;
             }
-
-            List<GUIMsgHandler> list;
-            if (!handlers.TryGetValue(msg.ID, out list))
+            else
             {
-                Logger.LogWarning("GUIMsgMgr: no handler for " + msg.Name);
-                return;
-            }
-            foreach (GUIMsgHandler handler in list.ToArray())
-            {
-                handler(msg);
+                List<GUIMsgHandler> list;
+                if (!handlers.TryGetValue(msg.ID, out list))
+                {
+                    Logger.LogWarning("GUIMsgMgr: no handler for " + msg.Name);
+                    return;
+                }
+                foreach (GUIMsgHandler handler in list.ToArray())
+                {
+                    handler(msg);
+                }
             }
             // A step of the newbie guide is passed by the message its arrow names, once the frames
-            // have handled it.
+            // (or, for an upward message, the sender's object and parents) have handled it.
             NewbieGuideManager.NewbieGuide step = App.Game.NewbieGuideMgr.ActiveNewbieGuide;
             if (step != null && step.mArrow.mGuiMsgName == msg.Name)
             {
