@@ -85,6 +85,12 @@ namespace LBE
         Defense = PHYSICAL_ARMOR,
         HpValue = HP,
         MagicArmor = MAGIC_ARMOR,
+        /// <summary>The final hp, attack, armor, magic resist and speed, numbered as PBAbilityType numbers them.</summary>
+        FINAL_ABILITY_ARMOR = 52,
+        FINAL_ABILITY_ATTACK,
+        FINAL_ABILITY_HP,
+        FINAL_ABILITY_MAGIC_RESIST,
+        FINAL_ABILITY_SPEED,
     }
 
     public class Ability

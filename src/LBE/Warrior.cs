@@ -194,6 +194,11 @@ namespace LBE
                 {
                     abilities.Add(new Ability(type, GetAbility(type)));
                 }
+                abilities.Add(new Ability(AbilityType.FINAL_ABILITY_ARMOR, GetAbility(AbilityType.PHYSICAL_ARMOR)));
+                abilities.Add(new Ability(AbilityType.FINAL_ABILITY_ATTACK, GetAbility(AbilityType.ATTACK)));
+                abilities.Add(new Ability(AbilityType.FINAL_ABILITY_HP, GetAbility(AbilityType.HP)));
+                abilities.Add(new Ability(AbilityType.FINAL_ABILITY_MAGIC_RESIST, GetAbility(AbilityType.MAGIC_ARMOR)));
+                abilities.Add(new Ability(AbilityType.FINAL_ABILITY_SPEED, GetAbility(AbilityType.ACTIONSPEED)));
                 return abilities.ToArray();
             }
         }

@@ -2,6 +2,6 @@ namespace config
 {
     public enum PBItemType
     {
-        ITEM_TYPE_GODFRAGMENT = 0
+        ITEM_TYPE_GODFRAGMENT = 17
     }
 }

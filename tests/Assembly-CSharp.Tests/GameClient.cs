@@ -117,6 +117,7 @@ namespace AssemblyCSharp.Tests
                 model.AddComponent<SkinnedMeshRenderer>().sharedMaterial = new Material((Shader)null);
                 model.AddComponent<Animator>();
                 ArtCache[warrior.texture + ".png"] = new Texture2D { name = warrior.texture };
+                ArtCache[warrior.texture + "_n.tga"] = new Texture2D { name = warrior.texture + "_n" };
             }
             foreach (string worker in new[] { "NewWorker1", "NewWorker2" })
             {
