@@ -1,0 +1,163 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using LittleEmpire2;
+using LittleEmpire2.GameLogic.DataSystem;
+using LittleEmpire2.GameLogic.UI;
+using LittleEmpire2.GameLogic.UI.LogicFrame;
+using rpc;
+using UnityEngine;
+using Xunit;
+
+namespace AssemblyCSharp.Tests
+{
+    /// <summary>
+    /// The account and dialog frames behind the city's scene (email binding, the name dialog, the
+    /// fade, the tip, the description dialog), in the tests' run of the program: from their views'
+    /// buttons, tapped through PlayerInput, to the request, what the view shows and what the client
+    /// holds.
+    /// </summary>
+    public class AccountTests
+    {
+        static GameClient Client { get { return GameClient.Shared; } }
+        static GUIFrameMgr Frames { get { return App.Game.GUIFrameMgr; } }
+
+        public AccountTests()
+        {
+            Assert.NotNull(Client);
+            // The city's scene is not in the project: its first lookup's error would close the game.
+            UnityEngine.Object.FindObjectOfType<Main>().CancelInvoke("ForceQuitOnError");
+        }
+
+        static string Shown(string path)
+        {
+            return GameObject.Find("/" + path).GetComponent<UILabel>().text;
+        }
+
+        /// <summary>Taps the view's button, with the server answering the action as answer says, and returns the request once the client handled the reply.</summary>
+        static PBBaseMessage Tap(string path, PBBaseMessage.Action action, Action<PBBaseMessage> answer = null)
+        {
+            int mark = Client.ReceivedCount;
+            int log = Client.Log.Count;
+            Client.Server.Answering = (request, reply) => { if (answer != null && request.action == action) answer(reply); };
+            try
+            {
+                PlayerInput.Tap(path);
+                PBBaseMessage sent = Client.WaitFor(action, mark);
+                List<string> errors = Client.Log.Skip(log).Where(line => line.Contains("xception") || line.StartsWith("PlayerInput")).ToList();
+                Assert.True(errors.Count == 0, string.Join("\n", errors));
+                return sent;
+            }
+            finally
+            {
+                Client.Server.Answering = null;
+            }
+        }
+
+        [Fact]
+        public void EmailBindingSendsTheCodeThenBindsTheAddressAndCloses()
+        {
+            string email = Client.Server.Account.email;
+            // As the bind-email activity's button opens it for a registered account.
+            Frames.Active((int)GameFrameID.EmailBindingFrame);
+            try
+            {
+                PlayerInput.Type("AccountMailUI(Clone)/Account", "new@example.com");
+                PBBaseMessage code = Tap("AccountMailUI(Clone)/SendCode", PBBaseMessage.Action.accountVerifyCode);
+                Assert.Equal("new@example.com", code.accountVerifyCode.request.email);
+                Assert.Equal("text_2012", Shown("ToastUI(Clone)/MessageLabel"));
+
+                PlayerInput.Type("AccountMailUI(Clone)/VerifyCode", "4321");
+                PBBaseMessage bind = Tap("AccountMailUI(Clone)/Bind", PBBaseMessage.Action.bindEmail);
+
+                Assert.Equal("new@example.com", bind.bindEmail.request.email);
+                Assert.Equal("4321", bind.bindEmail.request.verifyCode);
+                Assert.Equal("text_2015", Shown("ToastUI(Clone)/MessageLabel"));
+                Assert.False(Frames.IsActive((int)GameFrameID.EmailBindingFrame));
+            }
+            finally
+            {
+                Client.Server.Account.email = Client.Server.City.userInfo.email = email;
+                Frames.DeActive((int)GameFrameID.EmailBindingFrame, false);
+            }
+        }
+
+        [Fact]
+        public void NameDialogAfterTheIntroOffersTheSuggestedNamesAndSetsTheOneConfirmed()
+        {
+            DataSysLocalAccount accounts = (DataSysLocalAccount)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_LOCAL_ACCOUNT);
+            string name = Client.Server.City.userInfo.name;
+            string held = accounts.GetLastLoginUserAccount().lastUserName;
+            // The names the login's reply suggests.
+            CreateNameFrame.Instance.RandomNames.AddRange(new[] { "Aldric", "Brenna" });
+            try
+            {
+                // As BuildingState.OnCgOver opens it when the city's intro ends.
+                Frames.Active((int)GameFrameID.CreateNameFrame);
+                Assert.Equal("Aldric", Shown("CreateNameDialogUI(Clone)/InputName/Label"));
+                PlayerInput.Tap("CreateNameDialogUI(Clone)/RandomButton");
+                Assert.Equal("Brenna", Shown("CreateNameDialogUI(Clone)/InputName/Label"));
+
+                PBBaseMessage sent = Tap("CreateNameDialogUI(Clone)/Confirm", PBBaseMessage.Action.SetName);
+
+                Assert.Equal("Brenna", sent.setName.request.name);
+                Assert.Equal("Brenna", accounts.GetLastLoginUserAccount().lastUserName);
+                Assert.False(Frames.IsActive((int)GameFrameID.CreateNameFrame));
+            }
+            finally
+            {
+                CreateNameFrame.Instance.RandomNames.Clear();
+                Client.Server.City.userInfo.name = name;
+                accounts.SetLastLoginedUserName(held);
+                Frames.DeActive((int)GameFrameID.CreateNameFrame, false);
+            }
+        }
+
+        [Fact]
+        public void AdventureButtonShowsTheMapBehindTheFadeWhichThenCloses()
+        {
+            // The main UI's adventure button.
+            Client.Send(new GUIMsg("OpenInstanceMsg"));
+            Assert.True(Frames.IsActive((int)GameFrameID.FadingFrame));
+            Assert.False(Frames.IsActive((int)GameFrameID.AdventureMapFrame));
+
+            Client.RunUntil(() => Frames.IsActive((int)GameFrameID.AdventureMapFrame), 5);
+            Assert.True(Frames.IsActive((int)GameFrameID.FadingFrame));
+            Client.RunUntil(() => !Frames.IsActive((int)GameFrameID.FadingFrame), 5);
+
+            Assert.True(Frames.IsActive((int)GameFrameID.AdventureMapFrame));
+            Frames.DeActive((int)GameFrameID.AdventureMapFrame, false);
+        }
+
+        [Fact]
+        public void TipShowsItsTextAtTheIconAndATapClosesIt()
+        {
+            // As the main UI's population icon opens it.
+            TipFrame tip = (TipFrame)Frames.GetFrame((int)GameFrameID.TipFrame);
+            tip.Text = "Population 3/20";
+            tip.Position = new Vector2(600f, 300f);
+            Frames.Active((int)GameFrameID.TipFrame);
+
+            Assert.Equal("Population 3/20", Shown("TipUI(Clone)/ContentLabel"));
+            Transform label = GameObject.Find("/TipUI(Clone)/ContentLabel").transform;
+            Assert.Equal(new Vector3(600f - label.GetComponent<UILabel>().width * 0.5f, 300f, 0f), label.localPosition);
+            Assert.Equal(new Vector3(600f, 300f, 0f), GameObject.Find("/TipUI(Clone)/Arrow").transform.localPosition);
+            PlayerInput.Tap("TipUI(Clone)");
+
+            Assert.False(Frames.IsActive((int)GameFrameID.TipFrame));
+        }
+
+        [Fact]
+        public void DescriptionDialogShowsTheTextAndTitleAndItsCloseClosesIt()
+        {
+            // The special building menu's description button.
+            Client.Send(new GUIMsg("SBuildingFeature3Msg"));
+
+            Assert.Equal("text_756", Shown("DescriptionDialogUI(Clone)/Text"));
+            Assert.Equal("text_863", Shown("DescriptionDialogUI(Clone)/Title"));
+            PlayerInput.Tap("DescriptionDialogUI(Clone)/Close");
+
+            Assert.False(Frames.IsActive((int)GameFrameID.DescriptionDialogFrame));
+        }
+    }
+}
