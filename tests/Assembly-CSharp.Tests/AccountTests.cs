@@ -114,6 +114,30 @@ namespace AssemblyCSharp.Tests
         }
 
         [Fact]
+        public void NameRefusedShowsTheErrorAndTheServersSuggestionAndKeepsTheDialog()
+        {
+            Frames.Active((int)GameFrameID.CreateNameFrame);
+            try
+            {
+                PlayerInput.Type("CreateNameDialogUI(Clone)/InputName", "Taken");
+                PBBaseMessage sent = Tap("CreateNameDialogUI(Clone)/Confirm", PBBaseMessage.Action.SetName, reply =>
+                {
+                    reply.setName.commonResponse = new PBCommonResponse { success = false, error = 5 };
+                    reply.setName.response.name = "Taken2";
+                });
+
+                Assert.Equal("Taken", sent.setName.request.name);
+                Assert.Equal("error_5", Shown("ToastUI(Clone)/MessageLabel"));
+                Assert.Equal("Taken2", Shown("CreateNameDialogUI(Clone)/InputName/Label"));
+                Assert.True(Frames.IsActive((int)GameFrameID.CreateNameFrame));
+            }
+            finally
+            {
+                Frames.DeActive((int)GameFrameID.CreateNameFrame, false);
+            }
+        }
+
+        [Fact]
         public void AdventureButtonShowsTheMapBehindTheFadeWhichThenCloses()
         {
             // The main UI's adventure button.
