@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using LittleEmpire2;
 using LittleEmpire2.GameLogic.DataSystem;
+using LittleEmpire2.GameLogic.GameState;
 using LittleEmpire2.GameLogic.UI;
 using LittleEmpire2.GameLogic.UI.LogicFrame;
 using rpc;
@@ -92,8 +93,8 @@ namespace AssemblyCSharp.Tests
             CreateNameFrame.Instance.RandomNames.AddRange(new[] { "Aldric", "Brenna" });
             try
             {
-                // As BuildingState.OnCgOver opens it when the city's intro ends.
-                Frames.Active((int)GameFrameID.CreateNameFrame);
+                // The city's intro ends (its camera path, which is art, calls this at its end, as its skip button does).
+                ((BuildingState)App.Game.GameStateMgr.ActiveState).OnCgOver();
                 Assert.Equal("Aldric", Shown("CreateNameDialogUI(Clone)/InputName/Label"));
                 PlayerInput.Tap("CreateNameDialogUI(Clone)/RandomButton");
                 Assert.Equal("Brenna", Shown("CreateNameDialogUI(Clone)/InputName/Label"));
