@@ -1,5 +1,6 @@
 // Stand-in for the engine's physics: Physics, LayerMask, colliders and Rigidbody. There is no
-// physics world: a raycast hits nothing. Layers are the engine's built-in ones and the project's
+// physics world: Physics.Raycast hits nothing; a collider's own Raycast tests the ray against its
+// box. Layers are the engine's built-in ones and the project's
 // own, by the names the code asks for.
 using System.Collections.Generic;
 
@@ -64,7 +65,24 @@ namespace UnityEngine
         /// <summary>The world box around the collider: the object's position for a shape the stand-in does not know.</summary>
         public virtual Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
 
-        public bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance) { hitInfo = new RaycastHit(); return false; }
+        /// <summary>A ray against the collider's box (bounds), as a tap on a field's object hit-tests it.</summary>
+        public bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance)
+        {
+            hitInfo = new RaycastHit();
+            Bounds b = bounds;
+            float near = 0f, far = maxDistance;
+            for (int i = 0; i < 3; i++)
+            {
+                float d = ray.direction[i];
+                if (d == 0f) { if (ray.origin[i] < b.min[i] || ray.origin[i] > b.max[i]) return false; continue; }
+                float t1 = (b.min[i] - ray.origin[i]) / d, t2 = (b.max[i] - ray.origin[i]) / d;
+                near = Mathf.Max(near, Mathf.Min(t1, t2));
+                far = Mathf.Min(far, Mathf.Max(t1, t2));
+            }
+            if (!enabled || near > far) return false;
+            hitInfo = new RaycastHit { point = ray.GetPoint(near), distance = near, collider = this };
+            return true;
+        }
     }
 
     public class BoxCollider : Collider

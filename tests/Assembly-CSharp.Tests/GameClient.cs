@@ -96,7 +96,7 @@ namespace AssemblyCSharp.Tests
             foreach (string name in new[] { "battle_anchor", "battle_island", "ocean" }) SceneObject(scene, "other/" + name);
             // The fields BuildingState enters (crusade, abyss, cross-server arena, the alliance's
             // islands).
-            foreach (string name in new[] { "root/CrusadeField", "root/AbyssField", "root/Arena", "root/AllianceAdventureField/Island" }) SceneObject(scene, name);
+            foreach (string name in new[] { "root/CrusadeField/AirboatAnchor", "root/AbyssField", "root/Arena", "root/AllianceAdventureField/Island" }) SceneObject(scene, name);
             SceneObject(scene, "env");
             // The camera of the scene's UI: NGUI's events reach the views through it (InitCam's
             // UICamera on the main camera only takes the building menus' layer).
