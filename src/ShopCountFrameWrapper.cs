@@ -172,11 +172,12 @@ public class ShopCountFrameWrapper : MonoBehaviour
     /// </summary>
     private void OnConfirmBuy(GameObject go)
     {
-        if (ShopCountFrame.Instance.CallbackClickConfirm != null)
+        ShopCountFrame.CallbackTwoInt confirm = ShopCountFrame.Instance.CallbackClickConfirm;
+        if (confirm != null)
         {
-            // Close this frame.
+            // Close this frame (closing clears its callbacks, so the one read above runs).
             App.Game.GUIFrameMgr.DeActive(ShopCountFrame.FrameID, false);
-            ShopCountFrame.Instance.CallbackClickConfirm(GetCurrentBuyNumber(), int.Parse(LabelTotalCost.text));
+            confirm(GetCurrentBuyNumber(), int.Parse(LabelTotalCost.text));
         }
     }
 

@@ -21,8 +21,11 @@ public class XDataLanguageSelectionFrameWrapper : MonoBehaviour
 	/// <summary>
 	/// Public and empty, as is OnOK; buttons wired to them do nothing here.
 	/// </summary>
+	// The language items' trigger calls this half; the wrapper reads UIEventTrigger.current, so the
+	// call is handed on while the trigger runs.
 	public void OnLanguageItemClick()
 	{
+		GetComponent<LanguageSelectionFrameWrapper>().OnLanguageItemClick();
 	}
 
 	public void OnOK()

@@ -49,8 +49,11 @@ namespace LittleEmpire2.GameLogic.UI.GUIWapper
 		{
 		}
 
+		// The notification buttons call this half; the wrapper reads UIButton.current, so the call is
+		// handed on while the button runs.
 		public void OnNotificationCheckButton()
 		{
+			GetComponent<SettingFrameWrapper>().OnNotificationCheckButton();
 		}
 
 		public void OnChangeLanguageButton()
