@@ -363,6 +363,34 @@ namespace AssemblyCSharp.Tests
         }
 
         [Fact]
+        public void GuideStepsWaitingOnUpwardMessagesPassAsTheHeroesAndTheConfirmSendThem()
+        {
+            LittleEmpire2.GameLogic.NewbieGuideManager.NewbieGuideMgr guides = App.Game.NewbieGuideMgr;
+            // The arena guide the server starts; the adventure map's and the level's views pass its
+            // first steps (NextStep), up to the fight's preparation.
+            Given(common => common.city = new PBViewUser { userGuide = new PBViewUserGuide { guideGid = 2, status = PBViewUserGuide.PBGuideStatus.Guiding } });
+            try
+            {
+                for (int step = 0; step < 3; step++) guides.NextStep();
+                Assert.Equal("ClickOnFightHero", guides.ActiveNewbieGuide.mArrow.mGuiMsgName);
+
+                // What the preparation's hero items send upwards when tapped (FightHeroItem), then its
+                // confirm button (an XDataQuickButton to its wrapper).
+                GameObject view = MainUI().gameObject;
+                for (int hero = 0; hero < 3; hero++)
+                    Client.Send(new GUISendUpwardsMsg(view, "ClickOnFightHero", User.ViewUser.heroes[0], SendMessageOptions.DontRequireReceiver));
+                Assert.Equal("ConfirmFight", guides.ActiveNewbieGuide.mArrow.mGuiMsgName);
+                Client.Send(new GUISendUpwardsMsg(view, "ConfirmFight", null, SendMessageOptions.DontRequireReceiver));
+
+                Assert.Equal("AutoFormation", guides.ActiveNewbieGuide.mArrow.mGuiMsgName);
+            }
+            finally
+            {
+                guides.FinishWholeGuides();
+            }
+        }
+
+        [Fact]
         public void WeakGuidePointsAtTheTaskButtonWhileTheGuidedTaskIsNewAndStopsOnceItIsFinished()
         {
             const int guided = 71003028;
@@ -1120,6 +1148,7 @@ namespace AssemblyCSharp.Tests
             Assert.Equal(MultilanguageMgr.GetLanguageName(MultilanguageMgr.LanguageID.ger), Text("LanguageSelectionUI(Clone)/Grid/Item(Clone)/Name"));
 
             Tap("LanguageSelectionUI(Clone)/Grid/Item(Clone)");
+            Assert.True(Shows("LanguageSelectionUI(Clone)/Grid/Item(Clone)/Check"));
             PBBaseMessage sent = Run(PBBaseMessage.Action.getLanguageBaseConf, () => PlayerInput.Tap("LanguageSelectionUI(Clone)/OK"));
 
             Assert.Equal((int)MultilanguageMgr.LanguageID.ger, sent.getLanguageBaseConf.request.l10key);
