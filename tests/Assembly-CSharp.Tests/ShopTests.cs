@@ -1093,6 +1093,24 @@ namespace AssemblyCSharp.Tests
         }
 
         [Fact]
+        public void NameChangedForMojoAfterTheDialogIsSentAndTheNameDialogCloses()
+        {
+            Press("OpenCastleFrameMsg");
+            Tap(PlayerInfo + "ChangeName");
+            Tap("CommonDialogUI(Clone)/Btn1/Sure");
+            Assert.True(IsOpen(GameFrameID.CreateNameFrame));
+            Assert.Equal(true, Field(Frame(GameFrameID.CreateNameFrame), "UserMojo"));
+
+            PlayerInput.Type("CreateNameDialogUI(Clone)/InputName", "Renamed");
+            PBBaseMessage sent = Run(PBBaseMessage.Action.SetNameUseMojo, () => PlayerInput.Tap("CreateNameDialogUI(Clone)/Confirm"));
+
+            Assert.Equal("Renamed", sent.setNameUseMojo.request.name);
+            Assert.False(IsOpen(GameFrameID.CreateNameFrame));
+            Assert.Equal(false, Field(Frame(GameFrameID.CreateNameFrame), "UserMojo"));
+            Tap(PlayerInfo + "Close");
+        }
+
+        [Fact]
         public void HeadChosenFromThePickerIsSentAndHeld()
         {
             Configure(conf =>
