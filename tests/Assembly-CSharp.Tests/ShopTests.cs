@@ -21,7 +21,7 @@ namespace AssemblyCSharp.Tests
     /// button, the message its button sends) through the sender, the server stand-in and the
     /// handler to what the view shows and what the client holds.
     /// </summary>
-    public class ShopTests
+    public class ShopTests : IDisposable
     {
         static GameClient Client { get { return GameClient.Shared; } }
         static GUIFrameMgr Frames { get { return App.Game.GUIFrameMgr; } }
@@ -29,9 +29,59 @@ namespace AssemblyCSharp.Tests
         static DataSysTaskList Tasks { get { return (DataSysTaskList)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_TASKLIST); } }
         static DataSysShop Shop { get { return (DataSysShop)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_SHOP); } }
 
+        // What a test gives the player (the program is shared): each test leaves it as it found it.
+        readonly PBViewUser before;
+        readonly List<userconfigs.PBActivityConf> activityConfs;
+        readonly List<userconfigs.PBMojoConf> mojoConfs;
+        readonly List<KeyValuePair<long, TaskInfo>> tasks, dailyTasks;
+
         public ShopTests()
         {
             Assert.NotNull(Client);
+            PBViewUser user = User.ViewUser;
+            before = new PBViewUser
+            {
+                mojo = user.mojo, vip = user.vip, monthCardDays = user.monthCardDays, arena = user.arena, allianceMember = user.allianceMember,
+                altar = user.altar, mysteryItem = user.mysteryItem, crusadeShop = user.crusadeShop, userMysteryBox = user.userMysteryBox,
+                loopReward = user.loopReward, userServerAttr = user.userServerAttr, userInfo = new PBViewUserSimple { sign = user.userInfo.sign, icon = user.userInfo.icon },
+            };
+            before.activity.AddRange(user.activity);
+            before.buyRecord.AddRange(user.buyRecord);
+            activityConfs = User.ActivityConfs.ToList();
+            mojoConfs = User.MojoConfs.ToList();
+            tasks = Tasks.TaskDic.ToList();
+            dailyTasks = Tasks.DailyTaskDic.ToList();
+        }
+
+        public void Dispose()
+        {
+            PBViewUser user = User.ViewUser;
+            user.mojo = before.mojo;
+            user.vip = before.vip;
+            user.monthCardDays = before.monthCardDays;
+            user.arena = before.arena;
+            user.allianceMember = before.allianceMember;
+            user.altar = before.altar;
+            user.mysteryItem = before.mysteryItem;
+            user.crusadeShop = before.crusadeShop;
+            user.userMysteryBox = before.userMysteryBox;
+            user.loopReward = before.loopReward;
+            user.userServerAttr = before.userServerAttr;
+            user.userInfo.sign = before.userInfo.sign;
+            user.userInfo.icon = before.userInfo.icon;
+            user.activity.Clear();
+            user.activity.AddRange(before.activity);
+            user.buyRecord.Clear();
+            user.buyRecord.AddRange(before.buyRecord);
+            User.ActivityConfs.Clear();
+            User.ActivityConfs.AddRange(activityConfs);
+            User.MojoConfs.Clear();
+            User.MojoConfs.AddRange(mojoConfs);
+            Tasks.TaskDic.Clear();
+            foreach (KeyValuePair<long, TaskInfo> task in tasks) Tasks.TaskDic[task.Key] = task.Value;
+            Tasks.DailyTaskDic.Clear();
+            foreach (KeyValuePair<long, TaskInfo> task in dailyTasks) Tasks.DailyTaskDic[task.Key] = task.Value;
+            Client.Server.Answering = null;
         }
 
         static GUIFrame Frame(GameFrameID id)
