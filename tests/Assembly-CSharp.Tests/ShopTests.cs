@@ -1202,6 +1202,21 @@ namespace AssemblyCSharp.Tests
         }
 
         [Fact]
+        public void NotificationTickedInTheSettingsIsSentAsThePushSetting()
+        {
+            long setting = User.ViewUser.pushSetting;
+            Press("OpenCastleFrameMsg");
+            Tap(PlayerInfo + "Setting");
+
+            PBBaseMessage sent = Run(PBBaseMessage.Action.PushFunction, () => PlayerInput.Tap("SettingUI(Clone)/Notifications/Note0"));
+
+            Assert.Equal(PBPushFunction.PBMode.CHANGE, sent.pushFunction.request.mode);
+            Assert.Equal(setting ^ (1 << 7) ^ 1, sent.pushFunction.request.setting);
+            Tap("SettingUI(Clone)/Close");
+            Tap(PlayerInfo + "Close");
+        }
+
+        [Fact]
         public void LanguageChosenWhosePackIsNotStoredHereIsAskedFromTheServer()
         {
             Configure(conf =>
