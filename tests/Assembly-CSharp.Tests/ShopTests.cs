@@ -571,6 +571,25 @@ namespace AssemblyCSharp.Tests
         }
 
         [Fact]
+        public void PhoneSignInRowStillRunningOpensTheSignInRewards()
+        {
+            userconfigs.PBActivityRuleConf rule = Rule(3, "3", 98000002, 10);
+            rule.value2 = "7";
+            rule.value4 = "{\"en\":\"Sign in\"}";
+            rule.value5 = "{\"en\":\"Sign in seven days\"}";
+            GiveActivity(1104, 313, a => { a.value1 = 2; a.value2 = 2; a.value3 = 0; a.value4 = 2; }, rule);
+
+            Press("ActivityMsg");
+            Tap(Activity + "huodong5/Panel/PhoneGrid/PhoneItem(Clone)/get");
+
+            Assert.True(IsOpen(GameFrameID.ActivityRewardFrame));
+            Assert.True(Shows("ActivityRewardUI(Clone)/SignGroup"));
+            Assert.Equal(1023, ActivityRewardFrame.Instance.ActivityType);
+            Tap("ActivityRewardUI(Clone)/Close");
+            Tap("ActivityUI(Clone)/Close");
+        }
+
+        [Fact]
         public void ActivationCodeTypedAndConfirmedIsSentForThePhoneChargeActivity()
         {
             GivePhoneActivity();
