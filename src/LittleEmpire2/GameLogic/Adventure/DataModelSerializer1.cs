@@ -130,6 +130,7 @@ public class XDataAdventureChestInfoBoard : MonoBehaviour
 
   {
 
+            GetComponent<AdventureChestInfoBoard>().OnChestButton();
 
   }
 
