@@ -304,10 +304,6 @@ namespace AssemblyCSharp.Tests
         {
             Assert.NotNull(Client);
             Battle3DState battle = (Battle3DState)App.Game.GameStateMgr.GetState(GameStateMgr.GAME_STATE_BATTLE3D);
-            // The skills' power factors, which the game data leaves out.
-            List<float> skillF = App.Game.ConfigureMgr.Cfg.powerRankConf.skillF;
-            skillF.AddRange(new float[] { 1, 1, 1, 1 });
-            new ConfigsLoader().Load(App.Game.ConfigureMgr.Cfg);
             // The player's hero 1 as the embattle operation places it.
             LogicObj hero = LogicObjFactory.CreateTempWarroir(LittleEmpire2.Base.Util.SysUtil.GenId(), new GameObject("hero"));
             hero.GetComp<CharacterDataComp>(LogicObjCompID.COMPID_CHARACTER_DATA).Initiate(20000001, 1, 1, 2, 1, true, true);
@@ -329,8 +325,6 @@ namespace AssemblyCSharp.Tests
             finally
             {
                 battle.GetPlayback().Clear();
-                skillF.Clear();
-                new ConfigsLoader().Load(App.Game.ConfigureMgr.Cfg);
                 App.Game.LogicSceneMgr.DestroyLogicObj(hero.Guid);
                 Client.RunFrames(2);
             }
