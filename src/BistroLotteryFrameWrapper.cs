@@ -195,6 +195,8 @@ public class BistroLotteryFrameWrapper : MonoBehaviour
             return;
         }
 
+        // Read before the frame closes: its DeActive clears the flag.
+        bool returnToHeroList = BistroLotteryFrame.Instance.ReturnToHeroListOnClose;
         GameApp.Game.GUIFrameMgr.DeActive((int)GameFrameID.BistroLotteryFrame, false);
         if (heroTavern != null)
         {
@@ -206,7 +208,7 @@ public class BistroLotteryFrameWrapper : MonoBehaviour
 
         DestroyModel();
 
-        if (!BistroLotteryFrame.Instance.ReturnToHeroListOnClose)
+        if (!returnToHeroList)
         {
             if (! BistroFrame.Instance.IsScoreExchangeRecruit() && !BistroFrame.Instance.IsItemCardRecruit() && !BistroFrame.Instance.IsAdventureItemCardRecruit())
             {
