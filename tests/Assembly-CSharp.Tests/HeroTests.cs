@@ -1,12 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using config;
 using LittleEmpire2;
 using LittleEmpire2.GameLogic.DataSystem;
-using LittleEmpire2.GameLogic.GameState;
-using LittleEmpire2.GameLogic.HttpMsgSender;
 using LittleEmpire2.GameLogic.LogicObjs;
 using LittleEmpire2.GameLogic.UI;
 using LittleEmpire2.GameLogic.UI.LogicFrame;
@@ -18,40 +15,109 @@ using Xunit;
 namespace AssemblyCSharp.Tests
 {
     /// <summary>
-    /// The hero and soldier jobs, from the message a button sends to its frame (or the call its
-    /// wrapper makes) through the sender, the server stand-in and the handler to what the client
-    /// holds and which frame is open.
+    /// The hero and soldier jobs from their views: a tap on the view's button (through
+    /// PlayerInput), or the message its button sends where the view has none, through the sender,
+    /// the server stand-in and the handler to what the view shows and the client holds.
     /// </summary>
     public class HeroTests : IDisposable
     {
-        const int HeroGid = 20000001;
+        const int HeroGid = 20000001, SecondGid = 20000002, SoulGid = 24000002, MasteryItem = 50000201;
+        const string Information = "HeroInformationUI(Clone)/";
 
         static GameClient Client { get { return GameClient.Shared; } }
         static GUIFrameMgr Frames { get { return App.Game.GUIFrameMgr; } }
         static DataSysWarrior Warriors { get { return (DataSysWarrior)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_WARRIOR); } }
         static DataSysUser User { get { return App.Game.DataSysMgr.DataSysUser; } }
 
-        readonly int mojo;
+        static bool configured;
+        readonly PBViewHero playersHero;
+        readonly int mojo, gold, exceptions;
 
         public HeroTests()
         {
             Assert.NotNull(Client);
+            playersHero = User.ViewUser.heroes.Single(h => h.id == 1);
             mojo = User.ViewUser.mojo;
+            gold = User.ViewUser.gold;
+            exceptions = Client.Exceptions.Count;
+            if (!configured)
+            {
+                configured = true;
+                Configure(HeroData);
+            }
         }
 
         /// <summary>
-        /// Takes back the heroes these tests gave (ids 101 to 199) and puts back the mojo, for the
-        /// tests that share the program.
+        /// Puts back the player's hero, takes back the heroes and souls these tests gave (ids 101
+        /// to 199) and puts back the mojo and gold, for the tests that share the program; and fails
+        /// the test on any exception the program logged while it ran.
         /// </summary>
         public void Dispose()
         {
-            User.ViewUser.heroes.RemoveAll(h => h.id > 100 && h.id < 200);
+            User.ViewUser.heroes.RemoveAll(h => h.id == 1 || (h.id > 100 && h.id < 200));
+            User.ViewUser.heroes.Insert(0, playersHero);
             Warriors.UpdateHeros(User.ViewUser.heroes);
+            Warriors.UpdateSoul(new PBViewSoulFragment { gid = SoulGid, count = 0 });
             User.ViewUser.mojo = mojo;
+            User.ViewUser.gold = gold;
+            Assert.Empty(Client.Exceptions.Skip(exceptions));
         }
 
-        /// <summary>The player's heroes as a reply's city gives them (CommonResponseHandle).</summary>
-        static PBViewHero GiveHero(long id, int level = 1, int gid = HeroGid)
+        /// <summary>
+        /// The game's configuration of what these jobs read beyond the server's data: the hero's
+        /// two upgrades and stars, its soldiers, gifts and mastery, the skill demo's animation, a
+        /// second hero with the souls that recruit it, the costs read by position, and the
+        /// attributes' names.
+        /// </summary>
+        static void HeroData(PBConf conf)
+        {
+            PBWarriorItemConf hero = conf.newWarriorConf.warriors.Single(w => w.gid == HeroGid);
+            hero.upgradeCount = 2;
+            foreach (List<int> values in new[] { hero.baseHp, hero.baseAttack, hero.baseAp, hero.basePhysicalArmor, hero.baseMagicArmor, hero.maxEnergy, hero.moveSpeed_X10 }) values.Add(values[0] + 1);
+            hero.moveSpeed.Add(hero.moveSpeed[0]);
+            hero.intensifyId.AddRange(new[] { "gift_0", "gift_1", "gift_2" });
+            hero.petInfo.AddRange(new[] { 2, 1, 21000001, -1 });
+            hero.showFollow.AddRange(new[] { 21000001, 21000001 });
+            hero.masteryType = 1;
+            hero.sfId = SoulGid;
+            PBWarriorItemConf second = Newtonsoft.Json.JsonConvert.DeserializeObject<PBWarriorItemConf>(Newtonsoft.Json.JsonConvert.SerializeObject(hero));
+            second.gid = SecondGid;
+            second.nameId = "hero_second";
+            conf.newWarriorConf.warriors.Add(second);
+            conf.heroSkillConf.Add(new PBHeroSkillConf { gid = SecondGid, skill0 = 40000001, skill0Lv = 1, skillinfo = { 40000002, 1, 1 } });
+            conf.soulFragmentConf.Add(new PBSoulFragmentConf { gid = SoulGid, recruitHeroId = SecondGid, recruitCost = 10, quality = 1, nameId = "soul_second", icon = "soul_second" });
+            // The evolve's and the break out's costs are read by the hero's conf ids as positions in their lists.
+            conf.newWarriorConf.evolveConfs.Add(new PBEvolveConf { id = 2, evolveLevel = { 10 }, costGold = { 100 }, costHonor = { 0 }, skillPointCount = { 1 } });
+            conf.newWarriorConf.powerGoldList.Add(new PBNewWarriorConf.PBPowerGold { powerGold = { 100, 200 } });
+            PBSkillConf skill = conf.skillConf.Single(c => c.gid == 40000002);
+            skill.animations.Add("attack");
+            skill.attackDoTimes.Add(0.1f);
+            skill.attackTotalTimes.Add(1);
+            skill.animationWeights.Add(1);
+            skill.levelConfs.AddRange(new[] { new PBSkillLevelConf(), new PBSkillLevelConf() });
+            conf.skillLevelCosts.Single(c => c.id == skill.costId).costGold.Add(10);
+            conf.skillLevelCosts.Single(c => c.id == skill.costId).costItemCount.Add(1);
+            conf.skillLevelCosts.Single(c => c.id == skill.costId).heroLevel.Add(0);
+            for (int gid = 40000103; gid <= 40000105; gid++) conf.skillConf.Add(new PBSkillConf { gid = gid, costId = skill.costId, levelConfs = { new PBSkillLevelConf() } });
+            conf.globalConf.maxUserLevel = 30;
+            conf.heroMasterConf = new PBHeroMasterConf();
+            PBHeroMasterConf.PBTypeConf mastery = new PBHeroMasterConf.PBTypeConf { type = 1 };
+            for (int level = 0; level < 30; level++)
+            {
+                conf.heroMasterConf.exp.Add(100 * (level + 1));
+                conf.heroMasterConf.heroLevel.Add(0);
+                mastery.ability.Add(level % 2 == 0 ? PBAbilityType.FINAL_ABILITY_HP : PBAbilityType.FINAL_ABILITY_ATTACK);
+                mastery.value.Add(10);
+            }
+            conf.heroMasterConf.typeConf.Add(mastery);
+            conf.items.Add(new PBItemConf { gid = MasteryItem, type = (int)PBItemType.ITEM_TYPE_GODFRAGMENT, exp = 50, nameId = "item_mastery", icon = "item_mastery" });
+            foreach (PBAbilityType attr in new[] { PBAbilityType.FINAL_ABILITY_HP, PBAbilityType.FINAL_ABILITY_ATTACK, PBAbilityType.HP, PBAbilityType.ATTACK,
+                PBAbilityType.PHYSICAL_ARMOR, PBAbilityType.MAGIC_ARMOR, PBAbilityType.GROW_HP, PBAbilityType.GROW_ATTACK, PBAbilityType.GROW_AP })
+                conf.attributeConfs.Add(new PBAttributeConf { gid = 60000000 + (int)attr, attr = attr.ToString(), nameId = "attr_" + attr, icon = "icon_" + attr });
+        }
+
+        /// <summary>The player's hero (or another) at the level, as a reply's city gives it.</summary>
+        static PBViewHero GiveHero(int level, long id = 1, int gid = HeroGid)
         {
             PBViewHero hero = new PBViewHero { id = id, gid = gid, level = level, skill1Gid = 40000002, skill1Level = 1 };
             User.ViewUser.heroes.RemoveAll(h => h.id == id);
@@ -69,38 +135,20 @@ namespace AssemblyCSharp.Tests
             return city;
         }
 
+        /// <summary>The hero as the reply's city gives it after the job.</summary>
+        static PBViewHero Changed(PBViewHero hero, Action<PBViewHero> change)
+        {
+            PBViewHero changed = new PBViewHero { id = hero.id, gid = hero.gid, level = hero.level, upgrade = hero.upgrade, star = hero.star, skill1Gid = hero.skill1Gid, skill1Level = hero.skill1Level,
+                skill2Gid = hero.skill2Gid, skill3Gid = hero.skill3Gid, skill4Gid = hero.skill4Gid, weaponId = hero.weaponId };
+            change(changed);
+            return changed;
+        }
+
         /// <summary>Edits the client's configuration and loads it again, as the login's handler does.</summary>
         static void Configure(Action<PBConf> edit)
         {
             edit(App.Game.ConfigureMgr.Cfg);
             App.Game.ConfigureMgr.InitGameConfig(App.Game.ConfigureMgr.Cfg);
-        }
-
-        /// <summary>The tavern's configuration, and the player's tavern as the login's reply gives it.</summary>
-        static void Tavern()
-        {
-            Configure(conf =>
-            {
-                if (conf.globalConf == null) conf.globalConf = new PBGlobalConf();
-                conf.globalConf.mysterySummonMojo = 50;
-                conf.tavernConf.RemoveAll(c => c.level <= 1);
-                conf.tavernConf.Add(new PBTavernConf { level = 0, maxDailyCount = 5, cost = new PBConfReward { count = 10 }, tenCost = new PBConfReward { count = 90 } });
-                conf.tavernConf.Add(new PBTavernConf { level = 1, maxDailyCount = 1, cost = new PBConfReward { count = 30 }, tenCost = new PBConfReward { count = 270 } });
-            });
-            DataSysHeroRecruit.UpdateDataFromServer(new PBViewUserTavern { nextGetRewardElitTime = 3600 });
-        }
-
-        /// <summary>The player's first building of the type, as BuildingState.InitBuildings created it from the city's data.</summary>
-        static LogicObj Building(GlobalType type)
-        {
-            return App.Game.LogicSceneMgr.GetFirstBuildingByType((int)type);
-        }
-
-        /// <summary>Closes the tavern and lets the camera fly back (0.3 s), which holds the main UI's buttons.</summary>
-        static void CloseTavern()
-        {
-            Press("CloseHeroRecruit");
-            Client.RunFrames(15);
         }
 
         /// <summary>
@@ -126,160 +174,239 @@ namespace AssemblyCSharp.Tests
             }
         }
 
+        /// <summary>A tap on the view's object (its path from the view's root), then a frame.</summary>
+        static void Tap(string path)
+        {
+            Assert.NotNull(GameObject.Find("/" + path));
+            PlayerInput.Tap(path);
+            Client.RunFrames(1);
+        }
+
+        /// <summary>What the view's label shows.</summary>
+        static string Label(string path)
+        {
+            return GameObject.Find("/" + path).GetComponent<UILabel>().text;
+        }
+
         static void Press(string name)
         {
             Client.Send(new GUIMsg(name));
         }
 
-        static void Press(string name, long value)
+        static LogicObj Building(GlobalType type)
         {
-            Client.Send(new QuickParamMsg(name) { _long = value, _int = (int)value });
+            return App.Game.LogicSceneMgr.GetFirstBuildingByType((int)type);
+        }
+
+        /// <summary>The hero list, as the main UI's hero button opens it, and the tap on its first hero.</summary>
+        static void OpenInformation()
+        {
+            Press("ButtonHeroMsg");
+            Client.RunFrames(1);
+            Tap("HeroListUI(Clone)/Panel/GridHero/item0/HeroItem(Clone)");
+        }
+
+        static void CloseInformation()
+        {
+            Tap(Information + "Panel/Close");
+            Tap("HeroListUI(Clone)/Close");
+        }
+
+        /// <summary>The tavern's configuration, and the player's tavern as the login's reply gives it.</summary>
+        static void Tavern()
+        {
+            Configure(conf =>
+            {
+                conf.globalConf.mysterySummonMojo = 50;
+                conf.tavernConf.RemoveAll(c => c.level <= 1);
+                conf.tavernConf.Add(new PBTavernConf { level = 0, maxDailyCount = 5, cost = new PBConfReward { count = 10 }, tenCost = new PBConfReward { count = 90 } });
+                conf.tavernConf.Add(new PBTavernConf { level = 1, maxDailyCount = 1, cost = new PBConfReward { count = 30 }, tenCost = new PBConfReward { count = 270 } });
+            });
+            DataSysHeroRecruit.UpdateDataFromServer(new PBViewUserTavern { nextGetRewardElitTime = 3600 });
+        }
+
+        /// <summary>The reply's draw: the drawn hero.</summary>
+        static void Drawn(PBRecruitHeroMessage reply)
+        {
+            reply.commonResponse.city = CityWith(new PBViewHero { id = 112, gid = SecondGid });
+            reply.response.rewards.Add(new PBViewUserReward { id = 112, type = SecondGid, count = 1 });
+        }
+
+        const string LotteryConfirm = "BistroLotteryUI(Clone)/Buttons/Confirm";
+
+        /// <summary>Runs until the lottery has shown what was drawn (a hero's show takes 5 s) and its confirm button shows.</summary>
+        static void LotteryShown()
+        {
+            Client.RunUntil(() => GameObject.Find("/" + LotteryConfirm) != null);
+        }
+
+        /// <summary>
+        /// Closes the lottery and runs until the camera has flown round the tavern (6 s from a hero's
+        /// show) and back, while which the main UI's buttons do nothing.
+        /// </summary>
+        static void CloseLottery()
+        {
+            Tap(LotteryConfirm);
+            LittleEmpire2.GameLogic.Camera.NormalCamAI camera = (LittleEmpire2.GameLogic.Camera.NormalCamAI)App.Game.LogicSceneMgr.Camera.CameraAI;
+            Client.RunUntil(() => camera.CameraSurroundState == LittleEmpire2.GameLogic.Camera.NormalCamAI.SurroundState.NotSurrounding && !camera.ChangeViewBegin);
+        }
+
+        /// <summary>Closes the tavern and lets the camera fly back (0.3 s), which holds the main UI's buttons.</summary>
+        static void CloseTavern()
+        {
+            Press("CloseHeroRecruit");
+            Client.RunFrames(15);
         }
 
         [Fact]
-        public void HeroListOpensAndAHeroShowsItsInformation()
+        public void HeroListShowsTheHeroesAndATapOnOneShowsItsInformation()
         {
-            PBViewHero hero = GiveHero(101);
+            GiveHero(9);
 
             Press("ButtonHeroMsg");
-            Assert.True(Frames.IsActive((int)GameFrameID.HeroListFrame));
-            Press("SelectHeroInList", hero.id);
+            Client.RunFrames(1);
+            Assert.Equal("1", Label("HeroListUI(Clone)/HeroCount"));
+            Assert.Equal("Lv.10", Label("HeroListUI(Clone)/Panel/GridHero/item0/HeroItem(Clone)/Level"));
+            Tap("HeroListUI(Clone)/Panel/GridHero/item0/HeroItem(Clone)");
 
             Assert.True(Frames.IsActive((int)GameFrameID.HeroInformationFrame));
-            Assert.Same(hero, HeroInformationFrame.Hero);
-            Frames.DeActive((int)GameFrameID.HeroInformationFrame, false);
-            Frames.DeActive((int)GameFrameID.HeroListFrame, false);
+            Assert.Equal(1, HeroInformationFrame.Hero.id);
+            Assert.Equal("hero_010001", Label(Information + "InfoPanel/bg/hero/Name"));
+            Assert.Equal("Lv10", Label(Information + "InfoPanel/bg/hero/Lv"));
+            Assert.NotEqual("", Label(Information + "Panel/bg/shuxing/Data/Hp"));
+            CloseInformation();
+            Assert.False(Frames.IsActive((int)GameFrameID.HeroListFrame));
         }
 
         [Fact]
-        public void EvolveSendsTheNextUpgradeAndShowsTheEvolvedHero()
+        public void EvolveAfterTheDialogSendsTheNextUpgradeAndShowsTheEvolvedHero()
         {
-            PBViewHero hero = GiveHero(102, 10);
+            PBViewHero hero = GiveHero(10);
+            OpenInformation();
 
-            // As the information view's HeroAdv does.
-            HeroEvolveConformFrame.HeroID = hero.id;
-            PBBaseMessage sent = Run(PBBaseMessage.Action.EvolveHero, () => Http_HeroManagemnet_Sender.SendHeroEvolveRequest(hero.gid, hero.upgrade + 1),
-                (request, reply) => reply.evolveHero.commonResponse.city = CityWith(new PBViewHero { id = hero.id, gid = hero.gid, level = 10, upgrade = 1 }));
+            Tap(Information + "InfoPanel/bg/shuxing/Btn/BtnUpgrade");
+            Assert.True(Frames.IsActive((int)GameFrameID.CommonDialogFrame));
+            PBBaseMessage sent = Run(PBBaseMessage.Action.EvolveHero, () => Press("CommonDialogSure"),
+                (request, reply) => reply.evolveHero.commonResponse.city = CityWith(Changed(hero, h => h.upgrade = 1)));
 
-            Assert.Equal(hero.gid, sent.evolveHero.request.heroGid);
+            Assert.Equal(HeroGid, sent.evolveHero.request.heroGid);
             Assert.Equal(1, sent.evolveHero.request.nextStar);
+            Assert.Equal(1, Warriors.GetHero(hero.id).upgrade);
             Assert.True(Frames.IsActive((int)GameFrameID.HeroEvolveConformFrame));
-            Assert.Equal(1, HeroInformationFrame.Hero.upgrade);
-            Frames.DeActive((int)GameFrameID.HeroEvolveConformFrame, false);
+            // The hero's hp before the evolve and after it.
+            Assert.Equal(int.Parse(Label("HeroEvolveConformUI(Clone)/Hp2")) - 1, int.Parse(Label("HeroEvolveConformUI(Clone)/Hp")));
+            Tap("HeroEvolveConformUI(Clone)/Panel/Close");
+            CloseInformation();
         }
 
         [Fact]
-        public void BreakOutSendsTheHeroAndTheClientHoldsItsNewStar()
+        public void BreakOutAfterTheDialogSendsTheHeroAndShowsItsNewGrowth()
         {
-            PBViewHero hero = GiveHero(103);
-            PBBaseMessage answered = null;
+            PBViewHero hero = GiveHero(9);
+            Warriors.UpdateSoul(new PBViewSoulFragment { gid = SoulGid, count = 10 });
+            OpenInformation();
 
-            PBBaseMessage sent = Run(PBBaseMessage.Action.HeroBreakOut,
-                () => Http_HeroManagemnet_Sender.SendHeroImproveRequest(hero.id, (request, reply) => answered = reply),
-                (request, reply) => reply.heroBreakOut.commonResponse.city = CityWith(new PBViewHero { id = hero.id, gid = hero.gid, level = 1, star = 1 }));
+            Tap(Information + "Panel/bg/shuxing/Improve");
+            PBBaseMessage sent = Run(PBBaseMessage.Action.HeroBreakOut, () => Press("CommonDialogSure"),
+                (request, reply) => reply.heroBreakOut.commonResponse.city = CityWith(Changed(hero, h => h.star = 1)));
 
             Assert.Equal(hero.id, sent.heroBreakOut.request.heroId);
-            Assert.True(answered.heroBreakOut.commonResponse.success);
             Assert.Equal(1, Warriors.GetHero(hero.id).star);
+            Assert.True(Frames.IsActive((int)GameFrameID.HeroBreakOutFrame));
+            // The hp growth of the star before and of the new one (hpGrow_X10 10 and 12).
+            Assert.Equal("1", Label("HeroBreakOutUI(Clone)/HpGrow1"));
+            Assert.Equal("1", Label("HeroBreakOutUI(Clone)/HpGrow2"));
+            Tap("HeroBreakOutUI(Clone)/Close");
+            CloseInformation();
         }
 
         [Fact]
-        public void InheritSendsTargetAndSourceFromTheHeroList()
+        public void InheritSendsTheTargetAndTheTeacherChosenInItsList()
         {
-            PBViewHero target = GiveHero(104);
-            PBViewHero source = GiveHero(105, 5);
+            PBViewHero target = GiveHero(5);
+            PBViewHero source = GiveHero(3, 101, SecondGid);
+            source.skill2Gid = 40000103;
+            source.skill3Gid = 40000104;
+            source.skill4Gid = 40000105;
 
             Press("ButtonHeroMsg");
-            Press("HeroListInherit", target.id);
+            Client.Send(new QuickParamMsg("HeroListInherit") { _long = target.id });
             Assert.True(Frames.IsActive((int)GameFrameID.HeroInheritFrame));
             Assert.False(Frames.IsActive((int)GameFrameID.HeroListFrame));
-            Press("SelectHeroInInherit", source.id);
-            PBBaseMessage sent = Run(PBBaseMessage.Action.PromoteHero, () => Press("StartHeroInherit"),
+            Client.RunFrames(1);
+            Assert.Equal("hero_second", Label("HeroInheritUI(Clone)/Scroll/Grid/HeroItem(Clone)/Name"));
+            Tap("HeroInheritUI(Clone)/Scroll/Grid/HeroItem(Clone)");
+            Assert.Equal("Lv.4", Label("HeroInheritUI(Clone)/NewLevel"));
+            PBBaseMessage sent = Run(PBBaseMessage.Action.PromoteHero, () => Tap("HeroInheritUI(Clone)/Confirm"),
                 (request, reply) =>
                 {
-                    PBViewUser city = CityWith(new PBViewHero { id = target.id, gid = target.gid, level = 5 });
+                    PBViewUser city = CityWith(Changed(target, h => h.level = 7));
                     city.heroes.RemoveAll(h => h.id == source.id);
                     reply.promoteHero.commonResponse.city = city;
                 });
 
             Assert.Equal(target.id, sent.promoteHero.request.target);
             Assert.Equal(source.id, sent.promoteHero.request.source);
-            Assert.Equal(5, Warriors.GetHero(target.id).level);
+            Assert.Equal(7, Warriors.GetHero(target.id).level);
             Assert.Null(Warriors.GetHero(source.id));
-            Press("CloseHeroInherit");
+            Assert.Equal("Lv.8", Label("HeroInheritUI(Clone)/OldLevel"));
+            Tap("HeroInheritUI(Clone)/Close");
         }
 
         [Fact]
-        public void SkillLevelUpSendsTheChosenSkillAndShowsItsNewLevel()
+        public void SkillLevelUpOfTheSkillTabSendsTheSkillAndShowsItsNewLevel()
         {
-            Configure(conf =>
-            {
-                conf.skillConf.RemoveAll(c => c.gid == 40000101);
-                PBSkillConf skill = new PBSkillConf { gid = 40000101, costId = 901 };
-                for (int i = 0; i < 3; i++) skill.levelConfs.Add(new PBSkillLevelConf());
-                conf.skillConf.Add(skill);
-                conf.skillLevelCosts.RemoveAll(c => c.id == 901);
-                conf.skillLevelCosts.Add(new PBSkillLevelCost { id = 901, heroLevel = { 0, 0 }, costItemCount = { 1, 1 }, costGold = { 10, 10 } });
-            });
-            PBViewHero hero = GiveHero(106);
-            hero.skill1Gid = 40000101;
+            PBViewHero hero = GiveHero(9);
             hero.skillPoint = 1;
+            OpenInformation();
 
-            Press("SelectHeroInList", hero.id);
-            Press("Skill1ClkMsg");
-            PBBaseMessage sent = Run(PBBaseMessage.Action.EnhanceHeroSkill, () => Press("UpgradeLevel1Msg"),
-                (request, reply) => reply.enhanceHeroSkill.commonResponse.city = CityWith(new PBViewHero { id = hero.id, gid = hero.gid, level = 1, skill1Gid = 40000101, skill1Level = 2 }));
+            Tap(Information + "Panel/bg/tabSkill");
+            Tap(Information + "Panel/bg/jineng/Skill1");
+            Assert.Equal("Lv2", Label(Information + "Panel/bg/jineng/LvSkill"));
+            PBBaseMessage sent = Run(PBBaseMessage.Action.EnhanceHeroSkill, () => Tap(Information + "Panel/bg/jineng/cost/Add"),
+                (request, reply) => reply.enhanceHeroSkill.commonResponse.city = CityWith(Changed(hero, h => h.skill1Level = 2)));
 
             Assert.Equal(hero.id, sent.enhanceHeroSkill.request.heroId);
             Assert.Equal(1, sent.enhanceHeroSkill.request.pos);
-            Assert.Equal(2, HeroInformationFrame.Hero.skill1Level);
+            Assert.Equal(2, Warriors.GetHero(hero.id).skill1Level);
+            Assert.Equal("Lv3", Label(Information + "Panel/bg/jineng/LvSkill"));
             Frames.DeActive((int)GameFrameID.MessageBoxFrame, false);
-            Press("CloseHeroInformation");
+            CloseInformation();
         }
 
         [Fact]
         public void SkillResetAfterTheDialogSendsTheHeroAndShowsItsSkillsBack()
         {
-            Configure(conf =>
-            {
-                if (conf.globalConf == null) conf.globalConf = new PBGlobalConf();
-                conf.globalConf.skillResetMojo = 10;
-                conf.skillConf.RemoveAll(c => c.gid == 40000102);
-                conf.skillConf.Add(new PBSkillConf { gid = 40000102, costId = 902 });
-                conf.skillLevelCosts.RemoveAll(c => c.id == 902);
-                conf.skillLevelCosts.Add(new PBSkillLevelCost { id = 902, heroLevel = { 0, 0 }, costItemCount = { 1, 1 }, costGold = { 10, 10 } });
-            });
+            Configure(conf => conf.globalConf.skillResetMojo = 10);
             User.ViewUser.mojo = 100;
-            PBViewHero hero = GiveHero(107);
-            hero.skill1Gid = 40000102;
-            hero.skill1Level = 2;
+            PBViewHero hero = GiveHero(5);
             hero.skill2Gid = 40000103;
             hero.skill3Gid = 40000104;
             hero.skill4Gid = 40000105;
+            OpenInformation();
 
-            Press("SelectHeroInList", hero.id);
-            Press("SkillResetMsg");
+            Tap(Information + "Panel/bg/tabSkill");
+            Tap(Information + "Panel/bg/jineng/Reset");
             Assert.True(Frames.IsActive((int)GameFrameID.CommonDialogFrame));
             PBBaseMessage sent = Run(PBBaseMessage.Action.HeroSkillReset, () => Press("CommonDialogSure"),
-                (request, reply) => reply.heroSkillReset.commonResponse.city = CityWith(new PBViewHero { id = hero.id, gid = hero.gid, level = 1, skill1Gid = 40000102, skillPoint = 2 }));
+                (request, reply) => reply.heroSkillReset.commonResponse.city = CityWith(Changed(hero, h => { h.skill1Level = 0; h.skillPoint = 1; })));
 
             Assert.Equal(hero.id, sent.heroSkillReset.request.heroId);
-            Assert.Equal(2, HeroInformationFrame.Hero.skillPoint);
-            Press("CloseHeroInformation");
+            Assert.Equal(1, Warriors.GetHero(hero.id).skillPoint);
+            Assert.Equal("Lv1", Label(Information + "Panel/bg/jineng/LvSkill"));
+            CloseInformation();
         }
 
         [Fact]
-        public void EnhanceAllEquipmentAfterTheDialogSendsTheHeroAndTheClientHoldsTheEquipment()
+        public void EnhanceAllEquipmentAfterTheDialogSendsTheHeroAndShowsTheEquipmentsLevel()
         {
-            PBViewHero hero = GiveHero(108, 5);
+            PBViewHero hero = GiveHero(5);
             hero.weaponId = 1;
+            OpenInformation();
 
-            Press("SelectHeroInList", hero.id);
-            Press("UpgradeAllHeroEquip");
+            Tap(Information + "InfoPanel/bg/hero/AllEquipUp");
             Assert.True(Frames.IsActive((int)GameFrameID.CommonDialogFrame));
-            // The player closes the information before the reply: its view, whose tweens
-            // ShowStrAtts plays on an open frame, is not in the project.
-            PBBaseMessage sent = Run(PBBaseMessage.Action.EnhanceHeroAllEquip, () => { Press("CommonDialogSure"); Press("CloseHeroInformation"); },
+            PBBaseMessage sent = Run(PBBaseMessage.Action.EnhanceHeroAllEquip, () => Press("CommonDialogSure"),
                 (request, reply) =>
                 {
                     PBViewUser city = new PBViewUser { hasEquips = true };
@@ -289,86 +416,233 @@ namespace AssemblyCSharp.Tests
 
             Assert.Equal(hero.id, sent.enhanceHeroAllEquip.request.heroId);
             Assert.Equal(5, User.ViewUser.equips.Single(e => e.id == 1).level);
+            Assert.Equal("LV 6", Label(Information + "InfoPanel/bg/hero/HeroEquip/Weapon/Lv"));
+            CloseInformation();
         }
 
         [Fact]
-        public void HeroSoldierUpgradeSendsTheLevelsGainedAndTheClientHoldsThem()
+        public void SoldierTrainingOnTheSoldierTabSendsTheLevelsGainedWhenTheTabChanges()
         {
-            PBViewHero hero = GiveHero(109, 5);
-            PBBaseMessage answered = null;
+            PBViewHero hero = GiveHero(5);
+            OpenInformation();
 
-            // As the information view's SendSoldierUpgradeMessageIfNeeded does after three taps.
-            PBBaseMessage sent = Run(PBBaseMessage.Action.HeroSoldierUpgrade,
-                () => Http_HeroManagemnet_Sender.SendPBHeroSoldierUpgradeMessage(hero.id, 3, (request, reply) => answered = reply),
-                (request, reply) => reply.heroSoldierUpgrade.commonResponse.city = CityWith(new PBViewHero { id = hero.id, gid = hero.gid, level = 5, soldierLevel = 3 }));
+            Tap(Information + "InfoPanel/bg/tabGroup");
+            // Three trainings, as the train button sends them while it is held.
+            for (int i = 0; i < 3; i++)
+            {
+                Press("OnSoldierUpgrade");
+                Client.RunFrames(2);
+            }
+            Assert.Equal("LV. 4", Label(Information + "InfoPanel/bg/soldier/Level"));
+            PBBaseMessage sent = Run(PBBaseMessage.Action.HeroSoldierUpgrade, () => Tap(Information + "Panel/bg/tabAttr"),
+                (request, reply) => reply.heroSoldierUpgrade.commonResponse.city = CityWith(Changed(hero, h => h.soldierLevel = 3)));
 
             Assert.Equal(hero.id, sent.heroSoldierUpgrade.request.hero);
             Assert.Equal(3, sent.heroSoldierUpgrade.request.addLevel);
-            Assert.NotNull(answered);
             Assert.Equal(3, Warriors.GetHero(hero.id).soldierLevel);
+            CloseInformation();
         }
 
         [Fact]
-        public void MasteryItemsSendTheChosenItemsAndTheClientHoldsTheMasteryLevel()
+        public void MasteryItemsFedToTheHeroAreSentForItsMastery()
         {
-            PBViewHero hero = GiveHero(110, 5);
-            HeroInformationFrameWapper.MasterItemInfos.Clear();
-            HeroInformationFrameWapper.MasterItemInfos.Add(new MasterItemInfo { Gid = 50000003, Count = 2 });
+            PBViewHero hero = GiveHero(5);
+            PBViewItem item = new PBViewItem { id = 131, gid = MasteryItem, count = 2 };
+            User.ViewUser.items.Add(item);
+            OpenInformation();
 
-            // As the information view's DoMaster does.
-            PBBaseMessage sent = Run(PBBaseMessage.Action.useMasteryItem,
-                () => HttpItemSender.SendPBMasterItemUseMessage(hero.id),
-                (request, reply) => reply.useMasteryItem.commonResponse.city = CityWith(new PBViewHero { id = hero.id, gid = hero.gid, level = 5, masteryLevel = 1 }));
+            Tap(Information + "InfoPanel/bg/shuxing/Btn/BtnMaster");
+            Tap(Information + "Master/Items/Grid/MasterItem(Clone)");
+            // The exp bar fills 50 at a time every 0.04 s.
+            Client.RunFrames(5);
+            Assert.Equal("50", Label(Information + "Master/Gold"));
+            PBBaseMessage sent = Run(PBBaseMessage.Action.useMasteryItem, () => Tap(Information + "Master/Feed"),
+                (request, reply) => reply.useMasteryItem.commonResponse.city = CityWith(Changed(hero, h => h.masteryXp = 50)));
 
             Assert.Equal(hero.id, sent.useMasteryItem.request.heroId);
-            Assert.Equal(new[] { 50000003 }, sent.useMasteryItem.request.gid);
-            Assert.Equal(new[] { 2 }, sent.useMasteryItem.request.count);
-            Assert.Equal(1, Warriors.GetHero(hero.id).masteryLevel);
-            HeroInformationFrameWapper.MasterItemInfos.Clear();
+            Assert.Equal(new[] { MasteryItem }, sent.useMasteryItem.request.gid);
+            Assert.Equal(new[] { 1 }, sent.useMasteryItem.request.count);
+            Assert.Equal(50, Warriors.GetHero(hero.id).masteryXp);
+            Assert.Equal("50/100", Label(Information + "Master/XpVal"));
+            User.ViewUser.items.Remove(item);
+            Tap(Information + "Master/Close");
+            CloseInformation();
         }
 
         [Fact]
-        public void SoulsIntoAHeroSendTheSoulAndShowTheNewHeroInTheLottery()
+        public void MasteryDetailListsTheNextTenMasteryLevels()
         {
-            const int soulGid = 24000001, newHeroGid = 20000002;
-            Configure(conf =>
-            {
-                conf.soulFragmentConf.RemoveAll(c => c.gid == soulGid);
-                conf.soulFragmentConf.Add(new PBSoulFragmentConf { gid = soulGid, recruitHeroId = newHeroGid, quality = 1 });
-            });
+            GiveHero(5);
+            OpenInformation();
+            Tap(Information + "InfoPanel/bg/shuxing/Btn/BtnMaster");
 
+            Tap(Information + "Master/Detail");
+
+            Assert.True(Frames.IsActive((int)GameFrameID.MasterDetailFrame));
+            Transform grid = GameObject.Find("/MasterDetailUI(Clone)/Root/Scroll/Grid").transform;
+            Assert.Equal(10, grid.childCount);
+            Assert.Equal("attr_FINAL_ABILITY_HP", grid.GetChild(0).Find("Name").GetComponent<UILabel>().text);
+            Tap("MasterDetailUI(Clone)/Root/Close");
+            Assert.False(Frames.IsActive((int)GameFrameID.MasterDetailFrame));
+            Tap(Information + "Master/Close");
+            CloseInformation();
+        }
+
+        [Fact]
+        public void AttributeDetailShowsTheHerosAbilitiesAndGifts()
+        {
+            GiveHero(5);
+            OpenInformation();
+
+            Tap(Information + "Panel/bg/shuxing/Detail");
+
+            Assert.True(Frames.IsActive((int)GameFrameID.HeroAttrDetailFrame));
+            Assert.Equal(Label(Information + "Panel/bg/shuxing/Data/Hp"), Label("HeroDetailAttrUI(Clone)/V1"));
+            Assert.Equal("gift_0", Label("HeroDetailAttrUI(Clone)/Gifts/Gift0"));
+            Tap("HeroDetailAttrUI(Clone)/Close");
+            Assert.False(Frames.IsActive((int)GameFrameID.HeroAttrDetailFrame));
+            CloseInformation();
+        }
+
+        [Fact]
+        public void SoulsIntoAHeroShowTheNewHeroInTheLotteryWhoseCloseReturnsToTheList()
+        {
+            Warriors.UpdateSoul(new PBViewSoulFragment { gid = SoulGid, count = 10 });
             Press("ButtonHeroMsg");
-            PBBaseMessage sent = Run(PBBaseMessage.Action.ConvertSoulToHero, () => Client.Send(new QuickParamMsg("ConvertSoulToHero") { _int = soulGid }),
-                (request, reply) => reply.convertSoulToHero.commonResponse.city = CityWith(new PBViewHero { id = 111, gid = newHeroGid }));
+            Client.RunFrames(1);
 
-            Assert.Equal(soulGid, sent.convertSoulToHero.request.soulGid);
+            PBBaseMessage sent = Run(PBBaseMessage.Action.ConvertSoulToHero, () => Tap("HeroListUI(Clone)/Panel/GridHero/item0/SoulItem(Clone)"),
+                (request, reply) => reply.convertSoulToHero.commonResponse.city = CityWith(new PBViewHero { id = 111, gid = SecondGid }));
+
+            Assert.Equal(SoulGid, sent.convertSoulToHero.request.soulGid);
             Assert.NotNull(Warriors.GetHero(111));
             Assert.False(Frames.IsActive((int)GameFrameID.HeroListFrame));
             Assert.True(Frames.IsActive((int)GameFrameID.BistroLotteryFrame));
-            Assert.Equal(newHeroGid, BistroLotteryFrame.Instance.rewards.Single().type);
-            Frames.DeActive((int)GameFrameID.BistroLotteryFrame, false);
+            LotteryShown();
+            Assert.Equal("hero_second", Label("BistroLotteryUI(Clone)/rightPanel/Name"));
+            CloseLottery();
+            Assert.False(Frames.IsActive((int)GameFrameID.BistroLotteryFrame));
+            Assert.True(Frames.IsActive((int)GameFrameID.HeroListFrame));
+            Frames.DeActive((int)GameFrameID.EquipFrame, false);
+            Tap("HeroListUI(Clone)/Close");
         }
 
         [Fact]
-        public void SmallRecruitSendsAFreeDrawAndShowsTheHeroesDrawn()
+        public void SmallRecruitSendsAFreeDrawAndShowsTheHeroDrawn()
         {
             Tavern();
-
             Frames.Active((int)GameFrameID.BistroFrame);
-            PBBaseMessage sent = Run(PBBaseMessage.Action.RecruitHero, () => Press("SamllRecruit"),
-                (request, reply) =>
-                {
-                    reply.recruitHero.commonResponse.city = CityWith(new PBViewHero { id = 112, gid = 20000003 });
-                    reply.recruitHero.response.rewards.Add(new PBViewUserReward { id = 112, type = 20000003, count = 1 });
-                });
+            Client.RunFrames(2);
+            Assert.Equal("Recruit_free", Label("BistroUI(Clone)/NormalRoot/Root/1/Cost"));
+
+            PBBaseMessage sent = Run(PBBaseMessage.Action.RecruitHero, () => Tap("BistroUI(Clone)/NormalRoot/Root/1"), (request, reply) => Drawn(reply.recruitHero));
 
             Assert.Equal(0, sent.recruitHero.request.type);
             Assert.False(sent.recruitHero.request.mojo);
             Assert.False(sent.recruitHero.request.isTenRecruite);
             Assert.NotNull(Warriors.GetHero(112));
             Assert.True(Frames.IsActive((int)GameFrameID.BistroLotteryFrame));
-            Assert.Equal(20000003, BistroLotteryFrame.Instance.rewards.Single().type);
-            Frames.DeActive((int)GameFrameID.BistroLotteryFrame, false);
+            LotteryShown();
+            Assert.Equal("hero_second", Label("BistroLotteryUI(Clone)/rightPanel/Name"));
+            CloseLottery();
+            Assert.True(Frames.IsActive((int)GameFrameID.BistroFrame));
+            CloseTavern();
+        }
+
+        [Fact]
+        public void PaidRecruitsSendTheirKindWhenThePlayerHasTheMojo()
+        {
+            Tavern();
+            User.ViewUser.mojo = 1000;
+            Frames.Active((int)GameFrameID.BistroFrame);
+            Client.RunFrames(2);
+
+            // The middle draw is paid while its cooldown runs.
+            PBRecruitHeroMessage middle = Run(PBBaseMessage.Action.RecruitHero, () => Tap("BistroUI(Clone)/NormalRoot/Root/2"), (request, reply) => Drawn(reply.recruitHero)).recruitHero;
+            Assert.Equal(1, middle.request.type);
+            Assert.True(middle.request.mojo);
+            Assert.False(middle.request.isTenRecruite);
+            LotteryShown();
+            CloseLottery();
+            PBRecruitHeroMessage ten = Run(PBBaseMessage.Action.RecruitHero, () => Tap("BistroUI(Clone)/NormalRoot/Root/Ten"), (request, reply) => Drawn(reply.recruitHero)).recruitHero;
+            Assert.Equal(1, ten.request.type);
+            Assert.True(ten.request.mojo);
+            Assert.True(ten.request.isTenRecruite);
+            LotteryShown();
+            CloseLottery();
+            CloseTavern();
+        }
+
+        [Fact]
+        public void MysterySummonOfTheTavernsMenuSendsItAndShowsTheLottery()
+        {
+            Tavern();
+            User.ViewUser.mojo = 1000;
+            // This week's summons, as a reply's common response gives them.
+            User.MysteryConfs = new userconfigs.PBMysterySummonConf { weeklyReward = new PBViewReward { type = MasteryItem, count = 5 } };
+            User.MysteryConfs.dailyReward.Add(new PBViewReward { type = MasteryItem, count = 1 });
+            BuildingMenuSelectFrame.Instance.SelectObj = Building(GlobalType.HeroTavern);
+            Press("BuildingFeature2Msg");
+            Client.RunFrames(2);
+            Assert.Equal("50", Label("BistroUI(Clone)/MysteryRoot/Cost"));
+
+            Run(PBBaseMessage.Action.MysterySummon, () => Tap("BistroUI(Clone)/MysteryRoot/Summon"),
+                (request, reply) => reply.mysterySummon.response.rewards.Add(new PBViewUserReward { type = MasteryItem, count = 1 }));
+
+            Assert.True(Frames.IsActive((int)GameFrameID.BistroLotteryFrame));
+            LotteryShown();
+            Assert.Equal("item_mastery", Label("BistroLotteryUI(Clone)/rightPanel/Name"));
+            CloseLottery();
+            Tap("BistroUI(Clone)/MysteryRoot/Close");
+            Client.RunFrames(15);
+        }
+
+        [Fact]
+        public void RecruitIsSentOnceAtATimeAndNotWithoutTheMojo()
+        {
+            Tavern();
+            User.ViewUser.mojo = 0;
+            Frames.Active((int)GameFrameID.BistroFrame);
+            Client.RunFrames(2);
+            int mark = Client.ReceivedCount;
+
+            // The ten draw costs mojo the player lacks: the offer to buy mojo shows instead.
+            Tap("BistroUI(Clone)/NormalRoot/Root/Ten");
+            Client.RunFrames(30);
+            Assert.Empty(Client.Requests(PBBaseMessage.Action.RecruitHero, mark));
+            Assert.True(Frames.IsActive((int)GameFrameID.CommonDialogFrame));
+            Press("CommonDialogCancel");
+            // A second draw before the first one's reply sends nothing.
+            Run(PBBaseMessage.Action.RecruitHero, () => { PlayerInput.Tap("BistroUI(Clone)/NormalRoot/Root/1"); PlayerInput.Tap("BistroUI(Clone)/NormalRoot/Root/1"); },
+                (request, reply) => Drawn(reply.recruitHero));
+            Assert.Single(Client.Requests(PBBaseMessage.Action.RecruitHero, mark));
+
+            LotteryShown();
+            CloseLottery();
+            CloseTavern();
+        }
+
+        [Fact]
+        public void RecruitPreviewListsTheSmallDrawsRewards()
+        {
+            Tavern();
+            Configure(conf =>
+            {
+                conf.tavernRewardConf.RemoveAll(c => c.level == 0);
+                conf.tavernRewardConf.Add(new PBTavernRewardConf { level = 0, rewards = { new PBConfReward { type = HeroGid, count = 1 }, new PBConfReward { type = MasteryItem, count = 2 } } });
+            });
+            Frames.Active((int)GameFrameID.BistroFrame);
+            Client.RunFrames(2);
+
+            Tap("BistroUI(Clone)/NormalRoot/Root/Preview");
+            Assert.True(Frames.IsActive((int)GameFrameID.RecuritPreviewFrame));
+            Tap("RecuritPreviewUI(Clone)/Small");
+
+            Transform row = GameObject.Find("/RecuritPreviewUI(Clone)/List1/Grid").transform.GetChild(0);
+            Assert.True(row.Find("Cell1").gameObject.activeSelf);
+            Assert.False(row.Find("Cell2").gameObject.activeSelf);
+            Tap("RecuritPreviewUI(Clone)/Close");
+            Assert.False(Frames.IsActive((int)GameFrameID.RecuritPreviewFrame));
             CloseTavern();
         }
 
@@ -400,11 +674,8 @@ namespace AssemblyCSharp.Tests
                 Client.RunUntil(() => Frames.IsActive((int)GameFrameID.BistroLotteryFrame));
                 Assert.Equal(HeroGid, BistroLotteryFrame.Instance.rewards.Single().type);
 
-                // The lottery view's close button, through its wrapper (the view, with its cameras
-                // and models, is not in the project).
-                GameObject view = Frames.GetFrame((int)GameFrameID.BistroLotteryFrame).Root;
-                view.AddComponent<BistroLotteryFrameWrapper>().buildingCamera = new GameObject("BuildingCamera").AddComponent<Camera>();
-                Press("CloseUI");
+                LotteryShown();
+                Tap(LotteryConfirm);
 
                 Assert.False(Frames.IsActive((int)GameFrameID.BistroLotteryFrame));
                 Assert.False(Frames.IsActive((int)GameFrameID.BistroFrame));
@@ -420,46 +691,20 @@ namespace AssemblyCSharp.Tests
         }
 
         [Fact]
-        public void PaidRecruitsSendTheirKindWhenThePlayerHasTheMojo()
-        {
-            Tavern();
-            User.ViewUser.mojo = 1000;
-            Frames.Active((int)GameFrameID.BistroFrame);
-
-            // The middle draw is paid while its cooldown runs.
-            PBRecruitHeroMessage middle = Run(PBBaseMessage.Action.RecruitHero, () => Press("MiddleRecruit")).recruitHero;
-            Assert.Equal(1, middle.request.type);
-            Assert.True(middle.request.mojo);
-            Assert.False(middle.request.isTenRecruite);
-            PBRecruitHeroMessage ten = Run(PBBaseMessage.Action.RecruitHero, () => Press("BigRecruit")).recruitHero;
-            Assert.Equal(1, ten.request.type);
-            Assert.True(ten.request.mojo);
-            Assert.True(ten.request.isTenRecruite);
-            Run(PBBaseMessage.Action.MysterySummon, () => Press("MysteryRecruit"));
-            Assert.True(Frames.IsActive((int)GameFrameID.BistroLotteryFrame));
-            Frames.DeActive((int)GameFrameID.BistroLotteryFrame, false);
-            CloseTavern();
-        }
-
-        [Fact]
         public void AltarResetOfAHeroChosenFromTheResetSlotSendsItAndShowsTheRewards()
         {
-            Configure(conf =>
-            {
-                if (conf.globalConf == null) conf.globalConf = new PBGlobalConf();
-                conf.globalConf.heroResetMojo = 10;
-            });
+            Configure(conf => conf.globalConf.heroResetMojo = 10);
             User.ViewUser.mojo = 100;
-            PBViewHero hero = GiveHero(113, 5);
+            PBViewHero hero = GiveHero(5);
             if (!Warriors.CarryedHeros.Contains(hero.id)) Warriors.CarryedHeros.Add(hero.id);
 
             // The altar, as the building menu opens it; its reset slot opens the hero chooser for a reset.
             Frames.Active((int)GameFrameID.HeroAltarFrame);
             Client.RunFrames(1);
-            GameObject resetSlot = Frames.GetFrame((int)GameFrameID.HeroAltarFrame).Root.transform.Find("Reset").gameObject;
-            UIEventListener.Get(resetSlot).onClick(resetSlot);
+            Tap("HeroAltarUI(Clone)/Reset");
             Assert.True(Frames.IsActive((int)GameFrameID.HeroChooseFrame));
-            Client.Send(new HeroToFightMsg("HeroToFightMsg") { Info = hero });
+            Assert.Equal("text_712", Label("HeroChooseUI(Clone)/Title"));
+            Tap("HeroChooseUI(Clone)/Panel/Grid/ChooseHeroItem(Clone)");
             Assert.False(Frames.IsActive((int)GameFrameID.HeroChooseFrame));
             Assert.Same(hero, HeroAltarFrame.Instance.ResetPbHero);
             PBBaseMessage sent = Run(PBBaseMessage.Action.HeroReset, () => Press("HeroResetMsg"),
@@ -476,25 +721,32 @@ namespace AssemblyCSharp.Tests
         }
 
         [Fact]
-        public void AltarSacrificeSendsTheChosenHeroesAndSoulsAndEmptiesTheAltar()
+        public void AltarSlotsChooserListsTheAltarsHeroesAndItsConfirmCloses()
         {
-            const int soulGid = 24000002;
-            Configure(conf =>
-            {
-                conf.soulFragmentConf.RemoveAll(c => c.gid == soulGid);
-                conf.soulFragmentConf.Add(new PBSoulFragmentConf { gid = soulGid, recruitHeroId = HeroGid, quality = 1 });
-            });
-            PBViewHero hero = GiveHero(114, 0);
-            PBViewSoulFragment soul = new PBViewSoulFragment { gid = soulGid, count = 7 };
-            Warriors.UpdateSoul(soul);
-
+            GiveHero(0);
             Frames.Active((int)GameFrameID.HeroAltarFrame);
             Client.RunFrames(1);
-            // The altar's choice, as its view's auto-selection (AutoSelectMsg) fills it.
-            HeroAltarFrame.Instance.DicPosAndItem.Add(0, hero);
-            HeroAltarFrame.Instance.DicPosAndNumber.Add(0, 1);
-            HeroAltarFrame.Instance.DicPosAndItem.Add(1, soul);
-            HeroAltarFrame.Instance.DicPosAndNumber.Add(1, 5);
+
+            Tap("HeroAltarUI(Clone)/Slot0");
+
+            Assert.True(Frames.IsActive((int)GameFrameID.HeroAltarChooseFrame));
+            Assert.Equal("0/6", Label("HeroAltarChooseUI(Clone)/ChooseNumber"));
+            Assert.True(GameObject.Find("/HeroAltarChooseUI(Clone)/Heroes/Grid/Hero(Clone)").GetComponent<HeroChooseItem>().Info.id == 1);
+            Tap("HeroAltarChooseUI(Clone)/Confirm");
+            Assert.False(Frames.IsActive((int)GameFrameID.HeroAltarChooseFrame));
+            Press("CloseHeroAltarFrame");
+        }
+
+        [Fact]
+        public void AltarSacrificeSendsTheHeroesAndSoulsAutoSelectedAndEmptiesTheAltar()
+        {
+            PBViewHero hero = GiveHero(0);
+            Frames.Active((int)GameFrameID.HeroAltarFrame);
+            Client.RunFrames(1);
+
+            // The altar's auto-selection.
+            Press("AutoSelectMsg");
+            Assert.Equal(1, HeroAltarFrame.Instance.GetAlreadyCount());
             PBBaseMessage sent = Run(PBBaseMessage.Action.ACT_HERO_SACRIFICE, () => Press("HeroSacrificeMsg"),
                 (request, reply) =>
                 {
@@ -504,24 +756,51 @@ namespace AssemblyCSharp.Tests
                 });
 
             Assert.Equal(new[] { hero.id }, sent.ACT_HERO_SACRIFICE.request.heroes);
-            Assert.Equal(soulGid, sent.ACT_HERO_SACRIFICE.request.soulFragments.Single().gid);
-            Assert.Equal(5, sent.ACT_HERO_SACRIFICE.request.soulFragments.Single().count);
             Assert.Null(Warriors.GetHero(hero.id));
             Assert.Equal(0, HeroAltarFrame.Instance.GetAlreadyCount());
             Press("CloseHeroAltarFrame");
         }
 
         [Fact]
+        public void AltarSacrificeOfAHighQualityHeroWaitsForTheConfirmation()
+        {
+            const int rareGid = 20000004;
+            Configure(conf =>
+            {
+                conf.newWarriorConf.warriors.RemoveAll(c => c.gid == rareGid);
+                conf.newWarriorConf.warriors.Add(new PBWarriorItemConf { gid = rareGid, category = PBWarriorCategory.HERO, quality = 4 });
+            });
+            PBViewHero hero = GiveHero(0, 117, rareGid);
+            Frames.Active((int)GameFrameID.HeroAltarFrame);
+            Client.RunFrames(1);
+            // The altar's choice, as its chooser fills it.
+            HeroAltarFrame.Instance.DicPosAndItem.Add(0, hero);
+            HeroAltarFrame.Instance.DicPosAndNumber.Add(0, 1);
+            int mark = Client.ReceivedCount;
+
+            Press("HeroSacrificeMsg");
+            Client.RunFrames(5);
+            Assert.Empty(Client.Requests(PBBaseMessage.Action.ACT_HERO_SACRIFICE, mark));
+            Assert.True(Frames.IsActive((int)GameFrameID.CommonDialogFrame));
+            PBBaseMessage sent = Run(PBBaseMessage.Action.ACT_HERO_SACRIFICE, () => Press("CommonDialogSure"));
+
+            Assert.Equal(new[] { hero.id }, sent.ACT_HERO_SACRIFICE.request.heroes);
+            Press("CloseHeroAltarFrame");
+            Configure(conf => conf.newWarriorConf.warriors.RemoveAll(c => c.gid == rareGid));
+        }
+
+        [Fact]
         public void HeroToBattleFromTheChooserSendsTheHeroForTheSlot()
         {
-            PBViewHero hero = GiveHero(115, 3);
+            PBViewHero hero = GiveHero(3);
             if (!Warriors.CarryedHeros.Contains(hero.id)) Warriors.CarryedHeros.Add(hero.id);
 
             Frames.Active((int)GameFrameID.HeroToBattleFrame);
             Client.Send(new ActiveHeroMsg("ActiveHeroMsg") { HeroPos = 2 });
             Assert.True(Frames.IsActive((int)GameFrameID.HeroChooseFrame));
-            PBBaseMessage sent = Run(PBBaseMessage.Action.HeroCanFight, () => Client.Send(new HeroToFightMsg("HeroToFightMsg") { Info = hero }),
-                (request, reply) => reply.heroCanFight.commonResponse.city = CityWith(new PBViewHero { id = hero.id, gid = hero.gid, level = 3, pos = 2 }));
+            Assert.Equal("text_392", Label("HeroChooseUI(Clone)/Title"));
+            PBBaseMessage sent = Run(PBBaseMessage.Action.HeroCanFight, () => Tap("HeroChooseUI(Clone)/Panel/Grid/ChooseHeroItem(Clone)"),
+                (request, reply) => reply.heroCanFight.commonResponse.city = CityWith(Changed(hero, h => h.pos = 2)));
 
             Assert.Equal(hero.id, sent.heroCanFight.request.hero);
             Assert.Equal(2, sent.heroCanFight.request.pos);
@@ -534,7 +813,7 @@ namespace AssemblyCSharp.Tests
         [Fact]
         public void HeroToBattleShowsTheInformationOfTheHerosWeapon()
         {
-            PBViewHero hero = GiveHero(116, 3);
+            PBViewHero hero = GiveHero(3);
             hero.weaponId = 1;
 
             Frames.Active((int)GameFrameID.HeroToBattleFrame);
@@ -558,12 +837,11 @@ namespace AssemblyCSharp.Tests
             BuildingMenuSelectFrame.Instance.SelectObj = institute;
             Press("BuildingFeature2Msg");
             Assert.True(Frames.IsActive((int)GameFrameID.SoldierUpgradeFrame));
-            DataSysSoldierUpgrade upgrades = (DataSysSoldierUpgrade)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_SOLDIERUPGRADE);
-            SoldierUpgradeInfo info = upgrades.SoldierUpgradeInfos.Single();
-            Assert.Equal(100, info.CostGold);
-            Client.Send(new SoldierUpgradeItemInfoMsg("SoldierUpgradeItemInfoMsg") { Info = info });
+            Assert.Equal("100", Label("SoldierUpgrade(Clone)/Scroll/Grid/SoldierUpgradeItem(Clone)/GoldLabel"));
+            Tap("SoldierUpgrade(Clone)/Scroll/Grid/SoldierUpgradeItem(Clone)");
             Assert.True(Frames.IsActive((int)GameFrameID.SoldierUpgradeInformationFrame));
-            PBBaseMessage sent = Run(PBBaseMessage.Action.BuildingProduce, () => Press("SoldierInformationOkMsg"));
+            Assert.Equal("100", Label("SoldierUpgradeInfo(Clone)/SpendGold"));
+            PBBaseMessage sent = Run(PBBaseMessage.Action.BuildingProduce, () => Tap("SoldierUpgradeInfo(Clone)/Ok"));
 
             PBProduceBuildingMessage.PBProduceBuilding building = sent.buildingProduce.request.buildings.Single();
             Assert.Equal(institute.ServerId, building.key);
@@ -571,6 +849,27 @@ namespace AssemblyCSharp.Tests
             Assert.Equal(1, building.productions.Single().productionCount);
             Assert.False(Frames.IsActive((int)GameFrameID.SoldierUpgradeInformationFrame));
             Assert.False(Frames.IsActive((int)GameFrameID.SoldierUpgradeFrame));
+        }
+
+        [Fact]
+        public void SoldierRecruitmentListsTheBarracksSoldiersAndShowsOnesInformation()
+        {
+            BuildingMenuSelectFrame.Instance.SelectObj = Building(GlobalType.Barracks);
+            Press("BuildingFeature2Msg");
+            Assert.True(Frames.IsActive((int)GameFrameID.SoldierRecruitmentFrame));
+            Client.RunFrames(1);
+            string item = "SoldierRecruitment(Clone)/Soldiers/Grid/SoldierItem(Clone)/";
+            Assert.Equal("10", Label(item + "GoldLabel"));
+
+            Tap(item + "SoldierInfo");
+
+            Assert.True(Frames.IsActive((int)GameFrameID.SoldierInformationFrame));
+            Assert.Equal(Label(item + "nameLabel"), Label("SoldierInfomation(Clone)/Name"));
+            Assert.Equal("10", Label("SoldierInfomation(Clone)/Gold"));
+            Tap("SoldierInfomation(Clone)/Close");
+            Assert.False(Frames.IsActive((int)GameFrameID.SoldierInformationFrame));
+            Tap("SoldierRecruitment(Clone)/Close");
+            Assert.False(Frames.IsActive((int)GameFrameID.SoldierRecruitmentFrame));
         }
 
         [Fact]
@@ -592,68 +891,6 @@ namespace AssemblyCSharp.Tests
             Assert.Equal(Vector3.zero, board.GetComponent<SpringPanel>().target);
             Press("CloseBattleListMsg");
             Assert.False(Frames.IsActive((int)GameFrameID.BattleListFrame));
-        }
-
-        [Fact]
-        public void RecruitIsSentOnceAtATimeAndNotWithoutTheMojo()
-        {
-            Tavern();
-            User.ViewUser.mojo = 0;
-            Frames.Active((int)GameFrameID.BistroFrame);
-            int mark = Client.ReceivedCount;
-
-            // The ten draw costs mojo the player lacks: the offer to buy mojo shows instead.
-            Press("BigRecruit");
-            Client.RunFrames(30);
-            Assert.Empty(Client.Requests(PBBaseMessage.Action.RecruitHero, mark));
-            Assert.True(Frames.IsActive((int)GameFrameID.CommonDialogFrame));
-            Press("CommonDialogCancel");
-            // A second draw before the first one's reply sends nothing.
-            Run(PBBaseMessage.Action.RecruitHero, () => { Press("SamllRecruit"); Press("SamllRecruit"); });
-            Assert.Single(Client.Requests(PBBaseMessage.Action.RecruitHero, mark));
-
-            Frames.DeActive((int)GameFrameID.BistroLotteryFrame, false);
-            CloseTavern();
-        }
-
-        [Fact]
-        public void RecruitPreviewOpensFromTheTavern()
-        {
-            Tavern();
-            Frames.Active((int)GameFrameID.BistroFrame);
-
-            Press("PreviewRecruit");
-
-            Assert.True(Frames.IsActive((int)GameFrameID.RecuritPreviewFrame));
-            Frames.DeActive((int)GameFrameID.RecuritPreviewFrame, false);
-            CloseTavern();
-        }
-
-        [Fact]
-        public void AltarSacrificeOfAHighQualityHeroWaitsForTheConfirmation()
-        {
-            const int rareGid = 20000004;
-            Configure(conf =>
-            {
-                conf.newWarriorConf.warriors.RemoveAll(c => c.gid == rareGid);
-                conf.newWarriorConf.warriors.Add(new PBWarriorItemConf { gid = rareGid, category = PBWarriorCategory.HERO, quality = 4 });
-            });
-            PBViewHero hero = GiveHero(117, 0, rareGid);
-            Frames.Active((int)GameFrameID.HeroAltarFrame);
-            Client.RunFrames(1);
-            HeroAltarFrame.Instance.DicPosAndItem.Add(0, hero);
-            HeroAltarFrame.Instance.DicPosAndNumber.Add(0, 1);
-            int mark = Client.ReceivedCount;
-
-            Press("HeroSacrificeMsg");
-            Client.RunFrames(5);
-            Assert.Empty(Client.Requests(PBBaseMessage.Action.ACT_HERO_SACRIFICE, mark));
-            Assert.True(Frames.IsActive((int)GameFrameID.CommonDialogFrame));
-            PBBaseMessage sent = Run(PBBaseMessage.Action.ACT_HERO_SACRIFICE, () => Press("CommonDialogSure"));
-
-            Assert.Equal(new[] { hero.id }, sent.ACT_HERO_SACRIFICE.request.heroes);
-            Press("CloseHeroAltarFrame");
-            Configure(conf => conf.newWarriorConf.warriors.RemoveAll(c => c.gid == rareGid));
         }
     }
 }
