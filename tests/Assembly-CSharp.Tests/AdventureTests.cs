@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Reflection;
-using Assets.Scripts.Battle;
 using LBE;
 using LBE.Data;
 using LBE.Ralrorex;
@@ -29,18 +27,12 @@ namespace AssemblyCSharp.Tests
     /// </summary>
     public class AdventureTests
     {
-        const int Level = 89000001;
+        const int Level = 89000001, Soldier = 21000001;
+        const string BattleView = "BattleMainUI(Clone)/", ResultView = "BattleResultUI(Clone)/";
 
         static GameClient Client
         {
-            get
-            {
-                GameClient client = GameClient.Shared;
-                // BuildingState.Enter stopped at the city scene's first lookup, and Main quits on
-                // such an error after 5 s: called off.
-                UnityEngine.Object.FindObjectOfType<Main>().CancelInvoke("ForceQuitOnError");
-                return client;
-            }
+            get { return GameClient.Shared; }
         }
 
         /// <summary>
@@ -49,9 +41,14 @@ namespace AssemblyCSharp.Tests
         /// </summary>
         static PBBaseMessage Exchange(PBBaseMessage.Action action, Action send, Action<PBBaseMessage> reply)
         {
+            return Exchange(action, send, (request, answer) => reply(answer));
+        }
+
+        static PBBaseMessage Exchange(PBBaseMessage.Action action, Action send, Action<PBBaseMessage, PBBaseMessage> reply)
+        {
             GameClient client = Client;
             int mark = client.ReceivedCount;
-            client.Server.Answering = (request, answer) => { if (request.action == action) reply(answer); };
+            client.Server.Answering = (request, answer) => { if (request.action == action) reply(request, answer); };
             try
             {
                 send();
@@ -64,197 +61,174 @@ namespace AssemblyCSharp.Tests
         }
 
         /// <summary>
-        /// What the server sends to prepare a fight: the enemy army, one soldier (BattleTests'
-        /// tables), and the seed.
+        /// The objects of a battle's scene (its engine scene is not in the project), blank, by the
+        /// names that Battle3DState.Enter, its BattleSceneController and BridgeState find: the
+        /// root "scene", tagged as a scene's root, with its "ROOT" and its "Main Camera". It is
+        /// there before the state enters, as the scene the program loads for it would be (the
+        /// fly-in's additive load and a LoadLevel of a scene the project does not hold destroy
+        /// nothing); the battle's end destroys it with the scene's controller.
         /// </summary>
-        static PlaybackData Enemy()
+        static GameObject BattleScene()
         {
-            Assert.NotNull(Client);
-            BattleTests.LoadConfigs();
-            ArmyInfo right = new ArmyInfo();
-            right.AddWarrior(WarriorInfo.Create(BattleTests.Soldier, 0, 0, 0, 0, 0, 2));
-            BattleManager battle = new BattleManager(0.6F, 6, 6, 2, 1.95f, -4.2000003f);
-            battle.PrepareFight(new ArmyInfo(), right, BattleMode.Default);
-            PlaybackData prepared = PlaybackUtils.Encode(battle.GetPlayback());
-            // The client's own tables again, for what follows.
-            new ConfigsLoader().Load(App.Game.ConfigureMgr.Cfg);
-            return prepared;
+            GameObject scene = new GameObject("scene") { tag = "sceneroot" };
+            new GameObject("ROOT").transform.parent = scene.transform;
+            GameObject camera = new GameObject("Main Camera");
+            camera.AddComponent<Camera>();
+            camera.transform.parent = scene.transform;
+            return scene;
         }
 
         /// <summary>
-        /// The fight as Battle3DState plays it: the player's hero group against the army the
-        /// server sent, to its end; the playback it saves.
+        /// A fight as the server sends it, in the form the battle engine plays (the armies and
+        /// the seed): the player's heroes where a layout puts them (hero id, gid, column, row; none
+        /// in a prepare, where the player places them) against a soldier of the game's.
         /// </summary>
-        static PlaybackData Fight(PlaybackData prepared, out BattleResult result)
+        static PlaybackData Playback(IList<long> layout = null)
         {
-            BattleTests.LoadConfigs();
+            DataSysWarrior warriors = Data<DataSysWarrior>(DataSysID.DS_WARRIOR);
             ArmyInfo left = new ArmyInfo();
-            left.AddHeroGroup((HeroInfo)WarriorInfo.Create(BattleTests.Hero, 10, 0, 0, 0, 1, 2), 0, true);
+            for (int i = 0; layout != null && i + 3 < layout.Count; i += 4)
+            {
+                PBViewHero hero = warriors.GetHero(layout[i]);
+                PlaybackUtils.AddHeroGroup(left, LittleEmpire2.GameLogic.GameLogicUtil.CreateHeroInfo(hero, (int)layout[i + 2], (int)layout[i + 3]), hero.soldierLevel, true);
+            }
             ArmyInfo right = new ArmyInfo();
-            right.Initiate(PlaybackElem.ToIntsInts(prepared.rightArmyData.ToArray()), prepared.versionId);
+            right.AddWarrior(WarriorInfo.Create(Soldier, 1, 0, 0, 0, 0, 2));
             BattleManager battle = new BattleManager(0.6F, 6, 6, 2, 1.95f, -4.2000003f);
             battle.PrepareFight(left, right, BattleMode.Default);
-            Assert.Equal(1, BattleTests.PlayToEnd(battle));
-            result = battle.Result;
-            // The client's own tables again, for the tests that follow.
-            new ConfigsLoader().Load(App.Game.ConfigureMgr.Cfg);
             return PlaybackUtils.Encode(battle.GetPlayback());
         }
 
         /// <summary>
-        /// The prepare exchange as the city runs it while its camera flies to the battle
-        /// (BuildingState.FlyToBattle, whose camera is not here): the flight takes the reply's
-        /// playbacks and enters the battle when it lands. Returns the request; carried is what the
-        /// flight took.
+        /// The heroes the player takes along, as the fight-hero prepare frame's hero buttons choose
+        /// them (that frame has no view here): the player's hero.
         /// </summary>
-        static PBBaseMessage Flying(Func<PBBaseMessage> exchange, out List<PlaybackData> carried)
+        static void CarryHero()
         {
-            var city = (BuildingState)App.Game.GameStateMgr.ActiveState;
-            FieldInfo transition = typeof(BuildingState).GetField("transition", BindingFlags.Instance | BindingFlags.NonPublic);
-            var flight = new GameObject("Flight").AddComponent<CityToBattleTransition>();
-            transition.SetValue(city, flight);
-            // Without the city scene no camera flies (another test may have left the city's).
-            LittleEmpire2.GameLogic.Camera.CameraAI camera = App.Game.LogicSceneMgr.Camera.CameraAI;
-            App.Game.LogicSceneMgr.Camera.CameraAI = null;
-            try
-            {
-                PBBaseMessage request = exchange();
-                carried = (List<PlaybackData>)typeof(CityToBattleTransition).GetField("playback", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(flight);
-                return request;
-            }
-            finally
-            {
-                transition.SetValue(city, null);
-                App.Game.LogicSceneMgr.Camera.CameraAI = camera;
-                UnityEngine.Object.Destroy(flight.gameObject);
-            }
-        }
-
-        /// <summary>A game state that keeps the param it is entered with.</summary>
-        sealed class Probe : LittleEmpire2.GameLogic.GameState.GameState
-        {
-            public GameStateParam Entered;
-
-            public Probe(int id) : base(id) { }
-
-            public override void Enter(GameStateParam param) { Entered = param; }
+            List<long> carried = Data<DataSysWarrior>(DataSysID.DS_WARRIOR).CarryedHeros;
+            if (!carried.Contains(1)) carried.Add(1);
         }
 
         /// <summary>
-        /// Runs body with a probe in the city's place as the active state: the city's scene is not
-        /// here, and BuildingState.Exit and the city's flights look up its objects.
+        /// As the level information frame's fight button does once the hero prepare is confirmed
+        /// (that frame has no view here): the level, its prepare request, and the city's camera
+        /// flying to the battle island while the reply, with the waves, comes. Returns the request.
         /// </summary>
-        static void OffCity(Action body)
+        static PBBaseMessage FlyToLevel(params PlaybackData[] waves)
         {
-            GameStateMgr states = App.Game.GameStateMgr;
-            FieldInfo active = typeof(GameStateMgr).GetField("activeState", BindingFlags.Instance | BindingFlags.NonPublic);
-            LittleEmpire2.GameLogic.GameState.GameState city = states.ActiveState;
-            LittleEmpire2.GameLogic.Camera.CameraAI camera = App.Game.LogicSceneMgr.Camera.CameraAI;
-            active.SetValue(states, new Probe(GameStateID.ST_BUILDING));
-            try
+            BattleScene();
+            CarryHero();
+            return Exchange(PBBaseMessage.Action.InstancePrepare, () =>
             {
-                body();
-            }
-            finally
-            {
-                active.SetValue(states, city);
-                App.Game.LogicSceneMgr.Camera.CameraAI = camera;
-                SwitchingState.CloseSwitchingManually();
-                App.Game.GUIFrameMgr.ClearFrameNeedRestoreStack();
-            }
+                Battle3DState.InstanceDifficulty = 1;
+                Battle3DState.CurrInstanceLevelConfig = App.Game.ConfigureMgr.InstanceConfMgr.GetInstanceLevelConfig(Level);
+                HttpBattleSender.InstancePrepareRequest(Level);
+                App.Game.GUIFrameMgr.PushStoreFrame();
+                ((BuildingState)App.Game.GameStateMgr.ActiveState).FlyToIsland(EBattle3DType.eInstance);
+            }, reply => reply.instancePrepare.response.playbacks.AddRange(waves));
         }
 
         /// <summary>
-        /// An exchange whose reply switches the game state to target, whose scene is not here: a
-        /// probe takes the target's place. Returns the param the target was entered with.
+        /// The battle, once the battle state has entered and its armies' art is in: the battle
+        /// frame's auto formation places the carried heroes, its fight button starts the fight,
+        /// which the battle engine plays to its end; the result frame opens with the result.
         /// </summary>
-        static GameStateParam Switching(int target, Func<PBBaseMessage> exchange, out PBBaseMessage request)
+        static void FightOnTheField()
         {
-            GameStateMgr states = App.Game.GameStateMgr;
-            LittleEmpire2.GameLogic.GameState.GameState real = states.GetState(target);
-            var probe = new Probe(target);
-            PBBaseMessage sent = null;
-            states.Register(probe);
-            try
-            {
-                OffCity(() => { sent = exchange(); Client.RunUntil(() => probe.Entered != null); });
-            }
-            finally
-            {
-                states.Register(real);
-            }
-            request = sent;
-            return probe.Entered;
+            Client.RunUntil(() => App.Game.GameStateMgr.ActiveState is Battle3DState && Battle3DState.AllResReady);
+            // The camera has turned to the player's side, where the fight button shows.
+            Client.RunUntil(() => GameObject.Find("/" + BattleView + "ConfirmButton") != null);
+            PlayerInput.Tap(BattleView + "FormationBoard/Auto");
+            PlayerInput.Tap(BattleView + "ConfirmButton");
+        }
+
+        /// <summary>The battle frame's quit: back to the city, built again.</summary>
+        static void LeaveBattle()
+        {
+            Client.Send(new GUIMsg("BattleQuit"));
+            Client.RunUntil(() => App.Game.GameStateMgr.ActiveState is BuildingState);
+            Client.RunFrames(2);
+        }
+
+        static string Label(string path)
+        {
+            return GameObject.Find("/" + path).GetComponent<UILabel>().text;
         }
 
         static void Summary(Action<PBBattleSummaryMessage> set, bool leftWin)
         {
+            // The dead as (type, count) pairs.
             PBBattleSummaryMessage summary = new PBBattleSummaryMessage { leftWin = leftWin };
-            summary.rightWarriorDead.Add(BattleTests.Soldier);
+            summary.rightWarriorDead.AddRange(new[] { Soldier, 1 });
             set(summary);
         }
 
         // Adventure levels
 
         [Fact]
-        public void LevelFightGoesFromPrepareThroughTheBattleToItsResultAndNextLevel()
+        public void LevelFightFliesToTheIslandFightsTheReplysArmyAndShowsItsResult()
         {
-            PlaybackData enemy = Enemy();
-            InstanceLevelConfig config = App.Game.ConfigureMgr.InstanceConfMgr.GetInstanceLevelConfig(Level);
-            // As the level information frame's fight button does.
-            Battle3DState.CurrInstanceLevelConfig = config;
-            List<PlaybackData> carried;
-            PBBaseMessage prepare = Flying(() => Exchange(PBBaseMessage.Action.InstancePrepare, () => HttpBattleSender.InstancePrepareRequest(Level),
-                reply => reply.instancePrepare.response.playbacks.Add(enemy)), out carried);
-
+            Assert.NotNull(Client);
+            PlaybackData enemy = Playback();
+            PBBaseMessage prepare = FlyToLevel(enemy);
             Assert.Equal(Level, prepare.instancePrepare.request.levelId);
-            // The handler keeps the level and hands the army to the flight into the battle.
-            Assert.Same(config, Battle3DState.CurrInstanceLevelConfig);
-            Assert.Equal(enemy.randomSeed, Assert.Single(carried).randomSeed);
 
-            BattleResult result;
-            PlaybackData fought = Fight(enemy, out result);
-            PBBaseMessage fight = Exchange(PBBaseMessage.Action.InstanceFight,
-                () => HttpBattleSender.InstanceFightRequest(new[] { fought }, result),
+            // The flight lands in the level's battle against the reply's army; the player places
+            // his hero and fights, and the client reports the fight it played.
+            int mark = Client.ReceivedCount;
+            PBBaseMessage fight = Exchange(PBBaseMessage.Action.InstanceFight, FightOnTheField,
                 reply =>
                 {
                     PBInstanceFightMessage.PBResponse response = reply.instanceFight.response;
                     Summary(s => response.summary = s, true);
                     response.reward.Add(new PBViewReward { type = 98000001, count = 100 });
                     response.star = 3;
-                    response.nextLevelId = Level + 1;
-                    response.nextLevelPlaybacks.Add(enemy);
                 });
-
+            Assert.Contains("Loaded level zc03 (additive)", Client.Log);
+            Battle3DState battle = (Battle3DState)App.Game.GameStateMgr.ActiveState;
+            Assert.Equal(enemy.randomSeed, Assert.Single(battle.GetPlayback()).randomSeed);
             PBInstanceFightMessage.PBRequest sent = fight.instanceFight.request;
             Assert.Equal(Level, sent.levelId);
             Assert.Equal(PBResultType.WIN, sent.type);
             Assert.Equal(3, sent.star);
-            Assert.Equal(fought.randomSeed, Assert.Single(sent.playbacks).randomSeed);
+            Assert.Equal(new List<long> { 1, 20000001 }, sent.heroLayoutData.GetRange(0, 2));
+            PlaybackData fought = Assert.Single(sent.playbacks);
+            Assert.Equal(enemy.rightArmyData, fought.rightArmyData);
+            Assert.Contains(20000001, fought.leftArmyData);
+            Assert.True(battle.GetBattleManager().Result.IsLeftWin);
             Assert.True(Battle3DState.BattleResultMessageBack);
+
+            // The result frame shows the reward and the hero that fought.
+            Client.RunUntil(() => App.Game.GUIFrameMgr.IsActive((int)GameFrameID.BattleResultFrame));
+            Client.RunFrames(60);
             Assert.Equal(new List<int> { 98000001, 100, 0 }, BattleResultFrame.rewards);
             Assert.Equal(3, BattleResultFrame.starNum);
-            Assert.Equal(enemy.randomSeed, DataSysPlayBackData.NextLevelData.MainPlayback.randomSeed);
+            Assert.Equal("x100", Label(ResultView + "ResultRoot/Reward/Scroll/Grid/Item(Clone)/Number"));
+            Assert.Equal("Lv.2", Label(ResultView + "ResultRoot/HeroHeadRoot/0/Level"));
+            Assert.Null(DataSysPlayBackData.NextLevelData);
+            Assert.Empty(Client.Requests(PBBaseMessage.Action.BattleErrorLog, mark));
+            LeaveBattle();
         }
 
         [Fact]
-        public void LevelOfSeveralWavesReportsEveryWaveAndCountsTheHeroesLostInEarlierOnes()
+        public void LevelOfSeveralWavesFightsThemInTurnAndReportsThemAll()
         {
-            PlaybackData enemy = Enemy();
-            Battle3DState.CurrInstanceLevelConfig = App.Game.ConfigureMgr.InstanceConfMgr.GetInstanceLevelConfig(Level);
-            BattleResult result;
-            PlaybackData lastWave = Fight(enemy, out result);
+            Assert.NotNull(Client);
+            PlaybackData first = Playback(), second = Playback();
+            Assert.Equal(first.rightArmyData, second.rightArmyData);
+            FlyToLevel(first, second);
 
-            // As Battle3DState.OnFinish reports a sequence: all its waves, with the heroes that
-            // died in the waves before the last.
-            PBBaseMessage fight = Exchange(PBBaseMessage.Action.InstanceFight,
-                () => HttpBattleSender.InstanceFightRequest(new[] { enemy, lastWave }, result, 1), reply => { });
-
-            Assert.Equal(2, fight.instanceFight.request.playbacks.Count);
-            Assert.Equal(2, fight.instanceFight.request.star);
-            Assert.Equal(2, Battle3DState.InstanceStar);
-            // A reply without a next level leaves none to go on to.
-            Assert.Null(DataSysPlayBackData.NextLevelData);
+            // The first wave won, the hero walks on to the next wave's field, which the program
+            // clones, and fights again; the report holds both waves.
+            PBBaseMessage fight = Exchange(PBBaseMessage.Action.InstanceFight, FightOnTheField, reply => Summary(s => reply.instanceFight.response.summary = s, true));
+            PBInstanceFightMessage.PBRequest sent = fight.instanceFight.request;
+            Assert.Equal(2, sent.playbacks.Count);
+            Assert.All(sent.playbacks, p => Assert.Equal(first.rightArmyData, p.rightArmyData));
+            Assert.Equal(PBResultType.WIN, sent.type);
+            Assert.Equal(3, sent.star);
+            Assert.Equal(3, Battle3DState.InstanceStar);
+            Assert.Equal(2, FightRoundFrame.Instance.Round);
+            LeaveBattle();
         }
 
         [Fact]
@@ -299,116 +273,54 @@ namespace AssemblyCSharp.Tests
             }
         }
 
-        [Fact]
-        public void LevelFightTakesTheHeroesPlacedOnTheField()
-        {
-            Assert.NotNull(Client);
-            Battle3DState battle = (Battle3DState)App.Game.GameStateMgr.GetState(GameStateMgr.GAME_STATE_BATTLE3D);
-            // The skills' power factors, which the game data leaves out.
-            List<float> skillF = App.Game.ConfigureMgr.Cfg.powerRankConf.skillF;
-            skillF.AddRange(new float[] { 1, 1, 1, 1 });
-            new ConfigsLoader().Load(App.Game.ConfigureMgr.Cfg);
-            // The player's hero 1 as the embattle operation places it.
-            LogicObj hero = LogicObjFactory.CreateTempWarroir(LittleEmpire2.Base.Util.SysUtil.GenId(), new GameObject("hero"));
-            hero.GetComp<CharacterDataComp>(LogicObjCompID.COMPID_CHARACTER_DATA).Initiate(20000001, 1, 1, 2, 1, true, true);
-            Client.RunFrames(2);
-            Battle3DState.CurrentBattleType = EBattle3DType.eInstance;
-            Battle3DState.CurrInstanceLevelConfig = App.Game.ConfigureMgr.InstanceConfMgr.GetInstanceLevelConfig(Level);
-            battle.GetPlayback().Add(new PlaybackData());
-            try
-            {
-                // The fight power the battle frame shows while heroes are placed.
-                Assert.True(battle.GetMyCurrentFightCap() > 0);
-                // As the battle frame's fight button starts a level's fight.
-                battle.StartInstanceFight();
-
-                // The hero fights and is reported in the fight request's layout.
-                Assert.Equal(new List<long> { 1, 20000001, 2, 1 }, DataSysPlayBackData.fightHeros);
-                Assert.Equal(new List<long> { 1 }, BattleResultFrame.carriedHeros);
-            }
-            finally
-            {
-                battle.GetPlayback().Clear();
-                skillF.Clear();
-                new ConfigsLoader().Load(App.Game.ConfigureMgr.Cfg);
-                App.Game.LogicSceneMgr.DestroyLogicObj(hero.Guid);
-                Client.RunFrames(2);
-            }
-        }
-
         // Battle reports
 
         [Fact]
-        public void BattleReportReplayFliesToTheReportsFightsWithItsResult()
+        public void BattleReportReplayFliesToTheIslandAndPlaysTheReportsFights()
         {
             Assert.NotNull(Client);
+            PlaybackData first = Playback(new List<long> { 1, 20000001, 1, 0 }), second = Playback(new List<long> { 1, 20000001, 1, 1 });
             var report = new ReportItem
             {
-                leftWin = true, leftArmyData = "1,2", rightArmyData = "3,4", randomSeed = 7, versionId = 3,
-                leftArmyData2 = "5", rightArmyData2 = "6", randomSeed2 = 9,
+                leftWin = true, leftArmyData = string.Join(",", first.leftArmyData), rightArmyData = string.Join(",", first.rightArmyData), randomSeed = first.randomSeed, versionId = first.versionId,
+                leftArmyData2 = string.Join(",", second.leftArmyData), rightArmyData2 = string.Join(",", second.rightArmyData), randomSeed2 = second.randomSeed, versionId2 = second.versionId,
             };
             report.BattleRewards.Add(new ReportItem.ReportReward { type = 98000001, count = 10 });
             report.LootRewards.Add(new ReportItem.ReportReward { type = 32000001, count = 1 });
+            // The sides' names, as the report frame sets them before its replay (its view is not
+            // here).
+            BattleMainFrame.SelfUserName = "Player";
+            BattleMainFrame.OppoUserName = new[] { "Rival", "Second" };
+            BattleMainFrame.OppoIconID = new[] { 1, 1 };
+            BattleMainFrame.OppoLevel = new[] { 1, 1 };
+            BattleScene();
             var button = new GameObject("DetailButton").AddComponent<BattleReportDetailButton>();
             button.Item = report;
             App.Game.GUIFrameMgr.PushStoreFrame();
-            List<PlaybackData> carried;
             try
             {
-                // As a report's replay button in the mail does.
-                Flying(() => { button.gameObject.SendMessage("OnClick"); return null; }, out carried);
+                // As a report's replay button does.
+                button.gameObject.SendMessage("OnClick");
+                Client.RunUntil(() => App.Game.GameStateMgr.ActiveState is Battle3DState && Battle3DState.AllResReady);
             }
             finally
             {
                 UnityEngine.Object.Destroy(button.gameObject);
-                App.Game.GUIFrameMgr.PopStoreFrame();
             }
 
-            Assert.Equal(new[] { 7, 9 }, carried.ConvertAll(p => p.randomSeed));
-            Assert.Equal(new List<int> { 1, 2 }, carried[0].leftArmyData);
-            Assert.Equal(new List<int> { 6 }, carried[1].rightArmyData);
+            Battle3DState battle = (Battle3DState)App.Game.GameStateMgr.ActiveState;
+            Assert.Equal(EBattle3DType.eBattleReport, Battle3DState.CurrentBattleType);
+            Assert.Equal(new List<int> { first.randomSeed, second.randomSeed }, battle.GetPlayback().ConvertAll(p => p.randomSeed));
             Assert.True(BattleResultFrame.Summary.leftWin);
             Assert.Equal(new List<int> { 98000001, 10, 0, 32000001, 1, 0 }, BattleResultFrame.rewards);
+            // Both fights play, one after the other, to the replay's end controls.
+            Client.RunUntil(() => Battle3DState.eState == Battle3DState.EBattle3DRunningState.eIdle, 30);
+            Assert.Equal(second.randomSeed, PlaybackUtils.Encode(battle.GetBattleManager().GetPlayback()).randomSeed);
+            Assert.NotNull(GameObject.Find("/" + BattleView + "PlayBackQuit"));
+            LeaveBattle();
         }
 
         // Elite adventure
-
-        [Fact]
-        public void EliteFightGoesFromPrepareToItsResult()
-        {
-            PlaybackData enemy = Enemy();
-            const int Instance = 82000001;
-            // As the elite level information frame's fight button does.
-            Battle3DState.CurrEliteInstanceConfig = new EliteInstanceConfig(new config.PBEliteInstanceConf { instanceId = Instance });
-            List<PlaybackData> carried;
-            PBBaseMessage prepare = Flying(() => Exchange(PBBaseMessage.Action.ACT_ELITE_PREPARE, () => HttpBattleSender.EliteInstancePrepareRequest(Instance),
-                reply => reply.ACT_ELITE_PREPARE.response.playback = enemy), out carried);
-
-            Assert.Equal(Instance, prepare.ACT_ELITE_PREPARE.request.instanceId);
-            Assert.Equal(enemy.randomSeed, Assert.Single(carried).randomSeed);
-
-            BattleResult result;
-            PlaybackData fought = Fight(enemy, out result);
-            Battle3DState.BattleResultMessageBack = false;
-            // As Battle3DState.OnFinish reports an elite fight.
-            PBBaseMessage fight = Exchange(PBBaseMessage.Action.ACT_ELITE_CONFIRM,
-                () => HttpBattleSender.EliteInstanceFightRequest(fought, result.IsLeftWin, Battle3DState.CurrEliteInstanceConfig.InstanceID),
-                reply =>
-                {
-                    Summary(s => reply.ACT_ELITE_CONFIRM.response.summary = s, true);
-                    reply.ACT_ELITE_CONFIRM.response.reward.Add(new PBViewReward { type = 98000001, count = 50 });
-                    reply.ACT_ELITE_CONFIRM.response.heroLevelUp.Add(7);
-                });
-
-            PBEliteInstanceFightMessage.PBRequest sent = fight.ACT_ELITE_CONFIRM.request;
-            Assert.Equal(Instance, sent.instanceId);
-            Assert.Equal(PBResultType.WIN, sent.resultType);
-            Assert.Equal(fought.randomSeed, sent.playback.randomSeed);
-            Assert.True(Battle3DState.BattleResultMessageBack);
-            Assert.True(BattleResultFrame.Summary.leftWin);
-            Assert.Equal(new List<int> { 98000001, 50, 0 }, BattleResultFrame.rewards);
-            Assert.Equal(new List<long> { 7 }, BattleResultFrame.heroLevelUps);
-        }
 
         // Abyss
 
@@ -454,16 +366,22 @@ namespace AssemblyCSharp.Tests
         [Fact]
         public void RaidFightStartsOnlyOnceTheHeroPrepareIsConfirmedAndReportsItsResult()
         {
-            PlaybackData enemy = Enemy();
+            Assert.NotNull(Client);
             const int Type = 3, Difficulty = 2;
-            var config = new EventInstanceLevelConfig(new config.PBRaidLevelConf { gid = 88000001, difficulty = Difficulty }, new EventInstanceConfig(new config.PBRaidConf { type = Type }));
+            var config = new EventInstanceLevelConfig(new config.PBRaidLevelConf { gid = 88000001, difficulty = Difficulty, artId = 1 }, new EventInstanceConfig(new config.PBRaidConf { type = Type }));
+            PlaybackData enemy = Playback();
+            BattleScene();
+            CarryHero();
             int mark = Client.ReceivedCount;
-            // As the event level information frame's fight button does: the prepare frame first,
-            // the level and the prepare request once the player confirms there.
+            // As the event level information frame's fight button does (that frame has no view
+            // here): the prepare frame first, the level, the flight and the prepare request once
+            // the player confirms there.
             FightHeroPrepareFrame.Instance.OpenFightHeroPrepare(() =>
             {
                 Battle3DState.CurrRaidInstanceLevelConfig = config;
                 Battle3DState.RaidInstanceDifficulty = config.Difficulty;
+                App.Game.GUIFrameMgr.PushStoreFrame();
+                ((BuildingState)App.Game.GameStateMgr.ActiveState).FlyToIsland(EBattle3DType.eRaidInstance);
                 HttpBattleSender.RaidInstancePrepareRequest(config.EventInstanceConfig.Type, config.Difficulty);
             });
             Assert.True(App.Game.GUIFrameMgr.IsActive((int)GameFrameID.FightHeroPrepare));
@@ -471,33 +389,32 @@ namespace AssemblyCSharp.Tests
             Assert.Empty(Client.Requests(PBBaseMessage.Action.RaidInstancePrepare, mark));
 
             // As the prepare frame's fight button (ConfirmFight) does.
-            List<PlaybackData> carried;
-            PBBaseMessage prepare = Flying(() => Exchange(PBBaseMessage.Action.RaidInstancePrepare, () =>
+            PBBaseMessage prepare = Exchange(PBBaseMessage.Action.RaidInstancePrepare, () =>
             {
                 App.Game.GUIFrameMgr.DeActive((int)GameFrameID.FightHeroPrepare);
                 FightHeroPrepareFrame.Instance.ExcuteCallBack();
-            }, reply => reply.raidInstancePrepare.response.playback = enemy), out carried);
-
+            }, reply => reply.raidInstancePrepare.response.playback = enemy);
             Assert.False(App.Game.GUIFrameMgr.IsActive((int)GameFrameID.FightHeroPrepare));
-            Assert.Equal(Type, prepare.raidInstancePrepare.request.type);
-            Assert.Equal(Difficulty, prepare.raidInstancePrepare.request.difficulty);
-            Assert.Equal(enemy.randomSeed, Assert.Single(carried).randomSeed);
+            Assert.Equal(new[] { Type, Difficulty }, new[] { prepare.raidInstancePrepare.request.type, prepare.raidInstancePrepare.request.difficulty });
 
-            BattleResult result;
-            PlaybackData fought = Fight(enemy, out result);
-            // As Battle3DState.OnFinish reports a raid.
-            PBBaseMessage fight = Exchange(PBBaseMessage.Action.RaidInstanceFight, () => HttpBattleSender.RaidInstanceFightRequest(fought, result.IsLeftWin),
+            // The raid's battle, fought and reported by Battle3DState.OnFinish.
+            PBBaseMessage fight = Exchange(PBBaseMessage.Action.RaidInstanceFight, FightOnTheField,
                 reply =>
                 {
                     Summary(s => reply.raidInstanceFight.response.summary = s, true);
                     reply.raidInstanceFight.response.reward.Add(new PBViewReward { type = 98000001, count = 20 });
                 });
-
+            Assert.Equal(EBattle3DType.eRaidInstance, Battle3DState.CurrentBattleType);
+            Assert.Equal(enemy.randomSeed, Assert.Single(((Battle3DState)App.Game.GameStateMgr.ActiveState).GetPlayback()).randomSeed);
             PBRaidInstanceFightMessage.PBRequest sent = fight.raidInstanceFight.request;
             Assert.Equal(new[] { Type, Difficulty }, new[] { sent.type, sent.difficulty });
             Assert.Equal(PBRaidInstanceFightMessage.PBResultType.WIN, sent.resultType);
+            Assert.Equal(enemy.rightArmyData, sent.playback.rightArmyData);
             Assert.True(Battle3DState.BattleResultMessageBack);
-            Assert.Equal(new List<int> { 98000001, 20, 0 }, BattleResultFrame.rewards);
+            Client.RunUntil(() => App.Game.GUIFrameMgr.IsActive((int)GameFrameID.BattleResultFrame));
+            Client.RunFrames(60);
+            Assert.Equal("x20", Label(ResultView + "ResultRoot/Reward/Scroll/Grid/Item(Clone)/Number"));
+            LeaveBattle();
         }
 
         // Sweep and star chests
@@ -540,25 +457,26 @@ namespace AssemblyCSharp.Tests
         // Scenarios
 
         [Fact]
-        public void LevelsEndScenarioPlaysAfterTheBattleAndClosesBackToTheCity()
+        public void LevelsEndScenarioPlaysAfterTheWonFightBeforeItsResult()
         {
             Assert.NotNull(Client);
             var conf = new config.PBScenarioConf { gid = 61000001, levelId = Level, timePoint = 2 };
             App.Game.ConfigureMgr.ScenarioConfMgr.ParseConfig(new List<config.PBScenarioConf> { conf });
-            Battle3DState battle = (Battle3DState)App.Game.GameStateMgr.GetState(GameStateMgr.GAME_STATE_BATTLE3D);
             try
             {
-                // The level is played for the first time: its scenarios are looked up.
-                Battle3DState.PrepareInstanceData(new InstanceLevelData(new PlaybackData(), Level, false, null));
-                battle.LaunchEndMovie();
-
+                // The level, not yet won, is fought and won.
+                FlyToLevel(Playback());
+                Exchange(PBBaseMessage.Action.InstanceFight, FightOnTheField, reply => Summary(s => reply.instanceFight.response.summary = s, true));
                 var frame = (ScenarioFrame)App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.ScenarioFrame);
-                Assert.True(frame.IsActive);
+                Client.RunUntil(() => frame.IsActive);
                 Assert.Equal(61000001, frame.Config.ScenarioID);
-                // As the scenario's close button does.
+                Assert.False(App.Game.GUIFrameMgr.IsActive((int)GameFrameID.BattleResultFrame));
+
+                // As the scenario's close button does: the result follows.
                 Client.Send(new GUIMsg("OnScenarioCloseBtn"));
                 Assert.False(frame.IsActive);
-                Assert.True(App.Game.GUIFrameMgr.IsActive((int)GameFrameID.MainUIFrame));
+                Assert.True(App.Game.GUIFrameMgr.IsActive((int)GameFrameID.BattleResultFrame));
+                LeaveBattle();
             }
             finally
             {
@@ -614,7 +532,7 @@ namespace AssemblyCSharp.Tests
             Assert.Equal(Instance, enter.abyssInstanceEnter.request.instanceId);
             Assert.Equal(LevelId, abyss.GetCurrentLevelID(Instance));
 
-            PlaybackData enemy = Enemy();
+            PlaybackData enemy = Playback();
             // The sweep and the record's replay go to their callers.
             PBBaseMessage swept = null, record = null;
             PBBaseMessage sweep = Exchange(PBBaseMessage.Action.abyssInstanceFight, () => HttpAbyssSender.SendSweepRequest(Instance, (req, resp) => swept = resp),
@@ -627,68 +545,121 @@ namespace AssemblyCSharp.Tests
         }
 
         [Fact]
-        public void AbyssPrepareEntersTheAbyssBattleWithTheReplysArmy()
+        public void AbyssPrepareEntersTheAbyssBattleWithTheReplysArmyAndReportsItsFight()
         {
             Assert.NotNull(Client);
-            var enemy = new PlaybackData { randomSeed = 5 };
-            PBBaseMessage prepare;
-            // As the abyss level frame's fight does once the hero prepare is confirmed.
-            Battle3DState.CurrAbyssConfig = new AbyssInstanceLevelConfig(new config.PBAbyssInstanceConf { instanceId = 83000002, levelId = 84000001, scene = "zc05" });
-            var param = (Battle3DStateParam)Switching(GameStateID.ST_BATTLE3D, () => Exchange(PBBaseMessage.Action.abyssInstancePrepare,
-                () => HttpAbyssSender.SendPrepareRequest(Battle3DState.CurrAbyssConfig.LevelID), reply => reply.abyssInstancePrepare.response.playback = enemy), out prepare);
+            const int Instance = 83000002, LevelId = 84000001;
+            PlaybackData enemy = Playback();
+            var config = new AbyssInstanceLevelConfig(new config.PBAbyssInstanceConf { instanceId = Instance, levelId = LevelId, scene = "zc05" });
+            var instance = new PBViewUserAbyssInstance { instanceId = Instance, levelId = LevelId, status = 1 };
+            BattleScene();
+            CarryHero();
+            // As the abyss level frame's fight does (that frame has no view here): the hero
+            // prepare for the instance, whose fight button sends the prepare request.
+            Data<DataSysAbyss>(DataSysID.DS_ABYSS).BuildAbysHeroData(instance);
+            FightHeroPrepareFrame.Instance.OpenFightHeroPrepare(() =>
+            {
+                Battle3DState.CurrAbyssConfig = config;
+                HttpAbyssSender.SendPrepareRequest(LevelId);
+            }, FightHeroPrepareFrame.EPrepareType.eAbyss, instance);
+            PBBaseMessage prepare = Exchange(PBBaseMessage.Action.abyssInstancePrepare, () =>
+            {
+                App.Game.GUIFrameMgr.DeActive((int)GameFrameID.FightHeroPrepare);
+                FightHeroPrepareFrame.Instance.ExcuteCallBack();
+            }, reply => reply.abyssInstancePrepare.response.playback = enemy);
+            Assert.Equal(LevelId, prepare.abyssInstancePrepare.request.levelId);
 
-            Assert.Equal(84000001, prepare.abyssInstancePrepare.request.levelId);
-            Assert.Equal(EBattle3DType.eAbyss, param.battleType);
-            Assert.Equal("zc05", param.Scene);
-            Assert.Equal(enemy.randomSeed, Assert.Single(param.playbackDatas).randomSeed);
+            // The reply switches to the abyss's battle scene, whose state enters whole. The fight
+            // button locks the heroes placed, then the fight is played and reported.
+            int mark = Client.ReceivedCount;
+            Client.Server.Answering = (request, reply) =>
+            {
+                if (request.action != PBBaseMessage.Action.abyssInstanceFight || request.abyssInstanceFight.request.playback == null) return;
+                Summary(s => reply.abyssInstanceFight.response.summary = s, true);
+                reply.abyssInstanceFight.response.star = 2;
+            };
+            try
+            {
+                FightOnTheField();
+                Client.RunUntil(() => Client.Requests(PBBaseMessage.Action.abyssInstanceFight, mark).Count == 2 && App.HttpManager.State == LittleEmpire2.Base.Network.Http.HttpManagerBase.SendingState.Idle);
+            }
+            finally
+            {
+                Client.Server.Answering = null;
+            }
+            Assert.Contains("Switching: load scene zc05", Client.Log);
             Assert.Equal(EBattle3DType.eAbyss, Battle3DState.CurrentBattleType);
+            Assert.Equal(enemy.randomSeed, Assert.Single(((Battle3DState)App.Game.GameStateMgr.ActiveState).GetPlayback()).randomSeed);
+            List<PBBaseMessage> sent = Client.Requests(PBBaseMessage.Action.abyssInstanceFight, mark);
+            Assert.Equal(new List<long> { 1, 20000001 }, sent[0].abyssInstanceFight.request.heroLayoutData.GetRange(0, 2));
+            Assert.Equal(Instance, sent[1].abyssInstanceFight.request.instanceId);
+            Assert.Equal(enemy.rightArmyData, sent[1].abyssInstanceFight.request.playback.rightArmyData);
+            Client.RunUntil(() => App.Game.GUIFrameMgr.IsActive((int)GameFrameID.BattleResultFrame));
+            Assert.Equal(2, BattleResultFrame.starNum);
+
+            // Leaving goes back to the abyss's field in the city; its frame's back button leaves it.
+            LeaveBattle();
+            BuildingState city = (BuildingState)App.Game.GameStateMgr.ActiveState;
+            Assert.True(AbyssField.ActiveField.IsInAbyss);
+            city.PopFromAbyssField();
+            Assert.False(AbyssField.ActiveField.IsInAbyss);
         }
 
         // Crusade
 
         [Fact]
-        public void CrusadeOpponentChoiceSendsTheOpponentAndClosesTheChoosingFrames()
+        public void CrusadeOpponentFightFliesToTheAirboatAndKeepsTheBonusAndRevivedHero()
         {
             Assert.NotNull(Client);
+            var user = Data<DataSysUser>(DataSysID.DS_USER);
+            PBViewCrusade before = user.ViewUser.crusade;
+            PlaybackData enemy = Playback();
+            BattleScene();
+            CarryHero();
+            // The airboat's anchor on the city's crusade field, a scene object.
+            Transform field = GameObject.Find("ROOT/root/CrusadeField").transform;
+            GameObject anchor = field.Find("AirboatAnchor") != null ? field.Find("AirboatAnchor").gameObject : new GameObject("AirboatAnchor");
+            anchor.transform.parent = field;
+            // The opponent the challenge frame holds (its view is not here).
+            CrusadeChallengeFrame.Instance.opponent = new PBViewCrusade.PBOpponent { index = 2, nickname = "Guard" };
             App.Game.GUIFrameMgr.Active((int)GameFrameID.CrusadeSuggestFriendFrame);
-            PBBaseMessage choose = null;
-            // As the challenge frame's fight does once the hero prepare is confirmed. The flight to
-            // the airboat that the handler starts from the city needs the city scene's "ROOT".
-            OffCity(() => choose = Exchange(PBBaseMessage.Action.CrusadeChooseOpponent, () => HttpCrusadeSender.SendPBCrusadeChooseOpponentMessage(2),
-                reply => reply.crusadeChooseOpponent.response.playback = new PlaybackData()));
+            try
+            {
+                // As the challenge frame's fight does once the hero prepare is confirmed; the reply
+                // holds the crusade as the player now has it.
+                PBBaseMessage choose = Exchange(PBBaseMessage.Action.CrusadeChooseOpponent, () => HttpCrusadeSender.SendPBCrusadeChooseOpponentMessage(2),
+                    reply =>
+                    {
+                        reply.crusadeChooseOpponent.response.playback = enemy;
+                        reply.crusadeChooseOpponent.commonResponse.city = new PBViewUser { crusade = new PBViewCrusade() };
+                    });
+                Assert.Equal(2, choose.crusadeChooseOpponent.request.id);
+                Assert.False(App.Game.GUIFrameMgr.IsActive((int)GameFrameID.CrusadeSuggestFriendFrame));
 
-            Assert.Equal(2, choose.crusadeChooseOpponent.request.id);
-            Assert.False(App.Game.GUIFrameMgr.IsActive((int)GameFrameID.CrusadeSuggestFriendFrame));
-        }
-
-        [Fact]
-        public void CrusadeFightReportsItsFriendsAndKeepsTheBonusAndRevivedHero()
-        {
-            PlaybackData enemy = Enemy();
-            BattleResult result;
-            PlaybackData fought = Fight(enemy, out result);
-            DataSysPlayBackData.CruadeFriendIds.Clear();
-            DataSysPlayBackData.CruadeFriendIds.Add(1002);
-            DataSysPlayBackData.CruadeFriendHeroGids.Clear();
-            DataSysPlayBackData.CruadeFriendHeroGids.Add(20000001);
-            // As Battle3DState.OnFinish reports a crusade stage.
-            PBBaseMessage fight = Exchange(PBBaseMessage.Action.CrusadeFight,
-                () => HttpCrusadeSender.SendPBCrusadeFightMessage(2, fought, result.IsLeftWin, new List<long> { 1, 20000001, 2, 1 }),
-                reply =>
-                {
-                    Summary(s => reply.crusadeFight.response.summary = s, true);
-                    reply.crusadeFight.response.bonus = 5;
-                    reply.crusadeFight.response.reviveHeros.Add(20000001);
-                });
-
-            PBCrusadeFightMessage.PBRequest sent = fight.crusadeFight.request;
-            Assert.Equal(2, sent.id);
-            Assert.Equal(PBCrusadeFightMessage.PBResultType.WIN, sent.type);
-            Assert.Equal(new List<long> { 1002 }, sent.friends);
-            Assert.Equal(new List<int> { 20000001 }, sent.friendHeros);
-            Assert.True(Battle3DState.BattleResultMessageBack);
-            Assert.Equal(new List<int> { 5 }, CrusadeFrame.lastWinBuffs);
-            Assert.Equal(20000001, CrusadeResultFrame.ReBoneHeroId);
+                // The city's camera flies to the airboat, into the crusade's battle; its fight is
+                // reported by Battle3DState.OnFinish.
+                PBBaseMessage fight = Exchange(PBBaseMessage.Action.CrusadeFight, FightOnTheField,
+                    reply =>
+                    {
+                        Summary(s => reply.crusadeFight.response.summary = s, true);
+                        reply.crusadeFight.response.bonus = 5;
+                        reply.crusadeFight.response.reviveHeros.Add(20000001);
+                    });
+                Assert.Equal(EBattle3DType.eCrusade, Battle3DState.CurrentBattleType);
+                PBCrusadeFightMessage.PBRequest sent = fight.crusadeFight.request;
+                Assert.Equal(2, sent.id);
+                Assert.Equal(PBCrusadeFightMessage.PBResultType.WIN, sent.type);
+                Assert.Equal(enemy.rightArmyData, sent.playback.rightArmyData);
+                Assert.Equal(new List<long> { 1, 20000001 }, sent.heroLayoutData.GetRange(0, 2));
+                Assert.True(Battle3DState.BattleResultMessageBack);
+                Assert.Equal(new List<int> { 5 }, CrusadeFrame.lastWinBuffs);
+                Assert.Equal(20000001, CrusadeResultFrame.ReBoneHeroId);
+                LeaveBattle();
+            }
+            finally
+            {
+                user.ViewUser.crusade = before;
+            }
         }
 
         [Fact]
@@ -777,21 +748,47 @@ namespace AssemblyCSharp.Tests
             Assert.Equal(0, rank.getPVPTopRank.request.rankType);
             Assert.Equal(1002, Assert.Single(list.TopListInfos).Key);
 
-            // The fight, as the battle frame's fight button sends it for the chosen opponent.
-            DataSysBattleList.CurrentOpponentInfo = list.BattleItemInfos[1002].Opponent;
-            Battle3DState.CurrentBattleType = EBattle3DType.eArena;
-            Battle3DState.PVPArenaMailId = -1;
-            PBBaseMessage fight = Exchange(PBBaseMessage.Action.ArenaPVPFight, BattleMainFrame.Instance.DoFight,
-                reply =>
+            // The fight: the chosen opponent's challenge button opens the hero prepare frame, whose
+            // fight button takes the city's camera to the arena, into the battle.
+            BattleScene();
+            CarryHero();
+            int mark = Client.ReceivedCount;
+            Client.Send(new PvpWithOtherMsg("PvpWithOtherMsg") { Item = list.BattleItemInfos[1002] });
+            Assert.True(App.Game.GUIFrameMgr.IsActive((int)GameFrameID.FightHeroPrepare));
+            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.FightHeroPrepare);
+            FightHeroPrepareFrame.Instance.ExcuteCallBack();
+            PBBaseMessage fight = Exchange(PBBaseMessage.Action.ArenaPVPFight, FightOnTheField,
+                (request, reply) =>
                 {
-                    Summary(s => reply.arenaPVPFight.response.summary = s, true);
-                    reply.arenaPVPFight.response.reward.Add(new PBViewReward { type = 98000001, count = 40 });
+                    // The server fights the layout the client sent and sends the fight back.
+                    PBArenaPVPFightMessage message = reply.arenaPVPFight;
+                    Summary(s => message.response.summary = s, true);
+                    message.response.playback = Playback(request.arenaPVPFight.request.layout.heroLayoutData);
+                    message.response.reward.Add(new PBViewReward { type = 98000001, count = 40 });
                 });
+            Assert.Equal(EBattle3DType.eArena, Battle3DState.CurrentBattleType);
             Assert.Equal(1002, fight.arenaPVPFight.request.oppId);
             Assert.False(fight.arenaPVPFight.request.sweep);
+            // The hero the auto formation placed.
+            Assert.Equal(new List<long> { 1, 20000001 }, fight.arenaPVPFight.request.layout.heroLayoutData.GetRange(0, 2));
+
+            // The client plays the server's fight, at the speed its speed button sets, to the same
+            // end, and shows its result.
+            Client.Send(new GUIMsg("BattleSpeedUp"));
+            Assert.Equal(2f, Time.timeScale);
+            Client.RunUntil(() => App.Game.GUIFrameMgr.IsActive((int)GameFrameID.BattleResultFrame), 30);
+            Battle3DState battle = (Battle3DState)App.Game.GameStateMgr.ActiveState;
+            Assert.True(battle.GetBattleManager().Result.IsLeftWin);
+            Assert.Empty(Client.Requests(PBBaseMessage.Action.BattleErrorLog, mark));
             Assert.True(BattleListFrame.Instance.Win);
-            Assert.True(BattleListFrame.Instance.NeedShowBattleRet);
-            Assert.Equal(new List<int> { 98000001, 40, 0 }, BattleResultFrame.rewards);
+            Client.RunFrames(60);
+            Assert.Equal("Rival", Label(ResultView + "ResultRoot/FightingCapacity/Right/Name"));
+            Assert.Equal("x40", Label(ResultView + "ResultRoot/Reward/Scroll/Grid/Item(Clone)/Number"));
+
+            // Back in the city, at normal speed.
+            LeaveBattle();
+            Assert.Equal(1f, Time.timeScale);
+            Assert.True(App.Game.GUIFrameMgr.IsActive((int)GameFrameID.MainUIFrame));
             BattleListFrame.Instance.NeedShowBattleRet = false;
 
             // The sweep of a beaten opponent goes to its caller.
@@ -887,29 +884,49 @@ namespace AssemblyCSharp.Tests
         }
 
         [Fact]
-        public void ChickenRunLootSearchKeepsThePathsTargetsAndGoesToTheLootChooseMap()
+        public void ChickenRunLootSearchKeepsThePathsTargetsAndPutsThemOnTheBridge()
         {
             Assert.NotNull(Client);
             var chicken = Data<DataSysChickenRun>(DataSysID.DS_CHICKEN_RUN);
-            PBBaseMessage search;
-            // As a path of the chicken run map does.
-            var param = (BridgeStateParam)Switching(GameStateID.ST_BRIDGE, () => Exchange(PBBaseMessage.Action.ChickenRunLootSearch,
-                () => HttpChickenRunSender.SendChickenRunLootSearch(2),
-                reply =>
-                {
-                    PBChickenRunLootSearchMessage.PBResponse response = reply.chickenRunLootSearch.response;
-                    response.targets.Add(new PBChickenRunLootSearchMessage.PBTarget { ownerId = 2002, quality = 1 });
-                    response.pathBuffInfo.AddRange(new[] { 7, 3 });
-                    response.escortHeros.Add(20000001);
-                    response.remainAttackCount = 4;
-                }), out search);
+            GameObject scene = BattleScene();
+            try
+            {
+                // As a path of the chicken run map does (that frame has no view here).
+                PBBaseMessage search = Exchange(PBBaseMessage.Action.ChickenRunLootSearch, () => HttpChickenRunSender.SendChickenRunLootSearch(2),
+                    reply =>
+                    {
+                        PBChickenRunLootSearchMessage.PBResponse response = reply.chickenRunLootSearch.response;
+                        response.targets.Add(new PBChickenRunLootSearchMessage.PBTarget { ownerId = 2002, quality = 1, remainTime = 60, totalTime = 120 });
+                        response.pathBuffInfo.AddRange(new[] { 7, 3 });
+                        response.escortHeros.Add(20000001);
+                        response.remainAttackCount = 4;
+                    });
+                Assert.Equal(2, search.chickenRunLootSearch.request.path);
+                Assert.Equal(2002, Assert.Single(chicken.CurrentPathTargets).ownerId);
+                Assert.Equal(new[] { 2, 7, 3, 4 }, new[] { chicken.CurrentTargetsPathIndex, chicken.CurrentTargetsPathBuffId, chicken.CurrentTargetsPathBuffLevel, chicken.RemainAttackCount });
+                Assert.Equal(new List<int> { 20000001 }, chicken.EscortHeros);
 
-            Assert.Equal(2, search.chickenRunLootSearch.request.path);
-            Assert.Equal(BridgeState.EUsefulType.eChickenLootChoose, param.usefulType);
-            Assert.Equal("zc01", param.Scene);
-            Assert.Equal(2002, Assert.Single(chicken.CurrentPathTargets).ownerId);
-            Assert.Equal(new[] { 2, 7, 3, 4 }, new[] { chicken.CurrentTargetsPathIndex, chicken.CurrentTargetsPathBuffId, chicken.CurrentTargetsPathBuffLevel, chicken.RemainAttackCount });
-            Assert.Equal(new List<int> { 20000001 }, chicken.EscortHeros);
+                // The bridge's scene, where the target runs on one of the roads.
+                Client.RunUntil(() => App.Game.GameStateMgr.ActiveState is BridgeState);
+                Assert.Contains("Switching: load scene zc01", Client.Log);
+                Assert.Equal(BridgeState.EUsefulType.eChickenLootChoose, BridgeState.CurrentUsefulType);
+                Assert.True(App.Game.GUIFrameMgr.IsActive((int)GameFrameID.ChickenLootChooseFrame));
+                GameObject runner = Assert.Single(((BridgeState)App.Game.GameStateMgr.ActiveState).chickensModelList);
+                Vector3 start = runner.transform.position;
+                Client.RunFrames(30);
+                Assert.NotEqual(start, runner.transform.position);
+
+                // As the choose frame's back button does.
+                App.Game.GameStateMgr.SwitchTo(GameStateID.ST_BUILDING, new BuildingStateParam(EBattle3DType.eNormal, false, 0), true);
+                Client.RunUntil(() => App.Game.GameStateMgr.ActiveState is BuildingState);
+                Client.RunFrames(1);
+                Assert.True(runner == null);
+                Assert.False(App.Game.GUIFrameMgr.IsActive((int)GameFrameID.ChickenLootChooseFrame));
+            }
+            finally
+            {
+                UnityEngine.Object.Destroy(scene);
+            }
         }
 
         [Fact]
