@@ -28,7 +28,7 @@ namespace AssemblyCSharp.Tests
     public class AdventureTests
     {
         const int Level = 89000001, Soldier = 21000001;
-        const string BattleView = "BattleMainUI(Clone)/", ResultView = "BattleResultUI(Clone)/";
+        const string BattleView = "BattleMainUI(Clone)/", ResultView = "BattleResultUI(Clone)/", PrepareView = "FightHeroPrepareUI(Clone)/";
 
         static GameClient Client
         {
@@ -100,32 +100,33 @@ namespace AssemblyCSharp.Tests
         }
 
         /// <summary>
-        /// The heroes the player takes along, as the fight-hero prepare frame's hero buttons choose
-        /// them (that frame has no view here): the player's hero.
+        /// The heroes the player takes along: in the hero prepare frame, his hero is chosen (a tap
+        /// on it in the list) unless it already is.
         /// </summary>
-        static void CarryHero()
+        static void ChooseHero()
         {
-            List<long> carried = Data<DataSysWarrior>(DataSysID.DS_WARRIOR).CarryedHeros;
-            if (!carried.Contains(1)) carried.Add(1);
+            Assert.True(App.Game.GUIFrameMgr.IsActive((int)GameFrameID.FightHeroPrepare));
+            Client.RunFrames(2);
+            if (!Data<DataSysWarrior>(DataSysID.DS_WARRIOR).CarryedHeros.Contains(1)) PlayerInput.Tap(PrepareView + "List/Grid/item0/Item0");
+            Assert.Contains(1L, Data<DataSysWarrior>(DataSysID.DS_WARRIOR).CarryedHeros);
         }
 
         /// <summary>
-        /// As the level information frame's fight button does once the hero prepare is confirmed
-        /// (that frame has no view here): the level, its prepare request, and the city's camera
-        /// flying to the battle island while the reply, with the waves, comes. Returns the request.
+        /// A level's fight as the player starts it: the level information frame, opened for the
+        /// level as the adventure map's level button and a task's button open it, its fight
+        /// button, then the hero prepare frame's hero and fight button. The city's camera flies to
+        /// the battle island while the prepare reply, with the waves, comes. Returns the request.
         /// </summary>
         static PBBaseMessage FlyToLevel(params PlaybackData[] waves)
         {
             BattleScene();
-            CarryHero();
-            return Exchange(PBBaseMessage.Action.InstancePrepare, () =>
-            {
-                Battle3DState.InstanceDifficulty = 1;
-                Battle3DState.CurrInstanceLevelConfig = App.Game.ConfigureMgr.InstanceConfMgr.GetInstanceLevelConfig(Level);
-                HttpBattleSender.InstancePrepareRequest(Level);
-                App.Game.GUIFrameMgr.PushStoreFrame();
-                ((BuildingState)App.Game.GameStateMgr.ActiveState).FlyToIsland(EBattle3DType.eInstance);
-            }, reply => reply.instancePrepare.response.playbacks.AddRange(waves));
+            var info = (AdventureLevelInfoFrame)App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.AdventureLevelInfoFrame);
+            info.Config = App.Game.ConfigureMgr.InstanceConfMgr.GetInstanceLevelConfig(Level);
+            App.Game.GUIFrameMgr.Active((int)GameFrameID.AdventureLevelInfoFrame);
+            PlayerInput.Tap("AdventureLevelInfo(Clone)/Panel/FightButton");
+            ChooseHero();
+            return Exchange(PBBaseMessage.Action.InstancePrepare, () => PlayerInput.Tap(PrepareView + "FightButton"),
+                reply => reply.instancePrepare.response.playbacks.AddRange(waves));
         }
 
         /// <summary>
@@ -367,35 +368,27 @@ namespace AssemblyCSharp.Tests
         public void RaidFightStartsOnlyOnceTheHeroPrepareIsConfirmedAndReportsItsResult()
         {
             Assert.NotNull(Client);
-            const int Type = 3, Difficulty = 2;
-            var config = new EventInstanceLevelConfig(new config.PBRaidLevelConf { gid = 88000001, difficulty = Difficulty, artId = 1 }, new EventInstanceConfig(new config.PBRaidConf { type = Type }));
+            EventInstanceLevelConfig config = App.Game.ConfigureMgr.EventInstanceConfMgr.GetConfig(1, 1).LevelConfigList[0];
             PlaybackData enemy = Playback();
             BattleScene();
-            CarryHero();
             int mark = Client.ReceivedCount;
-            // As the event level information frame's fight button does (that frame has no view
-            // here): the prepare frame first, the level, the flight and the prepare request once
-            // the player confirms there.
-            FightHeroPrepareFrame.Instance.OpenFightHeroPrepare(() =>
-            {
-                Battle3DState.CurrRaidInstanceLevelConfig = config;
-                Battle3DState.RaidInstanceDifficulty = config.Difficulty;
-                App.Game.GUIFrameMgr.PushStoreFrame();
-                ((BuildingState)App.Game.GameStateMgr.ActiveState).FlyToIsland(EBattle3DType.eRaidInstance);
-                HttpBattleSender.RaidInstancePrepareRequest(config.EventInstanceConfig.Type, config.Difficulty);
-            });
-            Assert.True(App.Game.GUIFrameMgr.IsActive((int)GameFrameID.FightHeroPrepare));
+            // The event level information frame, opened for the raid's level as its level button
+            // does; its fight button opens the hero prepare frame first.
+            var info = (EventAdventureLevelInfoFrame)App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.EventAdventureLevelInfoFrame);
+            info.Config = config;
+            App.Game.GUIFrameMgr.Active((int)GameFrameID.EventAdventureLevelInfoFrame);
+            Assert.Equal("3/3", Label("EventAdventureLevelInfo(Clone)/Panel/ChallengeCount"));
+            PlayerInput.Tap("EventAdventureLevelInfo(Clone)/Panel/Difficulties/0/FightButton");
+            ChooseHero();
             Client.RunFrames(3);
             Assert.Empty(Client.Requests(PBBaseMessage.Action.RaidInstancePrepare, mark));
 
-            // As the prepare frame's fight button (ConfirmFight) does.
-            PBBaseMessage prepare = Exchange(PBBaseMessage.Action.RaidInstancePrepare, () =>
-            {
-                App.Game.GUIFrameMgr.DeActive((int)GameFrameID.FightHeroPrepare);
-                FightHeroPrepareFrame.Instance.ExcuteCallBack();
-            }, reply => reply.raidInstancePrepare.response.playback = enemy);
+            // The prepare frame's fight button: the flight to the island and the prepare request.
+            PBBaseMessage prepare = Exchange(PBBaseMessage.Action.RaidInstancePrepare, () => PlayerInput.Tap(PrepareView + "FightButton"),
+                reply => reply.raidInstancePrepare.response.playback = enemy);
             Assert.False(App.Game.GUIFrameMgr.IsActive((int)GameFrameID.FightHeroPrepare));
-            Assert.Equal(new[] { Type, Difficulty }, new[] { prepare.raidInstancePrepare.request.type, prepare.raidInstancePrepare.request.difficulty });
+            Assert.False(App.Game.GUIFrameMgr.IsActive((int)GameFrameID.EventAdventureLevelInfoFrame));
+            Assert.Equal(new[] { 1, config.Difficulty }, new[] { prepare.raidInstancePrepare.request.type, prepare.raidInstancePrepare.request.difficulty });
 
             // The raid's battle, fought and reported by Battle3DState.OnFinish.
             PBBaseMessage fight = Exchange(PBBaseMessage.Action.RaidInstanceFight, FightOnTheField,
@@ -407,7 +400,7 @@ namespace AssemblyCSharp.Tests
             Assert.Equal(EBattle3DType.eRaidInstance, Battle3DState.CurrentBattleType);
             Assert.Equal(enemy.randomSeed, Assert.Single(((Battle3DState)App.Game.GameStateMgr.ActiveState).GetPlayback()).randomSeed);
             PBRaidInstanceFightMessage.PBRequest sent = fight.raidInstanceFight.request;
-            Assert.Equal(new[] { Type, Difficulty }, new[] { sent.type, sent.difficulty });
+            Assert.Equal(new[] { 1, config.Difficulty }, new[] { sent.type, sent.difficulty });
             Assert.Equal(PBRaidInstanceFightMessage.PBResultType.WIN, sent.resultType);
             Assert.Equal(enemy.rightArmyData, sent.playback.rightArmyData);
             Assert.True(Battle3DState.BattleResultMessageBack);
@@ -550,10 +543,9 @@ namespace AssemblyCSharp.Tests
             Assert.NotNull(Client);
             const int Instance = 83000002, LevelId = 84000001;
             PlaybackData enemy = Playback();
-            var config = new AbyssInstanceLevelConfig(new config.PBAbyssInstanceConf { instanceId = Instance, levelId = LevelId, scene = "zc05" });
+            AbyssInstanceLevelConfig config = App.Game.ConfigureMgr.AbyssInstanceConfigMgr.GetInstanceLevelConfig(LevelId);
             var instance = new PBViewUserAbyssInstance { instanceId = Instance, levelId = LevelId, status = 1 };
             BattleScene();
-            CarryHero();
             // As the abyss level frame's fight does (that frame has no view here): the hero
             // prepare for the instance, whose fight button sends the prepare request.
             Data<DataSysAbyss>(DataSysID.DS_ABYSS).BuildAbysHeroData(instance);
@@ -562,11 +554,9 @@ namespace AssemblyCSharp.Tests
                 Battle3DState.CurrAbyssConfig = config;
                 HttpAbyssSender.SendPrepareRequest(LevelId);
             }, FightHeroPrepareFrame.EPrepareType.eAbyss, instance);
-            PBBaseMessage prepare = Exchange(PBBaseMessage.Action.abyssInstancePrepare, () =>
-            {
-                App.Game.GUIFrameMgr.DeActive((int)GameFrameID.FightHeroPrepare);
-                FightHeroPrepareFrame.Instance.ExcuteCallBack();
-            }, reply => reply.abyssInstancePrepare.response.playback = enemy);
+            ChooseHero();
+            PBBaseMessage prepare = Exchange(PBBaseMessage.Action.abyssInstancePrepare, () => PlayerInput.Tap(PrepareView + "FightButton"),
+                reply => reply.abyssInstancePrepare.response.playback = enemy);
             Assert.Equal(LevelId, prepare.abyssInstancePrepare.request.levelId);
 
             // The reply switches to the abyss's battle scene, whose state enters whole. The fight
@@ -615,7 +605,6 @@ namespace AssemblyCSharp.Tests
             PBViewCrusade before = user.ViewUser.crusade;
             PlaybackData enemy = Playback();
             BattleScene();
-            CarryHero();
             // The airboat's anchor on the city's crusade field, a scene object.
             Transform field = GameObject.Find("ROOT/root/CrusadeField").transform;
             GameObject anchor = field.Find("AirboatAnchor") != null ? field.Find("AirboatAnchor").gameObject : new GameObject("AirboatAnchor");
@@ -623,11 +612,16 @@ namespace AssemblyCSharp.Tests
             // The opponent the challenge frame holds (its view is not here).
             CrusadeChallengeFrame.Instance.opponent = new PBViewCrusade.PBOpponent { index = 2, nickname = "Guard" };
             App.Game.GUIFrameMgr.Active((int)GameFrameID.CrusadeSuggestFriendFrame);
+            // The crusade as the player has it, entered.
+            user.ViewUser.crusade = new PBViewCrusade();
             try
             {
-                // As the challenge frame's fight does once the hero prepare is confirmed; the reply
-                // holds the crusade as the player now has it.
-                PBBaseMessage choose = Exchange(PBBaseMessage.Action.CrusadeChooseOpponent, () => HttpCrusadeSender.SendPBCrusadeChooseOpponentMessage(2),
+                // As the challenge frame's fight does (that frame has no view here): the hero
+                // prepare for the crusade, whose fight button chooses the opponent; the reply holds
+                // the crusade as the player now has it.
+                FightHeroPrepareFrame.Instance.OpenFightHeroPrepare(() => HttpCrusadeSender.SendPBCrusadeChooseOpponentMessage(2), FightHeroPrepareFrame.EPrepareType.eCrusade);
+                ChooseHero();
+                PBBaseMessage choose = Exchange(PBBaseMessage.Action.CrusadeChooseOpponent, () => PlayerInput.Tap(PrepareView + "FightButton"),
                     reply =>
                     {
                         reply.crusadeChooseOpponent.response.playback = enemy;
@@ -751,12 +745,10 @@ namespace AssemblyCSharp.Tests
             // The fight: the chosen opponent's challenge button opens the hero prepare frame, whose
             // fight button takes the city's camera to the arena, into the battle.
             BattleScene();
-            CarryHero();
             int mark = Client.ReceivedCount;
             Client.Send(new PvpWithOtherMsg("PvpWithOtherMsg") { Item = list.BattleItemInfos[1002] });
-            Assert.True(App.Game.GUIFrameMgr.IsActive((int)GameFrameID.FightHeroPrepare));
-            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.FightHeroPrepare);
-            FightHeroPrepareFrame.Instance.ExcuteCallBack();
+            ChooseHero();
+            PlayerInput.Tap(PrepareView + "FightButton");
             PBBaseMessage fight = Exchange(PBBaseMessage.Action.ArenaPVPFight, FightOnTheField,
                 (request, reply) =>
                 {
