@@ -177,7 +177,14 @@ namespace AssemblyCSharp.Tests
             // The flight lands in the level's battle against the reply's army; the player places
             // his hero and fights, and the client reports the fight it played.
             int mark = Client.ReceivedCount;
-            PBBaseMessage fight = Exchange(PBBaseMessage.Action.InstanceFight, FightOnTheField,
+            string timeLimit = null;
+            PBBaseMessage fight = Exchange(PBBaseMessage.Action.InstanceFight, () =>
+                {
+                    FightOnTheField();
+                    // While the fight runs, the constraints frame counts its time limit down.
+                    Client.RunUntil(() => Battle3DState.eState == Battle3DState.EBattle3DRunningState.eFighting);
+                    timeLimit = Label("EliteInstanceInfoUI(Clone)/FightPanel/Grid/Item(Clone)/num");
+                },
                 reply =>
                 {
                     PBInstanceFightMessage.PBResponse response = reply.instanceFight.response;
@@ -198,6 +205,7 @@ namespace AssemblyCSharp.Tests
             Assert.Contains(20000001, fought.leftArmyData);
             Assert.True(battle.GetBattleManager().Result.IsLeftWin);
             Assert.True(Battle3DState.BattleResultMessageBack);
+            Assert.Equal("[33FF00]1:30s", timeLimit);
 
             // The result frame shows the reward and the hero that fought.
             Client.RunUntil(() => App.Game.GUIFrameMgr.IsActive((int)GameFrameID.BattleResultFrame));
