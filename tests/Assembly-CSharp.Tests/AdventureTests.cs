@@ -100,15 +100,27 @@ namespace AssemblyCSharp.Tests
         }
 
         /// <summary>
-        /// The heroes the player takes along: in the hero prepare frame, his hero is chosen (a tap
-        /// on it in the list) unless it already is.
+        /// The heroes the player takes along, in the hero prepare frame: those he took the last
+        /// time, else the first of its list (a tap on it). Returns them.
         /// </summary>
-        static void ChooseHero()
+        static List<long> ChooseHero()
         {
             Assert.True(App.Game.GUIFrameMgr.IsActive((int)GameFrameID.FightHeroPrepare));
             Client.RunFrames(2);
-            if (!Data<DataSysWarrior>(DataSysID.DS_WARRIOR).CarryedHeros.Contains(1)) PlayerInput.Tap(PrepareView + "List/Grid/item0/Item0");
-            Assert.Contains(1L, Data<DataSysWarrior>(DataSysID.DS_WARRIOR).CarryedHeros);
+            List<long> carried = Data<DataSysWarrior>(DataSysID.DS_WARRIOR).CarryedHeros;
+            if (carried.Count == 0) PlayerInput.Tap(PrepareView + "List/Grid/item0/Item0");
+            Assert.NotEmpty(carried);
+            return new List<long>(carried);
+        }
+
+        /// <summary>The heroes a layout places (hero id, gid, column, row each), checked to be carried ones.</summary>
+        static List<long> Placed(List<long> layout)
+        {
+            var placed = new List<long>();
+            for (int i = 0; i < layout.Count; i += 4) placed.Add(layout[i]);
+            Assert.NotEmpty(placed);
+            Assert.Subset(new HashSet<long>(Data<DataSysWarrior>(DataSysID.DS_WARRIOR).CarryedHeros), new HashSet<long>(placed));
+            return placed;
         }
 
         /// <summary>
@@ -196,13 +208,16 @@ namespace AssemblyCSharp.Tests
             Battle3DState battle = (Battle3DState)App.Game.GameStateMgr.ActiveState;
             Assert.Equal(enemy.randomSeed, Assert.Single(battle.GetPlayback()).randomSeed);
             PBInstanceFightMessage.PBRequest sent = fight.instanceFight.request;
+            // The battle lights the field with its red and blue lights.
+            Assert.NotNull(GameObject.Find("redlight").GetComponent<Light>());
+            Assert.NotNull(GameObject.Find("bluelight").GetComponent<Light>());
             Assert.Equal(Level, sent.levelId);
             Assert.Equal(PBResultType.WIN, sent.type);
             Assert.Equal(3, sent.star);
-            Assert.Equal(new List<long> { 1, 20000001 }, sent.heroLayoutData.GetRange(0, 2));
+            PBViewHero hero = Data<DataSysWarrior>(DataSysID.DS_WARRIOR).GetHero(Placed(sent.heroLayoutData)[0]);
             PlaybackData fought = Assert.Single(sent.playbacks);
             Assert.Equal(enemy.rightArmyData, fought.rightArmyData);
-            Assert.Contains(20000001, fought.leftArmyData);
+            Assert.Contains(hero.gid, fought.leftArmyData);
             Assert.True(battle.GetBattleManager().Result.IsLeftWin);
             Assert.True(Battle3DState.BattleResultMessageBack);
             Assert.Equal("[33FF00]1:30s", timeLimit);
@@ -213,10 +228,14 @@ namespace AssemblyCSharp.Tests
             Assert.Equal(new List<int> { 98000001, 100, 0 }, BattleResultFrame.rewards);
             Assert.Equal(3, BattleResultFrame.starNum);
             Assert.Equal("x100", Label(ResultView + "ResultRoot/Reward/Scroll/Grid/Item(Clone)/Number"));
-            Assert.Equal("Lv.2", Label(ResultView + "ResultRoot/HeroHeadRoot/0/Level"));
+            Assert.Equal("Lv." + (hero.level + 1), Label(ResultView + "ResultRoot/HeroHeadRoot/0/Level"));
             Assert.Null(DataSysPlayBackData.NextLevelData);
             Assert.Empty(Client.Requests(PBBaseMessage.Action.BattleErrorLog, mark));
+
+            // Leaving takes the battle's scene and lights away.
             LeaveBattle();
+            Assert.Null(GameObject.Find("scene"));
+            Assert.Null(GameObject.Find("redlight"));
         }
 
         [Fact]
@@ -589,7 +608,7 @@ namespace AssemblyCSharp.Tests
             Assert.Equal(EBattle3DType.eAbyss, Battle3DState.CurrentBattleType);
             Assert.Equal(enemy.randomSeed, Assert.Single(((Battle3DState)App.Game.GameStateMgr.ActiveState).GetPlayback()).randomSeed);
             List<PBBaseMessage> sent = Client.Requests(PBBaseMessage.Action.abyssInstanceFight, mark);
-            Assert.Equal(new List<long> { 1, 20000001 }, sent[0].abyssInstanceFight.request.heroLayoutData.GetRange(0, 2));
+            Placed(sent[0].abyssInstanceFight.request.heroLayoutData);
             Assert.Equal(Instance, sent[1].abyssInstanceFight.request.instanceId);
             Assert.Equal(enemy.rightArmyData, sent[1].abyssInstanceFight.request.playback.rightArmyData);
             Client.RunUntil(() => App.Game.GUIFrameMgr.IsActive((int)GameFrameID.BattleResultFrame));
@@ -652,7 +671,7 @@ namespace AssemblyCSharp.Tests
                 Assert.Equal(2, sent.id);
                 Assert.Equal(PBCrusadeFightMessage.PBResultType.WIN, sent.type);
                 Assert.Equal(enemy.rightArmyData, sent.playback.rightArmyData);
-                Assert.Equal(new List<long> { 1, 20000001 }, sent.heroLayoutData.GetRange(0, 2));
+                Placed(sent.heroLayoutData);
                 Assert.True(Battle3DState.BattleResultMessageBack);
                 Assert.Equal(new List<int> { 5 }, CrusadeFrame.lastWinBuffs);
                 Assert.Equal(20000001, CrusadeResultFrame.ReBoneHeroId);
@@ -769,8 +788,8 @@ namespace AssemblyCSharp.Tests
             Assert.Equal(EBattle3DType.eArena, Battle3DState.CurrentBattleType);
             Assert.Equal(1002, fight.arenaPVPFight.request.oppId);
             Assert.False(fight.arenaPVPFight.request.sweep);
-            // The hero the auto formation placed.
-            Assert.Equal(new List<long> { 1, 20000001 }, fight.arenaPVPFight.request.layout.heroLayoutData.GetRange(0, 2));
+            // The heroes the auto formation placed.
+            Placed(fight.arenaPVPFight.request.layout.heroLayoutData);
 
             // The client plays the server's fight, at the speed its speed button sets, to the same
             // end, and shows its result.
