@@ -101,16 +101,15 @@ namespace AssemblyCSharp.Tests
 
         /// <summary>
         /// The heroes the player takes along, in the hero prepare frame: those he took the last
-        /// time, else the first of its list (a tap on it). Returns them.
+        /// time, else the first of its list (a tap on it).
         /// </summary>
-        static List<long> ChooseHero()
+        static void ChooseHero()
         {
             Assert.True(App.Game.GUIFrameMgr.IsActive((int)GameFrameID.FightHeroPrepare));
             Client.RunFrames(2);
             List<long> carried = Data<DataSysWarrior>(DataSysID.DS_WARRIOR).CarryedHeros;
             if (carried.Count == 0) PlayerInput.Tap(PrepareView + "List/Grid/item0/Item0");
             Assert.NotEmpty(carried);
-            return new List<long>(carried);
         }
 
         /// <summary>The heroes a layout places (hero id, gid, column, row each), checked to be carried ones.</summary>
