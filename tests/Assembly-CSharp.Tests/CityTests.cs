@@ -6,6 +6,7 @@ using System.Reflection;
 using config;
 using LittleEmpire2;
 using LittleEmpire2.Base.Network.Http;
+using LittleEmpire2.Base.Util;
 using LittleEmpire2.GameLogic.Camera;
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.GameState;
@@ -30,7 +31,7 @@ namespace AssemblyCSharp.Tests
     /// </summary>
     public class CityTests
     {
-        const int Goldmine = 10000002, Warehouse = 10000004, Barracks = 10000008, Cage = 10000024, Soldier = 21000001, Goldfinger = 50000007;
+        const int Goldmine = 10000002, Totem = 10100013, Warehouse = 10000004, Barracks = 10000008, Cage = 10000024, Soldier = 21000001, Goldfinger = 50000007;
         static long nextKey = 500;
 
         static GameClient Client
@@ -100,6 +101,13 @@ namespace AssemblyCSharp.Tests
         static string Shown(GameFrameID id, string path)
         {
             return Frame(id).Root.transform.Find(path).GetComponent<UILabel>().text;
+        }
+
+        /// <summary>The rows of a frame's view under the path (a grid), those shown.</summary>
+        static List<Transform> Rows(GameFrameID id, string path)
+        {
+            Transform grid = Frame(id).Root.transform.Find(path);
+            return Enumerable.Range(0, grid.childCount).Select(grid.GetChild).Where(row => row.gameObject.activeSelf).ToList();
         }
 
         static SampleBuildingDataComp DataOf(LogicObj building)
@@ -195,14 +203,19 @@ namespace AssemblyCSharp.Tests
             long key = mine.ServerId;
             Tap(mine);
             client.Send(new GUIMsg("UpgradeBuildingMsg"));
-            Assert.True(App.Game.GUIFrameMgr.IsActive((int)GameFrameID.BuildingUpgradeInfoFrame));
+            // The next level's name, cost and time, and the mine's gold per hour.
+            Assert.Equal("building_goldmine", Shown(GameFrameID.BuildingUpgradeInfoFrame, "Name"));
+            Assert.Equal("100", Shown(GameFrameID.BuildingUpgradeInfoFrame, "CostGold"));
+            Assert.Equal("00:00:30", Shown(GameFrameID.BuildingUpgradeInfoFrame, "CostTime"));
+            Assert.True(Frame(GameFrameID.BuildingUpgradeInfoFrame).Root.transform.Find("GoldmineGroup").gameObject.activeSelf);
             Answer(PBBaseMessage.Action.BuildingUpgrade, new PBViewBuilding { key = key, type = Goldmine, level = 0, status = 4, timeLeft = 2 });
             int mark = client.ReceivedCount;
 
-            client.Send(new GUIMsg("BuildingUpgradeMsg"));
+            PlayerInput.Tap("BuildingUpgradeInfoUI(Clone)/UpgradeBtn");
             PBBaseMessage upgrade = Wait(PBBaseMessage.Action.BuildingUpgrade, mark);
 
             Assert.Equal(key, upgrade.buildingUpgrade.request.key);
+            Assert.False(App.Game.GUIFrameMgr.IsActive((int)GameFrameID.BuildingUpgradeInfoFrame));
             Assert.Equal(4, Held(mine).status);
             Assert.IsType<SampleBuildingCountdownState>(mine.LogicObjStateMgr.currentState);
 
@@ -233,7 +246,7 @@ namespace AssemblyCSharp.Tests
             client.Send(new GUIMsg("UpgradeBuildingMsg"));
             Answer(PBBaseMessage.Action.BuildingUpgrade, new PBViewBuilding { key = counting.ServerId, type = Goldmine, status = 4, timeLeft = 2 });
             int mark = client.ReceivedCount;
-            client.Send(new GUIMsg("BuildingUpgradeMsg"));
+            PlayerInput.Tap("BuildingUpgradeInfoUI(Clone)/UpgradeBtn");
             Wait(PBBaseMessage.Action.BuildingUpgrade, mark);
             mark = client.ReceivedCount;
 
@@ -428,11 +441,14 @@ namespace AssemblyCSharp.Tests
             GameClient client = Client;
             City();
             client.Send(new GUIMsg("CreateBuildingFrameMsg"));
-            Assert.True(App.Game.GUIFrameMgr.IsActive((int)GameFrameID.BuildingListFrame));
-            BuildingCreateInfo warehouse = Data<DataSysBuildingCreate>(DataSysID.DS_BUILDINGCREATE).BuildingCreateInfos.Single(i => i.Type == Warehouse);
-
-            // The warehouse's item of the list: the building is shown where it fits.
-            client.Send(new CreateBuildingMsg("CreateBuildingMsg") { Info = warehouse });
+            // The resource buildings' tab, then the warehouse's item (none built of 1): the building
+            // is shown where it fits.
+            PlayerInput.Tap("BuildingList(Clone)/TabBarrack");
+            client.RunFrames(3);
+            Transform item = Rows(GameFrameID.BuildingListFrame, "Scroll/Grid").Single(row => row.Find("nameLabel").GetComponent<UILabel>().text == "building_warehouse");
+            Assert.Equal("0/1", item.Find("Count/CountLabel").GetComponent<UILabel>().text);
+            UICamera.Tap(item.gameObject);
+            Assert.False(App.Game.GUIFrameMgr.IsActive((int)GameFrameID.BuildingListFrame));
             LogicObj placed = ((CreateBuildingOperation)App.Game.LogicSceneMgr.OperationMgr).createdObj;
             Assert.IsType<SampleBuildingCreatingState>(placed.LogicObjStateMgr.currentState);
             Vector3 at = placed.Go.transform.position;
@@ -524,12 +540,15 @@ namespace AssemblyCSharp.Tests
 
             client.Send(new GUIMsg("BuildingFeature4Msg"));
 
-            CageInfoFrame info = (CageInfoFrame)Frame(GameFrameID.CageInfoFrame);
-            Assert.True(info.IsActive);
-            Assert.Equal("Prisoner", info.SlaveInfo.name);
-            Assert.Equal(Held(cage).slaveRelease, info.LeftTime);
+            Assert.Equal("Prisoner", Shown(GameFrameID.CageInfoFrame, "Name"));
+            long release = Held(cage).slaveRelease;
+            Assert.Equal(SysUtil.SecToStr(release), Shown(GameFrameID.CageInfoFrame, "LeftTime"));
+            // A second later, on the view's own clock.
+            client.RunFrames(31);
+            Assert.Equal(SysUtil.SecToStr(release - 1), Shown(GameFrameID.CageInfoFrame, "LeftTime"));
+            PlayerInput.Tap("CageInfoUI(Clone)/Close");
+            Assert.False(App.Game.GUIFrameMgr.IsActive((int)GameFrameID.CageInfoFrame));
             Assert.Empty(client.Exceptions);
-            App.Game.GUIFrameMgr.DeActive(info.ID, false);
         }
 
         [Fact]
@@ -537,42 +556,114 @@ namespace AssemblyCSharp.Tests
         {
             GameClient client = Client;
             LogicObj totem = Building(26);
+            // The totem's ability at its level and the ability's name, as the game's configuration
+            // has them.
+            PBBuildingDecoBattleConf ability = new PBBuildingDecoBattleConf { level = 0 };
+            ability.abilities.Add("ATTACK");
+            ability.abilityValues.Add(5);
+            App.Game.ConfigureMgr.GetBuildingConf(Totem).decoDisplayConf.Add(ability);
+            ((Dictionary<int, PBAttributeConf>)Get(App.Game.ConfigureMgr, "attributeConfDict"))[1] = new PBAttributeConf { gid = 1, attr = "ATTACK", nameId = "Attack" };
             Tap(totem);
 
             client.Send(new GUIMsg("BuildingFeatureMsg"));
 
-            DecoBuildingInfoFrame info = (DecoBuildingInfoFrame)Frame(GameFrameID.DecoBuildingInfoFrame);
-            Assert.True(info.IsActive);
-            Assert.Same(totem, info.SelBuilding);
+            Assert.Equal("building_totem", Shown(GameFrameID.DecoBuildingInfoFrame, "TitleLabel"));
+            Transform row = Rows(GameFrameID.DecoBuildingInfoFrame, "Scroll/Grid").Single();
+            Assert.Equal("Attack", row.Find("AttrNameLabel").GetComponent<UILabel>().text);
+            Assert.Equal("+5", row.Find("AttrValueLabel").GetComponent<UILabel>().text);
+            PlayerInput.Tap("DecoBuildingInfoUI(Clone)/Close");
+            Assert.False(App.Game.GUIFrameMgr.IsActive((int)GameFrameID.DecoBuildingInfoFrame));
             Assert.Empty(client.Exceptions);
-            client.Send(new GUIMsg("OnDecoBuildingInfoCloseBtn"));
         }
 
         [Fact]
-        public void CastleDefenseShowsTheHomeAndDispatchListsTheTroopsSent()
+        public void CastleDefenseShowsTheHome()
         {
             GameClient client = Client;
             LogicObj castle = Building(1);
             // The city's home defence, as the city's reply gives it.
             Data<DataSysWarrior>(DataSysID.DS_WARRIOR).HomeLayout = new PBViewHomeLayout { friendName = "" };
-            Answer(PBBaseMessage.Action.CageGetHelpOtherLayout, (common, reply) => reply.cageGetHelpOtherLayout.response.helpLayout.Add(new PBViewHelpLayout { id = 3, friendName = "Friend", leftTime = 600 }));
             Tap(castle);
 
             client.Send(new GUIMsg("BuildingFeature4Msg"));
+
             Assert.True(App.Game.GUIFrameMgr.IsActive((int)GameFrameID.CityDefenseFrame));
             Assert.Equal("Player", Shown(GameFrameID.CityDefenseFrame, "MyName"));
+            Assert.Empty(client.Exceptions);
+            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.CityDefenseFrame, false);
+        }
+
+        [Fact]
+        public void DispatchListsTheTroopsSentAndRecallsOne()
+        {
+            GameClient client = Client;
+            LogicObj castle = Building(1);
+            Data<DataSysWarrior>(DataSysID.DS_WARRIOR).HomeLayout = new PBViewHomeLayout { friendName = "" };
+            Answer(PBBaseMessage.Action.CageGetHelpOtherLayout, (common, reply) =>
+            {
+                reply.cageGetHelpOtherLayout.response.helpLayout.Add(new PBViewHelpLayout { id = 3, friendName = "Friend", leftTime = 600, income = 40 });
+                reply.cageGetHelpOtherLayout.response.helpLayout.Add(new PBViewHelpLayout { id = 4, friendName = "Other friend", leftTime = 300 });
+            });
+            Tap(castle);
+            client.Send(new GUIMsg("BuildingFeature4Msg"));
             int mark = client.ReceivedCount;
-            // Its "my dispatch" button.
+            // The city defence's "my dispatch" button.
             Frame(GameFrameID.CityDefenseFrame).Root.SendMessage("MyDispatchMsg");
             PBBaseMessage dispatch = Wait(PBBaseMessage.Action.CageGetHelpOtherLayout, mark);
-
             Assert.False(dispatch.cageGetHelpOtherLayout.request.isIncome);
-            Assert.Equal("Friend", Data<DataSysWarrior>(DataSysID.DS_WARRIOR).MyDispatch.Single().friendName);
-            DispatchTroopsFrame troops = (DispatchTroopsFrame)Frame(GameFrameID.DispatchTroopsFrame);
-            Assert.True(troops.IsActive);
-            Assert.Equal(0, troops.OpenModel);
+            List<Transform> rows = Rows(GameFrameID.DispatchTroopsFrame, "TroopGrid");
+            Assert.Equal(new[] { "Friend", "Other friend" }, rows.Select(row => row.Find("Name").GetComponent<UILabel>().text));
+            Assert.Equal("00:10:00", rows[0].Find("LeftTimeGroup/LeftTime").GetComponent<UILabel>().text);
+            Answer(PBBaseMessage.Action.CageFriendCancelLayout, (common, reply) => reply.cageFriendCancelLayout.response.helpLayout.Add(new PBViewHelpLayout { id = 4, friendName = "Other friend", leftTime = 290 }));
+            mark = client.ReceivedCount;
+
+            // The first troop's recall button.
+            PlayerInput.Tap("MyDispatchUI(Clone)/TroopGrid/DispatchTroopsItem(Clone)/Button");
+            PBBaseMessage recall = Wait(PBBaseMessage.Action.CageFriendCancelLayout, mark);
+
+            Assert.Equal(3, recall.cageFriendCancelLayout.request.id);
+            Assert.Equal(4, Data<DataSysWarrior>(DataSysID.DS_WARRIOR).MyDispatch.Single().id);
+            Assert.Equal("Other friend", Rows(GameFrameID.DispatchTroopsFrame, "TroopGrid").Single().Find("Name").GetComponent<UILabel>().text);
             Assert.Empty(client.Exceptions);
-            App.Game.GUIFrameMgr.CloseAllActiveFrm();
+            PlayerInput.Tap("MyDispatchUI(Clone)/Close");
+            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.CityDefenseFrame, false);
+        }
+
+        [Fact]
+        public void CastleListsTheSoldiersAtHome()
+        {
+            GameClient client = Client;
+            City();
+            // Opened on its first tab, as the crusade's soldier button opens it.
+            CastleFrame.Instance.CurrentTab = 0;
+            App.Game.GUIFrameMgr.Active((int)GameFrameID.CastleFrame);
+            Assert.Empty(Rows(GameFrameID.CastleFrame, "SoldierScroll/Grid"));
+
+            PlayerInput.Tap("CastleUI(Clone)/Soldier");
+
+            // The player's one soldier type (10 of them, at level 1), then empty slots up to ten.
+            List<Transform> rows = Rows(GameFrameID.CastleFrame, "SoldierScroll/Grid");
+            Assert.Equal(10, rows.Count);
+            Assert.Equal("10", rows[0].Find("NumIcon/NumLabel").GetComponent<UILabel>().text);
+            Assert.Equal("Lv2", rows[0].Find("LvIcon/LevelLabel").GetComponent<UILabel>().text);
+            Assert.Equal("", rows[1].Find("NameLabel").GetComponent<UILabel>().text);
+            Assert.Equal(1, CastleFrame.Instance.CurrentTab);
+            PlayerInput.Tap("CastleUI(Clone)/Close");
+            Assert.False(CastleFrame.Instance.IsActive);
+            Assert.Empty(client.Exceptions);
+        }
+
+        /// <summary>
+        /// The five fights of the city's next expansion, as the game's configuration has them: the
+        /// last one's hint tells of the city grown.
+        /// </summary>
+        static void NextExpansion()
+        {
+            List<PBEnlargeInstanceConf> fights = App.Game.ConfigureMgr.Cfg.enlargeInstanceItems;
+            int cityLevel = Data<DataSysUser>(DataSysID.DS_USER).ViewUser.cityLevel + 1;
+            for (int index = 1; index <= 5; index++)
+                if (!fights.Any(f => f.cityLevel == cityLevel && f.levelIndex == index))
+                    fights.Add(new PBEnlargeInstanceConf { cityLevel = cityLevel, levelIndex = index, uiMasterId = Soldier, descriptionId = "Fight " + index, sucessHintID = index == 5 ? "The city grows" : null });
         }
 
         [Fact]
@@ -581,20 +672,28 @@ namespace AssemblyCSharp.Tests
             GameClient client = Client;
             City();
             DataSysUser user = Data<DataSysUser>(DataSysID.DS_USER);
-            App.Game.ConfigureMgr.Cfg.enlargeInstanceItems.Add(new PBEnlargeInstanceConf { cityLevel = user.ViewUser.cityLevel + 1, levelIndex = user.ViewUser.enlargeProgress });
+            NextExpansion();
+            // The player at its first fight.
+            user.ViewUser.enlargeProgress = 1;
             // The battle it prepares needs its scene, which is not here: the server turns it down.
             Answer(PBBaseMessage.Action.EnlargeCityPrepare, (common, reply) => common.success = false);
+            // The tap on the city's terrain.
             App.Game.GUIFrameMgr.Active((int)GameFrameID.ExpandTerrainFrame);
+            Assert.Equal("Fight 1", Shown(GameFrameID.ExpandTerrainFrame, "Camera/Anchor/Panel/Desc"));
+            Assert.True(Frame(GameFrameID.ExpandTerrainFrame).Root.transform.Find("Camera/Anchor/Panel/guanka2/Icon").gameObject.activeSelf);
             int mark = client.ReceivedCount;
 
-            client.Send(new GUIMsg("ExpandTerrainBattleMsg"));
+            // The first fight's monster.
+            PlayerInput.Tap("ExpandTerrainUI(Clone)/Camera/Anchor/Panel/guanka1");
             Assert.True(App.Game.GUIFrameMgr.IsActive((int)GameFrameID.FightHeroPrepare));
             // The prepare frame's fight button.
             FightHeroPrepareFrame.Instance.ExcuteCallBack();
             Wait(PBBaseMessage.Action.EnlargeCityPrepare, mark);
 
             Assert.False(App.Game.GUIFrameMgr.IsActive((int)GameFrameID.ExpandTerrainFrame));
+            Assert.Empty(client.Exceptions);
             App.Game.GUIFrameMgr.CloseAllActiveFrm();
+            user.ViewUser.enlargeProgress = 0;
         }
 
         [Fact]
@@ -604,7 +703,7 @@ namespace AssemblyCSharp.Tests
             City();
             DataSysUser user = Data<DataSysUser>(DataSysID.DS_USER);
             int cityLevel = user.ViewUser.cityLevel;
-            App.Game.ConfigureMgr.Cfg.enlargeInstanceItems.Add(new PBEnlargeInstanceConf { cityLevel = cityLevel + 1, levelIndex = 5, sucessHintID = "The city grows" });
+            NextExpansion();
             Answer(PBBaseMessage.Action.EnlargeCityFight, (common, reply) =>
             {
                 common.city = new PBViewUser { cityLevel = cityLevel + 1, enlargeProgress = 0 };
@@ -661,7 +760,7 @@ namespace AssemblyCSharp.Tests
         /// <summary>Back home from the visit: the city state builds the player's city again.</summary>
         static void Home()
         {
-            Client.Send(new GUIMsg("ToHomeMsg"));
+            PlayerInput.Tap("VisitUserMainUI(Clone)/ToHome");
             Client.RunUntil(() => App.Game.GameStateMgr.ActiveState is BuildingState);
             Client.RunFrames(2);
         }
@@ -675,10 +774,10 @@ namespace AssemblyCSharp.Tests
 
             Visit();
 
-            Assert.True(App.Game.GUIFrameMgr.IsActive((int)GameFrameID.VisitUserMainGUIFrame));
+            Assert.Equal("Neighbour", Shown(GameFrameID.VisitUserMainGUIFrame, "Name"));
             LogicObj visited = App.Game.LogicSceneMgr.GetLogicObjsByType(LogicObjTypeID.OT_REMOTEBUILDING).Single();
             Assert.Equal((int)GlobalType.Castle, ((RemoteBuildingDataComp)visited.GetComp(LogicObjCompID.COMPID_REMOTEBUILDINGDATA)).CreateType);
-            client.Send(new GUIMsg("ButtonOtherHeroMsg"));
+            PlayerInput.Tap("VisitUserMainUI(Clone)/OtherHero");
             Assert.True(App.Game.GUIFrameMgr.IsActive((int)GameFrameID.HeroToBattleFrame));
             Assert.True(HeroToBattleFrame.Instance.ViewOthersHeros);
             App.Game.GUIFrameMgr.DeActive((int)GameFrameID.HeroToBattleFrame, false);
