@@ -590,7 +590,8 @@ namespace AssemblyCSharp.Tests
             Assert.True(App.Game.GUIFrameMgr.IsActive((int)GameFrameID.CityDefenseFrame));
             Assert.Equal("Player", Shown(GameFrameID.CityDefenseFrame, "MyName"));
             Assert.Empty(client.Exceptions);
-            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.CityDefenseFrame, false);
+            PlayerInput.Tap("CityDefenseUI(Clone)/Close");
+            Assert.False(App.Game.GUIFrameMgr.IsActive((int)GameFrameID.CityDefenseFrame));
         }
 
         [Fact]
@@ -607,8 +608,7 @@ namespace AssemblyCSharp.Tests
             Tap(castle);
             client.Send(new GUIMsg("BuildingFeature4Msg"));
             int mark = client.ReceivedCount;
-            // The city defence's "my dispatch" button.
-            Frame(GameFrameID.CityDefenseFrame).Root.SendMessage("MyDispatchMsg");
+            PlayerInput.Tap("CityDefenseUI(Clone)/MyDispatch");
             PBBaseMessage dispatch = Wait(PBBaseMessage.Action.CageGetHelpOtherLayout, mark);
             Assert.False(dispatch.cageGetHelpOtherLayout.request.isIncome);
             List<Transform> rows = Rows(GameFrameID.DispatchTroopsFrame, "TroopGrid");
@@ -626,7 +626,7 @@ namespace AssemblyCSharp.Tests
             Assert.Equal("Other friend", Rows(GameFrameID.DispatchTroopsFrame, "TroopGrid").Single().Find("Name").GetComponent<UILabel>().text);
             Assert.Empty(client.Exceptions);
             PlayerInput.Tap("MyDispatchUI(Clone)/Close");
-            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.CityDefenseFrame, false);
+            PlayerInput.Tap("CityDefenseUI(Clone)/Close");
         }
 
         [Fact]
