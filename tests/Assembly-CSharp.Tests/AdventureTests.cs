@@ -68,7 +68,7 @@ namespace AssemblyCSharp.Tests
         /// fly-in's additive load and a LoadLevel of a scene the project does not hold destroy
         /// nothing); the battle's end destroys it with the scene's controller.
         /// </summary>
-        static GameObject BattleScene()
+        internal static GameObject BattleScene()
         {
             GameObject scene = new GameObject("scene") { tag = "sceneroot" };
             new GameObject("ROOT").transform.parent = scene.transform;
@@ -83,7 +83,7 @@ namespace AssemblyCSharp.Tests
         /// the seed): the player's heroes where a layout puts them (hero id, gid, column, row; none
         /// in a prepare, where the player places them) against a soldier of the game's.
         /// </summary>
-        static PlaybackData Playback(IList<long> layout = null)
+        internal static PlaybackData Playback(IList<long> layout = null)
         {
             DataSysWarrior warriors = Data<DataSysWarrior>(DataSysID.DS_WARRIOR);
             ArmyInfo left = new ArmyInfo();
@@ -103,7 +103,7 @@ namespace AssemblyCSharp.Tests
         /// The heroes the player takes along, in the hero prepare frame: those he took the last
         /// time, else the first of its list (a tap on it).
         /// </summary>
-        static void ChooseHero()
+        internal static void ChooseHero()
         {
             Assert.True(App.Game.GUIFrameMgr.IsActive((int)GameFrameID.FightHeroPrepare));
             Client.RunFrames(2);
@@ -145,7 +145,7 @@ namespace AssemblyCSharp.Tests
         /// frame's auto formation places the carried heroes, its fight button starts the fight,
         /// which the battle engine plays to its end; the result frame opens with the result.
         /// </summary>
-        static void FightOnTheField()
+        internal static void FightOnTheField()
         {
             Client.RunUntil(() => App.Game.GameStateMgr.ActiveState is Battle3DState && Battle3DState.AllResReady);
             // The camera has turned to the player's side, where the fight button shows.
@@ -155,7 +155,7 @@ namespace AssemblyCSharp.Tests
         }
 
         /// <summary>The battle frame's quit: back to the city, built again.</summary>
-        static void LeaveBattle()
+        internal static void LeaveBattle()
         {
             Client.Send(new GUIMsg("BattleQuit"));
             Client.RunUntil(() => App.Game.GameStateMgr.ActiveState is BuildingState);

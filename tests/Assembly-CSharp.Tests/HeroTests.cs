@@ -879,7 +879,7 @@ namespace AssemblyCSharp.Tests
             // The opponents, as a reply's city gives them (CommonResponseHandle).
             DataSysBattleList list = (DataSysBattleList)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_BATTLELIST);
             list.BattleItemInfos.Clear();
-            list.BattleItemInfos.Add(1003, new BattleItemInfo { Opponent = new PBViewPVPOpponent { userSimple = new PBViewUserSimple { id = 1003 } }, Index = -1 });
+            list.BattleItemInfos.Add(1003, new BattleItemInfo { Opponent = new PBViewPVPOpponent { userSimple = new PBViewUserSimple { id = 1003 }, pvpRank = new PBViewPVPRankItem { id = 1003, rank = 20 }, heros = new PBViewUserHerosSimple() }, Index = -1 });
 
             BuildingMenuSelectFrame.Instance.SelectObj = mill;
             Press("BuildingFeature2Msg");
