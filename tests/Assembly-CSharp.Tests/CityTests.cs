@@ -653,84 +653,55 @@ namespace AssemblyCSharp.Tests
             Assert.Empty(client.Exceptions);
         }
 
-        /// <summary>
-        /// The five fights of the city's next expansion, as the game's configuration has them: the
-        /// last one's hint tells of the city grown.
-        /// </summary>
-        static void NextExpansion()
-        {
-            List<PBEnlargeInstanceConf> fights = App.Game.ConfigureMgr.Cfg.enlargeInstanceItems;
-            int cityLevel = Data<DataSysUser>(DataSysID.DS_USER).ViewUser.cityLevel + 1;
-            for (int index = 1; index <= 5; index++)
-                if (!fights.Any(f => f.cityLevel == cityLevel && f.levelIndex == index))
-                    fights.Add(new PBEnlargeInstanceConf { cityLevel = cityLevel, levelIndex = index, uiMasterId = Soldier, descriptionId = "Fight " + index, sucessHintID = index == 5 ? "The city grows" : null });
-        }
-
         [Fact]
-        public void ExpandTerrainFightIsPreparedFromTheExpandFrame()
-        {
-            GameClient client = Client;
-            City();
-            DataSysUser user = Data<DataSysUser>(DataSysID.DS_USER);
-            NextExpansion();
-            // The player at its first fight.
-            user.ViewUser.enlargeProgress = 1;
-            // The battle it prepares needs its scene, which is not here: the server turns it down.
-            Answer(PBBaseMessage.Action.EnlargeCityPrepare, (common, reply) => common.success = false);
-            // The tap on the city's terrain.
-            App.Game.GUIFrameMgr.Active((int)GameFrameID.ExpandTerrainFrame);
-            Assert.Equal("Fight 1", Shown(GameFrameID.ExpandTerrainFrame, "Camera/Anchor/Panel/Desc"));
-            Assert.True(Frame(GameFrameID.ExpandTerrainFrame).Root.transform.Find("Camera/Anchor/Panel/guanka2/Icon").gameObject.activeSelf);
-            int mark = client.ReceivedCount;
-
-            // The first fight's monster.
-            PlayerInput.Tap("ExpandTerrainUI(Clone)/Camera/Anchor/Panel/guanka1");
-            Assert.True(App.Game.GUIFrameMgr.IsActive((int)GameFrameID.FightHeroPrepare));
-            // The prepare frame's fight button.
-            FightHeroPrepareFrame.Instance.ExcuteCallBack();
-            Wait(PBBaseMessage.Action.EnlargeCityPrepare, mark);
-
-            Assert.False(App.Game.GUIFrameMgr.IsActive((int)GameFrameID.ExpandTerrainFrame));
-            Assert.Empty(client.Exceptions);
-            App.Game.GUIFrameMgr.CloseAllActiveFrm();
-            user.ViewUser.enlargeProgress = 0;
-        }
-
-        [Fact]
-        public void ExpandTerrainWinRaisesTheCityAndShowsItsHintBackInTheCity()
+        public void ExpansionFightWonFromTheMonsterRaisesTheCityAndShowsItsHintBackInTheCity()
         {
             GameClient client = Client;
             City();
             DataSysUser user = Data<DataSysUser>(DataSysID.DS_USER);
             int cityLevel = user.ViewUser.cityLevel;
-            NextExpansion();
+            // The five fights of the city's next expansion, as the game's configuration has them
+            // (the last one's hint tells of the city grown), the player at the first.
+            for (int index = 1; index <= 5; index++)
+                App.Game.ConfigureMgr.Cfg.enlargeInstanceItems.Add(new PBEnlargeInstanceConf { cityLevel = cityLevel + 1, levelIndex = index, uiMasterId = Soldier, descriptionId = "Fight " + index, sucessHintID = index == 5 ? "The city grows" : null });
+            user.ViewUser.enlargeProgress = 1;
+            // The tap on the city's terrain.
+            App.Game.GUIFrameMgr.Active((int)GameFrameID.ExpandTerrainFrame);
+            Assert.Equal("Fight 1", Shown(GameFrameID.ExpandTerrainFrame, "Camera/Anchor/Panel/Desc"));
+            Assert.True(Frame(GameFrameID.ExpandTerrainFrame).Root.transform.Find("Camera/Anchor/Panel/guanka2/Icon").gameObject.activeSelf);
+
+            // The first fight's monster, then the hero prepare's heroes and fight button.
+            PlayerInput.Tap("ExpandTerrainUI(Clone)/Camera/Anchor/Panel/guanka1");
+            AdventureTests.ChooseHero();
+            AdventureTests.BattleScene();
+            Answer(PBBaseMessage.Action.EnlargeCityPrepare, (common, reply) => reply.enlargeCityPrepare.response.playback = AdventureTests.Playback());
+            int mark = client.ReceivedCount;
+            PlayerInput.Tap("FightHeroPrepareUI(Clone)/FightButton");
+            Wait(PBBaseMessage.Action.EnlargeCityPrepare, mark);
+            Assert.False(App.Game.GUIFrameMgr.IsActive((int)GameFrameID.ExpandTerrainFrame));
+            // The fight, won: the server raises the city.
             Answer(PBBaseMessage.Action.EnlargeCityFight, (common, reply) =>
             {
                 common.city = new PBViewUser { cityLevel = cityLevel + 1, enlargeProgress = 0 };
                 reply.enlargeCityFight.response.summary = new PBBattleSummaryMessage { leftWin = true };
                 reply.enlargeCityFight.response.reward.Add(new PBViewReward { type = (int)GlobalType.Gold, count = 500 });
             });
-            int mark = client.ReceivedCount;
-
-            // As the expansion's battle ends, won; the hint waits for the player's next entry
-            // into the city, here back from a visit.
-            Http_Building_Sender.ExpandTerrainFightRequest(new LBE.Data.PlaybackData(), true);
+            mark = client.ReceivedCount;
+            AdventureTests.FightOnTheField();
             PBBaseMessage fight = Wait(PBBaseMessage.Action.EnlargeCityFight, mark);
-            Assert.True(user.NeedShowExpandTerrainRet);
-            Visit();
-            Home();
+            AdventureTests.LeaveBattle();
 
             Assert.Equal(cityLevel, fight.enlargeCityFight.request.cityLevel);
+            Assert.Equal(1, fight.enlargeCityFight.request.enlargeProgress);
             Assert.Equal(PBEnlargeCityFightMessage.PBResultType.WIN, fight.enlargeCityFight.request.type);
-            Assert.True(BattleResultFrame.Summary.leftWin);
             Assert.Equal(new List<int> { (int)GlobalType.Gold, 500, 0 }, BattleResultFrame.rewards);
             Assert.Equal(cityLevel + 1, user.ViewUser.cityLevel);
-            Assert.True(App.Game.GUIFrameMgr.IsActive((int)GameFrameID.ExpandTerrainWinFrame));
             Assert.Equal("The city grows", Shown(GameFrameID.ExpandTerrainWinFrame, "Camera/Anchor/Panel/DescLabel"));
             Assert.Empty(client.Exceptions);
             client.Send(new GUIMsg("ExpandTerrainCloseMsg"));
             // The other tests' city stays at its level.
             user.ViewUser.cityLevel = user.OriCityLevel = cityLevel;
+            user.ViewUser.enlargeProgress = 0;
         }
 
         /// <summary>
