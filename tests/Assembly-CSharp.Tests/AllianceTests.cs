@@ -540,7 +540,10 @@ namespace AssemblyCSharp.Tests
             // The camera flies to the clan's island for a second, then hides the city scene's root.
             Client.RunFrames(40);
             Assert.False(city.root.gameObject.activeSelf);
-            city.root.gameObject.SetActive(true);
+            // The map's exit: the city shows again and the island goes once the camera is back.
+            Tap("AllianceBattleMapUI(Clone)/Exit");
+            Client.RunUntil(() => !city.IsInClanMap);
+            Assert.True(city.root.gameObject.activeSelf);
             NoExceptions();
         }
 

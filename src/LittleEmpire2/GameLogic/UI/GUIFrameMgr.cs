@@ -229,14 +229,17 @@ namespace LittleEmpire2.GameLogic.UI
         }
 
         /// <summary>
-        /// Remembers the open frames, to be opened again by PopStoreFrame.
+        /// Remembers the open frames, beside those an earlier push remembered, to be opened again by
+        /// PopStoreFrame.
         /// </summary>
         public void PushStoreFrame()
         {
-            storedFrames.Clear();
             foreach (GUIFrame frame in activeFrames)
             {
-                storedFrames.Add(frame.ID);
+                if (!storedFrames.Contains(frame.ID))
+                {
+                    storedFrames.Add(frame.ID);
+                }
             }
         }
 
