@@ -1,11 +1,13 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using config;
 using LittleEmpire2;
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.LogicObjs;
 using LittleEmpire2.GameLogic.Operation;
 using LittleEmpire2.GameLogic.UI;
+using LittleEmpire2.GameLogic.UI.LogicFrame;
 using rpc;
 using UnityEngine;
 using view;
@@ -73,6 +75,13 @@ namespace AssemblyCSharp.Tests
             Client.RunFrames(2);
         }
 
+        /// <summary>A tap on the object (one of rows of the same name).</summary>
+        static void Tap(Transform button)
+        {
+            UICamera.Tap(button.gameObject);
+            Client.RunFrames(2);
+        }
+
         static string Shown(string path)
         {
             return GameObject.Find("/" + path).GetComponent<UILabel>().text;
@@ -83,6 +92,13 @@ namespace AssemblyCSharp.Tests
         {
             Transform grid = GameObject.Find("/" + path).transform;
             return Enumerable.Range(0, grid.childCount).Select(grid.GetChild).Where(row => row.gameObject.activeSelf).ToList();
+        }
+
+        /// <summary>Edits the client's configuration and loads it again, as the login's handler does.</summary>
+        static void Configure(Action<PBConf> edit)
+        {
+            edit(App.Game.ConfigureMgr.Cfg);
+            App.Game.ConfigureMgr.InitGameConfig(App.Game.ConfigureMgr.Cfg);
         }
 
         /// <summary>The player's building of the key (GameData.json) selected in the city, as a tap on it does.</summary>
@@ -237,6 +253,255 @@ namespace AssemblyCSharp.Tests
             finally
             {
                 Frames.DeActive((int)GameFrameID.ChickenRunStartFrame, false);
+            }
+        }
+
+        // Rank list
+
+        /// <summary>The name labels of the list's rows (an infinite list under the path).</summary>
+        static string[] Names(string list, string label)
+        {
+            return Rows(list + "/Grid").Select(row => row.Find(label).GetComponent<UILabel>().text).ToArray();
+        }
+
+        [Fact]
+        public void RankListShowsTheArenaHeroPowerAndCrossServerRanksAsItsTabsAskForThem()
+        {
+            const string View = "RanklistUI(Clone)/";
+            // The main view's rank button; the list opens on the arena's ranks.
+            PBBaseMessage arena = Request(PBBaseMessage.Action.GetPVPTopRank, () => Client.Send(new GUIMsg("RankListMsg")), reply =>
+            {
+                reply.getPVPTopRank.response.topRankItems.Add(new PBViewPVPRankItem { id = 1002, name = "Rival", level = 9, score = 1500 });
+                reply.getPVPTopRank.response.topRankItems.Add(new PBViewPVPRankItem { id = 1003, name = "Other", rank = 1, score = 1400 });
+            });
+            try
+            {
+                Assert.Equal(0, arena.getPVPTopRank.request.rankType);
+                Assert.Equal(new[] { "Rival", "Other" }, Names(View + "Arena", "Name"));
+                Assert.Equal("Lv 10", Rows(View + "Arena/Grid")[0].Find("Level").GetComponent<UILabel>().text);
+
+                PBBaseMessage heroes = Request(PBBaseMessage.Action.GetPVPTopRank, () => Tap(View + "Tabs/HeroPower"),
+                    reply => reply.getPVPTopRank.response.heroPowerRank.Add(new PBViewUserHeroPowerRank { userId = 1002, gid = 20000001, name = "Rival", powerRank = 880 }));
+                Assert.Equal(1, heroes.getPVPTopRank.request.rankType);
+                Assert.Equal(new[] { "880" }, Names(View + "HeroPower", "Score"));
+                Assert.False(GameObject.Find("/" + View + "Arena") != null);
+
+                PBBaseMessage cross = Request(PBBaseMessage.Action.CrossArenaGetTopRank, () => Tap(View + "Tabs/Global"),
+                    reply => reply.crossArenaGetTopRank.response.topRankItems.Add(new PBViewCrossPVPRankItem { userId = 2002, name = "Faraway", rank = 0 }));
+                Assert.NotNull(cross.crossArenaGetTopRank);
+                Assert.Equal(new[] { "Faraway" }, Names(View + "GlobalPvP", "Name"));
+
+                Tap(View + "Close");
+                Assert.False(Frames.IsActive((int)GameFrameID.RankListFrame));
+            }
+            finally
+            {
+                Frames.DeActive((int)GameFrameID.RankListFrame, false);
+            }
+        }
+
+        // Loot and the loot list
+
+        const int LootArtifact = 31000005, LootFragment = 32000005;
+
+        /// <summary>An artifact that is looted by its one fragment, which the player holds.</summary>
+        static void LootableArtifact()
+        {
+            Configure(conf =>
+            {
+                if (conf.artifacts.Any(a => a.gid == LootArtifact)) return;
+                var artifact = new PBArtifactConf { gid = LootArtifact, nameId = "artifact_31000005", icon = "artifact_5", quality = 1, type = (int)PBArtifactConf.PBArtifactType._PBArtType_Normal };
+                artifact.synConf.Add(new PBArtifactSynthesisConf { gid = LootFragment, count = 1 });
+                conf.artifacts.Add(artifact);
+                conf.artiFragments.Add(new PBArtifactFragmentConf { gid = LootFragment, nameId = "fragment_32000005", icon = "fragment_5", synthesisArtifactGid = LootArtifact });
+            });
+            List<PBViewArtifactFragment> held = App.Game.DataSysMgr.DataSysUser.ViewUser.heroArtFragments;
+            held.RemoveAll(f => f.gid == LootFragment);
+            held.Add(new PBViewArtifactFragment { gid = LootFragment, count = 1 });
+        }
+
+        [Fact]
+        public void LootListsTheLootableArtifactsAndSynthesisesTheChosenOne()
+        {
+            const string View = "LootUI(Clone)/";
+            LootableArtifact();
+            // The main view's loot button.
+            Client.Send(new GUIMsg("OpenLootUI"));
+            Client.RunFrames(3);
+            try
+            {
+                Assert.Equal("artifact_5", Assert.Single(Rows(View + "List/Grid")).Find("Icon").GetComponent<UISprite>().spriteName);
+                Assert.False(GameObject.Find("/" + View + "CenterTex") != null);
+
+                PBBaseMessage synthesis = Request(PBBaseMessage.Action.SynthesisArtifact, () => Tap(View + "Synthesis"));
+                Assert.Equal(LootArtifact, synthesis.synthesisArtifact.request.gid);
+            }
+            finally
+            {
+                Frames.DeActive((int)GameFrameID.LootFrame, false);
+            }
+        }
+
+        [Fact]
+        public void LootListOfAFragmentShowsItsHoldersAndSweepsOne()
+        {
+            const string View = "LootListUI(Clone)/";
+            LootableArtifact();
+            // As the fragment information's loot button does (ArtifactFragmentInfoFrameWrapper).
+            PBBaseMessage find = Request(PBBaseMessage.Action.ArenaGrabFindOpps, () => LootListFrame.Instance.HandleFragmentClick(LootFragment), reply =>
+            {
+                var holder = new PBViewPVPOpponent { userSimple = new PBViewUserSimple { id = 2003, name = "Holder", level = 2 }, heros = new PBViewUserHerosSimple() };
+                holder.heros.heros.Add(new PBViewHeroSimple { gid = 20000001 });
+                reply.arenaGrabFindOpps.response.opps.Add(holder);
+                reply.arenaGrabFindOpps.response.opps.Add(new PBViewPVPOpponent { userSimple = new PBViewUserSimple { id = 2004, name = "Robot", isRobot = true }, heros = new PBViewUserHerosSimple() });
+            });
+            try
+            {
+                Assert.Equal(LootFragment, find.arenaGrabFindOpps.request.fragment);
+                Client.RunFrames(2);
+                Assert.Equal(new[] { "Holder", "Robot" }, Rows(View + "List/Grid").Select(row => row.Find("Name").GetComponent<UILabel>().text));
+                Assert.Equal("Lv.3", Rows(View + "List/Grid")[0].Find("Lv").GetComponent<UILabel>().text);
+
+                // A robot is swept: its row shows the sweep button.
+                PBBaseMessage sweep = Request(PBBaseMessage.Action.ArenaGrabFight, () => Tap(Rows(View + "List/Grid")[1].Find("Sweep")),
+                    reply => reply.arenaGrabFight.response.grabRewards.Add(new PBArenaGrabFightMessage.PBResponse.RewardArr { rewards = { new PBViewReward { type = LootFragment, count = 1 } } }));
+                Assert.Equal(new long[] { 2004, LootFragment }, new[] { sweep.arenaGrabFight.request.oppId, sweep.arenaGrabFight.request.fragment });
+                Assert.True(sweep.arenaGrabFight.request.grabFiveTimes);
+                Assert.True(Frames.IsActive((int)GameFrameID.AdventureSweepResultFrame));
+            }
+            finally
+            {
+                Frames.DeActive((int)GameFrameID.AdventureSweepResultFrame, false);
+                Frames.DeActive((int)GameFrameID.LootListFrame, false);
+            }
+        }
+
+        // Abyss
+
+        const int AbyssChapter = 83000001, AbyssLevel = 84000001, Ticket = 50000003;
+
+        /// <summary>An abyss chapter of three levels, entered for one ticket (the player's stamina item).</summary>
+        static void AbyssConfs()
+        {
+            Configure(conf =>
+            {
+                conf.abyssInstanceBaseConf.RemoveAll(c => c.instanceId == AbyssChapter);
+                conf.abyssInstanceBaseConf.Add(new PBAbyssInstanceBaseConf { instanceId = AbyssChapter, nameId = "abyss_1", heroChangeCount = 3, openCost = new PBConfReward { type = Ticket, count = 1 } });
+                conf.abyssInstanceConf.RemoveAll(c => c.instanceId == AbyssChapter);
+                for (int i = 0; i < 3; i++)
+                {
+                    var level = new PBAbyssInstanceConf { instanceId = AbyssChapter, levelId = AbyssLevel + i, nameId = "abyss_level", descId = "abyss_desc", gold = 100 * (i + 1),
+                        type = (int)PBAbyssInstanceConf.PBAbyssInstanceType.NORMAL, scene = "zc05" };
+                    level.drops.Add(Ticket);
+                    level.opponentInfo.AddRange(new[] { 20000001, 1, 0, 0 });
+                    conf.abyssInstanceConf.Add(level);
+                }
+            });
+        }
+
+        /// <summary>
+        /// Into the abyss field, as the command post's abyss button does (the post found by the
+        /// city's tap is the menu's crusade selection), once the fade has covered the screen.
+        /// </summary>
+        static void EnterAbyss()
+        {
+            var menu = (BuildingMenuSelectFrame)Frames.GetFrame((int)GameFrameID.BuildingMenuSelectFrame);
+            Frames.Active(menu.ID);
+            menu.ShowCrusadeSelect();
+            Client.Send(new GUIMsg("BuildingFeature2Msg"));
+            Client.RunUntil(() => AbyssFrameWrapper.ActiveInstance != null && !Frames.IsActive((int)GameFrameID.FadingFrame));
+            Client.RunFrames(2);
+        }
+
+        /// <summary>Back to the city from the abyss's chapter map, as its close button does.</summary>
+        static void LeaveAbyss()
+        {
+            if (!Frames.IsActive((int)GameFrameID.AbyssFrame)) return;
+            Frames.DeActive((int)GameFrameID.AbyssLevelFrame, false);
+            Frames.DeActive((int)GameFrameID.AbyssChapterFrame, false);
+            PlayerInput.Tap("AbyssUI(Clone)/Close");
+            if (Frames.IsActive((int)GameFrameID.AbyssFrame)) PlayerInput.Tap("AbyssUI(Clone)/Close");
+            Client.RunUntil(() => !Frames.IsActive((int)GameFrameID.AbyssFrame) && !Frames.IsActive((int)GameFrameID.FadingFrame));
+        }
+
+        [Fact]
+        public void AbyssEntryPaysItsTicketAndShowsTheChaptersLevels()
+        {
+            const string View = "AbyssUI(Clone)/", Chapter = "AbyssChapterUI(Clone)/";
+            AbyssConfs();
+            var abyss = Data<DataSysAbyss>(DataSysID.DS_ABYSS);
+            EnterAbyss();
+            try
+            {
+                // The chapter map: one chapter, not entered yet.
+                Transform button = Assert.Single(Rows(View + "Canvas"));
+                Assert.Equal("abyss_1", button.Find("Title").GetComponent<UILabel>().text);
+                Tap(button);
+                Assert.Equal(new[] { "abyss_1", "1", "2" }, new[] { Shown(Chapter + "Title"), Shown(Chapter + "Unlocked/Cost/Count"), Shown(Chapter + "Unlocked/Owned/Count") });
+                Assert.Single(Rows(Chapter + "Grid"));
+
+                // The entry: the server takes the ticket and puts the chapter in play at its first level.
+                PBBaseMessage enter = Request(PBBaseMessage.Action.abyssInstanceEnter, () => Tap(Chapter + "Entry"), reply =>
+                {
+                    var city = new PBViewUser { hasAbyssInstance = true };
+                    city.abyssInstance.Add(new PBViewUserAbyssInstance { instanceId = AbyssChapter, levelId = AbyssLevel, status = 1 });
+                    reply.abyssInstanceEnter.commonResponse.city = city;
+                });
+                Assert.Equal(AbyssChapter, enter.abyssInstanceEnter.request.instanceId);
+                Assert.Equal(AbyssLevel, abyss.GetCurrentLevelID(AbyssChapter));
+                Assert.False(Frames.IsActive((int)GameFrameID.AbyssChapterFrame));
+                Assert.Equal("abyss_1", Shown(View + "Title"));
+                List<Transform> levels = Rows(View + "Canvas").Where(c => c.name.StartsWith("LevelBtn")).ToList();
+                Assert.Equal(new[] { "1", "2", "3" }, levels.Select(l => l.Find("NonBoss/Index").GetComponent<UILabel>().text));
+                Assert.True(levels[0].Find("Current").gameObject.activeSelf);
+
+                // The current level's information.
+                Tap(levels[0]);
+                Assert.Equal(new[] { "abyss_1 - 1", "100", "--:--" }, new[] { Shown("AbyssLevelUI(Clone)/Panel/Title"), Shown("AbyssLevelUI(Clone)/Panel/Gold"), Shown("AbyssLevelUI(Clone)/Panel/PersonalRecordTime") });
+                Assert.Single(Rows("AbyssLevelUI(Clone)/Panel/Opponents"));
+            }
+            finally
+            {
+                LeaveAbyss();
+                abyss.SetAbyssInstances(new List<PBViewUserAbyssInstance>());
+            }
+            Assert.True(Frames.IsActive((int)GameFrameID.MainUIFrame));
+        }
+
+        [Fact]
+        public void AbyssSweepOfAChapterPassedWithFullStarsShowsTheSweptLevelsRewards()
+        {
+            const string View = "AbyssUI(Clone)/";
+            AbyssConfs();
+            Configure(conf => conf.globalConf.sweepItemId = Ticket);
+            // A chapter in play at its first level, each level passed before with three stars.
+            var abyss = Data<DataSysAbyss>(DataSysID.DS_ABYSS);
+            abyss.SetAbyssInstances(new List<PBViewUserAbyssInstance> { new PBViewUserAbyssInstance { instanceId = AbyssChapter, levelId = AbyssLevel, status = 1 } });
+            abyss.SetAbyssLevels(Enumerable.Range(0, 3).Select(i => new PBViewUserAbyssLevel { instanceId = AbyssChapter, levelId = AbyssLevel + i, star = 3 }).ToList());
+            EnterAbyss();
+            try
+            {
+                Tap(Assert.Single(Rows(View + "Canvas")));
+                Assert.Equal(3, Rows(View + "Canvas").Count(c => c.name.StartsWith("LevelBtn")));
+                PBBaseMessage sweep = Request(PBBaseMessage.Action.abyssInstanceFight, () => Tap(View + "Sweep"), reply =>
+                {
+                    PBAbyssInstanceFightMessage.PBResponse response = reply.abyssInstanceFight.response;
+                    for (int i = 0; i < 2; i++)
+                        response.sweepReward.Add(new PBAbyssInstanceFightMessage.PBSweepReward { reward = { new PBViewReward { type = 98000001, count = 100 } } });
+                    response.extraReward.Add(new PBViewReward { type = Ticket, count = 1 });
+                });
+
+                Assert.True(sweep.abyssInstanceFight.request.isSweep);
+                Assert.Equal(AbyssChapter, sweep.abyssInstanceFight.request.instanceId);
+                // The swept levels' rewards go to the adventure's sweep result.
+                Assert.True(Frames.IsActive((int)GameFrameID.AdventureSweepResultFrame));
+            }
+            finally
+            {
+                Frames.DeActive((int)GameFrameID.AdventureSweepResultFrame, false);
+                LeaveAbyss();
+                abyss.SetAbyssInstances(new List<PBViewUserAbyssInstance>());
+                abyss.SetAbyssLevels(new List<PBViewUserAbyssLevel>());
             }
         }
     }

@@ -29,10 +29,10 @@ namespace LittleEmpire2.GameLogic.UI
         /// </summary>
         public static void ShowFrame(List<Vector3> positions, int? instanceID)
         {
-            App.Game.GUIFrameMgr.Active((int)GameFrameID.AbyssFrame);
-
             Instance.buttonPositions = positions;
             Instance.instanceID = instanceID;
+
+            App.Game.GUIFrameMgr.Active((int)GameFrameID.AbyssFrame);
         }
 
         internal override void RegisterHandlers(GUIMsgMgr mgr)
