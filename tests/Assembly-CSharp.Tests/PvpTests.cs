@@ -143,7 +143,7 @@ namespace AssemblyCSharp.Tests
         {
             const string Start = "ChickenRunStartUI(Clone)/", Invite = "ChickenRunInviteFriendUI(Clone)/";
             var chicken = Data<DataSysChickenRun>(DataSysID.DS_CHICKEN_RUN);
-            Select(29);
+            Select(32);
             // The farm's escort button: the server gives the run being prepared, and the player's
             // friends come with the reply's city.
             Request(PBBaseMessage.Action.ChickenRunEscort, () => Client.Send(new GUIMsg("BuildingFeatureMsg")), reply =>
@@ -186,7 +186,7 @@ namespace AssemblyCSharp.Tests
             const string Start = "ChickenRunStartUI(Clone)/", Map = "ChickenRunMapUI(Clone)/";
             // The escort's defence formation, as the start frame's formation button saved it.
             Data<DataSysFormantion>(DataSysID.DS_FORMATION).SaveFormationToDisk(20, false, new PBViewLayout { heroLayoutData = { 1, 20000001, 2, 1 } });
-            Select(29);
+            Select(32);
             Request(PBBaseMessage.Action.ChickenRunEscort, () => Client.Send(new GUIMsg("BuildingFeatureMsg")), reply =>
             {
                 reply.chickenRunEscort.response.openTime = true;
@@ -228,7 +228,7 @@ namespace AssemblyCSharp.Tests
         public void ChickenRunRerollPaysItsCostAndStopsOnTheChickenTheServerChose()
         {
             const string Start = "ChickenRunStartUI(Clone)/";
-            Select(29);
+            Select(32);
             Request(PBBaseMessage.Action.ChickenRunEscort, () => Client.Send(new GUIMsg("BuildingFeatureMsg")), reply =>
             {
                 reply.chickenRunEscort.response.openTime = true;
