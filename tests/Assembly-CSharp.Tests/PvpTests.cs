@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using config;
 using LittleEmpire2;
+using LittleEmpire2.Base.InputManager;
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.LogicObjs;
 using LittleEmpire2.GameLogic.Operation;
@@ -502,6 +503,145 @@ namespace AssemblyCSharp.Tests
                 LeaveAbyss();
                 abyss.SetAbyssInstances(new List<PBViewUserAbyssInstance>());
                 abyss.SetAbyssLevels(new List<PBViewUserAbyssLevel>());
+            }
+        }
+
+        // Crusade
+
+        /// <summary>
+        /// The player's crusade as the login gave it: at stage 2 of 12, with its soldiers as (type,
+        /// count) pairs (the second type has no config), a bonus and three opponents.
+        /// </summary>
+        static PBViewCrusade Crusade()
+        {
+            Configure(conf =>
+            {
+                if (!conf.crusadeBonuses.Any(b => b.gid == 36000001)) conf.crusadeBonuses.Add(new PBCrusadeBonus { gid = 36000001, icon = "buff_1", descriptionId = "buff_desc_1", lastTime = 3 });
+            });
+            var crusade = new PBViewCrusade { currentStage = 2, finalStage = 12 };
+            crusade.soldiers.AddRange(new[] { 21000001, 30, 21000099, 10 });
+            crusade.bonuses.AddRange(new[] { 36000001, 2 });
+            for (int i = 1; i <= 3; i++)
+            {
+                var opponent = new PBViewCrusade.PBOpponent { index = i, nickname = "Rival" + i, level = i, bonus = 36000001 };
+                opponent.heros.Add(new PBViewCrusade.PBHero { gid = 20000001, hpRate = 1 });
+                crusade.opponents.Add(opponent);
+            }
+            crusade.historyRewards.Add(new PBViewCrusade.PBHistoryReward { rewards = { new PBViewReward { type = 98000001, count = 100 } } });
+            App.Game.DataSysMgr.DataSysUser.ViewUser.crusade = crusade;
+            return crusade;
+        }
+
+        /// <summary>Into the crusade field, as the command post's crusade button does, once the fade is over.</summary>
+        static void EnterCrusade()
+        {
+            var menu = (BuildingMenuSelectFrame)Frames.GetFrame((int)GameFrameID.BuildingMenuSelectFrame);
+            Frames.Active(menu.ID);
+            menu.ShowCrusadeSelect();
+            Client.Send(new GUIMsg("BuildingFeatureMsg"));
+            Client.RunUntil(() => Frames.IsActive((int)GameFrameID.CrusadeFrame) && !Frames.IsActive((int)GameFrameID.FadingFrame));
+            Client.RunFrames(2);
+        }
+
+        /// <summary>Back to the city, as the crusade view's quit button does.</summary>
+        static void LeaveCrusade()
+        {
+            if (!Frames.IsActive((int)GameFrameID.CrusadeFrame)) return;
+            PlayerInput.Tap("AirWarUI(Clone)/Quit");
+            Client.RunUntil(() => !Frames.IsActive((int)GameFrameID.CrusadeFrame) && !Frames.IsActive((int)GameFrameID.FadingFrame));
+        }
+
+        [Fact]
+        public void CrusadeFieldShowsTheRunAndItsStagesAreGuardedByOneSoldierOfEachTypeCountPair()
+        {
+            const string View = "AirWarUI(Clone)/";
+            PBViewCrusade before = App.Game.DataSysMgr.DataSysUser.ViewUser.crusade;
+            Crusade();
+            EnterCrusade();
+            try
+            {
+                Assert.Equal("40", Shown(View + "BottomLeft/Warriors"));
+                Assert.Equal(new[] { "Rival1", "Rival2", "Rival3" }, Rows(View + "TopRight/Players").Select(p => p.Find("Name").GetComponent<UILabel>().text));
+                Assert.Equal("2", Assert.Single(Rows(View + "Left/Buffs")).Find("Icon/Count").GetComponent<UILabel>().text);
+                // A soldier of the first pair's type stands on the first stage; the second pair's
+                // type has no config and no soldier.
+                Transform field = GameObject.Find("/ROOT/root/CrusadeField").transform;
+                Transform stage = field.Find("CrusadeLevelModels/airshipbase_0");
+                LogicObj soldier = Assert.Single(field.GetComponentsInChildren<LogicObj>());
+                Assert.Equal(stage.position, soldier.transform.position);
+                string model = App.Game.ConfigureMgr.GetWarriorConf(21000001).model + ".prefab(Clone)";
+                Assert.Equal(stage.position, Assert.Single(field.GetComponentsInChildren<Transform>(), t => t.name == model).position);
+
+                // The history of the stages' rewards.
+                Tap(View + "BottomLeft/Reward");
+                Transform wave = Assert.Single(Rows("AirWarRewardUI(Clone)/Rewards"));
+                Assert.Equal("100", wave.Find("Gold").GetComponent<UILabel>().text);
+                Tap("AirWarRewardUI(Clone)/Close");
+            }
+            finally
+            {
+                Frames.DeActive((int)GameFrameID.CrusadeRewardFrame, false);
+                LeaveCrusade();
+                App.Game.DataSysMgr.DataSysUser.ViewUser.crusade = before;
+            }
+            Assert.Null(GameObject.Find("/ROOT/root/CrusadeField/CrusadeLevelModels"));
+        }
+
+        /// <summary>
+        /// A finger's tap on the crusade field's object at the path (under the field), as InputMgr
+        /// makes the click from the touch at the point where the city's camera shows it.
+        /// </summary>
+        static void TapField(string path)
+        {
+            Transform target = GameObject.Find("/ROOT/root/CrusadeField/" + path).transform;
+            Vector3 screen = App.Game.LogicSceneMgr.Camera.UnityCamera.WorldToScreenPoint(target.GetComponent<Collider>().bounds.center);
+            App.InputMgr.ActionMgr.Dispatch(new IA_OnePointClick { pos = screen });
+            Client.RunFrames(2);
+        }
+
+        [Fact]
+        public void CrusadeSweepAndTheOpenChestsRewardsGoToTheirCallers()
+        {
+            PBViewCrusade before = App.Game.DataSysMgr.DataSysUser.ViewUser.crusade;
+            Configure(conf => conf.globalConf.sweepItemId = Ticket);
+            // Stage 2 won, its chest to open, and a sweep possible up to stage 4 (for two sweep
+            // items, the player has two).
+            PBViewCrusade crusade = Crusade();
+            crusade.canOpenChest = true;
+            crusade.sweepStage = 4;
+            EnterCrusade();
+            try
+            {
+                Tap("AirWarUI(Clone)/BottomLeft/Raid");
+                PBBaseMessage sweep = Request(PBBaseMessage.Action.CrusadeSweep, () => Tap("CommonDialogUI(Clone)/Btn1/Sure"), reply =>
+                {
+                    PBCrusadeSweepMessage.PBResponse response = reply.crusadeSweep.response;
+                    response.stageRewards.Add(new PBCrusadeSweepMessage.StageReward { reward = { new PBViewReward { type = 98000001, count = 100 } } });
+                    response.stageRewards.Add(new PBCrusadeSweepMessage.StageReward { reward = { new PBViewReward { type = 98000001, count = 120 } } });
+                    response.specialReward.Add(new PBViewReward { type = Ticket, count = 1 });
+                });
+                Assert.False(string.IsNullOrEmpty(sweep.crusadeSweep.commonRequest.token));
+                // The sweep shows the stages' rewards, and the special one over them.
+                Assert.True(Frames.IsActive((int)GameFrameID.AdventureSweepResultFrame));
+                var special = (ReceiveRewardFrame)Frames.GetFrame((int)GameFrameID.ReceiveRewardFrame);
+                Assert.True(special.IsActive);
+                Assert.Equal(Ticket, Assert.Single(special.Rewards).type);
+                Frames.DeActive((int)GameFrameID.ReceiveRewardFrame, false);
+                Frames.DeActive((int)GameFrameID.AdventureSweepResultFrame, false);
+
+                // The chest of the stage won (the second stage's, airshipbase_3).
+                PBBaseMessage reward = Request(PBBaseMessage.Action.CrusadeReward, () => TapField("CrusadeLevelModels/airshipbase_3"),
+                    reply => reply.crusadeReward.response.reward.Add(new PBViewReward { type = 98000001, count = 300 }));
+                Assert.False(string.IsNullOrEmpty(reward.crusadeReward.commonRequest.token));
+                Client.RunUntil(() => special.IsActive);
+                Assert.Equal(300, Assert.Single(special.Rewards).count);
+            }
+            finally
+            {
+                Frames.DeActive((int)GameFrameID.ReceiveRewardFrame, false);
+                Frames.DeActive((int)GameFrameID.AdventureSweepResultFrame, false);
+                LeaveCrusade();
+                App.Game.DataSysMgr.DataSysUser.ViewUser.crusade = before;
             }
         }
     }
