@@ -644,5 +644,81 @@ namespace AssemblyCSharp.Tests
                 App.Game.DataSysMgr.DataSysUser.ViewUser.crusade = before;
             }
         }
+
+        // The cross-server arena
+
+        [Fact]
+        public void CrossServerArenaEntryTakesTheOpponentsAndGoesBackToTheCity()
+        {
+            const string View = "MulServerPvp(Clone)/";
+            PBViewCrusade before = App.Game.DataSysMgr.DataSysUser.ViewUser.crusade;
+            Crusade();
+            var menu = (BuildingMenuSelectFrame)Frames.GetFrame((int)GameFrameID.BuildingMenuSelectFrame);
+            Frames.Active(menu.ID);
+            // The portal's cross-server arena button (the portal found by the city's tap is the
+            // menu's cross-server selection).
+            menu.ShowCrossArenaSelect();
+            PBBaseMessage change = Request(PBBaseMessage.Action.CrossArenaSwitchScene, () => Client.Send(new GUIMsg("BuildingFeatureMsg")), reply =>
+            {
+                PBCrossArenaSwitchSceneMessage.PBResponse response = reply.crossArenaSwitchScene.response;
+                response.opps.Add(new PBViewCrossArenaOpponent { userSimple = new PBViewUserSimple { userId = 2002, userName = "Faraway", rank = 4 } });
+                response.opps.Add(new PBViewCrossArenaOpponent { userSimple = new PBViewUserSimple { userId = 1001, userName = "Player", isSelf = true } });
+                response.crossArenaInfo = new PBViewCrossArenaInfo { crossChatServer = Client.Server.Url, leftFightCount = 5 };
+            });
+            try
+            {
+                Assert.NotNull(change.crossArenaSwitchScene);
+                Client.RunUntil(() => Frames.IsActive((int)GameFrameID.MulServerPvpFrame) && !Frames.IsActive((int)GameFrameID.FadingFrame));
+                var battles = Data<DataSysBattleList>(DataSysID.DS_BATTLELIST);
+                Assert.False(battles.crossArenaOpps[2002].Self);
+                Assert.True(battles.crossArenaOpps[1001].Self);
+                Assert.Equal(5, App.Game.DataSysMgr.DataSysUser.ViewUser.crossArenaInfo.leftFightCount);
+                Assert.False(Frames.IsActive((int)GameFrameID.MainUIFrame));
+
+                Tap(View + "Back");
+                Client.RunUntil(() => !Frames.IsActive((int)GameFrameID.MulServerPvpFrame) && !Frames.IsActive((int)GameFrameID.FadingFrame));
+                Assert.True(Frames.IsActive((int)GameFrameID.MainUIFrame));
+            }
+            finally
+            {
+                Frames.DeActive((int)GameFrameID.MulServerPvpFrame, false);
+                App.Game.DataSysMgr.DataSysUser.ViewUser.crusade = before;
+            }
+        }
+
+        [Fact]
+        public void CrossServerChallengeShowsTheOpponentsThreeTeamsAndGoesToTheHeroPrepare()
+        {
+            const string View = "CrossArenaHerosUI(Clone)/";
+            var opponent = new PBViewCrossArenaOpponent { userSimple = new PBViewUserSimple { userId = 2002, userName = "Faraway", level = 6, rank = 4 } };
+            for (int team = 0; team < 3; team++)
+            {
+                opponent.heros.Add(new PBViewUserHerosSimple());
+                for (int i = 0; i <= team; i++) opponent.heros[team].heros.Add(new PBViewHeroSimple { gid = 20000001, star = 1 });
+            }
+            BattleListFrame.viewMulServerPvpHeros = true;
+            try
+            {
+                // An opponent's challenge button in the cross-server arena's list.
+                Client.Send(new PvpWithOtherMsg("PvpWithOtherMsg") { Item = new BattleItemInfo { opp = opponent } });
+                Client.RunFrames(2);
+                Assert.Equal(new[] { "LV 7", "Faraway" }, new[] { Shown(View + "Lv"), Shown(View + "Name") });
+                // Team i fills slots 5i on: one, two and three heroes.
+                string icon = App.Game.ConfigureMgr.GetWarriorConf(20000001).icon;
+                Assert.Equal(new[] { 0, 5, 6, 10, 11, 12 }, Enumerable.Range(0, 15).Where(i => GameObject.Find("/" + View + "Heroes/Hero" + i + "/Icon") != null));
+                Assert.Equal(icon, GameObject.Find("/" + View + "Heroes/Hero12/Icon").GetComponent<UISprite>().spriteName);
+
+                Tap(View + "Fight");
+                Assert.True(Frames.IsActive((int)GameFrameID.FightHeroPrepare));
+                Assert.True(FightHeroPrepareFrame.viewMulServerPvpHeros);
+            }
+            finally
+            {
+                Frames.DeActive((int)GameFrameID.FightHeroPrepare, false);
+                Frames.DeActive((int)GameFrameID.CrossArenaHerosFrame, false);
+                BattleListFrame.viewMulServerPvpHeros = false;
+                FightHeroPrepareFrame.viewMulServerPvpHeros = false;
+            }
+        }
     }
 }
