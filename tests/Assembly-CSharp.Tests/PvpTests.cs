@@ -527,6 +527,7 @@ namespace AssemblyCSharp.Tests
                 opponent.heros.Add(new PBViewCrusade.PBHero { gid = 20000001, hpRate = 1 });
                 crusade.opponents.Add(opponent);
             }
+            crusade.historyOpponents.Add(new PBViewCrusade.PBOpponent { index = 1, nickname = "Beaten", level = 4, heros = { new PBViewCrusade.PBHero { gid = 20000001, dead = true } } });
             crusade.historyRewards.Add(new PBViewCrusade.PBHistoryReward { rewards = { new PBViewReward { type = 98000001, count = 100 } } });
             App.Game.DataSysMgr.DataSysUser.ViewUser.crusade = crusade;
             return crusade;
@@ -571,6 +572,12 @@ namespace AssemblyCSharp.Tests
                 Assert.Equal(stage.position, soldier.transform.position);
                 string model = App.Game.ConfigureMgr.GetWarriorConf(21000001).model + ".prefab(Clone)";
                 Assert.Equal(stage.position, Assert.Single(field.GetComponentsInChildren<Transform>(), t => t.name == model).position);
+
+                // The first stage's opponent, beaten.
+                TapField("CrusadeLevelModels/airshipbase_0");
+                Assert.Equal(new[] { "Beaten", "Lv.5", "2/12" }, new[] { "Name", "Level", "Wave" }.Select(l => Shown("AirWarGoFightUI(Clone)/" + l)));
+                Assert.True(Assert.Single(Rows("AirWarGoFightUI(Clone)/Heroes")).Find("Mask").gameObject.activeSelf);
+                Tap("AirWarGoFightUI(Clone)/Close");
 
                 // The history of the stages' rewards.
                 Tap(View + "BottomLeft/Reward");
