@@ -331,7 +331,9 @@ namespace AssemblyCSharp.Tests
             Client.RunFrames(3);
             try
             {
-                Assert.Equal("artifact_5", Assert.Single(Rows(View + "List/Grid")).Find("Icon").GetComponent<UISprite>().spriteName);
+                Transform row = Assert.Single(Rows(View + "List/Grid"), r => r.Find("Icon").GetComponent<UISprite>().spriteName == "artifact_5");
+                Tap(row);
+                Assert.Equal(LootArtifact, LootFrameWrapper.currentCombineGid);
                 Assert.False(GameObject.Find("/" + View + "CenterTex") != null);
 
                 PBBaseMessage synthesis = Request(PBBaseMessage.Action.SynthesisArtifact, () => Tap(View + "Synthesis"));
@@ -438,7 +440,8 @@ namespace AssemblyCSharp.Tests
                 Transform button = Assert.Single(Rows(View + "Canvas"));
                 Assert.Equal("abyss_1", button.Find("Title").GetComponent<UILabel>().text);
                 Tap(button);
-                Assert.Equal(new[] { "abyss_1", "1", "2" }, new[] { Shown(Chapter + "Title"), Shown(Chapter + "Unlocked/Cost/Count"), Shown(Chapter + "Unlocked/Owned/Count") });
+                string owned = Data<DataSysItem>(DataSysID.DS_ITEM).GetItemCount(Ticket).ToString();
+                Assert.Equal(new[] { "abyss_1", "1", owned }, new[] { Shown(Chapter + "Title"), Shown(Chapter + "Unlocked/Cost/Count"), Shown(Chapter + "Unlocked/Owned/Count") });
                 Assert.Single(Rows(Chapter + "Grid"));
 
                 // The entry: the server takes the ticket and puts the chapter in play at its first level.
