@@ -730,5 +730,35 @@ namespace AssemblyCSharp.Tests
                 FightHeroPrepareFrame.viewMulServerPvpHeros = false;
             }
         }
+
+        [Fact]
+        public void CrusadeStageTapFliesTheAirboatThereAndItsChallengeOpensTheHeroPrepare()
+        {
+            const string View = "AirWarChallengeUI(Clone)/";
+            PBViewCrusade before = App.Game.DataSysMgr.DataSysUser.ViewUser.crusade;
+            Crusade();
+            EnterCrusade();
+            try
+            {
+                // The current stage (the second): the airboat flies there, then its challenge opens.
+                TapField("CrusadeLevelModels/airshipbase_2");
+                Client.RunUntil(() => Frames.IsActive((int)GameFrameID.CrusadeChallengeFrame));
+                Transform stage = GameObject.Find("/ROOT/root/CrusadeField/CrusadeLevelModels/airshipbase_2").transform;
+                Assert.Equal(stage.position.x, GameObject.Find("/ROOT/root/CrusadeField/AirboatAnchor").transform.position.x);
+                Assert.Equal(new[] { "Rival1", "Rival2", "Rival3" }, new[] { 1, 2, 3 }.Select(i => Shown(View + "Players/Player" + i + "/Name")));
+                Assert.Equal("Lv.3", Shown(View + "Players/Player2/Level"));
+
+                // The second opponent's fight button: the heroes are picked first.
+                Tap(View + "Players/Player2/Fight");
+                Assert.True(Frames.IsActive((int)GameFrameID.FightHeroPrepare));
+            }
+            finally
+            {
+                Frames.DeActive((int)GameFrameID.FightHeroPrepare, false);
+                Frames.DeActive((int)GameFrameID.CrusadeChallengeFrame, false);
+                LeaveCrusade();
+                App.Game.DataSysMgr.DataSysUser.ViewUser.crusade = before;
+            }
+        }
     }
 }
