@@ -760,5 +760,31 @@ namespace AssemblyCSharp.Tests
                 App.Game.DataSysMgr.DataSysUser.ViewUser.crusade = before;
             }
         }
+
+        [Fact]
+        public void CrusadeNotStartedStartsFromAStageWithTheFriendsHeroesToTakeAlong()
+        {
+            PBViewCrusade before = App.Game.DataSysMgr.DataSysUser.ViewUser.crusade;
+            Crusade().currentStage = 0;
+            EnterCrusade();
+            try
+            {
+                // Before the run, the troops are the player's whole army.
+                Assert.Equal(App.Game.DataSysMgr.DataSysUser.ViewUser.army.soldiers.Sum(s => s.count).ToString(), Shown("AirWarUI(Clone)/BottomLeft/Warriors"));
+                Assert.Null(GameObject.Find("/AirWarUI(Clone)/TopLeft/WaveInfo"));
+                // Any stage starts the run: the friends whose heroes may come along.
+                PBBaseMessage friends = Request(PBBaseMessage.Action.CrusadeFriend, () => TapField("CrusadeLevelModels/airshipbase_0"),
+                    reply => reply.crusadeFriend.response.heros.Add(new PBCrusadeFriendMessage.FriendHero { user = new PBViewUserSimple { id = 1002, name = "Ally" } }));
+                Assert.NotNull(friends.crusadeFriend);
+                Assert.Equal("Ally", Data<DataSysFriends>(DataSysID.DS_FRIENDS).CrusadeList[1002].user.name);
+                Assert.True(Frames.IsActive((int)GameFrameID.FriendToWarFrame));
+            }
+            finally
+            {
+                Frames.DeActive((int)GameFrameID.FriendToWarFrame, false);
+                LeaveCrusade();
+                App.Game.DataSysMgr.DataSysUser.ViewUser.crusade = before;
+            }
+        }
     }
 }
