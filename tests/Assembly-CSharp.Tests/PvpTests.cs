@@ -425,6 +425,8 @@ namespace AssemblyCSharp.Tests
             PlayerInput.Tap("AbyssUI(Clone)/Close");
             if (Frames.IsActive((int)GameFrameID.AbyssFrame)) PlayerInput.Tap("AbyssUI(Clone)/Close");
             Client.RunUntil(() => !Frames.IsActive((int)GameFrameID.AbyssFrame) && !Frames.IsActive((int)GameFrameID.FadingFrame));
+            // The next tap on the city leaves the command post's selection.
+            ((BuildingMenuSelectFrame)Frames.GetFrame((int)GameFrameID.BuildingMenuSelectFrame)).CancelCrusadeSelectIfNeeded();
         }
 
         [Fact]
@@ -520,6 +522,9 @@ namespace AssemblyCSharp.Tests
             Configure(conf =>
             {
                 if (!conf.crusadeBonuses.Any(b => b.gid == 36000001)) conf.crusadeBonuses.Add(new PBCrusadeBonus { gid = 36000001, icon = "buff_1", descriptionId = "buff_desc_1", lastTime = 3 });
+                // The player's VIP level's runs (another test may have raised the level).
+                int vip = (int)App.Game.DataSysMgr.DataSysUser.ViewUser.vip.vipLevel;
+                if (!conf.vipConf.Any(v => v.vipLevel == vip)) conf.vipConf.Add(new PBVipConf { vipLevel = vip });
             });
             var crusade = new PBViewCrusade { currentStage = 2, finalStage = 12 };
             crusade.soldiers.AddRange(new[] { 21000001, 30, 21000099, 10 });
@@ -553,6 +558,7 @@ namespace AssemblyCSharp.Tests
             if (!Frames.IsActive((int)GameFrameID.CrusadeFrame)) return;
             PlayerInput.Tap("AirWarUI(Clone)/Quit");
             Client.RunUntil(() => !Frames.IsActive((int)GameFrameID.CrusadeFrame) && !Frames.IsActive((int)GameFrameID.FadingFrame));
+            ((BuildingMenuSelectFrame)Frames.GetFrame((int)GameFrameID.BuildingMenuSelectFrame)).CancelCrusadeSelectIfNeeded();
         }
 
         [Fact]
@@ -692,6 +698,7 @@ namespace AssemblyCSharp.Tests
             finally
             {
                 Frames.DeActive((int)GameFrameID.MulServerPvpFrame, false);
+                menu.CancelCrossArenaSelectIfNeeded();
                 App.Game.DataSysMgr.DataSysUser.ViewUser.crusade = before;
             }
         }
