@@ -793,5 +793,60 @@ namespace AssemblyCSharp.Tests
                 App.Game.DataSysMgr.DataSysUser.ViewUser.crusade = before;
             }
         }
+
+        // Arena
+
+        static PBViewPVPOpponent Opponent(long id, string name, int rank)
+        {
+            var opponent = new PBViewPVPOpponent { userSimple = new PBViewUserSimple { id = id, name = name }, pvpRank = new PBViewPVPRankItem { id = id, rank = rank, score = 1000 - rank }, heros = new PBViewUserHerosSimple() };
+            opponent.heros.heros.Add(new PBViewHeroSimple { gid = 20000001 });
+            return opponent;
+        }
+
+        [Fact]
+        public void ArenaListsItsOpponentsAndRanksAndSweepsOneRankedBelowThePlayer()
+        {
+            const string View = "BattleListUI(Clone)/";
+            long me = App.Game.DataSysMgr.DataSysUser.ViewUser.userInfo.id;
+            // The castle's arena button.
+            Select(1);
+            Client.Send(new GUIMsg("BuildingFeatureMsg"));
+            try
+            {
+                // The list's refresh: above the player (rank 11), the player, and below (rank 21).
+                PBBaseMessage find = Request(PBBaseMessage.Action.FindPVPOpponent, () => Tap(View + "Refresh"), reply =>
+                {
+                    reply.findPVPOpponent.response.opps.Add(Opponent(1002, "Higher", 5));
+                    reply.findPVPOpponent.response.opps.Add(Opponent(me, "Player", 10));
+                    reply.findPVPOpponent.response.opps.Add(Opponent(1003, "Lower", 20));
+                });
+                Assert.NotNull(find.findPVPOpponent);
+                List<Transform> rows = Rows(View + "Panel/Contents/PvpBoard/Grid");
+                Assert.Equal(new[] { "6", "11", "21" }, rows.Select(r => r.Find("No").GetComponent<UILabel>().text));
+                Assert.Equal(new[] { true, false, false }, rows.Select(r => r.Find("Battle").gameObject.activeSelf));
+                Assert.Equal(new[] { false, false, true }, rows.Select(r => r.Find("Sweep").gameObject.activeSelf));
+
+                // The ranks' tab.
+                PBBaseMessage rank = Request(PBBaseMessage.Action.GetPVPTopRank, () => Tap(View + "Tabs/Top"),
+                    reply => reply.getPVPTopRank.response.topRankItems.Add(new PBViewPVPRankItem { id = 1004, name = "Best", rank = 0 }));
+                Assert.Equal(0, rank.getPVPTopRank.request.rankType);
+                Assert.Equal("Best", Assert.Single(Rows(View + "Panel/Contents/TopBoard/Grid")).Find("Name").GetComponent<UILabel>().text);
+
+                // Back to the opponents: the lower one is swept.
+                Tap(View + "Tabs/Pvp");
+                PBBaseMessage sweep = Request(PBBaseMessage.Action.ArenaPVPFight, () => Tap(Rows(View + "Panel/Contents/PvpBoard/Grid")[2].Find("Sweep")),
+                    reply => reply.arenaPVPFight.response.reward.Add(new PBViewReward { type = 98000001, count = 40 }));
+                Assert.Equal(1003, sweep.arenaPVPFight.request.oppId);
+                Assert.True(sweep.arenaPVPFight.request.sweep);
+                var reward = (ReceiveRewardFrame)Frames.GetFrame((int)GameFrameID.ReceiveRewardFrame);
+                Assert.True(reward.IsActive);
+                Assert.Equal(40, Assert.Single(reward.Rewards).count);
+            }
+            finally
+            {
+                Frames.DeActive((int)GameFrameID.ReceiveRewardFrame, false);
+                Frames.DeActive((int)GameFrameID.BattleListFrame, false);
+            }
+        }
     }
 }
