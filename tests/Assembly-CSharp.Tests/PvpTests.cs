@@ -381,26 +381,7 @@ namespace AssemblyCSharp.Tests
 
         // Abyss
 
-        const int AbyssChapter = 83000001, AbyssLevel = 84000001, Ticket = 50000003;
-
-        /// <summary>An abyss chapter of three levels, entered for one ticket (the player's stamina item).</summary>
-        static void AbyssConfs()
-        {
-            Configure(conf =>
-            {
-                conf.abyssInstanceBaseConf.RemoveAll(c => c.instanceId == AbyssChapter);
-                conf.abyssInstanceBaseConf.Add(new PBAbyssInstanceBaseConf { instanceId = AbyssChapter, nameId = "abyss_1", heroChangeCount = 3, openCost = new PBConfReward { type = Ticket, count = 1 } });
-                conf.abyssInstanceConf.RemoveAll(c => c.instanceId == AbyssChapter);
-                for (int i = 0; i < 3; i++)
-                {
-                    var level = new PBAbyssInstanceConf { instanceId = AbyssChapter, levelId = AbyssLevel + i, nameId = "abyss_level", descId = "abyss_desc", gold = 100 * (i + 1),
-                        type = (int)PBAbyssInstanceConf.PBAbyssInstanceType.NORMAL, scene = "zc05" };
-                    level.drops.Add(Ticket);
-                    level.opponentInfo.AddRange(new[] { 20000001, 1, 0, 0 });
-                    conf.abyssInstanceConf.Add(level);
-                }
-            });
-        }
+        const int AbyssChapter = 83000002, AbyssLevel = 84000001, Ticket = 50000003;
 
         /// <summary>
         /// Into the abyss field, as the command post's abyss button does (the post found by the
@@ -433,17 +414,16 @@ namespace AssemblyCSharp.Tests
         public void AbyssEntryPaysItsTicketAndShowsTheChaptersLevels()
         {
             const string View = "AbyssUI(Clone)/", Chapter = "AbyssChapterUI(Clone)/";
-            AbyssConfs();
             var abyss = Data<DataSysAbyss>(DataSysID.DS_ABYSS);
             EnterAbyss();
             try
             {
                 // The chapter map: one chapter, not entered yet.
                 Transform button = Assert.Single(Rows(View + "Canvas"));
-                Assert.Equal("abyss_1", button.Find("Title").GetComponent<UILabel>().text);
+                Assert.Equal("abyss_2", button.Find("Title").GetComponent<UILabel>().text);
                 Tap(button);
                 string owned = Data<DataSysItem>(DataSysID.DS_ITEM).GetItemCount(Ticket).ToString();
-                Assert.Equal(new[] { "abyss_1", "1", owned }, new[] { Shown(Chapter + "Title"), Shown(Chapter + "Unlocked/Cost/Count"), Shown(Chapter + "Unlocked/Owned/Count") });
+                Assert.Equal(new[] { "abyss_2", "1", owned }, new[] { Shown(Chapter + "Title"), Shown(Chapter + "Unlocked/Cost/Count"), Shown(Chapter + "Unlocked/Owned/Count") });
                 Assert.Single(Rows(Chapter + "Grid"));
 
                 // The entry: the server takes the ticket and puts the chapter in play at its first level.
@@ -456,14 +436,14 @@ namespace AssemblyCSharp.Tests
                 Assert.Equal(AbyssChapter, enter.abyssInstanceEnter.request.instanceId);
                 Assert.Equal(AbyssLevel, abyss.GetCurrentLevelID(AbyssChapter));
                 Assert.False(Frames.IsActive((int)GameFrameID.AbyssChapterFrame));
-                Assert.Equal("abyss_1", Shown(View + "Title"));
+                Assert.Equal("abyss_2", Shown(View + "Title"));
                 List<Transform> levels = Rows(View + "Canvas").Where(c => c.name.StartsWith("LevelBtn")).ToList();
                 Assert.Equal(new[] { "1", "2", "3" }, levels.Select(l => l.Find("NonBoss/Index").GetComponent<UILabel>().text));
                 Assert.True(levels[0].Find("Current").gameObject.activeSelf);
 
                 // The current level's information.
                 Tap(levels[0]);
-                Assert.Equal(new[] { "abyss_1 - 1", "100", "--:--" }, new[] { Shown("AbyssLevelUI(Clone)/Panel/Title"), Shown("AbyssLevelUI(Clone)/Panel/Gold"), Shown("AbyssLevelUI(Clone)/Panel/PersonalRecordTime") });
+                Assert.Equal(new[] { "abyss_2 - 1", "100", "--:--" }, new[] { Shown("AbyssLevelUI(Clone)/Panel/Title"), Shown("AbyssLevelUI(Clone)/Panel/Gold"), Shown("AbyssLevelUI(Clone)/Panel/PersonalRecordTime") });
                 Assert.Single(Rows("AbyssLevelUI(Clone)/Panel/Opponents"));
             }
             finally
@@ -478,7 +458,6 @@ namespace AssemblyCSharp.Tests
         public void AbyssSweepOfAChapterPassedWithFullStarsShowsTheSweptLevelsRewards()
         {
             const string View = "AbyssUI(Clone)/";
-            AbyssConfs();
             Configure(conf => conf.globalConf.sweepItemId = Ticket);
             // A chapter in play at its first level, each level passed before with three stars.
             var abyss = Data<DataSysAbyss>(DataSysID.DS_ABYSS);
