@@ -28,9 +28,9 @@ namespace AssemblyCSharp.Tests
     public class AdventureTests
     {
         const int Level = 89000001, Soldier = 21000001;
-        const string BattleView = "BattleMainUI(Clone)/", ResultView = "BattleResultUI(Clone)/", PrepareView = "FightHeroPrepareUI(Clone)/";
+        internal const string BattleView = "BattleMainUI(Clone)/", ResultView = "BattleResultUI(Clone)/", PrepareView = "FightHeroPrepareUI(Clone)/";
 
-        static GameClient Client
+        internal static GameClient Client
         {
             get { return GameClient.Shared; }
         }
@@ -39,12 +39,12 @@ namespace AssemblyCSharp.Tests
         /// Sends as the job's button does, with the server's reply given by reply, and returns the
         /// request once the client handled the reply.
         /// </summary>
-        static PBBaseMessage Exchange(PBBaseMessage.Action action, Action send, Action<PBBaseMessage> reply)
+        internal static PBBaseMessage Exchange(PBBaseMessage.Action action, Action send, Action<PBBaseMessage> reply)
         {
             return Exchange(action, send, (request, answer) => reply(answer));
         }
 
-        static PBBaseMessage Exchange(PBBaseMessage.Action action, Action send, Action<PBBaseMessage, PBBaseMessage> reply)
+        internal static PBBaseMessage Exchange(PBBaseMessage.Action action, Action send, Action<PBBaseMessage, PBBaseMessage> reply)
         {
             GameClient client = Client;
             int mark = client.ReceivedCount;
@@ -68,7 +68,7 @@ namespace AssemblyCSharp.Tests
         /// fly-in's additive load and a LoadLevel of a scene the project does not hold destroy
         /// nothing); the battle's end destroys it with the scene's controller.
         /// </summary>
-        static GameObject BattleScene()
+        internal static GameObject BattleScene()
         {
             GameObject scene = new GameObject("scene") { tag = "sceneroot" };
             new GameObject("ROOT").transform.parent = scene.transform;
@@ -83,7 +83,7 @@ namespace AssemblyCSharp.Tests
         /// the seed): the player's heroes where a layout puts them (hero id, gid, column, row; none
         /// in a prepare, where the player places them) against a soldier of the game's.
         /// </summary>
-        static PlaybackData Playback(IList<long> layout = null)
+        internal static PlaybackData Playback(IList<long> layout = null)
         {
             DataSysWarrior warriors = Data<DataSysWarrior>(DataSysID.DS_WARRIOR);
             ArmyInfo left = new ArmyInfo();
@@ -103,7 +103,7 @@ namespace AssemblyCSharp.Tests
         /// The heroes the player takes along, in the hero prepare frame: those he took the last
         /// time, else the first of its list (a tap on it).
         /// </summary>
-        static void ChooseHero()
+        internal static void ChooseHero()
         {
             Assert.True(App.Game.GUIFrameMgr.IsActive((int)GameFrameID.FightHeroPrepare));
             Client.RunFrames(2);
@@ -113,7 +113,7 @@ namespace AssemblyCSharp.Tests
         }
 
         /// <summary>The heroes a layout places (hero id, gid, column, row each), checked to be carried ones.</summary>
-        static List<long> Placed(List<long> layout)
+        internal static List<long> Placed(List<long> layout)
         {
             var placed = new List<long>();
             for (int i = 0; i < layout.Count; i += 4) placed.Add(layout[i]);
@@ -145,7 +145,7 @@ namespace AssemblyCSharp.Tests
         /// frame's auto formation places the carried heroes, its fight button starts the fight,
         /// which the battle engine plays to its end; the result frame opens with the result.
         /// </summary>
-        static void FightOnTheField()
+        internal static void FightOnTheField()
         {
             Client.RunUntil(() => App.Game.GameStateMgr.ActiveState is Battle3DState && Battle3DState.AllResReady);
             // The camera has turned to the player's side, where the fight button shows.
@@ -155,19 +155,19 @@ namespace AssemblyCSharp.Tests
         }
 
         /// <summary>The battle frame's quit: back to the city, built again.</summary>
-        static void LeaveBattle()
+        internal static void LeaveBattle()
         {
             Client.Send(new GUIMsg("BattleQuit"));
             Client.RunUntil(() => App.Game.GameStateMgr.ActiveState is BuildingState);
             Client.RunFrames(2);
         }
 
-        static string Label(string path)
+        internal static string Label(string path)
         {
             return GameObject.Find("/" + path).GetComponent<UILabel>().text;
         }
 
-        static void Summary(Action<PBBattleSummaryMessage> set, bool leftWin)
+        internal static void Summary(Action<PBBattleSummaryMessage> set, bool leftWin)
         {
             // The dead as (type, count) pairs.
             PBBattleSummaryMessage summary = new PBBattleSummaryMessage { leftWin = leftWin };
@@ -349,41 +349,7 @@ namespace AssemblyCSharp.Tests
 
         // Elite adventure
 
-        // Abyss
-
-        [Fact]
-        public void AbyssChestListsItsRewardsAndShowsWhatWasFetched()
-        {
-            Assert.NotNull(Client);
-            const int Instance = 83000001;
-            var baseConf = new config.PBAbyssInstanceBaseConf { instanceId = Instance, nameId = "abyss_1" };
-            baseConf.firstReward.Add(new config.PBConfReward { type = 98000001, count = 500 });
-            baseConf.firstReward.Add(new config.PBConfReward { type = 98000002, count = 20 });
-            AbyssInstanceConfig config = new AbyssInstanceConfig(baseConf);
-            var abyss = (DataSysAbyss)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ABYSS);
-            abyss.AddAbyssInstances(new List<PBViewUserAbyssInstance> { new PBViewUserAbyssInstance { instanceId = Instance, firstReward = (int)RewardStatus.Available } });
-            GUIFrame rewardFrame = App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.ReceiveRewardFrame)
-                ?? App.Game.GUIFrameMgr.GUIFrameBuilder.BuildGuiFrame<ReceiveRewardFrame>((int)GameFrameID.ReceiveRewardFrame);
-
-            // As the abyss frame's first chest button does.
-            AbyssChestFrame.ShowFrame(true, config);
-            Client.RunFrames(2);
-            AbyssChestFrameWrapper chest = AbyssChestFrame.Instance.Root.GetComponent<AbyssChestFrameWrapper>();
-            Assert.Equal(2, chest.BaseType.Grid.transform.childCount);
-            Assert.Contains("x500", chest.BaseType.DescLabel.text);
-
-            PBBaseMessage fetch = Exchange(PBBaseMessage.Action.abyssInstanceGetReward, chest.OnFetchBtn,
-                reply => reply.abyssInstanceGetReward.response.reward.Add(new PBViewReward { type = 98000001, count = 500 }));
-
-            Assert.Equal(Instance, fetch.abyssInstanceGetReward.request.instanceId);
-            Assert.Equal(0, fetch.abyssInstanceGetReward.request.type);
-            Assert.True(rewardFrame.IsActive);
-            Assert.Equal(500, Assert.Single(((ReceiveRewardFrame)rewardFrame).Rewards).count);
-            App.Game.GUIFrameMgr.DeActive(rewardFrame.ID, false);
-            App.Game.GUIFrameMgr.DeActive(AbyssChestFrame.Instance.ID, false);
-        }
-
-        static T Data<T>(int id) where T : class
+        internal static T Data<T>(int id) where T : class
         {
             return App.Game.DataSysMgr.GetDataSys(id) as T;
         }
@@ -530,492 +496,6 @@ namespace AssemblyCSharp.Tests
                 App.Game.LogicSceneMgr.DestroyLogicObj(hero.Guid);
                 Client.RunFrames(2);
             }
-        }
-
-        // Abyss
-
-        [Fact]
-        public void AbyssEnterSweepAndRecordGoToTheServerAndBack()
-        {
-            Assert.NotNull(Client);
-            const int Instance = 83000002, LevelId = 84000001;
-            var abyss = Data<DataSysAbyss>(DataSysID.DS_ABYSS);
-            // Entering: the instance as the server then holds it comes back in the player's data.
-            PBBaseMessage enter = Exchange(PBBaseMessage.Action.abyssInstanceEnter, () => HttpAbyssSender.SendEnterRequest(Instance, null),
-                reply =>
-                {
-                    var city = new PBViewUser { hasAbyssInstance = true };
-                    city.abyssInstance.Add(new PBViewUserAbyssInstance { instanceId = Instance, levelId = LevelId, status = 1 });
-                    reply.abyssInstanceEnter.commonResponse.city = city;
-                });
-            Assert.Equal(Instance, enter.abyssInstanceEnter.request.instanceId);
-            Assert.Equal(LevelId, abyss.GetCurrentLevelID(Instance));
-
-            PlaybackData enemy = Playback();
-            // The sweep and the record's replay go to their callers.
-            PBBaseMessage swept = null, record = null;
-            PBBaseMessage sweep = Exchange(PBBaseMessage.Action.abyssInstanceFight, () => HttpAbyssSender.SendSweepRequest(Instance, (req, resp) => swept = resp),
-                reply => reply.abyssInstanceFight.response.extraReward.Add(new PBViewReward { type = 98000001, count = 5 }));
-            Exchange(PBBaseMessage.Action.abyssInstanceRankPlayback, () => HttpAbyssSender.SendAbyssInstanceRankPlaybackMessage(Instance, LevelId, 7, 0, (req, resp) => record = resp),
-                reply => reply.abyssInstanceRankPlayback.response.playback = enemy);
-            Assert.True(sweep.abyssInstanceFight.request.isSweep);
-            Assert.Equal(5, Assert.Single(swept.abyssInstanceFight.response.extraReward).count);
-            Assert.Equal(enemy.randomSeed, record.abyssInstanceRankPlayback.response.playback.randomSeed);
-        }
-
-        [Fact]
-        public void AbyssPrepareEntersTheAbyssBattleWithTheReplysArmyAndReportsItsFight()
-        {
-            Assert.NotNull(Client);
-            const int Instance = 83000002, LevelId = 84000001;
-            PlaybackData enemy = Playback();
-            AbyssInstanceLevelConfig config = App.Game.ConfigureMgr.AbyssInstanceConfigMgr.GetInstanceLevelConfig(LevelId);
-            var instance = new PBViewUserAbyssInstance { instanceId = Instance, levelId = LevelId, status = 1 };
-            BattleScene();
-            // As the abyss level frame's fight does (that frame has no view here): the hero
-            // prepare for the instance, whose fight button sends the prepare request.
-            Data<DataSysAbyss>(DataSysID.DS_ABYSS).BuildAbysHeroData(instance);
-            FightHeroPrepareFrame.Instance.OpenFightHeroPrepare(() =>
-            {
-                Battle3DState.CurrAbyssConfig = config;
-                HttpAbyssSender.SendPrepareRequest(LevelId);
-            }, FightHeroPrepareFrame.EPrepareType.eAbyss, instance);
-            ChooseHero();
-            PBBaseMessage prepare = Exchange(PBBaseMessage.Action.abyssInstancePrepare, () => PlayerInput.Tap(PrepareView + "FightButton"),
-                reply => reply.abyssInstancePrepare.response.playback = enemy);
-            Assert.Equal(LevelId, prepare.abyssInstancePrepare.request.levelId);
-
-            // The reply switches to the abyss's battle scene, whose state enters whole. The fight
-            // button locks the heroes placed, then the fight is played and reported.
-            int mark = Client.ReceivedCount;
-            Client.Server.Answering = (request, reply) =>
-            {
-                if (request.action != PBBaseMessage.Action.abyssInstanceFight || request.abyssInstanceFight.request.playback == null) return;
-                Summary(s => reply.abyssInstanceFight.response.summary = s, true);
-                reply.abyssInstanceFight.response.star = 2;
-            };
-            try
-            {
-                FightOnTheField();
-                Client.RunUntil(() => Client.Requests(PBBaseMessage.Action.abyssInstanceFight, mark).Count == 2 && App.HttpManager.State == LittleEmpire2.Base.Network.Http.HttpManagerBase.SendingState.Idle);
-            }
-            finally
-            {
-                Client.Server.Answering = null;
-            }
-            Assert.Contains("Switching: load scene zc05", Client.Log);
-            Assert.Equal(EBattle3DType.eAbyss, Battle3DState.CurrentBattleType);
-            Assert.Equal(enemy.randomSeed, Assert.Single(((Battle3DState)App.Game.GameStateMgr.ActiveState).GetPlayback()).randomSeed);
-            List<PBBaseMessage> sent = Client.Requests(PBBaseMessage.Action.abyssInstanceFight, mark);
-            Placed(sent[0].abyssInstanceFight.request.heroLayoutData);
-            Assert.Equal(Instance, sent[1].abyssInstanceFight.request.instanceId);
-            Assert.Equal(enemy.rightArmyData, sent[1].abyssInstanceFight.request.playback.rightArmyData);
-            Client.RunUntil(() => App.Game.GUIFrameMgr.IsActive((int)GameFrameID.BattleResultFrame));
-            Assert.Equal(2, BattleResultFrame.starNum);
-
-            // Leaving goes back to the abyss's field in the city; its frame's back button leaves it.
-            LeaveBattle();
-            BuildingState city = (BuildingState)App.Game.GameStateMgr.ActiveState;
-            Assert.True(AbyssField.ActiveField.IsInAbyss);
-            city.PopFromAbyssField();
-            Assert.False(AbyssField.ActiveField.IsInAbyss);
-        }
-
-        // Crusade
-
-        [Fact]
-        public void CrusadeOpponentFightFliesToTheAirboatAndKeepsTheBonusAndRevivedHero()
-        {
-            Assert.NotNull(Client);
-            var user = Data<DataSysUser>(DataSysID.DS_USER);
-            PBViewCrusade before = user.ViewUser.crusade;
-            PlaybackData enemy = Playback();
-            BattleScene();
-            // The airboat's anchor on the city's crusade field, a scene object.
-            Transform field = GameObject.Find("ROOT/root/CrusadeField").transform;
-            GameObject anchor = field.Find("AirboatAnchor") != null ? field.Find("AirboatAnchor").gameObject : new GameObject("AirboatAnchor");
-            anchor.transform.parent = field;
-            // The opponent the challenge frame holds (its view is not here).
-            CrusadeChallengeFrame.Instance.opponent = new PBViewCrusade.PBOpponent { index = 2, nickname = "Guard" };
-            App.Game.GUIFrameMgr.Active((int)GameFrameID.CrusadeSuggestFriendFrame);
-            // The crusade as the player has it, entered.
-            user.ViewUser.crusade = new PBViewCrusade();
-            try
-            {
-                // As the challenge frame's fight does (that frame has no view here): the hero
-                // prepare for the crusade, whose fight button chooses the opponent; the reply holds
-                // the crusade as the player now has it.
-                FightHeroPrepareFrame.Instance.OpenFightHeroPrepare(() => HttpCrusadeSender.SendPBCrusadeChooseOpponentMessage(2), FightHeroPrepareFrame.EPrepareType.eCrusade);
-                ChooseHero();
-                PBBaseMessage choose = Exchange(PBBaseMessage.Action.CrusadeChooseOpponent, () => PlayerInput.Tap(PrepareView + "FightButton"),
-                    reply =>
-                    {
-                        reply.crusadeChooseOpponent.response.playback = enemy;
-                        reply.crusadeChooseOpponent.commonResponse.city = new PBViewUser { crusade = new PBViewCrusade() };
-                    });
-                Assert.Equal(2, choose.crusadeChooseOpponent.request.id);
-                Assert.False(App.Game.GUIFrameMgr.IsActive((int)GameFrameID.CrusadeSuggestFriendFrame));
-
-                // The city's camera flies to the airboat, into the crusade's battle; its fight is
-                // reported by Battle3DState.OnFinish.
-                PBBaseMessage fight = Exchange(PBBaseMessage.Action.CrusadeFight, FightOnTheField,
-                    reply =>
-                    {
-                        Summary(s => reply.crusadeFight.response.summary = s, true);
-                        reply.crusadeFight.response.bonus = 5;
-                        reply.crusadeFight.response.reviveHeros.Add(20000001);
-                    });
-                Assert.Equal(EBattle3DType.eCrusade, Battle3DState.CurrentBattleType);
-                PBCrusadeFightMessage.PBRequest sent = fight.crusadeFight.request;
-                Assert.Equal(2, sent.id);
-                Assert.Equal(PBCrusadeFightMessage.PBResultType.WIN, sent.type);
-                Assert.Equal(enemy.rightArmyData, sent.playback.rightArmyData);
-                Placed(sent.heroLayoutData);
-                Assert.True(Battle3DState.BattleResultMessageBack);
-                Assert.Equal(new List<int> { 5 }, CrusadeFrame.lastWinBuffs);
-                Assert.Equal(20000001, CrusadeResultFrame.ReBoneHeroId);
-                LeaveBattle();
-            }
-            finally
-            {
-                user.ViewUser.crusade = before;
-            }
-        }
-
-        [Fact]
-        public void CrusadeWithAFriendListsTheFriendsHeroesInTheFriendToWarFrame()
-        {
-            Assert.NotNull(Client);
-            PBBaseMessage friend = Exchange(PBBaseMessage.Action.CrusadeFriend, HttpCrusadeSender.SendPBCrusadeFriendMessage,
-                reply => reply.crusadeFriend.response.heros.Add(new PBCrusadeFriendMessage.FriendHero { user = new PBViewUserSimple { id = 1002, name = "Ally" } }));
-
-            Assert.NotNull(friend.crusadeFriend);
-            Assert.True(App.Game.GUIFrameMgr.IsActive((int)GameFrameID.FriendToWarFrame));
-            Assert.Equal("Ally", Data<DataSysFriends>(DataSysID.DS_FRIENDS).CrusadeList[1002].user.name);
-            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.FriendToWarFrame, false);
-        }
-
-        [Fact]
-        public void CrusadeSweepAndRewardsGoToTheirCallers()
-        {
-            Assert.NotNull(Client);
-            PBBaseMessage swept = null, rewarded = null;
-            Exchange(PBBaseMessage.Action.CrusadeSweep, () => HttpCrusadeSender.SendPBCrusadeSweepMessage((req, resp) => swept = resp), reply => { });
-            Exchange(PBBaseMessage.Action.CrusadeReward, () => HttpCrusadeSender.SendPBCrusadeRewardMessage((req, resp) => rewarded = resp), reply => { });
-
-            Assert.True(swept.crusadeSweep.commonResponse.success);
-            Assert.True(rewarded.crusadeReward.commonResponse.success);
-        }
-
-        [Fact]
-        public void CrusadeStagesAreGuardedByOneSoldierOfEachTypeCountPair()
-        {
-            Assert.NotNull(Client);
-            var user = Data<DataSysUser>(DataSysID.DS_USER);
-            PBViewCrusade before = user.ViewUser.crusade;
-            // The crusade's soldiers as (type, count) pairs: the player's soldier type and a type
-            // with no config.
-            user.ViewUser.crusade = new PBViewCrusade();
-            user.ViewUser.crusade.soldiers.AddRange(new[] { 21000001, 30, 21000099, 10 });
-            // The soldier's model and texture, which the game data leaves out.
-            config.PBWarriorItemConf soldier = App.Game.ConfigureMgr.GetWarriorConf(21000001);
-            soldier.model = soldier.model ?? "soldier_model";
-            soldier.texture = soldier.texture ?? "soldier_texture_1";
-            int mark = Client.Log.Count;
-            var field = new GameObject("CrusadeField");
-            try
-            {
-                var manager = field.AddComponent<LittleEmpire2.GameLogic.City.CrusadeSoldierManager>();
-                manager.Spawn(new[] { new Vector3(1, 0, 0), new Vector3(2, 0, 0), new Vector3(3, 0, 0) });
-
-                // One soldier stands on the first stage; the second pair's type has none to make,
-                // and the third stage has no pair.
-                List<string> log = Client.Log.GetRange(mark, Client.Log.Count - mark);
-                Assert.Single(log.FindAll(e => e.Contains("WConf is null. Type: 21000099")));
-                Assert.Empty(log.FindAll(e => e.Contains("WConf is null. Type: 30")));
-            }
-            finally
-            {
-                UnityEngine.Object.Destroy(field);
-                user.ViewUser.crusade = before;
-            }
-        }
-
-        // Arena and the cross-server arena
-
-        [Fact]
-        public void ArenaListsOpponentsAndTheRankListAndFightsTheChosenOne()
-        {
-            Assert.NotNull(Client);
-            var list = Data<DataSysBattleList>(DataSysID.DS_BATTLELIST);
-            long me = Data<DataSysUser>(DataSysID.DS_USER).ViewUser.userInfo.id;
-            // The opponents, as the list's refresh button asks for them (refreshing costs nothing).
-            if (App.Game.ConfigureMgr.Cfg.globalConf == null) App.Game.ConfigureMgr.Cfg.globalConf = new config.PBGlobalConf();
-            PBBaseMessage find = Exchange(PBBaseMessage.Action.FindPVPOpponent, () => Client.Send(new GUIMsg("RefreshBattleListMsg")),
-                reply =>
-                {
-                    reply.findPVPOpponent.response.opps.Add(new PBViewPVPOpponent { userSimple = new PBViewUserSimple { id = 1002, name = "Rival" } });
-                    reply.findPVPOpponent.response.opps.Add(new PBViewPVPOpponent { userSimple = new PBViewUserSimple { id = me, name = "Player" } });
-                });
-            Assert.NotNull(find.findPVPOpponent);
-            Assert.False(list.BattleItemInfos[1002].Self);
-            Assert.True(list.BattleItemInfos[me].Self);
-
-            // The rank list, as its tab asks for it.
-            BattleListFrame.Instance.CurTab = 0;
-            PBBaseMessage rank = Exchange(PBBaseMessage.Action.GetPVPTopRank, () => Client.Send(new GUIMsg("TopListMsg")),
-                reply => reply.getPVPTopRank.response.topRankItems.Add(new PBViewPVPRankItem { id = 1002 }));
-            Assert.Equal(0, rank.getPVPTopRank.request.rankType);
-            Assert.Equal(1002, Assert.Single(list.TopListInfos).Key);
-
-            // The fight: the chosen opponent's challenge button opens the hero prepare frame, whose
-            // fight button takes the city's camera to the arena, into the battle.
-            BattleScene();
-            int mark = Client.ReceivedCount;
-            Client.Send(new PvpWithOtherMsg("PvpWithOtherMsg") { Item = list.BattleItemInfos[1002] });
-            ChooseHero();
-            PlayerInput.Tap(PrepareView + "FightButton");
-            PBBaseMessage fight = Exchange(PBBaseMessage.Action.ArenaPVPFight, FightOnTheField,
-                (request, reply) =>
-                {
-                    // The server fights the layout the client sent and sends the fight back.
-                    PBArenaPVPFightMessage message = reply.arenaPVPFight;
-                    Summary(s => message.response.summary = s, true);
-                    message.response.playback = Playback(request.arenaPVPFight.request.layout.heroLayoutData);
-                    message.response.reward.Add(new PBViewReward { type = 98000001, count = 40 });
-                });
-            Assert.Equal(EBattle3DType.eArena, Battle3DState.CurrentBattleType);
-            Assert.Equal(1002, fight.arenaPVPFight.request.oppId);
-            Assert.False(fight.arenaPVPFight.request.sweep);
-            // The heroes the auto formation placed.
-            Placed(fight.arenaPVPFight.request.layout.heroLayoutData);
-
-            // The client plays the server's fight, at the speed its speed button sets, to the same
-            // end, and shows its result.
-            Client.Send(new GUIMsg("BattleSpeedUp"));
-            Assert.Equal(2f, Time.timeScale);
-            Client.RunUntil(() => App.Game.GUIFrameMgr.IsActive((int)GameFrameID.BattleResultFrame), 30);
-            Battle3DState battle = (Battle3DState)App.Game.GameStateMgr.ActiveState;
-            Assert.True(battle.GetBattleManager().Result.IsLeftWin);
-            Assert.Empty(Client.Requests(PBBaseMessage.Action.BattleErrorLog, mark));
-            Assert.True(BattleListFrame.Instance.Win);
-            Client.RunFrames(60);
-            Assert.Equal("Rival", Label(ResultView + "ResultRoot/FightingCapacity/Right/Name"));
-            Assert.Equal("x40", Label(ResultView + "ResultRoot/Reward/Scroll/Grid/Item(Clone)/Number"));
-
-            // Back in the city, at normal speed.
-            LeaveBattle();
-            Assert.Equal(1f, Time.timeScale);
-            Assert.True(App.Game.GUIFrameMgr.IsActive((int)GameFrameID.MainUIFrame));
-            BattleListFrame.Instance.NeedShowBattleRet = false;
-
-            // The sweep of a beaten opponent goes to its caller.
-            PBBaseMessage swept = null;
-            PBBaseMessage sweep = Exchange(PBBaseMessage.Action.ArenaPVPFight, () => HttpPvpSender.SendArenaPVPSweepRequset(1002, (req, resp) => swept = resp), reply => { });
-            Assert.True(sweep.arenaPVPFight.request.sweep);
-            Assert.NotNull(swept);
-        }
-
-        [Fact]
-        public void CrossArenaChallengeShowsTheOpponentsHeroes()
-        {
-            Assert.NotNull(Client);
-            var item = new BattleItemInfo { opp = new PBViewCrossArenaOpponent { userSimple = new PBViewUserSimple { userId = 2002, rank = 4 } } };
-            BattleListFrame.viewMulServerPvpHeros = true;
-            try
-            {
-                // As an opponent's challenge button in the cross-server arena does.
-                Client.Send(new PvpWithOtherMsg("PvpWithOtherMsg") { Item = item });
-
-                Assert.True(App.Game.GUIFrameMgr.IsActive((int)GameFrameID.CrossArenaHerosFrame));
-                Assert.Same(item, CrossArenaHerosFrame.Instance.Info);
-            }
-            finally
-            {
-                BattleListFrame.viewMulServerPvpHeros = false;
-                App.Game.GUIFrameMgr.DeActive((int)GameFrameID.CrossArenaHerosFrame, false);
-            }
-        }
-
-        [Fact]
-        public void CrossServerPvpFightSendsTheThreeFormationsAgainstTheOpponentsRank()
-        {
-            Assert.NotNull(Client);
-            var formations = Data<DataSysFormantion>(DataSysID.DS_FORMATION);
-            foreach (DataSysFormantion.FormationType slot in new[] { DataSysFormantion.FormationType.CrossArena1, DataSysFormantion.FormationType.CrossArena2, DataSysFormantion.FormationType.CrossArena3 })
-            {
-                formations.SaveFormationToDisk((int)slot, false, new PBViewLayout { heroLayoutData = { 1, 20000001, (long)slot, 1 } });
-            }
-            CrossArenaHerosFrame.Instance.Info = new BattleItemInfo { opp = new PBViewCrossArenaOpponent { userSimple = new PBViewUserSimple { userId = 2002, rank = 4 } } };
-            Battle3DState.CurrentBattleType = EBattle3DType.eCrossArena;
-
-            // As the battle frame's fight button sends a cross-server fight.
-            PBBaseMessage fight = Exchange(PBBaseMessage.Action.CrossArenaFight, BattleMainFrame.Instance.DoFight,
-                reply => reply.crossArenaFight.response.isWin = true);
-
-            Assert.Equal(4, fight.crossArenaFight.request.rank);
-            Assert.Equal(new long[] { 21, 22, 23 }, fight.crossArenaFight.request.layout.ConvertAll(l => l.heroLayoutData[2]));
-            Assert.True(BattleResultFrame.Summary.leftWin);
-        }
-
-        // Chicken run
-
-        [Fact]
-        public void ChickenRunEscortInviteAndAttackKeepWhatTheServerSends()
-        {
-            Assert.NotNull(Client);
-            var chicken = Data<DataSysChickenRun>(DataSysID.DS_CHICKEN_RUN);
-            // The escort: a run being prepared opens its start frame.
-            Exchange(PBBaseMessage.Action.ChickenRunEscort, HttpChickenRunSender.SendChickenRunEscort,
-                reply =>
-                {
-                    reply.chickenRunEscort.response.status = 0;
-                    reply.chickenRunEscort.response.remainAttackCount = 3;
-                    reply.chickenRunEscort.response.invitedFriends.Add(1002);
-                });
-            Assert.True(App.Game.GUIFrameMgr.IsActive((int)GameFrameID.ChickenRunStartFrame));
-            Assert.Equal(new List<long> { 1002 }, chicken.InvitedFriends);
-            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.ChickenRunStartFrame, false);
-
-            // The invite, as the invite frame's confirm sends the chosen friends.
-            App.Game.GUIFrameMgr.Active((int)GameFrameID.ChickRunInviteFriendFrame);
-            PBBaseMessage invite = Exchange(PBBaseMessage.Action.ChickenRunInvite, () => HttpChickenRunSender.SendChickenRunInvite(new List<long> { 1003 }),
-                reply => reply.chickenRunInvite.response.invitedFriends.AddRange(new long[] { 1002, 1003 }));
-            Assert.Equal(new List<long> { 1003 }, invite.chickenRunInvite.request.friends);
-            Assert.Equal(new List<long> { 1002, 1003 }, chicken.InvitedFriends);
-            Assert.False(App.Game.GUIFrameMgr.IsActive((int)GameFrameID.ChickRunInviteFriendFrame));
-
-            // The attack on a target, as the battle frame's fight button sends it.
-            chicken.CurrentLootTarget = new PBChickenRunLootSearchMessage.PBTarget { ownerId = 2002, quality = 1 };
-            chicken.RemainAttackCount = 3;
-            Battle3DState.CurrentBattleType = EBattle3DType.eChickRunFight;
-            PBBaseMessage attack = Exchange(PBBaseMessage.Action.ChickenRunAttack, BattleMainFrame.Instance.DoFight,
-                reply =>
-                {
-                    reply.chickenRunAttack.response.win = true;
-                    reply.chickenRunAttack.response.rewards.AddRange(new[] { 98000001, 60 });
-                });
-            Assert.Equal(2002, attack.chickenRunAttack.request.userId);
-            Assert.True(BattleResultFrame.Summary.leftWin);
-            Assert.Equal(new List<int> { 98000001, 60, 0 }, BattleResultFrame.rewards);
-            Assert.Equal(2, chicken.RemainAttackCount);
-        }
-
-        [Fact]
-        public void ChickenRunLootSearchKeepsThePathsTargetsAndPutsThemOnTheBridge()
-        {
-            Assert.NotNull(Client);
-            var chicken = Data<DataSysChickenRun>(DataSysID.DS_CHICKEN_RUN);
-            GameObject scene = BattleScene();
-            try
-            {
-                // As a path of the chicken run map does (that frame has no view here).
-                PBBaseMessage search = Exchange(PBBaseMessage.Action.ChickenRunLootSearch, () => HttpChickenRunSender.SendChickenRunLootSearch(2),
-                    reply =>
-                    {
-                        PBChickenRunLootSearchMessage.PBResponse response = reply.chickenRunLootSearch.response;
-                        response.targets.Add(new PBChickenRunLootSearchMessage.PBTarget { ownerId = 2002, quality = 1, remainTime = 60, totalTime = 120 });
-                        response.pathBuffInfo.AddRange(new[] { 7, 3 });
-                        response.escortHeros.Add(20000001);
-                        response.remainAttackCount = 4;
-                    });
-                Assert.Equal(2, search.chickenRunLootSearch.request.path);
-                Assert.Equal(2002, Assert.Single(chicken.CurrentPathTargets).ownerId);
-                Assert.Equal(new[] { 2, 7, 3, 4 }, new[] { chicken.CurrentTargetsPathIndex, chicken.CurrentTargetsPathBuffId, chicken.CurrentTargetsPathBuffLevel, chicken.RemainAttackCount });
-                Assert.Equal(new List<int> { 20000001 }, chicken.EscortHeros);
-
-                // The bridge's scene, where the target runs on one of the roads.
-                Client.RunUntil(() => App.Game.GameStateMgr.ActiveState is BridgeState);
-                Assert.Contains("Switching: load scene zc01", Client.Log);
-                Assert.Equal(BridgeState.EUsefulType.eChickenLootChoose, BridgeState.CurrentUsefulType);
-                Assert.True(App.Game.GUIFrameMgr.IsActive((int)GameFrameID.ChickenLootChooseFrame));
-                GameObject runner = Assert.Single(((BridgeState)App.Game.GameStateMgr.ActiveState).chickensModelList);
-                Vector3 start = runner.transform.position;
-                Client.RunFrames(30);
-                Assert.NotEqual(start, runner.transform.position);
-
-                // As the choose frame's back button does.
-                App.Game.GameStateMgr.SwitchTo(GameStateID.ST_BUILDING, new BuildingStateParam(EBattle3DType.eNormal, false, 0), true);
-                Client.RunUntil(() => App.Game.GameStateMgr.ActiveState is BuildingState);
-                Client.RunFrames(1);
-                Assert.True(runner == null);
-                Assert.False(App.Game.GUIFrameMgr.IsActive((int)GameFrameID.ChickenLootChooseFrame));
-            }
-            finally
-            {
-                UnityEngine.Object.Destroy(scene);
-            }
-        }
-
-        [Fact]
-        public void ChickenInfoOfALootTargetShowsItsRewardsWithTheirIcons()
-        {
-            Assert.NotNull(Client);
-            var target = new PBChickenRunLootSearchMessage.PBTarget { ownerId = 2002, quality = 1, owner = new PBPlayer { nickname = "Owner" } };
-            target.rewards.AddRange(new[] { (int)GlobalType.Stamina, 5, (int)GlobalType.Gold, 100 });
-            // As a target on the loot choose map opens its information.
-            ChickenInfoFrame.Instance.OpenChickenInfoFrame(target, 0, 0);
-            try
-            {
-                Transform grid = ChickenInfoFrame.Instance.Root.transform.Find("RewardRoot/RewardGrid");
-                Assert.Equal(new[] { "icon_fatigue", "icon_gold" }, new[] { grid.GetChild(0).GetComponent<UISprite>().spriteName, grid.GetChild(1).GetComponent<UISprite>().spriteName });
-                Assert.Equal("5", grid.GetChild(0).GetChild(0).GetComponent<UILabel>().text);
-            }
-            finally
-            {
-                App.Game.GUIFrameMgr.DeActive((int)GameFrameID.ChickenInfoFrame, false);
-            }
-        }
-
-        // Loot, the loot list and resource rob
-
-        [Fact]
-        public void LootListOfAFragmentOpensWithItsOpponentsAndTheLootFightReportsItsResult()
-        {
-            Assert.NotNull(Client);
-            // As a fragment of the loot frame asks for its holders.
-            PBBaseMessage find = Exchange(PBBaseMessage.Action.ArenaGrabFindOpps, () => LootListFrame.Instance.HandleFragmentClick(32000001),
-                reply => reply.arenaGrabFindOpps.response.opps.Add(new PBViewPVPOpponent { userSimple = new PBViewUserSimple { id = 2003 } }));
-            Assert.Equal(32000001, find.arenaGrabFindOpps.request.fragment);
-            Assert.True(App.Game.GUIFrameMgr.IsActive((int)GameFrameID.LootListFrame));
-            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.LootListFrame, false);
-
-            // The fight against one, as the battle frame's fight button sends it.
-            DataSysPlayBackData.LootTarget = new PBViewPVPOpponent { userSimple = new PBViewUserSimple { id = 2003 } };
-            Battle3DState.CurrentBattleType = EBattle3DType.eLoot;
-            Battle3DState.PVPArenaMailId = -1;
-            PBBaseMessage fight = Exchange(PBBaseMessage.Action.ArenaGrabFight, BattleMainFrame.Instance.DoFight,
-                reply =>
-                {
-                    Summary(s => reply.arenaGrabFight.response.summary = s, true);
-                    reply.arenaGrabFight.response.reward.Add(new PBViewReward { type = 32000001, count = 1 });
-                });
-            Assert.Equal(new long[] { 2003, 32000001 }, new[] { fight.arenaGrabFight.request.oppId, fight.arenaGrabFight.request.fragment });
-            Assert.False(fight.arenaGrabFight.request.grabFiveTimes);
-            Assert.True(BattleResultFrame.Summary.leftWin);
-            Assert.Equal(new List<int> { 32000001, 1, 0 }, BattleResultFrame.rewards);
-        }
-
-        [Fact]
-        public void ResourceRobFightNamesTheDefendersAndReportsItsResult()
-        {
-            Assert.NotNull(Client);
-            // As a rob target's attack button and the battle frame's fight button do.
-            DataSysWarrior.RobUserId = 2004;
-            DataSysWarrior.HelpUserId = 0;
-            Battle3DState.CurrentBattleType = EBattle3DType.eRobSlave;
-            PBBaseMessage fight = Exchange(PBBaseMessage.Action.CageAttack, BattleMainFrame.Instance.DoFight,
-                reply =>
-                {
-                    reply.cageAttack.response.win = true;
-                    reply.cageAttack.response.defenseName.Add("Keeper");
-                    reply.cageAttack.response.icon.Add(3);
-                });
-
-            Assert.Equal(2004, fight.cageAttack.request.enemyId);
-            Assert.True(BattleResultFrame.Summary.leftWin);
-            Assert.Equal(new List<string> { "Keeper" }, DataSysWarrior.OppoNames);
-            Assert.Equal(new List<int> { 3 }, DataSysWarrior.OppoIcons);
         }
     }
 }
