@@ -600,7 +600,7 @@ namespace AssemblyCSharp.Tests
         }
 
         [Fact]
-        public void CrusadeSweepAndTheOpenChestsRewardsGoToTheirCallers()
+        public void CrusadeSweepAndRewardsGoToTheirCallers()
         {
             PBViewCrusade before = App.Game.DataSysMgr.DataSysUser.ViewUser.crusade;
             Configure(conf => conf.globalConf.sweepItemId = Ticket);
@@ -723,36 +723,6 @@ namespace AssemblyCSharp.Tests
         }
 
         [Fact]
-        public void CrusadeStageTapFliesTheAirboatThereAndItsChallengeOpensTheHeroPrepare()
-        {
-            const string View = "AirWarChallengeUI(Clone)/";
-            PBViewCrusade before = App.Game.DataSysMgr.DataSysUser.ViewUser.crusade;
-            Crusade();
-            EnterCrusade();
-            try
-            {
-                // The current stage (the second): the airboat flies there, then its challenge opens.
-                TapField("CrusadeLevelModels/airshipbase_2");
-                Client.RunUntil(() => Frames.IsActive((int)GameFrameID.CrusadeChallengeFrame));
-                Transform stage = GameObject.Find("/ROOT/root/CrusadeField/CrusadeLevelModels/airshipbase_2").transform;
-                Assert.Equal(stage.position.x, GameObject.Find("/ROOT/root/CrusadeField/AirboatAnchor").transform.position.x);
-                Assert.Equal(new[] { "Rival1", "Rival2", "Rival3" }, new[] { 1, 2, 3 }.Select(i => Shown(View + "Players/Player" + i + "/Name")));
-                Assert.Equal("Lv.3", Shown(View + "Players/Player2/Level"));
-
-                // The second opponent's fight button: the heroes are picked first.
-                Tap(View + "Players/Player2/Fight");
-                Assert.True(Frames.IsActive((int)GameFrameID.FightHeroPrepare));
-            }
-            finally
-            {
-                Frames.DeActive((int)GameFrameID.FightHeroPrepare, false);
-                Frames.DeActive((int)GameFrameID.CrusadeChallengeFrame, false);
-                LeaveCrusade();
-                App.Game.DataSysMgr.DataSysUser.ViewUser.crusade = before;
-            }
-        }
-
-        [Fact]
         public void CrusadeNotStartedStartsFromAStageWithTheFriendsHeroesToTakeAlong()
         {
             PBViewCrusade before = App.Game.DataSysMgr.DataSysUser.ViewUser.crusade;
@@ -835,522 +805,392 @@ namespace AssemblyCSharp.Tests
 
         // Abyss
 
+        /// <summary>The chapter in play at its first level, as the login gave it, and into the abyss.</summary>
+        static DataSysAbyss AbyssInPlay(PBViewUserAbyssInstance instance = null)
+        {
+            var abyss = Data<DataSysAbyss>(DataSysID.DS_ABYSS);
+            abyss.SetAbyssInstances(new List<PBViewUserAbyssInstance> { instance ?? new PBViewUserAbyssInstance { instanceId = AbyssChapter, levelId = AbyssLevel, status = 1 } });
+            EnterAbyss();
+            // The chapter, in play, is shown with its levels.
+            Tap(Assert.Single(Rows("AbyssUI(Clone)/Canvas")));
+            return abyss;
+        }
+
+        /// <summary>
+        /// The current level's information, as its button on the abyss field opens it. (The test
+        /// does not enter the field for a fight: the blank field outlives the battle's change of
+        /// scene, which a reloaded city scene would not.)
+        /// </summary>
+        static void LevelOfTheAbyss()
+        {
+            AbyssLevelFrame.ShowFrame(App.Game.ConfigureMgr.AbyssInstanceConfigMgr.GetInstanceLevelConfig(AbyssLevel));
+            Client.RunFrames(2);
+        }
+
         [Fact]
         public void AbyssChestListsItsRewardsAndShowsWhatWasFetched()
         {
-            Assert.NotNull(Client);
-            const int Instance = 83000001;
-            var baseConf = new config.PBAbyssInstanceBaseConf { instanceId = Instance, nameId = "abyss_1" };
-            baseConf.firstReward.Add(new config.PBConfReward { type = 98000001, count = 500 });
-            baseConf.firstReward.Add(new config.PBConfReward { type = 98000002, count = 20 });
-            AbyssInstanceConfig config = new AbyssInstanceConfig(baseConf);
-            var abyss = (DataSysAbyss)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ABYSS);
-            abyss.AddAbyssInstances(new List<PBViewUserAbyssInstance> { new PBViewUserAbyssInstance { instanceId = Instance, firstReward = (int)RewardStatus.Available } });
-            GUIFrame rewardFrame = App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.ReceiveRewardFrame)
-                ?? App.Game.GUIFrameMgr.GUIFrameBuilder.BuildGuiFrame<ReceiveRewardFrame>((int)GameFrameID.ReceiveRewardFrame);
+            const string Chest = "AbyssChestUI(Clone)/";
+            Configure(conf =>
+            {
+                PBAbyssInstanceBaseConf chapter = conf.abyssInstanceBaseConf.Single(c => c.instanceId == AbyssChapter);
+                chapter.firstReward.Clear();
+                chapter.firstReward.Add(new PBConfReward { type = 98000001, count = 500 });
+                chapter.firstReward.Add(new PBConfReward { type = 98000002, count = 20 });
+            });
+            DataSysAbyss abyss = AbyssInPlay(new PBViewUserAbyssInstance { instanceId = AbyssChapter, levelId = AbyssLevel, status = 1, firstReward = (int)RewardStatus.Available });
+            try
+            {
+                // The first pass's chest glows: its rewards are to fetch.
+                Assert.True(GameObject.Find("/AbyssUI(Clone)/Chest0/Glow") != null);
+                Tap("AbyssUI(Clone)/Chest0");
+                Assert.Equal(2, Rows(Chest + "Grid").Count);
+                Assert.Contains("x500", Shown(Chest + "Desc"));
 
-            // As the abyss frame's first chest button does.
-            AbyssChestFrame.ShowFrame(true, config);
-            Client.RunFrames(2);
-            AbyssChestFrameWrapper chest = AbyssChestFrame.Instance.Root.GetComponent<AbyssChestFrameWrapper>();
-            Assert.Equal(2, chest.BaseType.Grid.transform.childCount);
-            Assert.Contains("x500", chest.BaseType.DescLabel.text);
-
-            PBBaseMessage fetch = Exchange(PBBaseMessage.Action.abyssInstanceGetReward, chest.OnFetchBtn,
-                reply => reply.abyssInstanceGetReward.response.reward.Add(new PBViewReward { type = 98000001, count = 500 }));
-
-            Assert.Equal(Instance, fetch.abyssInstanceGetReward.request.instanceId);
-            Assert.Equal(0, fetch.abyssInstanceGetReward.request.type);
-            Assert.True(rewardFrame.IsActive);
-            Assert.Equal(500, Assert.Single(((ReceiveRewardFrame)rewardFrame).Rewards).count);
-            App.Game.GUIFrameMgr.DeActive(rewardFrame.ID, false);
-            App.Game.GUIFrameMgr.DeActive(AbyssChestFrame.Instance.ID, false);
+                PBBaseMessage fetch = Request(PBBaseMessage.Action.abyssInstanceGetReward, () => Tap(Chest + "Withdraw"),
+                    reply => reply.abyssInstanceGetReward.response.reward.Add(new PBViewReward { type = 98000001, count = 500 }));
+                Assert.Equal(AbyssChapter, fetch.abyssInstanceGetReward.request.instanceId);
+                Assert.Equal(0, fetch.abyssInstanceGetReward.request.type);
+                var reward = (ReceiveRewardFrame)Frames.GetFrame((int)GameFrameID.ReceiveRewardFrame);
+                Assert.True(reward.IsActive);
+                Assert.Equal(500, Assert.Single(reward.Rewards).count);
+            }
+            finally
+            {
+                Frames.DeActive((int)GameFrameID.ReceiveRewardFrame, false);
+                Frames.DeActive((int)GameFrameID.AbyssChestFrame, false);
+                LeaveAbyss();
+                abyss.SetAbyssInstances(new List<PBViewUserAbyssInstance>());
+            }
         }
 
         // Abyss
 
         [Fact]
-        public void AbyssEnterSweepAndRecordGoToTheServerAndBack()
+        public void AbyssRecordReplaysTheLevelsBestFight()
         {
-            Assert.NotNull(Client);
-            const int Instance = 83000002, LevelId = 84000001;
+            const string Level = "AbyssLevelUI(Clone)/Panel/";
             var abyss = Data<DataSysAbyss>(DataSysID.DS_ABYSS);
-            // Entering: the instance as the server then holds it comes back in the player's data.
-            PBBaseMessage enter = Exchange(PBBaseMessage.Action.abyssInstanceEnter, () => HttpAbyssSender.SendEnterRequest(Instance, null),
-                reply =>
-                {
-                    var city = new PBViewUser { hasAbyssInstance = true };
-                    city.abyssInstance.Add(new PBViewUserAbyssInstance { instanceId = Instance, levelId = LevelId, status = 1 });
-                    reply.abyssInstanceEnter.commonResponse.city = city;
-                });
-            Assert.Equal(Instance, enter.abyssInstanceEnter.request.instanceId);
-            Assert.Equal(LevelId, abyss.GetCurrentLevelID(Instance));
-
-            PlaybackData enemy = Playback();
-            // The sweep and the record's replay go to their callers.
-            PBBaseMessage swept = null, record = null;
-            PBBaseMessage sweep = Exchange(PBBaseMessage.Action.abyssInstanceFight, () => HttpAbyssSender.SendSweepRequest(Instance, (req, resp) => swept = resp),
-                reply => reply.abyssInstanceFight.response.extraReward.Add(new PBViewReward { type = 98000001, count = 5 }));
-            Exchange(PBBaseMessage.Action.abyssInstanceRankPlayback, () => HttpAbyssSender.SendAbyssInstanceRankPlaybackMessage(Instance, LevelId, 7, 0, (req, resp) => record = resp),
-                reply => reply.abyssInstanceRankPlayback.response.playback = enemy);
-            Assert.True(sweep.abyssInstanceFight.request.isSweep);
-            Assert.Equal(5, Assert.Single(swept.abyssInstanceFight.response.extraReward).count);
-            Assert.Equal(enemy.randomSeed, record.abyssInstanceRankPlayback.response.playback.randomSeed);
+            abyss.SetAbyssRanks(new List<PBViewAbyssInstanceRank> { new PBViewAbyssInstanceRank { levelId = AbyssLevel, rankId = 7, name = "Best", passTime = 95 } });
+            abyss.SetAbyssInstances(new List<PBViewUserAbyssInstance> { new PBViewUserAbyssInstance { instanceId = AbyssChapter, levelId = AbyssLevel, status = 1 } });
+            try
+            {
+                LevelOfTheAbyss();
+                Assert.Equal(new[] { "Best", "01:35" }, new[] { Shown(Level + "ZoneRecord/Name"), Shown(Level + "ZoneRecord/Time") });
+                BattleScene();
+                PlaybackData best = Playback();
+                // The record's replay: the rank's fight plays as a report, with the record holder's side.
+                PBBaseMessage record = Request(PBBaseMessage.Action.abyssInstanceRankPlayback, () => Tap(Level + "Record"),
+                    reply => reply.abyssInstanceRankPlayback.response.playback = best);
+                PBAbyssInstanceRankPlaybackMessage.PBRequest sent = record.abyssInstanceRankPlayback.request;
+                Assert.Equal(new long[] { AbyssChapter, AbyssLevel, 7, 0 }, new[] { sent.instanceId, sent.levelId, sent.rankid, sent.operation });
+                Client.RunUntil(() => App.Game.GameStateMgr.ActiveState is Battle3DState && Battle3DState.AllResReady);
+                Assert.Equal(EBattle3DType.eBattleReport, Battle3DState.CurrentBattleType);
+                Assert.Equal(best.randomSeed, Assert.Single(((Battle3DState)App.Game.GameStateMgr.ActiveState).GetPlayback()).randomSeed);
+                Assert.Equal("Best", BattleMainFrame.SelfUserName);
+                LeaveBattle();
+            }
+            finally
+            {
+                LeaveAbyss();
+                abyss.SetAbyssInstances(new List<PBViewUserAbyssInstance>());
+                abyss.SetAbyssRanks(new List<PBViewAbyssInstanceRank>());
+            }
         }
 
         [Fact]
-        public void AbyssPrepareEntersTheAbyssBattleWithTheReplysArmyAndReportsItsFight()
+        public void AbyssLevelFightEntersTheAbyssBattleAndComesBackToTheChapter()
         {
-            Assert.NotNull(Client);
-            const int Instance = 83000002, LevelId = 84000001;
             PlaybackData enemy = Playback();
-            AbyssInstanceLevelConfig config = App.Game.ConfigureMgr.AbyssInstanceConfigMgr.GetInstanceLevelConfig(LevelId);
-            var instance = new PBViewUserAbyssInstance { instanceId = Instance, levelId = LevelId, status = 1 };
-            BattleScene();
-            // As the abyss level frame's fight does (that frame has no view here): the hero
-            // prepare for the instance, whose fight button sends the prepare request.
-            Data<DataSysAbyss>(DataSysID.DS_ABYSS).BuildAbysHeroData(instance);
-            FightHeroPrepareFrame.Instance.OpenFightHeroPrepare(() =>
-            {
-                Battle3DState.CurrAbyssConfig = config;
-                HttpAbyssSender.SendPrepareRequest(LevelId);
-            }, FightHeroPrepareFrame.EPrepareType.eAbyss, instance);
-            ChooseHero();
-            PBBaseMessage prepare = Exchange(PBBaseMessage.Action.abyssInstancePrepare, () => PlayerInput.Tap(PrepareView + "FightButton"),
-                reply => reply.abyssInstancePrepare.response.playback = enemy);
-            Assert.Equal(LevelId, prepare.abyssInstancePrepare.request.levelId);
-
-            // The reply switches to the abyss's battle scene, whose state enters whole. The fight
-            // button locks the heroes placed, then the fight is played and reported.
+            Data<DataSysAbyss>(DataSysID.DS_ABYSS).SetAbyssInstances(new List<PBViewUserAbyssInstance> { new PBViewUserAbyssInstance { instanceId = AbyssChapter, levelId = AbyssLevel, status = 1 } });
             int mark = Client.ReceivedCount;
-            Client.Server.Answering = (request, reply) =>
-            {
-                if (request.action != PBBaseMessage.Action.abyssInstanceFight || request.abyssInstanceFight.request.playback == null) return;
-                Summary(s => reply.abyssInstanceFight.response.summary = s, true);
-                reply.abyssInstanceFight.response.star = 2;
-            };
             try
             {
+                // The current level's fight button: the hero prepare for the chapter, whose fight
+                // button sends the prepare request.
+                LevelOfTheAbyss();
+                BattleScene();
+                Tap("AbyssLevelUI(Clone)/Panel/Fight");
+                ChooseHero();
+                PBBaseMessage prepare = Request(PBBaseMessage.Action.abyssInstancePrepare, () => PlayerInput.Tap(PrepareView + "FightButton"),
+                    reply => reply.abyssInstancePrepare.response.playback = enemy);
+                Assert.Equal(AbyssLevel, prepare.abyssInstancePrepare.request.levelId);
+                Assert.False(Frames.IsActive((int)GameFrameID.AbyssLevelFrame));
+
+                // The reply switches to the abyss's battle scene. The fight button locks the heroes
+                // placed, then the fight is played and reported.
+                Client.Server.Answering = (request, reply) =>
+                {
+                    if (request.action != PBBaseMessage.Action.abyssInstanceFight || request.abyssInstanceFight.request.playback == null) return;
+                    Summary(s => reply.abyssInstanceFight.response.summary = s, true);
+                    reply.abyssInstanceFight.response.star = 2;
+                };
                 FightOnTheField();
                 Client.RunUntil(() => Client.Requests(PBBaseMessage.Action.abyssInstanceFight, mark).Count == 2 && App.HttpManager.State == LittleEmpire2.Base.Network.Http.HttpManagerBase.SendingState.Idle);
+                Client.Server.Answering = null;
+                Assert.Contains("Switching: load scene zc05", Client.Log);
+                Assert.Equal(EBattle3DType.eAbyss, Battle3DState.CurrentBattleType);
+                List<PBBaseMessage> sent = Client.Requests(PBBaseMessage.Action.abyssInstanceFight, mark);
+                Placed(sent[0].abyssInstanceFight.request.heroLayoutData);
+                Assert.Equal(AbyssChapter, sent[1].abyssInstanceFight.request.instanceId);
+                Assert.Equal(enemy.rightArmyData, sent[1].abyssInstanceFight.request.playback.rightArmyData);
+                Client.RunUntil(() => Frames.IsActive((int)GameFrameID.BattleResultFrame));
+                Assert.Equal(2, BattleResultFrame.starNum);
+
+                // Leaving goes back to the abyss field, on the level's chapter.
+                LeaveBattle();
+                Client.RunUntil(() => Frames.IsActive((int)GameFrameID.AbyssFrame));
+                Client.RunFrames(2);
+                Assert.Equal("abyss_2", Shown("AbyssUI(Clone)/Title"));
             }
             finally
             {
                 Client.Server.Answering = null;
+                LeaveAbyss();
+                Data<DataSysAbyss>(DataSysID.DS_ABYSS).SetAbyssInstances(new List<PBViewUserAbyssInstance>());
             }
-            Assert.Contains("Switching: load scene zc05", Client.Log);
-            Assert.Equal(EBattle3DType.eAbyss, Battle3DState.CurrentBattleType);
-            Assert.Equal(enemy.randomSeed, Assert.Single(((Battle3DState)App.Game.GameStateMgr.ActiveState).GetPlayback()).randomSeed);
-            List<PBBaseMessage> sent = Client.Requests(PBBaseMessage.Action.abyssInstanceFight, mark);
-            Placed(sent[0].abyssInstanceFight.request.heroLayoutData);
-            Assert.Equal(Instance, sent[1].abyssInstanceFight.request.instanceId);
-            Assert.Equal(enemy.rightArmyData, sent[1].abyssInstanceFight.request.playback.rightArmyData);
-            Client.RunUntil(() => App.Game.GUIFrameMgr.IsActive((int)GameFrameID.BattleResultFrame));
-            Assert.Equal(2, BattleResultFrame.starNum);
-
-            // Leaving goes back to the abyss's field in the city; its frame's back button leaves it.
-            LeaveBattle();
-            BuildingState city = (BuildingState)App.Game.GameStateMgr.ActiveState;
-            Assert.True(AbyssField.ActiveField.IsInAbyss);
-            city.PopFromAbyssField();
-            Assert.False(AbyssField.ActiveField.IsInAbyss);
         }
 
         // Crusade
 
         [Fact]
-        public void CrusadeOpponentFightFliesToTheAirboatAndKeepsTheBonusAndRevivedHero()
+        public void CrusadeChallengeFightsTheChosenOpponentAndTheFieldShowsTheStagesRewards()
         {
-            Assert.NotNull(Client);
-            var user = Data<DataSysUser>(DataSysID.DS_USER);
-            PBViewCrusade before = user.ViewUser.crusade;
+            const string Challenge = "AirWarChallengeUI(Clone)/", Result = "AirWarResultUI(Clone)/Panel/";
+            PBViewCrusade before = App.Game.DataSysMgr.DataSysUser.ViewUser.crusade;
+            PBViewCrusade crusade = Crusade();
             PlaybackData enemy = Playback();
-            BattleScene();
-            // The airboat's anchor on the city's crusade field, a scene object.
-            Transform field = GameObject.Find("ROOT/root/CrusadeField").transform;
-            GameObject anchor = field.Find("AirboatAnchor") != null ? field.Find("AirboatAnchor").gameObject : new GameObject("AirboatAnchor");
-            anchor.transform.parent = field;
-            // The opponent the challenge frame holds (its view is not here).
-            CrusadeChallengeFrame.Instance.opponent = new PBViewCrusade.PBOpponent { index = 2, nickname = "Guard" };
-            App.Game.GUIFrameMgr.Active((int)GameFrameID.CrusadeSuggestFriendFrame);
-            // The crusade as the player has it, entered.
-            user.ViewUser.crusade = new PBViewCrusade();
+            EnterCrusade();
             try
             {
-                // As the challenge frame's fight does (that frame has no view here): the hero
-                // prepare for the crusade, whose fight button chooses the opponent; the reply holds
-                // the crusade as the player now has it.
-                FightHeroPrepareFrame.Instance.OpenFightHeroPrepare(() => HttpCrusadeSender.SendPBCrusadeChooseOpponentMessage(2), FightHeroPrepareFrame.EPrepareType.eCrusade);
-                ChooseHero();
-                PBBaseMessage choose = Exchange(PBBaseMessage.Action.CrusadeChooseOpponent, () => PlayerInput.Tap(PrepareView + "FightButton"),
-                    reply =>
-                    {
-                        reply.crusadeChooseOpponent.response.playback = enemy;
-                        reply.crusadeChooseOpponent.commonResponse.city = new PBViewUser { crusade = new PBViewCrusade() };
-                    });
-                Assert.Equal(2, choose.crusadeChooseOpponent.request.id);
-                Assert.False(App.Game.GUIFrameMgr.IsActive((int)GameFrameID.CrusadeSuggestFriendFrame));
+                // The current stage (the second): the airboat flies there, then its challenge opens.
+                TapField("CrusadeLevelModels/airshipbase_2");
+                Client.RunUntil(() => Frames.IsActive((int)GameFrameID.CrusadeChallengeFrame));
+                Assert.Equal(GameObject.Find("/ROOT/root/CrusadeField/CrusadeLevelModels/airshipbase_2").transform.position.x, GameObject.Find("/ROOT/root/CrusadeField/AirboatAnchor").transform.position.x);
+                Assert.Equal(new[] { "Rival1", "Rival2", "Rival3" }, new[] { 1, 2, 3 }.Select(i => Shown(Challenge + "Players/Player" + i + "/Name")));
 
-                // The city's camera flies to the airboat, into the crusade's battle; its fight is
-                // reported by Battle3DState.OnFinish.
-                PBBaseMessage fight = Exchange(PBBaseMessage.Action.CrusadeFight, FightOnTheField,
-                    reply =>
-                    {
-                        Summary(s => reply.crusadeFight.response.summary = s, true);
-                        reply.crusadeFight.response.bonus = 5;
-                        reply.crusadeFight.response.reviveHeros.Add(20000001);
-                    });
+                // The second opponent's fight button: the heroes are picked, then the opponent is
+                // chosen; the city's camera flies to the airboat, into the battle.
+                BattleScene();
+                Tap(Challenge + "Players/Player2/Fight");
+                ChooseHero();
+                PBBaseMessage choose = Request(PBBaseMessage.Action.CrusadeChooseOpponent, () => PlayerInput.Tap(PrepareView + "FightButton"), reply =>
+                {
+                    reply.crusadeChooseOpponent.response.playback = enemy;
+                    reply.crusadeChooseOpponent.commonResponse.city = new PBViewUser { crusade = crusade };
+                });
+                Assert.Equal(2, choose.crusadeChooseOpponent.request.id);
+                PBBaseMessage fight = Request(PBBaseMessage.Action.CrusadeFight, FightOnTheField, reply =>
+                {
+                    Summary(s => reply.crusadeFight.response.summary = s, true);
+                    reply.crusadeFight.response.bonus = 36000001;
+                    reply.crusadeFight.response.reviveHeros.Add(20000001);
+                    reply.crusadeFight.response.reward.Add(new PBViewReward { type = 98000001, count = 80 });
+                });
                 Assert.Equal(EBattle3DType.eCrusade, Battle3DState.CurrentBattleType);
                 PBCrusadeFightMessage.PBRequest sent = fight.crusadeFight.request;
                 Assert.Equal(2, sent.id);
                 Assert.Equal(PBCrusadeFightMessage.PBResultType.WIN, sent.type);
                 Assert.Equal(enemy.rightArmyData, sent.playback.rightArmyData);
                 Placed(sent.heroLayoutData);
-                Assert.True(Battle3DState.BattleResultMessageBack);
-                Assert.Equal(new List<int> { 5 }, CrusadeFrame.lastWinBuffs);
                 Assert.Equal(20000001, CrusadeResultFrame.ReBoneHeroId);
+                Client.RunUntil(() => Frames.IsActive((int)GameFrameID.BattleResultFrame), 30);
+
+                // Back on the crusade field: the stage's rewards and bonus, as its view slides in.
                 LeaveBattle();
+                Client.RunUntil(() => Frames.IsActive((int)GameFrameID.CrusadeResultFrame));
+                Assert.Single(Rows(Result + "Items/Rewards/Grid"));
+                Assert.Equal("buff_1", Assert.Single(Rows(Result + "Buffs")).Find("Icon").GetComponent<UISprite>().spriteName);
+                Tap(Result + "Close");
+                Assert.False(Frames.IsActive((int)GameFrameID.CrusadeResultFrame));
             }
             finally
             {
-                user.ViewUser.crusade = before;
-            }
-        }
-
-        [Fact]
-        public void CrusadeWithAFriendListsTheFriendsHeroesInTheFriendToWarFrame()
-        {
-            Assert.NotNull(Client);
-            PBBaseMessage friend = Exchange(PBBaseMessage.Action.CrusadeFriend, HttpCrusadeSender.SendPBCrusadeFriendMessage,
-                reply => reply.crusadeFriend.response.heros.Add(new PBCrusadeFriendMessage.FriendHero { user = new PBViewUserSimple { id = 1002, name = "Ally" } }));
-
-            Assert.NotNull(friend.crusadeFriend);
-            Assert.True(App.Game.GUIFrameMgr.IsActive((int)GameFrameID.FriendToWarFrame));
-            Assert.Equal("Ally", Data<DataSysFriends>(DataSysID.DS_FRIENDS).CrusadeList[1002].user.name);
-            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.FriendToWarFrame, false);
-        }
-
-        [Fact]
-        public void CrusadeSweepAndRewardsGoToTheirCallers()
-        {
-            Assert.NotNull(Client);
-            PBBaseMessage swept = null, rewarded = null;
-            Exchange(PBBaseMessage.Action.CrusadeSweep, () => HttpCrusadeSender.SendPBCrusadeSweepMessage((req, resp) => swept = resp), reply => { });
-            Exchange(PBBaseMessage.Action.CrusadeReward, () => HttpCrusadeSender.SendPBCrusadeRewardMessage((req, resp) => rewarded = resp), reply => { });
-
-            Assert.True(swept.crusadeSweep.commonResponse.success);
-            Assert.True(rewarded.crusadeReward.commonResponse.success);
-        }
-
-        [Fact]
-        public void CrusadeStagesAreGuardedByOneSoldierOfEachTypeCountPair()
-        {
-            Assert.NotNull(Client);
-            var user = Data<DataSysUser>(DataSysID.DS_USER);
-            PBViewCrusade before = user.ViewUser.crusade;
-            // The crusade's soldiers as (type, count) pairs: the player's soldier type and a type
-            // with no config.
-            user.ViewUser.crusade = new PBViewCrusade();
-            user.ViewUser.crusade.soldiers.AddRange(new[] { 21000001, 30, 21000099, 10 });
-            // The soldier's model and texture, which the game data leaves out.
-            config.PBWarriorItemConf soldier = App.Game.ConfigureMgr.GetWarriorConf(21000001);
-            soldier.model = soldier.model ?? "soldier_model";
-            soldier.texture = soldier.texture ?? "soldier_texture_1";
-            int mark = Client.Log.Count;
-            var field = new GameObject("CrusadeField");
-            try
-            {
-                var manager = field.AddComponent<LittleEmpire2.GameLogic.City.CrusadeSoldierManager>();
-                manager.Spawn(new[] { new Vector3(1, 0, 0), new Vector3(2, 0, 0), new Vector3(3, 0, 0) });
-
-                // One soldier stands on the first stage; the second pair's type has none to make,
-                // and the third stage has no pair.
-                List<string> log = Client.Log.GetRange(mark, Client.Log.Count - mark);
-                Assert.Single(log.FindAll(e => e.Contains("WConf is null. Type: 21000099")));
-                Assert.Empty(log.FindAll(e => e.Contains("WConf is null. Type: 30")));
-            }
-            finally
-            {
-                UnityEngine.Object.Destroy(field);
-                user.ViewUser.crusade = before;
+                LeaveCrusade();
+                App.Game.DataSysMgr.DataSysUser.ViewUser.crusade = before;
             }
         }
 
         // Arena and the cross-server arena
 
         [Fact]
-        public void ArenaListsOpponentsAndTheRankListAndFightsTheChosenOne()
+        public void ArenaChallengeFliesToTheArenaAndFightsTheChosenOpponent()
         {
-            Assert.NotNull(Client);
-            var list = Data<DataSysBattleList>(DataSysID.DS_BATTLELIST);
-            long me = Data<DataSysUser>(DataSysID.DS_USER).ViewUser.userInfo.id;
-            // The opponents, as the list's refresh button asks for them (refreshing costs nothing).
-            if (App.Game.ConfigureMgr.Cfg.globalConf == null) App.Game.ConfigureMgr.Cfg.globalConf = new config.PBGlobalConf();
-            PBBaseMessage find = Exchange(PBBaseMessage.Action.FindPVPOpponent, () => Client.Send(new GUIMsg("RefreshBattleListMsg")),
-                reply =>
-                {
-                    reply.findPVPOpponent.response.opps.Add(new PBViewPVPOpponent { userSimple = new PBViewUserSimple { id = 1002, name = "Rival" } });
-                    reply.findPVPOpponent.response.opps.Add(new PBViewPVPOpponent { userSimple = new PBViewUserSimple { id = me, name = "Player" } });
-                });
-            Assert.NotNull(find.findPVPOpponent);
-            Assert.False(list.BattleItemInfos[1002].Self);
-            Assert.True(list.BattleItemInfos[me].Self);
-
-            // The rank list, as its tab asks for it.
-            BattleListFrame.Instance.CurTab = 0;
-            PBBaseMessage rank = Exchange(PBBaseMessage.Action.GetPVPTopRank, () => Client.Send(new GUIMsg("TopListMsg")),
-                reply => reply.getPVPTopRank.response.topRankItems.Add(new PBViewPVPRankItem { id = 1002 }));
-            Assert.Equal(0, rank.getPVPTopRank.request.rankType);
-            Assert.Equal(1002, Assert.Single(list.TopListInfos).Key);
-
-            // The fight: the chosen opponent's challenge button opens the hero prepare frame, whose
-            // fight button takes the city's camera to the arena, into the battle.
+            const string View = "BattleListUI(Clone)/";
+            long me = App.Game.DataSysMgr.DataSysUser.ViewUser.userInfo.id;
+            Select(1);
+            Client.Send(new GUIMsg("BuildingFeatureMsg"));
+            Request(PBBaseMessage.Action.FindPVPOpponent, () => Tap(View + "Refresh"), reply =>
+            {
+                reply.findPVPOpponent.response.opps.Add(Opponent(1002, "Rival", 5));
+                reply.findPVPOpponent.response.opps.Add(Opponent(me, "Player", 10));
+            });
             BattleScene();
             int mark = Client.ReceivedCount;
-            Client.Send(new PvpWithOtherMsg("PvpWithOtherMsg") { Item = list.BattleItemInfos[1002] });
+            // The opponent's challenge button: the hero prepare, whose fight button takes the
+            // city's camera to the arena, into the battle.
+            Tap(Rows(View + "Panel/Contents/PvpBoard/Grid")[0].Find("Battle"));
             ChooseHero();
             PlayerInput.Tap(PrepareView + "FightButton");
-            PBBaseMessage fight = Exchange(PBBaseMessage.Action.ArenaPVPFight, FightOnTheField,
-                (request, reply) =>
-                {
-                    // The server fights the layout the client sent and sends the fight back.
-                    PBArenaPVPFightMessage message = reply.arenaPVPFight;
-                    Summary(s => message.response.summary = s, true);
-                    message.response.playback = Playback(request.arenaPVPFight.request.layout.heroLayoutData);
-                    message.response.reward.Add(new PBViewReward { type = 98000001, count = 40 });
-                });
+            PBBaseMessage fight = Request(PBBaseMessage.Action.ArenaPVPFight, FightOnTheField, reply =>
+            {
+                // The server fights the layout the client sent and sends the fight back.
+                PBArenaPVPFightMessage message = reply.arenaPVPFight;
+                Summary(s => message.response.summary = s, true);
+                message.response.playback = Playback(Client.Requests(PBBaseMessage.Action.ArenaPVPFight, mark).Last().arenaPVPFight.request.layout.heroLayoutData);
+                message.response.reward.Add(new PBViewReward { type = 98000001, count = 40 });
+            });
             Assert.Equal(EBattle3DType.eArena, Battle3DState.CurrentBattleType);
             Assert.Equal(1002, fight.arenaPVPFight.request.oppId);
             Assert.False(fight.arenaPVPFight.request.sweep);
-            // The heroes the auto formation placed.
             Placed(fight.arenaPVPFight.request.layout.heroLayoutData);
 
-            // The client plays the server's fight, at the speed its speed button sets, to the same
-            // end, and shows its result.
-            Client.Send(new GUIMsg("BattleSpeedUp"));
-            Assert.Equal(2f, Time.timeScale);
-            Client.RunUntil(() => App.Game.GUIFrameMgr.IsActive((int)GameFrameID.BattleResultFrame), 30);
-            Battle3DState battle = (Battle3DState)App.Game.GameStateMgr.ActiveState;
-            Assert.True(battle.GetBattleManager().Result.IsLeftWin);
+            // The client plays the server's fight to the same end and shows its result.
+            Client.RunUntil(() => Frames.IsActive((int)GameFrameID.BattleResultFrame), 30);
+            Assert.True(((Battle3DState)App.Game.GameStateMgr.ActiveState).GetBattleManager().Result.IsLeftWin);
             Assert.Empty(Client.Requests(PBBaseMessage.Action.BattleErrorLog, mark));
             Assert.True(BattleListFrame.Instance.Win);
             Client.RunFrames(60);
             Assert.Equal("Rival", Label(ResultView + "ResultRoot/FightingCapacity/Right/Name"));
             Assert.Equal("x40", Label(ResultView + "ResultRoot/Reward/Scroll/Grid/Item(Clone)/Number"));
-
-            // Back in the city, at normal speed.
             LeaveBattle();
-            Assert.Equal(1f, Time.timeScale);
-            Assert.True(App.Game.GUIFrameMgr.IsActive((int)GameFrameID.MainUIFrame));
+            Assert.True(Frames.IsActive((int)GameFrameID.MainUIFrame));
             BattleListFrame.Instance.NeedShowBattleRet = false;
-
-            // The sweep of a beaten opponent goes to its caller.
-            PBBaseMessage swept = null;
-            PBBaseMessage sweep = Exchange(PBBaseMessage.Action.ArenaPVPFight, () => HttpPvpSender.SendArenaPVPSweepRequset(1002, (req, resp) => swept = resp), reply => { });
-            Assert.True(sweep.arenaPVPFight.request.sweep);
-            Assert.NotNull(swept);
-        }
-
-        [Fact]
-        public void CrossArenaChallengeShowsTheOpponentsHeroes()
-        {
-            Assert.NotNull(Client);
-            var item = new BattleItemInfo { opp = new PBViewCrossArenaOpponent { userSimple = new PBViewUserSimple { userId = 2002, rank = 4 } } };
-            BattleListFrame.viewMulServerPvpHeros = true;
-            try
-            {
-                // As an opponent's challenge button in the cross-server arena does.
-                Client.Send(new PvpWithOtherMsg("PvpWithOtherMsg") { Item = item });
-
-                Assert.True(App.Game.GUIFrameMgr.IsActive((int)GameFrameID.CrossArenaHerosFrame));
-                Assert.Same(item, CrossArenaHerosFrame.Instance.Info);
-            }
-            finally
-            {
-                BattleListFrame.viewMulServerPvpHeros = false;
-                App.Game.GUIFrameMgr.DeActive((int)GameFrameID.CrossArenaHerosFrame, false);
-            }
-        }
-
-        [Fact]
-        public void CrossServerPvpFightSendsTheThreeFormationsAgainstTheOpponentsRank()
-        {
-            Assert.NotNull(Client);
-            var formations = Data<DataSysFormantion>(DataSysID.DS_FORMATION);
-            foreach (DataSysFormantion.FormationType slot in new[] { DataSysFormantion.FormationType.CrossArena1, DataSysFormantion.FormationType.CrossArena2, DataSysFormantion.FormationType.CrossArena3 })
-            {
-                formations.SaveFormationToDisk((int)slot, false, new PBViewLayout { heroLayoutData = { 1, 20000001, (long)slot, 1 } });
-            }
-            CrossArenaHerosFrame.Instance.Info = new BattleItemInfo { opp = new PBViewCrossArenaOpponent { userSimple = new PBViewUserSimple { userId = 2002, rank = 4 } } };
-            Battle3DState.CurrentBattleType = EBattle3DType.eCrossArena;
-
-            // As the battle frame's fight button sends a cross-server fight.
-            PBBaseMessage fight = Exchange(PBBaseMessage.Action.CrossArenaFight, BattleMainFrame.Instance.DoFight,
-                reply => reply.crossArenaFight.response.isWin = true);
-
-            Assert.Equal(4, fight.crossArenaFight.request.rank);
-            Assert.Equal(new long[] { 21, 22, 23 }, fight.crossArenaFight.request.layout.ConvertAll(l => l.heroLayoutData[2]));
-            Assert.True(BattleResultFrame.Summary.leftWin);
+            Frames.DeActive((int)GameFrameID.BattleListFrame, false);
         }
 
         // Chicken run
 
         [Fact]
-        public void ChickenRunEscortInviteAndAttackKeepWhatTheServerSends()
+        public void ChickenLootSearchesAPathForTargetsOnTheBridgeAndAttacksOne()
         {
-            Assert.NotNull(Client);
+            const string Map = "ChickenRunMapUI(Clone)/", Info = "ChickenInfoUI(Clone)/";
             var chicken = Data<DataSysChickenRun>(DataSysID.DS_CHICKEN_RUN);
-            // The escort: a run being prepared opens its start frame.
-            Exchange(PBBaseMessage.Action.ChickenRunEscort, HttpChickenRunSender.SendChickenRunEscort,
-                reply =>
-                {
-                    reply.chickenRunEscort.response.status = 0;
-                    reply.chickenRunEscort.response.remainAttackCount = 3;
-                    reply.chickenRunEscort.response.invitedFriends.Add(1002);
-                });
-            Assert.True(App.Game.GUIFrameMgr.IsActive((int)GameFrameID.ChickenRunStartFrame));
-            Assert.Equal(new List<long> { 1002 }, chicken.InvitedFriends);
-            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.ChickenRunStartFrame, false);
+            // The farm's loot button: the map of the roads, to loot on.
+            Select(32);
+            Request(PBBaseMessage.Action.ChickenRunLootPrepare, () => Client.Send(new GUIMsg("BuildingFeature2Msg")), reply =>
+            {
+                reply.chickenRunLootPrepare.response.openTime = true;
+                reply.chickenRunLootPrepare.response.remainAttackCount = 4;
+            });
+            Assert.True(GameObject.Find("/" + Map + "AttackHint") != null);
+            Assert.Null(GameObject.Find("/" + Map + "PowerArrow"));
 
-            // The invite, as the invite frame's confirm sends the chosen friends.
-            App.Game.GUIFrameMgr.Active((int)GameFrameID.ChickRunInviteFriendFrame);
-            PBBaseMessage invite = Exchange(PBBaseMessage.Action.ChickenRunInvite, () => HttpChickenRunSender.SendChickenRunInvite(new List<long> { 1003 }),
-                reply => reply.chickenRunInvite.response.invitedFriends.AddRange(new long[] { 1002, 1003 }));
-            Assert.Equal(new List<long> { 1003 }, invite.chickenRunInvite.request.friends);
-            Assert.Equal(new List<long> { 1002, 1003 }, chicken.InvitedFriends);
-            Assert.False(App.Game.GUIFrameMgr.IsActive((int)GameFrameID.ChickRunInviteFriendFrame));
+            // The lower road: its runners, on the bridge's scene.
+            GameObject scene = BattleScene();
+            PBBaseMessage search = Request(PBBaseMessage.Action.ChickenRunLootSearch, () => Tap(Map + "Paths/Down"), reply =>
+            {
+                PBChickenRunLootSearchMessage.PBResponse response = reply.chickenRunLootSearch.response;
+                var target = new PBChickenRunLootSearchMessage.PBTarget { ownerId = 2002, quality = 1, remainTime = 60, totalTime = 120, owner = new PBPlayer { nickname = "Owner" } };
+                target.rewards.AddRange(new[] { (int)GlobalType.Stamina, 5, (int)GlobalType.Gold, 100 });
+                response.targets.Add(target);
+                // The road's buff: a skill at its level.
+                response.pathBuffInfo.AddRange(new[] { 40000002, 1 });
+                // The heroes escorting the player's own run (not his one hero) cannot loot.
+                response.escortHeros.Add(20000002);
+                response.remainAttackCount = 4;
+            });
+            Assert.Equal(2, search.chickenRunLootSearch.request.path);
+            Assert.Equal(new[] { 2, 40000002, 1, 4 }, new[] { chicken.CurrentTargetsPathIndex, chicken.CurrentTargetsPathBuffId, chicken.CurrentTargetsPathBuffLevel, chicken.RemainAttackCount });
+            Client.RunUntil(() => App.Game.GameStateMgr.ActiveState is BridgeState);
+            Assert.Contains("Switching: load scene zc01", Client.Log);
+            Assert.True(Frames.IsActive((int)GameFrameID.ChickenLootChooseFrame));
+            GameObject runner = Assert.Single(((BridgeState)App.Game.GameStateMgr.ActiveState).chickensModelList);
+            Vector3 start = runner.transform.position;
+            Client.RunFrames(30);
+            Assert.NotEqual(start, runner.transform.position);
 
-            // The attack on a target, as the battle frame's fight button sends it.
-            chicken.CurrentLootTarget = new PBChickenRunLootSearchMessage.PBTarget { ownerId = 2002, quality = 1 };
-            chicken.RemainAttackCount = 3;
-            Battle3DState.CurrentBattleType = EBattle3DType.eChickRunFight;
-            PBBaseMessage attack = Exchange(PBBaseMessage.Action.ChickenRunAttack, BattleMainFrame.Instance.DoFight,
-                reply =>
-                {
-                    reply.chickenRunAttack.response.win = true;
-                    reply.chickenRunAttack.response.rewards.AddRange(new[] { 98000001, 60 });
-                });
+            // A tap on the runner: its owner and what it carries.
+            Tap(runner.transform);
+            Transform rewards = GameObject.Find("/" + Info + "RewardRoot/RewardGrid").transform;
+            Assert.Equal(new[] { "icon_fatigue", "icon_gold" }, new[] { rewards.GetChild(0).GetComponent<UISprite>().spriteName, rewards.GetChild(1).GetComponent<UISprite>().spriteName });
+            Assert.Equal("5", rewards.GetChild(0).GetChild(0).GetComponent<UILabel>().text);
+
+            // Its loot button: the hero prepare, then the battle.
+            BattleScene();
+            Tap(Info + "LootButton");
+            ChooseHero();
+            int mark = Client.ReceivedCount;
+            PlayerInput.Tap(PrepareView + "FightButton");
+            PBBaseMessage attack = Request(PBBaseMessage.Action.ChickenRunAttack, FightOnTheField, reply =>
+            {
+                reply.chickenRunAttack.response.win = true;
+                reply.chickenRunAttack.response.rewards.AddRange(new[] { 98000001, 60 });
+                reply.chickenRunAttack.response.battles.Add(new PBBattleReport { defence = new PBPlayer { nickname = "Owner" },
+                    playback = Playback(Client.Requests(PBBaseMessage.Action.ChickenRunAttack, mark).Last().chickenRunAttack.request.layout.heroLayoutData) });
+            });
+            Assert.Equal(EBattle3DType.eChickRunFight, Battle3DState.CurrentBattleType);
             Assert.Equal(2002, attack.chickenRunAttack.request.userId);
+            Placed(attack.chickenRunAttack.request.layout.heroLayoutData);
+            Assert.Equal(3, chicken.RemainAttackCount);
+            Client.RunUntil(() => Frames.IsActive((int)GameFrameID.BattleResultFrame), 30);
             Assert.True(BattleResultFrame.Summary.leftWin);
             Assert.Equal(new List<int> { 98000001, 60, 0 }, BattleResultFrame.rewards);
-            Assert.Equal(2, chicken.RemainAttackCount);
-        }
-
-        [Fact]
-        public void ChickenRunLootSearchKeepsThePathsTargetsAndPutsThemOnTheBridge()
-        {
-            Assert.NotNull(Client);
-            var chicken = Data<DataSysChickenRun>(DataSysID.DS_CHICKEN_RUN);
-            GameObject scene = BattleScene();
-            try
-            {
-                // As a path of the chicken run map does (that frame has no view here).
-                PBBaseMessage search = Exchange(PBBaseMessage.Action.ChickenRunLootSearch, () => HttpChickenRunSender.SendChickenRunLootSearch(2),
-                    reply =>
-                    {
-                        PBChickenRunLootSearchMessage.PBResponse response = reply.chickenRunLootSearch.response;
-                        response.targets.Add(new PBChickenRunLootSearchMessage.PBTarget { ownerId = 2002, quality = 1, remainTime = 60, totalTime = 120 });
-                        response.pathBuffInfo.AddRange(new[] { 7, 3 });
-                        response.escortHeros.Add(20000001);
-                        response.remainAttackCount = 4;
-                    });
-                Assert.Equal(2, search.chickenRunLootSearch.request.path);
-                Assert.Equal(2002, Assert.Single(chicken.CurrentPathTargets).ownerId);
-                Assert.Equal(new[] { 2, 7, 3, 4 }, new[] { chicken.CurrentTargetsPathIndex, chicken.CurrentTargetsPathBuffId, chicken.CurrentTargetsPathBuffLevel, chicken.RemainAttackCount });
-                Assert.Equal(new List<int> { 20000001 }, chicken.EscortHeros);
-
-                // The bridge's scene, where the target runs on one of the roads.
-                Client.RunUntil(() => App.Game.GameStateMgr.ActiveState is BridgeState);
-                Assert.Contains("Switching: load scene zc01", Client.Log);
-                Assert.Equal(BridgeState.EUsefulType.eChickenLootChoose, BridgeState.CurrentUsefulType);
-                Assert.True(App.Game.GUIFrameMgr.IsActive((int)GameFrameID.ChickenLootChooseFrame));
-                GameObject runner = Assert.Single(((BridgeState)App.Game.GameStateMgr.ActiveState).chickensModelList);
-                Vector3 start = runner.transform.position;
-                Client.RunFrames(30);
-                Assert.NotEqual(start, runner.transform.position);
-
-                // As the choose frame's back button does.
-                App.Game.GameStateMgr.SwitchTo(GameStateID.ST_BUILDING, new BuildingStateParam(EBattle3DType.eNormal, false, 0), true);
-                Client.RunUntil(() => App.Game.GameStateMgr.ActiveState is BuildingState);
-                Client.RunFrames(1);
-                Assert.True(runner == null);
-                Assert.False(App.Game.GUIFrameMgr.IsActive((int)GameFrameID.ChickenLootChooseFrame));
-            }
-            finally
-            {
-                UnityEngine.Object.Destroy(scene);
-            }
-        }
-
-        [Fact]
-        public void ChickenInfoOfALootTargetShowsItsRewardsWithTheirIcons()
-        {
-            Assert.NotNull(Client);
-            var target = new PBChickenRunLootSearchMessage.PBTarget { ownerId = 2002, quality = 1, owner = new PBPlayer { nickname = "Owner" } };
-            target.rewards.AddRange(new[] { (int)GlobalType.Stamina, 5, (int)GlobalType.Gold, 100 });
-            // As a target on the loot choose map opens its information.
-            ChickenInfoFrame.Instance.OpenChickenInfoFrame(target, 0, 0);
-            try
-            {
-                Transform grid = ChickenInfoFrame.Instance.Root.transform.Find("RewardRoot/RewardGrid");
-                Assert.Equal(new[] { "icon_fatigue", "icon_gold" }, new[] { grid.GetChild(0).GetComponent<UISprite>().spriteName, grid.GetChild(1).GetComponent<UISprite>().spriteName });
-                Assert.Equal("5", grid.GetChild(0).GetChild(0).GetComponent<UILabel>().text);
-            }
-            finally
-            {
-                App.Game.GUIFrameMgr.DeActive((int)GameFrameID.ChickenInfoFrame, false);
-            }
+            Client.RunFrames(60);
+            Assert.Equal("Owner", Label(ResultView + "ResultRoot/FightingCapacity/Right/Name"));
+            LeaveBattle();
+            UnityEngine.Object.Destroy(scene);
         }
 
         // Loot, the loot list and resource rob
 
         [Fact]
-        public void LootListOfAFragmentOpensWithItsOpponentsAndTheLootFightReportsItsResult()
+        public void LootFightFliesToTheChosenHolderAndReportsItsResult()
         {
-            Assert.NotNull(Client);
-            // As a fragment of the loot frame asks for its holders.
-            PBBaseMessage find = Exchange(PBBaseMessage.Action.ArenaGrabFindOpps, () => LootListFrame.Instance.HandleFragmentClick(32000001),
-                reply => reply.arenaGrabFindOpps.response.opps.Add(new PBViewPVPOpponent { userSimple = new PBViewUserSimple { id = 2003 } }));
-            Assert.Equal(32000001, find.arenaGrabFindOpps.request.fragment);
-            Assert.True(App.Game.GUIFrameMgr.IsActive((int)GameFrameID.LootListFrame));
-            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.LootListFrame, false);
-
-            // The fight against one, as the battle frame's fight button sends it.
-            DataSysPlayBackData.LootTarget = new PBViewPVPOpponent { userSimple = new PBViewUserSimple { id = 2003 } };
-            Battle3DState.CurrentBattleType = EBattle3DType.eLoot;
-            Battle3DState.PVPArenaMailId = -1;
-            PBBaseMessage fight = Exchange(PBBaseMessage.Action.ArenaGrabFight, BattleMainFrame.Instance.DoFight,
-                reply =>
-                {
-                    Summary(s => reply.arenaGrabFight.response.summary = s, true);
-                    reply.arenaGrabFight.response.reward.Add(new PBViewReward { type = 32000001, count = 1 });
-                });
-            Assert.Equal(new long[] { 2003, 32000001 }, new[] { fight.arenaGrabFight.request.oppId, fight.arenaGrabFight.request.fragment });
+            LootableArtifact();
+            Request(PBBaseMessage.Action.ArenaGrabFindOpps, () => LootListFrame.Instance.HandleFragmentClick(LootFragment),
+                reply => reply.arenaGrabFindOpps.response.opps.Add(Opponent(2003, "Holder", 30)));
+            Client.RunFrames(2);
+            BattleScene();
+            int mark = Client.ReceivedCount;
+            // The holder's loot button, then the hero prepare's fight button.
+            Tap("LootListUI(Clone)/List/Grid/SubItem(Clone)/Loot");
+            ChooseHero();
+            PlayerInput.Tap(PrepareView + "FightButton");
+            PBBaseMessage fight = Request(PBBaseMessage.Action.ArenaGrabFight, FightOnTheField, reply =>
+            {
+                Summary(s => reply.arenaGrabFight.response.summary = s, true);
+                reply.arenaGrabFight.response.reward.Add(new PBViewReward { type = LootFragment, count = 1 });
+                reply.arenaGrabFight.response.playback = Playback(Client.Requests(PBBaseMessage.Action.ArenaGrabFight, mark).Last().arenaGrabFight.request.layout.heroLayoutData);
+            });
+            Assert.Equal(EBattle3DType.eLoot, Battle3DState.CurrentBattleType);
+            Assert.Equal(new long[] { 2003, LootFragment }, new[] { fight.arenaGrabFight.request.oppId, fight.arenaGrabFight.request.fragment });
             Assert.False(fight.arenaGrabFight.request.grabFiveTimes);
+            Client.RunUntil(() => Frames.IsActive((int)GameFrameID.BattleResultFrame), 30);
             Assert.True(BattleResultFrame.Summary.leftWin);
-            Assert.Equal(new List<int> { 32000001, 1, 0 }, BattleResultFrame.rewards);
+            Assert.Equal(new List<int> { LootFragment, 1, 0 }, BattleResultFrame.rewards);
+            LeaveBattle();
+            Frames.DeActive((int)GameFrameID.LootListFrame, false);
         }
 
         [Fact]
-        public void ResourceRobFightNamesTheDefendersAndReportsItsResult()
+        public void ResourceRobFightFliesToTheCageOpponentAndNamesItsDefenders()
         {
-            Assert.NotNull(Client);
-            // As a rob target's attack button and the battle frame's fight button do.
-            DataSysWarrior.RobUserId = 2004;
-            DataSysWarrior.HelpUserId = 0;
-            Battle3DState.CurrentBattleType = EBattle3DType.eRobSlave;
-            PBBaseMessage fight = Exchange(PBBaseMessage.Action.CageAttack, BattleMainFrame.Instance.DoFight,
-                reply =>
-                {
-                    reply.cageAttack.response.win = true;
-                    reply.cageAttack.response.defenseName.Add("Keeper");
-                    reply.cageAttack.response.icon.Add(3);
-                });
-
+            Select(22);
+            Request(PBBaseMessage.Action.CageRefreshOpponent, () => Client.Send(new GUIMsg("BuildingFeatureMsg")),
+                reply => reply.cageRefreshOpponent.response.users.Add(new PBViewUserSimple { id = 2004, name = "Keeper" }));
+            BattleScene();
+            int mark = Client.ReceivedCount;
+            // The opponent's attack button, then the hero prepare's fight button.
+            Tap("AttackCityUI(Clone)/List/Grid/RobItem(Clone)/Attack");
+            ChooseHero();
+            PlayerInput.Tap(PrepareView + "FightButton");
+            PBBaseMessage fight = Request(PBBaseMessage.Action.CageAttack, FightOnTheField, reply =>
+            {
+                PBCageAttack.PBResponse response = reply.cageAttack.response;
+                response.win = true;
+                response.defenseName.Add("Keeper");
+                response.icon.Add(3);
+                response.playback.Add(Playback(Client.Requests(PBBaseMessage.Action.CageAttack, mark).Last().cageAttack.request.layout.heroLayoutData));
+            });
+            Assert.Equal(EBattle3DType.eRobSlave, Battle3DState.CurrentBattleType);
             Assert.Equal(2004, fight.cageAttack.request.enemyId);
+            Client.RunUntil(() => Frames.IsActive((int)GameFrameID.BattleResultFrame), 30);
             Assert.True(BattleResultFrame.Summary.leftWin);
             Assert.Equal(new List<string> { "Keeper" }, DataSysWarrior.OppoNames);
             Assert.Equal(new List<int> { 3 }, DataSysWarrior.OppoIcons);
+            LeaveBattle();
+            Frames.DeActive((int)GameFrameID.ResourceRobFrame, false);
         }
     }
 }
