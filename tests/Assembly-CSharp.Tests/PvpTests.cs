@@ -954,19 +954,25 @@ namespace AssemblyCSharp.Tests
         // Crusade
 
         [Fact]
-        public void CrusadeChallengeFightsTheChosenOpponentAndTheFieldShowsTheStagesRewards()
+        public void CrusadeChallengeFightsTheChosenOpponentAndTheFieldShowsTheStagesRewardsAndHelper()
         {
             const string Challenge = "AirWarChallengeUI(Clone)/", Result = "AirWarResultUI(Clone)/Panel/";
             PBViewCrusade before = App.Game.DataSysMgr.DataSysUser.ViewUser.crusade;
+            // The run's first stage, with a friend's hero along who is no friend of the player's yet.
             PBViewCrusade crusade = Crusade();
+            crusade.currentStage = 1;
+            var helper = new PBViewCrusade.PBFriendHero { user = new PBViewUserSimple { id = 1005, name = "Helper", level = 3 }, allianceName = "Lions", heroGid = 20000001 };
+            // His hero, as the battle engine's data of a warrior (as the server encodes it).
+            helper.heroinfo.AddRange(Playback(new List<long> { 1, 20000001, 2, 1 }).leftArmyData);
+            crusade.friendHeros.Add(helper);
             PlaybackData enemy = Playback();
             EnterCrusade();
             try
             {
-                // The current stage (the second): the airboat flies there, then its challenge opens.
-                TapField("CrusadeLevelModels/airshipbase_2");
+                // The current stage: the airboat flies in to it, then its challenge opens.
+                TapField("CrusadeLevelModels/airshipbase_0");
                 Client.RunUntil(() => Frames.IsActive((int)GameFrameID.CrusadeChallengeFrame));
-                Assert.Equal(GameObject.Find("/ROOT/root/CrusadeField/CrusadeLevelModels/airshipbase_2").transform.position.x, GameObject.Find("/ROOT/root/CrusadeField/AirboatAnchor").transform.position.x);
+                Assert.Equal(GameObject.Find("/ROOT/root/CrusadeField/CrusadeLevelModels/airshipbase_0").transform.position.x, GameObject.Find("/ROOT/root/CrusadeField/AirboatAnchor").transform.position.x);
                 Assert.Equal(new[] { "Rival1", "Rival2", "Rival3" }, new[] { 1, 2, 3 }.Select(i => Shown(Challenge + "Players/Player" + i + "/Name")));
 
                 // The second opponent's fight button: the heroes are picked, then the opponent is
@@ -1003,6 +1009,13 @@ namespace AssemblyCSharp.Tests
                 Assert.Equal("buff_1", Assert.Single(Rows(Result + "Buffs")).Find("Icon").GetComponent<UISprite>().spriteName);
                 Tap(Result + "Close");
                 Assert.False(Frames.IsActive((int)GameFrameID.CrusadeResultFrame));
+
+                // The first stage won with the friend's hero: the player is asked to befriend him.
+                Client.RunUntil(() => Frames.IsActive((int)GameFrameID.CrusadeSuggestFriendFrame));
+                Assert.Equal(new[] { "Helper", "Lv.4", "Lions" }, new[] { "Name", "Level", "Alliance" }.Select(l => Shown("AirWarSuggestFriendUI(Clone)/" + l)));
+                PBBaseMessage befriend = Request(PBBaseMessage.Action.InviteFriend, () => Tap("AirWarSuggestFriendUI(Clone)/Confirm"));
+                Assert.Equal(1005, befriend.inviteFriend.request.friendId);
+                Assert.False(Frames.IsActive((int)GameFrameID.CrusadeSuggestFriendFrame));
             }
             finally
             {
