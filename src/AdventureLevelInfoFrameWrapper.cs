@@ -470,7 +470,7 @@ public class AdventureLevelInfoFrameWrapper : MonoBehaviour
     /// </summary>
     public void OnSweepBtn()
     {
-        App.Game.GUIFrameMgr.GUIMsgMgr.SendMsg(new GUISendUpwardsMsg(gameObject, "OnSweepBtnImpl"));
+        App.Game.GUIFrameMgr.GUIMsgMgr.SendMsg(new GUISendUpwardsMsg(gameObject, "OnSweepBtnImpl", 0));
     }
 
     void OnSweepBtnImpl(int times)
@@ -480,7 +480,7 @@ public class AdventureLevelInfoFrameWrapper : MonoBehaviour
 
     public void OnSweepOnceBtn()
     {
-        App.Game.GUIFrameMgr.GUIMsgMgr.SendMsg(new GUISendUpwardsMsg(gameObject, "OnSweepOnceBtnImpl"));
+        App.Game.GUIFrameMgr.GUIMsgMgr.SendMsg(new GUISendUpwardsMsg(gameObject, "OnSweepOnceBtnImpl", 1));
     }
 
     void OnSweepOnceBtnImpl(int times)
