@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using LBE;
 using LBE.Data;
 using LBE.Ralrorex;
@@ -10,6 +11,7 @@ using LittleEmpire2.GameLogic.GameState;
 using LittleEmpire2.GameLogic.HttpMsgHandler;
 using LittleEmpire2.GameLogic.HttpMsgSender;
 using LittleEmpire2.GameLogic.LogicObjs;
+using LittleEmpire2.GameLogic.Operation;
 using LittleEmpire2.GameLogic.Storage.Data.Mail.v0;
 using LittleEmpire2.GameLogic.UI;
 using LittleEmpire2.GameLogic.UI.FrameAssistantScript.Mail;
@@ -25,10 +27,21 @@ namespace AssemblyCSharp.Tests
     /// Adventure, battles and the PvP modes, from the request a frame sends through the server's
     /// stand-in to the handler, the battle engine and what the client then holds.
     /// </summary>
-    public class AdventureTests
+    public class AdventureTests : IDisposable
     {
+        public AdventureTests()
+        {
+            Client.Exceptions.Clear();
+        }
+
+        /// <summary>What the program threw while the test ran, the exceptions it caught included.</summary>
+        public void Dispose()
+        {
+            Assert.True(Client.Exceptions.Count == 0, string.Join("\n", Client.Exceptions));
+        }
+
         const int Level = 89000001, Soldier = 21000001;
-        internal const string BattleView = "BattleMainUI(Clone)/", ResultView = "BattleResultUI(Clone)/", PrepareView = "FightHeroPrepareUI(Clone)/";
+        internal const string MapView = "AdventureMapUI(Clone)/", BattleView = "BattleMainUI(Clone)/", ResultView = "BattleResultUI(Clone)/", PrepareView = "FightHeroPrepareUI(Clone)/";
 
         internal static GameClient Client
         {
@@ -123,17 +136,16 @@ namespace AssemblyCSharp.Tests
         }
 
         /// <summary>
-        /// A level's fight as the player starts it: the level information frame, opened for the
-        /// level as the adventure map's level button and a task's button open it, its fight
-        /// button, then the hero prepare frame's hero and fight button. The city's camera flies to
-        /// the battle island while the prepare reply, with the waves, comes. Returns the request.
+        /// A level's fight as the player starts it: the adventure map's level button, the level
+        /// information's fight button, then the hero prepare frame's hero and fight button. The
+        /// city's camera flies to the battle island while the prepare reply, with the waves,
+        /// comes. Returns the request.
         /// </summary>
         static PBBaseMessage FlyToLevel(params PlaybackData[] waves)
         {
             BattleScene();
-            var info = (AdventureLevelInfoFrame)App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.AdventureLevelInfoFrame);
-            info.Config = App.Game.ConfigureMgr.InstanceConfMgr.GetInstanceLevelConfig(Level);
-            App.Game.GUIFrameMgr.Active((int)GameFrameID.AdventureLevelInfoFrame);
+            OpenMap();
+            PlayerInput.Tap(MapView + "LevelMap/Chapter0/LevelButton-" + Level);
             PlayerInput.Tap("AdventureLevelInfo(Clone)/Panel/FightButton");
             ChooseHero();
             return Exchange(PBBaseMessage.Action.InstancePrepare, () => PlayerInput.Tap(PrepareView + "FightButton"),
@@ -154,12 +166,50 @@ namespace AssemblyCSharp.Tests
             PlayerInput.Tap(BattleView + "ConfirmButton");
         }
 
-        /// <summary>The battle frame's quit: back to the city, built again.</summary>
+        /// <summary>
+        /// The battle frame's quit: back to the city, built again, and to the adventure map where a
+        /// level's fight started, which is closed.
+        /// </summary>
         internal static void LeaveBattle()
         {
             Client.Send(new GUIMsg("BattleQuit"));
             Client.RunUntil(() => App.Game.GameStateMgr.ActiveState is BuildingState);
             Client.RunFrames(2);
+            CloseMap();
+        }
+
+        /// <summary>The rows under the path (a grid), those that show.</summary>
+        static List<Transform> Rows(string path)
+        {
+            Transform grid = GameObject.Find("/" + path).transform;
+            return Enumerable.Range(0, grid.childCount).Select(grid.GetChild).Where(row => row.gameObject.activeSelf).ToList();
+        }
+
+        /// <summary>The adventure map, as the main view's adventure button opens it, once the fade is over.</summary>
+        static void OpenMap()
+        {
+            Client.Send(new GUIMsg("OpenInstanceMsg"));
+            Client.RunUntil(() => App.Game.GUIFrameMgr.IsActive((int)GameFrameID.AdventureMapFrame) && !App.Game.GUIFrameMgr.IsActive((int)GameFrameID.FadingFrame));
+        }
+
+        /// <summary>The map's close button: the map fades out.</summary>
+        static void CloseMap()
+        {
+            if (!App.Game.GUIFrameMgr.IsActive((int)GameFrameID.AdventureMapFrame)) return;
+            PlayerInput.Tap(MapView + "Close");
+            Client.RunUntil(() => !App.Game.GUIFrameMgr.IsActive((int)GameFrameID.AdventureMapFrame) && !App.Game.GUIFrameMgr.IsActive((int)GameFrameID.FadingFrame));
+        }
+
+        /// <summary>The player's warriors (heroes and their soldiers) placed on the battle's field.</summary>
+        static int HeroesOnTheField()
+        {
+            return App.Game.LogicSceneMgr.GetLogicObjsByType(LogicObjTypeID.OT_TEMP_WARRIOR)
+                .Count(w => ((CharacterDataComp)w.GetComp(LogicObjCompID.COMPID_CHARACTER_DATA)).isMyArmy);
+        }
+
+        static bool Shows(string path)
+        {
+            return GameObject.Find("/" + path) != null;
         }
 
         internal static string Label(string path)
@@ -202,6 +252,8 @@ namespace AssemblyCSharp.Tests
                     Summary(s => response.summary = s, true);
                     response.reward.Add(new PBViewReward { type = 98000001, count = 100 });
                     response.star = 3;
+                    // The level ends its chapter: the chapter's reward.
+                    response.instanceRewards.Add(new PBViewReward { type = 50000003, count = 5 });
                 });
             Assert.Contains("Loaded level zc03 (additive)", Client.Log);
             Battle3DState battle = (Battle3DState)App.Game.GameStateMgr.ActiveState;
@@ -231,10 +283,27 @@ namespace AssemblyCSharp.Tests
             Assert.Null(DataSysPlayBackData.NextLevelData);
             Assert.Empty(Client.Requests(PBBaseMessage.Action.BattleErrorLog, mark));
 
-            // Leaving takes the battle's scene and lights away.
-            LeaveBattle();
+            // Leaving takes the battle's scene and lights away; back in the city, the adventure
+            // map the fight started from shows again, with the chapter's reward.
+            const string Reward = "AdventureChapterRewardUI(Clone)/";
+            Client.Send(new GUIMsg("BattleQuit"));
+            Client.RunUntil(() => App.Game.GameStateMgr.ActiveState is BuildingState);
+            Client.RunFrames(2);
             Assert.Null(GameObject.Find("scene"));
             Assert.Null(GameObject.Find("redlight"));
+            try
+            {
+                Assert.Equal("chapter_81000001", Label(Reward + "Title"));
+                Transform item = Assert.Single(Rows(Reward + "Grid"));
+                Assert.Equal(new[] { "item_50000003", "5" }, new[] { "Name", "Num" }.Select(l => item.Find(l).GetComponent<UILabel>().text));
+                PlayerInput.Tap(Reward + "Close");
+                Assert.False(App.Game.GUIFrameMgr.IsActive((int)GameFrameID.AdventurechapterRewardFrame));
+            }
+            finally
+            {
+                App.Game.GUIFrameMgr.DeActive((int)GameFrameID.AdventurechapterRewardFrame, false);
+                CloseMap();
+            }
         }
 
         [Fact]
@@ -246,15 +315,19 @@ namespace AssemblyCSharp.Tests
             FlyToLevel(first, second);
 
             // The first wave won, the hero walks on to the next wave's field, which the program
-            // clones, and fights again; the report holds both waves.
-            PBBaseMessage fight = Exchange(PBBaseMessage.Action.InstanceFight, FightOnTheField, reply => Summary(s => reply.instanceFight.response.summary = s, true));
+            // clones, and fights again under the second round's banner; the report holds both
+            // waves.
+            PBBaseMessage fight = Exchange(PBBaseMessage.Action.InstanceFight, () =>
+                {
+                    FightOnTheField();
+                    Client.RunUntil(() => Shows("RoundUI(Clone)/Round") && Label("RoundUI(Clone)/Round") == "2", 20);
+                }, reply => Summary(s => reply.instanceFight.response.summary = s, true));
             PBInstanceFightMessage.PBRequest sent = fight.instanceFight.request;
             Assert.Equal(2, sent.playbacks.Count);
             Assert.All(sent.playbacks, p => Assert.Equal(first.rightArmyData, p.rightArmyData));
             Assert.Equal(PBResultType.WIN, sent.type);
             Assert.Equal(3, sent.star);
             Assert.Equal(3, Battle3DState.InstanceStar);
-            Assert.Equal(2, FightRoundFrame.Instance.Round);
             LeaveBattle();
         }
 
@@ -279,65 +352,128 @@ namespace AssemblyCSharp.Tests
         public void BattleSpeedCyclesOneTwoFourAndRunsTheGameAtItExceptWhileFrozen()
         {
             Assert.NotNull(Client);
-            Battle3DState battle = (Battle3DState)App.Game.GameStateMgr.GetState(GameStateMgr.GAME_STATE_BATTLE3D);
+            FlyToLevel(Playback());
+            Client.RunUntil(() => App.Game.GameStateMgr.ActiveState is Battle3DState && Battle3DState.AllResReady && Shows(BattleView + "ConfirmButton"));
+            Battle3DState battle = (Battle3DState)App.Game.GameStateMgr.ActiveState;
+            // The speed button's label (the button is hidden in this battle).
+            UILabel speed = GameObject.Find("/" + BattleView.TrimEnd('/')).transform.Find("SmallControlBoard/SpeedUp/Label").GetComponent<UILabel>();
             try
             {
-                // As BattleMainFrame's speed button does.
-                Assert.Equal(2, battle.BattleSpeedUp());
-                Assert.Equal(2f, Time.timeScale);
-                Assert.Equal(4, battle.BattleSpeedUp());
-                Assert.Equal(4f, Time.timeScale);
+                // The message the battle frame's speed button sends.
+                Client.Send(new GUIMsg("BattleSpeedUp"));
+                Assert.Equal(new object[] { 2f, "text_70x1" }, new object[] { Time.timeScale, speed.text });
+                Client.Send(new GUIMsg("BattleSpeedUp"));
+                Assert.Equal(new object[] { 4f, "text_70x2" }, new object[] { Time.timeScale, speed.text });
+                // A big spell freezes the game, at the normal speed.
                 battle.IsFreezing = true;
                 Assert.Equal(1f, Time.timeScale);
                 battle.IsFreezing = false;
                 Assert.Equal(4f, Time.timeScale);
-                Assert.Equal(1, battle.BattleSpeedUp());
-                Assert.Equal(1f, Time.timeScale);
+                Client.Send(new GUIMsg("BattleSpeedUp"));
+                Assert.Equal(new object[] { 1f, "text_70" }, new object[] { Time.timeScale, speed.text });
             }
             finally
             {
                 battle.CurrentBattleSpeed = 1;
+                LeaveBattle();
             }
         }
 
         // Battle reports
+
+        /// <summary>
+        /// A battle report of the type as the server mails it, the player against Rival: a reply
+        /// names the mail and the client downloads it.
+        /// </summary>
+        static void ReportMailed(long id, MailType type, params PBViewMailTransferContent.Pair[] data)
+        {
+            var mail = new PBViewMailTransferContent { id = id, transferType = ((int)type << 4) | ((int)MailCategory.AttackReport - 1),
+                attackUser = new PBViewUserSimple { id = 1001, name = "Player", level = 1, icon = 1 },
+                defenceUser = new PBViewUserSimple { id = 2002, name = "Rival", level = 4, icon = 1 } };
+            mail.data.AddRange(data);
+            int mark = Client.ReceivedCount;
+            Client.Server.Answering = (request, reply) =>
+            {
+                if (request.action == PBBaseMessage.Action.MailOperation && request.mailOperation.request.type == PBMailOperationMessage.Operation.DOWNLOAD)
+                    reply.mailOperation.response.mail.Add(mail);
+                else if (request.action == PBBaseMessage.Action.GetRandomUser)
+                {
+                    reply.getRandomUser.commonResponse.hasMailId = true;
+                    reply.getRandomUser.commonResponse.mailIds.AddRange(new[] { id, 0 });
+                }
+            };
+            try
+            {
+                // Any reply may name new mail: here the friends frame's search.
+                Client.Send(new GUIMsg("FindUserFrameMsg"));
+                Client.WaitFor(PBBaseMessage.Action.MailOperation, mark);
+            }
+            finally
+            {
+                Client.Server.Answering = null;
+                App.Game.GUIFrameMgr.CloseAllActiveFrm();
+            }
+        }
+
+        /// <summary>The mailbox's attack reports, as the main view's mail button opens them, and the newest report's row tapped.</summary>
+        static void OpenReport()
+        {
+            Client.Send(new GUIMsg("MailFrmMsg"));
+            Client.RunFrames(2);
+            PlayerInput.Tap("Mail2UI(Clone)/Tabs/Attack");
+            Client.RunFrames(2);
+            PlayerInput.Tap("Mail2UI(Clone)/Attack/Grid/item0");
+        }
+
+        [Fact]
+        public void BattleReportFromTheMailShowsBothSidesAndIsKeptAmongTheFavourites()
+        {
+            Assert.NotNull(Client);
+            const string Report = "BattleReportUI(Clone)/";
+            ReportMailed(601, MailType.AttackReport,
+                new PBViewMailTransferContent.Pair { key = (int)MailParamType.PlayBack, playback = Playback(), summary = new PBBattleSummaryMessage { leftWin = true } },
+                new PBViewMailTransferContent.Pair { key = (int)MailParamType.Reward, reward = { new PBViewReward { type = 98000001, count = 120 } } });
+            try
+            {
+                OpenReport();
+                Assert.Equal(new[] { "Player", "extra_level2", "Rival", "extra_level5", "120" },
+                    new[] { "Left/Name", "Left/Level", "Right/Name", "Right/Level", "Gain/Gold" }.Select(l => Label(Report + l)));
+
+                PBBaseMessage favourite = Exchange(PBBaseMessage.Action.MailOperation, () => PlayerInput.Tap(Report + "Favorite"), reply => { });
+                Assert.Equal(PBMailOperationMessage.Operation.FAVORITE, favourite.mailOperation.request.type);
+                Assert.Equal(new List<long> { 601 }, favourite.mailOperation.request.ids);
+                Assert.Equal("text_870", Label("ToastUI(Clone)/MessageLabel"));
+                PlayerInput.Tap(Report + "Close");
+                Assert.False(App.Game.GUIFrameMgr.IsActive((int)GameFrameID.BattleReportFrame));
+            }
+            finally
+            {
+                App.Game.GUIFrameMgr.CloseAllActiveFrm();
+            }
+        }
 
         [Fact]
         public void BattleReportReplayFliesToTheIslandAndPlaysTheReportsFights()
         {
             Assert.NotNull(Client);
             PlaybackData first = Playback(new List<long> { 1, 20000001, 1, 0 }), second = Playback(new List<long> { 1, 20000001, 1, 1 });
-            var report = new ReportItem
-            {
-                leftWin = true, leftArmyData = string.Join(",", first.leftArmyData), rightArmyData = string.Join(",", first.rightArmyData), randomSeed = first.randomSeed, versionId = first.versionId,
-                leftArmyData2 = string.Join(",", second.leftArmyData), rightArmyData2 = string.Join(",", second.rightArmyData), randomSeed2 = second.randomSeed, versionId2 = second.versionId,
-            };
-            report.BattleRewards.Add(new ReportItem.ReportReward { type = 98000001, count = 10 });
-            report.LootRewards.Add(new ReportItem.ReportReward { type = 32000001, count = 1 });
-            // The sides' names, as the report frame sets them before its replay (its view is not
-            // here).
-            BattleMainFrame.SelfUserName = "Player";
-            BattleMainFrame.OppoUserName = new[] { "Rival", "Second" };
-            BattleMainFrame.OppoIconID = new[] { 1, 1 };
-            BattleMainFrame.OppoLevel = new[] { 1, 1 };
+            // A cage's rob: two fights, against its two defenders.
+            var fights = new PBViewMailTransferContent.Pair { key = (int)MailParamType.PlaybackList };
+            fights.valuePair.Add(new PBViewMailTransferContent.Pair { playback = first, summary = new PBBattleSummaryMessage { leftWin = true }, userSimpleView = new PBViewUserSimple { name = "Rival", level = 4, icon = 1 } });
+            fights.valuePair.Add(new PBViewMailTransferContent.Pair { playback = second, summary = new PBBattleSummaryMessage { leftWin = true }, userSimpleView = new PBViewUserSimple { name = "Second", level = 4, icon = 1 } });
+            ReportMailed(602, MailType.CageWinReport, fights,
+                new PBViewMailTransferContent.Pair { key = (int)MailParamType.BattleReward, reward = { new PBViewReward { type = 98000001, count = 10 } } },
+                new PBViewMailTransferContent.Pair { key = (int)MailParamType.LootReward, reward = { new PBViewReward { type = 32000001, count = 1 } } });
             BattleScene();
-            var button = new GameObject("DetailButton").AddComponent<BattleReportDetailButton>();
-            button.Item = report;
-            App.Game.GUIFrameMgr.PushStoreFrame();
-            try
-            {
-                // As a report's replay button does.
-                button.gameObject.SendMessage("OnClick");
-                Client.RunUntil(() => App.Game.GameStateMgr.ActiveState is Battle3DState && Battle3DState.AllResReady);
-            }
-            finally
-            {
-                UnityEngine.Object.Destroy(button.gameObject);
-            }
+            OpenReport();
+            // The report's replay button.
+            PlayerInput.Tap("BattleReportUI(Clone)/Playback");
+            Client.RunUntil(() => App.Game.GameStateMgr.ActiveState is Battle3DState && Battle3DState.AllResReady);
 
             Battle3DState battle = (Battle3DState)App.Game.GameStateMgr.ActiveState;
             Assert.Equal(EBattle3DType.eBattleReport, Battle3DState.CurrentBattleType);
             Assert.Equal(new List<int> { first.randomSeed, second.randomSeed }, battle.GetPlayback().ConvertAll(p => p.randomSeed));
+            Assert.Equal(new[] { "Rival", "Second" }, BattleMainFrame.OppoUserName);
             Assert.True(BattleResultFrame.Summary.leftWin);
             Assert.Equal(new List<int> { 98000001, 10, 0, 32000001, 1, 0 }, BattleResultFrame.rewards);
             // Both fights play, one after the other, to the replay's end controls.
@@ -348,6 +484,41 @@ namespace AssemblyCSharp.Tests
         }
 
         // Elite adventure
+
+        [Fact]
+        public void MapsModeButtonShowsTheChaptersEliteLevelsWhoseButtonOpensTheirInformation()
+        {
+            Assert.NotNull(Client);
+            const int Elite = 82000101;
+            OpenMap();
+            try
+            {
+                PlayerInput.Tap(MapView + "RightBottom/MenuButtons/SwitchModeButton");
+                Client.RunFrames(2);
+                Assert.Equal("text_1065", Label(MapView + "RightBottom/MenuButtons/SwitchModeButton/Label"));
+                Assert.False(Shows(MapView + "LevelMap/Chapter0/LevelButton-" + Level));
+                Assert.False(Shows(MapView + "AdventureUI/ChestGroup"));
+
+                // The elite level's button: its information, with its stamina cost and plays.
+                PlayerInput.Tap(MapView + "LevelMap/Chapter0/LevelButton-" + Elite);
+                Assert.Equal(Elite, ((AdventureLevelInfoFrame)App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.AdventureLevelInfoFrame)).Config.LevelID);
+                Assert.Equal(new[] { "level_82000101", "12", "3/3" }, new[] { "Level", "Stamina", "ChallengeCount" }.Select(l => Label("AdventureLevelInfo(Clone)/Panel/" + l)));
+                // Its close button slides the panel away, then closes it.
+                PlayerInput.Tap("AdventureLevelInfo(Clone)/Panel/CloseButton");
+                Client.RunUntil(() => !App.Game.GUIFrameMgr.IsActive((int)GameFrameID.AdventureLevelInfoFrame));
+
+                // Back to the normal levels.
+                PlayerInput.Tap(MapView + "RightBottom/MenuButtons/SwitchModeButton");
+                Client.RunFrames(2);
+                Assert.Equal("text_1066", Label(MapView + "RightBottom/MenuButtons/SwitchModeButton/Label"));
+                Assert.True(Shows(MapView + "LevelMap/Chapter0/LevelButton-" + Level));
+            }
+            finally
+            {
+                App.Game.GUIFrameMgr.DeActive((int)GameFrameID.AdventureLevelInfoFrame, false);
+                CloseMap();
+            }
+        }
 
         internal static T Data<T>(int id) where T : class
         {
@@ -360,15 +531,29 @@ namespace AssemblyCSharp.Tests
         public void RaidFightStartsOnlyOnceTheHeroPrepareIsConfirmedAndReportsItsResult()
         {
             Assert.NotNull(Client);
+            const string Raids = "EventAdventureUI(Clone)/", Difficulties = "EventAdventureDifficultyUI(Clone)/";
             EventInstanceLevelConfig config = App.Game.ConfigureMgr.EventInstanceConfMgr.GetConfig(1, 1).LevelConfigList[0];
             PlaybackData enemy = Playback();
             BattleScene();
             int mark = Client.ReceivedCount;
-            // The event level information frame, opened for the raid's level as its level button
-            // does; its fight button opens the hero prepare frame first.
-            var info = (EventAdventureLevelInfoFrame)App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.EventAdventureLevelInfoFrame);
-            info.Config = config;
-            App.Game.GUIFrameMgr.Active((int)GameFrameID.EventAdventureLevelInfoFrame);
+            // The expedition camp's feature button, the camp selected in the city: its raids.
+            ((BuildingOperationMgr)App.Game.LogicSceneMgr.OperationMgr).SelectBuilding(App.Game.LogicSceneMgr.GetObjByServerId(33));
+            Client.RunFrames(2);
+            Client.Send(new GUIMsg("BuildingFeatureMsg"));
+            Assert.Equal("text_739", Label(Raids + "Title"));
+            Assert.Equal("raid_1", Label(Raids + "Entries/0/Name"));
+            Assert.True(Shows(Raids + "Entries/0/Open"));
+
+            // The raid's entry: its difficulties, the plays left and the stamina a play costs.
+            PlayerInput.Tap(Raids + "Entries/0");
+            Assert.Equal(new[] { "raid_1", "3/3", "6" }, new[] { "Title", "ChallengeCount", "StaminaCost" }.Select(l => Label(Difficulties + l)));
+            Transform level = Assert.Single(Rows(Difficulties + "Grid"));
+            Assert.Equal("text_1060", level.Find("Title").GetComponent<UILabel>().text);
+
+            // The difficulty's button opens the raid level's information; its fight button opens
+            // the hero prepare frame first.
+            UICamera.Tap(level.gameObject);
+            Assert.Same(config, ((EventAdventureLevelInfoFrame)App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.EventAdventureLevelInfoFrame)).Config);
             Assert.Equal("3/3", Label("EventAdventureLevelInfo(Clone)/Panel/ChallengeCount"));
             PlayerInput.Tap("EventAdventureLevelInfo(Clone)/Panel/Difficulties/0/FightButton");
             ChooseHero();
@@ -399,53 +584,163 @@ namespace AssemblyCSharp.Tests
             Client.RunUntil(() => App.Game.GUIFrameMgr.IsActive((int)GameFrameID.BattleResultFrame));
             Client.RunFrames(60);
             Assert.Equal("x20", Label(ResultView + "ResultRoot/Reward/Scroll/Grid/Item(Clone)/Number"));
+            // Back in the city, the raid's difficulties show again; their close buttons close them.
             LeaveBattle();
+            Assert.Equal("3/3", Label(Difficulties + "ChallengeCount"));
+            PlayerInput.Tap(Difficulties + "Close");
+            PlayerInput.Tap(Raids + "Close");
+            Assert.False(App.Game.GUIFrameMgr.IsActive((int)GameFrameID.EventAdventureDifficultyFrame) || App.Game.GUIFrameMgr.IsActive((int)GameFrameID.EventAdventureFrame));
         }
 
-        // Sweep and star chests
+        // Sweep, the map's chapters and their star chests
 
         [Fact]
-        public void LevelSweepHandsItsResultToTheCallerOnce()
+        public void SweepOfAPassedLevelShowsEachRoundsRewardsAndTheBonus()
         {
             Assert.NotNull(Client);
-            var got = new List<PBInstanceSweepMessage>();
-            // As the level information frame's sweep button does.
-            PBBaseMessage sweep = Exchange(PBBaseMessage.Action.InstanceSweep, () => HttpInstanceMsgSender.SendSweepRequest(Level, 1, 3, got.Add),
-                reply =>
+            const string Result = "AdventureSweepResult(Clone)/";
+            OpenMap();
+            try
+            {
+                // The level's button on the map, then its information's sweep-once button.
+                PlayerInput.Tap(MapView + "LevelMap/Chapter0/LevelButton-89000001");
+                // It shows the player's sweep items: a sweep takes one.
+                int items = Data<DataSysItem>(DataSysID.DS_ITEM).GetItemCount(App.Game.ConfigureMgr.Cfg.globalConf.sweepItemId);
+                Assert.Equal(items.ToString(), Label("AdventureLevelInfo(Clone)/Panel/SweepItems"));
+                PBBaseMessage sweep = Exchange(PBBaseMessage.Action.InstanceSweep, () => PlayerInput.Tap("AdventureLevelInfo(Clone)/Panel/SweepOnceButton"), reply =>
                 {
-                    for (int i = 0; i < 3; i++)
-                    {
-                        var times = new PBInstanceSweepMessage.PBSweepReward();
-                        times.reward.Add(new PBViewReward { type = 98000001, count = 10 });
-                        reply.instanceSweep.response.result.Add(times);
-                    }
+                    var round = new PBInstanceSweepMessage.PBSweepReward();
+                    round.reward.AddRange(new[] { new PBViewReward { type = 98000001, count = 100 }, new PBViewReward { type = 50000003, count = 2 } });
+                    reply.instanceSweep.response.result.Add(round);
+                    reply.instanceSweep.response.extraReward.Add(new PBViewReward { type = 50000003, count = 3 });
                 });
 
-            Assert.Equal(new[] { Level, 1, 3 }, new[] { sweep.instanceSweep.request.levelId, sweep.instanceSweep.request.difficulty, sweep.instanceSweep.request.count });
-            Assert.Equal(3, Assert.Single(got).response.result.Count);
-            Assert.Null(HttpInstanceMsgHandler.InstanceSweepCallback);
+                PBInstanceSweepMessage.PBRequest sent = sweep.instanceSweep.request;
+                Assert.Equal(new[] { Level, 0, 1 }, new[] { sent.levelId, sent.difficulty, sent.count });
+                // The rounds come in one after the other: the round's gold and item, then the bonus.
+                Client.RunUntil(() => !AdventureSweepResultFrame.Instance.IsAnimating);
+                Transform round1 = Assert.Single(Rows(Result + "Scroll"), r => r.name.StartsWith("Round"));
+                Assert.Equal("100", round1.Find("Header/Gold/Count").GetComponent<UILabel>().text);
+                Assert.Equal("2", Assert.Single(Rows(Result + "Scroll/Round(Clone)/Grid")).Find("Count").GetComponent<UILabel>().text);
+                Assert.Equal("3", Assert.Single(Rows(Result + "Scroll/Bonus/Grid")).Find("Count").GetComponent<UILabel>().text);
+                PlayerInput.Tap(Result + "Close");
+                Assert.False(App.Game.GUIFrameMgr.IsActive((int)GameFrameID.AdventureSweepResultFrame));
+            }
+            finally
+            {
+                App.Game.GUIFrameMgr.DeActive((int)GameFrameID.AdventureSweepResultFrame, false);
+                App.Game.GUIFrameMgr.DeActive((int)GameFrameID.AdventureLevelInfoFrame, false);
+                CloseMap();
+            }
+        }
+
+
+        [Fact]
+        public void MapShowsThePlayersProgressAndItsChapterButtonsGoFromChapterToChapter()
+        {
+            Assert.NotNull(Client);
+            OpenMap();
+            try
+            {
+                // It opens at the chapter of the player's last level, with his level and stamina,
+                // and the chapter's levels and the stars its chests need.
+                Assert.Equal("chapter_81000001", Label(MapView + "ChapterTitle"));
+                PBViewUser user = App.Game.DataSysMgr.DataSysUser.ViewUser;
+                Assert.Equal("extra_level" + (user.level + 1), Label(MapView + "AdventureUI/Level"));
+                Assert.Equal(user.stamina + "/" + App.Game.ConfigureMgr.GetUserLevelConf(user.level).stamina, Label(MapView + "AdventureUI/Stamina"));
+                Assert.Equal("1", Label(MapView + "LevelMap/Chapter0/LevelButton-89000001/Label"));
+                Assert.Equal(new[] { "1", "2", "3" }, Enumerable.Range(0, 3).Select(i => Label(MapView + "AdventureUI/ChestGroup/Board/Chest" + i + "/Stars")));
+
+                PlayerInput.Tap(MapView + "NextChapter");
+                Assert.Equal("chapter_81000002", Label(MapView + "ChapterTitle"));
+                Assert.Null(GameObject.Find("/" + MapView + "LevelMap/Chapter0"));
+                Assert.NotNull(GameObject.Find("/" + MapView + "LevelMap/Chapter1/LevelButton-89000101"));
+                // The next chapter's one chest is earned: it glows.
+                Assert.True(GameObject.Find("/" + MapView + "AdventureUI/ChestGroup/Board/Chest0/Glow").activeSelf);
+
+                PlayerInput.Tap(MapView + "PrevChapter");
+                Assert.Equal("chapter_81000001", Label(MapView + "ChapterTitle"));
+                CloseMap();
+                Assert.False(App.Game.GUIFrameMgr.IsActive((int)GameFrameID.AdventureMapFrame));
+            }
+            finally
+            {
+                CloseMap();
+            }
         }
 
         [Fact]
-        public void StarChestOpenHandsTheChestsRewardsToTheCaller()
+        public void EarnedChestOfTheMapOpensWithATapAndShowsItsRewards()
         {
             Assert.NotNull(Client);
-            var got = new List<PBStarChestOpenMessage>();
-            // As the chest board's and the auto-pop reward frame's chests do.
-            PBBaseMessage open = Exchange(PBBaseMessage.Action.StarChestOpen, () => HttpInstanceMsgSender.SendStarChestOpenRequest(81000001, 1, got.Add),
-                reply => reply.starChestOpen.response.reward.Add(new PBViewReward { type = 98000001, count = 300 }));
+            OpenMap();
+            try
+            {
+                PlayerInput.Tap(MapView + "NextChapter");
+                // The chapter's chest is earned (3 stars of 3) and not yet opened: it opens.
+                PlayerInput.Tap(MapView + "AdventureUI/ChestGroup/Board/Chest0");
+                Assert.True(App.Game.GUIFrameMgr.IsActive((int)GameFrameID.AdventureAutoPopReward));
+                Assert.Equal("text_1468", Label("AdventureAutoPopRewardUI(Clone)/Message"));
 
-            Assert.Equal(new[] { 81000001, 1 }, new[] { open.starChestOpen.request.instanceId, open.starChestOpen.request.level });
-            Assert.Equal(300, Assert.Single(Assert.Single(got).response.reward).count);
+                PBBaseMessage open = Exchange(PBBaseMessage.Action.StarChestOpen, () => PlayerInput.Tap("AdventureAutoPopRewardUI(Clone)/Screen"),
+                    reply => reply.starChestOpen.response.reward.AddRange(new[] { new PBViewReward { type = 98000001, count = 500 }, new PBViewReward { type = 50000003, count = 2 } }));
+
+                Assert.Equal(new[] { 81000002, 0 }, new[] { open.starChestOpen.request.instanceId, open.starChestOpen.request.level });
+                Assert.False(App.Game.GUIFrameMgr.IsActive((int)GameFrameID.AdventureAutoPopReward));
+                Assert.Equal("text_570", Label("ReceiveRewardPanel(Clone)/Title"));
+                Assert.Equal(new[] { "500", "2" }, Rows("ReceiveRewardPanel(Clone)/Content/Scroll/Items/Grid").Select(r => r.Find("Count").GetComponent<UILabel>().text));
+                PlayerInput.Tap("ReceiveRewardPanel(Clone)/Close");
+                Assert.False(App.Game.GUIFrameMgr.IsActive((int)GameFrameID.ReceiveRewardFrame));
+            }
+            finally
+            {
+                App.Game.GUIFrameMgr.DeActive((int)GameFrameID.ReceiveRewardFrame, false);
+                CloseMap();
+            }
+        }
+
+        [Fact]
+        public void ChestListShowsEachChestsRewardsAndOpensNoneThatLacksItsStars()
+        {
+            Assert.NotNull(Client);
+            const string List = "AdventureReward(Clone)/";
+            OpenMap();
+            try
+            {
+                // The chest board lists the chapter's chests.
+                PlayerInput.Tap(MapView + "AdventureUI/ChestGroup/Board");
+                Assert.Equal("0", Label(List + "Stars"));
+                Assert.Equal(new[] { "1", "2", "3" }, Enumerable.Range(0, 3).Select(i => Label(List + "Chests/" + i + "/Stars")));
+                Assert.Equal(new[] { "300", "20", "1" }, Enumerable.Range(0, 3).Select(i => Assert.Single(Rows(List + "Chests/" + i + "/Grid")).Find("Count").GetComponent<UILabel>().text));
+
+                // None of the chapter's stars is won: the first chest stays shut.
+                int mark = Client.ReceivedCount;
+                PlayerInput.Tap(List + "Chests/0/Withdraw");
+                Client.RunFrames(3);
+                Assert.Equal("text_654", Label("ToastUI(Clone)/MessageLabel"));
+                Assert.Empty(Client.Requests(PBBaseMessage.Action.StarChestOpen, mark));
+                PlayerInput.Tap(List + "Close");
+                Assert.False(App.Game.GUIFrameMgr.IsActive((int)GameFrameID.AdventureRewardFrame));
+            }
+            finally
+            {
+                App.Game.GUIFrameMgr.DeActive((int)GameFrameID.AdventureRewardFrame, false);
+                CloseMap();
+            }
         }
 
         // Scenarios
 
         [Fact]
-        public void LevelsEndScenarioPlaysAfterTheWonFightBeforeItsResult()
+        public void LevelsEndScenarioPlaysItsLinesAfterTheWonFightBeforeItsResult()
         {
             Assert.NotNull(Client);
+            const string Scenario = "ScenarioUI(Clone)/";
+            // The level's end scenario: a soldier of the game's speaks, then the player's hero.
             var conf = new config.PBScenarioConf { gid = 61000001, levelId = Level, timePoint = 2 };
+            config.PBWarriorItemConf soldier = App.Game.ConfigureMgr.GetWarriorConf(Soldier);
+            conf.lines.Add(new config.PBScenarioLineConf { serialNumber = 1, interlocutorType = 1, roleId = Soldier, modelId = soldier.model, textureId = soldier.texture, talkerId = "guard", dialogId = "line_1", animationType = 1 });
+            conf.lines.Add(new config.PBScenarioLineConf { serialNumber = 2, interlocutorType = 0, dialogId = "line_2", animationType = 1 });
             App.Game.ConfigureMgr.ScenarioConfMgr.ParseConfig(new List<config.PBScenarioConf> { conf });
             try
             {
@@ -457,9 +752,22 @@ namespace AssemblyCSharp.Tests
                 Assert.Equal(61000001, frame.Config.ScenarioID);
                 Assert.False(App.Game.GUIFrameMgr.IsActive((int)GameFrameID.BattleResultFrame));
 
-                // As the scenario's close button does: the result follows.
-                Client.Send(new GUIMsg("OnScenarioCloseBtn"));
-                Assert.False(frame.IsActive);
+                // The soldier's line types itself out; a tap shows it whole, and once the next
+                // mark shows, a tap goes on to the hero's line. After the last line the scenario
+                // closes and the result follows.
+                Client.RunUntil(() => Shows(Scenario + "Right/Line") && Label(Scenario + "Right/Line") != string.Empty);
+                Assert.Equal("guard:", Label(Scenario + "Right/Title"));
+                PlayerInput.Tap(Scenario + "Screen");
+                Assert.Equal("line_1", Label(Scenario + "Right/Line"));
+                Client.RunUntil(() => Shows(Scenario + "Right/Next"));
+                PlayerInput.Tap(Scenario + "Screen");
+                Client.RunUntil(() => Shows(Scenario + "Left/Line") && Label(Scenario + "Left/Line") != string.Empty);
+                Assert.Equal("hero_010001:", Label(Scenario + "Left/Title"));
+                Assert.False(Shows(Scenario + "Right/Line"));
+                Client.RunUntil(() => Shows(Scenario + "Left/Next"));
+                Assert.Equal("line_2", Label(Scenario + "Left/Line"));
+                PlayerInput.Tap(Scenario + "Screen");
+                Client.RunUntil(() => !frame.IsActive);
                 Assert.True(App.Game.GUIFrameMgr.IsActive((int)GameFrameID.BattleResultFrame));
                 LeaveBattle();
             }
@@ -472,29 +780,56 @@ namespace AssemblyCSharp.Tests
         // Formations and their names
 
         [Fact]
-        public void FormationIsSavedUnderItsNameWithTheHeroesPlacedOnTheField()
+        public void FormationPlacedOnTheFieldIsSavedUnderItsNameAndLoadedAgain()
         {
             Assert.NotNull(Client);
-            // A hero of the player's army as the embattle operation places it.
-            LogicObj hero = LogicObjFactory.CreateTempWarroir(LittleEmpire2.Base.Util.SysUtil.GenId(), new GameObject("hero"));
-            hero.GetComp<CharacterDataComp>(LogicObjCompID.COMPID_CHARACTER_DATA).Initiate(20000001, 1, 1, 2, 1, true, true);
-            Client.RunFrames(2);
+            const string List = "FormationUI(Clone)/", Name = "FormationSetNameUI(Clone)/";
+            var formations = Data<DataSysFormantion>(DataSysID.DS_FORMATION);
+            FlyToLevel(Playback());
+            Client.RunUntil(() => App.Game.GameStateMgr.ActiveState is Battle3DState && Battle3DState.AllResReady);
+            Client.RunUntil(() => GameObject.Find("/" + BattleView + "ConfirmButton") != null);
+            PlayerInput.Tap(BattleView + "FormationBoard/Auto");
+            int placed = HeroesOnTheField();
             try
             {
-                // As a formation slot of the formation frame and the name frame's confirm do.
-                FormationSetNameFrame.Index = 2;
-                App.Game.GUIFrameMgr.Active((int)GameFrameID.FormationSetNameFrame);
-                FormationSetNameFrame.Instance.FormationSetName("Vanguard");
+                // The battle frame's save button: the saved formations and a new slot after them.
+                PlayerInput.Tap(BattleView + "FormationBoard/Save");
+                Transform slot = Rows(List + "Grid").Last();
+                Assert.Equal(string.Empty, slot.Find("Name").GetComponent<UILabel>().text);
+                Assert.True(slot.Find("Add").gameObject.activeSelf);
+                int index = Rows(List + "Grid").Count;
 
-                PBViewLayout saved = Data<DataSysFormantion>(DataSysID.DS_FORMATION).LoadFormation(2);
+                // The new slot asks for the formation's name.
+                UICamera.Tap(slot.gameObject);
+                PlayerInput.Type(Name + "InputName", "Vanguard");
+                PlayerInput.Tap(Name + "Confirm");
+
+                PBViewLayout saved = formations.LoadFormation(index);
                 Assert.Equal("Vanguard", saved.name);
-                Assert.Equal(new List<long> { 1, 20000001, 2, 1 }, saved.heroLayoutData);
+                // The formation holds the carried heroes placed on the field.
+                Placed(saved.heroLayoutData);
                 Assert.False(App.Game.GUIFrameMgr.IsActive((int)GameFrameID.FormationSetNameFrame));
+                Assert.False(App.Game.GUIFrameMgr.IsActive((int)GameFrameID.FormationFrame));
+
+                // The field cleared, the load button lists it by name and places it again.
+                PlayerInput.Tap(BattleView + "FormationBoard/Clear");
+                Assert.Equal(0, HeroesOnTheField());
+                PlayerInput.Tap(BattleView + "FormationBoard/Load");
+                Transform loaded = Rows(List + "Grid")[index - 1];
+                Assert.Equal("Vanguard", loaded.Find("Name").GetComponent<UILabel>().text);
+                UICamera.Tap(loaded.gameObject);
+                Assert.False(App.Game.GUIFrameMgr.IsActive((int)GameFrameID.FormationFrame));
+                Assert.Equal(placed, HeroesOnTheField());
+                // The battle frame counts the placed heroes' fight power once the placing is over.
+                Client.RunFrames(5);
+                UILabel power = GameObject.Find("/" + BattleView.TrimEnd('/')).transform.Find("UserHeadInfo/FightCap").GetComponent<UILabel>();
+                Assert.Equal(((Battle3DState)App.Game.GameStateMgr.ActiveState).GetMyCurrentFightCap().ToString(), power.text);
             }
             finally
             {
-                App.Game.LogicSceneMgr.DestroyLogicObj(hero.Guid);
-                Client.RunFrames(2);
+                App.Game.GUIFrameMgr.DeActive((int)GameFrameID.FormationSetNameFrame, false);
+                App.Game.GUIFrameMgr.DeActive((int)GameFrameID.FormationFrame, false);
+                LeaveBattle();
             }
         }
     }
