@@ -8,13 +8,10 @@ using LittleEmpire2;
 using LittleEmpire2.GameLogic.Conf;
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.GameState;
-using LittleEmpire2.GameLogic.HttpMsgHandler;
-using LittleEmpire2.GameLogic.HttpMsgSender;
 using LittleEmpire2.GameLogic.LogicObjs;
 using LittleEmpire2.GameLogic.Operation;
 using LittleEmpire2.GameLogic.Storage.Data.Mail.v0;
 using LittleEmpire2.GameLogic.UI;
-using LittleEmpire2.GameLogic.UI.FrameAssistantScript.Mail;
 using LittleEmpire2.GameLogic.UI.LogicFrame;
 using rpc;
 using UnityEngine;
@@ -24,8 +21,10 @@ using Xunit;
 namespace AssemblyCSharp.Tests
 {
     /// <summary>
-    /// Adventure, battles and the PvP modes, from the request a frame sends through the server's
-    /// stand-in to the handler, the battle engine and what the client then holds.
+    /// Adventure and its battles (the map's chapters, levels, elite levels, chests and sweep, raids,
+    /// scenarios, formations and battle reports), each from its view's buttons, tapped through
+    /// PlayerInput, through the server's stand-in, the handler and the battle engine to what the
+    /// views show and the client holds.
     /// </summary>
     public class AdventureTests : IDisposable
     {
