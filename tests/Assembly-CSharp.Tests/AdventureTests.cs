@@ -410,7 +410,6 @@ namespace AssemblyCSharp.Tests
             finally
             {
                 Client.Server.Answering = null;
-                App.Game.GUIFrameMgr.CloseAllActiveFrm();
             }
         }
 
@@ -422,6 +421,12 @@ namespace AssemblyCSharp.Tests
             PlayerInput.Tap("Mail2UI(Clone)/Tabs/Attack");
             Client.RunFrames(2);
             PlayerInput.Tap("Mail2UI(Clone)/Attack/Grid/item0");
+        }
+
+        static void CloseReport()
+        {
+            foreach (GameFrameID frame in new[] { GameFrameID.CommonDialogFrame, GameFrameID.BattleReportFrame, GameFrameID.MailUIFrame })
+                App.Game.GUIFrameMgr.DeActive((int)frame, false);
         }
 
         [Fact]
@@ -447,7 +452,30 @@ namespace AssemblyCSharp.Tests
             }
             finally
             {
-                App.Game.GUIFrameMgr.CloseAllActiveFrm();
+                CloseReport();
+            }
+        }
+
+        [Fact]
+        public void BattleReportRemovedAfterTheConfirmLeavesTheMail()
+        {
+            Assert.NotNull(Client);
+            ReportMailed(603, MailType.AttackReport,
+                new PBViewMailTransferContent.Pair { key = (int)MailParamType.PlayBack, playback = Playback(), summary = new PBBattleSummaryMessage { leftWin = false } });
+            try
+            {
+                OpenReport();
+                // The report's remove button asks first; the dialog's confirm removes it.
+                PlayerInput.Tap("BattleReportUI(Clone)/Remove");
+                Assert.Equal("text_621", Label("CommonDialogUI(Clone)/Desc"));
+                PBBaseMessage remove = Exchange(PBBaseMessage.Action.MailOperation, () => PlayerInput.Tap("CommonDialogUI(Clone)/Btn1/Sure"), reply => { });
+                Assert.Equal(PBMailOperationMessage.Operation.DELETE, remove.mailOperation.request.type);
+                Assert.Equal(new List<long> { 603 }, remove.mailOperation.request.ids);
+                Assert.False(App.Game.GUIFrameMgr.IsActive((int)GameFrameID.BattleReportFrame));
+            }
+            finally
+            {
+                CloseReport();
             }
         }
 
@@ -479,7 +507,10 @@ namespace AssemblyCSharp.Tests
             Client.RunUntil(() => Battle3DState.eState == Battle3DState.EBattle3DRunningState.eIdle, 30);
             Assert.Equal(second.randomSeed, PlaybackUtils.Encode(battle.GetBattleManager().GetPlayback()).randomSeed);
             Assert.NotNull(GameObject.Find("/" + BattleView + "PlayBackQuit"));
+            // Back in the city, the report shows again.
             LeaveBattle();
+            Assert.True(App.Game.GUIFrameMgr.IsActive((int)GameFrameID.BattleReportFrame));
+            CloseReport();
         }
 
         // Elite adventure
