@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using config;
+using LBE.Data;
 using LittleEmpire2;
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.LogicObjs;
@@ -789,13 +790,17 @@ namespace AssemblyCSharp.Tests
             Configure(conf => conf.newWarriorConf.warriors.RemoveAll(c => c.gid == rareGid));
         }
 
+        const string ToBattle = "HeroToBattleUI(Clone)/";
+
         [Fact]
         public void HeroToBattleFromTheChooserSendsTheHeroForTheSlot()
         {
             PBViewHero hero = GiveHero(3);
             if (!Warriors.CarryedHeros.Contains(hero.id)) Warriors.CarryedHeros.Add(hero.id);
 
+            // The player's own line-up, as the battle result's equipment button leaves it to open.
             Frames.Active((int)GameFrameID.HeroToBattleFrame);
+            // The message an empty slot's row sends.
             Client.Send(new ActiveHeroMsg("ActiveHeroMsg") { HeroPos = 2 });
             Assert.True(Frames.IsActive((int)GameFrameID.HeroChooseFrame));
             Assert.Equal("text_392", Label("HeroChooseUI(Clone)/Title"));
@@ -807,23 +812,47 @@ namespace AssemblyCSharp.Tests
             Assert.False(Frames.IsActive((int)GameFrameID.HeroChooseFrame));
             Assert.Equal(2, HeroToBattleFrame.Instance.NewActiveHeroPos);
             Assert.Equal(2, Warriors.GetHero(hero.id).pos);
-            Press("HeroToBattleClose");
+            Tap(ToBattle + "Close");
+            Assert.False(Frames.IsActive((int)GameFrameID.HeroToBattleFrame));
         }
 
         [Fact]
-        public void HeroToBattleShowsTheInformationOfTheHerosWeapon()
+        public void OpponentsHeroesShowTheArmyTheServerSendsAndTheWeaponsInformation()
         {
-            PBViewHero hero = GiveHero(3);
-            hero.weaponId = 1;
+            // The opponent's army as the server keeps it: a hero at level 4 with a weapon at level 5.
+            ArmyInfo army = new ArmyInfo();
+            HeroInfo hero = (HeroInfo)WarriorInfo.Create(HeroGid, 3, 0, 0, 0, 0, 0);
+            hero.EquipsInfo = new[] { 30000001, 4 };
+            army.AddWarrior(hero);
+            try
+            {
+                // The arena rank list's row, as its heroes button sends it.
+                PBBaseMessage sent = Run(PBBaseMessage.Action.VisitArmyLayout,
+                    () => Client.Send(new ViewHerosMsg("ViewHerosMsg") { Item = new TopListItemInfo { TopItem = new PBViewPVPRankItem { id = 1002 } } }),
+                    (request, reply) => { reply.visitArmyLayout.response.armyData.AddRange(PlaybackElem.ToInts(army.ToData())); reply.visitArmyLayout.response.version = Playback.VERSION; });
+                Client.RunFrames(1);
 
-            Frames.Active((int)GameFrameID.HeroToBattleFrame);
-            HeroToBattleFrame.CurHero = hero;
-            Press("ChangeWeaponMsg");
+                Assert.Equal(1002, sent.visitArmyLayout.request.userId);
+                Assert.True(Frames.IsActive((int)GameFrameID.HeroToBattleFrame));
+                Assert.Equal(1, GameObject.Find("/" + ToBattle + "HeroListPanel/Grid").transform.childCount);
+                Assert.Equal("Lv4", Label(ToBattle + "HeroDesc/Lv"));
+                Assert.Equal("Lv5", Label(ToBattle + "HeroEquip/Weapon/Lv"));
+                Assert.Null(GameObject.Find("/" + ToBattle + "ChangeHero"));
 
-            Assert.True(Frames.IsActive((int)GameFrameID.EquipInformationFrame));
-            Assert.Equal(1L, EquipInformationFrame.viewEquip.id);
-            Frames.DeActive((int)GameFrameID.EquipInformationFrame, false);
-            Press("HeroToBattleClose");
+                Tap(ToBattle + "HeroEquip/Weapon");
+                Assert.True(Frames.IsActive((int)GameFrameID.EquipInformationFrame));
+                Assert.Equal(30000001, EquipInformationFrame.viewEquip.gid);
+                Assert.Equal(EquipInformationFrame.OpenModeShowTipsInfo, EquipInformationFrame.OpenModel);
+                Frames.DeActive((int)GameFrameID.EquipInformationFrame, false);
+                Tap(ToBattle + "Close");
+                Assert.False(Frames.IsActive((int)GameFrameID.HeroToBattleFrame));
+            }
+            finally
+            {
+                // The line-up of the player's own, as the tests that share the program expect it.
+                HeroToBattleFrame.Instance.InitOtherDatasWithArmyData(new List<int>(), Playback.VERSION);
+                HeroToBattleFrame.Instance.ViewOthersHeros = false;
+            }
         }
 
         [Fact]

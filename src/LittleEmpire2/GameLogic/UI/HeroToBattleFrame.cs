@@ -861,6 +861,7 @@ namespace LittleEmpire2.GameLogic.UI
         /// </summary>
         private void HandleHeroToBattleClose(GUIMsg msg)
         {
+            App.Game.GUIFrameMgr.DeActive(id);
             App.Game.GUIFrameMgr.DeActive((int)GameFrameID.HeroInformationFrame);
             App.Game.GUIFrameMgr.DeActive((int)GameFrameID.HeroChooseFrame);
             if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.MainUIFrame))
