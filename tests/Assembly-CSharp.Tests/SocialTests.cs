@@ -46,6 +46,22 @@ namespace AssemblyCSharp.Tests
         }
 
         const string PanelView = "PlayerInteractionUI(Clone)/";
+        const string FriendsView = "FriendsUI(Clone)/", FinderView = "FindFriendUI(Clone)/Anchor/Panel/";
+
+        /// <summary>The friend list, as the main view's friends button opens it.</summary>
+        static void OpenFriends()
+        {
+            Client.Send(new GUIMsg("ButtonFriendsMsg"));
+            Client.RunFrames(2);
+        }
+
+        /// <summary>Ann, a friend, in the friend list the main view's button opens.</summary>
+        static void Ann(bool hasSentGift = false)
+        {
+            Friends.Friends.Clear();
+            Friends.Friends.Add(Friend, new FriendInfo { User = User(Friend, "Ann"), HasSendGift = hasSentGift });
+            OpenFriends();
+        }
 
         /// <summary>
         /// Ann, a friend of level 5 in the alliance Lions: her row in the friend list tapped, the
@@ -53,18 +69,22 @@ namespace AssemblyCSharp.Tests
         /// </summary>
         static PBBaseMessage FriendPanel()
         {
-            Friends.Friends.Clear();
-            Friends.Friends.Add(Friend, new FriendInfo { User = User(Friend, "Ann") });
-            Frames.Active((int)GameFrameID.FriendsFrame);
-            Client.RunFrames(2);
+            Ann();
             using (Answer(PBBaseMessage.Action.GetFriendPannel, r => { r.getFriendPannel.response.user = new PBViewUserSimple { id = Friend, name = "Ann", level = 4, allianceName = "Lions" }; r.getFriendPannel.response.power = 1234; }))
-                return Request(PBBaseMessage.Action.GetFriendPannel, () => PlayerInput.Tap("FriendsUI(Clone)/List/Grid/item0/Left"));
+                return Request(PBBaseMessage.Action.GetFriendPannel, () => PlayerInput.Tap(FriendsView + "List/Grid/item0/Left"));
         }
 
         /// <summary>The panel's request for the user, answered with them.</summary>
         static IDisposable PanelOf(long id, string name)
         {
             return Answer(PBBaseMessage.Action.GetFriendPannel, r => r.getFriendPannel.response.user = User(id, name));
+        }
+
+        /// <summary>The friend list's nearby tab, answered with the users.</summary>
+        static PBBaseMessage Nearby(Action<PBGetRandomUserMessage> answer)
+        {
+            using (Answer(PBBaseMessage.Action.GetRandomUser, r => answer(r.getRandomUser)))
+                return Request(PBBaseMessage.Action.GetRandomUser, () => PlayerInput.Tap(FriendsView + "Tabs/Around"));
         }
 
         // Friends
@@ -74,13 +94,14 @@ namespace AssemblyCSharp.Tests
         {
             Fresh();
             Friends.Friends.Clear();
-            Frames.Active((int)GameFrameID.FriendsFrame);
-            using (Answer(PBBaseMessage.Action.GetRandomUser, r => r.getRandomUser.commonResponse.create = new PBViewCreate { friends = { User(Friend, "Ann") } }))
-                Request(PBBaseMessage.Action.GetRandomUser, () => Client.Send(new GUIMsg("FindUserFrameMsg")));
+            OpenFriends();
+            Assert.Equal("0/50", Text(FriendsView + "FriendTitle/Num"));
+            Nearby(r => r.commonResponse.create = new PBViewCreate { friends = { User(Friend, "Ann") } });
             Client.RunFrames(2);
 
             Assert.Equal("Ann", Friends.Friends[Friend].User.name);
-            Assert.Equal("Ann", Text("FriendsUI(Clone)/List/Grid/item0/Left/Name"));
+            Assert.Equal("Ann", Text(FriendsView + "List/Grid/item0/Left/Name"));
+            Assert.Equal("1/50", Text(FriendsView + "FriendTitle/Num"));
             NoExceptions();
         }
 
@@ -123,19 +144,20 @@ namespace AssemblyCSharp.Tests
         public void NearbyPlayersOpenTheFinderAndAddingOneSendsTheRequest()
         {
             Fresh();
-            Frames.Active((int)GameFrameID.FriendsFrame);
-            using (Answer(PBBaseMessage.Action.GetRandomUser, r => r.getRandomUser.response.users.Add(User(Stranger, "Sam"))))
-                Request(PBBaseMessage.Action.GetRandomUser, () => Client.Send(new GUIMsg("FindUserFrameMsg")));
+            OpenFriends();
+            Nearby(r => r.response.users.Add(User(Stranger, "Sam")));
             Assert.Equal("Sam", Friends.Players[Stranger].User.name);
             Assert.True(Frames.IsActive((int)GameFrameID.FindFriendFrame));
+            Assert.Equal("Sam", Text(FinderView + "Players/Grid/Item(Clone)/Name"));
 
-            // The finder's view has no rows: the message its row sends.
             using (PanelOf(Stranger, "Sam"))
-                Request(PBBaseMessage.Action.GetFriendPannel, () => Client.Send(new AroundPlayerInfoMsg("AroundPlayerInfoMsg") { Info = Friends.Players[Stranger] }));
+                Request(PBBaseMessage.Action.GetFriendPannel, () => PlayerInput.Tap(FinderView + "Players/Grid/Item(Clone)"));
             PBBaseMessage add = Request(PBBaseMessage.Action.InviteFriend, () => PlayerInput.Tap(PanelView + "BtnFriend"));
 
             Assert.Equal(Stranger, add.inviteFriend.request.friendId);
             Assert.False(Friends.Players.ContainsKey(Stranger));
+            PlayerInput.Tap(FinderView + "Close");
+            Assert.False(Frames.IsActive((int)GameFrameID.FindFriendFrame));
             NoExceptions();
         }
 
@@ -143,8 +165,9 @@ namespace AssemblyCSharp.Tests
         public void FindByNameShowsThePlayerFound()
         {
             Fresh();
-            Frames.Active((int)GameFrameID.FindFriendFrame);
-            PlayerInput.Type("FindFriendUI(Clone)/Anchor/Panel/InputName", "Dora");
+            OpenFriends();
+            Nearby(r => { });
+            PlayerInput.Type(FinderView + "InputName", "Dora");
             PBBaseMessage find;
             using (Answer((request, reply) =>
             {
@@ -152,7 +175,7 @@ namespace AssemblyCSharp.Tests
                 if (reply.getFriendPannel != null) reply.getFriendPannel.response.user = User(Stranger, "Dora");
             }))
             {
-                find = Request(PBBaseMessage.Action.FindUser, () => PlayerInput.Tap("FindFriendUI(Clone)/Anchor/Panel/Find"));
+                find = Request(PBBaseMessage.Action.FindUser, () => PlayerInput.Tap(FinderView + "Find"));
                 Client.WaitFor(PBBaseMessage.Action.GetFriendPannel, Client.ReceivedCount - 1);
             }
 
@@ -169,9 +192,9 @@ namespace AssemblyCSharp.Tests
             Fresh();
             Friends.InviteUsers.Clear();
             Friends.InviteUsers.Add(Inviter, new InviteUserInfo { User = User(Inviter, "Ivy") });
-            Frames.Active((int)GameFrameID.FriendsFrame);
-            // The friend list's view has no request button: the message it sends.
-            Client.Send(new GUIMsg("RequestMsg"));
+            OpenFriends();
+            Assert.NotNull(GameObject.Find("/" + FriendsView + "Tabs/Request/Indicator"));
+            PlayerInput.Tap(FriendsView + "Tabs/Request");
             const string row = "RequestListUI(Clone)/List/Grid(Clone)/Item(Clone)";
             Assert.Equal("Ivy", Text(row + "/Name"));
 
@@ -191,17 +214,17 @@ namespace AssemblyCSharp.Tests
         public void PowerGiftsAreSentAndCollected()
         {
             Fresh();
-            Friends.Friends.Clear();
-            Friends.Friends.Add(Friend, new FriendInfo { User = User(Friend, "Ann") });
             Friends.PowerList.Clear();
             Friends.PowerList.Add(Friend, new PowerFriendInfo { Gift = new PBViewFriendGift { friendId = Friend, giftId = 77 } });
-            Frames.Active((int)GameFrameID.FriendsFrame);
+            Ann();
 
-            // The friend list's view has no gift buttons: the messages they send.
-            PBBaseMessage one = Request(PBBaseMessage.Action.FriendOptGift, () => Client.Send(new FriendSentPowerMsg("FriendSentPowerMsg") { Id = Friend }));
-            PBBaseMessage all = Request(PBBaseMessage.Action.FriendOptGift, () => Client.Send(new GUIMsg("SendAllPowerMsg")));
-            PBBaseMessage take = Request(PBBaseMessage.Action.FriendOptGift, () => Client.Send(new FriendGetPowerMsg("FriendGetPowerMsg") { Id = Friend, GiftId = 77 }));
-            PBBaseMessage takeAll = Request(PBBaseMessage.Action.FriendOptGift, () => Client.Send(new GUIMsg("GetAllPowerMsg")));
+            PBBaseMessage one = Request(PBBaseMessage.Action.FriendOptGift, () => PlayerInput.Tap(FriendsView + "List/Grid/item0/Left/BtnSend"));
+            PBBaseMessage all = Request(PBBaseMessage.Action.FriendOptGift, () => PlayerInput.Tap(FriendsView + "SendAll"));
+            PlayerInput.Tap(FriendsView + "Tabs/Gift");
+            Assert.Equal("1", Text(FriendsView + "GiftLabel/Num"));
+            Assert.Equal("Ann", Text(FriendsView + "Gifts/Grid/GiftItem(Clone)/Name"));
+            PBBaseMessage take = Request(PBBaseMessage.Action.FriendOptGift, () => PlayerInput.Tap(FriendsView + "Gifts/Grid/GiftItem(Clone)/BtnGet"));
+            PBBaseMessage takeAll = Request(PBBaseMessage.Action.FriendOptGift, () => PlayerInput.Tap(FriendsView + "GetAll"));
 
             Assert.Equal(1, one.friendOptGift.request.operation);
             Assert.Equal(new[] { Friend }, one.friendOptGift.request.sendFriendId);
@@ -217,13 +240,15 @@ namespace AssemblyCSharp.Tests
         public void PowerIsNotSentToFriendsThatHaveIt()
         {
             Fresh();
-            Friends.Friends.Clear();
-            Friends.Friends.Add(Friend, new FriendInfo { User = User(Friend, "Ann"), HasSendGift = true });
-            Frames.Active((int)GameFrameID.FriendsFrame);
+            Ann(hasSentGift: true);
+            Assert.NotNull(GameObject.Find("/" + FriendsView + "List/Grid/item0/Left/BtnHasSent"));
+            Assert.Null(GameObject.Find("/" + FriendsView + "List/Grid/item0/Left/BtnSend"));
             int mark = Client.ReceivedCount;
-            Client.Send(new GUIMsg("SendAllPowerMsg"));
+            PlayerInput.Tap(FriendsView + "SendAll");
             Client.RunFrames(5);
             Assert.Empty(Client.Requests(PBBaseMessage.Action.FriendOptGift, mark));
+            PlayerInput.Tap(FriendsView + "Close");
+            Assert.False(Frames.IsActive((int)GameFrameID.FriendsFrame));
         }
 
         [Fact]
