@@ -817,7 +817,7 @@ namespace AssemblyCSharp.Tests
         }
 
         [Fact]
-        public void OpponentsHeroesShowTheArmyTheServerSendsAndTheWeaponsInformation()
+        public void OpponentsHeroesShowTheArmyTheServerSendsWithTheirWeaponsDetailAndGroup()
         {
             // The opponent's army as the server keeps it: a hero at level 4 with a weapon at level 5.
             ArmyInfo army = new ArmyInfo();
@@ -844,6 +844,12 @@ namespace AssemblyCSharp.Tests
                 Assert.Equal(30000001, EquipInformationFrame.viewEquip.gid);
                 Assert.Equal(EquipInformationFrame.OpenModeShowTipsInfo, EquipInformationFrame.OpenModel);
                 Frames.DeActive((int)GameFrameID.EquipInformationFrame, false);
+                Tap(ToBattle + "HeroDesc/Detail");
+                Assert.NotEmpty(Label(ToBattle + "HeroAttr/Hp"));
+                Assert.Equal(Label(ToBattle + "HeroAttr/Hp"), Label("HeroDetailAttrUI(Clone)/V1"));
+                Tap("HeroDetailAttrUI(Clone)/Close");
+                Tap(ToBattle + "Group");
+                Assert.Equal(1, GameObject.Find("/" + ToBattle + "HeroGroupDesc/Panel/Grid").transform.childCount);
                 Tap(ToBattle + "Close");
                 Assert.False(Frames.IsActive((int)GameFrameID.HeroToBattleFrame));
             }
