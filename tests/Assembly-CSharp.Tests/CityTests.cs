@@ -91,6 +91,29 @@ namespace AssemblyCSharp.Tests
             ((BuildingOperationMgr)App.Game.LogicSceneMgr.OperationMgr).SelectBuilding(building);
         }
 
+        /// <summary>A tap on the button of the building menu that a building's tap opened.</summary>
+        static void Menu(string button)
+        {
+            string path = "BuildingMenuSelect(Clone)/Camera/Anchor/Panel/MenuPos/" + button;
+            Assert.NotNull(GameObject.Find("/" + path));
+            PlayerInput.Tap(path);
+        }
+
+        /// <summary>A tap on a button of the edit mode's view.</summary>
+        static void EditMode(string button)
+        {
+            string path = "CityMainUI(Clone)/Camera/Anchor/Panel/" + button;
+            Assert.NotNull(GameObject.Find("/" + path));
+            PlayerInput.Tap(path);
+        }
+
+        /// <summary>A finger's press on the building where the city's camera shows it, as InputMgr makes it.</summary>
+        static void Press(LogicObj building)
+        {
+            Vector3 at = App.Game.LogicSceneMgr.Camera.UnityCamera.WorldToScreenPoint(building.Go.transform.position);
+            App.InputMgr.ActionMgr.Dispatch(new IA_OnePointPress { pos = new Vector2(at.x, at.y) });
+        }
+
         /// <summary>A finger's drag, as InputMgr makes it from the touches.</summary>
         static void Drag(Vector2 pos)
         {
@@ -202,7 +225,7 @@ namespace AssemblyCSharp.Tests
             LogicObj mine = Building(11);
             long key = mine.ServerId;
             Tap(mine);
-            client.Send(new GUIMsg("UpgradeBuildingMsg"));
+            Menu("ButtonUpgrade");
             // The next level's name, cost and time, and the mine's gold per hour.
             Assert.Equal("building_goldmine", Shown(GameFrameID.BuildingUpgradeInfoFrame, "Name"));
             Assert.Equal("100", Shown(GameFrameID.BuildingUpgradeInfoFrame, "CostGold"));
@@ -243,7 +266,7 @@ namespace AssemblyCSharp.Tests
             Assert.Equal(4, Held(Building(12)).status);
             LogicObj counting = Building(13);
             Tap(counting);
-            client.Send(new GUIMsg("UpgradeBuildingMsg"));
+            Menu("ButtonUpgrade");
             Answer(PBBaseMessage.Action.BuildingUpgrade, new PBViewBuilding { key = counting.ServerId, type = Goldmine, status = 4, timeLeft = 2 });
             int mark = client.ReceivedCount;
             PlayerInput.Tap("BuildingUpgradeInfoUI(Clone)/UpgradeBtn");
@@ -293,20 +316,21 @@ namespace AssemblyCSharp.Tests
         public void SellAfterTheDialogRemovesTheBuildingAndPaysItsGold()
         {
             GameClient client = Client;
-            LogicObj mine = Building(15);
+            // A totem of its own: the menu shows its sell button.
+            LogicObj mine = Building(19);
             long key = mine.ServerId;
             DataSysUser user = Data<DataSysUser>(DataSysID.DS_USER);
             int gold = user.ViewUser.gold;
             Answer(PBBaseMessage.Action.BuildingSell, (common, reply) =>
             {
                 common.delete = new PBViewDelete();
-                common.delete.buildings.Add(new PBViewBuilding { key = key, type = Goldmine });
+                common.delete.buildings.Add(new PBViewBuilding { key = key, type = Totem });
                 common.city = new PBViewUser { gold = gold + 50 };
             });
             Tap(mine);
             int mark = client.ReceivedCount;
 
-            client.Send(new GUIMsg("SellBuildingMsg"));
+            Menu("ButtonSellBuilding");
             Assert.True(App.Game.GUIFrameMgr.IsActive((int)GameFrameID.CommonDialogFrame));
             client.Send(new GUIMsg("CommonDialogSure"));
             PBBaseMessage sell = Wait(PBBaseMessage.Action.BuildingSell, mark);
@@ -335,7 +359,7 @@ namespace AssemblyCSharp.Tests
             Tap(mine);
             int mark = client.ReceivedCount;
 
-            client.Send(new GUIMsg("SpeedupMsg"));
+            Menu("ButtonSpeedup");
             Assert.True(App.Game.GUIFrameMgr.IsActive((int)GameFrameID.CommonDialogFrame));
             client.Send(new GUIMsg("CommonDialogSure"));
             PBBaseMessage speedUp = Wait(PBBaseMessage.Action.SpeedUpBuilding, mark);
@@ -358,7 +382,7 @@ namespace AssemblyCSharp.Tests
             producing.productions.Add(new PBViewBuilding.PBViewBuildingProduction { production = Soldier, productionCount = 2 });
             Answer(PBBaseMessage.Action.BuildingProduce, producing);
             Tap(barracks);
-            client.Send(new GUIMsg("BuildingFeature2Msg"));
+            Menu("ButtonFeature2");
             Assert.True(App.Game.GUIFrameMgr.IsActive((int)GameFrameID.SoldierRecruitmentFrame));
             int mark = client.ReceivedCount;
 
@@ -384,6 +408,7 @@ namespace AssemblyCSharp.Tests
             GameClient client = Client;
             LogicObj mine = Building(17);
             Tap(mine);
+            // The message of the menu's move button, which the menu never shows (ShowTransform is not called).
             client.Send(new GUIMsg("TransformBuildingMsg"));
             Assert.IsType<SampleBuildingTransformingState>(mine.LogicObjStateMgr.currentState);
             Assert.True(App.Game.GUIFrameMgr.IsActive((int)GameFrameID.CityMainUIFrame));
@@ -400,7 +425,7 @@ namespace AssemblyCSharp.Tests
             Vector2 middle = new Vector2(Screen.width / 2, Screen.height / 2);
             Drag(middle + new Vector2(0, 40));
             Drag(middle);
-            client.Send(new GUIMsg("TransformSaveMsg"));
+            EditMode("BottomRight/ButtonSave");
             City();
             int mark = client.ReceivedCount;
             client.Send(new GUIMsg("CreateBuildingFrameMsg"));
@@ -422,17 +447,23 @@ namespace AssemblyCSharp.Tests
             GameClient client = Client;
             LogicObj mine = Building(18);
             Tap(mine);
+            // The message of the menu's move button, which the menu never shows (ShowTransform is not called).
             client.Send(new GUIMsg("TransformBuildingMsg"));
+            NormalCamAI view = (NormalCamAI)App.Game.LogicSceneMgr.Camera.CameraAI;
+            client.RunUntil(() => !view.ChangeViewBegin);
+            // In edit mode, the finger on the building shows the box button.
+            Press(mine);
 
-            client.Send(new GUIMsg("ToBoxMsg"));
-            client.Send(new GUIMsg("TransformSaveMsg"));
+            EditMode("Bottom/ButtonToBox");
+            EditMode("BottomRight/ButtonSave");
 
             Assert.Contains(mine, Data<DataSysBuildings>(DataSysID.DS_BUILDINGS).ObjsInBag);
+            Assert.Equal("building_goldmine", Rows(GameFrameID.CityMainUIFrame, "Camera/Anchor/Panel/Box/Grid").Single().Find("Name").GetComponent<UILabel>().text);
             Assert.IsType<SampleBuildingToBagState>(mine.LogicObjStateMgr.currentState);
             // Saving waits for the box to be emptied: edit mode stays.
             Assert.True(App.Game.GUIFrameMgr.IsActive((int)GameFrameID.CityMainUIFrame));
             Assert.Empty(client.Exceptions);
-            client.Send(new GUIMsg("TransformCancelMsg"));
+            EditMode("BottomLeft/ButtonCancel");
         }
 
         [Fact]
@@ -479,7 +510,7 @@ namespace AssemblyCSharp.Tests
             Tap(cage);
             int mark = client.ReceivedCount;
 
-            client.Send(new GUIMsg("BuildingFeatureMsg"));
+            Menu("ButtonFeature");
             Wait(PBBaseMessage.Action.CageRefreshOpponent, mark);
 
             DataSysWarrior warriors = Data<DataSysWarrior>(DataSysID.DS_WARRIOR);
@@ -501,7 +532,7 @@ namespace AssemblyCSharp.Tests
             Tap(cage);
             int mark = client.ReceivedCount;
 
-            client.Send(new GUIMsg("BuildingFeature2Msg"));
+            Menu("ButtonFeature2");
             PBBaseMessage produce = Wait(PBBaseMessage.Action.BuildingProduce, mark);
 
             PBProduceBuildingMessage.PBProduceBuilding sent = produce.buildingProduce.request.buildings.Single();
@@ -521,7 +552,7 @@ namespace AssemblyCSharp.Tests
             Tap(cage);
             int mark = client.ReceivedCount;
 
-            client.Send(new GUIMsg("BuildingFeature3Msg"));
+            Menu("ButtonFeature3");
             PBBaseMessage release = Wait(PBBaseMessage.Action.CageReleaseSlave, mark);
 
             Assert.Equal(cage.ServerId, release.cageReleaseSlave.request.buildingId);
@@ -538,7 +569,7 @@ namespace AssemblyCSharp.Tests
             LogicObj cage = Building(25);
             Tap(cage);
 
-            client.Send(new GUIMsg("BuildingFeature4Msg"));
+            Menu("ButtonFeature4");
 
             Assert.Equal("Prisoner", Shown(GameFrameID.CageInfoFrame, "Name"));
             long release = Held(cage).slaveRelease;
@@ -565,7 +596,7 @@ namespace AssemblyCSharp.Tests
             ((Dictionary<int, PBAttributeConf>)Get(App.Game.ConfigureMgr, "attributeConfDict"))[1] = new PBAttributeConf { gid = 1, attr = "ATTACK", nameId = "Attack" };
             Tap(totem);
 
-            client.Send(new GUIMsg("BuildingFeatureMsg"));
+            Menu("ButtonFeature");
 
             Assert.Equal("building_totem", Shown(GameFrameID.DecoBuildingInfoFrame, "TitleLabel"));
             Transform row = Rows(GameFrameID.DecoBuildingInfoFrame, "Scroll/Grid").Single();
@@ -585,7 +616,8 @@ namespace AssemblyCSharp.Tests
             Data<DataSysWarrior>(DataSysID.DS_WARRIOR).HomeLayout = new PBViewHomeLayout { friendName = "" };
             Tap(castle);
 
-            client.Send(new GUIMsg("BuildingFeature4Msg"));
+            // The city defence of a castle that is not burning.
+            Menu("ButtonFeature3");
 
             Assert.True(App.Game.GUIFrameMgr.IsActive((int)GameFrameID.CityDefenseFrame));
             Assert.Equal("Player", Shown(GameFrameID.CityDefenseFrame, "MyName"));
@@ -606,7 +638,7 @@ namespace AssemblyCSharp.Tests
                 reply.cageGetHelpOtherLayout.response.helpLayout.Add(new PBViewHelpLayout { id = 4, friendName = "Other friend", leftTime = 300 });
             });
             Tap(castle);
-            client.Send(new GUIMsg("BuildingFeature4Msg"));
+            Menu("ButtonFeature3");
             int mark = client.ReceivedCount;
             PlayerInput.Tap("CityDefenseUI(Clone)/MyDispatch");
             PBBaseMessage dispatch = Wait(PBBaseMessage.Action.CageGetHelpOtherLayout, mark);

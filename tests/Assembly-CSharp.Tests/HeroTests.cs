@@ -194,6 +194,13 @@ namespace AssemblyCSharp.Tests
             Client.Send(new GUIMsg(name));
         }
 
+        /// <summary>A tap on the building in the city, then on the button of the menu it opens.</summary>
+        static void Menu(LogicObj building, string button)
+        {
+            ((LittleEmpire2.GameLogic.Operation.BuildingOperationMgr)App.Game.LogicSceneMgr.OperationMgr).SelectBuilding(building);
+            Tap("BuildingMenuSelect(Clone)/Camera/Anchor/Panel/MenuPos/" + button);
+        }
+
         static LogicObj Building(GlobalType type)
         {
             return App.Game.LogicSceneMgr.GetFirstBuildingByType((int)type);
@@ -582,8 +589,9 @@ namespace AssemblyCSharp.Tests
             // This week's summons, as a reply's common response gives them.
             User.MysteryConfs = new userconfigs.PBMysterySummonConf { weeklyReward = new PBViewReward { type = MasteryItem, count = 5 } };
             User.MysteryConfs.dailyReward.Add(new PBViewReward { type = MasteryItem, count = 1 });
-            BuildingMenuSelectFrame.Instance.SelectObj = Building(GlobalType.HeroTavern);
-            Press("BuildingFeature2Msg");
+            // The player's VIP level opens the mystery summon (the game's configuration): the tavern's menu shows it.
+            Configure(conf => conf.vipConf.Single(v => v.vipLevel == User.ViewUser.vip.vipLevel).isOpenMysterySummon = true);
+            Menu(Building(GlobalType.HeroTavern), "ButtonFeature2");
             Client.RunFrames(2);
             Assert.Equal("50", Label("BistroUI(Clone)/MysteryRoot/Cost"));
 
@@ -869,8 +877,7 @@ namespace AssemblyCSharp.Tests
             LogicObj institute = Building(GlobalType.TrainingInstitute);
             User.ViewUser.gold = 1000;
 
-            BuildingMenuSelectFrame.Instance.SelectObj = institute;
-            Press("BuildingFeature2Msg");
+            Menu(institute, "ButtonFeature2");
             Assert.True(Frames.IsActive((int)GameFrameID.SoldierUpgradeFrame));
             Assert.Equal("100", Label("SoldierUpgrade(Clone)/Scroll/Grid/SoldierUpgradeItem(Clone)/GoldLabel"));
             Tap("SoldierUpgrade(Clone)/Scroll/Grid/SoldierUpgradeItem(Clone)");
@@ -889,8 +896,8 @@ namespace AssemblyCSharp.Tests
         [Fact]
         public void SoldierRecruitmentListsTheBarracksSoldiersAndShowsOnesInformation()
         {
-            BuildingMenuSelectFrame.Instance.SelectObj = Building(GlobalType.Barracks);
-            Press("BuildingFeature2Msg");
+            // The city's second barracks, idle (the city tests set the first one producing, when its menu shows no recruitment).
+            Menu(App.Game.LogicSceneMgr.GetObjByServerId(20), "ButtonFeature2");
             Assert.True(Frames.IsActive((int)GameFrameID.SoldierRecruitmentFrame));
             Client.RunFrames(1);
             string item = "SoldierRecruitment(Clone)/Soldiers/Grid/SoldierItem(Clone)/";
@@ -916,8 +923,7 @@ namespace AssemblyCSharp.Tests
             list.BattleItemInfos.Clear();
             list.BattleItemInfos.Add(1003, new BattleItemInfo { Opponent = new PBViewPVPOpponent { userSimple = new PBViewUserSimple { id = 1003 }, pvpRank = new PBViewPVPRankItem { id = 1003, rank = 20 }, heros = new PBViewUserHerosSimple() }, Index = -1 });
 
-            BuildingMenuSelectFrame.Instance.SelectObj = mill;
-            Press("BuildingFeature2Msg");
+            Menu(mill, "ButtonFeature2");
 
             Assert.True(Frames.IsActive((int)GameFrameID.BattleListFrame));
             Assert.Equal(0, BattleListFrame.Instance.CurTab);
