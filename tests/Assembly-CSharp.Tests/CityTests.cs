@@ -783,7 +783,8 @@ namespace AssemblyCSharp.Tests
             PlayerInput.Tap("VisitUserMainUI(Clone)/OtherHero");
             Assert.True(App.Game.GUIFrameMgr.IsActive((int)GameFrameID.HeroToBattleFrame));
             Assert.True(HeroToBattleFrame.Instance.ViewOthersHeros);
-            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.HeroToBattleFrame, false);
+            PlayerInput.Tap("HeroToBattleUI(Clone)/Close");
+            Assert.False(App.Game.GUIFrameMgr.IsActive((int)GameFrameID.HeroToBattleFrame));
             HeroToBattleFrame.Instance.ViewOthersHeros = false;
 
             Home();
