@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using config;
+using LBE.Data;
 using LittleEmpire2;
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.LogicObjs;
@@ -191,6 +192,13 @@ namespace AssemblyCSharp.Tests
         static void Press(string name)
         {
             Client.Send(new GUIMsg(name));
+        }
+
+        /// <summary>A tap on the building in the city, then on the button of the menu it opens.</summary>
+        static void Menu(LogicObj building, string button)
+        {
+            ((LittleEmpire2.GameLogic.Operation.BuildingOperationMgr)App.Game.LogicSceneMgr.OperationMgr).SelectBuilding(building);
+            Tap("BuildingMenuSelect(Clone)/Camera/Anchor/Panel/MenuPos/" + button);
         }
 
         static LogicObj Building(GlobalType type)
@@ -581,8 +589,9 @@ namespace AssemblyCSharp.Tests
             // This week's summons, as a reply's common response gives them.
             User.MysteryConfs = new userconfigs.PBMysterySummonConf { weeklyReward = new PBViewReward { type = MasteryItem, count = 5 } };
             User.MysteryConfs.dailyReward.Add(new PBViewReward { type = MasteryItem, count = 1 });
-            BuildingMenuSelectFrame.Instance.SelectObj = Building(GlobalType.HeroTavern);
-            Press("BuildingFeature2Msg");
+            // The player's VIP level opens the mystery summon (the game's configuration): the tavern's menu shows it.
+            Configure(conf => conf.vipConf.Single(v => v.vipLevel == User.ViewUser.vip.vipLevel).isOpenMysterySummon = true);
+            Menu(Building(GlobalType.HeroTavern), "ButtonFeature2");
             Client.RunFrames(2);
             Assert.Equal("50", Label("BistroUI(Clone)/MysteryRoot/Cost"));
 
@@ -789,13 +798,17 @@ namespace AssemblyCSharp.Tests
             Configure(conf => conf.newWarriorConf.warriors.RemoveAll(c => c.gid == rareGid));
         }
 
+        const string ToBattle = "HeroToBattleUI(Clone)/";
+
         [Fact]
         public void HeroToBattleFromTheChooserSendsTheHeroForTheSlot()
         {
             PBViewHero hero = GiveHero(3);
             if (!Warriors.CarryedHeros.Contains(hero.id)) Warriors.CarryedHeros.Add(hero.id);
 
+            // The player's own line-up, as the battle result's equipment button leaves it to open.
             Frames.Active((int)GameFrameID.HeroToBattleFrame);
+            // The message an empty slot's row sends.
             Client.Send(new ActiveHeroMsg("ActiveHeroMsg") { HeroPos = 2 });
             Assert.True(Frames.IsActive((int)GameFrameID.HeroChooseFrame));
             Assert.Equal("text_392", Label("HeroChooseUI(Clone)/Title"));
@@ -807,23 +820,53 @@ namespace AssemblyCSharp.Tests
             Assert.False(Frames.IsActive((int)GameFrameID.HeroChooseFrame));
             Assert.Equal(2, HeroToBattleFrame.Instance.NewActiveHeroPos);
             Assert.Equal(2, Warriors.GetHero(hero.id).pos);
-            Press("HeroToBattleClose");
+            Tap(ToBattle + "Close");
+            Assert.False(Frames.IsActive((int)GameFrameID.HeroToBattleFrame));
         }
 
         [Fact]
-        public void HeroToBattleShowsTheInformationOfTheHerosWeapon()
+        public void OpponentsHeroesShowTheArmyTheServerSendsWithTheirWeaponsDetailAndGroup()
         {
-            PBViewHero hero = GiveHero(3);
-            hero.weaponId = 1;
+            // The opponent's army as the server keeps it: a hero at level 4 with a weapon at level 5.
+            ArmyInfo army = new ArmyInfo();
+            HeroInfo hero = (HeroInfo)WarriorInfo.Create(HeroGid, 3, 0, 0, 0, 0, 0);
+            hero.EquipsInfo = new[] { 30000001, 4 };
+            army.AddWarrior(hero);
+            try
+            {
+                // The arena rank list's row, as its heroes button sends it.
+                PBBaseMessage sent = Run(PBBaseMessage.Action.VisitArmyLayout,
+                    () => Client.Send(new ViewHerosMsg("ViewHerosMsg") { Item = new TopListItemInfo { TopItem = new PBViewPVPRankItem { id = 1002 } } }),
+                    (request, reply) => { reply.visitArmyLayout.response.armyData.AddRange(PlaybackElem.ToInts(army.ToData())); reply.visitArmyLayout.response.version = Playback.VERSION; });
+                Client.RunFrames(1);
 
-            Frames.Active((int)GameFrameID.HeroToBattleFrame);
-            HeroToBattleFrame.CurHero = hero;
-            Press("ChangeWeaponMsg");
+                Assert.Equal(1002, sent.visitArmyLayout.request.userId);
+                Assert.True(Frames.IsActive((int)GameFrameID.HeroToBattleFrame));
+                Assert.Equal(1, GameObject.Find("/" + ToBattle + "HeroListPanel/Grid").transform.childCount);
+                Assert.Equal("Lv4", Label(ToBattle + "HeroDesc/Lv"));
+                Assert.Equal("Lv5", Label(ToBattle + "HeroEquip/Weapon/Lv"));
+                Assert.Null(GameObject.Find("/" + ToBattle + "ChangeHero"));
 
-            Assert.True(Frames.IsActive((int)GameFrameID.EquipInformationFrame));
-            Assert.Equal(1L, EquipInformationFrame.viewEquip.id);
-            Frames.DeActive((int)GameFrameID.EquipInformationFrame, false);
-            Press("HeroToBattleClose");
+                Tap(ToBattle + "HeroEquip/Weapon");
+                Assert.True(Frames.IsActive((int)GameFrameID.EquipInformationFrame));
+                Assert.Equal(30000001, EquipInformationFrame.viewEquip.gid);
+                Assert.Equal(EquipInformationFrame.OpenModeShowTipsInfo, EquipInformationFrame.OpenModel);
+                Frames.DeActive((int)GameFrameID.EquipInformationFrame, false);
+                Tap(ToBattle + "HeroDesc/Detail");
+                Assert.NotEmpty(Label(ToBattle + "HeroAttr/Hp"));
+                Assert.Equal(Label(ToBattle + "HeroAttr/Hp"), Label("HeroDetailAttrUI(Clone)/V1"));
+                Tap("HeroDetailAttrUI(Clone)/Close");
+                Tap(ToBattle + "Group");
+                Assert.Equal(1, GameObject.Find("/" + ToBattle + "HeroGroupDesc/Panel/Grid").transform.childCount);
+                Tap(ToBattle + "Close");
+                Assert.False(Frames.IsActive((int)GameFrameID.HeroToBattleFrame));
+            }
+            finally
+            {
+                // The line-up of the player's own, as the tests that share the program expect it.
+                HeroToBattleFrame.Instance.InitOtherDatasWithArmyData(new List<int>(), Playback.VERSION);
+                HeroToBattleFrame.Instance.ViewOthersHeros = false;
+            }
         }
 
         [Fact]
@@ -834,8 +877,7 @@ namespace AssemblyCSharp.Tests
             LogicObj institute = Building(GlobalType.TrainingInstitute);
             User.ViewUser.gold = 1000;
 
-            BuildingMenuSelectFrame.Instance.SelectObj = institute;
-            Press("BuildingFeature2Msg");
+            Menu(institute, "ButtonFeature2");
             Assert.True(Frames.IsActive((int)GameFrameID.SoldierUpgradeFrame));
             Assert.Equal("100", Label("SoldierUpgrade(Clone)/Scroll/Grid/SoldierUpgradeItem(Clone)/GoldLabel"));
             Tap("SoldierUpgrade(Clone)/Scroll/Grid/SoldierUpgradeItem(Clone)");
@@ -854,8 +896,8 @@ namespace AssemblyCSharp.Tests
         [Fact]
         public void SoldierRecruitmentListsTheBarracksSoldiersAndShowsOnesInformation()
         {
-            BuildingMenuSelectFrame.Instance.SelectObj = Building(GlobalType.Barracks);
-            Press("BuildingFeature2Msg");
+            // The city's second barracks, idle (the city tests set the first one producing, when its menu shows no recruitment).
+            Menu(App.Game.LogicSceneMgr.GetObjByServerId(20), "ButtonFeature2");
             Assert.True(Frames.IsActive((int)GameFrameID.SoldierRecruitmentFrame));
             Client.RunFrames(1);
             string item = "SoldierRecruitment(Clone)/Soldiers/Grid/SoldierItem(Clone)/";
@@ -881,8 +923,7 @@ namespace AssemblyCSharp.Tests
             list.BattleItemInfos.Clear();
             list.BattleItemInfos.Add(1003, new BattleItemInfo { Opponent = new PBViewPVPOpponent { userSimple = new PBViewUserSimple { id = 1003 }, pvpRank = new PBViewPVPRankItem { id = 1003, rank = 20 }, heros = new PBViewUserHerosSimple() }, Index = -1 });
 
-            BuildingMenuSelectFrame.Instance.SelectObj = mill;
-            Press("BuildingFeature2Msg");
+            Menu(mill, "ButtonFeature2");
 
             Assert.True(Frames.IsActive((int)GameFrameID.BattleListFrame));
             Assert.Equal(0, BattleListFrame.Instance.CurTab);
