@@ -288,10 +288,10 @@ namespace AssemblyCSharp.Tests
             Client.Send(new GUIMsg("BattleQuit"));
             Client.RunUntil(() => App.Game.GameStateMgr.ActiveState is BuildingState);
             Client.RunFrames(2);
-            Assert.Null(GameObject.Find("scene"));
-            Assert.Null(GameObject.Find("redlight"));
             try
             {
+                Assert.Null(GameObject.Find("scene"));
+                Assert.Null(GameObject.Find("redlight"));
                 Assert.Equal("chapter_81000001", Label(Reward + "Title"));
                 Transform item = Assert.Single(Rows(Reward + "Grid"));
                 Assert.Equal(new[] { "item_50000003", "5" }, new[] { "Name", "Num" }.Select(l => item.Find(l).GetComponent<UILabel>().text));
