@@ -99,11 +99,12 @@ namespace AssemblyCSharp.Tests
             City.allianceMember = City.alliance.members[0];
         }
 
-        /// <summary>The server answers plainly again for the other tests.</summary>
+        /// <summary>The server answers plainly again for the other tests, and no alliance frame stays open.</summary>
         public void Dispose()
         {
             held = null;
             Client.Server.Answering = null;
+            Frames.CloseAllActiveFrm();
         }
 
         internal static void NoExceptions()

@@ -36,6 +36,7 @@ namespace AssemblyCSharp.Tests
         public void Dispose()
         {
             Client.Server.Answering = null;
+            Frames.CloseAllActiveFrm();
         }
 
         static DataSysFriends Friends { get { return (DataSysFriends)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_FRIENDS); } }
