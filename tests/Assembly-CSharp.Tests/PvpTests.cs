@@ -220,6 +220,18 @@ namespace AssemblyCSharp.Tests
                 Tap(Map + "Map/Event(Clone)");
                 Assert.Equal(new[] { "Raider", "Lv.5" }, new[] { Shown("ChickenLootEventUI(Clone)/PlayerName"), Shown("ChickenLootEventUI(Clone)/PlayerLevel") });
                 Assert.Equal("30", Assert.Single(Rows("ChickenLootEventUI(Clone)/RewardGrid")).GetChild(0).GetComponent<UILabel>().text);
+
+                // The raid's replay: its fight plays as a report, then the map is back.
+                BattleScene();
+                PlaybackData raidFight = Playback();
+                PBBaseMessage replay = Request(PBBaseMessage.Action.ChickenRunLootPlayback, () => Tap("ChickenLootEventUI(Clone)/Replay"),
+                    reply => reply.chickenRunLootPlayback.response.battles.Add(new PBBattleReport { attack = new PBPlayer { nickname = "Raider" }, defence = new PBPlayer { nickname = "Player" }, playback = raidFight }));
+                Assert.Equal(new long[] { 7, 3 }, new[] { replay.chickenRunLootPlayback.request.tripId, replay.chickenRunLootPlayback.request.eventId });
+                Client.RunUntil(() => App.Game.GameStateMgr.ActiveState is Battle3DState && Battle3DState.AllResReady);
+                Assert.Equal(EBattle3DType.eBattleReport, Battle3DState.CurrentBattleType);
+                Assert.Equal(raidFight.randomSeed, Assert.Single(((Battle3DState)App.Game.GameStateMgr.ActiveState).GetPlayback()).randomSeed);
+                LeaveBattle();
+                Assert.True(Frames.IsActive((int)GameFrameID.ChickenRunMapFrame));
             }
             finally
             {
@@ -227,6 +239,39 @@ namespace AssemblyCSharp.Tests
                 Frames.DeActive((int)GameFrameID.ChickenRunMapFrame, false);
                 Frames.DeActive((int)GameFrameID.ChickenRunStartFrame, false);
                 Data<DataSysChickenRun>(DataSysID.DS_CHICKEN_RUN).RunningView = null;
+            }
+        }
+
+        [Fact]
+        public void ChickenRunDefenceFormationIsTheHeroesPlacedOnTheField()
+        {
+            Select(32);
+            Request(PBBaseMessage.Action.ChickenRunEscort, () => Client.Send(new GUIMsg("BuildingFeatureMsg")), reply =>
+            {
+                reply.chickenRunEscort.response.openTime = true;
+                reply.chickenRunEscort.response.prepare = new PBChickenPrepareView { quality = 1, remainCount = 2 };
+            });
+            try
+            {
+                // The formation button: the hero prepare, then the field, where the heroes placed
+                // are kept as the escort's defence.
+                BattleScene();
+                Tap("ChickenRunStartUI(Clone)/Formation");
+                ChooseHero();
+                PlayerInput.Tap(PrepareView + "FightButton");
+                Client.RunUntil(() => App.Game.GameStateMgr.ActiveState is Battle3DState && Battle3DState.AllResReady);
+                Client.RunUntil(() => GameObject.Find("/BattleMainUI(Clone)/ConfirmLayOutButton") != null);
+                PlayerInput.Tap("BattleMainUI(Clone)/FormationBoard/Auto");
+                PlayerInput.Tap("BattleMainUI(Clone)/ConfirmLayOutButton");
+                Client.RunUntil(() => App.Game.GameStateMgr.ActiveState is BuildingState);
+                Client.RunFrames(2);
+                Assert.Equal(EBattle3DType.eChickRunEmbattle, Battle3DState.CurrentBattleType);
+                Placed(Data<DataSysFormantion>(DataSysID.DS_FORMATION).GetChickenProtectFormation().heroLayoutData);
+                Assert.True(Frames.IsActive((int)GameFrameID.ChickenRunStartFrame));
+            }
+            finally
+            {
+                Frames.DeActive((int)GameFrameID.ChickenRunStartFrame, false);
             }
         }
 
