@@ -570,6 +570,14 @@ namespace AssemblyCSharp.Tests
             return crusade;
         }
 
+        /// <summary>A friend's hero as the server sends it: the battle engine's data of a warrior (the player's hero's kind).</summary>
+        static int[] HeroData()
+        {
+            var rows = new List<int[]>();
+            LittleEmpire2.GameLogic.GameLogicUtil.CreateHeroInfo(App.Game.DataSysMgr.DataSysUser.ViewUser.heroes[0], 0, 0).Write(rows);
+            return PlaybackElem.ToInts(rows.ToArray());
+        }
+
         /// <summary>Into the crusade field, as the command post's crusade button does, once the fade is over.</summary>
         static void EnterCrusade()
         {
@@ -780,7 +788,12 @@ namespace AssemblyCSharp.Tests
                 Assert.Null(GameObject.Find("/AirWarUI(Clone)/TopLeft/WaveInfo"));
                 // Any stage starts the run: the friends whose heroes may come along.
                 PBBaseMessage friends = Request(PBBaseMessage.Action.CrusadeFriend, () => TapField("CrusadeLevelModels/airshipbase_0"),
-                    reply => reply.crusadeFriend.response.heros.Add(new PBCrusadeFriendMessage.FriendHero { user = new PBViewUserSimple { id = 1002, name = "Ally" } }));
+                    reply =>
+                    {
+                        var friend = new PBCrusadeFriendMessage.FriendHero { user = new PBViewUserSimple { id = 1002, name = "Ally" } };
+                        friend.heroinfo.AddRange(HeroData());
+                        reply.crusadeFriend.response.heros.Add(friend);
+                    });
                 Assert.NotNull(friends.crusadeFriend);
                 Assert.Equal("Ally", Data<DataSysFriends>(DataSysID.DS_FRIENDS).CrusadeList[1002].user.name);
                 Assert.True(Frames.IsActive((int)GameFrameID.FriendToWarFrame));
@@ -1007,8 +1020,7 @@ namespace AssemblyCSharp.Tests
             PBViewCrusade crusade = Crusade();
             crusade.currentStage = 1;
             var helper = new PBViewCrusade.PBFriendHero { user = new PBViewUserSimple { id = 1005, name = "Helper", level = 3 }, allianceName = "Lions", heroGid = 20000001 };
-            // His hero, as the battle engine's data of a warrior (as the server encodes it).
-            helper.heroinfo.AddRange(Playback(new List<long> { 1, 20000001, 2, 1 }).leftArmyData);
+            helper.heroinfo.AddRange(HeroData());
             crusade.friendHeros.Add(helper);
             PlaybackData enemy = Playback();
             EnterCrusade();
