@@ -5,10 +5,8 @@ using config;
 using LBE.Data;
 using LittleEmpire2;
 using LittleEmpire2.Base.InputManager;
-using LittleEmpire2.GameLogic.Conf;
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.GameState;
-using LittleEmpire2.GameLogic.HttpMsgSender;
 using LittleEmpire2.GameLogic.LogicObjs;
 using LittleEmpire2.GameLogic.Operation;
 using LittleEmpire2.GameLogic.UI;
@@ -142,6 +140,35 @@ namespace AssemblyCSharp.Tests
             }
         }
 
+        [Fact]
+        public void ResourceRobFightFliesToTheCageOpponentAndNamesItsDefenders()
+        {
+            Select(22);
+            Request(PBBaseMessage.Action.CageRefreshOpponent, () => Client.Send(new GUIMsg("BuildingFeatureMsg")),
+                reply => reply.cageRefreshOpponent.response.users.Add(new PBViewUserSimple { id = 2004, name = "Keeper" }));
+            BattleScene();
+            int mark = Client.ReceivedCount;
+            // The opponent's attack button, then the hero prepare's fight button.
+            Tap("AttackCityUI(Clone)/List/Grid/RobItem(Clone)/Attack");
+            ChooseHero();
+            PlayerInput.Tap(PrepareView + "FightButton");
+            PBBaseMessage fight = Request(PBBaseMessage.Action.CageAttack, FightOnTheField, reply =>
+            {
+                PBCageAttack.PBResponse response = reply.cageAttack.response;
+                response.win = true;
+                response.defenseName.Add("Keeper");
+                response.icon.Add(3);
+                response.playback.Add(Playback(Client.Requests(PBBaseMessage.Action.CageAttack, mark).Last().cageAttack.request.layout.heroLayoutData));
+            });
+            Assert.Equal(EBattle3DType.eRobSlave, Battle3DState.CurrentBattleType);
+            Assert.Equal(2004, fight.cageAttack.request.enemyId);
+            Client.RunUntil(() => Frames.IsActive((int)GameFrameID.BattleResultFrame), 30);
+            Assert.True(BattleResultFrame.Summary.leftWin);
+            Assert.Equal(new List<string> { "Keeper" }, DataSysWarrior.OppoNames);
+            Assert.Equal(new List<int> { 3 }, DataSysWarrior.OppoIcons);
+            LeaveBattle();
+            Frames.DeActive((int)GameFrameID.ResourceRobFrame, false);
+        }
         // Chicken run
 
         [Fact]
@@ -307,6 +334,76 @@ namespace AssemblyCSharp.Tests
             }
         }
 
+        [Fact]
+        public void ChickenLootSearchesAPathForTargetsOnTheBridgeAndAttacksOne()
+        {
+            const string Map = "ChickenRunMapUI(Clone)/", Info = "ChickenInfoUI(Clone)/";
+            var chicken = Data<DataSysChickenRun>(DataSysID.DS_CHICKEN_RUN);
+            // The farm's loot button: the map of the roads, to loot on.
+            Select(32);
+            Request(PBBaseMessage.Action.ChickenRunLootPrepare, () => Client.Send(new GUIMsg("BuildingFeature2Msg")), reply =>
+            {
+                reply.chickenRunLootPrepare.response.openTime = true;
+                reply.chickenRunLootPrepare.response.remainAttackCount = 4;
+            });
+            Assert.True(GameObject.Find("/" + Map + "AttackHint") != null);
+            Assert.Null(GameObject.Find("/" + Map + "PowerArrow"));
+
+            // The lower road: its runners, on the bridge's scene (the battle's after it).
+            BattleScene();
+            PBBaseMessage search = Request(PBBaseMessage.Action.ChickenRunLootSearch, () => Tap(Map + "Paths/Down"), reply =>
+            {
+                PBChickenRunLootSearchMessage.PBResponse response = reply.chickenRunLootSearch.response;
+                var target = new PBChickenRunLootSearchMessage.PBTarget { ownerId = 2002, quality = 1, remainTime = 60, totalTime = 120, owner = new PBPlayer { nickname = "Owner" } };
+                target.rewards.AddRange(new[] { (int)GlobalType.Stamina, 5, (int)GlobalType.Gold, 100 });
+                response.targets.Add(target);
+                // The road's buff: a skill at its level.
+                response.pathBuffInfo.AddRange(new[] { 40000002, 1 });
+                // The heroes escorting the player's own run (not his one hero) cannot loot.
+                response.escortHeros.Add(20000002);
+                response.remainAttackCount = 4;
+            });
+            Assert.Equal(2, search.chickenRunLootSearch.request.path);
+            Assert.Equal(new[] { 2, 40000002, 1, 4 }, new[] { chicken.CurrentTargetsPathIndex, chicken.CurrentTargetsPathBuffId, chicken.CurrentTargetsPathBuffLevel, chicken.RemainAttackCount });
+            Client.RunUntil(() => App.Game.GameStateMgr.ActiveState is BridgeState);
+            Assert.Contains("Switching: load scene zc01", Client.Log);
+            Assert.True(Frames.IsActive((int)GameFrameID.ChickenLootChooseFrame));
+            GameObject runner = Assert.Single(((BridgeState)App.Game.GameStateMgr.ActiveState).chickensModelList);
+            // It runs on along its road, on the clock.
+            Vector3 start = runner.transform.position;
+            Client.RunUntil(() => runner.transform.position != start);
+
+            // A tap on the runner: its owner and what it carries.
+            Tap(runner.transform);
+            Transform rewards = GameObject.Find("/" + Info + "RewardRoot/RewardGrid").transform;
+            Assert.Equal(new[] { "icon_fatigue", "icon_gold" }, new[] { rewards.GetChild(0).GetComponent<UISprite>().spriteName, rewards.GetChild(1).GetComponent<UISprite>().spriteName });
+            Assert.Equal("5", rewards.GetChild(0).GetChild(0).GetComponent<UILabel>().text);
+
+            // Its loot button: the hero prepare, then the battle.
+            Tap(Info + "LootButton");
+            ChooseHero();
+            int mark = Client.ReceivedCount;
+            PlayerInput.Tap(PrepareView + "FightButton");
+            PBBaseMessage attack = Request(PBBaseMessage.Action.ChickenRunAttack, FightOnTheField, reply =>
+            {
+                reply.chickenRunAttack.response.win = true;
+                reply.chickenRunAttack.response.rewards.AddRange(new[] { 98000001, 60 });
+                reply.chickenRunAttack.response.battles.Add(new PBBattleReport { defence = new PBPlayer { nickname = "Owner" },
+                    playback = Playback(Client.Requests(PBBaseMessage.Action.ChickenRunAttack, mark).Last().chickenRunAttack.request.layout.heroLayoutData) });
+            });
+            Assert.Equal(EBattle3DType.eChickRunFight, Battle3DState.CurrentBattleType);
+            Assert.Equal(2002, attack.chickenRunAttack.request.userId);
+            Placed(attack.chickenRunAttack.request.layout.heroLayoutData);
+            Assert.Equal(3, chicken.RemainAttackCount);
+            Client.RunUntil(() => Frames.IsActive((int)GameFrameID.BattleResultFrame), 30);
+            Assert.True(BattleResultFrame.Summary.leftWin);
+            Assert.Equal(new List<int> { 98000001, 60, 0 }, BattleResultFrame.rewards);
+            Client.RunFrames(60);
+            Assert.Equal("Owner", Label(ResultView + "ResultRoot/FightingCapacity/Right/Name"));
+            LeaveBattle();
+            Assert.Null(GameObject.Find("scene"));
+        }
+
         // Rank list
 
         /// <summary>The name labels of the list's rows (an infinite list under the path).</summary>
@@ -429,6 +526,35 @@ namespace AssemblyCSharp.Tests
             }
         }
 
+        [Fact]
+        public void LootFightFliesToTheChosenHolderAndReportsItsResult()
+        {
+            LootableArtifact();
+            Request(PBBaseMessage.Action.ArenaGrabFindOpps, () => LootListFrame.Instance.HandleFragmentClick(LootFragment),
+                reply => reply.arenaGrabFindOpps.response.opps.Add(Opponent(2003, "Holder", 30)));
+            Client.RunFrames(2);
+            BattleScene();
+            int mark = Client.ReceivedCount;
+            // The holder's loot button, then the hero prepare's fight button.
+            Tap("LootListUI(Clone)/List/Grid/SubItem(Clone)/Loot");
+            ChooseHero();
+            PlayerInput.Tap(PrepareView + "FightButton");
+            PBBaseMessage fight = Request(PBBaseMessage.Action.ArenaGrabFight, FightOnTheField, reply =>
+            {
+                Summary(s => reply.arenaGrabFight.response.summary = s, true);
+                reply.arenaGrabFight.response.reward.Add(new PBViewReward { type = LootFragment, count = 1 });
+                reply.arenaGrabFight.response.playback = Playback(Client.Requests(PBBaseMessage.Action.ArenaGrabFight, mark).Last().arenaGrabFight.request.layout.heroLayoutData);
+            });
+            Assert.Equal(EBattle3DType.eLoot, Battle3DState.CurrentBattleType);
+            Assert.Equal(new long[] { 2003, LootFragment }, new[] { fight.arenaGrabFight.request.oppId, fight.arenaGrabFight.request.fragment });
+            Assert.False(fight.arenaGrabFight.request.grabFiveTimes);
+            Client.RunUntil(() => Frames.IsActive((int)GameFrameID.BattleResultFrame), 30);
+            Assert.True(BattleResultFrame.Summary.leftWin);
+            Assert.Equal(new List<int> { LootFragment, 1, 0 }, BattleResultFrame.rewards);
+            LeaveBattle();
+            Frames.DeActive((int)GameFrameID.LootListFrame, false);
+        }
+
         // Abyss
 
         const int AbyssChapter = 83000002, AbyssLevel = 84000001, Ticket = 50000003;
@@ -540,6 +666,150 @@ namespace AssemblyCSharp.Tests
             }
         }
 
+        /// <summary>The chapter in play at its first level, as the login gave it, and into the abyss.</summary>
+        static DataSysAbyss AbyssInPlay(PBViewUserAbyssInstance instance = null)
+        {
+            var abyss = Data<DataSysAbyss>(DataSysID.DS_ABYSS);
+            abyss.SetAbyssInstances(new List<PBViewUserAbyssInstance> { instance ?? new PBViewUserAbyssInstance { instanceId = AbyssChapter, levelId = AbyssLevel, status = 1 } });
+            EnterAbyss();
+            // The chapter, in play, is shown with its levels.
+            Tap(Assert.Single(Rows("AbyssUI(Clone)/Canvas")));
+            return abyss;
+        }
+
+        [Fact]
+        public void AbyssChestListsItsRewardsAndShowsWhatWasFetched()
+        {
+            const string Chest = "AbyssChestUI(Clone)/";
+            Configure(conf =>
+            {
+                PBAbyssInstanceBaseConf chapter = conf.abyssInstanceBaseConf.Single(c => c.instanceId == AbyssChapter);
+                chapter.firstReward.Clear();
+                chapter.firstReward.Add(new PBConfReward { type = 98000001, count = 500 });
+                chapter.firstReward.Add(new PBConfReward { type = 98000002, count = 20 });
+            });
+            DataSysAbyss abyss = AbyssInPlay(new PBViewUserAbyssInstance { instanceId = AbyssChapter, levelId = AbyssLevel, status = 1, firstReward = (int)RewardStatus.Available });
+            try
+            {
+                // The first pass's chest glows: its rewards are to fetch.
+                Assert.True(GameObject.Find("/AbyssUI(Clone)/Chest0/Glow") != null);
+                Tap("AbyssUI(Clone)/Chest0");
+                Assert.Equal(2, Rows(Chest + "Grid").Count);
+                Assert.Contains("x500", Shown(Chest + "Desc"));
+
+                PBBaseMessage fetch = Request(PBBaseMessage.Action.abyssInstanceGetReward, () => Tap(Chest + "Withdraw"),
+                    reply => reply.abyssInstanceGetReward.response.reward.Add(new PBViewReward { type = 98000001, count = 500 }));
+                Assert.Equal(AbyssChapter, fetch.abyssInstanceGetReward.request.instanceId);
+                Assert.Equal(0, fetch.abyssInstanceGetReward.request.type);
+                var reward = (ReceiveRewardFrame)Frames.GetFrame((int)GameFrameID.ReceiveRewardFrame);
+                Assert.True(reward.IsActive);
+                Assert.Equal(500, Assert.Single(reward.Rewards).count);
+            }
+            finally
+            {
+                Frames.DeActive((int)GameFrameID.ReceiveRewardFrame, false);
+                Frames.DeActive((int)GameFrameID.AbyssChestFrame, false);
+                LeaveAbyss();
+                abyss.SetAbyssInstances(new List<PBViewUserAbyssInstance>());
+            }
+        }
+
+        /// <summary>
+        /// The current level's information, as its button on the abyss field opens it. (The test
+        /// does not enter the field for a fight: the blank field outlives the battle's change of
+        /// scene, which a reloaded city scene would not.)
+        /// </summary>
+        static void LevelOfTheAbyss()
+        {
+            AbyssLevelFrame.ShowFrame(App.Game.ConfigureMgr.AbyssInstanceConfigMgr.GetInstanceLevelConfig(AbyssLevel));
+            Client.RunFrames(2);
+        }
+
+        [Fact]
+        public void AbyssRecordReplaysTheLevelsBestFight()
+        {
+            const string Level = "AbyssLevelUI(Clone)/Panel/";
+            var abyss = Data<DataSysAbyss>(DataSysID.DS_ABYSS);
+            abyss.SetAbyssRanks(new List<PBViewAbyssInstanceRank> { new PBViewAbyssInstanceRank { levelId = AbyssLevel, rankId = 7, name = "Best", passTime = 95 } });
+            abyss.SetAbyssInstances(new List<PBViewUserAbyssInstance> { new PBViewUserAbyssInstance { instanceId = AbyssChapter, levelId = AbyssLevel, status = 1 } });
+            try
+            {
+                LevelOfTheAbyss();
+                Assert.Equal(new[] { "Best", "01:35" }, new[] { Shown(Level + "ZoneRecord/Name"), Shown(Level + "ZoneRecord/Time") });
+                BattleScene();
+                PlaybackData best = Playback();
+                // The record's replay: the rank's fight plays as a report, with the record holder's side.
+                PBBaseMessage record = Request(PBBaseMessage.Action.abyssInstanceRankPlayback, () => Tap(Level + "Record"),
+                    reply => reply.abyssInstanceRankPlayback.response.playback = best);
+                PBAbyssInstanceRankPlaybackMessage.PBRequest sent = record.abyssInstanceRankPlayback.request;
+                Assert.Equal(new long[] { AbyssChapter, AbyssLevel, 7, 0 }, new[] { sent.instanceId, sent.levelId, sent.rankid, sent.operation });
+                Client.RunUntil(() => App.Game.GameStateMgr.ActiveState is Battle3DState && Battle3DState.AllResReady);
+                Assert.Equal(EBattle3DType.eBattleReport, Battle3DState.CurrentBattleType);
+                Assert.Equal(best.randomSeed, Assert.Single(((Battle3DState)App.Game.GameStateMgr.ActiveState).GetPlayback()).randomSeed);
+                Assert.Equal("Best", BattleMainFrame.SelfUserName);
+                LeaveBattle();
+            }
+            finally
+            {
+                LeaveAbyss();
+                abyss.SetAbyssInstances(new List<PBViewUserAbyssInstance>());
+                abyss.SetAbyssRanks(new List<PBViewAbyssInstanceRank>());
+            }
+        }
+
+        [Fact]
+        public void AbyssLevelFightEntersTheAbyssBattleAndComesBackToTheChapter()
+        {
+            PlaybackData enemy = Playback();
+            Data<DataSysAbyss>(DataSysID.DS_ABYSS).SetAbyssInstances(new List<PBViewUserAbyssInstance> { new PBViewUserAbyssInstance { instanceId = AbyssChapter, levelId = AbyssLevel, status = 1 } });
+            int mark = Client.ReceivedCount;
+            try
+            {
+                // The current level's fight button: the hero prepare for the chapter, whose fight
+                // button sends the prepare request.
+                LevelOfTheAbyss();
+                BattleScene();
+                Tap("AbyssLevelUI(Clone)/Panel/Fight");
+                ChooseHero();
+                PBBaseMessage prepare = Request(PBBaseMessage.Action.abyssInstancePrepare, () => PlayerInput.Tap(PrepareView + "FightButton"),
+                    reply => reply.abyssInstancePrepare.response.playback = enemy);
+                Assert.Equal(AbyssLevel, prepare.abyssInstancePrepare.request.levelId);
+                Assert.False(Frames.IsActive((int)GameFrameID.AbyssLevelFrame));
+
+                // The reply switches to the abyss's battle scene. The fight button locks the heroes
+                // placed, then the fight is played and reported.
+                Client.Server.Answering = (request, reply) =>
+                {
+                    if (request.action != PBBaseMessage.Action.abyssInstanceFight || request.abyssInstanceFight.request.playback == null) return;
+                    Summary(s => reply.abyssInstanceFight.response.summary = s, true);
+                    reply.abyssInstanceFight.response.star = 2;
+                };
+                FightOnTheField();
+                Client.RunUntil(() => Client.Requests(PBBaseMessage.Action.abyssInstanceFight, mark).Count == 2 && App.HttpManager.State == LittleEmpire2.Base.Network.Http.HttpManagerBase.SendingState.Idle);
+                Client.Server.Answering = null;
+                Assert.Contains("Switching: load scene zc05", Client.Log);
+                Assert.Equal(EBattle3DType.eAbyss, Battle3DState.CurrentBattleType);
+                List<PBBaseMessage> sent = Client.Requests(PBBaseMessage.Action.abyssInstanceFight, mark);
+                Placed(sent[0].abyssInstanceFight.request.heroLayoutData);
+                Assert.Equal(AbyssChapter, sent[1].abyssInstanceFight.request.instanceId);
+                Assert.Equal(enemy.rightArmyData, sent[1].abyssInstanceFight.request.playback.rightArmyData);
+                Client.RunUntil(() => Frames.IsActive((int)GameFrameID.BattleResultFrame));
+                Assert.Equal(2, BattleResultFrame.starNum);
+
+                // Leaving goes back to the abyss field, on the level's chapter.
+                LeaveBattle();
+                Client.RunUntil(() => Frames.IsActive((int)GameFrameID.AbyssFrame));
+                Client.RunFrames(2);
+                Assert.Equal("abyss_2", Shown("AbyssUI(Clone)/Title"));
+            }
+            finally
+            {
+                Client.Server.Answering = null;
+                LeaveAbyss();
+                Data<DataSysAbyss>(DataSysID.DS_ABYSS).SetAbyssInstances(new List<PBViewUserAbyssInstance>());
+            }
+        }
+
         // Crusade
 
         /// <summary>
@@ -640,6 +910,37 @@ namespace AssemblyCSharp.Tests
             Assert.Null(GameObject.Find("/ROOT/root/CrusadeField/CrusadeLevelModels"));
         }
 
+        [Fact]
+        public void CrusadeNotStartedStartsFromAStageWithTheFriendsHeroesToTakeAlong()
+        {
+            PBViewCrusade before = App.Game.DataSysMgr.DataSysUser.ViewUser.crusade;
+            Crusade().currentStage = 0;
+            EnterCrusade();
+            try
+            {
+                // Before the run, the troops are the player's whole army.
+                Assert.Equal(App.Game.DataSysMgr.DataSysUser.ViewUser.army.soldiers.Sum(s => s.count).ToString(), Shown("AirWarUI(Clone)/BottomLeft/Warriors"));
+                Assert.Null(GameObject.Find("/AirWarUI(Clone)/TopLeft/WaveInfo"));
+                // Any stage starts the run: the friends whose heroes may come along.
+                PBBaseMessage friends = Request(PBBaseMessage.Action.CrusadeFriend, () => TapField("CrusadeLevelModels/airshipbase_0"),
+                    reply =>
+                    {
+                        var friend = new PBCrusadeFriendMessage.FriendHero { user = new PBViewUserSimple { id = 1002, name = "Ally" } };
+                        friend.heroinfo.AddRange(HeroData());
+                        reply.crusadeFriend.response.heros.Add(friend);
+                    });
+                Assert.NotNull(friends.crusadeFriend);
+                Assert.Equal("Ally", Data<DataSysFriends>(DataSysID.DS_FRIENDS).CrusadeList[1002].user.name);
+                Assert.True(Frames.IsActive((int)GameFrameID.FriendToWarFrame));
+            }
+            finally
+            {
+                Frames.DeActive((int)GameFrameID.FriendToWarFrame, false);
+                LeaveCrusade();
+                App.Game.DataSysMgr.DataSysUser.ViewUser.crusade = before;
+            }
+        }
+
         /// <summary>
         /// A finger's tap on the crusade field's object at the path (under the field), as InputMgr
         /// makes the click from the touch at the point where the city's camera shows it.
@@ -693,6 +994,76 @@ namespace AssemblyCSharp.Tests
             {
                 Frames.DeActive((int)GameFrameID.ReceiveRewardFrame, false);
                 Frames.DeActive((int)GameFrameID.AdventureSweepResultFrame, false);
+                LeaveCrusade();
+                App.Game.DataSysMgr.DataSysUser.ViewUser.crusade = before;
+            }
+        }
+
+        [Fact]
+        public void CrusadeChallengeFightsTheChosenOpponentAndTheFieldShowsTheStagesRewardsAndHelper()
+        {
+            const string Challenge = "AirWarChallengeUI(Clone)/", Result = "AirWarResultUI(Clone)/Panel/";
+            PBViewCrusade before = App.Game.DataSysMgr.DataSysUser.ViewUser.crusade;
+            // The run's first stage, with a friend's hero along who is no friend of the player's yet.
+            PBViewCrusade crusade = Crusade();
+            crusade.currentStage = 1;
+            var helper = new PBViewCrusade.PBFriendHero { user = new PBViewUserSimple { id = 1005, name = "Helper", level = 3 }, allianceName = "Lions", heroGid = 20000001 };
+            helper.heroinfo.AddRange(HeroData());
+            crusade.friendHeros.Add(helper);
+            PlaybackData enemy = Playback();
+            EnterCrusade();
+            try
+            {
+                // The current stage: the airboat flies in to it, then its challenge opens.
+                TapField("CrusadeLevelModels/airshipbase_0");
+                Client.RunUntil(() => Frames.IsActive((int)GameFrameID.CrusadeChallengeFrame));
+                Assert.Equal(GameObject.Find("/ROOT/root/CrusadeField/CrusadeLevelModels/airshipbase_0").transform.position.x, GameObject.Find("/ROOT/root/CrusadeField/AirboatAnchor").transform.position.x);
+                Assert.Equal(new[] { "Rival1", "Rival2", "Rival3" }, new[] { 1, 2, 3 }.Select(i => Shown(Challenge + "Players/Player" + i + "/Name")));
+
+                // The second opponent's fight button: the heroes are picked, then the opponent is
+                // chosen; the city's camera flies to the airboat, into the battle.
+                BattleScene();
+                Tap(Challenge + "Players/Player2/Fight");
+                ChooseHero();
+                PBBaseMessage choose = Request(PBBaseMessage.Action.CrusadeChooseOpponent, () => PlayerInput.Tap(PrepareView + "FightButton"), reply =>
+                {
+                    reply.crusadeChooseOpponent.response.playback = enemy;
+                    reply.crusadeChooseOpponent.commonResponse.city = new PBViewUser { crusade = crusade };
+                });
+                Assert.Equal(2, choose.crusadeChooseOpponent.request.id);
+                PBBaseMessage fight = Request(PBBaseMessage.Action.CrusadeFight, FightOnTheField, reply =>
+                {
+                    Summary(s => reply.crusadeFight.response.summary = s, true);
+                    reply.crusadeFight.response.bonus = 36000001;
+                    reply.crusadeFight.response.reviveHeros.Add(20000001);
+                    reply.crusadeFight.response.reward.Add(new PBViewReward { type = 98000001, count = 80 });
+                });
+                Assert.Equal(EBattle3DType.eCrusade, Battle3DState.CurrentBattleType);
+                PBCrusadeFightMessage.PBRequest sent = fight.crusadeFight.request;
+                Assert.Equal(2, sent.id);
+                Assert.Equal(PBCrusadeFightMessage.PBResultType.WIN, sent.type);
+                Assert.Equal(enemy.rightArmyData, sent.playback.rightArmyData);
+                Placed(sent.heroLayoutData);
+                Assert.Equal(20000001, CrusadeResultFrame.ReBoneHeroId);
+                Client.RunUntil(() => Frames.IsActive((int)GameFrameID.BattleResultFrame), 30);
+
+                // Back on the crusade field: the stage's rewards and bonus, as its view slides in.
+                LeaveBattle();
+                Client.RunUntil(() => Frames.IsActive((int)GameFrameID.CrusadeResultFrame));
+                Assert.Single(Rows(Result + "Items/Rewards/Grid"));
+                Assert.Equal("buff_1", Assert.Single(Rows(Result + "Buffs")).Find("Icon").GetComponent<UISprite>().spriteName);
+                Tap(Result + "Close");
+                Assert.False(Frames.IsActive((int)GameFrameID.CrusadeResultFrame));
+
+                // The first stage won with the friend's hero: the player is asked to befriend him.
+                Client.RunUntil(() => Frames.IsActive((int)GameFrameID.CrusadeSuggestFriendFrame));
+                Assert.Equal(new[] { "Helper", "Lv.4", "Lions" }, new[] { "Name", "Level", "Alliance" }.Select(l => Shown("AirWarSuggestFriendUI(Clone)/" + l)));
+                PBBaseMessage befriend = Request(PBBaseMessage.Action.InviteFriend, () => Tap("AirWarSuggestFriendUI(Clone)/Confirm"));
+                Assert.Equal(1005, befriend.inviteFriend.request.friendId);
+                Assert.False(Frames.IsActive((int)GameFrameID.CrusadeSuggestFriendFrame));
+            }
+            finally
+            {
                 LeaveCrusade();
                 App.Game.DataSysMgr.DataSysUser.ViewUser.crusade = before;
             }
@@ -775,37 +1146,6 @@ namespace AssemblyCSharp.Tests
             }
         }
 
-        [Fact]
-        public void CrusadeNotStartedStartsFromAStageWithTheFriendsHeroesToTakeAlong()
-        {
-            PBViewCrusade before = App.Game.DataSysMgr.DataSysUser.ViewUser.crusade;
-            Crusade().currentStage = 0;
-            EnterCrusade();
-            try
-            {
-                // Before the run, the troops are the player's whole army.
-                Assert.Equal(App.Game.DataSysMgr.DataSysUser.ViewUser.army.soldiers.Sum(s => s.count).ToString(), Shown("AirWarUI(Clone)/BottomLeft/Warriors"));
-                Assert.Null(GameObject.Find("/AirWarUI(Clone)/TopLeft/WaveInfo"));
-                // Any stage starts the run: the friends whose heroes may come along.
-                PBBaseMessage friends = Request(PBBaseMessage.Action.CrusadeFriend, () => TapField("CrusadeLevelModels/airshipbase_0"),
-                    reply =>
-                    {
-                        var friend = new PBCrusadeFriendMessage.FriendHero { user = new PBViewUserSimple { id = 1002, name = "Ally" } };
-                        friend.heroinfo.AddRange(HeroData());
-                        reply.crusadeFriend.response.heros.Add(friend);
-                    });
-                Assert.NotNull(friends.crusadeFriend);
-                Assert.Equal("Ally", Data<DataSysFriends>(DataSysID.DS_FRIENDS).CrusadeList[1002].user.name);
-                Assert.True(Frames.IsActive((int)GameFrameID.FriendToWarFrame));
-            }
-            finally
-            {
-                Frames.DeActive((int)GameFrameID.FriendToWarFrame, false);
-                LeaveCrusade();
-                App.Game.DataSysMgr.DataSysUser.ViewUser.crusade = before;
-            }
-        }
-
         // Arena
 
         static PBViewPVPOpponent Opponent(long id, string name, int rank)
@@ -861,228 +1201,6 @@ namespace AssemblyCSharp.Tests
             }
         }
 
-        // Abyss
-
-        /// <summary>The chapter in play at its first level, as the login gave it, and into the abyss.</summary>
-        static DataSysAbyss AbyssInPlay(PBViewUserAbyssInstance instance = null)
-        {
-            var abyss = Data<DataSysAbyss>(DataSysID.DS_ABYSS);
-            abyss.SetAbyssInstances(new List<PBViewUserAbyssInstance> { instance ?? new PBViewUserAbyssInstance { instanceId = AbyssChapter, levelId = AbyssLevel, status = 1 } });
-            EnterAbyss();
-            // The chapter, in play, is shown with its levels.
-            Tap(Assert.Single(Rows("AbyssUI(Clone)/Canvas")));
-            return abyss;
-        }
-
-        /// <summary>
-        /// The current level's information, as its button on the abyss field opens it. (The test
-        /// does not enter the field for a fight: the blank field outlives the battle's change of
-        /// scene, which a reloaded city scene would not.)
-        /// </summary>
-        static void LevelOfTheAbyss()
-        {
-            AbyssLevelFrame.ShowFrame(App.Game.ConfigureMgr.AbyssInstanceConfigMgr.GetInstanceLevelConfig(AbyssLevel));
-            Client.RunFrames(2);
-        }
-
-        [Fact]
-        public void AbyssChestListsItsRewardsAndShowsWhatWasFetched()
-        {
-            const string Chest = "AbyssChestUI(Clone)/";
-            Configure(conf =>
-            {
-                PBAbyssInstanceBaseConf chapter = conf.abyssInstanceBaseConf.Single(c => c.instanceId == AbyssChapter);
-                chapter.firstReward.Clear();
-                chapter.firstReward.Add(new PBConfReward { type = 98000001, count = 500 });
-                chapter.firstReward.Add(new PBConfReward { type = 98000002, count = 20 });
-            });
-            DataSysAbyss abyss = AbyssInPlay(new PBViewUserAbyssInstance { instanceId = AbyssChapter, levelId = AbyssLevel, status = 1, firstReward = (int)RewardStatus.Available });
-            try
-            {
-                // The first pass's chest glows: its rewards are to fetch.
-                Assert.True(GameObject.Find("/AbyssUI(Clone)/Chest0/Glow") != null);
-                Tap("AbyssUI(Clone)/Chest0");
-                Assert.Equal(2, Rows(Chest + "Grid").Count);
-                Assert.Contains("x500", Shown(Chest + "Desc"));
-
-                PBBaseMessage fetch = Request(PBBaseMessage.Action.abyssInstanceGetReward, () => Tap(Chest + "Withdraw"),
-                    reply => reply.abyssInstanceGetReward.response.reward.Add(new PBViewReward { type = 98000001, count = 500 }));
-                Assert.Equal(AbyssChapter, fetch.abyssInstanceGetReward.request.instanceId);
-                Assert.Equal(0, fetch.abyssInstanceGetReward.request.type);
-                var reward = (ReceiveRewardFrame)Frames.GetFrame((int)GameFrameID.ReceiveRewardFrame);
-                Assert.True(reward.IsActive);
-                Assert.Equal(500, Assert.Single(reward.Rewards).count);
-            }
-            finally
-            {
-                Frames.DeActive((int)GameFrameID.ReceiveRewardFrame, false);
-                Frames.DeActive((int)GameFrameID.AbyssChestFrame, false);
-                LeaveAbyss();
-                abyss.SetAbyssInstances(new List<PBViewUserAbyssInstance>());
-            }
-        }
-
-        // Abyss
-
-        [Fact]
-        public void AbyssRecordReplaysTheLevelsBestFight()
-        {
-            const string Level = "AbyssLevelUI(Clone)/Panel/";
-            var abyss = Data<DataSysAbyss>(DataSysID.DS_ABYSS);
-            abyss.SetAbyssRanks(new List<PBViewAbyssInstanceRank> { new PBViewAbyssInstanceRank { levelId = AbyssLevel, rankId = 7, name = "Best", passTime = 95 } });
-            abyss.SetAbyssInstances(new List<PBViewUserAbyssInstance> { new PBViewUserAbyssInstance { instanceId = AbyssChapter, levelId = AbyssLevel, status = 1 } });
-            try
-            {
-                LevelOfTheAbyss();
-                Assert.Equal(new[] { "Best", "01:35" }, new[] { Shown(Level + "ZoneRecord/Name"), Shown(Level + "ZoneRecord/Time") });
-                BattleScene();
-                PlaybackData best = Playback();
-                // The record's replay: the rank's fight plays as a report, with the record holder's side.
-                PBBaseMessage record = Request(PBBaseMessage.Action.abyssInstanceRankPlayback, () => Tap(Level + "Record"),
-                    reply => reply.abyssInstanceRankPlayback.response.playback = best);
-                PBAbyssInstanceRankPlaybackMessage.PBRequest sent = record.abyssInstanceRankPlayback.request;
-                Assert.Equal(new long[] { AbyssChapter, AbyssLevel, 7, 0 }, new[] { sent.instanceId, sent.levelId, sent.rankid, sent.operation });
-                Client.RunUntil(() => App.Game.GameStateMgr.ActiveState is Battle3DState && Battle3DState.AllResReady);
-                Assert.Equal(EBattle3DType.eBattleReport, Battle3DState.CurrentBattleType);
-                Assert.Equal(best.randomSeed, Assert.Single(((Battle3DState)App.Game.GameStateMgr.ActiveState).GetPlayback()).randomSeed);
-                Assert.Equal("Best", BattleMainFrame.SelfUserName);
-                LeaveBattle();
-            }
-            finally
-            {
-                LeaveAbyss();
-                abyss.SetAbyssInstances(new List<PBViewUserAbyssInstance>());
-                abyss.SetAbyssRanks(new List<PBViewAbyssInstanceRank>());
-            }
-        }
-
-        [Fact]
-        public void AbyssLevelFightEntersTheAbyssBattleAndComesBackToTheChapter()
-        {
-            PlaybackData enemy = Playback();
-            Data<DataSysAbyss>(DataSysID.DS_ABYSS).SetAbyssInstances(new List<PBViewUserAbyssInstance> { new PBViewUserAbyssInstance { instanceId = AbyssChapter, levelId = AbyssLevel, status = 1 } });
-            int mark = Client.ReceivedCount;
-            try
-            {
-                // The current level's fight button: the hero prepare for the chapter, whose fight
-                // button sends the prepare request.
-                LevelOfTheAbyss();
-                BattleScene();
-                Tap("AbyssLevelUI(Clone)/Panel/Fight");
-                ChooseHero();
-                PBBaseMessage prepare = Request(PBBaseMessage.Action.abyssInstancePrepare, () => PlayerInput.Tap(PrepareView + "FightButton"),
-                    reply => reply.abyssInstancePrepare.response.playback = enemy);
-                Assert.Equal(AbyssLevel, prepare.abyssInstancePrepare.request.levelId);
-                Assert.False(Frames.IsActive((int)GameFrameID.AbyssLevelFrame));
-
-                // The reply switches to the abyss's battle scene. The fight button locks the heroes
-                // placed, then the fight is played and reported.
-                Client.Server.Answering = (request, reply) =>
-                {
-                    if (request.action != PBBaseMessage.Action.abyssInstanceFight || request.abyssInstanceFight.request.playback == null) return;
-                    Summary(s => reply.abyssInstanceFight.response.summary = s, true);
-                    reply.abyssInstanceFight.response.star = 2;
-                };
-                FightOnTheField();
-                Client.RunUntil(() => Client.Requests(PBBaseMessage.Action.abyssInstanceFight, mark).Count == 2 && App.HttpManager.State == LittleEmpire2.Base.Network.Http.HttpManagerBase.SendingState.Idle);
-                Client.Server.Answering = null;
-                Assert.Contains("Switching: load scene zc05", Client.Log);
-                Assert.Equal(EBattle3DType.eAbyss, Battle3DState.CurrentBattleType);
-                List<PBBaseMessage> sent = Client.Requests(PBBaseMessage.Action.abyssInstanceFight, mark);
-                Placed(sent[0].abyssInstanceFight.request.heroLayoutData);
-                Assert.Equal(AbyssChapter, sent[1].abyssInstanceFight.request.instanceId);
-                Assert.Equal(enemy.rightArmyData, sent[1].abyssInstanceFight.request.playback.rightArmyData);
-                Client.RunUntil(() => Frames.IsActive((int)GameFrameID.BattleResultFrame));
-                Assert.Equal(2, BattleResultFrame.starNum);
-
-                // Leaving goes back to the abyss field, on the level's chapter.
-                LeaveBattle();
-                Client.RunUntil(() => Frames.IsActive((int)GameFrameID.AbyssFrame));
-                Client.RunFrames(2);
-                Assert.Equal("abyss_2", Shown("AbyssUI(Clone)/Title"));
-            }
-            finally
-            {
-                Client.Server.Answering = null;
-                LeaveAbyss();
-                Data<DataSysAbyss>(DataSysID.DS_ABYSS).SetAbyssInstances(new List<PBViewUserAbyssInstance>());
-            }
-        }
-
-        // Crusade
-
-        [Fact]
-        public void CrusadeChallengeFightsTheChosenOpponentAndTheFieldShowsTheStagesRewardsAndHelper()
-        {
-            const string Challenge = "AirWarChallengeUI(Clone)/", Result = "AirWarResultUI(Clone)/Panel/";
-            PBViewCrusade before = App.Game.DataSysMgr.DataSysUser.ViewUser.crusade;
-            // The run's first stage, with a friend's hero along who is no friend of the player's yet.
-            PBViewCrusade crusade = Crusade();
-            crusade.currentStage = 1;
-            var helper = new PBViewCrusade.PBFriendHero { user = new PBViewUserSimple { id = 1005, name = "Helper", level = 3 }, allianceName = "Lions", heroGid = 20000001 };
-            helper.heroinfo.AddRange(HeroData());
-            crusade.friendHeros.Add(helper);
-            PlaybackData enemy = Playback();
-            EnterCrusade();
-            try
-            {
-                // The current stage: the airboat flies in to it, then its challenge opens.
-                TapField("CrusadeLevelModels/airshipbase_0");
-                Client.RunUntil(() => Frames.IsActive((int)GameFrameID.CrusadeChallengeFrame));
-                Assert.Equal(GameObject.Find("/ROOT/root/CrusadeField/CrusadeLevelModels/airshipbase_0").transform.position.x, GameObject.Find("/ROOT/root/CrusadeField/AirboatAnchor").transform.position.x);
-                Assert.Equal(new[] { "Rival1", "Rival2", "Rival3" }, new[] { 1, 2, 3 }.Select(i => Shown(Challenge + "Players/Player" + i + "/Name")));
-
-                // The second opponent's fight button: the heroes are picked, then the opponent is
-                // chosen; the city's camera flies to the airboat, into the battle.
-                BattleScene();
-                Tap(Challenge + "Players/Player2/Fight");
-                ChooseHero();
-                PBBaseMessage choose = Request(PBBaseMessage.Action.CrusadeChooseOpponent, () => PlayerInput.Tap(PrepareView + "FightButton"), reply =>
-                {
-                    reply.crusadeChooseOpponent.response.playback = enemy;
-                    reply.crusadeChooseOpponent.commonResponse.city = new PBViewUser { crusade = crusade };
-                });
-                Assert.Equal(2, choose.crusadeChooseOpponent.request.id);
-                PBBaseMessage fight = Request(PBBaseMessage.Action.CrusadeFight, FightOnTheField, reply =>
-                {
-                    Summary(s => reply.crusadeFight.response.summary = s, true);
-                    reply.crusadeFight.response.bonus = 36000001;
-                    reply.crusadeFight.response.reviveHeros.Add(20000001);
-                    reply.crusadeFight.response.reward.Add(new PBViewReward { type = 98000001, count = 80 });
-                });
-                Assert.Equal(EBattle3DType.eCrusade, Battle3DState.CurrentBattleType);
-                PBCrusadeFightMessage.PBRequest sent = fight.crusadeFight.request;
-                Assert.Equal(2, sent.id);
-                Assert.Equal(PBCrusadeFightMessage.PBResultType.WIN, sent.type);
-                Assert.Equal(enemy.rightArmyData, sent.playback.rightArmyData);
-                Placed(sent.heroLayoutData);
-                Assert.Equal(20000001, CrusadeResultFrame.ReBoneHeroId);
-                Client.RunUntil(() => Frames.IsActive((int)GameFrameID.BattleResultFrame), 30);
-
-                // Back on the crusade field: the stage's rewards and bonus, as its view slides in.
-                LeaveBattle();
-                Client.RunUntil(() => Frames.IsActive((int)GameFrameID.CrusadeResultFrame));
-                Assert.Single(Rows(Result + "Items/Rewards/Grid"));
-                Assert.Equal("buff_1", Assert.Single(Rows(Result + "Buffs")).Find("Icon").GetComponent<UISprite>().spriteName);
-                Tap(Result + "Close");
-                Assert.False(Frames.IsActive((int)GameFrameID.CrusadeResultFrame));
-
-                // The first stage won with the friend's hero: the player is asked to befriend him.
-                Client.RunUntil(() => Frames.IsActive((int)GameFrameID.CrusadeSuggestFriendFrame));
-                Assert.Equal(new[] { "Helper", "Lv.4", "Lions" }, new[] { "Name", "Level", "Alliance" }.Select(l => Shown("AirWarSuggestFriendUI(Clone)/" + l)));
-                PBBaseMessage befriend = Request(PBBaseMessage.Action.InviteFriend, () => Tap("AirWarSuggestFriendUI(Clone)/Confirm"));
-                Assert.Equal(1005, befriend.inviteFriend.request.friendId);
-                Assert.False(Frames.IsActive((int)GameFrameID.CrusadeSuggestFriendFrame));
-            }
-            finally
-            {
-                LeaveCrusade();
-                App.Game.DataSysMgr.DataSysUser.ViewUser.crusade = before;
-            }
-        }
-
-        // Arena and the cross-server arena
-
         [Fact]
         public void ArenaChallengeFliesToTheArenaAndFightsTheChosenOpponent()
         {
@@ -1127,140 +1245,6 @@ namespace AssemblyCSharp.Tests
             Assert.True(Frames.IsActive((int)GameFrameID.MainUIFrame));
             BattleListFrame.Instance.NeedShowBattleRet = false;
             Frames.DeActive((int)GameFrameID.BattleListFrame, false);
-        }
-
-        // Chicken run
-
-        [Fact]
-        public void ChickenLootSearchesAPathForTargetsOnTheBridgeAndAttacksOne()
-        {
-            const string Map = "ChickenRunMapUI(Clone)/", Info = "ChickenInfoUI(Clone)/";
-            var chicken = Data<DataSysChickenRun>(DataSysID.DS_CHICKEN_RUN);
-            // The farm's loot button: the map of the roads, to loot on.
-            Select(32);
-            Request(PBBaseMessage.Action.ChickenRunLootPrepare, () => Client.Send(new GUIMsg("BuildingFeature2Msg")), reply =>
-            {
-                reply.chickenRunLootPrepare.response.openTime = true;
-                reply.chickenRunLootPrepare.response.remainAttackCount = 4;
-            });
-            Assert.True(GameObject.Find("/" + Map + "AttackHint") != null);
-            Assert.Null(GameObject.Find("/" + Map + "PowerArrow"));
-
-            // The lower road: its runners, on the bridge's scene.
-            GameObject scene = BattleScene();
-            PBBaseMessage search = Request(PBBaseMessage.Action.ChickenRunLootSearch, () => Tap(Map + "Paths/Down"), reply =>
-            {
-                PBChickenRunLootSearchMessage.PBResponse response = reply.chickenRunLootSearch.response;
-                var target = new PBChickenRunLootSearchMessage.PBTarget { ownerId = 2002, quality = 1, remainTime = 60, totalTime = 120, owner = new PBPlayer { nickname = "Owner" } };
-                target.rewards.AddRange(new[] { (int)GlobalType.Stamina, 5, (int)GlobalType.Gold, 100 });
-                response.targets.Add(target);
-                // The road's buff: a skill at its level.
-                response.pathBuffInfo.AddRange(new[] { 40000002, 1 });
-                // The heroes escorting the player's own run (not his one hero) cannot loot.
-                response.escortHeros.Add(20000002);
-                response.remainAttackCount = 4;
-            });
-            Assert.Equal(2, search.chickenRunLootSearch.request.path);
-            Assert.Equal(new[] { 2, 40000002, 1, 4 }, new[] { chicken.CurrentTargetsPathIndex, chicken.CurrentTargetsPathBuffId, chicken.CurrentTargetsPathBuffLevel, chicken.RemainAttackCount });
-            Client.RunUntil(() => App.Game.GameStateMgr.ActiveState is BridgeState);
-            Assert.Contains("Switching: load scene zc01", Client.Log);
-            Assert.True(Frames.IsActive((int)GameFrameID.ChickenLootChooseFrame));
-            GameObject runner = Assert.Single(((BridgeState)App.Game.GameStateMgr.ActiveState).chickensModelList);
-            Vector3 start = runner.transform.position;
-            Client.RunFrames(30);
-            Assert.NotEqual(start, runner.transform.position);
-
-            // A tap on the runner: its owner and what it carries.
-            Tap(runner.transform);
-            Transform rewards = GameObject.Find("/" + Info + "RewardRoot/RewardGrid").transform;
-            Assert.Equal(new[] { "icon_fatigue", "icon_gold" }, new[] { rewards.GetChild(0).GetComponent<UISprite>().spriteName, rewards.GetChild(1).GetComponent<UISprite>().spriteName });
-            Assert.Equal("5", rewards.GetChild(0).GetChild(0).GetComponent<UILabel>().text);
-
-            // Its loot button: the hero prepare, then the battle.
-            BattleScene();
-            Tap(Info + "LootButton");
-            ChooseHero();
-            int mark = Client.ReceivedCount;
-            PlayerInput.Tap(PrepareView + "FightButton");
-            PBBaseMessage attack = Request(PBBaseMessage.Action.ChickenRunAttack, FightOnTheField, reply =>
-            {
-                reply.chickenRunAttack.response.win = true;
-                reply.chickenRunAttack.response.rewards.AddRange(new[] { 98000001, 60 });
-                reply.chickenRunAttack.response.battles.Add(new PBBattleReport { defence = new PBPlayer { nickname = "Owner" },
-                    playback = Playback(Client.Requests(PBBaseMessage.Action.ChickenRunAttack, mark).Last().chickenRunAttack.request.layout.heroLayoutData) });
-            });
-            Assert.Equal(EBattle3DType.eChickRunFight, Battle3DState.CurrentBattleType);
-            Assert.Equal(2002, attack.chickenRunAttack.request.userId);
-            Placed(attack.chickenRunAttack.request.layout.heroLayoutData);
-            Assert.Equal(3, chicken.RemainAttackCount);
-            Client.RunUntil(() => Frames.IsActive((int)GameFrameID.BattleResultFrame), 30);
-            Assert.True(BattleResultFrame.Summary.leftWin);
-            Assert.Equal(new List<int> { 98000001, 60, 0 }, BattleResultFrame.rewards);
-            Client.RunFrames(60);
-            Assert.Equal("Owner", Label(ResultView + "ResultRoot/FightingCapacity/Right/Name"));
-            LeaveBattle();
-            UnityEngine.Object.Destroy(scene);
-        }
-
-        // Loot, the loot list and resource rob
-
-        [Fact]
-        public void LootFightFliesToTheChosenHolderAndReportsItsResult()
-        {
-            LootableArtifact();
-            Request(PBBaseMessage.Action.ArenaGrabFindOpps, () => LootListFrame.Instance.HandleFragmentClick(LootFragment),
-                reply => reply.arenaGrabFindOpps.response.opps.Add(Opponent(2003, "Holder", 30)));
-            Client.RunFrames(2);
-            BattleScene();
-            int mark = Client.ReceivedCount;
-            // The holder's loot button, then the hero prepare's fight button.
-            Tap("LootListUI(Clone)/List/Grid/SubItem(Clone)/Loot");
-            ChooseHero();
-            PlayerInput.Tap(PrepareView + "FightButton");
-            PBBaseMessage fight = Request(PBBaseMessage.Action.ArenaGrabFight, FightOnTheField, reply =>
-            {
-                Summary(s => reply.arenaGrabFight.response.summary = s, true);
-                reply.arenaGrabFight.response.reward.Add(new PBViewReward { type = LootFragment, count = 1 });
-                reply.arenaGrabFight.response.playback = Playback(Client.Requests(PBBaseMessage.Action.ArenaGrabFight, mark).Last().arenaGrabFight.request.layout.heroLayoutData);
-            });
-            Assert.Equal(EBattle3DType.eLoot, Battle3DState.CurrentBattleType);
-            Assert.Equal(new long[] { 2003, LootFragment }, new[] { fight.arenaGrabFight.request.oppId, fight.arenaGrabFight.request.fragment });
-            Assert.False(fight.arenaGrabFight.request.grabFiveTimes);
-            Client.RunUntil(() => Frames.IsActive((int)GameFrameID.BattleResultFrame), 30);
-            Assert.True(BattleResultFrame.Summary.leftWin);
-            Assert.Equal(new List<int> { LootFragment, 1, 0 }, BattleResultFrame.rewards);
-            LeaveBattle();
-            Frames.DeActive((int)GameFrameID.LootListFrame, false);
-        }
-
-        [Fact]
-        public void ResourceRobFightFliesToTheCageOpponentAndNamesItsDefenders()
-        {
-            Select(22);
-            Request(PBBaseMessage.Action.CageRefreshOpponent, () => Client.Send(new GUIMsg("BuildingFeatureMsg")),
-                reply => reply.cageRefreshOpponent.response.users.Add(new PBViewUserSimple { id = 2004, name = "Keeper" }));
-            BattleScene();
-            int mark = Client.ReceivedCount;
-            // The opponent's attack button, then the hero prepare's fight button.
-            Tap("AttackCityUI(Clone)/List/Grid/RobItem(Clone)/Attack");
-            ChooseHero();
-            PlayerInput.Tap(PrepareView + "FightButton");
-            PBBaseMessage fight = Request(PBBaseMessage.Action.CageAttack, FightOnTheField, reply =>
-            {
-                PBCageAttack.PBResponse response = reply.cageAttack.response;
-                response.win = true;
-                response.defenseName.Add("Keeper");
-                response.icon.Add(3);
-                response.playback.Add(Playback(Client.Requests(PBBaseMessage.Action.CageAttack, mark).Last().cageAttack.request.layout.heroLayoutData));
-            });
-            Assert.Equal(EBattle3DType.eRobSlave, Battle3DState.CurrentBattleType);
-            Assert.Equal(2004, fight.cageAttack.request.enemyId);
-            Client.RunUntil(() => Frames.IsActive((int)GameFrameID.BattleResultFrame), 30);
-            Assert.True(BattleResultFrame.Summary.leftWin);
-            Assert.Equal(new List<string> { "Keeper" }, DataSysWarrior.OppoNames);
-            Assert.Equal(new List<int> { 3 }, DataSysWarrior.OppoIcons);
-            LeaveBattle();
-            Frames.DeActive((int)GameFrameID.ResourceRobFrame, false);
         }
     }
 }
