@@ -26,8 +26,19 @@ namespace AssemblyCSharp.Tests
     /// </summary>
     public class PvpTests : IDisposable
     {
+        /// <summary>
+        /// Each test starts with the program at rest in the city, on its main view: the replies to
+        /// what an earlier test sent are handled (what they threw is that test's), the frames an
+        /// earlier test left open are closed, and none waits to be opened again by a return from a
+        /// battle that an earlier test did not fight.
+        /// </summary>
         public PvpTests()
         {
+            Client.RunUntil(() => App.HttpManager.State == LittleEmpire2.Base.Network.Http.HttpManagerBase.SendingState.Idle);
+            Frames.CloseAllActiveFrm();
+            Frames.ClearFrameNeedRestoreStack();
+            Frames.Active((int)GameFrameID.MainUIFrame);
+            Client.RunFrames(2);
             Client.Exceptions.Clear();
         }
 
