@@ -2,7 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using config;
+using LBE;
 using LBE.Data;
+using LBE.Ralrorex;
 using LittleEmpire2;
 using LittleEmpire2.Base.InputManager;
 using LittleEmpire2.GameLogic.DataSystem;
@@ -943,6 +945,16 @@ namespace AssemblyCSharp.Tests
                 Assert.NotNull(friends.crusadeFriend);
                 Assert.Equal("Ally", Data<DataSysFriends>(DataSysID.DS_FRIENDS).CrusadeList[1002].user.name);
                 Assert.True(Frames.IsActive((int)GameFrameID.FriendToWarFrame));
+
+                // The friend's card, chosen at once, and the frame's fight button: the run starts
+                // with the friend's hero along.
+                Assert.Equal("Ally", Shown("FriendToWarUI(Clone)/Grid/item0/Item/Name"));
+                Assert.Equal("1/3", Shown("FriendToWarUI(Clone)/SelNum"));
+                PBBaseMessage war = Request(PBBaseMessage.Action.CrusadeChangeStatus, () => Tap("FriendToWarUI(Clone)/Fight"));
+                Assert.Equal((int)ECrusadeStatus.ECrusadeStatus_WAR, war.crusadeChangeStatus.request.operation);
+                Assert.Equal(new List<long> { 1002 }, war.crusadeChangeStatus.request.friends);
+                Assert.Equal(new List<int> { App.Game.DataSysMgr.DataSysUser.ViewUser.heroes[0].gid }, war.crusadeChangeStatus.request.heros);
+                Assert.False(Frames.IsActive((int)GameFrameID.FriendToWarFrame));
             }
             finally
             {
@@ -1082,32 +1094,59 @@ namespace AssemblyCSharp.Tests
 
         // The cross-server arena
 
+        /// <summary>
+        /// Into the cross-server arena, as the portal's cross-server button does: the server's
+        /// reply with two opponents (one of them the player) and the heroes it keeps for the
+        /// player there, each in the battle engine's data of a warrior (the player's hero's kind).
+        /// </summary>
+        static PBBaseMessage EnterCrossArena(int heroes)
+        {
+            Crusade();
+            var menu = (BuildingMenuSelectFrame)Frames.GetFrame((int)GameFrameID.BuildingMenuSelectFrame);
+            Frames.Active(menu.ID);
+            menu.ShowCrossArenaSelect();
+            PBBaseMessage change = Request(PBBaseMessage.Action.CrossArenaSwitchScene, () => Client.Send(new GUIMsg("BuildingFeatureMsg")), reply =>
+            {
+                PBCrossArenaSwitchSceneMessage.PBResponse response = reply.crossArenaSwitchScene.response;
+                var opponent = new PBViewCrossArenaOpponent { userSimple = new PBViewUserSimple { userId = 2002, userName = "Faraway", level = 6, rank = 4 } };
+                for (int team = 0; team < 3; team++)
+                {
+                    opponent.heros.Add(new PBViewUserHerosSimple());
+                    for (int i = 0; i <= team; i++) opponent.heros[team].heros.Add(new PBViewHeroSimple { gid = 20000001, star = 1 });
+                }
+                response.opps.Add(opponent);
+                response.opps.Add(new PBViewCrossArenaOpponent { userSimple = new PBViewUserSimple { userId = 1001, userName = "Player", isSelf = true } });
+                response.crossArenaInfo = new PBViewCrossArenaInfo { crossChatServer = Client.Server.Url, leftFightCount = 5 };
+                for (int i = 0; i < heroes; i++) response.crossViewHeros.Add(new PBViewCrossArenaHeroInfo { heroData = HeroData().ToList() });
+            });
+            Assert.NotNull(change.crossArenaSwitchScene);
+            Client.RunUntil(() => Frames.IsActive((int)GameFrameID.MulServerPvpFrame) && !Frames.IsActive((int)GameFrameID.FadingFrame));
+            return change;
+        }
+
+        /// <summary>Out of the cross-server arena, whatever the test left open there.</summary>
+        static void LeaveCrossArena(PBViewCrusade crusade)
+        {
+            (App.Game.GameStateMgr.ActiveState as BuildingState)?.PopFromCrossArenaField();
+            Frames.DeActive((int)GameFrameID.MulServerPvpFrame, false);
+            ((BuildingMenuSelectFrame)Frames.GetFrame((int)GameFrameID.BuildingMenuSelectFrame)).CancelCrossArenaSelectIfNeeded();
+            App.Game.DataSysMgr.DataSysUser.ViewUser.crusade = crusade;
+        }
+
         [Fact]
         public void CrossServerArenaEntryTakesTheOpponentsAndGoesBackToTheCity()
         {
             const string View = "MulServerPvp(Clone)/";
             PBViewCrusade before = App.Game.DataSysMgr.DataSysUser.ViewUser.crusade;
-            Crusade();
-            var menu = (BuildingMenuSelectFrame)Frames.GetFrame((int)GameFrameID.BuildingMenuSelectFrame);
-            Frames.Active(menu.ID);
-            // The portal's cross-server arena button (the portal found by the city's tap is the
-            // menu's cross-server selection).
-            menu.ShowCrossArenaSelect();
-            PBBaseMessage change = Request(PBBaseMessage.Action.CrossArenaSwitchScene, () => Client.Send(new GUIMsg("BuildingFeatureMsg")), reply =>
-            {
-                PBCrossArenaSwitchSceneMessage.PBResponse response = reply.crossArenaSwitchScene.response;
-                response.opps.Add(new PBViewCrossArenaOpponent { userSimple = new PBViewUserSimple { userId = 2002, userName = "Faraway", rank = 4 } });
-                response.opps.Add(new PBViewCrossArenaOpponent { userSimple = new PBViewUserSimple { userId = 1001, userName = "Player", isSelf = true } });
-                response.crossArenaInfo = new PBViewCrossArenaInfo { crossChatServer = Client.Server.Url, leftFightCount = 5 };
-            });
             try
             {
-                Assert.NotNull(change.crossArenaSwitchScene);
-                Client.RunUntil(() => Frames.IsActive((int)GameFrameID.MulServerPvpFrame) && !Frames.IsActive((int)GameFrameID.FadingFrame));
+                EnterCrossArena(1);
                 var battles = Data<DataSysBattleList>(DataSysID.DS_BATTLELIST);
                 Assert.False(battles.crossArenaOpps[2002].Self);
                 Assert.True(battles.crossArenaOpps[1001].Self);
                 Assert.Equal(5, App.Game.DataSysMgr.DataSysUser.ViewUser.crossArenaInfo.leftFightCount);
+                // The hero the server keeps for the player there, as the player's hero list shows it.
+                Assert.Equal(App.Game.DataSysMgr.DataSysUser.ViewUser.heroes[0].gid, DataSysBattleList.crossViewHeroList.Single().gid);
                 Assert.False(Frames.IsActive((int)GameFrameID.MainUIFrame));
 
                 Tap(View + "Back");
@@ -1116,27 +1155,41 @@ namespace AssemblyCSharp.Tests
             }
             finally
             {
-                Frames.DeActive((int)GameFrameID.MulServerPvpFrame, false);
-                menu.CancelCrossArenaSelectIfNeeded();
-                App.Game.DataSysMgr.DataSysUser.ViewUser.crusade = before;
+                LeaveCrossArena(before);
             }
         }
 
+        /// <summary>
+        /// A fight as the cross server sends it: the heroes a layout places (hero id, gid, column,
+        /// row), the player's there, against a soldier of the game's.
+        /// </summary>
+        static PlaybackData CrossPlayback(IList<long> layout)
+        {
+            ArmyInfo left = new ArmyInfo();
+            for (int i = 0; i + 3 < layout.Count; i += 4)
+            {
+                PBViewHero hero = DataSysBattleList.crossViewHeroList.Single(h => h.id == layout[i]);
+                PlaybackUtils.AddHeroGroup(left, LittleEmpire2.GameLogic.GameLogicUtil.CreateHeroInfo(hero, (int)layout[i + 2], (int)layout[i + 3]), hero.soldierLevel, true);
+            }
+            ArmyInfo right = new ArmyInfo();
+            right.AddWarrior(WarriorInfo.Create(21000001, 1, 0, 0, 0, 0, 2));
+            BattleManager battle = new BattleManager(0.6F, 6, 6, 2, 1.95f, -4.2000003f);
+            battle.PrepareFight(left, right, BattleMode.Default);
+            return PlaybackUtils.Encode(battle.GetPlayback());
+        }
+
         [Fact]
-        public void CrossServerChallengeShowsTheOpponentsThreeTeamsAndGoesToTheHeroPrepare()
+        public void CrossServerChallengeFightsTheOpponentWithThreeTeamsOfTheServersHeroes()
         {
             const string View = "CrossArenaHerosUI(Clone)/";
-            var opponent = new PBViewCrossArenaOpponent { userSimple = new PBViewUserSimple { userId = 2002, userName = "Faraway", level = 6, rank = 4 } };
-            for (int team = 0; team < 3; team++)
-            {
-                opponent.heros.Add(new PBViewUserHerosSimple());
-                for (int i = 0; i <= team; i++) opponent.heros[team].heros.Add(new PBViewHeroSimple { gid = 20000001, star = 1 });
-            }
-            BattleListFrame.viewMulServerPvpHeros = true;
+            PBViewCrusade before = App.Game.DataSysMgr.DataSysUser.ViewUser.crusade;
             try
             {
-                // An opponent's challenge button in the cross-server arena's list.
-                Client.Send(new PvpWithOtherMsg("PvpWithOtherMsg") { Item = new BattleItemInfo { opp = opponent } });
+                EnterCrossArena(3);
+                var battles = Data<DataSysBattleList>(DataSysID.DS_BATTLELIST);
+                // An opponent's challenge button in the cross-server arena's list: his three teams.
+                BattleListFrame.viewMulServerPvpHeros = true;
+                Client.Send(new PvpWithOtherMsg("PvpWithOtherMsg") { Item = battles.crossArenaOpps[2002] });
                 Client.RunFrames(2);
                 Assert.Equal(new[] { "LV 7", "Faraway" }, new[] { Shown(View + "Lv"), Shown(View + "Name") });
                 // Team i fills slots 5i on: one, two and three heroes.
@@ -1144,16 +1197,65 @@ namespace AssemblyCSharp.Tests
                 Assert.Equal(new[] { 0, 5, 6, 10, 11, 12 }, Enumerable.Range(0, 15).Where(i => GameObject.Find("/" + View + "Heroes/Hero" + i + "/Icon") != null));
                 Assert.Equal(icon, GameObject.Find("/" + View + "Heroes/Hero12/Icon").GetComponent<UISprite>().spriteName);
 
+                // The hero prepare: one of the server's heroes, another each time, in each of the
+                // player's three teams.
                 Tap(View + "Fight");
                 Assert.True(Frames.IsActive((int)GameFrameID.FightHeroPrepare));
-                Assert.True(FightHeroPrepareFrame.viewMulServerPvpHeros);
+                DataSysWarrior warriors = Data<DataSysWarrior>(DataSysID.DS_WARRIOR);
+                string[] groups = { "First", "Second", "Third" };
+                for (int i = 0; i < 3; i++)
+                {
+                    Tap(PrepareView + "Formations/" + groups[i]);
+                    Tap(PrepareView + "List/Grid/item0/Item" + i);
+                }
+                BattleScene();
+                int mark = Client.ReceivedCount;
+                Tap(PrepareView + "FightButton");
+                var teams = new[] { warriors.CrossArena1Heros, warriors.CrossArena2Heros, warriors.CrossArena3Heros };
+                Assert.Equal(DataSysBattleList.crossViewHeroList.Select(h => h.id), teams.Select(t => t.Single()).OrderBy(id => id));
+                Assert.Equal(EBattle3DType.eCrossArena, Battle3DState.CurrentBattleType);
+
+                // On the field, each team's button and the auto formation place its hero; the
+                // fight button sends the three layouts, the server fights them.
+                PBBaseMessage fight = Request(PBBaseMessage.Action.CrossArenaFight, () =>
+                {
+                    Client.RunUntil(() => App.Game.GameStateMgr.ActiveState is Battle3DState && Battle3DState.AllResReady);
+                    Client.RunUntil(() => GameObject.Find("/" + BattleView + "ConfirmButton") != null);
+                    for (int i = 1; i <= 3; i++)
+                    {
+                        Tap(BattleView + "CrossArenaBtns/" + i);
+                        Tap(BattleView + "FormationBoard/Auto");
+                    }
+                    PlayerInput.Tap(BattleView + "ConfirmButton");
+                }, reply =>
+                {
+                    PBCrossArenaFightMessage message = reply.crossArenaFight;
+                    message.response.isWin = true;
+                    foreach (PBViewLayout layout in Client.Requests(PBBaseMessage.Action.CrossArenaFight, mark).Last().crossArenaFight.request.layout)
+                        message.response.playback.Add(CrossPlayback(layout.heroLayoutData));
+                });
+                Assert.Equal(4, fight.crossArenaFight.request.rank);
+                Assert.Equal(teams.Select(t => t.Single()), fight.crossArenaFight.request.layout.Select(l => l.heroLayoutData[0]));
+
+                // The client plays the server's fights to their end and shows the result; its
+                // quit goes back to the cross-server arena's list.
+                Client.RunUntil(() => Frames.IsActive((int)GameFrameID.BattleResultFrame), 60);
+                Assert.True(((Battle3DState)App.Game.GameStateMgr.ActiveState).GetBattleManager().Result.IsLeftWin);
+                Assert.True(BattleResultFrame.Summary.leftWin);
+                Assert.Empty(Client.Requests(PBBaseMessage.Action.BattleErrorLog, mark));
+                Client.RunFrames(60);
+                LeaveBattle();
+                Assert.True(Frames.IsActive((int)GameFrameID.MulServerPvpFrame));
+                Assert.Equal(2, Rows("BattleListUI(Clone)/Panel/Contents/PvpBoard/Grid").Count);
             }
             finally
             {
                 Frames.DeActive((int)GameFrameID.FightHeroPrepare, false);
                 Frames.DeActive((int)GameFrameID.CrossArenaHerosFrame, false);
+                Frames.DeActive((int)GameFrameID.BattleListFrame, false);
                 BattleListFrame.viewMulServerPvpHeros = false;
                 FightHeroPrepareFrame.viewMulServerPvpHeros = false;
+                LeaveCrossArena(before);
             }
         }
 

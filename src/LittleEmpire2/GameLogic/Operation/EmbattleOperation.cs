@@ -966,7 +966,7 @@ namespace LittleEmpire2.GameLogic.Operation
             List<PBViewHero> _allSavedHeros = new List<PBViewHero>();
             foreach (var heroId in BattleMainFrame.CarryedHeros.Keys)
             {
-                _allSavedHeros.Add(warriorSysData.GetHero(heroId));
+                _allSavedHeros.Add(ConfigureMgr.GetHeroView(heroId));
             }
             foreach (PBViewHero hero in _allSavedHeros)
             {
