@@ -11,7 +11,7 @@ namespace LittleEmpire2.GameLogic.UI.LogicFrame
     public class GlyphSelectFrame : GUIFrame
     {
         private Action<List<long>> onSelect;
-        private List<long> selectedIDs;
+        private List<long> selectedIDs = new List<long>();
 
         public GlyphSelectFrame(int id) : base(id)
         {
