@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using config;
 using LittleEmpire2;
 using LittleEmpire2.GameLogic.DataSystem;
@@ -15,9 +14,10 @@ using Xunit;
 namespace AssemblyCSharp.Tests
 {
     /// <summary>
-    /// The bag, item, equipment, gem, rune, glyph and artifact jobs, from the message a button
-    /// sends to its frame (or the call its wrapper makes) through the sender, the server stand-in
-    /// and the handler to what the client holds and which frame is open.
+    /// The bag, item, equipment, gem, rune, glyph and artifact jobs, each from its view: a tap on the
+    /// view's button (PlayerInput), through the sender, the server stand-in and the handler, to what
+    /// the view shows and the client holds. A frame that another area's view opens is opened as that
+    /// view does, with what it sets.
     /// </summary>
     public class EquipmentTests
     {
@@ -26,6 +26,7 @@ namespace AssemblyCSharp.Tests
         const int GemGid = 55000001;
         const int BigGemGid = 55000002;
         const int RuneGid = 27000001;
+        const string Info = "EquipInfomationUI(Clone)";
 
         static GameClient Client { get { return GameClient.Shared; } }
         static GUIFrameMgr Frames { get { return App.Game.GUIFrameMgr; } }
@@ -35,71 +36,20 @@ namespace AssemblyCSharp.Tests
         public EquipmentTests()
         {
             Assert.NotNull(Client);
+            Configure(conf =>
+            {
+                foreach (string attr in new[] { "HP", "ATTACK" })
+                    if (!conf.attributeConfs.Any(a => a.attr == attr)) conf.attributeConfs.Add(new PBAttributeConf { gid = conf.attributeConfs.Count + 1, attr = attr, nameId = "attr_" + attr, icon = "attr_" + attr });
+                conf.equipEnhanceConfs = new PBEquipEnhanceConf { enhanceGold = Enumerable.Repeat(10, 20).ToList() };
+                if (!conf.equipConf.Any(e => e.gid == EquipGid + 1)) conf.equipConf.Add(new PBEquipConf { gid = EquipGid + 1, nameId = "equip_30000002", icon = "equip_2", type = 1, quality = 2, gemSlot = 1, materialList = { GemGid } });
+                conf.equipConf.First(e => e.gid == EquipGid).powerUpEquipGid = EquipGid + 1;
+            });
         }
 
-        /// <summary>What the frames ask of their view (CallWapperFunction), recorded on the view.</summary>
-        public class WrapperCalls : MonoBehaviour
-        {
-            public readonly List<string> Calls = new List<string>();
-            public object Param;
-
-            void OnSynthesisSuccess() { Calls.Add("OnSynthesisSuccess"); }
-            void UpdateItem(PBViewEquip equip) { Calls.Add("UpdateItem"); Param = equip; }
-            void EquipFragmentSynthesisSuccess(long id) { Calls.Add("EquipFragmentSynthesisSuccess"); Param = id; }
-            void RefreshGlyphFragment(GlyphFragmentListItem item) { Calls.Add("RefreshGlyphFragment"); Param = item; }
-        }
-
-        static WrapperCalls Record(GameFrameID id)
-        {
-            return Frames.GetFrame((int)id).Root.AddComponent<WrapperCalls>();
-        }
-
-        // The program's internal classes, reached by name.
-        static Type Internal(string name)
-        {
-            return typeof(GUIFrame).Assembly.GetType(name.Contains(".") ? name : "LittleEmpire2.GameLogic.UI." + name, true);
-        }
-
-        static object Get(string type, string name, object target = null)
-        {
-            return Internal(type).GetField(name).GetValue(target);
-        }
-
-        static void Set(string type, string name, object value, object target = null)
-        {
-            Internal(type).GetField(name).SetValue(target, value);
-        }
-
-        static object Call(string type, string method, object target, params object[] args)
-        {
-            const BindingFlags all = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static;
-            return Internal(type).GetMethod(method, all, null, args.Select(a => a.GetType()).ToArray(), null).Invoke(target, args);
-        }
-
-        static void ItemSender(string method, params object[] args)
-        {
-            Call("LittleEmpire2.GameLogic.HttpMsgSender.HttpItemSender", method, null, args);
-        }
-
-        static GUIFrame Frame(GameFrameID id)
-        {
-            return Frames.GetFrame((int)id);
-        }
-
-        /// <summary>Edits the client's configuration and loads it again, as the login's handler does.</summary>
         static void Configure(Action<PBConf> edit)
         {
             edit(App.Game.ConfigureMgr.Cfg);
             App.Game.ConfigureMgr.InitGameConfig(App.Game.ConfigureMgr.Cfg);
-        }
-
-        static PBViewItem GiveItem(long id, int count)
-        {
-            User.ViewUser.items.RemoveAll(i => i.id == id);
-            PBViewItem item = new PBViewItem { id = id, gid = ItemGid, count = count };
-            User.ViewUser.items.Add(item);
-            Items.ReBuildBagList();
-            return item;
         }
 
         static PBViewEquip GiveEquip(long id, int level = 1)
@@ -120,7 +70,6 @@ namespace AssemblyCSharp.Tests
             return gem;
         }
 
-        /// <summary>A reply's update with the given views in place (CommonResponseHandle applies it).</summary>
         static PBViewUpdate Update(Action<PBViewUpdate> fill)
         {
             PBViewUpdate update = new PBViewUpdate();
@@ -128,13 +77,7 @@ namespace AssemblyCSharp.Tests
             return update;
         }
 
-        /// <summary>
-        /// Does what a button does, with the server answering the action as answer says, and
-        /// returns the last request of the action once the client handled the reply. missingView
-        /// names a frame method that fails only for want of the frame's view, which is not in the
-        /// project.
-        /// </summary>
-        static PBBaseMessage Run(PBBaseMessage.Action action, Action press, Action<PBBaseMessage, PBBaseMessage> answer = null, string missingView = null)
+        static PBBaseMessage Run(PBBaseMessage.Action action, Action press, Action<PBBaseMessage, PBBaseMessage> answer = null)
         {
             int mark = Client.ReceivedCount;
             int log = Client.Log.Count;
@@ -143,8 +86,7 @@ namespace AssemblyCSharp.Tests
             {
                 press();
                 PBBaseMessage sent = Client.WaitFor(action, mark);
-                string[] errors = Client.Log.Skip(log).Where(line => line.Contains("xception") && (missingView == null || !line.Contains(missingView))).ToArray();
-                Assert.True(errors.Length == 0, string.Join("\n", errors));
+                NoErrors(log);
                 return sent;
             }
             finally
@@ -153,40 +95,49 @@ namespace AssemblyCSharp.Tests
             }
         }
 
-        static void Press(string name)
+        static void NoErrors(int log)
         {
-            Client.Send(new GUIMsg(name));
+            string[] errors = Client.Log.Skip(log).Where(line => line.Contains("xception") || line.Contains("PlayerInput:")).ToArray();
+            Assert.True(errors.Length == 0, string.Join("\n", errors));
         }
 
-        /// <summary>
-        /// A part of a view that is not in the project, made in the test: each of its object and
-        /// widget fields gets an object of its own under the part.
-        /// </summary>
-        static T ViewPart<T>(string name) where T : MonoBehaviour
+        /// <summary>A finger's tap on the view's object (PlayerInput), then a frame.</summary>
+        static void Tap(string path)
         {
-            T part = new GameObject(name).AddComponent<T>();
-            foreach (FieldInfo field in typeof(T).GetFields().Where(f => f.FieldType == typeof(GameObject) || typeof(Component).IsAssignableFrom(f.FieldType)))
-            {
-                GameObject child = new GameObject(field.Name);
-                child.transform.parent = part.transform;
-                field.SetValue(part, field.FieldType == typeof(GameObject) ? (object)child : child.AddComponent(field.FieldType));
-            }
-            return part;
+            int log = Client.Log.Count;
+            PlayerInput.Tap(path);
+            Client.RunFrames(1);
+            NoErrors(log);
         }
 
-        /// <summary>The player's hero as a reply gives it back, changed.</summary>
-        static PBViewHero Changed(PBViewHero hero, Action<PBViewHero> change)
+        /// <summary>A press held over a frame, as a finger holds a button that acts on its release.</summary>
+        static void Hold(string path)
         {
-            PBViewHero copy = ProtoBuf.Serializer.DeepClone(hero);
-            change(copy);
-            return copy;
+            GameObject go = GameObject.Find("/" + path);
+            Assert.True(go != null, path);
+            UICamera.Notify(go, "OnPress", true);
+            Client.RunFrames(1);
+            UICamera.Notify(go, "OnPress", false);
+            Client.RunFrames(8);
         }
 
-        /// <summary>Puts the player's hero back as it was before the test's reply.</summary>
-        static void PutBack(PBViewHero hero)
+        static string Label(string path)
         {
-            User.ViewUser.heroes[User.ViewUser.heroes.FindIndex(h => h.id == hero.id)] = hero;
-            ((DataSysWarrior)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_WARRIOR)).UpdateHero(hero);
+            GameObject go = GameObject.Find("/" + path);
+            Assert.True(go != null, path);
+            return go.GetComponent<UILabel>().text;
+        }
+
+        /// <summary>What the label at the path shows, null while it isn't shown.</summary>
+        static string Shows(string path)
+        {
+            GameObject go = GameObject.Find("/" + path);
+            return go == null || !go.GetComponent<UILabel>().enabled ? null : go.GetComponent<UILabel>().text;
+        }
+
+        static bool Shown(string path)
+        {
+            return GameObject.Find("/" + path) != null;
         }
 
         static void Close(GameFrameID id)
@@ -196,121 +147,150 @@ namespace AssemblyCSharp.Tests
 
         // The bag and items
 
-        [Fact]
-        public void BagOpensOnItsItemTabAndCloses()
+        const string Bag = "BagUI(Clone)";
+        const string Cell = Bag + "/List/Grid/item0/Cell0";
+
+        /// <summary>Items that are used rather than sold: one at a time (ItemGid + 2) or several (ItemGid + 3).</summary>
+        static void ItemConfs()
         {
-            Set("BagFrame", "currentFilter", Enum.ToObject(Internal("BagFrame+EBagFilterType"), 2));
-            Press("ButtonInventroyMsg");
-            Assert.True(Frames.IsActive((int)GameFrameID.BagFrame));
+            Configure(conf =>
+            {
+                PBItemConf sold = conf.items.First(i => i.gid == ItemGid);
+                foreach (int gid in new[] { ItemGid + 2, ItemGid + 3 })
+                    if (!conf.items.Any(i => i.gid == gid))
+                    {
+                        PBItemConf used = ProtoBuf.Serializer.DeepClone(sold);
+                        used.gid = gid;
+                        used.canSell = false;
+                        used.manyUse = gid == ItemGid + 3;
+                        used.maxUseNum = 10;
+                        conf.items.Add(used);
+                    }
+            });
+        }
 
-            Press("CloseBag");
+        static PBViewItem GiveItem(long id, int gid, int count)
+        {
+            User.ViewUser.items.Clear();
+            PBViewItem item = new PBViewItem { id = id, gid = gid, count = count };
+            User.ViewUser.items.Add(item);
+            Items.ReBuildBagList();
+            return item;
+        }
 
-            Assert.False(Frames.IsActive((int)GameFrameID.BagFrame));
-            Assert.Equal("eItem", Get("BagFrame", "currentFilter").ToString());
+        /// <summary>The bag, as the main UI's bag button opens it, on the tab, once its first entry shows the icon.</summary>
+        static void OpenBag(int tab, string icon)
+        {
+            Client.Send(new GUIMsg("ButtonInventroyMsg"));
+            if (tab != 0) Tap(Bag + "/Tabs/Down" + tab);
+            Client.RunUntil(() => Shown(Cell + "/Icon") && GameObject.Find("/" + Cell + "/Icon").GetComponent<UISprite>().spriteName == icon);
         }
 
         [Fact]
-        public void BagTabShowsItsKindOfEntriesInRowsOfFour()
+        public void BagTabShowsItsKindOfEntriesInRowsOfFourAndCloseLeavesTheItems()
         {
             User.ViewUser.gem.Clear();
             GiveGem(406, 7);
-            Press("ButtonInventroyMsg");
-            GameObject view = Frame(GameFrameID.BagFrame).Root;
-            BagFrameWrapper bag = view.GetComponent<BagFrameWrapper>();
-            Assert.True(bag.UpButtons[0].activeSelf);
+            GiveItem(207, ItemGid, 2);
+            OpenBag(0, "item_stamina");
 
-            // As the gem tab's tap does.
-            bag.OnClickFilterButton(2);
-            Func<BagListItemContainer> row = () => view.transform.Find("List/Grid/item0").GetComponent<BagListItemContainer>();
-            Func<LotteryItem> cell = () => row().Items[0].GetComponent<BagItem>().lotteryItem;
-            Client.RunUntil(() => cell().Icon.spriteName == "gem_1" && row().Items[0].activeSelf);
-
+            Tap(Bag + "/Tabs/Down2");
+            Client.RunUntil(() => Shows(Cell + "/Num") == "7");
             Assert.Equal(BagFrame.EBagFilterType.eGem, BagFrame.currentFilter);
-            Assert.True(bag.UpButtons[2].activeSelf);
-            Assert.False(bag.UpButtons[0].activeSelf);
-            Assert.Equal("7", cell().NumText.text);
-            Assert.False(row().Items[1].activeSelf);
-            Assert.Null(view.transform.Find("List/Grid/item1"));
-            Press("CloseBag");
+            Assert.True(Shown(Bag + "/Tabs/Up2"));
+            Assert.False(Shown(Bag + "/Tabs/Up0"));
+            Assert.False(Shown(Bag + "/List/Grid/item0/Cell1"));
+            Assert.False(Shown(Bag + "/List/Grid/item1"));
+            Tap(Bag + "/Close");
+            Assert.False(Frames.IsActive((int)GameFrameID.BagFrame));
+            Assert.Equal(BagFrame.EBagFilterType.eItem, BagFrame.currentFilter);
         }
 
         [Fact]
         public void SortBagSendsTheSortType()
         {
-            // As BagFrameWrapper.ResortBag does while the items show.
-            PBBaseMessage sent = Run(PBBaseMessage.Action.ACT_RESORT_BAG, () => Client.Send(new QuickParamMsg("SortBag") { _int = 1 }));
+            GiveItem(208, ItemGid, 2);
+            OpenBag(0, "item_stamina");
+            PBBaseMessage sent = Run(PBBaseMessage.Action.ACT_RESORT_BAG, () => Tap(Bag + "/Sort"));
 
             Assert.Equal(1, sent.ACT_RESORT_BAG.request.type);
+            Tap(Bag + "/Close");
         }
 
         [Fact]
         public void UseAnItemSendsOneAndTheBagHoldsWhatIsLeft()
         {
-            PBViewItem item = GiveItem(201, 2);
-            Press("ButtonInventroyMsg");
+            ItemConfs();
+            GiveItem(201, ItemGid + 2, 2);
+            OpenBag(0, "item_stamina");
 
-            // As the bag item's use button does (BagFrameWrapper.UseItem).
-            PBBaseMessage sent = Run(PBBaseMessage.Action.itemUse, () => Call("BagFrame", "BagUseItem", null, item),
-                (request, reply) => reply.itemUse.commonResponse.update = Update(u => u.items.Add(new PBViewItem { id = 201, gid = ItemGid, count = 1 })));
+            PBBaseMessage sent = Run(PBBaseMessage.Action.itemUse, () => Tap(Cell + "/ItemUse"),
+                (request, reply) => reply.itemUse.commonResponse.update = Update(u => u.items.Add(new PBViewItem { id = 201, gid = ItemGid + 2, count = 1 })));
 
             Assert.Equal(201, sent.itemUse.request.userItemId);
             Assert.Equal(1, sent.itemUse.request.count);
             Assert.Equal(1, User.ViewUser.items.Find(i => i.id == 201).count);
-            Press("CloseBag");
-        }
-
-        [Fact]
-        public void SellASingleItemSendsItAtOnceAndSeveralAskTheCount()
-        {
-            PBViewItem one = GiveItem(202, 1);
-            PBBaseMessage sent = Run(PBBaseMessage.Action.itemSell, () => Call("BagFrame", "BagSellItem", null, one));
-            Assert.Equal(202, sent.itemSell.request.userItemId);
-            Assert.Equal(1, sent.itemSell.request.count);
-
-            PBViewItem several = GiveItem(203, 3);
-            Call("BagFrame", "BagSellItem", null, several);
-            Assert.True(Frames.IsActive((int)GameFrameID.UseCountFrame));
-            Assert.True(UseCountFrame.SellItem);
-            Assert.Equal(3, UseCountFrame.Instance.MaxValue);
-            Close(GameFrameID.UseCountFrame);
-            Assert.False(UseCountFrame.SellItem);
+            // One left shows no number.
+            Client.RunUntil(() => Shows(Cell + "/Num") == "");
+            Tap(Bag + "/Close");
         }
 
         [Fact]
         public void UseSeveralAsksTheCountUpToWhatIsHeldAndSendsIt()
         {
-            PBViewItem item = GiveItem(205, 5);
+            ItemConfs();
+            GiveItem(205, ItemGid + 3, 3);
+            OpenBag(0, "item_stamina");
 
-            // As the bag item's button opens the count for an item used many at once.
-            UseCountFrame.Instance.ShowUseCountFrame(item.id, item.gid, 8);
-            Assert.True(Frames.IsActive((int)GameFrameID.UseCountFrame));
-            Assert.Equal(5, UseCountFrame.Instance.MaxValue);
-            UseCountFrame.Instance.UseItemNumber = 3;
-            // As the count view's confirm sends and closes.
-            PBBaseMessage sent = Run(PBBaseMessage.Action.itemUse, () =>
-            {
-                ItemSender("SendPBItemUseMessage", UseCountFrame.Instance.UseItemId, UseCountFrame.Instance.UseItemNumber, 0L);
-                Close(GameFrameID.UseCountFrame);
-            });
+            Tap(Cell + "/ItemUse");
+            // The third tap finds the count at what is held.
+            for (int i = 0; i < 3; i++) Tap("UseCountUI(Clone)/AddOne");
+            Assert.Equal("3", Label("UseCountUI(Clone)/Num"));
+            PBBaseMessage sent = Run(PBBaseMessage.Action.itemUse, () => Tap("UseCountUI(Clone)/Confirm"));
 
             Assert.Equal(205, sent.itemUse.request.userItemId);
             Assert.Equal(3, sent.itemUse.request.count);
+            Assert.False(Frames.IsActive((int)GameFrameID.UseCountFrame));
+            Tap(Bag + "/Close");
+        }
+
+        [Fact]
+        public void SellASingleItemSendsItAtOnceAndSeveralAskTheCount()
+        {
+            GiveItem(202, ItemGid, 1);
+            OpenBag(0, "item_stamina");
+            PBBaseMessage one = Run(PBBaseMessage.Action.itemSell, () => Tap(Cell + "/ItemUse"));
+            Assert.Equal(202, one.itemSell.request.userItemId);
+            Assert.Equal(1, one.itemSell.request.count);
+
+            Tap(Bag + "/Close");
+            GiveItem(203, ItemGid, 3);
+            OpenBag(0, "item_stamina");
+            Tap(Cell + "/ItemUse");
+            Assert.True(UseCountFrame.SellItem);
+            Tap("UseCountUI(Clone)/AddOne");
+            Assert.Equal("text_2042", Label("UseCountUI(Clone)/SellPrice"));
+            PBBaseMessage several = Run(PBBaseMessage.Action.itemSell, () => Tap("UseCountUI(Clone)/Confirm"));
+            Assert.Equal(203, several.itemSell.request.userItemId);
+            Assert.Equal(2, several.itemSell.request.count);
+            Assert.False(UseCountFrame.SellItem);
+            Tap(Bag + "/Close");
         }
 
         [Fact]
         public void ItemConfirmSellsTheChosenCountOfTheBagsItem()
         {
-            PBViewItem item = GiveItem(204, 3);
-            Press("ButtonInventroyMsg");
-            Call("BagFrame", "BagSellItem", null, item);
-            Close(GameFrameID.UseCountFrame);
+            GiveItem(204, ItemGid, 3);
+            OpenBag(0, "item_stamina");
+            // The item the bag last offered to sell.
+            Tap(Cell + "/ItemUse");
+            Tap("UseCountUI(Clone)/Close");
 
-            Press("SellBagItem");
-            Assert.True(Frames.IsActive((int)GameFrameID.ItemConfirmFrame));
-            Assert.Same(item, Get("BagFrame", "viewItem"));
-            // As the view's increase button does.
-            Set("ItemConfirmFrame", "confirmNum", 2);
-            PBBaseMessage sent = Run(PBBaseMessage.Action.itemSell, () => Press("ItemConfirm"),
+            Tap(Bag + "/Sell");
+            Assert.Equal("1", Label("ItemConfirmUI(Clone)/Num"));
+            Tap("ItemConfirmUI(Clone)/Increase");
+            Assert.Equal("2", Label("ItemConfirmUI(Clone)/Num"));
+            PBBaseMessage sent = Run(PBBaseMessage.Action.itemSell, () => Tap("ItemConfirmUI(Clone)/Confirm"),
                 (request, reply) => reply.itemSell.commonResponse.update = Update(u => u.items.Add(new PBViewItem { id = 204, gid = ItemGid, count = 1 })));
 
             Assert.Equal(204, sent.itemSell.request.userItemId);
@@ -318,42 +298,116 @@ namespace AssemblyCSharp.Tests
             Assert.Equal(2, sent.itemSell.request.count);
             Assert.False(Frames.IsActive((int)GameFrameID.ItemConfirmFrame));
             Assert.Equal(1, User.ViewUser.items.Find(i => i.id == 204).count);
-            Press("CloseBag");
+            Tap(Bag + "/Close");
         }
 
-        // Equipment
-
-        static GUIFrame OpenEquipInformation(PBViewEquip equip)
+        [Fact]
+        public void AnItemsIconShowsItsDescriptionAndCount()
         {
-            // As a bag item's description (BagItem.ShowDesc) opens it.
-            Set("EquipInformationFrame", "viewEquip", equip);
+            GiveItem(206, ItemGid, 2);
+            OpenBag(0, "item_stamina");
+
+            Tap(Cell + "/Icon");
+
+            Assert.Equal("item_50000003", Label("ItemInteractionUI(Clone)/Name"));
+            Assert.Equal("text_524", Label("ItemInteractionUI(Clone)/Num"));
+            Tap("ItemInteractionUI(Clone)/Close");
+            Assert.False(Frames.IsActive((int)GameFrameID.ItemInteractionFrame));
+            Tap(Bag + "/Close");
+        }
+
+        [Fact]
+        public void ArtifactIconOfTheBagShowsTheArtifactsInformation()
+        {
+            ArtifactConfs();
+            User.ViewUser.artifacts.RemoveAll(a => a.gid == ArtifactGid + 1);
+            User.ViewUser.artifacts.Add(new PBViewHeroArtifact { id = 502, gid = ArtifactGid + 1, count = 1 });
+            OpenBag(3, "artifact_2");
+
+            Tap(Cell + "/Icon");
+
+            Assert.Equal("artifact_31000002", Label("ArtifactInfoUI(Clone)/Title"));
+            Assert.False(Shown("ArtifactInfoUI(Clone)/Middle"));
+            Tap("ArtifactInfoUI(Clone)/Close");
+            Assert.False(Frames.IsActive((int)GameFrameID.ArtifactInfoFrame));
+            Tap(Bag + "/Close");
+        }
+
+        [Fact]
+        public void MaterialIconOfTheBagShowsTheMaterialsInformation()
+        {
+            Configure(conf =>
+            {
+                if (!conf.artifacts.Any(a => a.gid == ArtifactGid + 2)) conf.artifacts.Add(new PBArtifactConf { gid = ArtifactGid + 2, nameId = "artifact_31000003", info = "material_info", icon = "material_1", quality = 1, type = PBArtifactConf.SYN_MATERIAL });
+            });
+            User.ViewUser.artifacts.RemoveAll(a => a.gid == ArtifactGid + 2);
+            User.ViewUser.artifacts.Add(new PBViewHeroArtifact { id = 503, gid = ArtifactGid + 2, count = 4 });
+            OpenBag(4, "material_1");
+
+            Tap(Cell + "/Icon");
+
+            Assert.Equal("artifact_31000003", Label("ArtifactMaterialInfoUI(Clone)/Name"));
+            Assert.Equal("material_info", Label("ArtifactMaterialInfoUI(Clone)/Description"));
+            Assert.False(Shown("ArtifactMaterialInfoUI(Clone)/Count"));
+            Tap("ArtifactMaterialInfoUI(Clone)/Close");
+            Assert.False(Frames.IsActive((int)GameFrameID.ArtifactMaterialInfoFrame));
+            Tap(Bag + "/Close");
+        }
+
+        [Fact]
+        public void AFragmentOfTheBagShowsWhereItDrops()
+        {
+            // A fragment of an artifact (a scroll's fragments are combined, not kept in the bag).
+            Configure(conf =>
+            {
+                if (!conf.artifacts.Any(a => a.gid == ArtifactGid + 3)) conf.artifacts.Add(new PBArtifactConf { gid = ArtifactGid + 3, nameId = "artifact_31000004", icon = "artifact_4", quality = 2, maxLevel = 5, type = PBArtifactConf.ARTIFACT, synConf = { new PBArtifactSynthesisConf { gid = FragmentGid + 1, count = 5 } } });
+                if (!conf.artiFragments.Any(f => f.gid == FragmentGid + 1)) conf.artiFragments.Add(new PBArtifactFragmentConf { gid = FragmentGid + 1, nameId = "fragment_32000002", desc = "fragment_desc_32000002", icon = "fragment_2", synthesisArtifactGid = ArtifactGid + 3, getType = 1 });
+            });
+            User.ViewUser.heroArtFragments.Clear();
+            User.ViewUser.heroArtFragments.Add(new PBViewArtifactFragment { gid = FragmentGid + 1, count = 3 });
+            OpenBag(5, "fragment_2");
+            Assert.Equal("3/5", Label(Cell + "/Fragments"));
+
+            Tap(Cell + "/Icon");
+
+            Assert.Equal("fragment_32000002", Label("ArtifactAdventureListUI(Clone)/Name"));
+            Assert.Equal("3", Label("ArtifactAdventureListUI(Clone)/Count"));
+            Assert.Equal("text_1125", Label("ArtifactAdventureListUI(Clone)/Description"));
+            Tap("ArtifactAdventureListUI(Clone)/Close");
+            Assert.False(Frames.IsActive((int)GameFrameID.ArtifactAdventureListFrame));
+            Tap(Bag + "/Close");
+        }
+
+        static void OpenEquipInformation(PBViewEquip equip, params long[] heroEquips)
+        {
+            // As a hero's equip (HeroEquipItem) opens it: the hero's equips, the one shown.
+            HeroInformationFrame.Hero = new PBViewHero { id = 1, level = 20 };
+            EquipInformationFrame.allHeroViewEquips.Clear();
+            EquipInformationFrame.allHeroViewEquips.AddRange(heroEquips);
+            EquipInformationFrame.OpenModel = EquipInformationFrame.OpenModeDefault;
+            EquipInformationFrame.viewEquip = equip;
             Frames.Active((int)GameFrameID.EquipInformationFrame);
-            return Frame(GameFrameID.EquipInformationFrame);
+            Client.RunFrames(1);
         }
 
         [Fact]
         public void SwitchingEquipSendsTheTapsBatchedForThePreviousOne()
         {
             PBViewEquip first = GiveEquip(301, 1);
-            PBViewEquip second = GiveEquip(302, 4);
-            List<long> worn = (List<long>)Get("EquipInformationFrame", "allHeroViewEquips");
-            worn.Clear();
-            worn.AddRange(new long[] { 301, 302, 303, 304, 305 });
-            GUIFrame frame = OpenEquipInformation(first);
-            Assert.Same(first, Get("EquipInformationFrame", "BatchViewEquip", frame));
+            GiveEquip(302, 4);
+            User.ViewUser.gold = 1000;
+            OpenEquipInformation(first, 301, 302, 303, 304, 305);
 
-            // Two enhance taps, as EquipInformationFrameWapper.UpgradeEquip batches them.
-            first.level += 2;
-            Set("EquipInformationFrame", "BoolBatchMessage", true, frame);
-            PBBaseMessage sent = Run(PBBaseMessage.Action.equipEnhance, () => Call("EquipInformationFrame", "ChangeToNextEquip", frame, false));
+            Hold(Info + "/Strength");
+            Hold(Info + "/Strength");
+            Assert.Equal("Lv.4", Label(Info + "/Level"));
+            PBBaseMessage sent = Run(PBBaseMessage.Action.equipEnhance, () => Tap(Info + "/Right"));
 
             Assert.Equal(301, sent.equipEnhance.request.key);
             Assert.Equal(3, sent.equipEnhance.request.level);
             Assert.Equal(2, sent.equipEnhance.request.count);
-            Assert.Same(second, Get("EquipInformationFrame", "viewEquip"));
-            // The next tap starts a batch of the equip now shown.
-            Assert.Null(Get("EquipInformationFrame", "BatchViewEquip", frame));
-            Assert.False((bool)Get("EquipInformationFrame", "BoolBatchMessage", frame));
+            Assert.Equal("Lv.5", Label(Info + "/Level"));
+            Assert.Equal(980, User.ViewUser.gold);
             Close(GameFrameID.EquipInformationFrame);
         }
 
@@ -361,40 +415,19 @@ namespace AssemblyCSharp.Tests
         public void EnhanceTapsGoAsOneRequestWhenTheInformationCloses()
         {
             PBViewEquip equip = GiveEquip(307, 2);
-            GUIFrame frame = OpenEquipInformation(equip);
-            // Three taps, as EquipInformationFrameWapper.UpgradeEquip batches them.
-            equip.level += 3;
-            Set("EquipInformationFrame", "BoolBatchMessage", true, frame);
+            User.ViewUser.gold = 1000;
+            OpenEquipInformation(equip);
+            Assert.False(Shown(Info + "/Right"));
+            for (int i = 0; i < 3; i++) Hold(Info + "/Strength");
 
-            PBBaseMessage sent = Run(PBBaseMessage.Action.equipEnhance, () => Close(GameFrameID.EquipInformationFrame),
+            PBBaseMessage sent = Run(PBBaseMessage.Action.equipEnhance, () => Tap(Info + "/Close"),
                 (request, reply) => reply.equipEnhance.commonResponse.update = Update(u => u.equips.Add(new PBViewEquip { id = 307, gid = EquipGid, level = 5 })));
 
             Assert.Equal(307, sent.equipEnhance.request.key);
             Assert.Equal(5, sent.equipEnhance.request.level);
             Assert.Equal(3, sent.equipEnhance.request.count);
             Assert.Equal(5, Items.GetEquip(307).level);
-        }
-
-        [Fact]
-        public void FragmentSynthesisShowsTheNewEquip()
-        {
-            Frames.Active((int)GameFrameID.EquipFragmentFrame);
-            WrapperCalls calls = Record(GameFrameID.EquipFragmentFrame);
-
-            // As EquipFragmentItem's synthesis button sends the equip's gid.
-            PBBaseMessage sent = Run(PBBaseMessage.Action.synthesisEquip, () => ItemSender("SendEquipFragmentSynthesisRequset", EquipGid),
-                (request, reply) =>
-                {
-                    reply.synthesisEquip.response.id = 308;
-                    reply.synthesisEquip.commonResponse.create = new PBViewCreate();
-                    reply.synthesisEquip.commonResponse.create.equips.Add(new PBViewEquip { id = 308, gid = EquipGid, level = 1 });
-                });
-
-            Assert.Equal(EquipGid, sent.synthesisEquip.request.gid);
-            Assert.Equal(new[] { "EquipFragmentSynthesisSuccess" }, calls.Calls.ToArray());
-            Assert.Equal(308L, calls.Param);
-            Assert.Contains(User.ViewUser.equips, e => e.id == 308);
-            Close(GameFrameID.EquipFragmentFrame);
+            Assert.False(Frames.IsActive((int)GameFrameID.EquipInformationFrame));
         }
 
         [Fact]
@@ -404,14 +437,15 @@ namespace AssemblyCSharp.Tests
             equip.slot0Gid = GemGid;
             OpenEquipInformation(equip);
 
-            PBBaseMessage sent = Run(PBBaseMessage.Action.equipUpgrade, () => Press("EquipInfo_Upgrade"),
+            PBBaseMessage sent = Run(PBBaseMessage.Action.equipUpgrade, () => Tap(Info + "/Upgrade"),
                 (request, reply) => reply.equipUpgrade.response.newEquip = new PBViewEquip { id = 306, gid = EquipGid + 1, level = 10 });
 
             Assert.Equal(306, sent.equipUpgrade.request.key);
-            Assert.Equal(EquipGid + 1, ((PBViewEquip)Get("EquipInformationFrame", "viewEquip")).gid);
-            Assert.True(Frames.IsActive((int)GameFrameID.EquipEvolveConfirmFrame));
-            Assert.Equal(10, Get("EquipEvolveConfirmFrame", "UpgradeEquipLevel"));
-            Close(GameFrameID.EquipEvolveConfirmFrame);
+            Assert.Equal("equip_30000002", Label(Info + "/EquipName"));
+            Assert.Equal("equip_30000001", Label("EquipEvolveConfirmUI(Clone)/Before/EquipName"));
+            Assert.Equal("equip_30000002", Label("EquipEvolveConfirmUI(Clone)/After/EquipName"));
+            Tap("EquipEvolveConfirmUI(Clone)");
+            Assert.False(Frames.IsActive((int)GameFrameID.EquipEvolveConfirmFrame));
             Close(GameFrameID.EquipInformationFrame);
         }
 
@@ -421,22 +455,24 @@ namespace AssemblyCSharp.Tests
         public void InlayShowsTheEquipWithItsGemInTheOpenFrames()
         {
             PBViewEquip equip = GiveEquip(401);
-            PBViewGem gem = GiveGem(402, 1);
+            User.ViewUser.gem.RemoveAll(g => g.gid == GemGid);
+            GiveGem(402, 1);
             OpenEquipInformation(equip);
-            Frames.Active((int)GameFrameID.EquipChooseFrame);
-            WrapperCalls calls = Record(GameFrameID.EquipChooseFrame);
+            Assert.Equal("gem_can_inlay", Label(Info + "/GemParent/Gem0/MainText"));
 
-            // As GemChooseFrameWrapper.ChooseGem sends the chosen gem for the slot.
-            PBBaseMessage sent = Run(PBBaseMessage.Action.gemInlay, () => ItemSender("SendGemInlayRequset", equip.id, gem.id, 0),
+            Tap(Info + "/GemParent/Gem0");
+            Assert.Equal("gem_55000001", Label("GemInlayConfirmUI(Clone)/Name"));
+            Assert.Equal("1", Label("GemInlayConfirmUI(Clone)/Num"));
+            PBBaseMessage sent = Run(PBBaseMessage.Action.gemInlay, () => Tap("GemInlayConfirmUI(Clone)/Inlay"),
                 (request, reply) => reply.gemInlay.commonResponse.update = Update(u => u.equips.Add(new PBViewEquip { id = 401, gid = EquipGid, level = 1, slot0Gid = GemGid })));
 
             Assert.Equal(401, sent.gemInlay.request.equipId);
             Assert.Equal(new long[] { 402 }, sent.gemInlay.request.gemId);
             Assert.Equal(new[] { 0 }, sent.gemInlay.request.slot);
-            Assert.Equal(GemGid, ((PBViewEquip)Get("EquipInformationFrame", "viewEquip")).slot0Gid);
-            Assert.Equal(new[] { "UpdateItem" }, calls.Calls);
-            Assert.Equal(GemGid, ((PBViewEquip)calls.Param).slot0Gid);
-            Close(GameFrameID.EquipChooseFrame);
+            Assert.False(Frames.IsActive((int)GameFrameID.GemInlayConfirmFrame));
+            Assert.Equal(GemGid, EquipInformationFrame.viewEquip.slot0Gid);
+            Assert.Equal("", Label(Info + "/GemParent/Gem0/MainText"));
+            Assert.Equal("attr_HP +50", Label(Info + "/AttTween"));
             Close(GameFrameID.EquipInformationFrame);
         }
 
@@ -446,353 +482,460 @@ namespace AssemblyCSharp.Tests
             PBViewEquip equip = GiveEquip(404);
             equip.slot0Gid = GemGid;
             OpenEquipInformation(equip);
-            Frames.Active((int)GameFrameID.EquipFrame);
-            WrapperCalls calls = Record(GameFrameID.EquipFrame);
-            // As EquipInformationFrameWapper.GemInlay opens the chooser for a slot.
-            Set("GemChooseFrame", "ViewEquip", equip);
-            Set("GemChooseFrame", "SourceFrameId", (int)GameFrameID.EquipInformationFrame);
-            Set("GemChooseFrame", "SlotIndex", 0);
-            Frames.Active((int)GameFrameID.GemChooseFrame);
+            Assert.Equal("", Label(Info + "/GemParent/Gem0/MainText"));
 
-            // As GemChooseFrameWrapper's take-off button sends.
-            PBBaseMessage sent = Run(PBBaseMessage.Action.gemUnInlay, () => ItemSender("SendGemUnInlayRequset", equip.id, 0),
+            Tap(Info + "/Slot0");
+            Assert.True(Frames.IsActive((int)GameFrameID.GemChooseFrame));
+            PBBaseMessage sent = Run(PBBaseMessage.Action.gemUnInlay, () => Tap("GemChooseUI(Clone)/All/Grid/Unload(Clone)"),
                 (request, reply) => reply.gemUnInlay.commonResponse.update = Update(u => u.equips.Add(new PBViewEquip { id = 404, gid = EquipGid, level = 1 })));
 
             Assert.Equal(404, sent.gemUnInlay.request.equipId);
             Assert.Equal(new[] { 0 }, sent.gemUnInlay.request.slot);
             Assert.False(Frames.IsActive((int)GameFrameID.GemChooseFrame));
-            Assert.Equal(0, ((PBViewEquip)Get("EquipInformationFrame", "viewEquip")).slot0Gid);
-            Assert.Equal(new[] { "UpdateItem" }, calls.Calls);
-            Assert.Equal(0, ((PBViewEquip)calls.Param).slot0Gid);
-            Close(GameFrameID.EquipFrame);
+            Assert.Equal(0, EquipInformationFrame.viewEquip.slot0Gid);
+            Assert.NotEqual("", Label(Info + "/GemParent/Gem0/MainText"));
             Close(GameFrameID.EquipInformationFrame);
         }
 
-        [Fact]
-        public void AcquireStackSynthesisPopsOneCrumbAReply()
-        {
-            Frames.Active((int)GameFrameID.GemAcquireStatckFrame);
-            WrapperCalls calls = Record(GameFrameID.GemAcquireStatckFrame);
-
-            // As GemAcquireStatckWrapper.SynGem sends the crumb's gem.
-            PBBaseMessage sent = Run(PBBaseMessage.Action.gemSynthesis, () => ItemSender("SendGemSynthesisRequset", GemGid));
-
-            Assert.Equal(GemGid, sent.gemSynthesis.request.gid);
-            Assert.Equal(new[] { "OnSynthesisSuccess" }, calls.Calls);
-            Close(GameFrameID.GemAcquireStatckFrame);
-        }
-
-        [Fact]
-        public void GemSynthesisAsksTheCountAndSendsARequestAGem()
+        static void BigGem()
         {
             Configure(conf =>
             {
-                if (!conf.attributeConfs.Any(a => a.attr == "HP")) conf.attributeConfs.Add(new PBAttributeConf { gid = 1, attr = "HP", nameId = "attr_hp" });
                 if (!conf.gemConf.Any(g => g.gid == BigGemGid))
                 {
                     PBGemConf big = new PBGemConf { gid = BigGemGid, nameId = "gem_55000002", icon = "gem_2", type = 1, quality = 2, ability = "HP", abilityValue = 120, costGold = 100 };
                     big.material.Add(new PBConfReward { type = GemGid, count = 3 });
                     conf.gemConf.Add(big);
                 }
+                if (!conf.equipConf.Any(e => e.gid == EquipGid + 2)) conf.equipConf.Add(new PBEquipConf { gid = EquipGid + 2, nameId = "equip_30000003", icon = "equip_3", type = 1, quality = 2, gemSlot = 1, materialList = { BigGemGid } });
             });
-            PBViewGem gem = GiveGem(403, 7);
-            User.ViewUser.gold = 1000;
-            Frames.Active((int)GameFrameID.GemFrame);
-            WrapperCalls calls = Record(GameFrameID.GemFrame);
-            // The synthesis panel of the gem frame's view, as GemFrameWrapper.ChooseGem fills it.
-            GemSynthesisController panel = new GameObject("GemSynthesis").AddComponent<GemSynthesisController>();
-            foreach (FieldInfo field in typeof(GemSynthesisController).GetFields().Where(f => typeof(Component).IsAssignableFrom(f.FieldType)))
-                field.SetValue(panel, panel.gameObject.AddComponent(field.FieldType));
-            panel.SetGem(gem);
-            Assert.Equal(BigGemGid, panel.conf.gid);
-            Assert.Equal("7 / 3", panel.CostNumLabel.text);
+        }
 
-            panel.HandleGemSynthesis();
-            Assert.True(Frames.IsActive((int)GameFrameID.UseCountFrame));
-            Assert.Equal(2, UseCountFrame.Instance.MaxValue);
-            // The count frame's view changes the count, then confirms with the cost it shows.
-            UseCountFrame.Instance.CallbackNumberChange(2);
+        [Fact]
+        public void AcquireStackSynthesisPopsOneCrumbAReply()
+        {
+            BigGem();
+            User.ViewUser.gem.Clear();
+            GiveGem(405, 3);
+            User.ViewUser.gold = 1000;
+            PBViewEquip equip = GiveEquip(406);
+            equip.gid = EquipGid + 2;
+            OpenEquipInformation(equip);
+            Assert.Equal("gem_can_syn", Label(Info + "/GemParent/Gem0/MainText"));
+
+            Tap(Info + "/GemParent/Gem0");
+            Assert.Equal("gem_55000002", Label("GemAcquireStackUI(Clone)/MainGem/Name"));
+            Assert.Equal("3/3", Label("GemAcquireStackUI(Clone)/GemSyn/Gems/GemSynItem(Clone)/Num"));
+            PBBaseMessage sent = Run(PBBaseMessage.Action.gemSynthesis, () => Tap("GemAcquireStackUI(Clone)/Synthesis"),
+                (request, reply) => reply.gemSynthesis.commonResponse.create = new PBViewCreate { gems = { new PBViewGem { id = 407, gid = BigGemGid, count = 1 } } });
+
+            Assert.Equal(BigGemGid, sent.gemSynthesis.request.gid);
+            Assert.False(Frames.IsActive((int)GameFrameID.GemAcquireStatckFrame));
+            Assert.Equal("gem_55000002", Label("GemInlayConfirmUI(Clone)/Name"));
+            Assert.True(Shown("GemInlayConfirmUI(Clone)/Inlay"));
+            Close(GameFrameID.GemInlayConfirmFrame);
+            Close(GameFrameID.EquipInformationFrame);
+        }
+
+        [Fact]
+        public void GemSynthesisAsksTheCountAndSendsARequestAGem()
+        {
+            BigGem();
+            User.ViewUser.gem.Clear();
+            GiveGem(403, 7);
+            User.ViewUser.gold = 1000;
+            // As the gem factory's menu opens it.
+            Frames.Active((int)GameFrameID.GemFrame);
+            Client.RunFrames(1);
+
+            Tap("GemUI(Clone)/All/Grid/GemItem(Clone)");
+            Assert.Equal("7 / 3", Label("GemUI(Clone)/Synthesis/CostNum"));
+            Assert.Equal("gem_55000002", Label("GemUI(Clone)/Synthesis/AfterName"));
+            Tap("GemUI(Clone)/Synthesis/Synthesize");
+            Tap("UseCountUI(Clone)/AddOne");
+            Assert.Equal("2", Label("UseCountUI(Clone)/Num"));
+            Assert.Equal("200", Label("UseCountUI(Clone)/TotalCost"));
             int mark = Client.ReceivedCount;
-            PBBaseMessage sent = Run(PBBaseMessage.Action.gemSynthesis, () => UseCountFrame.Instance.CallbackClickConfirm(2, 200));
+            PBBaseMessage sent = Run(PBBaseMessage.Action.gemSynthesis, () => Tap("UseCountUI(Clone)/Confirm"));
 
             Assert.Equal(2, Client.Requests(PBBaseMessage.Action.gemSynthesis, mark).Count);
             Assert.Equal(BigGemGid, sent.gemSynthesis.request.gid);
-            Client.RunUntil(() => calls.Calls.Count == 2);
-            Close(GameFrameID.UseCountFrame);
+            Assert.False(Frames.IsActive((int)GameFrameID.UseCountFrame));
             Close(GameFrameID.GemFrame);
-            UnityEngine.Object.DestroyImmediate(panel.gameObject);
         }
 
         // Runes
 
+        static DataSysRune Runes { get { return (DataSysRune)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_RUNE); } }
+
+        static void RuneConf()
+        {
+            Configure(conf =>
+            {
+                foreach (PBAbilityType type in new[] { PBAbilityType.ABILITY_ATT_PHY, PBAbilityType.Attack })
+                    if (!conf.attributeConfs.Any(a => a.attr == type.ToString())) conf.attributeConfs.Add(new PBAttributeConf { gid = conf.attributeConfs.Count + 1, attr = type.ToString(), nameId = "attr_" + type, icon = "attr_" + type });
+                PBHeroRuneConf rune = conf.heroRuneConf.First(r => r.gid == RuneGid);
+                rune.ability.Clear();
+                rune.ability.AddRange(new[] { PBAbilityType.ABILITY_ATT_PHY, PBAbilityType.Attack });
+                rune.qualityConf.Clear();
+                for (int q = 0; q < 4; q++) rune.qualityConf.Add(new PBHeroRuneConf.PBRuneQualityConf { powerRank = 5, values = { 10 * (q + 1), 20 * (q + 1) } });
+            });
+            User.ViewUser.runes.RemoveAll(r => r.runeGid == RuneGid);
+            User.ViewUser.runes.Add(new PBViewUserRune { runeGid = RuneGid, quality = 2 });
+            Runes.ReBuildRuneQualityMap();
+        }
+
         [Fact]
         public void RuneChoiceIsSentAndTheClientCarriesIt()
         {
-            User.ViewUser.runes.RemoveAll(r => r.runeGid == RuneGid);
-            User.ViewUser.runes.Add(new PBViewUserRune { runeGid = RuneGid, quality = 2 });
+            RuneConf();
             User.ViewUser.carryRune.Clear();
-            DataSysRune runes = (DataSysRune)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_RUNE);
-            runes.RefreshCarruedRuneByViewUser();
+            Runes.RefreshCarruedRuneByViewUser();
+            // As the battle's preparation (FightHeroPrepareFrameWrapper) opens it.
             Frames.Active((int)GameFrameID.RuneChooseFrame);
+            Client.RunUntil(() => Shows("RuneChooseUI(Clone)/List/Grid/item0/Item0/Name") == "rune_27000001");
 
-            // As RuneChooseFrameWrapper chooses a rune and confirms.
-            runes.EquipedRune.Add(RuneGid);
-            // The server's reply carries the player's runes and the ones now carried.
-            PBBaseMessage sent = Run(PBBaseMessage.Action.EquipRune, () => LittleEmpire2.GameLogic.HttpMsgSender.HttpRuneSender.SendRuneChooseMessage(runes.EquipedRune),
+            Tap("RuneChooseUI(Clone)/List/Grid/item0/Item0");
+            Assert.True(Shown("RuneChooseUI(Clone)/Selected/Rune0"));
+            PBBaseMessage sent = Run(PBBaseMessage.Action.EquipRune, () => Tap("RuneChooseUI(Clone)/Confirm"),
                 (request, reply) => reply.equipRune.commonResponse.city = new PBViewUser { hasUserRune = true, runes = { new PBViewUserRune { runeGid = RuneGid, quality = 2 } }, carryRune = { RuneGid } });
 
             Assert.Equal(new[] { RuneGid }, sent.equipRune.request.runeGid);
             Assert.False(Frames.IsActive((int)GameFrameID.RuneChooseFrame));
-            Assert.Equal(new[] { RuneGid }, runes.EquipedRune);
-            // What the battle reads of the carried runes, as GameLogicUtil builds an army.
-            runes.RefreshCarruedRuneByViewUser();
-            Assert.Equal(new[] { RuneGid }, runes.EquipedRune);
-            Assert.Equal(2, runes.GetCurrentRuneQuality(RuneGid));
+            Runes.RefreshCarruedRuneByViewUser();
+            Assert.Equal(new[] { RuneGid }, Runes.EquipedRune);
         }
 
         [Fact]
         public void RuneListAndInformationShowTheActivatedRunes()
         {
-            User.ViewUser.runes.RemoveAll(r => r.runeGid == RuneGid);
-            User.ViewUser.runes.Add(new PBViewUserRune { runeGid = RuneGid, quality = 3 });
-            DataSysRune runes = (DataSysRune)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_RUNE);
-
+            RuneConf();
+            // As the runes' button of the hero list opens it.
             Frames.Active((int)GameFrameID.RuneFrame);
-            Assert.Equal(3, runes.GetCurrentRuneQuality(RuneGid));
-            Assert.Equal(-1, runes.GetCurrentRuneQuality(RuneGid + 1));
-            // As a rune of the list (RuneItem) shows its information.
-            RuneInfomationFrame.Instance.ShowFrame(RuneGid);
+            Client.RunUntil(() => Shown("RuneUI(Clone)/List/Grid/item0/Att0") && Label("RuneUI(Clone)/List/Grid/item0/Name") != "");
+            Assert.Equal("rune_27000001", Label("RuneUI(Clone)/List/Grid/item0/Name"));
+            Assert.Equal("attr_ABILITY_ATT_PHY+30", Label("RuneUI(Clone)/List/Grid/item0/Att0"));
 
-            Assert.True(Frames.IsActive((int)GameFrameID.RuneInformationFrame));
-            Assert.Equal(RuneGid, Get("RuneInfomationFrame", "RuneGid", RuneInfomationFrame.Instance));
-            Close(GameFrameID.RuneInformationFrame);
-            Close(GameFrameID.RuneFrame);
+            Tap("RuneUI(Clone)/List/Grid/item0");
+            Assert.Equal("rune_27000001", Label("RuneInformationUI(Clone)/Name"));
+            Client.RunUntil(() => Shown("RuneInformationUI(Clone)/List/Grid/item3") && Label("RuneInformationUI(Clone)/List/Grid/item3/AttDesc") != "");
+            Tap("RuneInformationUI(Clone)/Close");
+            Assert.False(Frames.IsActive((int)GameFrameID.RuneInformationFrame));
+            Tap("RuneUI(Clone)/Close");
         }
 
         [Fact]
         public void ANewHeroThatActivatesARuneShowsIt()
         {
+            RuneConf();
             User.ViewUser.runes.RemoveAll(r => r.runeGid == RuneGid);
-            DataSysRune runes = (DataSysRune)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_RUNE);
-            runes.ReBuildRuneQualityMap();
-            runes.CalculateNewAddRunes();
+            Runes.ReBuildRuneQualityMap();
+            Runes.CalculateNewAddRunes();
 
             // The recruit's reply gives the hero, and its city the rune the hero activates.
-            runes.PushNewHero(20000001);
+            Runes.PushNewHero(20000001);
             User.ViewUser.runes.Add(new PBViewUserRune { runeGid = RuneGid, quality = 0 });
             RuneActiveFrame.Instance.TryActive();
 
-            Assert.True(Frames.IsActive((int)GameFrameID.RuneActiveFrame));
-            Close(GameFrameID.RuneActiveFrame);
-            // A second try finds no new rune.
-            RuneActiveFrame.Instance.TryActive();
+            Client.RunUntil(() => Shown("RunesActiveUI(Clone)/List/Grid/item0") && Label("RunesActiveUI(Clone)/List/Grid/item0/Name") != "");
+            Assert.Equal("rune_27000001", Label("RunesActiveUI(Clone)/List/Grid/item0/Name"));
+            Tap("RunesActiveUI(Clone)/ShowAll");
             Assert.False(Frames.IsActive((int)GameFrameID.RuneActiveFrame));
+            Assert.True(Frames.IsActive((int)GameFrameID.RuneFrame));
+            Close(GameFrameID.RuneFrame);
         }
 
         // Glyphs
 
-        static GlyphListItem GlyphItem(long glyphId, object useType)
+        const int GlyphGid = 35000001;
+
+        static PBViewGlyph GiveGlyph(long id, params int[] affixes)
         {
-            GlyphListItem item = new GameObject("GlyphItem").AddComponent<GlyphListItem>();
-            item.heroId = 101;
-            item.operSlot = 2;
-            item.glyphId = glyphId;
-            typeof(GlyphListItem).GetField("useType").SetValue(item, Enum.Parse(typeof(GlyphListItem).GetField("useType").FieldType, useType.ToString()));
-            return item;
+            User.ViewUser.glyphs.RemoveAll(g => g.id == id);
+            PBViewGlyph glyph = new PBViewGlyph { id = id, gid = GlyphGid };
+            foreach (int affix in affixes)
+            {
+                glyph.affixGids.Add(affix);
+                glyph.affixValues.Add(5);
+            }
+            User.ViewUser.glyphs.Add(glyph);
+            return glyph;
         }
 
         [Fact]
         public void GlyphOfTheListIsEquippedOnTheHerosSlot()
         {
-            User.ViewUser.glyphs.RemoveAll(g => g.id == 601);
-            User.ViewUser.glyphs.Add(new PBViewGlyph { id = 601, gid = 35000001 });
-            Frames.Active((int)GameFrameID.GlyphSingleList);
-            GlyphListItem item = GlyphItem(601, "GlyphList");
+            User.ViewUser.glyphs.Clear();
+            GiveGlyph(601);
+            PBViewHero hero = User.ViewUser.heroes.First(h => h.id == 1);
+            // As the hero information's empty glyph slot (HeroGlyphItem) opens the glyphs that fit it.
+            HeroInformationFrame.operGlyphHeroId = hero.id;
+            HeroInformationFrame.operGlyphSlot = 2;
+            Frames.Active((int)GameFrameID.GlyphSelectFrame);
+            Client.RunUntil(() => Shown("GlyphSelectUI(Clone)/Glyphs/List/Grid/item0/Item0") && Label("GlyphSelectUI(Clone)/Glyphs/List/Grid/item0/Item0/Name") != "");
+            Assert.Equal("glyph_35000001", Label("GlyphSelectUI(Clone)/Glyphs/List/Grid/item0/Item0/Name"));
+            Assert.False(Shown("GlyphSelectUI(Clone)/Glyphs/List/Grid/item0/Item1"));
 
-            // The reply also refreshes the hero information's view, which is not in the project.
-            PBBaseMessage sent = Run(PBBaseMessage.Action.GlyphOperation, () => item.SendMessage("OnClick"), null, "HeroInformationFrame.HandlRefreshHeroGlyphInfo");
+            PBBaseMessage sent = Run(PBBaseMessage.Action.GlyphOperation, () => Tap("GlyphSelectUI(Clone)/Glyphs/List/Grid/item0/Item0"));
 
             Assert.Equal(PBGlyphOperationMessage.Operation.PB_EQUIP, sent.glyphOperation.request.operation);
-            Assert.Equal(101, sent.glyphOperation.request.heroId);
+            Assert.Equal(hero.id, sent.glyphOperation.request.heroId);
             Assert.Equal(2, sent.glyphOperation.request.slot);
             Assert.Equal(601, sent.glyphOperation.request.glyphId);
-            Assert.Equal(601L, Get("HeroInformationFrame", "operGlyphId"));
-            Assert.False(Frames.IsActive((int)GameFrameID.GlyphSingleList));
-            UnityEngine.Object.DestroyImmediate(item.gameObject);
-        }
-
-        [Fact]
-        public void GlyphPreviewOpensTheGlyphInformation()
-        {
-            User.ViewUser.glyphs.RemoveAll(g => g.id == 602);
-            User.ViewUser.glyphs.Add(new PBViewGlyph { id = 602, gid = 35000001 });
-            GlyphListItem item = GlyphItem(602, "Preview");
-
-            item.SendMessage("OnClick");
-
-            Assert.True(Frames.IsActive((int)GameFrameID.HeroGlyphInfoFrame));
-            Assert.Equal(602L, Get("HeroInformationFrame", "operGlyphId"));
-            Assert.Equal(0L, Get("HeroInformationFrame", "HeroID"));
-            Assert.Equal("Preview", Get("HeroInformationFrame", "GlyphDetailType").ToString());
-            Close(GameFrameID.HeroGlyphInfoFrame);
-            UnityEngine.Object.DestroyImmediate(item.gameObject);
+            Assert.Equal(601L, HeroInformationFrame.operGlyphId);
+            Tap("GlyphSelectUI(Clone)/Close");
+            Assert.False(Frames.IsActive((int)GameFrameID.GlyphSelectFrame));
         }
 
         [Fact]
         public void GlyphFragmentsEnoughCombineAndTheClientHoldsTheGlyph()
         {
-            // A fragment row of the glyph list's view, under the list that refreshes on success.
-            GameObject list = new GameObject("GlyphFragmentList");
-            WrapperCalls calls = list.AddComponent<WrapperCalls>();
-            GlyphFragmentListItem row = new GameObject("GlyphFragmentItem").AddComponent<GlyphFragmentListItem>();
-            row.transform.parent = list.transform;
-            row.useType = XDataGlyphListItem.UseType.AllView;
-            row.glyphGid = 35000001;
-            row.currCount = row.needCount = 10;
+            Configure(conf =>
+            {
+                if (!conf.glyphPieceConfs.Any(p => p.gid == 36000001)) conf.glyphPieceConfs.Add(new PBGlyphPieceConf { gid = 36000001, glyphId = GlyphGid, nameId = "glyph_piece_36000001", information = "glyph_piece_info", quantity = 10 });
+            });
+            User.ViewUser.glyphs.Clear();
+            User.ViewUser.glyphFragments.Clear();
+            User.ViewUser.glyphFragments.Add(new PBViewGlyphFragment { gid = 36000001, count = 10 });
+            HeroInformationFrame.operGlyphHeroId = 0;
+            Frames.Active((int)GameFrameID.GlyphSelectFrame);
+            Tap("GlyphSelectUI(Clone)/FragmentTab");
+            Client.RunUntil(() => Shown("GlyphSelectUI(Clone)/Fragments/List/Grid/item0/Item0") && Label("GlyphSelectUI(Clone)/Fragments/List/Grid/item0/Item0/Count") != "");
+            Assert.Equal("10/10", Label("GlyphSelectUI(Clone)/Fragments/List/Grid/item0/Item0/Count"));
 
-            PBBaseMessage sent = Run(PBBaseMessage.Action.GlyphOperation, () => row.SendMessage("OnClick"),
+            PBBaseMessage sent = Run(PBBaseMessage.Action.GlyphOperation, () => Tap("GlyphSelectUI(Clone)/Fragments/List/Grid/item0/Item0"),
                 (request, reply) =>
                 {
                     reply.glyphOperation.commonResponse.create = new PBViewCreate();
-                    reply.glyphOperation.commonResponse.create.glyphs.Add(new PBViewGlyph { id = 604, gid = 35000001 });
+                    reply.glyphOperation.commonResponse.create.glyphs.Add(new PBViewGlyph { id = 604, gid = GlyphGid });
+                    reply.glyphOperation.commonResponse.update = Update(u => u.glyphFragments.Add(new PBViewGlyphFragment { gid = 36000001, count = 0 }));
                 });
 
             Assert.Equal(PBGlyphOperationMessage.Operation.PB_COMBINE, sent.glyphOperation.request.operation);
-            Assert.Equal(35000001, sent.glyphOperation.request.combinedGlyphGid);
-            Assert.Equal(new[] { "RefreshGlyphFragment" }, calls.Calls);
+            Assert.Equal(GlyphGid, sent.glyphOperation.request.combinedGlyphGid);
             Assert.Contains(User.ViewUser.glyphs, g => g.id == 604);
-            UnityEngine.Object.DestroyImmediate(list);
+            Client.RunUntil(() => Label("GlyphSelectUI(Clone)/Fragments/List/Grid/item0/Item0/Count") == "0/10");
+            Tap("GlyphSelectUI(Clone)/Close");
         }
 
         [Fact]
         public void GlyphPolishRollsNewAffixesAndSaveKeepsThem()
         {
-            User.ViewUser.glyphs.RemoveAll(g => g.id == 605);
-            User.ViewUser.glyphs.Add(new PBViewGlyph { id = 605, gid = 35000001 });
-            // As the glyph information's polish button opens the upgrade view.
-            Set("HeroInformationFrame", "operGlyphId", 605L);
-            Set("HeroInformationFrame", "operUpgradeGlyphType", 1);
-            GlyphPolish polish = new GameObject("GlyphPolish").AddComponent<GlyphPolish>();
-            polish.enabled = false;
-            polish.leftLock = Enumerable.Range(0, 3).Select(i => new GameObject("lock" + i).AddComponent<UISprite>()).ToArray();
-            polish.leftLock[1].gameObject.SetActive(false);
-            polish.leftLock[2].gameObject.SetActive(false);
-            polish.rightRoot = new GameObject("right");
-            polish.btnSave = new GameObject("save").AddComponent<UIButton>();
-            typeof(GlyphPolish).GetField("glyphId", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(polish, 605L);
-            Func<bool> needConfirm = () => (bool)typeof(GlyphPolish).GetField("needConfirm", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(polish);
+            Configure(conf =>
+            {
+                foreach (int gid in new[] { 37000001, 37000002 })
+                    if (!conf.glyphAffixConfs.Any(a => a.gid == gid)) conf.glyphAffixConfs.Add(new PBGlyphAffixConf { gid = gid, attrType = PBAbilityType.HP, nameId = "affix_" + gid, attrMax = 50 });
+            });
+            GiveGlyph(605, 37000001, 37000002).heroId = 1;
+            // As a glyph of the hero's (GlyphListItem) opens its information.
+            HeroInformationFrame.HeroID = 1;
+            HeroInformationFrame.operGlyphId = 605;
+            HeroInformationFrame.GlyphDetailType = HeroInformationFrame.GlyphDetailInformationType.ListView;
+            Frames.Active((int)GameFrameID.HeroGlyphInfoFrame);
+            Client.RunFrames(1);
+            Tap("GlyphInformationUI(Clone)/Polish");
+            Client.RunFrames(1);
+            Assert.Equal("affix_37000001", Label("GlyphPolishUI(Clone)/Left/Affix0/Title"));
 
-            PBBaseMessage polished = Run(PBBaseMessage.Action.GlyphOperation, () => polish.OnPolishReCast());
+            Tap("GlyphPolishUI(Clone)/Left/Affix0");
+            PBBaseMessage polished = Run(PBBaseMessage.Action.GlyphOperation, () => Tap("GlyphPolishUI(Clone)/PolishReCast"),
+                (request, reply) =>
+                {
+                    reply.glyphOperation.response.affixGids.AddRange(new[] { 37000001, 37000002 });
+                    reply.glyphOperation.response.affixValues.AddRange(new[] { 5, 40 });
+                });
             Assert.Equal(PBGlyphOperationMessage.Operation.PB_POLISH, polished.glyphOperation.request.operation);
             Assert.Equal(605, polished.glyphOperation.request.glyphId);
             Assert.Equal(new[] { 0 }, polished.glyphOperation.request.lockAffixIndexs);
-            Assert.True(needConfirm());
-            Assert.True(polish.btnSave.gameObject.activeSelf);
+            Assert.Equal("+40", Label("GlyphPolishUI(Clone)/Right/Affix1/Val"));
+            Assert.True(Shown("GlyphPolishUI(Clone)/Right/Affix0/Lock"));
 
-            PBBaseMessage saved = Run(PBBaseMessage.Action.GlyphOperation, () => polish.OnSave());
+            PBBaseMessage saved = Run(PBBaseMessage.Action.GlyphOperation, () => Tap("GlyphPolishUI(Clone)/Save"));
             Assert.Equal(PBGlyphOperationMessage.Operation.PB_CONFIRM, saved.glyphOperation.request.operation);
             Assert.Equal(605, saved.glyphOperation.request.glyphId);
-            Assert.False(needConfirm());
-            Assert.False(polish.rightRoot.activeSelf);
-            UnityEngine.Object.DestroyImmediate(polish.gameObject);
+            Assert.False(Shown("GlyphPolishUI(Clone)/Right"));
+            Tap("GlyphPolishUI(Clone)/Close");
+            Assert.False(Frames.IsActive((int)GameFrameID.GlyphUpgradeFrame));
+            Close(GameFrameID.HeroGlyphInfoFrame);
         }
 
         [Fact]
-        public void GlyphSlotOpensForItsGoldAndShowsOpen()
+        public void GlyphOfTheAllViewShowsItsInformation()
         {
-            Configure(conf => conf.glyphOpenConf = new PBGlyphOpenConf { golds = { 100, 200 }, heroLevels = { 0, 0 } });
+            User.ViewUser.glyphs.Clear();
+            GiveGlyph(602);
             PBViewHero hero = User.ViewUser.heroes.First(h => h.id == 1);
-            User.ViewUser.gold = 1000;
-            // The hero's first slot in the hero information's view (HeroInformationFrameWapper).
-            HeroGlyphItem slot = ViewPart<HeroGlyphItem>("GlyphSlot");
-            slot.glyphSlot = 1;
+            // As the hero's glyph button (HeroToBattleFrameWrapper.OnGlyphClick) opens it, from the hero's information.
+            HeroInformationFrame.HeroID = hero.id;
+            Frames.Active((int)GameFrameID.HeroGlyphFrame);
             Client.RunFrames(1);
-            slot.InitHeroGlyphItem(hero.gid);
-            Assert.False(slot.addIcon.gameObject.activeSelf);
+            Tap("GlyphUI(Clone)/Tabs/Tab0");
+            Client.RunUntil(() => Shown("GlyphUI(Clone)/List/Grid/item0/Item0") && Label("GlyphUI(Clone)/List/Grid/item0/Item0/Name") != "");
 
-            slot.SendMessage("OnClick");
-            Assert.True(Frames.IsActive((int)GameFrameID.CommonDialogFrame));
-            PBBaseMessage sent = Run(PBBaseMessage.Action.GlyphOperation, () => Press("CommonDialogSure"),
-                (request, reply) => reply.glyphOperation.commonResponse.update = Update(u => u.heroes.Add(Changed(hero, h => h.glyphCount = 1))));
+            Tap("GlyphUI(Clone)/List/Grid/item0/Item0");
+            Client.RunFrames(1);
 
-            Assert.Equal(PBGlyphOperationMessage.Operation.PB_OPEN_SLOT, sent.glyphOperation.request.operation);
-            Assert.Equal(hero.id, sent.glyphOperation.request.heroId);
-            Assert.Equal(1, sent.glyphOperation.request.slot);
-            Assert.Equal(1, User.GetHeroGlyphCountByGid(hero.gid));
-            Assert.False(slot.lockGo.activeSelf);
-            Assert.True(slot.addIcon.gameObject.activeSelf);
-            PutBack(hero);
-            UnityEngine.Object.DestroyImmediate(slot.gameObject);
-        }
-
-        [Fact]
-        public void GlyphSelectOpensInDecomposeModeAndItsCloseLeavesIt()
-        {
-            GlyphSelectFrame.ShowPanel(ids => { }, new List<long> { 601 });
-            Assert.True(Frames.IsActive((int)GameFrameID.GlyphSelectFrame));
-            Assert.True(GlyphSelectFrame.isDecompose);
-
-            Press("GlyphSelectCloseBtn");
-
-            Assert.False(Frames.IsActive((int)GameFrameID.GlyphSelectFrame));
-            Assert.False(GlyphSelectFrame.isDecompose);
+            Assert.True(Frames.IsActive((int)GameFrameID.HeroGlyphInfoFrame));
+            Assert.Equal(602L, HeroInformationFrame.operGlyphId);
+            Assert.Equal("glyph_35000001", Label("GlyphInformationUI(Clone)/Name"));
+            Assert.Equal("attr_HP+20", Label("GlyphInformationUI(Clone)/Basic/Att0"));
+            Close(GameFrameID.HeroGlyphInfoFrame);
+            Tap("GlyphUI(Clone)/Close");
         }
 
         // Artifacts
 
-        [Fact]
-        public void ArtifactEnhanceOpensWithTheArtifactShown()
-        {
-            PBViewHeroArtifact artifact = new PBViewHeroArtifact { id = 501, gid = 31000001, count = 1 };
-            Frames.Active((int)GameFrameID.ArtifactInfoFrame);
-            ArtifactInfoFrameWrapper info = new GameObject("ArtifactInfo").AddComponent<ArtifactInfoFrameWrapper>();
-            typeof(ArtifactInfoFrameWrapper).GetField("artifact", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(info, artifact);
-            ArtifactEnhanceFrame enhance = (ArtifactEnhanceFrame)Frame(GameFrameID.ArtifactEnhanceFrame);
-            enhance.Artifact = null;
-
-            info.OnEnhanceButton();
-
-            Assert.True(Frames.IsActive((int)GameFrameID.ArtifactEnhanceFrame));
-            Assert.Equal(31000001, enhance.Artifact.gid);
-            Assert.False(Frames.IsActive((int)GameFrameID.ArtifactInfoFrame));
-            Close(GameFrameID.ArtifactEnhanceFrame);
-            UnityEngine.Object.DestroyImmediate(info.gameObject);
-        }
-
-        [Fact]
-        public void ArtifactEnhanceRequestHandsTheReplyToTheEnhanceView()
-        {
-            PBArtifactEnhanceMessage answered = null;
-            // As ArtifactEnhanceFrameWrapper waits for the reply.
-            LittleEmpire2.GameLogic.HttpMsgHandler.HttpArtifactHandler.EnhanceCallback = reply => answered = reply;
-
-            PBBaseMessage sent = Run(PBBaseMessage.Action.ArtifactEnhance, () => LittleEmpire2.GameLogic.HttpMsgSender.HttpArtifactSender.SendEnhanceRequest(31000001));
-            LittleEmpire2.GameLogic.HttpMsgHandler.HttpArtifactHandler.EnhanceCallback = null;
-
-            Assert.Equal(31000001, sent.artifactEnhance.request.artGid);
-            Assert.True(answered.commonResponse.success);
-        }
-
-        [Fact]
-        public void ArtifactSynthesisSendsTheArtifactAndHandsTheReplyOn()
-        {
-            PBSynthesisArtifactMessage answered = null;
-
-            // As ArtifactSynthesisFrameWrapper combines an artifact.
-            PBBaseMessage sent = Run(PBBaseMessage.Action.SynthesisArtifact,
-                () => LittleEmpire2.GameLogic.HttpMsgSender.HttpLootListSender.SendPBSynthesisArtifactRequest(31000001, reply => answered = reply));
-
-            Assert.Equal(31000001, sent.synthesisArtifact.request.gid);
-            Assert.True(answered.commonResponse.success);
-        }
+        const int ArtifactGid = 31000001;
+        const int ScrollGid = 34000001;
+        const int FragmentGid = 32000001;
 
         static void ArtifactConfs()
         {
             Configure(conf =>
             {
-                if (!conf.artifacts.Any(a => a.gid == 31000002)) conf.artifacts.Add(new PBArtifactConf { gid = 31000002, nameId = "artifact_31000002", icon = "artifact_2", quality = 2, maxLevel = 5, type = PBArtifactConf.ARTIFACT });
-                if (!conf.artifacts.Any(a => a.gid == 31000003)) conf.artifacts.Add(new PBArtifactConf { gid = 31000003, nameId = "artifact_31000003", icon = "material_1", quality = 1, type = PBArtifactConf.SYN_MATERIAL });
+                conf.artExpConf = new PBArtifactExpConf { needUserLevel = { 0, 0, 0, 0, 0, 0 }, quality1Count = { 1, 1, 1, 1, 1, 1 }, quality2Count = { 1, 1, 1, 1, 1, 1 }, qualityGold1 = { 10, 10, 10, 10, 10, 10 }, qualityGold2 = { 10, 10, 10, 10, 10, 10 } };
+                PBArtifactConf artifact = conf.artifacts.First(a => a.gid == ArtifactGid);
+                artifact.synConf.Clear();
+                artifact.synConf.Add(new PBArtifactSynthesisConf { gid = ScrollGid, count = 1 });
+                if (!conf.scrolls.Any(s => s.gid == ScrollGid))
+                    conf.scrolls.Add(new PBScrollConf { gid = ScrollGid, nameId = "scroll_34000001", info = "scroll_info_34000001", icon = "scroll_1", quality = 1, synthesisArt = ArtifactGid, synthesisMaterialMap = { new PBScrollConf.PBScrollConfSynthesisConf { gid = FragmentGid, count = 2 } } });
+                if (!conf.artiFragments.Any(f => f.gid == FragmentGid))
+                    conf.artiFragments.Add(new PBArtifactFragmentConf { gid = FragmentGid, nameId = "fragment_32000001", desc = "fragment_desc_32000001", icon = "fragment_1", synthesisArtifactGid = ScrollGid, getType = 1 });
+                if (!conf.artifacts.Any(a => a.gid == ArtifactGid + 1)) conf.artifacts.Add(new PBArtifactConf { gid = ArtifactGid + 1, nameId = "artifact_31000002", icon = "artifact_2", quality = 2, maxLevel = 5, type = PBArtifactConf.ARTIFACT });
             });
+        }
+
+        [Fact]
+        public void ArtifactEnhanceFromItsInformationSendsTheArtifact()
+        {
+            ArtifactConfs();
+            PBViewHeroArtifact artifact = User.ViewUser.artifacts.First(a => a.gid == ArtifactGid);
+            artifact.count = 3;
+            User.ViewUser.gold = 1000;
+            // As an artifact's icon (UIUtils.OnIconClickShowTips) opens its information.
+            ArtifactInfoFrame info = (ArtifactInfoFrame)Frames.GetFrame((int)GameFrameID.ArtifactInfoFrame);
+            info.Artifact = artifact;
+            info.IsPreview = false;
+            info.IsRichMode = false;
+            Frames.Active((int)GameFrameID.ArtifactInfoFrame);
+            Client.RunFrames(1);
+            Assert.Equal("artifact_31000001", Label("ArtifactInfoUI(Clone)/Title"));
+
+            Tap("ArtifactInfoUI(Clone)/Middle");
+            Assert.False(Frames.IsActive((int)GameFrameID.ArtifactInfoFrame));
+            Assert.Equal("artifact_31000001", Label("ArtifactEnhanceNewUI(Clone)/Title"));
+            Assert.Equal("3/1", Label("ArtifactEnhanceNewUI(Clone)/Cost/Material"));
+            Assert.Equal("10", Label("ArtifactEnhanceNewUI(Clone)/CostGold"));
+            PBBaseMessage sent = Run(PBBaseMessage.Action.ArtifactEnhance, () => Tap("ArtifactEnhanceNewUI(Clone)/Enhance"));
+
+            Assert.Equal(ArtifactGid, sent.artifactEnhance.request.artGid);
+            Assert.True(GameObject.Find("/ArtifactEnhanceNewUI(Clone)/Enhance").GetComponent<UIButton>().enabled);
+            Tap("ArtifactEnhanceNewUI(Clone)/Close");
+            Assert.False(Frames.IsActive((int)GameFrameID.ArtifactEnhanceFrame));
+        }
+
+        const string Combiner = "ArtifactSynthesisUI(Clone)/middle/PanelCombine/ArtifactCombineItem";
+
+        static void OpenSynthesis()
+        {
+            // As the artifact information's compose button (ArtifactInfoFrameWrapper.OnGoToCompose) opens it.
+            ArtifactSynthesisFrameWrapper.currentCombineGid = ArtifactGid;
+            Frames.Active((int)GameFrameID.ArtifactSynthesisFrame);
+            Client.RunUntil(() => Shown("ArtifactSynthesisUI(Clone)/List/Grid/item0") && Label(Combiner + "/Name") != "");
+        }
+
+        [Fact]
+        public void ArtifactSynthesisSendsTheArtifactAndShowsItsScroll()
+        {
+            ArtifactConfs();
+            OpenSynthesis();
+            Assert.Equal("artifact_31000001", Label(Combiner + "/Name"));
+            Assert.True(Shown(Combiner + "/NewguideFragmentPiece0"));
+
+            PBBaseMessage sent = Run(PBBaseMessage.Action.SynthesisArtifact, () => Tap("ArtifactSynthesisUI(Clone)/Combine"));
+
+            Assert.Equal(ArtifactGid, sent.synthesisArtifact.request.gid);
+            // The pieces move to the centre, then the new artifact's scroll shows.
+            Client.RunUntil(() => Frames.IsActive((int)GameFrameID.ScrollShowInfoFrame));
+            Assert.Equal("artifact_31000001", Label("ScrollShowInfoUI(Clone)/Name"));
+            Close(GameFrameID.ScrollShowInfoFrame);
+            Tap("ArtifactSynthesisUI(Clone)/Close");
+            Assert.False(Frames.IsActive((int)GameFrameID.ArtifactSynthesisFrame));
+        }
+
+        [Fact]
+        public void ACombinersFragmentShowsItsInformation()
+        {
+            ArtifactConfs();
+            User.ViewUser.heroArtFragments.RemoveAll(f => f.gid == FragmentGid);
+            User.ViewUser.heroArtFragments.Add(new PBViewArtifactFragment { gid = FragmentGid, count = 1 });
+            OpenSynthesis();
+
+            // The artifact's scroll, then the scroll's fragment.
+            Tap(Combiner + "/NewguideFragmentPiece0");
+            Client.RunUntil(() => Label(Combiner + "/Name") == "scroll_34000001");
+            Tap(Combiner + "/NewguideFragmentPiece0");
+
+            Assert.True(Frames.IsActive((int)GameFrameID.ArtifactFragmentInfoFrame));
+            Assert.Equal("fragment_32000001", Label("ArtifactFragmentInfoUI(Clone)/Name"));
+            Assert.Equal("1", Label("ArtifactFragmentInfoUI(Clone)/NumDesc/Num"));
+            Assert.False(Shown("ArtifactFragmentInfoUI(Clone)/Confirm"));
+            Tap("ArtifactFragmentInfoUI(Clone)/Close");
+            Assert.False(Frames.IsActive((int)GameFrameID.ArtifactFragmentInfoFrame));
+            Tap("ArtifactSynthesisUI(Clone)/Close");
+        }
+
+        [Fact]
+        public void EquipListShowsTheWeaponsAndOneOpensItsInformation()
+        {
+            User.ViewUser.equips.Clear();
+            GiveEquip(311, 3);
+            // As the smithy's menu (BuildingMenuSelectFrame) opens it.
+            Frames.Active((int)GameFrameID.EquipFrame);
+            Tap("EquipUI(Clone)/Tabs/Weapon");
+            Client.RunUntil(() => Shown("EquipUI(Clone)/Contents/All/Grid/item0/Cell0") && Label("EquipUI(Clone)/Contents/All/Grid/item0/Cell0/Level") != "");
+            Assert.Equal("Lv.4", Label("EquipUI(Clone)/Contents/All/Grid/item0/Cell0/Level"));
+            Assert.False(Shown("EquipUI(Clone)/Contents/All/Grid/item0/Cell1"));
+
+            Tap("EquipUI(Clone)/Contents/All/Grid/item0/Cell0");
+
+            Assert.Equal(311, EquipInformationFrame.viewEquip.id);
+            Assert.Equal("Lv.4", Label(Info + "/Level"));
+            Assert.False(Shown(Info + "/Change"));
+            Tap(Info + "/Close");
+            Tap("EquipUI(Clone)/Close");
+            Assert.False(Frames.IsActive((int)GameFrameID.EquipFrame));
+        }
+
+        [Fact]
+        public void GemFragmentsEnoughSynthesizeTheirGem()
+        {
+            Configure(conf =>
+            {
+                if (!conf.gemFragmentConf.Any(f => f.gid == 56000001)) conf.gemFragmentConf.Add(new PBGemFragmentConf { gid = 56000001, gemGid = GemGid, nameId = "gem_fragment_56000001", needCount = 5, costGold = 10 });
+            });
+            User.ViewUser.gemFragment.Clear();
+            User.ViewUser.gemFragment.Add(new PBViewGemFragment { gid = 56000001, count = 6 });
+            // As the task list's link (TaskListFrame) opens it.
+            Frames.Active((int)GameFrameID.EquipFragmentFrame);
+            Client.RunFrames(1);
+            const string row = "EquipFragmentUI(Clone)/Scroll/Grid/Item(Clone)";
+            Assert.Equal("text_76", Label(row + "/Number"));
+
+            PBBaseMessage sent = Run(PBBaseMessage.Action.gemFragmentSynthesis, () => Tap(row + "/Bar"),
+                (request, reply) => reply.gemFragmentSynthesis.commonResponse.update = Update(u => u.gemFragment.Add(new PBViewGemFragment { gid = 56000001, count = 1 })));
+
+            Assert.Equal(GemGid, sent.gemFragmentSynthesis.request.gid);
+            Assert.Equal("1/5", Label(row + "/Number"));
+            Tap("EquipFragmentUI(Clone)/Close");
+            Assert.False(Frames.IsActive((int)GameFrameID.EquipFragmentFrame));
+        }
+
+        static PBViewHero Changed(PBViewHero hero, Action<PBViewHero> change)
+        {
+            PBViewHero copy = ProtoBuf.Serializer.DeepClone(hero);
+            change(copy);
+            return copy;
         }
 
         [Fact]
@@ -802,118 +945,33 @@ namespace AssemblyCSharp.Tests
             Configure(conf =>
             {
                 List<int> recommended = conf.newWarriorConf.warriors.First(w => w.gid == 20000001).recommendArt;
-                if (!recommended.Contains(31000002)) recommended.Add(31000002);
+                if (!recommended.Contains(ArtifactGid + 1)) recommended.Add(ArtifactGid + 1);
             });
-            User.ViewUser.artSkill.RemoveAll(s => s.gid == 31000002);
-            User.ViewUser.artSkill.Add(new PBViewUserArtifactSkill { gid = 31000002 });
+            User.ViewUser.artSkill.RemoveAll(s => s.gid == ArtifactGid + 1);
+            User.ViewUser.artSkill.Add(new PBViewUserArtifactSkill { gid = ArtifactGid + 1 });
             PBViewHero hero = User.ViewUser.heroes.First(h => h.id == 1);
             // As the artifact information's change button (ArtifactInfoFrameWrapper.OnChangeButton) opens it.
-            ArtifactSingleList list = (ArtifactSingleList)Frame(GameFrameID.ArtifactSingleList);
+            ArtifactSingleList list = (ArtifactSingleList)Frames.GetFrame((int)GameFrameID.ArtifactSingleList);
             list.ShowOneTab = true;
             list.TargetHeroID = hero.id;
             Frames.Active((int)GameFrameID.ArtifactSingleList);
-            Func<ArtifactSingleItem> row = () => list.Root.GetComponentInChildren<ArtifactSingleItem>();
-            Client.RunUntil(() => row() != null && row().NameLabel.text == MultilanguageMgr.GetMutiText("artifact_31000002"));
-            Assert.True(row().EquipButton.activeSelf);
-            Assert.False(row().EquipedObj.activeSelf);
+            const string row = "ArtifactSingleList(Clone)/List/Grid/item0";
+            Client.RunUntil(() => Shows(row + "/Name") == "artifact_31000002");
+            Assert.True(Shown(row + "/Buttons/Equip"));
+            Assert.False(Shown(row + "/Equiped"));
 
-            // As the row's wear button does.
-            PBBaseMessage sent = Run(PBBaseMessage.Action.EquipHero, () => row().OnWearBtn(),
-                (request, reply) => reply.equipHero.commonResponse.update = Update(u => u.heroes.Add(Changed(hero, h => h.artifactGid = 31000002))));
+            PBBaseMessage sent = Run(PBBaseMessage.Action.EquipHero, () => Tap(row + "/Buttons/Equip"),
+                (request, reply) => reply.equipHero.commonResponse.update = Update(u => u.heroes.Add(Changed(hero, h => h.artifactGid = ArtifactGid + 1))));
 
-            Assert.Equal(31000002, sent.equipHero.request.artGid);
+            Assert.Equal(ArtifactGid + 1, sent.equipHero.request.artGid);
             Assert.Equal(hero.id, sent.equipHero.request.heroId);
-            Assert.Equal(31000002, User.ViewUser.heroes.First(h => h.id == 1).artifactGid);
-            Client.RunUntil(() => row().EquipedObj.activeSelf);
-            Assert.False(row().EquipButton.activeSelf);
-            PutBack(hero);
-            Close(GameFrameID.ArtifactSingleList);
-        }
-
-        [Fact]
-        public void ACombinedScrollShowsItsInformationThatLeadsToItsArtifact()
-        {
-            const int ScrollGid = 34000001;
-            Configure(conf =>
-            {
-                if (!conf.scrolls.Any(s => s.gid == ScrollGid)) conf.scrolls.Add(new PBScrollConf { gid = ScrollGid, nameId = "scroll_34000001", info = "scroll_info_34000001", icon = "scroll_1", quality = 1, synthesisArt = 31000001 });
-            });
-            // The combiner of the synthesis view, showing the scroll as the view's list sets it.
-            ArtifactCombiner combiner = ViewPart<ArtifactCombiner>("Combiner");
-            combiner.InitiateByData(new ArtifactCombiner.CombinerInfinitInitItem { model = 0, artifactGid = ScrollGid, fragmentList = new List<PBViewArtifactFragment>() });
-
-            // As the synthesis reply does (ArtifactSynthesisFrameWrapper.SynthesisArtifactOver).
-            combiner.SynthesisArtifact(ScrollGid);
-            Client.RunUntil(() => Frames.IsActive((int)GameFrameID.ScrollShowInfoFrame));
-            ScrollShowInfoFrameWapper info = Frame(GameFrameID.ScrollShowInfoFrame).Root.GetComponent<ScrollShowInfoFrameWapper>();
-            Assert.Equal(MultilanguageMgr.GetMutiText("scroll_34000001"), info.name.text);
-            Assert.Equal(MultilanguageMgr.GetMutiText("scroll_info_34000001"), info.desc.text);
-            Assert.Equal("scroll_1", info.script.Icon.spriteName);
-            Assert.True(info.GoToSynButton.activeSelf);
-
-            // As its synthesis button does.
-            info.SendMessage("GoToArtifactSynFrame");
-            Assert.False(Frames.IsActive((int)GameFrameID.ScrollShowInfoFrame));
-            Assert.True(Frames.IsActive((int)GameFrameID.ArtifactSynthesisFrame));
-            Assert.Equal(31000001, ArtifactSynthesisFrameWrapper.currentCombineGid);
-            Close(GameFrameID.ArtifactSynthesisFrame);
-            UnityEngine.Object.DestroyImmediate(combiner.gameObject);
-        }
-
-        [Fact]
-        public void ArtifactIconShowsTheArtifactsInformation()
-        {
-            ArtifactConfs();
-
-            LittleEmpire2.GameLogic.UI.Utils.UIUtils.OnIconClickShowTips(31000002);
-
-            Assert.True(Frames.IsActive((int)GameFrameID.ArtifactInfoFrame));
-            ArtifactInfoFrame info = (ArtifactInfoFrame)Frame(GameFrameID.ArtifactInfoFrame);
-            Assert.Equal(31000002, info.Artifact.gid);
-            Assert.True(info.IsPreview);
-            Close(GameFrameID.ArtifactInfoFrame);
-        }
-
-        [Fact]
-        public void MaterialIconShowsTheMaterialsInformation()
-        {
-            ArtifactConfs();
-
-            LittleEmpire2.GameLogic.UI.Utils.UIUtils.OnIconClickShowTips(31000003, 0, true);
-
-            Assert.True(Frames.IsActive((int)GameFrameID.ArtifactMaterialInfoFrame));
-            Press("ArtifactMaterialInfoCloseBtn");
-            Assert.False(Frames.IsActive((int)GameFrameID.ArtifactMaterialInfoFrame));
-        }
-
-        [Fact]
-        public void AdventureListOpensForTheFragmentsWhereItDrops()
-        {
-            PBArtifactFragmentConf fragment = new PBArtifactFragmentConf { gid = 32000001, synthesisArtifactGid = 31000001 };
-            ArtifactAdventureListFrame list = (ArtifactAdventureListFrame)Frame(GameFrameID.ArtifactAdventureListFrame);
-
-            // As a bag item's description (BagItem.ShowDesc) opens it for an artifact fragment.
-            list.SetArtifactFragmentConfig(fragment);
-            Frames.Active((int)GameFrameID.ArtifactAdventureListFrame);
-
-            Assert.True(Frames.IsActive((int)GameFrameID.ArtifactAdventureListFrame));
-            Assert.Same(fragment, typeof(ArtifactAdventureListFrame).GetField("fragConfig", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(list));
-            Close(GameFrameID.ArtifactAdventureListFrame);
-        }
-
-        [Fact]
-        public void ArtifactFragmentInformationOpensWithTheFragment()
-        {
-            PBViewArtifactFragment fragment = new PBViewArtifactFragment { gid = 32000001, count = 3 };
-
-            // As a loot fragment (LootFragmentItem) shows a fragment the player holds.
-            object info = Get("ArtifactFragmentInfoFrame", "Instance");
-            Set("ArtifactFragmentInfoFrame", "ViewFragment", fragment, info);
-            Set("ArtifactFragmentInfoFrame", "Gid", 0, info);
-            Frames.Active((int)GameFrameID.ArtifactFragmentInfoFrame);
-
-            Assert.True(Frames.IsActive((int)GameFrameID.ArtifactFragmentInfoFrame));
-            Close(GameFrameID.ArtifactFragmentInfoFrame);
+            Assert.Equal(ArtifactGid + 1, User.ViewUser.heroes.First(h => h.id == 1).artifactGid);
+            Client.RunUntil(() => Shown(row + "/Equiped"));
+            Assert.False(Shown(row + "/Buttons/Equip"));
+            // The player's hero as it was.
+            User.ViewUser.heroes[User.ViewUser.heroes.FindIndex(h => h.id == hero.id)] = hero;
+            ((DataSysWarrior)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_WARRIOR)).UpdateHero(hero);
+            Frames.DeActive((int)GameFrameID.ArtifactSingleList, false);
         }
     }
 }
