@@ -46,6 +46,12 @@ namespace AssemblyCSharp.Tests
             });
         }
 
+        /// <summary>The attribute's name as the views show it.</summary>
+        static string Attr(string attr)
+        {
+            return MultilanguageMgr.GetMutiText(App.Game.ConfigureMgr.GetAttributeConf(attr).nameId);
+        }
+
         static void Configure(Action<PBConf> edit)
         {
             edit(App.Game.ConfigureMgr.Cfg);
@@ -472,7 +478,7 @@ namespace AssemblyCSharp.Tests
             Assert.False(Frames.IsActive((int)GameFrameID.GemInlayConfirmFrame));
             Assert.Equal(GemGid, EquipInformationFrame.viewEquip.slot0Gid);
             Assert.Equal("", Label(Info + "/GemParent/Gem0/MainText"));
-            Assert.Equal("attr_HP +50", Label(Info + "/AttTween"));
+            Assert.Equal(Attr("HP") + " +50", Label(Info + "/AttTween"));
             Close(GameFrameID.EquipInformationFrame);
         }
 
@@ -614,7 +620,7 @@ namespace AssemblyCSharp.Tests
             Frames.Active((int)GameFrameID.RuneFrame);
             Client.RunUntil(() => Shown("RuneUI(Clone)/List/Grid/item0/Att0") && Label("RuneUI(Clone)/List/Grid/item0/Name") != "");
             Assert.Equal("rune_27000001", Label("RuneUI(Clone)/List/Grid/item0/Name"));
-            Assert.Equal("attr_ABILITY_ATT_PHY+30", Label("RuneUI(Clone)/List/Grid/item0/Att0"));
+            Assert.Equal(Attr("ABILITY_ATT_PHY") + "+30", Label("RuneUI(Clone)/List/Grid/item0/Att0"));
 
             Tap("RuneUI(Clone)/List/Grid/item0");
             Assert.Equal("rune_27000001", Label("RuneInformationUI(Clone)/Name"));
@@ -662,29 +668,75 @@ namespace AssemblyCSharp.Tests
             return glyph;
         }
 
+        const string HeroGlyphs = "HeroInformationUI(Clone)/Glyph/";
+
+        /// <summary>The player's hero with that many glyph slots open, in its information's glyph panel (the hero list's hero, then the glyph button).</summary>
+        static PBViewHero ShowHeroGlyphs(int slotsOpen)
+        {
+            Configure(conf => conf.glyphOpenConf = new PBGlyphOpenConf { golds = { 100, 200, 300, 400 }, heroLevels = { 0, 0, 0, 0 } });
+            PBViewHero hero = User.ViewUser.heroes.First(h => h.id == 1);
+            hero.glyphCount = slotsOpen;
+            Client.Send(new GUIMsg("ButtonHeroMsg"));
+            Client.RunFrames(1);
+            Tap("HeroListUI(Clone)/Panel/GridHero/item0/HeroItem(Clone)");
+            Tap("HeroInformationUI(Clone)/InfoPanel/bg/shuxing/Btn/BtnGlyph");
+            return hero;
+        }
+
+        static void CloseHero(PBViewHero hero)
+        {
+            hero.glyphCount = 0;
+            Tap("HeroInformationUI(Clone)/Panel/Close");
+            Tap("HeroListUI(Clone)/Close");
+        }
+
+        [Fact]
+        public void GlyphSlotOpensForItsGoldAndShowsOpen()
+        {
+            User.ViewUser.gold = 1000;
+            PBViewHero hero = ShowHeroGlyphs(0);
+            Assert.True(Shown(HeroGlyphs + "Slot1/Lock"));
+            Assert.False(Shown(HeroGlyphs + "Slot1/Add"));
+
+            Tap(HeroGlyphs + "Slot1");
+            Assert.Equal("text_1873", Label("CommonDialogUI(Clone)/Desc"));
+            PBBaseMessage sent = Run(PBBaseMessage.Action.GlyphOperation, () => Tap("CommonDialogUI(Clone)/Btn1/Sure"),
+                (request, reply) => reply.glyphOperation.commonResponse.update = Update(u => u.heroes.Add(Changed(hero, h => h.glyphCount = 1))));
+
+            Assert.Equal(PBGlyphOperationMessage.Operation.PB_OPEN_SLOT, sent.glyphOperation.request.operation);
+            Assert.Equal(hero.id, sent.glyphOperation.request.heroId);
+            Assert.Equal(1, sent.glyphOperation.request.slot);
+            Assert.Equal(1, User.GetHeroGlyphCountByGid(hero.gid));
+            Assert.False(Shown(HeroGlyphs + "Slot1/Lock"));
+            Assert.True(Shown(HeroGlyphs + "Slot1/Add"));
+            CloseHero(User.ViewUser.heroes.First(h => h.id == 1));
+        }
+
         [Fact]
         public void GlyphOfTheListIsEquippedOnTheHerosSlot()
         {
             User.ViewUser.glyphs.Clear();
             GiveGlyph(601);
-            PBViewHero hero = User.ViewUser.heroes.First(h => h.id == 1);
-            // As the hero information's empty glyph slot (HeroGlyphItem) opens the glyphs that fit it.
-            HeroInformationFrame.operGlyphHeroId = hero.id;
-            HeroInformationFrame.operGlyphSlot = 2;
-            Frames.Active((int)GameFrameID.GlyphSelectFrame);
-            Client.RunUntil(() => Shown("GlyphSelectUI(Clone)/Glyphs/List/Grid/item0/Item0") && Label("GlyphSelectUI(Clone)/Glyphs/List/Grid/item0/Item0/Name") != "");
-            Assert.Equal("glyph_35000001", Label("GlyphSelectUI(Clone)/Glyphs/List/Grid/item0/Item0/Name"));
-            Assert.False(Shown("GlyphSelectUI(Clone)/Glyphs/List/Grid/item0/Item1"));
+            PBViewHero hero = ShowHeroGlyphs(1);
+            Assert.True(Shown(HeroGlyphs + "Slot1/Add"));
 
-            PBBaseMessage sent = Run(PBBaseMessage.Action.GlyphOperation, () => Tap("GlyphSelectUI(Clone)/Glyphs/List/Grid/item0/Item0"));
+            // The open slot's glyphs that fit it.
+            Tap(HeroGlyphs + "Slot1");
+            Client.RunUntil(() => Shows("GlyphSelectUI(Clone)/Glyphs/List/Grid/item0/Item0/Name") == "glyph_35000001");
+            Assert.False(Shown("GlyphSelectUI(Clone)/Glyphs/List/Grid/item0/Item1"));
+            PBBaseMessage sent = Run(PBBaseMessage.Action.GlyphOperation, () => Tap("GlyphSelectUI(Clone)/Glyphs/List/Grid/item0/Item0"),
+                (request, reply) => reply.glyphOperation.commonResponse.update = Update(u => u.glyphs.Add(new PBViewGlyph { id = 601, gid = GlyphGid, heroId = hero.id, slot = 1 })));
 
             Assert.Equal(PBGlyphOperationMessage.Operation.PB_EQUIP, sent.glyphOperation.request.operation);
             Assert.Equal(hero.id, sent.glyphOperation.request.heroId);
-            Assert.Equal(2, sent.glyphOperation.request.slot);
+            Assert.Equal(1, sent.glyphOperation.request.slot);
             Assert.Equal(601, sent.glyphOperation.request.glyphId);
-            Assert.Equal(601L, HeroInformationFrame.operGlyphId);
+            Assert.True(Shown(HeroGlyphs + "Slot1/Glyph"));
+            Assert.False(Shown(HeroGlyphs + "Slot1/Add"));
             Tap("GlyphSelectUI(Clone)/Close");
             Assert.False(Frames.IsActive((int)GameFrameID.GlyphSelectFrame));
+            User.ViewUser.glyphs.Clear();
+            CloseHero(hero);
         }
 
         [Fact]
@@ -778,7 +830,7 @@ namespace AssemblyCSharp.Tests
             Assert.True(Frames.IsActive((int)GameFrameID.HeroGlyphInfoFrame));
             Assert.Equal(602L, HeroInformationFrame.operGlyphId);
             Assert.Equal("glyph_35000001", Label("GlyphInformationUI(Clone)/Name"));
-            Assert.Equal("attr_HP+20", Label("GlyphInformationUI(Clone)/Basic/Att0"));
+            Assert.Equal(Attr("HP") + "+20", Label("GlyphInformationUI(Clone)/Basic/Att0"));
             Close(GameFrameID.HeroGlyphInfoFrame);
             Tap("GlyphUI(Clone)/Close");
         }
