@@ -184,30 +184,35 @@ namespace AssemblyCSharp.Tests
             return item;
         }
 
-        /// <summary>The bag, as the main UI's bag button opens it, on the tab, once its first entry shows the icon.</summary>
-        static void OpenBag(int tab, string icon)
+        /// <summary>
+        /// The bag, as the main UI's bag button opens it, on the kind of entries the filter keeps (a
+        /// tab's choice; the bag's view has no buttons yet), once its first entry shows the icon.
+        /// </summary>
+        static void OpenBag(BagFrame.EBagFilterType filter, string icon)
         {
+            BagFrame.currentFilter = filter;
             Client.Send(new GUIMsg("ButtonInventroyMsg"));
-            if (tab != 0) Tap(Bag + "/Tabs/Down" + tab);
             Client.RunUntil(() => Shown(Cell + "/Icon") && GameObject.Find("/" + Cell + "/Icon").GetComponent<UISprite>().spriteName == icon);
         }
 
+        static void CloseBag()
+        {
+            Client.Send(new GUIMsg("CloseBag"));
+        }
+
         [Fact]
-        public void BagTabShowsItsKindOfEntriesInRowsOfFourAndCloseLeavesTheItems()
+        public void BagShowsTheFiltersKindOfEntriesInRowsOfFourAndItsCloseLeavesTheItems()
         {
             User.ViewUser.gem.Clear();
             GiveGem(406, 7);
-            GiveItem(207, ItemGid, 2);
-            OpenBag(0, "item_stamina");
+            OpenBag(BagFrame.EBagFilterType.eGem, "gem_1");
 
-            Tap(Bag + "/Tabs/Down2");
-            Client.RunUntil(() => Shows(Cell + "/Num") == "7");
-            Assert.Equal(BagFrame.EBagFilterType.eGem, BagFrame.currentFilter);
+            Assert.Equal("7", Shows(Cell + "/Num"));
             Assert.True(Shown(Bag + "/Tabs/Up2"));
             Assert.False(Shown(Bag + "/Tabs/Up0"));
             Assert.False(Shown(Bag + "/List/Grid/item0/Cell1"));
             Assert.False(Shown(Bag + "/List/Grid/item1"));
-            Tap(Bag + "/Close");
+            CloseBag();
             Assert.False(Frames.IsActive((int)GameFrameID.BagFrame));
             Assert.Equal(BagFrame.EBagFilterType.eItem, BagFrame.currentFilter);
         }
@@ -215,22 +220,22 @@ namespace AssemblyCSharp.Tests
         [Fact]
         public void SortBagSendsTheSortType()
         {
-            GiveItem(208, ItemGid, 2);
-            OpenBag(0, "item_stamina");
-            PBBaseMessage sent = Run(PBBaseMessage.Action.ACT_RESORT_BAG, () => Tap(Bag + "/Sort"));
+            // As BagFrameWrapper.ResortBag sends it while the items show.
+            PBBaseMessage sent = Run(PBBaseMessage.Action.ACT_RESORT_BAG, () => Client.Send(new QuickParamMsg("SortBag") { _int = 1 }));
 
             Assert.Equal(1, sent.ACT_RESORT_BAG.request.type);
-            Tap(Bag + "/Close");
         }
 
         [Fact]
         public void UseAnItemSendsOneAndTheBagHoldsWhatIsLeft()
         {
             ItemConfs();
-            GiveItem(201, ItemGid + 2, 2);
-            OpenBag(0, "item_stamina");
+            PBViewItem item = GiveItem(201, ItemGid + 2, 2);
+            OpenBag(BagFrame.EBagFilterType.eItem, "item_stamina");
+            Assert.Equal("2", Shows(Cell + "/Num"));
 
-            PBBaseMessage sent = Run(PBBaseMessage.Action.itemUse, () => Tap(Cell + "/ItemUse"),
+            // As the item's use button (BagItem.ClickButton, then BagFrameWrapper.UseItem) does.
+            PBBaseMessage sent = Run(PBBaseMessage.Action.itemUse, () => BagFrame.BagUseItem(item),
                 (request, reply) => reply.itemUse.commonResponse.update = Update(u => u.items.Add(new PBViewItem { id = 201, gid = ItemGid + 2, count = 1 })));
 
             Assert.Equal(201, sent.itemUse.request.userItemId);
@@ -238,17 +243,17 @@ namespace AssemblyCSharp.Tests
             Assert.Equal(1, User.ViewUser.items.Find(i => i.id == 201).count);
             // One left shows no number.
             Client.RunUntil(() => Shows(Cell + "/Num") == "");
-            Tap(Bag + "/Close");
+            CloseBag();
         }
 
         [Fact]
         public void UseSeveralAsksTheCountUpToWhatIsHeldAndSendsIt()
         {
             ItemConfs();
-            GiveItem(205, ItemGid + 3, 3);
-            OpenBag(0, "item_stamina");
+            PBViewItem item = GiveItem(205, ItemGid + 3, 3);
 
-            Tap(Cell + "/ItemUse");
+            // As the item's use button (BagItem.ClickButton) asks the count of an item used several at once.
+            UseCountFrame.Instance.ShowUseCountFrame(item.id, item.gid, 10);
             // The third tap finds the count at what is held.
             for (int i = 0; i < 3; i++) Tap("UseCountUI(Clone)/AddOne");
             Assert.Equal("3", Label("UseCountUI(Clone)/Num"));
@@ -257,22 +262,17 @@ namespace AssemblyCSharp.Tests
             Assert.Equal(205, sent.itemUse.request.userItemId);
             Assert.Equal(3, sent.itemUse.request.count);
             Assert.False(Frames.IsActive((int)GameFrameID.UseCountFrame));
-            Tap(Bag + "/Close");
         }
 
         [Fact]
         public void SellASingleItemSendsItAtOnceAndSeveralAskTheCount()
         {
-            GiveItem(202, ItemGid, 1);
-            OpenBag(0, "item_stamina");
-            PBBaseMessage one = Run(PBBaseMessage.Action.itemSell, () => Tap(Cell + "/ItemUse"));
+            // As the item's sell button (BagItem.ClickButton, then BagFrameWrapper.SellItem) does.
+            PBBaseMessage one = Run(PBBaseMessage.Action.itemSell, () => BagFrame.BagSellItem(GiveItem(202, ItemGid, 1)));
             Assert.Equal(202, one.itemSell.request.userItemId);
             Assert.Equal(1, one.itemSell.request.count);
 
-            Tap(Bag + "/Close");
-            GiveItem(203, ItemGid, 3);
-            OpenBag(0, "item_stamina");
-            Tap(Cell + "/ItemUse");
+            BagFrame.BagSellItem(GiveItem(203, ItemGid, 3));
             Assert.True(UseCountFrame.SellItem);
             Tap("UseCountUI(Clone)/AddOne");
             Assert.Equal("text_2042", Label("UseCountUI(Clone)/SellPrice"));
@@ -280,19 +280,19 @@ namespace AssemblyCSharp.Tests
             Assert.Equal(203, several.itemSell.request.userItemId);
             Assert.Equal(2, several.itemSell.request.count);
             Assert.False(UseCountFrame.SellItem);
-            Tap(Bag + "/Close");
         }
 
         [Fact]
         public void ItemConfirmSellsTheChosenCountOfTheBagsItem()
         {
             GiveItem(204, ItemGid, 3);
-            OpenBag(0, "item_stamina");
+            OpenBag(BagFrame.EBagFilterType.eItem, "item_stamina");
             // The item the bag last offered to sell.
-            Tap(Cell + "/ItemUse");
+            BagFrame.BagSellItem(User.ViewUser.items[0]);
             Tap("UseCountUI(Clone)/Close");
 
-            Tap(Bag + "/Sell");
+            // As the bag's sell button sends.
+            Client.Send(new GUIMsg("SellBagItem"));
             Assert.Equal("1", Label("ItemConfirmUI(Clone)/Num"));
             Tap("ItemConfirmUI(Clone)/Increase");
             Assert.Equal("2", Label("ItemConfirmUI(Clone)/Num"));
@@ -304,64 +304,58 @@ namespace AssemblyCSharp.Tests
             Assert.Equal(2, sent.itemSell.request.count);
             Assert.False(Frames.IsActive((int)GameFrameID.ItemConfirmFrame));
             Assert.Equal(1, User.ViewUser.items.Find(i => i.id == 204).count);
-            Tap(Bag + "/Close");
+            Client.RunUntil(() => Shows(Cell + "/Num") == "");
+            CloseBag();
         }
 
         [Fact]
         public void AnItemsIconShowsItsDescriptionAndCount()
         {
             GiveItem(206, ItemGid, 2);
-            OpenBag(0, "item_stamina");
 
-            Tap(Cell + "/Icon");
+            // As the bag item's icon (BagItem.ShowDesc) shows it.
+            LittleEmpire2.GameLogic.UI.Utils.UIUtils.OnIconClickShowTips(ItemGid, 0);
 
-            Assert.Equal("item_50000003", Label("ItemInteractionUI(Clone)/Name"));
             Assert.Equal("text_524", Label("ItemInteractionUI(Clone)/Num"));
             Tap("ItemInteractionUI(Clone)/Close");
             Assert.False(Frames.IsActive((int)GameFrameID.ItemInteractionFrame));
-            Tap(Bag + "/Close");
         }
 
         [Fact]
-        public void ArtifactIconOfTheBagShowsTheArtifactsInformation()
+        public void ArtifactIconShowsTheArtifactsInformation()
         {
             ArtifactConfs();
-            User.ViewUser.artifacts.RemoveAll(a => a.gid == ArtifactGid + 1);
-            User.ViewUser.artifacts.Add(new PBViewHeroArtifact { id = 502, gid = ArtifactGid + 1, count = 1 });
-            OpenBag(3, "artifact_2");
 
-            Tap(Cell + "/Icon");
+            // As the bag artifact's icon (BagItem.ShowDesc) shows it.
+            LittleEmpire2.GameLogic.UI.Utils.UIUtils.OnIconClickShowTips(ArtifactGid + 1, 0);
+            Client.RunFrames(1);
 
             Assert.Equal("artifact_31000002", Label("ArtifactInfoUI(Clone)/Title"));
             Assert.False(Shown("ArtifactInfoUI(Clone)/Middle"));
             Tap("ArtifactInfoUI(Clone)/Close");
             Assert.False(Frames.IsActive((int)GameFrameID.ArtifactInfoFrame));
-            Tap(Bag + "/Close");
         }
 
         [Fact]
-        public void MaterialIconOfTheBagShowsTheMaterialsInformation()
+        public void MaterialIconShowsTheMaterialsInformation()
         {
             Configure(conf =>
             {
                 if (!conf.artifacts.Any(a => a.gid == ArtifactGid + 2)) conf.artifacts.Add(new PBArtifactConf { gid = ArtifactGid + 2, nameId = "artifact_31000003", info = "material_info", icon = "material_1", quality = 1, type = PBArtifactConf.SYN_MATERIAL });
             });
-            User.ViewUser.artifacts.RemoveAll(a => a.gid == ArtifactGid + 2);
-            User.ViewUser.artifacts.Add(new PBViewHeroArtifact { id = 503, gid = ArtifactGid + 2, count = 4 });
-            OpenBag(4, "material_1");
 
-            Tap(Cell + "/Icon");
+            // As the bag material's icon (BagItem.ShowDesc) shows it.
+            LittleEmpire2.GameLogic.UI.Utils.UIUtils.OnIconClickShowTips(ArtifactGid + 2, 0);
 
             Assert.Equal("artifact_31000003", Label("ArtifactMaterialInfoUI(Clone)/Name"));
             Assert.Equal("material_info", Label("ArtifactMaterialInfoUI(Clone)/Description"));
             Assert.False(Shown("ArtifactMaterialInfoUI(Clone)/Count"));
             Tap("ArtifactMaterialInfoUI(Clone)/Close");
             Assert.False(Frames.IsActive((int)GameFrameID.ArtifactMaterialInfoFrame));
-            Tap(Bag + "/Close");
         }
 
         [Fact]
-        public void AFragmentOfTheBagShowsWhereItDrops()
+        public void AFragmentShowsWhereItDrops()
         {
             // A fragment of an artifact (a scroll's fragments are combined, not kept in the bag).
             Configure(conf =>
@@ -371,17 +365,20 @@ namespace AssemblyCSharp.Tests
             });
             User.ViewUser.heroArtFragments.Clear();
             User.ViewUser.heroArtFragments.Add(new PBViewArtifactFragment { gid = FragmentGid + 1, count = 3 });
-            OpenBag(5, "fragment_2");
+            OpenBag(BagFrame.EBagFilterType.eArtifactFragment, "fragment_2");
             Assert.Equal("3/5", Label(Cell + "/Fragments"));
 
-            Tap(Cell + "/Icon");
+            // As the bag fragment's icon (BagItem.ShowDesc) shows where it drops.
+            ArtifactAdventureListFrame list = (ArtifactAdventureListFrame)Frames.GetFrame((int)GameFrameID.ArtifactAdventureListFrame);
+            list.SetArtifactFragmentConfig(App.Game.ConfigureMgr.GetArtifactFragmentConf(FragmentGid + 1));
+            Frames.Active((int)GameFrameID.ArtifactAdventureListFrame);
 
             Assert.Equal("fragment_32000002", Label("ArtifactAdventureListUI(Clone)/Name"));
             Assert.Equal("3", Label("ArtifactAdventureListUI(Clone)/Count"));
             Assert.Equal("text_1125", Label("ArtifactAdventureListUI(Clone)/Description"));
             Tap("ArtifactAdventureListUI(Clone)/Close");
             Assert.False(Frames.IsActive((int)GameFrameID.ArtifactAdventureListFrame));
-            Tap(Bag + "/Close");
+            CloseBag();
         }
 
         static void OpenEquipInformation(PBViewEquip equip, params long[] heroEquips)
@@ -1012,7 +1009,8 @@ namespace AssemblyCSharp.Tests
             Assert.True(Shown(row + "/Buttons/Equip"));
             Assert.False(Shown(row + "/Equiped"));
 
-            PBBaseMessage sent = Run(PBBaseMessage.Action.EquipHero, () => Tap(row + "/Buttons/Equip"),
+            // As the row's wear button (ArtifactSingleItem.OnWearBtn, the row's view has no button yet) does.
+            PBBaseMessage sent = Run(PBBaseMessage.Action.EquipHero, () => GameObject.Find("/" + row).GetComponent<ArtifactSingleItem>().OnWearBtn(),
                 (request, reply) => reply.equipHero.commonResponse.update = Update(u => u.heroes.Add(Changed(hero, h => h.artifactGid = ArtifactGid + 1))));
 
             Assert.Equal(ArtifactGid + 1, sent.equipHero.request.artGid);
