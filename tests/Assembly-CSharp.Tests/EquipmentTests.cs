@@ -19,7 +19,7 @@ namespace AssemblyCSharp.Tests
     /// the view shows and the client holds. A frame that another area's view opens is opened as that
     /// view does, with what it sets.
     /// </summary>
-    public class EquipmentTests
+    public class EquipmentTests : IDisposable
     {
         const int ItemGid = 50000003;
         const int EquipGid = 30000001;
@@ -33,9 +33,16 @@ namespace AssemblyCSharp.Tests
         static DataSysUser User { get { return App.Game.DataSysMgr.DataSysUser; } }
         static DataSysItem Items { get { return (DataSysItem)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ITEM); } }
 
+        readonly PBViewUser player;
+        readonly PBConf configuration;
+        readonly GameFrameID[] open;
+
         public EquipmentTests()
         {
             Assert.NotNull(Client);
+            player = ProtoBuf.Serializer.DeepClone(User.ViewUser);
+            configuration = ProtoBuf.Serializer.DeepClone(App.Game.ConfigureMgr.Cfg);
+            open = OpenFrames();
             Configure(conf =>
             {
                 foreach (string attr in new[] { "HP", "ATTACK" })
@@ -44,6 +51,45 @@ namespace AssemblyCSharp.Tests
                 if (!conf.equipConf.Any(e => e.gid == EquipGid + 1)) conf.equipConf.Add(new PBEquipConf { gid = EquipGid + 1, nameId = "equip_30000002", icon = "equip_2", type = 1, quality = 2, gemSlot = 1, materialList = { GemGid } });
                 conf.equipConf.First(e => e.gid == EquipGid).powerUpEquipGid = EquipGid + 1;
             });
+        }
+
+        static GameFrameID[] OpenFrames()
+        {
+            return Enum.GetValues(typeof(GameFrameID)).Cast<GameFrameID>().Where(id => Frames.IsActive((int)id)).ToArray();
+        }
+
+        /// <summary>
+        /// Closes the frames the test left open, takes back what it gave the drop list to show, and
+        /// puts back the player's goods, hero and gold and the game's configuration as they were,
+        /// for the tests that share the program.
+        /// </summary>
+        public void Dispose()
+        {
+            foreach (GameFrameID id in OpenFrames().Except(open)) Frames.DeActive((int)id, false);
+            ((ArtifactAdventureListFrame)Frames.GetFrame((int)GameFrameID.ArtifactAdventureListFrame)).SetArtifactConfig(null);
+            PBViewUser now = User.ViewUser;
+            foreach (var goods in new Action<PBViewUser, PBViewUser>[]
+            {
+                (to, from) => { to.items.Clear(); to.items.AddRange(from.items); },
+                (to, from) => { to.equips.Clear(); to.equips.AddRange(from.equips); },
+                (to, from) => { to.gem.Clear(); to.gem.AddRange(from.gem); },
+                (to, from) => { to.gemFragment.Clear(); to.gemFragment.AddRange(from.gemFragment); },
+                (to, from) => { to.runes.Clear(); to.runes.AddRange(from.runes); },
+                (to, from) => { to.carryRune.Clear(); to.carryRune.AddRange(from.carryRune); },
+                (to, from) => { to.glyphs.Clear(); to.glyphs.AddRange(from.glyphs); },
+                (to, from) => { to.glyphFragments.Clear(); to.glyphFragments.AddRange(from.glyphFragments); },
+                (to, from) => { to.heroArtFragments.Clear(); to.heroArtFragments.AddRange(from.heroArtFragments); },
+                (to, from) => { to.artifacts.Clear(); to.artifacts.AddRange(from.artifacts); },
+                (to, from) => { to.artSkill.Clear(); to.artSkill.AddRange(from.artSkill); },
+            }) goods(now, player);
+            now.gold = player.gold;
+            PBViewHero hero = player.heroes.First(h => h.id == 1);
+            now.heroes[now.heroes.FindIndex(h => h.id == 1)] = hero;
+            ((DataSysWarrior)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_WARRIOR)).UpdateHero(hero);
+            Items.ReBuildBagList();
+            Runes.ReBuildRuneQualityMap();
+            Runes.RefreshCarruedRuneByViewUser();
+            App.Game.ConfigureMgr.InitGameConfig(configuration);
         }
 
         /// <summary>The attribute's name as the views show it.</summary>
@@ -680,9 +726,8 @@ namespace AssemblyCSharp.Tests
             return hero;
         }
 
-        static void CloseHero(PBViewHero hero)
+        static void CloseHero()
         {
-            hero.glyphCount = 0;
             Tap("HeroInformationUI(Clone)/Panel/Close");
             Tap("HeroListUI(Clone)/Close");
         }
@@ -706,7 +751,7 @@ namespace AssemblyCSharp.Tests
             Assert.Equal(1, User.GetHeroGlyphCountByGid(hero.gid));
             Assert.False(Shown(HeroGlyphs + "Slot1/Lock"));
             Assert.True(Shown(HeroGlyphs + "Slot1/Add"));
-            CloseHero(User.ViewUser.heroes.First(h => h.id == 1));
+            CloseHero();
         }
 
         [Fact]
@@ -732,8 +777,7 @@ namespace AssemblyCSharp.Tests
             Assert.False(Shown(HeroGlyphs + "Slot1/Add"));
             Tap("GlyphSelectUI(Clone)/Close");
             Assert.False(Frames.IsActive((int)GameFrameID.GlyphSelectFrame));
-            User.ViewUser.glyphs.Clear();
-            CloseHero(hero);
+            CloseHero();
         }
 
         [Fact]
@@ -1018,9 +1062,6 @@ namespace AssemblyCSharp.Tests
             Assert.Equal(ArtifactGid + 1, User.ViewUser.heroes.First(h => h.id == 1).artifactGid);
             Client.RunUntil(() => Shown(row + "/Equiped"));
             Assert.False(Shown(row + "/Buttons/Equip"));
-            // The player's hero as it was.
-            User.ViewUser.heroes[User.ViewUser.heroes.FindIndex(h => h.id == hero.id)] = hero;
-            ((DataSysWarrior)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_WARRIOR)).UpdateHero(hero);
             Frames.DeActive((int)GameFrameID.ArtifactSingleList, false);
         }
     }
