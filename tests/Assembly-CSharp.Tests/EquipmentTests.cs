@@ -230,35 +230,30 @@ namespace AssemblyCSharp.Tests
             return item;
         }
 
-        /// <summary>
-        /// The bag, as the main UI's bag button opens it, on the kind of entries the filter keeps (a
-        /// tab's choice; the bag's view has no buttons yet), once its first entry shows the icon.
-        /// </summary>
-        static void OpenBag(BagFrame.EBagFilterType filter, string icon)
+        /// <summary>The bag, as the main UI's bag button opens it, on the tab, once its first entry shows the icon.</summary>
+        static void OpenBag(int tab, string icon)
         {
-            BagFrame.currentFilter = filter;
             Client.Send(new GUIMsg("ButtonInventroyMsg"));
+            if (tab != 0) Tap(Bag + "/Tabs/Down" + tab);
             Client.RunUntil(() => Shown(Cell + "/Icon") && GameObject.Find("/" + Cell + "/Icon").GetComponent<UISprite>().spriteName == icon);
         }
 
-        static void CloseBag()
-        {
-            Client.Send(new GUIMsg("CloseBag"));
-        }
-
         [Fact]
-        public void BagShowsTheFiltersKindOfEntriesInRowsOfFourAndItsCloseLeavesTheItems()
+        public void BagTabShowsItsKindOfEntriesInRowsOfFourAndCloseLeavesTheItems()
         {
             User.ViewUser.gem.Clear();
             GiveGem(406, 7);
-            OpenBag(BagFrame.EBagFilterType.eGem, "gem_1");
+            GiveItem(207, ItemGid, 2);
+            OpenBag(0, "item_stamina");
 
-            Assert.Equal("7", Shows(Cell + "/Num"));
+            Tap(Bag + "/Tabs/Down2");
+            Client.RunUntil(() => Shows(Cell + "/Num") == "7");
+            Assert.Equal(BagFrame.EBagFilterType.eGem, BagFrame.currentFilter);
             Assert.True(Shown(Bag + "/Tabs/Up2"));
             Assert.False(Shown(Bag + "/Tabs/Up0"));
             Assert.False(Shown(Bag + "/List/Grid/item0/Cell1"));
             Assert.False(Shown(Bag + "/List/Grid/item1"));
-            CloseBag();
+            Tap(Bag + "/Close");
             Assert.False(Frames.IsActive((int)GameFrameID.BagFrame));
             Assert.Equal(BagFrame.EBagFilterType.eItem, BagFrame.currentFilter);
         }
@@ -266,22 +261,22 @@ namespace AssemblyCSharp.Tests
         [Fact]
         public void SortBagSendsTheSortType()
         {
-            // As BagFrameWrapper.ResortBag sends it while the items show.
-            PBBaseMessage sent = Run(PBBaseMessage.Action.ACT_RESORT_BAG, () => Client.Send(new QuickParamMsg("SortBag") { _int = 1 }));
+            GiveItem(208, ItemGid, 2);
+            OpenBag(0, "item_stamina");
+            PBBaseMessage sent = Run(PBBaseMessage.Action.ACT_RESORT_BAG, () => Tap(Bag + "/Sort"));
 
             Assert.Equal(1, sent.ACT_RESORT_BAG.request.type);
+            Tap(Bag + "/Close");
         }
 
         [Fact]
         public void UseAnItemSendsOneAndTheBagHoldsWhatIsLeft()
         {
             ItemConfs();
-            PBViewItem item = GiveItem(201, ItemGid + 2, 2);
-            OpenBag(BagFrame.EBagFilterType.eItem, "item_stamina");
-            Assert.Equal("2", Shows(Cell + "/Num"));
+            GiveItem(201, ItemGid + 2, 2);
+            OpenBag(0, "item_stamina");
 
-            // As the item's use button (BagItem.ClickButton, then BagFrameWrapper.UseItem) does.
-            PBBaseMessage sent = Run(PBBaseMessage.Action.itemUse, () => BagFrame.BagUseItem(item),
+            PBBaseMessage sent = Run(PBBaseMessage.Action.itemUse, () => Tap(Cell + "/ItemUse"),
                 (request, reply) => reply.itemUse.commonResponse.update = Update(u => u.items.Add(new PBViewItem { id = 201, gid = ItemGid + 2, count = 1 })));
 
             Assert.Equal(201, sent.itemUse.request.userItemId);
@@ -289,17 +284,17 @@ namespace AssemblyCSharp.Tests
             Assert.Equal(1, User.ViewUser.items.Find(i => i.id == 201).count);
             // One left shows no number.
             Client.RunUntil(() => Shows(Cell + "/Num") == "");
-            CloseBag();
+            Tap(Bag + "/Close");
         }
 
         [Fact]
         public void UseSeveralAsksTheCountUpToWhatIsHeldAndSendsIt()
         {
             ItemConfs();
-            PBViewItem item = GiveItem(205, ItemGid + 3, 3);
+            GiveItem(205, ItemGid + 3, 3);
+            OpenBag(0, "item_stamina");
 
-            // As the item's use button (BagItem.ClickButton) asks the count of an item used several at once.
-            UseCountFrame.Instance.ShowUseCountFrame(item.id, item.gid, 10);
+            Tap(Cell + "/ItemUse");
             // The third tap finds the count at what is held.
             for (int i = 0; i < 3; i++) Tap("UseCountUI(Clone)/AddOne");
             Assert.Equal("3", Label("UseCountUI(Clone)/Num"));
@@ -308,17 +303,22 @@ namespace AssemblyCSharp.Tests
             Assert.Equal(205, sent.itemUse.request.userItemId);
             Assert.Equal(3, sent.itemUse.request.count);
             Assert.False(Frames.IsActive((int)GameFrameID.UseCountFrame));
+            Tap(Bag + "/Close");
         }
 
         [Fact]
         public void SellASingleItemSendsItAtOnceAndSeveralAskTheCount()
         {
-            // As the item's sell button (BagItem.ClickButton, then BagFrameWrapper.SellItem) does.
-            PBBaseMessage one = Run(PBBaseMessage.Action.itemSell, () => BagFrame.BagSellItem(GiveItem(202, ItemGid, 1)));
+            GiveItem(202, ItemGid, 1);
+            OpenBag(0, "item_stamina");
+            PBBaseMessage one = Run(PBBaseMessage.Action.itemSell, () => Tap(Cell + "/ItemUse"));
             Assert.Equal(202, one.itemSell.request.userItemId);
             Assert.Equal(1, one.itemSell.request.count);
 
-            BagFrame.BagSellItem(GiveItem(203, ItemGid, 3));
+            Tap(Bag + "/Close");
+            GiveItem(203, ItemGid, 3);
+            OpenBag(0, "item_stamina");
+            Tap(Cell + "/ItemUse");
             Assert.True(UseCountFrame.SellItem);
             Tap("UseCountUI(Clone)/AddOne");
             Assert.Equal("text_2042", Label("UseCountUI(Clone)/SellPrice"));
@@ -326,19 +326,19 @@ namespace AssemblyCSharp.Tests
             Assert.Equal(203, several.itemSell.request.userItemId);
             Assert.Equal(2, several.itemSell.request.count);
             Assert.False(UseCountFrame.SellItem);
+            Tap(Bag + "/Close");
         }
 
         [Fact]
         public void ItemConfirmSellsTheChosenCountOfTheBagsItem()
         {
             GiveItem(204, ItemGid, 3);
-            OpenBag(BagFrame.EBagFilterType.eItem, "item_stamina");
+            OpenBag(0, "item_stamina");
             // The item the bag last offered to sell.
-            BagFrame.BagSellItem(User.ViewUser.items[0]);
+            Tap(Cell + "/ItemUse");
             Tap("UseCountUI(Clone)/Close");
 
-            // As the bag's sell button sends.
-            Client.Send(new GUIMsg("SellBagItem"));
+            Tap(Bag + "/Sell");
             Assert.Equal("1", Label("ItemConfirmUI(Clone)/Num"));
             Tap("ItemConfirmUI(Clone)/Increase");
             Assert.Equal("2", Label("ItemConfirmUI(Clone)/Num"));
@@ -350,58 +350,64 @@ namespace AssemblyCSharp.Tests
             Assert.Equal(2, sent.itemSell.request.count);
             Assert.False(Frames.IsActive((int)GameFrameID.ItemConfirmFrame));
             Assert.Equal(1, User.ViewUser.items.Find(i => i.id == 204).count);
-            Client.RunUntil(() => Shows(Cell + "/Num") == "");
-            CloseBag();
+            Tap(Bag + "/Close");
         }
 
         [Fact]
         public void AnItemsIconShowsItsDescriptionAndCount()
         {
             GiveItem(206, ItemGid, 2);
+            OpenBag(0, "item_stamina");
 
-            // As the bag item's icon (BagItem.ShowDesc) shows it.
-            LittleEmpire2.GameLogic.UI.Utils.UIUtils.OnIconClickShowTips(ItemGid, 0);
+            Tap(Cell + "/Icon");
 
+            Assert.Equal("item_50000003", Label("ItemInteractionUI(Clone)/Name"));
             Assert.Equal("text_524", Label("ItemInteractionUI(Clone)/Num"));
             Tap("ItemInteractionUI(Clone)/Close");
             Assert.False(Frames.IsActive((int)GameFrameID.ItemInteractionFrame));
+            Tap(Bag + "/Close");
         }
 
         [Fact]
-        public void ArtifactIconShowsTheArtifactsInformation()
+        public void ArtifactIconOfTheBagShowsTheArtifactsInformation()
         {
             ArtifactConfs();
+            User.ViewUser.artifacts.RemoveAll(a => a.gid == ArtifactGid + 1);
+            User.ViewUser.artifacts.Add(new PBViewHeroArtifact { id = 502, gid = ArtifactGid + 1, count = 1 });
+            OpenBag(3, "artifact_2");
 
-            // As the bag artifact's icon (BagItem.ShowDesc) shows it.
-            LittleEmpire2.GameLogic.UI.Utils.UIUtils.OnIconClickShowTips(ArtifactGid + 1, 0);
-            Client.RunFrames(1);
+            Tap(Cell + "/Icon");
 
             Assert.Equal("artifact_31000002", Label("ArtifactInfoUI(Clone)/Title"));
             Assert.False(Shown("ArtifactInfoUI(Clone)/Middle"));
             Tap("ArtifactInfoUI(Clone)/Close");
             Assert.False(Frames.IsActive((int)GameFrameID.ArtifactInfoFrame));
+            Tap(Bag + "/Close");
         }
 
         [Fact]
-        public void MaterialIconShowsTheMaterialsInformation()
+        public void MaterialIconOfTheBagShowsTheMaterialsInformation()
         {
             Configure(conf =>
             {
                 if (!conf.artifacts.Any(a => a.gid == ArtifactGid + 2)) conf.artifacts.Add(new PBArtifactConf { gid = ArtifactGid + 2, nameId = "artifact_31000003", info = "material_info", icon = "material_1", quality = 1, type = PBArtifactConf.SYN_MATERIAL });
             });
+            User.ViewUser.artifacts.RemoveAll(a => a.gid == ArtifactGid + 2);
+            User.ViewUser.artifacts.Add(new PBViewHeroArtifact { id = 503, gid = ArtifactGid + 2, count = 4 });
+            OpenBag(4, "material_1");
 
-            // As the bag material's icon (BagItem.ShowDesc) shows it.
-            LittleEmpire2.GameLogic.UI.Utils.UIUtils.OnIconClickShowTips(ArtifactGid + 2, 0);
+            Tap(Cell + "/Icon");
 
             Assert.Equal("artifact_31000003", Label("ArtifactMaterialInfoUI(Clone)/Name"));
             Assert.Equal("material_info", Label("ArtifactMaterialInfoUI(Clone)/Description"));
             Assert.False(Shown("ArtifactMaterialInfoUI(Clone)/Count"));
             Tap("ArtifactMaterialInfoUI(Clone)/Close");
             Assert.False(Frames.IsActive((int)GameFrameID.ArtifactMaterialInfoFrame));
+            Tap(Bag + "/Close");
         }
 
         [Fact]
-        public void AFragmentShowsWhereItDrops()
+        public void AFragmentOfTheBagShowsWhereItDrops()
         {
             // A fragment of an artifact (a scroll's fragments are combined, not kept in the bag).
             Configure(conf =>
@@ -411,20 +417,17 @@ namespace AssemblyCSharp.Tests
             });
             User.ViewUser.heroArtFragments.Clear();
             User.ViewUser.heroArtFragments.Add(new PBViewArtifactFragment { gid = FragmentGid + 1, count = 3 });
-            OpenBag(BagFrame.EBagFilterType.eArtifactFragment, "fragment_2");
+            OpenBag(5, "fragment_2");
             Assert.Equal("3/5", Label(Cell + "/Fragments"));
 
-            // As the bag fragment's icon (BagItem.ShowDesc) shows where it drops.
-            ArtifactAdventureListFrame list = (ArtifactAdventureListFrame)Frames.GetFrame((int)GameFrameID.ArtifactAdventureListFrame);
-            list.SetArtifactFragmentConfig(App.Game.ConfigureMgr.GetArtifactFragmentConf(FragmentGid + 1));
-            Frames.Active((int)GameFrameID.ArtifactAdventureListFrame);
+            Tap(Cell + "/Icon");
 
             Assert.Equal("fragment_32000002", Label("ArtifactAdventureListUI(Clone)/Name"));
             Assert.Equal("3", Label("ArtifactAdventureListUI(Clone)/Count"));
             Assert.Equal("text_1125", Label("ArtifactAdventureListUI(Clone)/Description"));
             Tap("ArtifactAdventureListUI(Clone)/Close");
             Assert.False(Frames.IsActive((int)GameFrameID.ArtifactAdventureListFrame));
-            CloseBag();
+            Tap(Bag + "/Close");
         }
 
         static void OpenEquipInformation(PBViewEquip equip, params long[] heroEquips)
@@ -1053,8 +1056,7 @@ namespace AssemblyCSharp.Tests
             Assert.True(Shown(row + "/Buttons/Equip"));
             Assert.False(Shown(row + "/Equiped"));
 
-            // As the row's wear button (ArtifactSingleItem.OnWearBtn, the row's view has no button yet) does.
-            PBBaseMessage sent = Run(PBBaseMessage.Action.EquipHero, () => GameObject.Find("/" + row).GetComponent<ArtifactSingleItem>().OnWearBtn(),
+            PBBaseMessage sent = Run(PBBaseMessage.Action.EquipHero, () => Tap(row + "/Buttons/Equip"),
                 (request, reply) => reply.equipHero.commonResponse.update = Update(u => u.heroes.Add(Changed(hero, h => h.artifactGid = ArtifactGid + 1))));
 
             Assert.Equal(ArtifactGid + 1, sent.equipHero.request.artGid);
