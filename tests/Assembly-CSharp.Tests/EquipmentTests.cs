@@ -432,7 +432,7 @@ namespace AssemblyCSharp.Tests
 
         static void OpenEquipInformation(PBViewEquip equip, params long[] heroEquips)
         {
-            // As a hero's equip (HeroEquipItem) opens it: the hero's equips, the one shown.
+            // As the hero-to-battle's equip slot (HeroToBattleFrame.OpenFrame) opens it: the hero's equips, the one shown.
             HeroInformationFrame.Hero = new PBViewHero { id = 1, level = 20 };
             EquipInformationFrame.allHeroViewEquips.Clear();
             EquipInformationFrame.allHeroViewEquips.AddRange(heroEquips);
