@@ -5,10 +5,8 @@ using config;
 using LBE.Data;
 using LittleEmpire2;
 using LittleEmpire2.Base.InputManager;
-using LittleEmpire2.GameLogic.Conf;
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.GameState;
-using LittleEmpire2.GameLogic.HttpMsgSender;
 using LittleEmpire2.GameLogic.LogicObjs;
 using LittleEmpire2.GameLogic.Operation;
 using LittleEmpire2.GameLogic.UI;
@@ -28,8 +26,19 @@ namespace AssemblyCSharp.Tests
     /// </summary>
     public class PvpTests : IDisposable
     {
+        /// <summary>
+        /// Each test starts with the program at rest in the city, on its main view: the replies to
+        /// what an earlier test sent are handled (what they threw is that test's), the frames an
+        /// earlier test left open are closed, and none waits to be opened again by a return from a
+        /// battle that an earlier test did not fight.
+        /// </summary>
         public PvpTests()
         {
+            Client.RunUntil(() => App.HttpManager.State == LittleEmpire2.Base.Network.Http.HttpManagerBase.SendingState.Idle);
+            Frames.CloseAllActiveFrm();
+            Frames.ClearFrameNeedRestoreStack();
+            Frames.Active((int)GameFrameID.MainUIFrame);
+            Client.RunFrames(2);
             Client.Exceptions.Clear();
         }
 
@@ -142,6 +151,35 @@ namespace AssemblyCSharp.Tests
             }
         }
 
+        [Fact]
+        public void ResourceRobFightFliesToTheCageOpponentAndNamesItsDefenders()
+        {
+            Select(22);
+            Request(PBBaseMessage.Action.CageRefreshOpponent, () => Client.Send(new GUIMsg("BuildingFeatureMsg")),
+                reply => reply.cageRefreshOpponent.response.users.Add(new PBViewUserSimple { id = 2004, name = "Keeper" }));
+            BattleScene();
+            int mark = Client.ReceivedCount;
+            // The opponent's attack button, then the hero prepare's fight button.
+            Tap("AttackCityUI(Clone)/List/Grid/RobItem(Clone)/Attack");
+            ChooseHero();
+            PlayerInput.Tap(PrepareView + "FightButton");
+            PBBaseMessage fight = Request(PBBaseMessage.Action.CageAttack, FightOnTheField, reply =>
+            {
+                PBCageAttack.PBResponse response = reply.cageAttack.response;
+                response.win = true;
+                response.defenseName.Add("Keeper");
+                response.icon.Add(3);
+                response.playback.Add(Playback(Client.Requests(PBBaseMessage.Action.CageAttack, mark).Last().cageAttack.request.layout.heroLayoutData));
+            });
+            Assert.Equal(EBattle3DType.eRobSlave, Battle3DState.CurrentBattleType);
+            Assert.Equal(2004, fight.cageAttack.request.enemyId);
+            Client.RunUntil(() => Frames.IsActive((int)GameFrameID.BattleResultFrame), 30);
+            Assert.True(BattleResultFrame.Summary.leftWin);
+            Assert.Equal(new List<string> { "Keeper" }, DataSysWarrior.OppoNames);
+            Assert.Equal(new List<int> { 3 }, DataSysWarrior.OppoIcons);
+            LeaveBattle();
+            Frames.DeActive((int)GameFrameID.ResourceRobFrame, false);
+        }
         // Chicken run
 
         [Fact]
@@ -220,6 +258,18 @@ namespace AssemblyCSharp.Tests
                 Tap(Map + "Map/Event(Clone)");
                 Assert.Equal(new[] { "Raider", "Lv.5" }, new[] { Shown("ChickenLootEventUI(Clone)/PlayerName"), Shown("ChickenLootEventUI(Clone)/PlayerLevel") });
                 Assert.Equal("30", Assert.Single(Rows("ChickenLootEventUI(Clone)/RewardGrid")).GetChild(0).GetComponent<UILabel>().text);
+
+                // The raid's replay: its fight plays as a report, then the map is back.
+                BattleScene();
+                PlaybackData raidFight = Playback();
+                PBBaseMessage replay = Request(PBBaseMessage.Action.ChickenRunLootPlayback, () => Tap("ChickenLootEventUI(Clone)/Replay"),
+                    reply => reply.chickenRunLootPlayback.response.battles.Add(new PBBattleReport { attack = new PBPlayer { nickname = "Raider" }, defence = new PBPlayer { nickname = "Player" }, playback = raidFight }));
+                Assert.Equal(new long[] { 7, 3 }, new[] { replay.chickenRunLootPlayback.request.tripId, replay.chickenRunLootPlayback.request.eventId });
+                Client.RunUntil(() => App.Game.GameStateMgr.ActiveState is Battle3DState && Battle3DState.AllResReady);
+                Assert.Equal(EBattle3DType.eBattleReport, Battle3DState.CurrentBattleType);
+                Assert.Equal(raidFight.randomSeed, Assert.Single(((Battle3DState)App.Game.GameStateMgr.ActiveState).GetPlayback()).randomSeed);
+                LeaveBattle();
+                Assert.True(Frames.IsActive((int)GameFrameID.ChickenRunMapFrame));
             }
             finally
             {
@@ -227,6 +277,39 @@ namespace AssemblyCSharp.Tests
                 Frames.DeActive((int)GameFrameID.ChickenRunMapFrame, false);
                 Frames.DeActive((int)GameFrameID.ChickenRunStartFrame, false);
                 Data<DataSysChickenRun>(DataSysID.DS_CHICKEN_RUN).RunningView = null;
+            }
+        }
+
+        [Fact]
+        public void ChickenRunDefenceFormationIsTheHeroesPlacedOnTheField()
+        {
+            Select(32);
+            Request(PBBaseMessage.Action.ChickenRunEscort, () => Client.Send(new GUIMsg("BuildingFeatureMsg")), reply =>
+            {
+                reply.chickenRunEscort.response.openTime = true;
+                reply.chickenRunEscort.response.prepare = new PBChickenPrepareView { quality = 1, remainCount = 2 };
+            });
+            try
+            {
+                // The formation button: the hero prepare, then the field, where the heroes placed
+                // are kept as the escort's defence.
+                BattleScene();
+                Tap("ChickenRunStartUI(Clone)/Formation");
+                ChooseHero();
+                PlayerInput.Tap(PrepareView + "FightButton");
+                Client.RunUntil(() => App.Game.GameStateMgr.ActiveState is Battle3DState && Battle3DState.AllResReady);
+                Client.RunUntil(() => GameObject.Find("/BattleMainUI(Clone)/ConfirmLayOutButton") != null);
+                PlayerInput.Tap("BattleMainUI(Clone)/FormationBoard/Auto");
+                PlayerInput.Tap("BattleMainUI(Clone)/ConfirmLayOutButton");
+                Client.RunUntil(() => App.Game.GameStateMgr.ActiveState is BuildingState);
+                Client.RunFrames(2);
+                Assert.Equal(EBattle3DType.eChickRunEmbattle, Battle3DState.CurrentBattleType);
+                Placed(Data<DataSysFormantion>(DataSysID.DS_FORMATION).GetChickenProtectFormation().heroLayoutData);
+                Assert.True(Frames.IsActive((int)GameFrameID.ChickenRunStartFrame));
+            }
+            finally
+            {
+                Frames.DeActive((int)GameFrameID.ChickenRunStartFrame, false);
             }
         }
 
@@ -260,6 +343,76 @@ namespace AssemblyCSharp.Tests
             {
                 Frames.DeActive((int)GameFrameID.ChickenRunStartFrame, false);
             }
+        }
+
+        [Fact]
+        public void ChickenLootSearchesAPathForTargetsOnTheBridgeAndAttacksOne()
+        {
+            const string Map = "ChickenRunMapUI(Clone)/", Info = "ChickenInfoUI(Clone)/";
+            var chicken = Data<DataSysChickenRun>(DataSysID.DS_CHICKEN_RUN);
+            // The farm's loot button: the map of the roads, to loot on.
+            Select(32);
+            Request(PBBaseMessage.Action.ChickenRunLootPrepare, () => Client.Send(new GUIMsg("BuildingFeature2Msg")), reply =>
+            {
+                reply.chickenRunLootPrepare.response.openTime = true;
+                reply.chickenRunLootPrepare.response.remainAttackCount = 4;
+            });
+            Assert.True(GameObject.Find("/" + Map + "AttackHint") != null);
+            Assert.Null(GameObject.Find("/" + Map + "PowerArrow"));
+
+            // The lower road: its runners, on the bridge's scene (the battle's after it).
+            BattleScene();
+            PBBaseMessage search = Request(PBBaseMessage.Action.ChickenRunLootSearch, () => Tap(Map + "Paths/Down"), reply =>
+            {
+                PBChickenRunLootSearchMessage.PBResponse response = reply.chickenRunLootSearch.response;
+                var target = new PBChickenRunLootSearchMessage.PBTarget { ownerId = 2002, quality = 1, remainTime = 60, totalTime = 120, owner = new PBPlayer { nickname = "Owner" } };
+                target.rewards.AddRange(new[] { (int)GlobalType.Stamina, 5, (int)GlobalType.Gold, 100 });
+                response.targets.Add(target);
+                // The road's buff: a skill at its level.
+                response.pathBuffInfo.AddRange(new[] { 40000002, 1 });
+                // The heroes escorting the player's own run (not his one hero) cannot loot.
+                response.escortHeros.Add(20000002);
+                response.remainAttackCount = 4;
+            });
+            Assert.Equal(2, search.chickenRunLootSearch.request.path);
+            Assert.Equal(new[] { 2, 40000002, 1, 4 }, new[] { chicken.CurrentTargetsPathIndex, chicken.CurrentTargetsPathBuffId, chicken.CurrentTargetsPathBuffLevel, chicken.RemainAttackCount });
+            Client.RunUntil(() => App.Game.GameStateMgr.ActiveState is BridgeState);
+            Assert.Contains("Switching: load scene zc01", Client.Log);
+            Assert.True(Frames.IsActive((int)GameFrameID.ChickenLootChooseFrame));
+            GameObject runner = Assert.Single(((BridgeState)App.Game.GameStateMgr.ActiveState).chickensModelList);
+            // It runs on along its road, on the clock.
+            Vector3 start = runner.transform.position;
+            Client.RunUntil(() => runner.transform.position != start);
+
+            // A tap on the runner: its owner and what it carries.
+            Tap(runner.transform);
+            Transform rewards = GameObject.Find("/" + Info + "RewardRoot/RewardGrid").transform;
+            Assert.Equal(new[] { "icon_fatigue", "icon_gold" }, new[] { rewards.GetChild(0).GetComponent<UISprite>().spriteName, rewards.GetChild(1).GetComponent<UISprite>().spriteName });
+            Assert.Equal("5", rewards.GetChild(0).GetChild(0).GetComponent<UILabel>().text);
+
+            // Its loot button: the hero prepare, then the battle.
+            Tap(Info + "LootButton");
+            ChooseHero();
+            int mark = Client.ReceivedCount;
+            PlayerInput.Tap(PrepareView + "FightButton");
+            PBBaseMessage attack = Request(PBBaseMessage.Action.ChickenRunAttack, FightOnTheField, reply =>
+            {
+                reply.chickenRunAttack.response.win = true;
+                reply.chickenRunAttack.response.rewards.AddRange(new[] { 98000001, 60 });
+                reply.chickenRunAttack.response.battles.Add(new PBBattleReport { defence = new PBPlayer { nickname = "Owner" },
+                    playback = Playback(Client.Requests(PBBaseMessage.Action.ChickenRunAttack, mark).Last().chickenRunAttack.request.layout.heroLayoutData) });
+            });
+            Assert.Equal(EBattle3DType.eChickRunFight, Battle3DState.CurrentBattleType);
+            Assert.Equal(2002, attack.chickenRunAttack.request.userId);
+            Placed(attack.chickenRunAttack.request.layout.heroLayoutData);
+            Assert.Equal(3, chicken.RemainAttackCount);
+            Client.RunUntil(() => Frames.IsActive((int)GameFrameID.BattleResultFrame), 30);
+            Assert.True(BattleResultFrame.Summary.leftWin);
+            Assert.Equal(new List<int> { 98000001, 60, 0 }, BattleResultFrame.rewards);
+            Client.RunFrames(60);
+            Assert.Equal("Owner", Label(ResultView + "ResultRoot/FightingCapacity/Right/Name"));
+            LeaveBattle();
+            Assert.Null(GameObject.Find("scene"));
         }
 
         // Rank list
@@ -384,6 +537,35 @@ namespace AssemblyCSharp.Tests
             }
         }
 
+        [Fact]
+        public void LootFightFliesToTheChosenHolderAndReportsItsResult()
+        {
+            LootableArtifact();
+            Request(PBBaseMessage.Action.ArenaGrabFindOpps, () => LootListFrame.Instance.HandleFragmentClick(LootFragment),
+                reply => reply.arenaGrabFindOpps.response.opps.Add(Opponent(2003, "Holder", 30)));
+            Client.RunFrames(2);
+            BattleScene();
+            int mark = Client.ReceivedCount;
+            // The holder's loot button, then the hero prepare's fight button.
+            Tap("LootListUI(Clone)/List/Grid/SubItem(Clone)/Loot");
+            ChooseHero();
+            PlayerInput.Tap(PrepareView + "FightButton");
+            PBBaseMessage fight = Request(PBBaseMessage.Action.ArenaGrabFight, FightOnTheField, reply =>
+            {
+                Summary(s => reply.arenaGrabFight.response.summary = s, true);
+                reply.arenaGrabFight.response.reward.Add(new PBViewReward { type = LootFragment, count = 1 });
+                reply.arenaGrabFight.response.playback = Playback(Client.Requests(PBBaseMessage.Action.ArenaGrabFight, mark).Last().arenaGrabFight.request.layout.heroLayoutData);
+            });
+            Assert.Equal(EBattle3DType.eLoot, Battle3DState.CurrentBattleType);
+            Assert.Equal(new long[] { 2003, LootFragment }, new[] { fight.arenaGrabFight.request.oppId, fight.arenaGrabFight.request.fragment });
+            Assert.False(fight.arenaGrabFight.request.grabFiveTimes);
+            Client.RunUntil(() => Frames.IsActive((int)GameFrameID.BattleResultFrame), 30);
+            Assert.True(BattleResultFrame.Summary.leftWin);
+            Assert.Equal(new List<int> { LootFragment, 1, 0 }, BattleResultFrame.rewards);
+            LeaveBattle();
+            Frames.DeActive((int)GameFrameID.LootListFrame, false);
+        }
+
         // Abyss
 
         const int AbyssChapter = 83000002, AbyssLevel = 84000001, Ticket = 50000003;
@@ -495,316 +677,6 @@ namespace AssemblyCSharp.Tests
             }
         }
 
-        // Crusade
-
-        /// <summary>
-        /// The player's crusade as the login gave it: at stage 2 of 12, with its soldiers as (type,
-        /// count) pairs (the second type has no config), a bonus and three opponents.
-        /// </summary>
-        static PBViewCrusade Crusade()
-        {
-            Configure(conf =>
-            {
-                if (!conf.crusadeBonuses.Any(b => b.gid == 36000001)) conf.crusadeBonuses.Add(new PBCrusadeBonus { gid = 36000001, icon = "buff_1", descriptionId = "buff_desc_1", lastTime = 3 });
-                // The player's VIP level's runs (another test may have raised the level).
-                int vip = (int)App.Game.DataSysMgr.DataSysUser.ViewUser.vip.vipLevel;
-                if (!conf.vipConf.Any(v => v.vipLevel == vip)) conf.vipConf.Add(new PBVipConf { vipLevel = vip });
-            });
-            var crusade = new PBViewCrusade { currentStage = 2, finalStage = 12 };
-            crusade.soldiers.AddRange(new[] { 21000001, 30, 21000099, 10 });
-            crusade.bonuses.AddRange(new[] { 36000001, 2 });
-            for (int i = 1; i <= 3; i++)
-            {
-                var opponent = new PBViewCrusade.PBOpponent { index = i, nickname = "Rival" + i, level = i, bonus = 36000001 };
-                opponent.heros.Add(new PBViewCrusade.PBHero { gid = 20000001, hpRate = 1 });
-                crusade.opponents.Add(opponent);
-            }
-            crusade.historyOpponents.Add(new PBViewCrusade.PBOpponent { index = 1, nickname = "Beaten", level = 4, heros = { new PBViewCrusade.PBHero { gid = 20000001, dead = true } } });
-            crusade.historyRewards.Add(new PBViewCrusade.PBHistoryReward { rewards = { new PBViewReward { type = 98000001, count = 100 } } });
-            App.Game.DataSysMgr.DataSysUser.ViewUser.crusade = crusade;
-            return crusade;
-        }
-
-        /// <summary>Into the crusade field, as the command post's crusade button does, once the fade is over.</summary>
-        static void EnterCrusade()
-        {
-            var menu = (BuildingMenuSelectFrame)Frames.GetFrame((int)GameFrameID.BuildingMenuSelectFrame);
-            Frames.Active(menu.ID);
-            menu.ShowCrusadeSelect();
-            Client.Send(new GUIMsg("BuildingFeatureMsg"));
-            Client.RunUntil(() => Frames.IsActive((int)GameFrameID.CrusadeFrame) && !Frames.IsActive((int)GameFrameID.FadingFrame));
-            Client.RunFrames(2);
-        }
-
-        /// <summary>Back to the city, as the crusade view's quit button does.</summary>
-        static void LeaveCrusade()
-        {
-            if (!Frames.IsActive((int)GameFrameID.CrusadeFrame)) return;
-            PlayerInput.Tap("AirWarUI(Clone)/Quit");
-            Client.RunUntil(() => !Frames.IsActive((int)GameFrameID.CrusadeFrame) && !Frames.IsActive((int)GameFrameID.FadingFrame));
-            ((BuildingMenuSelectFrame)Frames.GetFrame((int)GameFrameID.BuildingMenuSelectFrame)).CancelCrusadeSelectIfNeeded();
-        }
-
-        [Fact]
-        public void CrusadeFieldShowsTheRunAndItsStagesAreGuardedByOneSoldierOfEachTypeCountPair()
-        {
-            const string View = "AirWarUI(Clone)/";
-            PBViewCrusade before = App.Game.DataSysMgr.DataSysUser.ViewUser.crusade;
-            Crusade();
-            EnterCrusade();
-            try
-            {
-                Assert.Equal("40", Shown(View + "BottomLeft/Warriors"));
-                Assert.Equal(new[] { "Rival1", "Rival2", "Rival3" }, Rows(View + "TopRight/Players").Select(p => p.Find("Name").GetComponent<UILabel>().text));
-                Assert.Equal("2", Assert.Single(Rows(View + "Left/Buffs")).Find("Icon/Count").GetComponent<UILabel>().text);
-                // A soldier of the first pair's type stands on the first stage; the second pair's
-                // type has no config and no soldier.
-                Transform field = GameObject.Find("/ROOT/root/CrusadeField").transform;
-                Transform stage = field.Find("CrusadeLevelModels/airshipbase_0");
-                LogicObj soldier = Assert.Single(field.GetComponentsInChildren<LogicObj>());
-                Assert.Equal(stage.position, soldier.transform.position);
-                string model = App.Game.ConfigureMgr.GetWarriorConf(21000001).model + ".prefab(Clone)";
-                Assert.Equal(stage.position, Assert.Single(field.GetComponentsInChildren<Transform>(), t => t.name == model).position);
-
-                // The first stage's opponent, beaten.
-                TapField("CrusadeLevelModels/airshipbase_0");
-                Assert.Equal(new[] { "Beaten", "Lv.5", "2/12" }, new[] { "Name", "Level", "Wave" }.Select(l => Shown("AirWarGoFightUI(Clone)/" + l)));
-                Assert.True(Assert.Single(Rows("AirWarGoFightUI(Clone)/Heroes")).Find("Mask").gameObject.activeSelf);
-                Tap("AirWarGoFightUI(Clone)/Close");
-
-                // The history of the stages' rewards.
-                Tap(View + "BottomLeft/Reward");
-                Transform wave = Assert.Single(Rows("AirWarRewardUI(Clone)/Rewards"));
-                Assert.Equal("100", wave.Find("Gold").GetComponent<UILabel>().text);
-                Tap("AirWarRewardUI(Clone)/Close");
-            }
-            finally
-            {
-                Frames.DeActive((int)GameFrameID.CrusadeRewardFrame, false);
-                LeaveCrusade();
-                App.Game.DataSysMgr.DataSysUser.ViewUser.crusade = before;
-            }
-            Assert.Null(GameObject.Find("/ROOT/root/CrusadeField/CrusadeLevelModels"));
-        }
-
-        /// <summary>
-        /// A finger's tap on the crusade field's object at the path (under the field), as InputMgr
-        /// makes the click from the touch at the point where the city's camera shows it.
-        /// </summary>
-        static void TapField(string path)
-        {
-            Transform target = GameObject.Find("/ROOT/root/CrusadeField/" + path).transform;
-            Vector3 screen = App.Game.LogicSceneMgr.Camera.UnityCamera.WorldToScreenPoint(target.GetComponent<Collider>().bounds.center);
-            App.InputMgr.ActionMgr.Dispatch(new IA_OnePointClick { pos = screen });
-            Client.RunFrames(2);
-        }
-
-        [Fact]
-        public void CrusadeSweepAndRewardsGoToTheirCallers()
-        {
-            PBViewCrusade before = App.Game.DataSysMgr.DataSysUser.ViewUser.crusade;
-            Configure(conf => conf.globalConf.sweepItemId = Ticket);
-            // Stage 2 won, its chest to open, and a sweep possible up to stage 4 (for two sweep
-            // items, the player has two).
-            PBViewCrusade crusade = Crusade();
-            crusade.canOpenChest = true;
-            crusade.sweepStage = 4;
-            EnterCrusade();
-            try
-            {
-                Tap("AirWarUI(Clone)/BottomLeft/Raid");
-                PBBaseMessage sweep = Request(PBBaseMessage.Action.CrusadeSweep, () => Tap("CommonDialogUI(Clone)/Btn1/Sure"), reply =>
-                {
-                    PBCrusadeSweepMessage.PBResponse response = reply.crusadeSweep.response;
-                    response.stageRewards.Add(new PBCrusadeSweepMessage.StageReward { reward = { new PBViewReward { type = 98000001, count = 100 } } });
-                    response.stageRewards.Add(new PBCrusadeSweepMessage.StageReward { reward = { new PBViewReward { type = 98000001, count = 120 } } });
-                    response.specialReward.Add(new PBViewReward { type = Ticket, count = 1 });
-                });
-                Assert.False(string.IsNullOrEmpty(sweep.crusadeSweep.commonRequest.token));
-                // The sweep shows the stages' rewards, and the special one over them.
-                Assert.True(Frames.IsActive((int)GameFrameID.AdventureSweepResultFrame));
-                var special = (ReceiveRewardFrame)Frames.GetFrame((int)GameFrameID.ReceiveRewardFrame);
-                Assert.True(special.IsActive);
-                Assert.Equal(Ticket, Assert.Single(special.Rewards).type);
-                Frames.DeActive((int)GameFrameID.ReceiveRewardFrame, false);
-                Frames.DeActive((int)GameFrameID.AdventureSweepResultFrame, false);
-
-                // The chest of the stage won (the second stage's, airshipbase_3).
-                PBBaseMessage reward = Request(PBBaseMessage.Action.CrusadeReward, () => TapField("CrusadeLevelModels/airshipbase_3"),
-                    reply => reply.crusadeReward.response.reward.Add(new PBViewReward { type = 98000001, count = 300 }));
-                Assert.False(string.IsNullOrEmpty(reward.crusadeReward.commonRequest.token));
-                Client.RunUntil(() => special.IsActive);
-                Assert.Equal(300, Assert.Single(special.Rewards).count);
-            }
-            finally
-            {
-                Frames.DeActive((int)GameFrameID.ReceiveRewardFrame, false);
-                Frames.DeActive((int)GameFrameID.AdventureSweepResultFrame, false);
-                LeaveCrusade();
-                App.Game.DataSysMgr.DataSysUser.ViewUser.crusade = before;
-            }
-        }
-
-        // The cross-server arena
-
-        [Fact]
-        public void CrossServerArenaEntryTakesTheOpponentsAndGoesBackToTheCity()
-        {
-            const string View = "MulServerPvp(Clone)/";
-            PBViewCrusade before = App.Game.DataSysMgr.DataSysUser.ViewUser.crusade;
-            Crusade();
-            var menu = (BuildingMenuSelectFrame)Frames.GetFrame((int)GameFrameID.BuildingMenuSelectFrame);
-            Frames.Active(menu.ID);
-            // The portal's cross-server arena button (the portal found by the city's tap is the
-            // menu's cross-server selection).
-            menu.ShowCrossArenaSelect();
-            PBBaseMessage change = Request(PBBaseMessage.Action.CrossArenaSwitchScene, () => Client.Send(new GUIMsg("BuildingFeatureMsg")), reply =>
-            {
-                PBCrossArenaSwitchSceneMessage.PBResponse response = reply.crossArenaSwitchScene.response;
-                response.opps.Add(new PBViewCrossArenaOpponent { userSimple = new PBViewUserSimple { userId = 2002, userName = "Faraway", rank = 4 } });
-                response.opps.Add(new PBViewCrossArenaOpponent { userSimple = new PBViewUserSimple { userId = 1001, userName = "Player", isSelf = true } });
-                response.crossArenaInfo = new PBViewCrossArenaInfo { crossChatServer = Client.Server.Url, leftFightCount = 5 };
-            });
-            try
-            {
-                Assert.NotNull(change.crossArenaSwitchScene);
-                Client.RunUntil(() => Frames.IsActive((int)GameFrameID.MulServerPvpFrame) && !Frames.IsActive((int)GameFrameID.FadingFrame));
-                var battles = Data<DataSysBattleList>(DataSysID.DS_BATTLELIST);
-                Assert.False(battles.crossArenaOpps[2002].Self);
-                Assert.True(battles.crossArenaOpps[1001].Self);
-                Assert.Equal(5, App.Game.DataSysMgr.DataSysUser.ViewUser.crossArenaInfo.leftFightCount);
-                Assert.False(Frames.IsActive((int)GameFrameID.MainUIFrame));
-
-                Tap(View + "Back");
-                Client.RunUntil(() => !Frames.IsActive((int)GameFrameID.MulServerPvpFrame) && !Frames.IsActive((int)GameFrameID.FadingFrame));
-                Assert.True(Frames.IsActive((int)GameFrameID.MainUIFrame));
-            }
-            finally
-            {
-                Frames.DeActive((int)GameFrameID.MulServerPvpFrame, false);
-                menu.CancelCrossArenaSelectIfNeeded();
-                App.Game.DataSysMgr.DataSysUser.ViewUser.crusade = before;
-            }
-        }
-
-        [Fact]
-        public void CrossServerChallengeShowsTheOpponentsThreeTeamsAndGoesToTheHeroPrepare()
-        {
-            const string View = "CrossArenaHerosUI(Clone)/";
-            var opponent = new PBViewCrossArenaOpponent { userSimple = new PBViewUserSimple { userId = 2002, userName = "Faraway", level = 6, rank = 4 } };
-            for (int team = 0; team < 3; team++)
-            {
-                opponent.heros.Add(new PBViewUserHerosSimple());
-                for (int i = 0; i <= team; i++) opponent.heros[team].heros.Add(new PBViewHeroSimple { gid = 20000001, star = 1 });
-            }
-            BattleListFrame.viewMulServerPvpHeros = true;
-            try
-            {
-                // An opponent's challenge button in the cross-server arena's list.
-                Client.Send(new PvpWithOtherMsg("PvpWithOtherMsg") { Item = new BattleItemInfo { opp = opponent } });
-                Client.RunFrames(2);
-                Assert.Equal(new[] { "LV 7", "Faraway" }, new[] { Shown(View + "Lv"), Shown(View + "Name") });
-                // Team i fills slots 5i on: one, two and three heroes.
-                string icon = App.Game.ConfigureMgr.GetWarriorConf(20000001).icon;
-                Assert.Equal(new[] { 0, 5, 6, 10, 11, 12 }, Enumerable.Range(0, 15).Where(i => GameObject.Find("/" + View + "Heroes/Hero" + i + "/Icon") != null));
-                Assert.Equal(icon, GameObject.Find("/" + View + "Heroes/Hero12/Icon").GetComponent<UISprite>().spriteName);
-
-                Tap(View + "Fight");
-                Assert.True(Frames.IsActive((int)GameFrameID.FightHeroPrepare));
-                Assert.True(FightHeroPrepareFrame.viewMulServerPvpHeros);
-            }
-            finally
-            {
-                Frames.DeActive((int)GameFrameID.FightHeroPrepare, false);
-                Frames.DeActive((int)GameFrameID.CrossArenaHerosFrame, false);
-                BattleListFrame.viewMulServerPvpHeros = false;
-                FightHeroPrepareFrame.viewMulServerPvpHeros = false;
-            }
-        }
-
-        [Fact]
-        public void CrusadeNotStartedStartsFromAStageWithTheFriendsHeroesToTakeAlong()
-        {
-            PBViewCrusade before = App.Game.DataSysMgr.DataSysUser.ViewUser.crusade;
-            Crusade().currentStage = 0;
-            EnterCrusade();
-            try
-            {
-                // Before the run, the troops are the player's whole army.
-                Assert.Equal(App.Game.DataSysMgr.DataSysUser.ViewUser.army.soldiers.Sum(s => s.count).ToString(), Shown("AirWarUI(Clone)/BottomLeft/Warriors"));
-                Assert.Null(GameObject.Find("/AirWarUI(Clone)/TopLeft/WaveInfo"));
-                // Any stage starts the run: the friends whose heroes may come along.
-                PBBaseMessage friends = Request(PBBaseMessage.Action.CrusadeFriend, () => TapField("CrusadeLevelModels/airshipbase_0"),
-                    reply => reply.crusadeFriend.response.heros.Add(new PBCrusadeFriendMessage.FriendHero { user = new PBViewUserSimple { id = 1002, name = "Ally" } }));
-                Assert.NotNull(friends.crusadeFriend);
-                Assert.Equal("Ally", Data<DataSysFriends>(DataSysID.DS_FRIENDS).CrusadeList[1002].user.name);
-                Assert.True(Frames.IsActive((int)GameFrameID.FriendToWarFrame));
-            }
-            finally
-            {
-                Frames.DeActive((int)GameFrameID.FriendToWarFrame, false);
-                LeaveCrusade();
-                App.Game.DataSysMgr.DataSysUser.ViewUser.crusade = before;
-            }
-        }
-
-        // Arena
-
-        static PBViewPVPOpponent Opponent(long id, string name, int rank)
-        {
-            var opponent = new PBViewPVPOpponent { userSimple = new PBViewUserSimple { id = id, name = name }, pvpRank = new PBViewPVPRankItem { id = id, rank = rank, score = 1000 - rank }, heros = new PBViewUserHerosSimple() };
-            opponent.heros.heros.Add(new PBViewHeroSimple { gid = 20000001 });
-            return opponent;
-        }
-
-        [Fact]
-        public void ArenaListsItsOpponentsAndRanksAndSweepsOneRankedBelowThePlayer()
-        {
-            const string View = "BattleListUI(Clone)/";
-            long me = App.Game.DataSysMgr.DataSysUser.ViewUser.userInfo.id;
-            // The castle's arena button.
-            Select(1);
-            Client.Send(new GUIMsg("BuildingFeatureMsg"));
-            try
-            {
-                // The list's refresh: above the player (rank 11), the player, and below (rank 21).
-                PBBaseMessage find = Request(PBBaseMessage.Action.FindPVPOpponent, () => Tap(View + "Refresh"), reply =>
-                {
-                    reply.findPVPOpponent.response.opps.Add(Opponent(1002, "Higher", 5));
-                    reply.findPVPOpponent.response.opps.Add(Opponent(me, "Player", 10));
-                    reply.findPVPOpponent.response.opps.Add(Opponent(1003, "Lower", 20));
-                });
-                Assert.NotNull(find.findPVPOpponent);
-                List<Transform> rows = Rows(View + "Panel/Contents/PvpBoard/Grid");
-                Assert.Equal(new[] { "6", "11", "21" }, rows.Select(r => r.Find("No").GetComponent<UILabel>().text));
-                Assert.Equal(new[] { true, false, false }, rows.Select(r => r.Find("Battle").gameObject.activeSelf));
-                Assert.Equal(new[] { false, false, true }, rows.Select(r => r.Find("Sweep").gameObject.activeSelf));
-
-                // The ranks' tab.
-                PBBaseMessage rank = Request(PBBaseMessage.Action.GetPVPTopRank, () => Tap(View + "Tabs/Top"),
-                    reply => reply.getPVPTopRank.response.topRankItems.Add(new PBViewPVPRankItem { id = 1004, name = "Best", rank = 0 }));
-                Assert.Equal(0, rank.getPVPTopRank.request.rankType);
-                Assert.Equal("Best", Assert.Single(Rows(View + "Panel/Contents/TopBoard/Grid")).Find("Name").GetComponent<UILabel>().text);
-
-                // Back to the opponents: the lower one is swept.
-                Tap(View + "Tabs/Pvp");
-                PBBaseMessage sweep = Request(PBBaseMessage.Action.ArenaPVPFight, () => Tap(Rows(View + "Panel/Contents/PvpBoard/Grid")[2].Find("Sweep")),
-                    reply => reply.arenaPVPFight.response.reward.Add(new PBViewReward { type = 98000001, count = 40 }));
-                Assert.Equal(1003, sweep.arenaPVPFight.request.oppId);
-                Assert.True(sweep.arenaPVPFight.request.sweep);
-                var reward = (ReceiveRewardFrame)Frames.GetFrame((int)GameFrameID.ReceiveRewardFrame);
-                Assert.True(reward.IsActive);
-                Assert.Equal(40, Assert.Single(reward.Rewards).count);
-            }
-            finally
-            {
-                Frames.DeActive((int)GameFrameID.ReceiveRewardFrame, false);
-                Frames.DeActive((int)GameFrameID.BattleListFrame, false);
-            }
-        }
-
-        // Abyss
-
         /// <summary>The chapter in play at its first level, as the login gave it, and into the abyss.</summary>
         static DataSysAbyss AbyssInPlay(PBViewUserAbyssInstance instance = null)
         {
@@ -814,17 +686,6 @@ namespace AssemblyCSharp.Tests
             // The chapter, in play, is shown with its levels.
             Tap(Assert.Single(Rows("AbyssUI(Clone)/Canvas")));
             return abyss;
-        }
-
-        /// <summary>
-        /// The current level's information, as its button on the abyss field opens it. (The test
-        /// does not enter the field for a fight: the blank field outlives the battle's change of
-        /// scene, which a reloaded city scene would not.)
-        /// </summary>
-        static void LevelOfTheAbyss()
-        {
-            AbyssLevelFrame.ShowFrame(App.Game.ConfigureMgr.AbyssInstanceConfigMgr.GetInstanceLevelConfig(AbyssLevel));
-            Client.RunFrames(2);
         }
 
         [Fact]
@@ -864,7 +725,16 @@ namespace AssemblyCSharp.Tests
             }
         }
 
-        // Abyss
+        /// <summary>
+        /// The current level's information, as its button on the abyss field opens it. (The test
+        /// does not enter the field for a fight: the blank field outlives the battle's change of
+        /// scene, which a reloaded city scene would not.)
+        /// </summary>
+        static void LevelOfTheAbyss()
+        {
+            AbyssLevelFrame.ShowFrame(App.Game.ConfigureMgr.AbyssInstanceConfigMgr.GetInstanceLevelConfig(AbyssLevel));
+            Client.RunFrames(2);
+        }
 
         [Fact]
         public void AbyssRecordReplaysTheLevelsBestFight()
@@ -953,6 +823,193 @@ namespace AssemblyCSharp.Tests
 
         // Crusade
 
+        /// <summary>
+        /// The player's crusade as the login gave it: at stage 2 of 12, with its soldiers as (type,
+        /// count) pairs (the second type has no config), a bonus and three opponents.
+        /// </summary>
+        static PBViewCrusade Crusade()
+        {
+            Configure(conf =>
+            {
+                if (!conf.crusadeBonuses.Any(b => b.gid == 36000001)) conf.crusadeBonuses.Add(new PBCrusadeBonus { gid = 36000001, icon = "buff_1", descriptionId = "buff_desc_1", lastTime = 3 });
+                // The player's VIP level's runs (another test may have raised the level).
+                int vip = (int)App.Game.DataSysMgr.DataSysUser.ViewUser.vip.vipLevel;
+                if (!conf.vipConf.Any(v => v.vipLevel == vip)) conf.vipConf.Add(new PBVipConf { vipLevel = vip });
+            });
+            var crusade = new PBViewCrusade { currentStage = 2, finalStage = 12 };
+            crusade.soldiers.AddRange(new[] { 21000001, 30, 21000099, 10 });
+            crusade.bonuses.AddRange(new[] { 36000001, 2 });
+            for (int i = 1; i <= 3; i++)
+            {
+                var opponent = new PBViewCrusade.PBOpponent { index = i, nickname = "Rival" + i, level = i, bonus = 36000001 };
+                opponent.heros.Add(new PBViewCrusade.PBHero { gid = 20000001, hpRate = 1 });
+                crusade.opponents.Add(opponent);
+            }
+            crusade.historyOpponents.Add(new PBViewCrusade.PBOpponent { index = 1, nickname = "Beaten", level = 4, heros = { new PBViewCrusade.PBHero { gid = 20000001, dead = true } } });
+            crusade.historyRewards.Add(new PBViewCrusade.PBHistoryReward { rewards = { new PBViewReward { type = 98000001, count = 100 } } });
+            App.Game.DataSysMgr.DataSysUser.ViewUser.crusade = crusade;
+            return crusade;
+        }
+
+        /// <summary>A friend's hero as the server sends it: the battle engine's data of a warrior (the player's hero's kind).</summary>
+        static int[] HeroData()
+        {
+            var rows = new List<int[]>();
+            LittleEmpire2.GameLogic.GameLogicUtil.CreateHeroInfo(App.Game.DataSysMgr.DataSysUser.ViewUser.heroes[0], 0, 0).Write(rows);
+            return PlaybackElem.ToInts(rows.ToArray());
+        }
+
+        /// <summary>Into the crusade field, as the command post's crusade button does, once the fade is over.</summary>
+        static void EnterCrusade()
+        {
+            var menu = (BuildingMenuSelectFrame)Frames.GetFrame((int)GameFrameID.BuildingMenuSelectFrame);
+            Frames.Active(menu.ID);
+            menu.ShowCrusadeSelect();
+            Client.Send(new GUIMsg("BuildingFeatureMsg"));
+            Client.RunUntil(() => Frames.IsActive((int)GameFrameID.CrusadeFrame) && !Frames.IsActive((int)GameFrameID.FadingFrame));
+            Client.RunFrames(2);
+        }
+
+        /// <summary>Back to the city, as the crusade view's quit button does.</summary>
+        static void LeaveCrusade()
+        {
+            if (!Frames.IsActive((int)GameFrameID.CrusadeFrame)) return;
+            PlayerInput.Tap("AirWarUI(Clone)/Quit");
+            Client.RunUntil(() => !Frames.IsActive((int)GameFrameID.CrusadeFrame) && !Frames.IsActive((int)GameFrameID.FadingFrame));
+            ((BuildingMenuSelectFrame)Frames.GetFrame((int)GameFrameID.BuildingMenuSelectFrame)).CancelCrusadeSelectIfNeeded();
+        }
+
+        [Fact]
+        public void CrusadeFieldShowsTheRunAndItsStagesAreGuardedByOneSoldierOfEachTypeCountPair()
+        {
+            const string View = "AirWarUI(Clone)/";
+            PBViewCrusade before = App.Game.DataSysMgr.DataSysUser.ViewUser.crusade;
+            Crusade();
+            EnterCrusade();
+            try
+            {
+                Assert.Equal("40", Shown(View + "BottomLeft/Warriors"));
+                Assert.Equal(new[] { "Rival1", "Rival2", "Rival3" }, Rows(View + "TopRight/Players").Select(p => p.Find("Name").GetComponent<UILabel>().text));
+                Assert.Equal("2", Assert.Single(Rows(View + "Left/Buffs")).Find("Icon/Count").GetComponent<UILabel>().text);
+                // A soldier of the first pair's type stands on the first stage; the second pair's
+                // type has no config and no soldier.
+                Transform field = GameObject.Find("/ROOT/root/CrusadeField").transform;
+                Transform stage = field.Find("CrusadeLevelModels/airshipbase_0");
+                LogicObj soldier = Assert.Single(field.GetComponentsInChildren<LogicObj>());
+                Assert.Equal(stage.position, soldier.transform.position);
+                string model = App.Game.ConfigureMgr.GetWarriorConf(21000001).model + ".prefab(Clone)";
+                Assert.Equal(stage.position, Assert.Single(field.GetComponentsInChildren<Transform>(), t => t.name == model).position);
+
+                // The first stage's opponent, beaten.
+                TapField("CrusadeLevelModels/airshipbase_0");
+                Assert.Equal(new[] { "Beaten", "Lv.5", "2/12" }, new[] { "Name", "Level", "Wave" }.Select(l => Shown("AirWarGoFightUI(Clone)/" + l)));
+                Assert.True(Assert.Single(Rows("AirWarGoFightUI(Clone)/Heroes")).Find("Mask").gameObject.activeSelf);
+                Tap("AirWarGoFightUI(Clone)/Close");
+
+                // The history of the stages' rewards.
+                Tap(View + "BottomLeft/Reward");
+                Transform wave = Assert.Single(Rows("AirWarRewardUI(Clone)/Rewards"));
+                Assert.Equal("100", wave.Find("Gold").GetComponent<UILabel>().text);
+                Tap("AirWarRewardUI(Clone)/Close");
+            }
+            finally
+            {
+                Frames.DeActive((int)GameFrameID.CrusadeRewardFrame, false);
+                LeaveCrusade();
+                App.Game.DataSysMgr.DataSysUser.ViewUser.crusade = before;
+            }
+            Assert.Null(GameObject.Find("/ROOT/root/CrusadeField/CrusadeLevelModels"));
+        }
+
+        [Fact]
+        public void CrusadeNotStartedStartsFromAStageWithTheFriendsHeroesToTakeAlong()
+        {
+            PBViewCrusade before = App.Game.DataSysMgr.DataSysUser.ViewUser.crusade;
+            Crusade().currentStage = 0;
+            EnterCrusade();
+            try
+            {
+                // Before the run, the troops are the player's whole army.
+                Assert.Equal(App.Game.DataSysMgr.DataSysUser.ViewUser.army.soldiers.Sum(s => s.count).ToString(), Shown("AirWarUI(Clone)/BottomLeft/Warriors"));
+                Assert.Null(GameObject.Find("/AirWarUI(Clone)/TopLeft/WaveInfo"));
+                // Any stage starts the run: the friends whose heroes may come along.
+                PBBaseMessage friends = Request(PBBaseMessage.Action.CrusadeFriend, () => TapField("CrusadeLevelModels/airshipbase_0"),
+                    reply =>
+                    {
+                        var friend = new PBCrusadeFriendMessage.FriendHero { user = new PBViewUserSimple { id = 1002, name = "Ally" } };
+                        friend.heroinfo.AddRange(HeroData());
+                        reply.crusadeFriend.response.heros.Add(friend);
+                    });
+                Assert.NotNull(friends.crusadeFriend);
+                Assert.Equal("Ally", Data<DataSysFriends>(DataSysID.DS_FRIENDS).CrusadeList[1002].user.name);
+                Assert.True(Frames.IsActive((int)GameFrameID.FriendToWarFrame));
+            }
+            finally
+            {
+                Frames.DeActive((int)GameFrameID.FriendToWarFrame, false);
+                LeaveCrusade();
+                App.Game.DataSysMgr.DataSysUser.ViewUser.crusade = before;
+            }
+        }
+
+        /// <summary>
+        /// A finger's tap on the crusade field's object at the path (under the field), as InputMgr
+        /// makes the click from the touch at the point where the city's camera shows it.
+        /// </summary>
+        static void TapField(string path)
+        {
+            Transform target = GameObject.Find("/ROOT/root/CrusadeField/" + path).transform;
+            Vector3 screen = App.Game.LogicSceneMgr.Camera.UnityCamera.WorldToScreenPoint(target.GetComponent<Collider>().bounds.center);
+            App.InputMgr.ActionMgr.Dispatch(new IA_OnePointClick { pos = screen });
+            Client.RunFrames(2);
+        }
+
+        [Fact]
+        public void CrusadeSweepAndRewardsGoToTheirCallers()
+        {
+            PBViewCrusade before = App.Game.DataSysMgr.DataSysUser.ViewUser.crusade;
+            Configure(conf => conf.globalConf.sweepItemId = Ticket);
+            // Stage 2 won, its chest to open, and a sweep possible up to stage 4 (for two sweep
+            // items, the player has two).
+            PBViewCrusade crusade = Crusade();
+            crusade.canOpenChest = true;
+            crusade.sweepStage = 4;
+            EnterCrusade();
+            try
+            {
+                Tap("AirWarUI(Clone)/BottomLeft/Raid");
+                PBBaseMessage sweep = Request(PBBaseMessage.Action.CrusadeSweep, () => Tap("CommonDialogUI(Clone)/Btn1/Sure"), reply =>
+                {
+                    PBCrusadeSweepMessage.PBResponse response = reply.crusadeSweep.response;
+                    response.stageRewards.Add(new PBCrusadeSweepMessage.StageReward { reward = { new PBViewReward { type = 98000001, count = 100 } } });
+                    response.stageRewards.Add(new PBCrusadeSweepMessage.StageReward { reward = { new PBViewReward { type = 98000001, count = 120 } } });
+                    response.specialReward.Add(new PBViewReward { type = Ticket, count = 1 });
+                });
+                Assert.False(string.IsNullOrEmpty(sweep.crusadeSweep.commonRequest.token));
+                // The sweep shows the stages' rewards, and the special one over them.
+                Assert.True(Frames.IsActive((int)GameFrameID.AdventureSweepResultFrame));
+                var special = (ReceiveRewardFrame)Frames.GetFrame((int)GameFrameID.ReceiveRewardFrame);
+                Assert.True(special.IsActive);
+                Assert.Equal(Ticket, Assert.Single(special.Rewards).type);
+                Frames.DeActive((int)GameFrameID.ReceiveRewardFrame, false);
+                Frames.DeActive((int)GameFrameID.AdventureSweepResultFrame, false);
+
+                // The chest of the stage won (the second stage's, airshipbase_3).
+                PBBaseMessage reward = Request(PBBaseMessage.Action.CrusadeReward, () => TapField("CrusadeLevelModels/airshipbase_3"),
+                    reply => reply.crusadeReward.response.reward.Add(new PBViewReward { type = 98000001, count = 300 }));
+                Assert.False(string.IsNullOrEmpty(reward.crusadeReward.commonRequest.token));
+                Client.RunUntil(() => special.IsActive);
+                Assert.Equal(300, Assert.Single(special.Rewards).count);
+            }
+            finally
+            {
+                Frames.DeActive((int)GameFrameID.ReceiveRewardFrame, false);
+                Frames.DeActive((int)GameFrameID.AdventureSweepResultFrame, false);
+                LeaveCrusade();
+                App.Game.DataSysMgr.DataSysUser.ViewUser.crusade = before;
+            }
+        }
+
         [Fact]
         public void CrusadeChallengeFightsTheChosenOpponentAndTheFieldShowsTheStagesRewardsAndHelper()
         {
@@ -962,8 +1019,7 @@ namespace AssemblyCSharp.Tests
             PBViewCrusade crusade = Crusade();
             crusade.currentStage = 1;
             var helper = new PBViewCrusade.PBFriendHero { user = new PBViewUserSimple { id = 1005, name = "Helper", level = 3 }, allianceName = "Lions", heroGid = 20000001 };
-            // His hero, as the battle engine's data of a warrior (as the server encodes it).
-            helper.heroinfo.AddRange(Playback(new List<long> { 1, 20000001, 2, 1 }).leftArmyData);
+            helper.heroinfo.AddRange(HeroData());
             crusade.friendHeros.Add(helper);
             PlaybackData enemy = Playback();
             EnterCrusade();
@@ -1024,7 +1080,137 @@ namespace AssemblyCSharp.Tests
             }
         }
 
-        // Arena and the cross-server arena
+        // The cross-server arena
+
+        [Fact]
+        public void CrossServerArenaEntryTakesTheOpponentsAndGoesBackToTheCity()
+        {
+            const string View = "MulServerPvp(Clone)/";
+            PBViewCrusade before = App.Game.DataSysMgr.DataSysUser.ViewUser.crusade;
+            Crusade();
+            var menu = (BuildingMenuSelectFrame)Frames.GetFrame((int)GameFrameID.BuildingMenuSelectFrame);
+            Frames.Active(menu.ID);
+            // The portal's cross-server arena button (the portal found by the city's tap is the
+            // menu's cross-server selection).
+            menu.ShowCrossArenaSelect();
+            PBBaseMessage change = Request(PBBaseMessage.Action.CrossArenaSwitchScene, () => Client.Send(new GUIMsg("BuildingFeatureMsg")), reply =>
+            {
+                PBCrossArenaSwitchSceneMessage.PBResponse response = reply.crossArenaSwitchScene.response;
+                response.opps.Add(new PBViewCrossArenaOpponent { userSimple = new PBViewUserSimple { userId = 2002, userName = "Faraway", rank = 4 } });
+                response.opps.Add(new PBViewCrossArenaOpponent { userSimple = new PBViewUserSimple { userId = 1001, userName = "Player", isSelf = true } });
+                response.crossArenaInfo = new PBViewCrossArenaInfo { crossChatServer = Client.Server.Url, leftFightCount = 5 };
+            });
+            try
+            {
+                Assert.NotNull(change.crossArenaSwitchScene);
+                Client.RunUntil(() => Frames.IsActive((int)GameFrameID.MulServerPvpFrame) && !Frames.IsActive((int)GameFrameID.FadingFrame));
+                var battles = Data<DataSysBattleList>(DataSysID.DS_BATTLELIST);
+                Assert.False(battles.crossArenaOpps[2002].Self);
+                Assert.True(battles.crossArenaOpps[1001].Self);
+                Assert.Equal(5, App.Game.DataSysMgr.DataSysUser.ViewUser.crossArenaInfo.leftFightCount);
+                Assert.False(Frames.IsActive((int)GameFrameID.MainUIFrame));
+
+                Tap(View + "Back");
+                Client.RunUntil(() => !Frames.IsActive((int)GameFrameID.MulServerPvpFrame) && !Frames.IsActive((int)GameFrameID.FadingFrame));
+                Assert.True(Frames.IsActive((int)GameFrameID.MainUIFrame));
+            }
+            finally
+            {
+                Frames.DeActive((int)GameFrameID.MulServerPvpFrame, false);
+                menu.CancelCrossArenaSelectIfNeeded();
+                App.Game.DataSysMgr.DataSysUser.ViewUser.crusade = before;
+            }
+        }
+
+        [Fact]
+        public void CrossServerChallengeShowsTheOpponentsThreeTeamsAndGoesToTheHeroPrepare()
+        {
+            const string View = "CrossArenaHerosUI(Clone)/";
+            var opponent = new PBViewCrossArenaOpponent { userSimple = new PBViewUserSimple { userId = 2002, userName = "Faraway", level = 6, rank = 4 } };
+            for (int team = 0; team < 3; team++)
+            {
+                opponent.heros.Add(new PBViewUserHerosSimple());
+                for (int i = 0; i <= team; i++) opponent.heros[team].heros.Add(new PBViewHeroSimple { gid = 20000001, star = 1 });
+            }
+            BattleListFrame.viewMulServerPvpHeros = true;
+            try
+            {
+                // An opponent's challenge button in the cross-server arena's list.
+                Client.Send(new PvpWithOtherMsg("PvpWithOtherMsg") { Item = new BattleItemInfo { opp = opponent } });
+                Client.RunFrames(2);
+                Assert.Equal(new[] { "LV 7", "Faraway" }, new[] { Shown(View + "Lv"), Shown(View + "Name") });
+                // Team i fills slots 5i on: one, two and three heroes.
+                string icon = App.Game.ConfigureMgr.GetWarriorConf(20000001).icon;
+                Assert.Equal(new[] { 0, 5, 6, 10, 11, 12 }, Enumerable.Range(0, 15).Where(i => GameObject.Find("/" + View + "Heroes/Hero" + i + "/Icon") != null));
+                Assert.Equal(icon, GameObject.Find("/" + View + "Heroes/Hero12/Icon").GetComponent<UISprite>().spriteName);
+
+                Tap(View + "Fight");
+                Assert.True(Frames.IsActive((int)GameFrameID.FightHeroPrepare));
+                Assert.True(FightHeroPrepareFrame.viewMulServerPvpHeros);
+            }
+            finally
+            {
+                Frames.DeActive((int)GameFrameID.FightHeroPrepare, false);
+                Frames.DeActive((int)GameFrameID.CrossArenaHerosFrame, false);
+                BattleListFrame.viewMulServerPvpHeros = false;
+                FightHeroPrepareFrame.viewMulServerPvpHeros = false;
+            }
+        }
+
+        // Arena
+
+        static PBViewPVPOpponent Opponent(long id, string name, int rank)
+        {
+            var opponent = new PBViewPVPOpponent { userSimple = new PBViewUserSimple { id = id, name = name }, pvpRank = new PBViewPVPRankItem { id = id, rank = rank, score = 1000 - rank }, heros = new PBViewUserHerosSimple() };
+            opponent.heros.heros.Add(new PBViewHeroSimple { gid = 20000001 });
+            return opponent;
+        }
+
+        [Fact]
+        public void ArenaListsItsOpponentsAndRanksAndSweepsOneRankedBelowThePlayer()
+        {
+            const string View = "BattleListUI(Clone)/";
+            long me = App.Game.DataSysMgr.DataSysUser.ViewUser.userInfo.id;
+            // The castle's arena button.
+            Select(1);
+            Client.Send(new GUIMsg("BuildingFeatureMsg"));
+            try
+            {
+                // The list's refresh: above the player (rank 11), the player, and below (rank 21).
+                PBBaseMessage find = Request(PBBaseMessage.Action.FindPVPOpponent, () => Tap(View + "Refresh"), reply =>
+                {
+                    reply.findPVPOpponent.response.opps.Add(Opponent(1002, "Higher", 5));
+                    reply.findPVPOpponent.response.opps.Add(Opponent(me, "Player", 10));
+                    reply.findPVPOpponent.response.opps.Add(Opponent(1003, "Lower", 20));
+                });
+                Assert.NotNull(find.findPVPOpponent);
+                List<Transform> rows = Rows(View + "Panel/Contents/PvpBoard/Grid");
+                Assert.Equal(new[] { "6", "11", "21" }, rows.Select(r => r.Find("No").GetComponent<UILabel>().text));
+                Assert.Equal(new[] { true, false, false }, rows.Select(r => r.Find("Battle").gameObject.activeSelf));
+                Assert.Equal(new[] { false, false, true }, rows.Select(r => r.Find("Sweep").gameObject.activeSelf));
+
+                // The ranks' tab.
+                PBBaseMessage rank = Request(PBBaseMessage.Action.GetPVPTopRank, () => Tap(View + "Tabs/Top"),
+                    reply => reply.getPVPTopRank.response.topRankItems.Add(new PBViewPVPRankItem { id = 1004, name = "Best", rank = 0 }));
+                Assert.Equal(0, rank.getPVPTopRank.request.rankType);
+                Assert.Equal("Best", Assert.Single(Rows(View + "Panel/Contents/TopBoard/Grid")).Find("Name").GetComponent<UILabel>().text);
+
+                // Back to the opponents: the lower one is swept.
+                Tap(View + "Tabs/Pvp");
+                PBBaseMessage sweep = Request(PBBaseMessage.Action.ArenaPVPFight, () => Tap(Rows(View + "Panel/Contents/PvpBoard/Grid")[2].Find("Sweep")),
+                    reply => reply.arenaPVPFight.response.reward.Add(new PBViewReward { type = 98000001, count = 40 }));
+                Assert.Equal(1003, sweep.arenaPVPFight.request.oppId);
+                Assert.True(sweep.arenaPVPFight.request.sweep);
+                var reward = (ReceiveRewardFrame)Frames.GetFrame((int)GameFrameID.ReceiveRewardFrame);
+                Assert.True(reward.IsActive);
+                Assert.Equal(40, Assert.Single(reward.Rewards).count);
+            }
+            finally
+            {
+                Frames.DeActive((int)GameFrameID.ReceiveRewardFrame, false);
+                Frames.DeActive((int)GameFrameID.BattleListFrame, false);
+            }
+        }
 
         [Fact]
         public void ArenaChallengeFliesToTheArenaAndFightsTheChosenOpponent()
@@ -1070,140 +1256,6 @@ namespace AssemblyCSharp.Tests
             Assert.True(Frames.IsActive((int)GameFrameID.MainUIFrame));
             BattleListFrame.Instance.NeedShowBattleRet = false;
             Frames.DeActive((int)GameFrameID.BattleListFrame, false);
-        }
-
-        // Chicken run
-
-        [Fact]
-        public void ChickenLootSearchesAPathForTargetsOnTheBridgeAndAttacksOne()
-        {
-            const string Map = "ChickenRunMapUI(Clone)/", Info = "ChickenInfoUI(Clone)/";
-            var chicken = Data<DataSysChickenRun>(DataSysID.DS_CHICKEN_RUN);
-            // The farm's loot button: the map of the roads, to loot on.
-            Select(32);
-            Request(PBBaseMessage.Action.ChickenRunLootPrepare, () => Client.Send(new GUIMsg("BuildingFeature2Msg")), reply =>
-            {
-                reply.chickenRunLootPrepare.response.openTime = true;
-                reply.chickenRunLootPrepare.response.remainAttackCount = 4;
-            });
-            Assert.True(GameObject.Find("/" + Map + "AttackHint") != null);
-            Assert.Null(GameObject.Find("/" + Map + "PowerArrow"));
-
-            // The lower road: its runners, on the bridge's scene.
-            GameObject scene = BattleScene();
-            PBBaseMessage search = Request(PBBaseMessage.Action.ChickenRunLootSearch, () => Tap(Map + "Paths/Down"), reply =>
-            {
-                PBChickenRunLootSearchMessage.PBResponse response = reply.chickenRunLootSearch.response;
-                var target = new PBChickenRunLootSearchMessage.PBTarget { ownerId = 2002, quality = 1, remainTime = 60, totalTime = 120, owner = new PBPlayer { nickname = "Owner" } };
-                target.rewards.AddRange(new[] { (int)GlobalType.Stamina, 5, (int)GlobalType.Gold, 100 });
-                response.targets.Add(target);
-                // The road's buff: a skill at its level.
-                response.pathBuffInfo.AddRange(new[] { 40000002, 1 });
-                // The heroes escorting the player's own run (not his one hero) cannot loot.
-                response.escortHeros.Add(20000002);
-                response.remainAttackCount = 4;
-            });
-            Assert.Equal(2, search.chickenRunLootSearch.request.path);
-            Assert.Equal(new[] { 2, 40000002, 1, 4 }, new[] { chicken.CurrentTargetsPathIndex, chicken.CurrentTargetsPathBuffId, chicken.CurrentTargetsPathBuffLevel, chicken.RemainAttackCount });
-            Client.RunUntil(() => App.Game.GameStateMgr.ActiveState is BridgeState);
-            Assert.Contains("Switching: load scene zc01", Client.Log);
-            Assert.True(Frames.IsActive((int)GameFrameID.ChickenLootChooseFrame));
-            GameObject runner = Assert.Single(((BridgeState)App.Game.GameStateMgr.ActiveState).chickensModelList);
-            Vector3 start = runner.transform.position;
-            Client.RunFrames(30);
-            Assert.NotEqual(start, runner.transform.position);
-
-            // A tap on the runner: its owner and what it carries.
-            Tap(runner.transform);
-            Transform rewards = GameObject.Find("/" + Info + "RewardRoot/RewardGrid").transform;
-            Assert.Equal(new[] { "icon_fatigue", "icon_gold" }, new[] { rewards.GetChild(0).GetComponent<UISprite>().spriteName, rewards.GetChild(1).GetComponent<UISprite>().spriteName });
-            Assert.Equal("5", rewards.GetChild(0).GetChild(0).GetComponent<UILabel>().text);
-
-            // Its loot button: the hero prepare, then the battle.
-            BattleScene();
-            Tap(Info + "LootButton");
-            ChooseHero();
-            int mark = Client.ReceivedCount;
-            PlayerInput.Tap(PrepareView + "FightButton");
-            PBBaseMessage attack = Request(PBBaseMessage.Action.ChickenRunAttack, FightOnTheField, reply =>
-            {
-                reply.chickenRunAttack.response.win = true;
-                reply.chickenRunAttack.response.rewards.AddRange(new[] { 98000001, 60 });
-                reply.chickenRunAttack.response.battles.Add(new PBBattleReport { defence = new PBPlayer { nickname = "Owner" },
-                    playback = Playback(Client.Requests(PBBaseMessage.Action.ChickenRunAttack, mark).Last().chickenRunAttack.request.layout.heroLayoutData) });
-            });
-            Assert.Equal(EBattle3DType.eChickRunFight, Battle3DState.CurrentBattleType);
-            Assert.Equal(2002, attack.chickenRunAttack.request.userId);
-            Placed(attack.chickenRunAttack.request.layout.heroLayoutData);
-            Assert.Equal(3, chicken.RemainAttackCount);
-            Client.RunUntil(() => Frames.IsActive((int)GameFrameID.BattleResultFrame), 30);
-            Assert.True(BattleResultFrame.Summary.leftWin);
-            Assert.Equal(new List<int> { 98000001, 60, 0 }, BattleResultFrame.rewards);
-            Client.RunFrames(60);
-            Assert.Equal("Owner", Label(ResultView + "ResultRoot/FightingCapacity/Right/Name"));
-            LeaveBattle();
-            UnityEngine.Object.Destroy(scene);
-        }
-
-        // Loot, the loot list and resource rob
-
-        [Fact]
-        public void LootFightFliesToTheChosenHolderAndReportsItsResult()
-        {
-            LootableArtifact();
-            Request(PBBaseMessage.Action.ArenaGrabFindOpps, () => LootListFrame.Instance.HandleFragmentClick(LootFragment),
-                reply => reply.arenaGrabFindOpps.response.opps.Add(Opponent(2003, "Holder", 30)));
-            Client.RunFrames(2);
-            BattleScene();
-            int mark = Client.ReceivedCount;
-            // The holder's loot button, then the hero prepare's fight button.
-            Tap("LootListUI(Clone)/List/Grid/SubItem(Clone)/Loot");
-            ChooseHero();
-            PlayerInput.Tap(PrepareView + "FightButton");
-            PBBaseMessage fight = Request(PBBaseMessage.Action.ArenaGrabFight, FightOnTheField, reply =>
-            {
-                Summary(s => reply.arenaGrabFight.response.summary = s, true);
-                reply.arenaGrabFight.response.reward.Add(new PBViewReward { type = LootFragment, count = 1 });
-                reply.arenaGrabFight.response.playback = Playback(Client.Requests(PBBaseMessage.Action.ArenaGrabFight, mark).Last().arenaGrabFight.request.layout.heroLayoutData);
-            });
-            Assert.Equal(EBattle3DType.eLoot, Battle3DState.CurrentBattleType);
-            Assert.Equal(new long[] { 2003, LootFragment }, new[] { fight.arenaGrabFight.request.oppId, fight.arenaGrabFight.request.fragment });
-            Assert.False(fight.arenaGrabFight.request.grabFiveTimes);
-            Client.RunUntil(() => Frames.IsActive((int)GameFrameID.BattleResultFrame), 30);
-            Assert.True(BattleResultFrame.Summary.leftWin);
-            Assert.Equal(new List<int> { LootFragment, 1, 0 }, BattleResultFrame.rewards);
-            LeaveBattle();
-            Frames.DeActive((int)GameFrameID.LootListFrame, false);
-        }
-
-        [Fact]
-        public void ResourceRobFightFliesToTheCageOpponentAndNamesItsDefenders()
-        {
-            Select(22);
-            Request(PBBaseMessage.Action.CageRefreshOpponent, () => Client.Send(new GUIMsg("BuildingFeatureMsg")),
-                reply => reply.cageRefreshOpponent.response.users.Add(new PBViewUserSimple { id = 2004, name = "Keeper" }));
-            BattleScene();
-            int mark = Client.ReceivedCount;
-            // The opponent's attack button, then the hero prepare's fight button.
-            Tap("AttackCityUI(Clone)/List/Grid/RobItem(Clone)/Attack");
-            ChooseHero();
-            PlayerInput.Tap(PrepareView + "FightButton");
-            PBBaseMessage fight = Request(PBBaseMessage.Action.CageAttack, FightOnTheField, reply =>
-            {
-                PBCageAttack.PBResponse response = reply.cageAttack.response;
-                response.win = true;
-                response.defenseName.Add("Keeper");
-                response.icon.Add(3);
-                response.playback.Add(Playback(Client.Requests(PBBaseMessage.Action.CageAttack, mark).Last().cageAttack.request.layout.heroLayoutData));
-            });
-            Assert.Equal(EBattle3DType.eRobSlave, Battle3DState.CurrentBattleType);
-            Assert.Equal(2004, fight.cageAttack.request.enemyId);
-            Client.RunUntil(() => Frames.IsActive((int)GameFrameID.BattleResultFrame), 30);
-            Assert.True(BattleResultFrame.Summary.leftWin);
-            Assert.Equal(new List<string> { "Keeper" }, DataSysWarrior.OppoNames);
-            Assert.Equal(new List<int> { 3 }, DataSysWarrior.OppoIcons);
-            LeaveBattle();
-            Frames.DeActive((int)GameFrameID.ResourceRobFrame, false);
         }
     }
 }
