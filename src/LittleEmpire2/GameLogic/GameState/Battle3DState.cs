@@ -421,7 +421,7 @@ namespace LittleEmpire2.GameLogic.GameState
             // clean data
             App.Game.LogicSceneMgr.Clear();
 
-            App.Game.EventMgr.RegisterHandler("CachedOneAsset", CacheOneAsset);
+            App.Game.EventMgr.RegisterHandler(EventID.CachedOneAsset, CacheOneAsset);
 
 
             // keep awake
@@ -528,7 +528,7 @@ namespace LittleEmpire2.GameLogic.GameState
             if (IsSequencePveAndFirstBattlePassed()) {
                 EmbattleOperation.cameraMoveType = EBattleCameraMoveType.eNone;
                 BattleMainFrame.Instance.CallWapperFunction("SetVisible", true);
-                App.Game.GUIFrameMgr.GUIMsgMgr.SendMsg(new GUIMsg("BattleAutoFightNext"));
+                App.Game.GUIFrameMgr.GUIMsgMgr.SendMsg(new GUIMsg(ControlId.BattleAutoFightNext));
             }
             else {
                 App.Game.GUIFrameMgr.Active((int)GameFrameID.BattleFrame).CallWapperFunction("ResetBattle", null);
@@ -684,7 +684,7 @@ namespace LittleEmpire2.GameLogic.GameState
         {
             ForceCloseSkipThisBattle = false;
 
-            App.Game.EventMgr.UnRegisterHandler("CachedOneAsset", CacheOneAsset);
+            App.Game.EventMgr.UnRegisterHandler(EventID.CachedOneAsset, CacheOneAsset);
 
             playingPlayBackIndex = 0;
             Screen.sleepTimeout = originSleepTimeout;
@@ -935,7 +935,7 @@ namespace LittleEmpire2.GameLogic.GameState
 
             if (AutoSkipThisBattle)
             {
-                App.Game.GUIFrameMgr.GUIMsgMgr.SendMsg(new GUIMsg("BattleConfirmButton"));
+                App.Game.GUIFrameMgr.GUIMsgMgr.SendMsg(new GUIMsg(ControlId.BattleConfirmButton));
             }
         }
 
