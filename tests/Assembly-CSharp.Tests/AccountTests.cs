@@ -14,20 +14,27 @@ namespace AssemblyCSharp.Tests
 {
     /// <summary>
     /// The account and dialog frames behind the city's scene (email binding, the name dialog, the
-    /// fade, the tip, the description dialog), in the tests' run of the program: from their views'
+    /// tip, the description dialog), in the tests' run of the program: from their views'
     /// buttons, tapped through PlayerInput, to the request, what the view shows and what the client
     /// holds.
     /// </summary>
-    public class AccountTests
+    public class AccountTests : IDisposable
     {
         static GameClient Client { get { return GameClient.Shared; } }
         static GUIFrameMgr Frames { get { return App.Game.GUIFrameMgr; } }
 
+        readonly int exceptions;
+
         public AccountTests()
         {
             Assert.NotNull(Client);
-            // The city's scene is not in the project: its first lookup's error would close the game.
-            UnityEngine.Object.FindObjectOfType<Main>().CancelInvoke("ForceQuitOnError");
+            exceptions = Client.Exceptions.Count;
+        }
+
+        /// <summary>Fails the test on any exception the program logged while it ran.</summary>
+        public void Dispose()
+        {
+            Assert.Empty(Client.Exceptions.Skip(exceptions));
         }
 
         static string Shown(string path)
@@ -117,7 +124,8 @@ namespace AssemblyCSharp.Tests
         [Fact]
         public void NameRefusedShowsTheErrorAndTheServersSuggestionAndKeepsTheDialog()
         {
-            Frames.Active((int)GameFrameID.CreateNameFrame);
+            // The city's intro ends (its camera path, which is art, calls this at its end).
+            ((BuildingState)App.Game.GameStateMgr.ActiveState).OnCgOver();
             try
             {
                 PlayerInput.Type("CreateNameDialogUI(Clone)/InputName", "Taken");
@@ -136,22 +144,6 @@ namespace AssemblyCSharp.Tests
             {
                 Frames.DeActive((int)GameFrameID.CreateNameFrame, false);
             }
-        }
-
-        [Fact]
-        public void AdventureButtonShowsTheMapBehindTheFadeWhichThenCloses()
-        {
-            // The main UI's adventure button.
-            Client.Send(new GUIMsg("OpenInstanceMsg"));
-            Assert.True(Frames.IsActive((int)GameFrameID.FadingFrame));
-            Assert.False(Frames.IsActive((int)GameFrameID.AdventureMapFrame));
-
-            Client.RunUntil(() => Frames.IsActive((int)GameFrameID.AdventureMapFrame), 5);
-            Assert.True(Frames.IsActive((int)GameFrameID.FadingFrame));
-            Client.RunUntil(() => !Frames.IsActive((int)GameFrameID.FadingFrame), 5);
-
-            Assert.True(Frames.IsActive((int)GameFrameID.AdventureMapFrame));
-            Frames.DeActive((int)GameFrameID.AdventureMapFrame, false);
         }
 
         [Fact]

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Runtime.CompilerServices;
 using LittleEmpire2;
 using LittleEmpire2.GameLogic.DataSystem;
@@ -18,9 +19,17 @@ namespace AssemblyCSharp.Tests
     /// The rules of the core (game states, frames, data systems, the reply path) that the jobs rest
     /// on, through the program as it starts and joins them.
     /// </summary>
-    public class CoreTests
+    public class CoreTests : IDisposable
     {
         const float Frame = 1f / 30f;
+
+        readonly int exceptions = GameClient.Shared.Exceptions.Count;
+
+        /// <summary>Fails the test on any exception the program logged while it ran.</summary>
+        public void Dispose()
+        {
+            Assert.Empty(GameClient.Shared.Exceptions.Skip(exceptions));
+        }
 
         // The program, logged in and in the city state; the tests share it.
         static void StartProgram()

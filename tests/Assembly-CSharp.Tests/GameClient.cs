@@ -70,7 +70,7 @@ namespace AssemblyCSharp.Tests
             new GameObject("Main").AddComponent<Main>();
             RunUntil(() => App.Instance != null && App.Game.GameStateMgr.ActiveState is LoginState && App.Game.GUIFrameMgr.IsActive(100), 20);
             CityScene();
-            Send(new GUIMsg("QuickLogin"));
+            PlayerInput.Tap("AccountQuickLoginUI(Clone)/QuickLogin");
             RunUntil(() => App.Game.GameStateMgr.ActiveState is BuildingState, 20);
             RunFrames(2);
         }
