@@ -100,7 +100,6 @@ public class AllianceCreateFrameWrapper : MonoBehaviour
 
 	private void OpenIconChooseUI()
 	{
-		AllianceIconChooseFrame.OpenType = 0;
 		App.Game.GUIFrameMgr.Active(502);
 	}
 
