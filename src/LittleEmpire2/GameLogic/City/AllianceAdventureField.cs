@@ -257,8 +257,13 @@ namespace LittleEmpire2.GameLogic.City
             {
                 anchors[i] = island.GetChild(i).position;
             }
-            // The canvas reads the island's level configs, so it needs the index first.
+            // The canvas reads the island's level configs, so it needs the index first; it puts the
+            // levels' monster models under a holder that nothing else gives it.
             canvas.IslandIndex = index;
+            if (canvas.CharactersSet == null)
+            {
+                canvas.CharactersSet = new GameObject("CharactersSet");
+            }
             canvas.SetLevelAnchors(anchors);
         }
 
