@@ -2,7 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
+using LBE.Data;
 using LittleEmpire2;
+using LittleEmpire2.GameLogic.City;
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.GameState;
 using LittleEmpire2.GameLogic.Operation;
@@ -22,14 +24,17 @@ namespace AssemblyCSharp.Tests
     /// </summary>
     public class AllianceTests : IDisposable
     {
-        const long LeaderId = 7001, MemberId = 7002, ApplicantId = 7003, AllianceKey = 9001;
-        // The game data's artifact: the alliances' icon; the player's alliance town.
-        const int Icon = 31000001, TownKey = 29;
+        const long MemberId = 7002, ApplicantId = 7003, AllianceKey = 9001;
+        // The game data's artifact: the alliances' icon; the player's alliance town; the game data's
+        // alliance adventure: its island, its level, the level's boss and the island's reward.
+        const int Icon = 31000001, TownKey = 29, Island = 601, Level = 60101, Boss = 20000001, Drop = 50000003;
 
         internal static GameClient Client { get { return GameClient.Shared; } }
         internal static GUIFrameMgr Frames { get { return App.Game.GUIFrameMgr; } }
         internal static PBViewUser City { get { return App.Game.DataSysMgr.DataSysUser.ViewUser; } }
         static DataSysAlliance Data { get { return (DataSysAlliance)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ALLIANCE); } }
+        /// <summary>The player, the leader of the alliance in these tests.</summary>
+        static long Me { get { return City.userInfo.id; } }
 
         // Many of the program's classes are internal: their statics are reached by name.
         const BindingFlags Any = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static | BindingFlags.Instance;
@@ -73,38 +78,73 @@ namespace AssemblyCSharp.Tests
             public void Dispose() { undo(); }
         }
 
-        /// <summary>No frame is open, no request is under way, nothing logged yet.</summary>
+        /// <summary>The city at rest (its main view and no other frame), no request under way, nothing logged yet.</summary>
         internal static void Fresh()
         {
             Assert.NotNull(Client);
-            Frames.CloseAllActiveFrm();
+            AtRest();
             Client.RunUntil(() => App.HttpManager.State == LittleEmpire2.Base.Network.Http.HttpManagerBase.SendingState.Idle);
             Client.RunFrames(2);
             Client.Server.Answering = Standing;
-            // The game data holds no global settings; those the jobs read are the test's.
-            if (App.Game.ConfigureMgr.Cfg.globalConf == null) App.Game.ConfigureMgr.Cfg.globalConf = new config.PBGlobalConf { allianceInstanceFightCount = 3 };
             Client.Exceptions.Clear();
         }
 
-        /// <summary>The player leads an alliance of two, with one applicant.</summary>
+        // What the tests change of the player's data, put back after each.
+        readonly PBViewAlliance alliance;
+        readonly PBViewAllianceMember member;
+        readonly List<PBViewAllianceSimple> applied;
+        readonly List<int> drops;
+        readonly int level;
+
+        public AllianceTests()
+        {
+            Assert.NotNull(Client);
+            alliance = City.alliance;
+            member = City.allianceMember;
+            applied = new List<PBViewAllianceSimple>(City.userAppAlliance);
+            drops = new List<int>(City.allianceDrops);
+            level = City.level;
+        }
+
+        /// <summary>The player leads an alliance of two, with one applicant, as the login gives it.</summary>
         static void InAlliance()
         {
             Fresh();
-            City.userInfo.id = LeaderId;
             City.userAppAlliance.Clear();
             City.alliance = held = new PBViewAlliance { allianceSimple = new PBViewAllianceSimple { key = AllianceKey, allianceName = "Lions", icon = Icon, memberCount = 2 } };
-            City.alliance.members.Add(new PBViewAllianceMember { id = LeaderId, name = City.userInfo.name, title = (int)LittleEmpire2.GameLogic.AllianceTitle.LEADER });
+            City.alliance.members.Add(new PBViewAllianceMember { id = Me, name = City.userInfo.name, title = (int)LittleEmpire2.GameLogic.AllianceTitle.LEADER });
             City.alliance.members.Add(new PBViewAllianceMember { id = MemberId, name = "Bob", title = (int)LittleEmpire2.GameLogic.AllianceTitle.MEMBER });
             City.alliance.applicant.Add(new PBViewUserSimple { id = ApplicantId, name = "Carl" });
             City.allianceMember = City.alliance.members[0];
         }
 
-        /// <summary>The server answers plainly again for the other tests, and no alliance frame stays open.</summary>
+        /// <summary>
+        /// The server answers plainly again for the other tests, no alliance frame stays open, the
+        /// player's data is as it was, and nothing was logged since the test began.
+        /// </summary>
         public void Dispose()
         {
             held = null;
             Client.Server.Answering = null;
+            AtRest();
+            City.alliance = alliance;
+            City.allianceMember = member;
+            City.userAppAlliance.Clear();
+            City.userAppAlliance.AddRange(applied);
+            City.allianceDrops.Clear();
+            City.allianceDrops.AddRange(drops);
+            City.level = level;
+            Data.Clear();
+            // The icon chooser picks a new alliance's icon again, as it does from the start.
+            AllianceIconChooseFrame.OpenType = 0;
+            NoExceptions();
+        }
+
+        static void AtRest()
+        {
             Frames.CloseAllActiveFrm();
+            Frames.ClearFrameNeedRestoreStack();
+            Frames.Active((int)GameFrameID.MainUIFrame);
         }
 
         internal static void NoExceptions()
@@ -130,21 +170,26 @@ namespace AssemblyCSharp.Tests
             return GameObject.Find("/" + path).GetComponent<UILabel>().text;
         }
 
+        static string Toast()
+        {
+            return Text("ToastUI(Clone)/MessageLabel");
+        }
+
         static void Tap(string path)
         {
             PlayerInput.Tap(path);
         }
 
         /// <summary>
-        /// The player's alliance town tapped in the city, and the button of its menu that sends the
-        /// message (the menu's view has no button components yet).
+        /// The player's alliance town tapped in the city (the tap's ray, which the stand-in's physics
+        /// does not cast, selects it), then the button of the menu it opens.
         /// </summary>
-        static void Town(string feature)
+        static void Town(string button)
         {
             BuildingState city = (BuildingState)App.Game.GameStateMgr.ActiveState;
             if (!(App.Game.LogicSceneMgr.OperationMgr is BuildingOperationMgr)) city.ToNormalOperation();
             ((BuildingOperationMgr)App.Game.LogicSceneMgr.OperationMgr).SelectBuilding(App.Game.LogicSceneMgr.GetObjByServerId(TownKey));
-            Client.Send(new GUIMsg(feature));
+            Tap("BuildingMenuSelect(Clone)/Camera/Anchor/Panel/MenuPos/" + button);
         }
 
         const string Main = "AllianceMainUI(Clone)/";
@@ -152,8 +197,18 @@ namespace AssemblyCSharp.Tests
         /// <summary>The alliance's main view, opened from the town: it fetches the alliance.</summary>
         static void OpenMain()
         {
-            Request(PBBaseMessage.Action.AllianceFetchDetail, () => Town("BuildingFeatureMsg"));
+            Request(PBBaseMessage.Action.AllianceFetchDetail, () => Town("ButtonFeature"));
             Client.RunFrames(2);
+        }
+
+        [Fact]
+        public void MainViewsAllianceButtonOpensTheAccountRegistration()
+        {
+            Fresh();
+            Tap("MainUI(Clone)/Camera/Panel/TopLeft/ButtonAlliance");
+            Assert.True(Frames.IsActive((int)GameFrameID.AccountRegisterFrame));
+            Tap("AccountRegisterUI(Clone)/Close");
+            Assert.False(Frames.IsActive((int)GameFrameID.AccountRegisterFrame));
         }
 
         // The alliance list, search, create, apply
@@ -171,7 +226,6 @@ namespace AssemblyCSharp.Tests
 
             Assert.Equal("Top", Data.TempRankList.Single().allianceName);
             Assert.Equal("Top", Text("AllianceListUI(Clone)/Rank/List/Grid/item0/Name"));
-            NoExceptions();
         }
 
         [Fact]
@@ -179,7 +233,7 @@ namespace AssemblyCSharp.Tests
         {
             InAlliance();
             City.alliance = held = null;
-            Town("BuildingFeatureMsg");
+            Town("ButtonFeature");
             Client.RunFrames(2);
             var owls = new PBViewAllianceSimple { key = 4, allianceName = "Owls", icon = Icon, leaderName = "Olga" };
             using (Answer(PBBaseMessage.Action.AllianceRefresh, r => r.allianceRefresh.response.allianceData.Add(owls)))
@@ -199,7 +253,6 @@ namespace AssemblyCSharp.Tests
             Tap(row);
             PBBaseMessage cancel = Request(PBBaseMessage.Action.AllianceCancelRequestJoin, () => Tap("AllianceInformationUI(Clone)/DeApply"));
             Assert.Equal(4L, cancel.allianceCancelRequestJoin.request.allianceId);
-            NoExceptions();
         }
 
         [Fact]
@@ -207,7 +260,7 @@ namespace AssemblyCSharp.Tests
         {
             InAlliance();
             City.alliance = held = null;
-            Town("BuildingFeatureMsg");
+            Town("ButtonFeature");
             PlayerInput.Type("AllianceListUI(Clone)/Search", "Wolves");
             PBBaseMessage sent;
             using (Answer(PBBaseMessage.Action.AllianceSearchName, r => r.allianceSearchName.response.alliance = new PBViewAllianceSimple { key = 3, allianceName = "Wolves", icon = Icon }))
@@ -216,12 +269,11 @@ namespace AssemblyCSharp.Tests
             Assert.Equal("Wolves", sent.allianceSearchName.request.name);
             Assert.Equal("Wolves", Text("AllianceInformationUI(Clone)/Name"));
 
-            Frames.DeActive((int)GameFrameID.AllianceInformationFrame);
+            Tap("AllianceInformationUI(Clone)/Close");
             PlayerInput.Type("AllianceListUI(Clone)/Search", "Nobody");
             using (Answer(PBBaseMessage.Action.AllianceSearchName, r => r.allianceSearchName.response = null))
                 Request(PBBaseMessage.Action.AllianceSearchName, () => Tap("AllianceListUI(Clone)/Find"));
             Assert.False(Frames.IsActive((int)GameFrameID.AllianceInformationFrame));
-            NoExceptions();
         }
 
         [Fact]
@@ -231,9 +283,10 @@ namespace AssemblyCSharp.Tests
             // In no alliance yet: the one created is what the server gives from then on.
             PBViewAlliance bears = held;
             City.alliance = held = null;
-            City.mojo = 1000;
-            Town("BuildingFeatureMsg");
+            Town("ButtonFeature");
             Tap("AllianceListUI(Clone)/Create");
+            // The game data's price of an alliance, which the player's diamonds cover.
+            Assert.Equal("50", Text("AllianceCreateUI(Clone)/Cost"));
             PlayerInput.Type("AllianceCreateUI(Clone)/Name", "Bears");
             PlayerInput.Type("AllianceCreateUI(Clone)/Announcement", "Welcome");
             Tap("AllianceCreateUI(Clone)/Icon");
@@ -249,7 +302,6 @@ namespace AssemblyCSharp.Tests
             Assert.Equal(Icon, sent.allianceCreate.request.icon);
             Assert.False(Frames.IsActive((int)GameFrameID.AllianceCreateFrame));
             Assert.True(Frames.IsActive((int)GameFrameID.AllianceMainFrame));
-            NoExceptions();
         }
 
         // The player's alliance
@@ -266,7 +318,6 @@ namespace AssemblyCSharp.Tests
             Assert.Equal("Lions", Text(Main + "Name"));
             Assert.Equal("Roar", GameObject.Find("/" + Main + "Desc").GetComponent<UIInput>().value);
             Assert.Equal("Bob", Text(Main + "Members/Grid/item1/Name"));
-            NoExceptions();
         }
 
         [Fact]
@@ -280,7 +331,6 @@ namespace AssemblyCSharp.Tests
 
             Assert.Equal(Icon, icon.allianceChangeIcon.request.icon);
             Assert.False(Frames.IsActive((int)GameFrameID.AllianceIconChooseFrame));
-            NoExceptions();
         }
 
         [Fact]
@@ -292,7 +342,6 @@ namespace AssemblyCSharp.Tests
             PBBaseMessage sign = Request(PBBaseMessage.Action.AllianceUpdateSignature, () => Tap(Main + "Close"));
 
             Assert.Equal("Be brave", sign.allianceUpdateSignature.request.signature);
-            NoExceptions();
         }
 
         const string Applicant = "RequestListUI(Clone)/List/Grid(Clone)/Item(Clone)";
@@ -316,7 +365,6 @@ namespace AssemblyCSharp.Tests
             PBBaseMessage allow = Request(PBBaseMessage.Action.AllianceAllowRequest, () => Tap("PlayerInteractionUI(Clone)/BtnFriend"));
 
             Assert.Equal(ApplicantId, allow.allianceAllowRequest.request.targetId);
-            NoExceptions();
         }
 
         [Fact]
@@ -328,7 +376,6 @@ namespace AssemblyCSharp.Tests
 
             Assert.Equal(new[] { ApplicantId }, one.allianceDenyRequest.request.targetId);
             Assert.Equal(new[] { ApplicantId }, all.allianceDenyRequest.request.targetId);
-            NoExceptions();
         }
 
         [Fact]
@@ -361,7 +408,6 @@ namespace AssemblyCSharp.Tests
             Assert.Equal(MemberId, kick.allianceDismiss.request.targetKey);
             // A kick refreshes the open alliance, it does not close it.
             Assert.True(Frames.IsActive((int)GameFrameID.AllianceMainFrame));
-            NoExceptions();
         }
 
         [Fact]
@@ -375,10 +421,9 @@ namespace AssemblyCSharp.Tests
 
             PBBaseMessage leave = Request(PBBaseMessage.Action.AllianceDismiss, () => Tap("CommonDialogUI(Clone)/Btn2/Feature2"));
 
-            Assert.Equal(LeaderId, leave.allianceDismiss.request.targetKey);
+            Assert.Equal(Me, leave.allianceDismiss.request.targetKey);
             Assert.False(Frames.IsActive((int)GameFrameID.CommonDialogFrame));
             Assert.False(Frames.IsActive((int)GameFrameID.AllianceMainFrame));
-            NoExceptions();
         }
 
         [Fact]
@@ -386,8 +431,15 @@ namespace AssemblyCSharp.Tests
         {
             InAlliance();
             OpenMain();
+            int mark = Client.ReceivedCount;
             Tap(Main + "Quit");
+            Client.RunFrames(5);
+            Client.RunUntil(() => App.HttpManager.State == LittleEmpire2.Base.Network.Http.HttpManagerBase.SendingState.Idle);
+
+            Assert.Equal(MultilanguageMgr.GetMutiText("text_1200"), Toast());
             Assert.False(Frames.IsActive((int)GameFrameID.CommonDialogFrame));
+            Assert.Empty(Client.Requests(PBBaseMessage.Action.AllianceDismiss, mark));
+            Assert.True(Frames.IsActive((int)GameFrameID.AllianceMainFrame));
         }
 
         [Fact]
@@ -407,7 +459,6 @@ namespace AssemblyCSharp.Tests
             Assert.Equal("Meeting", sent.sendAllianceMail.request.title);
             Assert.Equal("Tonight", sent.sendAllianceMail.request.content);
             Assert.False(Frames.IsActive((int)GameFrameID.MailComposeFrame));
-            NoExceptions();
         }
 
         [Fact]
@@ -422,9 +473,10 @@ namespace AssemblyCSharp.Tests
             var log = LittleEmpire2.GameLogic.Controller.AllianceReportController.Instance;
             Assert.Equal(new long[] { 40, 41 }, log.Data.Select(e => e.logId).Where(id => id >= 40));
             Assert.Equal(log.Data.Count, GameObject.Find("/AllianceReportUI(Clone)/List/Grid").GetComponentsInChildren<AllianceReportItem>().Length);
-            PBBaseMessage next = Request(PBBaseMessage.Action.AllianceFetchDetail, () => { Frames.CloseAllActiveFrm(); Town("BuildingFeatureMsg"); });
+            Tap("AllianceReportUI(Clone)/Close");
+            Tap(Main + "Close");
+            PBBaseMessage next = Request(PBBaseMessage.Action.AllianceFetchDetail, () => Town("ButtonFeature"));
             Assert.True(next.allianceFetchDetail.commonRequest.lastAllianceLogId >= 41);
-            NoExceptions();
         }
 
         // The war
@@ -436,13 +488,12 @@ namespace AssemblyCSharp.Tests
         {
             InAlliance();
             using (Answer(PBBaseMessage.Action.AllianceWarMemberList, r => { var w = r.allianceWarMemberList.response; w.opponentAllianceName = "Tigers"; w.opponentAllianceIcon = Icon; w.countDownTime = 600; w.selectPlayer.Add(MemberId); }))
-                Request(PBBaseMessage.Action.AllianceWarMemberList, () => Town("BuildingFeature2Msg"));
+                Request(PBBaseMessage.Action.AllianceWarMemberList, () => Town("ButtonFeature2"));
             Client.RunFrames(2);
 
             Assert.Equal("Tigers", Text(Overview + "Opponent/Name"));
             Assert.Equal("Bob", Text(Overview + "Fighters/Grid/item0/Name"));
             Assert.Equal(new[] { MemberId }, AllianceBattleMemberItem.AllianceSelectedMembers);
-            NoExceptions();
         }
 
         [Fact]
@@ -450,30 +501,34 @@ namespace AssemblyCSharp.Tests
         {
             InAlliance();
             City.alliance.allianceSimple.warStatus = (int)PBViewAllianceSimple.AllianceWarStatus.AWS_MATCHING;
-            App.Game.ConfigureMgr.Cfg.globalConf.guildWarMaxMember = 2;
-            AllianceBattleMemberItem.AllianceSelectedMembers.Clear();
-            Request(PBBaseMessage.Action.AllianceWarMemberList, () => Town("BuildingFeature2Msg"));
+            // The server holds no fighters chosen yet.
+            Request(PBBaseMessage.Action.AllianceWarMemberList, () => Town("ButtonFeature2"));
             Tap(Overview + "ChangeFighters");
             Client.RunFrames(3);
             const string list = "AllianceChoosePlayerToBattleUI(Clone)/Members/Grid/";
             Tap(list + "item0");
             Tap(list + "item1");
+            // As many as the game data's war takes.
             Assert.Equal("2/2", Text("AllianceChoosePlayerToBattleUI(Clone)/Count"));
 
             PBBaseMessage sent = Request(PBBaseMessage.Action.AllianceWarSelectPlayer, () => Tap("AllianceChoosePlayerToBattleUI(Clone)/Confirm"));
             Client.RunFrames(2);
 
-            Assert.Equal(new[] { LeaderId, MemberId }, sent.allianceWarSelectPlayer.request.selectPlayer);
+            Assert.Equal(new[] { Me, MemberId }, sent.allianceWarSelectPlayer.request.selectPlayer);
             Assert.False(Frames.IsActive((int)GameFrameID.AllianceChoosePlayerToBattleFrame));
             Assert.Equal("Bob", Text(Overview + "Fighters/Grid/item1/Name"));
-            NoExceptions();
         }
 
         [Fact]
-        public void WarReportsListThenDetailAndReplayOrTellThereAreNone()
+        public void WarReportsTellThereAreNoneOrListThenDetailAndReplayTheFight()
         {
             InAlliance();
-            Request(PBBaseMessage.Action.AllianceWarMemberList, () => Town("BuildingFeature2Msg"));
+            Request(PBBaseMessage.Action.AllianceWarMemberList, () => Town("ButtonFeature2"));
+            Request(PBBaseMessage.Action.AllianceWarReportList, () => Tap(Overview + "Reports"));
+            Assert.Empty(Data.WarReportList);
+            Assert.Equal(MultilanguageMgr.GetMutiText("text_1291"), Toast());
+            Assert.False(Frames.IsActive((int)GameFrameID.AllianceBattleReportFrame));
+
             var war = new PBAllianceWarReportList.PBWarSimpleView { warId = 31, opponentName = "Tigers", opponentIcon = Icon, selfScore = 3, opponentScore = 1 };
             using (Answer(PBBaseMessage.Action.AllianceWarReportList, r => r.allianceWarReportList.response.wars.Add(war)))
                 Request(PBBaseMessage.Action.AllianceWarReportList, () => Tap(Overview + "Reports"));
@@ -497,19 +552,30 @@ namespace AssemblyCSharp.Tests
             const string row = "AllianceBattleReportDetailUI(Clone)/Main/Events/List/Grid/item0/";
             Assert.Equal("Bob", Text(row + "LeftName"));
 
+            // The event's fight, replayed in the battle scene from the reply's playback, then back
+            // in the city to the report it was started from.
             PBBaseMessage replay;
-            // The replay itself plays in the battle scene, which is not in the project.
-            using (Answer(PBBaseMessage.Action.AllianceWarReplay, r => r.allianceWarReplay.commonResponse.success = false))
+            PlaybackData fight = AdventureTests.Playback();
+            AdventureTests.BattleScene();
+            using (Answer(PBBaseMessage.Action.AllianceWarReplay, r =>
+            {
+                var p = r.allianceWarReplay.response;
+                p.attack = new PBViewUserSimple { name = "Bob", level = 3, icon = 1 };
+                p.defence = new PBViewUserSimple { name = "Tom", level = 2, icon = 1 };
+                p.playback = fight;
+            }))
                 replay = Request(PBBaseMessage.Action.AllianceWarReplay, () => Tap(row + "PlayBack"));
             Assert.Equal(31L, replay.allianceWarReplay.request.warId);
             Assert.Equal(5L, replay.allianceWarReplay.request.eventId);
-
-            Frames.CloseAllActiveFrm();
-            Request(PBBaseMessage.Action.AllianceWarMemberList, () => Town("BuildingFeature2Msg"));
-            Request(PBBaseMessage.Action.AllianceWarReportList, () => Tap(Overview + "Reports"));
-            Assert.Empty(Data.WarReportList);
-            Assert.False(Frames.IsActive((int)GameFrameID.AllianceBattleReportFrame));
-            NoExceptions();
+            Client.RunUntil(() => App.Game.GameStateMgr.ActiveState is Battle3DState && Battle3DState.AllResReady);
+            Battle3DState battle = (Battle3DState)App.Game.GameStateMgr.ActiveState;
+            Assert.Equal(EBattle3DType.eBattleReport, Battle3DState.CurrentBattleType);
+            Assert.Equal(fight.randomSeed, Assert.Single(battle.GetPlayback()).randomSeed);
+            Assert.Equal(new[] { "Tom" }, BattleMainFrame.OppoUserName);
+            Client.RunUntil(() => Battle3DState.eState == Battle3DState.EBattle3DRunningState.eIdle, 30);
+            Tap(AdventureTests.BattleView + "PlayBackQuit");
+            Client.RunUntil(() => App.Game.GameStateMgr.ActiveState is BuildingState && Frames.IsActive((int)GameFrameID.AllianceBattleReportDetailFrame));
+            Assert.Equal("Tigers", Text("AllianceBattleReportDetailUI(Clone)/Opponent/Name"));
         }
 
         [Fact]
@@ -518,7 +584,7 @@ namespace AssemblyCSharp.Tests
             InAlliance();
             City.alliance.allianceSimple.lastWarId = 30;
             BuildingState city = (BuildingState)App.Game.GameStateMgr.ActiveState;
-            Request(PBBaseMessage.Action.AllianceWarMemberList, () => Town("BuildingFeature2Msg"));
+            Request(PBBaseMessage.Action.AllianceWarMemberList, () => Town("ButtonFeature2"));
             // The map's button takes a tap a second after the last.
             Client.RunFrames(31);
             using (Answer(PBBaseMessage.Action.AllianceWarMap, r =>
@@ -545,23 +611,9 @@ namespace AssemblyCSharp.Tests
             Tap("AllianceBattleMapUI(Clone)/Exit");
             Client.RunUntil(() => !city.IsInClanMap);
             Assert.True(city.root.gameObject.activeSelf);
-            NoExceptions();
         }
 
-        // The alliance adventure
-
-        const int Island = 601, Level = 60101, Boss = 20000001;
-
-        /// <summary>One island of one level, its boss the hero of the game data.</summary>
-        static void Islands()
-        {
-            var island = new config.PBAllianceInstanceBaseConf { instanceId = Island, nameId = "text_1", resetCost = 10 };
-            island.rewards.Add(40000001);
-            var level = new config.PBAllianceInstanceConf { instanceId = Island, levelId = Level, nameId = "text_2" };
-            level.opponent.AddRange(new[] { Boss, 1, 0, 1 });
-            App.Game.ConfigureMgr.AllianceInstanceConfigMgr.InitConfig(new List<config.PBAllianceInstanceBaseConf> { island }, new List<config.PBAllianceInstanceConf> { level });
-            App.Game.ConfigureMgr.Cfg.globalConf.allianceInstanceFightCount = 3;
-        }
+        // The alliance adventure (the game data's island 601 with its level 60101)
 
         static PBViewAllianceInstance Fought(int hp)
         {
@@ -570,7 +622,9 @@ namespace AssemblyCSharp.Tests
             return inst;
         }
 
-        const string Adventure = "AllianceAdventureUI(Clone)/";
+        const string Adventure = "AllianceAdventureUI(Clone)/", LevelButton = Adventure + "Canvas/Levels/LevelButton(Clone)", LevelInfo = "AllianceAdventureLevelInfo(Clone)/";
+
+        static AllianceAdventureField Field { get { return ((BuildingState)App.Game.GameStateMgr.ActiveState).AllianceAdventureField; } }
 
         /// <summary>
         /// The alliance town's field on the city scene, entered from the town's menu, and the island
@@ -579,115 +633,162 @@ namespace AssemblyCSharp.Tests
         static PBBaseMessage OnIsland(int bossHp)
         {
             InAlliance();
-            Islands();
-            // The islands' states, as the replies' common response gives them.
+            // The islands' states, as the login's common response gives them.
             Data.UpdateAllianceInstanceState(new List<int> { Island, DataSysAlliance.InstStateOpen });
-            BuildingState city = (BuildingState)App.Game.GameStateMgr.ActiveState;
-            Town("BuildingFeature4Msg");
+            Town("ButtonFeature4");
+            Client.RunFrames(2);
+            Assert.Equal(MultilanguageMgr.GetMutiText("alliance_instance_601"), Text(Adventure + "Canvas/Islands/IslandButton(Clone)/Title"));
+            // The island's one level, where the scene places it (the blank island has no place).
+            Transform island = Field.transform.Find("Island");
+            if (island.childCount == 0) new GameObject("Level").transform.parent = island;
+            PBBaseMessage sent;
+            // The island tapped: what the field's OnClick does once the tap's ray hits it (the
+            // stand-in's physics casts none).
             using (Answer(PBBaseMessage.Action.AllianceGetInstanceList, r => r.allianceGetInstanceList.response.allianceInstance.Add(Fought(bossHp))))
-                return Request(PBBaseMessage.Action.AllianceGetInstanceList, () => city.AllianceAdventureField.PushToIsland(0, false));
+                sent = Request(PBBaseMessage.Action.AllianceGetInstanceList, () => Field.PushToIsland(0, true));
+            Client.RunUntil(() => !Field.blockClick && GameObject.Find("/" + LevelButton) != null);
+            return sent;
         }
 
-        /// <summary>The level's details, opened as the island's level button does.</summary>
-        static void LevelInfo()
-        {
-            AllianceAdvLevelInfoFrame.Instance.IslandIndex = 0;
-            AllianceAdvLevelInfoFrame.Instance.LevelIndex = 0;
-            AllianceAdvLevelInfoFrame.Instance.State = AllianceAdvLevelInfoFrame.MSG_LEVEL_IN_MAP;
-            Frames.Active((int)GameFrameID.AllianceAdvLevelInfoFrame);
-        }
-
+        /// <summary>The adventure view's back button: off the island, once the camera is back over the map, off the field.</summary>
         static void LeaveField()
         {
-            ((BuildingState)App.Game.GameStateMgr.ActiveState).PopFromAllianceAdventureField();
+            if (!(App.Game.GameStateMgr.ActiveState is BuildingState) || !Frames.IsActive((int)GameFrameID.AllianceAdventureFrame)) return;
+            if (GameObject.Find("/" + Adventure + "IslandButtons") != null) Tap(Adventure + "Back");
+            Client.RunUntil(() => !Field.blockClick);
+            Tap(Adventure + "Back");
         }
 
         [Fact]
         public void EnteringAnIslandFetchesItsLevelsAndTheLevelShowsItsBossHp()
         {
-            PBBaseMessage sent = OnIsland(40);
-            LevelInfo();
+            try
+            {
+                PBBaseMessage sent = OnIsland(40);
+                Tap(LevelButton);
 
-            Assert.Equal(Island, sent.allianceGetInstanceList.request.instanceId);
-            Assert.Equal(new[] { Boss, 0, 0, 0, 40 }, Data.GetAllianceInstanceByInstId(Island).bossType);
-            Assert.True(GameObject.Find("/" + Adventure + "IslandButtons") != null);
-            XDataAllianceAdvHeroAvatar boss = GameObject.Find("/AllianceAdventureLevelInfo(Clone)/Opponents").GetComponentsInChildren<XDataAllianceAdvHeroAvatar>().Last();
-            Assert.Equal(0.4f, boss.HpProgress.value, 3);
-            Assert.False(boss.DeadObj.activeSelf);
-            NoExceptions();
-            LeaveField();
+                Assert.Equal(Island, sent.allianceGetInstanceList.request.instanceId);
+                Assert.Equal(new[] { Boss, 0, 0, 0, 40 }, Data.GetAllianceInstanceByInstId(Island).bossType);
+                Assert.True(GameObject.Find("/" + LevelButton + "/Current") != null);
+                // The game data's three fights a day, none fought yet.
+                Assert.Equal(string.Format(MultilanguageMgr.GetMutiText("text_1556"), "3/3"), Text(Adventure + "ChallengeTime/Times"));
+                XDataAllianceAdvHeroAvatar boss = GameObject.Find("/" + LevelInfo + "Opponents").GetComponentsInChildren<XDataAllianceAdvHeroAvatar>().Last();
+                Assert.Equal(0.4f, boss.HpProgress.value, 3);
+                Assert.False(boss.DeadObj.activeSelf);
+            }
+            finally
+            {
+                LeaveField();
+            }
+            Assert.False(Frames.IsActive((int)GameFrameID.AllianceAdventureFrame));
         }
 
         [Fact]
         public void ResetOpensTheIslandAgainAndFetchesItsView()
         {
-            OnIsland(100);
-            City.mojo = 100;
-            PBBaseMessage reset = Request(PBBaseMessage.Action.AllianceInstanceOpen, () => Tap(Adventure + "Reset"));
-            PBBaseMessage view = Client.WaitFor(PBBaseMessage.Action.AllianceGetInstanceList, Client.ReceivedCount - 1);
+            try
+            {
+                OnIsland(100);
+                int mark = Client.ReceivedCount;
+                PBBaseMessage reset = Request(PBBaseMessage.Action.AllianceInstanceOpen, () => Tap(Adventure + "Reset"));
+                PBBaseMessage view = Client.WaitFor(PBBaseMessage.Action.AllianceGetInstanceList, mark);
 
-            Assert.True(reset.allianceInstanceOpen.request.isReset);
-            Assert.Equal(Island, reset.allianceInstanceOpen.request.instanceId);
-            Assert.Equal(Island, view.allianceGetInstanceList.request.instanceId);
-            NoExceptions();
-            LeaveField();
+                Assert.True(reset.allianceInstanceOpen.request.isReset);
+                Assert.Equal(Island, reset.allianceInstanceOpen.request.instanceId);
+                Assert.Equal(Island, view.allianceGetInstanceList.request.instanceId);
+            }
+            finally
+            {
+                LeaveField();
+            }
         }
 
         [Fact]
-        public void FightPreparesTheLevelChosen()
+        public void LevelFightPlaysTheReplysArmyReportsItAndComesBackToTheIsland()
         {
-            OnIsland(100);
-            LevelInfo();
-            Tap("AllianceAdventureLevelInfo(Clone)/Battle");
-            Assert.True(Frames.IsActive((int)GameFrameID.FightHeroPrepare));
+            try
+            {
+                OnIsland(100);
+                // A player past the first level, whose battle result offers its quit.
+                City.level = 2;
+                Tap(LevelButton);
+                Tap(LevelInfo + "Battle");
+                AdventureTests.ChooseHero();
+                AdventureTests.BattleScene();
+                PlaybackData enemy = AdventureTests.Playback();
+                PBBaseMessage prepare;
+                using (Answer(PBBaseMessage.Action.AllianceInstancePrepare, r => r.allianceInstancePrepare.response.playback = enemy))
+                    prepare = Request(PBBaseMessage.Action.AllianceInstancePrepare, () => Tap(AdventureTests.PrepareView + "FightButton"));
+                Assert.Equal(Level, prepare.allianceInstancePrepare.request.levelId);
+                Assert.Equal(Island, prepare.allianceInstancePrepare.request.instanceId);
 
-            PBBaseMessage prepare;
-            // The fight itself plays in the battle scene, which is not in the project.
-            using (Answer(PBBaseMessage.Action.AllianceInstancePrepare, r => r.allianceInstancePrepare.commonResponse.success = false))
-                prepare = Request(PBBaseMessage.Action.AllianceInstancePrepare, () =>
-                {
-                    // As the prepare view's fight button does.
-                    Frames.DeActive((int)GameFrameID.FightHeroPrepare);
-                    FightHeroPrepareFrame.Instance.ExcuteCallBack();
-                });
+                // The level's battle against the reply's army: the player places his hero and
+                // fights, and the client reports the fight it played.
+                PBBaseMessage fight;
+                using (Answer(PBBaseMessage.Action.AllianceInstanceFight, r => AdventureTests.Summary(s => r.allianceInstanceFight.response.summary = s, true)))
+                    fight = Request(PBBaseMessage.Action.AllianceInstanceFight, AdventureTests.FightOnTheField);
+                Assert.Equal(EBattle3DType.eAllianceInstance, Battle3DState.CurrentBattleType);
+                Assert.Equal(Level, Battle3DState.CurrAllianceInstConfig.LevelId);
+                Assert.Equal(Island, fight.allianceInstanceFight.request.instanceId);
+                Assert.Equal(PBAllianceInstanceFight.PBResultType.WIN, fight.allianceInstanceFight.request.type);
+                Assert.Equal(enemy.rightArmyData, fight.allianceInstanceFight.request.playback.rightArmyData);
+                Assert.True(BattleResultFrame.Summary.leftWin);
 
-            Assert.Equal(Level, prepare.allianceInstancePrepare.request.levelId);
-            Assert.Equal(Island, prepare.allianceInstancePrepare.request.instanceId);
-            Assert.Equal(Level, Battle3DState.CurrAllianceInstConfig.LevelId);
-            Assert.False(Frames.IsActive((int)GameFrameID.AllianceAdvLevelInfoFrame));
-            LeaveField();
+                // The result's quit: back in the city, on the island the fight started from, whose
+                // view is fetched again.
+                Client.RunUntil(() => Frames.IsActive((int)GameFrameID.BattleResultFrame));
+                Client.RunFrames(60);
+                PBBaseMessage back = Request(PBBaseMessage.Action.AllianceGetInstanceList, () => Tap(AdventureTests.ResultView + "ResultRoot/Quit"));
+                Assert.Equal(Island, back.allianceGetInstanceList.request.instanceId);
+                Client.RunUntil(() => GameObject.Find("/" + LevelButton) != null);
+                Assert.True(App.Game.GameStateMgr.ActiveState is BuildingState);
+            }
+            finally
+            {
+                LeaveField();
+            }
         }
 
         [Fact]
         public void PersonRankAsksForTheLevelShown()
         {
-            OnIsland(100);
-            LevelInfo();
-            PBBaseMessage sent;
-            using (Answer(PBBaseMessage.Action.AllianceInstanceGetTotalRank, r => { r.allianceInstanceGetTotalRank.response.alliance = new PBViewAllianceInstanceRank { allianceName = "Owls", allianceIcon = Icon }; r.allianceInstanceGetTotalRank.response.rank.Add(new PBViewAllianceInstancePersonRank { nickname = "Zed", dps = 9 }); }))
-                sent = Request(PBBaseMessage.Action.AllianceInstanceGetTotalRank, () => Tap("AllianceAdventureLevelInfo(Clone)/PersonRank"));
+            try
+            {
+                OnIsland(100);
+                Tap(LevelButton);
+                PBBaseMessage sent;
+                using (Answer(PBBaseMessage.Action.AllianceInstanceGetTotalRank, r => { r.allianceInstanceGetTotalRank.response.alliance = new PBViewAllianceInstanceRank { allianceName = "Owls", allianceIcon = Icon }; r.allianceInstanceGetTotalRank.response.rank.Add(new PBViewAllianceInstancePersonRank { nickname = "Zed", dps = 9 }); }))
+                    sent = Request(PBBaseMessage.Action.AllianceInstanceGetTotalRank, () => Tap(LevelInfo + "PersonRank"));
 
-            Assert.Equal(Level, sent.allianceInstanceGetTotalRank.request.levelId);
-            Assert.Equal("Owls", Text("AllianceAdventurePersonRank(Clone)/FirstPass/Name"));
-            Assert.Equal("Zed", Text("AllianceAdventurePersonRank(Clone)/List/Grid/AllianceAdventureDamageItem(Clone)/Name"));
-            NoExceptions();
-            LeaveField();
+                Assert.Equal(Level, sent.allianceInstanceGetTotalRank.request.levelId);
+                Assert.Equal("Owls", Text("AllianceAdventurePersonRank(Clone)/FirstPass/Name"));
+                Assert.Equal("Zed", Text("AllianceAdventurePersonRank(Clone)/List/Grid/AllianceAdventureDamageItem(Clone)/Name"));
+            }
+            finally
+            {
+                LeaveField();
+            }
         }
 
         [Fact]
         public void MemberRankAsksForTheIslandShown()
         {
-            OnIsland(100);
-            PBBaseMessage sent;
-            using (Answer(PBBaseMessage.Action.AllianceInstanceGetMemberRank, r => r.allianceInstanceGetMemberRank.response.memberRank.Add(new PBViewAllianceInstanceMemberRank { userId = MemberId, dps = 77 })))
-                sent = Request(PBBaseMessage.Action.AllianceInstanceGetMemberRank, () => Tap(Adventure + "IslandButtons/MemberRank"));
+            try
+            {
+                OnIsland(100);
+                PBBaseMessage sent;
+                using (Answer(PBBaseMessage.Action.AllianceInstanceGetMemberRank, r => r.allianceInstanceGetMemberRank.response.memberRank.Add(new PBViewAllianceInstanceMemberRank { userId = MemberId, dps = 77 })))
+                    sent = Request(PBBaseMessage.Action.AllianceInstanceGetMemberRank, () => Tap(Adventure + "IslandButtons/MemberRank"));
 
-            Assert.Equal(Island, sent.allianceInstanceGetMemberRank.request.instanceId);
-            const string row = "AllianceAdventureMemberRank(Clone)/List/Grid/AllianceAdventureDamageItem(Clone)/";
-            Assert.Equal("Bob", Text(row + "Name"));
-            Assert.Equal("77", Text(row + "Damage"));
-            NoExceptions();
-            LeaveField();
+                Assert.Equal(Island, sent.allianceInstanceGetMemberRank.request.instanceId);
+                const string row = "AllianceAdventureMemberRank(Clone)/List/Grid/AllianceAdventureDamageItem(Clone)/";
+                Assert.Equal("Bob", Text(row + "Name"));
+                Assert.Equal("77", Text(row + "Damage"));
+            }
+            finally
+            {
+                LeaveField();
+            }
         }
 
         const string Reward = "AllianceAdventureReward(Clone)/Rewards/AllianceInstanceRewardItem(Clone)/";
@@ -695,21 +796,26 @@ namespace AssemblyCSharp.Tests
         [Fact]
         public void RewardsOfTheIslandAreAppliedForAndTheirApplicantsShown()
         {
-            OnIsland(100);
-            City.allianceDrops.Clear();
-            using (Answer(PBBaseMessage.Action.AllianceInstanceGetDropApps, r => { r.allianceInstanceGetDropApps.response.rewardGid.Add(40000001); r.allianceInstanceGetDropApps.response.rewardCount.Add(2); }))
-                Request(PBBaseMessage.Action.AllianceInstanceGetDropApps, () => Tap(Adventure + "IslandButtons/Reward"));
-            Assert.Equal("2", Text(Reward + "Reward/Count"));
-            PBBaseMessage apply = Request(PBBaseMessage.Action.AllianceInstanceDropApply, () => Tap(Reward + "Apply"));
-            PBBaseMessage detail;
-            using (Answer(PBBaseMessage.Action.AllianceInstanceDropAppDetail, r => r.allianceInstanceDropAppDetail.response.uid.Add(MemberId)))
-                detail = Request(PBBaseMessage.Action.AllianceInstanceDropAppDetail, () => Tap(Reward + "Detail"));
+            try
+            {
+                OnIsland(100);
+                City.allianceDrops.Clear();
+                using (Answer(PBBaseMessage.Action.AllianceInstanceGetDropApps, r => { r.allianceInstanceGetDropApps.response.rewardGid.Add(Drop); r.allianceInstanceGetDropApps.response.rewardCount.Add(2); }))
+                    Request(PBBaseMessage.Action.AllianceInstanceGetDropApps, () => Tap(Adventure + "IslandButtons/Reward"));
+                Assert.Equal("2", Text(Reward + "Reward/Count"));
+                PBBaseMessage apply = Request(PBBaseMessage.Action.AllianceInstanceDropApply, () => Tap(Reward + "Apply"));
+                PBBaseMessage detail;
+                using (Answer(PBBaseMessage.Action.AllianceInstanceDropAppDetail, r => r.allianceInstanceDropAppDetail.response.uid.Add(MemberId)))
+                    detail = Request(PBBaseMessage.Action.AllianceInstanceDropAppDetail, () => Tap(Reward + "Detail"));
 
-            Assert.Equal(40000001, apply.allianceInstanceDropApply.request.rewardGid);
-            Assert.Equal(40000001, detail.allianceInstanceDropAppDetail.request.gid);
-            Assert.Equal("Bob", Text("AllianceAdventureRewardToPlayer(Clone)/Applicants/AllianceInstanceRewardApplyItem(Clone)/Name"));
-            NoExceptions();
-            LeaveField();
+                Assert.Equal(Drop, apply.allianceInstanceDropApply.request.rewardGid);
+                Assert.Equal(Drop, detail.allianceInstanceDropAppDetail.request.gid);
+                Assert.Equal("Bob", Text("AllianceAdventureRewardToPlayer(Clone)/Applicants/AllianceInstanceRewardApplyItem(Clone)/Name"));
+            }
+            finally
+            {
+                LeaveField();
+            }
         }
 
         [Fact]
@@ -718,7 +824,7 @@ namespace AssemblyCSharp.Tests
             InAlliance();
             OpenMain();
             Tap(Main + "Management");
-            using (Answer(PBBaseMessage.Action.AllianceInstanceGetDrops, r => r.allianceInstanceGetDrops.response.rewards.AddRange(new[] { new PBViewReward { type = 40000001, count = 3 }, new PBViewReward { type = 40000002, count = 0 } })))
+            using (Answer(PBBaseMessage.Action.AllianceInstanceGetDrops, r => r.allianceInstanceGetDrops.response.rewards.AddRange(new[] { new PBViewReward { type = Drop, count = 3 }, new PBViewReward { type = Icon, count = 0 } })))
                 Request(PBBaseMessage.Action.AllianceInstanceGetDrops, () => Tap(Main + "Board/Reward"));
             // A drop the server keeps none of is not shown.
             Assert.Single(GameObject.Find("/AllianceAdventureReward(Clone)/Rewards").GetComponentsInChildren<AllianceInstanceRewardItem>());
@@ -732,25 +838,31 @@ namespace AssemblyCSharp.Tests
             PBBaseMessage dist = Request(PBBaseMessage.Action.AllianceInstanceDropDist, () => Tap("CommonDialogUI(Clone)/Btn2/Feature1"));
 
             Assert.Equal(MemberId, dist.allianceInstanceDropDist.request.userId);
-            Assert.Equal(40000001, dist.allianceInstanceDropDist.request.rewardGid);
+            Assert.Equal(Drop, dist.allianceInstanceDropDist.request.rewardGid);
             Assert.False(Frames.IsActive((int)GameFrameID.AllianceAdvAllocMemberListFrame));
-            NoExceptions();
         }
 
         [Fact]
         public void DistributionLogOpensWithTheListTheServerKeeps()
         {
-            InAlliance();
-            Town("BuildingFeature4Msg");
-            using (Answer(PBBaseMessage.Action.AllianceInstanceGetDropsDistList, r => r.allianceInstanceGetDropsDistList.response.dropList.Add(new PBViewAllianceInstanceDropDistr { gid = 40000001, userName = "Bob" })))
-                Request(PBBaseMessage.Action.AllianceInstanceGetDropsDistList, () => Tap(Adventure + "MapButtons/AllocLog"));
-            Client.RunFrames(2);
+            try
+            {
+                InAlliance();
+                Town("ButtonFeature4");
+                using (Answer(PBBaseMessage.Action.AllianceInstanceGetDropsDistList, r => r.allianceInstanceGetDropsDistList.response.dropList.Add(new PBViewAllianceInstanceDropDistr { gid = Drop, userName = "Bob", distributer = "Ann" })))
+                    Request(PBBaseMessage.Action.AllianceInstanceGetDropsDistList, () => Tap(Adventure + "MapButtons/AllocLog"));
+                Client.RunFrames(2);
 
-            Assert.Single(Data.DistrList);
-            Assert.True(Frames.IsActive((int)GameFrameID.AllianceAdventureAllocLogFrame));
-            Assert.Single(GameObject.Find("/AllianceAdventureAllocLog(Clone)/Grid").GetComponentsInChildren<AllianceAdvAllocLogItem>());
-            NoExceptions();
-            LeaveField();
+                Assert.Equal("Bob", Data.DistrList.Single().userName);
+                Assert.True(Frames.IsActive((int)GameFrameID.AllianceAdventureAllocLogFrame));
+                Transform row = Assert.Single(GameObject.Find("/AllianceAdventureAllocLog(Clone)/Grid").GetComponentsInChildren<AllianceAdvAllocLogItem>()).transform;
+                Assert.Equal(string.Format(MultilanguageMgr.GetMutiText("text_1683"), "Ann"), row.Find("Allocer").GetComponent<UILabel>().text);
+                Assert.Equal(MultilanguageMgr.GetMutiText("item_50000003"), row.Find("Reward/Name").GetComponent<UILabel>().text);
+            }
+            finally
+            {
+                LeaveField();
+            }
         }
     }
 }
