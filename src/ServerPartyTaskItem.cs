@@ -557,7 +557,7 @@ public class ServerPartyTaskItem : MonoBehaviour
                     var buildingList = User8.ViewUser.buildings.FindAll(e => e.type == (int)GlobalType.HeroAltar);
                     if (buildingList != null && buildingList.Count > 0)
                     {
-                        // An altar that is finished (status 0) and has no time left is
+                        // An altar in its normal state (BuildingStatus.Normal) with no time left is
                         // preferred. Failing that, any altar not yet finished is used. The
                         // indicator is added to whichever one is found. If neither kind exists,
                         // nothing is marked but the event panel still closes.

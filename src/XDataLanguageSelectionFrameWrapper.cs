@@ -19,15 +19,17 @@ public class XDataLanguageSelectionFrameWrapper : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Public and empty, as is OnOK; buttons wired to them do nothing here.
+	/// The language items' trigger calls this half; the wrapper reads UIEventTrigger.current, so the
+	/// call is handed on while the trigger runs.
 	/// </summary>
-	// The language items' trigger calls this half; the wrapper reads UIEventTrigger.current, so the
-	// call is handed on while the trigger runs.
 	public void OnLanguageItemClick()
 	{
 		GetComponent<LanguageSelectionFrameWrapper>().OnLanguageItemClick();
 	}
 
+	/// <summary>
+	/// Empty: the OK button reaches the wrapper's own OnOK through UIRoot.
+	/// </summary>
 	public void OnOK()
 	{
 	}
