@@ -33,6 +33,8 @@ namespace GameServer
         public PBViewUserAccount account;
         public PBViewUser city;
         public PBConf conf;
+        public List<userconfigs.PBActivityConf> activityConfs = new List<userconfigs.PBActivityConf>();
+        public List<userconfigs.PBMojoConf> mojoConfs = new List<userconfigs.PBMojoConf>();
     }
 
     public class Server : IDisposable
@@ -56,6 +58,9 @@ namespace GameServer
         public readonly PBViewUserAccount Account;
         public readonly PBViewUser City;
         public readonly PBConf Conf;
+        /// <summary>The activities the server runs and the diamonds' prices, given with the player.</summary>
+        public readonly List<userconfigs.PBActivityConf> ActivityConfs;
+        public readonly List<userconfigs.PBMojoConf> MojoConfs;
 
         /// <summary>What came in, in order: each PBGetServerListMessage2 and each PBBaseMessage request. Lock it to read.</summary>
         public readonly List<object> Received = new List<object>();
@@ -74,6 +79,8 @@ namespace GameServer
             Account = data.account;
             City = data.city;
             Conf = data.conf;
+            ActivityConfs = data.activityConfs;
+            MojoConfs = data.mojoConfs;
             foreach (PBViewServer server in Servers) server.url = url;
             listener.Prefixes.Add(url);
         }
@@ -264,6 +271,11 @@ namespace GameServer
             common.city = City;
             common.conf = ConfBytes();
             common.confSize = 0;
+            // The activities the server runs and the diamonds' prices come with the player.
+            common.hasActConf = true;
+            common.activityConfs.AddRange(ActivityConfs);
+            common.hasMojoConf = true;
+            common.mojoConfs.AddRange(MojoConfs);
         }
 
         byte[] ConfBytes()

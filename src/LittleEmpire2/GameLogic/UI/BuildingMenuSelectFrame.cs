@@ -1495,6 +1495,7 @@ namespace LittleEmpire2.GameLogic.UI
 							MysteryShopFrame.Instance.ShowMysteryShopFrame();
                             break;
 						case GlobalType.GemFactory:
+							MysteryShopFrame.Instance.ClearDataMask();
 							MysteryShopFrame.Instance.IsCrusadeShop = true;
 							App.Game.GUIFrameMgr.Active((int)GameFrameID.MysteryShopFrame);
 							break;
