@@ -43,6 +43,7 @@ namespace AssemblyCSharp.Tests
                 userMysteryBox = user.userMysteryBox, userInfo = new PBViewUserSimple { sign = user.userInfo.sign, icon = user.userInfo.icon },
             };
             allianceSimple = user.alliance != null ? user.alliance.allianceSimple : null;
+            before.activity.AddRange(user.activity);
             before.buyRecord.AddRange(user.buyRecord);
             tasks = Tasks.TaskDic.Values.Select(t => new TaskInfo { Task = t.Task, TaskType = t.TaskType }).ToList();
             dailyTasks = Tasks.DailyTaskDic.Values.Select(t => new TaskInfo { DailyTask = t.DailyTask, TaskType = t.TaskType }).ToList();
@@ -63,6 +64,8 @@ namespace AssemblyCSharp.Tests
             user.userMysteryBox = before.userMysteryBox;
             user.userInfo.sign = before.userInfo.sign;
             user.userInfo.icon = before.userInfo.icon;
+            user.activity.Clear();
+            user.activity.AddRange(before.activity);
             user.buyRecord.Clear();
             user.buyRecord.AddRange(before.buyRecord);
             Tasks.TaskDic.Clear();
@@ -487,6 +490,31 @@ namespace AssemblyCSharp.Tests
         }
 
         [Fact]
+        public void BindEmailRewardIsClaimedFromItsPageOnceTheAccountHasAnEmail()
+        {
+            string email = User.ViewUser.userInfo.email;
+            // An earlier reply bound the account's e-mail.
+            Given(common => common.city = new PBViewUser { userInfo = new PBViewUserSimple { email = "player@example.com" } });
+            try
+            {
+                ActivityPage("Bind email");
+                Assert.Equal("player@example.com", Text(Activity + "EmailBinding/BindDesc"));
+                Assert.Equal(MultilanguageMgr.GetMutiText("text_1016"), Text(Activity + "EmailBinding/Bind/Label"));
+                PBBaseMessage sent = Run(PBBaseMessage.Action.getActivityReward, () => PlayerInput.Tap(Activity + "EmailBinding/Bind"),
+                    (request, reply) => reply.getActivityReward.response.reward.AddRange(Rewards(98000002, 50)));
+
+                Assert.Equal(308, sent.getActivityReward.request.activityId);
+                Assert.Equal(2, sent.getActivityReward.request.valueInt);
+                Assert.Equal(new[] { "50" }, ShownRewards());
+                Tap(ActivityView + "Close");
+            }
+            finally
+            {
+                User.ViewUser.userInfo.email = email;
+            }
+        }
+
+        [Fact]
         public void IntegralShopGoodsExchangedShowTheRewardTheScoreLeftAndTheBuysLeft()
         {
             ActivityPage("Score lottery");
@@ -495,29 +523,25 @@ namespace AssemblyCSharp.Tests
             const string goods = "IntegralShopUI(Clone)/List/Grid/item0/";
             Assert.Equal("5", Text(goods + "Left"));
 
-            PBViewUserActivity score = User.GetActivity(1050);
             PBBaseMessage sent = Run(PBBaseMessage.Action.getActivityReward, () => PlayerInput.Tap(goods + "Buy"),
                 (request, reply) =>
                 {
                     reply.getActivityReward.response.reward.AddRange(Rewards(50000003, 1));
+                    // The player's activities, the score lottery's with the score spent and the goods' buys counted.
                     PBViewUserActivity after = new PBViewUserActivity { actitityType = 1050, activityId = 305, value2 = 400, data = new PBViewUserActivity.PBUserExtendData() };
                     after.data.entry.Add(new PBViewUserActivity.PBUserExtendData.PBUserActivityEntry { key = "9", valueInt = 2 });
-                    reply.getActivityReward.commonResponse.city = new PBViewUser { hasActivity = true, activity = { after } };
+                    reply.getActivityReward.commonResponse.city = new PBViewUser { hasActivity = true };
+                    reply.getActivityReward.commonResponse.city.activity.AddRange(Client.Server.City.activity.Where(a => a.actitityType != 1050));
+                    reply.getActivityReward.commonResponse.city.activity.Add(after);
                 });
-            try
-            {
-                Assert.Equal(305, sent.getActivityReward.request.activityId);
-                Assert.Equal(9, sent.getActivityReward.request.valueInt);
-                Assert.Equal("3", Text(goods + "Left"));
-                Assert.Equal("400", Text(Activity + "ScoreLottery/Total"));
-                Assert.Equal(new[] { "1" }, ShownRewards());
-                Tap("IntegralShopUI(Clone)/Close");
-                Tap(ActivityView + "Close");
-            }
-            finally
-            {
-                Given(common => common.city = new PBViewUser { hasActivity = true, activity = { score } });
-            }
+
+            Assert.Equal(305, sent.getActivityReward.request.activityId);
+            Assert.Equal(9, sent.getActivityReward.request.valueInt);
+            Assert.Equal("3", Text(goods + "Left"));
+            Assert.Equal("400", Text(Activity + "ScoreLottery/Total"));
+            Assert.Equal(new[] { "1" }, ShownRewards());
+            Tap("IntegralShopUI(Clone)/Close");
+            Tap(ActivityView + "Close");
         }
 
         [Fact]
