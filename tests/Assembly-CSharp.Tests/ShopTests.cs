@@ -322,13 +322,19 @@ namespace AssemblyCSharp.Tests
 
             // A reply whose city carries the task, new: the main view refreshes its task button.
             Given(common => common.city = new PBViewUser { tasks = { new PBViewUserTask { taskId = 9005, taskGid = guided, status = 0 } } });
-            Assert.Contains(4, guides.activeWeakGuides);
-            Client.RunFrames(30);
-            Assert.Equal(button, hint.GetTransform());
-            Assert.True(hint.mAnimationTime > 0);
-            Assert.DoesNotContain(Client.Log.Skip(log), line => line.Contains("UICamera == null"));
-
-            Given(common => common.city = new PBViewUser { tasks = { new PBViewUserTask { taskId = 9005, taskGid = guided, status = 1 } } });
+            try
+            {
+                Assert.Contains(4, guides.activeWeakGuides);
+                Client.RunFrames(30);
+                Assert.Equal(button, hint.GetTransform());
+                Assert.True(hint.mAnimationTime > 0);
+                Assert.DoesNotContain(Client.Log.Skip(log), line => line.Contains("UICamera == null"));
+            }
+            finally
+            {
+                // The next reply has it finished.
+                Given(common => common.city = new PBViewUser { tasks = { new PBViewUserTask { taskId = 9005, taskGid = guided, status = 1 } } });
+            }
             Assert.DoesNotContain(4, guides.activeWeakGuides);
         }
 
