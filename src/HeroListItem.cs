@@ -542,6 +542,15 @@ public class HeroListItem : UnityEngine.MonoBehaviour
             }
         }
     }
+    /// <summary>
+    /// The card's inherit button (a QuickParamButton sending upwards) gives the hero list's
+    /// HeroListInherit the card's hero, as OnClick gives its function.
+    /// </summary>
+    private void HeroListInherit(LittleEmpire2.GameLogic.UI.QuickParamMsg msg)
+    {
+        msg._long = hero.id;
+        LittleEmpire2.App.Game.GUIFrameMgr.GUIMsgMgr.SendMsg(msg);
+    }
     void Reset()
     {
     }
