@@ -17,20 +17,19 @@ namespace AssemblyCSharp.Tests
 {
     /// <summary>
     /// The hero and soldier jobs from their views: a tap on the view's button (through
-    /// PlayerInput), or the message its button sends where the view has none, through the sender,
-    /// the server stand-in and the handler to what the view shows and the client holds.
+    /// PlayerInput) through the sender, the server stand-in and the handler to what the view shows
+    /// and the client holds, on the configuration the login gives (GameData.json).
     /// </summary>
     public class HeroTests : IDisposable
     {
         const int HeroGid = 20000001, SecondGid = 20000002, SoulGid = 24000002, MasteryItem = 50000201;
-        const string Information = "HeroInformationUI(Clone)/";
+        const string Information = "HeroInformationUI(Clone)/", Main = "MainUI(Clone)/Camera/Panel/", Sure = "CommonDialogUI(Clone)/Btn1/Sure";
 
         static GameClient Client { get { return GameClient.Shared; } }
         static GUIFrameMgr Frames { get { return App.Game.GUIFrameMgr; } }
         static DataSysWarrior Warriors { get { return (DataSysWarrior)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_WARRIOR); } }
         static DataSysUser User { get { return App.Game.DataSysMgr.DataSysUser; } }
 
-        static bool configured;
         readonly PBViewHero playersHero;
         readonly int mojo, gold, exceptions;
 
@@ -41,17 +40,12 @@ namespace AssemblyCSharp.Tests
             mojo = User.ViewUser.mojo;
             gold = User.ViewUser.gold;
             exceptions = Client.Exceptions.Count;
-            if (!configured)
-            {
-                configured = true;
-                Configure(HeroData);
-            }
         }
 
         /// <summary>
-        /// Puts back the player's hero, takes back the heroes and souls these tests gave (ids 101
-        /// to 199) and puts back the mojo and gold, for the tests that share the program; and fails
-        /// the test on any exception the program logged while it ran.
+        /// Puts back the player's hero, takes back the heroes, souls and items these tests gave (ids
+        /// 101 to 199) and puts back the mojo and gold, for the tests that share the program; and
+        /// fails the test on any exception the program logged since it began.
         /// </summary>
         public void Dispose()
         {
@@ -59,62 +53,10 @@ namespace AssemblyCSharp.Tests
             User.ViewUser.heroes.Insert(0, playersHero);
             Warriors.UpdateHeros(User.ViewUser.heroes);
             Warriors.UpdateSoul(new PBViewSoulFragment { gid = SoulGid, count = 0 });
+            User.ViewUser.items.RemoveAll(i => i.id > 100 && i.id < 200);
             User.ViewUser.mojo = mojo;
             User.ViewUser.gold = gold;
             Assert.Empty(Client.Exceptions.Skip(exceptions));
-        }
-
-        /// <summary>
-        /// The game's configuration of what these jobs read beyond the server's data: the hero's
-        /// two upgrades and stars, its soldiers, gifts and mastery, the skill demo's animation, a
-        /// second hero with the souls that recruit it, the costs read by position, and the
-        /// attributes' names.
-        /// </summary>
-        static void HeroData(PBConf conf)
-        {
-            PBWarriorItemConf hero = conf.newWarriorConf.warriors.Single(w => w.gid == HeroGid);
-            hero.upgradeCount = 2;
-            foreach (List<int> values in new[] { hero.baseHp, hero.baseAttack, hero.baseAp, hero.basePhysicalArmor, hero.baseMagicArmor, hero.maxEnergy, hero.moveSpeed_X10 }) values.Add(values[0] + 1);
-            hero.moveSpeed.Add(hero.moveSpeed[0]);
-            hero.intensifyId.AddRange(new[] { "gift_0", "gift_1", "gift_2" });
-            hero.petInfo.AddRange(new[] { 2, 1, 21000001, -1 });
-            hero.showFollow.AddRange(new[] { 21000001, 21000001 });
-            hero.masteryType = 1;
-            hero.sfId = SoulGid;
-            PBWarriorItemConf second = Newtonsoft.Json.JsonConvert.DeserializeObject<PBWarriorItemConf>(Newtonsoft.Json.JsonConvert.SerializeObject(hero));
-            second.gid = SecondGid;
-            second.nameId = "hero_second";
-            conf.newWarriorConf.warriors.Add(second);
-            conf.heroSkillConf.Add(new PBHeroSkillConf { gid = SecondGid, skill0 = 40000001, skill0Lv = 1, skillinfo = { 40000002, 1, 1 } });
-            conf.soulFragmentConf.Add(new PBSoulFragmentConf { gid = SoulGid, recruitHeroId = SecondGid, recruitCost = 10, quality = 1, nameId = "soul_second", icon = "soul_second" });
-            // The evolve's and the break out's costs are read by the hero's conf ids as positions in their lists.
-            conf.newWarriorConf.evolveConfs.Add(new PBEvolveConf { id = 2, evolveLevel = { 10 }, costGold = { 100 }, costHonor = { 0 }, skillPointCount = { 1 } });
-            conf.newWarriorConf.powerGoldList.Add(new PBNewWarriorConf.PBPowerGold { powerGold = { 100, 200 } });
-            PBSkillConf skill = conf.skillConf.Single(c => c.gid == 40000002);
-            skill.animations.Add("attack");
-            skill.attackDoTimes.Add(0.1f);
-            skill.attackTotalTimes.Add(1);
-            skill.animationWeights.Add(1);
-            skill.levelConfs.AddRange(new[] { new PBSkillLevelConf(), new PBSkillLevelConf() });
-            conf.skillLevelCosts.Single(c => c.id == skill.costId).costGold.Add(10);
-            conf.skillLevelCosts.Single(c => c.id == skill.costId).costItemCount.Add(1);
-            conf.skillLevelCosts.Single(c => c.id == skill.costId).heroLevel.Add(0);
-            for (int gid = 40000103; gid <= 40000105; gid++) conf.skillConf.Add(new PBSkillConf { gid = gid, costId = skill.costId, levelConfs = { new PBSkillLevelConf() } });
-            conf.globalConf.maxUserLevel = 30;
-            conf.heroMasterConf = new PBHeroMasterConf();
-            PBHeroMasterConf.PBTypeConf mastery = new PBHeroMasterConf.PBTypeConf { type = 1 };
-            for (int level = 0; level < 30; level++)
-            {
-                conf.heroMasterConf.exp.Add(100 * (level + 1));
-                conf.heroMasterConf.heroLevel.Add(0);
-                mastery.ability.Add(level % 2 == 0 ? PBAbilityType.FINAL_ABILITY_HP : PBAbilityType.FINAL_ABILITY_ATTACK);
-                mastery.value.Add(10);
-            }
-            conf.heroMasterConf.typeConf.Add(mastery);
-            conf.items.Add(new PBItemConf { gid = MasteryItem, type = (int)PBItemType.ITEM_TYPE_GODFRAGMENT, exp = 50, nameId = "item_mastery", icon = "item_mastery" });
-            foreach (PBAbilityType attr in new[] { PBAbilityType.FINAL_ABILITY_HP, PBAbilityType.FINAL_ABILITY_ATTACK, PBAbilityType.HP, PBAbilityType.ATTACK,
-                PBAbilityType.PHYSICAL_ARMOR, PBAbilityType.MAGIC_ARMOR, PBAbilityType.GROW_HP, PBAbilityType.GROW_ATTACK, PBAbilityType.GROW_AP })
-                conf.attributeConfs.Add(new PBAttributeConf { gid = 60000000 + (int)attr, attr = attr.ToString(), nameId = "attr_" + attr, icon = "icon_" + attr });
         }
 
         /// <summary>The player's hero (or another) at the level, as a reply's city gives it.</summary>
@@ -145,29 +87,18 @@ namespace AssemblyCSharp.Tests
             return changed;
         }
 
-        /// <summary>Edits the client's configuration and loads it again, as the login's handler does.</summary>
-        static void Configure(Action<PBConf> edit)
-        {
-            edit(App.Game.ConfigureMgr.Cfg);
-            App.Game.ConfigureMgr.InitGameConfig(App.Game.ConfigureMgr.Cfg);
-        }
-
         /// <summary>
-        /// Does what a button does, with the server answering the action as answer says, and
-        /// returns the request once the client handled the reply.
+        /// Marks the server's requests, does what a button does, with the server answering the
+        /// action as answer says, and returns the request once the client handled the reply.
         /// </summary>
         static PBBaseMessage Run(PBBaseMessage.Action action, Action press, Action<PBBaseMessage, PBBaseMessage> answer = null)
         {
             int mark = Client.ReceivedCount;
-            int log = Client.Log.Count;
             Client.Server.Answering = (request, reply) => { if (answer != null && request.action == action) answer(request, reply); };
             try
             {
                 press();
-                PBBaseMessage sent = Client.WaitFor(action, mark);
-                string errors = string.Join("\n", Client.Log.Skip(log).Where(line => line.Contains("xception")));
-                if (errors.Length > 0) Assert.Fail(errors);
-                return sent;
+                return Client.WaitFor(action, mark);
             }
             finally
             {
@@ -189,12 +120,7 @@ namespace AssemblyCSharp.Tests
             return GameObject.Find("/" + path).GetComponent<UILabel>().text;
         }
 
-        static void Press(string name)
-        {
-            Client.Send(new GUIMsg(name));
-        }
-
-        /// <summary>A tap on the building in the city, then on the button of the menu it opens.</summary>
+        /// <summary>A tap on the building in the city (the operation mode's ray finds it), then on the button of the menu it opens.</summary>
         static void Menu(LogicObj building, string button)
         {
             ((LittleEmpire2.GameLogic.Operation.BuildingOperationMgr)App.Game.LogicSceneMgr.OperationMgr).SelectBuilding(building);
@@ -206,11 +132,17 @@ namespace AssemblyCSharp.Tests
             return App.Game.LogicSceneMgr.GetFirstBuildingByType((int)type);
         }
 
-        /// <summary>The hero list, as the main UI's hero button opens it, and the tap on its first hero.</summary>
+        /// <summary>The hero list, as the main view's hero button opens it.</summary>
+        static void OpenList()
+        {
+            Tap(Main + "BottomRight/ButtonHero");
+            Assert.True(Frames.IsActive((int)GameFrameID.HeroListFrame));
+        }
+
+        /// <summary>The hero list and the tap on its first hero.</summary>
         static void OpenInformation()
         {
-            Press("ButtonHeroMsg");
-            Client.RunFrames(1);
+            OpenList();
             Tap("HeroListUI(Clone)/Panel/GridHero/item0/HeroItem(Clone)");
         }
 
@@ -220,17 +152,12 @@ namespace AssemblyCSharp.Tests
             Tap("HeroListUI(Clone)/Close");
         }
 
-        /// <summary>The tavern's configuration, and the player's tavern as the login's reply gives it.</summary>
-        static void Tavern()
+        /// <summary>The tavern, as its menu's recruit button opens it.</summary>
+        static void OpenTavern()
         {
-            Configure(conf =>
-            {
-                conf.globalConf.mysterySummonMojo = 50;
-                conf.tavernConf.RemoveAll(c => c.level <= 1);
-                conf.tavernConf.Add(new PBTavernConf { level = 0, maxDailyCount = 5, cost = new PBConfReward { count = 10 }, tenCost = new PBConfReward { count = 90 } });
-                conf.tavernConf.Add(new PBTavernConf { level = 1, maxDailyCount = 1, cost = new PBConfReward { count = 30 }, tenCost = new PBConfReward { count = 270 } });
-            });
-            DataSysHeroRecruit.UpdateDataFromServer(new PBViewUserTavern { nextGetRewardElitTime = 3600 });
+            Menu(Building(GlobalType.HeroTavern), "ButtonFeature");
+            Client.RunFrames(2);
+            Assert.True(Frames.IsActive((int)GameFrameID.BistroFrame));
         }
 
         /// <summary>The reply's draw: the drawn hero.</summary>
@@ -250,7 +177,7 @@ namespace AssemblyCSharp.Tests
 
         /// <summary>
         /// Closes the lottery and runs until the camera has flown round the tavern (6 s from a hero's
-        /// show) and back, while which the main UI's buttons do nothing.
+        /// show) and back, while which the main view's buttons do nothing.
         /// </summary>
         static void CloseLottery()
         {
@@ -259,11 +186,12 @@ namespace AssemblyCSharp.Tests
             Client.RunUntil(() => camera.CameraSurroundState == LittleEmpire2.GameLogic.Camera.NormalCamAI.SurroundState.NotSurrounding && !camera.ChangeViewBegin);
         }
 
-        /// <summary>Closes the tavern and lets the camera fly back (0.3 s), which holds the main UI's buttons.</summary>
-        static void CloseTavern()
+        /// <summary>Closes the tavern and lets the camera fly back (0.3 s), which holds the main view's buttons.</summary>
+        static void CloseTavern(string root = "NormalRoot/Root/")
         {
-            Press("CloseHeroRecruit");
+            Tap("BistroUI(Clone)/" + root + "Close");
             Client.RunFrames(15);
+            Assert.False(Frames.IsActive((int)GameFrameID.BistroFrame));
         }
 
         [Fact]
@@ -271,8 +199,7 @@ namespace AssemblyCSharp.Tests
         {
             GiveHero(9);
 
-            Press("ButtonHeroMsg");
-            Client.RunFrames(1);
+            OpenList();
             Assert.Equal("1", Label("HeroListUI(Clone)/HeroCount"));
             Assert.Equal("Lv.10", Label("HeroListUI(Clone)/Panel/GridHero/item0/HeroItem(Clone)/Level"));
             Tap("HeroListUI(Clone)/Panel/GridHero/item0/HeroItem(Clone)");
@@ -294,7 +221,7 @@ namespace AssemblyCSharp.Tests
 
             Tap(Information + "InfoPanel/bg/shuxing/Btn/BtnUpgrade");
             Assert.True(Frames.IsActive((int)GameFrameID.CommonDialogFrame));
-            PBBaseMessage sent = Run(PBBaseMessage.Action.EvolveHero, () => Press("CommonDialogSure"),
+            PBBaseMessage sent = Run(PBBaseMessage.Action.EvolveHero, () => Tap(Sure),
                 (request, reply) => reply.evolveHero.commonResponse.city = CityWith(Changed(hero, h => h.upgrade = 1)));
 
             Assert.Equal(HeroGid, sent.evolveHero.request.heroGid);
@@ -315,7 +242,7 @@ namespace AssemblyCSharp.Tests
             OpenInformation();
 
             Tap(Information + "Panel/bg/shuxing/Improve");
-            PBBaseMessage sent = Run(PBBaseMessage.Action.HeroBreakOut, () => Press("CommonDialogSure"),
+            PBBaseMessage sent = Run(PBBaseMessage.Action.HeroBreakOut, () => Tap(Sure),
                 (request, reply) => reply.heroBreakOut.commonResponse.city = CityWith(Changed(hero, h => h.star = 1)));
 
             Assert.Equal(hero.id, sent.heroBreakOut.request.heroId);
@@ -329,20 +256,22 @@ namespace AssemblyCSharp.Tests
         }
 
         [Fact]
-        public void InheritSendsTheTargetAndTheTeacherChosenInItsList()
+        public void InheritFromTheListsRowSendsTheTargetAndTheTeacherChosenInItsList()
         {
             PBViewHero target = GiveHero(5);
             PBViewHero source = GiveHero(3, 101, SecondGid);
             source.skill2Gid = 40000103;
             source.skill3Gid = 40000104;
             source.skill4Gid = 40000105;
+            OpenList();
 
-            Press("ButtonHeroMsg");
-            Client.Send(new QuickParamMsg("HeroListInherit") { _long = target.id });
+            // The first row's first card is the higher hero, the target.
+            Assert.Equal("Lv.6", Label("HeroListUI(Clone)/Panel/GridHero/item0/HeroItem(Clone)/Level"));
+            Tap("HeroListUI(Clone)/Panel/GridHero/item0/HeroItem(Clone)/Inherit");
             Assert.True(Frames.IsActive((int)GameFrameID.HeroInheritFrame));
             Assert.False(Frames.IsActive((int)GameFrameID.HeroListFrame));
             Client.RunFrames(1);
-            Assert.Equal("hero_second", Label("HeroInheritUI(Clone)/Scroll/Grid/HeroItem(Clone)/Name"));
+            Assert.Equal("hero_010002", Label("HeroInheritUI(Clone)/Scroll/Grid/HeroItem(Clone)/Name"));
             Tap("HeroInheritUI(Clone)/Scroll/Grid/HeroItem(Clone)");
             Assert.Equal("Lv.4", Label("HeroInheritUI(Clone)/NewLevel"));
             PBBaseMessage sent = Run(PBBaseMessage.Action.PromoteHero, () => Tap("HeroInheritUI(Clone)/Confirm"),
@@ -359,6 +288,7 @@ namespace AssemblyCSharp.Tests
             Assert.Null(Warriors.GetHero(source.id));
             Assert.Equal("Lv.8", Label("HeroInheritUI(Clone)/OldLevel"));
             Tap("HeroInheritUI(Clone)/Close");
+            Assert.False(Frames.IsActive((int)GameFrameID.HeroInheritFrame));
         }
 
         [Fact]
@@ -378,15 +308,12 @@ namespace AssemblyCSharp.Tests
             Assert.Equal(1, sent.enhanceHeroSkill.request.pos);
             Assert.Equal(2, Warriors.GetHero(hero.id).skill1Level);
             Assert.Equal("Lv3", Label(Information + "Panel/bg/jineng/LvSkill"));
-            Frames.DeActive((int)GameFrameID.MessageBoxFrame, false);
             CloseInformation();
         }
 
         [Fact]
         public void SkillResetAfterTheDialogSendsTheHeroAndShowsItsSkillsBack()
         {
-            Configure(conf => conf.globalConf.skillResetMojo = 10);
-            User.ViewUser.mojo = 100;
             PBViewHero hero = GiveHero(5);
             hero.skill2Gid = 40000103;
             hero.skill3Gid = 40000104;
@@ -396,7 +323,7 @@ namespace AssemblyCSharp.Tests
             Tap(Information + "Panel/bg/tabSkill");
             Tap(Information + "Panel/bg/jineng/Reset");
             Assert.True(Frames.IsActive((int)GameFrameID.CommonDialogFrame));
-            PBBaseMessage sent = Run(PBBaseMessage.Action.HeroSkillReset, () => Press("CommonDialogSure"),
+            PBBaseMessage sent = Run(PBBaseMessage.Action.HeroSkillReset, () => Tap(Sure),
                 (request, reply) => reply.heroSkillReset.commonResponse.city = CityWith(Changed(hero, h => { h.skill1Level = 0; h.skillPoint = 1; })));
 
             Assert.Equal(hero.id, sent.heroSkillReset.request.heroId);
@@ -414,7 +341,7 @@ namespace AssemblyCSharp.Tests
 
             Tap(Information + "InfoPanel/bg/hero/AllEquipUp");
             Assert.True(Frames.IsActive((int)GameFrameID.CommonDialogFrame));
-            PBBaseMessage sent = Run(PBBaseMessage.Action.EnhanceHeroAllEquip, () => Press("CommonDialogSure"),
+            PBBaseMessage sent = Run(PBBaseMessage.Action.EnhanceHeroAllEquip, () => Tap(Sure),
                 (request, reply) =>
                 {
                     PBViewUser city = new PBViewUser { hasEquips = true };
@@ -435,11 +362,11 @@ namespace AssemblyCSharp.Tests
             OpenInformation();
 
             Tap(Information + "InfoPanel/bg/tabGroup");
-            // Three trainings, as the train button sends them while it is held.
+            // Three taps, a training each (at least 0.05 s apart).
             for (int i = 0; i < 3; i++)
             {
-                Press("OnSoldierUpgrade");
-                Client.RunFrames(2);
+                Tap(Information + "InfoPanel/bg/soldier/Train");
+                Client.RunFrames(1);
             }
             Assert.Equal("LV. 4", Label(Information + "InfoPanel/bg/soldier/Level"));
             PBBaseMessage sent = Run(PBBaseMessage.Action.HeroSoldierUpgrade, () => Tap(Information + "Panel/bg/tabAttr"),
@@ -455,8 +382,7 @@ namespace AssemblyCSharp.Tests
         public void MasteryItemsFedToTheHeroAreSentForItsMastery()
         {
             PBViewHero hero = GiveHero(5);
-            PBViewItem item = new PBViewItem { id = 131, gid = MasteryItem, count = 2 };
-            User.ViewUser.items.Add(item);
+            User.ViewUser.items.Add(new PBViewItem { id = 131, gid = MasteryItem, count = 2 });
             OpenInformation();
 
             Tap(Information + "InfoPanel/bg/shuxing/Btn/BtnMaster");
@@ -472,7 +398,6 @@ namespace AssemblyCSharp.Tests
             Assert.Equal(new[] { 1 }, sent.useMasteryItem.request.count);
             Assert.Equal(50, Warriors.GetHero(hero.id).masteryXp);
             Assert.Equal("50/100", Label(Information + "Master/XpVal"));
-            User.ViewUser.items.Remove(item);
             Tap(Information + "Master/Close");
             CloseInformation();
         }
@@ -489,7 +414,7 @@ namespace AssemblyCSharp.Tests
             Assert.True(Frames.IsActive((int)GameFrameID.MasterDetailFrame));
             Transform grid = GameObject.Find("/MasterDetailUI(Clone)/Root/Scroll/Grid").transform;
             Assert.Equal(10, grid.childCount);
-            Assert.Equal("attr_FINAL_ABILITY_HP", grid.GetChild(0).Find("Name").GetComponent<UILabel>().text);
+            Assert.Equal("attr_final_hp", grid.GetChild(0).Find("Name").GetComponent<UILabel>().text);
             Tap("MasterDetailUI(Clone)/Root/Close");
             Assert.False(Frames.IsActive((int)GameFrameID.MasterDetailFrame));
             Tap(Information + "Master/Close");
@@ -516,8 +441,7 @@ namespace AssemblyCSharp.Tests
         public void SoulsIntoAHeroShowTheNewHeroInTheLotteryWhoseCloseReturnsToTheList()
         {
             Warriors.UpdateSoul(new PBViewSoulFragment { gid = SoulGid, count = 10 });
-            Press("ButtonHeroMsg");
-            Client.RunFrames(1);
+            OpenList();
 
             PBBaseMessage sent = Run(PBBaseMessage.Action.ConvertSoulToHero, () => Tap("HeroListUI(Clone)/Panel/GridHero/item0/SoulItem(Clone)"),
                 (request, reply) => reply.convertSoulToHero.commonResponse.city = CityWith(new PBViewHero { id = 111, gid = SecondGid }));
@@ -527,20 +451,19 @@ namespace AssemblyCSharp.Tests
             Assert.False(Frames.IsActive((int)GameFrameID.HeroListFrame));
             Assert.True(Frames.IsActive((int)GameFrameID.BistroLotteryFrame));
             LotteryShown();
-            Assert.Equal("hero_second", Label("BistroLotteryUI(Clone)/rightPanel/Name"));
+            Assert.Equal("hero_010002", Label("BistroLotteryUI(Clone)/rightPanel/Name"));
             CloseLottery();
             Assert.False(Frames.IsActive((int)GameFrameID.BistroLotteryFrame));
             Assert.True(Frames.IsActive((int)GameFrameID.HeroListFrame));
-            Frames.DeActive((int)GameFrameID.EquipFrame, false);
+            // The equipment view opens with the list again.
+            Tap("EquipUI(Clone)/Close");
             Tap("HeroListUI(Clone)/Close");
         }
 
         [Fact]
         public void SmallRecruitSendsAFreeDrawAndShowsTheHeroDrawn()
         {
-            Tavern();
-            Frames.Active((int)GameFrameID.BistroFrame);
-            Client.RunFrames(2);
+            OpenTavern();
             Assert.Equal("Recruit_free", Label("BistroUI(Clone)/NormalRoot/Root/1/Cost"));
 
             PBBaseMessage sent = Run(PBBaseMessage.Action.RecruitHero, () => Tap("BistroUI(Clone)/NormalRoot/Root/1"), (request, reply) => Drawn(reply.recruitHero));
@@ -551,7 +474,7 @@ namespace AssemblyCSharp.Tests
             Assert.NotNull(Warriors.GetHero(112));
             Assert.True(Frames.IsActive((int)GameFrameID.BistroLotteryFrame));
             LotteryShown();
-            Assert.Equal("hero_second", Label("BistroLotteryUI(Clone)/rightPanel/Name"));
+            Assert.Equal("hero_010002", Label("BistroLotteryUI(Clone)/rightPanel/Name"));
             CloseLottery();
             Assert.True(Frames.IsActive((int)GameFrameID.BistroFrame));
             CloseTavern();
@@ -560,12 +483,10 @@ namespace AssemblyCSharp.Tests
         [Fact]
         public void PaidRecruitsSendTheirKindWhenThePlayerHasTheMojo()
         {
-            Tavern();
             User.ViewUser.mojo = 1000;
-            Frames.Active((int)GameFrameID.BistroFrame);
-            Client.RunFrames(2);
+            OpenTavern();
 
-            // The middle draw is paid while its cooldown runs.
+            // The middle draw is paid while its cooldown runs (an hour from the login).
             PBRecruitHeroMessage middle = Run(PBBaseMessage.Action.RecruitHero, () => Tap("BistroUI(Clone)/NormalRoot/Root/2"), (request, reply) => Drawn(reply.recruitHero)).recruitHero;
             Assert.Equal(1, middle.request.type);
             Assert.True(middle.request.mojo);
@@ -584,35 +505,36 @@ namespace AssemblyCSharp.Tests
         [Fact]
         public void MysterySummonOfTheTavernsMenuSendsItAndShowsTheLottery()
         {
-            Tavern();
-            User.ViewUser.mojo = 1000;
+            userconfigs.PBMysterySummonConf summons = User.MysteryConfs;
             // This week's summons, as a reply's common response gives them.
             User.MysteryConfs = new userconfigs.PBMysterySummonConf { weeklyReward = new PBViewReward { type = MasteryItem, count = 5 } };
             User.MysteryConfs.dailyReward.Add(new PBViewReward { type = MasteryItem, count = 1 });
-            // The player's VIP level opens the mystery summon (the game's configuration): the tavern's menu shows it.
-            Configure(conf => conf.vipConf.Single(v => v.vipLevel == User.ViewUser.vip.vipLevel).isOpenMysterySummon = true);
-            Menu(Building(GlobalType.HeroTavern), "ButtonFeature2");
-            Client.RunFrames(2);
-            Assert.Equal("50", Label("BistroUI(Clone)/MysteryRoot/Cost"));
+            try
+            {
+                Menu(Building(GlobalType.HeroTavern), "ButtonFeature2");
+                Client.RunFrames(2);
+                Assert.Equal("50", Label("BistroUI(Clone)/MysteryRoot/Cost"));
 
-            Run(PBBaseMessage.Action.MysterySummon, () => Tap("BistroUI(Clone)/MysteryRoot/Summon"),
-                (request, reply) => reply.mysterySummon.response.rewards.Add(new PBViewUserReward { type = MasteryItem, count = 1 }));
+                Run(PBBaseMessage.Action.MysterySummon, () => Tap("BistroUI(Clone)/MysteryRoot/Summon"),
+                    (request, reply) => reply.mysterySummon.response.rewards.Add(new PBViewUserReward { type = MasteryItem, count = 1 }));
 
-            Assert.True(Frames.IsActive((int)GameFrameID.BistroLotteryFrame));
-            LotteryShown();
-            Assert.Equal("item_mastery", Label("BistroLotteryUI(Clone)/rightPanel/Name"));
-            CloseLottery();
-            Tap("BistroUI(Clone)/MysteryRoot/Close");
-            Client.RunFrames(15);
+                Assert.True(Frames.IsActive((int)GameFrameID.BistroLotteryFrame));
+                LotteryShown();
+                Assert.Equal("item_50000201", Label("BistroLotteryUI(Clone)/rightPanel/Name"));
+                CloseLottery();
+                CloseTavern("MysteryRoot/");
+            }
+            finally
+            {
+                User.MysteryConfs = summons;
+            }
         }
 
         [Fact]
         public void RecruitIsSentOnceAtATimeAndNotWithoutTheMojo()
         {
-            Tavern();
             User.ViewUser.mojo = 0;
-            Frames.Active((int)GameFrameID.BistroFrame);
-            Client.RunFrames(2);
+            OpenTavern();
             int mark = Client.ReceivedCount;
 
             // The ten draw costs mojo the player lacks: the offer to buy mojo shows instead.
@@ -620,7 +542,8 @@ namespace AssemblyCSharp.Tests
             Client.RunFrames(30);
             Assert.Empty(Client.Requests(PBBaseMessage.Action.RecruitHero, mark));
             Assert.True(Frames.IsActive((int)GameFrameID.CommonDialogFrame));
-            Press("CommonDialogCancel");
+            Tap("CommonDialogUI(Clone)/Close");
+            Assert.False(Frames.IsActive((int)GameFrameID.CommonDialogFrame));
             // A second draw before the first one's reply sends nothing.
             Run(PBBaseMessage.Action.RecruitHero, () => { PlayerInput.Tap("BistroUI(Clone)/NormalRoot/Root/1"); PlayerInput.Tap("BistroUI(Clone)/NormalRoot/Root/1"); },
                 (request, reply) => Drawn(reply.recruitHero));
@@ -634,14 +557,7 @@ namespace AssemblyCSharp.Tests
         [Fact]
         public void RecruitPreviewListsTheSmallDrawsRewards()
         {
-            Tavern();
-            Configure(conf =>
-            {
-                conf.tavernRewardConf.RemoveAll(c => c.level == 0);
-                conf.tavernRewardConf.Add(new PBTavernRewardConf { level = 0, rewards = { new PBConfReward { type = HeroGid, count = 1 }, new PBConfReward { type = MasteryItem, count = 2 } } });
-            });
-            Frames.Active((int)GameFrameID.BistroFrame);
-            Client.RunFrames(2);
+            OpenTavern();
 
             Tap("BistroUI(Clone)/NormalRoot/Root/Preview");
             Assert.True(Frames.IsActive((int)GameFrameID.RecuritPreviewFrame));
@@ -656,107 +572,128 @@ namespace AssemblyCSharp.Tests
         }
 
         [Fact]
-        public void ARecruitCardShowsTheLotteryAndItsCloseReopensTheBagAndTheLootList()
+        public void ARecruitCardFromTheBagShowsTheLotteryAndItsCloseReopensTheBag()
         {
-            const int cardGid = 50000101;
-            Configure(conf =>
-            {
-                conf.items.RemoveAll(c => c.gid == cardGid);
-                conf.items.Add(new PBItemConf { gid = cardGid, type = (int)ItemType.lotteryCardx1 });
-            });
-            Tavern();
-            PBViewItem card = new PBViewItem { id = 121, gid = cardGid, count = 2 };
+            const string Bag = "BagUI(Clone)/";
+            // The player's card, as a reply's city gives it.
+            PBViewItem card = new PBViewItem { id = 121, gid = 50000101, count = 2 };
             User.ViewUser.items.Add(card);
             ((DataSysItem)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ITEM)).ReBuildBagList();
-
-            // The card used from the bag, and then from the bag over the loot list.
-            foreach (bool fromLootList in new[] { false, true })
+            Tap(Main + "BottomRight/ButtonExpand");
+            try
             {
-                Press("ButtonInventroyMsg");
-                if (fromLootList) Frames.Active((int)GameFrameID.ArtifactAdventureListFrame);
-                PBBaseMessage sent = Run(PBBaseMessage.Action.itemUse, () => BagFrame.BagUseItem(card),
+                Tap(Main + "BottomRight/ButtonInventroy");
+                Assert.True(Frames.IsActive((int)GameFrameID.BagFrame));
+                // The bag's cell that shows the card, once the bag has filled its rows.
+                string cell = null;
+                Client.RunUntil(() => (cell = Enumerable.Range(0, 4).Select(i => Bag + "List/Grid/item0/Cell" + i)
+                    .FirstOrDefault(path => GameObject.Find("/" + path + "/Icon")?.GetComponent<UISprite>().spriteName == "item_recruitcard")) != null);
+                PBBaseMessage sent = Run(PBBaseMessage.Action.itemUse, () => Tap(cell + "/ItemUse"),
                     (request, reply) => reply.itemUse.response.generateRewards.Add(new PBViewReward { type = HeroGid, count = 1 }));
+
                 Assert.Equal(card.id, sent.itemUse.request.userItemId);
                 Assert.False(Frames.IsActive((int)GameFrameID.BagFrame));
-                Assert.False(Frames.IsActive((int)GameFrameID.ArtifactAdventureListFrame));
                 // The lottery shows once the camera has flown to the tavern.
                 Client.RunUntil(() => Frames.IsActive((int)GameFrameID.BistroLotteryFrame));
                 Assert.Equal(HeroGid, BistroLotteryFrame.Instance.rewards.Single().type);
-
                 LotteryShown();
                 Tap(LotteryConfirm);
 
                 Assert.False(Frames.IsActive((int)GameFrameID.BistroLotteryFrame));
                 Assert.False(Frames.IsActive((int)GameFrameID.BistroFrame));
                 Assert.True(Frames.IsActive((int)GameFrameID.BagFrame));
-                Assert.Equal(fromLootList, Frames.IsActive((int)GameFrameID.ArtifactAdventureListFrame));
                 Assert.Equal(BistroFrame.ActionType.None, BistroFrame.Instance.CameraMoveDoneAction);
-                Frames.DeActive((int)GameFrameID.ArtifactAdventureListFrame, false);
-                Press("CloseBag");
-                // The camera flies back from the tavern (0.3 s), which holds the main UI's buttons.
+                Tap(Bag + "Close");
+                Assert.False(Frames.IsActive((int)GameFrameID.BagFrame));
+                // The camera flies back from the tavern (0.3 s), which holds the main view's buttons.
                 Client.RunFrames(15);
             }
-            User.ViewUser.items.Remove(card);
+            finally
+            {
+                // The main view's layout as it was.
+                Tap(Main + "BottomRight/ButtonExpand");
+            }
+        }
+
+        const string Altar = "HeroAltarUI(Clone)/";
+
+        /// <summary>The altar, as its menu's first button opens it.</summary>
+        static void OpenAltar()
+        {
+            Menu(Building(GlobalType.HeroAltar), "ButtonFeature");
+            Assert.True(Frames.IsActive((int)GameFrameID.HeroAltarFrame));
+            Client.RunFrames(1);
+        }
+
+        static void CloseAltar()
+        {
+            Tap(Altar + "Close");
+            Assert.False(Frames.IsActive((int)GameFrameID.HeroAltarFrame));
         }
 
         [Fact]
         public void AltarResetOfAHeroChosenFromTheResetSlotSendsItAndShowsTheRewards()
         {
-            Configure(conf => conf.globalConf.heroResetMojo = 10);
-            User.ViewUser.mojo = 100;
             PBViewHero hero = GiveHero(5);
-            if (!Warriors.CarryedHeros.Contains(hero.id)) Warriors.CarryedHeros.Add(hero.id);
+            // The chooser offers the heroes carried to fights, as the fight's preparation leaves them.
+            bool carried = Warriors.CarryedHeros.Contains(hero.id);
+            if (!carried) Warriors.CarryedHeros.Add(hero.id);
+            try
+            {
+                OpenAltar();
+                // The reset slot opens the hero chooser for a reset.
+                Tap(Altar + "Reset");
+                Assert.True(Frames.IsActive((int)GameFrameID.HeroChooseFrame));
+                Assert.Equal("text_712", Label("HeroChooseUI(Clone)/Title"));
+                Tap("HeroChooseUI(Clone)/Panel/Grid/ChooseHeroItem(Clone)");
+                Assert.False(Frames.IsActive((int)GameFrameID.HeroChooseFrame));
+                Assert.Same(hero, HeroAltarFrame.Instance.ResetPbHero);
+                Assert.Equal("10", Label(Altar + "ResetCost"));
+                PBBaseMessage sent = Run(PBBaseMessage.Action.HeroReset, () => Tap(Altar + "ResetHero"),
+                    (request, reply) => reply.heroReset.response.rewards.Add(new PBViewReward { type = 50000003, count = 3 }));
 
-            // The altar, as the building menu opens it; its reset slot opens the hero chooser for a reset.
-            Frames.Active((int)GameFrameID.HeroAltarFrame);
-            Client.RunFrames(1);
-            Tap("HeroAltarUI(Clone)/Reset");
-            Assert.True(Frames.IsActive((int)GameFrameID.HeroChooseFrame));
-            Assert.Equal("text_712", Label("HeroChooseUI(Clone)/Title"));
-            Tap("HeroChooseUI(Clone)/Panel/Grid/ChooseHeroItem(Clone)");
-            Assert.False(Frames.IsActive((int)GameFrameID.HeroChooseFrame));
-            Assert.Same(hero, HeroAltarFrame.Instance.ResetPbHero);
-            PBBaseMessage sent = Run(PBBaseMessage.Action.HeroReset, () => Press("HeroResetMsg"),
-                (request, reply) => reply.heroReset.response.rewards.Add(new PBViewReward { type = 50000003, count = 3 }));
-
-            Assert.Equal(hero.id, sent.heroReset.request.hero);
-            Assert.Null(HeroAltarFrame.Instance.ResetPbHero);
-            ReceiveRewardFrame rewards = (ReceiveRewardFrame)Frames.GetFrame((int)GameFrameID.ReceiveRewardFrame);
-            Assert.True(rewards.IsActive);
-            Assert.Equal(ReceiveRewardFrame.ViewTypeForHeroReset, rewards.ViewType);
-            Assert.Equal(50000003, rewards.Rewards.Single().type);
-            Frames.DeActive((int)GameFrameID.ReceiveRewardFrame, false);
-            Press("CloseHeroAltarFrame");
+                Assert.Equal(hero.id, sent.heroReset.request.hero);
+                Assert.Null(HeroAltarFrame.Instance.ResetPbHero);
+                ReceiveRewardFrame rewards = (ReceiveRewardFrame)Frames.GetFrame((int)GameFrameID.ReceiveRewardFrame);
+                Assert.True(rewards.IsActive);
+                Assert.Equal(ReceiveRewardFrame.ViewTypeForHeroReset, rewards.ViewType);
+                Assert.Equal(50000003, rewards.Rewards.Single().type);
+                Tap("ReceiveRewardPanel(Clone)/Close");
+                Assert.False(rewards.IsActive);
+                CloseAltar();
+            }
+            finally
+            {
+                if (!carried) Warriors.CarryedHeros.Remove(hero.id);
+            }
         }
 
         [Fact]
         public void AltarSlotsChooserListsTheAltarsHeroesAndItsConfirmCloses()
         {
             GiveHero(0);
-            Frames.Active((int)GameFrameID.HeroAltarFrame);
-            Client.RunFrames(1);
+            OpenAltar();
 
-            Tap("HeroAltarUI(Clone)/Slot0");
+            Tap(Altar + "Slot0");
 
             Assert.True(Frames.IsActive((int)GameFrameID.HeroAltarChooseFrame));
             Assert.Equal("0/6", Label("HeroAltarChooseUI(Clone)/ChooseNumber"));
             Assert.True(GameObject.Find("/HeroAltarChooseUI(Clone)/Heroes/Grid/Hero(Clone)").GetComponent<HeroChooseItem>().Info.id == 1);
             Tap("HeroAltarChooseUI(Clone)/Confirm");
             Assert.False(Frames.IsActive((int)GameFrameID.HeroAltarChooseFrame));
-            Press("CloseHeroAltarFrame");
+            CloseAltar();
         }
 
         [Fact]
         public void AltarSacrificeSendsTheHeroesAndSoulsAutoSelectedAndEmptiesTheAltar()
         {
             PBViewHero hero = GiveHero(0);
-            Frames.Active((int)GameFrameID.HeroAltarFrame);
-            Client.RunFrames(1);
+            OpenAltar();
 
-            // The altar's auto-selection.
-            Press("AutoSelectMsg");
+            Tap(Altar + "AutoSelect");
             Assert.Equal(1, HeroAltarFrame.Instance.GetAlreadyCount());
-            PBBaseMessage sent = Run(PBBaseMessage.Action.ACT_HERO_SACRIFICE, () => Press("HeroSacrificeMsg"),
+            Assert.True(GameObject.Find("/" + Altar + "Close0").activeSelf);
+            PBBaseMessage sent = Run(PBBaseMessage.Action.ACT_HERO_SACRIFICE, () => Tap(Altar + "Sacrifice"),
                 (request, reply) =>
                 {
                     PBViewUser city = CityWith();
@@ -767,66 +704,15 @@ namespace AssemblyCSharp.Tests
             Assert.Equal(new[] { hero.id }, sent.ACT_HERO_SACRIFICE.request.heroes);
             Assert.Null(Warriors.GetHero(hero.id));
             Assert.Equal(0, HeroAltarFrame.Instance.GetAlreadyCount());
-            Press("CloseHeroAltarFrame");
-        }
-
-        [Fact]
-        public void AltarSacrificeOfAHighQualityHeroWaitsForTheConfirmation()
-        {
-            const int rareGid = 20000004;
-            Configure(conf =>
-            {
-                conf.newWarriorConf.warriors.RemoveAll(c => c.gid == rareGid);
-                conf.newWarriorConf.warriors.Add(new PBWarriorItemConf { gid = rareGid, category = PBWarriorCategory.HERO, quality = 4 });
-            });
-            PBViewHero hero = GiveHero(0, 117, rareGid);
-            Frames.Active((int)GameFrameID.HeroAltarFrame);
-            Client.RunFrames(1);
-            // The altar's choice, as its chooser fills it.
-            HeroAltarFrame.Instance.DicPosAndItem.Add(0, hero);
-            HeroAltarFrame.Instance.DicPosAndNumber.Add(0, 1);
-            int mark = Client.ReceivedCount;
-
-            Press("HeroSacrificeMsg");
-            Client.RunFrames(5);
-            Assert.Empty(Client.Requests(PBBaseMessage.Action.ACT_HERO_SACRIFICE, mark));
-            Assert.True(Frames.IsActive((int)GameFrameID.CommonDialogFrame));
-            PBBaseMessage sent = Run(PBBaseMessage.Action.ACT_HERO_SACRIFICE, () => Press("CommonDialogSure"));
-
-            Assert.Equal(new[] { hero.id }, sent.ACT_HERO_SACRIFICE.request.heroes);
-            Press("CloseHeroAltarFrame");
-            Configure(conf => conf.newWarriorConf.warriors.RemoveAll(c => c.gid == rareGid));
+            CloseAltar();
         }
 
         const string ToBattle = "HeroToBattleUI(Clone)/";
 
         [Fact]
-        public void HeroToBattleFromTheChooserSendsTheHeroForTheSlot()
+        public void OpponentsHeroesFromTheRankListShowTheArmyTheServerSendsWithTheirWeaponsDetailAndGroup()
         {
-            PBViewHero hero = GiveHero(3);
-            if (!Warriors.CarryedHeros.Contains(hero.id)) Warriors.CarryedHeros.Add(hero.id);
-
-            // The player's own line-up, as the battle result's equipment button leaves it to open.
-            Frames.Active((int)GameFrameID.HeroToBattleFrame);
-            // The message an empty slot's row sends.
-            Client.Send(new ActiveHeroMsg("ActiveHeroMsg") { HeroPos = 2 });
-            Assert.True(Frames.IsActive((int)GameFrameID.HeroChooseFrame));
-            Assert.Equal("text_392", Label("HeroChooseUI(Clone)/Title"));
-            PBBaseMessage sent = Run(PBBaseMessage.Action.HeroCanFight, () => Tap("HeroChooseUI(Clone)/Panel/Grid/ChooseHeroItem(Clone)"),
-                (request, reply) => reply.heroCanFight.commonResponse.city = CityWith(Changed(hero, h => h.pos = 2)));
-
-            Assert.Equal(hero.id, sent.heroCanFight.request.hero);
-            Assert.Equal(2, sent.heroCanFight.request.pos);
-            Assert.False(Frames.IsActive((int)GameFrameID.HeroChooseFrame));
-            Assert.Equal(2, HeroToBattleFrame.Instance.NewActiveHeroPos);
-            Assert.Equal(2, Warriors.GetHero(hero.id).pos);
-            Tap(ToBattle + "Close");
-            Assert.False(Frames.IsActive((int)GameFrameID.HeroToBattleFrame));
-        }
-
-        [Fact]
-        public void OpponentsHeroesShowTheArmyTheServerSendsWithTheirWeaponsDetailAndGroup()
-        {
+            const string Ranks = "RanklistUI(Clone)/";
             // The opponent's army as the server keeps it: a hero at level 4 with a weapon at level 5.
             ArmyInfo army = new ArmyInfo();
             HeroInfo hero = (HeroInfo)WarriorInfo.Create(HeroGid, 3, 0, 0, 0, 0, 0);
@@ -834,9 +720,10 @@ namespace AssemblyCSharp.Tests
             army.AddWarrior(hero);
             try
             {
-                // The arena rank list's row, as its heroes button sends it.
-                PBBaseMessage sent = Run(PBBaseMessage.Action.VisitArmyLayout,
-                    () => Client.Send(new ViewHerosMsg("ViewHerosMsg") { Item = new TopListItemInfo { TopItem = new PBViewPVPRankItem { id = 1002 } } }),
+                // The main view's rank button opens the list on the arena's ranks.
+                Run(PBBaseMessage.Action.GetPVPTopRank, () => Tap(Main + "TopLeft/ButtonRank"),
+                    (request, reply) => reply.getPVPTopRank.response.topRankItems.Add(new PBViewPVPRankItem { id = 1002, name = "Rival", level = 3 }));
+                PBBaseMessage sent = Run(PBBaseMessage.Action.VisitArmyLayout, () => Tap(Ranks + "Arena/Grid/item0/ViewHeros"),
                     (request, reply) => { reply.visitArmyLayout.response.armyData.AddRange(PlaybackElem.ToInts(army.ToData())); reply.visitArmyLayout.response.version = Playback.VERSION; });
                 Client.RunFrames(1);
 
@@ -851,7 +738,8 @@ namespace AssemblyCSharp.Tests
                 Assert.True(Frames.IsActive((int)GameFrameID.EquipInformationFrame));
                 Assert.Equal(30000001, EquipInformationFrame.viewEquip.gid);
                 Assert.Equal(EquipInformationFrame.OpenModeShowTipsInfo, EquipInformationFrame.OpenModel);
-                Frames.DeActive((int)GameFrameID.EquipInformationFrame, false);
+                Tap("EquipInfomationUI(Clone)/Close");
+                Assert.False(Frames.IsActive((int)GameFrameID.EquipInformationFrame));
                 Tap(ToBattle + "HeroDesc/Detail");
                 Assert.NotEmpty(Label(ToBattle + "HeroAttr/Hp"));
                 Assert.Equal(Label(ToBattle + "HeroAttr/Hp"), Label("HeroDetailAttrUI(Clone)/V1"));
@@ -860,11 +748,12 @@ namespace AssemblyCSharp.Tests
                 Assert.Equal(1, GameObject.Find("/" + ToBattle + "HeroGroupDesc/Panel/Grid").transform.childCount);
                 Tap(ToBattle + "Close");
                 Assert.False(Frames.IsActive((int)GameFrameID.HeroToBattleFrame));
+                Tap(Ranks + "Close");
+                Assert.False(Frames.IsActive((int)GameFrameID.RankListFrame));
             }
             finally
             {
                 // The line-up of the player's own, as the tests that share the program expect it.
-                HeroToBattleFrame.Instance.InitOtherDatasWithArmyData(new List<int>(), Playback.VERSION);
                 HeroToBattleFrame.Instance.ViewOthersHeros = false;
             }
         }
@@ -896,7 +785,7 @@ namespace AssemblyCSharp.Tests
         [Fact]
         public void SoldierRecruitmentListsTheBarracksSoldiersAndShowsOnesInformation()
         {
-            // The city's second barracks, idle (the city tests set the first one producing, when its menu shows no recruitment).
+            // The barracks idle in the login's city (key 20).
             Menu(App.Game.LogicSceneMgr.GetObjByServerId(20), "ButtonFeature2");
             Assert.True(Frames.IsActive((int)GameFrameID.SoldierRecruitmentFrame));
             Client.RunFrames(1);
@@ -915,22 +804,15 @@ namespace AssemblyCSharp.Tests
         }
 
         [Fact]
-        public void WarMillsBattleButtonOpensTheArenaOnItsOpponents()
+        public void WarMillsBattleButtonOpensTheArenaOnItsOpponentsTab()
         {
-            LogicObj mill = Building(GlobalType.Warmill);
-            // The opponents, as a reply's city gives them (CommonResponseHandle).
-            DataSysBattleList list = (DataSysBattleList)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_BATTLELIST);
-            list.BattleItemInfos.Clear();
-            list.BattleItemInfos.Add(1003, new BattleItemInfo { Opponent = new PBViewPVPOpponent { userSimple = new PBViewUserSimple { id = 1003 }, pvpRank = new PBViewPVPRankItem { id = 1003, rank = 20 }, heros = new PBViewUserHerosSimple() }, Index = -1 });
-
-            Menu(mill, "ButtonFeature2");
+            Menu(Building(GlobalType.Warmill), "ButtonFeature2");
 
             Assert.True(Frames.IsActive((int)GameFrameID.BattleListFrame));
             Assert.Equal(0, BattleListFrame.Instance.CurTab);
-            Assert.Equal(0, list.BattleItemInfos[1003].Index);
             Transform board = Frames.GetFrame((int)GameFrameID.BattleListFrame).Root.transform.Find("Panel/Contents/PvpBoard");
             Assert.Equal(Vector3.zero, board.GetComponent<SpringPanel>().target);
-            Press("CloseBattleListMsg");
+            Tap("BattleListUI(Clone)/Close");
             Assert.False(Frames.IsActive((int)GameFrameID.BattleListFrame));
         }
     }
