@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using config;
 using LBE.Data;
 using LittleEmpire2;
 using LittleEmpire2.GameLogic.DataSystem;
@@ -36,6 +35,12 @@ namespace AssemblyCSharp.Tests
         public HeroTests()
         {
             Assert.NotNull(Client);
+            // At rest on the city's main view, whatever an earlier test left open.
+            Client.RunUntil(() => App.HttpManager.State == LittleEmpire2.Base.Network.Http.HttpManagerBase.SendingState.Idle);
+            Frames.CloseAllActiveFrm();
+            Frames.ClearFrameNeedRestoreStack();
+            Frames.Active((int)GameFrameID.MainUIFrame);
+            CameraAtRest();
             playersHero = User.ViewUser.heroes.Single(h => h.id == 1);
             mojo = User.ViewUser.mojo;
             gold = User.ViewUser.gold;
@@ -182,15 +187,21 @@ namespace AssemblyCSharp.Tests
         static void CloseLottery()
         {
             Tap(LotteryConfirm);
+            CameraAtRest();
+        }
+
+        /// <summary>Runs until the city's camera has stopped flying, while which the main view's buttons do nothing.</summary>
+        static void CameraAtRest()
+        {
             LittleEmpire2.GameLogic.Camera.NormalCamAI camera = (LittleEmpire2.GameLogic.Camera.NormalCamAI)App.Game.LogicSceneMgr.Camera.CameraAI;
             Client.RunUntil(() => camera.CameraSurroundState == LittleEmpire2.GameLogic.Camera.NormalCamAI.SurroundState.NotSurrounding && !camera.ChangeViewBegin);
         }
 
-        /// <summary>Closes the tavern and lets the camera fly back (0.3 s), which holds the main view's buttons.</summary>
+        /// <summary>Closes the tavern and lets the camera fly back.</summary>
         static void CloseTavern(string root = "NormalRoot/Root/")
         {
             Tap("BistroUI(Clone)/" + root + "Close");
-            Client.RunFrames(15);
+            CameraAtRest();
             Assert.False(Frames.IsActive((int)GameFrameID.BistroFrame));
         }
 
@@ -576,9 +587,10 @@ namespace AssemblyCSharp.Tests
         {
             const string Bag = "BagUI(Clone)/";
             // The player's card, as a reply's city gives it.
+            DataSysItem items = (DataSysItem)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ITEM);
             PBViewItem card = new PBViewItem { id = 121, gid = 50000101, count = 2 };
             User.ViewUser.items.Add(card);
-            ((DataSysItem)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ITEM)).ReBuildBagList();
+            items.ReBuildBagList();
             Tap(Main + "BottomRight/ButtonExpand");
             try
             {
@@ -605,13 +617,14 @@ namespace AssemblyCSharp.Tests
                 Assert.Equal(BistroFrame.ActionType.None, BistroFrame.Instance.CameraMoveDoneAction);
                 Tap(Bag + "Close");
                 Assert.False(Frames.IsActive((int)GameFrameID.BagFrame));
-                // The camera flies back from the tavern (0.3 s), which holds the main view's buttons.
-                Client.RunFrames(15);
+                CameraAtRest();
             }
             finally
             {
-                // The main view's layout as it was.
+                // The main view's layout and the bag as they were.
                 Tap(Main + "BottomRight/ButtonExpand");
+                User.ViewUser.items.Remove(card);
+                items.ReBuildBagList();
             }
         }
 
@@ -669,10 +682,17 @@ namespace AssemblyCSharp.Tests
         }
 
         [Fact]
-        public void AltarSlotsChooserListsTheAltarsHeroesAndItsConfirmCloses()
+        public void AltarSlotsChooserListsTheAltarsHeroesAndItsConfirmClosesAndItsDescriptionsShow()
         {
             GiveHero(0);
             OpenAltar();
+            foreach (string description in new[] { "Description", "ResetDescription" })
+            {
+                Tap(Altar + description);
+                Assert.True(Frames.IsActive((int)GameFrameID.DescriptionDialogFrame));
+                Tap("DescriptionDialogUI(Clone)/Close");
+                Assert.False(Frames.IsActive((int)GameFrameID.DescriptionDialogFrame));
+            }
 
             Tap(Altar + "Slot0");
 
@@ -692,7 +712,11 @@ namespace AssemblyCSharp.Tests
 
             Tap(Altar + "AutoSelect");
             Assert.Equal(1, HeroAltarFrame.Instance.GetAlreadyCount());
-            Assert.True(GameObject.Find("/" + Altar + "Close0").activeSelf);
+            // The slot's close takes the hero off the altar.
+            Tap(Altar + "Close0");
+            Assert.Equal(0, HeroAltarFrame.Instance.GetAlreadyCount());
+            Assert.Null(GameObject.Find("/" + Altar + "Close0"));
+            Tap(Altar + "AutoSelect");
             PBBaseMessage sent = Run(PBBaseMessage.Action.ACT_HERO_SACRIFICE, () => Tap(Altar + "Sacrifice"),
                 (request, reply) =>
                 {
@@ -705,6 +729,20 @@ namespace AssemblyCSharp.Tests
             Assert.Null(Warriors.GetHero(hero.id));
             Assert.Equal(0, HeroAltarFrame.Instance.GetAlreadyCount());
             CloseAltar();
+        }
+
+        [Fact]
+        public void AltarsMysteryShopButtonClosesTheAltarForTheShop()
+        {
+            OpenAltar();
+
+            Tap(Altar + "MysteryShop");
+
+            Assert.False(Frames.IsActive((int)GameFrameID.HeroAltarFrame));
+            Assert.True(Frames.IsActive((int)GameFrameID.MysteryShopFrame));
+            Tap("MysteryShopUI(Clone)/Close");
+            Assert.False(Frames.IsActive((int)GameFrameID.MysteryShopFrame));
+            Assert.True(Frames.IsActive((int)GameFrameID.MainUIFrame));
         }
 
         const string ToBattle = "HeroToBattleUI(Clone)/";
