@@ -1,5 +1,5 @@
-// Stand-in for the game server, as a console program: serves the client's protocol on this
-// machine (see Server) until it is killed.
+// Stand-in for the game server and the chat server, as a console program: serves the client's
+// protocol on this machine (see Server), and the chat on URL chat/ (see Chat.cs), until it is killed.
 //   GameServer [--url http://127.0.0.1:8080/] [--data FILE]
 // --url is the address the client's settings name (DeployManager's default); --data the data
 // file, by default GameData.json beside the program.
@@ -21,7 +21,7 @@ namespace GameServer
             }
             Server server = new Server(url, data);
             server.Start();
-            Console.WriteLine("Game server stand-in on " + url + ", Ctrl+C stops it.");
+            Console.WriteLine("Game server stand-in on " + url + ", chat on " + server.ChatUrl + ", Ctrl+C stops it.");
             Thread.Sleep(Timeout.Infinite);
         }
     }

@@ -4,7 +4,7 @@
 // DataModelSerializer. It answers from a data file (GameData.json: the server list, the device's
 // account, the player's city and the game configuration), stores what the client sends that the
 // player record holds, and applies no game rules: every other action answers success with its
-// empty response.
+// empty response. The chat server's stand-in answers on its own path (Chat.cs).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -14,6 +14,7 @@ using System.Net;
 using System.Reflection;
 using System.Threading;
 using com.zenmera.ralrorex;
+using com.zenmera.ralrorexserver.proto.chat;
 using config;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Serialization;
@@ -31,11 +32,13 @@ namespace GameServer
         public List<PBViewServer> servers = new List<PBViewServer>();
         public List<PBViewTimeZone> timezones = new List<PBViewTimeZone>();
         public PBViewUserAccount account;
+        /// <summary>The chat's settings, given at the chat login.</summary>
+        public PBChatLoginMessage.PBLoginConf chat;
         public PBViewUser city;
         public PBConf conf;
     }
 
-    public class Server : IDisposable
+    public partial class Server : IDisposable
     {
         static readonly DataModelSerializer serializer = new DataModelSerializer();
         static readonly ConfigSerializer configSerializer = new ConfigSerializer();
@@ -49,6 +52,9 @@ namespace GameServer
         readonly HttpListener listener = new HttpListener();
 
         public readonly string Url;
+        /// <summary>The chat server's address, which the login names: the path chat/ of Url.</summary>
+        public readonly string ChatUrl;
+        public readonly PBChatLoginMessage.PBLoginConf ChatConf;
         /// <summary>The servers of the server list; each is given this stand-in's URL.</summary>
         public readonly List<PBViewServer> Servers;
         public readonly List<PBViewTimeZone> TimeZones;
@@ -57,7 +63,7 @@ namespace GameServer
         public readonly PBViewUser City;
         public readonly PBConf Conf;
 
-        /// <summary>What came in, in order: each PBGetServerListMessage2 and each PBBaseMessage request. Lock it to read.</summary>
+        /// <summary>What came in, in order: each PBGetServerListMessage2, each PBBaseMessage request and each PBChatBaseMessage. Lock it to read.</summary>
         public readonly List<object> Received = new List<object>();
         /// <summary>Each line printed, in order. Lock Received to read.</summary>
         public readonly List<string> Lines = new List<string>();
@@ -67,11 +73,13 @@ namespace GameServer
         public Server(string url, string dataFile = null)
         {
             Url = url;
+            ChatUrl = url + "chat/";
             if (dataFile == null) dataFile = Path.Combine(Path.GetDirectoryName(typeof(Server).Assembly.Location), "GameData.json");
             GameData data = JsonConvert.DeserializeObject<GameData>(File.ReadAllText(dataFile), readSettings);
             Servers = data.servers;
             TimeZones = data.timezones;
             Account = data.account;
+            ChatConf = data.chat;
             City = data.city;
             Conf = data.conf;
             foreach (PBViewServer server in Servers) server.url = url;
@@ -109,7 +117,7 @@ namespace GameServer
                 }
                 try
                 {
-                    byte[] answer = Answer(context.Request.InputStream);
+                    byte[] answer = context.Request.Url.AbsolutePath == new Uri(ChatUrl).AbsolutePath ? AnswerChat(context.Request.InputStream) : Answer(context.Request.InputStream);
                     string encodings = context.Request.Headers["Accept-Encoding"] ?? string.Empty;
                     if (encodings.Contains("gzip"))
                     {
@@ -223,6 +231,7 @@ namespace GameServer
                 case PBBaseMessage.Action.Login:
                     Account.lastServerId = request.login.request.serverId;
                     reply.login.response.token = Guid.NewGuid().ToString("N");
+                    lock (tokens) tokens.Add(reply.login.response.token);
                     GivePlayer(common);
                     break;
                 case PBBaseMessage.Action.Register:
@@ -258,9 +267,10 @@ namespace GameServer
             City.userInfo.email = email;
         }
 
-        /// <summary>The player and the configuration inline (confSize 0).</summary>
+        /// <summary>The player and the configuration inline (confSize 0), and the chat server.</summary>
         void GivePlayer(PBCommonResponse common)
         {
+            common.chatServer = ChatUrl;
             common.city = City;
             common.conf = ConfBytes();
             common.confSize = 0;

@@ -12,7 +12,9 @@ namespace LittleEmpire2.GameLogic.Chat
 {
     /// <summary>
     /// The chat client. The game server names the chat server (the cross arena has its own); after
-    /// the game login the client logs in there and enters the chat. Requests go to the chat server
+    /// the game login the client logs in there and enters the chat (the game login asks for it
+    /// before it handles the reply's common response that names the server, so the login waits
+    /// for the name). Requests go to the chat server
     /// as length-prefixed PBChatBaseMessage over HTTP, each with its own request ID; like the game's
     /// own HTTP client, a request is checked once a frame on the game's thread (a coroutine of the
     /// MainThreadExecutor) and its answers are handed to MessageDistributor. A request that fails
@@ -25,6 +27,7 @@ namespace LittleEmpire2.GameLogic.Chat
         private readonly DataModelSerializer serializer = new DataModelSerializer();
         private string serverUrl;
         private bool loggedIn;
+        private bool loginWaiting;
         private bool crossArena;
         private int lastRequestID;
 
@@ -56,6 +59,10 @@ namespace LittleEmpire2.GameLogic.Chat
         {
             serverUrl = url;
             Log("Chat server: " + url);
+            if (loginWaiting)
+            {
+                Login();
+            }
         }
 
         public void OnGameLogin()
@@ -79,6 +86,7 @@ namespace LittleEmpire2.GameLogic.Chat
                 Send(message);
             }
             loggedIn = false;
+            loginWaiting = false;
             crossArena = false;
             DataSysTalk talk = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_TALK) as DataSysTalk;
             if (talk != null)
@@ -126,7 +134,8 @@ namespace LittleEmpire2.GameLogic.Chat
 
         private void Login()
         {
-            if (string.IsNullOrEmpty(serverUrl) || DataSysUser.Token == null)
+            loginWaiting = string.IsNullOrEmpty(serverUrl) || DataSysUser.Token == null;
+            if (loginWaiting)
             {
                 Log("No chat server or no game login yet.");
                 return;
