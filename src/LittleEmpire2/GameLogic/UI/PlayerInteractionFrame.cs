@@ -229,12 +229,7 @@ namespace LittleEmpire2.GameLogic.UI
             base.Active();
 
             CallWapperFunction("InitPlayerInteractionFrame", UserType);
-            // A name given by the opener stands for this opening only, in place of the user's.
-            if (!String.IsNullOrEmpty(Text))
-            {
-                CallWapperFunction("SetPlayerInteractionName", Text);
-                Text = String.Empty;
-            }
+            CallWapperFunction("SetPlayerInteractionName", Text);
         }
 
         void HandleOk(GUIMsg msg)
