@@ -1116,7 +1116,7 @@ namespace AssemblyCSharp.Tests
                 }
                 response.opps.Add(opponent);
                 response.opps.Add(new PBViewCrossArenaOpponent { userSimple = new PBViewUserSimple { userId = 1001, userName = "Player", isSelf = true } });
-                response.crossArenaInfo = new PBViewCrossArenaInfo { crossChatServer = Client.Server.Url, leftFightCount = 5 };
+                response.crossArenaInfo = new PBViewCrossArenaInfo { crossChatServer = Client.Server.ChatUrl, leftFightCount = 5 };
                 for (int i = 0; i < heroes; i++) response.crossViewHeros.Add(new PBViewCrossArenaHeroInfo { heroData = HeroData().ToList() });
             });
             Assert.NotNull(change.crossArenaSwitchScene);

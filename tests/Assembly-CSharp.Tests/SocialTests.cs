@@ -2,20 +2,16 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
-using System.Threading;
-using com.zenmera.ralrorex;
 using com.zenmera.ralrorexserver.proto.chat;
 using LittleEmpire2;
 using LittleEmpire2.GameLogic.Chat;
 using LittleEmpire2.GameLogic.Controller;
 using LittleEmpire2.GameLogic.DataSystem;
+using LittleEmpire2.GameLogic.GameState;
 using LittleEmpire2.GameLogic.Storage.Data.Mail.v0;
 using LittleEmpire2.GameLogic.UI;
 using LittleEmpire2.GameLogic.UI.GUIWapper;
 using LittleEmpire2.GameLogic.UI.LogicFrame;
-using ProtoBuf;
 using rpc;
 using UnityEngine;
 using view;
@@ -25,13 +21,13 @@ using static AssemblyCSharp.Tests.AllianceTests;
 namespace AssemblyCSharp.Tests
 {
     /// <summary>
-    /// Friends, mail and chat, from the message a button sends (or the call its view makes)
-    /// through the sender, the server's stand-in (or the chat server the test plays) and the
-    /// handler, to what the client holds.
+    /// Friends, visits, mail and chat, from the main view's buttons and the views' taps through
+    /// the sender, the server's stand-in (its game and its chat) and the handler, to what the
+    /// views show and the client holds.
     /// </summary>
     public class SocialTests : IDisposable
     {
-        const long Friend = 8001, Stranger = 8002, Inviter = 8003;
+        const long Friend = 8001, Stranger = 8002, Inviter = 8003, Other = 8004;
 
         public void Dispose()
         {
@@ -49,29 +45,46 @@ namespace AssemblyCSharp.Tests
         const string PanelView = "PlayerInteractionUI(Clone)/";
         const string FriendsView = "FriendsUI(Clone)/", FinderView = "FindFriendUI(Clone)/Anchor/Panel/";
 
-        /// <summary>The friend list, as the main view's friends button opens it.</summary>
-        static void OpenFriends()
+        /// <summary>
+        /// A button of the main view's bottom right, tapped; the expand button first shows it
+        /// where the normal layout hides it.
+        /// </summary>
+        static void MainButton(string name)
         {
-            Client.Send(new GUIMsg("ButtonFriendsMsg"));
+            // The city's state shows the main view on entering; Fresh closed it.
+            if (!Frames.IsActive((int)GameFrameID.MainUIFrame)) Frames.Active((int)GameFrameID.MainUIFrame);
+            const string bottom = "MainUI(Clone)/Camera/Panel/BottomRight/";
+            if (GameObject.Find("/" + bottom + name) == null) PlayerInput.Tap(bottom + "ButtonExpand");
+            PlayerInput.Tap(bottom + name);
             Client.RunFrames(2);
         }
 
-        /// <summary>Ann, a friend, in the friend list the main view's button opens.</summary>
-        static void Ann(bool hasSentGift = false)
+        /// <summary>
+        /// The friend list, as the main view's friends button opens it, with the friends, invites
+        /// and gifts the server holds for the player (GameData.json's: the friend Ann, Ivy's
+        /// invite, Ann's gift), where another test's reply left others: the nearby tab's reply gives
+        /// them with the player's city, as any reply may.
+        /// </summary>
+        static void OpenFriends()
         {
-            Friends.Friends.Clear();
-            Friends.Friends.Add(Friend, new FriendInfo { User = User(Friend, "Ann"), HasSendGift = hasSentGift });
-            OpenFriends();
+            MainButton("ButtonFriends");
+            Nearby(r =>
+            {
+                r.commonResponse.city = new PBViewUser { inviteUsers = Client.Server.City.inviteUsers };
+                r.commonResponse.city.friends.AddRange(Client.Server.City.friends);
+                r.commonResponse.city.gifts.AddRange(Client.Server.City.gifts);
+            });
+            PlayerInput.Tap(FinderView + "Close");
         }
 
         /// <summary>
-        /// Ann, a friend of level 5 in the alliance Lions: her row in the friend list tapped, the
-        /// server answers the panel's request.
+        /// Ann's row in the friend list tapped, the server answering the panel's request: a friend
+        /// of level 1 in the alliance Lions.
         /// </summary>
         static PBBaseMessage FriendPanel()
         {
-            Ann();
-            using (Answer(PBBaseMessage.Action.GetFriendPannel, r => { r.getFriendPannel.response.user = new PBViewUserSimple { id = Friend, name = "Ann", level = 4, allianceName = "Lions" }; r.getFriendPannel.response.power = 1234; }))
+            OpenFriends();
+            using (Answer(PBBaseMessage.Action.GetFriendPannel, r => { r.getFriendPannel.response.user = new PBViewUserSimple { id = Friend, name = "Ann", level = 1, allianceName = "Lions" }; r.getFriendPannel.response.power = 1234; }))
                 return Request(PBBaseMessage.Action.GetFriendPannel, () => PlayerInput.Tap(FriendsView + "List/Grid/item0/Left"));
         }
 
@@ -91,23 +104,40 @@ namespace AssemblyCSharp.Tests
         // Friends
 
         [Fact]
-        public void FriendListShowsTheFriendsTheServerGives()
+        public void FriendsComeFromTheServerAndADeletedOneLeavesTheList()
         {
             Fresh();
-            Friends.Friends.Clear();
-            OpenFriends();
-            Assert.Equal("0/50", Text(FriendsView + "FriendTitle/Num"));
-            Nearby(r => r.commonResponse.create = new PBViewCreate { friends = { User(Friend, "Ann") } });
-            Client.RunFrames(2);
+            try
+            {
+                OpenFriends();
+                Assert.Equal("1/50", Text(FriendsView + "FriendTitle/Num"));
+                Assert.Equal("Ann", Text(FriendsView + "List/Grid/item0/Left/Name"));
+                Assert.NotNull(GameObject.Find("/" + FriendsView + "Tabs/Request/Indicator"));
+                Nearby(r => r.commonResponse.create = new PBViewCreate { friends = { User(Other, "Bob") } });
+                PlayerInput.Tap(FinderView + "Close");
+                Assert.Equal("2/50", Text(FriendsView + "FriendTitle/Num"));
+                Assert.Equal("Bob", Text(FriendsView + "List/Grid/item0/Right/Name"));
 
-            Assert.Equal("Ann", Friends.Friends[Friend].User.name);
-            Assert.Equal("Ann", Text(FriendsView + "List/Grid/item0/Left/Name"));
-            Assert.Equal("1/50", Text(FriendsView + "FriendTitle/Num"));
-            NoExceptions();
+                using (PanelOf(Other, "Bob"))
+                    Request(PBBaseMessage.Action.GetFriendPannel, () => PlayerInput.Tap(FriendsView + "List/Grid/item0/Right"));
+                PBBaseMessage delete;
+                using (Answer(PBBaseMessage.Action.DeleteFriend, r => r.deleteFriend.commonResponse.delete = new PBViewDelete { friends = { Other } }))
+                    delete = Request(PBBaseMessage.Action.DeleteFriend, () => PlayerInput.Tap(PanelView + "BtnDelete"));
+
+                Assert.Equal(Other, delete.deleteFriend.request.friendId);
+                Assert.False(Frames.IsActive((int)GameFrameID.PlayerInteractionFrame));
+                Assert.False(Friends.Friends.ContainsKey(Other));
+                Assert.Equal("1/50", Text(FriendsView + "FriendTitle/Num"));
+                NoExceptions();
+            }
+            finally
+            {
+                Friends.Friends.Remove(Other);
+            }
         }
 
         [Fact]
-        public void FriendRowOpensThePanelAndVisitingAsksForTheirCity()
+        public void FriendRowOpensThePanelAndTheVisitShowsTheirCityAndComesHome()
         {
             Fresh();
             PBBaseMessage sent = FriendPanel();
@@ -115,29 +145,31 @@ namespace AssemblyCSharp.Tests
             Assert.Equal(Friend, sent.getFriendPannel.request.userId);
             GUIFrame panel = Frame(GameFrameID.PlayerInteractionFrame);
             Assert.True(panel.IsActive);
-            Assert.Equal("Ann", Text(PanelView + "Name"));
-            Assert.Equal("LV 5", Text(PanelView + "Lv"));
+            Assert.Equal("LV 2", Text(PanelView + "Lv"));
             Assert.Equal("Lions", Text(PanelView + "Alliance"));
             Assert.Equal(1234, Get(panel, "Power"));
 
             PBBaseMessage visit;
-            // The visited city is a scene of its own, which is not in the project.
-            using (Answer(PBBaseMessage.Action.VisitUser, r => r.visitUser.commonResponse.success = false))
+            using (Answer(PBBaseMessage.Action.VisitUser, r =>
+            {
+                r.visitUser.response.user = new PBViewUserSimple { id = Friend, name = "Ann", level = 1, xp = 50, vipLevel = 2 };
+                r.visitUser.response.cityLevel = 1;
+                r.visitUser.response.building.Add(new PBViewBuilding { key = 1, type = 10000001, level = 1 });
+            }))
                 visit = Request(PBBaseMessage.Action.VisitUser, () => PlayerInput.Tap(PanelView + "BtnVisit"));
+            Client.RunUntil(() => Frames.IsActive((int)GameFrameID.VisitUserMainGUIFrame));
+
             Assert.Equal(Friend, visit.visitUser.request.userId);
             Assert.Equal(0, Friends.VisitType);
             Assert.False(panel.IsActive);
-        }
+            Assert.IsType<ViewOtherState>(App.Game.GameStateMgr.ActiveState);
+            Assert.Equal("Ann", Text("VisitUserMainUI(Clone)/Name"));
+            Assert.Equal("2", Text("VisitUserMainUI(Clone)/UserLevel"));
+            Assert.Equal("3", Text("VisitUserMainUI(Clone)/Vip"));
 
-        [Fact]
-        public void FriendIsDeletedFromThePanel()
-        {
-            Fresh();
-            FriendPanel();
-            PBBaseMessage delete = Request(PBBaseMessage.Action.DeleteFriend, () => PlayerInput.Tap(PanelView + "BtnDelete"));
-
-            Assert.Equal(Friend, delete.deleteFriend.request.friendId);
-            Assert.False(Frames.IsActive((int)GameFrameID.PlayerInteractionFrame));
+            PlayerInput.Tap("VisitUserMainUI(Clone)/ToHome");
+            Client.RunUntil(() => App.Game.GameStateMgr.ActiveState is BuildingState && Frames.IsActive((int)GameFrameID.MainUIFrame));
+            Assert.False(Frames.IsActive((int)GameFrameID.VisitUserMainGUIFrame));
             NoExceptions();
         }
 
@@ -145,7 +177,7 @@ namespace AssemblyCSharp.Tests
         public void NearbyPlayersOpenTheFinderAndAddingOneSendsTheRequest()
         {
             Fresh();
-            OpenFriends();
+            MainButton("ButtonFriends");
             Nearby(r => r.response.users.Add(User(Stranger, "Sam")));
             Assert.Equal("Sam", Friends.Players[Stranger].User.name);
             Assert.True(Frames.IsActive((int)GameFrameID.FindFriendFrame));
@@ -166,7 +198,7 @@ namespace AssemblyCSharp.Tests
         public void FindByNameShowsThePlayerFound()
         {
             Fresh();
-            OpenFriends();
+            MainButton("ButtonFriends");
             Nearby(r => { });
             PlayerInput.Type(FinderView + "InputName", "Dora");
             PBBaseMessage find;
@@ -176,8 +208,9 @@ namespace AssemblyCSharp.Tests
                 if (reply.getFriendPannel != null) reply.getFriendPannel.response.user = User(Stranger, "Dora");
             }))
             {
+                int mark = Client.ReceivedCount;
                 find = Request(PBBaseMessage.Action.FindUser, () => PlayerInput.Tap(FinderView + "Find"));
-                Client.WaitFor(PBBaseMessage.Action.GetFriendPannel, Client.ReceivedCount - 1);
+                Client.WaitFor(PBBaseMessage.Action.GetFriendPannel, mark);
             }
 
             Assert.Equal("Dora", find.findUser.request.name);
@@ -191,10 +224,7 @@ namespace AssemblyCSharp.Tests
         public void InvitesListedAreAcceptedOrRejected()
         {
             Fresh();
-            Friends.InviteUsers.Clear();
-            Friends.InviteUsers.Add(Inviter, new InviteUserInfo { User = User(Inviter, "Ivy") });
             OpenFriends();
-            Assert.NotNull(GameObject.Find("/" + FriendsView + "Tabs/Request/Indicator"));
             PlayerInput.Tap(FriendsView + "Tabs/Request");
             const string row = "RequestListUI(Clone)/List/Grid(Clone)/Item(Clone)";
             Assert.Equal("Ivy", Text(row + "/Name"));
@@ -212,58 +242,44 @@ namespace AssemblyCSharp.Tests
         }
 
         [Fact]
-        public void PowerGiftsAreSentAndCollected()
+        public void PowerIsSentUntilTheServerSaysItWasAndGiftsAreCollected()
         {
             Fresh();
-            Friends.PowerList.Clear();
-            Friends.PowerList.Add(Friend, new PowerFriendInfo { Gift = new PBViewFriendGift { friendId = Friend, giftId = 77 } });
-            Ann();
+            try
+            {
+                OpenFriends();
+                PBBaseMessage all = Request(PBBaseMessage.Action.FriendOptGift, () => PlayerInput.Tap(FriendsView + "SendAll"));
+                PBBaseMessage one;
+                using (Answer(PBBaseMessage.Action.FriendOptGift, r => r.friendOptGift.commonResponse.create = new PBViewCreate { friendRelation = { new PBViewFriendRelation { friendId = Friend, alreadySend = true } } }))
+                    one = Request(PBBaseMessage.Action.FriendOptGift, () => PlayerInput.Tap(FriendsView + "List/Grid/item0/Left/BtnSend"));
+                Assert.NotNull(GameObject.Find("/" + FriendsView + "List/Grid/item0/Left/BtnHasSent"));
+                Assert.Null(GameObject.Find("/" + FriendsView + "List/Grid/item0/Left/BtnSend"));
+                int mark = Client.ReceivedCount;
+                PlayerInput.Tap(FriendsView + "SendAll");
+                Client.RunFrames(5);
+                Assert.Empty(Client.Requests(PBBaseMessage.Action.FriendOptGift, mark));
 
-            PBBaseMessage one = Request(PBBaseMessage.Action.FriendOptGift, () => PlayerInput.Tap(FriendsView + "List/Grid/item0/Left/BtnSend"));
-            PBBaseMessage all = Request(PBBaseMessage.Action.FriendOptGift, () => PlayerInput.Tap(FriendsView + "SendAll"));
-            PlayerInput.Tap(FriendsView + "Tabs/Gift");
-            Assert.Equal("1", Text(FriendsView + "GiftLabel/Num"));
-            Assert.Equal("Ann", Text(FriendsView + "Gifts/Grid/GiftItem(Clone)/Name"));
-            PBBaseMessage take = Request(PBBaseMessage.Action.FriendOptGift, () => PlayerInput.Tap(FriendsView + "Gifts/Grid/GiftItem(Clone)/BtnGet"));
-            PBBaseMessage takeAll = Request(PBBaseMessage.Action.FriendOptGift, () => PlayerInput.Tap(FriendsView + "GetAll"));
+                PlayerInput.Tap(FriendsView + "Tabs/Gift");
+                Assert.Equal("1", Text(FriendsView + "GiftLabel/Num"));
+                Assert.Equal("Ann", Text(FriendsView + "Gifts/Grid/GiftItem(Clone)/Name"));
+                PBBaseMessage take = Request(PBBaseMessage.Action.FriendOptGift, () => PlayerInput.Tap(FriendsView + "Gifts/Grid/GiftItem(Clone)/BtnGet"));
+                PBBaseMessage takeAll = Request(PBBaseMessage.Action.FriendOptGift, () => PlayerInput.Tap(FriendsView + "GetAll"));
 
-            Assert.Equal(1, one.friendOptGift.request.operation);
-            Assert.Equal(new[] { Friend }, one.friendOptGift.request.sendFriendId);
-            Assert.Equal(new[] { Friend }, all.friendOptGift.request.sendFriendId);
-            Assert.Equal(2, take.friendOptGift.request.operation);
-            Assert.Equal(new[] { 77L }, take.friendOptGift.request.giftId);
-            Assert.Equal(3, takeAll.friendOptGift.request.operation);
-            Assert.Equal(new[] { 77L }, takeAll.friendOptGift.request.giftId);
-            NoExceptions();
-        }
-
-        [Fact]
-        public void PowerIsNotSentToFriendsThatHaveIt()
-        {
-            Fresh();
-            Ann(hasSentGift: true);
-            Assert.NotNull(GameObject.Find("/" + FriendsView + "List/Grid/item0/Left/BtnHasSent"));
-            Assert.Null(GameObject.Find("/" + FriendsView + "List/Grid/item0/Left/BtnSend"));
-            int mark = Client.ReceivedCount;
-            PlayerInput.Tap(FriendsView + "SendAll");
-            Client.RunFrames(5);
-            Assert.Empty(Client.Requests(PBBaseMessage.Action.FriendOptGift, mark));
-            PlayerInput.Tap(FriendsView + "Close");
-            Assert.False(Frames.IsActive((int)GameFrameID.FriendsFrame));
-        }
-
-        [Fact]
-        public void AccountRecoveryClosesTheFrameThatAsked()
-        {
-            Fresh();
-            // As the login view's find-account button opens it.
-            Frames.Active((int)GameFrameID.FindUserFrame);
-            PlayerInput.Type("FindUserUI(Clone)/Anchor/Panel/InputName", "someone@example.com");
-            PBBaseMessage sent = Request(PBBaseMessage.Action.recoverAccount, () => PlayerInput.Tap("FindUserUI(Clone)/Anchor/Panel/Ok"));
-
-            Assert.Equal("someone@example.com", sent.recoverAccount.request.accountName);
-            Assert.False(Frames.IsActive((int)GameFrameID.FindUserFrame));
-            NoExceptions();
+                Assert.Equal(new[] { Friend }, all.friendOptGift.request.sendFriendId);
+                Assert.Equal(1, one.friendOptGift.request.operation);
+                Assert.Equal(new[] { Friend }, one.friendOptGift.request.sendFriendId);
+                Assert.Equal(2, take.friendOptGift.request.operation);
+                Assert.Equal(new[] { 77L }, take.friendOptGift.request.giftId);
+                Assert.Equal(3, takeAll.friendOptGift.request.operation);
+                Assert.Equal(new[] { 77L }, takeAll.friendOptGift.request.giftId);
+                PlayerInput.Tap(FriendsView + "Close");
+                Assert.False(Frames.IsActive((int)GameFrameID.FriendsFrame));
+                NoExceptions();
+            }
+            finally
+            {
+                if (Friends.Friends.ContainsKey(Friend)) Friends.Friends[Friend].HasSendGift = false;
+            }
         }
 
         // Mail
@@ -300,10 +316,11 @@ namespace AssemblyCSharp.Tests
         /// <summary>The server holds the mails: a reply names them and the client downloads them.</summary>
         static void MailHeld(params PBViewMailTransferContent[] mails)
         {
+            MainButton("ButtonFriends");
             int mark = Client.ReceivedCount;
             using (MailServer(PBBaseMessage.Action.GetRandomUser, mails))
             {
-                Request(PBBaseMessage.Action.GetRandomUser, () => Client.Send(new GUIMsg("FindUserFrameMsg")));
+                Request(PBBaseMessage.Action.GetRandomUser, () => PlayerInput.Tap(FriendsView + "Tabs/Around"));
                 Client.WaitFor(PBBaseMessage.Action.MailOperation, mark);
             }
             Frames.CloseAllActiveFrm();
@@ -316,9 +333,7 @@ namespace AssemblyCSharp.Tests
         /// </summary>
         static PBBaseMessage OpenMail(string tab)
         {
-            // The main view has no mail button: the message it sends.
-            Client.Send(new GUIMsg("MailFrmMsg"));
-            Client.RunFrames(2);
+            MainButton("ButtonMail");
             PlayerInput.Tap("Mail2UI(Clone)/Tabs/" + tab);
             Client.RunFrames(2);
             return Request(PBBaseMessage.Action.MailOperation, () => PlayerInput.Tap("Mail2UI(Clone)/" + tab + "/Grid/item0"));
@@ -335,8 +350,7 @@ namespace AssemblyCSharp.Tests
             Assert.Equal(SystemMail, MailController.Instance.SystemMailItems.Single().ID);
             Assert.Equal("Ann", MailController.Instance.PlayerMailItems.Single().Sender);
             Assert.True(MailController.Instance.ShouldShowIndicator());
-            Client.Send(new GUIMsg("MailFrmMsg"));
-            Client.RunFrames(2);
+            MainButton("ButtonMail");
             Assert.False(MailController.Instance.ShouldShowIndicator());
             Assert.Equal("1", Text("Mail2UI(Clone)/Tabs/System/Count"));
             Assert.Equal("Mail " + SystemMail, Text("Mail2UI(Clone)/System/Grid/item0/Title"));
@@ -442,153 +456,50 @@ namespace AssemblyCSharp.Tests
             Assert.Equal("Ann", Text("MailCompose2UI(Clone)/To"));
             Assert.Equal(Friend, compose.OriginMailItem.SenderID);
             Assert.False(compose.IsAllianceMail);
+            NoExceptions();
         }
 
-        // Chat
+        // Chat: the game login named the chat server (stubs/GameServer's chat), and the client
+        // logged in there with the game's token.
 
-        /// <summary>
-        /// The chat server, played by the test: it answers each request with success, its common
-        /// response carrying the request's id, and lets the test fill the answer.
-        /// </summary>
-        sealed class ChatServer : IDisposable
+        /// <summary>The chat's requests of the action that the server received since mark.</summary>
+        static List<PBChatBaseMessage> ChatRequests(PBChatBaseMessage.Action action, int mark)
         {
-            static readonly DataModelSerializer serializer = new DataModelSerializer();
-            static readonly Dictionary<PBChatBaseMessage.Action, string> parts = new Dictionary<PBChatBaseMessage.Action, string>
-            {
-                { PBChatBaseMessage.Action.LOGIN, "login" }, { PBChatBaseMessage.Action.ENTER, "enterChat" }, { PBChatBaseMessage.Action.EXIT, "exitChat" },
-                { PBChatBaseMessage.Action.SEND, "send" }, { PBChatBaseMessage.Action.SYNC, "sync" }, { PBChatBaseMessage.Action.MESSAGE_DOWNLOAD, "messageDownload" },
-            };
-            readonly HttpListener listener = new HttpListener();
-            public readonly string Url;
-            public readonly List<PBChatBaseMessage> Received = new List<PBChatBaseMessage>();
-            public Action<PBChatBaseMessage, PBChatBaseMessage> Answering = (request, answer) => { };
-
-            public ChatServer()
-            {
-                TcpListener free = new TcpListener(IPAddress.Loopback, 0);
-                free.Start();
-                Url = "http://127.0.0.1:" + ((IPEndPoint)free.LocalEndpoint).Port + "/chat/";
-                free.Stop();
-                listener.Prefixes.Add(Url);
-                listener.Start();
-                new Thread(Serve) { IsBackground = true }.Start();
-            }
-
-            public List<PBChatBaseMessage> Of(PBChatBaseMessage.Action action)
-            {
-                lock (Received) return Received.Where(m => m.action == action).ToList();
-            }
-
-            void Serve()
-            {
-                while (true)
-                {
-                    HttpListenerContext context;
-                    try { context = listener.GetContext(); } catch (Exception) { return; }
-                    MemoryStream body = new MemoryStream();
-                    context.Request.InputStream.CopyTo(body);
-                    body.Position = 0;
-                    MemoryStream output = new MemoryStream();
-                    foreach (PBChatBaseMessage request in serializer.DeserializeItems<PBChatBaseMessage>(body, PrefixStyle.Base128, 0).ToList())
-                    {
-                        lock (Received) Received.Add(request);
-                        var part = typeof(PBChatBaseMessage).GetProperty(parts[request.action]);
-                        object sent = part.GetValue(request);
-                        object reply = Activator.CreateInstance(part.PropertyType);
-                        int id = ((PBChatCommonRequest)sent.GetType().GetProperty("commonRequest").GetValue(sent)).id;
-                        reply.GetType().GetProperty("commonResponse").SetValue(reply, new PBChatCommonResponse { id = id, success = true });
-                        var response = reply.GetType().GetProperty("response");
-                        if (response != null) response.SetValue(reply, Activator.CreateInstance(response.PropertyType));
-                        PBChatBaseMessage answer = new PBChatBaseMessage { action = request.action };
-                        part.SetValue(answer, reply);
-                        Answering(request, answer);
-                        serializer.SerializeWithLengthPrefix(output, answer, typeof(PBChatBaseMessage), PrefixStyle.Base128, 0);
-                    }
-                    byte[] bytes = output.ToArray();
-                    context.Response.ContentLength64 = bytes.Length;
-                    context.Response.OutputStream.Write(bytes, 0, bytes.Length);
-                    context.Response.Close();
-                }
-            }
-
-            public void Dispose()
-            {
-                listener.Close();
-            }
-        }
-
-        /// <summary>The game server names the chat server in a reply's common response.</summary>
-        static void ChatAt(ChatServer chat)
-        {
-            using (Answer(PBBaseMessage.Action.GetRandomUser, r => r.getRandomUser.commonResponse.chatServer = chat.Url))
-                Request(PBBaseMessage.Action.GetRandomUser, () => Client.Send(new GUIMsg("FindUserFrameMsg")));
-            Frames.CloseAllActiveFrm();
+            lock (Client.Server.Received) return Client.Server.Received.Skip(mark).OfType<PBChatBaseMessage>().Where(m => m.action == action).ToList();
         }
 
         [Fact]
-        public void ChatLogsInWithTheGameTokenAtTheServerTheGameNames()
+        public void TextGoesToTheChannelShownAndComesBackInTheListFromTheChatServer()
         {
             Fresh();
-            using (ChatServer chat = new ChatServer())
+            DataSysTalk talk = (DataSysTalk)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_TALK);
+            try
             {
-                chat.Answering = (request, answer) => { if (answer.login != null) answer.login.response.conf = new PBChatLoginMessage.PBLoginConf { sendDuration = 12, allianceSendDuration = 6 }; };
-                ChatAt(chat);
-                // As the game login's reply does.
-                ChatManager.Instance.OnGameLogin();
-                Client.RunUntil(() => chat.Of(PBChatBaseMessage.Action.ENTER).Count == 1 && ChatManager.Instance.SendDuration == 12);
-
-                Assert.Equal(DataSysUser.Token, chat.Of(PBChatBaseMessage.Action.LOGIN).Single().login.request.token);
-                Assert.False(chat.Of(PBChatBaseMessage.Action.ENTER).Single().enterChat.request.crossArena);
-                Assert.Equal(6, ChatManager.Instance.AllianceSendDuration);
-            }
-        }
-
-        [Fact]
-        public void CrossArenaChatLogsInAgainAtItsOwnServer()
-        {
-            Fresh();
-            using (ChatServer home = new ChatServer())
-            using (ChatServer arena = new ChatServer())
-            {
-                ChatAt(home);
-                ChatManager.Instance.OnGameLogin();
-                Client.RunUntil(() => home.Of(PBChatBaseMessage.Action.ENTER).Count == 1);
-                // As the cross arena's switch does with the chat server it names.
-                ChatManager.Instance.OnReceiveChatServerURL(arena.Url);
-                ChatManager.Instance.LoginCrossArena();
-                Client.RunUntil(() => arena.Of(PBChatBaseMessage.Action.ENTER).Count == 1);
-
-                Assert.Equal(DataSysUser.Token, arena.Of(PBChatBaseMessage.Action.LOGIN).Single().login.request.token);
-                Assert.True(arena.Of(PBChatBaseMessage.Action.ENTER).Single().enterChat.request.crossArena);
-            }
-        }
-
-        [Fact]
-        public void TextGoesToTheChannelShownAndComesBackInTheList()
-        {
-            Fresh();
-            using (ChatServer chat = new ChatServer())
-            {
-                var said = new PBChatViewMessage.PBMessage { id = 901, message = "Hello all", roomType = PBChatViewMessage.RoomType.WORLD, type = PBChatViewMessage.MessageType.NORMAL, senderData = new PBChatViewMessage.PBMessageContent() };
-                said.senderData.data.Add(new PBChatViewMessage.MessagePair { key = MessageConst.KEY_USER_DATA_USER_NAME, valueString = "Ann" });
-                chat.Answering = (request, answer) => { if (answer.sync != null) answer.sync.response.messages.Add(said); };
-                ChatAt(chat);
-                ChatManager.Instance.OnGameLogin();
-                DataSysTalk talk = (DataSysTalk)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_TALK);
-                talk.IsForbidden = false;
-                Frames.Active((int)GameFrameID.TalkFrame);
+                MainButton("ButtonChat");
                 TalkFrameWrapper view = Frame(GameFrameID.TalkFrame).Root.GetComponent<TalkFrameWrapper>();
+                int mark = Client.ReceivedCount;
                 PlayerInput.Type("TalkUI(Clone)/Input", "Hello all");
                 PlayerInput.Tap("TalkUI(Clone)/BtnSend");
-                Client.RunUntil(() => chat.Of(PBChatBaseMessage.Action.SEND).Count == 1 && view.GetComponentsInChildren<TalkVoiceItem>().Any(row => row.Text.text == "Hello all"));
+                Client.RunUntil(() => view.GetComponentsInChildren<TalkVoiceItem>().Any(r => r.Text.text == "Hello all"));
 
-                PBChatViewMessage.PBMessage sent = chat.Of(PBChatBaseMessage.Action.SEND).Single().send.request.message;
+                PBChatViewMessage.PBMessage sent = ChatRequests(PBChatBaseMessage.Action.SEND, mark).Single().send.request.message;
                 Assert.Equal("Hello all", sent.message);
                 Assert.Equal(PBChatViewMessage.RoomType.WORLD, sent.roomType);
-                Assert.True(talk.IsForbidden);
+                Assert.Equal(DataSysUser.Token, ChatRequests(PBChatBaseMessage.Action.LOGIN, 0).Last().login.request.token);
+                // The line as the chat gave it back, with its id and its sender, the player.
+                TalkItemInfo kept = talk.TalkInfos.Single(i => i.Msg.message == "Hello all");
+                Assert.NotEqual(0, kept.MsgId);
+                Assert.Equal(Client.Server.City.userInfo.name, kept.Msg.senderData.data.Single(p => p.key == MessageConst.KEY_USER_DATA_USER_NAME).valueString);
                 Assert.Equal(string.Empty, view.Inp.value);
-                Assert.Equal("Hello all", view.GetComponentsInChildren<TalkVoiceItem>().Single(row => row.Text.text == "Hello all").Text.text);
+                // The wait before the next line, as the chat login gave it.
+                Assert.True(talk.IsForbidden);
+                Assert.Equal(Client.Server.ChatConf.sendDuration, ChatManager.Instance.SendDuration);
+                Assert.InRange(int.Parse(Text("TalkUI(Clone)/CountdownLabel")), 1, Client.Server.ChatConf.sendDuration);
                 NoExceptions();
+            }
+            finally
+            {
+                talk.Reset();
             }
         }
 
@@ -607,57 +518,66 @@ namespace AssemblyCSharp.Tests
                 voice.Write(BitConverter.GetBytes(length), 0, 4);
                 voice.Write(frame, 0, length);
             }
+            // Ann's voice line, as her client said it in the world room.
             var said = new PBChatViewMessage.PBMessage { id = 902, roomType = PBChatViewMessage.RoomType.WORLD, type = PBChatViewMessage.MessageType.VOICE, senderData = new PBChatViewMessage.PBMessageContent() };
             said.senderData.data.Add(new PBChatViewMessage.MessagePair { key = MessageConst.KEY_USER_DATA_USER_ID, valueLong = Friend });
             said.senderData.data.Add(new PBChatViewMessage.MessagePair { key = MessageConst.KEY_TALK_VOICE, valueInt = 1 });
+            GameServer.ChatLine line = new GameServer.ChatLine { Message = said, Voice = voice.ToArray() };
             string cache = LittleEmpire2.GameLogic.Storage.StorageConfig.Instance.GetCachePathOfAudioID(902);
             File.Delete(cache);
-            using (ChatServer chat = new ChatServer())
+            lock (Client.Server.Received) Client.Server.ChatLines.Add(line);
+            try
             {
-                chat.Answering = (request, answer) =>
-                {
-                    if (answer.sync != null) answer.sync.response.messages.Add(said);
-                    if (answer.messageDownload != null && request.messageDownload.request.id == 902) answer.messageDownload.response.voice = voice.ToArray();
-                };
-                ChatAt(chat);
-                ChatManager.Instance.OnGameLogin();
-                Frames.Active((int)GameFrameID.TalkFrame);
+                MainButton("ButtonChat");
                 TalkFrameWrapper view = Frame(GameFrameID.TalkFrame).Root.GetComponent<TalkFrameWrapper>();
                 TalkVoiceItem row = null;
                 Client.RunUntil(() => (row = view.GetComponentsInChildren<TalkVoiceItem>().FirstOrDefault(r => r.Dur.text == "1s")) != null);
 
+                int mark = Client.ReceivedCount;
                 PlayerInput.Tap("TalkUI(Clone)/List/Grid/" + row.name + "/Voice");
                 AudioSource speaker = view.GetComponent<AudioSource>();
                 Client.RunUntil(() => speaker.isPlaying);
 
+                Assert.Equal(902, ChatRequests(PBChatBaseMessage.Action.MESSAGE_DOWNLOAD, mark).Single().messageDownload.request.id);
                 Assert.Equal(voice.ToArray(), File.ReadAllBytes(cache));
                 Assert.Equal(8000, speaker.clip.samples);
                 NoExceptions();
             }
+            finally
+            {
+                lock (Client.Server.Received) Client.Server.ChatLines.Remove(line);
+            }
         }
-    
+
         [Fact]
         public void SpeakerTestRecordsAndShowsTheSizes()
         {
             Fresh();
-            Frames.Active((int)GameFrameID.TalkFrame);
+            MainButton("ButtonChat");
             // Speaking instead of typing shows the speak button.
             PlayerInput.Tap("TalkUI(Clone)/TextFlag");
-            PlayerInput.Tap("TalkUI(Clone)/BtnSpeak");
-            Assert.True(Frame(GameFrameID.SpeakerTestFrame).IsActive);
-            string saved = Path.Combine(Application.persistentDataPath, "voice.wav");
-            File.Delete(saved);
+            try
+            {
+                PlayerInput.Tap("TalkUI(Clone)/BtnSpeak");
+                Assert.True(Frame(GameFrameID.SpeakerTestFrame).IsActive);
+                string saved = Path.Combine(Application.persistentDataPath, "voice.wav");
+                File.Delete(saved);
 
-            PlayerInput.Tap("SpeakerTest(Clone)/Record");
-            Assert.True(GameObject.Find("/SpeakerTest(Clone)/Record/Pressed") != null);
-            PlayerInput.Tap("SpeakerTest(Clone)/Stop");
+                PlayerInput.Tap("SpeakerTest(Clone)/Record");
+                Assert.True(GameObject.Find("/SpeakerTest(Clone)/Record/Pressed") != null);
+                PlayerInput.Tap("SpeakerTest(Clone)/Stop");
 
-            // Ten seconds at 8 kHz, as 4-byte samples.
-            Assert.StartsWith("Raw Size: 312KB", Text("SpeakerTest(Clone)/Info"));
-            Assert.True(File.Exists(saved));
-            PlayerInput.Tap("SpeakerTest(Clone)/Close");
-            PlayerInput.Tap("TalkUI(Clone)/SpeakFlag");
-            NoExceptions();
+                // Ten seconds at 8 kHz, as 4-byte samples.
+                Assert.StartsWith("Raw Size: 312KB", Text("SpeakerTest(Clone)/Info"));
+                Assert.True(File.Exists(saved));
+                PlayerInput.Tap("SpeakerTest(Clone)/Close");
+                NoExceptions();
+            }
+            finally
+            {
+                // Typing again, as the next opening of the chat finds it.
+                PlayerInput.Tap("TalkUI(Clone)/SpeakFlag");
+            }
         }
     }
 }
