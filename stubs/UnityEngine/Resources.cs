@@ -1,7 +1,8 @@
 // Stand-in for UnityEngine.Resources, TextAsset, AssetBundle and Caching. Resources.Load finds,
 // under Application.dataPath/Resources by their path without the extension, text files (.txt,
 // .bytes, .json, .xml, .csv) as TextAssets, prefabs (.prefab, see Prefab.cs) as dormant
-// GameObjects and materials (.mat, art) as blank Materials; an asset bundle holds nothing and no bundle is cached.
+// GameObjects, and materials (.mat), textures (.png) and sounds (.wav), art, as blank Materials, Texture2Ds
+// and AudioClips; an asset bundle holds nothing and no bundle is cached.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -39,6 +40,10 @@ namespace UnityEngine
                     return loaded[path] = Prefab.Load(file, Path.GetFileName(path));
                 if (ext == ".mat" && systemTypeInstance.IsAssignableFrom(typeof(Material)))
                     return loaded[path] = new Material((Shader)null) { name = Path.GetFileName(path) };
+                if (ext == ".png" && systemTypeInstance.IsAssignableFrom(typeof(Texture2D)))
+                    return loaded[path] = new Texture2D { name = Path.GetFileName(path) };
+                if (ext == ".wav" && systemTypeInstance.IsAssignableFrom(typeof(AudioClip)))
+                    return loaded[path] = AudioClip.Make(Path.GetFileName(path), 0, 1, 44100);
                 if (ext != ".txt" && ext != ".bytes" && ext != ".json" && ext != ".xml" && ext != ".csv") continue;
                 if (!systemTypeInstance.IsAssignableFrom(typeof(TextAsset))) continue;
                 return loaded[path] = new TextAsset(Path.GetFileName(path), File.ReadAllBytes(file));
