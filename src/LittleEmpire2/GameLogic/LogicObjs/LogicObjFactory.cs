@@ -116,6 +116,8 @@ namespace LittleEmpire2.GameLogic.LogicObjs
                 // The path component is added disabled; it is there for the attack state to switch
                 // on when needed.
                 obj.AddCompDisable<AvatarPathComp>(LogicObjCompID.COMPID_AVATARPATH, null);
+                // The menu over its head (the expansion's button), which the attack state shows.
+                obj.AddCompDisable<AvatarTopMenuComp>(LogicObjCompID.COMPID_AVATARTOPMENU, null);
 
                 LogicObjState state = new AvatarAttackState( LogicObjStateID.AST_ATTACK, obj.LogicObjStateMgr );
                 obj.LogicObjStateMgr.AddState(state);
