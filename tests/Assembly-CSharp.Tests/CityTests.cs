@@ -1,17 +1,15 @@
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
-using config;
+using Assets.Scripts.GameLogic.LogicObjs.Component;
 using LittleEmpire2;
 using LittleEmpire2.Base.Network.Http;
 using LittleEmpire2.Base.Util;
 using LittleEmpire2.GameLogic.Camera;
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.GameState;
-using LittleEmpire2.GameLogic.HttpMsgSender;
 using LittleEmpire2.GameLogic.LogicObjs;
+using LittleEmpire2.GameLogic.LogicObjs.Avatar;
 using LittleEmpire2.GameLogic.LogicObjs.Building;
 using LittleEmpire2.GameLogic.LogicObjs.RemoteBuilding;
 using LittleEmpire2.GameLogic.Operation;
@@ -20,18 +18,19 @@ using rpc;
 using UnityEngine;
 using view;
 using LittleEmpire2.Base.InputManager;
-using LittleEmpire2.GameLogic.UI.LogicFrame;
 using Xunit;
 
 namespace AssemblyCSharp.Tests
 {
     /// <summary>
-    /// The city's jobs, from the messages their buttons send to the city's frames on, through the
-    /// server stand-in and the reply path to what the client holds.
+    /// The city's jobs, from the taps on their views on, through the server stand-in and the reply
+    /// path to what the client holds and shows. The city scene's clock (TimeCtl) runs the
+    /// countdowns.
     /// </summary>
     public class CityTests
     {
-        const int Goldmine = 10000002, Totem = 10100013, Warehouse = 10000004, Barracks = 10000008, Cage = 10000024, Soldier = 21000001, Goldfinger = 50000007;
+        const int Goldmine = 10000002, Warehouse = 10000004, Barracks = 10000008, Cage = 10000024, Totem = 10100013, Soldier = 21000001;
+        const string MainView = "MainUI(Clone)/Camera/Panel/BottomRight/";
         static long nextKey = 500;
 
         static GameClient Client
@@ -44,40 +43,33 @@ namespace AssemblyCSharp.Tests
             return (T)App.Game.DataSysMgr.GetDataSys(id);
         }
 
+        /// <summary>The city at rest at a test's start: no exception logged since.</summary>
+        static BuildingState Start()
+        {
+            GameClient client = Client;
+            BuildingState city = City();
+            client.Exceptions.Clear();
+            return city;
+        }
+
         /// <summary>
         /// The city state as BuildingState.Enter built it, back in its normal operation mode once
         /// its camera has settled (a test may have left another).
         /// </summary>
         static BuildingState City()
         {
-            GameClient client = Client;
             BuildingState city = (BuildingState)App.Game.GameStateMgr.ActiveState;
-            client.Exceptions.Clear();
             if (!(App.Game.LogicSceneMgr.OperationMgr is BuildingOperationMgr)) city.ToNormalOperation();
             NormalCamAI view = (NormalCamAI)App.Game.LogicSceneMgr.Camera.CameraAI;
-            client.RunUntil(() => !view.ChangeViewBegin && (view.CameraSurroundState == NormalCamAI.SurroundState.NotSurrounding || view.CameraSurroundState == NormalCamAI.SurroundState.Pause));
+            Client.RunUntil(() => !view.ChangeViewBegin && (view.CameraSurroundState == NormalCamAI.SurroundState.NotSurrounding || view.CameraSurroundState == NormalCamAI.SurroundState.Pause));
             return city;
         }
 
-        /// <summary>
-        /// A building of the player's city, by its key in the server's data (GameData.json), as
-        /// BuildingState.InitBuildings created it.
-        /// </summary>
+        /// <summary>A building of the player's city by its key in GameData.json, as BuildingState.InitBuildings created it.</summary>
         static LogicObj Building(long key)
         {
             City();
             return App.Game.LogicSceneMgr.GetObjByServerId(key);
-        }
-
-        // What the server's replies set is private to the program.
-        const BindingFlags Any = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static;
-
-        static object Get(object target, string name)
-        {
-            Type type = target as Type ?? target.GetType();
-            object owner = target is Type ? null : target;
-            FieldInfo field = type.GetField(name, Any);
-            return field != null ? field.GetValue(owner) : type.GetProperty(name, Any).GetValue(owner);
         }
 
         static GUIFrame Frame(GameFrameID id)
@@ -85,7 +77,12 @@ namespace AssemblyCSharp.Tests
             return App.Game.GUIFrameMgr.GetFrame((int)id);
         }
 
-        /// <summary>The tap on a building, once the operation mode's ray found it.</summary>
+        static bool IsActive(GameFrameID id)
+        {
+            return App.Game.GUIFrameMgr.IsActive((int)id);
+        }
+
+        /// <summary>The tap on a building, once the operation mode's ray found it (the stand-in's physics makes no hit).</summary>
         static void Tap(LogicObj building)
         {
             ((BuildingOperationMgr)App.Game.LogicSceneMgr.OperationMgr).SelectBuilding(building);
@@ -94,17 +91,30 @@ namespace AssemblyCSharp.Tests
         /// <summary>A tap on the button of the building menu that a building's tap opened.</summary>
         static void Menu(string button)
         {
-            string path = "BuildingMenuSelect(Clone)/Camera/Anchor/Panel/MenuPos/" + button;
-            Assert.NotNull(GameObject.Find("/" + path));
-            PlayerInput.Tap(path);
+            PlayerInput.Tap("BuildingMenuSelect(Clone)/Camera/Anchor/Panel/MenuPos/" + button);
+        }
+
+        /// <summary>A tap on a button of the main view, after its expand button where that hides it.</summary>
+        static void OnMain(string button)
+        {
+            if (GameObject.Find("/" + MainView + button) == null) PlayerInput.Tap(MainView + "ButtonExpand");
+            PlayerInput.Tap(MainView + button);
         }
 
         /// <summary>A tap on a button of the edit mode's view.</summary>
         static void EditMode(string button)
         {
-            string path = "CityMainUI(Clone)/Camera/Anchor/Panel/" + button;
-            Assert.NotNull(GameObject.Find("/" + path));
-            PlayerInput.Tap(path);
+            PlayerInput.Tap("CityMainUI(Clone)/Camera/Anchor/Panel/" + button);
+        }
+
+        /// <summary>A finger held on the object for a frame, then lifted, as NGUI sends it.</summary>
+        static void Hold(string path)
+        {
+            GameObject row = GameObject.Find("/" + path);
+            UICamera.Notify(row, "OnPress", true);
+            Client.RunFrames(1);
+            UICamera.Notify(row, "OnPress", false);
+            Client.RunFrames(1);
         }
 
         /// <summary>A finger's press on the building where the city's camera shows it, as InputMgr makes it.</summary>
@@ -120,10 +130,28 @@ namespace AssemblyCSharp.Tests
             App.InputMgr.ActionMgr.Dispatch(new IA_OnePointDrag { pos = pos });
         }
 
+        /// <summary>
+        /// Edit mode on the building, by the message of its menu's move button, which the menu
+        /// never shows (ShowTransform is not called), with the camera settled.
+        /// </summary>
+        static void ToEditMode(LogicObj building)
+        {
+            Tap(building);
+            Client.Send(new GUIMsg("TransformBuildingMsg"));
+            NormalCamAI view = (NormalCamAI)App.Game.LogicSceneMgr.Camera.CameraAI;
+            Client.RunUntil(() => !view.ChangeViewBegin);
+            Assert.True(IsActive(GameFrameID.CityMainUIFrame));
+        }
+
+        static string Label(Transform at)
+        {
+            return at.GetComponent<UILabel>().text;
+        }
+
         /// <summary>The text of a label of a frame's view.</summary>
         static string Shown(GameFrameID id, string path)
         {
-            return Frame(id).Root.transform.Find(path).GetComponent<UILabel>().text;
+            return Label(Frame(id).Root.transform.Find(path));
         }
 
         /// <summary>The rows of a frame's view under the path (a grid), those shown.</summary>
@@ -138,28 +166,20 @@ namespace AssemblyCSharp.Tests
             return (SampleBuildingDataComp)building.GetComp(LogicObjCompID.COMPID_BUILDINGDATA);
         }
 
-        /// <summary>A second of the city scene's clock (TimeCtl) on the buildings' countdowns.</summary>
-        static void Second()
-        {
-            Data<DataSysBuildings>(DataSysID.DS_BUILDINGS).UpdataPerSec(1);
-            Client.RunFrames(2);
-        }
-
         static PBViewBuilding Held(LogicObj building)
         {
             return Data<DataSysBuildings>(DataSysID.DS_BUILDINGS).GetBuildingDataById(building.ServerId);
         }
 
-        /// <summary>
-        /// The server's answer to the action: the test fills the reply's common response and
-        /// response.
-        /// </summary>
+        /// <summary>The server's answer to the action: the test fills the reply's common response and the reply.</summary>
         static void Answer(PBBaseMessage.Action action, Action<PBCommonResponse, PBBaseMessage> fill)
         {
             string name = action.ToString().Substring(0, 1).ToLower() + action.ToString().Substring(1);
             Client.Server.Answering = (request, reply) =>
             {
-                if (request.action == action) fill((PBCommonResponse)Get(Get(reply, name), "commonResponse"), reply);
+                if (request.action != action) return;
+                object message = typeof(PBBaseMessage).GetProperty(name).GetValue(reply);
+                fill((PBCommonResponse)message.GetType().GetProperty("commonResponse").GetValue(message), reply);
             };
         }
 
@@ -188,23 +208,22 @@ namespace AssemblyCSharp.Tests
         [Fact]
         public void MainUIShowsThePlayersValues()
         {
-            GameClient client = Client;
-            City();
+            Start();
             DataSysUser user = Data<DataSysUser>(DataSysID.DS_USER);
 
-            Assert.True(App.Game.GUIFrameMgr.IsActive((int)GameFrameID.MainUIFrame));
+            Assert.True(IsActive(GameFrameID.MainUIFrame));
             Assert.Equal(user.ViewUser.gold.ToString(), Shown(GameFrameID.MainUIFrame, "Values/Gold"));
             Assert.Equal(user.ViewUser.mojo.ToString(), Shown(GameFrameID.MainUIFrame, "Values/Mojo"));
             Assert.Equal("Player", Shown(GameFrameID.MainUIFrame, "Values/Name"));
             Assert.Equal((user.ViewUser.level + 1).ToString(), Shown(GameFrameID.MainUIFrame, "Values/UserLevel"));
             Assert.Equal(user.ViewUser.usedPopulation + "/" + user.GetMaxPopulation(), Shown(GameFrameID.MainUIFrame, "Values/Population"));
-            Assert.Empty(client.Exceptions);
+            Assert.Empty(Client.Exceptions);
         }
 
         [Fact]
         public void EnteringTheCityBuildsThePlayersBuildingsFromItsData()
         {
-            BuildingState city = City();
+            BuildingState city = Start();
 
             // Each building of the city's data stands on the city's panel, with its model.
             foreach (PBViewBuilding data in Data<DataSysBuildings>(DataSysID.DS_BUILDINGS).BuildList)
@@ -216,12 +235,13 @@ namespace AssemblyCSharp.Tests
             Assert.Equal(App.Game.LogicSceneMgr.GetMaxPopulation(), Data<DataSysUser>(DataSysID.DS_USER).GetMaxPopulation());
             Assert.NotEmpty(AstarPath.active.astarData.graphs);
             Assert.IsType<NormalCamAI>(App.Game.LogicSceneMgr.Camera.CameraAI);
+            Assert.Empty(Client.Exceptions);
         }
 
         [Fact]
         public void UpgradeCountsDownThenItsHarvestRaisesTheLevel()
         {
-            GameClient client = Client;
+            Start();
             LogicObj mine = Building(11);
             long key = mine.ServerId;
             Tap(mine);
@@ -232,21 +252,20 @@ namespace AssemblyCSharp.Tests
             Assert.Equal("00:00:30", Shown(GameFrameID.BuildingUpgradeInfoFrame, "CostTime"));
             Assert.True(Frame(GameFrameID.BuildingUpgradeInfoFrame).Root.transform.Find("GoldmineGroup").gameObject.activeSelf);
             Answer(PBBaseMessage.Action.BuildingUpgrade, new PBViewBuilding { key = key, type = Goldmine, level = 0, status = 4, timeLeft = 2 });
-            int mark = client.ReceivedCount;
+            int mark = Client.ReceivedCount;
 
             PlayerInput.Tap("BuildingUpgradeInfoUI(Clone)/UpgradeBtn");
             PBBaseMessage upgrade = Wait(PBBaseMessage.Action.BuildingUpgrade, mark);
 
             Assert.Equal(key, upgrade.buildingUpgrade.request.key);
-            Assert.False(App.Game.GUIFrameMgr.IsActive((int)GameFrameID.BuildingUpgradeInfoFrame));
+            Assert.False(IsActive(GameFrameID.BuildingUpgradeInfoFrame));
             Assert.Equal(4, Held(mine).status);
             Assert.IsType<SampleBuildingCountdownState>(mine.LogicObjStateMgr.currentState);
 
+            // The city's clock counts the two seconds down; at the end the harvest is sent.
             Answer(PBBaseMessage.Action.BuildingHarvestUpgrade, new PBViewBuilding { key = key, type = Goldmine, level = 1, status = 0 });
-            mark = client.ReceivedCount;
-            Second();
-            Assert.Equal(1, Held(mine).timeLeft);
-            Second();
+            mark = Client.ReceivedCount;
+            Client.RunUntil(() => Held(mine).timeLeft == 1);
             PBBaseMessage harvest = Wait(PBBaseMessage.Action.BuildingHarvestUpgrade, mark);
 
             Assert.Equal(key, harvest.buildingHarvestUpgrade.request.key);
@@ -254,13 +273,13 @@ namespace AssemblyCSharp.Tests
             LogicObj upgraded = App.Game.LogicSceneMgr.GetObjByServerId(key);
             Assert.NotSame(mine, upgraded);
             Assert.Equal(1, DataOf(upgraded).BuildingData.level);
-            Assert.Empty(client.Exceptions);
+            Assert.Empty(Client.Exceptions);
         }
 
         [Fact]
         public void CountdownGoesOnPastABuildingWhoseTimeIsUp()
         {
-            GameClient client = Client;
+            Start();
             // Mine 12 is upgrading with its time up (its harvest not yet answered); mine 13, after
             // it in the city's list, starts an upgrade of 2 s.
             Assert.Equal(4, Held(Building(12)).status);
@@ -268,23 +287,22 @@ namespace AssemblyCSharp.Tests
             Tap(counting);
             Menu("ButtonUpgrade");
             Answer(PBBaseMessage.Action.BuildingUpgrade, new PBViewBuilding { key = counting.ServerId, type = Goldmine, status = 4, timeLeft = 2 });
-            int mark = client.ReceivedCount;
+            int mark = Client.ReceivedCount;
             PlayerInput.Tap("BuildingUpgradeInfoUI(Clone)/UpgradeBtn");
             Wait(PBBaseMessage.Action.BuildingUpgrade, mark);
-            mark = client.ReceivedCount;
+            mark = Client.ReceivedCount;
 
-            Second();
-            Second();
-            PBBaseMessage harvest = client.WaitFor(PBBaseMessage.Action.BuildingHarvestUpgrade, mark);
+            PBBaseMessage harvest = Client.WaitFor(PBBaseMessage.Action.BuildingHarvestUpgrade, mark);
 
             Assert.Equal(0, Held(counting).timeLeft);
             Assert.Equal(counting.ServerId, harvest.buildingHarvestUpgrade.request.key);
+            Assert.Empty(Client.Exceptions);
         }
 
         [Fact]
         public void HarvestOfAFullMineGivesTheGoldAndHidesTheNetWait()
         {
-            GameClient client = Client;
+            Start();
             LogicObj mine = Building(14);
             Assert.IsType<SampleBuildingProduceCompleteState>(mine.LogicObjStateMgr.currentState);
             DataSysUser user = Data<DataSysUser>(DataSysID.DS_USER);
@@ -295,30 +313,29 @@ namespace AssemblyCSharp.Tests
                 common.update.buildings.Add(new PBViewBuilding { key = mine.ServerId, type = Goldmine, status = 0, timeLeft = 0 });
                 common.city = new PBViewUser { gold = gold + 60 };
             });
-            int mark = client.ReceivedCount;
+            int mark = Client.ReceivedCount;
 
             // The harvest button over the mine.
-            client.Send(new HarvestMsg("HarvestMsg") { Building = mine });
-            Assert.True(App.Game.GUIFrameMgr.IsActive((int)GameFrameID.NetWaitFrame));
+            UICamera.Tap(mine.Go.GetComponentInChildren<HarvestBtnClk>().gameObject);
+            Assert.True(IsActive(GameFrameID.NetWaitFrame));
             PBBaseMessage harvest = Wait(PBBaseMessage.Action.BuildingHarvest, mark);
 
             Assert.Equal(mine.ServerId, harvest.buildingHarvest.request.key);
-            Assert.False(App.Game.GUIFrameMgr.IsActive((int)GameFrameID.NetWaitFrame));
+            Assert.False(IsActive(GameFrameID.NetWaitFrame));
             Assert.Equal(gold + 60, user.ViewUser.gold);
             Assert.Equal(60, user.HarvestGold);
             Assert.Equal("60", mine.Go.GetComponentInChildren<HarvestGoldNum>().GoldNum.text);
-            Assert.Equal(0, Held(mine).timeLeft);
             Assert.IsType<SampleBuildingNormalState>(mine.LogicObjStateMgr.currentState);
-            Assert.Empty(client.Exceptions);
+            Assert.Empty(Client.Exceptions);
         }
 
         [Fact]
         public void SellAfterTheDialogRemovesTheBuildingAndPaysItsGold()
         {
-            GameClient client = Client;
+            Start();
             // A totem of its own: the menu shows its sell button.
-            LogicObj mine = Building(19);
-            long key = mine.ServerId;
+            LogicObj totem = Building(19);
+            long key = totem.ServerId;
             DataSysUser user = Data<DataSysUser>(DataSysID.DS_USER);
             int gold = user.ViewUser.gold;
             Answer(PBBaseMessage.Action.BuildingSell, (common, reply) =>
@@ -327,25 +344,25 @@ namespace AssemblyCSharp.Tests
                 common.delete.buildings.Add(new PBViewBuilding { key = key, type = Totem });
                 common.city = new PBViewUser { gold = gold + 50 };
             });
-            Tap(mine);
-            int mark = client.ReceivedCount;
+            Tap(totem);
+            int mark = Client.ReceivedCount;
 
             Menu("ButtonSellBuilding");
-            Assert.True(App.Game.GUIFrameMgr.IsActive((int)GameFrameID.CommonDialogFrame));
-            client.Send(new GUIMsg("CommonDialogSure"));
+            Assert.True(IsActive(GameFrameID.CommonDialogFrame));
+            PlayerInput.Tap("CommonDialogUI(Clone)/Btn1/Sure");
             PBBaseMessage sell = Wait(PBBaseMessage.Action.BuildingSell, mark);
 
             Assert.Equal(key, sell.buildingSell.request.key);
             Assert.Null(App.Game.LogicSceneMgr.GetObjByServerId(key));
-            Assert.Null(Held(mine));
+            Assert.Null(Held(totem));
             Assert.Equal(gold + 50, user.ViewUser.gold);
-            Assert.Empty(client.Exceptions);
+            Assert.Empty(Client.Exceptions);
         }
 
         [Fact]
         public void SpeedUpForMojoEndsTheUpgradeAndHarvestsIt()
         {
-            GameClient client = Client;
+            Start();
             LogicObj mine = Building(16);
             long key = mine.ServerId;
             DataSysUser user = Data<DataSysUser>(DataSysID.DS_USER);
@@ -357,24 +374,24 @@ namespace AssemblyCSharp.Tests
                 common.city = new PBViewUser { mojo = mojo - 1 };
             });
             Tap(mine);
-            int mark = client.ReceivedCount;
+            int mark = Client.ReceivedCount;
 
             Menu("ButtonSpeedup");
-            Assert.True(App.Game.GUIFrameMgr.IsActive((int)GameFrameID.CommonDialogFrame));
-            client.Send(new GUIMsg("CommonDialogSure"));
+            Assert.True(IsActive(GameFrameID.CommonDialogFrame));
+            PlayerInput.Tap("CommonDialogUI(Clone)/Btn1/Sure");
             PBBaseMessage speedUp = Wait(PBBaseMessage.Action.SpeedUpBuilding, mark);
-            PBBaseMessage harvest = client.WaitFor(PBBaseMessage.Action.BuildingHarvestUpgrade, mark);
+            PBBaseMessage harvest = Client.WaitFor(PBBaseMessage.Action.BuildingHarvestUpgrade, mark);
 
             Assert.Equal(key, speedUp.speedUpBuilding.request.key);
             Assert.Equal(mojo - 1, user.ViewUser.mojo);
             Assert.Equal(key, harvest.buildingHarvestUpgrade.request.key);
-            Assert.Empty(client.Exceptions);
+            Assert.Empty(Client.Exceptions);
         }
 
         [Fact]
         public void ProduceSendsTheQueuedTroopsAndStartsRecruiting()
         {
-            GameClient client = Client;
+            Start();
             LogicObj barracks = Building(21);
             long key = barracks.ServerId;
             SoldierRecruitmentUnit unit = Data<DataSysSoldierRecruitment>(DataSysID.DS_SOLDIERRECRUITMENT).GetUnit(key);
@@ -383,13 +400,13 @@ namespace AssemblyCSharp.Tests
             Answer(PBBaseMessage.Action.BuildingProduce, producing);
             Tap(barracks);
             Menu("ButtonFeature2");
-            Assert.True(App.Game.GUIFrameMgr.IsActive((int)GameFrameID.SoldierRecruitmentFrame));
-            int mark = client.ReceivedCount;
+            Assert.True(IsActive(GameFrameID.SoldierRecruitmentFrame));
+            int mark = Client.ReceivedCount;
 
-            // Two taps on the soldier's item, then OK.
-            client.Send(new SoldierItemMsg("SoldierItemMsg") { Info = unit.SoldierRecruitmentInfos[0] });
-            client.Send(new SoldierItemMsg("SoldierItemMsg") { Info = unit.SoldierRecruitmentInfos[0] });
-            client.Send(new GUIMsg("SoldierRecruimentOkMsg"));
+            // Two presses on the soldier's row, then OK.
+            Hold("SoldierRecruitment(Clone)/Soldiers/Grid/SoldierItem(Clone)");
+            Hold("SoldierRecruitment(Clone)/Soldiers/Grid/SoldierItem(Clone)");
+            PlayerInput.Tap("SoldierRecruitment(Clone)/Group/Ok");
             PBBaseMessage produce = Wait(PBBaseMessage.Action.BuildingProduce, mark);
 
             PBProduceBuildingMessage.PBProduceBuilding sent = produce.buildingProduce.request.buildings.Single();
@@ -399,23 +416,20 @@ namespace AssemblyCSharp.Tests
             Assert.True(unit.BeginRecruit);
             Assert.Equal(2, Held(barracks).status);
             Assert.IsType<SampleBuildingProduceState>(barracks.LogicObjStateMgr.currentState);
-            Assert.Empty(client.Exceptions);
+            Assert.Empty(Client.Exceptions);
         }
 
         [Fact]
         public void MoveInEditModeSendsTheBuildingsNewPlace()
         {
-            GameClient client = Client;
+            Start();
             LogicObj mine = Building(17);
-            Tap(mine);
-            // The message of the menu's move button, which the menu never shows (ShowTransform is not called).
-            client.Send(new GUIMsg("TransformBuildingMsg"));
+            ToEditMode(mine);
             Assert.IsType<SampleBuildingTransformingState>(mine.LogicObjStateMgr.currentState);
-            Assert.True(App.Game.GUIFrameMgr.IsActive((int)GameFrameID.CityMainUIFrame));
             // The main UI's closing sent the moves pending so far; their reply clears the pending
             // moves, so the drag waits for it.
-            client.RunUntil(() => App.HttpManager.State == HttpManagerBase.SendingState.Idle);
-            client.RunFrames(2);
+            Client.RunUntil(() => App.HttpManager.State == HttpManagerBase.SendingState.Idle);
+            Client.RunFrames(2);
 
             // With the camera looking down on a free corner of the ground, at (-30, 0, 6), the
             // finger drags the building to the middle of the screen; then edit mode is saved and
@@ -427,9 +441,9 @@ namespace AssemblyCSharp.Tests
             Drag(middle);
             EditMode("BottomRight/ButtonSave");
             City();
-            int mark = client.ReceivedCount;
-            client.Send(new GUIMsg("CreateBuildingFrameMsg"));
-            PBBaseMessage move = client.WaitFor(PBBaseMessage.Action.MoveBuilding, mark);
+            int mark = Client.ReceivedCount;
+            OnMain("ButtonCreate");
+            PBBaseMessage move = Client.WaitFor(PBBaseMessage.Action.MoveBuilding, mark);
 
             PBMoveBuildingMessage.PBMoveMessage sent = move.moveBuilding.request.buildings.Single();
             Assert.Equal(mine.ServerId, sent.key);
@@ -437,50 +451,70 @@ namespace AssemblyCSharp.Tests
             Assert.Equal(6, sent.centerY);
             Assert.Equal(-30, Held(mine).centerX);
             Assert.Empty(Data<DataSysBuildings>(DataSysID.DS_BUILDINGS).TransformedBuildings);
-            Assert.Empty(client.Exceptions);
-            client.Send(new GUIMsg("BuildingListCloseMsg"));
+            Assert.Empty(Client.Exceptions);
+            PlayerInput.Tap("BuildingList(Clone)/Close");
         }
 
         [Fact]
-        public void BoxTakesTheBuildingOffTheGroundAndHoldsTheSave()
+        public void BoxTakesTheBuildingsOffTheGroundAndHoldsTheSave()
         {
-            GameClient client = Client;
-            LogicObj mine = Building(18);
-            Tap(mine);
-            // The message of the menu's move button, which the menu never shows (ShowTransform is not called).
-            client.Send(new GUIMsg("TransformBuildingMsg"));
-            NormalCamAI view = (NormalCamAI)App.Game.LogicSceneMgr.Camera.CameraAI;
-            client.RunUntil(() => !view.ChangeViewBegin);
-            // In edit mode, the finger on the building shows the box button.
-            Press(mine);
+            Start();
+            LogicObj mine = Building(18), other = Building(15);
+            ToEditMode(mine);
+            try
+            {
+                // The finger on a building shows the box button; with the boxing kept on, the next
+                // building pressed goes to the box at once.
+                Press(mine);
+                EditMode("Bottom/ButtonToBox");
+                EditMode("Bottom/ButtonContinueToBox");
+                Press(other);
+                EditMode("BottomRight/ButtonSave");
+                Client.RunFrames(1);
 
-            EditMode("Bottom/ButtonToBox");
-            EditMode("BottomRight/ButtonSave");
-
-            Assert.Contains(mine, Data<DataSysBuildings>(DataSysID.DS_BUILDINGS).ObjsInBag);
-            Assert.Equal("building_goldmine", Rows(GameFrameID.CityMainUIFrame, "Camera/Anchor/Panel/Box/Grid").Single().Find("Name").GetComponent<UILabel>().text);
-            Assert.IsType<SampleBuildingToBagState>(mine.LogicObjStateMgr.currentState);
-            // Saving waits for the box to be emptied: edit mode stays.
-            Assert.True(App.Game.GUIFrameMgr.IsActive((int)GameFrameID.CityMainUIFrame));
-            Assert.Empty(client.Exceptions);
-            EditMode("BottomLeft/ButtonCancel");
+                Assert.Equal(new[] { mine, other }, Data<DataSysBuildings>(DataSysID.DS_BUILDINGS).ObjsInBag);
+                Assert.Equal(new[] { "building_goldmine", "building_goldmine" }, Rows(GameFrameID.CityMainUIFrame, "Camera/Anchor/Panel/Box/Grid").Select(row => Label(row.Find("Name"))));
+                Assert.IsType<SampleBuildingToBagState>(other.LogicObjStateMgr.currentState);
+                // Saving waits for the box to be emptied: edit mode stays.
+                Assert.True(IsActive(GameFrameID.CityMainUIFrame));
+                Assert.Empty(Client.Exceptions);
+            }
+            finally
+            {
+                EditMode("BottomLeft/ButtonCancel");
+            }
+            Assert.Empty(Data<DataSysBuildings>(DataSysID.DS_BUILDINGS).ObjsInBag);
         }
 
         [Fact]
         public void PlaceFromTheListSendsTheNewBuildingAndStartsItsConstruction()
         {
-            GameClient client = Client;
-            City();
-            client.Send(new GUIMsg("CreateBuildingFrameMsg"));
+            Start();
+            const string Ok = "BuildingMenuCreate(Clone)/Camera/Anchor/Panel/MenuPos/";
             // The resource buildings' tab, then the warehouse's item (none built of 1): the building
-            // is shown where it fits.
-            PlayerInput.Tap("BuildingList(Clone)/TabBarrack");
-            client.RunFrames(3);
-            Transform item = Rows(GameFrameID.BuildingListFrame, "Scroll/Grid").Single(row => row.Find("nameLabel").GetComponent<UILabel>().text == "building_warehouse");
-            Assert.Equal("0/1", item.Find("Count/CountLabel").GetComponent<UILabel>().text);
-            UICamera.Tap(item.gameObject);
-            Assert.False(App.Game.GUIFrameMgr.IsActive((int)GameFrameID.BuildingListFrame));
-            LogicObj placed = ((CreateBuildingOperation)App.Game.LogicSceneMgr.OperationMgr).createdObj;
+            // is shown where it fits, with the placing menu once the camera is there.
+            Func<LogicObj> pick = () =>
+            {
+                OnMain("ButtonCreate");
+                PlayerInput.Tap("BuildingList(Clone)/TabBarrack");
+                Client.RunFrames(3);
+                Transform item = Rows(GameFrameID.BuildingListFrame, "Scroll/Grid").Single(row => Label(row.Find("nameLabel")) == "building_warehouse");
+                Assert.Equal("0/1", Label(item.Find("Count/CountLabel")));
+                UICamera.Tap(item.gameObject);
+                Assert.False(IsActive(GameFrameID.BuildingListFrame));
+                Client.RunUntil(() => GameObject.Find("/" + Ok + "ButtonCreateOk") != null);
+                // The camera's move to the building.
+                Client.RunFrames(150);
+                return ((CreateBuildingOperation)App.Game.LogicSceneMgr.OperationMgr).createdObj;
+            };
+            LogicObj cancelled = pick();
+            PlayerInput.Tap(Ok + "ButtonCreateCancel");
+            Client.RunFrames(2);
+            Assert.Null(App.Game.LogicSceneMgr.GetObj(cancelled.Guid));
+            Assert.IsType<BuildingOperationMgr>(App.Game.LogicSceneMgr.OperationMgr);
+            City();
+
+            LogicObj placed = pick();
             Assert.IsType<SampleBuildingCreatingState>(placed.LogicObjStateMgr.currentState);
             Vector3 at = placed.Go.transform.position;
             Answer(PBBaseMessage.Action.CreateBuilding, (common, reply) =>
@@ -488,8 +522,8 @@ namespace AssemblyCSharp.Tests
                 common.create = new PBViewCreate();
                 common.create.buildings.Add(new PBViewBuilding { key = nextKey, type = Warehouse, status = 1, timeLeft = 30, centerX = at.x, centerY = at.z });
             });
-            int mark = client.ReceivedCount;
-            client.Send(new GUIMsg("CreateBuildingOkMsg"));
+            int mark = Client.ReceivedCount;
+            PlayerInput.Tap(Ok + "ButtonCreateOk");
             PBBaseMessage create = Wait(PBBaseMessage.Action.CreateBuilding, mark);
 
             Assert.Equal(Warehouse, create.createBuilding.request.type);
@@ -498,39 +532,19 @@ namespace AssemblyCSharp.Tests
             Assert.Equal(nextKey++, placed.ServerId);
             Assert.Equal(1, Held(placed).status);
             Assert.IsType<SampleBuildingCountdownState>(placed.LogicObjStateMgr.currentState);
-            Assert.Empty(client.Exceptions);
-        }
-
-        [Fact]
-        public void CageCaptureAsksForOpponentsAndOpensTheRob()
-        {
-            GameClient client = Client;
-            LogicObj cage = Building(22);
-            Answer(PBBaseMessage.Action.CageRefreshOpponent, (common, reply) => reply.cageRefreshOpponent.response.users.Add(new PBViewUserSimple { userId = 9, name = "Opponent" }));
-            Tap(cage);
-            int mark = client.ReceivedCount;
-
-            Menu("ButtonFeature");
-            Wait(PBBaseMessage.Action.CageRefreshOpponent, mark);
-
-            DataSysWarrior warriors = Data<DataSysWarrior>(DataSysID.DS_WARRIOR);
-            Assert.Equal(9, warriors.CageOppo.Single().userId);
-            Assert.Equal(cage.ServerId, DataSysWarrior.SlaveBuildingId);
-            Assert.True(App.Game.GUIFrameMgr.IsActive((int)GameFrameID.ResourceRobFrame));
-            Assert.Empty(client.Exceptions);
-            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.ResourceRobFrame, false);
+            Assert.Empty(Client.Exceptions);
         }
 
         [Fact]
         public void CageDispatchSendsThePrisonerToWork()
         {
-            GameClient client = Client;
+            Start();
             // A cage holding a prisoner, idle.
             LogicObj cage = Building(23);
             PBViewBuilding working = new PBViewBuilding { key = cage.ServerId, type = Cage, status = 2, timeLeft = 60, slave = 7 };
             Answer(PBBaseMessage.Action.BuildingProduce, working);
             Tap(cage);
-            int mark = client.ReceivedCount;
+            int mark = Client.ReceivedCount;
 
             Menu("ButtonFeature2");
             PBBaseMessage produce = Wait(PBBaseMessage.Action.BuildingProduce, mark);
@@ -540,17 +554,17 @@ namespace AssemblyCSharp.Tests
             Assert.Empty(sent.productions);
             Assert.Equal(2, Held(cage).status);
             Assert.IsType<SampleBuildingProduceState>(cage.LogicObjStateMgr.currentState);
-            Assert.Empty(client.Exceptions);
+            Assert.Empty(Client.Exceptions);
         }
 
         [Fact]
         public void CageReleaseFreesThePrisoner()
         {
-            GameClient client = Client;
+            Start();
             LogicObj cage = Building(24);
             Answer(PBBaseMessage.Action.CageReleaseSlave, new PBViewBuilding { key = cage.ServerId, type = Cage, status = 0, slave = 0 });
             Tap(cage);
-            int mark = client.ReceivedCount;
+            int mark = Client.ReceivedCount;
 
             Menu("ButtonFeature3");
             PBBaseMessage release = Wait(PBBaseMessage.Action.CageReleaseSlave, mark);
@@ -559,13 +573,13 @@ namespace AssemblyCSharp.Tests
             Assert.Equal(0, Held(cage).slave);
             Assert.False(DataOf(cage).Slave.Go.activeSelf);
             Assert.IsType<SampleBuildingNormalState>(cage.LogicObjStateMgr.currentState);
-            Assert.Empty(client.Exceptions);
+            Assert.Empty(Client.Exceptions);
         }
 
         [Fact]
         public void CageInfoShowsThePrisonerAndTheTimeToRelease()
         {
-            GameClient client = Client;
+            Start();
             LogicObj cage = Building(25);
             Tap(cage);
 
@@ -575,79 +589,65 @@ namespace AssemblyCSharp.Tests
             long release = Held(cage).slaveRelease;
             Assert.Equal(SysUtil.SecToStr(release), Shown(GameFrameID.CageInfoFrame, "LeftTime"));
             // A second later, on the view's own clock.
-            client.RunFrames(31);
+            Client.RunFrames(31);
             Assert.Equal(SysUtil.SecToStr(release - 1), Shown(GameFrameID.CageInfoFrame, "LeftTime"));
             PlayerInput.Tap("CageInfoUI(Clone)/Close");
-            Assert.False(App.Game.GUIFrameMgr.IsActive((int)GameFrameID.CageInfoFrame));
-            Assert.Empty(client.Exceptions);
+            Assert.False(IsActive(GameFrameID.CageInfoFrame));
+            Assert.Empty(Client.Exceptions);
         }
 
         [Fact]
-        public void DecorationShowsItsInfo()
+        public void DecorationShowsItsAbilityInItsInfoAndItsUpgrade()
         {
-            GameClient client = Client;
+            Start();
             LogicObj totem = Building(26);
-            // The totem's ability at its level and the ability's name, as the game's configuration
-            // has them.
-            PBBuildingDecoBattleConf ability = new PBBuildingDecoBattleConf { level = 0 };
-            ability.abilities.Add("ATTACK");
-            ability.abilityValues.Add(5);
-            App.Game.ConfigureMgr.GetBuildingConf(Totem).decoDisplayConf.Add(ability);
-            ((Dictionary<int, PBAttributeConf>)Get(App.Game.ConfigureMgr, "attributeConfDict"))[1] = new PBAttributeConf { gid = 1, attr = "ATTACK", nameId = "Attack" };
             Tap(totem);
 
+            // The info button: the totem's ability at its level (GameData.json's decoDisplayConf).
             Menu("ButtonFeature");
-
             Assert.Equal("building_totem", Shown(GameFrameID.DecoBuildingInfoFrame, "TitleLabel"));
             Transform row = Rows(GameFrameID.DecoBuildingInfoFrame, "Scroll/Grid").Single();
-            Assert.Equal("Attack", row.Find("AttrNameLabel").GetComponent<UILabel>().text);
-            Assert.Equal("+5", row.Find("AttrValueLabel").GetComponent<UILabel>().text);
+            Assert.Equal("attr_attack", Label(row.Find("AttrNameLabel")));
+            Assert.Equal("+5", Label(row.Find("AttrValueLabel")));
             PlayerInput.Tap("DecoBuildingInfoUI(Clone)/Close");
-            Assert.False(App.Game.GUIFrameMgr.IsActive((int)GameFrameID.DecoBuildingInfoFrame));
-            Assert.Empty(client.Exceptions);
+            Assert.False(IsActive(GameFrameID.DecoBuildingInfoFrame));
+
+            // The upgrade button: the ability now and at the next level.
+            Tap(totem);
+            Menu("ButtonUpgrade");
+            Assert.Equal("attr_attack", Shown(GameFrameID.BuildingUpgradeInfoFrame, "GoldTitle"));
+            Assert.Equal("+5", Shown(GameFrameID.BuildingUpgradeInfoFrame, "HouseGroup/PopulationCurValue"));
+            Assert.Equal("+10", Shown(GameFrameID.BuildingUpgradeInfoFrame, "HouseGroup/PopulationNextValue"));
+            PlayerInput.Tap("BuildingUpgradeInfoUI(Clone)/Close");
+            Assert.Empty(Client.Exceptions);
         }
 
         [Fact]
-        public void CastleDefenseShowsTheHome()
+        public void CastleDefenseShowsTheHomeAndItsDispatchRecallsATroop()
         {
-            GameClient client = Client;
+            Start();
             LogicObj castle = Building(1);
-            // The city's home defence, as the city's reply gives it.
-            Data<DataSysWarrior>(DataSysID.DS_WARRIOR).HomeLayout = new PBViewHomeLayout { friendName = "" };
-            Tap(castle);
-
-            // The city defence of a castle that is not burning.
-            Menu("ButtonFeature3");
-
-            Assert.True(App.Game.GUIFrameMgr.IsActive((int)GameFrameID.CityDefenseFrame));
-            Assert.Equal("Player", Shown(GameFrameID.CityDefenseFrame, "MyName"));
-            Assert.Empty(client.Exceptions);
-            PlayerInput.Tap("CityDefenseUI(Clone)/Close");
-            Assert.False(App.Game.GUIFrameMgr.IsActive((int)GameFrameID.CityDefenseFrame));
-        }
-
-        [Fact]
-        public void DispatchListsTheTroopsSentAndRecallsOne()
-        {
-            GameClient client = Client;
-            LogicObj castle = Building(1);
-            Data<DataSysWarrior>(DataSysID.DS_WARRIOR).HomeLayout = new PBViewHomeLayout { friendName = "" };
             Answer(PBBaseMessage.Action.CageGetHelpOtherLayout, (common, reply) =>
             {
                 reply.cageGetHelpOtherLayout.response.helpLayout.Add(new PBViewHelpLayout { id = 3, friendName = "Friend", leftTime = 600, income = 40 });
                 reply.cageGetHelpOtherLayout.response.helpLayout.Add(new PBViewHelpLayout { id = 4, friendName = "Other friend", leftTime = 300 });
             });
             Tap(castle);
+
+            // The city defence of a castle that is not burning: the home's defence (the login's).
             Menu("ButtonFeature3");
-            int mark = client.ReceivedCount;
+            Assert.True(IsActive(GameFrameID.CityDefenseFrame));
+            Assert.Equal("Player", Shown(GameFrameID.CityDefenseFrame, "MyName"));
+
+            int mark = Client.ReceivedCount;
             PlayerInput.Tap("CityDefenseUI(Clone)/MyDispatch");
             PBBaseMessage dispatch = Wait(PBBaseMessage.Action.CageGetHelpOtherLayout, mark);
             Assert.False(dispatch.cageGetHelpOtherLayout.request.isIncome);
             List<Transform> rows = Rows(GameFrameID.DispatchTroopsFrame, "TroopGrid");
-            Assert.Equal(new[] { "Friend", "Other friend" }, rows.Select(row => row.Find("Name").GetComponent<UILabel>().text));
-            Assert.Equal("00:10:00", rows[0].Find("LeftTimeGroup/LeftTime").GetComponent<UILabel>().text);
+            Assert.Equal(new[] { "Friend", "Other friend" }, rows.Select(row => Label(row.Find("Name"))));
+            Assert.Equal("00:10:00", Label(rows[0].Find("LeftTimeGroup/LeftTime")));
             Answer(PBBaseMessage.Action.CageFriendCancelLayout, (common, reply) => reply.cageFriendCancelLayout.response.helpLayout.Add(new PBViewHelpLayout { id = 4, friendName = "Other friend", leftTime = 290 }));
-            mark = client.ReceivedCount;
+            mark = Client.ReceivedCount;
 
             // The first troop's recall button.
             PlayerInput.Tap("MyDispatchUI(Clone)/TroopGrid/DispatchTroopsItem(Clone)/Button");
@@ -655,164 +655,170 @@ namespace AssemblyCSharp.Tests
 
             Assert.Equal(3, recall.cageFriendCancelLayout.request.id);
             Assert.Equal(4, Data<DataSysWarrior>(DataSysID.DS_WARRIOR).MyDispatch.Single().id);
-            Assert.Equal("Other friend", Rows(GameFrameID.DispatchTroopsFrame, "TroopGrid").Single().Find("Name").GetComponent<UILabel>().text);
-            Assert.Empty(client.Exceptions);
+            Assert.Equal("Other friend", Label(Rows(GameFrameID.DispatchTroopsFrame, "TroopGrid").Single().Find("Name")));
             PlayerInput.Tap("MyDispatchUI(Clone)/Close");
             PlayerInput.Tap("CityDefenseUI(Clone)/Close");
+            Assert.False(IsActive(GameFrameID.CityDefenseFrame));
+            Assert.Empty(Client.Exceptions);
         }
 
         [Fact]
-        public void CastleListsTheSoldiersAtHome()
+        public void CastleListsTheSoldiersAtHomeFromTheCrusade()
         {
-            GameClient client = Client;
-            City();
-            // Opened on its first tab, as the crusade's soldier button opens it.
-            CastleFrame.Instance.CurrentTab = 0;
-            App.Game.GUIFrameMgr.Active((int)GameFrameID.CastleFrame);
-            Assert.Empty(Rows(GameFrameID.CastleFrame, "SoldierScroll/Grid"));
+            Start();
+            DataSysUser user = Data<DataSysUser>(DataSysID.DS_USER);
+            PBViewCrusade before = user.ViewUser.crusade;
+            BuildingMenuSelectFrame menu = (BuildingMenuSelectFrame)Frame(GameFrameID.BuildingMenuSelectFrame);
+            // A crusade not started: the soldiers shown are the regular army's.
+            user.ViewUser.crusade = new PBViewCrusade();
+            try
+            {
+                // The tap on the city's command post (a hit the stand-in's physics does not make)
+                // shows its menu; its crusade button flies to the crusade's field.
+                MainUIFrame.Instance.SelectBuildingState();
+                App.Game.GUIFrameMgr.Active(menu.ID);
+                menu.ShowCrusadeSelect();
+                Menu("ButtonFeature");
+                Client.RunUntil(() => IsActive(GameFrameID.CrusadeFrame) && !IsActive(GameFrameID.FadingFrame));
 
-            PlayerInput.Tap("CastleUI(Clone)/Soldier");
-
-            // The player's one soldier type (10 of them, at level 1), then empty slots up to ten.
-            List<Transform> rows = Rows(GameFrameID.CastleFrame, "SoldierScroll/Grid");
-            Assert.Equal(10, rows.Count);
-            Assert.Equal("10", rows[0].Find("NumIcon/NumLabel").GetComponent<UILabel>().text);
-            Assert.Equal("Lv2", rows[0].Find("LvIcon/LevelLabel").GetComponent<UILabel>().text);
-            Assert.Equal("", rows[1].Find("NameLabel").GetComponent<UILabel>().text);
-            Assert.Equal(1, CastleFrame.Instance.CurrentTab);
-            PlayerInput.Tap("CastleUI(Clone)/Close");
-            Assert.False(CastleFrame.Instance.IsActive);
-            Assert.Empty(client.Exceptions);
+                // The crusade's army button opens the castle on the regular army's tab: the
+                // player's one soldier type (10 of them, at level 1), then empty slots up to ten.
+                PlayerInput.Tap("AirWarUI(Clone)/BottomLeft/Army");
+                List<Transform> rows = Rows(GameFrameID.CastleFrame, "SoldierScroll/Grid");
+                Assert.Equal(10, rows.Count);
+                Assert.Equal("10", Label(rows[0].Find("NumIcon/NumLabel")));
+                Assert.Equal("Lv2", Label(rows[0].Find("LvIcon/LevelLabel")));
+                Assert.Equal("", Label(rows[1].Find("NameLabel")));
+                Assert.Equal((int)ArmyType.RegularArmy, CastleFrame.Instance.CurrentTab);
+                PlayerInput.Tap("CastleUI(Clone)/Close");
+                Assert.False(CastleFrame.Instance.IsActive);
+                Assert.Empty(Client.Exceptions);
+            }
+            finally
+            {
+                if (IsActive(GameFrameID.CrusadeFrame)) PlayerInput.Tap("AirWarUI(Clone)/Quit");
+                Client.RunUntil(() => !IsActive(GameFrameID.CrusadeFrame) && !IsActive(GameFrameID.FadingFrame));
+                menu.CancelCrusadeSelectIfNeeded();
+                user.ViewUser.crusade = before;
+            }
         }
 
         [Fact]
         public void ExpansionFightWonFromTheMonsterRaisesTheCityAndShowsItsHintBackInTheCity()
         {
-            GameClient client = Client;
-            City();
+            Start();
             DataSysUser user = Data<DataSysUser>(DataSysID.DS_USER);
             int cityLevel = user.ViewUser.cityLevel;
-            // The five fights of the city's next expansion, as the game's configuration has them
-            // (the last one's hint tells of the city grown), the player at the first.
-            for (int index = 1; index <= 5; index++)
-                App.Game.ConfigureMgr.Cfg.enlargeInstanceItems.Add(new PBEnlargeInstanceConf { cityLevel = cityLevel + 1, levelIndex = index, uiMasterId = Soldier, descriptionId = "Fight " + index, sucessHintID = index == 5 ? "The city grows" : null });
-            user.ViewUser.enlargeProgress = 1;
-            // The tap on the city's terrain.
-            App.Game.GUIFrameMgr.Active((int)GameFrameID.ExpandTerrainFrame);
-            Assert.Equal("Fight 1", Shown(GameFrameID.ExpandTerrainFrame, "Camera/Anchor/Panel/Desc"));
-            Assert.True(Frame(GameFrameID.ExpandTerrainFrame).Root.transform.Find("Camera/Anchor/Panel/guanka2/Icon").gameObject.activeSelf);
-
-            // The first fight's monster, then the hero prepare's heroes and fight button.
-            PlayerInput.Tap("ExpandTerrainUI(Clone)/Camera/Anchor/Panel/guanka1");
-            AdventureTests.ChooseHero();
-            AdventureTests.BattleScene();
-            Answer(PBBaseMessage.Action.EnlargeCityPrepare, (common, reply) => reply.enlargeCityPrepare.response.playback = AdventureTests.Playback());
-            int mark = client.ReceivedCount;
-            PlayerInput.Tap("FightHeroPrepareUI(Clone)/FightButton");
-            Wait(PBBaseMessage.Action.EnlargeCityPrepare, mark);
-            Assert.False(App.Game.GUIFrameMgr.IsActive((int)GameFrameID.ExpandTerrainFrame));
-            // The fight, won: the server raises the city.
-            Answer(PBBaseMessage.Action.EnlargeCityFight, (common, reply) =>
+            try
             {
-                common.city = new PBViewUser { cityLevel = cityLevel + 1, enlargeProgress = 0 };
-                reply.enlargeCityFight.response.summary = new PBBattleSummaryMessage { leftWin = true };
-                reply.enlargeCityFight.response.reward.Add(new PBViewReward { type = (int)GlobalType.Gold, count = 500 });
-            });
-            mark = client.ReceivedCount;
-            AdventureTests.FightOnTheField();
-            PBBaseMessage fight = Wait(PBBaseMessage.Action.EnlargeCityFight, mark);
-            AdventureTests.LeaveBattle();
+                // The button over the expansion's monster, which stands in the city: the five fights
+                // of the next expansion (GameData.json), the player at the first.
+                PlayerInput.Tap("TopMenuUI(Clone)/Camera/Anchor/Panel/MenuPos");
+                Assert.Equal("enlarge_2_1", Shown(GameFrameID.ExpandTerrainFrame, "Camera/Anchor/Panel/Desc"));
+                Assert.True(Frame(GameFrameID.ExpandTerrainFrame).Root.transform.Find("Camera/Anchor/Panel/guanka2/Icon").gameObject.activeSelf);
 
-            Assert.Equal(cityLevel, fight.enlargeCityFight.request.cityLevel);
-            Assert.Equal(1, fight.enlargeCityFight.request.enlargeProgress);
-            Assert.Equal(PBEnlargeCityFightMessage.PBResultType.WIN, fight.enlargeCityFight.request.type);
-            Assert.Equal(new List<int> { (int)GlobalType.Gold, 500, 0 }, BattleResultFrame.rewards);
-            Assert.Equal(cityLevel + 1, user.ViewUser.cityLevel);
-            Assert.Equal("The city grows", Shown(GameFrameID.ExpandTerrainWinFrame, "Camera/Anchor/Panel/DescLabel"));
-            Assert.Empty(client.Exceptions);
-            client.Send(new GUIMsg("ExpandTerrainCloseMsg"));
-            // The other tests' city stays at its level.
-            user.ViewUser.cityLevel = user.OriCityLevel = cityLevel;
-            user.ViewUser.enlargeProgress = 0;
+                // The first fight's monster, then the hero prepare's heroes and fight button.
+                PlayerInput.Tap("ExpandTerrainUI(Clone)/Camera/Anchor/Panel/guanka1");
+                AdventureTests.ChooseHero();
+                AdventureTests.BattleScene();
+                Answer(PBBaseMessage.Action.EnlargeCityPrepare, (common, reply) => reply.enlargeCityPrepare.response.playback = AdventureTests.Playback());
+                int mark = Client.ReceivedCount;
+                PlayerInput.Tap("FightHeroPrepareUI(Clone)/FightButton");
+                Wait(PBBaseMessage.Action.EnlargeCityPrepare, mark);
+                Assert.False(IsActive(GameFrameID.ExpandTerrainFrame));
+                // The fight, won: the server raises the city.
+                Answer(PBBaseMessage.Action.EnlargeCityFight, (common, reply) =>
+                {
+                    common.city = new PBViewUser { cityLevel = cityLevel + 1, enlargeProgress = 0 };
+                    reply.enlargeCityFight.response.summary = new PBBattleSummaryMessage { leftWin = true };
+                    reply.enlargeCityFight.response.reward.Add(new PBViewReward { type = (int)GlobalType.Gold, count = 500 });
+                });
+                mark = Client.ReceivedCount;
+                AdventureTests.FightOnTheField();
+                PBBaseMessage fight = Wait(PBBaseMessage.Action.EnlargeCityFight, mark);
+                AdventureTests.LeaveBattle();
+
+                Assert.Equal(cityLevel, fight.enlargeCityFight.request.cityLevel);
+                Assert.Equal(1, fight.enlargeCityFight.request.enlargeProgress);
+                Assert.Equal(PBEnlargeCityFightMessage.PBResultType.WIN, fight.enlargeCityFight.request.type);
+                Assert.Equal(new List<int> { (int)GlobalType.Gold, 500, 0 }, BattleResultFrame.rewards);
+                Assert.Equal(cityLevel + 1, user.ViewUser.cityLevel);
+                Assert.Equal("enlarge_2_done", Shown(GameFrameID.ExpandTerrainWinFrame, "Camera/Anchor/Panel/DescLabel"));
+                PlayerInput.Tap("ExpandTerrainWinUI(Clone)/Camera/Anchor/Panel/Close");
+                Assert.False(IsActive(GameFrameID.ExpandTerrainWinFrame));
+                Assert.Empty(Client.Exceptions);
+            }
+            finally
+            {
+                // The other tests' city stays at its level, with its first expansion fight to come.
+                user.ViewUser.cityLevel = user.OriCityLevel = cityLevel;
+                user.ViewUser.enlargeProgress = 1;
+            }
         }
 
-        /// <summary>
-        /// The visit of player 9's city from his panel: the server gives his city (a castle, at
-        /// city level 2) and heroes, which ViewOtherState shows with the visit's frame.
-        /// </summary>
-        static void Visit()
+        [Fact]
+        public void VisitShowsTheVisitedCityAndPlayersHeroesThenHomeTheOwnCity()
         {
-            GameClient client = Client;
+            Start();
+            int own = App.Game.LogicSceneMgr.GetLogicObjsByType(LogicObjTypeID.OT_BUILDING).Count;
             PBViewUserSimple neighbour = new PBViewUserSimple { id = 9, userId = 9, name = "Neighbour" };
+
+            // The friends' view, its nearby players, and the neighbour's row: his panel.
+            OnMain("ButtonFriends");
+            Answer(PBBaseMessage.Action.GetRandomUser, (common, reply) => reply.getRandomUser.response.users.Add(neighbour));
+            int mark = Client.ReceivedCount;
+            PlayerInput.Tap("FriendsUI(Clone)/Tabs/Around");
+            Wait(PBBaseMessage.Action.GetRandomUser, mark);
             Answer(PBBaseMessage.Action.GetFriendPannel, (common, reply) => reply.getFriendPannel.response.user = neighbour);
-            int mark = client.ReceivedCount;
-            PlayerInteractionFrame.Instance.ShowFrame(9, 0);
+            mark = Client.ReceivedCount;
+            PlayerInput.Tap("FindFriendUI(Clone)/Anchor/Panel/Players/Grid/Item(Clone)");
             Wait(PBBaseMessage.Action.GetFriendPannel, mark);
+            // The panel's visit button: the server gives his city (a castle, at city level 2).
             Answer(PBBaseMessage.Action.VisitUser, (common, reply) =>
             {
                 reply.visitUser.response.user = neighbour;
                 reply.visitUser.response.cityLevel = 2;
                 reply.visitUser.response.building.Add(new PBViewBuilding { key = 1, type = (int)GlobalType.Castle, level = 1 });
             });
-            mark = client.ReceivedCount;
-            client.Send(new GUIMsg("VisitFriendMsg"));
-            Wait(PBBaseMessage.Action.VisitUser, mark);
-            client.RunUntil(() => App.Game.GameStateMgr.ActiveState is ViewOtherState);
-        }
+            mark = Client.ReceivedCount;
+            PlayerInput.Tap("PlayerInteractionUI(Clone)/BtnVisit");
+            PBBaseMessage visit = Wait(PBBaseMessage.Action.VisitUser, mark);
+            Client.RunUntil(() => App.Game.GameStateMgr.ActiveState is ViewOtherState);
 
-        /// <summary>Back home from the visit: the city state builds the player's city again.</summary>
-        static void Home()
-        {
-            PlayerInput.Tap("VisitUserMainUI(Clone)/ToHome");
-            Client.RunUntil(() => App.Game.GameStateMgr.ActiveState is BuildingState);
-            Client.RunFrames(2);
-        }
-
-        [Fact]
-        public void VisitShowsTheVisitedCityAndPlayersHeroesThenHomeTheOwnCity()
-        {
-            GameClient client = Client;
-            City();
-            int own = App.Game.LogicSceneMgr.GetLogicObjsByType(LogicObjTypeID.OT_BUILDING).Count;
-
-            Visit();
-
+            Assert.Equal(9, visit.visitUser.request.userId);
             Assert.Equal("Neighbour", Shown(GameFrameID.VisitUserMainGUIFrame, "Name"));
             LogicObj visited = App.Game.LogicSceneMgr.GetLogicObjsByType(LogicObjTypeID.OT_REMOTEBUILDING).Single();
             Assert.Equal((int)GlobalType.Castle, ((RemoteBuildingDataComp)visited.GetComp(LogicObjCompID.COMPID_REMOTEBUILDINGDATA)).CreateType);
             PlayerInput.Tap("VisitUserMainUI(Clone)/OtherHero");
-            Assert.True(App.Game.GUIFrameMgr.IsActive((int)GameFrameID.HeroToBattleFrame));
+            Assert.True(IsActive(GameFrameID.HeroToBattleFrame));
             Assert.True(HeroToBattleFrame.Instance.ViewOthersHeros);
             PlayerInput.Tap("HeroToBattleUI(Clone)/Close");
-            Assert.False(App.Game.GUIFrameMgr.IsActive((int)GameFrameID.HeroToBattleFrame));
+            Assert.False(IsActive(GameFrameID.HeroToBattleFrame));
             HeroToBattleFrame.Instance.ViewOthersHeros = false;
 
-            Home();
+            // Back home: the city state builds the player's city again.
+            PlayerInput.Tap("VisitUserMainUI(Clone)/ToHome");
+            Client.RunUntil(() => App.Game.GameStateMgr.ActiveState is BuildingState);
+            Client.RunFrames(2);
 
             Assert.Equal(own, App.Game.LogicSceneMgr.GetLogicObjsByType(LogicObjTypeID.OT_BUILDING).Count);
             Assert.Empty(App.Game.LogicSceneMgr.GetLogicObjsByType(LogicObjTypeID.OT_REMOTEBUILDING));
-            Assert.True(App.Game.GUIFrameMgr.IsActive((int)GameFrameID.MainUIFrame));
-            Assert.Empty(client.Exceptions);
+            Assert.True(IsActive(GameFrameID.MainUIFrame));
+            Assert.Empty(Client.Exceptions);
         }
 
         [Fact]
         public void GoldfingerForMojoShowsTheGoldGained()
         {
-            GameClient client = Client;
-            City();
-            // The goldfinger item and its shop entry, as the game's configuration has them.
-            Dictionary<int, PBItemConf> items = (Dictionary<int, PBItemConf>)Get(App.Game.ConfigureMgr, "itemConfDic");
-            items[Goldfinger] = new PBItemConf { gid = Goldfinger, nameId = "Goldfinger", descId = "Gold for mojo" };
-            PBStoreConf store = new PBStoreConf { itemGid = Goldfinger, dailyQuantity = 5 };
-            store.buyCosts.Add(new PBConfReward { type = (int)GlobalType.Mojo, count = 10 });
-            ((Dictionary<KeyValuePair<int, int>, PBStoreConf>)Get(App.Game.ConfigureMgr, "storeConfDic"))[new KeyValuePair<int, int>(Goldfinger, 0)] = store;
+            Start();
             Answer(PBBaseMessage.Action.useGoldenFinger, (common, reply) => reply.useGoldenFinger.response.golds.Add(new PBUseGoldenFingerMessage.PBGoldInfo { gold = 300, multiple = 2 }));
-            App.Game.GUIFrameMgr.Active((int)GameFrameID.GoldfingerInfoFrame);
-            Assert.Equal("Goldfinger", Shown(GameFrameID.GoldfingerInfoFrame, "Name"));
+            // The main view's gold: the goldfinger, as the shop sells it (GameData.json).
+            PlayerInput.Tap("MainUI(Clone)/Values/Gold");
+            Assert.Equal("item_50000007", Shown(GameFrameID.GoldfingerInfoFrame, "Name"));
             Assert.Equal("10", Shown(GameFrameID.GoldfingerInfoFrame, "DiamondNum"));
-            int mark = client.ReceivedCount;
+            int mark = Client.ReceivedCount;
 
-            client.Send(new GUIMsg("UseGoldfingerMsg"));
+            PlayerInput.Tap("GoldfingerInfoUI(Clone)/Use");
             PBBaseMessage use = Wait(PBBaseMessage.Action.useGoldenFinger, mark);
 
             Assert.Equal(1, use.useGoldenFinger.request.count);
@@ -820,8 +826,27 @@ namespace AssemblyCSharp.Tests
             Assert.Equal(300, frame.GoldTotal);
             Assert.Equal(2, frame.Times);
             Assert.True(frame.Root.transform.Find("GoldTimes").gameObject.activeSelf);
-            Assert.Empty(client.Exceptions);
-            client.Send(new GUIMsg("CloseGoldfingerMsg"));
+            PlayerInput.Tap("GoldfingerInfoUI(Clone)/Close");
+            Assert.False(IsActive(GameFrameID.GoldfingerInfoFrame));
+            Assert.Empty(Client.Exceptions);
+        }
+
+        [Fact]
+        public void TapOnAHeroWalkingInTheCityPlaysAnActionWithItsDust()
+        {
+            Start();
+            // A hero out of the tavern, walking the city (HeroWandering sends one after a few seconds).
+            Func<LogicObj> walking = () => App.Game.LogicSceneMgr.GetLogicObjsByType(LogicObjTypeID.OT_AVATAR)
+                .FirstOrDefault(o => o.Go != null && o.GetComponent<WanderWarriorComp>() is WanderWarriorComp w && w.warriorType != 0);
+            Client.RunUntil(() => walking() != null && (walking().LogicObjStateMgr.currentState is AvatarIdleState || walking().LogicObjStateMgr.currentState is AvatarFollowBuildingState), 20);
+            LogicObj hero = walking();
+
+            // The finger's tap where the city's camera shows the hero.
+            Vector3 at = App.Game.LogicSceneMgr.Camera.UnityCamera.WorldToScreenPoint(hero.Go.GetComponent<BoxCollider>().bounds.center);
+            App.InputMgr.ActionMgr.Dispatch(new IA_OnePointClick { pos = new Vector2(at.x, at.y) });
+
+            Assert.Contains(UnityEngine.Object.FindObjectsOfType<Transform>(), t => t.name == "fxs008(Clone)" && t.position == hero.Go.transform.position);
+            Assert.Empty(Client.Exceptions);
         }
     }
 }

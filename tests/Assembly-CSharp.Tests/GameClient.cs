@@ -98,6 +98,8 @@ namespace AssemblyCSharp.Tests
             // islands).
             foreach (string name in new[] { "root/CrusadeField/AirboatAnchor", "root/AbyssField", "root/Arena", "root/AllianceAdventureField/Island" }) SceneObject(scene, name);
             SceneObject(scene, "env");
+            // The city's clock, which ticks the data systems' countdowns each second.
+            SceneObject(scene, "TimeCtl").AddComponent<XDataTimeCtl>();
             // The camera of the scene's UI: NGUI's events reach the views through it (InitCam's
             // UICamera on the main camera only takes the building menus' layer).
             SceneObject(scene, "UI Camera").AddComponent<Camera>().gameObject.AddComponent<UICamera>();
