@@ -470,7 +470,7 @@ public class AdventureLevelInfoFrameWrapper : MonoBehaviour
     /// </summary>
     public void OnSweepBtn()
     {
-        App.Game.GUIFrameMgr.GUIMsgMgr.SendMsg(new GUISendUpwardsMsg(gameObject, "OnSweepBtnImpl", 0));
+        App.Game.GUIFrameMgr.GUIMsgMgr.SendMsg(new GUISendUpwardsMsg(gameObject, "OnSweepBtnImpl"));
     }
 
     void OnSweepBtnImpl(int times)
@@ -480,7 +480,7 @@ public class AdventureLevelInfoFrameWrapper : MonoBehaviour
 
     public void OnSweepOnceBtn()
     {
-        App.Game.GUIFrameMgr.GUIMsgMgr.SendMsg(new GUISendUpwardsMsg(gameObject, "OnSweepOnceBtnImpl", 1));
+        App.Game.GUIFrameMgr.GUIMsgMgr.SendMsg(new GUISendUpwardsMsg(gameObject, "OnSweepOnceBtnImpl"));
     }
 
     void OnSweepOnceBtnImpl(int times)

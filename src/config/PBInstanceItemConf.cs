@@ -45,7 +45,7 @@ namespace config
 
         public enum PBInstanceRank
         {
-            Rank3 = 0
+            Rank3 = 3
         }
 
         public enum PBInstanceType

@@ -113,7 +113,7 @@ namespace UnityEngine
 
         internal static void EndOfFrame(Action action) { endOfFrame.Add(action); }
 
-        /// <summary>Calls a script's message method by name, private ones and those of base classes too.</summary>
+        /// <summary>Calls a script's message method by name, private ones and those of base classes too; no value reaches a value parameter as its default.</summary>
         internal static bool Call(MonoBehaviour target, string name, object arg)
         {
             MethodInfo m = Find(target.GetType(), name, arg);
@@ -147,7 +147,7 @@ namespace UnityEngine
                 {
                     if (m.Name != name) continue;
                     ParameterInfo[] ps = m.GetParameters();
-                    if (ps.Length == 0 || (ps.Length == 1 && (arg == null ? !ps[0].ParameterType.IsValueType : ps[0].ParameterType.IsInstanceOfType(arg))))
+                    if (ps.Length == 0 || (ps.Length == 1 && (arg == null || ps[0].ParameterType.IsInstanceOfType(arg))))
                     {
                         found = m;
                         if (ps.Length == 1 || arg == null) break;
