@@ -113,7 +113,7 @@ namespace UnityEngine
 
         internal static void EndOfFrame(Action action) { endOfFrame.Add(action); }
 
-        /// <summary>Calls a script's message method by name, private ones and those of base classes too; no value reaches a value parameter as its default.</summary>
+        /// <summary>Calls a script's message method by name, private ones and those of base classes too; a message sent without a value gives a value-type parameter its default.</summary>
         internal static bool Call(MonoBehaviour target, string name, object arg)
         {
             MethodInfo m = Find(target.GetType(), name, arg);
