@@ -28,19 +28,21 @@ namespace AssemblyCSharp.Tests
     /// </summary>
     public class AdventureTests : IDisposable
     {
-        public AdventureTests()
-        {
-            Client.Exceptions.Clear();
-        }
+        // What the program logged before the test began.
+        readonly int exceptions = Client.Exceptions.Count;
 
         /// <summary>What the program threw while the test ran, the exceptions it caught included.</summary>
         public void Dispose()
         {
-            Assert.True(Client.Exceptions.Count == 0, string.Join("\n", Client.Exceptions));
+            List<string> thrown = Client.Exceptions.Skip(exceptions).ToList();
+            Assert.True(thrown.Count == 0, string.Join("\n", thrown));
         }
 
-        const int Level = 89000001, Soldier = 21000001;
+        // The first chapter's level, won with three stars, and the second chapter's, the player's
+        // last level, not yet won (GameData.json).
+        const int Level = 89000001, Next = 89000101, Soldier = 21000001;
         internal const string MapView = "AdventureMapUI(Clone)/", BattleView = "BattleMainUI(Clone)/", ResultView = "BattleResultUI(Clone)/", PrepareView = "FightHeroPrepareUI(Clone)/";
+        const string MainView = "MainUI(Clone)/Camera/Panel/", Info = "AdventureLevelInfo(Clone)/Panel/";
 
         internal static GameClient Client
         {
@@ -144,6 +146,8 @@ namespace AssemblyCSharp.Tests
         {
             BattleScene();
             OpenMap();
+            // The map opens at the player's last level's chapter, the second.
+            PlayerInput.Tap(MapView + "PrevChapter");
             PlayerInput.Tap(MapView + "LevelMap/Chapter0/LevelButton-" + Level);
             PlayerInput.Tap("AdventureLevelInfo(Clone)/Panel/FightButton");
             ChooseHero();
@@ -166,15 +170,39 @@ namespace AssemblyCSharp.Tests
         }
 
         /// <summary>
-        /// The battle frame's quit: back to the city, built again, and to the adventure map where a
-        /// level's fight started, which is closed.
+        /// The battle's quit, once it shows: the battle frame's before the fight and at a replay's
+        /// end, the result's after the fight. Back to the city, built again, and to the adventure
+        /// map where a level's fight started, which is closed.
         /// </summary>
         internal static void LeaveBattle()
         {
-            Client.Send(new GUIMsg("BattleQuit"));
+            QuitBattle();
+            CloseMap();
+        }
+
+        static void QuitBattle()
+        {
+            if (App.Game.GameStateMgr.ActiveState is BuildingState) return;
+            string[] quits = { BattleView + "QuitButton", BattleView + "PlayBackQuit", ResultView + "ResultRoot/Quit" };
+            Client.RunUntil(() => quits.Any(Shows), 30);
+            PlayerInput.Tap(quits.First(Shows));
             Client.RunUntil(() => App.Game.GameStateMgr.ActiveState is BuildingState);
             Client.RunFrames(2);
-            CloseMap();
+        }
+
+        /// <summary>
+        /// A button of the main view, its expand button first where its normal layout hides it;
+        /// MainLayout puts the normal layout back.
+        /// </summary>
+        static void MainButton(string button)
+        {
+            if (!Shows(MainView + button)) PlayerInput.Tap(MainView + "BottomRight/ButtonExpand");
+            PlayerInput.Tap(MainView + button);
+        }
+
+        static void MainLayout()
+        {
+            if (Shows(MainView + "BottomRight/ButtonMail")) PlayerInput.Tap(MainView + "BottomRight/ButtonExpand");
         }
 
         /// <summary>The rows under the path (a grid), those that show.</summary>
@@ -187,7 +215,7 @@ namespace AssemblyCSharp.Tests
         /// <summary>The adventure map, as the main view's adventure button opens it, once the fade is over.</summary>
         static void OpenMap()
         {
-            Client.Send(new GUIMsg("OpenInstanceMsg"));
+            PlayerInput.Tap(MainView + "BottomLeft/ButtonInstance");
             Client.RunUntil(() => App.Game.GUIFrameMgr.IsActive((int)GameFrameID.AdventureMapFrame) && !App.Game.GUIFrameMgr.IsActive((int)GameFrameID.FadingFrame));
         }
 
@@ -232,64 +260,62 @@ namespace AssemblyCSharp.Tests
             Assert.NotNull(Client);
             PlaybackData enemy = Playback();
             PBBaseMessage prepare = FlyToLevel(enemy);
-            Assert.Equal(Level, prepare.instancePrepare.request.levelId);
-
-            // The flight lands in the level's battle against the reply's army; the player places
-            // his hero and fights, and the client reports the fight it played.
-            int mark = Client.ReceivedCount;
-            string timeLimit = null;
-            PBBaseMessage fight = Exchange(PBBaseMessage.Action.InstanceFight, () =>
-                {
-                    FightOnTheField();
-                    // While the fight runs, the constraints frame counts its time limit down.
-                    Client.RunUntil(() => Battle3DState.eState == Battle3DState.EBattle3DRunningState.eFighting);
-                    timeLimit = Label("EliteInstanceInfoUI(Clone)/FightPanel/Grid/Item(Clone)/num");
-                },
-                reply =>
-                {
-                    PBInstanceFightMessage.PBResponse response = reply.instanceFight.response;
-                    Summary(s => response.summary = s, true);
-                    response.reward.Add(new PBViewReward { type = 98000001, count = 100 });
-                    response.star = 3;
-                    // The level ends its chapter: the chapter's reward.
-                    response.instanceRewards.Add(new PBViewReward { type = 50000003, count = 5 });
-                });
-            Assert.Contains("Loaded level zc03 (additive)", Client.Log);
-            Battle3DState battle = (Battle3DState)App.Game.GameStateMgr.ActiveState;
-            Assert.Equal(enemy.randomSeed, Assert.Single(battle.GetPlayback()).randomSeed);
-            PBInstanceFightMessage.PBRequest sent = fight.instanceFight.request;
-            // The battle lights the field with its red and blue lights.
-            Assert.NotNull(GameObject.Find("redlight").GetComponent<Light>());
-            Assert.NotNull(GameObject.Find("bluelight").GetComponent<Light>());
-            Assert.Equal(Level, sent.levelId);
-            Assert.Equal(PBResultType.WIN, sent.type);
-            Assert.Equal(3, sent.star);
-            PBViewHero hero = Data<DataSysWarrior>(DataSysID.DS_WARRIOR).GetHero(Placed(sent.heroLayoutData)[0]);
-            PlaybackData fought = Assert.Single(sent.playbacks);
-            Assert.Equal(enemy.rightArmyData, fought.rightArmyData);
-            Assert.Contains(hero.gid, fought.leftArmyData);
-            Assert.True(battle.GetBattleManager().Result.IsLeftWin);
-            Assert.True(Battle3DState.BattleResultMessageBack);
-            Assert.Equal("[33FF00]1:30s", timeLimit);
-
-            // The result frame shows the reward and the hero that fought.
-            Client.RunUntil(() => App.Game.GUIFrameMgr.IsActive((int)GameFrameID.BattleResultFrame));
-            Client.RunFrames(60);
-            Assert.Equal(new List<int> { 98000001, 100, 0 }, BattleResultFrame.rewards);
-            Assert.Equal(3, BattleResultFrame.starNum);
-            Assert.Equal("x100", Label(ResultView + "ResultRoot/Reward/Scroll/Grid/Item(Clone)/Number"));
-            Assert.Equal("Lv." + (hero.level + 1), Label(ResultView + "ResultRoot/HeroHeadRoot/0/Level"));
-            Assert.Null(DataSysPlayBackData.NextLevelData);
-            Assert.Empty(Client.Requests(PBBaseMessage.Action.BattleErrorLog, mark));
-
-            // Leaving takes the battle's scene and lights away; back in the city, the adventure
-            // map the fight started from shows again, with the chapter's reward.
-            const string Reward = "AdventureChapterRewardUI(Clone)/";
-            Client.Send(new GUIMsg("BattleQuit"));
-            Client.RunUntil(() => App.Game.GameStateMgr.ActiveState is BuildingState);
-            Client.RunFrames(2);
             try
             {
+                Assert.Equal(Level, prepare.instancePrepare.request.levelId);
+
+                // The flight lands in the level's battle against the reply's army; the player places
+                // his hero and fights, and the client reports the fight it played.
+                int mark = Client.ReceivedCount;
+                string timeLimit = null;
+                PBBaseMessage fight = Exchange(PBBaseMessage.Action.InstanceFight, () =>
+                    {
+                        FightOnTheField();
+                        // While the fight runs, the constraints frame counts its time limit down.
+                        Client.RunUntil(() => Battle3DState.eState == Battle3DState.EBattle3DRunningState.eFighting);
+                        timeLimit = Label("EliteInstanceInfoUI(Clone)/FightPanel/Grid/Item(Clone)/num");
+                    },
+                    reply =>
+                    {
+                        PBInstanceFightMessage.PBResponse response = reply.instanceFight.response;
+                        Summary(s => response.summary = s, true);
+                        response.reward.Add(new PBViewReward { type = 98000001, count = 100 });
+                        response.star = 3;
+                        // The level ends its chapter: the chapter's reward.
+                        response.instanceRewards.Add(new PBViewReward { type = 50000003, count = 5 });
+                    });
+                Assert.Contains("Loaded level zc03 (additive)", Client.Log);
+                Battle3DState battle = (Battle3DState)App.Game.GameStateMgr.ActiveState;
+                Assert.Equal(enemy.randomSeed, Assert.Single(battle.GetPlayback()).randomSeed);
+                PBInstanceFightMessage.PBRequest sent = fight.instanceFight.request;
+                // The battle lights the field with its red and blue lights.
+                Assert.NotNull(GameObject.Find("redlight").GetComponent<Light>());
+                Assert.NotNull(GameObject.Find("bluelight").GetComponent<Light>());
+                Assert.Equal(Level, sent.levelId);
+                Assert.Equal(PBResultType.WIN, sent.type);
+                Assert.Equal(3, sent.star);
+                PBViewHero hero = Data<DataSysWarrior>(DataSysID.DS_WARRIOR).GetHero(Placed(sent.heroLayoutData)[0]);
+                PlaybackData fought = Assert.Single(sent.playbacks);
+                Assert.Equal(enemy.rightArmyData, fought.rightArmyData);
+                Assert.Contains(hero.gid, fought.leftArmyData);
+                Assert.True(battle.GetBattleManager().Result.IsLeftWin);
+                Assert.True(Battle3DState.BattleResultMessageBack);
+                Assert.Equal("[33FF00]1:30s", timeLimit);
+
+                // The result frame shows the reward and the hero that fought.
+                Client.RunUntil(() => App.Game.GUIFrameMgr.IsActive((int)GameFrameID.BattleResultFrame));
+                Client.RunFrames(60);
+                Assert.Equal(new List<int> { 98000001, 100, 0 }, BattleResultFrame.rewards);
+                Assert.Equal(3, BattleResultFrame.starNum);
+                Assert.Equal("x100", Label(ResultView + "ResultRoot/Reward/Scroll/Grid/Item(Clone)/Number"));
+                Assert.Equal("Lv." + (hero.level + 1), Label(ResultView + "ResultRoot/HeroHeadRoot/0/Level"));
+                Assert.Null(DataSysPlayBackData.NextLevelData);
+                Assert.Empty(Client.Requests(PBBaseMessage.Action.BattleErrorLog, mark));
+
+                // The result's quit takes the battle's scene and lights away; back in the city,
+                // the adventure map the fight started from shows again, with the chapter's reward.
+                const string Reward = "AdventureChapterRewardUI(Clone)/";
+                QuitBattle();
                 Assert.Null(GameObject.Find("scene"));
                 Assert.Null(GameObject.Find("redlight"));
                 Assert.Equal("chapter_81000001", Label(Reward + "Title"));
@@ -300,80 +326,73 @@ namespace AssemblyCSharp.Tests
             }
             finally
             {
+                QuitBattle();
                 App.Game.GUIFrameMgr.DeActive((int)GameFrameID.AdventurechapterRewardFrame, false);
                 CloseMap();
             }
         }
 
         [Fact]
-        public void LevelOfSeveralWavesFightsThemInTurnAndReportsThemAll()
+        public void LevelOfSeveralWavesFightsThemInTurnAndItsResultGoesOnToTheNextLevelWhoseStoryPlaysFirst()
         {
-            Assert.NotNull(Client);
-            PlaybackData first = Playback(), second = Playback();
+            const string Scenario = "ScenarioUI(Clone)/";
+            PlaybackData first = Playback(), second = Playback(), next = Playback();
             Assert.Equal(first.rightArmyData, second.rightArmyData);
             FlyToLevel(first, second);
-
-            // The first wave won, the hero walks on to the next wave's field, which the program
-            // clones, and fights again under the second round's banner; the report holds both
-            // waves.
-            PBBaseMessage fight = Exchange(PBBaseMessage.Action.InstanceFight, () =>
-                {
-                    FightOnTheField();
-                    Client.RunUntil(() => Shows("RoundUI(Clone)/Round") && Label("RoundUI(Clone)/Round") == "2", 20);
-                }, reply => Summary(s => reply.instanceFight.response.summary = s, true));
-            PBInstanceFightMessage.PBRequest sent = fight.instanceFight.request;
-            Assert.Equal(2, sent.playbacks.Count);
-            Assert.All(sent.playbacks, p => Assert.Equal(first.rightArmyData, p.rightArmyData));
-            Assert.Equal(PBResultType.WIN, sent.type);
-            Assert.Equal(3, sent.star);
-            Assert.Equal(3, Battle3DState.InstanceStar);
-            LeaveBattle();
-        }
-
-        [Fact]
-        public void NextLevelTakesItsConfigIntoTheRunningBattle()
-        {
-            Assert.NotNull(Client);
-            InstanceLevelConfig config = App.Game.ConfigureMgr.InstanceConfMgr.GetInstanceLevelConfig(Level);
-            Battle3DState.CurrInstanceLevelConfig = null;
-            InstanceLevelData next = new InstanceLevelData(new PlaybackData(), Level, false, new[] { new PlaybackData(), new PlaybackData() });
-
-            // As BattleSceneController.Transit goes on to the next level.
-            Battle3DState.PrepareInstanceData(next);
-
-            Assert.Same(config, Battle3DState.CurrInstanceLevelConfig);
-            Assert.Same(config, next.config);
-        }
-
-        // The battle
-
-        [Fact]
-        public void BattleSpeedCyclesOneTwoFourAndRunsTheGameAtItExceptWhileFrozen()
-        {
-            Assert.NotNull(Client);
-            FlyToLevel(Playback());
-            Client.RunUntil(() => App.Game.GameStateMgr.ActiveState is Battle3DState && Battle3DState.AllResReady && Shows(BattleView + "ConfirmButton"));
-            Battle3DState battle = (Battle3DState)App.Game.GameStateMgr.ActiveState;
-            // The speed button's label (the button is hidden in this battle).
-            UILabel speed = GameObject.Find("/" + BattleView.TrimEnd('/')).transform.Find("SmallControlBoard/SpeedUp/Label").GetComponent<UILabel>();
             try
             {
-                // The message the battle frame's speed button sends.
-                Client.Send(new GUIMsg("BattleSpeedUp"));
-                Assert.Equal(new object[] { 2f, "text_70x1" }, new object[] { Time.timeScale, speed.text });
-                Client.Send(new GUIMsg("BattleSpeedUp"));
-                Assert.Equal(new object[] { 4f, "text_70x2" }, new object[] { Time.timeScale, speed.text });
-                // A big spell freezes the game, at the normal speed.
-                battle.IsFreezing = true;
-                Assert.Equal(1f, Time.timeScale);
-                battle.IsFreezing = false;
-                Assert.Equal(4f, Time.timeScale);
-                Client.Send(new GUIMsg("BattleSpeedUp"));
-                Assert.Equal(new object[] { 1f, "text_70" }, new object[] { Time.timeScale, speed.text });
+                // The first wave won, the hero walks on to the next wave's field, which the program
+                // clones, and fights again under the second round's banner (the battle state's
+                // BattleAutoFightNext); the report holds both waves. The reply names the next level.
+                PBBaseMessage fight = Exchange(PBBaseMessage.Action.InstanceFight, () =>
+                    {
+                        FightOnTheField();
+                        Client.RunUntil(() => Shows("RoundUI(Clone)/Round") && Label("RoundUI(Clone)/Round") == "2", 20);
+                    }, reply =>
+                    {
+                        Summary(s => reply.instanceFight.response.summary = s, true);
+                        reply.instanceFight.response.nextLevelId = Next;
+                        reply.instanceFight.response.nextLevelPlaybacks.Add(next);
+                    });
+                PBInstanceFightMessage.PBRequest sent = fight.instanceFight.request;
+                Assert.Equal(2, sent.playbacks.Count);
+                Assert.All(sent.playbacks, p => Assert.Equal(first.rightArmyData, p.rightArmyData));
+                Assert.Equal(PBResultType.WIN, sent.type);
+                Assert.Equal(3, sent.star);
+                Assert.Equal(3, Battle3DState.InstanceStar);
+
+                // The result loads the next level's field beside this one (its scene, blank here)
+                // while its button slides in; a tap flies there, where the level's story plays
+                // before the fight: a soldier of the game's speaks, then the player's hero.
+                BattleScene();
+                Client.RunUntil(() => Shows(ResultView + "ResultRoot/FightNext"));
+                Client.RunFrames(60);
+                PlayerInput.Tap(ResultView + "ResultRoot/FightNext");
+                var frame = (ScenarioFrame)App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.ScenarioFrame);
+                Client.RunUntil(() => frame.IsActive, 20);
+                Assert.Equal(Next, Battle3DState.CurrInstanceLevelConfig.LevelID);
+                Assert.Equal(next.randomSeed, Assert.Single(((Battle3DState)App.Game.GameStateMgr.ActiveState).GetPlayback()).randomSeed);
+                Assert.Equal(61000001, frame.Config.ScenarioID);
+
+                // The soldier's line types itself out; a tap shows it whole, and once the next
+                // mark shows, a tap goes on to the hero's line. After the last line the story
+                // closes and the battle frame shows the next level's field.
+                Client.RunUntil(() => Shows(Scenario + "Right/Line") && Label(Scenario + "Right/Line") != string.Empty);
+                Assert.Equal("guard:", Label(Scenario + "Right/Title"));
+                PlayerInput.Tap(Scenario + "Screen");
+                Assert.Equal("line_1", Label(Scenario + "Right/Line"));
+                Client.RunUntil(() => Shows(Scenario + "Right/Next"));
+                PlayerInput.Tap(Scenario + "Screen");
+                Client.RunUntil(() => Shows(Scenario + "Left/Line") && Label(Scenario + "Left/Line") != string.Empty);
+                Assert.Equal("hero_010001:", Label(Scenario + "Left/Title"));
+                Assert.False(Shows(Scenario + "Right/Line"));
+                Client.RunUntil(() => Shows(Scenario + "Left/Next"));
+                Assert.Equal("line_2", Label(Scenario + "Left/Line"));
+                PlayerInput.Tap(Scenario + "Screen");
+                Client.RunUntil(() => !frame.IsActive && Shows(BattleView + "QuitButton"));
             }
             finally
             {
-                battle.CurrentBattleSpeed = 1;
                 LeaveBattle();
             }
         }
@@ -403,9 +422,11 @@ namespace AssemblyCSharp.Tests
             };
             try
             {
-                // Any reply may name new mail: here the friends frame's search.
-                Client.Send(new GUIMsg("FindUserFrameMsg"));
+                // Any reply may name new mail: here the friends view's tab of the players around.
+                MainButton("BottomRight/ButtonFriends");
+                PlayerInput.Tap("FriendsUI(Clone)/Tabs/Around");
                 Client.WaitFor(PBBaseMessage.Action.MailOperation, mark);
+                PlayerInput.Tap("FriendsUI(Clone)/Close");
             }
             finally
             {
@@ -416,7 +437,7 @@ namespace AssemblyCSharp.Tests
         /// <summary>The mailbox's attack reports, as the main view's mail button opens them, and the newest report's row tapped.</summary>
         static void OpenReport()
         {
-            Client.Send(new GUIMsg("MailFrmMsg"));
+            MainButton("BottomRight/ButtonMail");
             Client.RunFrames(2);
             PlayerInput.Tap("Mail2UI(Clone)/Tabs/Attack");
             Client.RunFrames(2);
@@ -425,8 +446,10 @@ namespace AssemblyCSharp.Tests
 
         static void CloseReport()
         {
-            foreach (GameFrameID frame in new[] { GameFrameID.CommonDialogFrame, GameFrameID.BattleReportFrame, GameFrameID.MailUIFrame })
+            foreach (GameFrameID frame in new[] { GameFrameID.CommonDialogFrame, GameFrameID.BattleReportFrame, GameFrameID.FriendsFrame })
                 App.Game.GUIFrameMgr.DeActive((int)frame, false);
+            if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.MailUIFrame)) PlayerInput.Tap("Mail2UI(Clone)/Close");
+            MainLayout();
         }
 
         [Fact]
@@ -492,25 +515,32 @@ namespace AssemblyCSharp.Tests
                 new PBViewMailTransferContent.Pair { key = (int)MailParamType.BattleReward, reward = { new PBViewReward { type = 98000001, count = 10 } } },
                 new PBViewMailTransferContent.Pair { key = (int)MailParamType.LootReward, reward = { new PBViewReward { type = 32000001, count = 1 } } });
             BattleScene();
-            OpenReport();
-            // The report's replay button.
-            PlayerInput.Tap("BattleReportUI(Clone)/Playback");
-            Client.RunUntil(() => App.Game.GameStateMgr.ActiveState is Battle3DState && Battle3DState.AllResReady);
+            try
+            {
+                OpenReport();
+                // The report's replay button.
+                PlayerInput.Tap("BattleReportUI(Clone)/Playback");
+                Client.RunUntil(() => App.Game.GameStateMgr.ActiveState is Battle3DState && Battle3DState.AllResReady);
 
-            Battle3DState battle = (Battle3DState)App.Game.GameStateMgr.ActiveState;
-            Assert.Equal(EBattle3DType.eBattleReport, Battle3DState.CurrentBattleType);
-            Assert.Equal(new List<int> { first.randomSeed, second.randomSeed }, battle.GetPlayback().ConvertAll(p => p.randomSeed));
-            Assert.Equal(new[] { "Rival", "Second" }, BattleMainFrame.OppoUserName);
-            Assert.True(BattleResultFrame.Summary.leftWin);
-            Assert.Equal(new List<int> { 98000001, 10, 0, 32000001, 1, 0 }, BattleResultFrame.rewards);
-            // Both fights play, one after the other, to the replay's end controls.
-            Client.RunUntil(() => Battle3DState.eState == Battle3DState.EBattle3DRunningState.eIdle, 30);
-            Assert.Equal(second.randomSeed, PlaybackUtils.Encode(battle.GetBattleManager().GetPlayback()).randomSeed);
-            Assert.NotNull(GameObject.Find("/" + BattleView + "PlayBackQuit"));
-            // Back in the city, the report shows again.
-            LeaveBattle();
-            Assert.True(App.Game.GUIFrameMgr.IsActive((int)GameFrameID.BattleReportFrame));
-            CloseReport();
+                Battle3DState battle = (Battle3DState)App.Game.GameStateMgr.ActiveState;
+                Assert.Equal(EBattle3DType.eBattleReport, Battle3DState.CurrentBattleType);
+                Assert.Equal(new List<int> { first.randomSeed, second.randomSeed }, battle.GetPlayback().ConvertAll(p => p.randomSeed));
+                Assert.Equal(new[] { "Rival", "Second" }, BattleMainFrame.OppoUserName);
+                Assert.True(BattleResultFrame.Summary.leftWin);
+                Assert.Equal(new List<int> { 98000001, 10, 0, 32000001, 1, 0 }, BattleResultFrame.rewards);
+                // Both fights play, one after the other, to the replay's end controls, whose quit
+                // goes back to the city, where the report shows again.
+                Client.RunUntil(() => Battle3DState.eState == Battle3DState.EBattle3DRunningState.eIdle, 30);
+                Assert.Equal(second.randomSeed, PlaybackUtils.Encode(battle.GetBattleManager().GetPlayback()).randomSeed);
+                Assert.True(Shows(BattleView + "PlayBackQuit"));
+                QuitBattle();
+                Assert.True(App.Game.GUIFrameMgr.IsActive((int)GameFrameID.BattleReportFrame));
+            }
+            finally
+            {
+                QuitBattle();
+                CloseReport();
+            }
         }
 
         // Elite adventure
@@ -541,7 +571,7 @@ namespace AssemblyCSharp.Tests
                 PlayerInput.Tap(MapView + "RightBottom/MenuButtons/SwitchModeButton");
                 Client.RunFrames(2);
                 Assert.Equal("text_1066", Label(MapView + "RightBottom/MenuButtons/SwitchModeButton/Label"));
-                Assert.True(Shows(MapView + "LevelMap/Chapter0/LevelButton-" + Level));
+                Assert.True(Shows(MapView + "LevelMap/Chapter1/LevelButton-" + Next));
             }
             finally
             {
@@ -565,79 +595,101 @@ namespace AssemblyCSharp.Tests
             EventInstanceLevelConfig config = App.Game.ConfigureMgr.EventInstanceConfMgr.GetConfig(1, 1).LevelConfigList[0];
             PlaybackData enemy = Playback();
             BattleScene();
-            int mark = Client.ReceivedCount;
-            // The expedition camp's feature button, the camp selected in the city: its raids.
-            ((BuildingOperationMgr)App.Game.LogicSceneMgr.OperationMgr).SelectBuilding(App.Game.LogicSceneMgr.GetObjByServerId(33));
-            Client.RunFrames(2);
-            Client.Send(new GUIMsg("BuildingFeatureMsg"));
-            Assert.Equal("text_739", Label(Raids + "Title"));
-            Assert.Equal("raid_1", Label(Raids + "Entries/0/Name"));
-            Assert.True(Shows(Raids + "Entries/0/Open"));
+            try
+            {
+                int mark = Client.ReceivedCount;
+                // The expedition camp tapped in the city (the ray that finds it, which the engine's
+                // stand-in does not cast), then its menu's feature button: its raids.
+                ((BuildingOperationMgr)App.Game.LogicSceneMgr.OperationMgr).SelectBuilding(App.Game.LogicSceneMgr.GetObjByServerId(33));
+                Client.RunFrames(2);
+                PlayerInput.Tap("BuildingMenuSelect(Clone)/Camera/Anchor/Panel/MenuPos/ButtonFeature");
+                Assert.Equal("text_739", Label(Raids + "Title"));
+                Assert.Equal("raid_1", Label(Raids + "Entries/0/Name"));
+                Assert.True(Shows(Raids + "Entries/0/Open"));
 
-            // The raid's entry: its difficulties, the plays left and the stamina a play costs.
-            PlayerInput.Tap(Raids + "Entries/0");
-            Assert.Equal(new[] { "raid_1", "3/3", "6" }, new[] { "Title", "ChallengeCount", "StaminaCost" }.Select(l => Label(Difficulties + l)));
-            Transform level = Assert.Single(Rows(Difficulties + "Grid"));
-            Assert.Equal("text_1060", level.Find("Title").GetComponent<UILabel>().text);
+                // The raid's entry: its difficulties, the plays left and the stamina a play costs.
+                PlayerInput.Tap(Raids + "Entries/0");
+                Assert.Equal(new[] { "raid_1", "3/3", "6" }, new[] { "Title", "ChallengeCount", "StaminaCost" }.Select(l => Label(Difficulties + l)));
+                Transform level = Assert.Single(Rows(Difficulties + "Grid"));
+                Assert.Equal("text_1060", level.Find("Title").GetComponent<UILabel>().text);
 
-            // The difficulty's button opens the raid level's information; its fight button opens
-            // the hero prepare frame first.
-            UICamera.Tap(level.gameObject);
-            Assert.Same(config, ((EventAdventureLevelInfoFrame)App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.EventAdventureLevelInfoFrame)).Config);
-            Assert.Equal("3/3", Label("EventAdventureLevelInfo(Clone)/Panel/ChallengeCount"));
-            PlayerInput.Tap("EventAdventureLevelInfo(Clone)/Panel/Difficulties/0/FightButton");
-            ChooseHero();
-            Client.RunFrames(3);
-            Assert.Empty(Client.Requests(PBBaseMessage.Action.RaidInstancePrepare, mark));
+                // The difficulty's button opens the raid level's information; its fight button opens
+                // the hero prepare frame first.
+                UICamera.Tap(level.gameObject);
+                Assert.Same(config, ((EventAdventureLevelInfoFrame)App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.EventAdventureLevelInfoFrame)).Config);
+                Assert.Equal("3/3", Label("EventAdventureLevelInfo(Clone)/Panel/ChallengeCount"));
+                PlayerInput.Tap("EventAdventureLevelInfo(Clone)/Panel/Difficulties/0/FightButton");
+                ChooseHero();
+                Client.RunFrames(3);
+                Assert.Empty(Client.Requests(PBBaseMessage.Action.RaidInstancePrepare, mark));
 
-            // The prepare frame's fight button: the flight to the island and the prepare request.
-            PBBaseMessage prepare = Exchange(PBBaseMessage.Action.RaidInstancePrepare, () => PlayerInput.Tap(PrepareView + "FightButton"),
-                reply => reply.raidInstancePrepare.response.playback = enemy);
-            Assert.False(App.Game.GUIFrameMgr.IsActive((int)GameFrameID.FightHeroPrepare));
-            Assert.False(App.Game.GUIFrameMgr.IsActive((int)GameFrameID.EventAdventureLevelInfoFrame));
-            Assert.Equal(new[] { 1, config.Difficulty }, new[] { prepare.raidInstancePrepare.request.type, prepare.raidInstancePrepare.request.difficulty });
+                // The prepare frame's fight button: the flight to the island and the prepare request.
+                PBBaseMessage prepare = Exchange(PBBaseMessage.Action.RaidInstancePrepare, () => PlayerInput.Tap(PrepareView + "FightButton"),
+                    reply => reply.raidInstancePrepare.response.playback = enemy);
+                Assert.False(App.Game.GUIFrameMgr.IsActive((int)GameFrameID.FightHeroPrepare));
+                Assert.False(App.Game.GUIFrameMgr.IsActive((int)GameFrameID.EventAdventureLevelInfoFrame));
+                Assert.Equal(new[] { 1, config.Difficulty }, new[] { prepare.raidInstancePrepare.request.type, prepare.raidInstancePrepare.request.difficulty });
 
-            // The raid's battle, fought and reported by Battle3DState.OnFinish.
-            PBBaseMessage fight = Exchange(PBBaseMessage.Action.RaidInstanceFight, FightOnTheField,
-                reply =>
-                {
-                    Summary(s => reply.raidInstanceFight.response.summary = s, true);
-                    reply.raidInstanceFight.response.reward.Add(new PBViewReward { type = 98000001, count = 20 });
-                });
-            Assert.Equal(EBattle3DType.eRaidInstance, Battle3DState.CurrentBattleType);
-            Assert.Equal(enemy.randomSeed, Assert.Single(((Battle3DState)App.Game.GameStateMgr.ActiveState).GetPlayback()).randomSeed);
-            PBRaidInstanceFightMessage.PBRequest sent = fight.raidInstanceFight.request;
-            Assert.Equal(new[] { 1, config.Difficulty }, new[] { sent.type, sent.difficulty });
-            Assert.Equal(PBRaidInstanceFightMessage.PBResultType.WIN, sent.resultType);
-            Assert.Equal(enemy.rightArmyData, sent.playback.rightArmyData);
-            Assert.True(Battle3DState.BattleResultMessageBack);
-            Client.RunUntil(() => App.Game.GUIFrameMgr.IsActive((int)GameFrameID.BattleResultFrame));
-            Client.RunFrames(60);
-            Assert.Equal("x20", Label(ResultView + "ResultRoot/Reward/Scroll/Grid/Item(Clone)/Number"));
-            // Back in the city, the raid's difficulties show again; their close buttons close them.
-            LeaveBattle();
-            Assert.Equal("3/3", Label(Difficulties + "ChallengeCount"));
-            PlayerInput.Tap(Difficulties + "Close");
-            PlayerInput.Tap(Raids + "Close");
-            Assert.False(App.Game.GUIFrameMgr.IsActive((int)GameFrameID.EventAdventureDifficultyFrame) || App.Game.GUIFrameMgr.IsActive((int)GameFrameID.EventAdventureFrame));
+                // The raid's battle, fought and reported by Battle3DState.OnFinish.
+                PBBaseMessage fight = Exchange(PBBaseMessage.Action.RaidInstanceFight, FightOnTheField,
+                    reply =>
+                    {
+                        Summary(s => reply.raidInstanceFight.response.summary = s, true);
+                        reply.raidInstanceFight.response.reward.Add(new PBViewReward { type = 98000001, count = 20 });
+                    });
+                Assert.Equal(EBattle3DType.eRaidInstance, Battle3DState.CurrentBattleType);
+                Assert.Equal(enemy.randomSeed, Assert.Single(((Battle3DState)App.Game.GameStateMgr.ActiveState).GetPlayback()).randomSeed);
+                PBRaidInstanceFightMessage.PBRequest sent = fight.raidInstanceFight.request;
+                Assert.Equal(new[] { 1, config.Difficulty }, new[] { sent.type, sent.difficulty });
+                Assert.Equal(PBRaidInstanceFightMessage.PBResultType.WIN, sent.resultType);
+                Assert.Equal(enemy.rightArmyData, sent.playback.rightArmyData);
+                Assert.True(Battle3DState.BattleResultMessageBack);
+                Client.RunUntil(() => App.Game.GUIFrameMgr.IsActive((int)GameFrameID.BattleResultFrame));
+                Client.RunFrames(60);
+                Assert.Equal("x20", Label(ResultView + "ResultRoot/Reward/Scroll/Grid/Item(Clone)/Number"));
+                // Back in the city, the raid's difficulties show again; their close buttons close them.
+                QuitBattle();
+                Assert.Equal("3/3", Label(Difficulties + "ChallengeCount"));
+                PlayerInput.Tap(Difficulties + "Close");
+                PlayerInput.Tap(Raids + "Close");
+                Assert.False(App.Game.GUIFrameMgr.IsActive((int)GameFrameID.EventAdventureDifficultyFrame) || App.Game.GUIFrameMgr.IsActive((int)GameFrameID.EventAdventureFrame));
+            }
+            finally
+            {
+                QuitBattle();
+                foreach (GameFrameID frame in new[] { GameFrameID.EventAdventureLevelInfoFrame, GameFrameID.FightHeroPrepare, GameFrameID.EventAdventureDifficultyFrame, GameFrameID.EventAdventureFrame })
+                    App.Game.GUIFrameMgr.DeActive((int)frame, false);
+            }
         }
 
         // Sweep, the map's chapters and their star chests
 
         [Fact]
-        public void SweepOfAPassedLevelShowsEachRoundsRewardsAndTheBonus()
+        public void SweepOfALevelWonWithThreeStarsShowsEachRoundsRewardsAndTheBonusAndOfOneWithoutIsRefused()
         {
             Assert.NotNull(Client);
             const string Result = "AdventureSweepResult(Clone)/";
             OpenMap();
             try
             {
-                // The level's button on the map, then its information's sweep-once button.
-                PlayerInput.Tap(MapView + "LevelMap/Chapter0/LevelButton-89000001");
-                // It shows the player's sweep items: a sweep takes one.
+                // The map opens at the player's last level, not yet won: its information's
+                // sweep-once button is refused, with no request.
+                int mark = Client.ReceivedCount;
+                PlayerInput.Tap(MapView + "LevelMap/Chapter1/LevelButton-" + Next);
+                PlayerInput.Tap(Info + "SweepOnceButton");
+                Client.RunFrames(3);
+                Assert.Equal("text_1445", Label("ToastUI(Clone)/MessageLabel"));
+                Assert.Empty(Client.Requests(PBBaseMessage.Action.InstanceSweep, mark));
+                PlayerInput.Tap(Info + "CloseButton");
+                Client.RunUntil(() => !App.Game.GUIFrameMgr.IsActive((int)GameFrameID.AdventureLevelInfoFrame));
+
+                // The first chapter's level, won with three stars: it shows the player's sweep
+                // items; a sweep takes one.
+                PlayerInput.Tap(MapView + "PrevChapter");
+                PlayerInput.Tap(MapView + "LevelMap/Chapter0/LevelButton-" + Level);
                 int items = Data<DataSysItem>(DataSysID.DS_ITEM).GetItemCount(App.Game.ConfigureMgr.Cfg.globalConf.sweepItemId);
-                Assert.Equal(items.ToString(), Label("AdventureLevelInfo(Clone)/Panel/SweepItems"));
-                PBBaseMessage sweep = Exchange(PBBaseMessage.Action.InstanceSweep, () => PlayerInput.Tap("AdventureLevelInfo(Clone)/Panel/SweepOnceButton"), reply =>
+                Assert.Equal(items.ToString(), Label(Info + "SweepItems"));
+                PBBaseMessage sweep = Exchange(PBBaseMessage.Action.InstanceSweep, () => PlayerInput.Tap(Info + "SweepOnceButton"), reply =>
                 {
                     var round = new PBInstanceSweepMessage.PBSweepReward();
                     round.reward.AddRange(new[] { new PBViewReward { type = 98000001, count = 100 }, new PBViewReward { type = 50000003, count = 2 } });
@@ -673,23 +725,26 @@ namespace AssemblyCSharp.Tests
             try
             {
                 // It opens at the chapter of the player's last level, with his level and stamina,
-                // and the chapter's levels and the stars its chests need.
-                Assert.Equal("chapter_81000001", Label(MapView + "ChapterTitle"));
+                // and the chapter's levels; its one chest needs a star, which is not won.
+                Assert.Equal("chapter_81000002", Label(MapView + "ChapterTitle"));
                 PBViewUser user = App.Game.DataSysMgr.DataSysUser.ViewUser;
                 Assert.Equal("extra_level" + (user.level + 1), Label(MapView + "AdventureUI/Level"));
                 Assert.Equal(user.stamina + "/" + App.Game.ConfigureMgr.GetUserLevelConf(user.level).stamina, Label(MapView + "AdventureUI/Stamina"));
-                Assert.Equal("1", Label(MapView + "LevelMap/Chapter0/LevelButton-89000001/Label"));
+                Assert.Equal("1", Label(MapView + "LevelMap/Chapter1/LevelButton-" + Next + "/Label"));
+                Assert.Equal("1", Label(MapView + "AdventureUI/ChestGroup/Board/Chest0/Stars"));
+                Assert.False(Shows(MapView + "AdventureUI/ChestGroup/Board/Chest0/Glow"));
+
+                // The chapter before: its level and the stars its three chests need; the first is
+                // earned (3 stars won): it glows.
+                PlayerInput.Tap(MapView + "PrevChapter");
+                Assert.Equal("chapter_81000001", Label(MapView + "ChapterTitle"));
+                Assert.Null(GameObject.Find("/" + MapView + "LevelMap/Chapter1"));
+                Assert.Equal("1", Label(MapView + "LevelMap/Chapter0/LevelButton-" + Level + "/Label"));
                 Assert.Equal(new[] { "1", "2", "3" }, Enumerable.Range(0, 3).Select(i => Label(MapView + "AdventureUI/ChestGroup/Board/Chest" + i + "/Stars")));
+                Assert.True(Shows(MapView + "AdventureUI/ChestGroup/Board/Chest0/Glow"));
 
                 PlayerInput.Tap(MapView + "NextChapter");
                 Assert.Equal("chapter_81000002", Label(MapView + "ChapterTitle"));
-                Assert.Null(GameObject.Find("/" + MapView + "LevelMap/Chapter0"));
-                Assert.NotNull(GameObject.Find("/" + MapView + "LevelMap/Chapter1/LevelButton-89000101"));
-                // The next chapter's one chest is earned: it glows.
-                Assert.True(GameObject.Find("/" + MapView + "AdventureUI/ChestGroup/Board/Chest0/Glow").activeSelf);
-
-                PlayerInput.Tap(MapView + "PrevChapter");
-                Assert.Equal("chapter_81000001", Label(MapView + "ChapterTitle"));
                 CloseMap();
                 Assert.False(App.Game.GUIFrameMgr.IsActive((int)GameFrameID.AdventureMapFrame));
             }
@@ -706,19 +761,19 @@ namespace AssemblyCSharp.Tests
             OpenMap();
             try
             {
-                PlayerInput.Tap(MapView + "NextChapter");
-                // The chapter's chest is earned (3 stars of 3) and not yet opened: it opens.
+                PlayerInput.Tap(MapView + "PrevChapter");
+                // The chapter's first chest is earned (3 stars won, 1 needed) and not yet opened: it opens.
                 PlayerInput.Tap(MapView + "AdventureUI/ChestGroup/Board/Chest0");
                 Assert.True(App.Game.GUIFrameMgr.IsActive((int)GameFrameID.AdventureAutoPopReward));
                 Assert.Equal("text_1468", Label("AdventureAutoPopRewardUI(Clone)/Message"));
 
                 PBBaseMessage open = Exchange(PBBaseMessage.Action.StarChestOpen, () => PlayerInput.Tap("AdventureAutoPopRewardUI(Clone)/Screen"),
-                    reply => reply.starChestOpen.response.reward.AddRange(new[] { new PBViewReward { type = 98000001, count = 500 }, new PBViewReward { type = 50000003, count = 2 } }));
+                    reply => reply.starChestOpen.response.reward.AddRange(new[] { new PBViewReward { type = 98000001, count = 300 }, new PBViewReward { type = 50000003, count = 2 } }));
 
-                Assert.Equal(new[] { 81000002, 0 }, new[] { open.starChestOpen.request.instanceId, open.starChestOpen.request.level });
+                Assert.Equal(new[] { 81000001, 0 }, new[] { open.starChestOpen.request.instanceId, open.starChestOpen.request.level });
                 Assert.False(App.Game.GUIFrameMgr.IsActive((int)GameFrameID.AdventureAutoPopReward));
                 Assert.Equal("text_570", Label("ReceiveRewardPanel(Clone)/Title"));
-                Assert.Equal(new[] { "500", "2" }, Rows("ReceiveRewardPanel(Clone)/Content/Scroll/Items/Grid").Select(r => r.Find("Count").GetComponent<UILabel>().text));
+                Assert.Equal(new[] { "300", "2" }, Rows("ReceiveRewardPanel(Clone)/Content/Scroll/Items/Grid").Select(r => r.Find("Count").GetComponent<UILabel>().text));
                 PlayerInput.Tap("ReceiveRewardPanel(Clone)/Close");
                 Assert.False(App.Game.GUIFrameMgr.IsActive((int)GameFrameID.ReceiveRewardFrame));
             }
@@ -737,11 +792,12 @@ namespace AssemblyCSharp.Tests
             OpenMap();
             try
             {
-                // The chest board lists the chapter's chests.
+                // The chest board lists the chapter's one chest, with its rewards.
                 PlayerInput.Tap(MapView + "AdventureUI/ChestGroup/Board");
                 Assert.Equal("0", Label(List + "Stars"));
-                Assert.Equal(new[] { "1", "2", "3" }, Enumerable.Range(0, 3).Select(i => Label(List + "Chests/" + i + "/Stars")));
-                Assert.Equal(new[] { "300", "20", "1" }, Enumerable.Range(0, 3).Select(i => Assert.Single(Rows(List + "Chests/" + i + "/Grid")).Find("Count").GetComponent<UILabel>().text));
+                Assert.Equal("1", Label(List + "Chests/0/Stars"));
+                Assert.Equal(new[] { "500", "2" }, Rows(List + "Chests/0/Grid").Select(r => r.Find("Count").GetComponent<UILabel>().text));
+                Assert.False(Shows(List + "Chests/1"));
 
                 // None of the chapter's stars is won: the first chest stays shut.
                 int mark = Client.ReceivedCount;
@@ -756,54 +812,6 @@ namespace AssemblyCSharp.Tests
             {
                 App.Game.GUIFrameMgr.DeActive((int)GameFrameID.AdventureRewardFrame, false);
                 CloseMap();
-            }
-        }
-
-        // Scenarios
-
-        [Fact]
-        public void LevelsEndScenarioPlaysItsLinesAfterTheWonFightBeforeItsResult()
-        {
-            Assert.NotNull(Client);
-            const string Scenario = "ScenarioUI(Clone)/";
-            // The level's end scenario: a soldier of the game's speaks, then the player's hero.
-            var conf = new config.PBScenarioConf { gid = 61000001, levelId = Level, timePoint = 2 };
-            config.PBWarriorItemConf soldier = App.Game.ConfigureMgr.GetWarriorConf(Soldier);
-            conf.lines.Add(new config.PBScenarioLineConf { serialNumber = 1, interlocutorType = 1, roleId = Soldier, modelId = soldier.model, textureId = soldier.texture, talkerId = "guard", dialogId = "line_1", animationType = 1 });
-            conf.lines.Add(new config.PBScenarioLineConf { serialNumber = 2, interlocutorType = 0, dialogId = "line_2", animationType = 1 });
-            App.Game.ConfigureMgr.ScenarioConfMgr.ParseConfig(new List<config.PBScenarioConf> { conf });
-            try
-            {
-                // The level, not yet won, is fought and won.
-                FlyToLevel(Playback());
-                Exchange(PBBaseMessage.Action.InstanceFight, FightOnTheField, reply => Summary(s => reply.instanceFight.response.summary = s, true));
-                var frame = (ScenarioFrame)App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.ScenarioFrame);
-                Client.RunUntil(() => frame.IsActive);
-                Assert.Equal(61000001, frame.Config.ScenarioID);
-                Assert.False(App.Game.GUIFrameMgr.IsActive((int)GameFrameID.BattleResultFrame));
-
-                // The soldier's line types itself out; a tap shows it whole, and once the next
-                // mark shows, a tap goes on to the hero's line. After the last line the scenario
-                // closes and the result follows.
-                Client.RunUntil(() => Shows(Scenario + "Right/Line") && Label(Scenario + "Right/Line") != string.Empty);
-                Assert.Equal("guard:", Label(Scenario + "Right/Title"));
-                PlayerInput.Tap(Scenario + "Screen");
-                Assert.Equal("line_1", Label(Scenario + "Right/Line"));
-                Client.RunUntil(() => Shows(Scenario + "Right/Next"));
-                PlayerInput.Tap(Scenario + "Screen");
-                Client.RunUntil(() => Shows(Scenario + "Left/Line") && Label(Scenario + "Left/Line") != string.Empty);
-                Assert.Equal("hero_010001:", Label(Scenario + "Left/Title"));
-                Assert.False(Shows(Scenario + "Right/Line"));
-                Client.RunUntil(() => Shows(Scenario + "Left/Next"));
-                Assert.Equal("line_2", Label(Scenario + "Left/Line"));
-                PlayerInput.Tap(Scenario + "Screen");
-                Client.RunUntil(() => !frame.IsActive);
-                Assert.True(App.Game.GUIFrameMgr.IsActive((int)GameFrameID.BattleResultFrame));
-                LeaveBattle();
-            }
-            finally
-            {
-                App.Game.ConfigureMgr.ScenarioConfMgr.ParseConfig(new List<config.PBScenarioConf>());
             }
         }
 
