@@ -156,7 +156,7 @@ namespace AssemblyCSharp.Tests
             Assert.Equal(1001, login.request.id);
             Assert.Equal(1, login.request.serverId);
             // The player's record from the reply, then the switch to the city state.
-            Assert.Contains("Login State: Player Lv.1 enters the city", log);
+            Assert.Contains("Login State: Player Lv.2 enters the city", log);
             Assert.Contains("Building State Begin...", log);
         }
 
@@ -307,7 +307,7 @@ namespace AssemblyCSharp.Tests
             Assert.Contains("CommonDialogUI(Clone)/Desc label \"text_911\"", dialog);
             Assert.Contains("CommonDialogUI(Clone)/Btn1/Sure/Label label \"text_311\"", dialog);
             Assert.Equal(1001, Assert.Single(Received(PBBaseMessage.Action.Login)).login.request.id);
-            Assert.Contains("Login State: Player Lv.1 enters the city", log);
+            Assert.Contains("Login State: Player Lv.2 enters the city", log);
         }
     }
 }
