@@ -3,6 +3,8 @@ namespace config
     /// <summary>
     /// The attributes configs name. The engine's names come first, in LBE.AbilityType's order, because ConfigsLoader
     /// turns these values into LBE.AbilityType by name; the names after eResumeFromFrozen are the ones only the UI uses.
+    /// The UI's other names for hp, attack, magic attack and the two armors (the rune list's ABILITY_*, the rune
+    /// chooser's Attack, Defense, ...) stand for the same values as the names configs use.
     /// </summary>
     public enum PBAbilityType
     {
@@ -50,14 +52,14 @@ namespace config
         eReduceAtk = 41,
         eAddCriRate = 42,
         eResumeFromFrozen = 43,
-        ABILITY_ATT_MAGIC = 44,
-        ABILITY_ATT_PHY = 45,
-        ABILITY_DEF_MAGIC = 46,
-        ABILITY_DEF_PHY = 47,
-        ABILITY_HP = 48,
-        Ap = 49,
-        Attack = 50,
-        Defense = 51,
+        ABILITY_ATT_MAGIC = AP,
+        ABILITY_ATT_PHY = ATTACK,
+        ABILITY_DEF_MAGIC = MAGIC_ARMOR,
+        ABILITY_DEF_PHY = PHYSICAL_ARMOR,
+        ABILITY_HP = HP,
+        Ap = AP,
+        Attack = ATTACK,
+        Defense = PHYSICAL_ARMOR,
         FINAL_ABILITY_ARMOR = 52,
         FINAL_ABILITY_ATTACK = 53,
         FINAL_ABILITY_HP = 54,
@@ -66,7 +68,7 @@ namespace config
         GROW_AP = 57,
         GROW_ATTACK = 58,
         GROW_HP = 59,
-        HpValue = 60,
-        MagicArmor = 61
+        HpValue = HP,
+        MagicArmor = MAGIC_ARMOR
     }
 }

@@ -1,11 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using config;
 using LittleEmpire2;
+using LittleEmpire2.GameLogic.Camera;
 using LittleEmpire2.GameLogic.DataSystem;
+using LittleEmpire2.GameLogic.Operation;
 using LittleEmpire2.GameLogic.UI;
-using LittleEmpire2.GameLogic.UI.LogicFrame;
 using rpc;
 using UnityEngine;
 using view;
@@ -15,9 +15,10 @@ namespace AssemblyCSharp.Tests
 {
     /// <summary>
     /// The bag, item, equipment, gem, rune, glyph and artifact jobs, each from its view: a tap on the
-    /// view's button (PlayerInput), through the sender, the server stand-in and the handler, to what
-    /// the view shows and the client holds. A frame that another area's view opens is opened as that
-    /// view does, with what it sets.
+    /// main view's button, a building's menu or another view's button (PlayerInput), through the
+    /// sender, the server stand-in and the handler, to what the view shows and the client holds, on
+    /// the configuration GameData.json gives. What the player holds besides the login's city a test
+    /// gives him, and puts back.
     /// </summary>
     public class EquipmentTests : IDisposable
     {
@@ -26,31 +27,37 @@ namespace AssemblyCSharp.Tests
         const int GemGid = 55000001;
         const int BigGemGid = 55000002;
         const int RuneGid = 27000001;
+        const int GlyphGid = 35000001;
+        const int ArtifactGid = 31000001;
+        const int FragmentGid = 32000001;
         const string Info = "EquipInfomationUI(Clone)";
+        const string MainView = "MainUI(Clone)/Camera/Panel/";
 
         static GameClient Client { get { return GameClient.Shared; } }
         static GUIFrameMgr Frames { get { return App.Game.GUIFrameMgr; } }
         static DataSysUser User { get { return App.Game.DataSysMgr.DataSysUser; } }
         static DataSysItem Items { get { return (DataSysItem)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ITEM); } }
+        static DataSysRune Runes { get { return (DataSysRune)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_RUNE); } }
 
         readonly PBViewUser player;
-        readonly PBConf configuration;
         readonly GameFrameID[] open;
+        static bool expanded;
 
+        /// <summary>
+        /// Each test starts with the program at rest in the city, on its main view: the replies to
+        /// what an earlier test sent handled, and the frames an earlier test left open closed.
+        /// </summary>
         public EquipmentTests()
         {
             Assert.NotNull(Client);
+            Client.RunUntil(() => App.HttpManager.State == LittleEmpire2.Base.Network.Http.HttpManagerBase.SendingState.Idle);
+            Frames.CloseAllActiveFrm();
+            Frames.ClearFrameNeedRestoreStack();
+            Frames.Active((int)GameFrameID.MainUIFrame);
+            CameraAtRest();
+            Client.Exceptions.Clear();
             player = ProtoBuf.Serializer.DeepClone(User.ViewUser);
-            configuration = ProtoBuf.Serializer.DeepClone(App.Game.ConfigureMgr.Cfg);
             open = OpenFrames();
-            Configure(conf =>
-            {
-                foreach (string attr in new[] { "HP", "ATTACK" })
-                    if (!conf.attributeConfs.Any(a => a.attr == attr)) conf.attributeConfs.Add(new PBAttributeConf { gid = conf.attributeConfs.Count + 1, attr = attr, nameId = "attr_" + attr, icon = "attr_" + attr });
-                conf.equipEnhanceConfs = new PBEquipEnhanceConf { enhanceGold = Enumerable.Repeat(10, 20).ToList() };
-                if (!conf.equipConf.Any(e => e.gid == EquipGid + 1)) conf.equipConf.Add(new PBEquipConf { gid = EquipGid + 1, nameId = "equip_30000002", icon = "equip_2", type = 1, quality = 2, gemSlot = 1, materialList = { GemGid } });
-                conf.equipConf.First(e => e.gid == EquipGid).powerUpEquipGid = EquipGid + 1;
-            });
         }
 
         static GameFrameID[] OpenFrames()
@@ -59,14 +66,16 @@ namespace AssemblyCSharp.Tests
         }
 
         /// <summary>
-        /// Closes the frames the test left open, takes back what it gave the drop list to show, and
-        /// puts back the player's goods, hero and gold and the game's configuration as they were,
-        /// for the tests that share the program.
+        /// Closes the frames the test left open and the main view's expanded buttons, takes back what
+        /// it gave the drop list to show, and puts back the player's goods, hero, gold and mojo, for
+        /// the tests that share the program; then checks that nothing was thrown since the test began.
         /// </summary>
         public void Dispose()
         {
             foreach (GameFrameID id in OpenFrames().Except(open)) Frames.DeActive((int)id, false);
-            ((ArtifactAdventureListFrame)Frames.GetFrame((int)GameFrameID.ArtifactAdventureListFrame)).SetArtifactConfig(null);
+            if (expanded) PlayerInput.Tap(MainView + "BottomRight/ButtonExpand");
+            expanded = false;
+            ((LittleEmpire2.GameLogic.UI.LogicFrame.ArtifactAdventureListFrame)Frames.GetFrame((int)GameFrameID.ArtifactAdventureListFrame)).SetArtifactConfig(null);
             PBViewUser now = User.ViewUser;
             foreach (var goods in new Action<PBViewUser, PBViewUser>[]
             {
@@ -83,13 +92,15 @@ namespace AssemblyCSharp.Tests
                 (to, from) => { to.artSkill.Clear(); to.artSkill.AddRange(from.artSkill); },
             }) goods(now, player);
             now.gold = player.gold;
+            now.mojo = player.mojo;
             PBViewHero hero = player.heroes.First(h => h.id == 1);
             now.heroes[now.heroes.FindIndex(h => h.id == 1)] = hero;
             ((DataSysWarrior)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_WARRIOR)).UpdateHero(hero);
             Items.ReBuildBagList();
             Runes.ReBuildRuneQualityMap();
             Runes.RefreshCarruedRuneByViewUser();
-            App.Game.ConfigureMgr.InitGameConfig(configuration);
+            Client.RunFrames(2);
+            Assert.True(Client.Exceptions.Count == 0, string.Join("\n", Client.Exceptions));
         }
 
         /// <summary>The attribute's name as the views show it.</summary>
@@ -98,16 +109,10 @@ namespace AssemblyCSharp.Tests
             return MultilanguageMgr.GetMutiText(App.Game.ConfigureMgr.GetAttributeConf(attr).nameId);
         }
 
-        static void Configure(Action<PBConf> edit)
-        {
-            edit(App.Game.ConfigureMgr.Cfg);
-            App.Game.ConfigureMgr.InitGameConfig(App.Game.ConfigureMgr.Cfg);
-        }
-
-        static PBViewEquip GiveEquip(long id, int level = 1)
+        static PBViewEquip GiveEquip(long id, int level = 1, int gid = EquipGid)
         {
             User.ViewUser.equips.RemoveAll(e => e.id == id);
-            PBViewEquip equip = new PBViewEquip { id = id, gid = EquipGid, level = level };
+            PBViewEquip equip = new PBViewEquip { id = id, gid = gid, level = level };
             User.ViewUser.equips.Add(equip);
             Items.UpdateEquip(equip);
             Items.ReBuildBagList();
@@ -129,6 +134,17 @@ namespace AssemblyCSharp.Tests
             return update;
         }
 
+        static PBViewHero Changed(PBViewHero hero, Action<PBViewHero> change)
+        {
+            PBViewHero copy = ProtoBuf.Serializer.DeepClone(hero);
+            change(copy);
+            return copy;
+        }
+
+        /// <summary>
+        /// The tap (press) whose request of the action the server receives, answered as answer says,
+        /// and returns the request once the client has handled the reply.
+        /// </summary>
         static PBBaseMessage Run(PBBaseMessage.Action action, Action press, Action<PBBaseMessage, PBBaseMessage> answer = null)
         {
             int mark = Client.ReceivedCount;
@@ -192,34 +208,51 @@ namespace AssemblyCSharp.Tests
             return GameObject.Find("/" + path) != null;
         }
 
-        static void Close(GameFrameID id)
+        static bool IsOpen(GameFrameID id)
         {
-            Frames.DeActive((int)id, false);
+            return Frames.IsActive((int)id);
+        }
+
+        /// <summary>Runs until the city's camera has flown where a view sent it, while which the main view's buttons do nothing.</summary>
+        static void CameraAtRest()
+        {
+            NormalCamAI camera = (NormalCamAI)App.Game.LogicSceneMgr.Camera.CameraAI;
+            Client.RunFrames(2);
+            Client.RunUntil(() => camera.CameraSurroundState == NormalCamAI.SurroundState.NotSurrounding && !camera.ChangeViewBegin);
+        }
+
+        /// <summary>
+        /// A tap on the city's building of the kind, then on its menu's button. The stand-in's
+        /// physics finds no building under a finger, so the tap is the selection the operation
+        /// mode makes of the building its ray hits.
+        /// </summary>
+        static void Menu(GlobalType type, string button)
+        {
+            ((BuildingOperationMgr)App.Game.LogicSceneMgr.OperationMgr).SelectBuilding(App.Game.LogicSceneMgr.GetFirstBuildingByType((int)type));
+            Client.RunFrames(1);
+            Tap("BuildingMenuSelect(Clone)/Camera/Anchor/Panel/MenuPos/" + button);
+        }
+
+        const string HeroInfo = "HeroInformationUI(Clone)/";
+
+        /// <summary>The player's hero in its information, as the main view's hero button and the hero list's row open it.</summary>
+        static PBViewHero OpenHero()
+        {
+            Tap(MainView + "BottomRight/ButtonHero");
+            Tap("HeroListUI(Clone)/Panel/GridHero/item0/HeroItem(Clone)");
+            return User.ViewUser.heroes.First(h => h.id == 1);
+        }
+
+        static void CloseHero()
+        {
+            Tap(HeroInfo + "Panel/Close");
+            Tap("HeroListUI(Clone)/Close");
         }
 
         // The bag and items
 
         const string Bag = "BagUI(Clone)";
         const string Cell = Bag + "/List/Grid/item0/Cell0";
-
-        /// <summary>Items that are used rather than sold: one at a time (ItemGid + 2) or several (ItemGid + 3).</summary>
-        static void ItemConfs()
-        {
-            Configure(conf =>
-            {
-                PBItemConf sold = conf.items.First(i => i.gid == ItemGid);
-                foreach (int gid in new[] { ItemGid + 2, ItemGid + 3 })
-                    if (!conf.items.Any(i => i.gid == gid))
-                    {
-                        PBItemConf used = ProtoBuf.Serializer.DeepClone(sold);
-                        used.gid = gid;
-                        used.canSell = false;
-                        used.manyUse = gid == ItemGid + 3;
-                        used.maxUseNum = 10;
-                        conf.items.Add(used);
-                    }
-            });
-        }
 
         static PBViewItem GiveItem(long id, int gid, int count)
         {
@@ -230,12 +263,26 @@ namespace AssemblyCSharp.Tests
             return item;
         }
 
-        /// <summary>The bag, as the main UI's bag button opens it, on the tab, once its first entry shows the icon.</summary>
+        /// <summary>
+        /// The bag, as the main view's bag button opens it (shown once the expand button is tapped),
+        /// on the tab, once its first entry shows the icon.
+        /// </summary>
         static void OpenBag(int tab, string icon)
         {
-            Client.Send(new GUIMsg("ButtonInventroyMsg"));
+            Tap(MainView + "BottomRight/ButtonExpand");
+            expanded = true;
+            Tap(MainView + "BottomRight/ButtonInventroy");
             if (tab != 0) Tap(Bag + "/Tabs/Down" + tab);
             Client.RunUntil(() => Shown(Cell + "/Icon") && GameObject.Find("/" + Cell + "/Icon").GetComponent<UISprite>().spriteName == icon);
+        }
+
+        /// <summary>The bag's close, and the main view's expand button back to its normal buttons.</summary>
+        static void CloseBag()
+        {
+            Tap(Bag + "/Close");
+            Assert.False(IsOpen(GameFrameID.BagFrame));
+            Tap(MainView + "BottomRight/ButtonExpand");
+            expanded = false;
         }
 
         [Fact]
@@ -253,57 +300,53 @@ namespace AssemblyCSharp.Tests
             Assert.False(Shown(Bag + "/Tabs/Up0"));
             Assert.False(Shown(Bag + "/List/Grid/item0/Cell1"));
             Assert.False(Shown(Bag + "/List/Grid/item1"));
-            Tap(Bag + "/Close");
-            Assert.False(Frames.IsActive((int)GameFrameID.BagFrame));
+            CloseBag();
             Assert.Equal(BagFrame.EBagFilterType.eItem, BagFrame.currentFilter);
         }
 
         [Fact]
-        public void SortBagSendsTheSortType()
+        public void SortBagSendsTheSortTypeAndThePlayerHoldsTheBagInTheServersOrder()
         {
             GiveItem(208, ItemGid, 2);
+            User.ViewUser.items.Add(new PBViewItem { id = 209, gid = ItemGid + 2, count = 3 });
             OpenBag(0, "item_stamina");
-            PBBaseMessage sent = Run(PBBaseMessage.Action.ACT_RESORT_BAG, () => Tap(Bag + "/Sort"));
+            PBBaseMessage sent = Run(PBBaseMessage.Action.ACT_RESORT_BAG, () => Tap(Bag + "/Sort"),
+                (request, reply) => reply.ACT_RESORT_BAG.commonResponse.city = new PBViewUser { hasItems = true, items = { new PBViewItem { id = 209, gid = ItemGid + 2, count = 3 }, new PBViewItem { id = 208, gid = ItemGid, count = 2 } } });
 
             Assert.Equal(1, sent.ACT_RESORT_BAG.request.type);
-            Tap(Bag + "/Close");
+            Assert.Equal(new long[] { 209, 208 }, User.ViewUser.items.Select(i => i.id));
+            Assert.True(IsOpen(GameFrameID.BagFrame));
+            CloseBag();
         }
 
         [Fact]
-        public void UseAnItemSendsOneAndTheBagHoldsWhatIsLeft()
+        public void UseSendsOneOfAnItemAndAsksTheCountOfOneUsedSeveral()
         {
-            ItemConfs();
+            // Used one at a time: sent at once.
             GiveItem(201, ItemGid + 2, 2);
             OpenBag(0, "item_stamina");
-
-            PBBaseMessage sent = Run(PBBaseMessage.Action.itemUse, () => Tap(Cell + "/ItemUse"),
+            PBBaseMessage one = Run(PBBaseMessage.Action.itemUse, () => Tap(Cell + "/ItemUse"),
                 (request, reply) => reply.itemUse.commonResponse.update = Update(u => u.items.Add(new PBViewItem { id = 201, gid = ItemGid + 2, count = 1 })));
 
-            Assert.Equal(201, sent.itemUse.request.userItemId);
-            Assert.Equal(1, sent.itemUse.request.count);
+            Assert.Equal(201, one.itemUse.request.userItemId);
+            Assert.Equal(1, one.itemUse.request.count);
             Assert.Equal(1, User.ViewUser.items.Find(i => i.id == 201).count);
             // One left shows no number.
             Client.RunUntil(() => Shows(Cell + "/Num") == "");
-            Tap(Bag + "/Close");
-        }
+            CloseBag();
 
-        [Fact]
-        public void UseSeveralAsksTheCountUpToWhatIsHeldAndSendsIt()
-        {
-            ItemConfs();
+            // Used several at once: the count, up to what is held (the third tap finds it there).
             GiveItem(205, ItemGid + 3, 3);
             OpenBag(0, "item_stamina");
-
             Tap(Cell + "/ItemUse");
-            // The third tap finds the count at what is held.
             for (int i = 0; i < 3; i++) Tap("UseCountUI(Clone)/AddOne");
             Assert.Equal("3", Label("UseCountUI(Clone)/Num"));
-            PBBaseMessage sent = Run(PBBaseMessage.Action.itemUse, () => Tap("UseCountUI(Clone)/Confirm"));
+            PBBaseMessage several = Run(PBBaseMessage.Action.itemUse, () => Tap("UseCountUI(Clone)/Confirm"));
 
-            Assert.Equal(205, sent.itemUse.request.userItemId);
-            Assert.Equal(3, sent.itemUse.request.count);
-            Assert.False(Frames.IsActive((int)GameFrameID.UseCountFrame));
-            Tap(Bag + "/Close");
+            Assert.Equal(205, several.itemUse.request.userItemId);
+            Assert.Equal(3, several.itemUse.request.count);
+            Assert.False(IsOpen(GameFrameID.UseCountFrame));
+            CloseBag();
         }
 
         [Fact]
@@ -314,8 +357,8 @@ namespace AssemblyCSharp.Tests
             PBBaseMessage one = Run(PBBaseMessage.Action.itemSell, () => Tap(Cell + "/ItemUse"));
             Assert.Equal(202, one.itemSell.request.userItemId);
             Assert.Equal(1, one.itemSell.request.count);
+            CloseBag();
 
-            Tap(Bag + "/Close");
             GiveItem(203, ItemGid, 3);
             OpenBag(0, "item_stamina");
             Tap(Cell + "/ItemUse");
@@ -326,7 +369,7 @@ namespace AssemblyCSharp.Tests
             Assert.Equal(203, several.itemSell.request.userItemId);
             Assert.Equal(2, several.itemSell.request.count);
             Assert.False(UseCountFrame.SellItem);
-            Tap(Bag + "/Close");
+            CloseBag();
         }
 
         [Fact]
@@ -348,138 +391,117 @@ namespace AssemblyCSharp.Tests
             Assert.Equal(204, sent.itemSell.request.userItemId);
             Assert.Equal(ItemGid, sent.itemSell.request.gid);
             Assert.Equal(2, sent.itemSell.request.count);
-            Assert.False(Frames.IsActive((int)GameFrameID.ItemConfirmFrame));
+            Assert.False(IsOpen(GameFrameID.ItemConfirmFrame));
             Assert.Equal(1, User.ViewUser.items.Find(i => i.id == 204).count);
-            Tap(Bag + "/Close");
+            CloseBag();
         }
 
         [Fact]
-        public void AnItemsIconShowsItsDescriptionAndCount()
+        public void EachKindsIconInTheBagShowsItsInformation()
         {
             GiveItem(206, ItemGid, 2);
+            User.ViewUser.artifacts.Add(new PBViewHeroArtifact { id = 502, gid = ArtifactGid + 1, count = 1 });
+            User.ViewUser.artifacts.Add(new PBViewHeroArtifact { id = 503, gid = ArtifactGid + 2, count = 4 });
+            User.ViewUser.heroArtFragments.Clear();
+            User.ViewUser.heroArtFragments.Add(new PBViewArtifactFragment { gid = FragmentGid + 1, count = 3 });
+
+            // An item: its description and count.
             OpenBag(0, "item_stamina");
-
             Tap(Cell + "/Icon");
-
             Assert.Equal("item_50000003", Label("ItemInteractionUI(Clone)/Name"));
             Assert.Equal("text_524", Label("ItemInteractionUI(Clone)/Num"));
             Tap("ItemInteractionUI(Clone)/Close");
-            Assert.False(Frames.IsActive((int)GameFrameID.ItemInteractionFrame));
-            Tap(Bag + "/Close");
-        }
+            Assert.False(IsOpen(GameFrameID.ItemInteractionFrame));
+            CloseBag();
 
-        [Fact]
-        public void ArtifactIconOfTheBagShowsTheArtifactsInformation()
-        {
-            ArtifactConfs();
-            User.ViewUser.artifacts.RemoveAll(a => a.gid == ArtifactGid + 1);
-            User.ViewUser.artifacts.Add(new PBViewHeroArtifact { id = 502, gid = ArtifactGid + 1, count = 1 });
+            // An artifact: its information.
             OpenBag(3, "artifact_2");
-
             Tap(Cell + "/Icon");
-
             Assert.Equal("artifact_31000002", Label("ArtifactInfoUI(Clone)/Title"));
-            Assert.False(Shown("ArtifactInfoUI(Clone)/Middle"));
             Tap("ArtifactInfoUI(Clone)/Close");
-            Assert.False(Frames.IsActive((int)GameFrameID.ArtifactInfoFrame));
-            Tap(Bag + "/Close");
-        }
+            Assert.False(IsOpen(GameFrameID.ArtifactInfoFrame));
+            CloseBag();
 
-        [Fact]
-        public void MaterialIconOfTheBagShowsTheMaterialsInformation()
-        {
-            Configure(conf =>
-            {
-                if (!conf.artifacts.Any(a => a.gid == ArtifactGid + 2)) conf.artifacts.Add(new PBArtifactConf { gid = ArtifactGid + 2, nameId = "artifact_31000003", info = "material_info", icon = "material_1", quality = 1, type = PBArtifactConf.SYN_MATERIAL });
-            });
-            User.ViewUser.artifacts.RemoveAll(a => a.gid == ArtifactGid + 2);
-            User.ViewUser.artifacts.Add(new PBViewHeroArtifact { id = 503, gid = ArtifactGid + 2, count = 4 });
+            // A material of artifacts: its description.
             OpenBag(4, "material_1");
-
             Tap(Cell + "/Icon");
-
             Assert.Equal("artifact_31000003", Label("ArtifactMaterialInfoUI(Clone)/Name"));
             Assert.Equal("material_info", Label("ArtifactMaterialInfoUI(Clone)/Description"));
             Assert.False(Shown("ArtifactMaterialInfoUI(Clone)/Count"));
             Tap("ArtifactMaterialInfoUI(Clone)/Close");
-            Assert.False(Frames.IsActive((int)GameFrameID.ArtifactMaterialInfoFrame));
-            Tap(Bag + "/Close");
-        }
+            Assert.False(IsOpen(GameFrameID.ArtifactMaterialInfoFrame));
+            CloseBag();
 
-        [Fact]
-        public void AFragmentOfTheBagShowsWhereItDrops()
-        {
-            // A fragment of an artifact (a scroll's fragments are combined, not kept in the bag).
-            Configure(conf =>
-            {
-                if (!conf.artifacts.Any(a => a.gid == ArtifactGid + 3)) conf.artifacts.Add(new PBArtifactConf { gid = ArtifactGid + 3, nameId = "artifact_31000004", icon = "artifact_4", quality = 2, maxLevel = 5, type = PBArtifactConf.ARTIFACT, synConf = { new PBArtifactSynthesisConf { gid = FragmentGid + 1, count = 5 } } });
-                if (!conf.artiFragments.Any(f => f.gid == FragmentGid + 1)) conf.artiFragments.Add(new PBArtifactFragmentConf { gid = FragmentGid + 1, nameId = "fragment_32000002", desc = "fragment_desc_32000002", icon = "fragment_2", synthesisArtifactGid = ArtifactGid + 3, getType = 1 });
-            });
-            User.ViewUser.heroArtFragments.Clear();
-            User.ViewUser.heroArtFragments.Add(new PBViewArtifactFragment { gid = FragmentGid + 1, count = 3 });
+            // A fragment of an artifact (a scroll's fragments are combined, not kept in the bag):
+            // where it drops.
             OpenBag(5, "fragment_2");
             Assert.Equal("3/5", Label(Cell + "/Fragments"));
-
             Tap(Cell + "/Icon");
-
             Assert.Equal("fragment_32000002", Label("ArtifactAdventureListUI(Clone)/Name"));
             Assert.Equal("3", Label("ArtifactAdventureListUI(Clone)/Count"));
             Assert.Equal("text_1125", Label("ArtifactAdventureListUI(Clone)/Description"));
             Tap("ArtifactAdventureListUI(Clone)/Close");
-            Assert.False(Frames.IsActive((int)GameFrameID.ArtifactAdventureListFrame));
-            Tap(Bag + "/Close");
+            Assert.False(IsOpen(GameFrameID.ArtifactAdventureListFrame));
+            CloseBag();
         }
 
-        static void OpenEquipInformation(PBViewEquip equip, params long[] heroEquips)
+        // Equipment
+
+        /// <summary>
+        /// The player's hero, at level 10, wearing the equips (weapon, cloth, ...), and the information
+        /// of the first as the hero's weapon slot opens it.
+        /// </summary>
+        static void OpenEquipInformation(params PBViewEquip[] worn)
         {
-            // As the hero-to-battle's equip slot (HeroToBattleFrame.OpenFrame) opens it: the hero's equips, the one shown.
-            HeroInformationFrame.Hero = new PBViewHero { id = 1, level = 20 };
-            EquipInformationFrame.allHeroViewEquips.Clear();
-            EquipInformationFrame.allHeroViewEquips.AddRange(heroEquips);
-            EquipInformationFrame.OpenModel = EquipInformationFrame.OpenModeDefault;
-            EquipInformationFrame.viewEquip = equip;
-            Frames.Active((int)GameFrameID.EquipInformationFrame);
-            Client.RunFrames(1);
+            PBViewHero hero = User.ViewUser.heroes.First(h => h.id == 1);
+            hero.level = 10;
+            long[] ids = worn.Select(e => e.id).Concat(new long[5]).ToArray();
+            hero.weaponId = ids[0];
+            hero.clothId = ids[1];
+            hero.armetId = ids[2];
+            hero.decorationLeftId = ids[3];
+            hero.decorationRightId = ids[4];
+            OpenHero();
+            Tap(HeroInfo + "InfoPanel/bg/hero/HeroEquip/Weapon");
+            Assert.True(IsOpen(GameFrameID.EquipInformationFrame));
+        }
+
+        static void CloseEquipInformation()
+        {
+            Tap(Info + "/Close");
+            Assert.False(IsOpen(GameFrameID.EquipInformationFrame));
+            CloseHero();
         }
 
         [Fact]
-        public void SwitchingEquipSendsTheTapsBatchedForThePreviousOne()
+        public void EnhanceTapsGoAsOneRequestWhenTheEquipSwitchesOrTheInformationCloses()
         {
-            PBViewEquip first = GiveEquip(301, 1);
+            PBViewEquip weapon = GiveEquip(301, 1);
             GiveEquip(302, 4);
             User.ViewUser.gold = 1000;
-            OpenEquipInformation(first, 301, 302, 303, 304, 305);
+            OpenEquipInformation(weapon, Items.GetEquip(302));
 
             Hold(Info + "/Strength");
             Hold(Info + "/Strength");
             Assert.Equal("Lv.4", Label(Info + "/Level"));
-            PBBaseMessage sent = Run(PBBaseMessage.Action.equipEnhance, () => Tap(Info + "/Right"));
+            PBBaseMessage switched = Run(PBBaseMessage.Action.equipEnhance, () => Tap(Info + "/Right"));
 
-            Assert.Equal(301, sent.equipEnhance.request.key);
-            Assert.Equal(3, sent.equipEnhance.request.level);
-            Assert.Equal(2, sent.equipEnhance.request.count);
+            Assert.Equal(301, switched.equipEnhance.request.key);
+            Assert.Equal(3, switched.equipEnhance.request.level);
+            Assert.Equal(2, switched.equipEnhance.request.count);
             Assert.Equal("Lv.5", Label(Info + "/Level"));
             Assert.Equal(980, User.ViewUser.gold);
-            Close(GameFrameID.EquipInformationFrame);
-        }
 
-        [Fact]
-        public void EnhanceTapsGoAsOneRequestWhenTheInformationCloses()
-        {
-            PBViewEquip equip = GiveEquip(307, 2);
-            User.ViewUser.gold = 1000;
-            OpenEquipInformation(equip);
-            Assert.False(Shown(Info + "/Right"));
             for (int i = 0; i < 3; i++) Hold(Info + "/Strength");
+            PBBaseMessage closed = Run(PBBaseMessage.Action.equipEnhance, () => Tap(Info + "/Close"),
+                (request, reply) => reply.equipEnhance.commonResponse.update = Update(u => u.equips.Add(new PBViewEquip { id = 302, gid = EquipGid, level = 7 })));
 
-            PBBaseMessage sent = Run(PBBaseMessage.Action.equipEnhance, () => Tap(Info + "/Close"),
-                (request, reply) => reply.equipEnhance.commonResponse.update = Update(u => u.equips.Add(new PBViewEquip { id = 307, gid = EquipGid, level = 5 })));
-
-            Assert.Equal(307, sent.equipEnhance.request.key);
-            Assert.Equal(5, sent.equipEnhance.request.level);
-            Assert.Equal(3, sent.equipEnhance.request.count);
-            Assert.Equal(5, Items.GetEquip(307).level);
-            Assert.False(Frames.IsActive((int)GameFrameID.EquipInformationFrame));
+            Assert.Equal(302, closed.equipEnhance.request.key);
+            Assert.Equal(7, closed.equipEnhance.request.level);
+            Assert.Equal(3, closed.equipEnhance.request.count);
+            Assert.Equal(7, Items.GetEquip(302).level);
+            Assert.False(IsOpen(GameFrameID.EquipInformationFrame));
+            CloseHero();
         }
 
         [Fact]
@@ -497,8 +519,29 @@ namespace AssemblyCSharp.Tests
             Assert.Equal("equip_30000001", Label("EquipEvolveConfirmUI(Clone)/Before/EquipName"));
             Assert.Equal("equip_30000002", Label("EquipEvolveConfirmUI(Clone)/After/EquipName"));
             Tap("EquipEvolveConfirmUI(Clone)");
-            Assert.False(Frames.IsActive((int)GameFrameID.EquipEvolveConfirmFrame));
-            Close(GameFrameID.EquipInformationFrame);
+            Assert.False(IsOpen(GameFrameID.EquipEvolveConfirmFrame));
+            CloseEquipInformation();
+        }
+
+        [Fact]
+        public void EquipListShowsTheWeaponsAndOneOpensItsInformation()
+        {
+            User.ViewUser.equips.Clear();
+            GiveEquip(311, 3);
+            Menu(GlobalType.Forgingshop, "ButtonFeature");
+            Tap("EquipUI(Clone)/Tabs/Weapon");
+            Client.RunUntil(() => Shown("EquipUI(Clone)/Contents/All/Grid/item0/Cell0") && Label("EquipUI(Clone)/Contents/All/Grid/item0/Cell0/Level") != "");
+            Assert.Equal("Lv.4", Label("EquipUI(Clone)/Contents/All/Grid/item0/Cell0/Level"));
+            Assert.False(Shown("EquipUI(Clone)/Contents/All/Grid/item0/Cell1"));
+
+            Tap("EquipUI(Clone)/Contents/All/Grid/item0/Cell0");
+
+            Assert.Equal(311, EquipInformationFrame.viewEquip.id);
+            Assert.Equal("Lv.4", Label(Info + "/Level"));
+            Assert.False(Shown(Info + "/Change"));
+            Tap(Info + "/Close");
+            Tap("EquipUI(Clone)/Close");
+            Assert.False(IsOpen(GameFrameID.EquipFrame));
         }
 
         // Gems
@@ -521,11 +564,21 @@ namespace AssemblyCSharp.Tests
             Assert.Equal(401, sent.gemInlay.request.equipId);
             Assert.Equal(new long[] { 402 }, sent.gemInlay.request.gemId);
             Assert.Equal(new[] { 0 }, sent.gemInlay.request.slot);
-            Assert.False(Frames.IsActive((int)GameFrameID.GemInlayConfirmFrame));
+            Assert.False(IsOpen(GameFrameID.GemInlayConfirmFrame));
             Assert.Equal(GemGid, EquipInformationFrame.viewEquip.slot0Gid);
             Assert.Equal("", Label(Info + "/GemParent/Gem0/MainText"));
             Assert.Equal(Attr("HP") + " +50", Label(Info + "/AttTween"));
-            Close(GameFrameID.EquipInformationFrame);
+
+            // The equip's gem inlay shows its slots, the first with the gem.
+            Tap(Info + "/Inlay");
+            Assert.False(IsOpen(GameFrameID.EquipInformationFrame));
+            Assert.Equal("equip_30000001", Label("GemInlayUI(Clone)/EquipName"));
+            Assert.Equal("Lv.2", Label("GemInlayUI(Clone)/Level"));
+            Assert.Equal(Attr("HP") + "+50", Label("GemInlayUI(Clone)/Slot0/Att"));
+            Assert.True(Shown("GemInlayUI(Clone)/Slot0/Gem"));
+            Tap("GemInlayUI(Clone)/Close");
+            Assert.False(IsOpen(GameFrameID.GemInlayFrame));
+            CloseHero();
         }
 
         [Fact]
@@ -537,41 +590,25 @@ namespace AssemblyCSharp.Tests
             Assert.Equal("", Label(Info + "/GemParent/Gem0/MainText"));
 
             Tap(Info + "/Slot0");
-            Assert.True(Frames.IsActive((int)GameFrameID.GemChooseFrame));
+            Assert.True(IsOpen(GameFrameID.GemChooseFrame));
             PBBaseMessage sent = Run(PBBaseMessage.Action.gemUnInlay, () => Tap("GemChooseUI(Clone)/All/Grid/Unload(Clone)"),
                 (request, reply) => reply.gemUnInlay.commonResponse.update = Update(u => u.equips.Add(new PBViewEquip { id = 404, gid = EquipGid, level = 1 })));
 
             Assert.Equal(404, sent.gemUnInlay.request.equipId);
             Assert.Equal(new[] { 0 }, sent.gemUnInlay.request.slot);
-            Assert.False(Frames.IsActive((int)GameFrameID.GemChooseFrame));
+            Assert.False(IsOpen(GameFrameID.GemChooseFrame));
             Assert.Equal(0, EquipInformationFrame.viewEquip.slot0Gid);
             Assert.NotEqual("", Label(Info + "/GemParent/Gem0/MainText"));
-            Close(GameFrameID.EquipInformationFrame);
-        }
-
-        static void BigGem()
-        {
-            Configure(conf =>
-            {
-                if (!conf.gemConf.Any(g => g.gid == BigGemGid))
-                {
-                    PBGemConf big = new PBGemConf { gid = BigGemGid, nameId = "gem_55000002", icon = "gem_2", type = 1, quality = 2, ability = "HP", abilityValue = 120, costGold = 100 };
-                    big.material.Add(new PBConfReward { type = GemGid, count = 3 });
-                    conf.gemConf.Add(big);
-                }
-                if (!conf.equipConf.Any(e => e.gid == EquipGid + 2)) conf.equipConf.Add(new PBEquipConf { gid = EquipGid + 2, nameId = "equip_30000003", icon = "equip_3", type = 1, quality = 2, gemSlot = 1, materialList = { BigGemGid } });
-            });
+            CloseEquipInformation();
         }
 
         [Fact]
         public void AcquireStackSynthesisPopsOneCrumbAReply()
         {
-            BigGem();
             User.ViewUser.gem.Clear();
             GiveGem(405, 3);
             User.ViewUser.gold = 1000;
-            PBViewEquip equip = GiveEquip(406);
-            equip.gid = EquipGid + 2;
+            PBViewEquip equip = GiveEquip(406, 1, EquipGid + 2);
             OpenEquipInformation(equip);
             Assert.Equal("gem_can_syn", Label(Info + "/GemParent/Gem0/MainText"));
 
@@ -582,23 +619,23 @@ namespace AssemblyCSharp.Tests
                 (request, reply) => reply.gemSynthesis.commonResponse.create = new PBViewCreate { gems = { new PBViewGem { id = 407, gid = BigGemGid, count = 1 } } });
 
             Assert.Equal(BigGemGid, sent.gemSynthesis.request.gid);
-            Assert.False(Frames.IsActive((int)GameFrameID.GemAcquireStatckFrame));
+            Assert.False(IsOpen(GameFrameID.GemAcquireStatckFrame));
+            // The new gem, offered for the slot.
             Assert.Equal("gem_55000002", Label("GemInlayConfirmUI(Clone)/Name"));
-            Assert.True(Shown("GemInlayConfirmUI(Clone)/Inlay"));
-            Close(GameFrameID.GemInlayConfirmFrame);
-            Close(GameFrameID.EquipInformationFrame);
+            PBBaseMessage inlaid = Run(PBBaseMessage.Action.gemInlay, () => Tap("GemInlayConfirmUI(Clone)/Inlay"));
+            Assert.Equal(406, inlaid.gemInlay.request.equipId);
+            Assert.Equal(new long[] { 407 }, inlaid.gemInlay.request.gemId);
+            Assert.False(IsOpen(GameFrameID.GemInlayConfirmFrame));
+            CloseEquipInformation();
         }
 
         [Fact]
         public void GemSynthesisAsksTheCountAndSendsARequestAGem()
         {
-            BigGem();
             User.ViewUser.gem.Clear();
             GiveGem(403, 7);
             User.ViewUser.gold = 1000;
-            // As the gem factory's menu opens it.
-            Frames.Active((int)GameFrameID.GemFrame);
-            Client.RunFrames(1);
+            Menu(GlobalType.GemFactory, "ButtonFeature");
 
             Tap("GemUI(Clone)/All/Grid/GemItem(Clone)");
             Assert.Equal("7 / 3", Label("GemUI(Clone)/Synthesis/CostNum"));
@@ -612,94 +649,104 @@ namespace AssemblyCSharp.Tests
 
             Assert.Equal(2, Client.Requests(PBBaseMessage.Action.gemSynthesis, mark).Count);
             Assert.Equal(BigGemGid, sent.gemSynthesis.request.gid);
-            Assert.False(Frames.IsActive((int)GameFrameID.UseCountFrame));
-            Close(GameFrameID.GemFrame);
+            Assert.False(IsOpen(GameFrameID.UseCountFrame));
+            Tap("GemUI(Clone)/Close");
+            Assert.False(IsOpen(GameFrameID.GemFrame));
+        }
+
+        [Fact]
+        public void GemFragmentsEnoughSynthesizeTheirGem()
+        {
+            User.ViewUser.gemFragment.Clear();
+            User.ViewUser.gemFragment.Add(new PBViewGemFragment { gid = 56000001, count = 6 });
+            Menu(GlobalType.Forgingshop, "ButtonFeature2");
+            const string row = "EquipFragmentUI(Clone)/Scroll/Grid/Item(Clone)";
+            Assert.Equal("text_76", Label(row + "/Number"));
+
+            PBBaseMessage sent = Run(PBBaseMessage.Action.gemFragmentSynthesis, () => Tap(row + "/Bar"),
+                (request, reply) => reply.gemFragmentSynthesis.commonResponse.update = Update(u => u.gemFragment.Add(new PBViewGemFragment { gid = 56000001, count = 1 })));
+
+            Assert.Equal(GemGid, sent.gemFragmentSynthesis.request.gid);
+            Assert.Equal("1/5", Label(row + "/Number"));
+            Tap("EquipFragmentUI(Clone)/Close");
+            Assert.False(IsOpen(GameFrameID.EquipFragmentFrame));
         }
 
         // Runes
 
-        static DataSysRune Runes { get { return (DataSysRune)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_RUNE); } }
-
-        static void RuneConf()
-        {
-            Configure(conf =>
-            {
-                foreach (PBAbilityType type in new[] { PBAbilityType.ABILITY_ATT_PHY, PBAbilityType.Attack })
-                    if (!conf.attributeConfs.Any(a => a.attr == type.ToString())) conf.attributeConfs.Add(new PBAttributeConf { gid = conf.attributeConfs.Count + 1, attr = type.ToString(), nameId = "attr_" + type, icon = "attr_" + type });
-                PBHeroRuneConf rune = conf.heroRuneConf.First(r => r.gid == RuneGid);
-                rune.ability.Clear();
-                rune.ability.AddRange(new[] { PBAbilityType.ABILITY_ATT_PHY, PBAbilityType.Attack });
-                rune.qualityConf.Clear();
-                for (int q = 0; q < 4; q++) rune.qualityConf.Add(new PBHeroRuneConf.PBRuneQualityConf { powerRank = 5, values = { 10 * (q + 1), 20 * (q + 1) } });
-            });
-            User.ViewUser.runes.RemoveAll(r => r.runeGid == RuneGid);
-            User.ViewUser.runes.Add(new PBViewUserRune { runeGid = RuneGid, quality = 2 });
-            Runes.ReBuildRuneQualityMap();
-        }
+        const string Prepare = "FightHeroPrepareUI(Clone)/";
 
         [Fact]
-        public void RuneChoiceIsSentAndTheClientCarriesIt()
+        public void RuneChosenAtTheHeroPrepareIsSentAndItsSlotShowsIt()
         {
-            RuneConf();
-            User.ViewUser.carryRune.Clear();
-            Runes.RefreshCarruedRuneByViewUser();
-            // As the battle's preparation (FightHeroPrepareFrameWrapper) opens it.
-            Frames.Active((int)GameFrameID.RuneChooseFrame);
-            Client.RunUntil(() => Shows("RuneChooseUI(Clone)/List/Grid/item0/Item0/Name") == "rune_27000001");
+            // The first level's hero prepare, from the main view's adventure button, the map's level
+            // and its information's fight button.
+            Tap(MainView + "BottomLeft/ButtonInstance");
+            Client.RunUntil(() => IsOpen(GameFrameID.AdventureMapFrame) && !IsOpen(GameFrameID.FadingFrame));
+            Tap("AdventureMapUI(Clone)/LevelMap/Chapter0/LevelButton-89000001");
+            Tap("AdventureLevelInfo(Clone)/Panel/FightButton");
+            Client.RunFrames(2);
+            Assert.False(Shown(Prepare + "Runes/0/Icon"));
 
+            Tap(Prepare + "Runes/0");
+            // The chooser's first tab, attack, holds the rune of attack, as the rune list's does.
+            Client.RunUntil(() => Shows("RuneChooseUI(Clone)/List/Grid/item0/Item0/Name") == "rune_27000001");
             Tap("RuneChooseUI(Clone)/List/Grid/item0/Item0");
             Assert.True(Shown("RuneChooseUI(Clone)/Selected/Rune0"));
             PBBaseMessage sent = Run(PBBaseMessage.Action.EquipRune, () => Tap("RuneChooseUI(Clone)/Confirm"),
-                (request, reply) => reply.equipRune.commonResponse.city = new PBViewUser { hasUserRune = true, runes = { new PBViewUserRune { runeGid = RuneGid, quality = 2 } }, carryRune = { RuneGid } });
+                (request, reply) => reply.equipRune.commonResponse.city = new PBViewUser { hasUserRune = true, runes = { new PBViewUserRune { runeGid = RuneGid, quality = 0 } }, carryRune = { RuneGid } });
 
             Assert.Equal(new[] { RuneGid }, sent.equipRune.request.runeGid);
-            Assert.False(Frames.IsActive((int)GameFrameID.RuneChooseFrame));
-            Runes.RefreshCarruedRuneByViewUser();
+            Assert.False(IsOpen(GameFrameID.RuneChooseFrame));
             Assert.Equal(new[] { RuneGid }, Runes.EquipedRune);
+            Assert.True(Shown(Prepare + "Runes/0/Icon"));
+            Assert.Equal("rune_1", GameObject.Find("/" + Prepare + "Runes/0/Icon").GetComponent<UISprite>().spriteName);
+
+            Tap(Prepare + "CloseButton");
+            Assert.False(IsOpen(GameFrameID.FightHeroPrepare));
+            if (IsOpen(GameFrameID.AdventureLevelInfoFrame)) Tap("AdventureLevelInfo(Clone)/Panel/CloseButton");
+            Tap("AdventureMapUI(Clone)/Close");
+            Client.RunUntil(() => !IsOpen(GameFrameID.AdventureMapFrame) && !IsOpen(GameFrameID.FadingFrame));
         }
 
         [Fact]
-        public void RuneListAndInformationShowTheActivatedRunes()
+        public void ARecruitedHeroActivatesItsRuneWhichTheRuneListAndInformationShow()
         {
-            RuneConf();
-            // As the runes' button of the hero list opens it.
-            Frames.Active((int)GameFrameID.RuneFrame);
+            // The player without the rune of his hero, whom the tavern's free recruit draws again.
+            User.ViewUser.runes.Clear();
+            Runes.ReBuildRuneQualityMap();
+            Menu(GlobalType.HeroTavern, "ButtonFeature");
+            Run(PBBaseMessage.Action.RecruitHero, () => Tap("BistroUI(Clone)/NormalRoot/Root/1"), (request, reply) =>
+            {
+                reply.recruitHero.commonResponse.city = new PBViewUser { hasUserRune = true, runes = { new PBViewUserRune { runeGid = RuneGid, quality = 2 } } };
+                reply.recruitHero.response.rewards.Add(new PBViewUserReward { id = 1, type = 20000001, count = 1 });
+            });
+            // The lottery shows the hero (5 s), its confirm flies the camera round the tavern and
+            // back, and the tavern's close ends the recruit.
+            Client.RunUntil(() => Shown("BistroLotteryUI(Clone)/Buttons/Confirm"));
+            Tap("BistroLotteryUI(Clone)/Buttons/Confirm");
+            CameraAtRest();
+            Tap("BistroUI(Clone)/NormalRoot/Root/Close");
+            CameraAtRest();
+
+            Client.RunUntil(() => Shows("RunesActiveUI(Clone)/List/Grid/item0/Name") == "rune_27000001");
+            Tap("RunesActiveUI(Clone)/ShowAll");
+            Assert.False(IsOpen(GameFrameID.RuneActiveFrame));
+            // The list's first tab, attack, holds the rune of attack at its quality.
             Client.RunUntil(() => Shown("RuneUI(Clone)/List/Grid/item0/Att0") && Label("RuneUI(Clone)/List/Grid/item0/Name") != "");
             Assert.Equal("rune_27000001", Label("RuneUI(Clone)/List/Grid/item0/Name"));
-            Assert.Equal(Attr("ABILITY_ATT_PHY") + "+30", Label("RuneUI(Clone)/List/Grid/item0/Att0"));
+            Assert.Equal(Attr("ATTACK") + "+30", Label("RuneUI(Clone)/List/Grid/item0/Att0"));
 
             Tap("RuneUI(Clone)/List/Grid/item0");
             Assert.Equal("rune_27000001", Label("RuneInformationUI(Clone)/Name"));
             Client.RunUntil(() => Shown("RuneInformationUI(Clone)/List/Grid/item3") && Label("RuneInformationUI(Clone)/List/Grid/item3/AttDesc") != "");
             Tap("RuneInformationUI(Clone)/Close");
-            Assert.False(Frames.IsActive((int)GameFrameID.RuneInformationFrame));
+            Assert.False(IsOpen(GameFrameID.RuneInformationFrame));
             Tap("RuneUI(Clone)/Close");
-        }
-
-        [Fact]
-        public void ANewHeroThatActivatesARuneShowsIt()
-        {
-            RuneConf();
-            User.ViewUser.runes.RemoveAll(r => r.runeGid == RuneGid);
-            Runes.ReBuildRuneQualityMap();
-            Runes.CalculateNewAddRunes();
-
-            // The recruit's reply gives the hero, and its city the rune the hero activates.
-            Runes.PushNewHero(20000001);
-            User.ViewUser.runes.Add(new PBViewUserRune { runeGid = RuneGid, quality = 0 });
-            RuneActiveFrame.Instance.TryActive();
-
-            Client.RunUntil(() => Shown("RunesActiveUI(Clone)/List/Grid/item0") && Label("RunesActiveUI(Clone)/List/Grid/item0/Name") != "");
-            Assert.Equal("rune_27000001", Label("RunesActiveUI(Clone)/List/Grid/item0/Name"));
-            Tap("RunesActiveUI(Clone)/ShowAll");
-            Assert.False(Frames.IsActive((int)GameFrameID.RuneActiveFrame));
-            Assert.True(Frames.IsActive((int)GameFrameID.RuneFrame));
-            Close(GameFrameID.RuneFrame);
+            Assert.False(IsOpen(GameFrameID.RuneFrame));
         }
 
         // Glyphs
-
-        const int GlyphGid = 35000001;
 
         static PBViewGlyph GiveGlyph(long id, params int[] affixes)
         {
@@ -714,25 +761,15 @@ namespace AssemblyCSharp.Tests
             return glyph;
         }
 
-        const string HeroGlyphs = "HeroInformationUI(Clone)/Glyph/";
+        const string HeroGlyphs = HeroInfo + "Glyph/";
 
-        /// <summary>The player's hero with that many glyph slots open, in its information's glyph panel (the hero list's hero, then the glyph button).</summary>
+        /// <summary>The player's hero with that many glyph slots open, in its information's glyph panel (the hero's glyph button).</summary>
         static PBViewHero ShowHeroGlyphs(int slotsOpen)
         {
-            Configure(conf => conf.glyphOpenConf = new PBGlyphOpenConf { golds = { 100, 200, 300, 400 }, heroLevels = { 0, 0, 0, 0 } });
-            PBViewHero hero = User.ViewUser.heroes.First(h => h.id == 1);
-            hero.glyphCount = slotsOpen;
-            Client.Send(new GUIMsg("ButtonHeroMsg"));
-            Client.RunFrames(1);
-            Tap("HeroListUI(Clone)/Panel/GridHero/item0/HeroItem(Clone)");
-            Tap("HeroInformationUI(Clone)/InfoPanel/bg/shuxing/Btn/BtnGlyph");
+            User.ViewUser.heroes.First(h => h.id == 1).glyphCount = slotsOpen;
+            PBViewHero hero = OpenHero();
+            Tap(HeroInfo + "InfoPanel/bg/shuxing/Btn/BtnGlyph");
             return hero;
-        }
-
-        static void CloseHero()
-        {
-            Tap("HeroInformationUI(Clone)/Panel/Close");
-            Tap("HeroListUI(Clone)/Close");
         }
 
         [Fact]
@@ -760,41 +797,34 @@ namespace AssemblyCSharp.Tests
         [Fact]
         public void GlyphOfTheListIsEquippedOnTheHerosSlot()
         {
-            User.ViewUser.glyphs.Clear();
-            GiveGlyph(601);
             PBViewHero hero = ShowHeroGlyphs(1);
             Assert.True(Shown(HeroGlyphs + "Slot1/Add"));
 
-            // The open slot's glyphs that fit it.
+            // The open slot's glyphs that fit it: the player's one.
             Tap(HeroGlyphs + "Slot1");
             Client.RunUntil(() => Shows("GlyphSelectUI(Clone)/Glyphs/List/Grid/item0/Item0/Name") == "glyph_35000001");
             Assert.False(Shown("GlyphSelectUI(Clone)/Glyphs/List/Grid/item0/Item1"));
             PBBaseMessage sent = Run(PBBaseMessage.Action.GlyphOperation, () => Tap("GlyphSelectUI(Clone)/Glyphs/List/Grid/item0/Item0"),
-                (request, reply) => reply.glyphOperation.commonResponse.update = Update(u => u.glyphs.Add(new PBViewGlyph { id = 601, gid = GlyphGid, heroId = hero.id, slot = 1 })));
+                (request, reply) => reply.glyphOperation.commonResponse.update = Update(u => u.glyphs.Add(new PBViewGlyph { id = 1, gid = GlyphGid, heroId = hero.id, slot = 1 })));
 
             Assert.Equal(PBGlyphOperationMessage.Operation.PB_EQUIP, sent.glyphOperation.request.operation);
             Assert.Equal(hero.id, sent.glyphOperation.request.heroId);
             Assert.Equal(1, sent.glyphOperation.request.slot);
-            Assert.Equal(601, sent.glyphOperation.request.glyphId);
+            Assert.Equal(1, sent.glyphOperation.request.glyphId);
             Assert.True(Shown(HeroGlyphs + "Slot1/Glyph"));
             Assert.False(Shown(HeroGlyphs + "Slot1/Add"));
             Tap("GlyphSelectUI(Clone)/Close");
-            Assert.False(Frames.IsActive((int)GameFrameID.GlyphSelectFrame));
+            Assert.False(IsOpen(GameFrameID.GlyphSelectFrame));
             CloseHero();
         }
 
         [Fact]
         public void GlyphFragmentsEnoughCombineAndTheClientHoldsTheGlyph()
         {
-            Configure(conf =>
-            {
-                if (!conf.glyphPieceConfs.Any(p => p.gid == 36000001)) conf.glyphPieceConfs.Add(new PBGlyphPieceConf { gid = 36000001, glyphId = GlyphGid, nameId = "glyph_piece_36000001", information = "glyph_piece_info", quantity = 10 });
-            });
-            User.ViewUser.glyphs.Clear();
             User.ViewUser.glyphFragments.Clear();
             User.ViewUser.glyphFragments.Add(new PBViewGlyphFragment { gid = 36000001, count = 10 });
-            HeroInformationFrame.operGlyphHeroId = 0;
-            Frames.Active((int)GameFrameID.GlyphSelectFrame);
+            ShowHeroGlyphs(1);
+            Tap(HeroGlyphs + "Slot1");
             Tap("GlyphSelectUI(Clone)/FragmentTab");
             Client.RunUntil(() => Shown("GlyphSelectUI(Clone)/Fragments/List/Grid/item0/Item0") && Label("GlyphSelectUI(Clone)/Fragments/List/Grid/item0/Item0/Count") != "");
             Assert.Equal("10/10", Label("GlyphSelectUI(Clone)/Fragments/List/Grid/item0/Item0/Count"));
@@ -812,23 +842,20 @@ namespace AssemblyCSharp.Tests
             Assert.Contains(User.ViewUser.glyphs, g => g.id == 604);
             Client.RunUntil(() => Label("GlyphSelectUI(Clone)/Fragments/List/Grid/item0/Item0/Count") == "0/10");
             Tap("GlyphSelectUI(Clone)/Close");
+            CloseHero();
         }
 
         [Fact]
         public void GlyphPolishRollsNewAffixesAndSaveKeepsThem()
         {
-            Configure(conf =>
-            {
-                foreach (int gid in new[] { 37000001, 37000002 })
-                    if (!conf.glyphAffixConfs.Any(a => a.gid == gid)) conf.glyphAffixConfs.Add(new PBGlyphAffixConf { gid = gid, attrType = PBAbilityType.HP, nameId = "affix_" + gid, attrMax = 50 });
-            });
-            GiveGlyph(605, 37000001, 37000002).heroId = 1;
-            // As a glyph of the hero's (GlyphListItem) opens its information.
-            HeroInformationFrame.HeroID = 1;
-            HeroInformationFrame.operGlyphId = 605;
-            HeroInformationFrame.GlyphDetailType = HeroInformationFrame.GlyphDetailInformationType.ListView;
-            Frames.Active((int)GameFrameID.HeroGlyphInfoFrame);
-            Client.RunFrames(1);
+            GiveGlyph(605, 37000001, 37000002);
+            User.ViewUser.glyphs.Single(g => g.id == 605).heroId = 1;
+            User.ViewUser.glyphs.Single(g => g.id == 605).slot = 1;
+            ShowHeroGlyphs(1);
+            // The hero's glyph: its information, then its polish.
+            Tap(HeroGlyphs + "Slot1");
+            Assert.Equal("glyph_35000001", Label("GlyphInformationUI(Clone)/Name"));
+            Assert.Equal(Attr("HP") + "+20", Label("GlyphInformationUI(Clone)/Basic/Att0"));
             Tap("GlyphInformationUI(Clone)/Polish");
             Client.RunFrames(1);
             Assert.Equal("affix_37000001", Label("GlyphPolishUI(Clone)/Left/Affix0/Title"));
@@ -851,99 +878,63 @@ namespace AssemblyCSharp.Tests
             Assert.Equal(605, saved.glyphOperation.request.glyphId);
             Assert.False(Shown("GlyphPolishUI(Clone)/Right"));
             Tap("GlyphPolishUI(Clone)/Close");
-            Assert.False(Frames.IsActive((int)GameFrameID.GlyphUpgradeFrame));
-            Close(GameFrameID.HeroGlyphInfoFrame);
-        }
-
-        [Fact]
-        public void GlyphOfTheAllViewShowsItsInformation()
-        {
-            User.ViewUser.glyphs.Clear();
-            GiveGlyph(602);
-            PBViewHero hero = User.ViewUser.heroes.First(h => h.id == 1);
-            // As the hero's glyph button (HeroToBattleFrameWrapper.OnGlyphClick) opens it, from the hero's information.
-            HeroInformationFrame.HeroID = hero.id;
-            Frames.Active((int)GameFrameID.HeroGlyphFrame);
-            Client.RunFrames(1);
-            Tap("GlyphUI(Clone)/Tabs/Tab0");
-            Client.RunUntil(() => Shown("GlyphUI(Clone)/List/Grid/item0/Item0") && Label("GlyphUI(Clone)/List/Grid/item0/Item0/Name") != "");
-
-            Tap("GlyphUI(Clone)/List/Grid/item0/Item0");
-            Client.RunFrames(1);
-
-            Assert.True(Frames.IsActive((int)GameFrameID.HeroGlyphInfoFrame));
-            Assert.Equal(602L, HeroInformationFrame.operGlyphId);
-            Assert.Equal("glyph_35000001", Label("GlyphInformationUI(Clone)/Name"));
-            Assert.Equal(Attr("HP") + "+20", Label("GlyphInformationUI(Clone)/Basic/Att0"));
-            Close(GameFrameID.HeroGlyphInfoFrame);
-            Tap("GlyphUI(Clone)/Close");
+            Assert.False(IsOpen(GameFrameID.GlyphUpgradeFrame));
+            Tap("GlyphInformationUI(Clone)/Close");
+            Assert.False(IsOpen(GameFrameID.HeroGlyphInfoFrame));
+            CloseHero();
         }
 
         // Artifacts
 
-        const int ArtifactGid = 31000001;
-        const int ScrollGid = 34000001;
-        const int FragmentGid = 32000001;
-
-        static void ArtifactConfs()
-        {
-            Configure(conf =>
-            {
-                conf.artExpConf = new PBArtifactExpConf { needUserLevel = { 0, 0, 0, 0, 0, 0 }, quality1Count = { 1, 1, 1, 1, 1, 1 }, quality2Count = { 1, 1, 1, 1, 1, 1 }, qualityGold1 = { 10, 10, 10, 10, 10, 10 }, qualityGold2 = { 10, 10, 10, 10, 10, 10 } };
-                PBArtifactConf artifact = conf.artifacts.First(a => a.gid == ArtifactGid);
-                artifact.synConf.Clear();
-                artifact.synConf.Add(new PBArtifactSynthesisConf { gid = ScrollGid, count = 1 });
-                if (!conf.scrolls.Any(s => s.gid == ScrollGid))
-                    conf.scrolls.Add(new PBScrollConf { gid = ScrollGid, nameId = "scroll_34000001", info = "scroll_info_34000001", icon = "scroll_1", quality = 1, synthesisArt = ArtifactGid, synthesisMaterialMap = { new PBScrollConf.PBScrollConfSynthesisConf { gid = FragmentGid, count = 2 } } });
-                if (!conf.artiFragments.Any(f => f.gid == FragmentGid))
-                    conf.artiFragments.Add(new PBArtifactFragmentConf { gid = FragmentGid, nameId = "fragment_32000001", desc = "fragment_desc_32000001", icon = "fragment_1", synthesisArtifactGid = ScrollGid, getType = 1 });
-                if (!conf.artifacts.Any(a => a.gid == ArtifactGid + 1)) conf.artifacts.Add(new PBArtifactConf { gid = ArtifactGid + 1, nameId = "artifact_31000002", icon = "artifact_2", quality = 2, maxLevel = 5, type = PBArtifactConf.ARTIFACT });
-            });
-        }
+        const string ArtifactRow = "ArtifactSingleList(Clone)/List/Grid/item0";
 
         [Fact]
-        public void ArtifactEnhanceFromItsInformationSendsTheArtifact()
+        public void ArtifactListWearsTheHerosArtifactAndEnhancesIt()
         {
-            ArtifactConfs();
-            PBViewHeroArtifact artifact = User.ViewUser.artifacts.First(a => a.gid == ArtifactGid);
-            artifact.count = 3;
             User.ViewUser.gold = 1000;
-            // As an artifact's icon (UIUtils.OnIconClickShowTips) opens its information.
-            ArtifactInfoFrame info = (ArtifactInfoFrame)Frames.GetFrame((int)GameFrameID.ArtifactInfoFrame);
-            info.Artifact = artifact;
-            info.IsPreview = false;
-            info.IsRichMode = false;
-            Frames.Active((int)GameFrameID.ArtifactInfoFrame);
-            Client.RunFrames(1);
-            Assert.Equal("artifact_31000001", Label("ArtifactInfoUI(Clone)/Title"));
+            PBViewHero hero = OpenHero();
+            // The hero's artifact slot: the artifacts recommended for the hero.
+            Tap(HeroInfo + "InfoPanel/bg/hero/HeroEquip/Artifact");
+            Client.RunUntil(() => Shows(ArtifactRow + "/Name") == "artifact_31000001");
+            Assert.True(Shown(ArtifactRow + "/Buttons/Equip"));
+            Assert.False(Shown(ArtifactRow + "/Equiped"));
 
-            Tap("ArtifactInfoUI(Clone)/Middle");
-            Assert.False(Frames.IsActive((int)GameFrameID.ArtifactInfoFrame));
+            PBBaseMessage worn = Run(PBBaseMessage.Action.EquipHero, () => Tap(ArtifactRow + "/Buttons/Equip"),
+                (request, reply) => reply.equipHero.commonResponse.update = Update(u => u.heroes.Add(Changed(hero, h => h.artifactGid = ArtifactGid))));
+
+            Assert.Equal(ArtifactGid, worn.equipHero.request.artGid);
+            Assert.Equal(hero.id, worn.equipHero.request.heroId);
+            Assert.Equal(ArtifactGid, User.ViewUser.heroes.First(h => h.id == 1).artifactGid);
+            Client.RunUntil(() => Shown(ArtifactRow + "/Equiped"));
+            Assert.False(Shown(ArtifactRow + "/Buttons/Equip"));
+
+            // The worn artifact's enhance: its cost, one of it and its gold.
+            Tap(ArtifactRow + "/Buttons/Upgrade");
             Assert.Equal("artifact_31000001", Label("ArtifactEnhanceNewUI(Clone)/Title"));
-            Assert.Equal("3/1", Label("ArtifactEnhanceNewUI(Clone)/Cost/Material"));
+            Assert.Equal("1/1", Label("ArtifactEnhanceNewUI(Clone)/Cost/Material"));
             Assert.Equal("10", Label("ArtifactEnhanceNewUI(Clone)/CostGold"));
-            PBBaseMessage sent = Run(PBBaseMessage.Action.ArtifactEnhance, () => Tap("ArtifactEnhanceNewUI(Clone)/Enhance"));
+            PBBaseMessage enhanced = Run(PBBaseMessage.Action.ArtifactEnhance, () => Tap("ArtifactEnhanceNewUI(Clone)/Enhance"));
 
-            Assert.Equal(ArtifactGid, sent.artifactEnhance.request.artGid);
-            Assert.True(GameObject.Find("/ArtifactEnhanceNewUI(Clone)/Enhance").GetComponent<UIButton>().enabled);
+            Assert.Equal(ArtifactGid, enhanced.artifactEnhance.request.artGid);
             Tap("ArtifactEnhanceNewUI(Clone)/Close");
-            Assert.False(Frames.IsActive((int)GameFrameID.ArtifactEnhanceFrame));
+            Assert.False(IsOpen(GameFrameID.ArtifactEnhanceFrame));
+            Tap("ArtifactSingleList(Clone)/Close");
+            Assert.False(IsOpen(GameFrameID.ArtifactSingleList));
+            CloseHero();
         }
 
         const string Combiner = "ArtifactSynthesisUI(Clone)/middle/PanelCombine/ArtifactCombineItem";
 
+        /// <summary>The artifact workshop's synthesis, from its menu, on the first artifact of its list.</summary>
         static void OpenSynthesis()
         {
-            // As the artifact information's compose button (ArtifactInfoFrameWrapper.OnGoToCompose) opens it.
-            ArtifactSynthesisFrameWrapper.currentCombineGid = ArtifactGid;
-            Frames.Active((int)GameFrameID.ArtifactSynthesisFrame);
+            Menu(GlobalType.ArtFact, "ButtonFeature3");
             Client.RunUntil(() => Shown("ArtifactSynthesisUI(Clone)/List/Grid/item0") && Label(Combiner + "/Name") != "");
         }
 
         [Fact]
         public void ArtifactSynthesisSendsTheArtifactAndShowsItsScroll()
         {
-            ArtifactConfs();
             OpenSynthesis();
             Assert.Equal("artifact_31000001", Label(Combiner + "/Name"));
             Assert.True(Shown(Combiner + "/NewguideFragmentPiece0"));
@@ -952,18 +943,18 @@ namespace AssemblyCSharp.Tests
 
             Assert.Equal(ArtifactGid, sent.synthesisArtifact.request.gid);
             // The pieces move to the centre, then the new artifact's scroll shows.
-            Client.RunUntil(() => Frames.IsActive((int)GameFrameID.ScrollShowInfoFrame));
+            Client.RunUntil(() => IsOpen(GameFrameID.ScrollShowInfoFrame));
             Assert.Equal("artifact_31000001", Label("ScrollShowInfoUI(Clone)/Name"));
-            Close(GameFrameID.ScrollShowInfoFrame);
+            Assert.False(Shown("ScrollShowInfoUI(Clone)/GoToSyn"));
+            Tap("ScrollShowInfoUI(Clone)/Close");
+            Assert.False(IsOpen(GameFrameID.ScrollShowInfoFrame));
             Tap("ArtifactSynthesisUI(Clone)/Close");
-            Assert.False(Frames.IsActive((int)GameFrameID.ArtifactSynthesisFrame));
+            Assert.False(IsOpen(GameFrameID.ArtifactSynthesisFrame));
         }
 
         [Fact]
         public void ACombinersFragmentShowsItsInformation()
         {
-            ArtifactConfs();
-            User.ViewUser.heroArtFragments.RemoveAll(f => f.gid == FragmentGid);
             User.ViewUser.heroArtFragments.Add(new PBViewArtifactFragment { gid = FragmentGid, count = 1 });
             OpenSynthesis();
 
@@ -972,99 +963,13 @@ namespace AssemblyCSharp.Tests
             Client.RunUntil(() => Label(Combiner + "/Name") == "scroll_34000001");
             Tap(Combiner + "/NewguideFragmentPiece0");
 
-            Assert.True(Frames.IsActive((int)GameFrameID.ArtifactFragmentInfoFrame));
+            Assert.True(IsOpen(GameFrameID.ArtifactFragmentInfoFrame));
             Assert.Equal("fragment_32000001", Label("ArtifactFragmentInfoUI(Clone)/Name"));
             Assert.Equal("1", Label("ArtifactFragmentInfoUI(Clone)/NumDesc/Num"));
             Assert.False(Shown("ArtifactFragmentInfoUI(Clone)/Confirm"));
             Tap("ArtifactFragmentInfoUI(Clone)/Close");
-            Assert.False(Frames.IsActive((int)GameFrameID.ArtifactFragmentInfoFrame));
+            Assert.False(IsOpen(GameFrameID.ArtifactFragmentInfoFrame));
             Tap("ArtifactSynthesisUI(Clone)/Close");
-        }
-
-        [Fact]
-        public void EquipListShowsTheWeaponsAndOneOpensItsInformation()
-        {
-            User.ViewUser.equips.Clear();
-            GiveEquip(311, 3);
-            // As the smithy's menu (BuildingMenuSelectFrame) opens it.
-            Frames.Active((int)GameFrameID.EquipFrame);
-            Tap("EquipUI(Clone)/Tabs/Weapon");
-            Client.RunUntil(() => Shown("EquipUI(Clone)/Contents/All/Grid/item0/Cell0") && Label("EquipUI(Clone)/Contents/All/Grid/item0/Cell0/Level") != "");
-            Assert.Equal("Lv.4", Label("EquipUI(Clone)/Contents/All/Grid/item0/Cell0/Level"));
-            Assert.False(Shown("EquipUI(Clone)/Contents/All/Grid/item0/Cell1"));
-
-            Tap("EquipUI(Clone)/Contents/All/Grid/item0/Cell0");
-
-            Assert.Equal(311, EquipInformationFrame.viewEquip.id);
-            Assert.Equal("Lv.4", Label(Info + "/Level"));
-            Assert.False(Shown(Info + "/Change"));
-            Tap(Info + "/Close");
-            Tap("EquipUI(Clone)/Close");
-            Assert.False(Frames.IsActive((int)GameFrameID.EquipFrame));
-        }
-
-        [Fact]
-        public void GemFragmentsEnoughSynthesizeTheirGem()
-        {
-            Configure(conf =>
-            {
-                if (!conf.gemFragmentConf.Any(f => f.gid == 56000001)) conf.gemFragmentConf.Add(new PBGemFragmentConf { gid = 56000001, gemGid = GemGid, nameId = "gem_fragment_56000001", needCount = 5, costGold = 10 });
-            });
-            User.ViewUser.gemFragment.Clear();
-            User.ViewUser.gemFragment.Add(new PBViewGemFragment { gid = 56000001, count = 6 });
-            // As the task list's link (TaskListFrame) opens it.
-            Frames.Active((int)GameFrameID.EquipFragmentFrame);
-            Client.RunFrames(1);
-            const string row = "EquipFragmentUI(Clone)/Scroll/Grid/Item(Clone)";
-            Assert.Equal("text_76", Label(row + "/Number"));
-
-            PBBaseMessage sent = Run(PBBaseMessage.Action.gemFragmentSynthesis, () => Tap(row + "/Bar"),
-                (request, reply) => reply.gemFragmentSynthesis.commonResponse.update = Update(u => u.gemFragment.Add(new PBViewGemFragment { gid = 56000001, count = 1 })));
-
-            Assert.Equal(GemGid, sent.gemFragmentSynthesis.request.gid);
-            Assert.Equal("1/5", Label(row + "/Number"));
-            Tap("EquipFragmentUI(Clone)/Close");
-            Assert.False(Frames.IsActive((int)GameFrameID.EquipFragmentFrame));
-        }
-
-        static PBViewHero Changed(PBViewHero hero, Action<PBViewHero> change)
-        {
-            PBViewHero copy = ProtoBuf.Serializer.DeepClone(hero);
-            change(copy);
-            return copy;
-        }
-
-        [Fact]
-        public void ArtifactListShowsTheHerosArtifactsAndWearPutsOneOn()
-        {
-            ArtifactConfs();
-            Configure(conf =>
-            {
-                List<int> recommended = conf.newWarriorConf.warriors.First(w => w.gid == 20000001).recommendArt;
-                if (!recommended.Contains(ArtifactGid + 1)) recommended.Add(ArtifactGid + 1);
-            });
-            User.ViewUser.artSkill.RemoveAll(s => s.gid == ArtifactGid + 1);
-            User.ViewUser.artSkill.Add(new PBViewUserArtifactSkill { gid = ArtifactGid + 1 });
-            PBViewHero hero = User.ViewUser.heroes.First(h => h.id == 1);
-            // As the artifact information's change button (ArtifactInfoFrameWrapper.OnChangeButton) opens it.
-            ArtifactSingleList list = (ArtifactSingleList)Frames.GetFrame((int)GameFrameID.ArtifactSingleList);
-            list.ShowOneTab = true;
-            list.TargetHeroID = hero.id;
-            Frames.Active((int)GameFrameID.ArtifactSingleList);
-            const string row = "ArtifactSingleList(Clone)/List/Grid/item0";
-            Client.RunUntil(() => Shows(row + "/Name") == "artifact_31000002");
-            Assert.True(Shown(row + "/Buttons/Equip"));
-            Assert.False(Shown(row + "/Equiped"));
-
-            PBBaseMessage sent = Run(PBBaseMessage.Action.EquipHero, () => Tap(row + "/Buttons/Equip"),
-                (request, reply) => reply.equipHero.commonResponse.update = Update(u => u.heroes.Add(Changed(hero, h => h.artifactGid = ArtifactGid + 1))));
-
-            Assert.Equal(ArtifactGid + 1, sent.equipHero.request.artGid);
-            Assert.Equal(hero.id, sent.equipHero.request.heroId);
-            Assert.Equal(ArtifactGid + 1, User.ViewUser.heroes.First(h => h.id == 1).artifactGid);
-            Client.RunUntil(() => Shown(row + "/Equiped"));
-            Assert.False(Shown(row + "/Buttons/Equip"));
-            Frames.DeActive((int)GameFrameID.ArtifactSingleList, false);
         }
     }
 }

@@ -1280,14 +1280,14 @@ namespace LittleEmpire2.GameLogic
 
         public PBAttributeConf GetAttributeConf(PBAbilityType type)
         {
-            // Enum.GetName gives null for a value with no named member, so such a type finds no
-            // configuration.
-            return this.attributeConfDict.Values.FirstOrDefault(e => e.attr == Enum.GetName(typeof(PBAbilityType), type));
+            // Matched by value: a type has several names (ABILITY_HP and HP are one), and Enum.GetName
+            // gives any one of them. A value with no named member finds no configuration.
+            return this.attributeConfDict.Values.FirstOrDefault(e => Enum.TryParse(e.attr, out PBAbilityType named) && named == type);
         }
 
         public PBAttributeConf GetAttributeConf(LBE.AbilityType type)
         {
-            return this.attributeConfDict.Values.FirstOrDefault(e => e.attr == Enum.GetName(typeof(LBE.AbilityType), type));
+            return this.attributeConfDict.Values.FirstOrDefault(e => Enum.TryParse(e.attr, out LBE.AbilityType named) && named == type);
         }
 
         #endregion
