@@ -306,7 +306,7 @@ public class LootFrameWrapper : MonoBehaviour
 	void CloseLootUI()
 	{
 		currentCombineGid = 0;
-		App.Game.GUIFrameMgr.DeActive((int)GameFrameID.CommonDialogFrame, false);
+		App.Game.GUIFrameMgr.DeActive((int)GameFrameID.LootFrame, false);
 	}
 	void UpdateSelectedMark()
 	{

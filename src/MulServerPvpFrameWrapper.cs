@@ -38,6 +38,7 @@ public class MulServerPvpFrameWrapper : MonoBehaviour
 	        }
 	        App.Game.GUIFrameMgr.DeActive((int)GameFrameID.MulServerPvpFrame);
 	        App.Game.GUIFrameMgr.Active((int)GameFrameID.MainUIFrame);
+	        FightHeroPrepareFrame.viewMulServerPvpHeros = false;
 	    });
     }
 

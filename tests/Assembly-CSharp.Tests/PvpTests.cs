@@ -7,6 +7,7 @@ using LBE.Data;
 using LBE.Ralrorex;
 using LittleEmpire2;
 using LittleEmpire2.Base.InputManager;
+using LittleEmpire2.GameLogic.Camera;
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.GameState;
 using LittleEmpire2.GameLogic.LogicObjs;
@@ -30,18 +31,20 @@ namespace AssemblyCSharp.Tests
     {
         /// <summary>
         /// Each test starts with the program at rest in the city, on its main view: the replies to
-        /// what an earlier test sent are handled (what they threw is that test's), the frames an
-        /// earlier test left open are closed, and none waits to be opened again by a return from a
-        /// battle that an earlier test did not fight.
+        /// what an earlier test sent are handled, the city's camera has ended its turn round a
+        /// building (the main view's buttons wait for it), the frames an earlier test left open are
+        /// closed, and none waits to be opened again by a return from a battle that an earlier test
+        /// did not fight. What the program throws from here on is this test's.
         /// </summary>
         public PvpTests()
         {
+            Client.Exceptions.Clear();
             Client.RunUntil(() => App.HttpManager.State == LittleEmpire2.Base.Network.Http.HttpManagerBase.SendingState.Idle);
+            Client.RunUntil(() => !(App.Game.LogicSceneMgr.Camera.CameraAI is NormalCamAI camera) || camera.CameraSurroundState == NormalCamAI.SurroundState.NotSurrounding, 20);
             Frames.CloseAllActiveFrm();
             Frames.ClearFrameNeedRestoreStack();
             Frames.Active((int)GameFrameID.MainUIFrame);
             Client.RunFrames(2);
-            Client.Exceptions.Clear();
         }
 
         /// <summary>What the program threw while the test ran, the exceptions it caught included.</summary>
@@ -111,18 +114,37 @@ namespace AssemblyCSharp.Tests
             return Enumerable.Range(0, grid.childCount).Select(grid.GetChild).Where(row => row.gameObject.activeSelf).ToList();
         }
 
-        /// <summary>Edits the client's configuration and loads it again, as the login's handler does.</summary>
-        static void Configure(Action<PBConf> edit)
-        {
-            edit(App.Game.ConfigureMgr.Cfg);
-            App.Game.ConfigureMgr.InitGameConfig(App.Game.ConfigureMgr.Cfg);
-        }
+        const string MenuPos = "BuildingMenuSelect(Clone)/Camera/Anchor/Panel/MenuPos/";
 
-        /// <summary>The player's building of the key (GameData.json) selected in the city, as a tap on it does.</summary>
-        static void Select(long key)
+        /// <summary>
+        /// A tap on the player's building of the key (GameData.json) in the city, as the operation
+        /// mode's ray finds it (the stand-in's physics casts none), then on its menu's button.
+        /// </summary>
+        static void Menu(long key, string button)
         {
             ((BuildingOperationMgr)App.Game.LogicSceneMgr.OperationMgr).SelectBuilding(App.Game.LogicSceneMgr.GetObjByServerId(key));
             Client.RunFrames(2);
+            Tap(MenuPos + button);
+        }
+
+        /// <summary>
+        /// A tap on the city's command post (or its portal), whose physics hit the stand-in does
+        /// not make: what BuildingOperationMgr.SelectArena (SelectPvpEntry) does on the hit, then
+        /// the menu's button.
+        /// </summary>
+        static void CommandPost(string button, bool portal = false)
+        {
+            ((MainUIFrame)Frames.GetFrame((int)GameFrameID.MainUIFrame)).SelectBuildingState();
+            var menu = (BuildingMenuSelectFrame)Frames.GetFrame((int)GameFrameID.BuildingMenuSelectFrame);
+            Frames.Active(menu.ID);
+            if (portal) menu.ShowCrossArenaSelect(); else menu.ShowCrusadeSelect();
+            Tap(MenuPos + button);
+        }
+
+        /// <summary>The main view's button under its top left corner.</summary>
+        static void MainView(string button)
+        {
+            Tap("MainUI(Clone)/Camera/Panel/TopLeft/" + button);
         }
 
         // Resource rob
@@ -131,12 +153,13 @@ namespace AssemblyCSharp.Tests
         public void ResourceRobListsTheCageOpponentsAndTheRevengeEnemies()
         {
             const string View = "AttackCityUI(Clone)/";
-            Select(22);
             // The cage's capture button.
-            Request(PBBaseMessage.Action.CageRefreshOpponent, () => Client.Send(new GUIMsg("BuildingFeatureMsg")),
+            PBBaseMessage find = Request(PBBaseMessage.Action.CageRefreshOpponent, () => Menu(22, "ButtonFeature"),
                 reply => reply.cageRefreshOpponent.response.users.Add(new PBViewUserSimple { id = 2004, name = "Keeper", level = 4, powerRank = 900 }));
             try
             {
+                Assert.NotNull(find.cageRefreshOpponent);
+                Assert.Equal(22, DataSysWarrior.SlaveBuildingId);
                 Transform row = Assert.Single(Rows(View + "List/Grid"));
                 Assert.Equal(new[] { "Keeper", "Lv5", "900" }, new[] { "Name", "Lv", "BattlePower" }.Select(l => row.Find(l).GetComponent<UILabel>().text));
 
@@ -156,32 +179,38 @@ namespace AssemblyCSharp.Tests
         [Fact]
         public void ResourceRobFightFliesToTheCageOpponentAndNamesItsDefenders()
         {
-            Select(22);
-            Request(PBBaseMessage.Action.CageRefreshOpponent, () => Client.Send(new GUIMsg("BuildingFeatureMsg")),
+            Request(PBBaseMessage.Action.CageRefreshOpponent, () => Menu(22, "ButtonFeature"),
                 reply => reply.cageRefreshOpponent.response.users.Add(new PBViewUserSimple { id = 2004, name = "Keeper" }));
-            BattleScene();
-            int mark = Client.ReceivedCount;
-            // The opponent's attack button, then the hero prepare's fight button.
-            Tap("AttackCityUI(Clone)/List/Grid/RobItem(Clone)/Attack");
-            ChooseHero();
-            PlayerInput.Tap(PrepareView + "FightButton");
-            PBBaseMessage fight = Request(PBBaseMessage.Action.CageAttack, FightOnTheField, reply =>
+            try
             {
-                PBCageAttack.PBResponse response = reply.cageAttack.response;
-                response.win = true;
-                response.defenseName.Add("Keeper");
-                response.icon.Add(3);
-                response.playback.Add(Playback(Client.Requests(PBBaseMessage.Action.CageAttack, mark).Last().cageAttack.request.layout.heroLayoutData));
-            });
-            Assert.Equal(EBattle3DType.eRobSlave, Battle3DState.CurrentBattleType);
-            Assert.Equal(2004, fight.cageAttack.request.enemyId);
-            Client.RunUntil(() => Frames.IsActive((int)GameFrameID.BattleResultFrame), 30);
-            Assert.True(BattleResultFrame.Summary.leftWin);
-            Assert.Equal(new List<string> { "Keeper" }, DataSysWarrior.OppoNames);
-            Assert.Equal(new List<int> { 3 }, DataSysWarrior.OppoIcons);
-            LeaveBattle();
-            Frames.DeActive((int)GameFrameID.ResourceRobFrame, false);
+                BattleScene();
+                int mark = Client.ReceivedCount;
+                // The opponent's attack button, then the hero prepare's fight button.
+                Tap("AttackCityUI(Clone)/List/Grid/RobItem(Clone)/Attack");
+                ChooseHero();
+                PlayerInput.Tap(PrepareView + "FightButton");
+                PBBaseMessage fight = Request(PBBaseMessage.Action.CageAttack, FightOnTheField, reply =>
+                {
+                    PBCageAttack.PBResponse response = reply.cageAttack.response;
+                    response.win = true;
+                    response.defenseName.Add("Keeper");
+                    response.icon.Add(3);
+                    response.playback.Add(Playback(Client.Requests(PBBaseMessage.Action.CageAttack, mark).Last().cageAttack.request.layout.heroLayoutData));
+                });
+                Assert.Equal(EBattle3DType.eRobSlave, Battle3DState.CurrentBattleType);
+                Assert.Equal(new long[] { 22, 2004 }, new[] { fight.cageAttack.request.buildingId, fight.cageAttack.request.enemyId });
+                Client.RunUntil(() => Frames.IsActive((int)GameFrameID.BattleResultFrame), 30);
+                Assert.True(BattleResultFrame.Summary.leftWin);
+                Assert.Equal(new List<string> { "Keeper" }, DataSysWarrior.OppoNames);
+                Assert.Equal(new List<int> { 3 }, DataSysWarrior.OppoIcons);
+            }
+            finally
+            {
+                if (App.Game.GameStateMgr.ActiveState is Battle3DState) LeaveBattle();
+                Frames.DeActive((int)GameFrameID.ResourceRobFrame, false);
+            }
         }
+
         // Chicken run
 
         [Fact]
@@ -189,10 +218,11 @@ namespace AssemblyCSharp.Tests
         {
             const string Start = "ChickenRunStartUI(Clone)/", Invite = "ChickenRunInviteFriendUI(Clone)/";
             var chicken = Data<DataSysChickenRun>(DataSysID.DS_CHICKEN_RUN);
-            Select(32);
+            var friends = Data<DataSysFriends>(DataSysID.DS_FRIENDS);
+            var before = friends.Friends.ToList();
             // The farm's escort button: the server gives the run being prepared, and the player's
             // friends come with the reply's city.
-            Request(PBBaseMessage.Action.ChickenRunEscort, () => Client.Send(new GUIMsg("BuildingFeatureMsg")), reply =>
+            Request(PBBaseMessage.Action.ChickenRunEscort, () => Menu(32, "ButtonFeature"), reply =>
             {
                 PBChickenRunEscortMessage.PBResponse response = reply.chickenRunEscort.response;
                 response.openTime = true;
@@ -223,6 +253,8 @@ namespace AssemblyCSharp.Tests
             {
                 Frames.DeActive((int)GameFrameID.ChickRunInviteFriendFrame, false);
                 Frames.DeActive((int)GameFrameID.ChickenRunStartFrame, false);
+                friends.Friends.Clear();
+                foreach (var friend in before) friends.Friends.Add(friend.Key, friend.Value);
             }
         }
 
@@ -231,9 +263,10 @@ namespace AssemblyCSharp.Tests
         {
             const string Start = "ChickenRunStartUI(Clone)/", Map = "ChickenRunMapUI(Clone)/";
             // The escort's defence formation, as the start frame's formation button saved it.
-            Data<DataSysFormantion>(DataSysID.DS_FORMATION).SaveFormationToDisk(20, false, new PBViewLayout { heroLayoutData = { 1, 20000001, 2, 1 } });
-            Select(32);
-            Request(PBBaseMessage.Action.ChickenRunEscort, () => Client.Send(new GUIMsg("BuildingFeatureMsg")), reply =>
+            var formations = Data<DataSysFormantion>(DataSysID.DS_FORMATION);
+            PBViewLayout saved = formations.GetChickenProtectFormation();
+            formations.SaveFormationToDisk(20, false, new PBViewLayout { heroLayoutData = { 1, 20000001, 2, 1 } });
+            Request(PBBaseMessage.Action.ChickenRunEscort, () => Menu(32, "ButtonFeature"), reply =>
             {
                 reply.chickenRunEscort.response.openTime = true;
                 reply.chickenRunEscort.response.prepare = new PBChickenPrepareView { quality = 1, remainCount = 2 };
@@ -279,14 +312,16 @@ namespace AssemblyCSharp.Tests
                 Frames.DeActive((int)GameFrameID.ChickenRunMapFrame, false);
                 Frames.DeActive((int)GameFrameID.ChickenRunStartFrame, false);
                 Data<DataSysChickenRun>(DataSysID.DS_CHICKEN_RUN).RunningView = null;
+                formations.SaveFormationToDisk(20, false, saved ?? new PBViewLayout());
             }
         }
 
         [Fact]
         public void ChickenRunDefenceFormationIsTheHeroesPlacedOnTheField()
         {
-            Select(32);
-            Request(PBBaseMessage.Action.ChickenRunEscort, () => Client.Send(new GUIMsg("BuildingFeatureMsg")), reply =>
+            var formations = Data<DataSysFormantion>(DataSysID.DS_FORMATION);
+            PBViewLayout saved = formations.GetChickenProtectFormation();
+            Request(PBBaseMessage.Action.ChickenRunEscort, () => Menu(32, "ButtonFeature"), reply =>
             {
                 reply.chickenRunEscort.response.openTime = true;
                 reply.chickenRunEscort.response.prepare = new PBChickenPrepareView { quality = 1, remainCount = 2 };
@@ -306,12 +341,13 @@ namespace AssemblyCSharp.Tests
                 Client.RunUntil(() => App.Game.GameStateMgr.ActiveState is BuildingState);
                 Client.RunFrames(2);
                 Assert.Equal(EBattle3DType.eChickRunEmbattle, Battle3DState.CurrentBattleType);
-                Placed(Data<DataSysFormantion>(DataSysID.DS_FORMATION).GetChickenProtectFormation().heroLayoutData);
+                Placed(formations.GetChickenProtectFormation().heroLayoutData);
                 Assert.True(Frames.IsActive((int)GameFrameID.ChickenRunStartFrame));
             }
             finally
             {
                 Frames.DeActive((int)GameFrameID.ChickenRunStartFrame, false);
+                formations.SaveFormationToDisk(20, false, saved ?? new PBViewLayout());
             }
         }
 
@@ -319,8 +355,7 @@ namespace AssemblyCSharp.Tests
         public void ChickenRunRerollPaysItsCostAndStopsOnTheChickenTheServerChose()
         {
             const string Start = "ChickenRunStartUI(Clone)/";
-            Select(32);
-            Request(PBBaseMessage.Action.ChickenRunEscort, () => Client.Send(new GUIMsg("BuildingFeatureMsg")), reply =>
+            Request(PBBaseMessage.Action.ChickenRunEscort, () => Menu(32, "ButtonFeature"), reply =>
             {
                 reply.chickenRunEscort.response.openTime = true;
                 reply.chickenRunEscort.response.prepare = new PBChickenPrepareView { quality = 0, remainCount = 2, refreshCost = 20, endTime = DateTimeOffset.UtcNow.ToUnixTimeSeconds() + 3600 };
@@ -353,8 +388,7 @@ namespace AssemblyCSharp.Tests
             const string Map = "ChickenRunMapUI(Clone)/", Info = "ChickenInfoUI(Clone)/";
             var chicken = Data<DataSysChickenRun>(DataSysID.DS_CHICKEN_RUN);
             // The farm's loot button: the map of the roads, to loot on.
-            Select(32);
-            Request(PBBaseMessage.Action.ChickenRunLootPrepare, () => Client.Send(new GUIMsg("BuildingFeature2Msg")), reply =>
+            Request(PBBaseMessage.Action.ChickenRunLootPrepare, () => Menu(32, "ButtonFeature2"), reply =>
             {
                 reply.chickenRunLootPrepare.response.openTime = true;
                 reply.chickenRunLootPrepare.response.remainAttackCount = 4;
@@ -392,28 +426,35 @@ namespace AssemblyCSharp.Tests
             Assert.Equal(new[] { "icon_fatigue", "icon_gold" }, new[] { rewards.GetChild(0).GetComponent<UISprite>().spriteName, rewards.GetChild(1).GetComponent<UISprite>().spriteName });
             Assert.Equal("5", rewards.GetChild(0).GetChild(0).GetComponent<UILabel>().text);
 
-            // Its loot button: the hero prepare, then the battle.
-            Tap(Info + "LootButton");
-            ChooseHero();
-            int mark = Client.ReceivedCount;
-            PlayerInput.Tap(PrepareView + "FightButton");
-            PBBaseMessage attack = Request(PBBaseMessage.Action.ChickenRunAttack, FightOnTheField, reply =>
+            try
             {
-                reply.chickenRunAttack.response.win = true;
-                reply.chickenRunAttack.response.rewards.AddRange(new[] { 98000001, 60 });
-                reply.chickenRunAttack.response.battles.Add(new PBBattleReport { defence = new PBPlayer { nickname = "Owner" },
-                    playback = Playback(Client.Requests(PBBaseMessage.Action.ChickenRunAttack, mark).Last().chickenRunAttack.request.layout.heroLayoutData) });
-            });
-            Assert.Equal(EBattle3DType.eChickRunFight, Battle3DState.CurrentBattleType);
-            Assert.Equal(2002, attack.chickenRunAttack.request.userId);
-            Placed(attack.chickenRunAttack.request.layout.heroLayoutData);
-            Assert.Equal(3, chicken.RemainAttackCount);
-            Client.RunUntil(() => Frames.IsActive((int)GameFrameID.BattleResultFrame), 30);
-            Assert.True(BattleResultFrame.Summary.leftWin);
-            Assert.Equal(new List<int> { 98000001, 60, 0 }, BattleResultFrame.rewards);
-            Client.RunFrames(60);
-            Assert.Equal("Owner", Label(ResultView + "ResultRoot/FightingCapacity/Right/Name"));
-            LeaveBattle();
+                // Its loot button: the hero prepare, then the battle.
+                Tap(Info + "LootButton");
+                ChooseHero();
+                int mark = Client.ReceivedCount;
+                PlayerInput.Tap(PrepareView + "FightButton");
+                PBBaseMessage attack = Request(PBBaseMessage.Action.ChickenRunAttack, FightOnTheField, reply =>
+                {
+                    reply.chickenRunAttack.response.win = true;
+                    reply.chickenRunAttack.response.rewards.AddRange(new[] { 98000001, 60 });
+                    reply.chickenRunAttack.response.battles.Add(new PBBattleReport { defence = new PBPlayer { nickname = "Owner" },
+                        playback = Playback(Client.Requests(PBBaseMessage.Action.ChickenRunAttack, mark).Last().chickenRunAttack.request.layout.heroLayoutData) });
+                });
+                Assert.Equal(EBattle3DType.eChickRunFight, Battle3DState.CurrentBattleType);
+                Assert.Equal(2002, attack.chickenRunAttack.request.userId);
+                Placed(attack.chickenRunAttack.request.layout.heroLayoutData);
+                Assert.Equal(3, chicken.RemainAttackCount);
+                Client.RunUntil(() => Frames.IsActive((int)GameFrameID.BattleResultFrame), 30);
+                Assert.True(BattleResultFrame.Summary.leftWin);
+                Assert.Equal(new List<int> { 98000001, 60, 0 }, BattleResultFrame.rewards);
+                Client.RunFrames(60);
+                Assert.Equal("Owner", Label(ResultView + "ResultRoot/FightingCapacity/Right/Name"));
+                LeaveBattle();
+            }
+            finally
+            {
+                if (App.Game.GameStateMgr.ActiveState is Battle3DState) LeaveBattle();
+            }
             Assert.Null(GameObject.Find("scene"));
         }
 
@@ -430,7 +471,7 @@ namespace AssemblyCSharp.Tests
         {
             const string View = "RanklistUI(Clone)/";
             // The main view's rank button; the list opens on the arena's ranks.
-            PBBaseMessage arena = Request(PBBaseMessage.Action.GetPVPTopRank, () => Client.Send(new GUIMsg("RankListMsg")), reply =>
+            PBBaseMessage arena = Request(PBBaseMessage.Action.GetPVPTopRank, () => MainView("ButtonRank"), reply =>
             {
                 reply.getPVPTopRank.response.topRankItems.Add(new PBViewPVPRankItem { id = 1002, name = "Rival", level = 9, score = 1500 });
                 reply.getPVPTopRank.response.topRankItems.Add(new PBViewPVPRankItem { id = 1003, name = "Other", rank = 1, score = 1400 });
@@ -463,41 +504,48 @@ namespace AssemblyCSharp.Tests
 
         // Loot and the loot list
 
-        const int LootArtifact = 31000005, LootFragment = 32000005;
-
-        /// <summary>An artifact that is looted by its one fragment, which the player holds.</summary>
-        static void LootableArtifact()
+        /// <summary>
+        /// The loot view, as the main view's loot button opens it, on the row of the artifact
+        /// (GameData.json: 31000005, whose one fragment the player holds, and 31000006, whose one
+        /// he does not).
+        /// </summary>
+        static void OpenLoot(int artifact)
         {
-            Configure(conf =>
-            {
-                if (conf.artifacts.Any(a => a.gid == LootArtifact)) return;
-                var artifact = new PBArtifactConf { gid = LootArtifact, nameId = "artifact_31000005", icon = "artifact_5", quality = 1, type = (int)PBArtifactConf.PBArtifactType._PBArtType_Normal };
-                artifact.synConf.Add(new PBArtifactSynthesisConf { gid = LootFragment, count = 1 });
-                conf.artifacts.Add(artifact);
-                conf.artiFragments.Add(new PBArtifactFragmentConf { gid = LootFragment, nameId = "fragment_32000005", icon = "fragment_5", synthesisArtifactGid = LootArtifact });
-            });
-            List<PBViewArtifactFragment> held = App.Game.DataSysMgr.DataSysUser.ViewUser.heroArtFragments;
-            held.RemoveAll(f => f.gid == LootFragment);
-            held.Add(new PBViewArtifactFragment { gid = LootFragment, count = 1 });
+            MainView("ButtonLoot");
+            Client.RunFrames(2);
+            Tap(Assert.Single(Rows("LootUI(Clone)/List/Grid"), r => r.Find("Icon").GetComponent<UISprite>().spriteName == "artifact_" + artifact % 10));
+        }
+
+        /// <summary>
+        /// The loot list of the fragment the player lacks, as the loot view's fragment and its
+        /// information's confirm button ask for it, with the holders the server finds.
+        /// </summary>
+        static void FindHolders(params PBViewPVPOpponent[] holders)
+        {
+            OpenLoot(31000006);
+            Tap("LootUI(Clone)/Combine/Combiner/NewguideFragmentPiece0");
+            Assert.True(Frames.IsActive((int)GameFrameID.ArtifactFragmentInfoFrame));
+            PBBaseMessage find = Request(PBBaseMessage.Action.ArenaGrabFindOpps, () => Tap("ArtifactFragmentInfoUI(Clone)/Confirm"),
+                reply => reply.arenaGrabFindOpps.response.opps.AddRange(holders));
+            Assert.Equal(32000006, find.arenaGrabFindOpps.request.fragment);
+            Assert.False(Frames.IsActive((int)GameFrameID.ArtifactFragmentInfoFrame));
         }
 
         [Fact]
         public void LootListsTheLootableArtifactsAndSynthesisesTheChosenOne()
         {
             const string View = "LootUI(Clone)/";
-            LootableArtifact();
-            // The main view's loot button.
-            Client.Send(new GUIMsg("OpenLootUI"));
-            Client.RunFrames(3);
             try
             {
-                Transform row = Assert.Single(Rows(View + "List/Grid"), r => r.Find("Icon").GetComponent<UISprite>().spriteName == "artifact_5");
-                Tap(row);
-                Assert.Equal(LootArtifact, LootFrameWrapper.currentCombineGid);
+                OpenLoot(31000005);
+                Assert.Equal(2, Rows(View + "List/Grid").Count);
+                Assert.Equal(31000005, LootFrameWrapper.currentCombineGid);
                 Assert.False(GameObject.Find("/" + View + "CenterTex") != null);
 
                 PBBaseMessage synthesis = Request(PBBaseMessage.Action.SynthesisArtifact, () => Tap(View + "Synthesis"));
-                Assert.Equal(LootArtifact, synthesis.synthesisArtifact.request.gid);
+                Assert.Equal(31000005, synthesis.synthesisArtifact.request.gid);
+                Tap(View + "Close");
+                Assert.False(Frames.IsActive((int)GameFrameID.LootFrame));
             }
             finally
             {
@@ -509,26 +557,18 @@ namespace AssemblyCSharp.Tests
         public void LootListOfAFragmentShowsItsHoldersAndSweepsOne()
         {
             const string View = "LootListUI(Clone)/";
-            LootableArtifact();
-            // As the fragment information's loot button does (ArtifactFragmentInfoFrameWrapper).
-            PBBaseMessage find = Request(PBBaseMessage.Action.ArenaGrabFindOpps, () => LootListFrame.Instance.HandleFragmentClick(LootFragment), reply =>
+            try
             {
                 var holder = new PBViewPVPOpponent { userSimple = new PBViewUserSimple { id = 2003, name = "Holder", level = 2 }, heros = new PBViewUserHerosSimple() };
                 holder.heros.heros.Add(new PBViewHeroSimple { gid = 20000001 });
-                reply.arenaGrabFindOpps.response.opps.Add(holder);
-                reply.arenaGrabFindOpps.response.opps.Add(new PBViewPVPOpponent { userSimple = new PBViewUserSimple { id = 2004, name = "Robot", isRobot = true }, heros = new PBViewUserHerosSimple() });
-            });
-            try
-            {
-                Assert.Equal(LootFragment, find.arenaGrabFindOpps.request.fragment);
-                Client.RunFrames(2);
+                FindHolders(holder, new PBViewPVPOpponent { userSimple = new PBViewUserSimple { id = 2004, name = "Robot", isRobot = true }, heros = new PBViewUserHerosSimple() });
                 Assert.Equal(new[] { "Holder", "Robot" }, Rows(View + "List/Grid").Select(row => row.Find("Name").GetComponent<UILabel>().text));
                 Assert.Equal("Lv.3", Rows(View + "List/Grid")[0].Find("Lv").GetComponent<UILabel>().text);
 
                 // A robot is swept: its row shows the sweep button.
                 PBBaseMessage sweep = Request(PBBaseMessage.Action.ArenaGrabFight, () => Tap(Rows(View + "List/Grid")[1].Find("Sweep")),
-                    reply => reply.arenaGrabFight.response.grabRewards.Add(new PBArenaGrabFightMessage.PBResponse.RewardArr { rewards = { new PBViewReward { type = LootFragment, count = 1 } } }));
-                Assert.Equal(new long[] { 2004, LootFragment }, new[] { sweep.arenaGrabFight.request.oppId, sweep.arenaGrabFight.request.fragment });
+                    reply => reply.arenaGrabFight.response.grabRewards.Add(new PBArenaGrabFightMessage.PBResponse.RewardArr { rewards = { new PBViewReward { type = 32000006, count = 1 } } }));
+                Assert.Equal(new long[] { 2004, 32000006 }, new[] { sweep.arenaGrabFight.request.oppId, sweep.arenaGrabFight.request.fragment });
                 Assert.True(sweep.arenaGrabFight.request.grabFiveTimes);
                 Assert.True(Frames.IsActive((int)GameFrameID.AdventureSweepResultFrame));
             }
@@ -536,52 +576,51 @@ namespace AssemblyCSharp.Tests
             {
                 Frames.DeActive((int)GameFrameID.AdventureSweepResultFrame, false);
                 Frames.DeActive((int)GameFrameID.LootListFrame, false);
+                Frames.DeActive((int)GameFrameID.LootFrame, false);
             }
         }
 
         [Fact]
         public void LootFightFliesToTheChosenHolderAndReportsItsResult()
         {
-            LootableArtifact();
-            Request(PBBaseMessage.Action.ArenaGrabFindOpps, () => LootListFrame.Instance.HandleFragmentClick(LootFragment),
-                reply => reply.arenaGrabFindOpps.response.opps.Add(Opponent(2003, "Holder", 30)));
-            Client.RunFrames(2);
-            BattleScene();
-            int mark = Client.ReceivedCount;
-            // The holder's loot button, then the hero prepare's fight button.
-            Tap("LootListUI(Clone)/List/Grid/SubItem(Clone)/Loot");
-            ChooseHero();
-            PlayerInput.Tap(PrepareView + "FightButton");
-            PBBaseMessage fight = Request(PBBaseMessage.Action.ArenaGrabFight, FightOnTheField, reply =>
+            try
             {
-                Summary(s => reply.arenaGrabFight.response.summary = s, true);
-                reply.arenaGrabFight.response.reward.Add(new PBViewReward { type = LootFragment, count = 1 });
-                reply.arenaGrabFight.response.playback = Playback(Client.Requests(PBBaseMessage.Action.ArenaGrabFight, mark).Last().arenaGrabFight.request.layout.heroLayoutData);
-            });
-            Assert.Equal(EBattle3DType.eLoot, Battle3DState.CurrentBattleType);
-            Assert.Equal(new long[] { 2003, LootFragment }, new[] { fight.arenaGrabFight.request.oppId, fight.arenaGrabFight.request.fragment });
-            Assert.False(fight.arenaGrabFight.request.grabFiveTimes);
-            Client.RunUntil(() => Frames.IsActive((int)GameFrameID.BattleResultFrame), 30);
-            Assert.True(BattleResultFrame.Summary.leftWin);
-            Assert.Equal(new List<int> { LootFragment, 1, 0 }, BattleResultFrame.rewards);
-            LeaveBattle();
-            Frames.DeActive((int)GameFrameID.LootListFrame, false);
+                FindHolders(Opponent(2003, "Holder", 30));
+                BattleScene();
+                int mark = Client.ReceivedCount;
+                // The holder's loot button, then the hero prepare's fight button.
+                Tap("LootListUI(Clone)/List/Grid/SubItem(Clone)/Loot");
+                ChooseHero();
+                PlayerInput.Tap(PrepareView + "FightButton");
+                PBBaseMessage fight = Request(PBBaseMessage.Action.ArenaGrabFight, FightOnTheField, reply =>
+                {
+                    Summary(s => reply.arenaGrabFight.response.summary = s, true);
+                    reply.arenaGrabFight.response.reward.Add(new PBViewReward { type = 32000006, count = 1 });
+                    reply.arenaGrabFight.response.playback = Playback(Client.Requests(PBBaseMessage.Action.ArenaGrabFight, mark).Last().arenaGrabFight.request.layout.heroLayoutData);
+                });
+                Assert.Equal(EBattle3DType.eLoot, Battle3DState.CurrentBattleType);
+                Assert.Equal(new long[] { 2003, 32000006 }, new[] { fight.arenaGrabFight.request.oppId, fight.arenaGrabFight.request.fragment });
+                Assert.False(fight.arenaGrabFight.request.grabFiveTimes);
+                Client.RunUntil(() => Frames.IsActive((int)GameFrameID.BattleResultFrame), 30);
+                Assert.True(BattleResultFrame.Summary.leftWin);
+                Assert.Equal(new List<int> { 32000006, 1, 0 }, BattleResultFrame.rewards);
+            }
+            finally
+            {
+                if (App.Game.GameStateMgr.ActiveState is Battle3DState) LeaveBattle();
+                Frames.DeActive((int)GameFrameID.LootListFrame, false);
+                Frames.DeActive((int)GameFrameID.LootFrame, false);
+            }
         }
 
         // Abyss
 
         const int AbyssChapter = 83000002, AbyssLevel = 84000001, Ticket = 50000003;
 
-        /// <summary>
-        /// Into the abyss field, as the command post's abyss button does (the post found by the
-        /// city's tap is the menu's crusade selection), once the fade has covered the screen.
-        /// </summary>
+        /// <summary>Into the abyss field, as the command post's abyss button does, once the fade is over.</summary>
         static void EnterAbyss()
         {
-            var menu = (BuildingMenuSelectFrame)Frames.GetFrame((int)GameFrameID.BuildingMenuSelectFrame);
-            Frames.Active(menu.ID);
-            menu.ShowCrusadeSelect();
-            Client.Send(new GUIMsg("BuildingFeature2Msg"));
+            CommandPost("ButtonFeature2");
             Client.RunUntil(() => AbyssFrameWrapper.ActiveInstance != null && !Frames.IsActive((int)GameFrameID.FadingFrame));
             Client.RunFrames(2);
         }
@@ -647,7 +686,6 @@ namespace AssemblyCSharp.Tests
         public void AbyssSweepOfAChapterPassedWithFullStarsShowsTheSweptLevelsRewards()
         {
             const string View = "AbyssUI(Clone)/";
-            Configure(conf => conf.globalConf.sweepItemId = Ticket);
             // A chapter in play at its first level, each level passed before with three stars.
             var abyss = Data<DataSysAbyss>(DataSysID.DS_ABYSS);
             abyss.SetAbyssInstances(new List<PBViewUserAbyssInstance> { new PBViewUserAbyssInstance { instanceId = AbyssChapter, levelId = AbyssLevel, status = 1 } });
@@ -694,13 +732,6 @@ namespace AssemblyCSharp.Tests
         public void AbyssChestListsItsRewardsAndShowsWhatWasFetched()
         {
             const string Chest = "AbyssChestUI(Clone)/";
-            Configure(conf =>
-            {
-                PBAbyssInstanceBaseConf chapter = conf.abyssInstanceBaseConf.Single(c => c.instanceId == AbyssChapter);
-                chapter.firstReward.Clear();
-                chapter.firstReward.Add(new PBConfReward { type = 98000001, count = 500 });
-                chapter.firstReward.Add(new PBConfReward { type = 98000002, count = 20 });
-            });
             DataSysAbyss abyss = AbyssInPlay(new PBViewUserAbyssInstance { instanceId = AbyssChapter, levelId = AbyssLevel, status = 1, firstReward = (int)RewardStatus.Available });
             try
             {
@@ -728,14 +759,24 @@ namespace AssemblyCSharp.Tests
         }
 
         /// <summary>
-        /// The current level's information, as its button on the abyss field opens it. (The test
-        /// does not enter the field for a fight: the blank field outlives the battle's change of
-        /// scene, which a reloaded city scene would not.)
+        /// The abyss field of the city scene that the return from a battle loads again: the
+        /// battle's scene would have unloaded the one the fight started on, which the blank city
+        /// scene keeps (the engine scene is not in the project), so a blank one takes its place.
         /// </summary>
+        static void ReloadedAbyssField()
+        {
+            GameObject field = GameObject.Find("/ROOT/root/AbyssField");
+            Transform root = field.transform.parent;
+            UnityEngine.Object.DestroyImmediate(field);
+            new GameObject("AbyssField").transform.parent = root;
+        }
+
+        /// <summary>The current level's information, as its button on the abyss field opens it.</summary>
         static void LevelOfTheAbyss()
         {
-            AbyssLevelFrame.ShowFrame(App.Game.ConfigureMgr.AbyssInstanceConfigMgr.GetInstanceLevelConfig(AbyssLevel));
-            Client.RunFrames(2);
+            AbyssInPlay();
+            Tap(Rows("AbyssUI(Clone)/Canvas").First(c => c.name.StartsWith("LevelBtn")));
+            Assert.True(Frames.IsActive((int)GameFrameID.AbyssLevelFrame));
         }
 
         [Fact]
@@ -744,7 +785,6 @@ namespace AssemblyCSharp.Tests
             const string Level = "AbyssLevelUI(Clone)/Panel/";
             var abyss = Data<DataSysAbyss>(DataSysID.DS_ABYSS);
             abyss.SetAbyssRanks(new List<PBViewAbyssInstanceRank> { new PBViewAbyssInstanceRank { levelId = AbyssLevel, rankId = 7, name = "Best", passTime = 95 } });
-            abyss.SetAbyssInstances(new List<PBViewUserAbyssInstance> { new PBViewUserAbyssInstance { instanceId = AbyssChapter, levelId = AbyssLevel, status = 1 } });
             try
             {
                 LevelOfTheAbyss();
@@ -760,7 +800,9 @@ namespace AssemblyCSharp.Tests
                 Assert.Equal(EBattle3DType.eBattleReport, Battle3DState.CurrentBattleType);
                 Assert.Equal(best.randomSeed, Assert.Single(((Battle3DState)App.Game.GameStateMgr.ActiveState).GetPlayback()).randomSeed);
                 Assert.Equal("Best", BattleMainFrame.SelfUserName);
+                ReloadedAbyssField();
                 LeaveBattle();
+                Client.RunUntil(() => Frames.IsActive((int)GameFrameID.AbyssFrame));
             }
             finally
             {
@@ -774,7 +816,6 @@ namespace AssemblyCSharp.Tests
         public void AbyssLevelFightEntersTheAbyssBattleAndComesBackToTheChapter()
         {
             PlaybackData enemy = Playback();
-            Data<DataSysAbyss>(DataSysID.DS_ABYSS).SetAbyssInstances(new List<PBViewUserAbyssInstance> { new PBViewUserAbyssInstance { instanceId = AbyssChapter, levelId = AbyssLevel, status = 1 } });
             int mark = Client.ReceivedCount;
             try
             {
@@ -810,6 +851,7 @@ namespace AssemblyCSharp.Tests
                 Assert.Equal(2, BattleResultFrame.starNum);
 
                 // Leaving goes back to the abyss field, on the level's chapter.
+                ReloadedAbyssField();
                 LeaveBattle();
                 Client.RunUntil(() => Frames.IsActive((int)GameFrameID.AbyssFrame));
                 Client.RunFrames(2);
@@ -831,13 +873,6 @@ namespace AssemblyCSharp.Tests
         /// </summary>
         static PBViewCrusade Crusade()
         {
-            Configure(conf =>
-            {
-                if (!conf.crusadeBonuses.Any(b => b.gid == 36000001)) conf.crusadeBonuses.Add(new PBCrusadeBonus { gid = 36000001, icon = "buff_1", descriptionId = "buff_desc_1", lastTime = 3 });
-                // The player's VIP level's runs (another test may have raised the level).
-                int vip = (int)App.Game.DataSysMgr.DataSysUser.ViewUser.vip.vipLevel;
-                if (!conf.vipConf.Any(v => v.vipLevel == vip)) conf.vipConf.Add(new PBVipConf { vipLevel = vip });
-            });
             var crusade = new PBViewCrusade { currentStage = 2, finalStage = 12 };
             crusade.soldiers.AddRange(new[] { 21000001, 30, 21000099, 10 });
             crusade.bonuses.AddRange(new[] { 36000001, 2 });
@@ -864,10 +899,7 @@ namespace AssemblyCSharp.Tests
         /// <summary>Into the crusade field, as the command post's crusade button does, once the fade is over.</summary>
         static void EnterCrusade()
         {
-            var menu = (BuildingMenuSelectFrame)Frames.GetFrame((int)GameFrameID.BuildingMenuSelectFrame);
-            Frames.Active(menu.ID);
-            menu.ShowCrusadeSelect();
-            Client.Send(new GUIMsg("BuildingFeatureMsg"));
+            CommandPost("ButtonFeature");
             Client.RunUntil(() => Frames.IsActive((int)GameFrameID.CrusadeFrame) && !Frames.IsActive((int)GameFrameID.FadingFrame));
             Client.RunFrames(2);
         }
@@ -980,7 +1012,6 @@ namespace AssemblyCSharp.Tests
         public void CrusadeSweepAndRewardsGoToTheirCallers()
         {
             PBViewCrusade before = App.Game.DataSysMgr.DataSysUser.ViewUser.crusade;
-            Configure(conf => conf.globalConf.sweepItemId = Ticket);
             // Stage 2 won, its chest to open, and a sweep possible up to stage 4 (for two sweep
             // items, the player has two).
             PBViewCrusade crusade = Crusade();
@@ -1102,10 +1133,7 @@ namespace AssemblyCSharp.Tests
         static PBBaseMessage EnterCrossArena(int heroes)
         {
             Crusade();
-            var menu = (BuildingMenuSelectFrame)Frames.GetFrame((int)GameFrameID.BuildingMenuSelectFrame);
-            Frames.Active(menu.ID);
-            menu.ShowCrossArenaSelect();
-            PBBaseMessage change = Request(PBBaseMessage.Action.CrossArenaSwitchScene, () => Client.Send(new GUIMsg("BuildingFeatureMsg")), reply =>
+            PBBaseMessage change = Request(PBBaseMessage.Action.CrossArenaSwitchScene, () => CommandPost("ButtonFeature", true), reply =>
             {
                 PBCrossArenaSwitchSceneMessage.PBResponse response = reply.crossArenaSwitchScene.response;
                 var opponent = new PBViewCrossArenaOpponent { userSimple = new PBViewUserSimple { userId = 2002, userName = "Faraway", level = 6, rank = 4 } };
@@ -1124,13 +1152,20 @@ namespace AssemblyCSharp.Tests
             return change;
         }
 
-        /// <summary>Out of the cross-server arena, whatever the test left open there.</summary>
+        /// <summary>
+        /// Out of the cross-server arena, as its back button does, then what the next tap on the
+        /// city does to the portal's selection; and the opponents it gave are gone again.
+        /// </summary>
         static void LeaveCrossArena(PBViewCrusade crusade)
         {
-            (App.Game.GameStateMgr.ActiveState as BuildingState)?.PopFromCrossArenaField();
-            Frames.DeActive((int)GameFrameID.MulServerPvpFrame, false);
+            if (Frames.IsActive((int)GameFrameID.MulServerPvpFrame))
+            {
+                Tap("MulServerPvp(Clone)/Back");
+                Client.RunUntil(() => !Frames.IsActive((int)GameFrameID.MulServerPvpFrame) && !Frames.IsActive((int)GameFrameID.FadingFrame));
+            }
             ((BuildingMenuSelectFrame)Frames.GetFrame((int)GameFrameID.BuildingMenuSelectFrame)).CancelCrossArenaSelectIfNeeded();
             App.Game.DataSysMgr.DataSysUser.ViewUser.crusade = crusade;
+            Data<DataSysBattleList>(DataSysID.DS_BATTLELIST).crossArenaOpps.Clear();
         }
 
         [Fact]
@@ -1181,16 +1216,18 @@ namespace AssemblyCSharp.Tests
         [Fact]
         public void CrossServerChallengeFightsTheOpponentWithThreeTeamsOfTheServersHeroes()
         {
-            const string View = "CrossArenaHerosUI(Clone)/";
+            const string View = "CrossArenaHerosUI(Clone)/", List = "BattleListUI(Clone)/Panel/Contents/PvpBoard/Grid";
             PBViewCrusade before = App.Game.DataSysMgr.DataSysUser.ViewUser.crusade;
             try
             {
                 EnterCrossArena(3);
-                var battles = Data<DataSysBattleList>(DataSysID.DS_BATTLELIST);
-                // An opponent's challenge button in the cross-server arena's list: his three teams.
+                // The arena's list of opponents, as the return from its fight opens it (BuildingState;
+                // no view of the first commit opens it, the field's scene would).
                 BattleListFrame.viewMulServerPvpHeros = true;
-                Client.Send(new PvpWithOtherMsg("PvpWithOtherMsg") { Item = battles.crossArenaOpps[2002] });
+                Frames.Active((int)GameFrameID.BattleListFrame);
                 Client.RunFrames(2);
+                // An opponent's challenge button: his three teams.
+                Tap(Rows(List).Single(r => r.Find("Name").GetComponent<UILabel>().text == "Faraway").Find("Battle"));
                 Assert.Equal(new[] { "LV 7", "Faraway" }, new[] { Shown(View + "Lv"), Shown(View + "Name") });
                 // Team i fills slots 5i on: one, two and three heroes.
                 string icon = App.Game.ConfigureMgr.GetWarriorConf(20000001).icon;
@@ -1246,15 +1283,19 @@ namespace AssemblyCSharp.Tests
                 Client.RunFrames(60);
                 LeaveBattle();
                 Assert.True(Frames.IsActive((int)GameFrameID.MulServerPvpFrame));
-                Assert.Equal(2, Rows("BattleListUI(Clone)/Panel/Contents/PvpBoard/Grid").Count);
+                Assert.Equal(2, Rows(List).Count);
+
+                // The list's close and the arena's back button: the city's heroes are the
+                // player's own again.
+                Tap("BattleListUI(Clone)/Close");
+                LeaveCrossArena(before);
+                Assert.False(FightHeroPrepareFrame.viewMulServerPvpHeros || BattleListFrame.viewMulServerPvpHeros);
             }
             finally
             {
                 Frames.DeActive((int)GameFrameID.FightHeroPrepare, false);
                 Frames.DeActive((int)GameFrameID.CrossArenaHerosFrame, false);
                 Frames.DeActive((int)GameFrameID.BattleListFrame, false);
-                BattleListFrame.viewMulServerPvpHeros = false;
-                FightHeroPrepareFrame.viewMulServerPvpHeros = false;
                 LeaveCrossArena(before);
             }
         }
@@ -1273,11 +1314,10 @@ namespace AssemblyCSharp.Tests
         {
             const string View = "BattleListUI(Clone)/";
             long me = App.Game.DataSysMgr.DataSysUser.ViewUser.userInfo.id;
-            // The castle's arena button.
-            Select(1);
-            Client.Send(new GUIMsg("BuildingFeatureMsg"));
             try
             {
+                // The castle's arena button.
+                Menu(1, "ButtonFeature");
                 // The list's refresh: above the player (rank 11), the player, and below (rank 21).
                 PBBaseMessage find = Request(PBBaseMessage.Action.FindPVPOpponent, () => Tap(View + "Refresh"), reply =>
                 {
@@ -1319,45 +1359,52 @@ namespace AssemblyCSharp.Tests
         {
             const string View = "BattleListUI(Clone)/";
             long me = App.Game.DataSysMgr.DataSysUser.ViewUser.userInfo.id;
-            Select(1);
-            Client.Send(new GUIMsg("BuildingFeatureMsg"));
-            Request(PBBaseMessage.Action.FindPVPOpponent, () => Tap(View + "Refresh"), reply =>
+            try
             {
-                reply.findPVPOpponent.response.opps.Add(Opponent(1002, "Rival", 5));
-                reply.findPVPOpponent.response.opps.Add(Opponent(me, "Player", 10));
-            });
-            BattleScene();
-            int mark = Client.ReceivedCount;
-            // The opponent's challenge button: the hero prepare, whose fight button takes the
-            // city's camera to the arena, into the battle.
-            Tap(Rows(View + "Panel/Contents/PvpBoard/Grid")[0].Find("Battle"));
-            ChooseHero();
-            PlayerInput.Tap(PrepareView + "FightButton");
-            PBBaseMessage fight = Request(PBBaseMessage.Action.ArenaPVPFight, FightOnTheField, reply =>
-            {
-                // The server fights the layout the client sent and sends the fight back.
-                PBArenaPVPFightMessage message = reply.arenaPVPFight;
-                Summary(s => message.response.summary = s, true);
-                message.response.playback = Playback(Client.Requests(PBBaseMessage.Action.ArenaPVPFight, mark).Last().arenaPVPFight.request.layout.heroLayoutData);
-                message.response.reward.Add(new PBViewReward { type = 98000001, count = 40 });
-            });
-            Assert.Equal(EBattle3DType.eArena, Battle3DState.CurrentBattleType);
-            Assert.Equal(1002, fight.arenaPVPFight.request.oppId);
-            Assert.False(fight.arenaPVPFight.request.sweep);
-            Placed(fight.arenaPVPFight.request.layout.heroLayoutData);
+                // The main view's arena button.
+                MainView("ButtonBattle");
+                Request(PBBaseMessage.Action.FindPVPOpponent, () => Tap(View + "Refresh"), reply =>
+                {
+                    reply.findPVPOpponent.response.opps.Add(Opponent(1002, "Rival", 5));
+                    reply.findPVPOpponent.response.opps.Add(Opponent(me, "Player", 10));
+                });
+                BattleScene();
+                int mark = Client.ReceivedCount;
+                // The opponent's challenge button: the hero prepare, whose fight button takes the
+                // city's camera to the arena, into the battle.
+                Tap(Rows(View + "Panel/Contents/PvpBoard/Grid")[0].Find("Battle"));
+                ChooseHero();
+                PlayerInput.Tap(PrepareView + "FightButton");
+                PBBaseMessage fight = Request(PBBaseMessage.Action.ArenaPVPFight, FightOnTheField, reply =>
+                {
+                    // The server fights the layout the client sent and sends the fight back.
+                    PBArenaPVPFightMessage message = reply.arenaPVPFight;
+                    Summary(s => message.response.summary = s, true);
+                    message.response.playback = Playback(Client.Requests(PBBaseMessage.Action.ArenaPVPFight, mark).Last().arenaPVPFight.request.layout.heroLayoutData);
+                    message.response.reward.Add(new PBViewReward { type = 98000001, count = 40 });
+                });
+                Assert.Equal(EBattle3DType.eArena, Battle3DState.CurrentBattleType);
+                Assert.Equal(1002, fight.arenaPVPFight.request.oppId);
+                Assert.False(fight.arenaPVPFight.request.sweep);
+                Placed(fight.arenaPVPFight.request.layout.heroLayoutData);
 
-            // The client plays the server's fight to the same end and shows its result.
-            Client.RunUntil(() => Frames.IsActive((int)GameFrameID.BattleResultFrame), 30);
-            Assert.True(((Battle3DState)App.Game.GameStateMgr.ActiveState).GetBattleManager().Result.IsLeftWin);
-            Assert.Empty(Client.Requests(PBBaseMessage.Action.BattleErrorLog, mark));
-            Assert.True(BattleListFrame.Instance.Win);
-            Client.RunFrames(60);
-            Assert.Equal("Rival", Label(ResultView + "ResultRoot/FightingCapacity/Right/Name"));
-            Assert.Equal("x40", Label(ResultView + "ResultRoot/Reward/Scroll/Grid/Item(Clone)/Number"));
-            LeaveBattle();
-            Assert.True(Frames.IsActive((int)GameFrameID.MainUIFrame));
-            BattleListFrame.Instance.NeedShowBattleRet = false;
-            Frames.DeActive((int)GameFrameID.BattleListFrame, false);
+                // The client plays the server's fight to the same end and shows its result.
+                Client.RunUntil(() => Frames.IsActive((int)GameFrameID.BattleResultFrame), 30);
+                Assert.True(((Battle3DState)App.Game.GameStateMgr.ActiveState).GetBattleManager().Result.IsLeftWin);
+                Assert.Empty(Client.Requests(PBBaseMessage.Action.BattleErrorLog, mark));
+                Assert.True(BattleListFrame.Instance.Win);
+                Client.RunFrames(60);
+                Assert.Equal("Rival", Label(ResultView + "ResultRoot/FightingCapacity/Right/Name"));
+                Assert.Equal("x40", Label(ResultView + "ResultRoot/Reward/Scroll/Grid/Item(Clone)/Number"));
+                LeaveBattle();
+                Assert.True(Frames.IsActive((int)GameFrameID.MainUIFrame));
+            }
+            finally
+            {
+                if (App.Game.GameStateMgr.ActiveState is Battle3DState) LeaveBattle();
+                BattleListFrame.Instance.NeedShowBattleRet = false;
+                Frames.DeActive((int)GameFrameID.BattleListFrame, false);
+            }
         }
     }
 }

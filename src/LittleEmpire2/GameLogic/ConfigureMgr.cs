@@ -784,7 +784,7 @@ namespace LittleEmpire2.GameLogic
             if (hero == null)
                 hero = HeroToBattleFrameWrapper.GetHero(id);
 
-            if (FightHeroPrepareFrame.viewMulServerPvpHeros || hero == null)
+            if (FightHeroPrepareFrame.viewMulServerPvpHeros)
             {
                 hero = DataSysBattleList.GetCrossHero(id);
             }

@@ -84,8 +84,9 @@ namespace LittleEmpire2.GameLogic.UI
             }
         }
         /// <summary>
-        /// Set by the caller before opening. Active swaps the runes only when it is true, and
-        /// DeActive always clears it.
+        /// Set by the caller before opening. Active swaps the runes only when it is true; it stays
+        /// set through the cross-server fight the frame starts, until the player leaves the
+        /// cross-server arena (MulServerPvpFrameWrapper.GoBackToCity clears it).
         /// </summary>
         public static bool viewMulServerPvpHeros;
         /// <summary>
@@ -129,13 +130,11 @@ namespace LittleEmpire2.GameLogic.UI
 
             if (viewMulServerPvpHeros)
             {
-                // Restores the snapshot only when Active made one. Both checks read the same flag,
-                // which is cleared just below.
+                // Restores the snapshot only when Active made one. Both checks read the same flag.
                 DataSysRune mDataSysRune = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_RUNE) as DataSysRune;
                 mDataSysRune.EquipedRune.Clear();
                 mDataSysRune.EquipedRune.AddRange(CatchRunes);
             }
-            viewMulServerPvpHeros = false;
         }
         /// <summary>
         /// 执行准备界面确定按钮回调
