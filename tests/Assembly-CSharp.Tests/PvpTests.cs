@@ -958,8 +958,8 @@ namespace AssemblyCSharp.Tests
         [Fact]
         public void CrusadeNotStartedStartsFromAStageWithTheFriendsHeroesToTakeAlong()
         {
+            // The login's crusade (GameData.json): not started.
             PBViewCrusade before = App.Game.DataSysMgr.DataSysUser.ViewUser.crusade;
-            Crusade().currentStage = 0;
             EnterCrusade();
             try
             {
@@ -1132,7 +1132,6 @@ namespace AssemblyCSharp.Tests
         /// </summary>
         static PBBaseMessage EnterCrossArena(int heroes)
         {
-            Crusade();
             PBBaseMessage change = Request(PBBaseMessage.Action.CrossArenaSwitchScene, () => CommandPost("ButtonFeature", true), reply =>
             {
                 PBCrossArenaSwitchSceneMessage.PBResponse response = reply.crossArenaSwitchScene.response;
@@ -1156,7 +1155,7 @@ namespace AssemblyCSharp.Tests
         /// Out of the cross-server arena, as its back button does, then what the next tap on the
         /// city does to the portal's selection; and the opponents it gave are gone again.
         /// </summary>
-        static void LeaveCrossArena(PBViewCrusade crusade)
+        static void LeaveCrossArena()
         {
             if (Frames.IsActive((int)GameFrameID.MulServerPvpFrame))
             {
@@ -1164,7 +1163,6 @@ namespace AssemblyCSharp.Tests
                 Client.RunUntil(() => !Frames.IsActive((int)GameFrameID.MulServerPvpFrame) && !Frames.IsActive((int)GameFrameID.FadingFrame));
             }
             ((BuildingMenuSelectFrame)Frames.GetFrame((int)GameFrameID.BuildingMenuSelectFrame)).CancelCrossArenaSelectIfNeeded();
-            App.Game.DataSysMgr.DataSysUser.ViewUser.crusade = crusade;
             Data<DataSysBattleList>(DataSysID.DS_BATTLELIST).crossArenaOpps.Clear();
         }
 
@@ -1172,7 +1170,6 @@ namespace AssemblyCSharp.Tests
         public void CrossServerArenaEntryTakesTheOpponentsAndGoesBackToTheCity()
         {
             const string View = "MulServerPvp(Clone)/";
-            PBViewCrusade before = App.Game.DataSysMgr.DataSysUser.ViewUser.crusade;
             try
             {
                 EnterCrossArena(1);
@@ -1190,7 +1187,7 @@ namespace AssemblyCSharp.Tests
             }
             finally
             {
-                LeaveCrossArena(before);
+                LeaveCrossArena();
             }
         }
 
@@ -1217,7 +1214,6 @@ namespace AssemblyCSharp.Tests
         public void CrossServerChallengeFightsTheOpponentWithThreeTeamsOfTheServersHeroes()
         {
             const string View = "CrossArenaHerosUI(Clone)/", List = "BattleListUI(Clone)/Panel/Contents/PvpBoard/Grid";
-            PBViewCrusade before = App.Game.DataSysMgr.DataSysUser.ViewUser.crusade;
             try
             {
                 EnterCrossArena(3);
@@ -1288,7 +1284,7 @@ namespace AssemblyCSharp.Tests
                 // The list's close and the arena's back button: the city's heroes are the
                 // player's own again.
                 Tap("BattleListUI(Clone)/Close");
-                LeaveCrossArena(before);
+                LeaveCrossArena();
                 Assert.False(FightHeroPrepareFrame.viewMulServerPvpHeros || BattleListFrame.viewMulServerPvpHeros);
             }
             finally
@@ -1296,7 +1292,7 @@ namespace AssemblyCSharp.Tests
                 Frames.DeActive((int)GameFrameID.FightHeroPrepare, false);
                 Frames.DeActive((int)GameFrameID.CrossArenaHerosFrame, false);
                 Frames.DeActive((int)GameFrameID.BattleListFrame, false);
-                LeaveCrossArena(before);
+                LeaveCrossArena();
             }
         }
 
