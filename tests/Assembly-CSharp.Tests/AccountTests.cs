@@ -4,10 +4,12 @@ using System.Linq;
 using LittleEmpire2;
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.GameState;
+using LittleEmpire2.GameLogic.Operation;
 using LittleEmpire2.GameLogic.UI;
 using LittleEmpire2.GameLogic.UI.LogicFrame;
 using rpc;
 using UnityEngine;
+using view;
 using Xunit;
 
 namespace AssemblyCSharp.Tests
@@ -63,13 +65,21 @@ namespace AssemblyCSharp.Tests
         }
 
         [Fact]
-        public void EmailBindingSendsTheCodeThenBindsTheAddressAndCloses()
+        public void EmailBindingFromTheBindEmailActivitySendsTheCodeThenBindsTheAddressAndCloses()
         {
             string email = Client.Server.Account.email;
-            // As the bind-email activity's button opens it for a registered account.
-            Frames.Active((int)GameFrameID.EmailBindingFrame);
+            PBViewUserSimple player = App.Game.DataSysMgr.DataSysUser.ViewUser.userInfo;
+            bool registered = player.reg_finished;
+            // A registered account (the register job, LoginTests, completes it).
+            player.reg_finished = true;
             try
             {
+                // The bind-email activity's page, from the main view's activity button.
+                PlayerInput.Tap("MainUI(Clone)/Values/ActivityBtn");
+                Transform icons = GameObject.Find("/ActivityUI(Clone)/Pages/Icons/Grid").transform;
+                UICamera.Tap(Enumerable.Range(0, icons.childCount).Select(i => icons.GetChild(i)).Single(i => i.Find("Name").GetComponent<UILabel>().text == "Bind email").gameObject);
+                PlayerInput.Tap("ActivityUI(Clone)/Pages/EmailBinding/Bind");
+
                 PlayerInput.Type("AccountMailUI(Clone)/Account", "new@example.com");
                 PBBaseMessage code = Tap("AccountMailUI(Clone)/SendCode", PBBaseMessage.Action.accountVerifyCode);
                 Assert.Equal("new@example.com", code.accountVerifyCode.request.email);
@@ -82,11 +92,14 @@ namespace AssemblyCSharp.Tests
                 Assert.Equal("4321", bind.bindEmail.request.verifyCode);
                 Assert.Equal("text_2015", Shown("ToastUI(Clone)/MessageLabel"));
                 Assert.False(Frames.IsActive((int)GameFrameID.EmailBindingFrame));
+                PlayerInput.Tap("ActivityUI(Clone)/Close");
             }
             finally
             {
+                player.reg_finished = registered;
                 Client.Server.Account.email = Client.Server.City.userInfo.email = email;
                 Frames.DeActive((int)GameFrameID.EmailBindingFrame, false);
+                Frames.DeActive((int)GameFrameID.ActivityFrame, false);
             }
         }
 
@@ -165,16 +178,22 @@ namespace AssemblyCSharp.Tests
         }
 
         [Fact]
-        public void DescriptionDialogShowsTheTextAndTitleAndItsCloseClosesIt()
+        public void DescriptionDialogShowsTheTextAndItsCloseClosesIt()
         {
-            // The special building menu's description button.
-            Client.Send(new GUIMsg("SBuildingFeature3Msg"));
+            // The tavern from its building's menu (the tap on the building is the ray the stand-in
+            // does not cast), and its description button.
+            ((BuildingOperationMgr)App.Game.LogicSceneMgr.OperationMgr).SelectBuilding(App.Game.LogicSceneMgr.GetFirstBuildingByType((int)GlobalType.HeroTavern));
+            PlayerInput.Tap("BuildingMenuSelect(Clone)/Camera/Anchor/Panel/MenuPos/ButtonFeature");
+            Client.RunFrames(2);
+            PlayerInput.Tap("BistroUI(Clone)/NormalRoot/Root/Info");
 
-            Assert.Equal("text_756", Shown("DescriptionDialogUI(Clone)/Text"));
-            Assert.Equal("text_863", Shown("DescriptionDialogUI(Clone)/Title"));
+            Assert.Equal("text_1310", Shown("DescriptionDialogUI(Clone)/Text"));
             PlayerInput.Tap("DescriptionDialogUI(Clone)/Close");
 
             Assert.False(Frames.IsActive((int)GameFrameID.DescriptionDialogFrame));
+            Assert.True(Frames.IsActive((int)GameFrameID.BistroFrame));
+            PlayerInput.Tap("BistroUI(Clone)/NormalRoot/Root/Close");
+            Assert.False(Frames.IsActive((int)GameFrameID.BistroFrame));
         }
     }
 }
