@@ -792,6 +792,7 @@ namespace AssemblyCSharp.Tests
             });
             Menu(GlobalType.AllianceTown, "ButtonFeature3");
             Assert.Equal("40", Text(ArenaShop + "Score"));
+            Assert.Equal(goods.dailyQuantity.ToString(), Text(ArenaShop + "Scroll/Grid/Item(Clone)/Count/Left"));
 
             PBBaseMessage alliance = Run(PBBaseMessage.Action.AllianceShopExchange, () => PlayerInput.Tap(ArenaShop + "Scroll/Grid/Item(Clone)/Exchange"));
 
@@ -802,12 +803,16 @@ namespace AssemblyCSharp.Tests
 
         // VIP and diamonds: the billing stand-in answers unpaid unless a test says otherwise.
 
+        const string Diamonds = "BuyDiamondUI(Clone)/";
+
         [Fact]
         public void VipRewardBoughtOnTheVipFrameShowsItsRewardAndTheClientHoldsTheLevel()
         {
             Given(common => common.city = new PBViewUser { vip = new PBViewUserVip { vipLevel = 1 } });
 
-            Tap(Values + "Vip");
+            Tap(Buttons + "buydiamond");
+            Tap(Diamonds + "VipInfo");
+            Assert.False(IsOpen(GameFrameID.BuyDiamondFrame));
             Assert.Equal("2", Text("VIPInfoUI(Clone)/CurVip"));
             Assert.Equal("5", Text("VIPInfoUI(Clone)/Level/Rewards/Grid/VipRewardItem(Clone)/Count"));
             PBBaseMessage sent = Run(PBBaseMessage.Action.BuyVipReward, () => PlayerInput.Tap("VIPInfoUI(Clone)/Level/Buy"),
@@ -824,13 +829,11 @@ namespace AssemblyCSharp.Tests
             Assert.False(IsOpen(GameFrameID.VipInfoFrame));
         }
 
-        const string Diamonds = "BuyDiamondUI(Clone)/";
-
         [Fact]
         public void DiamondPurchaseOrdersItsItemAndEndsUnpaid()
         {
             int mojo = User.ViewUser.mojo;
-            Tap(Values + "Mojo");
+            Tap(Buttons + "buydiamond");
             int mark = Client.ReceivedCount, log = Client.Log.Count;
             PBBaseMessage sent = Run(PBBaseMessage.Action.CreatePaymentOrder, () => PlayerInput.Tap(Diamonds + "Scroll/Grid/Item(Clone)"),
                 (request, reply) => reply.createPaymentOrder.response.orderId = "order-1");
@@ -869,7 +872,7 @@ namespace AssemblyCSharp.Tests
         [Fact]
         public void MonthCardOfTheDiamondShopShowsWhatItGivesDaily()
         {
-            Tap(Values + "Mojo");
+            Tap(Buttons + "buydiamond");
             Do(() => UICamera.Tap(Row(Diamonds + "Scroll/Grid", 1).transform.Find("Info").gameObject));
 
             Assert.True(IsOpen(GameFrameID.MonthCardFrame));
