@@ -678,10 +678,12 @@ namespace AssemblyCSharp.Tests
         [Fact]
         public void RuneChosenAtTheHeroPrepareIsSentAndItsSlotShowsIt()
         {
-            // The first level's hero prepare, from the main view's adventure button, the map's level
-            // and its information's fight button.
+            // The first level's hero prepare, from the main view's adventure button, the map's
+            // previous chapter (it opens at the player's last level, GameData.json's second chapter),
+            // the level and its information's fight button.
             Tap(MainView + "BottomLeft/ButtonInstance");
             Client.RunUntil(() => IsOpen(GameFrameID.AdventureMapFrame) && !IsOpen(GameFrameID.FadingFrame));
+            Tap("AdventureMapUI(Clone)/PrevChapter");
             Tap("AdventureMapUI(Clone)/LevelMap/Chapter0/LevelButton-89000001");
             Tap("AdventureLevelInfo(Clone)/Panel/FightButton");
             Client.RunFrames(2);

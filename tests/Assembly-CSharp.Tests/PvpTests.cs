@@ -538,7 +538,8 @@ namespace AssemblyCSharp.Tests
             try
             {
                 OpenLoot(31000005);
-                Assert.Equal(2, Rows(View + "List/Grid").Count);
+                // The normal artifacts before the scrolls (GameData.json's 34000001, which every level may loot).
+                Assert.Equal(new[] { "artifact_5", "artifact_6", "scroll_1" }, Rows(View + "List/Grid").Select(r => r.Find("Icon").GetComponent<UISprite>().spriteName));
                 Assert.Equal(31000005, LootFrameWrapper.currentCombineGid);
                 Assert.False(GameObject.Find("/" + View + "CenterTex") != null);
 
