@@ -31,6 +31,11 @@ namespace AssemblyCSharp.Tests
         // What the program logged before the test began.
         readonly int exceptions = Client.Exceptions.Count;
 
+        public AdventureTests()
+        {
+            Client.AtRest();
+        }
+
         /// <summary>What the program threw while the test ran, the exceptions it caught included.</summary>
         public void Dispose()
         {

@@ -142,9 +142,7 @@ namespace AssemblyCSharp.Tests
 
         static void AtRest()
         {
-            Frames.CloseAllActiveFrm();
-            Frames.ClearFrameNeedRestoreStack();
-            Frames.Active((int)GameFrameID.MainUIFrame);
+            Client.AtRest();
         }
 
         internal static void NoExceptions()

@@ -49,11 +49,7 @@ namespace AssemblyCSharp.Tests
         public EquipmentTests()
         {
             Assert.NotNull(Client);
-            Client.RunUntil(() => App.HttpManager.State == LittleEmpire2.Base.Network.Http.HttpManagerBase.SendingState.Idle);
-            Frames.CloseAllActiveFrm();
-            Frames.ClearFrameNeedRestoreStack();
-            Frames.Active((int)GameFrameID.MainUIFrame);
-            CameraAtRest();
+            Client.AtRest();
             Client.Exceptions.Clear();
             player = ProtoBuf.Serializer.DeepClone(User.ViewUser);
             open = OpenFrames();

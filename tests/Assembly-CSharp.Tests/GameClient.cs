@@ -193,6 +193,23 @@ namespace AssemblyCSharp.Tests
             }
         }
 
+        /// <summary>
+        /// The program at rest in the city, on its main view, whatever an earlier test left: the
+        /// replies to what it sent handled, the city's camera done with its turn round a building
+        /// (the main view's buttons wait for it), the frames it left open closed and none waiting to
+        /// be opened again by a return from a battle it did not fight.
+        /// </summary>
+        public void AtRest()
+        {
+            RunUntil(() => App.HttpManager.State == HttpManagerBase.SendingState.Idle);
+            RunUntil(() => !(App.Game.LogicSceneMgr.Camera.CameraAI is LittleEmpire2.GameLogic.Camera.NormalCamAI camera)
+                || (camera.CameraSurroundState == LittleEmpire2.GameLogic.Camera.NormalCamAI.SurroundState.NotSurrounding && !camera.ChangeViewBegin), 20);
+            App.Game.GUIFrameMgr.CloseAllActiveFrm();
+            App.Game.GUIFrameMgr.ClearFrameNeedRestoreStack();
+            App.Game.GUIFrameMgr.Active((int)GameFrameID.MainUIFrame);
+            RunFrames(2);
+        }
+
         /// <summary>Sends a message as a button of a view does, through the frames' message manager.</summary>
         public void Send(GUIMsg msg)
         {

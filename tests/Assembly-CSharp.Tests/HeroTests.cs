@@ -35,12 +35,7 @@ namespace AssemblyCSharp.Tests
         public HeroTests()
         {
             Assert.NotNull(Client);
-            // At rest on the city's main view, whatever an earlier test left open.
-            Client.RunUntil(() => App.HttpManager.State == LittleEmpire2.Base.Network.Http.HttpManagerBase.SendingState.Idle);
-            Frames.CloseAllActiveFrm();
-            Frames.ClearFrameNeedRestoreStack();
-            Frames.Active((int)GameFrameID.MainUIFrame);
-            CameraAtRest();
+            Client.AtRest();
             playersHero = User.ViewUser.heroes.Single(h => h.id == 1);
             mojo = User.ViewUser.mojo;
             gold = User.ViewUser.gold;

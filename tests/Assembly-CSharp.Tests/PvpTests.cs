@@ -39,12 +39,7 @@ namespace AssemblyCSharp.Tests
         public PvpTests()
         {
             Client.Exceptions.Clear();
-            Client.RunUntil(() => App.HttpManager.State == LittleEmpire2.Base.Network.Http.HttpManagerBase.SendingState.Idle);
-            Client.RunUntil(() => !(App.Game.LogicSceneMgr.Camera.CameraAI is NormalCamAI camera) || camera.CameraSurroundState == NormalCamAI.SurroundState.NotSurrounding, 20);
-            Frames.CloseAllActiveFrm();
-            Frames.ClearFrameNeedRestoreStack();
-            Frames.Active((int)GameFrameID.MainUIFrame);
-            Client.RunFrames(2);
+            Client.AtRest();
         }
 
         /// <summary>What the program threw while the test ran, the exceptions it caught included.</summary>
