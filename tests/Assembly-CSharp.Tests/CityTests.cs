@@ -726,10 +726,10 @@ namespace AssemblyCSharp.Tests
                 PlayerInput.Tap("FightHeroPrepareUI(Clone)/FightButton");
                 Wait(PBBaseMessage.Action.EnlargeCityPrepare, mark);
                 Assert.False(IsActive(GameFrameID.ExpandTerrainFrame));
-                // The fight, won: the server raises the city.
+                // The fight, won: the server raises the city, the player at the next expansion's first fight.
                 Answer(PBBaseMessage.Action.EnlargeCityFight, (common, reply) =>
                 {
-                    common.city = new PBViewUser { cityLevel = cityLevel + 1, enlargeProgress = 0 };
+                    common.city = new PBViewUser { cityLevel = cityLevel + 1, enlargeProgress = 1 };
                     reply.enlargeCityFight.response.summary = new PBBattleSummaryMessage { leftWin = true };
                     reply.enlargeCityFight.response.reward.Add(new PBViewReward { type = (int)GlobalType.Gold, count = 500 });
                 });
@@ -836,13 +836,18 @@ namespace AssemblyCSharp.Tests
         {
             Start();
             // A hero out of the tavern, walking the city (HeroWandering sends one after a few seconds).
-            Func<LogicObj> walking = () => App.Game.LogicSceneMgr.GetLogicObjsByType(LogicObjTypeID.OT_AVATAR)
-                .FirstOrDefault(o => o.Go != null && o.GetComponent<WanderWarriorComp>() is WanderWarriorComp w && w.warriorType != 0);
-            Client.RunUntil(() => walking() != null && (walking().LogicObjStateMgr.currentState is AvatarIdleState || walking().LogicObjStateMgr.currentState is AvatarFollowBuildingState), 20);
+            List<LogicObj> walkers = null;
+            Func<LogicObj> walking = () => (walkers = App.Game.LogicSceneMgr.GetLogicObjsByType(LogicObjTypeID.OT_AVATAR).Where(o => o.Go != null).ToList())
+                .FirstOrDefault(o => o.GetComponent<WanderWarriorComp>() is WanderWarriorComp w && w.warriorType != 0);
+            Camera camera = App.Game.LogicSceneMgr.Camera.UnityCamera;
+            Func<LogicObj, Vector3> screen = o => camera.WorldToScreenPoint(o.Go.GetComponent<BoxCollider>().bounds.center);
+            // At rest, with no other walker (a worker) on the line from the camera to it, which the tap would reach instead.
+            Client.RunUntil(() => walking() is LogicObj h && (h.LogicObjStateMgr.currentState is AvatarIdleState || h.LogicObjStateMgr.currentState is AvatarFollowBuildingState)
+                && walkers.All(o => o == h || !(o.Go.GetComponent<BoxCollider>() is BoxCollider c && c.Raycast(camera.ScreenPointToRay(screen(h)), out _, 1000f))), 20);
             LogicObj hero = walking();
 
             // The finger's tap where the city's camera shows the hero.
-            Vector3 at = App.Game.LogicSceneMgr.Camera.UnityCamera.WorldToScreenPoint(hero.Go.GetComponent<BoxCollider>().bounds.center);
+            Vector3 at = screen(hero);
             App.InputMgr.ActionMgr.Dispatch(new IA_OnePointClick { pos = new Vector2(at.x, at.y) });
 
             Assert.Contains(UnityEngine.Object.FindObjectsOfType<Transform>(), t => t.name == "fxs008(Clone)" && t.position == hero.Go.transform.position);
