@@ -202,12 +202,12 @@ namespace AssemblyCSharp.Tests
         public void AtRest()
         {
             RunUntil(() => App.HttpManager.State == HttpManagerBase.SendingState.Idle);
-            RunUntil(() => !(App.Game.LogicSceneMgr.Camera.CameraAI is LittleEmpire2.GameLogic.Camera.NormalCamAI camera)
-                || (camera.CameraSurroundState == LittleEmpire2.GameLogic.Camera.NormalCamAI.SurroundState.NotSurrounding && !camera.ChangeViewBegin), 20);
             App.Game.GUIFrameMgr.CloseAllActiveFrm();
             App.Game.GUIFrameMgr.ClearFrameNeedRestoreStack();
             App.Game.GUIFrameMgr.Active((int)GameFrameID.MainUIFrame);
             RunFrames(2);
+            RunUntil(() => !(App.Game.LogicSceneMgr.Camera.CameraAI is LittleEmpire2.GameLogic.Camera.NormalCamAI camera)
+                || (camera.CameraSurroundState == LittleEmpire2.GameLogic.Camera.NormalCamAI.SurroundState.NotSurrounding && !camera.ChangeViewBegin), 20);
         }
 
         /// <summary>Sends a message as a button of a view does, through the frames' message manager.</summary>
