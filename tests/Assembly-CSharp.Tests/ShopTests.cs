@@ -47,7 +47,7 @@ namespace AssemblyCSharp.Tests
             before.buyRecord.AddRange(user.buyRecord);
             tasks = Tasks.TaskDic.Values.Select(t => new TaskInfo { Task = t.Task, TaskType = t.TaskType }).ToList();
             dailyTasks = Tasks.DailyTaskDic.Values.Select(t => new TaskInfo { DailyTask = t.DailyTask, TaskType = t.TaskType }).ToList();
-            MainUI();
+            Client.AtRest();
             Client.Exceptions.Clear();
         }
 
