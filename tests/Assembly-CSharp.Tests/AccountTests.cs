@@ -31,6 +31,7 @@ namespace AssemblyCSharp.Tests
         {
             Assert.NotNull(Client);
             exceptions = Client.Exceptions.Count;
+            Client.AtRest();
         }
 
         /// <summary>Fails the test on any exception the program logged while it ran.</summary>
