@@ -36,8 +36,8 @@ namespace AssemblyCSharp.Tests
         /// <summary>The player, the leader of the alliance in these tests.</summary>
         static long Me { get { return City.userInfo.id; } }
 
-        // Many of the program's classes are internal: their statics are reached by name.
-        const BindingFlags Any = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static | BindingFlags.Instance;
+        // Many of the program's classes are internal: their public members are reached by name.
+        const BindingFlags Any = BindingFlags.Public | BindingFlags.Static | BindingFlags.Instance;
 
         internal static object Get(object target, string name)
         {
