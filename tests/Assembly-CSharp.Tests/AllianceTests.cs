@@ -82,7 +82,7 @@ namespace AssemblyCSharp.Tests
         internal static void Fresh()
         {
             Assert.NotNull(Client);
-            AtRest();
+            Client.AtRest();
             Client.RunUntil(() => App.HttpManager.State == LittleEmpire2.Base.Network.Http.HttpManagerBase.SendingState.Idle);
             Client.RunFrames(2);
             Client.Server.Answering = Standing;
@@ -126,7 +126,7 @@ namespace AssemblyCSharp.Tests
         {
             held = null;
             Client.Server.Answering = null;
-            AtRest();
+            Client.AtRest();
             City.alliance = alliance;
             City.allianceMember = member;
             City.userAppAlliance.Clear();
@@ -138,11 +138,6 @@ namespace AssemblyCSharp.Tests
             // The icon chooser picks a new alliance's icon again, as it does from the start.
             AllianceIconChooseFrame.OpenType = 0;
             NoExceptions();
-        }
-
-        static void AtRest()
-        {
-            Client.AtRest();
         }
 
         internal static void NoExceptions()

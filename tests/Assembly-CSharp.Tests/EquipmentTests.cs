@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using LittleEmpire2;
-using LittleEmpire2.GameLogic.Camera;
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.Operation;
 using LittleEmpire2.GameLogic.UI;
@@ -206,14 +205,6 @@ namespace AssemblyCSharp.Tests
         static bool IsOpen(GameFrameID id)
         {
             return Frames.IsActive((int)id);
-        }
-
-        /// <summary>Runs until the city's camera has flown where a view sent it, while which the main view's buttons do nothing.</summary>
-        static void CameraAtRest()
-        {
-            NormalCamAI camera = (NormalCamAI)App.Game.LogicSceneMgr.Camera.CameraAI;
-            Client.RunFrames(2);
-            Client.RunUntil(() => camera.CameraSurroundState == NormalCamAI.SurroundState.NotSurrounding && !camera.ChangeViewBegin);
         }
 
         /// <summary>
@@ -722,9 +713,9 @@ namespace AssemblyCSharp.Tests
             // back, and the tavern's close ends the recruit.
             Client.RunUntil(() => Shown("BistroLotteryUI(Clone)/Buttons/Confirm"));
             Tap("BistroLotteryUI(Clone)/Buttons/Confirm");
-            CameraAtRest();
+            Client.CameraAtRest();
             Tap("BistroUI(Clone)/NormalRoot/Root/Close");
-            CameraAtRest();
+            Client.CameraAtRest();
 
             Client.RunUntil(() => Shows("RunesActiveUI(Clone)/List/Grid/item0/Name") == "rune_27000001");
             Tap("RunesActiveUI(Clone)/ShowAll");

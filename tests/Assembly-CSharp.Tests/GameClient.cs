@@ -205,6 +205,15 @@ namespace AssemblyCSharp.Tests
             App.Game.GUIFrameMgr.CloseAllActiveFrm();
             App.Game.GUIFrameMgr.ClearFrameNeedRestoreStack();
             App.Game.GUIFrameMgr.Active((int)GameFrameID.MainUIFrame);
+            CameraAtRest();
+        }
+
+        /// <summary>
+        /// Runs until the city's camera has ended its flight or its turn round a building, while
+        /// which the main view's buttons do nothing.
+        /// </summary>
+        public void CameraAtRest()
+        {
             RunFrames(2);
             RunUntil(() => !(App.Game.LogicSceneMgr.Camera.CameraAI is LittleEmpire2.GameLogic.Camera.NormalCamAI camera)
                 || (camera.CameraSurroundState == LittleEmpire2.GameLogic.Camera.NormalCamAI.SurroundState.NotSurrounding && !camera.ChangeViewBegin), 20);

@@ -182,21 +182,14 @@ namespace AssemblyCSharp.Tests
         static void CloseLottery()
         {
             Tap(LotteryConfirm);
-            CameraAtRest();
-        }
-
-        /// <summary>Runs until the city's camera has stopped flying, while which the main view's buttons do nothing.</summary>
-        static void CameraAtRest()
-        {
-            LittleEmpire2.GameLogic.Camera.NormalCamAI camera = (LittleEmpire2.GameLogic.Camera.NormalCamAI)App.Game.LogicSceneMgr.Camera.CameraAI;
-            Client.RunUntil(() => camera.CameraSurroundState == LittleEmpire2.GameLogic.Camera.NormalCamAI.SurroundState.NotSurrounding && !camera.ChangeViewBegin);
+            Client.CameraAtRest();
         }
 
         /// <summary>Closes the tavern and lets the camera fly back.</summary>
         static void CloseTavern(string root = "NormalRoot/Root/")
         {
             Tap("BistroUI(Clone)/" + root + "Close");
-            CameraAtRest();
+            Client.CameraAtRest();
             Assert.False(Frames.IsActive((int)GameFrameID.BistroFrame));
         }
 
@@ -612,7 +605,7 @@ namespace AssemblyCSharp.Tests
                 Assert.Equal(BistroFrame.ActionType.None, BistroFrame.Instance.CameraMoveDoneAction);
                 Tap(Bag + "Close");
                 Assert.False(Frames.IsActive((int)GameFrameID.BagFrame));
-                CameraAtRest();
+                Client.CameraAtRest();
             }
             finally
             {

@@ -7,7 +7,6 @@ using LBE.Data;
 using LBE.Ralrorex;
 using LittleEmpire2;
 using LittleEmpire2.Base.InputManager;
-using LittleEmpire2.GameLogic.Camera;
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.GameState;
 using LittleEmpire2.GameLogic.LogicObjs;
