@@ -140,11 +140,14 @@ namespace AssemblyCSharp.Tests
         public void FriendRowOpensThePanelAndTheVisitShowsTheirCityAndComesHome()
         {
             Fresh();
+            FindDora();
+            Fresh();
             PBBaseMessage sent = FriendPanel();
 
             Assert.Equal(Friend, sent.getFriendPannel.request.userId);
             GUIFrame panel = Frame(GameFrameID.PlayerInteractionFrame);
             Assert.True(panel.IsActive);
+            Assert.Equal("Ann", Text(PanelView + "Name"));
             Assert.Equal("LV 2", Text(PanelView + "Lv"));
             Assert.Equal("Lions", Text(PanelView + "Alliance"));
             Assert.Equal(1234, Get(panel, "Power"));
@@ -185,6 +188,7 @@ namespace AssemblyCSharp.Tests
 
             using (PanelOf(Stranger, "Sam"))
                 Request(PBBaseMessage.Action.GetFriendPannel, () => PlayerInput.Tap(FinderView + "Players/Grid/Item(Clone)"));
+            Assert.Equal("Sam", Text(PanelView + "Name"));
             PBBaseMessage add = Request(PBBaseMessage.Action.InviteFriend, () => PlayerInput.Tap(PanelView + "BtnFriend"));
 
             Assert.Equal(Stranger, add.inviteFriend.request.friendId);
@@ -194,14 +198,15 @@ namespace AssemblyCSharp.Tests
             NoExceptions();
         }
 
-        [Fact]
-        public void FindByNameShowsThePlayerFound()
+        /// <summary>
+        /// Dora looked for by name in the finder, the server finding her and answering the panel's
+        /// request that follows.
+        /// </summary>
+        static PBBaseMessage FindDora()
         {
-            Fresh();
             MainButton("ButtonFriends");
             Nearby(r => { });
             PlayerInput.Type(FinderView + "InputName", "Dora");
-            PBBaseMessage find;
             using (Answer((request, reply) =>
             {
                 if (reply.findUser != null) reply.findUser.response.user = User(Stranger, "Dora");
@@ -209,9 +214,17 @@ namespace AssemblyCSharp.Tests
             }))
             {
                 int mark = Client.ReceivedCount;
-                find = Request(PBBaseMessage.Action.FindUser, () => PlayerInput.Tap(FinderView + "Find"));
+                PBBaseMessage find = Request(PBBaseMessage.Action.FindUser, () => PlayerInput.Tap(FinderView + "Find"));
                 Client.WaitFor(PBBaseMessage.Action.GetFriendPannel, mark);
+                return find;
             }
+        }
+
+        [Fact]
+        public void FindByNameShowsThePlayerFound()
+        {
+            Fresh();
+            PBBaseMessage find = FindDora();
 
             Assert.Equal("Dora", find.findUser.request.name);
             Assert.True(Frame(GameFrameID.PlayerInteractionFrame).IsActive);
@@ -231,6 +244,7 @@ namespace AssemblyCSharp.Tests
 
             using (PanelOf(Inviter, "Ivy"))
                 Request(PBBaseMessage.Action.GetFriendPannel, () => PlayerInput.Tap(row));
+            Assert.Equal("Ivy", Text(PanelView + "Name"));
             PBBaseMessage agree = Request(PBBaseMessage.Action.AgreeInvite, () => PlayerInput.Tap(PanelView + "BtnFriend"));
             Assert.Equal(Inviter, agree.agreeInvite.request.inviter);
 
