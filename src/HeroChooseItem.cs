@@ -5,6 +5,7 @@ using LittleEmpire2.GameLogic.UI;
 using LittleEmpire2.GameLogic.UI.Utils;
 using config;
 using view;
+using ProtoBuf;
 
 /// <summary>
 /// Hero entry in a choose list; type is one of the three Type constants.
@@ -137,8 +138,40 @@ public class HeroChooseItem : MonoBehaviour
         return color;
     }
 
+    /// <summary>
+    /// In the altar's chooser a tap puts the row's hero or soul into the altar's choice, or takes it
+    /// out when chosen; a soul goes in with all held, up to MaxSetSoulCount, as AutoSelect gives it.
+    /// Normal rows are left to HeroToBattleBtn.
+    /// </summary>
     void OnClick()
     {
+        if (type == TypeForNormal)
+        {
+            return;
+        }
+        IExtensible item = (type == TypeForAltarSoul) ? (IExtensible)pbSoul : Info;
+        int count = 0;
+        if (!HeroAltarFrame.Instance.ContainsItem(item))
+        {
+            // A full altar takes nothing more.
+            if (HeroAltarFrame.Instance.GetAlreadyCount() >= HeroAltarFrame.MaxUIPosition)
+            {
+                return;
+            }
+            var dataSysUser = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
+            count = (type == TypeForAltarSoul) ? Mathf.Min(HeroAltarFrame.MaxSetSoulCount, dataSysUser.GetSoulNumber(pbSoul.gid)) : 1;
+        }
+        HeroAltarFrame.Instance.SetNumberChange(item, count);
+
+        if (type == TypeForAltarSoul)
+        {
+            SoulNumberSet(pbSoul.gid, pbSoul.count);
+        }
+        else
+        {
+            SetSelected(HeroAltarFrame.Instance.ContainsItem(item));
+        }
+        HeroAltarChooseFrame.Instance.SetSelectedNumber();
     }
 
     #region 重构后的代码

@@ -693,8 +693,10 @@ namespace AssemblyCSharp.Tests
         }
 
         [Fact]
-        public void AltarSacrificeSendsTheHeroesAndSoulsAutoSelectedAndEmptiesTheAltar()
+        public void AltarSacrificeSendsTheHeroAndSoulChosenByHandAndEmptiesTheAltar()
         {
+            const string Chooser = "HeroAltarChooseUI(Clone)/", HeroRow = Chooser + "Heroes/Grid/Hero(Clone)", SoulRow = Chooser + "Souls/Grid/Soul(Clone)";
+            Func<string, bool> marked = row => GameObject.Find("/" + row).transform.Find("Selected").gameObject.activeSelf;
             PBViewHero hero = GiveHero(0);
             OpenAltar();
 
@@ -704,19 +706,55 @@ namespace AssemblyCSharp.Tests
             Tap(Altar + "Close0");
             Assert.Equal(0, HeroAltarFrame.Instance.GetAlreadyCount());
             Assert.Null(GameObject.Find("/" + Altar + "Close0"));
-            Tap(Altar + "AutoSelect");
-            PBBaseMessage sent = Run(PBBaseMessage.Action.ACT_HERO_SACRIFICE, () => Tap(Altar + "Sacrifice"),
-                (request, reply) =>
-                {
-                    PBViewUser city = CityWith();
-                    city.heroes.RemoveAll(h => h.id == hero.id);
-                    reply.ACT_HERO_SACRIFICE.commonResponse.city = city;
-                });
 
-            Assert.Equal(new[] { hero.id }, sent.ACT_HERO_SACRIFICE.request.heroes);
-            Assert.Null(Warriors.GetHero(hero.id));
-            Assert.Equal(0, HeroAltarFrame.Instance.GetAlreadyCount());
-            CloseAltar();
+            // The player's souls as the login gives them.
+            PBViewSoulFragment soul = new PBViewSoulFragment { gid = SoulGid, count = 5 };
+            User.ViewUser.soulFragments.Add(soul);
+            Warriors.UpdateSoul(soul);
+            try
+            {
+                // The chooser takes the hero and the soul (all held) by hand; a second tap takes the hero out.
+                Tap(Altar + "Slot0");
+                Tap(HeroRow);
+                Assert.Equal("1/6", Label(Chooser + "ChooseNumber"));
+                Assert.True(marked(HeroRow));
+                Assert.Equal("5", Label(SoulRow + "/SoulNumber"));
+                Tap(SoulRow);
+                Assert.Equal("2/6", Label(Chooser + "ChooseNumber"));
+                Assert.True(marked(SoulRow));
+                Assert.Equal("0", Label(SoulRow + "/SoulNumber"));
+                Tap(HeroRow);
+                Assert.Equal("1/6", Label(Chooser + "ChooseNumber"));
+                Assert.False(marked(HeroRow));
+                Tap(HeroRow);
+                Tap(Chooser + "Confirm");
+                Assert.False(Frames.IsActive((int)GameFrameID.HeroAltarChooseFrame));
+                Assert.Equal(2, HeroAltarFrame.Instance.GetAlreadyCount());
+                Assert.Equal("5", Label(Altar + "Slot1/Num"));
+
+                PBBaseMessage sent = Run(PBBaseMessage.Action.ACT_HERO_SACRIFICE, () => Tap(Altar + "Sacrifice"),
+                    (request, reply) =>
+                    {
+                        PBViewUser city = CityWith();
+                        city.heroes.RemoveAll(h => h.id == hero.id);
+                        city.hasSoulFragments = true;
+                        city.soulFragments.AddRange(User.ViewUser.soulFragments.Where(s => s != soul));
+                        reply.ACT_HERO_SACRIFICE.commonResponse.city = city;
+                    });
+
+                Assert.Equal(new[] { hero.id }, sent.ACT_HERO_SACRIFICE.request.heroes);
+                PBViewSoulFragment sentSoul = sent.ACT_HERO_SACRIFICE.request.soulFragments.Single();
+                Assert.Equal(SoulGid, sentSoul.gid);
+                Assert.Equal(5, sentSoul.count);
+                Assert.Null(Warriors.GetHero(hero.id));
+                Assert.Equal(0, User.GetSoulNumber(SoulGid));
+                Assert.Equal(0, HeroAltarFrame.Instance.GetAlreadyCount());
+                CloseAltar();
+            }
+            finally
+            {
+                User.ViewUser.soulFragments.Remove(soul);
+            }
         }
 
         [Fact]
