@@ -28,6 +28,7 @@ namespace AssemblyCSharp.Tests
         const int GlyphGid = 35000001;
         const int ArtifactGid = 31000001;
         const int FragmentGid = 32000001;
+        const int ScrollGid = 34000001;
         const string Info = "EquipInfomationUI(Clone)";
         const string MainView = "MainUI(Clone)/Camera/Panel/";
 
@@ -83,6 +84,7 @@ namespace AssemblyCSharp.Tests
                 (to, from) => { to.glyphFragments.Clear(); to.glyphFragments.AddRange(from.glyphFragments); },
                 (to, from) => { to.heroArtFragments.Clear(); to.heroArtFragments.AddRange(from.heroArtFragments); },
                 (to, from) => { to.artifacts.Clear(); to.artifacts.AddRange(from.artifacts); },
+                (to, from) => { to.scrolls.Clear(); to.scrolls.AddRange(from.scrolls); },
                 (to, from) => { to.artSkill.Clear(); to.artSkill.AddRange(from.artSkill); },
             }) goods(now, player);
             now.gold = player.gold;
@@ -921,15 +923,25 @@ namespace AssemblyCSharp.Tests
         }
 
         [Fact]
-        public void ArtifactSynthesisSendsTheArtifactAndShowsItsScroll()
+        public void ArtifactSynthesisSendsTheArtifactWhichThePlayerThenHolds()
         {
+            // The artifact's scroll held, the artifact not yet.
+            User.ViewUser.artifacts.Clear();
+            User.ViewUser.scrolls.Add(new PBViewHeroArtifact { id = 601, gid = ScrollGid, count = 1 });
             OpenSynthesis();
             Assert.Equal("artifact_31000001", Label(Combiner + "/Name"));
-            Assert.True(Shown(Combiner + "/NewguideFragmentPiece0"));
+            Assert.Equal("1/1", Label(Combiner + "/NewguideFragmentPiece0/Num"));
 
-            PBBaseMessage sent = Run(PBBaseMessage.Action.SynthesisArtifact, () => Tap("ArtifactSynthesisUI(Clone)/Combine"));
+            // The server makes the artifact of the scroll.
+            PBBaseMessage sent = Run(PBBaseMessage.Action.SynthesisArtifact, () => Tap("ArtifactSynthesisUI(Clone)/Combine"), (request, reply) =>
+            {
+                reply.synthesisArtifact.commonResponse.create = new PBViewCreate { artfacts = { new PBViewHeroArtifact { id = 2, gid = ArtifactGid, count = 1 } } };
+                reply.synthesisArtifact.commonResponse.delete = new PBViewDelete { scrolls = { new PBViewHeroArtifact { id = 601 } } };
+            });
 
             Assert.Equal(ArtifactGid, sent.synthesisArtifact.request.gid);
+            Assert.Equal(ArtifactGid, Assert.Single(User.ViewUser.artifacts).gid);
+            Assert.Empty(User.ViewUser.scrolls);
             // The pieces move to the centre, then the new artifact's scroll shows.
             Client.RunUntil(() => IsOpen(GameFrameID.ScrollShowInfoFrame));
             Assert.Equal("artifact_31000001", Label("ScrollShowInfoUI(Clone)/Name"));
@@ -938,6 +950,36 @@ namespace AssemblyCSharp.Tests
             Assert.False(IsOpen(GameFrameID.ScrollShowInfoFrame));
             Tap("ArtifactSynthesisUI(Clone)/Close");
             Assert.False(IsOpen(GameFrameID.ArtifactSynthesisFrame));
+            // The bag's artifact materials show it.
+            OpenBag(4, "artifact_1");
+            CloseBag();
+        }
+
+        [Fact]
+        public void ScrollSynthesisLeavesTheScrollHeldInItsArtifactsCombiner()
+        {
+            User.ViewUser.heroArtFragments.Add(new PBViewArtifactFragment { id = 701, gid = FragmentGid, count = 2 });
+            OpenSynthesis();
+            Tap(Combiner + "/NewguideFragmentPiece0");
+            Client.RunUntil(() => Label(Combiner + "/Name") == "scroll_34000001");
+
+            // The server makes the scroll of its two fragments.
+            PBBaseMessage sent = Run(PBBaseMessage.Action.SynthesisArtifact, () => Tap("ArtifactSynthesisUI(Clone)/Combine"), (request, reply) =>
+            {
+                reply.synthesisArtifact.commonResponse.create = new PBViewCreate { scrolls = { new PBViewHeroArtifact { id = 601, gid = ScrollGid, count = 1 } } };
+                reply.synthesisArtifact.commonResponse.delete = new PBViewDelete { fragments = { new PBViewArtifactFragment { id = 701 } } };
+            });
+
+            Assert.Equal(ScrollGid, sent.synthesisArtifact.request.gid);
+            Assert.Equal(ScrollGid, Assert.Single(User.ViewUser.scrolls).gid);
+            // Once the pieces met (a second), the combiner is back on the artifact, the scroll in its place.
+            Client.RunUntil(() => IsOpen(GameFrameID.ScrollShowInfoFrame));
+            Client.RunFrames(2);
+            Assert.Equal("artifact_31000001", Label(Combiner + "/Name"));
+            Assert.Equal("1/1", Label(Combiner + "/NewguideFragmentPiece0/Num"));
+            Assert.False(Shown(Combiner + "/NewguideFragmentPiece0/BlackMask"));
+            Tap("ScrollShowInfoUI(Clone)/Close");
+            Tap("ArtifactSynthesisUI(Clone)/Close");
         }
 
         [Fact]

@@ -591,11 +591,14 @@ namespace AssemblyCSharp.Tests
                 {
                     Summary(s => reply.arenaGrabFight.response.summary = s, true);
                     reply.arenaGrabFight.response.reward.Add(new PBViewReward { type = 32000006, count = 1 });
+                    reply.arenaGrabFight.commonResponse.create = new PBViewCreate { fragments = { new PBViewArtifactFragment { id = 3, gid = 32000006, count = 1 } } };
                     reply.arenaGrabFight.response.playback = Playback(Client.Requests(PBBaseMessage.Action.ArenaGrabFight, mark).Last().arenaGrabFight.request.layout.heroLayoutData);
                 });
                 Assert.Equal(EBattle3DType.eLoot, Battle3DState.CurrentBattleType);
                 Assert.Equal(new long[] { 2003, 32000006 }, new[] { fight.arenaGrabFight.request.oppId, fight.arenaGrabFight.request.fragment });
                 Assert.False(fight.arenaGrabFight.request.grabFiveTimes);
+                // The fragment won is the player's.
+                Assert.Equal(1, Assert.Single(App.Game.DataSysMgr.DataSysUser.ViewUser.heroArtFragments, f => f.gid == 32000006).count);
                 Client.RunUntil(() => Frames.IsActive((int)GameFrameID.BattleResultFrame), 30);
                 Assert.True(BattleResultFrame.Summary.leftWin);
                 Assert.Equal(new List<int> { 32000006, 1, 0 }, BattleResultFrame.rewards);
@@ -605,6 +608,7 @@ namespace AssemblyCSharp.Tests
                 if (App.Game.GameStateMgr.ActiveState is Battle3DState) LeaveBattle();
                 Frames.DeActive((int)GameFrameID.LootListFrame, false);
                 Frames.DeActive((int)GameFrameID.LootFrame, false);
+                App.Game.DataSysMgr.DataSysUser.ViewUser.heroArtFragments.RemoveAll(f => f.gid == 32000006);
             }
         }
 

@@ -41,7 +41,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
             PBArenaGrabFightMessage response = msg.arenaGrabFight;
 
 			if (response.commonResponse.success) {
-				CommonResponseHandle.Handle (response.commonResponse);
+				CommonResponseHandle.Handle (response.commonResponse, true);
 
 				DataSysPlayBackData.LootNotInBattleHeros.Clear ();
 				BattleResultFrame.heroLevelUps.Clear ();
@@ -92,7 +92,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
 			PBSynthesisArtifactMessage response = msg.synthesisArtifact;
 			
 			if (response.commonResponse.success) {
-				CommonResponseHandle.Handle (response.commonResponse);
+				CommonResponseHandle.Handle (response.commonResponse, true);
 				if(null != lootSynthesisArtifactCallBack)
 				{
 					lootSynthesisArtifactCallBack(response);
