@@ -2,9 +2,10 @@
 // protocol as HttpManagerBase and ChannelLoginController speak it (bodies of length-prefixed
 // messages, Base128 with field number 0, sent with GET), read and written with the client's own
 // DataModelSerializer. It answers from a data file (GameData.json: the server list, the device's
-// account, the player's city and the game configuration), stores what the client sends that the
-// player record holds, and applies no game rules: every other action answers success with its
-// empty response. The chat server's stand-in answers on its own path (Chat.cs).
+// account, the player's city, the game configuration and the names the login suggests), gives a
+// language's base texts from the configuration's, stores what the client sends that the player
+// record holds, and applies no game rules: every other action answers success with its empty
+// response. The chat server's stand-in answers on its own path (Chat.cs).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -38,6 +39,8 @@ namespace GameServer
         public PBConf conf;
         public List<userconfigs.PBActivityConf> activityConfs = new List<userconfigs.PBActivityConf>();
         public List<userconfigs.PBMojoConf> mojoConfs = new List<userconfigs.PBMojoConf>();
+        /// <summary>The names the login suggests for the name dialog.</summary>
+        public List<string> names = new List<string>();
     }
 
     public partial class Server : IDisposable
@@ -67,6 +70,8 @@ namespace GameServer
         /// <summary>The activities the server runs and the diamonds' prices, given with the player.</summary>
         public readonly List<userconfigs.PBActivityConf> ActivityConfs;
         public readonly List<userconfigs.PBMojoConf> MojoConfs;
+        /// <summary>The names the login suggests.</summary>
+        public readonly List<string> Names;
 
         /// <summary>What came in, in order: each PBGetServerListMessage2, each PBBaseMessage request and each PBChatBaseMessage. Lock it to read.</summary>
         public readonly List<object> Received = new List<object>();
@@ -89,6 +94,7 @@ namespace GameServer
             Conf = data.conf;
             ActivityConfs = data.activityConfs;
             MojoConfs = data.mojoConfs;
+            Names = data.names;
             foreach (PBViewServer server in Servers) server.url = url;
             listener.Prefixes.Add(url);
         }
@@ -239,6 +245,7 @@ namespace GameServer
                     Account.lastServerId = request.login.request.serverId;
                     reply.login.response.token = Guid.NewGuid().ToString("N");
                     lock (tokens) tokens.Add(reply.login.response.token);
+                    reply.login.response.name.AddRange(Names);
                     GivePlayer(common);
                     break;
                 case PBBaseMessage.Action.Register:
@@ -264,6 +271,9 @@ namespace GameServer
                     break;
                 case PBBaseMessage.Action.GetConf:
                     common.conf = ConfBytes();
+                    break;
+                case PBBaseMessage.Action.getLanguageBaseConf:
+                    reply.getLanguageBaseConf.response.conf = LanguageBaseBytes(request.getLanguageBaseConf.request.l10key);
                     break;
             }
         }
@@ -293,6 +303,25 @@ namespace GameServer
             using (MemoryStream stream = new MemoryStream())
             {
                 configSerializer.Serialize(stream, Conf);
+                return stream.ToArray();
+            }
+        }
+
+        /// <summary>
+        /// A language's base texts as the client stores them: a PBConf whose strExtraConf holds each
+        /// text of the configuration that has a value in that language, with that value only.
+        /// </summary>
+        byte[] LanguageBaseBytes(int l10nKey)
+        {
+            PBConf language = new PBConf();
+            foreach (PBConfStringExtraConf text in Conf.strExtraConf)
+            {
+                List<PBConfStringExtraConf.PBConfExtraMsg> values = text.msg.Where(m => m.l10nKey == l10nKey).ToList();
+                if (values.Count > 0) language.strExtraConf.Add(new PBConfStringExtraConf { key = text.key, msg = values });
+            }
+            using (MemoryStream stream = new MemoryStream())
+            {
+                configSerializer.Serialize(stream, language);
                 return stream.ToArray();
             }
         }

@@ -110,25 +110,27 @@ namespace AssemblyCSharp.Tests
             DataSysLocalAccount accounts = (DataSysLocalAccount)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_LOCAL_ACCOUNT);
             string name = Client.Server.City.userInfo.name;
             string held = accounts.GetLastLoginUserAccount().lastUserName;
-            // The names the login's reply suggests.
-            CreateNameFrame.Instance.RandomNames.AddRange(new[] { "Aldric", "Brenna" });
+            // The names the login's reply suggested (GameData.json), offered in turn.
+            List<string> names = Client.Server.Names;
             try
             {
                 // The city's intro ends (its camera path, which is art, calls this at its end, as its skip button does).
                 ((BuildingState)App.Game.GameStateMgr.ActiveState).OnCgOver();
-                Assert.Equal("Aldric", Shown("CreateNameDialogUI(Clone)/InputName/Label"));
+                string offered = Shown("CreateNameDialogUI(Clone)/InputName/Label");
+                Assert.Contains(offered, names);
                 PlayerInput.Tap("CreateNameDialogUI(Clone)/RandomButton");
-                Assert.Equal("Brenna", Shown("CreateNameDialogUI(Clone)/InputName/Label"));
+                string next = names[(names.IndexOf(offered) + 1) % names.Count];
+                Assert.NotEqual(offered, next);
+                Assert.Equal(next, Shown("CreateNameDialogUI(Clone)/InputName/Label"));
 
                 PBBaseMessage sent = Tap("CreateNameDialogUI(Clone)/Confirm", PBBaseMessage.Action.SetName);
 
-                Assert.Equal("Brenna", sent.setName.request.name);
-                Assert.Equal("Brenna", accounts.GetLastLoginUserAccount().lastUserName);
+                Assert.Equal(next, sent.setName.request.name);
+                Assert.Equal(next, accounts.GetLastLoginUserAccount().lastUserName);
                 Assert.False(Frames.IsActive((int)GameFrameID.CreateNameFrame));
             }
             finally
             {
-                CreateNameFrame.Instance.RandomNames.Clear();
                 Client.Server.City.userInfo.name = name;
                 accounts.SetLastLoginedUserName(held);
                 Frames.DeActive((int)GameFrameID.CreateNameFrame, false);

@@ -1003,25 +1003,57 @@ namespace AssemblyCSharp.Tests
             Tap(PlayerInfo + "Close");
         }
 
-        [Fact]
-        public void LanguageChosenWhosePackIsNotStoredHereIsAskedFromTheServer()
+        /// <summary>
+        /// The language view from the player information's settings: the language's row tapped,
+        /// then OK, which asks the server for the language's pack; returns the request once the
+        /// reply is handled.
+        /// </summary>
+        static PBBaseMessage ChooseLanguage(int row, MultilanguageMgr.LanguageID id)
         {
+            Client.AtRest();
             Tap(Values + "HeadIcon");
             Tap(PlayerInfo + "Setting");
             Tap("SettingUI(Clone)/Language");
             Assert.True(IsOpen(GameFrameID.LanguageSelectionFrame));
-            GameObject german = Row("LanguageSelectionUI(Clone)/Grid", 1);
-            Assert.Equal(MultilanguageMgr.GetLanguageName(MultilanguageMgr.LanguageID.ger), Text(german, "Name"));
+            GameObject language = Row("LanguageSelectionUI(Clone)/Grid", row);
+            Assert.Equal(MultilanguageMgr.GetLanguageName(id), Text(language, "Name"));
+            Do(() => UICamera.Tap(language));
+            Assert.True(language.transform.Find("Check").gameObject.activeSelf);
+            return Run(PBBaseMessage.Action.getLanguageBaseConf, () => PlayerInput.Tap("LanguageSelectionUI(Clone)/OK"));
+        }
 
-            Do(() => UICamera.Tap(german));
-            Assert.True(german.transform.Find("Check").gameObject.activeSelf);
-            PBBaseMessage sent = Run(PBBaseMessage.Action.getLanguageBaseConf, () => PlayerInput.Tap("LanguageSelectionUI(Clone)/OK"));
+        [Fact]
+        public void LanguageChosenWhosePackIsNotStoredHereIsAskedFromTheServerWrittenAndShown()
+        {
+            MultilanguageMgr.LanguageID setting = MultilanguageMgr.LoadLanguageIDSetting();
+            MultilanguageMgr.LanguageID german = MultilanguageMgr.LanguageID.ger, english = MultilanguageMgr.LanguageID.en_US;
+            try
+            {
+                PBBaseMessage sent = ChooseLanguage(1, german);
 
-            Assert.Equal((int)MultilanguageMgr.LanguageID.ger, sent.getLanguageBaseConf.request.l10key);
-            Tap("LanguageSelectionUI(Clone)/Close");
-            Assert.False(IsOpen(GameFrameID.LanguageSelectionFrame));
-            Tap("SettingUI(Clone)/Close");
-            Tap(PlayerInfo + "Close");
+                // The pack is written, the texts switch and the city comes back with its views in German.
+                Assert.Equal((int)german, sent.getLanguageBaseConf.request.l10key);
+                Assert.True(System.IO.File.Exists(MultilanguageMgr.GetLanguageBaseFilePath(german)));
+                Assert.Equal(german, MultilanguageMgr.CurrentLanguageID);
+                Assert.Equal(german, MultilanguageMgr.LoadLanguageIDSetting());
+                Assert.False(IsOpen(GameFrameID.LanguageSelectionFrame));
+                Client.AtRest();
+                Tap(Buttons + "ButtonTaskday");
+                string title = Client.Server.Conf.strExtraConf.Single(t => t.key == "text_511").msg.Single(m => m.l10nKey == (int)german).value;
+                Assert.Equal(title, Text("TaskListUI(Clone)/Title"));
+                Tap(TaskList + "Close");
+
+                // Back to English the same way, for the tests that follow.
+                ChooseLanguage(0, english);
+                Assert.Equal(english, MultilanguageMgr.CurrentLanguageID);
+            }
+            finally
+            {
+                MultilanguageMgr.StoreLanguageIDSetting(setting);
+                System.IO.File.Delete(MultilanguageMgr.GetLanguageBaseFilePath(german));
+                System.IO.File.Delete(MultilanguageMgr.GetLanguageBaseFilePath(english));
+                Client.AtRest();
+            }
         }
     }
 }
