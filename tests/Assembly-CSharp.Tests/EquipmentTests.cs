@@ -790,10 +790,10 @@ namespace AssemblyCSharp.Tests
             PBViewHero hero = ShowHeroGlyphs(1);
             Assert.True(Shown(HeroGlyphs + "Slot1/Add"));
 
-            // The open slot's glyphs that fit it: the player's one.
+            // The open slot's glyphs that fit it: the player's two, of two types.
             Tap(HeroGlyphs + "Slot1");
             Client.RunUntil(() => Shows("GlyphSelectUI(Clone)/Glyphs/List/Grid/item0/Item0/Name") == "glyph_35000001");
-            Assert.False(Shown("GlyphSelectUI(Clone)/Glyphs/List/Grid/item0/Item1"));
+            Assert.Equal("glyph_35000002", Shows("GlyphSelectUI(Clone)/Glyphs/List/Grid/item0/Item1/Name"));
             PBBaseMessage sent = Run(PBBaseMessage.Action.GlyphOperation, () => Tap("GlyphSelectUI(Clone)/Glyphs/List/Grid/item0/Item0"),
                 (request, reply) => reply.glyphOperation.commonResponse.update = Update(u => u.glyphs.Add(new PBViewGlyph { id = 1, gid = GlyphGid, heroId = hero.id, slot = 1 })));
 

@@ -21,7 +21,7 @@ namespace AssemblyCSharp.Tests
     /// </summary>
     public class HeroTests : IDisposable
     {
-        const int HeroGid = 20000001, SecondGid = 20000002, SoulGid = 24000002, MasteryItem = 50000201;
+        const int HeroGid = 20000001, SecondGid = 20000002, SoulGid = 28000002, MasteryItem = 50000201;
         const string Information = "HeroInformationUI(Clone)/", Main = "MainUI(Clone)/Camera/Panel/", Sure = "CommonDialogUI(Clone)/Btn1/Sure";
 
         static GameClient Client { get { return GameClient.Shared; } }
@@ -59,10 +59,13 @@ namespace AssemblyCSharp.Tests
             Assert.Empty(Client.Exceptions.Skip(exceptions));
         }
 
-        /// <summary>The player's hero (or another) at the level, as a reply's city gives it.</summary>
+        /// <summary>The player's hero (or another) at the level, with the data's hero's skills, as a reply's city gives it.</summary>
         static PBViewHero GiveHero(int level, long id = 1, int gid = HeroGid)
         {
-            PBViewHero hero = new PBViewHero { id = id, gid = gid, level = level, skill1Gid = 40000002, skill1Level = 1 };
+            PBViewHero hero = ProtoBuf.Serializer.DeepClone(Client.Server.City.heroes[0]);
+            hero.id = id;
+            hero.gid = gid;
+            hero.level = level;
             User.ViewUser.heroes.RemoveAll(h => h.id == id);
             User.ViewUser.heroes.Add(hero);
             Warriors.UpdateHeros(User.ViewUser.heroes);
@@ -82,7 +85,7 @@ namespace AssemblyCSharp.Tests
         static PBViewHero Changed(PBViewHero hero, Action<PBViewHero> change)
         {
             PBViewHero changed = new PBViewHero { id = hero.id, gid = hero.gid, level = hero.level, upgrade = hero.upgrade, star = hero.star, skill1Gid = hero.skill1Gid, skill1Level = hero.skill1Level,
-                skill2Gid = hero.skill2Gid, skill3Gid = hero.skill3Gid, skill4Gid = hero.skill4Gid, weaponId = hero.weaponId };
+                skill2Gid = hero.skill2Gid, skill2Level = hero.skill2Level, skill3Gid = hero.skill3Gid, skill3Level = hero.skill3Level, skill4Gid = hero.skill4Gid, skill4Level = hero.skill4Level, weaponId = hero.weaponId };
             change(changed);
             return changed;
         }
@@ -259,9 +262,6 @@ namespace AssemblyCSharp.Tests
         {
             PBViewHero target = GiveHero(5);
             PBViewHero source = GiveHero(3, 101, SecondGid);
-            source.skill2Gid = 40000103;
-            source.skill3Gid = 40000104;
-            source.skill4Gid = 40000105;
             OpenList();
 
             // The first row's first card is the higher hero, the target.
@@ -314,9 +314,6 @@ namespace AssemblyCSharp.Tests
         public void SkillResetAfterTheDialogSendsTheHeroAndShowsItsSkillsBack()
         {
             PBViewHero hero = GiveHero(5);
-            hero.skill2Gid = 40000103;
-            hero.skill3Gid = 40000104;
-            hero.skill4Gid = 40000105;
             OpenInformation();
 
             Tap(Information + "Panel/bg/tabSkill");
