@@ -4,8 +4,8 @@ using UnityEngine;
 namespace LittleEmpire2.GameLogic.GameState
 {
     /// <summary>
-    /// Active while the next state's scene loads: the loading screen covers the switch, the scene
-    /// is loaded, and on the next frame the target state is entered. The loading screen then
+    /// Active while the next state's scene loads: the loading screen covers the switch, the logic
+    /// scene is cleared and the scene is loaded, and on the next frame the target state is entered. The loading screen then
     /// closes, except for a battle, which closes it itself (CloseSwitchingManually) once its
     /// resources are ready.
     /// </summary>
@@ -42,6 +42,8 @@ namespace LittleEmpire2.GameLogic.GameState
             maskActive = true;
             App.Game.GUIFrameMgr.Active((int)GameFrameID.LevelLoadScreen);
             Logger.Log("Switching: load scene " + param.Scene);
+            // The logic objects of the scene left go with it: a reload of the same state builds its own again.
+            App.Game.LogicSceneMgr.Clear();
             Application.LoadLevel(param.Scene);
         }
 
