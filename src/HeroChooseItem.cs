@@ -169,7 +169,7 @@ public class HeroChooseItem : MonoBehaviour
         }
         else
         {
-            SetSelected(HeroAltarFrame.Instance.ContainsItem(item));
+            SetSelected(count > 0);
         }
         HeroAltarChooseFrame.Instance.SetSelectedNumber();
     }

@@ -270,7 +270,7 @@ namespace GameServer
                     City.userInfo.name = request.setNameUseMojo.request.name;
                     break;
                 case PBBaseMessage.Action.GetConf:
-                    common.conf = ConfBytes();
+                    common.conf = ConfBytes(Conf);
                     break;
                 case PBBaseMessage.Action.getLanguageBaseConf:
                     reply.getLanguageBaseConf.response.conf = LanguageBaseBytes(request.getLanguageBaseConf.request.l10key);
@@ -289,7 +289,7 @@ namespace GameServer
         {
             common.chatServer = ChatUrl;
             common.city = City;
-            common.conf = ConfBytes();
+            common.conf = ConfBytes(Conf);
             common.confSize = 0;
             // The activities the server runs and the diamonds' prices come with the player.
             common.hasActConf = true;
@@ -298,11 +298,12 @@ namespace GameServer
             common.mojoConfs.AddRange(MojoConfs);
         }
 
-        byte[] ConfBytes()
+        /// <summary>A configuration as the client reads it (the game's, or a language's base texts).</summary>
+        static byte[] ConfBytes(PBConf conf)
         {
             using (MemoryStream stream = new MemoryStream())
             {
-                configSerializer.Serialize(stream, Conf);
+                configSerializer.Serialize(stream, conf);
                 return stream.ToArray();
             }
         }
@@ -319,11 +320,7 @@ namespace GameServer
                 List<PBConfStringExtraConf.PBConfExtraMsg> values = text.msg.Where(m => m.l10nKey == l10nKey).ToList();
                 if (values.Count > 0) language.strExtraConf.Add(new PBConfStringExtraConf { key = text.key, msg = values });
             }
-            using (MemoryStream stream = new MemoryStream())
-            {
-                configSerializer.Serialize(stream, language);
-                return stream.ToArray();
-            }
+            return ConfBytes(language);
         }
 
         /// <summary>The player's city on the account's last server.</summary>

@@ -5,8 +5,8 @@ namespace LittleEmpire2.GameLogic.GameState
 {
     /// <summary>
     /// Active while the next state's scene loads: the loading screen covers the switch, the logic
-    /// scene is cleared and the scene is loaded, and on the next frame the target state is entered. The loading screen then
-    /// closes, except for a battle, which closes it itself (CloseSwitchingManually) once its
+    /// scene is cleared and the scene is loaded, and on the next frame the target state is entered.
+    /// The loading screen then closes, except for a battle, which closes it itself (CloseSwitchingManually) once its
     /// resources are ready.
     /// </summary>
     public class SwitchingState : GameState

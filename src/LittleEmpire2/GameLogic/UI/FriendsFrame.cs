@@ -220,8 +220,7 @@ namespace LittleEmpire2.GameLogic.UI
             // check.
             if (fmsg.Info == null || fmsg.Info.User == null) return;
 
-            PlayerInteractionFrame frame = App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.PlayerInteractionFrame) as PlayerInteractionFrame;
-            frame.Text = fmsg.Info.User.name;
+            PlayerInteractionFrame.Instance.Text = fmsg.Info.User.name;
             PlayerInteractionFrame.Instance.ShowFrame(fmsg.Info.User.id, 0);
         }
 
@@ -229,8 +228,7 @@ namespace LittleEmpire2.GameLogic.UI
         {
             AroundPlayerInfoMsg cfmsg = msg as AroundPlayerInfoMsg;
 
-            PlayerInteractionFrame frame = App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.PlayerInteractionFrame) as PlayerInteractionFrame;
-            frame.Text = cfmsg.Info.User.name;
+            PlayerInteractionFrame.Instance.Text = cfmsg.Info.User.name;
             // The second ShowFrame argument tells which list opened the player: 0 friends, 1
             // nearby players, 2 invites.
             PlayerInteractionFrame.Instance.ShowFrame(cfmsg.Info.User.id, 1);
@@ -240,8 +238,7 @@ namespace LittleEmpire2.GameLogic.UI
         {
             InviteUserInfoMsg yfmsg = msg as InviteUserInfoMsg;
 
-            PlayerInteractionFrame frame = App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.PlayerInteractionFrame) as PlayerInteractionFrame;
-            frame.Text = yfmsg.Info.User.name;
+            PlayerInteractionFrame.Instance.Text = yfmsg.Info.User.name;
             PlayerInteractionFrame.Instance.ShowFrame(yfmsg.Info.User.id, 2);
         }
 
