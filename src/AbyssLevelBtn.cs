@@ -14,6 +14,8 @@ public class AbyssLevelBtn : MonoBehaviour
 
     DataSysAbyss abyssData;
 
+    GameObject monsterModel;
+
     void Start()
     {
         this.EnsureAbyssData();
@@ -134,6 +136,11 @@ public class AbyssLevelBtn : MonoBehaviour
                             obj.SetLayerRecursively(LayerMask.NameToLayer("GUI"));
                             obj.transform.localPosition = new Vector3(0f, 0.3f * objScale, -5f);
                             obj.transform.localScale = Vector3.one * objScale;
+                            if (this.monsterModel != null && this.monsterModel != obj)
+                            {
+                                Destroy(this.monsterModel);
+                            }
+                            this.monsterModel = obj;
                         }
                     }
                 }
