@@ -41,6 +41,7 @@ public class ActivityShopItem : MonoBehaviour {
 		int Gid = RConf.packageMessage.rewards[0].type;
 		labelItemCost.text = int.Parse(RConf.value4).ToString();
 		LeftBuyTimes.text = "0";
+		bool found = false;
 		if(Activity != null && Activity.data != null && Activity.data.entry != null && Activity.data.entry.Count > 0 && Activity.data.entry[0] != null)
 		{
 			// A matching entry for this rule id gives the remaining purchases; with several
@@ -50,13 +51,14 @@ public class ActivityShopItem : MonoBehaviour {
                 if (Activity.data.entry[i].key ==  RConf.id.ToString())
                 {
                     LeftTimes = Activity.data.entry[i].valueIntArray[0];
+                    found = true;
 					LeftBuyTimes.text = LeftTimes.ToString();
 				}
 			}
 		}
 		// With no server record yet, the starting purchase count comes from config: value1 for
 		// type 1019, value2 for type 1020. Other types keep the earlier LeftTimes.
-		if(Activity == null || Activity.data == null || Activity.data.entry.Count == 0)
+		if(!found)
 		{
 			if(Type == 1019)
 			{
