@@ -106,7 +106,10 @@ public class AdventureChapterButton : MonoBehaviour
 
 	private void OnAdventureDataChange(DataSysAdventure adventureData)
 	{
-		RefreshUI();
+		if (config != null)
+		{
+			RefreshUI();
+		}
 	}
 #endregion
 
@@ -216,11 +219,11 @@ public class AdventureChapterButton : MonoBehaviour
 		// show a shared placeholder text.
 		if (chapterIndex < ChapterModelButtons.ActiveInstance.FirstHiddenLockedChapterIndex)
 		{
-			baseType.LockedLabel.text = NameLabel.text;
+			LockedLabel.text = NameLabel.text;
 		}
 		else
 		{
-			baseType.LockedLabel.text = MultilanguageMgr.GetMutiText("text_585");
+			LockedLabel.text = MultilanguageMgr.GetMutiText("text_585");
 		}
 
 		if (isNormalMode)
