@@ -159,6 +159,7 @@ public class AdventureChestInfoBoard : MonoBehaviour
             baseType.StarProgressBar.width = progressBarFullWidth * earnedStarCount / totalStarCount;
         }
 
+        EarnedStarLabel.text = earnedStarCount.ToString();
         TotalStarLabel.text = "/" + App.Game.ConfigureMgr.InstanceConfMgr.GetInstanceTotalStarCount(instanceID);
     }
 
