@@ -183,8 +183,11 @@ public class AdventureLevelButton : MonoBehaviour
 
     private void RefreshUI()
     {
-        // Drops only the reference; a model loaded by an earlier refresh stays parented under this
-        // button.
+        // Removes a model loaded by an earlier refresh before this refresh may load another.
+        if (heroObj != null)
+        {
+            Destroy(heroObj);
+        }
         heroObj = null;
 
         DataSysAdventure dsAdventrue = (DataSysAdventure)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ADVENTURE);
