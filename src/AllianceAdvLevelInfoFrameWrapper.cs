@@ -88,8 +88,8 @@ OtherPlayerName.text = viewInst.fightUser.name;
 
 //opponent info
 OpponentGrid.gameObject.RemoveAllChildren();
-// viewInst is used here even when the null check above failed.
-int lvlState = viewInst.InstanceLevelState(conf.LevelId);
+// With no view data, lvlState matches no state below and HP is hidden.
+int lvlState = viewInst != null ? viewInst.InstanceLevelState(conf.LevelId) : -1;
 int disPlayCnt = 0;
 // conf.Opponent holds 4 values per opponent, so each step of 4 builds one avatar.
 for (int i = 0; i < conf.Opponent.Count; i += 4)
