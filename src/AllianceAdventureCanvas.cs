@@ -87,7 +87,8 @@ public class AllianceAdventureCanvas : MonoBehaviour {
 		levelAnchors = anchors;
 		needsRebuild = true;
 		StopLoadCharacters = false;
-		// Models from a previous island are not destroyed here; only the lookup is reset.
+		// Models from a previous island are destroyed here and the lookup is reset.
+		CharactersSet.RemoveAllChildren();
 		characterDict.Clear();
 		var config = App.Game.ConfigureMgr.AllianceInstanceConfigMgr.GetIslandConfig(islandIndex);
 		for (int i = 0; i < anchors.Length; ++i) {
