@@ -31,7 +31,7 @@ public class AllianceAdventurePersonRankFrameWrapper : MonoBehaviour
     }
 	
 	/// <summary>
-	/// The grid is not cleared first, so repeated calls append duplicate entries.
+	/// The grid is cleared before the ranking entries are added.
 	/// </summary>
 	public void InitDamageList(int LevelId) 
 	{
@@ -73,6 +73,14 @@ public class AllianceAdventurePersonRankFrameWrapper : MonoBehaviour
 	private void FillDamageList (List<PBViewAllianceInstancePersonRank> rank) {
         if (rank == null)
             return;
+
+        for (int i = Grid.transform.childCount - 1; i >= 0; i--) {
+            Transform child = Grid.transform.GetChild(i);
+            if (child.gameObject == DamagedItemObj)
+                continue;
+            child.parent = null;
+            UnityEngine.Object.Destroy(child.gameObject);
+        }
 
         for (int i = 0; i < rank.Count; i++) {
             AddDamageItem(i, rank[i]);
