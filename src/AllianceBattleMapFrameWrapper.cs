@@ -278,8 +278,8 @@ public class AllianceBattleMapFrameWrapper : MonoBehaviour
             {
                 clanMap.OnHeroClick += OnHeroClick;
                 clanMap.Refresh(new ClanMapInfo(currentAllianceInfo));
+                RefreshHeroUI();
             }
-            RefreshHeroUI();
         }
     }
 
@@ -445,7 +445,7 @@ public class AllianceBattleMapFrameWrapper : MonoBehaviour
 
         AvatarGrid.gameObject.RemoveAllChildren();
         // An empty list or an out-of-range index clears the player labels instead of indexing.
-        if (playerIndex < currentAllianceInfo.players.Count)
+        if (playerIndex >= 0 && playerIndex < currentAllianceInfo.players.Count)
         {
             var player = currentAllianceInfo.players[playerIndex];
             PlayerNameLabel.text = player.name;
