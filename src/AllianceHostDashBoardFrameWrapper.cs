@@ -68,6 +68,11 @@ public class AllianceHostDashBoardFrameWrapper : MonoBehaviour
 			BtnFriend.GetComponent<UIButton>().isEnabled = false;
 			BtnFriend.GetComponent<BoxCollider>().enabled = false;
 		}
+		else
+		{
+			BtnFriend.GetComponent<UIButton>().isEnabled = true;
+			BtnFriend.GetComponent<BoxCollider>().enabled = true;
+		}
 	}
 
 	private void ViewHome()
