@@ -44,7 +44,7 @@ public class AllinceEventItem : MonoBehaviour {
 		}
 		else if( 406 == type)
 		{
-			str = string.Format("{0} let {1} become our cheif", new string[] { dic[2].valueString, dic[2].valueString});
+			str = string.Format("{0} let {1} become our cheif", new string[] { dic[2].valueString, dic[3].valueString});
 		}
 		else if( 405 == type)
 		{
