@@ -294,6 +294,7 @@ public class ArtifactCombiner : MonoBehaviour
         MainArtifact.spriteName = artifactConf.icon;
         BackGround.spriteName = UIUtils.GetSpriteNameByQuality(artifactConf.quality);
         totalComponents = artifactConf.synConf.Count;
+        alreadyHaveComponents = 0;
 
         // 需要特殊处理图标和名字
         var userDataSys = (DataSysUser)LittleEmpire2.App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER);
