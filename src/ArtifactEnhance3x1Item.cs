@@ -54,7 +54,7 @@ public class ArtifactEnhance3x1Item : MonoBehaviour
         int i = 0;
         // Cells fill left to right and stop at the first null entry, so a null in the middle hides
         // every later cell.
-        for (; i < dataSet.Length && dataSet[i] != null; i++)
+        for (; dataSet != null && i < dataSet.Length && dataSet[i] != null; i++)
         {
 		    itemSet[i].gameObject.SetActive(true);
             itemSet[i].PushData(dataSet[i]);
@@ -69,7 +69,7 @@ public class ArtifactEnhance3x1Item : MonoBehaviour
 	
 	public void PushData(object dataObj) {
 		// Any argument that is not an ArtifactListItemData array leaves dataSet null, and
-		// RefreshUI then reads dataSet.Length.
+		// RefreshUI then hides every cell.
 		dataSet = dataObj as ArtifactListItem.ArtifactListItemData[];
 
 		RefreshUI();
