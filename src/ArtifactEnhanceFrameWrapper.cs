@@ -207,7 +207,7 @@ public class ArtifactEnhanceFrameWrapper : MonoBehaviour
 			
 			// The button is turned back on after every reply, so a failed request does not leave
 			// it locked.
-			if(this.gameObject != null)
+			if(this != null)
 			{
                 EnhanceButton.enabled = true;
 			}
