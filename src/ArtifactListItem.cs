@@ -165,7 +165,10 @@ public class ArtifactListItem : UnityEngine.MonoBehaviour
 			} else {
                 // Reached with artifactFrame possibly null when neither frame supplied enhance
                 // mode.
-                this.targetHeroID = artifactFrame.TargetHeroID;
+                if (artifactFrame != null)
+                {
+                    this.targetHeroID = artifactFrame.TargetHeroID;
+                }
 				RightButtonLabel.text = MultilanguageMgr.GetMutiText ("text_349");
 			}
 
