@@ -651,7 +651,7 @@ public class ArtifactSynthesisFrameWrapper: MonoBehaviour
                 return scroll.gid == needToRefreshScrollGid;
             });
             // A count of 1 means the scroll has just been obtained, so it is added as a new
-            // material. Otherwise the first scroll in the parent's list has its count raised.
+            // material. Otherwise the matching scroll in the parent's list has its count raised.
             if(dataSysUser.ViewUser.scrolls[scrollIndex].count == 1)
             {
                 combineDic[pBScrollConf.synthesisArt].artOrfragmentList.Add(dataSysUser.ViewUser.scrolls[scrollIndex]);
@@ -661,7 +661,7 @@ public class ArtifactSynthesisFrameWrapper: MonoBehaviour
                 foreach(IExtensible ie in combineDic[pBScrollConf.synthesisArt].artOrfragmentList)
                 {
                     PBViewHeroArtifact scroll = ie as PBViewHeroArtifact;
-                    if(((GlobalType)scroll.gid).IsScroll())
+                    if(scroll.gid == needToRefreshScrollGid)
                     {
                         scroll.count++;
                         break;
