@@ -71,16 +71,15 @@ namespace Assets.Scripts.Base.ResMgr
 
             public GameObject Spawn()
             {
-                if (queue.Count != 0)
+                while (queue.Count != 0)
                 {
                     GameObject item = queue.Dequeue();
                     if (null != item)
                     {
                         item.SetActive(true);
+                        return item;
                     }
-                    return item;
                 }
-                else
                 {
                     GameObject item = UnityEngine.Object.Instantiate(prefab) as GameObject;
                     // Instances are named by path plus a running counter, e.g. "Tree0", "Tree1".
