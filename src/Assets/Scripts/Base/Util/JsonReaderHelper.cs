@@ -70,9 +70,9 @@ namespace Assets.Scripts.Base.Util
 			}
 			catch (Exception ex)
 			{
-				// After a failure, whatever scope was current is returned, possibly a nested
-				// container.
+				// After a failure, null is returned rather than a partial container.
 				Debug.LogError("JsonReaderHelper Exception: " + ex.Message + " " + ex.StackTrace);
+				return null;
 			}
 			return this.currentScope;
 		}
