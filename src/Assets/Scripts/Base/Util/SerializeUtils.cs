@@ -48,15 +48,16 @@ namespace Assets.Scripts.Base.Util
             Stream saveFileStream = null;
             try
             {
+                string tempFileName = fileName + ".tmp";
+                saveFileStream = new FileStream(tempFileName, FileMode.Create, FileAccess.Write, FileShare.None);
+                formatter.Serialize(saveFileStream, item);
+                saveFileStream.Close();
+                saveFileStream = null;
                 if(File.Exists(fileName))
                 {
-                    saveFileStream = new FileStream(fileName, FileMode.Truncate, FileAccess.Write, FileShare.None);
+                    File.Delete(fileName);
                 }
-                else
-                {
-                    saveFileStream = new FileStream(fileName, FileMode.OpenOrCreate, FileAccess.Write, FileShare.None);
-                }
-                formatter.Serialize(saveFileStream, item);
+                File.Move(tempFileName, fileName);
             }
             catch (Exception ex)
             {
