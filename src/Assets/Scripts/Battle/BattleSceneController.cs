@@ -650,7 +650,7 @@ namespace Assets.Scripts.Battle
 				else
 				{
 					SetFog((ISceneInfo)nextLevelData.config);
-					nextController.ChangeColorIndex(nextLevelData.config.SceneColor, revert);
+					nextController.ChangeColorIndex(nextLevelData.config.SceneColor, IsSceneRevert((ISceneInfo)nextLevelData.config));
 				}
 			}
 		}
