@@ -19,6 +19,9 @@ namespace UnityEngine
         public Color backgroundColor { get; set; } = new Color(0.192f, 0.302f, 0.475f, 0f);
         public RenderTexture targetTexture { get; set; }
 
+        /// <summary>Nothing is drawn.</summary>
+        public void Render() { }
+
         /// <summary>The viewport on the target, from 0 to 1.</summary>
         public Rect rect { get; set; } = new Rect(0f, 0f, 1f, 1f);
 

@@ -260,6 +260,9 @@ namespace Assets.Scripts.GameLogic.Camera
 				// Both layer switches run every frame, and the targets always end on this item's
 				// own layer.
 				this.SetTargetsLayer(BattleObserveCamAI.FreezingLayer);
+				UnityEngine.Camera freezeCam = this.freezeCamera.GetComponent<UnityEngine.Camera>();
+				freezeCam.targetTexture = targetTexture;
+				freezeCam.Render();
 				this.SetTargetsLayer(this.layer);
 			}
 
