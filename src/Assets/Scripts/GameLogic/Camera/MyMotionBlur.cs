@@ -61,8 +61,9 @@ namespace Assets.Scripts.GameLogic.Camera
 
 		private void OnPreRender()
 		{
-			if (accumTexture == null)
+			if (accumTexture == null || accumTexture.width != Screen.width || accumTexture.height != Screen.height)
 			{
+				DestroyTexture(accumTexture);
 				accumTexture = CreateTexture();
 			}
 			ClearTexture(accumTexture);
@@ -74,10 +75,12 @@ namespace Assets.Scripts.GameLogic.Camera
 		private void OnPostRender()
 		{
 			RenderTexture.active = null;
-			if (accumTexture2 == null)
+			if (accumTexture2 == null || accumTexture2.width != accumTexture.width || accumTexture2.height != accumTexture.height)
 			{
+				DestroyTexture(accumTexture2);
 				accumTexture2 = CreateTexture();
 				accumTexture2.MarkRestoreExpected();
+				firstComboBlur = true;
 			}
 			// A lost history texture restarts the trail by copying the new frame unblended,
 			// instead of blending with stale contents.
