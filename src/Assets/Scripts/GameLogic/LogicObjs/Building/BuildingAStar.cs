@@ -18,6 +18,7 @@ namespace Assets.Scripts.GameLogic.LogicObjs.Building
         private LittleEmpire2.GameLogic.LogicObjs.Building.ConnectionComp connectionComp;
         private Bounds oldBounds;
         private bool requestRefresh;
+        private bool forceRefresh;
 
         public override int ID
         {
@@ -31,9 +32,9 @@ namespace Assets.Scripts.GameLogic.LogicObjs.Building
 
         public void RequestRefresh()
         {
-            // An empty Bounds never equals the real collider bounds, so the next RefreshAstar
-            // always rebuilds the graphs.
-            oldBounds = new Bounds();
+            // Forces the next RefreshAstar to rebuild the graphs, keeping the previous area
+            // in oldBounds.
+            forceRefresh = true;
             requestRefresh = true;
         }
 
@@ -43,8 +44,9 @@ namespace Assets.Scripts.GameLogic.LogicObjs.Building
         /// </summary>
         public void RefreshAstar()
         {
-            if (bc != null && !oldBounds.Equals(bc.bounds))
+            if (bc != null && (forceRefresh || !oldBounds.Equals(bc.bounds)))
             {
+                forceRefresh = false;
                 BuildingState state = App.Game.GameStateMgr.ActiveState as BuildingState;
                 if (state != null)
                 {
