@@ -38,6 +38,7 @@ namespace Assets.Scripts.GameLogic.LogicObjs.Building
             // Queued harvests are dropped when the component is disabled, because their events can
             // no longer arrive.
             harvestEvents.Clear();
+            runningKeys.Clear();
 
         }
         private void SoldierGo(LittleEmpire2.GameLogic.GameEvent.Event even)
