@@ -139,7 +139,7 @@ namespace Assets.Scripts.GameLogic.UI.Utils
                     time = delay;
                 }
 
-                if (time > 0)
+                if (time >= 0)
                 {
                     if (previousIsPress)
                     {
@@ -171,6 +171,8 @@ namespace Assets.Scripts.GameLogic.UI.Utils
 
         public void Reset()
         {
+            // A press that is reset (a drag) is not reported as ending.
+            previousIsPress = false;
             firstPress = true;
             state = State.Waiting;
             scale = 1;
