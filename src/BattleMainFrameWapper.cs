@@ -1171,9 +1171,11 @@ public class BattleMainFrameWapper : MonoBehaviour
 				{
 					SkipBattleButton.SetActive(App.Game.ConfigureMgr.Cfg.globalConf.chickenSkipSwitch == 1);
 				}
-				// This line overrides the per-mode skip switch checks above, so in these modes the
-				// skip button is always shown.
-				SkipBattleButton.SetActive(true);
+				else if (Battle3DState.CurrentBattleType == EBattle3DType.eCrossArena)
+				{
+					// Cross arena has no skip switch, so the skip button is always shown there.
+					SkipBattleButton.SetActive(true);
+				}
 				AutoSkill.SetActive(true);
 				AutoSkillLockIcon.SetActive(true);
 				AutoSkillActive.SetActive(true);
