@@ -151,9 +151,9 @@ public class BattleReportFrameWrapper : MonoBehaviour
         }
         else
         {
-            // The same second-fight rule for the player's side. Here only CageLoseReport can reach
-            // it, because the outer if already catches that type.
-            bool selfRevengeFragment = (item.Type == MailType.CageLoseReport) && item.PlaybackDefencerIndex == 1 && item.LeftArmyData2 != null;
+            // The same second-fight rule for the player's side. Here only CageWinReport applies,
+            // because the outer if already catches CageLoseReport.
+            bool selfRevengeFragment = (item.Type == MailType.CageWinReport) && item.PlaybackDefencerIndex == 1 && item.LeftArmyData2 != null;
 
             RefreshHeroList(selfRevengeFragment ? item.LeftArmyData2 : item.LeftArmyData, HeroesOnLeft);
             RefreshHeroList(item.RightArmyData, HeroesOnRight);
