@@ -1128,7 +1128,7 @@ public class BattleResultFrameWrapper : MonoBehaviour {
                 }
                 else
                 {
-                    AllInsProgress.text = "+" + (((allianceData.AllianceInstanceProgressAfter - allianceData.AllianceInstanceProgressBefore) / 100).ToString("0.00")) + "%";
+                    AllInsProgress.text = "+" + (((allianceData.AllianceInstanceProgressAfter - allianceData.AllianceInstanceProgressBefore) / 100.0f).ToString("0.00")) + "%";
                 }
                 // The bar showing the value after the fight is drawn together with a bar showing
                 // the value before it, so the gap between them shows what this fight added.
