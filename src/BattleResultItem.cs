@@ -136,9 +136,9 @@ public class BattleResultItem : MonoBehaviour{
         else if (DataSysUser.IsGemFrag(info.Gid))
         {
             PBGemFragmentConf fragConf = App.Game.ConfigureMgr.GetGemFragmentConf(info.Gid);
-            // This runs before fragConf is checked for null, so the check below does not cover a
-            // missing fragment config here.
-            PBGemConf gemConf = App.Game.ConfigureMgr.GetGemConf(fragConf.gemGid);
+            // This runs before fragConf is checked for null, so the gem is looked up only when the
+            // fragment config exists.
+            PBGemConf gemConf = null != fragConf ? App.Game.ConfigureMgr.GetGemConf(fragConf.gemGid) : null;
             if (null != fragConf)
             {
                 Icon.atlas = IconAtlas;
@@ -202,12 +202,12 @@ public class BattleResultItem : MonoBehaviour{
             // The frame quality comes from the scroll or artifact the fragment combines into, not
             // from the fragment itself.
             int artifaceGiq = 0;
-            if(DataSysUser.IsScorll(fragConf.synthesisArtifactGid))
+            if(null != fragConf && DataSysUser.IsScorll(fragConf.synthesisArtifactGid))
             {
                 PBScrollConf scrollConf = App.Game.ConfigureMgr.GetScrollConf(fragConf.synthesisArtifactGid);
                 artifaceGiq = scrollConf.quality;
             }
-            else
+            else if (null != fragConf)
             {
                 PBArtifactConf artifactConf = App.Game.ConfigureMgr.GetArtifactConf(fragConf.synthesisArtifactGid);
                 artifaceGiq = artifactConf.quality;
