@@ -190,9 +190,9 @@ public class BistroFrameWapper : MonoBehaviour
 
         //高级招募计算时间
         PBTavernConf middleTavernConfInfo = App.Game.ConfigureMgr.GetTavernConf(1);
-        // This compares with ">" while the small recruit check uses ">=", so the elite timer still
-        // starts when the daily count equals the limit.
-        if (DataSysHeroRecruit.DailyElitRecuritNum > middleTavernConfInfo.maxDailyCount)
+        // This compares with ">=" like the small recruit check, so the elite timer stops once the
+        // daily count reaches the limit.
+        if (DataSysHeroRecruit.DailyElitRecuritNum >= middleTavernConfInfo.maxDailyCount)
         {
             StopCDMiddleRecruit();
             middleInfo.text = string.Format(MultilanguageMgr.GetMutiText("text_293"));
