@@ -895,8 +895,9 @@ public class BistroLotteryFrameWrapper : MonoBehaviour
 
     void ShowHeroModelInHeroShow()
     {
-        // Does nothing until both the mesh and the texture callbacks have fired. There is no retry
-        // here for that case; SkipHeroShow also waits for both.
+        // Does nothing until both the mesh and the texture callbacks have fired. Until then it
+        // polls every 0.2 s while the show lasts (DestroyModel clears heroType); SkipHeroShow also
+        // waits for both.
         if (meshLoaded && texLoaded)
         {
             if (null == heroGo)
@@ -954,6 +955,10 @@ public class BistroLotteryFrameWrapper : MonoBehaviour
                 // DestroyModel has cleared heroGo.
                 Invoke("ShowHeroModelInHeroShow", 0.2f);
             }
+        }
+        else if (heroType != 0)
+        {
+            Invoke("ShowHeroModelInHeroShow", 0.2f);
         }
     }
 
