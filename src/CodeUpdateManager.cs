@@ -77,13 +77,20 @@ public class CodeUpdateManager : SingletonMonoBehavior<CodeUpdateManager>
         try
         {
             exportedEngineTypes = engineAssembly.GetExportedTypes();
+        }
+        catch (Exception e)
+        {
+            UnityEngine.Debug.LogError("exception : " + e.ToString()+"|"+e.StackTrace);
+        }
+        try
+        {
             exportedLogicTypes = localLogicassembly.GetExportedTypes();
         }
 
         catch (Exception e)
         {
             UnityEngine.Debug.LogError("exception : " + e.ToString()+"|"+e.StackTrace);
-            exportedLogicTypes = (e as ReflectionTypeLoadException).Types;
+            exportedLogicTypes = (e is ReflectionTypeLoadException) ? ((ReflectionTypeLoadException)e).Types : new Type[0];
             if (exportedLogicTypes != null)
             {
                 UnityEngine.Debug.LogWarning("alread load type size: " + exportedLogicTypes.Length);
