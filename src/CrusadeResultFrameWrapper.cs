@@ -103,8 +103,8 @@ public class CrusadeResultFrameWrapper : UnityEngine.MonoBehaviour
         if(rewards.Count>1)
 		{
 			float moveWidth=(rewards.Count-1)*(pieceWidth*0.5f);
-			// Mixes a local x with the world-space y and z of the same transform.
-			this.rewardGrid.gameObject.transform.localPosition=new UnityEngine.Vector3(-moveWidth,this.rewardGrid.gameObject.transform.position.y,this.rewardGrid.gameObject.transform.position.z);
+			// Sets a local x and keeps the local y and z of the same transform.
+			this.rewardGrid.gameObject.transform.localPosition=new UnityEngine.Vector3(-moveWidth,this.rewardGrid.gameObject.transform.localPosition.y,this.rewardGrid.gameObject.transform.localPosition.z);
 		}
     
         this.BuffGrid.gameObject.RemoveAllChildren();
