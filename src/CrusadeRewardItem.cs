@@ -66,8 +66,8 @@ public class CrusadeRewardItem : MonoBehaviour {
         if (num > 1) {
             float offset = (num - 1) * (gridcellWidth * 0.5f);
             rewardGrid.gameObject.transform.localPosition = new Vector3(-offset,
-                                                                        rewardGrid.gameObject.transform.position.y,
-                                                                        rewardGrid.gameObject.transform.position.z);
+                                                                        rewardGrid.gameObject.transform.localPosition.y,
+                                                                        rewardGrid.gameObject.transform.localPosition.z);
         }
     }
 
