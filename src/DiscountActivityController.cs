@@ -54,6 +54,10 @@ public class DiscountActivityController : MonoBehaviour
     IEnumerator CountdownCoroutine()
     {
         userconfigs.PBActivityConf config = GetConfig();
+        if (config == null)
+        {
+            yield break;
+        }
         // endTime is divided by 1000 before conversion, so the config holds milliseconds and
         // SysUtil takes seconds.
         DateTime endTime = SysUtil.ServerLongToDateTime(config.endTime / 1000);
