@@ -107,6 +107,7 @@ public class EquipChooseFrameWrapper : MonoBehaviour
 				return;
 			}
 			
+			MyEquip.SetActive(true);
 			MyEquip.GetComponent<EquipChooseItem>().RefreshItem(new UIGameItem(viewEquip,0));
 			currentGid = equipData.gid;	
 			NoCurrentEquipText.SetActive(false);
