@@ -112,11 +112,9 @@ public class EquipDecompose2FrameWrapper : MonoBehaviour {
 		{
 			Logger.LogCyan(string.Format("Slot {0} is clicked.",i));	
 			DataSysItem itemData = (DataSysItem)LittleEmpire2.App.Game.DataSysMgr.GetDataSys(201);
-			// Stays empty, so this branch always shows the toast and never opens the selection
-			// panel.
-			List<UIGameItem> uiequips = new List<UIGameItem>();
-			
+			// Whether the selection panel opens depends on the player's equips.
 			itemData.ReBuildBagList();
+			List<UIGameItem> uiequips = itemData.GetEquipList();
 			
 			if (uiequips.Count == 0)
 			{
