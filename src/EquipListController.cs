@@ -27,6 +27,8 @@ public class EquipListController : MonoBehaviour
 	public PBEquipConf.PBConfEquipType EquipType = PBEquipConf.PBConfEquipType.PBCONF_EQUIP_TYPE_ARMOR;
 	public bool RefreshOnStart = true;
 	private List<long> initSelectedIDs = new List<long>();
+	private bool hasStarted = false;
+	private bool pendingRefresh = false;
 	
 	private InfiniteListPopulator populator;
 
@@ -45,15 +47,26 @@ public class EquipListController : MonoBehaviour
 
     void Start()
     {
+		hasStarted = true;
+		pendingRefresh = false;
 		if (RefreshOnStart)
 		{
 	 		RefreshUI(initSelectedIDs);
 		}
     }
 
+    void OnEnable()
+    {
+		if (hasStarted && pendingRefresh)
+		{
+			pendingRefresh = false;
+			RefreshUI(initSelectedIDs);
+		}
+    }
+
     /// <summary>
-    /// An inactive object gets no Start call yet, so the IDs are kept and applied on the first
-    /// Start instead of refreshing now.
+    /// An inactive object cannot refresh now, so the IDs are kept and applied on the first
+    /// Start, or on the next enable if Start has already run.
     /// </summary>
     public void SetSelected(List<long> selectedIDs)
     {
@@ -62,6 +75,7 @@ public class EquipListController : MonoBehaviour
 			initSelectedIDs.Clear();
 			initSelectedIDs.AddRange(selectedIDs);
 			RefreshOnStart = true;
+			pendingRefresh = true;
 		}
 		else
     		RefreshUI(selectedIDs);
