@@ -46,6 +46,14 @@ public class EventAdventureDifficultyFrameWrapper : MonoBehaviour
         StaminaCostLabel.text = config.StaminaCost.ToString();
 
   
+        for (int c = Grid.transform.childCount - 1; c >= 0; c--)
+        {
+            Transform child = Grid.transform.GetChild(c);
+            if (child.gameObject != LevelBtn.gameObject && child.GetComponent<EventAdventureLevelBtn>() != null)
+            {
+                NGUITools.Destroy(child.gameObject);
+            }
+        }
         // Difficulties are checked from 0 to MaxLevelCount-1. A difficulty missing from the config
         // gets no button, and a config level at or above MaxLevelCount is never shown.
         for (int i = 0; i < MaxLevelCount; i++)
@@ -54,8 +62,7 @@ public class EventAdventureDifficultyFrameWrapper : MonoBehaviour
 
             if (levelConfig != null)
             {
-                // New buttons are added to the grid without removing the existing ones, so calling
-                // this again adds another set.
+                // Buttons from an earlier call were removed above, so each call shows one set.
                 GameObject btn = NGUITools.AddChild(Grid.gameObject, LevelBtn.gameObject);
                 btn.SetActive(true);
                 EventAdventureLevelBtn levelBtn = btn.GetComponent<EventAdventureLevelBtn>();

@@ -72,6 +72,14 @@ public static class NGUITools
         }
     }
 
+    /// <summary>Destroys the object; a GameObject leaves its parent at once, as DestroyChildren's do.</summary>
+    public static void Destroy(UnityEngine.Object obj)
+    {
+        GameObject go = obj as GameObject;
+        if (go != null) go.transform.SetParent(null, false);
+        UnityEngine.Object.Destroy(obj);
+    }
+
     public static void SetActive(GameObject go, bool state)
     {
         if (go != null) go.SetActive(state);
