@@ -78,6 +78,7 @@ public class FirstBuyDiamondFrameWrapper : MonoBehaviour
 		tAddItem.transform.parent = Grid.transform;
 		tAddItem.transform.localPosition = Vector3.zero;
 		tAddItem.transform.localScale = Vector3.one;
+		Objs.Add(Objs.Count, tAddItem);
 		tAddItem.GetComponent<FirstBuyDiamondItem>().InitFirstBuyDiamondItem(Conf);
 		
 	}
@@ -92,6 +93,7 @@ public class FirstBuyDiamondFrameWrapper : MonoBehaviour
   		{
   			return ;
   		}
+  		ClearRewardItemList();
   		int tIndex = 0;
   		// Only the first rule's package is shown, one item per reward.
   		foreach(view.PBViewReward tReward in tConf.rules[0].packageMessage.rewards)
@@ -101,9 +103,9 @@ public class FirstBuyDiamondFrameWrapper : MonoBehaviour
 			tObj.transform.parent = RewardGrid.transform;
 			tObj.transform.localPosition = Vector3.zero;
 			tObj.transform.localScale = Vector3.one;
-			// Reward items are stored in Objs, keyed 0, 1, 2 and so on, so a second call with Objs
-			// still filled throws on a duplicate key.
-			Objs.Add(tIndex, tObj);
+			// Reward items are stored in RewardObjs, keyed 0, 1, 2 and so on; the list is cleared
+			// before it is filled again.
+			RewardObjs.Add(tIndex, tObj);
 			tIndex++;
 			tObj.GetComponent<VipRewardItem>().InitVipRewardInfo(tReward.type, tReward.count, tReward.level, string.Empty);
   		}
