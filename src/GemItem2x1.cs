@@ -44,13 +44,14 @@ public class GemItem2x1 : MonoBehaviour {
         List<GemListController.GemItemData> data = (List<GemListController.GemItemData>)dataObj;
 
         // Existing clones are reused and new ones added only when data grows. Extra clones from a
-        // longer earlier row stay active with their old data.
+        // longer earlier row are hidden.
         for (int i = 0; i < data.Count; i++)
         {
             GemListItem gemItem;
             if (i < gemListItems.Count)
             {
                 gemItem = gemListItems[i];
+                gemItem.gameObject.SetActive(true);
                 gemItem.SetData(data[i]);
             }
             else	//	create clone
@@ -64,6 +65,10 @@ public class GemItem2x1 : MonoBehaviour {
 				// cells do not change the layout.
 				grid.repositionNow=true;
             }
+        }
+        for (int i = data.Count; i < gemListItems.Count; i++)
+        {
+            gemListItems[i].gameObject.SetActive(false);
         }
     }
 }
