@@ -143,7 +143,7 @@ public class GlyphInformation : MonoBehaviour
             }
             // Removes the trailing ", " left by the loop. For heroes A and B, "A, B, " becomes "A,
             // B".
-            nameStr = nameStr.Substring(0, nameStr.Length - 2);
+            nameStr = nameStr.Length >= 2 ? nameStr.Substring(0, nameStr.Length - 2) : nameStr;
             glyphRangeOfUse.text = string.Format(MultilanguageMgr.GetMutiText("text_1825"), nameStr);
         }
         // The power calculation takes a list of glyph rows. This single row is [gid, affixGid0,
@@ -255,8 +255,7 @@ public class GlyphInformation : MonoBehaviour
             for (int i = 0; i < suitGlyphIds.Count; i++)
             {
                 PBGlyphConf suitGlyphConfig = App.Game.ConfigureMgr.GetGlyphConf(suitGlyphIds[i]);
-                // When the config is missing, suitGlyphConfig is still read for the name just
-                // below.
+                // When the config is missing, the name just below is left empty.
                 if (suitGlyphConfig != null)
                 {
                     UIUtils.SetGlyphIconInfo(suitGlyphConfig, suitIcon[i], suitSpecialBoard[i], suitSpecialIcon[i]);
@@ -264,7 +263,7 @@ public class GlyphInformation : MonoBehaviour
                     suitQuality[i].gameObject.SetActive(true);
                 }
                 suitIcon[i].gameObject.SetActive(true);
-                suitName[i].text = MultilanguageMgr.GetMutiText(suitGlyphConfig.nameId);
+                suitName[i].text = suitGlyphConfig != null ? MultilanguageMgr.GetMutiText(suitGlyphConfig.nameId) : string.Empty;
                 suitDisable[i].SetActive(!heroHasSuitGlyphs.Contains(suitGlyphIds[i]));
             }
 
