@@ -86,16 +86,17 @@ public class HeroAttrDetailFrameWrapper : MonoBehaviour
 
     /// <summary>
     /// Fills seven talent labels, so Gifts needs at least seven entries. Labels up to Star are
-    /// shown in yellow. For example, Star 3 colours the first three labels yellow.
+    /// shown in yellow. For example, Star 3 colours the first three labels yellow. Labels past the
+    /// hero's gift list are left empty.
     /// </summary>
     public void SetHeroGift(int HeroGid, int Star)
     {
         for (int i = 1; i <= 7; i++)
         {
             PBWarriorItemConf warCnf = App.Game.ConfigureMgr.GetWarriorConf(HeroGid);
-            if (warCnf != null)
+            if (warCnf != null && i - 1 < warCnf.intensifyId.Count)
             {
-                Gifts[i - 1].text = MultilanguageMgr.GetMutiText(warCnf.intensifyId[Star]);
+                Gifts[i - 1].text = MultilanguageMgr.GetMutiText(warCnf.intensifyId[i - 1]);
                 if (Star >= i)
                 {
                     Gifts[i - 1].color = Color.yellow;
@@ -136,17 +137,18 @@ public class HeroAttrDetailFrameWrapper : MonoBehaviour
         // Action speed is stored as a fraction, so 0.125 displays as "12.5%".
         V19.text = (GetValue(AbilityType.ACTIONSPEED, Abi) * 100).ToString("F1") + "%";
         // Growth values come from the owned hero with the same gid. If no such hero is held, hero
-        // is null here.
+        // is null here and the star the frame was given is used.
         PBWarriorItemConf HeroConf = App.Game.ConfigureMgr.GetWarriorConf(HeroAttrDetailFrame.Instance.HeroGid);
         DataSysWarrior dataSys = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_WARRIOR) as DataSysWarrior;
         PBViewHero hero = dataSys.GetHeroWithSameGid(HeroAttrDetailFrame.Instance.HeroGid);
+        int star = hero != null ? (int)hero.star : HeroAttrDetailFrame.Instance.Star;
         // Growth tables store ten times the real value and are indexed by star. For example, 125
         // displays as "12.5".
-        this.HpGrow.text = ((float)HeroConf.hpGrow_X10[hero.star] / 10).ToString();
-        this.AtkGrow.text = ((float)HeroConf.attackGrow_X10[hero.star] / 10).ToString();
-        this.DefGrow.text = ((float)HeroConf.physicalArmorGrow_X10[hero.star] / 10).ToString();
-        this.FqGrow.text = ((float)HeroConf.apGrow_X10[hero.star] / 10).ToString();
-        this.MkGrow.text = ((float)HeroConf.magicArmorGrow_X10[hero.star] / 10).ToString();
+        this.HpGrow.text = ((float)HeroConf.hpGrow_X10[star] / 10).ToString();
+        this.AtkGrow.text = ((float)HeroConf.attackGrow_X10[star] / 10).ToString();
+        this.DefGrow.text = ((float)HeroConf.physicalArmorGrow_X10[star] / 10).ToString();
+        this.FqGrow.text = ((float)HeroConf.apGrow_X10[star] / 10).ToString();
+        this.MkGrow.text = ((float)HeroConf.magicArmorGrow_X10[star] / 10).ToString();
     }
 
     void SetAttackRange(float Value)
