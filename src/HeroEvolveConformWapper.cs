@@ -125,6 +125,7 @@ public class HeroEvolveConformWapper : MonoBehaviour {
                 config.PBSkillConf skillConf = LittleEmpire2.App.Game.ConfigureMgr.GetSkillConf(heroSkillConf.skillinfo[i]);
                 newSkillDesc.text = string.Format(LittleEmpire2.MultilanguageMgr.GetMutiText("hero_evolve_openskill"), LittleEmpire2.MultilanguageMgr.GetMutiText(skillConf.nameId));
                 newSkillIcon.spriteName = skillConf.icon;
+                newSkillIcon.gameObject.SetActive(true);
                 hasNew = true;
                 // Only the first skill unlocked at this grade is shown.
                 break;
