@@ -140,8 +140,9 @@ public class HeroExpBar
                 SetPercent(1f);
                 // If the queue ends exactly at a full bar, no level-up is triggered here, and the
                 // bar is left showing full.
-                if (!lastMerge)
+                if (addPercentage > cost)
                 {
+                    lastMerge = false;
                     levelUp = true;
                 }  
             }
