@@ -182,6 +182,8 @@ public class HeroGlyphItem : MonoBehaviour
         // CopyField runs here as well as in Awake, because this can be called before Awake has
         // run. The hasAssignField flag keeps the copy to a single pass.
         CopyField();
+        glyphOpenConf = App.Game.ConfigureMgr.GetGlyphOpenConf();
+        userData = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
         long retGlyphId = 0;
 
         DataSysWarrior datasTotal = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_WARRIOR) as DataSysWarrior;
