@@ -239,11 +239,11 @@ public class HeroInheritWapper : MonoBehaviour {
 		
 		PBWarriorItemConf newWarriorConf = App.Game.ConfigureMgr.GetWarriorConf(newhero.gid);
 		
-		// Uses the table entry one level below; when there is none, this hero adds 0 instead of
-		// its current xp.
-		PBHeroLevelConf temp = App.Game.ConfigureMgr.GetHeroLevelConf(newhero.level - 1);
+		// Uses the table entry for its own level, like the hero passed in; when there is none,
+		// only its current xp is counted.
+		PBHeroLevelConf temp = App.Game.ConfigureMgr.GetHeroLevelConf(newhero.level);
 		if (temp == null)
-			newherothislevelxp = 0;
+			newherothislevelxp = newhero.xp;
 		else
 			newherothislevelxp = (int)(newWarriorConf.expFactor * temp.xp) + newhero.xp;
 		//计算原武将当前等级的exp加上被继承武将当前等级的exp
