@@ -64,8 +64,8 @@ public class HeroListWapper : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Applies the open mode and rebuilds the list for the current type, but always marks the All
-	/// tab as selected.
+	/// Applies the open mode, resets to the All type and rebuilds the list with the All tab
+	/// selected.
 	/// </summary>
 	private void InitHeroListUI()
 	{
@@ -78,6 +78,7 @@ public class HeroListWapper : MonoBehaviour {
 		{
 			HeroExpHint.SetActive(false);
 		}
+		CurrentHeroType = GetHeroType(TabIndex.All);
 		InitHeroList(CurrentHeroType);
 		UpdateTabState((int)TabIndex.All);
 	}
@@ -114,7 +115,10 @@ public class HeroListWapper : MonoBehaviour {
 						PBViewHero newHeroData = dataUser.ViewUser.heroes.Find((PBViewHero e) => {
 							return e.gid == hero.gid;
 						});
-						data.Value = newHeroData;
+						if(newHeroData != null)
+						{
+							data.Value = newHeroData;
+						}
 					}
 				}
 				if(needRefresh)
