@@ -56,9 +56,9 @@ public class HeroUIItem : MonoBehaviour {
         {
             BloodIcons[i].spriteName = FullBloodSpriteName;
         }
-        // Starts at life, so a negative life would index below zero; a life at or above the icon
+        // Starts at life clamped to zero, so a negative life empties every heart; a life at or above the icon
         // count skips this loop.
-        for (int i = life; i < BloodIcons.Length; i++)
+        for (int i = Mathf.Max(life, 0); i < BloodIcons.Length; i++)
         {
             BloodIcons[i].spriteName = EmptyBloodSpriteName;
         }
