@@ -69,6 +69,7 @@ public class ItemBackground : MonoBehaviour
             var heroSoulConf = App.Game.ConfigureMgr.GetSoulConf((int)type);
             var heroConf = App.Game.ConfigureMgr.GetWarriorConf(heroSoulConf.recruitHeroId);
             var bgName = UIUtils.GetBackgroundNameByQuality(heroConf.quality);
+            bgSprite.spriteName = bgName;
         }
         else
         {
