@@ -86,8 +86,7 @@ namespace LBE.Ralrorex
             // Argument order must match ConfigsManager.Initiate. The four attribute arrays go in
             // the order shoot, dodge, critical, tenacity.
             ConfigsManager.Instance.Initiate(conf.version, dictionary2, spells, LoadEquipConfig(conf), LoadGemConfig(conf), artifacts, LoadTechConfig(conf), list.ToArray(), list2.ToArray(), list3.ToArray(), list4.ToArray(), LoadMonsterSpells(conf), properties, abilities, templateConfigs, glyphSets, affixTypes, setConfigs);
-            // Reads conf.newWarriorConf.warriors without a null check, so a config without
-            // newWarriorConf fails here even though the warrior loaders tolerate it.
+            // Skips the warrior tables when newWarriorConf is absent, as the warrior loaders do.
             PowerRankManager.Instance.Conf = LoadPowerRankConf(conf);
             AttributeHelper.Instance.SetArtifactConf(artifacts);
             AttributeHelper.Instance.SetUserLevelLimit(conf);
@@ -469,8 +468,9 @@ namespace LBE.Ralrorex
         }
 
         /// <summary>
-        /// Collects every power-rank factor and per-item power table. The lists it reads (warriors,
-        /// glyphs, gems and others) must be present, since nothing here checks them for null.
+        /// Collects every power-rank factor and per-item power table. The lists it reads (glyphs,
+        /// gems and others) must be present, since nothing here checks them for null; warriors are
+        /// skipped when newWarriorConf is null.
         /// </summary>
         private PowerRankConf LoadPowerRankConf(Conf.PBConf conf)
         {
@@ -485,6 +485,7 @@ namespace LBE.Ralrorex
             powerRankConf.artLvF = conf.powerRankConf.artLvF;
             powerRankConf.compositeF = conf.powerRankConf.compositeF.ToArray();
 
+            if (conf.newWarriorConf != null)
             foreach (Conf.PBWarriorItemConf warrior in conf.newWarriorConf.warriors)
             {
                 // Maps the protobuf category to the game enum by name, ignoring case. A name with
@@ -1421,10 +1422,10 @@ namespace LBE.Ralrorex
 
             // Monster skillinfo carries the extra rushLevel field read by LoadMonsterSpells.
             int skillSize = isHero ? 3 : 4;
-            warriorConfig.allSpellIds = new int[warriorConfig.spellsInfo.Length / 2 + skillConf.skillinfo.Count / skillSize];
+            warriorConfig.allSpellIds = new int[(warriorConfig.spellsInfo.Length + 1) / 2 + skillConf.skillinfo.Count / skillSize];
             int index = 0;
             // Stepping by 2 treats the passive list as pairs too. An odd passive count still fits
-            // because the length is rounded down.
+            // because the length is rounded up.
             for(int i = 0; i < warriorConfig.spellsInfo.Length; i += 2)
             {
                 warriorConfig.allSpellIds[index++] = warriorConfig.spellsInfo[i];
