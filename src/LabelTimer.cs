@@ -56,10 +56,12 @@ public class LabelTimer : MonoBehaviour
     {
         this.timeLabel = timeLabel;
         this.endTime = endTime;
-        // Handlers accumulate with +=, so starting again without StopCountting adds another
-        // handler and another coroutine.
+        // The same handler is only subscribed once, and any running countdown coroutine is
+        // stopped before a new one starts.
+        this.OnTime2Zero -= OnTimeToZero;
         this.OnTime2Zero += OnTimeToZero;
 
+        StopAllCoroutines();
         StartCoroutine(TimerCoroutine());
     }
 
@@ -69,8 +71,10 @@ public class LabelTimer : MonoBehaviour
         long currentTime = LittleEmpire2.Base.Util.SysUtil.currentTimeMillis();
         // For example, 90 seconds left gives now + 90000 ms.
         this.endTime = currentTime + (leftSecond * 1000);
+        this.OnTime2Zero -= OnTimeToZero;
         this.OnTime2Zero += OnTimeToZero;
 
+        StopAllCoroutines();
         StartCoroutine(TimerCoroutine());
     }
 
