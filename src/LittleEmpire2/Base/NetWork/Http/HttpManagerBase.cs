@@ -264,11 +264,13 @@ namespace LittleEmpire2.Base.Network.Http
 		{
 			startSendTime = Time.time;			
 			Log ("********************* LaunchHttpRequest , begin");
+			List<RequestItem> unsent = new List<RequestItem> ();
 			using (MemoryStream requestStream = new MemoryStream (1024))
 			{
 				for (int i = 0; i < processList.Count; i++)
 				{
 					Log ("@@@@@@@@ for  i:" + i);
+					long start = requestStream.Position;
 					try
 					{
 						// Base128 length prefix with field number 0, so the server can split the
@@ -278,6 +280,9 @@ namespace LittleEmpire2.Base.Network.Http
 					catch (Exception e)
 					{
 						Log ("Serialization error: " + e.Message + "\n" + e.StackTrace);
+						requestStream.SetLength (start);
+						unsent.Add (processList [i]);
+						processList.RemoveAt (i--);
 					}
 				}
 				Log ("@@@@@@@@ SerializeWithLengthPrefix over!");
@@ -289,6 +294,11 @@ namespace LittleEmpire2.Base.Network.Http
 			httpRequest.acceptGzip = true;
 
 			httpRequest.Send ();
+
+			foreach (RequestItem item in unsent)
+			{
+				item.Callback.OnResponse (HttpCallbackBase.ResponseStatus.Cancel, item.RequestMessage, null);
+			}
 		}
 
 		private void OnNetworkError ()
@@ -396,8 +406,6 @@ namespace LittleEmpire2.Base.Network.Http
 						{
 							Log ("Exception on handling HTTP response: " + e.Message);
 							Track (TrackType.ResponseHandleIssue, "ExceptionOnResDeserization: " + e.Message);
-							CancelCurrentQueuedRequests ();
-							OnBatchRequestError (0);
 							deserializeSucceed = false;
 						}
 
