@@ -403,11 +403,11 @@ namespace LittleEmpire2.Base.NetWork
                 }
 
                 int bytes = sock.Receive(recvBuffer, recvSize, recvBuffer.Length - recvSize, SocketFlags.None);
-                // A zero-byte read means the peer closed; it is only logged here, not reported as
-                // an error.
+                // A zero-byte read means the peer closed; it is logged and reported as an error.
                 if (bytes == 0)
                 {
                     Logger.LogWarning("read in disconnected sock");
+                    HandleError(SocketError.ConnectionReset);
                     return;
                 }
                 recvSize += bytes;
@@ -531,9 +531,16 @@ namespace LittleEmpire2.Base.NetWork
 
                     msg = sendQueue.Peek();
                     netlen = 2 * (int)sizeof(Int32) + msg.Value.Length;
-                    // A message that cannot fit stays queued for the next round.
+                    // A message that cannot fit stays queued for the next round; one that cannot
+                    // fit even an empty buffer is dropped and MessageSize is reported.
                     if (send_size + netlen > BufferSize)
                     {
+                        if (send_size == 0)
+                        {
+                            sendQueue.Dequeue();
+                            Logger.LogError("invalid len in send pack: " + netlen);
+                            HandleError(SocketError.MessageSize);
+                        }
                         break;
                     }
                     msg = sendQueue.Dequeue();
