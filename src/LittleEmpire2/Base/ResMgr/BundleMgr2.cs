@@ -56,7 +56,14 @@ namespace LittleEmpire2.Base.ResMgr
                         return;
                     }
                 }
-                listeners.AddLast(listener);
+                if (request != null && listeners.First != null)
+                {
+                    listeners.AddAfter(listeners.First, listener);
+                }
+                else
+                {
+                    listeners.AddFirst(listener);
+                }
             }
 
             //when return false,mean that doing is paused becease of downloading.
@@ -71,7 +78,7 @@ namespace LittleEmpire2.Base.ResMgr
                 if (request != null && request.isDone)
                 {
                     var l = listeners.First.Value;
-                    mgr.bundleAssets.Add(l.resName, request.asset);
+                    mgr.bundleAssets[l.resName] = request.asset;
                     request = null;
                 }
 
@@ -228,7 +235,7 @@ namespace LittleEmpire2.Base.ResMgr
             if (queues.Count > 0)
             {
                 queueRmList.Clear();
-                foreach (var kv in queues)
+                foreach (var kv in new List<KeyValuePair<int, RequestQueue>>(queues))
                 {
                     if (kv.Value.Update())
                     {
