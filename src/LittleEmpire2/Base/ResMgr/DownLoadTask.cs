@@ -306,14 +306,14 @@ namespace LittleEmpire2.Base.ResMgr
         public DownloadBehaviour()
         {
             // Concurrency follows the network type when the component is created: 4 on carrier
-            // data, 0 offline and 1 otherwise. With 0, no worker ever starts.
+            // data and 1 otherwise. Offline, each task waits for the network itself.
             switch (Application.internetReachability)
             {
                 case NetworkReachability.ReachableViaCarrierDataNetwork:
                     maxConcurrent = 4;
                     break;
                 case NetworkReachability.NotReachable:
-                    maxConcurrent = 0;
+                    maxConcurrent = 1;
                     break;
                 default:
                     maxConcurrent = 1;
@@ -453,13 +453,16 @@ namespace LittleEmpire2.Base.ResMgr
             }
 
             // Queues switch only when every worker has finished, so tasks of different priorities
-            // never download at the same time. The drained running queue is taken to be the head
-            // of the list.
+            // never download at the same time. The drained running queue is removed from the list
+            // and from the lookup by priority.
             if (runningTasks.Count == 0)
             {
                 if (runningQueue != null && runningQueue.Count == 0)
                 {
-                    queues.RemoveFirst();
+                    if (queues.Remove(runningQueue))
+                    {
+                        queuesDic.Remove(runningQueue.priority);
+                    }
                 }
                 if (queues.Count > 0)
                 {
