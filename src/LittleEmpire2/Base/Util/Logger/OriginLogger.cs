@@ -64,10 +64,10 @@ namespace LittleEmpire2.Base.Util.Logger
 
         public static void LogException(Exception ex, string msg, bool sendToServer = false, string token = "")
         {
-            string exStri = "exception:\n" + "type: " + ex.GetType() + "\n" + "msg: " + ex.Message + "\n" + "target: " + ex.TargetSite.Name + "\n" + "source: " + ex.Source + "\n" + "stack:\n" + ex.StackTrace + "\ndetail info: " + msg + "\n";
+            string exStri = "exception:\n" + "type: " + ex.GetType() + "\n" + "msg: " + ex.Message + "\n" + "target: " + (ex.TargetSite != null ? ex.TargetSite.Name : "") + "\n" + "source: " + ex.Source + "\n" + "stack:\n" + ex.StackTrace + "\ndetail info: " + msg + "\n";
             for (Exception extemp = ex.InnerException; extemp != null; extemp = extemp.InnerException)
             {
-                exStri += "\ninner exception:\n" + "type: " + "\n" + "msg: " + extemp.Message + "\n" + "target: " + extemp.TargetSite.Name + "\n" + "source: " + extemp.Source + "\n" + "stack:\n" + extemp.StackTrace + "\n";
+                exStri += "\ninner exception:\n" + "type: " + "\n" + "msg: " + extemp.Message + "\n" + "target: " + (extemp.TargetSite != null ? extemp.TargetSite.Name : "") + "\n" + "source: " + extemp.Source + "\n" + "stack:\n" + extemp.StackTrace + "\n";
             }
                     
 
