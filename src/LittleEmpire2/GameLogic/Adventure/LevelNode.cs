@@ -258,7 +258,14 @@ namespace LittleEmpire2.GameLogic.Adventure
 
 			if (levelButton != null)
 			{
-				Destroy(levelButton.gameObject);
+				if (Application.isPlaying)
+				{
+					Destroy(levelButton.gameObject);
+				}
+				else
+				{
+					DestroyImmediate(levelButton.gameObject);
+				}
 			}
 			// 关卡预设
 			GameObject levelButtonObj = (GameObject)Instantiate(
