@@ -175,6 +175,9 @@ namespace LittleEmpire2.GameLogic.Adventure
 					CurrentNode.Selected = false;
 				}
 			}
+			nodePath.Clear();
+			currentEdge = null;
+			inter = 0f;
 			CurrentNode = node;
 		}
 
