@@ -237,11 +237,12 @@ namespace LittleEmpire2.GameLogic.Camera
                             GameState.AdventureChapterState.CurrentEliteIslandIndex = fromIndex = toIndex;
                         }
                         State = CameraState.Idle;
-                        // The callback is cleared after use so it fires once per move.
+                        // The callback is cleared before it runs so it fires once per move.
                         if (movingFinishCallback != null)
                         {
-                            movingFinishCallback();
+                            var callback = movingFinishCallback;
                             movingFinishCallback = null;
+                            callback();
                         }
                     }
                     cam.UnityCamera.transform.RotateAround(Vector3.zero, Vector3.right, angle);
