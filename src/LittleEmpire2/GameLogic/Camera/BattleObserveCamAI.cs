@@ -193,6 +193,7 @@ namespace LittleEmpire2.GameLogic.Camera
       this.jumpTargetPosition.x = leftSide ? this.minLookAtX : this.maxLookAtX;
       Vector3 jumpTargetLookForward = new Vector3(this.jumpTargetPosition.x, 0, 0);
       this.jumpTargetForward = (jumpTargetLookForward - this.jumpTargetPosition).normalized;
+      this.lookAt = jumpTargetLookForward;
 
       this.followFrontWarrior = false;
 
