@@ -100,11 +100,12 @@ namespace LittleEmpire2.GameLogic.Camera
             OnStopLerp();
             if (lerp != null)
             {
+                Lerp finished = lerp;
+                lerp = null;
                 if (invokeCallback)
                 {
-                    lerp.Execute();
+                    finished.Execute();
                 }
-                lerp = null;
             }
         }
 
