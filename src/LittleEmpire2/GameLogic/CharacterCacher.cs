@@ -21,14 +21,13 @@ namespace LittleEmpire2.GameLogic {
 
 
         /// <summary>
-        /// A failed mesh load returns before raising the event, so listeners counting
-        /// CachedOneAsset receive one fewer for that asset.
+        /// A failed mesh load still raises the event, so listeners counting
+        /// CachedOneAsset receive one for that asset.
         /// </summary>
         private void OnLoadMeshPrefab(UnityEngine.Object Obj, string param)
         {
             if (null == Obj) {
                 Logger.LogWarning("Can not load MeshPrefab");
-                return;
             }
             App.Game.EventMgr.SendEvent(new GameLogic.GameEvent.NorGameEvent("CachedOneAsset"));
         }
@@ -42,7 +41,7 @@ namespace LittleEmpire2.GameLogic {
         }
 
         /// <summary>
-        /// Unlike the mesh callback, a failed texture still counts as cached.
+        /// As with the mesh callback, a failed texture still counts as cached.
         /// </summary>
         private void OnLoadTexture(UnityEngine.Object Obj, string param)
         {
