@@ -167,8 +167,8 @@ namespace LittleEmpire2.GameLogic
         /// Rebuilds every lookup table from one configuration message. Tables built with
         /// ToDictionary are replaced whole, so a reload drops entries missing from the new message;
         /// ToDictionary throws ArgumentException on a duplicate key and stops the load part-way.
-        /// The tavern-reward, store, glyph-set and guide-detail tables are instead only added to,
-        /// so on a reload their older entries stay and the first entry seen for a key wins.
+        /// The tavern-reward, store and guide-detail tables are cleared and refilled, and the first
+        /// entry seen for a key wins; the glyph-set lists are cleared and refilled.
         /// </summary>
         public void InitGameConfig(PBConf configure)
         {
@@ -186,6 +186,7 @@ namespace LittleEmpire2.GameLogic
 
             MultilanguageMgr.PerformStringUpdateFromConfig(configure.strExtraConf);
 
+            tavernRewardDic.Clear();
             foreach (PBTavernRewardConf item in configure.tavernRewardConf)
             {
                 // Duplicate levels are skipped rather than thrown on, so the first reward entry
@@ -194,6 +195,7 @@ namespace LittleEmpire2.GameLogic
                     tavernRewardDic.Add(item.level, item);
             }
 
+            storeConfDic.Clear();
             foreach (PBStoreConf item in configure.storeItems)
             {
                 // Store entries are keyed by the pair (item gid, goods level), so one item can
@@ -229,8 +231,9 @@ namespace LittleEmpire2.GameLogic
             glyphPieceConfDic = configure.glyphPieceConfs.ToDictionary(conf => conf.gid);
             glyphOpenConf = configure.glyphOpenConf;
 
-            // Groups glyph gids by set id in config order. The lists are never cleared, so loading
-            // the same configuration twice adds each gid to its set a second time.
+            // Groups glyph gids by set id in config order. The table is cleared first, so a reload
+            // rebuilds the lists instead of appending to them.
+            glyphSetDic.Clear();
             List<PBGlyphConf> confs = configure.glyphConfs.ToList();
             foreach (var conf in confs)
             {
@@ -335,6 +338,7 @@ namespace LittleEmpire2.GameLogic
             DataSysTaskList dsTakList = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_TASKLIST) as DataSysTaskList;
             dsTakList.BuildServerPartyTaskHelperData();
             // Guide datail conf
+            guideDetailConfDic.Clear();
             foreach (PBGuideDetailConf itemGuideDetailConf in configure.guideDetails)
             {
                 // The key joins guide id and step with "+", e.g. guide 12, step 3 gives "12+3". A
@@ -532,7 +536,7 @@ namespace LittleEmpire2.GameLogic
         /// <returns></returns>
         public PBWarriorItemConf GetHeroConf(view.PBViewHero hero)
         {
-            return GetHeroConf(hero.gid);
+            return GetWarriorConf(hero.gid);
         }
 
         /// <summary>
