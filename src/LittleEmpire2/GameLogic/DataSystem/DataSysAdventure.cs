@@ -227,12 +227,21 @@ namespace LittleEmpire2.GameLogic.DataSystem
         {
             int res = 0;
             DataSysUser dataSysUser = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER);
-            if (dataSysUser != null)
+            if (dataSysUser != null && dataSysUser.ViewUser.starChest != null)
             {
                 // history is a flat list of instance ID then status bitmask pairs. The mask sits
                 // right after the ID, and bit n set means chest tier n was withdrawn.
-                int index = dataSysUser.ViewUser.starChest.history.IndexOf(instanceID);
-                res = (index == -1) ? 0 : dataSysUser.ViewUser.starChest.history[index + 1];
+                var history = dataSysUser.ViewUser.starChest.history;
+                int index = -1;
+                for (int i = 0; i + 1 < history.Count; i += 2)
+                {
+                    if (history[i] == instanceID)
+                    {
+                        index = i;
+                        break;
+                    }
+                }
+                res = (index == -1) ? 0 : history[index + 1];
             }
             return res;
         }
@@ -298,7 +307,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
 
         public int GetFirstLockedEliteInstanceIndex()
         {
-            var res = 0;
+            var res = App.Game.ConfigureMgr.InstanceConfMgr.GetInstanceCount();
             var maxUnlockLevelID = LastEliteLevelID + (LastEliteInstanceFinished ? 1 : 0);
             for (int i = 0; i < App.Game.ConfigureMgr.InstanceConfMgr.GetInstanceCount(); ++i)
             {
