@@ -69,5 +69,7 @@ namespace UnityEngine
         }
 
         public static bool HasKey(string key) { return Values.ContainsKey(key); }
+
+        public static void DeleteKey(string key) { if (Values.Remove(key)) Save(); }
     }
 }

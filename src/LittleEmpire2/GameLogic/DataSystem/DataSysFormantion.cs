@@ -129,7 +129,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
 		}
 
 		/// <summary>
-		/// Deletes a file under the record folder, not the PlayerPrefs keys that
+		/// Deletes a file under the record folder and the PlayerPrefs keys that
 		/// SaveFormationToDisk and LoadFormation use.
 		/// </summary>
 		public void ClearFormationFromDisk(int formationIndex)
@@ -140,6 +140,8 @@ namespace LittleEmpire2.GameLogic.DataSystem
 			fileName += ".data";
 			fCacheFilePath = GetLocalAccountFormationPath() + fileName;
 			File.Delete(fCacheFilePath);
+			PlayerPrefs.DeleteKey(GetStorageKeyForCurrentUser(formationIndex));
+			PlayerPrefs.DeleteKey(GetNameStorageKeyForCurrentUser(formationIndex));
 		}
 
 		public PBViewLayout LoadFormation(int formationIndex)
