@@ -467,8 +467,8 @@ namespace LittleEmpire2.GameLogic.DataSystem
 			// level is shown one higher, so a stored 0 reads "Level 1".
 			strEquipTips += "[FF7F00]Level" + "  " + (equipView.level + 1) + "[-]" + "\n";
 			strEquipTips += "[8470FF]Type" + "  ";
-			// Type 3 is labelled "Decorations" here while ReBuildBagList files type 3 as a helmet;
-			// type 4 adds no type name, and its "[8470FF]" span is not closed.
+			// Type codes follow ReBuildBagList; a type outside 1 to 4 adds no type name and its
+			// "[8470FF]" span is not closed.
 			if (equipConf.type == 1)
 			{
 				strEquipTips += "Weapon" + "[-]\n";
@@ -478,6 +478,10 @@ namespace LittleEmpire2.GameLogic.DataSystem
                 strEquipTips += "Armor" + "[-]\n";
 			}
 			else if (equipConf.type == 3)
+			{
+                strEquipTips += "Helmet" + "[-]\n";
+			}
+			else if (equipConf.type == 4)
 			{
                 strEquipTips += "Decorations" + "[-]\n";
 			}
