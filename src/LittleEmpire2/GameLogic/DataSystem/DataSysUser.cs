@@ -1958,7 +1958,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
             }
             else if (DataSysUser.IsArtifact(Gid) || DataSysUser.IsScorll(Gid)) //神器 卷轴
             {
-                PBViewHeroArtifact pbViewHeroArtifact = ViewUser.artifacts.Find(e => e.gid == Gid);
+                PBViewHeroArtifact pbViewHeroArtifact = (DataSysUser.IsScorll(Gid) ? ViewUser.scrolls : ViewUser.artifacts).Find(e => e.gid == Gid);
                 if (pbViewHeroArtifact != null)
                 {
                     count = pbViewHeroArtifact.count;
