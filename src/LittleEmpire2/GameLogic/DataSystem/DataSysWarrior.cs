@@ -106,9 +106,11 @@ namespace LittleEmpire2.GameLogic.DataSystem
         {
 
             DataSysUser mgr = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
-            // This clears CarryedHeros, not the three arena lists, so any ids already in those
-            // lists stay and count toward the five-hero limit.
-            CarryedHeros.Clear();
+            // This clears the three arena lists, so ids already in them do not stay and count
+            // toward the five-hero limit.
+            CrossArena1Heros.Clear();
+            CrossArena2Heros.Clear();
+            CrossArena3Heros.Clear();
             string heroIds = PlayerPrefs.GetString(crossArenaCarryedHerosName + mgr.ViewUser.userInfo.id);
             if (String.IsNullOrEmpty(heroIds))
                 return;
