@@ -66,12 +66,13 @@ namespace LittleEmpire2.GameLogic.DataSystem.Extension
         }
 
         /// <summary>
-        /// This goes through the artifact config only, so a scroll gid reaches GetConfQualityColor
-        /// without the scroll lookup that the other getters do.
+        /// This goes through GetConfQuality, so a scroll gid uses the scroll config like the
+        /// other getters do.
         /// </summary>
         public static Color GetConfQualityColor(this PBViewHeroArtifact artifact)
         {
-            return GetConfQualityColor(GetConf(artifact));
+            int id = Mathf.Min(GetConfQuality(artifact), QualityColors.Length - 1);
+            return QualityColors[id];
         }
 
         public static int GetConfQuality(this PBViewHeroArtifact artifact)
