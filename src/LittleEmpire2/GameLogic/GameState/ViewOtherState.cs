@@ -14,6 +14,7 @@ namespace LittleEmpire2.GameLogic.GameState
         /// </summary>
         public Transform root;
         public Transform global;
+        private UICamera addedUICamera;
         #endregion
         #region functions
         public ViewOtherState(int id) : base(id) { }
@@ -89,6 +90,7 @@ namespace LittleEmpire2.GameLogic.GameState
             // Adds a UICamera on every call; events are taken only from the "BuildingMenu" layer,
             // e.g. layer 8 gives mask 1 << 8 = 256.
             UICamera uiCamera = UnityEngine.Camera.main.gameObject.AddComponent<UICamera>();
+            addedUICamera = uiCamera;
             int layer = LayerMask.NameToLayer("BuildingMenu");
             uiCamera.eventReceiverMask = 1 << layer;
             App.Game.LogicSceneMgr.Camera.UnityCamera = camObj.GetComponent<UnityEngine.Camera>();
@@ -109,6 +111,11 @@ namespace LittleEmpire2.GameLogic.GameState
         {
             App.Game.GUIFrameMgr.DeActive((int)GameFrameID.VisitUserMainGUIFrame, false);
             App.Game.GUIFrameMgr.CloseAllActiveFrm();
+            if (addedUICamera != null)
+            {
+                UnityEngine.Object.Destroy(addedUICamera);
+                addedUICamera = null;
+            }
             App.Game.LogicSceneMgr.Clear();
         }
         
