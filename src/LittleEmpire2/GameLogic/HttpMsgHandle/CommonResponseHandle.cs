@@ -309,10 +309,10 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                     DataSysTaskList dstask = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_TASKLIST) as DataSysTaskList;
                     // Server left-times are in seconds, so they are turned into absolute end times
                     // in epoch seconds. For example, a current time of 1700000000000 ms with 600 s
-                    // left gives an end time of 1700000600. The float division can lose precision
-                    // at millisecond scale.
-                    dstask.NewerTaskActiveEndTime = (long)(SysUtil.currentTimeMillis() / 1000f) + viewUser.userServerAttr.newerTaskActiveLeftTime;
-                    dstask.NewerTaskGotRewardEndTime = (long)(SysUtil.currentTimeMillis() / 1000f) + viewUser.userServerAttr.newerTaskGotRewardLeftTime;
+                    // left gives an end time of 1700000600. The integer division drops the
+                    // leftover milliseconds.
+                    dstask.NewerTaskActiveEndTime = (long)(SysUtil.currentTimeMillis() / 1000) + viewUser.userServerAttr.newerTaskActiveLeftTime;
+                    dstask.NewerTaskGotRewardEndTime = (long)(SysUtil.currentTimeMillis() / 1000) + viewUser.userServerAttr.newerTaskGotRewardLeftTime;
                 }
                 //服务器任务
                 if (otherInfo.newerTaskPattern != null && otherInfo.newerTaskPattern.Count > 0)
