@@ -268,9 +268,9 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                 BattleResultFrame.heroLevelUps.Clear();
                 BattleResultFrame.heroLevelUps.AddRange(m_GuildChange.response.heroLevelUp);
 
-                // SpecialReward is only replaced when the new list is non-empty, so an empty reply
-                // leaves any earlier value in place.
-                if (m_GuildChange.response.specialReward != null && m_GuildChange.response.specialReward.Count > 0)
+                // SpecialReward is replaced whenever the reply carries a list, so an empty reply
+                // clears any earlier value.
+                if (m_GuildChange.response.specialReward != null)
                 {
                     BattleResultFrame.SpecialReward = m_GuildChange.response.specialReward;
                 }
