@@ -67,9 +67,8 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
         public static void HandleBuildHarvestResponse(PBBaseMessage msg)
         {
             PBHarvestBuildingMessage m_GuildChange = msg.buildingHarvest;
-            // response is dereferenced without a success or null check. The reward frame opens
-            // only when there is at least one reward.
-            if (m_GuildChange.response.rewards != null && m_GuildChange.response.rewards.Count >0)
+            // The reward frame opens only on success with a response and at least one reward.
+            if (m_GuildChange.commonResponse.success && m_GuildChange.response != null && m_GuildChange.response.rewards != null && m_GuildChange.response.rewards.Count >0)
             {
                 ReceiveRewardFrame frame = (ReceiveRewardFrame)App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.ReceiveRewardFrame);
                 frame.Rewards = m_GuildChange.response.rewards;
