@@ -384,6 +384,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                                 dataSysLocalAccount.FoundLocalAccount = dataSysLocalAccount.GetLocalAccountByID(response.response.account.id);
                                 DataSysLocalAccount.eLoginState = UserLoginState.eHaveToSetNewAccountServerList;
                                 QuickLoginFrame.Instance.OpenQuickLogin();
+                                dataSysLocalAccount.AutoGenerateAccountNewPassword = string.Empty;
                                 return;
                             }
                         }
