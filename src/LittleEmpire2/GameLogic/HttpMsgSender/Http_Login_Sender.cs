@@ -232,6 +232,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
                 if (useraccount == null)
                 {
                     Logger.LogError("no valid local user data store in local");
+                    return;
                 }
                 req.request.id = useraccount.id;
                 req.request.password = useraccount.password;
@@ -303,6 +304,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
             if (useraccount == null)
             {
                 Logger.LogError("no valid local user data store in local");
+                return;
             }
             // Maintenance is checked against the account's own last server, since that is the
             // server this login targets.
