@@ -129,7 +129,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
             // to the owner.
             this.topTarget.Initiate(GameObject.Instantiate(res) as GameObject, this.Owner.Go, Quaternion.Euler(-90f, 90f, 0f));
             this.bottomTarget.Initiate(GameObject.Instantiate(res) as GameObject, this.Owner.Go, Quaternion.Euler(-90f, -90f, 0f));
-            this.leftTarget.Initiate(GameObject.Instantiate(res) as GameObject, this.Owner.Go, Quaternion.identity);
+            this.leftTarget.Initiate(GameObject.Instantiate(res) as GameObject, this.Owner.Go, Quaternion.Euler(-90f, 0f, 0f));
             this.rightTarget.Initiate(GameObject.Instantiate(res) as GameObject, this.Owner.Go, Quaternion.Euler(-90f, 180f, 0f));
         }
 
