@@ -111,6 +111,10 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
                 dataComp.CountTime = upgradeConf.useTime;
                 this.iconSprite.gameObject.SetActive(false);
             }
+            else
+            {
+                this.iconSprite.gameObject.SetActive(true);
+            }
             NGUITools.SetActive(menuGo, true);
         }
 
