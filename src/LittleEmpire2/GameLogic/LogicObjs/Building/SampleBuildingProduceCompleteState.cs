@@ -34,8 +34,8 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
                     base.Mgr.Owner.Go.GetComponent<Animation>().Stop("Take 001");
                 }
             }
-            // This runs even when Go is null, in which case dataComp can be stale or null.
-            if (((base.Mgr.Owner.Go.transform.position != this.dataComp.LastValidPos) && App.Game.LogicSceneMgr.IsForbidenBuild(base.Mgr.Owner.Go.transform.position, base.Mgr.Owner)) && (this.dataComp.LastValidPos != Vector3.zero))
+            // This is skipped while Go is null or dataComp is not yet set.
+            if ((base.Mgr.Owner.Go != null) && (this.dataComp != null) && ((base.Mgr.Owner.Go.transform.position != this.dataComp.LastValidPos) && App.Game.LogicSceneMgr.IsForbidenBuild(base.Mgr.Owner.Go.transform.position, base.Mgr.Owner)) && (this.dataComp.LastValidPos != Vector3.zero))
             {
                 base.Mgr.Owner.Go.transform.position = this.dataComp.LastValidPos;
                 DataSysBuildings dataSys = App.Game.DataSysMgr.GetDataSys(0x65) as DataSysBuildings;
