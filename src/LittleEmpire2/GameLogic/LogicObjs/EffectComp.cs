@@ -378,7 +378,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
             var skillConf = App.Game.ConfigureMgr.GetSkillConf(spellType);
             if (null != skillConf)
             {
-                if (attackId >= skillConf.effectDetailList.Count)
+                if (attackId >= skillConf.effectDetailList.Count || null == warriorConf)
                 {
                     return;
                 }
@@ -428,6 +428,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
             var skillConf = App.Game.ConfigureMgr.GetSkillConf(spellType);
             if (null != skillConf)
             {
+                if (null != warriorConf)
                 foreach (var effectDetailConf in skillConf.effectDetailList)
                 {
                     var startPlayer = OwnerGo.AddComponent<StartEffectPlayer>();
@@ -583,9 +584,9 @@ namespace LittleEmpire2.GameLogic.LogicObjs
         }
 
         /// <summary>
-        /// Plays each non-empty dead effect at the hit point's current position. A missing delay
-        /// entry means no delay. The position is read once, so the effect does not follow the
-        /// corpse.
+        /// Plays each non-empty dead effect at the hit point's current position, or the unit's own
+        /// when it has no hit point. A missing delay entry means no delay. The position is read
+        /// once, so the effect does not follow the corpse.
         /// </summary>
         public void CreateDeadEffect(int warriorType)
         {
@@ -608,7 +609,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
 
                     var delayEffectPlayer = OwnerGo.AddComponent<DelayEffectPlayer>();
 
-                    delayEffectPlayer.Execute(beAttackedEffectPoint.position, delay, warriorConf.deadEffect[i]);
+                    delayEffectPlayer.Execute(null != beAttackedEffectPoint ? beAttackedEffectPoint.position : OwnerGo.transform.position, delay, warriorConf.deadEffect[i]);
                 }
             }
         }
