@@ -238,7 +238,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
 
             EHPShowType showType;
 
-            if (showNum > 0)
+            if (delta > 0)
                 showType = EHPShowType.eGoodEffectAdd;
             else
                 showType = EHPShowType.eBadEffectAdd;
@@ -270,6 +270,8 @@ namespace LittleEmpire2.GameLogic.LogicObjs
             }
             if (progressBarWrapper != null)
             {
+                if (null == effectComp)
+                    effectComp = Owner.GetComp(203) as EffectComp;
                 if (myHpBarItem == null)
                 {
                     myHpBarItem = progressBarWrapper.NewHpBarItem();
