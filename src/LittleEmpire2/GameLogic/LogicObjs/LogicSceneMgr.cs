@@ -361,9 +361,9 @@ namespace LittleEmpire2.GameLogic.LogicObjs
 		}
 		
 		/// <summary>
-		/// Keeps the hit with the greatest distance, so when colliders overlap along the ray the
-		/// farthest building is picked. fMax starts at 0, so a hit at distance exactly 0 is never
-		/// chosen.
+		/// Keeps the hit with the smallest distance, so when colliders overlap along the ray the
+		/// nearest building is picked. The first hit is always taken, and only nearer hits replace
+		/// it.
 		/// </summary>
 		public LogicObj SelectBuilding(Ray ray)
 		{
@@ -380,7 +380,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
 						RaycastHit hitInfo;
 						if (null != collider && collider.Raycast(ray, out hitInfo, 1000f))
 						{
-							if (hitInfo.distance > fMax)
+							if (Obj == null || hitInfo.distance < fMax)
 							{
 								fMax = hitInfo.distance;
 								Obj = o;
