@@ -329,10 +329,11 @@ namespace LittleEmpire2.GameLogic.LogicObjs
                             process = 1;
                             // Reaching full white ends the flash here; FadeOut is never entered by
                             // this path.
+                            material.SetColor("_Color", hitColor);
                             FlagOff();
+                            break;
                         }
-                        // The colour is set after FlagOff, so it lands on the restored original
-                        // shader.
+                        // While the flash is still rising, the colour follows process.
                         material.SetColor("_Color", hitColor * process);
                     }
                     break;
