@@ -709,7 +709,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
                 if (spellCfg != null)
                 {
                     // show hit special effect
-                    if (spellCfg.spellType != 0)
+                    if (spellCfg.spellType != 0 && this.hitSpecial != null && (this.specialEffect == null || this.specialEffect == this.hitSpecial))
                     {
                         this.specialEffect = this.hitSpecial;
                         specialEffect.FlagOn();
@@ -730,12 +730,14 @@ namespace LittleEmpire2.GameLogic.LogicObjs
                     }
                     else if (!isHeal)
                     {
-                        // Hits on a wall read source.WorldZ. A source of null here would throw.
+                        // Hits on a wall read source.WorldZ, so the wall effect needs a source.
                         if (warrior.IsWall)
                         {
                             // 播放城门被攻击特效, effect="shoujiceshi_melee"
-
-                            App.Game.LogicSceneMgr.SpawnBattlePrefab("shoujiceshi_melee", new UnityEngine.Vector3(this.trans.position.x, 0.5f, source.WorldZ), 1);
+                            if (source != null)
+                            {
+                                App.Game.LogicSceneMgr.SpawnBattlePrefab("shoujiceshi_melee", new UnityEngine.Vector3(this.trans.position.x, 0.5f, source.WorldZ), 1);
+                            }
 
                         }
                         else if (toDead)
