@@ -186,7 +186,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
 			}
 
 			// The end effect is made here only for skills with no attack delay.
-			if (skillConf.attackDelay == 0)
+			if (skillConf != null && skillConf.attackDelay == 0)
 			{
 				Vector3 finalPos;
 				if (fromRestart)
