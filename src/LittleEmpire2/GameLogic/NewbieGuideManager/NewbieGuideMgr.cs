@@ -2576,6 +2576,7 @@ namespace LittleEmpire2.GameLogic.NewbieGuideManager {
                     // single slot, and a later request overwrites an earlier one. A non-mandatory
                     // sequence is replaced at once and its progress is lost.
                     if (!guideConf.isForce) {
+                        this.FinishCurrentGuide();
                         this.SetCurrentGuides(gid);
                     } else {
                         this.NextNbListGid = gid;
@@ -2664,20 +2665,20 @@ namespace LittleEmpire2.GameLogic.NewbieGuideManager {
         }
         /// <summary>
         /// This is safe to call with no step active. The overlay is only turned off when a step was
-        /// actually exited.
+        /// actually exited and no weak hint is switched on.
         /// </summary>
         private void FinishCurrentGuide() {
             if (this.ActiveNewbieGuide != null) {
                 this.ActiveNewbieGuide.Exit();
                 this.ActiveNewbieGuide = null;
-                this.EnableOnGUI(false);
+                this.EnableOnGUI(this.activeWeakGuides.Count > 0);
             }
         }
         private void ActivateGuide(int activeIndex) {
             // This logs the index from before the update: -1 for the first step, otherwise the
             // step being left.
             LittleEmpire2.Log.GameTracker.Instance.Track("NewbieguideStep", "NbGid:" + this.CurNbListGid + "+NbActiveIndex:" + this.ActiveIndex);
-            // The previous step is exited and the overlay turned off before the next step starts.
+            // The previous step is exited, and the overlay may be turned off, before the next step starts.
             // The overlay is then turned back on, so only one step is ever drawn.
             this.FinishCurrentGuide();
             this.ActiveIndex = activeIndex;
@@ -2719,6 +2720,7 @@ namespace LittleEmpire2.GameLogic.NewbieGuideManager {
             this.NgDic.Clear();
             this.WeakNgDic.Clear();
             this.activeWeakGuides.Clear();
+            this.EnableOnGUI(false);
             // CurNbList is the same list object stored in NgDic, so this empties the shared list,
             // not a copy.
             if (this.CurNbList != null) {
