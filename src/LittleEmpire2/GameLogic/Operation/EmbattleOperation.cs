@@ -69,6 +69,10 @@ namespace LittleEmpire2.GameLogic.Operation
         /// those entries must be non-null.
         /// </summary>
         private Warrior[] LBEHeros = new Warrior[1];//战力比较用Heros
+        /// <summary>
+        /// Advanced by ClearModelRes, so a preview that loads after cleanup is discarded.
+        /// </summary>
+        private int previewLoadVersion = 0;
         #endregion
 
         public EmbattleOperation()
@@ -484,6 +488,11 @@ namespace LittleEmpire2.GameLogic.Operation
                 {
                     GameObject.Destroy(res);
                 }
+                if (draggingWarrior != null)
+                {
+                    BattleMainFrame.BackOneWarrior(DataSysCharacter.CurrentActiveCharacterGID);
+                    App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.BattleFrame).CallWapperFunction("CalculateMyFightCap");
+                }
                 return;
             }
 
@@ -583,6 +592,7 @@ namespace LittleEmpire2.GameLogic.Operation
         {
             // Only the reference is dropped here. Callers that own fingerModal destroy it
             // themselves.
+            ++previewLoadVersion;
             fingerModal = null;
             if (activeCharacterModelList.Count > 0)
             {
@@ -708,8 +718,15 @@ namespace LittleEmpire2.GameLogic.Operation
             if (fingerModal == null)
             {
                 LogicObj logicObj = CreateHeroGroup(conf, id, 0, 0, true);
+                int version = previewLoadVersion;
                 logicObj.AddOnLoaded((go) =>
                 {
+                    // A preview that loads after the models were cleared is not kept.
+                    if (version != previewLoadVersion)
+                    {
+                        GameObject.Destroy(go);
+                        return;
+                    }
                     // A late load can arrive after another load has set fingerModal, so the
                     // earlier model is destroyed first.
                     if (fingerModal != null)
