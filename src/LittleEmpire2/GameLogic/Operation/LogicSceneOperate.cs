@@ -298,6 +298,9 @@ namespace LittleEmpire2.GameLogic.Operation
         private Vector2 OldClickPos = Vector2.zero;
         private Vector2 OldRotate = Vector2.zero;
 
+        // Fraction of a cell not yet applied by the row or all-building moves.
+        private Vector2 moveRemainder = Vector2.zero;
+
         private LogicObj oldSelectedObj;
 
         public int TransformType = 0;
@@ -410,9 +413,11 @@ namespace LittleEmpire2.GameLogic.Operation
             Vector3 oldPos = App.Game.LogicSceneMgr.GetTerrainInsect(OldClickPos);
             Vector3 newPos = App.Game.LogicSceneMgr.GetTerrainInsect(CurrentClickPos);
 
-            // The world delta is truncated to whole cells, so moves of less than one cell per
-            // event are dropped. A slow drag may not move anything at all.
-            Vector2 offset = new Vector2((int)(oldPos.x - newPos.x), (int)(oldPos.z - newPos.z));
+            // The world delta is truncated to whole cells. The fraction left over is carried to
+            // the next event, so slow drags still add up to whole-cell moves.
+            Vector2 rawOffset = new Vector2(oldPos.x - newPos.x, oldPos.z - newPos.z) + moveRemainder;
+            Vector2 offset = new Vector2((int)rawOffset.x, (int)rawOffset.y);
+            moveRemainder = rawOffset - offset;
 
             DataSysBuildings dataSys = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_BUILDINGS) as DataSysBuildings;
 
@@ -434,7 +439,9 @@ namespace LittleEmpire2.GameLogic.Operation
             Vector3 oldPos = App.Game.LogicSceneMgr.GetTerrainInsect(OldClickPos);
             Vector3 newPos = App.Game.LogicSceneMgr.GetTerrainInsect(CurrentClickPos);
 
-            Vector2 offset = new Vector2((int)(oldPos.x - newPos.x), (int)(oldPos.z - newPos.z));
+            Vector2 rawOffset = new Vector2(oldPos.x - newPos.x, oldPos.z - newPos.z) + moveRemainder;
+            Vector2 offset = new Vector2((int)rawOffset.x, (int)rawOffset.y);
+            moveRemainder = rawOffset - offset;
 
             DataSysBuildings dataSys = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_BUILDINGS) as DataSysBuildings;
 
@@ -575,6 +582,7 @@ namespace LittleEmpire2.GameLogic.Operation
                     OldClickPos = CurrentClickPos = Vector2.zero;
                     OldRotate = CurrentRotate = Vector2.zero;
                     BeginMoveBuilding = true;
+                    moveRemainder = Vector2.zero;
                     break;
                 case InputActionId.IA_OnePointClick:
                     NormalCamAI normalCamAi1 = App.Game.LogicSceneMgr.Camera.CameraAI as NormalCamAI;
