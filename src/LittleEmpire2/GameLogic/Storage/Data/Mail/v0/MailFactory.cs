@@ -385,6 +385,8 @@ namespace LittleEmpire2.GameLogic.Storage.Data.Mail.v0
                         case MailType.CageReleaseWin:
                         case MailType.CageReleaseLose:
                         case MailType.ChickenRunLose:
+                        case MailType.ChickenRunWin:
+                        case MailType.ChickenRunWinWithFriend:
                             break;
 
                         default:
