@@ -23,7 +23,7 @@ namespace LittleEmpire2.GameLogic.Storage.Data.Mail.v1
 
         public override string ToString()
         {
-            return string.Format("[v1.MailCollection] " + dumpString);
+            return string.Format("[v1.MailCollection] {0}", dumpString);
         }
     }
 
