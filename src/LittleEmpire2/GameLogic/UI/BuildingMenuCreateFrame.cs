@@ -65,11 +65,11 @@ namespace LittleEmpire2.GameLogic.UI
                 (App.Game.GameStateMgr.ActiveState as LittleEmpire2.GameLogic.GameState.BuildingState).
                     ToNormalOperation();
             }
-            // The 'as' cast yields null for any other camera AI, and the rotateFlag read would
-            // then throw.
+            // The 'as' cast yields null for any other camera AI, in which case the view is left
+            // as it is.
             LittleEmpire2.GameLogic.Camera.NormalCamAI ai = App.Game.LogicSceneMgr.Camera.CameraAI as LittleEmpire2.GameLogic.Camera.NormalCamAI;
             // A rotateFlag of -1 means the view was rotated for placement; ChangeView restores it.
-            if (ai.rotateFlag == -1)
+            if (ai != null && ai.rotateFlag == -1)
             {
                 ai.ChangeView();
             }
