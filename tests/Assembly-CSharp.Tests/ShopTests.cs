@@ -998,7 +998,7 @@ namespace AssemblyCSharp.Tests
             PBBaseMessage sent = Run(PBBaseMessage.Action.PushFunction, () => PlayerInput.Tap("SettingUI(Clone)/Notifications/Note0"));
 
             Assert.Equal(PBPushFunction.PBMode.CHANGE, sent.pushFunction.request.mode);
-            Assert.Equal(setting ^ (1 << 7) ^ 1, sent.pushFunction.request.setting);
+            Assert.Equal(setting ^ 1, sent.pushFunction.request.setting);
             Tap("SettingUI(Clone)/Close");
             Tap(PlayerInfo + "Close");
         }

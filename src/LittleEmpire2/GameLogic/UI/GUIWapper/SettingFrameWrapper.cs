@@ -169,8 +169,7 @@ namespace LittleEmpire2.GameLogic.UI.GUIWapper
         {
             DataSysUser data = (DataSysUser)App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER);
             long newPushSetting = data.ViewUser.pushSetting;
-            // Bit 7 flips on every click, before the clicked button's own bit is flipped.
-            newPushSetting ^= 1 << 7;
+            // Only the clicked button's own bit is flipped.
             int i;
             for (i = 0; i != baseType.NotificationCheckButtons.Length; ++i)
             {
