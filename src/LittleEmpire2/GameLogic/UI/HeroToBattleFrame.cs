@@ -339,9 +339,17 @@ namespace LittleEmpire2.GameLogic.UI
                 {
                     LastHeroModelPosX = LastHeroModelPosX + itemWidth;
                 }
-                // The new index is not clamped here. SetCurHeroData returns without changing
-                // CurHero when the index is outside FightHeros.
-                CurHeroIndex = Math.Abs(LastHeroModelPosX / itemWidth);
+                // A page outside FightHeros is not taken; the strip springs back to the current
+                // hero instead.
+                int newIndex = -LastHeroModelPosX / itemWidth;
+                if (newIndex >= 0 && newIndex < FightHeros.Count)
+                {
+                    CurHeroIndex = newIndex;
+                }
+                else
+                {
+                    LastHeroModelPosX = -CurHeroIndex * itemWidth;
+                }
             }
             SpringPanel.Begin(modelPanel.gameObject, new Vector3(LastHeroModelPosX, 0, 0), 10);
 
