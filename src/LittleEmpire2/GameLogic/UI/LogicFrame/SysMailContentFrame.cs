@@ -84,8 +84,8 @@ namespace LittleEmpire2.GameLogic.UI.LogicFrame
             CommonDialogFrame.Instance.BtnLabel3 = MultilanguageMgr.GetMutiText("text_13");
             CommonDialogFrame.Instance.NormalShow = true;
             App.Game.GUIFrameMgr.Active(499);
-            // Each removal click adds one more subscriber to the shared dialog, so a confirm can
-            // run OnConfirmRemoval once per earlier subscription.
+            // Only one subscription is kept on the shared dialog; the dialog drops it when it closes.
+            CommonDialogFrame.Instance.OnDialogConfirm -= OnConfirmRemoval;
             CommonDialogFrame.Instance.OnDialogConfirm += OnConfirmRemoval;
         }
 
