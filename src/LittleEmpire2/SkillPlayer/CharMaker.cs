@@ -41,7 +41,7 @@ namespace LittleEmpire2.SkillPlayer{
 			this.conf = conf;
 			this.callback = callback;
 			this.async = async;
-			this.loadAni = false;
+			this.loadAni = loadAni;
             this.enableNormalTex = enableNormalTex;
 		}
 		
