@@ -97,7 +97,12 @@ public class WarriorComp : MonoBehaviour {
 			return;
 		}
 
-		// Only one flag is tracked, so a newer flag replaces the one FlagOff will clear.
+		// Only one flag is tracked, so the previous flag is cleared before a newer one replaces it.
+		if(currentFlag != 0)
+		{
+			CancelInvoke("FlagOff");
+			FlagOff();
+		}
 		currentFlag = flag;
 
 		switch(flagEffectConf.effectSpecialShow)
@@ -121,7 +126,7 @@ public class WarriorComp : MonoBehaviour {
 			break;
 		}
 
-		// Each flag lasts 3 s; overlapping calls queue several FlagOff invokes.
+		// Each flag lasts 3 s; a newer flag cancels the pending FlagOff.
 		Invoke("FlagOff", 3);
 	}
 
