@@ -145,6 +145,10 @@ public class LootFragmentItem : LotteryItem
 
     void MoveUpdate(float percent)
     {
+        if (null == moveCloneFragment)
+        {
+            return;
+        }
         moveCloneFragment.transform.localPosition = iTween.PointOnPath(path, percent);
     }
 
