@@ -417,6 +417,7 @@ public class LotteryItem : MonoBehaviour
                 quality = outerRuneQuality;
             }
             iconName = conf.icon;
+            itemName = string.Empty;
         }
         else if(reward.type == 98000003 || reward.type == 98000002)
         {
