@@ -271,9 +271,11 @@ public class MysteryShopFrameWrapper : MonoBehaviour
 	{
 		GridMysteryShop.cellWidth = 280;
 		GridMysteryShop.maxPerLine = 3;
-		// Only this shop's own cell list is cleared; cells left by another shop type stay in the
-		// same grid.
+		// This shop's cells and those left in the same grid by the mystery and glyph shops are
+		// cleared.
 		ClearCrusadeItemObjs();
+		ClearMysteryItemObjs();
+		ClearGlyphItemObjs();
 		ShowRefreshTips();
 		var shopConfigs = App.Game.ConfigureMgr.Cfg.crusadeShopConf;
 		var shopConfMap = shopConfigs.ToDictionary(conf => conf.gid);
