@@ -283,9 +283,9 @@ public class MysteryShopItem : MonoBehaviour
         else if (MysteryShopFrame.Instance.IsBlackShop)
         {
             var itemConf = GetBlackShopItemConf(gid);
-            // Black market price is the count of the first rewards entry, always compared with
-            // mojo even when the cost icon shows gold.
-            if (dataSysUser.ViewUser.mojo >= itemConf.rewards[0].count)
+            // Black market price is the count of the first rewards entry, compared with gold when
+            // that entry is the gold type and with mojo otherwise.
+            if ((itemConf.rewards[0].type == 98000001 ? dataSysUser.ViewUser.gold : dataSysUser.ViewUser.mojo) >= itemConf.rewards[0].count)
             {
                 App.Game.GUIFrameMgr.GUIMsgMgr.SendMsg(new GUISendUpwardsMsg(gameObject, "BlackShopExchangeRequest", gid));
             }
@@ -380,6 +380,7 @@ public class MysteryShopItem : MonoBehaviour
         LabelAlreadyNum.text = alreadyBuy ? NumberNotBuy.ToString() : NumberBuy.ToString();
         LabelNeedNum.text = itemConf.scoreCount.ToString();
         ButtonExchange.gameObject.SetActive(!alreadyBuy);
+        ButtonExchange.isEnabled = !alreadyBuy;
         Bought.SetActive(alreadyBuy);
         view.PBViewReward reward = new view.PBViewReward();
         reward.type = itemConf.itemGid;
@@ -559,6 +560,7 @@ public class MysteryShopItem : MonoBehaviour
         gid = itemConf.gid;
         LabelAlreadyNum.text = alreadyBuy ? NumberNotBuy.ToString() : NumberBuy.ToString();
         ButtonExchange.gameObject.SetActive(!alreadyBuy);
+        ButtonExchange.isEnabled = !alreadyBuy;
         Bought.SetActive(alreadyBuy);
         view.PBViewReward reward = new view.PBViewReward();
         reward.type = itemConf.itemGid;
