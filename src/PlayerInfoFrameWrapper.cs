@@ -283,8 +283,7 @@ public class PlayerInfoFrameWrapper : MonoBehaviour
         {
             this.ChargeBtn.SetActive(false);
         }
-        // The button is shown afterwards in every case by the two lines below, whatever this
-        // branch chose.
+        // The two lines below apply the same visibility that this branch chose.
         if (ChannelDockingManager.SwitchAccountBtnHidden)
         {
             this.ChangeAccBtnObj.SetActive(false);
@@ -292,7 +291,7 @@ public class PlayerInfoFrameWrapper : MonoBehaviour
         {
             this.ChangeAccBtnObj.SetActive(true);
         }
-        ChangeAccBtnObj.SetActive(true);
-        ChangeAccBtnObj.SetActive(true);
+        ChangeAccBtnObj.SetActive(!ChannelDockingManager.SwitchAccountBtnHidden);
+        ChangeAccBtnObj.SetActive(!ChannelDockingManager.SwitchAccountBtnHidden);
     }
 }
