@@ -26,11 +26,11 @@ public class PositionMovement : MonoBehaviour
         float startTime = Time.time;
         float elapsedTime = 0;
 
-        // Runs one final frame at or past Duration, so percent can slightly exceed 1 and Lerp
-        // clamps it to ToPosition. A Duration of 0 divides zero by zero on the first frame.
+        // The loop may stop before a frame lands on Duration, so the final position is set
+        // after it. A Duration of 0 moves straight to ToPosition.
         while (elapsedTime <= Duration)
         {
-            float percent = (elapsedTime) / Duration;
+            float percent = Duration > 0 ? (elapsedTime) / Duration : 1;
             transform.position = Vector3.Lerp(FromPosition, ToPosition, percent);
 
             yield return null;
@@ -38,6 +38,7 @@ public class PositionMovement : MonoBehaviour
             // move.
             elapsedTime = Time.time - startTime;
         }
+        transform.position = ToPosition;
         if (FinishCallback != null)
         {
             FinishCallback();
