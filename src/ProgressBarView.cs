@@ -19,6 +19,7 @@ public class ProgressBarView : MonoBehaviour
 	private float cachedStartProgress;
 	private float cachedProgress;
 	private int cachedLevel;
+	private bool applyingAnimation = false;
 
 	// Use this for initialization
 	void Start ()
@@ -40,7 +41,8 @@ public class ProgressBarView : MonoBehaviour
     public void SetProgress(float progress, int level = 0)
     {
         // A pending delayed animation is cancelled so it cannot overwrite this direct value.
-        CancelInvoke("PlayAnimation");
+        if (!this.applyingAnimation)
+            CancelInvoke("PlayAnimation");
         if (level < ProgressSprites.Length)
         {
             var progressSprite = ProgressSprites[level];
@@ -125,7 +127,15 @@ public class ProgressBarView : MonoBehaviour
 						needUpdate = true;
 					}
 					
-					this.SetProgress(this.aniPorcress[i], i);
+					this.applyingAnimation = true;
+					try
+					{
+						this.SetProgress(this.aniPorcress[i], i);
+					}
+					finally
+					{
+						this.applyingAnimation = false;
+					}
 				}
 			}
 			
