@@ -246,6 +246,7 @@ public class RandomEventFrameWrapper : MonoBehaviour
     /// </summary>
     private void LoadHeroResource(int index, string modelID, string textureID, float scale, float rotateY, bool isOpened)
     {
+        heroPieceArray[index] = null;
         App.ResourceMgr.GetAsset(modelID + ".prefab", modelID + ".prefab", new LittleEmpire2.Base.ResMgr.ResListener(delegate(UnityEngine.Object obj, string str)
         {
             EnsurePieceItemForIndex(index).MeshRes = obj;
