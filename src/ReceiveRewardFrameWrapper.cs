@@ -68,6 +68,11 @@ public class ReceiveRewardFrameWrapper : MonoBehaviour
     void RefreshUI()
     { 
         // Old items are removed first so that a repeated SetData does not stack rows.
+        if (SecretObj != null && SecretObj.transform.parent == Grid.transform)
+        {
+            SecretObj.SetActive(false);
+            SecretObj.transform.parent = Grid.transform.parent;
+        }
         Grid.gameObject.RemoveAllChildren();
         int count = rewards.Count;
         for (int i = 0; i < rewards.Count; ++i)
