@@ -23,7 +23,7 @@ public class RestrictRotation : MonoBehaviour {
 		}
 		else if(!camAI.DuringChapter)
 		{
-			transform.rotation = quaternionOffset * myCamera.transform.rotation;
+			transform.rotation = myCamera.transform.rotation * quaternionOffset;
 		}
 	}
 }
