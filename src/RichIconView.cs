@@ -91,12 +91,12 @@ public class RichIconView : MonoBehaviour
 
         if (this.IconButton != null)
         {
-            // The button reads IconFrameSprite even when it is null, so a button without a frame
-            // sprite throws here.
+            // The button uses the frame name for this quality, whether or not a frame sprite is
+            // assigned.
             this.IconButton.normalSprite =
                 this.IconButton.hoverSprite =
                 this.IconButton.disabledSprite =
-                this.IconButton.pressedSprite = this.IconFrameSprite.spriteName;
+                this.IconButton.pressedSprite = GetIconFrameNameOfQulity(quality);
         }
 
         if (this.IconBgSprite != null)
