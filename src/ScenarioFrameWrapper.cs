@@ -213,6 +213,7 @@ public class ScenarioFrameWrapper : MonoBehaviour
         this.config = config;
         playerHeroName = string.Empty;
         activeTalkerObj = null;
+        inCoroutine = false;
 
         BlackNPCLineLabel.text = string.Empty;
         foreach (var effect in NPCLabelEffects)
@@ -308,8 +309,12 @@ public class ScenarioFrameWrapper : MonoBehaviour
             var lineConfig = config.ScenarioLines[i];
             if (lineConfig.TalkerType == ScenarioConfig.PBInterlocutorType.Player)
             {
-                // A null result from QueryFirstSuitableHero would throw on the next line.
+                // A null result from QueryFirstSuitableHero leaves this line without a model.
                 var heroConf = QueryFirstSuitableHero();
+                if (heroConf == null)
+                {
+                    continue;
+                }
 				playerHeroName = MultilanguageMgr.GetMutiText(heroConf.nameId);
                 Logger.Log("#" + i + "Loading player resource, model: " + heroConf.model
                     + ", texture: " + heroConf.texture);
@@ -475,9 +480,11 @@ public class ScenarioFrameWrapper : MonoBehaviour
                     });
                 }
             }
-            // warriorConf is read without a null check here, though the transform code above
-            // allows null.
-            LogicObjFactory.SuitWarriorEffect(go, warriorConf.effectDetailList);
+            // warriorConf may be null here, as the transform code above allows.
+            if (warriorConf != null)
+            {
+                LogicObjFactory.SuitWarriorEffect(go, warriorConf.effectDetailList);
+            }
 
             if (lineConfig.TalkerType != ScenarioConfig.PBInterlocutorType.NPC)
             {
@@ -569,11 +576,11 @@ public class ScenarioFrameWrapper : MonoBehaviour
 					// Play animation.
 					Logger.Log("Start playing non-idle animation: " + AnimationTypeNameMap[lineConfig.AnimationType]);
 					var anim = activeTalkerObj.GetComponent<Animator>();
-                    if (anim.GetBool(AnimationTypeNameMap[lineConfig.AnimationType]))
+                    if (anim.parameters.Any(p => p.name == AnimationTypeNameMap[lineConfig.AnimationType]))
                     {
                         anim.SetTrigger(AnimationTypeNameMap[lineConfig.AnimationType]);
                     }
-                    else if (anim.GetBool("attack01"))
+                    else if (anim.parameters.Any(p => p.name == "attack01"))
                     {
                         anim.SetTrigger("attack01");
                     }

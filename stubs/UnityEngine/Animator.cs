@@ -16,6 +16,11 @@ namespace UnityEngine
         public bool IsName(string name) { return this.name == name; }
     }
 
+    public class AnimatorControllerParameter
+    {
+        public string name { get; set; }
+    }
+
     public class Animator : Behaviour
     {
         /// <summary>How long the stand-in's clips last, in seconds.</summary>
@@ -63,6 +68,9 @@ namespace UnityEngine
 
         public void SetTrigger(string name) { Enter(name, 0, float.NegativeInfinity); }
         public void ResetTrigger(string name) { }
+
+        /// <summary>None: there is no controller to declare them.</summary>
+        public AnimatorControllerParameter[] parameters { get { return new AnimatorControllerParameter[0]; } }
 
         public void SetBool(string name, bool value) { bools[name] = value; }
         public bool GetBool(string name) { return bools.TryGetValue(name, out bool b) && b; }
