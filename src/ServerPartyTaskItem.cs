@@ -131,6 +131,16 @@ public class ServerPartyTaskItem : MonoBehaviour
             ButtonObject.SetActive(false);
         }
 
+        // Clears reward items from an earlier refresh, keeping the template itself.
+        for (int i = RewardGrid.transform.childCount - 1; i >= 0; i--)
+        {
+            Transform child = RewardGrid.transform.GetChild(i);
+            if (child.gameObject == RewardItem)
+                continue;
+            child.parent = null;
+            GameObject.Destroy(child.gameObject);
+        }
+
         // One reward item is cloned per configured reward and parented under the grid. Scale and
         // position are set after parenting so the clone lines up with the grid's own space.
         foreach (var configRewards in taskConf.rewards)
