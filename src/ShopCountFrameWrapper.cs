@@ -61,14 +61,14 @@ public class ShopCountFrameWrapper : MonoBehaviour
         LabelNum.text = setValue.ToString();
 
         // When a number-change callback is registered, it sets the total cost; otherwise the
-        // fallback branch shows 0.
+        // fallback branch shows the data system's cost of that count.
         if (ShopCountFrame.Instance.CallbackNumberChange != null)
             ShopCountFrame.Instance.CallbackNumberChange(setValue);
         else
         {
             DataSysShop dataSysShop = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_SHOP) as DataSysShop;
             PBStoreConf config = dataSysShop.GetShopItemById(shopItemGid);
-            SetTotalCost(0 * setValue);
+            SetTotalCost(dataSysShop.CalMultiShopItemMojo(shopItemGid, setValue));
         }
         ResetGoldTips();
     }
