@@ -167,6 +167,7 @@ public class SignRewardItem : MonoBehaviour {
 		this.VipSign = Vip;
 		LittleEmpire2.GameLogic.DataSystem.DataSysUser viewUser = LittleEmpire2.App.Game.DataSysMgr.GetDataSys(LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_USER) as LittleEmpire2.GameLogic.DataSystem.DataSysUser;
 		view.PBViewUserActivity PBViewUserAct = viewUser.GetActivityById((int)Conf.activityId);
+		CopyField();
 		this.GetEffect.SetActive(false);
 		// value1 of the player's activity is the count of days already claimed; with no activity
 		// record it stays 0, so slot 0 is the current one.
@@ -184,9 +185,11 @@ public class SignRewardItem : MonoBehaviour {
 				this.RewardStaus.SetActive(true);
 			}
 			else if (Idx == itemCnt) {
-				// Reached only when PBViewUserAct is non-null, because itemCnt can only be above 0
-				// when the record exists, and for Idx 0 with a null record this line throws.
-				this.RewardState = PBViewUserAct.value2;
+				// With a null record this is reached only for Idx 0, and RewardState keeps its
+				// current value.
+				if (PBViewUserAct != null) {
+					this.RewardState = PBViewUserAct.value2;
+				}
 				if (this.RewardState == 1) {
 					this.GoGotReward.SetActive(true);
 					this.GoVipGet.SetActive(false);
@@ -227,7 +230,9 @@ public class SignRewardItem : MonoBehaviour {
 			else if (Idx == itemCnt) {
 				// VIP slots treat state 3 like 2: both light the get effect and hide the status
 				// overlays.
-				this.RewardState = PBViewUserAct.value2;
+				if (PBViewUserAct != null) {
+					this.RewardState = PBViewUserAct.value2;
+				}
 				if (this.RewardState == 1) {
 					this.GoGotReward.SetActive(true);
 					this.GoVipGet.SetActive(false);
@@ -336,9 +341,10 @@ public class SignRewardItem : MonoBehaviour {
 				PQuality = 1;
 				name = LittleEmpire2.MultilanguageMgr.GetMutiText(warriorconf.nameId);
 				this.HeroGroup.SetActive(true);
-				if (this.RewardState == 1) {
-					// Hides the rotating effect under the hero group once the reward is claimed.
-					this.HeroGroup.GetComponentInChildren<TweenRotation>().gameObject.SetActive(false);
+				// Hides the rotating effect under the hero group once the reward is claimed, and shows it otherwise.
+				TweenRotation heroEffect = this.HeroGroup.GetComponentInChildren<TweenRotation>(true);
+				if (heroEffect != null) {
+					heroEffect.gameObject.SetActive(this.RewardState != 1);
 				}
 			}
 		} else if (LittleEmpire2.GameLogic.DataSystem.DataSysUser.IsArtifact(gid)) {
@@ -431,9 +437,10 @@ public class SignRewardItem : MonoBehaviour {
 		}
 		this.Name.text = name;
 		this.NumberLabel.text = count.ToString();
-		// IconBackGound is null-checked above but not here, so a slot without it throws at this
-		// line.
-		this.IconBackGound.MarkAsChanged();
+		// IconBackGound is null-checked here as above, so a slot without it skips this line.
+		if (null != this.IconBackGound) {
+			this.IconBackGound.MarkAsChanged();
+		}
 	}
 
 	private void Awake() {
