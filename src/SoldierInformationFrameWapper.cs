@@ -44,6 +44,7 @@ public class SoldierInformationFrameWapper : MonoBehaviour
     private UnityEngine.Object aniObj = null;
     private GameObject go = null;
     private Material material = null;
+    private int loadSeq = 0;
 
 
     private SoldierRecruitmentInfo In;
@@ -92,6 +93,8 @@ public class SoldierInformationFrameWapper : MonoBehaviour
         
         //model 
 
+        loadSeq++;
+        string seq = loadSeq.ToString();
         meshLoaded = false;
         texLoaded = false;
         aniLoaded = false;
@@ -106,7 +109,7 @@ public class SoldierInformationFrameWapper : MonoBehaviour
         }
         
         App.ResourceMgr.GetAssetAsync(Item.model + ".prefab", Item.model + ".prefab",
-						new ResListener(this.OnLoadMeshPrefab, string.Empty),
+						new ResListener(this.OnLoadMeshPrefab, seq),
 						2);
 
         // Assumes the texture name is at least 13 characters long; a shorter name makes Substring
@@ -114,7 +117,7 @@ public class SoldierInformationFrameWapper : MonoBehaviour
         string BaseName = Item.texture.Substring(0, 13);
 
         App.ResourceMgr.GetAssetAsync(Item.texture + ".png", BaseName + "_tex",
-            new ResListener(this.OnLoadTexture, string.Empty),
+            new ResListener(this.OnLoadTexture, seq),
             2);
 
         // Strips the last underscore suffix from the model name. For "abc_01" this gives "abc",
@@ -123,14 +126,14 @@ public class SoldierInformationFrameWapper : MonoBehaviour
         string aniName = Item.model.Substring(0, Item.model.LastIndexOf("_"));
         
         App.ResourceMgr.GetAssetAsync(aniName + "_ani.prefab", aniName + "_ani.prefab",
-						new ResListener(this.OnLoadAniPrefab, string.Empty),
+						new ResListener(this.OnLoadAniPrefab, seq),
 						2);
     }
 
     void OnLoadMeshPrefab(UnityEngine.Object Obj, string param)
     {
         // A failed load leaves its flag false, so the model is never built for this call.
-        if (null == Obj)
+        if (null == Obj || param != loadSeq.ToString())
         {
             return;
         }
@@ -145,7 +148,7 @@ public class SoldierInformationFrameWapper : MonoBehaviour
 
     void OnLoadAniPrefab(UnityEngine.Object Obj, string param)
     {
-        if (null == Obj)
+        if (null == Obj || param != loadSeq.ToString())
         {
             return;
         }
@@ -160,7 +163,7 @@ public class SoldierInformationFrameWapper : MonoBehaviour
 
     void OnLoadTexture(UnityEngine.Object Obj, string param)
     {
-        if (null == Obj)
+        if (null == Obj || param != loadSeq.ToString())
         {
             return;
         }
@@ -192,7 +195,7 @@ public class SoldierInformationFrameWapper : MonoBehaviour
 
         SoldierRoot.transform.rotation = Quaternion.Euler(0.0f, 150.0f, 0.0f);
 
-        if ( meshLoaded && texLoaded && aniLoaded )
+        if ( meshLoaded && texLoaded && aniLoaded && go == null )
         {
             // The instance is tracked in go so that the next Init destroys it.
             go = (GameObject)GameObject.Instantiate(meshObj);
