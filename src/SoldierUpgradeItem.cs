@@ -35,6 +35,16 @@ public class SoldierUpgradeItem : MonoBehaviour
 
     private Material material;
 
+    private bool nameStyleSaved;
+
+    private Color nameColor;
+
+    private Color nameEffectColor;
+
+    private Color nameGradientBottom;
+
+    private Color nameGradientTop;
+
     /// <summary>
     /// The material comes from rend.material, which is a per-renderer instance, so it has to be
     /// destroyed here or it outlives the item.
@@ -56,10 +66,26 @@ public class SoldierUpgradeItem : MonoBehaviour
 	{
         Info = In;
         config.PBWarriorItemConf soldierConf = LittleEmpire2.App.Game.ConfigureMgr.GetWarriorConf(Info.Type);
+        if (!nameStyleSaved)
+        {
+            UILabel saved = nameLabel.GetComponent<UILabel>();
+            nameColor = saved.color;
+            nameEffectColor = saved.effectColor;
+            nameGradientBottom = saved.gradientBottom;
+            nameGradientTop = saved.gradientTop;
+            nameStyleSaved = true;
+        }
         if(!Info.IsLock)
         {
             UILabel name = nameLabel.GetComponent<UILabel>();
             name.text = LittleEmpire2.MultilanguageMgr.GetMutiText(soldierConf.nameId);
+            name.color = nameColor;
+            name.effectColor = nameEffectColor;
+            name.gradientBottom = nameGradientBottom;
+            name.gradientTop = nameGradientTop;
+            LevelLabel.SetActive(true);
+            GoldLabel.SetActive(true);
+            Gold.SetActive(true);
 
             name = LevelLabel.GetComponent<UILabel>();
             LittleEmpire2.GameLogic.DataSystem.DataSysWarrior warriorDataSys = LittleEmpire2.App.Game.DataSysMgr.GetDataSys(LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_WARRIOR) as LittleEmpire2.GameLogic.DataSystem.DataSysWarrior;
@@ -121,6 +147,9 @@ public class SoldierUpgradeItem : MonoBehaviour
             UnityEngine.Object.Destroy(go);
             go = null;
         }    
+        meshLoaded = false;
+        texLoaded = false;
+        aniLoaded = false;
        
         //load soldier app
         LittleEmpire2.App.ResourceMgr.GetAsset(soldierConf.model + ".prefab", soldierConf.model + ".prefab", new LittleEmpire2.Base.ResMgr.ResListener(this.OnLoadMeshPrefab, string.Empty), false, 0, 0);
@@ -206,6 +235,9 @@ public class SoldierUpgradeItem : MonoBehaviour
         if (meshLoaded && texLoaded && aniLoaded)
         {
             
+            meshLoaded = false;
+            texLoaded = false;
+            aniLoaded = false;
             go = UnityEngine.Object.Instantiate(meshObj) as GameObject;
             go.transform.parent = SoldierRoot.transform;
             go.transform.localPosition = Vector3.zero;
