@@ -332,7 +332,7 @@ public void SetIconType(ref UISprite iconSprite, ref UISprite SoulIcon, GlobalTy
         var conf = App.Game.ConfigureMgr.GetGemFragmentConf((int)type);
         // Gem fragments likewise borrow the icon of the gem named by gemGid.
         var GemConf = conf != null ? App.Game.ConfigureMgr.GetGemConf(conf.gemGid) : null;
-        if (conf != null)
+        if (GemConf != null)
         {
             iconSprite.atlas = EquipAtlas;
             iconSprite.spriteName = GemConf.icon;
