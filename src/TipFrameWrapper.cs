@@ -36,11 +36,10 @@ public class TipFrameWrapper : MonoBehaviour {
 		// example, a screen 1280 wide gives ±640.
 		float screenWidth = NGUITools.screenSize.x * 0.5f;
 		float screenHeight = NGUITools.screenSize.y * 0.5f;
-		// Centres the label on pos.x and keeps its left edge inside the half-width. With pos.x =
-		// 600 and a label width of 200, the left edge is 500.
-		float targetX = Mathf.Clamp(pos.x - ContentLabel.width * 0.5f, -screenWidth, screenWidth);
-		// This clamp spans the whole float range, so targetY is pos.y unchanged.
-		float targetY = Mathf.Clamp(pos.y, float.MinValue, float.MaxValue);
+		// Centres the label on pos.x and keeps the whole label, plus margins, inside the screen.
+		float targetX = Mathf.Clamp(pos.x - ContentLabel.width * 0.5f, -screenWidth + MarginH, screenWidth - MarginH - ContentLabel.width);
+		// Keeps the label, plus margins, inside the screen vertically.
+		float targetY = Mathf.Clamp(pos.y, -screenHeight + MarginV, screenHeight - MarginV - ContentLabel.height);
 
 		ContentLabel.transform.localPosition = new Vector3(targetX, targetY);
 		// The arrow keeps the raw x, so it still points at the target when the label is shifted.

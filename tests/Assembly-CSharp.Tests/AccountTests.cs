@@ -173,8 +173,11 @@ namespace AssemblyCSharp.Tests
 
             Assert.Equal("Population 3/20", Shown("TipUI(Clone)/ContentLabel"));
             Transform label = GameObject.Find("/TipUI(Clone)/ContentLabel").transform;
-            Assert.Equal(new Vector3(600f - label.GetComponent<UILabel>().width * 0.5f, 300f, 0f), label.localPosition);
-            Assert.Equal(new Vector3(600f, 300f, 0f), GameObject.Find("/TipUI(Clone)/Arrow").transform.localPosition);
+            UILabel content = label.GetComponent<UILabel>();
+            // Near the top right corner the label is kept 20 inside the screen's edges (1280 x 720,
+            // measured from its centre); the arrow keeps the icon's x.
+            Assert.Equal(new Vector3(640f - 20f - content.width, 360f - 20f - content.height, 0f), label.localPosition);
+            Assert.Equal(new Vector3(600f, 360f - 20f - content.height, 0f), GameObject.Find("/TipUI(Clone)/Arrow").transform.localPosition);
             PlayerInput.Tap("TipUI(Clone)");
 
             Assert.False(Frames.IsActive((int)GameFrameID.TipFrame));
