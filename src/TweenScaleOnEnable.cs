@@ -38,7 +38,7 @@ public class TweenScaleOnEnable : MonoBehaviour
 			// value gets applied.
 			if(time > scaleTotalTime)
 			{
-				time = 0;
+				time = scaleTotalTime;
 				isTweening=false;
 			}
 			float toX = tween.animationCurve.Evaluate(time * curveSampleLength);
