@@ -4,7 +4,7 @@ using System;
 [RequireComponent(typeof(UILabel))]
 public class TypewritterLabelEffect : MonoBehaviour {
 	private UILabel effectLabel;
-	private string content;
+	private string content = string.Empty;
 	public float CharDelay = 0.05f;
 	private int textOffset;
 	public float TotalDraftTime { get; private set; }
