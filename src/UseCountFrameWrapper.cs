@@ -203,17 +203,16 @@ public class UseCountFrameWrapper : MonoBehaviour {
         DataSysUser _dataUser = (DataSysUser)App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER);
         var itemConf = App.Game.ConfigureMgr.GetItemConf(shopItemGid);
         // Types 5 and 6 show how many can be opened, capped by the owned count of the linked box
-        // (boxGid) or key (boxKey). Find returns null if that item isn't owned, and item.count
-        // then throws.
+        // (boxGid) or key (boxKey). If that item isn't owned, the owned count is taken as 0.
         if (itemConf.type == 5)
         {
             var item = _dataUser.ViewUser.items.Find(e => e.gid == itemConf.boxGid);
-            LabelBuyLimitInfo2.text = string.Format(MultilanguageMgr.GetMutiText("text_1319"), Mathf.Min(item.count, GetMaxUseNumber()).ToString());
+            LabelBuyLimitInfo2.text = string.Format(MultilanguageMgr.GetMutiText("text_1319"), Mathf.Min(item != null ? item.count : 0, GetMaxUseNumber()).ToString());
         }
         else if (itemConf.type == 6)
         {
             var item = _dataUser.ViewUser.items.Find(e => e.gid == itemConf.boxKey);
-            LabelBuyLimitInfo2.text = string.Format(MultilanguageMgr.GetMutiText("text_1319"), Mathf.Min(item.count, GetMaxUseNumber()).ToString());
+            LabelBuyLimitInfo2.text = string.Format(MultilanguageMgr.GetMutiText("text_1319"), Mathf.Min(item != null ? item.count : 0, GetMaxUseNumber()).ToString());
 
         }
         else
