@@ -580,7 +580,7 @@ public class WarriorItem : MonoBehaviour {
     }
 
     /// <summary>
-    /// Runs the same checks as OnClick but without the abyss dead check. IsToastShowing keeps
+    /// Runs the same checks as OnClick, including the abyss dead check. IsToastShowing keeps
     /// repeated drag events from stacking toasts.
     /// </summary>
     void OnDrag(Vector2 delta)
@@ -615,6 +615,13 @@ public class WarriorItem : MonoBehaviour {
                     }
                     return;
                 }
+            }
+        }
+        else if (Battle3DState.CurrentBattleType == EBattle3DType.eAbyss)
+        {
+            if (DeadMask.activeSelf)
+            {
+                return;
             }
         }
 
