@@ -1,14 +1,13 @@
 using UnityEngine;
 
 /// <summary>
-/// Holds the gem decompose slots and exposes the most recently constructed instance through a
+/// Holds the gem decompose slots and exposes the most recently awakened live instance through a
 /// static property.
 /// </summary>
 public class XDataGemDecomposeFrameWrapper : MonoBehaviour 
 {
     /// <summary>
-    /// Only this class can set the property, and it does so in the constructor; the shown code
-    /// never clears it.
+    /// Only this class can set the property; it does so in Awake and clears it in OnDestroy.
     /// </summary>
     public static XDataGemDecomposeFrameWrapper XDataActiveInstance { get; private set; }
 
@@ -20,12 +19,11 @@ public class XDataGemDecomposeFrameWrapper : MonoBehaviour
 	// Use this for initialization
     public XDataGemDecomposeFrameWrapper()
     {
-        // This runs at construction, before Awake. Whenever Unity builds another instance of this
-        // component, this value points to that newer instance.
-        XDataActiveInstance = this;
+        // This runs at construction, before Awake. The active instance is set in Awake.
     }
 	void Awake()
     {
+        XDataActiveInstance = this;
         // Binding by type name, separate from the static instance above.
         string frameName = GetType().Name;
         SingletonMonoBehavior<CodeUpdateManager>.Instance.bind(frameName, gameObject);
@@ -34,4 +32,12 @@ public class XDataGemDecomposeFrameWrapper : MonoBehaviour
 	void Start () 
     {
 	}
+
+    void OnDestroy()
+    {
+        if (XDataActiveInstance == this)
+        {
+            XDataActiveInstance = null;
+        }
+    }
 }
