@@ -490,8 +490,9 @@ namespace Assets.Scripts.GameLogic.Camera
 			if (this.mainCamera != null)
 			{
 				this.previousRt = this.mainCamera.GetComponent<UnityEngine.Camera>().targetTexture;
-				if (this.accumTexture2 == null)
+				if (this.accumTexture2 == null || this.accumTexture2.width != UnityEngine.Screen.width + 2 || this.accumTexture2.height != UnityEngine.Screen.height + 2)
 				{
+					ComboSpells.DestroyTexture(this.accumTexture2);
 					this.accumTexture2 = ComboSpells.CreateTexture();
 					this.accumTexture2.MarkRestoreExpected();
 				}
@@ -703,8 +704,9 @@ namespace Assets.Scripts.GameLogic.Camera
 
 		private void RenderCombo()
 		{
-			if (this.accumTexture == null)
+			if (this.accumTexture == null || this.accumTexture.width != UnityEngine.Screen.width + 2 || this.accumTexture.height != UnityEngine.Screen.height + 2)
 			{
+				ComboSpells.DestroyTexture(this.accumTexture);
 				this.accumTexture = ComboSpells.CreateTexture();
 			}
 			this.ClearTexture(this.accumTexture);
