@@ -193,6 +193,9 @@ namespace AssemblyCSharp.Tests
                 });
                 Assert.Equal(EBattle3DType.eRobSlave, Battle3DState.CurrentBattleType);
                 Assert.Equal(new long[] { 22, 2004 }, new[] { fight.cageAttack.request.buildingId, fight.cageAttack.request.enemyId });
+                // The fight offers no skip: the data's slave skip switch is off.
+                Client.RunUntil(() => Battle3DState.eState == Battle3DState.EBattle3DRunningState.eFighting);
+                Assert.Null(GameObject.Find("/" + BattleView + "SkipButton"));
                 Client.RunUntil(() => Frames.IsActive((int)GameFrameID.BattleResultFrame), 30);
                 Assert.True(BattleResultFrame.Summary.leftWin);
                 Assert.Equal(new List<string> { "Keeper" }, DataSysWarrior.OppoNames);
