@@ -322,7 +322,7 @@ public class MainUIFrameWapper : MonoBehaviour
             // The current time is taken in whole seconds and the remaining reward time is added,
             // then the sum is compared back in milliseconds. The button stays visible only while
             // that end point has not yet passed.
-            long serverTime = (long)(SysUtil.currentTimeMillis() / 1000f) + openServerAttrs.newerTaskGotRewardLeftTime;
+            long serverTime = (long)(SysUtil.currentTimeMillis() / 1000) + openServerAttrs.newerTaskGotRewardLeftTime;
             long clientTime = (long)SysUtil.currentTimeMillis();
 
             if (serverTime*1000 < clientTime)
