@@ -89,6 +89,7 @@ namespace LittleEmpire2.GameLogic.UI.FrameAssistantScript.Mail
             if (this.gameObject.activeInHierarchy)
             {
                 this.RefreshData();
+                this.RefreshNoMailIndicatorState();
             }
         }
 
