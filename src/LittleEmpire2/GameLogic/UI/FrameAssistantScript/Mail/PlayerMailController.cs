@@ -66,6 +66,7 @@ namespace LittleEmpire2.GameLogic.UI.FrameAssistantScript.Mail
             if (this.gameObject.activeInHierarchy)
             {
                 this.RefreshData();
+                this.RefreshNoMailIndicatorState();
             }
         }
 
