@@ -79,8 +79,8 @@ namespace LittleEmpire2.GameLogic.UI.LogicFrame
             CommonDialogFrame.Instance.ShowText = MultilanguageMgr.GetMutiText("text_621"); // Common dialog frame;
             CommonDialogFrame.Instance.NormalShow = true; // Common dialog frame
             App.Game.GUIFrameMgr.Active((int)GameFrameID.CommonDialogFrame);
-            // Each press adds another handler to the shared dialog event. Repeated presses may
-            // fire OnConfirmRemoval more than once for a single confirm.
+            // Only one handler is kept on the shared dialog event; the dialog drops it when it closes.
+            CommonDialogFrame.Instance.OnDialogConfirm -= new DialogEventHandler(this.OnConfirmRemoval);
             CommonDialogFrame.Instance.OnDialogConfirm += new DialogEventHandler(this.OnConfirmRemoval); // Common dialog frame           
         }
 
