@@ -6,6 +6,7 @@ using LBE.Data;
 using LBE.Ralrorex;
 using LittleEmpire2;
 using LittleEmpire2.GameLogic.Conf;
+using LittleEmpire2.GameLogic.Controller;
 using LittleEmpire2.GameLogic.DataSystem;
 using LittleEmpire2.GameLogic.GameState;
 using LittleEmpire2.GameLogic.LogicObjs;
@@ -410,7 +411,13 @@ namespace AssemblyCSharp.Tests
         /// </summary>
         static void ReportMailed(long id, MailType type, params PBViewMailTransferContent.Pair[] data)
         {
-            var mail = new PBViewMailTransferContent { id = id, transferType = ((int)type << 4) | ((int)MailCategory.AttackReport - 1),
+            ReportMailed(id, type, MailCategory.AttackReport, data);
+        }
+
+        /// <summary>The same, among the reports of the category.</summary>
+        static void ReportMailed(long id, MailType type, MailCategory category, params PBViewMailTransferContent.Pair[] data)
+        {
+            var mail = new PBViewMailTransferContent { id = id, transferType = ((int)type << 4) | ((int)category - 1),
                 attackUser = new PBViewUserSimple { id = 1001, name = "Player", level = 1, icon = 1 },
                 defenceUser = new PBViewUserSimple { id = 2002, name = "Rival", level = 4, icon = 1 } };
             mail.data.AddRange(data);
@@ -500,6 +507,41 @@ namespace AssemblyCSharp.Tests
                 Assert.Equal(PBMailOperationMessage.Operation.DELETE, remove.mailOperation.request.type);
                 Assert.Equal(new List<long> { 603 }, remove.mailOperation.request.ids);
                 Assert.False(App.Game.GUIFrameMgr.IsActive((int)GameFrameID.BattleReportFrame));
+            }
+            finally
+            {
+                CloseReport();
+            }
+        }
+
+        [Fact]
+        public void DefenceReportRemovedAsItsFoldersLastShowsTheFoldersNoMailSign()
+        {
+            Assert.NotNull(Client);
+            ReportMailed(604, MailType.DefenceReport, MailCategory.DefenceReport,
+                new PBViewMailTransferContent.Pair { key = (int)MailParamType.PlayBack, playback = Playback(), summary = new PBBattleSummaryMessage { leftWin = true } });
+            try
+            {
+                // The main view's buttons do nothing while the city's camera still moves.
+                Client.CameraAtRest();
+                MainButton("BottomRight/ButtonMail");
+                Client.RunFrames(2);
+                PlayerInput.Tap("Mail2UI(Clone)/Tabs/Defence");
+                Client.RunFrames(2);
+                Assert.False(Shows("Mail2UI(Clone)/Defence/NoMail"));
+                PlayerInput.Tap("Mail2UI(Clone)/Defence/Grid/item0");
+                PlayerInput.Tap("BattleReportUI(Clone)/Remove");
+                // The delete's reply names the mail the server still holds: all but the report.
+                long[] held = MailController.Instance.AllItems.Where(m => m.ID != 604).SelectMany(m => new[] { m.ID, m.Flag }).ToArray();
+                Exchange(PBBaseMessage.Action.MailOperation, () => PlayerInput.Tap("CommonDialogUI(Clone)/Btn1/Sure"), (request, reply) =>
+                {
+                    if (request.mailOperation.request.type != PBMailOperationMessage.Operation.DELETE) return;
+                    reply.mailOperation.commonResponse.hasMailId = true;
+                    reply.mailOperation.commonResponse.mailIds.AddRange(held);
+                });
+
+                Assert.Empty(MailController.Instance.DefenseReportItems);
+                Assert.True(Shows("Mail2UI(Clone)/Defence/NoMail"));
             }
             finally
             {
