@@ -456,6 +456,39 @@ namespace AssemblyCSharp.Tests
         }
 
         [Fact]
+        public void RowMoveFollowsASlowDragAndComesBackWithIt()
+        {
+            Start();
+            LogicObj mine = Building(2);
+            Vector3 start = mine.Go.transform.position;
+            ToEditMode(mine);
+            try
+            {
+                // With the camera 30 above the mine and looking down, the finger on the mine
+                // shows the row button; in row mode it goes 100 pixels up the screen (4.8 units)
+                // in steps of 10 (under a cell each), then down to 10 pixels below where it began
+                // (0.5 units, under a cell).
+                App.Game.LogicSceneMgr.Camera.UnityCamera.transform.position = start + new Vector3(0, 30, 0);
+                App.Game.LogicSceneMgr.Camera.UnityCamera.transform.rotation = Quaternion.Euler(90, 0, 0);
+                Press(mine);
+                EditMode("Bottom/ButtonSelectRow");
+                Vector2 middle = new Vector2(Screen.width / 2, Screen.height / 2);
+                for (int i = 0; i <= 10; i++) Drag(middle + new Vector2(0, 10 * i));
+
+                Assert.Equal(start + new Vector3(0, 0, 4), mine.Go.transform.position);
+                Assert.Equal(start.z + 4, Held(mine).centerY);
+                for (int i = 9; i >= -1; i--) Drag(middle + new Vector2(0, 10 * i));
+                Assert.Equal(start, mine.Go.transform.position);
+                Assert.Empty(Client.Exceptions);
+            }
+            finally
+            {
+                EditMode("BottomLeft/ButtonCancel");
+            }
+            Assert.Equal(start, mine.Go.transform.position);
+        }
+
+        [Fact]
         public void BoxTakesTheBuildingsOffTheGroundAndHoldsTheSave()
         {
             Start();
