@@ -39,6 +39,7 @@ public class SoldierUpgradeInformationFrameWapper : MonoBehaviour
     private UnityEngine.Object aniObj = null;
     private GameObject go = null;
     private Material material = null;
+    private int loadSeq = 0;
 
     private SoldierUpgradeInfo In;
 
@@ -73,6 +74,8 @@ public class SoldierUpgradeInformationFrameWapper : MonoBehaviour
 		Label = SpendGold.GetComponent<UILabel>();
 		Label.text = Info.CostGold.ToString();
 
+        loadSeq++;
+        string seq = loadSeq.ToString();
         meshLoaded = false;
         texLoaded = false;
         aniLoaded = false;
@@ -88,27 +91,27 @@ public class SoldierUpgradeInformationFrameWapper : MonoBehaviour
 
         // The load priority here is 0, while the information panel uses 2.
         App.ResourceMgr.GetAssetAsync(Item.model + ".prefab", Item.model + ".prefab",
-                        new ResListener(this.OnLoadMeshPrefab, string.Empty),
+                        new ResListener(this.OnLoadMeshPrefab, seq),
                         0);
 
         // Needs a texture name of at least 13 characters; otherwise Substring throws.
         string BaseName = Item.texture.Substring(0, 13);
 
         App.ResourceMgr.GetAssetAsync(Item.texture + ".png", BaseName + "_tex",
-            new ResListener(this.OnLoadTexture, string.Empty),
+            new ResListener(this.OnLoadTexture, seq),
             0);
 
         // A model name without an underscore makes Substring throw.
         string aniName = Item.model.Substring(0, Item.model.LastIndexOf("_"));
 
         App.ResourceMgr.GetAssetAsync(aniName + "_ani.prefab", aniName + "_ani.prefab",
-                        new ResListener(this.OnLoadAniPrefab, string.Empty),
+                        new ResListener(this.OnLoadAniPrefab, seq),
                         0);
     }
 
     void OnLoadMeshPrefab(UnityEngine.Object Obj, string param)
     {
-        if (null == Obj)
+        if (null == Obj || param != loadSeq.ToString())
         {
             return;
         }
@@ -123,7 +126,7 @@ public class SoldierUpgradeInformationFrameWapper : MonoBehaviour
 
     void OnLoadAniPrefab(UnityEngine.Object Obj, string param)
     {
-        if (null == Obj)
+        if (null == Obj || param != loadSeq.ToString())
         {
             return;
         }
@@ -138,7 +141,7 @@ public class SoldierUpgradeInformationFrameWapper : MonoBehaviour
 
     void OnLoadTexture(UnityEngine.Object Obj, string param)
     {
-        if (null == Obj)
+        if (null == Obj || param != loadSeq.ToString())
         {
             return;
         }
@@ -168,7 +171,7 @@ public class SoldierUpgradeInformationFrameWapper : MonoBehaviour
 
         SoldierRoot.transform.rotation = Quaternion.Euler(0.0f, 150.0f, 0.0f);
 
-        if (meshLoaded && texLoaded && aniLoaded)
+        if (meshLoaded && texLoaded && aniLoaded && go == null)
         {
             go = (GameObject)GameObject.Instantiate(meshObj);
             go.transform.parent = SoldierRoot.transform;
