@@ -27,8 +27,7 @@ public class AllianceAdventureMemberRankFrameWrapper : MonoBehaviour
     }
 	
 	/// <summary>
-	/// The grid is not cleared first, so calling this twice adds a second set of entries after the
-	/// first.
+	/// The grid is cleared before the ranking entries are added.
 	/// </summary>
 	public void InitDamageList() 
 	{
@@ -52,6 +51,14 @@ public class AllianceAdventureMemberRankFrameWrapper : MonoBehaviour
 	private void FillDamageList (List<view.PBViewAllianceInstanceMemberRank> rank) {
         if (rank == null)
             return;
+
+        for (int i = Grid.transform.childCount - 1; i >= 0; i--) {
+            Transform child = Grid.transform.GetChild(i);
+            if (child.gameObject == DamagedItemObj)
+                continue;
+            child.parent = null;
+            UnityEngine.Object.Destroy(child.gameObject);
+        }
 
         for (int i = 0; i < rank.Count; i++) {
             AddDamageItem(i, rank[i]);
