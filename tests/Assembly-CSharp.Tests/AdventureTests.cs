@@ -772,22 +772,25 @@ namespace AssemblyCSharp.Tests
             try
             {
                 // It opens at the chapter of the player's last level, with his level and stamina,
-                // and the chapter's levels; its one chest needs a star, which is not won.
+                // and the chapter's levels; its one chest needs a star, which is not won: the board
+                // shows none of its three stars earned.
                 Assert.Equal("chapter_81000002", Label(MapView + "ChapterTitle"));
                 PBViewUser user = App.Game.DataSysMgr.DataSysUser.ViewUser;
                 Assert.Equal("extra_level" + (user.level + 1), Label(MapView + "AdventureUI/Level"));
                 Assert.Equal(user.stamina + "/" + App.Game.ConfigureMgr.GetUserLevelConf(user.level).stamina, Label(MapView + "AdventureUI/Stamina"));
                 Assert.Equal("1", Label(MapView + "LevelMap/Chapter1/LevelButton-" + Next + "/Label"));
                 Assert.Equal("1", Label(MapView + "AdventureUI/ChestGroup/Board/Chest0/Stars"));
+                Assert.Equal(new[] { "0", "/3" }, new[] { "EarnedStars", "TotalStars" }.Select(l => Label(MapView + "AdventureUI/ChestGroup/Board/" + l)));
                 Assert.False(Shows(MapView + "AdventureUI/ChestGroup/Board/Chest0/Glow"));
 
                 // The chapter before: its level and the stars its three chests need; the first is
-                // earned (3 stars won): it glows.
+                // earned (3 stars won, which the board shows): it glows.
                 PlayerInput.Tap(MapView + "PrevChapter");
                 Assert.Equal("chapter_81000001", Label(MapView + "ChapterTitle"));
                 Assert.Null(GameObject.Find("/" + MapView + "LevelMap/Chapter1"));
                 Assert.Equal("1", Label(MapView + "LevelMap/Chapter0/LevelButton-" + Level + "/Label"));
                 Assert.Equal(new[] { "1", "2", "3" }, Enumerable.Range(0, 3).Select(i => Label(MapView + "AdventureUI/ChestGroup/Board/Chest" + i + "/Stars")));
+                Assert.Equal(new[] { "3", "/3" }, new[] { "EarnedStars", "TotalStars" }.Select(l => Label(MapView + "AdventureUI/ChestGroup/Board/" + l)));
                 Assert.True(Shows(MapView + "AdventureUI/ChestGroup/Board/Chest0/Glow"));
 
                 PlayerInput.Tap(MapView + "NextChapter");
