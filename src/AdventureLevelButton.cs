@@ -269,8 +269,9 @@ public class AdventureLevelButton : MonoBehaviour
 
 
             // Default hero for the current level, replaced below by PreferredHeroGID when that
-            // hero applies.
-            int targetGID = ScenarioFrameWrapper.QueryFirstSuitableHero().gid;
+            // hero applies. A player with no hero gets no model.
+            var firstHeroConf = ScenarioFrameWrapper.QueryFirstSuitableHero();
+            int targetGID = firstHeroConf == null ? 0 : firstHeroConf.gid;
 
             var dsWarrior = (DataSysWarrior)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_WARRIOR);
             if (dsWarrior != null)
@@ -289,7 +290,10 @@ public class AdventureLevelButton : MonoBehaviour
 
             // Turns the model toward the next node: left when it lies to the left, otherwise
             // right.
-            LoadHeroResource(targetGID, nextDirPosition.x < transform.localPosition.x ? -135f : 135f);
+            if (targetGID != 0)
+            {
+                LoadHeroResource(targetGID, nextDirPosition.x < transform.localPosition.x ? -135f : 135f);
+            }
         }
         else
         {
