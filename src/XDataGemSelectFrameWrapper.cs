@@ -15,12 +15,12 @@ public class XDataGemSelectFrameWrapper : MonoBehaviour
 	// Use this for initialization
     public XDataGemSelectFrameWrapper()
     {
-        // Set at construction, before Awake, so the last instance constructed wins; nothing shown
-        // resets it.
-        XDataActiveInstance = this;
+        // This runs at construction, before Awake. The active instance is set in Awake and
+        // cleared in OnDestroy.
     }
 	void Awake()
     {
+        XDataActiveInstance = this;
         // Binding by type name, separate from the static field.
         string frameName = GetType().Name;
         SingletonMonoBehavior<CodeUpdateManager>.Instance.bind(frameName, gameObject);
@@ -29,4 +29,12 @@ public class XDataGemSelectFrameWrapper : MonoBehaviour
 	void Start () 
     {
 	}
+
+    void OnDestroy()
+    {
+        if (XDataActiveInstance == this)
+        {
+            XDataActiveInstance = null;
+        }
+    }
 }
