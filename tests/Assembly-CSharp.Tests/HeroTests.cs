@@ -428,6 +428,7 @@ namespace AssemblyCSharp.Tests
             Assert.True(Frames.IsActive((int)GameFrameID.HeroAttrDetailFrame));
             Assert.Equal(Label(Information + "Panel/bg/shuxing/Data/Hp"), Label("HeroDetailAttrUI(Clone)/V1"));
             Assert.Equal("gift_0", Label("HeroDetailAttrUI(Clone)/Gifts/Gift0"));
+            Assert.Equal("gift_1", Label("HeroDetailAttrUI(Clone)/Gifts/Gift1"));
             Tap("HeroDetailAttrUI(Clone)/Close");
             Assert.False(Frames.IsActive((int)GameFrameID.HeroAttrDetailFrame));
             CloseInformation();
