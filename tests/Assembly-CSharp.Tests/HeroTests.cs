@@ -821,6 +821,38 @@ namespace AssemblyCSharp.Tests
         }
 
         [Fact]
+        public void DetailOfARivalsHeroThePlayerDoesNotOwnShowsItsGrowth()
+        {
+            const string Ranks = "RanklistUI(Clone)/";
+            // The rival's army: a hero of a kind the player has none of.
+            ArmyInfo army = new ArmyInfo();
+            army.AddWarrior(WarriorInfo.Create(SecondGid, 0, 0, 0, 0, 0, 0));
+            try
+            {
+                Run(PBBaseMessage.Action.GetPVPTopRank, () => Tap(Main + "TopLeft/ButtonRank"),
+                    (request, reply) => reply.getPVPTopRank.response.topRankItems.Add(new PBViewPVPRankItem { id = 1002, name = "Rival", level = 3 }));
+                Run(PBBaseMessage.Action.VisitArmyLayout, () => Tap(Ranks + "Arena/Grid/item0/ViewHeros"),
+                    (request, reply) => { reply.visitArmyLayout.response.armyData.AddRange(PlaybackElem.ToInts(army.ToData())); reply.visitArmyLayout.response.version = Playback.VERSION; });
+                Client.RunFrames(1);
+                Assert.Null(Warriors.GetHeroWithSameGid(SecondGid));
+
+                Tap(ToBattle + "HeroDesc/Detail");
+                Assert.Equal(Label(ToBattle + "HeroAttr/Hp"), Label("HeroDetailAttrUI(Clone)/V1"));
+                // The growth tables of its kind (ten times the value), at its star.
+                Assert.Equal("1", Label("HeroDetailAttrUI(Clone)/HpGrow"));
+                Assert.Equal("1", Label("HeroDetailAttrUI(Clone)/AtkGrow"));
+                Tap("HeroDetailAttrUI(Clone)/Close");
+                Tap(ToBattle + "Close");
+                Tap(Ranks + "Close");
+                Assert.False(Frames.IsActive((int)GameFrameID.RankListFrame));
+            }
+            finally
+            {
+                HeroToBattleFrame.Instance.ViewOthersHeros = false;
+            }
+        }
+
+        [Fact]
         public void SoldierUpgradeInTheTrainingInstituteSendsTheSoldierForTheBuilding()
         {
             const int soldier = 21000001;
