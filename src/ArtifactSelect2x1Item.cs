@@ -61,7 +61,7 @@ public class ArtifactSelect2x1Item : MonoBehaviour
 	void RefreshUI() {
         int i = 0;
         // Cells fill in order and stop at the first null, hiding every cell after it.
-        for (; i < dataSet.Length && dataSet[i] != null; i++)
+        for (; dataSet != null && i < dataSet.Length && dataSet[i] != null; i++)
         {
 		    itemSet[i].gameObject.SetActive(true);
             itemSet[i].PushData(dataSet[i]);
