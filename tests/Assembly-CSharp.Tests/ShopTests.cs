@@ -372,6 +372,28 @@ namespace AssemblyCSharp.Tests
         }
 
         [Fact]
+        public void SignInRewardOfAPlayerNotYetSignedInIsClaimedFromTheFirstDay()
+        {
+            // The player's activities hold no record of the sign-in yet.
+            Given(common =>
+            {
+                common.city = new PBViewUser { hasActivity = true };
+                common.city.activity.AddRange(Client.Server.City.activity.Where(a => a.activityId != 302));
+            });
+            Tap(Values + "SignActBtn");
+            const string day = "ActivityRewardUI(Clone)/SignPanel/Scroll/Grid/SignItem(Clone)";
+            Assert.Equal("100", Text(day + "/Count"));
+            PBBaseMessage sent = Run(PBBaseMessage.Action.getActivityReward, () => PlayerInput.Tap(day),
+                (request, reply) => reply.getActivityReward.response.reward.AddRange(Rewards(98000001, 100)));
+
+            Assert.Equal(302, sent.getActivityReward.request.activityId);
+            Assert.Equal(0, sent.getActivityReward.request.valueInt);
+            Assert.Equal(new[] { "100" }, ShownRewards());
+            Tap("ActivityRewardUI(Clone)/Close");
+            Assert.False(IsOpen(GameFrameID.ActivityRewardFrame));
+        }
+
+        [Fact]
         public void OnSaleGoodsBoughtOnTheActivityFrameAreConfirmedFirst()
         {
             ActivityPage("On sale");
