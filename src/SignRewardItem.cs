@@ -305,9 +305,9 @@ public class SignRewardItem : MonoBehaviour {
 			}
 		} else if (LittleEmpire2.GameLogic.DataSystem.DataSysUser.IsGemFrag(gid)) {
 			config.PBGemFragmentConf gemFGconf = LittleEmpire2.App.Game.ConfigureMgr.GetGemFragmentConf(gid);
-			// Looked up before the null check on gemFGconf, so a missing fragment config throws
-			// here instead of being skipped.
-			config.PBGemConf gemConf = LittleEmpire2.App.Game.ConfigureMgr.GetGemConf(gemFGconf.gemGid);
+			// Looked up before the null check on gemFGconf, so the gem is looked up only when the
+			// fragment config exists.
+			config.PBGemConf gemConf = gemFGconf != null ? LittleEmpire2.App.Game.ConfigureMgr.GetGemConf(gemFGconf.gemGid) : null;
 			if (gemFGconf != null) {
 				this.Icon.atlas = this.IconAtlas;
 				this.Icon.spriteName = gemConf.icon;
