@@ -238,9 +238,8 @@ public class LotteryItem : MonoBehaviour
         else if (GlobalTypeExtension.IsGemFragment((GlobalType)reward.type))
         {
             PBGemFragmentConf conf = App.Game.ConfigureMgr.GetGemFragmentConf(reward.type);
-            // conf is used here without a null check, so a missing fragment config throws before
-            // the gem check.
-            PBGemConf gemConf = App.Game.ConfigureMgr.GetGemConf(conf.gemGid);
+            // A missing fragment config leaves no gem, so the gem check below returns.
+            PBGemConf gemConf = null != conf ? App.Game.ConfigureMgr.GetGemConf(conf.gemGid) : null;
             if (null == gemConf)
             {
                 return;
