@@ -49,7 +49,7 @@ public class ABdataItem : MonoBehaviour
 
     void Awake()
     {
-        XDataABdataItem baseType = (XDataABdataItem)this.GetComponent<XDataABdataItem>();
+        XDataABdataItem baseType = this.GetComponent<XDataABdataItem>();
         if (baseType != null)
         {
             this.enabled = baseType.enabled;

@@ -32,7 +32,7 @@ public class AccountItem : MonoBehaviour
             this.email.text = string.Empty;
         }
 
-        DataSysLocalAccount dataSys = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_LOCAL_ACCOUNT) as DataSysLocalAccount;
+        DataSysLocalAccount dataSys = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_LOCAL_ACCOUNT) as DataSysLocalAccount;
         if (dataSys.serverLists.ContainsKey(accountInfo.lastServerId))
         {
             var server = dataSys.serverLists[accountInfo.lastServerId];

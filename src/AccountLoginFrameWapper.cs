@@ -27,7 +27,7 @@ public class AccountLoginFrameWapper : MonoBehaviour
     public GameObject FindPassBackButton;
     void Start()
     {
-        DataSysLocalAccount localAccountDataSys = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_LOCAL_ACCOUNT) as DataSysLocalAccount;
+        DataSysLocalAccount localAccountDataSys = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_LOCAL_ACCOUNT) as DataSysLocalAccount;
         PBViewUserAccount p = localAccountDataSys.GetLastLoginUserAccount();
         if (p != null)
         {

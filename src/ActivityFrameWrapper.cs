@@ -150,7 +150,7 @@ public class ActivityFrameWrapper : MonoBehaviour
 
     void Start()
     {
-        DataSysUser userData = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
+        DataSysUser userData = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
         userData.Change += OnDataChange;
     }
 
@@ -158,7 +158,7 @@ public class ActivityFrameWrapper : MonoBehaviour
     {
         // The data system may already be gone during teardown, so the null check is needed before
         // unsubscribing.
-        DataSysUser userData = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
+        DataSysUser userData = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
         if (userData != null)
             userData.Change -= OnDataChange;
     }
@@ -209,7 +209,7 @@ public class ActivityFrameWrapper : MonoBehaviour
     private int OffsetNotGet = -1;
     void InitActivityScoreExchangeFrame(int Type)
     {
-        DataSysUser userData = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
+        DataSysUser userData = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
         PBActivityConf Conf = userData.GetActivityConf(Type);
         if (Conf == null)
         {
@@ -346,7 +346,7 @@ public class ActivityFrameWrapper : MonoBehaviour
 
     void RefreshScoreLotteryPoint()
     {
-        DataSysUser userData = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
+        DataSysUser userData = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
 
         foreach (view.PBViewUserActivity userActivity in userData.ViewUser.activity)
         {
@@ -433,7 +433,7 @@ public class ActivityFrameWrapper : MonoBehaviour
                     // count sets how many rows are built.
                     for(int i = 0; i < ActivityRankListMsg.response.name.Count; i++)
                     {
-                        GameObject getScoreListItemObj = UnityEngine.Object.Instantiate(ScoreLotteryItem) as GameObject;
+                        GameObject getScoreListItemObj = UnityEngine.Object.Instantiate(ScoreLotteryItem);
                         getScoreListItemObj.SetActive(true);
                         getScoreListItemObj.transform.parent = ScoreLotteryGrid.transform;
                         getScoreListItemObj.transform.localPosition = Vector3.zero;
@@ -462,7 +462,7 @@ public class ActivityFrameWrapper : MonoBehaviour
         Offset = -1;
         Index = 0;
         ClearRewardList();
-        DataSysUser userData = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
+        DataSysUser userData = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
         PBActivityConf Conf = userData.GetActivityConf(Type);
         if (Conf == null)
         {
@@ -605,7 +605,7 @@ public class ActivityFrameWrapper : MonoBehaviour
     int HasGotRewardNewLevel(int Level, view.PBViewUserActivity Activity)
     {
         int gotRewardState = (int)RewardStatus.Unavailable;
-        DataSysUser userData = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
+        DataSysUser userData = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
         // The user level is stored from zero, while config levels start at one, hence the +1.
         // Claimed levels in valueIntArray are stored zero-based, hence the check n == Level - 1.
         if (userData.ViewUser.level + 1 >= Level)
@@ -663,7 +663,7 @@ public class ActivityFrameWrapper : MonoBehaviour
     public void InitPhoneActivityPage()
     {
         ClearPhoneItem();
-        DataSysUser userData = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
+        DataSysUser userData = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
         PBActivityConf Conf = userData.GetActivityConf((int)PBActivityConf.PBActivityType.MOBILE_BIND);
         if (Conf == null)
         {
@@ -714,7 +714,7 @@ public class ActivityFrameWrapper : MonoBehaviour
         {
             ActiCodeButton.SetActive(false);
         }
-        var Obj = UnityEngine.Object.Instantiate(ActivityPhoneItem) as GameObject;
+        var Obj = UnityEngine.Object.Instantiate(ActivityPhoneItem);
         Obj.SetActive(true);
         Obj.transform.parent = PhoneGrid.transform;
         Obj.transform.localPosition = Vector3.zero;
@@ -833,7 +833,7 @@ public class ActivityFrameWrapper : MonoBehaviour
     {
         List<PBActivityConf> actives = new List<PBActivityConf>();
 
-        DataSysUser userData = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
+        DataSysUser userData = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
 
         PBActivityConf Conf = userData.ActivityConfs.Find(e => e.type == (int)PBActivityConf.PBActivityType.NEW_LEVEL);
         if (Conf != null)
@@ -901,7 +901,7 @@ public class ActivityFrameWrapper : MonoBehaviour
 
     void AddActivityIcon(int type, bool IndicatorFlag)
     {
-        var Obj = UnityEngine.Object.Instantiate(this.ActivityIconItem) as GameObject;
+        var Obj = UnityEngine.Object.Instantiate(this.ActivityIconItem);
         Obj.SetActive(true);
         Obj.transform.parent = ActivityGrid.transform;
         Obj.transform.localPosition = Vector3.zero;
@@ -918,7 +918,7 @@ public class ActivityFrameWrapper : MonoBehaviour
     {
         LeftTime.SetActive(false);
 
-        DataSysUser userData = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
+        DataSysUser userData = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
         PBActivityConf Conf = userData.GetActivityConf((int)PBActivityConf.PBActivityType.FUND);
         if (Conf == null)
         {
@@ -961,7 +961,7 @@ public class ActivityFrameWrapper : MonoBehaviour
         {
             return gotRewardState;
         }
-        DataSysUser userData = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
+        DataSysUser userData = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
         // Same offsets as HasGotRewardNewLevel: the zero-based user level is compared with a
         // one-based config level. A null Activity means the fund has not been joined, so nothing
         // can be claimed.
@@ -990,7 +990,7 @@ public class ActivityFrameWrapper : MonoBehaviour
     {
         LeftTime.SetActive(true);
 
-        DataSysUser userData = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
+        DataSysUser userData = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
         PBActivityConf Conf = userData.GetActivityConf(Type);
         if (Conf == null)
         {
@@ -1017,7 +1017,7 @@ public class ActivityFrameWrapper : MonoBehaviour
 
     void AddShopItem(PBActivityRuleConf RConf, int Idx, view.PBViewUserActivity Activity, int Type)
     {
-        var Obj = UnityEngine.Object.Instantiate(this.ActivityShopItem) as GameObject;
+        var Obj = UnityEngine.Object.Instantiate(this.ActivityShopItem);
         Obj.SetActive(true);
         Obj.transform.parent = ShopGrid.transform;
         Obj.transform.localPosition = Vector3.zero;
@@ -1056,7 +1056,7 @@ public class ActivityFrameWrapper : MonoBehaviour
 
     void AddFundItem(int idx, int lv, int got, int reward)
     {
-        var Obj = UnityEngine.Object.Instantiate(this.FundItem) as GameObject;
+        var Obj = UnityEngine.Object.Instantiate(this.FundItem);
         Obj.SetActive(true);
         Obj.transform.parent = FundGrid.transform;
         Obj.transform.localPosition = Vector3.zero;
@@ -1071,7 +1071,7 @@ public class ActivityFrameWrapper : MonoBehaviour
     void InitOtherActivity(int type)
     {
         LeftTime.SetActive(true);
-        DataSysUser userData = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
+        DataSysUser userData = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
         PBActivityConf Conf = userData.GetActivityConf(type);
         if (Conf == null)
         {
@@ -1119,7 +1119,7 @@ public class ActivityFrameWrapper : MonoBehaviour
         {
             Type = (int)PBActivityConf.PBActivityType.NEW_MONTH;
         }
-        DataSysUser userData = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
+        DataSysUser userData = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
         PBActivityConf Conf = userData.GetActivityConf(Type);
         if (Conf == null)
         {
@@ -1182,7 +1182,7 @@ public class ActivityFrameWrapper : MonoBehaviour
     }
     void SetNewValRewardItem(int Idx, PBActivityRuleConf RConf, view.PBViewUserActivity Activity, int ActivityType)
     {
-        var Obj = UnityEngine.Object.Instantiate(this.ActivityRewardItem) as GameObject;
+        var Obj = UnityEngine.Object.Instantiate(this.ActivityRewardItem);
         Obj.SetActive(true);
         Obj.transform.parent = RewardGrid.transform;
         Obj.transform.localPosition = Vector3.zero;
@@ -1223,7 +1223,7 @@ public class ActivityFrameWrapper : MonoBehaviour
         {
             return;
         }
-        DataSysUser userData = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
+        DataSysUser userData = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
         PBActivityConf conf = userData.GetActivityConf(activityType);
         view.PBViewUserActivity Activity = userData.GetActivity(activityType);
 
@@ -1376,7 +1376,7 @@ public class ActivityFrameWrapper : MonoBehaviour
         int Pos = 0;
         foreach (PBViewReward reward in RConf.packageMessage.rewards)
         {
-            GameObject gift = UnityEngine.Object.Instantiate(this.GiftItem) as GameObject;
+            GameObject gift = UnityEngine.Object.Instantiate(this.GiftItem);
             gift.transform.parent = GiftGrid.transform;
             gift.transform.localPosition = Vector3.zero;
             gift.transform.localScale = Vector3.one;
@@ -1409,7 +1409,7 @@ public class ActivityFrameWrapper : MonoBehaviour
     {
         if (CanBuyGiftPackage == 0)
         {
-            DataSysUser userData = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
+            DataSysUser userData = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
             // The price is read back from the label set from value3, so value3 must be a plain
             // integer. Enough mojo is required before any request is sent.
             if (userData.ViewUser.mojo >= int.Parse(GiftPackCurPrice.text))
@@ -1453,7 +1453,7 @@ public class ActivityFrameWrapper : MonoBehaviour
     void InitGiftPackageActivity(int activityType, bool ByCurSel = false)
     {
         ClearGiftPacks();
-        DataSysUser userData = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
+        DataSysUser userData = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
         PBActivityConf Conf = userData.GetActivityConf(activityType);
         if (Conf == null)
         {
@@ -1465,7 +1465,7 @@ public class ActivityFrameWrapper : MonoBehaviour
         int Pos = 0;
         foreach (PBActivityRuleConf rConf in Conf.rules)
         {
-            var Obj = UnityEngine.Object.Instantiate(this.GiftPackItem) as GameObject;
+            var Obj = UnityEngine.Object.Instantiate(this.GiftPackItem);
             Obj.transform.parent = GiftPackGrid.transform;
             Obj.transform.localPosition = Vector3.zero;
             Obj.transform.localScale = Vector3.one;
@@ -1608,7 +1608,7 @@ public class ActivityFrameWrapper : MonoBehaviour
 
     public void InitMonthCardActivity()
     {
-        DataSysUser userData = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
+        DataSysUser userData = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
         // MojoConfs must have at least one entry. Price type 1 drives the month card and type 2
         // drives the life card. Either group stays hidden when its price is missing.
         PBMojoPriceConf mojoPrice = userData.MojoConfs[0].prices.Find(e => e.type == 1);
@@ -1636,7 +1636,7 @@ public class ActivityFrameWrapper : MonoBehaviour
                 MonthCardGetBtn.GetComponentInChildren<UILabel>().text = MultilanguageMgr.GetMutiText("text_494");
                 MonthCardLeftDays.text = MultilanguageMgr.GetMutiText("text_918").Replace("{0}", userData.ViewUser.monthCardDays.ToString());
 
-                DataSysTaskList dataSysTaskList = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_TASKLIST) as DataSysTaskList;
+                DataSysTaskList dataSysTaskList = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_TASKLIST) as DataSysTaskList;
                 PBViewUserDailyTask pBViewUserDailyTask = dataSysTaskList.GetDailyTask(72000039);
                 if (pBViewUserDailyTask != null)
                 {
@@ -1680,7 +1680,7 @@ public class ActivityFrameWrapper : MonoBehaviour
             {
                 LifeCardGetBtn.GetComponentInChildren<UILabel>().text = MultilanguageMgr.GetMutiText("text_494");
 
-                DataSysTaskList dataSysTaskList = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_TASKLIST) as DataSysTaskList;
+                DataSysTaskList dataSysTaskList = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_TASKLIST) as DataSysTaskList;
                 PBViewUserDailyTask pBViewUserDailyTask = dataSysTaskList.GetDailyTask(72000068);
                 if (pBViewUserDailyTask != null)
                 {
@@ -1724,7 +1724,7 @@ public class ActivityFrameWrapper : MonoBehaviour
 
     void OnMonthCardGet()
     {
-        DataSysUser userData = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
+        DataSysUser userData = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
         // Only exactly 0 days opens the store. A negative value falls through to the claim
         // request, unlike the <= 0 check used for display.
         if (userData.ViewUser.monthCardDays == 0)
@@ -1740,7 +1740,7 @@ public class ActivityFrameWrapper : MonoBehaviour
 
     void OnLifeCardGet()
     {
-        DataSysUser userData = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
+        DataSysUser userData = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
         if (!userData.ViewUser.lifeCardEnable)
         {
             // 跳转购买钻石卡

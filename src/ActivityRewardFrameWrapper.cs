@@ -171,7 +171,7 @@ public class ActivityRewardFrameWrapper : MonoBehaviour
 		
 		RewardPanel.SetActive(true);
 		SignPanel.SetActive(false);
-		DataSysUser dataUser = (DataSysUser)(App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER));
+		DataSysUser dataUser = (DataSysUser)(App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER));
 		// A null config logs and returns before the list is rebuilt. The old rows are already
 		// destroyed by then, so the panel is left empty.
 		userconfigs.PBActivityConf Conf = dataUser.GetActivityConf(Type);
@@ -298,7 +298,7 @@ public class ActivityRewardFrameWrapper : MonoBehaviour
 	int HasGotRewardNewLevel(int Level, view.PBViewUserActivity Activity)
 	{
 		int HasRewardFlag = 0; // 0 is not start ,1 can get reward,2 reward has been get
-		DataSysUser dataUser = (DataSysUser)(App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER));
+		DataSysUser dataUser = (DataSysUser)(App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER));
 		// The +1 makes the row unlock one level early. For example, a player at level 4 unlocks
 		// the rule for level 5.
 		if (dataUser.ViewUser.level + 1 >= Level)
@@ -429,7 +429,7 @@ public class ActivityRewardFrameWrapper : MonoBehaviour
 	
 	void UpdateSignTab()
 	{
-		DataSysUser dataUser = (DataSysUser)(App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER));
+		DataSysUser dataUser = (DataSysUser)(App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER));
 		userconfigs.PBActivityConf Conf = dataUser.GetActivityConf((int)userconfigs.PBActivityConf.PBActivityType.VIP_SIGN_ACCUMULATED);
 		if (Conf == null)
 		{
@@ -448,7 +448,7 @@ public class ActivityRewardFrameWrapper : MonoBehaviour
 		ClearSignRewardItems();
 		RewardPanel.SetActive(false);
 		SignPanel.SetActive(true);
-		DataSysUser dataUser = (DataSysUser)(App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER));
+		DataSysUser dataUser = (DataSysUser)(App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER));
 		userconfigs.PBActivityConf Conf = dataUser.GetActivityConf((int)userconfigs.PBActivityConf.PBActivityType.SIGN_ACCUMULATED);
 		if (Conf == null)
 		{
@@ -459,7 +459,7 @@ public class ActivityRewardFrameWrapper : MonoBehaviour
 		int Accumullate = 0;
 		foreach (userconfigs.PBActivityRuleConf r in Conf.rules)
 		{
-			GameObject go = Instantiate(SignItem) as GameObject;
+			GameObject go = Instantiate(SignItem);
 			go.SetActive(true);
 			go.transform.parent = SignGrid.transform;
 			go.transform.localPosition = Vector3.zero;
@@ -523,7 +523,7 @@ public class ActivityRewardFrameWrapper : MonoBehaviour
 		ClearSignRewardItems();
 		RewardPanel.SetActive(false);
 		SignPanel.SetActive(true);
-		DataSysUser dataUser = (DataSysUser)(App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER));
+		DataSysUser dataUser = (DataSysUser)(App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER));
 		userconfigs.PBActivityConf Conf = dataUser.GetActivityConf((int)userconfigs.PBActivityConf.PBActivityType.VIP_SIGN_ACCUMULATED);
 		if (Conf == null)
 		{
@@ -534,7 +534,7 @@ public class ActivityRewardFrameWrapper : MonoBehaviour
 		int Accumullate = 0;
 		foreach (userconfigs.PBActivityRuleConf r in Conf.rules)
 		{
-			GameObject go = Instantiate(SignItem) as GameObject;
+			GameObject go = Instantiate(SignItem);
 			go.SetActive(true);
 			go.transform.parent = SignGrid.transform;
 			go.transform.localPosition = Vector3.zero;

@@ -68,7 +68,7 @@ public class ActivityRewardItem : MonoBehaviour {
 		int index = 0;
 		foreach(view.PBViewReward reward in Rewards)
 		{
-			UnityEngine.GameObject go = GameObject.Instantiate(RewardIcon) as UnityEngine.GameObject;
+			UnityEngine.GameObject go = GameObject.Instantiate(RewardIcon);
             go.transform.parent = RewardGrid.transform;
 			go.transform.localPosition = Vector3.zero;
 			go.transform.localScale = Vector3.one;
@@ -224,7 +224,7 @@ public class ActivityRewardItem : MonoBehaviour {
 	/// </summary>
 	void Awake()
 	{
-		XDataActivityRewardItem baseType = (XDataActivityRewardItem)this.GetComponent<XDataActivityRewardItem>();
+		XDataActivityRewardItem baseType = this.GetComponent<XDataActivityRewardItem>();
 		if(baseType != null)
 		{
 			this.enabled = baseType.enabled;

@@ -26,7 +26,7 @@ public class ActivityRewardItemBtnClk : MonoBehaviour {
 	/// </summary>
 	void Awake()
 	{
-		XDataActivityRewardItemBtnClk baseType = (XDataActivityRewardItemBtnClk)this.GetComponent<XDataActivityRewardItemBtnClk>();
+		XDataActivityRewardItemBtnClk baseType = this.GetComponent<XDataActivityRewardItemBtnClk>();
 		if(baseType != null)
 		{
 			this.enabled = baseType.enabled;

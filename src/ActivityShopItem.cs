@@ -222,7 +222,7 @@ public class ActivityShopItem : MonoBehaviour {
 
     void Awake()
     {
-        XDataActivityShopItem baseType = (XDataActivityShopItem)this.GetComponent<XDataActivityShopItem>();
+        XDataActivityShopItem baseType = this.GetComponent<XDataActivityShopItem>();
         if (baseType != null)
         {
             this.enabled = baseType.enabled;

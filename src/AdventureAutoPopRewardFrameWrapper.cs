@@ -73,7 +73,7 @@ public class AdventureAutoPopRewardFrameWrapper : MonoBehaviour
 
 		for (int i = 0; i < 3; i++)
 		{
-			var flyingStar = (GameObject)Instantiate(baseType.FlyingStarTrans.gameObject);
+			var flyingStar = Instantiate(baseType.FlyingStarTrans.gameObject);
 			flyingStars.Add(flyingStar);
 			flyingStar.transform.parent = baseType.FlyingStarTrans.parent;
 			flyingStar.transform.localScale = Vector3.one;
@@ -114,7 +114,7 @@ public class AdventureAutoPopRewardFrameWrapper : MonoBehaviour
 	{
 		this.instanceID = instanceID;
 
-		DataSysAdventure dataAdventure = (DataSysAdventure)(App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_ADVENTURE));
+		DataSysAdventure dataAdventure = (DataSysAdventure)(App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ADVENTURE));
 		if (dataAdventure != null)
 		{
 			// A fetchLevel of -1 means no explicit level was set, so the lowest withdrawable chest
@@ -130,7 +130,7 @@ public class AdventureAutoPopRewardFrameWrapper : MonoBehaviour
 	void OnScreenTap()
 	{
 		App.Game.GUIFrameMgr.DeActive((int)LittleEmpire2.GameLogic.UI.GameFrameID.AdventureAutoPopReward);
-		DataSysAdventure dataAdventure = (DataSysAdventure)(App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_ADVENTURE));
+		DataSysAdventure dataAdventure = (DataSysAdventure)(App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ADVENTURE));
 
 		int level = fetchLevel == -1 ? dataAdventure.GetMinWidrawableChestLevel(instanceID) : fetchLevel;
 		// A negative level means no chest can be opened, so no request is sent. The tips frame is

@@ -20,7 +20,7 @@ public class AdventureHeroAvatar : MonoBehaviour
     void Awake()
     {
         // baseType supplies every sprite reference used by SetData, so it must be present.
-        baseType = (XDataAdventureHeroAvatar)this.GetComponent<XDataAdventureHeroAvatar>();
+        baseType = this.GetComponent<XDataAdventureHeroAvatar>();
         if (baseType != null)
         {
             this.enabled = baseType.enabled;

@@ -223,7 +223,7 @@ public partial class AdventureHost : MonoBehaviour
             Logger.LogWarning("Adventure model group not found: " + path);
             return null;
         }
-        GameObject group = (GameObject)Instantiate(prefab);
+        GameObject group = Instantiate(prefab);
         group.transform.parent = WorldTransform;
         items.Add(group);
         return group;

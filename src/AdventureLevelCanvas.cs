@@ -202,7 +202,7 @@ public class AdventureLevelCanvas : MonoBehaviour
 		{
 			InstanceLevelConfig levelConfig = levelConfigs[i];
 
-            GameObject levelButtonObj = (GameObject)GameObject.Instantiate(LevelButton.gameObject);
+            GameObject levelButtonObj = GameObject.Instantiate(LevelButton.gameObject);
             levelButtonObj.SetActive(true);
             levelButtonObj.transform.parent = transform;
             levelButtonObj.transform.ResetLocalTRS();

@@ -335,7 +335,7 @@ public class AdventureLevelInfoFrameWrapper : MonoBehaviour
             RewardIcons[i].SetIconType((GlobalType)config.Rewards[i].type);
             GlobalType itemId = (GlobalType)config.Rewards[i].type;
             RewardFrames[i].GetComponent<ItemFrame>().SetItemType(itemId, false);
-            RewardFrames[i].GetComponent<ItemFrame>().SetItemLevel((int)config.Rewards[i].level);
+            RewardFrames[i].GetComponent<ItemFrame>().SetItemLevel(config.Rewards[i].level);
             RewardBackgroundIcons[i].SetItemType((GlobalType)config.Rewards[i].type, false);
             SoulIndicatorObj[i].SetActive(itemId.IsHeroSoul());
             if (itemId.IsArtifact()) {
@@ -710,7 +710,7 @@ public class AdventureLevelInfoFrameWrapper : MonoBehaviour
                 Battle3DState.InstanceDifficulty = currentDifficulty;
                 Battle3DState.CurrInstanceLevelConfig = this.config;
 
-                HttpBattleSender.InstancePrepareRequest((int)this.config.LevelID);
+                HttpBattleSender.InstancePrepareRequest(config.LevelID);
 
                 if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.GemAcquireStatckFrame))
                 {

@@ -103,8 +103,8 @@ public class AdventureListItem : MonoBehaviour
         BackgroundObjs[backgroundStyle].SetActive(true);
         BackgroundObjs[1 - backgroundStyle].SetActive(false);
 
-        var user = (DataSysUser)App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER);
-        var adventure = (DataSysAdventure)App.Game.DataSysMgr.GetDataSys ((int)DataSysID.DS_ADVENTURE);
+        var user = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER);
+        var adventure = (DataSysAdventure)App.Game.DataSysMgr.GetDataSys (DataSysID.DS_ADVENTURE);
 
         var notLvEnough = user.ViewUser.level < config.MinUserLevel;
         // A stage is only counted as locked when the level check passes, so at most one reason for

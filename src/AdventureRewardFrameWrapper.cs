@@ -96,7 +96,7 @@ public class AdventureRewardFrameWrapper : MonoBehaviour
 			Grid[i].gameObject.RemoveAllChildren();
 			for (int j = 0; j < config.Rewards[i].Count; j++)
 			{
-				var itemObj = (GameObject)Instantiate(RewardItem.gameObject);
+				var itemObj = Instantiate(RewardItem.gameObject);
 				itemObj.SetActive(true);
 				itemObj.transform.parent = Grid[i].transform;
 				itemObj.transform.ResetLocalTRS();

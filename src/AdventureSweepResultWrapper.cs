@@ -48,7 +48,7 @@ void GenerateMockupItems(int count)
 {
 float currentY = 0;
 for (int i = 0; i < count; ++i) {
-GameObject item = (GameObject)Instantiate(SweepRoundItem.gameObject);
+GameObject item = Instantiate(SweepRoundItem.gameObject);
 item.SetActive(true);
 var round = item.GetComponent<AdventureSweepRound>();
 round.GenerateMockupItems(i);
@@ -82,7 +82,7 @@ var roundIndexs = new List<int>();
 amounts.Add(0);
 roundIndexs.Add(0);
 for (int i = 0; i < rewards.Count; ++i) {
-GameObject item = (GameObject)Instantiate(SweepRoundItem.gameObject);
+GameObject item = Instantiate(SweepRoundItem.gameObject);
 item.SetActive(true);
 var round = item.GetComponent<AdventureSweepRound>();
 // index is the reward count of all earlier rounds, so this round's item delays continue from
@@ -107,7 +107,7 @@ this.BonusTitleTweener.PlayForward();
 BonusRewardObj.SetActive(true);
 BonusRewardObj.transform.localPosition = new Vector3(0, startY - 50, 0);
 for (int i = 0; i < bonusRewards.Count; ++i) {
-GameObject item = (GameObject)Instantiate(RewardItem.gameObject);
+GameObject item = Instantiate(RewardItem.gameObject);
 item.SetActive(true);
 var reward = item.GetComponent<AdventureSweepRewardItem>();
 reward.SetData(bonusRewards[i]);
@@ -151,7 +151,7 @@ baseType.FinishIndicatorTweener.PlayForward();
 LittleEmpire2.GameLogic.UI.LogicFrame.AdventureSweepResultFrame.Instance.IsAnimating = false;
 
 //random event
-var type = LittleEmpire2.App.Game.DataSysMgr.GetDataSys((int)LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_RANDOM_EVENT) as LittleEmpire2.GameLogic.DataSystem.DataSysRandomEvent;
+var type = LittleEmpire2.App.Game.DataSysMgr.GetDataSys(LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_RANDOM_EVENT) as LittleEmpire2.GameLogic.DataSystem.DataSysRandomEvent;
 type.CheckHightlightEvent();
 if (LittleEmpire2.App.Game.GameStateMgr.ActiveState is LittleEmpire2.GameLogic.GameState.BuildingState)
 {

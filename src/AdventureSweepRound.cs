@@ -53,7 +53,7 @@ public class AdventureSweepRound : MonoBehaviour
     {
         for (var i= 0; i < count; ++i)
         {
-            var itemObj = (GameObject) Instantiate (RewardItemObj);
+            var itemObj = Instantiate(RewardItemObj);
             itemObj.gameObject.SetActive (true);
             itemObj.transform.parent = Grid.transform;
             itemObj.transform.ResetLocalTRS ();
@@ -90,7 +90,7 @@ public class AdventureSweepRound : MonoBehaviour
                 continue;
             }
 
-            var item = (GameObject) Instantiate(RewardItemObj);
+            var item = Instantiate(RewardItemObj);
             item.gameObject.SetActive(true);
             item.transform.parent = Grid.transform;
             item.transform.ResetLocalTRS(); 

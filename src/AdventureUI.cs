@@ -76,7 +76,7 @@ public class AdventureUI : MonoBehaviour {
         ActiveInstance = this;
         // The cast yields null if the data system is not a DataSysUser, and the next line would
         // then throw.
-        userDataForChangeNotification = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
+        userDataForChangeNotification = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
         // Unsubscribed in OnDestroy, not OnDisable, so mode UI can still be asked to refresh while
         // hidden; OnDataChange filters that out.
         userDataForChangeNotification.Change += OnDataChange;
@@ -144,7 +144,7 @@ public class AdventureUI : MonoBehaviour {
         // 获取多语言
         ModeLabel.text = MultilanguageMgr.GetMutiText(isNormalMode ? "text_1066" : "text_1065");
         // 精英模式特效
-        DataSysUser user = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
+        DataSysUser user = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
         // The elite button effect shows only once the user level reaches the elite open level; a
         // missing user hides it.
         ModeButtonEffectObj.SetActive(
@@ -182,7 +182,7 @@ public class AdventureUI : MonoBehaviour {
     public void RefreshTaskIndicator()
     {
         NewTaskIndicator.SetActive(false);
-        DataSysTaskList dataSysTaskList = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_TASKLIST) as DataSysTaskList;
+        DataSysTaskList dataSysTaskList = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_TASKLIST) as DataSysTaskList;
         // Every finished main task turns the indicator on; it stays off when none is finished or
         // the dictionary is empty.
         foreach (TaskInfo task in dataSysTaskList.TaskDic.Values)
@@ -216,7 +216,7 @@ public class AdventureUI : MonoBehaviour {
         if (NewDailyTaskIndicator != null)
         {
             NewDailyTaskIndicator.SetActive(false);
-            DataSysTaskList dataSysTaskList = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_TASKLIST) as DataSysTaskList;
+            DataSysTaskList dataSysTaskList = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_TASKLIST) as DataSysTaskList;
             foreach (TaskInfo task in dataSysTaskList.DailyTaskDic.Values)
             {
                 if ((task.TaskType == (int)TaskInfo.TASK_TYPE.DAILY_TASK) && (task.DailyTask.status == (int)TaskInfo.TASK_STATUS.TS_FINISHED))
@@ -231,7 +231,7 @@ public class AdventureUI : MonoBehaviour {
     /// Toggles the current adventure mode.
     /// </summary>
     public void OnModeBtnClick() {
-        DataSysUser user = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
+        DataSysUser user = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
         // Same level gate as the button effect in RefreshModeUI, so the effect and the toast
         // agree.
         if (user.ViewUser.level <
@@ -292,7 +292,7 @@ public class AdventureUI : MonoBehaviour {
                 // Invalidate currently active UI.
                 if (null != AdventureLevelCanvas.ActiveCanvas)
                 {
-                    DataSysAdventure adventure = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_ADVENTURE) as DataSysAdventure;
+                    DataSysAdventure adventure = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ADVENTURE) as DataSysAdventure;
 
                     int lastOpenEliteInstance = adventure.GetLastOpenEliteInstanceID();
                     AdventureLevelCanvas.AdventureMode mode =
@@ -380,7 +380,7 @@ public class AdventureUI : MonoBehaviour {
 
     private void LocateToLastEliteChapter()
     {
-        DataSysAdventure adventure = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_ADVENTURE) as DataSysAdventure;
+        DataSysAdventure adventure = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ADVENTURE) as DataSysAdventure;
         int lastOpenEliteInstance = adventure.GetLastOpenEliteInstanceID();
 
         // Re-reads the last opened elite instance because this runs later by Invoke.

@@ -41,7 +41,7 @@ public class AdventurechapterRewardFrameWrapper : MonoBehaviour
 
     private bool CanNavigateToNextChapter()
     {
-        var userData = (LittleEmpire2.GameLogic.DataSystem.DataSysUser) LittleEmpire2.App.Game.DataSysMgr.GetDataSys((int)LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_USER);
+        var userData = (LittleEmpire2.GameLogic.DataSystem.DataSysUser) LittleEmpire2.App.Game.DataSysMgr.GetDataSys(LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_USER);
         return nextChapterConfig != null && userData.ViewUser.level >= nextChapterConfig.MinUserLevel ;
     }
 

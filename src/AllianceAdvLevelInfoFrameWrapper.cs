@@ -70,7 +70,7 @@ else
 GotoBattleBtn.SetActive(true);
 
 //challenge times
-var dataSys = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_ALLIANCE) as DataSysAlliance;
+var dataSys = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ALLIANCE) as DataSysAlliance;
 int count = dataSys.GetValidAllianceInstanceChallengedTimes(conf.InstanceID);
 if (count <= 0)
 {

@@ -27,7 +27,7 @@ infiniteList = GetComponentInChildren<InfiniteListPopulator>();
 
 void RefreshUI()
 {
-var dataSys = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_ALLIANCE) as DataSysAlliance;
+var dataSys = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ALLIANCE) as DataSysAlliance;
 
 ArrayList listdatas = new ArrayList();
 // Sorts the shared DistrList in place, newest distTime first, so other readers of it see this

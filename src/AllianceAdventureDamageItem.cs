@@ -71,7 +71,7 @@ public class AllianceAdventureDamageItem : MonoBehaviour {
         // a second set of digits.
         foreach (int num in intList)
         {
-            GameObject go = Instantiate(parent.gameObject) as GameObject;
+            GameObject go = Instantiate(parent.gameObject);
             go.SetActive(true);
             go.transform.parent = Rank.transform;
             go.transform.localPosition = Vector3.zero;

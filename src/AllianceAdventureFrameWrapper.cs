@@ -66,7 +66,7 @@ AllianceInstanceConfigManager cfgMgr = App.Game.ConfigureMgr.AllianceInstanceCon
 AllianceInstanceConfig instCfg = cfgMgr.GetIslandConfigByInstanceId(instId);
 
 InstanceTitle.text = MultilanguageMgr.GetMutiText(instCfg.NameId);
-var dataSys = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_ALLIANCE) as DataSysAlliance;
+var dataSys = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ALLIANCE) as DataSysAlliance;
 PBViewAllianceInstance viewInst = dataSys.GetAllianceInstanceByInstId(instId);
 // A passed instance shows a passed text in place of the remaining-challenge count.
 if (viewInst.state == (int)PBAllianceInstanceState.PASSED_INSTANCE_ALLIANCEINSTANCE) {

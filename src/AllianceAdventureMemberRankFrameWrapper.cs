@@ -69,7 +69,7 @@ public class AllianceAdventureMemberRankFrameWrapper : MonoBehaviour
 	/// idx is the position in the server's list, so it starts at zero.
 	/// </summary>
 	private void AddDamageItem(int idx, view.PBViewAllianceInstanceMemberRank info) {
-        var damageObj = UnityEngine.Object.Instantiate(DamagedItemObj) as GameObject;
+        var damageObj = UnityEngine.Object.Instantiate(DamagedItemObj);
         damageObj.SetActive(true);
         // The position and scale are reset after parenting so that the grid alone decides where
         // the entry goes.
@@ -83,7 +83,7 @@ public class AllianceAdventureMemberRankFrameWrapper : MonoBehaviour
         Grid.repositionNow = true;
         // This assumes the grid's parent holds a UIScrollView; if it does not, the ResetPosition
         // call below fails.
-        UIScrollView item = (UIScrollView)Grid.transform.parent.gameObject.GetComponent<UIScrollView>();
+        UIScrollView item = Grid.transform.parent.gameObject.GetComponent<UIScrollView>();
         item.ResetPosition();
     }
 

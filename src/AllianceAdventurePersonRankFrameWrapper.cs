@@ -88,7 +88,7 @@ public class AllianceAdventurePersonRankFrameWrapper : MonoBehaviour
 	}
 	
 	private void AddDamageItem(int idx, PBViewAllianceInstancePersonRank info) {
-        var damageObj = UnityEngine.Object.Instantiate(DamagedItemObj) as GameObject;
+        var damageObj = UnityEngine.Object.Instantiate(DamagedItemObj);
         damageObj.SetActive(true);
         damageObj.transform.parent = Grid.transform;
         damageObj.transform.localPosition = Vector3.zero;
@@ -98,7 +98,7 @@ public class AllianceAdventurePersonRankFrameWrapper : MonoBehaviour
         // the method on the entry prefab.
         damageObj.SendMessage("InitPersonRankDamageItem", args);
         Grid.repositionNow = true;
-        UIScrollView item = (UIScrollView)Grid.transform.parent.gameObject.GetComponent<UIScrollView>();
+        UIScrollView item = Grid.transform.parent.gameObject.GetComponent<UIScrollView>();
         item.ResetPosition();
     }
 

@@ -37,7 +37,7 @@ public class AllianceApplyListFrameWrapper : MonoBehaviour {
     }
 
     public void AddApplyItem(view.PBViewUserSimple user) {
-        var applyItem = UnityEngine.Object.Instantiate(ApplyItem) as GameObject;
+        var applyItem = UnityEngine.Object.Instantiate(ApplyItem);
         applyItem.SetActive(true);
         applyItem.transform.parent = Grid.transform;
         applyItem.transform.localPosition = Vector3.zero;

@@ -302,7 +302,7 @@ public class AllianceBattleMapFrameWrapper : MonoBehaviour
         // Clear list item.
         HeroUIGroupObj.RemoveAllChildren();
 
-		DataSysUser dataSysUser = (DataSysUser)App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER);
+		DataSysUser dataSysUser = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER);
 		long playerId = dataSysUser.ViewUser.userInfo.id;
 
         // One overlay is built per base that has a player. The loop stops at whichever list is
@@ -487,7 +487,7 @@ public class AllianceBattleMapFrameWrapper : MonoBehaviour
 
 		lastCountdownTime = 0;
 
-		DataSysUser dataSysUser = (DataSysUser)App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER);
+		DataSysUser dataSysUser = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER);
 		long selfAllianceId = dataSysUser.ViewUser.alliance.allianceSimple.key;
 
 		// Any alliance whose ID is not the user's own becomes the opponent. If more than two are

@@ -44,9 +44,9 @@ public class AllianceBattleOverViewFrameWrapper : MonoBehaviour
 	/// Sort keys for the member list; each getter casts the item back to PBViewAllianceMember, so
 	/// only that type may be sorted with them.
 	/// </summary>
-	static CompareChain<PBViewAllianceMember>.FieldGetter<int> titleGetter = (item) => (int)(item as PBViewAllianceMember).title;
-    static CompareChain<PBViewAllianceMember>.FieldGetter<int> powerRankGetter = (item) => (int)(item as PBViewAllianceMember).powerRank;
-	static CompareChain<PBViewAllianceMember>.FieldGetter<int> levelGetter = (item) => (int)(item as PBViewAllianceMember).level;
+	static CompareChain<PBViewAllianceMember>.FieldGetter<int> titleGetter = (item) => item.title;
+    static CompareChain<PBViewAllianceMember>.FieldGetter<int> powerRankGetter = (item) => item.powerRank;
+	static CompareChain<PBViewAllianceMember>.FieldGetter<int> levelGetter = (item) => item.level;
 
     /// <summary>
     /// Clears the opponent side and the timer before filling in the own alliance, so a stale

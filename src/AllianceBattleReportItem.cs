@@ -109,7 +109,7 @@ public class AllianceBattleReportItem : MonoBehaviour {
 			{
 				LeftIcon = xCom.LeftIcon.gameObject.GetComponent<LotteryItem>();
 				if(null == LeftIcon)
-					LeftIcon = xCom.LeftIcon.gameObject.AddComponent<LotteryItem>() as LotteryItem;
+					LeftIcon = xCom.LeftIcon.gameObject.AddComponent<LotteryItem>();
 			}
 			this.LeftName = xCom.LeftName;
 			this.LeftRank = xCom.LeftRank;
@@ -122,7 +122,7 @@ public class AllianceBattleReportItem : MonoBehaviour {
 			{
 				RightIcon = xCom.RightIcon.gameObject.GetComponent<LotteryItem>();
 				if(null == RightIcon)
-					RightIcon = xCom.RightIcon.gameObject.AddComponent<LotteryItem>() as LotteryItem;
+					RightIcon = xCom.RightIcon.gameObject.AddComponent<LotteryItem>();
 			}
 			this.RightName = xCom.RightName;
 			this.RightRank = xCom.RightRank;

@@ -21,8 +21,8 @@ public class AllianceChoosePlayerToBattleFrameWrapper : MonoBehaviour
 		DataSysUser dataSysUser = App.Game.DataSysMgr.GetDataSys(14) as DataSysUser;
 		// Sorts the alliance's shared member list in place, so every later reader sees this order:
 		// title descending, then powerRank ascending, then level ascending as tie-breakers.
-		dataSysUser.ViewUser.alliance.members.Sort(new CompareChain<PBViewAllianceMember>(false).Add((CompareChain<PBViewAllianceMember>.FieldGetter<int>)((PBViewAllianceMember item) => item.title), false).Add((CompareChain<PBViewAllianceMember>.FieldGetter<int>)((PBViewAllianceMember item) => item.powerRank), true)
-			.Add((CompareChain<PBViewAllianceMember>.FieldGetter<int>)((PBViewAllianceMember item) => item.level), true));
+		dataSysUser.ViewUser.alliance.members.Sort(new CompareChain<PBViewAllianceMember>(false).Add((PBViewAllianceMember item) => item.title, false).Add((PBViewAllianceMember item) => item.powerRank, true)
+			.Add((PBViewAllianceMember item) => item.level, true));
 		// Copied into an ArrayList because InitTableView takes that type; the order from the sort
 		// above is kept.
 		ArrayList arrayList = new ArrayList();

@@ -66,7 +66,7 @@ public class AllianceInstanceRewardApplyItem : MonoBehaviour {
 
         foreach (int num in intList)
         {
-            GameObject go = Instantiate(parent.gameObject) as GameObject;
+            GameObject go = Instantiate(parent.gameObject);
             go.SetActive(true);
             go.transform.parent = Rank.transform;
             go.transform.localPosition = Vector3.zero;

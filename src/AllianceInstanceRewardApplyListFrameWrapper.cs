@@ -69,7 +69,7 @@ public class AllianceInstanceRewardApplyListFrameWrapper : MonoBehaviour
 				for (int i = 0; i < uid.Count; i++)
 				{
 					long num2 = uid[i];
-					GameObject gameObject = Object.Instantiate(ApplyItem) as GameObject;
+					GameObject gameObject = Object.Instantiate(ApplyItem);
 					gameObject.SetActive(true);
 					gameObject.transform.parent = Grid.transform;
 					gameObject.transform.localPosition = Vector3.zero;

@@ -142,7 +142,7 @@ public class AllianceInstanceRewardFrameWrapper : UnityEngine.MonoBehaviour
 
         foreach (var reward in rewards)
         {
-            UnityEngine.GameObject go = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(RewardItem);
+            UnityEngine.GameObject go = UnityEngine.Object.Instantiate(RewardItem);
             go.SetActive(true);
             go.transform.parent = Grid.transform;
             go.transform.localPosition = UnityEngine.Vector3.zero;

@@ -135,7 +135,7 @@ public class AllinceInfoItem : MonoBehaviour {
 			{
 				Icon = xCom.Icon.gameObject.GetComponent<LotteryItem>();
 				if(null == Icon)
-					Icon = xCom.Icon.gameObject.AddComponent<LotteryItem>() as LotteryItem;
+					Icon = xCom.Icon.gameObject.AddComponent<LotteryItem>();
 			}
 			this.Score = xCom.Score;
 			this.Name = xCom.Name;

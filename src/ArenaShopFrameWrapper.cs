@@ -136,7 +136,7 @@ public class ArenaShopFrameWrapper : MonoBehaviour {
             {
                 buyRecord = disBuyRecord[itemConf.gid];
             }
-            GameObject battleShopItem = Instantiate(BattleShopItemGO) as GameObject;//生成扫荡物件
+            GameObject battleShopItem = Instantiate(BattleShopItemGO);//生成扫荡物件
             battleShopItem.SetActive(true);
             // The row is parented before ResetLocalTRS so that the zeroed local position, rotation
             // and scale apply under the grid.
@@ -184,7 +184,7 @@ public class ArenaShopFrameWrapper : MonoBehaviour {
             {
                 buyRecord = disBuyRecord[itemConf.gid];
             }
-            GameObject battleShopItem = Instantiate(BattleShopItemGO) as GameObject;//生成扫荡物件
+            GameObject battleShopItem = Instantiate(BattleShopItemGO);//生成扫荡物件
             battleShopItem.SetActive(true);
             battleShopItem.transform.parent = GridBattleShop.transform;
             battleShopItem.transform.ResetLocalTRS();
@@ -229,7 +229,7 @@ public class ArenaShopFrameWrapper : MonoBehaviour {
             {
                 buyRecord = disBuyRecord[itemConf.gid];
             }
-            GameObject battleShopItem = Instantiate(BattleShopItemGO) as GameObject;//生成扫荡物件
+            GameObject battleShopItem = Instantiate(BattleShopItemGO);//生成扫荡物件
             battleShopItem.SetActive(true);
             battleShopItem.transform.parent = GridBattleShop.transform;
             battleShopItem.transform.ResetLocalTRS();

@@ -105,7 +105,7 @@ public class ArtSynItem : LotteryItem
 			// The clone flies while the real item stays in place. Its count text and collider are
 			// cleared so it shows no number and takes no clicks. The Deleter gives it a lifetime
 			// of time.
-			this.moveCloneFragment = UnityEngine.Object.Instantiate(base.gameObject) as UnityEngine.GameObject;
+			this.moveCloneFragment = UnityEngine.Object.Instantiate(base.gameObject);
 			this.moveCloneFragment.transform.parent = base.transform.parent;
 			this.moveCloneFragment.transform.localScale = UnityEngine.Vector3.one;
 			this.moveCloneFragment.GetComponent<ArtSynItem>().NumText.text = string.Empty;

@@ -163,7 +163,7 @@ public class ArtifactCombiner : MonoBehaviour
 
         for (int i = 0; i < totalComponents; i++)
         {
-            var fragment = Instantiate(this.Fragment) as GameObject;
+            var fragment = Instantiate(this.Fragment);
             fragment.name = "NewguideFragmentPiece" + i.ToString();
             fragment.SetActive(true);
             fragment.transform.parent = this.transform;
@@ -238,7 +238,7 @@ public class ArtifactCombiner : MonoBehaviour
 
         for (int i = 0; i < totalComponents; i++)
         {
-            var fragment = Instantiate(this.Fragment) as GameObject;
+            var fragment = Instantiate(this.Fragment);
             fragment.name = "NewguideFragmentPiece" + i.ToString();
             fragment.SetActive(true);
             fragment.transform.parent = this.transform;
@@ -297,7 +297,7 @@ public class ArtifactCombiner : MonoBehaviour
         alreadyHaveComponents = 0;
 
         // 需要特殊处理图标和名字
-        var userDataSys = (DataSysUser)LittleEmpire2.App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER);
+        var userDataSys = (DataSysUser)LittleEmpire2.App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER);
         // The item stays hidden only when all three are true: it is not in chartArtGid, the
         // player's level is below showLevel, and there is no scroll fragment for it. A hidden item
         // is greyed out, its name shows the unlock level, and no slots are built.
@@ -328,7 +328,7 @@ public class ArtifactCombiner : MonoBehaviour
 
         for (int i = 0; i < totalComponents; i++)
         {
-            var fragment = Instantiate(this.ArtifactItem) as GameObject;
+            var fragment = Instantiate(this.ArtifactItem);
             fragment.name = "NewguideFragmentPiece" + i.ToString();
             fragment.SetActive(true);
             fragment.transform.parent = this.transform;

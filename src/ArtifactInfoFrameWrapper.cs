@@ -248,7 +248,7 @@ public class ArtifactInfoFrameWrapper : MonoBehaviour
 				{
 					// EffectItem serves as a template; each copy is activated and its transform
 					// reset under the grid.
-					GameObject obj = (GameObject)Instantiate(EffectItem.gameObject);
+					GameObject obj = Instantiate(EffectItem.gameObject);
 					obj.SetActive(true);
 					obj.transform.parent = ComposeGrid.transform;
 					obj.transform.ResetLocalTRS();

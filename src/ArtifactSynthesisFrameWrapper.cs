@@ -134,7 +134,7 @@ public class ArtifactSynthesisFrameWrapper: MonoBehaviour
         {
             artGidStack.Push(gid);
             
-            GameObject stackItem = GameObject.Instantiate(StackItem) as GameObject;
+            GameObject stackItem = GameObject.Instantiate(StackItem);
             // The first breadcrumb has no arrow. Every later one shows an arrow pointing back to
             // the item before it.
             if(stackGidToObjectDic.Count > 0)

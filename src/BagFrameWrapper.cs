@@ -72,7 +72,7 @@ public class BagFrameWrapper : MonoBehaviour
         RefreshButtonState();
 
         List<BagSortItem> list = new List<BagSortItem>();
-        var dataUser = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
+        var dataUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
         switch (BagFrame.currentFilter)
         {
             case BagFrame.EBagFilterType.eItem:

@@ -117,7 +117,7 @@ public class BagItem : MonoBehaviour
             startIndex = 0;
         BagFrameWrapper.NextRefreshStartIndex = startIndex;
 
-        var dataSysUser = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
+        var dataSysUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
         if (((GlobalType)gid).IsItem())
         {
             PBItemConf itemConf = App.Game.ConfigureMgr.GetItemConf(this.gid);
@@ -139,7 +139,7 @@ public class BagItem : MonoBehaviour
                     }
                     else
                     {
-                        var keyCount = (int)boxItem.count;
+                        var keyCount = boxItem.count;
                         var usableBoxCount = Mathf.Min(keyCount, ((view.PBViewItem)this.view).count);
                         UseCountFrame.Instance.ShowUseCountFrame(((view.PBViewItem)this.view).id, ((view.PBViewItem)this.view).gid, Mathf.Min(usableBoxCount, itemConf.maxUseNum));
                     }
@@ -154,7 +154,7 @@ public class BagItem : MonoBehaviour
                     }
                     else
                     {
-                        var keyCount = (int)boxItem.count;
+                        var keyCount = boxItem.count;
                         var usableBoxCount = Mathf.Min(keyCount, ((view.PBViewItem)this.view).count);
                         UseCountFrame.Instance.ShowUseCountFrame(((view.PBViewItem)this.view).id, ((view.PBViewItem)this.view).gid, Mathf.Min(usableBoxCount, itemConf.maxUseNum));
                     }

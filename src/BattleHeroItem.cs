@@ -81,7 +81,7 @@ public class BattleHeroItem : MonoBehaviour {
 						int hpMax = HeroToBattleFrameWrapper.GetHeroHp(In.Hero);
 						// hpRate holds absolute HP; dividing by the hero's max gives the fill,
 						// e.g. 450 of 600 is 0.75, clamped to 1.
-						float hpRate = PBHero.hpRate / (float)hpMax;
+						float hpRate = PBHero.hpRate / hpMax;
 						hpProgress.SetProgress(hpRate > 1 ? 1 : hpRate, 0);
 						energyProgress.SetProgress(PBHero.energyRate > 1 ? 1 : PBHero.energyRate, 0);
 					}

@@ -627,14 +627,14 @@ public class BattleMainFrameWapper : MonoBehaviour
 		// The bars show the average HP rate of all tracked bosses. With more than one bar they
 		// fill one after another: with 3 bars and an average of 0.5, bar 0 is full, bar 1 is at
 		// 0.5 and bar 2 is empty.
-		num /= (float)BossWarriors.Count;
+		num /= BossWarriors.Count;
 		int num2 = BossHpBars.Length;
 		// If BossHpBars is empty, the step is infinite, but the loop does not run.
-		float num3 = 1f / (float)num2;
+		float num3 = 1f / num2;
 		for (int j = 0; j < BossHpBars.Length; j++)
 		{
-			float num4 = (float)j * num3;
-			float num5 = (float)(j + 1) * num3;
+			float num4 = j * num3;
+			float num5 = (j + 1) * num3;
 			if (num < num4)
 			{
 				BossHpBars[j].SetProgress(0f);

@@ -413,7 +413,7 @@ public class BattleResultFrameWrapper : MonoBehaviour {
     {
         isLeftWin = leftWin;
 
-        DataSysUser user = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
+        DataSysUser user = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
 
         // The two sides always show opposite win and lose sprites and texts.
         LeftWinOrLoseSprite.spriteName = leftWin ? "icon_win1" : "icon_lost";
@@ -469,7 +469,7 @@ public class BattleResultFrameWrapper : MonoBehaviour {
                 }
                 break;
             case EBattle3DType.eChickRunFight:
-                DataSysChickenRun chickenRun = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_CHICKEN_RUN) as DataSysChickenRun;
+                DataSysChickenRun chickenRun = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_CHICKEN_RUN) as DataSysChickenRun;
 
                 // Reads the first cached attack report, so the list must hold at least one report
                 // when this battle type ends.
@@ -772,7 +772,7 @@ public class BattleResultFrameWrapper : MonoBehaviour {
 
         AbyssNewRecord.SetActive(false);
 
-        DataSysUser user = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
+        DataSysUser user = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
 
         // Accounts below level 2 get no quit button, and nothing in this method turns it back on.
         if (user.ViewUser.level < 2)
@@ -994,10 +994,10 @@ public class BattleResultFrameWrapper : MonoBehaviour {
                 {
                     InstanceLevelConfig nextLevelConfig = DataSysPlayBackData.NextLevelData.config;
 
-                    DataSysUser userInfo = (DataSysUser)App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER);
+                    DataSysUser userInfo = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER);
                     bool levelCannotPlay = userInfo.ViewUser.level < nextLevelConfig.MinUserLevel;
 
-                    DataSysAdventure adventure = (DataSysAdventure)App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_ADVENTURE);
+                    DataSysAdventure adventure = (DataSysAdventure)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ADVENTURE);
                     if (leftWin && nextLevelConfig != null && !levelCannotPlay && !adventure.IsLevelLocked(nextLevelConfig.LevelID))
                     {
                         FightNextButton.SetActive(true);
@@ -1115,7 +1115,7 @@ public class BattleResultFrameWrapper : MonoBehaviour {
                 ShowNormalWinLose(leftWin);
                 break;
             case EBattle3DType.eAllianceInstance:
-                DataSysAlliance allianceData = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_ALLIANCE) as DataSysAlliance;
+                DataSysAlliance allianceData = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ALLIANCE) as DataSysAlliance;
 
                 int diff = allianceData.AllianceInstanceProgressAfter - allianceData.AllianceInstanceProgressBefore;
 
@@ -1227,7 +1227,7 @@ public class BattleResultFrameWrapper : MonoBehaviour {
 
     void CheckRandomEvent()
     {
-        DataSysRandomEvent randomEvent = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_RANDOM_EVENT) as DataSysRandomEvent;
+        DataSysRandomEvent randomEvent = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_RANDOM_EVENT) as DataSysRandomEvent;
 
         randomEvent.CheckHightlightEvent();
     }
@@ -1476,7 +1476,7 @@ public class BattleResultFrameWrapper : MonoBehaviour {
 
     GameObject AddResultItem(BattleResultInfo info, GameObject grid, GameObject cloneItem)
     {
-        GameObject go = Instantiate(cloneItem) as GameObject;
+        GameObject go = Instantiate(cloneItem);
 
         go.SetActive(true);
         go.transform.parent = grid.transform;
@@ -1572,8 +1572,8 @@ public class BattleResultFrameWrapper : MonoBehaviour {
         HeroExpLabel[3].GetComponent<UILabel>().text = string.Empty;
         HeroExpLabel[4].GetComponent<UILabel>().text = string.Empty;
 
-        DataSysUser user = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
-        DataSysWarrior warriorData = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_WARRIOR) as DataSysWarrior;
+        DataSysUser user = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
+        DataSysWarrior warriorData = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_WARRIOR) as DataSysWarrior;
 
         List<long> carriedHeros;
         if (Battle3DState.CurrentBattleType == EBattle3DType.eInstance)
@@ -1646,7 +1646,7 @@ public class BattleResultFrameWrapper : MonoBehaviour {
                    : (nextLevelConf.xp - currentLevelConf.xp) * heroConf.expFactor;
                 // This is the fraction of the current level filled. With xp 90 and a requirement
                 // of 150 it is 0.6. A value of 1 or more counts as full.
-                float progress = (float)hero.xp / nextExpValue;
+                float progress = hero.xp / nextExpValue;
                 float addedExp = 0;
                 float heroPreExp = 0;
                 bool IsPreExpFull = false;
@@ -1861,7 +1861,7 @@ public class BattleResultFrameWrapper : MonoBehaviour {
             App.Game.GUIFrameMgr.PushOneAdditionFrameToRestoreStack((int)GameFrameID.HeroInformationFrame);
             BattleListFrame.Instance.NeedShowBattleRet = false;
             HeroInformationFrame.CurTab = 2;
-            DataSysWarrior warriorData = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_WARRIOR) as DataSysWarrior;
+            DataSysWarrior warriorData = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_WARRIOR) as DataSysWarrior;
 
             long heroId = BattleResultFrame.carriedHeros[0];
 
@@ -1907,7 +1907,7 @@ public class BattleResultFrameWrapper : MonoBehaviour {
             App.Game.GUIFrameMgr.PushOneAdditionFrameToRestoreStack((int)GameFrameID.HeroInformationFrame);
             BattleListFrame.Instance.NeedShowBattleRet = false;
             HeroInformationFrame.CurTab = 1;//进阶属[技能强化]等级页
-            DataSysWarrior warriorData = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_WARRIOR) as DataSysWarrior;
+            DataSysWarrior warriorData = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_WARRIOR) as DataSysWarrior;
 
             long heroId = BattleResultFrame.carriedHeros[0];
 
@@ -1960,7 +1960,7 @@ public class BattleResultFrameWrapper : MonoBehaviour {
 
             BattleListFrame.Instance.NeedShowBattleRet = false;
             HeroInformationFrame.CurTab = 0;
-            DataSysWarrior warriorData = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_WARRIOR) as DataSysWarrior;
+            DataSysWarrior warriorData = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_WARRIOR) as DataSysWarrior;
 
             long heroId = BattleResultFrame.carriedHeros[0];
 
@@ -1997,7 +1997,7 @@ public class BattleResultFrameWrapper : MonoBehaviour {
 
             BattleListFrame.Instance.NeedShowBattleRet = false;
             HeroInformationFrame.CurTab = 1;
-            DataSysWarrior warriorData = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_WARRIOR) as DataSysWarrior;
+            DataSysWarrior warriorData = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_WARRIOR) as DataSysWarrior;
 
             long heroId = BattleResultFrame.carriedHeros[0];
 
@@ -2037,7 +2037,7 @@ public class BattleResultFrameWrapper : MonoBehaviour {
     /// </summary>
     public void OpenWearArtifact()
     {
-        DataSysUser user = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
+        DataSysUser user = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
         // Below grabOpenLevel this only shows a toast and leaves the battle quit target unchanged.
         if (user.ViewUser.level < App.Game.ConfigureMgr.Cfg.globalConf.grabOpenLevel)
         {
@@ -2071,8 +2071,8 @@ public class BattleResultFrameWrapper : MonoBehaviour {
             }
 
             //判断挑战次数
-            DataSysUser User = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
-            DataSysAdventure adventure = (DataSysAdventure)App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_ADVENTURE);
+            DataSysUser User = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
+            DataSysAdventure adventure = (DataSysAdventure)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ADVENTURE);
 
             // The play count is checked before stamina, so a player out of both gets the
             // play-count message.
@@ -2104,7 +2104,7 @@ public class BattleResultFrameWrapper : MonoBehaviour {
     {
         if (Battle3DState.CurrentBattleType == EBattle3DType.eLoot)
         {
-            DataSysUser User = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
+            DataSysUser User = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
             if (User.ViewUser.power < App.Game.ConfigureMgr.Cfg.globalConf.grabCostPower)
             {
                 UICommon.ShowBuyStaminaDlg(UICommon.BuyPowerValueGid);
@@ -2118,8 +2118,8 @@ public class BattleResultFrameWrapper : MonoBehaviour {
         else if (Battle3DState.CurrentBattleType == EBattle3DType.eInstance)
         {
             //判断挑战次数
-            DataSysUser User = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
-            DataSysAdventure adventure = (DataSysAdventure)App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_ADVENTURE);
+            DataSysUser User = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
+            DataSysAdventure adventure = (DataSysAdventure)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ADVENTURE);
 
             if (adventure.GetLevelCount(Battle3DState.CurrInstanceLevelConfig.LevelID) >= Battle3DState.CurrInstanceLevelConfig.MaxPlayCount)
             {
@@ -2140,8 +2140,8 @@ public class BattleResultFrameWrapper : MonoBehaviour {
         else if (Battle3DState.CurrentBattleType == EBattle3DType.eRaidInstance)  // 如果是再打一次的话需要消耗一次挑战次数
         {
             //判断调教次数
-            DataSysUser user = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
-            DataSysEventAdventure adventure = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_EVENT_ADVENTURE) as DataSysEventAdventure;
+            DataSysUser user = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
+            DataSysEventAdventure adventure = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_EVENT_ADVENTURE) as DataSysEventAdventure;
 
             DataSysEventAdventure.Data raidData = adventure.GetData(Battle3DState.CurrRaidType); // 获得剧情副本数据
             EventInstanceConfig raidLevelConfig = App.Game.ConfigureMgr.EventInstanceConfMgr.GetConfig(Battle3DState.CurrRaidType, Battle3DState.CurrRaidBelongType); // 获得看片配置文件 并且获得剧情副本当地信息
@@ -2166,8 +2166,8 @@ public class BattleResultFrameWrapper : MonoBehaviour {
         else if (Battle3DState.CurrentBattleType == EBattle3DType.eEliteInstance)
         {
             //判断挑战次数
-            DataSysUser User = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
-            DataSysAdventure adventure = (DataSysAdventure)App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_ADVENTURE);
+            DataSysUser User = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
+            DataSysAdventure adventure = (DataSysAdventure)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ADVENTURE);
 
             int playCount = adventure.GetLevelCount(0);//精英每天固定只有1关
 
@@ -2199,8 +2199,8 @@ public class BattleResultFrameWrapper : MonoBehaviour {
 
     public void BuyStamina()
     {
-        DataSysUser User = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
-        DataSysShop shop = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_SHOP) as DataSysShop;
+        DataSysUser User = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
+        DataSysShop shop = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_SHOP) as DataSysShop;
         int totalMojo = shop.CalSingleShopItemMojo((int)GlobalType.BeerItem);
         // The user's mojo must be strictly greater than the item's cost. Equal mojo counts as not
         // enough.
@@ -2221,7 +2221,7 @@ public class BattleResultFrameWrapper : MonoBehaviour {
     }
     public void UserBeer()
     {
-        LittleEmpire2.GameLogic.DataSystem.DataSysUser dataSysUser = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as LittleEmpire2.GameLogic.DataSystem.DataSysUser;
+        LittleEmpire2.GameLogic.DataSystem.DataSysUser dataSysUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as LittleEmpire2.GameLogic.DataSystem.DataSysUser;
         view.PBViewItem wine = dataSysUser.GetItem((int)GlobalType.BeerItem);
         // A missing item and a count of zero are both treated as none owned.
         if (null == wine || wine.count <= 0)
@@ -2237,10 +2237,10 @@ public class BattleResultFrameWrapper : MonoBehaviour {
 
     List<int> CalculateLoseHintTypes()
     {
-        DataSysItem itemData = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_ITEM) as DataSysItem;
+        DataSysItem itemData = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ITEM) as DataSysItem;
         itemData.ReBuildBagList();
 
-        DataSysWarrior data = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_WARRIOR) as DataSysWarrior;
+        DataSysWarrior data = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_WARRIOR) as DataSysWarrior;
 
         List<int> ret = new List<int>();
         // Each hint type is added at most once, however many carried heroes qualify for it.

@@ -380,7 +380,7 @@ public class BattleResultItem : MonoBehaviour{
 
     void AddStar(Vector3 pos, int index, GameObject StarParent, GameObject Star, bool enableTween)
     {
-        GameObject t = GameObject.Instantiate(Star) as GameObject;
+        GameObject t = GameObject.Instantiate(Star);
         t.SetActive(true);
         t.transform.parent = StarParent.transform;
         t.transform.localScale = Vector3.one;

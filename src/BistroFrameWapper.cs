@@ -69,7 +69,7 @@ public class BistroFrameWapper : MonoBehaviour
                 buildingIndicatorObj.SetActive(false);
             }
 
-            heroTavernAdvanceEffectGo = Instantiate(heroTavernAdvanceEffect) as GameObject;
+            heroTavernAdvanceEffectGo = Instantiate(heroTavernAdvanceEffect);
             heroTavernAdvanceEffectGo.transform.position = new Vector3(tavernObj.Go.transform.position.x,
                                                                         tavernObj.Go.transform.position.y,
                                                                         tavernObj.Go.transform.position.z);
@@ -298,8 +298,8 @@ public class BistroFrameWapper : MonoBehaviour
 
         // Splits seconds into hh:mm:ss, e.g. 3725 gives 01:02:05; the hour also wraps at 60.
         val = second % 60;
-        minute = (int)(second / 60) % 60;
-        hour = (int)(second / (60 * 60)) % 60;
+        minute = second / 60 % 60;
+        hour = second / (60 * 60) % 60;
 
         return hour.ToString("d2") + ":" + minute.ToString("d2") + ":" + val.ToString("d2");
     }

@@ -643,7 +643,7 @@ public class BistroLotteryFrameWrapper : MonoBehaviour
         {
             PBWarriorItemConf heroConf = GameApp.Game.ConfigureMgr.GetWarriorConf(rewardType);
             currentHeroConf = heroConf;
-            var userData = GameApp.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
+            var userData = GameApp.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
 
             RewardName.text = _T.GetMutiText(heroConf.nameId);
             RewardDesc.text = _T.GetMutiText(heroConf.descId);
@@ -655,7 +655,7 @@ public class BistroLotteryFrameWrapper : MonoBehaviour
             soulNum.text = string.Empty;
             if (!IsTenRecruit())
             {
-                DataSysWarrior warrior = GameApp.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_WARRIOR) as DataSysWarrior;
+                DataSysWarrior warrior = GameApp.Game.DataSysMgr.GetDataSys(DataSysID.DS_WARRIOR) as DataSysWarrior;
                 Dictionary<long, PBViewHero> heroDic = warrior.GetHeroDic();
                 // Heroes of quality 3 or more get the full 3D reveal. Any hero gets it while the
                 // player owns 3 or fewer. Quality 4 uses surround type 1 and other qualities type
@@ -689,7 +689,7 @@ public class BistroLotteryFrameWrapper : MonoBehaviour
         {
             SoulPieceIcon.SetActive(true);
             config.PBSoulFragmentConf soulConf = GameApp.Game.ConfigureMgr.GetSoulConf(rewardType);
-            var warrior = GameApp.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_WARRIOR) as DataSysWarrior;
+            var warrior = GameApp.Game.DataSysMgr.GetDataSys(DataSysID.DS_WARRIOR) as DataSysWarrior;
             PBViewSoulFragment viewSoul = warrior.GetSoul(soulConf.gid);
             PBWarriorItemConf conf = GameApp.Game.ConfigureMgr.GetWarriorConf(soulConf.recruitHeroId);
             currentHeroConf = conf;
@@ -741,7 +741,7 @@ public class BistroLotteryFrameWrapper : MonoBehaviour
 
     void SetResourceBarData()
     {
-        var userData = GameApp.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
+        var userData = GameApp.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
         UserGoldLabel.text = userData.ViewUser.gold.ToString();
         UserMojoLabel.text = userData.ViewUser.mojo.ToString();
     }
@@ -758,7 +758,7 @@ public class BistroLotteryFrameWrapper : MonoBehaviour
             this.ShareBtn.SetActive(false);
             if (GameApp.Game.ConfigureMgr.Cfg.globalConf.shareButton)
             {
-                DataSysUser userData = (GameApp.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER)) as DataSysUser;
+                DataSysUser userData = (GameApp.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER)) as DataSysUser;
                 PBActivityConf normalActivity = userData.GetActivityConf((int)PBActivityConf.PBActivityType.ACT_NORMAL);
                 if(normalActivity != null)
                 {
@@ -817,7 +817,7 @@ public class BistroLotteryFrameWrapper : MonoBehaviour
         // destroyed in OnDestroy.
         if (heroTavernAdvanceEffect != null && heroTavernAdvanceEffectGo == null)
         {
-            heroTavernAdvanceEffectGo = Instantiate(heroTavernAdvanceEffect) as GameObject;
+            heroTavernAdvanceEffectGo = Instantiate(heroTavernAdvanceEffect);
             heroTavernAdvanceEffectGo.transform.position = new Vector3(heroTavern.Go.transform.position.x,
                 heroTavern.Go.transform.position.y,
                 heroTavern.Go.transform.position.z);
@@ -1058,7 +1058,7 @@ public class BistroLotteryFrameWrapper : MonoBehaviour
 
     public void UpdateResourceUIValue()
     {
-        DataSysUser userData = GameApp.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
+        DataSysUser userData = GameApp.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
         UserGoldLabel.text = userData.ViewUser.gold.ToString();
         UserMojoLabel.text = userData.ViewUser.mojo.ToString();
     }
@@ -1232,7 +1232,7 @@ public class BistroLotteryFrameWrapper : MonoBehaviour
     {
         if (effect != null)
         {
-            var effectObj = (GameObject) Instantiate(effect);
+            var effectObj = Instantiate(effect);
             effectObj.transform.position = new Vector3(heroTavern.Go.transform.position.x,
                 heroTavern.Go.transform.position.y + 2,
                 heroTavern.Go.transform.position.z);
@@ -1291,7 +1291,7 @@ public class BistroLotteryFrameWrapper : MonoBehaviour
 
     void AddStar(Vector3 pos, int index, GameObject StarParent, GameObject Star, bool enableTween)
     {
-        var star = (GameObject) Instantiate(Star);
+        var star = Instantiate(Star);
         star.SetActive(true);
         star.transform.parent = StarParent.transform;
         star.transform.localScale = enableTween ? Vector3.zero : Vector3.one;
@@ -1385,7 +1385,7 @@ public class BistroLotteryFrameWrapper : MonoBehaviour
 
         foreach (PBViewUserReward reward in BistroLotteryFrame.Instance.rewards)
         {
-            var tenItem = (GameObject) Instantiate(RewardItem);
+            var tenItem = Instantiate(RewardItem);
             tenItem.transform.parent = RewardGrid.transform;
             tenItem.transform.localScale = Vector3.zero;
             // Lays the items out in two rows of rowCount/2. With 10 rewards, x = -240 + (i % 5) *

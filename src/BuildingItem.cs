@@ -71,7 +71,7 @@ public class BuildingItem : MonoBehaviour
 			LockLabel.SetActive(true);
 			string str = LittleEmpire2.MultilanguageMgr.GetMutiText("text_192");
 			// NeedUserLevel is shown plus one, so a stored 4 reads as level 5.
-			str = str.Replace("{0}", ((int)(Info.NeedUserLevel + 1)).ToString());
+			str = str.Replace("{0}", (Info.NeedUserLevel + 1).ToString());
 			LockLabel.GetComponent<UILabel>().text = str;
 			CountLabel.SetActive(false);
 			GoldLabel.SetActive(false);
@@ -139,7 +139,7 @@ public class BuildingItem : MonoBehaviour
 				} else {
 					LockLabel.SetActive(true);
 					string str = LittleEmpire2.MultilanguageMgr.GetMutiText("text_1123");
-					str = str.Replace("{0}", ((int)(Info.NextLvMoreCount + 1)).ToString());
+					str = str.Replace("{0}", (Info.NextLvMoreCount + 1).ToString());
 					LockLabel.GetComponent<UILabel>().text = str;
 					CountLabel.SetActive(false);
 					GoldLabel.SetActive(false);
@@ -193,7 +193,7 @@ public class BuildingItem : MonoBehaviour
 		// the build message through.
 		if (Info.IsUserLevelLock) {
 			string str = LittleEmpire2.MultilanguageMgr.GetMutiText("text_192");
-			str = str.Replace("{0}", ((int)(Info.NeedUserLevel + 1)).ToString());
+			str = str.Replace("{0}", (Info.NeedUserLevel + 1).ToString());
 			UICommon.ShowToast(str);
 		} else if (Info.IsCountLock) {
 			if (Info.NextLvMoreCount == -1) {
@@ -201,7 +201,7 @@ public class BuildingItem : MonoBehaviour
 				UICommon.ShowToast(str);
 			} else {
 				string str = LittleEmpire2.MultilanguageMgr.GetMutiText("text_1123");
-				str = str.Replace("{0}", ((int)(Info.NextLvMoreCount + 1)).ToString());
+				str = str.Replace("{0}", (Info.NextLvMoreCount + 1).ToString());
 				UICommon.ShowToast(str);
 			}
 		} else {

@@ -103,7 +103,7 @@ public class BuildingListWapper : MonoBehaviour
     private void AddBuildingItem(BuildingCreateInfo Info)
     {
         //建筑图标
-        GameObject ObjIcon = (GameObject)GameObject.Instantiate(BuildingItemObj);
+        GameObject ObjIcon = GameObject.Instantiate(BuildingItemObj);
         ObjIcon.SetActive(true);
         ObjIcon.transform.parent = Grid.transform;
         ObjIcon.transform.localPosition = new Vector3(0, 0, 0);

@@ -101,7 +101,7 @@ public class BuildingUpgradeFrameWrapper : MonoBehaviour {
 
     private void AddUpgradeItem(UpgardeInfo Info)
     {
-        GameObject ObjIcon = (GameObject)GameObject.Instantiate(UpgradeItem);
+        GameObject ObjIcon = GameObject.Instantiate(UpgradeItem);
         ObjIcon.SetActive(true);
         ObjIcon.transform.parent = Grid.transform;
         ObjIcon.transform.localPosition = new Vector3(0, 0, 0);
@@ -133,14 +133,14 @@ public class BuildingUpgradeFrameWrapper : MonoBehaviour {
 
         Name.text = MultilanguageMgr.GetMutiText(BuildingConfBase.nameId);      
 
-        UILabel Label = (UILabel)CostGold.GetComponent<UILabel>();
+        UILabel Label = CostGold.GetComponent<UILabel>();
         // This gold text is only a fallback. When a reward config exists, its count overwrites the
         // text below.
         Label.text = App.Game.ConfigureMgr.GetCostGold(BuildingConf).ToString();
 
-        DataSysUser user = (DataSysUser)App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER);
+        DataSysUser user = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER);
         PBConfReward config = App.Game.ConfigureMgr.GetReward(BuildingConf);
-        DataSysItem item = (DataSysItem)App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_ITEM);
+        DataSysItem item = (DataSysItem)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ITEM);
 
         if (config != null)
         {
@@ -229,7 +229,7 @@ public class BuildingUpgradeFrameWrapper : MonoBehaviour {
             InitHouseGroup();
         }
 
-        DataSysUser UserData = (DataSysUser)App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER);
+        DataSysUser UserData = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER);
         PBBuildingUpgradeConf UpgradeBuildingConf = App.Game.ConfigureMgr.GetBuildingUpgradeConf(Data.Type, Data.CurLevel + 1);
         // The displayed requirement adds 1 to userLevel, in the same zero-based style as CurLevel.
         // The upgrade button is hidden while the requirement is not met.
@@ -341,7 +341,7 @@ public class BuildingUpgradeFrameWrapper : MonoBehaviour {
     {
         int Ret = -1;
         PBBuildingConf conf = App.Game.ConfigureMgr.GetBuildingConf(UpgradeData.Type);
-        DataSysWarrior sys = (DataSysWarrior)App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_WARRIOR);
+        DataSysWarrior sys = (DataSysWarrior)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_WARRIOR);
 
         foreach (PBBuildingProductionConf i in conf.productionConf)
         {
@@ -358,7 +358,7 @@ public class BuildingUpgradeFrameWrapper : MonoBehaviour {
     private void ShowUnLockSoldierGrade()
     {
         UnlockUpgradeListClear();
-        DataSysWarrior sys = (DataSysWarrior)App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_WARRIOR);
+        DataSysWarrior sys = (DataSysWarrior)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_WARRIOR);
         PBBuildingConf conf = App.Game.ConfigureMgr.GetBuildingConf(UpgradeData.Type);
         // Sorts the shared config list in place by productionLevel, so entries appear in ascending
         // level order.

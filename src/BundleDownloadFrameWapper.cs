@@ -64,7 +64,7 @@ public class BundleDownloadFrameWapper : MonoBehaviour {
             }
             // For example, num 25 of totalNum 200 gives 12.50% and a bar width of one eighth of
             // totalBarWidth.
-            float prog = (float)num / (float)totalNum;
+            float prog = num / (float)totalNum;
             str.Append((prog * 100.0f).ToString("0.00"));
             int width = (int)(totalBarWidth * prog);
 

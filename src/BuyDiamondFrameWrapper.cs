@@ -85,7 +85,7 @@ public class BuyDiamondFrameWrapper : MonoBehaviour
 	
 	private void SetBaseInfo()
 	{
-		DataSysUser DataUser =  App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
+		DataSysUser DataUser =  App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
 		
         //Add 1 because vip level is start from 0
         CurVip.text = (DataUser.ViewUser.vip.vipLevel+1).ToString();
@@ -104,7 +104,7 @@ public class BuyDiamondFrameWrapper : MonoBehaviour
         NextVip.text = (DataUser.ViewUser.vip.vipLevel+2).ToString();
         
 		config.PBVipConf NextVipConfig = App.Game.ConfigureMgr.GetVipConf(DataUser.ViewUser.vip.vipLevel+1);
-		int DiamondsToNextVIP = NextVipConfig.diamondCount - (int)DataUser.ViewUser.vip.chargeCount;
+		int DiamondsToNextVIP = NextVipConfig.diamondCount - DataUser.ViewUser.vip.chargeCount;
 		DiamondToNextVip.text = MultilanguageMgr.GetMutiText("text_579").Replace("{0}", DiamondsToNextVIP.ToString());
 		
 		
@@ -112,7 +112,7 @@ public class BuyDiamondFrameWrapper : MonoBehaviour
 		int CurMaxLimit  = NextVipConfig.diamondCount ;
 		Progress.text = DataUser.ViewUser.vip.chargeCount.ToString()+"/"+ CurMaxLimit.ToString();
 		
-		float PregressPercent = (float)DataUser.ViewUser.vip.chargeCount/ (float)CurMaxLimit;
+		float PregressPercent = DataUser.ViewUser.vip.chargeCount / (float)CurMaxLimit;
         Vip.gameObject.transform.localScale = new Vector3(PregressPercent, 1f, 1f);
 		
 		int count = GetVipGiftCount();
@@ -128,7 +128,7 @@ public class BuyDiamondFrameWrapper : MonoBehaviour
 	
 	private int GetVipGiftCount()
 	{
-		DataSysUser DataUser =  App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
+		DataSysUser DataUser =  App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
         int countReward = DataUser.ViewUser.vip.vipLevel- DataUser.ViewUser.vip.buyRewardLevel.Count;
 		return countReward;
 	}
@@ -137,7 +137,7 @@ public class BuyDiamondFrameWrapper : MonoBehaviour
 	{
 		ClearItemList();
 		
-		DataSysUser DataUser =  App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
+		DataSysUser DataUser =  App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
 		foreach(PBMojoPriceConf  ShopConf in DataUser.MojoConfs[0].prices)
 		{
 			AddItem(  ShopConf );
@@ -173,7 +173,7 @@ public class BuyDiamondFrameWrapper : MonoBehaviour
 	
 	private void AddItem( PBMojoPriceConf Conf)
 	{
-		GameObject NewItem = Instantiate(ItemObj) as GameObject;
+		GameObject NewItem = Instantiate(ItemObj);
 		NewItem.SetActive(true);		
 		
 		NewItem.transform.parent = Grid.transform;

@@ -39,20 +39,20 @@ public class BuyDiamondItem : MonoBehaviour
 		}
 		Diamond.text = str;
 		if (Conf.type == 1) {
-			DataSysUser sysUser = LittleEmpire2.App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
+			DataSysUser sysUser = LittleEmpire2.App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
 			// With month card days left, the remaining days are shown in place of the diamond
 			// amount.
 			if (sysUser.ViewUser.monthCardDays > 0) {
 				Diamond.text = LittleEmpire2.MultilanguageMgr.GetMutiText("text_918").Replace("{0}", sysUser.ViewUser.monthCardDays.ToString());
 			} else {
-				DataSysUser dataSysUser = LittleEmpire2.App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
+				DataSysUser dataSysUser = LittleEmpire2.App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
 				// Takes the per-day amount from the first MojoConfs entry, not from Conf itself.
 				userconfigs.PBMojoPriceConf mojoCoinsBuyConf = dataSysUser.MojoConfs[0].prices.Find(e => e.type == 1);
 				Diamond.text = LittleEmpire2.MultilanguageMgr.GetMutiText("text_893").Replace("{0}", mojoCoinsBuyConf.mojoPerDay.ToString());
 			}
 			Info.SetActive(true);
 		} else if (Conf.type == 2) {
-			DataSysUser dataSysUser = LittleEmpire2.App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
+			DataSysUser dataSysUser = LittleEmpire2.App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
 			userconfigs.PBMojoPriceConf mojoCoinsBuyConf = dataSysUser.MojoConfs[0].prices.Find(e => e.type == 2);
 			if (mojoCoinsBuyConf != null) {
 				Diamond.text = LittleEmpire2.MultilanguageMgr.GetMutiText("text_1759").Replace("{0}", mojoCoinsBuyConf.mojoPerDay.ToString());
@@ -78,7 +78,7 @@ public class BuyDiamondItem : MonoBehaviour
 	void OnClick()
 	{
 		if (CurConf.type == 1) {
-			DataSysUser dataSysUser = LittleEmpire2.App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
+			DataSysUser dataSysUser = LittleEmpire2.App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
 			bool isLoopMonthCard = false;
 			if (LittleEmpire2.App.Game.ConfigureMgr.Cfg.globalConf.loopActivity) {
 				// Every 5 server-open days advance one loop reward entry; for example, day 12

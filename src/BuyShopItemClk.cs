@@ -30,9 +30,9 @@ public class BuyShopItemClk : MonoBehaviour
 		// With no purchases left, VIP levels below 15 are offered the diamond frame and shown the
 		// count already bought today. Higher levels get a plain message.
 		if (ShopFrame.Instance.GetMaxBuyNumber(id) <= 0) {
-			DataSysUser dataSysUser = (DataSysUser)LittleEmpire2.App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER);
+			DataSysUser dataSysUser = (DataSysUser)LittleEmpire2.App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER);
 			if (dataSysUser.ViewUser.vip.vipLevel < 15) {
-				DataSysShop dataSysShop = LittleEmpire2.App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_SHOP)  as DataSysShop;
+				DataSysShop dataSysShop = LittleEmpire2.App.Game.DataSysMgr.GetDataSys(DataSysID.DS_SHOP)  as DataSysShop;
 				PBViewUserBuyRecord buyRecord = dataSysShop.GetBuyRecord(id);
 				// With no buy record, zero purchases are shown.
 				int alreadyBuy = (buyRecord != null ? buyRecord.dailyCount : 0);

@@ -142,7 +142,7 @@ public class CastleFrameWrapper : MonoBehaviour
 	
 	private void AddHeroObjs( PBViewHero Hero)
 	{
-		GameObject NewItem = Instantiate(this.CastleHero) as GameObject;
+		GameObject NewItem = Instantiate(this.CastleHero);
 		NewItem.SetActive(true);		
 		
 		NewItem.transform.parent = GridHero.transform;
@@ -166,7 +166,7 @@ public class CastleFrameWrapper : MonoBehaviour
 	
 	private void AddSoldierObjs( int SoldierId)
 	{
-		GameObject NewItem = Instantiate(this.CastleSoldier) as GameObject;
+		GameObject NewItem = Instantiate(this.CastleSoldier);
 		NewItem.SetActive(true);		
 		
 		NewItem.transform.parent = GridSoldier.transform;
@@ -189,7 +189,7 @@ public class CastleFrameWrapper : MonoBehaviour
 	
 	private void AddScienceObjs( int ScienceId)
 	{
-		GameObject NewItem = Instantiate(this.CastleScience) as GameObject;
+		GameObject NewItem = Instantiate(this.CastleScience);
 		NewItem.SetActive(true);		
 		
 		NewItem.transform.parent = GridScience.transform;
@@ -207,7 +207,7 @@ public class CastleFrameWrapper : MonoBehaviour
 	
 	private void AddItemObjs( int ItemId)
 	{
-		GameObject NewItem = Instantiate(this.CastleItem) as GameObject;
+		GameObject NewItem = Instantiate(this.CastleItem);
 		NewItem.SetActive(true);		
 		
 		NewItem.transform.parent = GridItem.transform;

@@ -72,7 +72,7 @@ public class ChangeHeadWrapper : MonoBehaviour
 	
 	private void AddHeadItem(PBIconConf Conf)
 	{
-		GameObject NewItem = Instantiate(HeadItemObj) as GameObject;
+		GameObject NewItem = Instantiate(HeadItemObj);
 		NewItem.SetActive(true);
 		
 		NewItem.transform.parent = Grid.transform;
@@ -87,7 +87,7 @@ public class ChangeHeadWrapper : MonoBehaviour
     
     private void AddHeroHeadItem(PBWarriorItemConf Conf)
     {
-        GameObject NewItem = Instantiate(HeroHeadItemObj) as GameObject;
+        GameObject NewItem = Instantiate(HeroHeadItemObj);
 		NewItem.SetActive(true);
 		
 		NewItem.transform.parent = HeroGrid.transform;

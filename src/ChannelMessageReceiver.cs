@@ -35,7 +35,7 @@ public class ChannelMessageReceiver : MonoBehaviour {
         {
             // The price is converted to hundredths as an integer; for example, 6.99 becomes 699,
             // truncated.
-            TalkingDataAppCpaSender.OnPay(string.Empty + user2.ViewUser.userInfo.id, currentOrderId, ((int)(currentItemConf.rmbPrice * 100)));
+            TalkingDataAppCpaSender.OnPay(string.Empty + user2.ViewUser.userInfo.id, currentOrderId, currentItemConf.rmbPrice * 100);
         }
 
         HttpGeneralSender.SendSyncRequest();

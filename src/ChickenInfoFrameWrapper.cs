@@ -117,7 +117,7 @@ public class ChickenInfoFrameWrapper : MonoBehaviour
         // New items are appended to the grid, and existing children are not removed here.
         foreach (rpc.PBHero hero in target.owner.heros)
         {
-            GameObject heroSprite = Instantiate(HeroItem) as GameObject;
+            GameObject heroSprite = Instantiate(HeroItem);
             heroSprite.SetActive(true);
             view.PBViewReward pbReward = new view.PBViewReward();
             pbReward.type =  hero.gid;
@@ -132,7 +132,7 @@ public class ChickenInfoFrameWrapper : MonoBehaviour
         {
             foreach (rpc.PBHero hero in target.friend.heros)
             {
-                GameObject heroSprite = Instantiate(HeroItem) as GameObject;
+                GameObject heroSprite = Instantiate(HeroItem);
                 heroSprite.SetActive(true);
                 view.PBViewReward pbReward = new view.PBViewReward();
                 pbReward.type = hero.gid;
@@ -160,7 +160,7 @@ public class ChickenInfoFrameWrapper : MonoBehaviour
         // read past the end on the last step.
         for (int i = 0; i < target.rewards.Count; i += 2)
         {
-            GameObject reward = Instantiate(RewardItem) as GameObject;
+            GameObject reward = Instantiate(RewardItem);
             reward.SetActive(true);
             int type = target.rewards[i];
             int count = target.rewards[i + 1];

@@ -18,7 +18,7 @@ public class ChickenLootChooseFrameWrapper : MonoBehaviour
     void CloseUI()
     {
         // Leaving goes back to the normal building state rather than just deactivating this frame.
-        App.Game.GameStateMgr.SwitchTo((int)GameStateID.ST_BUILDING, new BuildingStateParam(EBattle3DType.eNormal, false, 0), true);
+        App.Game.GameStateMgr.SwitchTo(GameStateID.ST_BUILDING, new BuildingStateParam(EBattle3DType.eNormal, false, 0), true);
     }
 
     void Awake()

@@ -49,7 +49,7 @@ public class ChickenLootEventFrameWrapper : MonoBehaviour
 
         foreach (rpc.PBHero hero in lootEvent.attacker.heros)
         {
-            GameObject heroSprite = Instantiate(HeroItem) as GameObject;
+            GameObject heroSprite = Instantiate(HeroItem);
             heroSprite.SetActive(true);
             view.PBViewReward pbReward = new view.PBViewReward();
             pbReward.type = hero.gid;
@@ -64,7 +64,7 @@ public class ChickenLootEventFrameWrapper : MonoBehaviour
         // must be even.
         for (int i = 0; i < lootEvent.lootItems.Count; i += 2)
         {
-            GameObject reward = Instantiate(RewardItem) as GameObject;
+            GameObject reward = Instantiate(RewardItem);
             reward.SetActive(true);
             int type = lootEvent.lootItems[i];
             int count = lootEvent.lootItems[i + 1];

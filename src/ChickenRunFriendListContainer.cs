@@ -19,7 +19,7 @@ public class ChickenRunFriendListContainer : MonoBehaviour {
         List<PBViewUserSimple> ViewUsers = (List<PBViewUserSimple>)data;
         for (int i = 0; i < items.Length; i++) {
             if (items[i] == null) {
-                GameObject go = Instantiate(ItemObj) as GameObject;
+                GameObject go = Instantiate(ItemObj);
                 go.transform.parent = this.transform;
                 // New slots sit 216 units apart, counted from the template's x; slot 2 lands at
                 // template x + 432.

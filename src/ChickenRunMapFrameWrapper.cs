@@ -215,7 +215,7 @@ public class ChickenRunMapFrameWrapper : MonoBehaviour
         if (running.friend == null)
         {
             //empty chick icon
-            GameObject emptyItem = (GameObject)Instantiate(EventTemplate);
+            GameObject emptyItem = Instantiate(EventTemplate);
             emptyItem.SetActive(true);
             emptyItem.transform.parent = MapRoot.transform.parent;
             emptyItem.transform.localScale = Vector3.one;
@@ -232,7 +232,7 @@ public class ChickenRunMapFrameWrapper : MonoBehaviour
             + running.remainTime, running.totalTime, running.path);
 
         //friend icon
-        GameObject friendItem = (GameObject)Instantiate(EventTemplate);
+        GameObject friendItem = Instantiate(EventTemplate);
         friendItem.SetActive(true);
         friendItem.transform.parent = MapRoot.transform.parent;
         friendItem.transform.localScale = Vector3.one;
@@ -246,7 +246,7 @@ public class ChickenRunMapFrameWrapper : MonoBehaviour
         Logger.LogYellow("CreateEvent:" + running.events.Count);
         foreach (var lootEvent in running.events)
         {
-            GameObject go = (GameObject)Instantiate(EventTemplate);
+            GameObject go = Instantiate(EventTemplate);
             go.SetActive(true);
             go.transform.parent = MapRoot.transform.parent;
             go.transform.localScale = Vector3.one;
@@ -254,7 +254,7 @@ public class ChickenRunMapFrameWrapper : MonoBehaviour
 
             // Fraction of the trip done when the event happened. For example, totalTime 600 with
             // an event remainTime of 150 gives 0.75. A totalTime of 0 gives NaN or Infinity.
-            float percent = (float)(running.totalTime - lootEvent.remainTime) / (float)running.totalTime;
+            float percent = (running.totalTime - lootEvent.remainTime) / (float)running.totalTime;
             switch(running.path)
             { 
                 case 0:

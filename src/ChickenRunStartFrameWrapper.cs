@@ -188,7 +188,7 @@ public class ChickenRunStartFrameWrapper : MonoBehaviour
         // PrepareView.rewards is a flat list of id and count pairs, read two at a time.
         for (int i = 0; i < data.PrepareView.rewards.Count; i += 2)
         {
-            GameObject go = (GameObject)Instantiate(RewardItem);
+            GameObject go = Instantiate(RewardItem);
             go.SetActive(true);
             int rewardId = data.PrepareView.rewards[i];
             int rewardCount = data.PrepareView.rewards[i + 1];

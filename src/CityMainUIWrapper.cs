@@ -41,7 +41,7 @@ public class CityMainUIWrapper : MonoBehaviour
 
 	void AddBoxItem(LogicObj Obj)
 	{
-		GameObject go = Instantiate(BoxItemObj) as GameObject;
+		GameObject go = Instantiate(BoxItemObj);
 		go.SetActive(true);
 		go.transform.parent = Grid.transform;
 		go.transform.localPosition = Vector3.zero;

@@ -39,7 +39,7 @@ public class CommonBtnListWrapper : MonoBehaviour {
         for (int i = 0; i < btns.Count; ++i) {
             ArrayList currentBtnAtt = (ArrayList)btns[i];
 
-            GameObject go = Instantiate(Button.gameObject) as GameObject;
+            GameObject go = Instantiate(Button.gameObject);
             if (null == go) {
                 continue;
             }

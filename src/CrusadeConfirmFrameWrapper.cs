@@ -87,7 +87,7 @@ public class CrusadeConfirmFrameWrapper : MonoBehaviour {
 	
 	public void AddOneHero(int gid, int lv, float hpRate, float enRate, bool isDead, int upgrade)
 	{
-		GameObject heroObj = Instantiate(heroItem) as GameObject;
+		GameObject heroObj = Instantiate(heroItem);
 		heroObj.SetActive(true);
 		heroObj.transform.parent = heroGrid.transform;
 		heroObj.transform.localScale = Vector3.one;

@@ -181,7 +181,7 @@ public class CrusadeFrameWrapper : MonoBehaviour {
 		
 		RaidButton.SetActive(ds.ViewUser.crusade.sweepStageSpecified);
 
-		PBVipConf vipConfig = App.Game.ConfigureMgr.GetVipConf((int)ds.ViewUser.vip.vipLevel);
+		PBVipConf vipConfig = App.Game.ConfigureMgr.GetVipConf(ds.ViewUser.vip.vipLevel);
 		// Remaining runs are the VIP allowance plus one free run minus those played, e.g. 2 + 1 -
 		// 1 = 2.
 		remainCrusadeNum.text = (vipConfig.airshipBattleCount + 1 - info.playedCount).ToString();
@@ -267,7 +267,7 @@ public class CrusadeFrameWrapper : MonoBehaviour {
 	
 	void AddOneBuffItem(string icon, int num, string desc)
 	{
-		GameObject buffObj = Instantiate(BuffTemplateItem) as GameObject;
+		GameObject buffObj = Instantiate(BuffTemplateItem);
 		buffObj.SetActive(true);
 		buffObj.transform.parent = BuffGrid.transform;
 		buffObj.transform.localScale = Vector3.one;
@@ -278,7 +278,7 @@ public class CrusadeFrameWrapper : MonoBehaviour {
 	
 	void AddOnePlayerItem(PBViewCrusade.PBOpponent opp, bool enableMask)
 	{
-		GameObject playerObj = Instantiate(PlayerTemplateItem) as GameObject;
+		GameObject playerObj = Instantiate(PlayerTemplateItem);
 		playerObj.SetActive(true);
 		playerObj.transform.parent = PlayerGrid.transform;
 		playerObj.transform.localScale = Vector3.one;
@@ -305,7 +305,7 @@ public class CrusadeFrameWrapper : MonoBehaviour {
 			CastleFrame.Instance.CurrentTab = (int)ArmyType.RegularArmy;
 		else
 			CastleFrame.Instance.CurrentTab = (int)ArmyType.CrusadeArmy;
-		App.Game.GUIFrameMgr.Active((int)((int)GameFrameID.CastleFrame));
+		App.Game.GUIFrameMgr.Active((int)GameFrameID.CastleFrame);
 	}
 	
 	void OpenWarriorToBattle()
@@ -365,7 +365,7 @@ public class CrusadeFrameWrapper : MonoBehaviour {
 		}
 		
 		PBViewCrusade info = ds.ViewUser.crusade;
-		PBVipConf vipConfig = App.Game.ConfigureMgr.GetVipConf((int)ds.ViewUser.vip.vipLevel);
+		PBVipConf vipConfig = App.Game.ConfigureMgr.GetVipConf(ds.ViewUser.vip.vipLevel);
 		
 		// Same remaining-runs formula as the label; starting is refused at zero or below.
 		if ((vipConfig.airshipBattleCount + 1 - info.playedCount) <= 0) {
@@ -382,7 +382,7 @@ public class CrusadeFrameWrapper : MonoBehaviour {
 		
 		PBViewCrusade info = ds.ViewUser.crusade;
 		
-		PBVipConf vipConfig = App.Game.ConfigureMgr.GetVipConf((int)ds.ViewUser.vip.vipLevel);
+		PBVipConf vipConfig = App.Game.ConfigureMgr.GetVipConf(ds.ViewUser.vip.vipLevel);
 		
 		// Resetting uses the same remaining-runs check, with its own message.
 		if ((vipConfig.airshipBattleCount + 1 - info.playedCount) <= 0) {

@@ -36,7 +36,7 @@ public class CrusadePlayerItem : MonoBehaviour {
 
     public void AddOneHero(int gid, int lv, float hpRate, float enRate, bool isDead, int upgrade, int star) {
         // One hero view per call; the grid lays them out when Reposition runs in InitUI.
-        GameObject go = Instantiate(heroItem) as GameObject;
+        GameObject go = Instantiate(heroItem);
         go.SetActive(true);
         go.transform.parent = heroGrid.transform;
         go.transform.localScale = Vector3.one;

@@ -86,7 +86,7 @@ public class CrusadeResultFrameWrapper : UnityEngine.MonoBehaviour
         {
             // The template is cloned and activated, so the template itself can stay hidden in the
             // scene.
-            var gobj = UnityEngine.GameObject.Instantiate(RewardItem.gameObject) as UnityEngine.GameObject;
+            var gobj = UnityEngine.GameObject.Instantiate(RewardItem.gameObject);
             gobj.SetActive(true);
             gobj.transform.parent = this.Grid.transform;
             gobj.transform.ResetLocalTRS();
@@ -111,7 +111,7 @@ public class CrusadeResultFrameWrapper : UnityEngine.MonoBehaviour
 
         for (int i = 0; i < buffs.Count; i++)
         {
-            var gobj = UnityEngine.GameObject.Instantiate(BuffItem) as UnityEngine.GameObject;
+            var gobj = UnityEngine.GameObject.Instantiate(BuffItem);
             gobj.SetActive(true);
             gobj.transform.parent = this.BuffGrid.transform;
             gobj.transform.ResetLocalTRS();

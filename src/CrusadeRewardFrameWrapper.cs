@@ -26,7 +26,7 @@ public class CrusadeRewardFrameWrapper : UnityEngine.MonoBehaviour
 	    // clearing the old ones.
 	    foreach (var key in CrusadeRewardFrame.waveRewardDic.Keys)
 	    {
-	        var gobj = UnityEngine.GameObject.Instantiate(rewardTemplateItem) as UnityEngine.GameObject;
+	        var gobj = UnityEngine.GameObject.Instantiate(rewardTemplateItem);
 	        gobj.SetActive(true);
 	        gobj.transform.parent = this.rewardGrid.transform;
 	        gobj.transform.localScale = UnityEngine.Vector3.one;

@@ -48,7 +48,7 @@ public class CrusadeRewardItem : MonoBehaviour {
 
 
     private void AddOneRewardItem(PBViewReward reward) {
-        GameObject go = Instantiate(rewardTemplateItem) as GameObject;
+        GameObject go = Instantiate(rewardTemplateItem);
         go.SetActive(true);
         go.transform.parent = rewardGrid.transform;
         go.transform.localScale = Vector3.one;

@@ -31,7 +31,7 @@ public class CrusadeWarriorReturnFrameWrapper : UnityEngine.MonoBehaviour
         // 2. An odd count would read past the end at i + 1.
         for (int i = 0; i < CrusadeWarriorReturnFrame.Instance.returnSoldiers.Count; i += 2)
         {
-            var item = UnityEngine.GameObject.Instantiate(TempWarriorItem) as UnityEngine.GameObject;
+            var item = UnityEngine.GameObject.Instantiate(TempWarriorItem);
             item.SetActive(true);
             item.transform.parent = this.BackWarriorsGrid.transform;
             item.transform.ResetLocalTRS();
@@ -48,7 +48,7 @@ public class CrusadeWarriorReturnFrameWrapper : UnityEngine.MonoBehaviour
         // marker.
         for (int i = 0; i < CrusadeWarriorReturnFrame.Instance.soldSoldiers.Count; i += 2)
         {
-            var item = UnityEngine.GameObject.Instantiate(TempWarriorItem) as UnityEngine.GameObject;
+            var item = UnityEngine.GameObject.Instantiate(TempWarriorItem);
             item.SetActive(true);
             item.transform.parent = this.ToGoldWarriorsGrid.transform;
             item.transform.ResetLocalTRS();

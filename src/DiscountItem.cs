@@ -117,7 +117,7 @@ public class DiscountItem : MonoBehaviour {
         BaseType.Grid.gameObject.RemoveChildrenWithComponent<VipRewardItem>(false);
         for (int i = 0; i < rewards.Count; ++i)
         {
-            GameObject go = NGUITools.AddChild(BaseType.Grid.gameObject, BaseType.XRewardItem.gameObject) as GameObject;
+            GameObject go = NGUITools.AddChild(BaseType.Grid.gameObject, BaseType.XRewardItem.gameObject);
             go.SetActive(true);
             go.transform.localScale = Vector3.one * 0.85f;
             VipRewardItem vri = go.EnsureComponent<VipRewardItem>();

@@ -114,7 +114,7 @@ public class DispatchTroopsFrameWrapper : MonoBehaviour {
     /// </summary>
     private void AddTroopItem(PBViewHelpLayout Layout)
     {
-        GameObject obj = Instantiate(TroopItem) as GameObject;
+        GameObject obj = Instantiate(TroopItem);
         obj.SetActive(true);
         obj.transform.parent = TroopGrid.transform;
         obj.transform.localPosition = Vector3.zero;
@@ -126,7 +126,7 @@ public class DispatchTroopsFrameWrapper : MonoBehaviour {
     }
     private void AddChickenTroopItem(PBViewChickenRunEscort.PBSingleEscort escort)
     {
-        GameObject obj = Instantiate(TroopItem) as GameObject;
+        GameObject obj = Instantiate(TroopItem);
         obj.SetActive(true);
         obj.transform.parent = TroopGrid.transform;
         obj.transform.localPosition = Vector3.zero;

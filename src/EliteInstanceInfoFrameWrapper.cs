@@ -74,7 +74,7 @@ public class EliteInstanceInfoFrameWrapper : MonoBehaviour
         int top = 0;
         for (int i = 0; i < 2; i++)
         {
-            GameObject obj = Instantiate(DescItem) as GameObject;
+            GameObject obj = Instantiate(DescItem);
             obj.SetActive(true);
             obj.transform.parent = GridDesc.transform;
             obj.transform.localPosition = new Vector3(0, top, 0);
@@ -167,7 +167,7 @@ public class EliteInstanceInfoFrameWrapper : MonoBehaviour
         // Lists every constraint, including the ones kept out of the live counters.
         for (int i = 0; i < constains.Constrans.Length; i++)
         {
-            GameObject obj = Instantiate(DescItem) as GameObject;
+            GameObject obj = Instantiate(DescItem);
             obj.SetActive(true);
             obj.transform.parent = GridDesc.transform;
             obj.transform.localPosition = new Vector3(0, top, 0);

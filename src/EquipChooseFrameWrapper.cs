@@ -212,7 +212,7 @@ public class EquipChooseFrameWrapper : MonoBehaviour
 		
 		//更新建议装备
 		for (int i=0;i<firstDataList.Count;i++) {
-			GameObject go = Instantiate(SuggestItem) as GameObject;
+			GameObject go = Instantiate(SuggestItem);
 			go.SetActive(true);
 			go.GetComponent<EquipChooseItem>().RefreshItem(firstDataList[i]);
 			go.transform.parent = SuggestGrid.transform;

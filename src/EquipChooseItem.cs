@@ -138,7 +138,7 @@ public class EquipChooseItem : GameItem
         //添加兵种图标!
         foreach (var heroType in equipConfig.heroTypeList)
         {
-            GameObject typeItem = Instantiate(HeroTypeItem) as GameObject;
+            GameObject typeItem = Instantiate(HeroTypeItem);
             typeItem.SetActive(true);
             typeItem.GetComponent<UISprite>().spriteName = UIUtils.GetHeroTypeIcon(heroType);
             typeItem.transform.parent = HeroTypeGrid.transform;
@@ -214,7 +214,7 @@ public class EquipChooseItem : GameItem
     }
     private void AddStar(Vector3 pos)
     {
-        GameObject temp = Instantiate(Star) as GameObject;
+        GameObject temp = Instantiate(Star);
         temp.SetActive(true);
         temp.transform.parent = StarParent.transform;
         temp.transform.localScale = Vector3.one;

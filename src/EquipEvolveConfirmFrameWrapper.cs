@@ -109,7 +109,7 @@ public class EquipEvolveConfirmFrameWrapper : MonoBehaviour
 		// Display all attribute items
 		foreach (PBEquipAttributeConf pbEquipAttrConfig in allAttributesList)
 		{
-			GameObject goAttrItem = Instantiate(AttItem) as GameObject;
+			GameObject goAttrItem = Instantiate(AttItem);
 			goAttrItem.SetActive(true);
 			goAttrItem.transform.parent = AttGrid.transform;
 			goAttrItem.transform.localScale = Vector3.one;
@@ -140,7 +140,7 @@ public class EquipEvolveConfirmFrameWrapper : MonoBehaviour
 		{
 			// Gem abilities with no matching equip attribute still get a row, with a base value of
 			// "0" and only the gem bonus.
-			GameObject goAttrItem = Instantiate(AttItem) as GameObject;
+			GameObject goAttrItem = Instantiate(AttItem);
 			goAttrItem.SetActive(true);
 			goAttrItem.transform.parent = AttGrid.transform;
 			goAttrItem.transform.localScale = Vector3.one;
@@ -180,7 +180,7 @@ public class EquipEvolveConfirmFrameWrapper : MonoBehaviour
 		// Display all attribute items for upgraded equip
 		foreach (PBEquipAttributeConf pbEquipAttrConfig in allUpgradedAttributesList)
 		{
-			GameObject goAttrItem = Instantiate(AttItemAfter) as GameObject;
+			GameObject goAttrItem = Instantiate(AttItemAfter);
 			goAttrItem.SetActive(true);
 			goAttrItem.transform.parent = AttGridAfter.transform;
 			goAttrItem.transform.localScale = Vector3.one;

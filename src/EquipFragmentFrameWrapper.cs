@@ -92,7 +92,7 @@ public class EquipFragmentFrameWrapper : MonoBehaviour
         NoEquipDesc.SetActive(listEquipFragment.Count == 0);
         foreach (var pbFragment in listEquipFragment)
         {
-            GameObject go = Instantiate(GOItem) as GameObject;
+            GameObject go = Instantiate(GOItem);
             go.SetActive(true);
             // Clones are parented beside the template rather than under Grid, so the template's
             // parent is expected to be the grid.

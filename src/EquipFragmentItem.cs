@@ -48,7 +48,7 @@ public class EquipFragmentItem : MonoBehaviour
         PBGemConf gemConfig = App.Game.ConfigureMgr.GetGemConf(gemFragmentConfig.gemGid);
         PbGemFragment = pbView;
 
-        UIUtils.SetIconFrame(new PBViewReward() { type = (int)pbView.gid }, SpriteIconFrame, SpriteIconFrameBg,
+        UIUtils.SetIconFrame(new PBViewReward() { type = pbView.gid }, SpriteIconFrame, SpriteIconFrameBg,
             SpriteIcon, LabelName, null, LabelDescription, null, null, null);
 
         RefreshStar(gemConfig.quality);
@@ -107,7 +107,7 @@ public class EquipFragmentItem : MonoBehaviour
         {
             LabelNumber.text = count.ToString() + "/" + total.ToString();
         }
-        int temp = Mathf.RoundToInt(((float)count / (float)total) * 188f);
+        int temp = Mathf.RoundToInt((count / (float)total) * 188f);
         if (temp > 188)
         {
             temp = 188;
@@ -157,7 +157,7 @@ public class EquipFragmentItem : MonoBehaviour
 
     private void AddStar(Vector3 pos)
     {
-        GameObject temp = (GameObject)Instantiate(Star);
+        GameObject temp = Instantiate(Star);
         temp.SetActive(true);
         temp.transform.parent = StarParent.transform;
         temp.transform.localScale = Vector3.one;

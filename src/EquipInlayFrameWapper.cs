@@ -130,18 +130,18 @@ public partial class EquipInlayFrameWapper : MonoBehaviour
 
         if (null != IconBackGound)
         {
-            IconBackGound.spriteName = UIUtils.GetSpriteNameByQuality((int)(quality));
+            IconBackGound.spriteName = UIUtils.GetSpriteNameByQuality(quality);
         }
         if (null != IconBackGoundTex)
         {
-            IconBackGoundTex.spriteName = UIUtils.GetBackgroundNameByQuality((int)(quality));
+            IconBackGoundTex.spriteName = UIUtils.GetBackgroundNameByQuality(quality);
         }
 
         if (null != EquipName)
         {
             // A null name gives an empty label; any other value is treated as a text key.
             EquipName.text = name == null ? string.Empty : MultilanguageMgr.GetMutiText(name);
-            EquipName.color = UIUtils.GetQualityColor((int)(quality));
+            EquipName.color = UIUtils.GetQualityColor(quality);
         }
 
     }
@@ -340,7 +340,7 @@ public partial class EquipInlayFrameWapper : MonoBehaviour
     }
     void AddStar(Vector3 pos)
     {
-        var obj = ((GameObject)UnityEngine.Object.Instantiate(Star));
+        var obj = UnityEngine.Object.Instantiate(Star);
         obj.SetActive(true);
         obj.transform.parent = StarParent.transform;
         obj.transform.localScale = Vector3.one;

@@ -107,7 +107,7 @@ public class EquipItem : GameItem
 
 		for(int i = 0; i < equipConf.heroTypeList.Count; i++ )
 		{
-			GameObject obj = GameObject.Instantiate( HeroTypeItem ) as GameObject;
+			GameObject obj = GameObject.Instantiate( HeroTypeItem );
 
 			obj.SetActive( true );
 
@@ -193,7 +193,7 @@ public class EquipItem : GameItem
 	
 	void AddStar(Vector3 pos)
 	{
-		GameObject obj = GameObject.Instantiate(Star) as GameObject;
+		GameObject obj = GameObject.Instantiate(Star);
 		obj.SetActive(true);
 		
 		obj.transform.parent = StarParent.transform;

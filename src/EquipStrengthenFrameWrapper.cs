@@ -180,7 +180,7 @@ public class EquipStrengthenFrameWrapper : MonoBehaviour
     void AddStar(Vector3 pos)
     {
         // Star is a template; clones are activated because the template can stay hidden.
-        var newStar = Instantiate(Star) as GameObject;
+        var newStar = Instantiate(Star);
         newStar.SetActive(true);
         newStar.transform.parent = StarParent.transform;
         // Reset after reparenting so the clone keeps unit scale under StarParent.

@@ -249,7 +249,7 @@ public class EquipUpgradeController : MonoBehaviour
 	private void AddStar(Vector3 pos)
 	{
 		// Star is a template; each copy is activated and parented under StarParent.
-		GameObject tempStar = UnityEngine.Object.Instantiate(Star) as GameObject;
+		GameObject tempStar = UnityEngine.Object.Instantiate(Star);
 		tempStar.SetActive(true);
 		tempStar.transform.parent = StarParent.transform;
 		tempStar.transform.localScale = Vector3.one;
@@ -305,7 +305,7 @@ public class EquipUpgradeController : MonoBehaviour
         {
             EquipUpgradeFrame.Instance.BoolBatchMessage = true;
             EquipUpgradeFrame.Instance.BatchOriginalLv = viewEquip.level - 1;
-            EquipUpgradeFrame.Instance.BatchViewEquip = viewEquip as PBViewEquip;
+            EquipUpgradeFrame.Instance.BatchViewEquip = viewEquip;
         }
 
         EquipUpgradeFrame frame = App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.EquipUpgradeFrame) as EquipUpgradeFrame;

@@ -144,7 +144,7 @@ public class EquipUpgradeFrameWrapper : MonoBehaviour
 		// label that is still showing.
 		for (int i = 0; i < 6; i++)
 		{
-			GameObject alt = GameObject.Instantiate(AttShowLabel.gameObject) as GameObject ;
+			GameObject alt = GameObject.Instantiate(AttShowLabel.gameObject) ;
 			alt.transform.parent = AttShowRoot.transform ;
 			alt.transform.localScale = Vector3.one ;
 			alt.transform.localPosition = Vector3.zero ;

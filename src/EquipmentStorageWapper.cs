@@ -50,7 +50,7 @@ public class EquipmentStorageWapper : MonoBehaviour
         // The template is turned off first, so it stays hidden and is not laid out among the real
         // items. Each clone is turned on after it is copied.
         this.EquipItem.SetActive(false);
-        GameObject item = GameObject.Instantiate(this.EquipItem) as GameObject;
+        GameObject item = GameObject.Instantiate(this.EquipItem);
         item.SetActive(true);
         item.transform.parent = Grid.transform;
         item.transform.localPosition = Vector3.zero;

@@ -103,7 +103,7 @@ public class ExpandTerrainFrameWrapper: MonoBehaviour
         DataSysUser DataSys = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
         for (int i = 1; i <= MaxLevelCount; i++)
         {
-            PBEnlargeInstanceConf EnlargeInstanceConf = App.Game.ConfigureMgr.GetEnlargeInstanceConf((int)DataSys.ViewUser.cityLevel + 1, i);
+            PBEnlargeInstanceConf EnlargeInstanceConf = App.Game.ConfigureMgr.GetEnlargeInstanceConf(DataSys.ViewUser.cityLevel + 1, i);
             GameObject MonsterItem = GetCurMonsterItem(i);
 
             MonsterItemInfo TempMonsterItemInfo = new MonsterItemInfo();
@@ -129,23 +129,23 @@ public class ExpandTerrainFrameWrapper: MonoBehaviour
                 if (i < DataSys.ViewUser.enlargeProgress)
                 {
                     TempMonsterItemInfo.Dead = true;
-                    TempMonsterItemInfo.MonsterId = (int)EnlargeInstanceConf.uiMasterId;
+                    TempMonsterItemInfo.MonsterId = EnlargeInstanceConf.uiMasterId;
                     TempMonsterItemInfo.UnOpen = false;
-                    TempMonsterItemInfo.NeedLevel = (int)EnlargeInstanceConf.minUserLevel;
+                    TempMonsterItemInfo.NeedLevel = EnlargeInstanceConf.minUserLevel;
                 }
                 else if (i == DataSys.ViewUser.enlargeProgress)
                 {
                     TempMonsterItemInfo.Dead = false;
-                    TempMonsterItemInfo.MonsterId = (int)EnlargeInstanceConf.uiMasterId;
+                    TempMonsterItemInfo.MonsterId = EnlargeInstanceConf.uiMasterId;
                     TempMonsterItemInfo.UnOpen = false;
-                    TempMonsterItemInfo.NeedLevel = (int)EnlargeInstanceConf.minUserLevel;
+                    TempMonsterItemInfo.NeedLevel = EnlargeInstanceConf.minUserLevel;
                 }
                 else
                 {
                     TempMonsterItemInfo.Dead = false;
-                    TempMonsterItemInfo.MonsterId = (int)EnlargeInstanceConf.uiMasterId;
+                    TempMonsterItemInfo.MonsterId = EnlargeInstanceConf.uiMasterId;
                     TempMonsterItemInfo.UnOpen = true;
-                    TempMonsterItemInfo.NeedLevel = (int)EnlargeInstanceConf.minUserLevel;
+                    TempMonsterItemInfo.NeedLevel = EnlargeInstanceConf.minUserLevel;
                 }
 
                 MonsterItem.SendMessage("InitMonsterModelItem", TempMonsterItemInfo, SendMessageOptions.RequireReceiver);
@@ -155,7 +155,7 @@ public class ExpandTerrainFrameWrapper: MonoBehaviour
 
         // The description comes from the slot at the current progress, so progress 0 or a missing
         // config makes this lookup return null.
-        PBEnlargeInstanceConf EnlargeInstanceConf2 = App.Game.ConfigureMgr.GetEnlargeInstanceConf((int)DataSys.ViewUser.cityLevel + 1, (int)DataSys.ViewUser.enlargeProgress);
+        PBEnlargeInstanceConf EnlargeInstanceConf2 = App.Game.ConfigureMgr.GetEnlargeInstanceConf(DataSys.ViewUser.cityLevel + 1, DataSys.ViewUser.enlargeProgress);
         UILabel DescLabel = Desc.GetComponent<UILabel>();
         DescLabel.text = MultilanguageMgr.GetMutiText(EnlargeInstanceConf2.descriptionId);
     }

@@ -34,7 +34,7 @@ public class FindFriendFrameWrapper : MonoBehaviour
 	
 	void AddAroundPlayerItem(AroundPlayerInfo Info)
 	{
-		GameObject tNewPlayer = Instantiate(FriendItemObj) as GameObject ;
+		GameObject tNewPlayer = Instantiate(FriendItemObj) ;
 		tNewPlayer.SetActive(true);
 		tNewPlayer.transform.parent = Grid.transform;
 		tNewPlayer.transform.localPosition = Vector3.zero;

@@ -73,7 +73,7 @@ public class FirstBuyDiamondFrameWrapper : MonoBehaviour
   	
 	void AddItem(PBMojoPriceConf Conf)
 	{
-		GameObject tAddItem = Instantiate(ItemObj) as GameObject ;
+		GameObject tAddItem = Instantiate(ItemObj) ;
 		tAddItem.SetActive(true);
 		tAddItem.transform.parent = Grid.transform;
 		tAddItem.transform.localPosition = Vector3.zero;
@@ -98,7 +98,7 @@ public class FirstBuyDiamondFrameWrapper : MonoBehaviour
   		// Only the first rule's package is shown, one item per reward.
   		foreach(view.PBViewReward tReward in tConf.rules[0].packageMessage.rewards)
   		{
-			GameObject tObj = Instantiate(RewardItem) as GameObject ;
+			GameObject tObj = Instantiate(RewardItem) ;
 			tObj.SetActive(true);
 			tObj.transform.parent = RewardGrid.transform;
 			tObj.transform.localPosition = Vector3.zero;

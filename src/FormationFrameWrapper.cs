@@ -33,7 +33,7 @@ public class FormationFrameWrapper : MonoBehaviour
 			PBViewLayout FormationData = DataSysFormation.LoadFormation(i);
 			if(FormationData != null)
 			{
-				GameObject FormationItemObject = Instantiate(FormationItem) as GameObject ;
+				GameObject FormationItemObject = Instantiate(FormationItem) ;
 				FormationItemObject.SetActive(true);
 				FormationItemObject.transform.parent = Grid.transform;
 				FormationItemObject.transform.localPosition = Vector3.zero;
@@ -55,7 +55,7 @@ public class FormationFrameWrapper : MonoBehaviour
 			//empty formation slot	
 			if(FormationNum < 8)
 			{
-				GameObject FormationItemObject = Instantiate(FormationItem) as GameObject ;
+				GameObject FormationItemObject = Instantiate(FormationItem) ;
 				FormationItemObject.SetActive(true);
 				FormationItemObject.transform.parent = Grid.transform;
 				FormationItemObject.transform.localPosition = Vector3.zero;

@@ -97,7 +97,7 @@ public class HeroListItemContainer : UnityEngine.MonoBehaviour
                             // the one matching the data is shown.
                             if (Heros[i] == null)
                             {
-                                UnityEngine.GameObject temp_instant = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(HeroItem);
+                                UnityEngine.GameObject temp_instant = UnityEngine.Object.Instantiate(HeroItem);
                                 temp_instant.transform.parent = transform;
                                 if (i == 0)
                                 {
@@ -122,7 +122,7 @@ public class HeroListItemContainer : UnityEngine.MonoBehaviour
                         {
                             if (Souls[i] == null)
                             {
-                                UnityEngine.GameObject temp_instant = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(SoulItem);
+                                UnityEngine.GameObject temp_instant = UnityEngine.Object.Instantiate(SoulItem);
                                 temp_instant.transform.parent = transform;
                                 if (i == 0)
                                 { 
@@ -149,7 +149,7 @@ public class HeroListItemContainer : UnityEngine.MonoBehaviour
             case HeroListItemContainerData.Type.Split:
                 if (Splite == null)
                 {
-                    UnityEngine.GameObject temp_instant = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(SpliteItem);
+                    UnityEngine.GameObject temp_instant = UnityEngine.Object.Instantiate(SpliteItem);
                     temp_instant.transform.parent = transform;
                     // The divider keeps the template's x and z but is aligned to the row at y = 0.
                     UnityEngine.Vector3 vt = SpliteItem.transform.localPosition;

@@ -19,7 +19,7 @@ public class FriendToWarListItem : MonoBehaviour
         {
             if (items[i] == null)
             {
-                GameObject go = Instantiate(ItemObj) as GameObject;
+                GameObject go = Instantiate(ItemObj);
                 go.transform.parent = transform;
                 go.transform.localPosition = new Vector3(ItemObj.transform.localPosition.x + i * 216, 0, 0);
                 go.transform.localScale = Vector3.one;

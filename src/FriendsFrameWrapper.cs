@@ -156,7 +156,7 @@ public class FriendsFrameWrapper : MonoBehaviour
 	
 	void AddFriendItem(FriendInfo Info)
 	{
-		GameObject tNewFriend = Instantiate(FriendItemObj) as GameObject ;
+		GameObject tNewFriend = Instantiate(FriendItemObj) ;
 		tNewFriend.SetActive(true);
 		tNewFriend.transform.parent = Grid.transform;
 		tNewFriend.transform.localPosition = Vector3.zero;
@@ -188,7 +188,7 @@ public class FriendsFrameWrapper : MonoBehaviour
 			return;
 		}
 		
-		GameObject tNewPower = Instantiate(PowerItemObj) as GameObject ;
+		GameObject tNewPower = Instantiate(PowerItemObj) ;
 		tNewPower.SetActive(true);
 		tNewPower.transform.parent = PowerGrid.transform;
 		tNewPower.transform.localPosition = Vector3.zero;

@@ -37,9 +37,9 @@ public class GameFpsManager : MonoBehaviour
                     App.Game.ConfigureMgr.Cfg.globalConf.idleTime));
                 // The first check fires after idleTime seconds and then repeats every idleTime
                 // seconds.
-                InvokeRepeating("SwitchLowFps", 
-                    (float)App.Game.ConfigureMgr.Cfg.globalConf.idleTime, 
-                    (float)App.Game.ConfigureMgr.Cfg.globalConf.idleTime);
+                InvokeRepeating("SwitchLowFps",
+                    App.Game.ConfigureMgr.Cfg.globalConf.idleTime,
+                    App.Game.ConfigureMgr.Cfg.globalConf.idleTime);
                 break;
             }
 
@@ -89,8 +89,8 @@ public class GameFpsManager : MonoBehaviour
             // Before the config loads, the timer is re-armed only by the launch coroutine.
             if (App.Game.ConfigureMgr.Cfg != null)
                 this.InvokeRepeating("SwitchLowFps",
-                    (float)App.Game.ConfigureMgr.Cfg.globalConf.idleTime,
-                    (float)App.Game.ConfigureMgr.Cfg.globalConf.idleTime);
+                    App.Game.ConfigureMgr.Cfg.globalConf.idleTime,
+                    App.Game.ConfigureMgr.Cfg.globalConf.idleTime);
         }
 
     }

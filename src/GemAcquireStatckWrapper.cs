@@ -278,7 +278,7 @@ public class GemAcquireStatckWrapper : MonoBehaviour
         {
             artGidStack.Push(gid);
 
-            GameObject go = Instantiate(StackItem) as GameObject;
+            GameObject go = Instantiate(StackItem);
             // The arrow is shown on every crumb except the first one created, linking it to the
             // previous crumb.
             if (stackGidToObjectDic.Count > 0)
@@ -535,7 +535,7 @@ public class GemAcquireStatckWrapper : MonoBehaviour
             for (int i = 0; i < gemMaterial.Count; ++i)
             {
                 GameObject synItem;
-                if (!CreateGemItem(gemMaterial[i].type, (int)gemMaterial[i].count, gemSys, itemPosX, out synItem))
+                if (!CreateGemItem(gemMaterial[i].type, gemMaterial[i].count, gemSys, itemPosX, out synItem))
                 {
                     // One missing material is enough to block crafting. Every material is still
                     // drawn.

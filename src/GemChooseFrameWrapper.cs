@@ -208,7 +208,7 @@ public class GemChooseFrameWrapper : MonoBehaviour
         {
             // The unload entry is added before the gem entries, so it sits first in the grid's
             // child order when the grid repositions.
-            GameObject itemObj = Instantiate(UnloadItem) as GameObject;
+            GameObject itemObj = Instantiate(UnloadItem);
             itemObj.SetActive(true);
             GUIFrameBuilder.TransformLanguage(itemObj);
             itemObj.transform.parent = Grid.transform;
@@ -225,7 +225,7 @@ public class GemChooseFrameWrapper : MonoBehaviour
                 continue;
             }
 
-            GameObject itemObj = Instantiate(TemplateItem) as GameObject;
+            GameObject itemObj = Instantiate(TemplateItem);
             GUIFrameBuilder.TransformLanguage(itemObj);
             itemObj.transform.parent = Grid.transform;
             itemObj.transform.localPosition = Vector3.zero;

@@ -251,7 +251,7 @@ public class GemFrameWrapper : MonoBehaviour
         {
             for (int i = toolItemList.Count; i < dataList.Count; i++)
             {
-                GameObject item = Object.Instantiate(TemplateItem) as GameObject;  //新建
+                GameObject item = Object.Instantiate(TemplateItem);  //新建
                 // Clones need their text localised before use, the same as other built frames.
                 GUIFrameBuilder.TransformLanguage(item);
                 item.transform.parent = Grid.transform;
@@ -429,7 +429,7 @@ public class GemFrameWrapper : MonoBehaviour
 
         if (All.value)
         {
-            GameObject item = Object.Instantiate(TemplateItem) as GameObject;
+            GameObject item = Object.Instantiate(TemplateItem);
             GUIFrameBuilder.TransformLanguage(item);
             item.transform.parent = AllGrid.transform;
             item.transform.localPosition = Vector3.zero;
@@ -440,7 +440,7 @@ public class GemFrameWrapper : MonoBehaviour
         }
         else
         {
-            GameObject item = Object.Instantiate(TemplateItem) as GameObject;
+            GameObject item = Object.Instantiate(TemplateItem);
             GUIFrameBuilder.TransformLanguage(item);
 
             if (Attack.value)

@@ -162,7 +162,7 @@ public class GemInlayFrameWrapper : MonoBehaviour
 
     private void AddStar(Vector3 pos)
     {
-        GameObject go = Instantiate(Star) as GameObject;
+        GameObject go = Instantiate(Star);
         go.SetActive(true);
         go.transform.parent = StarParent.transform;
         go.transform.localScale = Vector3.one;

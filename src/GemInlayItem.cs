@@ -45,8 +45,8 @@ public class GemInlayItem : MonoBehaviour {
 				ScaleScript.enabled = false;
 				Icon.color = new Color(0.3f, 0.3f, 0.3f);
 				AddIcon.spriteName = String.Empty;
-				MainText.gradientTop = new Color((float)255/255.0f, (float)228/255.0f, (float)150/255.0f);
-				MainText.gradientBottom = new Color((float)255/255.0f, (float)180/255.0f, (float)0/255.0f);
+				MainText.gradientTop = new Color(255 / 255.0f, 228 / 255.0f, 150 / 255.0f);
+				MainText.gradientBottom = new Color(255 / 255.0f, 180 / 255.0f, 0 / 255.0f);
 				break;
 			case XDataGemInlayItem.EGemSoltCurState.eCanInlay:
 				MainText.text = MultilanguageMgr.GetMutiText("gem_can_inlay");
@@ -59,8 +59,8 @@ public class GemInlayItem : MonoBehaviour {
 				ScaleScript.enabled = false;
 				Icon.color = new Color(0.3f, 0.3f, 0.3f);
 				AddIcon.spriteName = "icon_add_lv";
-				MainText.gradientTop = new Color((float)255/255.0f, (float)228/255.0f, (float)150/255.0f);
-				MainText.gradientBottom = new Color((float)255/255.0f, (float)180/255.0f, (float)0/255.0f);
+				MainText.gradientTop = new Color(255 / 255.0f, 228 / 255.0f, 150 / 255.0f);
+				MainText.gradientBottom = new Color(255 / 255.0f, 180 / 255.0f, 0 / 255.0f);
 				break;
 			case XDataGemInlayItem.EGemSoltCurState.eAlreadyInlayed:
 				MainText.text = String.Empty;

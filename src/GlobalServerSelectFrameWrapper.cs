@@ -43,7 +43,7 @@ public class GlobalServerSelectFrameWrapper : MonoBehaviour
 
     private void AddServerIcon(int zoneId)
     {
-        GameObject go = Instantiate(ServerItem) as GameObject;
+        GameObject go = Instantiate(ServerItem);
         go.SetActive(true);
         go.transform.parent = ServerGrid.transform;
         go.transform.localPosition = Vector3.zero;

@@ -103,7 +103,7 @@ public class GlyphDecomposeFrameWrapper : MonoBehaviour
 		{
 			// The pressed remove button must be a direct child of the slot object; that is how the
 			// slot is found.
-			if (((UIButton)UIButton.current).transform.parent.gameObject == GlyphDecomposeItems[i].gameObject)
+			if (UIButton.current.transform.parent.gameObject == GlyphDecomposeItems[i].gameObject)
 			{
                 var glyph = GlyphDecomposeItems[i].Glyph;
                 if (glyph != null)

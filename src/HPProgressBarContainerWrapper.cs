@@ -51,7 +51,7 @@ public class HPProgressBarContainerWrapper : MonoBehaviour
 
     public GameObject NewHpBarItem()
     {
-         GameObject go = Instantiate(ProgressBatItem) as GameObject;
+         GameObject go = Instantiate(ProgressBatItem);
          // New items begin inactive and parented here; the caller shows them.
          go.SetActive(false);
          go.transform.parent = transform;

@@ -60,7 +60,7 @@ public class HPTextContainerWrapper : MonoBehaviour
         this.activeQueue.Clear();
         for (int i = 0; i < 60; i++)
         {
-            UnityEngine.GameObject obj2 = (UnityEngine.GameObject) UnityEngine.Object.Instantiate(this.textItem);
+            UnityEngine.GameObject obj2 = UnityEngine.Object.Instantiate(this.textItem);
             obj2.transform.parent = base.transform;
             HPTextHelper component = obj2.GetComponent<HPTextHelper>();
             if (component == null)

@@ -32,7 +32,7 @@ public class HeadInfoWrapper : MonoBehaviour {
 	}
 
 	public void UpdateHeadInfo(){
-		DataSysUser userData = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
+		DataSysUser userData = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
 		
 		UILabel LevelText =  Level.GetComponent<UILabel>();
 		// The stored level starts at zero, so one is added for display: stored 0 shows as 1.

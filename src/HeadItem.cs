@@ -42,7 +42,7 @@ public class HeadItem : MonoBehaviour
         // Closes the picker, writes the new icon into local user data before sending the change
         // request, then refreshes the info frame from that local value.
         App.Game.GUIFrameMgr.DeActive((int)GameFrameID.ChangeHeadFrame);
-        DataSysUser d = (App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser);
+        DataSysUser d = (App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser);
         d.ViewUser.userInfo.icon = IconId;
 
         HttpSocialSender.SendChangeHeadIconRequset();

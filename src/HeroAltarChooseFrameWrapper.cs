@@ -65,7 +65,7 @@ public class HeroAltarChooseFrameWrapper : MonoBehaviour
         for (int i = 0; i < herolist.Count; i++)//设置hero的tagui
         {
             var elem = herolist[i];
-            GameObject objHeroIcon = Instantiate(GOHero) as GameObject;
+            GameObject objHeroIcon = Instantiate(GOHero);
             objHeroIcon.SetActive(true);
             objHeroIcon.transform.parent = GOHero.transform.parent;
             objHeroIcon.transform.ResetLocalTRS();
@@ -124,7 +124,7 @@ public class HeroAltarChooseFrameWrapper : MonoBehaviour
         for (int i = 0; i < soullist.Count; i++)
         {
             var elem = soullist[i];
-            GameObject objHeroIcon = Instantiate(GOSoul) as GameObject;
+            GameObject objHeroIcon = Instantiate(GOSoul);
             objHeroIcon.SetActive(true);
             objHeroIcon.transform.parent = GOSoul.transform.parent;
             objHeroIcon.transform.ResetLocalTRS();

@@ -319,7 +319,7 @@ public class HeroAltarFrameWrapper : MonoBehaviour
     List<IExtensible> GetAutoSelectedList()
     {
         List<IExtensible> finalList = new List<IExtensible>();
-        var dataSysWarrior = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_WARRIOR) as DataSysWarrior;
+        var dataSysWarrior = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_WARRIOR) as DataSysWarrior;
 
         Dictionary<long, PBViewHero> heroList = dataSysWarrior.GetHeroDic();
         foreach (var elem in heroList.Values)
@@ -429,7 +429,7 @@ public class HeroAltarFrameWrapper : MonoBehaviour
             return ;
         }
 
-        var dataSysUser = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
+        var dataSysUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
 
         // Fills slots 0 up to at most maxCount with the lowest-sorted candidates.
         int count = Mathf.Min(list.Count, maxCount);

@@ -139,9 +139,9 @@ public class HeroAttrDetailFrameWrapper : MonoBehaviour
         // Growth values come from the owned hero with the same gid. If no such hero is held, hero
         // is null here and the star the frame was given is used.
         PBWarriorItemConf HeroConf = App.Game.ConfigureMgr.GetWarriorConf(HeroAttrDetailFrame.Instance.HeroGid);
-        DataSysWarrior dataSys = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_WARRIOR) as DataSysWarrior;
+        DataSysWarrior dataSys = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_WARRIOR) as DataSysWarrior;
         PBViewHero hero = dataSys.GetHeroWithSameGid(HeroAttrDetailFrame.Instance.HeroGid);
-        int star = hero != null ? (int)hero.star : HeroAttrDetailFrame.Instance.Star;
+        int star = hero != null ? hero.star : HeroAttrDetailFrame.Instance.Star;
         // Growth tables store ten times the real value and are indexed by star. For example, 125
         // displays as "12.5".
         this.HpGrow.text = ((float)HeroConf.hpGrow_X10[star] / 10).ToString();

@@ -41,7 +41,7 @@ public class HeroBreakOutItem : MonoBehaviour
     /// </summary>
     public void InitHeroBreakItem(long HeroId,int HeroStar) 
     {
-        DataSysWarrior d= (DataSysWarrior)App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_WARRIOR);
+        DataSysWarrior d= (DataSysWarrior)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_WARRIOR);
         PBViewHero Info = d.GetHero(HeroId);
         CopyField();
         if(Info!=null)

@@ -66,7 +66,7 @@ public class HeroChooseFrameWrapper : MonoBehaviour {
     {
         // HeroChooseItem is a template; each clone is activated because the template itself may be
         // inactive.
-        GameObject Item = Instantiate(HeroChooseItem) as GameObject;
+        GameObject Item = Instantiate(HeroChooseItem);
         Item.SetActive(true);
         // Position and scale are reset after reparenting so the item sits at the grid's local
         // origin at unit size.

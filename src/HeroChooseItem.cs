@@ -149,7 +149,7 @@ public class HeroChooseItem : MonoBehaviour
         {
             return;
         }
-        IExtensible item = (type == TypeForAltarSoul) ? (IExtensible)pbSoul : Info;
+        IExtensible item = (type == TypeForAltarSoul) ? pbSoul : Info;
         int count = 0;
         if (!HeroAltarFrame.Instance.ContainsItem(item))
         {
@@ -158,7 +158,7 @@ public class HeroChooseItem : MonoBehaviour
             {
                 return;
             }
-            var dataSysUser = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
+            var dataSysUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
             count = (type == TypeForAltarSoul) ? Mathf.Min(HeroAltarFrame.MaxSetSoulCount, dataSysUser.GetSoulNumber(pbSoul.gid)) : 1;
         }
         HeroAltarFrame.Instance.SetNumberChange(item, count);

@@ -90,7 +90,7 @@ public class HeroEquipItem : MonoBehaviour
             // Equipment cannot be opened while viewing heroes in multi-server PvP.
             if (HeroListFrame.viewMulServerPvpHeros) return;
             PBViewEquip Info;
-            DataSysItem d = (App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_ITEM) as DataSysItem);
+            DataSysItem d = (App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ITEM) as DataSysItem);
             d.ReBuildBagList();
             Info = d.GetEquip(ItemId);
             if (Info != null)

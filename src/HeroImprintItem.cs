@@ -86,7 +86,7 @@ public class HeroImprintItem : MonoBehaviour {
         // If recruitCost is 0, this is a float divide by zero rather than an exception. The clamp
         // below then limits the bar to 1. For example, 0/0 gives NaN, which is not less than 1, so
         // the clamp yields 1.
-        float percent = (float)totalNumber / (float)recuritNum;
+        float percent = totalNumber / (float)recuritNum;
         // Without the numOnBar label, neither the bar nor the recruit markers are updated at all.
         if (null != numOnBar)
         {

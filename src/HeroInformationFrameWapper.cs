@@ -332,7 +332,7 @@ public class HeroInformationFrameWapper : MonoBehaviour
         MasterXpVal.text = CurHero.masteryXp.ToString() + "/" + all.ToString();
 
 
-        DataSysUser User = (DataSysUser)App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER);
+        DataSysUser User = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER);
 
         int nIndex = 0;
         foreach (PBViewItem Item in User.ViewUser.items)
@@ -346,7 +346,7 @@ public class HeroInformationFrameWapper : MonoBehaviour
             {
                 if (conf1.type == (int)PBItemType.ITEM_TYPE_GODFRAGMENT)
                 {
-                    GameObject obj = UnityEngine.Object.Instantiate(MasterItem) as GameObject;
+                    GameObject obj = UnityEngine.Object.Instantiate(MasterItem);
                     obj.SetActive(true);
                     obj.transform.parent = Grid.transform;
                     obj.transform.localPosition = Vector3.zero;
@@ -385,7 +385,7 @@ public class HeroInformationFrameWapper : MonoBehaviour
             }
         }
 
-        var User = (DataSysUser)App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER);
+        var User = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER);
         int[][] glyphInfo = new int[glyphIds.Count][];
         for (int i = 0; i < glyphIds.Count; i++)
         {
@@ -593,7 +593,7 @@ public class HeroInformationFrameWapper : MonoBehaviour
             return false;
         }
 
-        DataSysUser User = (DataSysUser)App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER);
+        DataSysUser User = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER);
         PBViewEquip Equip = User.ViewUser.equips.Find(e => e.id == equipId);
         if (Equip == null)
         {
@@ -645,7 +645,7 @@ public class HeroInformationFrameWapper : MonoBehaviour
 		var lvConf = App.Game.ConfigureMgr.GetHeroLevelConf(hero.soldierLevel);
 		Logger.LogCyan("Level configuration of Level " + hero.level);
 
-		DataSysUser dataSysUser = (DataSysUser)App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER);
+		DataSysUser dataSysUser = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER);
 		// A missing level config means no further upgrade. The price is blank and never shown in
 		// red.
 		baseType.SoldierPriceValueLabel.text = (lvConf == null) ? string.Empty : lvConf.soldierUpgradeGold.ToString();
@@ -807,7 +807,7 @@ public class HeroInformationFrameWapper : MonoBehaviour
 	            UICommon.ShowToast(MultilanguageMgr.GetMutiText("text_1362"));
 				return;
 			}
-		    var dataSysUser = (DataSysUser)App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER);
+		    var dataSysUser = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER);
 			var lvConf = App.Game.ConfigureMgr.GetHeroLevelConf(CurHero.soldierLevel);
 			if (dataSysUser.ViewUser.gold < lvConf.soldierUpgradeGold)
 			{  
@@ -850,7 +850,7 @@ public class HeroInformationFrameWapper : MonoBehaviour
 					this.soldierHeroPreupgradeLevel = this.soldierUpgradeHero.soldierLevel;
 					if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.HeroListFrame))
 					{
-						DataSysWarrior ds = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_WARRIOR) as DataSysWarrior;
+						DataSysWarrior ds = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_WARRIOR) as DataSysWarrior;
 						HeroInformationFrame.Hero = ds.GetHero(this.CurHero.id);
 						HeroInformationFrame.Instance.Refresh();
 					}
@@ -944,7 +944,7 @@ public class HeroInformationFrameWapper : MonoBehaviour
         // 0.3 s later.
         int pollevel = toLevel - startLevel;
 
-        DataSysUser User = (DataSysUser)App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER);
+        DataSysUser User = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER);
         PBViewEquip Equip = User.ViewUser.equips.Find(e => e.id == equipId);
         PBEquipConf conf = App.Game.ConfigureMgr.GetEquipConf(Equip.gid);
 
@@ -981,7 +981,7 @@ public class HeroInformationFrameWapper : MonoBehaviour
         PBWarriorItemConf warriorConf = App.Game.ConfigureMgr.GetWarriorConf(Hero.gid);
         Ability[] abi = null;
         Warrior curHero = null;
-        DataSysWarrior ds = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_WARRIOR) as DataSysWarrior;
+        DataSysWarrior ds = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_WARRIOR) as DataSysWarrior;
 
         curHero = GameLogicUtil.CreateWarrior(Hero);
         abi = curHero.Abilities;
@@ -1002,8 +1002,8 @@ public class HeroInformationFrameWapper : MonoBehaviour
     void CreateAllLBEHeroInfos()
     {
         List<PBViewHero> heroList = new List<PBViewHero>();
-        DataSysUser ds1 = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
-        DataSysWarrior ds = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_WARRIOR) as DataSysWarrior;
+        DataSysUser ds1 = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
+        DataSysWarrior ds = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_WARRIOR) as DataSysWarrior;
 
         foreach (long heroId in ds.CarryedHeros)
         {
@@ -1071,13 +1071,13 @@ public class HeroInformationFrameWapper : MonoBehaviour
         currentTab = 0;
         ResetHeroState();
         PBWarriorItemConf warriorConf = App.Game.ConfigureMgr.GetWarriorConf(Hero.gid);
-        DataSysWarrior ds = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_WARRIOR) as DataSysWarrior;
+        DataSysWarrior ds = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_WARRIOR) as DataSysWarrior;
         
         Warrior curHero = null;
         curHero = GameLogicUtil.CreateWarrior(Hero);
 
-		var dataSysWarrior = (DataSysWarrior)App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_WARRIOR);
-		var dataSysUser = (DataSysUser)App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER);
+		var dataSysWarrior = (DataSysWarrior)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_WARRIOR);
+		var dataSysUser = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER);
 
         var ralroRexWarriorInfo = GameLogicUtil.GetEmptyArmyInfoWithAllTechSegments();
 		var heroInfo = GameLogicUtil.CreateHeroInfo(Hero, -1, -1);
@@ -1095,7 +1095,7 @@ public class HeroInformationFrameWapper : MonoBehaviour
         AtkDistance.text = warriorConf.attackRange.ToString();
 
         PBWarriorItemConf conf = App.Game.ConfigureMgr.GetWarriorConf(Hero.gid);
-        DataSysWarrior ds1 = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_WARRIOR) as DataSysWarrior;
+        DataSysWarrior ds1 = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_WARRIOR) as DataSysWarrior;
         int SoulId = conf.sfId;
 
         float curSoul = 0;
@@ -1198,7 +1198,7 @@ public class HeroInformationFrameWapper : MonoBehaviour
             return;
         }
 
-        DataSysUser User = (DataSysUser)App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER);
+        DataSysUser User = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER);
         if (User.ViewUser.level < App.Game.ConfigureMgr.Cfg.globalConf.masteryLevel)
         {
             // The config's user level is zero-based, so the message shows it plus one.
@@ -1231,7 +1231,7 @@ public class HeroInformationFrameWapper : MonoBehaviour
 
     void DoMaster()
     {
-        DataSysWarrior ds = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_WARRIOR) as DataSysWarrior;
+        DataSysWarrior ds = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_WARRIOR) as DataSysWarrior;
         // Reloads the hero first, so LastHeroLv is compared against fresh data when the reply
         // arrives.
         CurHero = ds.GetHero(CurHero.id);
@@ -1243,7 +1243,7 @@ public class HeroInformationFrameWapper : MonoBehaviour
                 PBUseMasteryItemMessage Temp = msg.useMasteryItem;
                 if (Temp.commonResponse.success)
                 {
-                    DataSysWarrior ds1 = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_WARRIOR) as DataSysWarrior;
+                    DataSysWarrior ds1 = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_WARRIOR) as DataSysWarrior;
                     CurHero = ds1.GetHero(CurHero.id);
                     HeroInformationFrame.Hero = CurHero;
                     InitMasterPanel();
@@ -1263,7 +1263,7 @@ public class HeroInformationFrameWapper : MonoBehaviour
 
     List<PBViewHero> GetSortedHeroList()
     {
-        DataSysWarrior ds = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_WARRIOR) as DataSysWarrior;
+        DataSysWarrior ds = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_WARRIOR) as DataSysWarrior;
         Dictionary<long, PBViewHero> heroDic = ds.GetHeroDic();
         List<PBViewHero> heroList = heroDic.Values.ToList();
         // Sorted by level, then upgrade, then star, then gid. Left and right navigation depend on
@@ -1402,7 +1402,7 @@ public class HeroInformationFrameWapper : MonoBehaviour
                             {
                                 HeroBreakOutFrame.HeroID = Hero.id;
                                 App.Game.GUIFrameMgr.Active((int)GameFrameID.HeroBreakOutFrame);
-                                DataSysWarrior ds = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_WARRIOR) as DataSysWarrior;
+                                DataSysWarrior ds = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_WARRIOR) as DataSysWarrior;
                                 HeroInformationFrame.Hero = ds.GetHero(CurHero.id);
                                 HeroInformationFrame.Instance.Refresh();
                             }
@@ -1439,7 +1439,7 @@ public class HeroInformationFrameWapper : MonoBehaviour
         Hit4.gameObject.SetActive(false);
 
         int SkillPoint = CurHero.skillPoint;
-        DataSysUser ds = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
+        DataSysUser ds = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
         int currentGold = ds.ViewUser.gold;
         switch (Index)
         {
@@ -1523,10 +1523,10 @@ public class HeroInformationFrameWapper : MonoBehaviour
     {
         for (int i = 0; i < 6; ++i)
         {
-            DataSysItem ds = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_ITEM) as DataSysItem;
+            DataSysItem ds = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ITEM) as DataSysItem;
             long equipId = GetEquipId(Hero, i);
 
-            var User = (DataSysUser)App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER);
+            var User = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER);
             if (i != 5)
             {
                 HeroEquipItem equipItem = HeroEquips[i].GetComponent<HeroEquipItem>();
@@ -2133,7 +2133,7 @@ public class HeroInformationFrameWapper : MonoBehaviour
         MasterXpVal.text = CurTempLvExp.ToString() + "/" + all.ToString();
 
         LabMasterGold.text = DeltaExp.ToString();
-        DataSysUser User = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
+        DataSysUser User = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
         if (User.ViewUser.gold < DeltaExp)
         {
             LabMasterGold.color = Color.red;

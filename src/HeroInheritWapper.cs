@@ -76,7 +76,7 @@ public class HeroInheritWapper : MonoBehaviour {
 	/// keeps the row at its intended size.
 	/// </summary>
 	void AddHeroItem(long itemID) {
-		GameObject heroObject = Instantiate(HeroItem) as GameObject;
+		GameObject heroObject = Instantiate(HeroItem);
 		heroObject.SetActive(true);
 		heroObject.transform.parent = Grid.transform;
 		heroObject.transform.localPosition = Vector3.zero;
@@ -233,7 +233,7 @@ public class HeroInheritWapper : MonoBehaviour {
 		// Total experience of the hero passed in: the level table xp for its level scaled by its
 		// expFactor, plus its current xp. For example, factor 1.5, table xp 200 and current xp 30
 		// give 330.
-		int thisLevelExp = (int)(warriorConf.expFactor * thisLevelLevelInfo.xp) + oldheroinfo.xp;
+		int thisLevelExp = warriorConf.expFactor * thisLevelLevelInfo.xp + oldheroinfo.xp;
 		PBViewHero newhero = warriorDataSys.GetHero(currentHeroID);
 		int newherothislevelxp = 0;
 		
@@ -245,7 +245,7 @@ public class HeroInheritWapper : MonoBehaviour {
 		if (temp == null)
 			newherothislevelxp = newhero.xp;
 		else
-			newherothislevelxp = (int)(newWarriorConf.expFactor * temp.xp) + newhero.xp;
+			newherothislevelxp = newWarriorConf.expFactor * temp.xp + newhero.xp;
 		//计算原武将当前等级的exp加上被继承武将当前等级的exp
 		int wholeexp = thisLevelExp + newherothislevelxp;
 		int level = newhero.level;

@@ -217,7 +217,7 @@ public class HeroListItem : UnityEngine.MonoBehaviour
             // bumps the label by one.
             expBar.SetLevelUpCallback(() =>
             {
-                GameObject levelup = (GameObject)Instantiate(GOLevelUp);
+                GameObject levelup = Instantiate(GOLevelUp);
                 levelup.transform.parent = GOLevelUp.transform.parent;
                 levelup.SetActive(true);
                 levelup.transform.localPosition = GOLevelUp.transform.localPosition;
@@ -282,7 +282,7 @@ public class HeroListItem : UnityEngine.MonoBehaviour
         GOFullExpFlag.SetActive(heroSys.IsHeroFullExp(hero));
         // Bar fill is the current experience over what this level needs, e.g. 30 of 120 gives
         // 0.25.
-        float percent = (float)hero.xp / (float)heroSys.GetHeroExpByLv(hero.level);
+        float percent = hero.xp / (float)heroSys.GetHeroExpByLv(hero.level);
         expBar.SetPercent(percent);
     }
     private void OnTweenFinished()
@@ -308,7 +308,7 @@ public class HeroListItem : UnityEngine.MonoBehaviour
         int i1 = itemSys.GetItemCount(LittleEmpire2.GameLogic.UI.HeroListFrame.Instance.itemGid) - retainCount;
         if (i1 <= 0)
         {
-            showTips = (string)LittleEmpire2.MultilanguageMgr.GetMutiText("text_700");
+            showTips = LittleEmpire2.MultilanguageMgr.GetMutiText("text_700");
             return;
         }
         int num = Mathf.Min(i1, count);
@@ -336,7 +336,7 @@ public class HeroListItem : UnityEngine.MonoBehaviour
             else
             {
                 expFull = true;
-                showTips = (string)LittleEmpire2.MultilanguageMgr.GetMutiText("text_701");
+                showTips = LittleEmpire2.MultilanguageMgr.GetMutiText("text_701");
                 break;
             }
         }

@@ -118,7 +118,7 @@ public class HeroRankInfoItem : MonoBehaviour {
 			{
 				Icon = xCom.Icon.gameObject.GetComponent<CrusadeHeroItem>();
 				if(null == Icon)
-					Icon = xCom.Icon.gameObject.AddComponent<CrusadeHeroItem>() as CrusadeHeroItem;
+					Icon = xCom.Icon.gameObject.AddComponent<CrusadeHeroItem>();
 			}
 			this.HeroName = xCom.HeroName;
 			this.Level = xCom.Level;

@@ -83,7 +83,7 @@ public class HeroSoulListWapper : MonoBehaviour
 		// Hidden on every rebuild so a notice from an earlier empty list does not stay up once
 		// fragments exist.
 		NoSouls.SetActive (false);
-		DataSysWarrior hero_sys = App.Game.DataSysMgr.GetDataSys ((int)DataSysID.DS_WARRIOR) as DataSysWarrior;
+		DataSysWarrior hero_sys = App.Game.DataSysMgr.GetDataSys (DataSysID.DS_WARRIOR) as DataSysWarrior;
 		Dictionary<int, PBViewSoulFragment> imprintDic = hero_sys.GetSoulDic ();
 		
 		List<int> soulIds = new List<int> ();
@@ -117,7 +117,7 @@ public class HeroSoulListWapper : MonoBehaviour
 		ImprintModels.Sort (new Comparison<PBViewSoulFragment> (DefaultSoulComparator));		
 		ArrayList list = new ArrayList ();
 		
-		var user = App.Game.DataSysMgr.GetDataSys ((int)DataSysID.DS_USER) as DataSysUser;
+		var user = App.Game.DataSysMgr.GetDataSys (DataSysID.DS_USER) as DataSysUser;
 		if (user.ViewUser.level < 9) {
 			// The loop body runs exactly once, so players below level 9 get a single row holding
 			// at most the first four sorted fragments.

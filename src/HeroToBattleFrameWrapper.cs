@@ -543,7 +543,7 @@ public class HeroToBattleFrameWrapper : MonoBehaviour
     /// </summary>
     private void AddHeroModelObjs(BattleHeroInfo heroInfo)
     {
-        GameObject Object = Instantiate(this.HeroModelItem) as GameObject;
+        GameObject Object = Instantiate(this.HeroModelItem);
         Object.SetActive(true);
         Object.transform.parent = ModelGrid.transform;
         Object.transform.localPosition = Vector3.zero;
@@ -565,7 +565,7 @@ public class HeroToBattleFrameWrapper : MonoBehaviour
     private void AddHeroObjs(BattleHeroInfo Info)
     {
 
-        GameObject Object = Instantiate(HeroItem) as GameObject;
+        GameObject Object = Instantiate(HeroItem);
         Object.SetActive(true);
         // An empty slot gets a fixed name so it can be looked up by name.
         if(Info.IsEmpty)
@@ -590,7 +590,7 @@ public class HeroToBattleFrameWrapper : MonoBehaviour
     /// </summary>
     private void AddHeroGroupObjs(PBViewHero Hero)
     {
-        GameObject Object = Instantiate(HeroGroupItem) as GameObject;
+        GameObject Object = Instantiate(HeroGroupItem);
         Object.SetActive(true);
         Object.transform.parent = GridHeroGroup.transform;
         Object.transform.localPosition = Vector3.zero;

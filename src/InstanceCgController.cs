@@ -77,7 +77,7 @@ public class InstanceCgController : MonoBehaviour
             }
             // A null state means no camera has started yet. Otherwise, the next box is taken once
             // the clip time passes endFrame / 30; for example, frame 150 is 5 s.
-            if ((this.currentAniState == null) || (this.currentAniState.time > (((float) this.endFrame[this.currentCameraIndex]) / 30f)))
+            if ((this.currentAniState == null) || (this.currentAniState.time > (this.endFrame[this.currentCameraIndex] / 30f)))
             {
                 this.currentCameraIndex++;
                 Logger.Log("currentCameraIndex " + this.currentCameraIndex);
@@ -108,8 +108,8 @@ public class InstanceCgController : MonoBehaviour
 
     private void LoadResource()
     {
-        this.aniObj = Instantiate(this.aniPerf) as GameObject;
-        this.fxObj = Instantiate(this.fxPerf) as GameObject;
+        this.aniObj = Instantiate(this.aniPerf);
+        this.fxObj = Instantiate(this.fxPerf);
         for (int i = 0; i < this.warriorGids.Length; i++)
         {
             // warriorNames must line up index by index with warriorGids, and each name must be a
@@ -137,7 +137,7 @@ public class InstanceCgController : MonoBehaviour
             this.currentAniState = component["Take 001"];
             component.Play("Take 001");
         }
-        this.currentAniState.time = ((float) this.startFrame[this.currentCameraIndex]) / 30f;
+        this.currentAniState.time = this.startFrame[this.currentCameraIndex] / 30f;
         component.Sample();
     }
 

@@ -48,7 +48,7 @@ public class IntegralInfoItem : MonoBehaviour
         string[] rewards = conf.value4.Split(',');
         for (int i = 0; i < rewards.Length; i = i + 3)
         {
-            GameObject RewardObj = Instantiate(RewardItem) as GameObject;
+            GameObject RewardObj = Instantiate(RewardItem);
             RewardObj.SetActive(true);
             RewardObj.transform.parent = RewardGrid.transform;
             RewardObj.transform.localScale = Vector3.one;

@@ -62,7 +62,7 @@ public class IntegralInfoUIFrameWrapper : MonoBehaviour
 		{
 			// RankItem is a template that may be inactive, so each clone is switched on
 			// explicitly.
-			GameObject go = UnityEngine.Object.Instantiate(RankItem) as GameObject;
+			GameObject go = UnityEngine.Object.Instantiate(RankItem);
 			go.SetActive(true);
 			go.transform.parent = RankGrid.transform;
 			go.transform.localScale = Vector3.one;

@@ -36,7 +36,7 @@ public class IntegralShopItem : MonoBehaviour
         LittleEmpire2.GameLogic.HttpMsgSender.HttpActivitySender.SendGetActivityReward(conf.activityId, (int)conf.id, (PBBaseMessage req, PBBaseMessage resp) =>
         {
             var ExchangeResp = resp.getActivityReward;
-            var DSys = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
+            var DSys = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
 
             PBViewUserActivity activity = DSys.GetActivity((int)PBActivityConf.PBActivityType.EXCHANGE_POINT_LIST);
 
@@ -91,7 +91,7 @@ public class IntegralShopItem : MonoBehaviour
 
         Cost.text = conf.value2;
 
-        DataSysUser DSys = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
+        DataSysUser DSys = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
         PBViewUserActivity activity = DSys.GetActivity((int)PBActivityConf.PBActivityType.EXCHANGE_POINT_LIST);
         var entry = activity.data.entry.Find(e => long.Parse(e.key) == conf.id);
         int leftBuyTime = Int32.Parse(conf.value4);

@@ -40,8 +40,8 @@ public class ItemInteractionUIWrapper : MonoBehaviour
         // Sets a placeholder sprite name before SetIconFrame fills in the real icon.
         SpriteIcon.spriteName = "test";
 
-        var rm = App.Game.DataSysMgr.GetDataSys((int)LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_USER) as DataSystem.DataSysUser;
-        var im = App.Game.DataSysMgr.GetDataSys((int)LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_ITEM) as DataSystem.DataSysItem;
+        var rm = App.Game.DataSysMgr.GetDataSys(DataSystem.DataSysID.DS_USER) as DataSystem.DataSysUser;
+        var im = App.Game.DataSysMgr.GetDataSys(DataSystem.DataSysID.DS_ITEM) as DataSystem.DataSysItem;
 
         UtilsHelp.SetIconFrame(reward, SpriteIconFrame, SpriteIconFrameBg, SpriteIcon, LabelName, null,
             LabelDescription, ArtifactOutLine, ArtifactFragment, SoulFragment);

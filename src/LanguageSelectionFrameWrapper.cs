@@ -130,7 +130,7 @@ public class LanguageSelectionFrameWrapper : MonoBehaviour
 
 		if (LittleEmpire2.App.Game.ConfigureMgr.Cfg.strExtraConf == null)
 			return;
-		var dslocalAcc = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_LOCAL_ACCOUNT) as DataSysLocalAccount;
+		var dslocalAcc = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_LOCAL_ACCOUNT) as DataSysLocalAccount;
 		if (dslocalAcc == null)
 			return;
 

@@ -28,7 +28,7 @@ public class LoginedAccountListFrameWrapper : MonoBehaviour
 
     private void RealRefresh()
     {
-        var localAcc = LittleEmpire2.App.Game.DataSysMgr.GetDataSys((int)LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_LOCAL_ACCOUNT) as LittleEmpire2.GameLogic.DataSystem.DataSysLocalAccount;
+        var localAcc = LittleEmpire2.App.Game.DataSysMgr.GetDataSys(DataSystem.DataSysID.DS_LOCAL_ACCOUNT) as LittleEmpire2.GameLogic.DataSystem.DataSysLocalAccount;
         ArrayList viewList = new ArrayList();
         foreach (var account in localAcc.localAcounts.Values)
         {

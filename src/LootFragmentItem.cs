@@ -87,7 +87,7 @@ public class LootFragmentItem : LotteryItem
         // which means a Deleter is attached once, with the time of that first call.
         if (null == moveCloneFragment)
         {
-            moveCloneFragment = Instantiate(gameObject) as GameObject;
+            moveCloneFragment = Instantiate(gameObject);
             moveCloneFragment.transform.parent = transform.parent;
             moveCloneFragment.transform.localScale = Vector3.one;
             // The clone carries no count and no collider, so it cannot be clicked or show a stale
@@ -120,7 +120,7 @@ public class LootFragmentItem : LotteryItem
     /// </summary>
     public bool RefreshFragmentData()
     {
-        var dataSysUser = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
+        var dataSysUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
         viewFragment = dataSysUser.GetArtifactFragment(dontHaveFragmentGid);
         if (viewFragment == null)
         {
@@ -219,7 +219,7 @@ public class LootFragmentItem : LotteryItem
 
     void ShowArtifactFragmentInfo()
     {
-        var dataSysUser = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
+        var dataSysUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
         if (viewFragment == null)
         {
             // Inside the combine frame, a missing fragment opens the adventure list instead of the
@@ -297,9 +297,9 @@ public class LootFragmentItem : LotteryItem
 
     public void BuyStamina()
     {
-        var dataSysUser = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
+        var dataSysUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
         PBStoreConf storeConf = App.Game.ConfigureMgr.GetStoreItemConf(50000004, 0);
-        DataSysShop dataSysShop = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_SHOP) as DataSysShop;
+        DataSysShop dataSysShop = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_SHOP) as DataSysShop;
 
         int pay = dataSysShop.CalSingleShopItemMojo(50000004);
         // Mojo is checked before the remaining sale count, so a player short on mojo sees the mojo
@@ -322,7 +322,7 @@ public class LootFragmentItem : LotteryItem
 
     public void UserItem()
     {
-        DataSysUser dataSysUser = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
+        DataSysUser dataSysUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
         PBViewItem item = dataSysUser.GetItem(50000004);
         // A missing item and a zero count are treated alike. A toast is shown and no request is
         // sent.

@@ -75,7 +75,7 @@ public class LootFrameWrapper : MonoBehaviour
 
 	void RefreshStamina()
 	{
-		DataSysUser data_user = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
+		DataSysUser data_user = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
 		LabelCost.text = App.Game.ConfigureMgr.Cfg.globalConf.grabCostPower.ToString() + " / " + (data_user).ViewUser.power.ToString();
 	}
 	// 根据当前帧的所有数据，以及玩家的当前财富，为帧内各个物理资源赋值。
@@ -84,7 +84,7 @@ public class LootFrameWrapper : MonoBehaviour
 		artListPopulator = ArtifactGrid.gameObject.transform.parent.gameObject.GetComponent<LittleEmpire2.Base.InfiniteList.InfiniteListPopulator>();
 
 		RefreshStamina();
-		DataSysUser data_user = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
+		DataSysUser data_user = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
 		LabelCost.text = App.Game.ConfigureMgr.Cfg.globalConf.grabCostPower.ToString() + " / " + (data_user).ViewUser.power.ToString();
 		int year = System.DateTime.Now.Year;
 	  	int month = System.DateTime.Now.Month;
@@ -178,7 +178,7 @@ public class LootFrameWrapper : MonoBehaviour
 		int iArtIndex = 0;
 		// Orders by quality with artifacts offset by 10, so all scrolls sort before all artifacts;
 		// this assumes scroll quality stays below 10.
-		artFragmentsList.Sort(new CompareChain<KeyValuePair<int, List<PBViewArtifactFragment>>>(false).Add((KeyValuePair<int, List<PBViewArtifactFragment>> item) => { return ((GlobalType)item.Key).IsScroll() ? (int)App.Game.ConfigureMgr.GetScrollConf(item.Key).quality:(int)App.Game.ConfigureMgr.GetArtifactConf(item.Key).quality + 10; }, true));
+		artFragmentsList.Sort(new CompareChain<KeyValuePair<int, List<PBViewArtifactFragment>>>(false).Add((KeyValuePair<int, List<PBViewArtifactFragment>> item) => { return ((GlobalType)item.Key).IsScroll() ? App.Game.ConfigureMgr.GetScrollConf(item.Key).quality : App.Game.ConfigureMgr.GetArtifactConf(item.Key).quality + 10; }, true));
 		ArrayList artListData = new ArrayList();
 		foreach (KeyValuePair<int, List<PBViewArtifactFragment>> pair in artFragmentsList)
 		{
@@ -400,7 +400,7 @@ public class LootFrameWrapper : MonoBehaviour
 
 		}
 		//判断是否符合合成条件
-		DataSysUser data_user = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
+		DataSysUser data_user = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
 		foreach (int fragmentGid in fragGids)
 		{
 			int iIndexFind = data_user.ViewUser.heroArtFragments.FindIndex(
@@ -418,15 +418,15 @@ public class LootFrameWrapper : MonoBehaviour
 	}
 	public void ShowNoWar()
 	{
-		DataSysUser data_user = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
-		DataSysItem data_sys = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_ITEM) as DataSysItem;
+		DataSysUser data_user = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
+		DataSysItem data_sys = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ITEM) as DataSysItem;
 
 		PBItemConf itemConf = App.Game.ConfigureMgr.GetItemConf(noWarItemGid);
 
 		string btnLeftText = MultilanguageMgr.GetMutiText("text_452");
 		string btnRightText = MultilanguageMgr.GetMutiText("text_453");
 
-		DataSysShop dataShop = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_SHOP) as DataSysShop;
+		DataSysShop dataShop = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_SHOP) as DataSysShop;
 		PBStoreConf strConf = App.Game.ConfigureMgr.GetStoreItemConf(noWarItemGid, 0);
 
 		// Cost is shown red when mojo is at or below it.
@@ -447,7 +447,7 @@ public class LootFrameWrapper : MonoBehaviour
 	}
 	public void BuyNoWarItem()
 	{
-		DataSysUser data_user = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
+		DataSysUser data_user = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
 		PBStoreConf StoreItemConf = App.Game.ConfigureMgr.GetStoreItemConf(noWarItemGid, 0);
 		int costNum = StoreItemConf.dailyQuantity;
 		// Stops when today's purchase limit is used up.
@@ -468,7 +468,7 @@ public class LootFrameWrapper : MonoBehaviour
 	}
 	public void UserNoWarItem()
 	{
-		DataSysUser data_user = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
+		DataSysUser data_user = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
 		PBViewItem usedItem = data_user.GetUnUsedItem(noWarItemGid);
 		if (usedItem == null || usedItem.count <= 0)
 		{

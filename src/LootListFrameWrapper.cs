@@ -66,7 +66,7 @@ public class LootListFrameWrapper : MonoBehaviour
 
 		foreach (PBViewPVPOpponent opponent in tempCachedList)
 		{
-			GameObject item = (GameObject)Instantiate(SubItem);
+			GameObject item = Instantiate(SubItem);
 			item.SetActive(true);
 			item.transform.parent = Grid.transform;
 			// Reset after parenting so the template's transform does not carry over; the grid

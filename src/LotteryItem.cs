@@ -254,7 +254,7 @@ public class LotteryItem : MonoBehaviour
         {
             PBWarriorItemConf hero = App.Game.ConfigureMgr.GetWarriorConf(reward.type);
             iconName = hero.icon;
-			DataSysUser sys = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
+			DataSysUser sys = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
             quality = hero.quality;
             // The player's hero level is only looked up when no outer upgrade is given; otherwise
             // viewLevel keeps its previous value.
@@ -309,7 +309,7 @@ public class LotteryItem : MonoBehaviour
             }
             iconName = hero.icon;
             itemName = MultilanguageMgr.GetMutiText(soulConf.nameId);
-			DataSysUser sys = App.Game.DataSysMgr.GetDataSys ((int)DataSysID.DS_USER) as DataSysUser;
+			DataSysUser sys = App.Game.DataSysMgr.GetDataSys (DataSysID.DS_USER) as DataSysUser;
             quality = hero.quality;
             // Soul tiles take quality-based frames because refreshStarNotQuality is true only for
             // heroes. The upgrade and star are still read for HeroStarSprite.
@@ -404,7 +404,7 @@ public class LotteryItem : MonoBehaviour
         }
         else if (GlobalTypeExtension.IsRunes((GlobalType)reward.type))
         {
-            DataSysRune sys = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_RUNE) as DataSysRune;
+            DataSysRune sys = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_RUNE) as DataSysRune;
             PBHeroRuneConf conf = App.Game.ConfigureMgr.GetRuneConf(reward.type);
             Icon.atlas = HeadAtlas;
             if (outerRuneQuality == -1)
@@ -601,7 +601,7 @@ public class LotteryItem : MonoBehaviour
 
     private void AddStar(Vector3 pos)
     {
-        GameObject star = Instantiate(Star) as GameObject;
+        GameObject star = Instantiate(Star);
         star.SetActive(true);
         star.transform.parent = StarParent.transform;
         star.transform.localScale = Vector3.one;

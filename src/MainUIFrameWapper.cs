@@ -103,7 +103,7 @@ public class MainUIFrameWapper : MonoBehaviour
 
     public void ShowAdventureIndicatorIfNeed()
     {
-        DataSysUser data = (DataSysUser)App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER);
+        DataSysUser data = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER);
 
         // This only ever switches the indicator on. The level limit is compared against the
         // zero-based level, so it covers displayed levels up to 11, and it is skipped while a
@@ -148,7 +148,7 @@ public class MainUIFrameWapper : MonoBehaviour
     /// </summary>
     void UpdateGoldValue()
     {
-        this.UserData = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
+        this.UserData = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
         if (this.UserData == null || this.UserData.ViewUser == null)
             return;
         UILabel label = this.Gold.GetComponent<UILabel>();
@@ -158,7 +158,7 @@ public class MainUIFrameWapper : MonoBehaviour
     public void UpdateChatIndicator()
     {
         
-        this.UserData = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
+        this.UserData = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
         if (this.UserData == null || this.UserData.ViewUser == null)
             return;
         // The badge and its count show only for a positive count. Zero hides it.
@@ -178,7 +178,7 @@ public class MainUIFrameWapper : MonoBehaviour
     public void UpdateCycleActivityIndicator()
     {
 
-        this.UserData = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
+        this.UserData = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
         // With no loop reward data the badge is hidden, not left in its old state.
         if (this.UserData == null || this.UserData.ViewUser == null || this.UserData.ViewUser.loopReward == null)
         {
@@ -198,7 +198,7 @@ public class MainUIFrameWapper : MonoBehaviour
 
     public void UpdateNewBuildingIndicator()
     {
-        DataSysBuildingCreate buildingData= App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_BUILDINGCREATE) as DataSysBuildingCreate;
+        DataSysBuildingCreate buildingData= App.Game.DataSysMgr.GetDataSys(DataSysID.DS_BUILDINGCREATE) as DataSysBuildingCreate;
         // The flag is kept for UpdateExpIndicator.
         this.IndicatorBuilding.SetActive(buildingData.ShowIndicator);
         IndicatorBuildingFlag = buildingData.ShowIndicator;
@@ -212,7 +212,7 @@ public class MainUIFrameWapper : MonoBehaviour
     {
         this.IndicatorFriend.SetActive(false);
         IndicatorFriendFlag = false;
-        DataSysFriends data = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_FRIENDS) as DataSysFriends;
+        DataSysFriends data = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_FRIENDS) as DataSysFriends;
         // The friend badge lights when either the power list or the invite list is non-empty.
         if (data.PowerList.Count > 0 || data.InviteUsers.Count>0 )
         {
@@ -269,7 +269,7 @@ public class MainUIFrameWapper : MonoBehaviour
     {
         this.IndicatorFirstBuy.SetActive(false);
 
-        DataSysUser data = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
+        DataSysUser data = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
         PBViewUserActivity FirstBuyAct = data.GetActivity((int)PBActivityConf.PBActivityType.FIRST_BUY);
 
         //1:首冲双倍
@@ -322,8 +322,8 @@ public class MainUIFrameWapper : MonoBehaviour
             // The current time is taken in whole seconds and the remaining reward time is added,
             // then the sum is compared back in milliseconds. The button stays visible only while
             // that end point has not yet passed.
-            long serverTime = (long)(SysUtil.currentTimeMillis() / 1000) + openServerAttrs.newerTaskGotRewardLeftTime;
-            long clientTime = (long)SysUtil.currentTimeMillis();
+            long serverTime = SysUtil.currentTimeMillis() / 1000 + openServerAttrs.newerTaskGotRewardLeftTime;
+            long clientTime = SysUtil.currentTimeMillis();
 
             if (serverTime*1000 < clientTime)
                 ServerPartyBtn.SetActive(false);
@@ -380,7 +380,7 @@ public class MainUIFrameWapper : MonoBehaviour
     }
     void UpdateMainUIValue()
     {
-        this.UserData = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
+        this.UserData = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
         if (this.UserData == null || this.UserData.ViewUser == null)
             return;
         UILabel label = this.Gold.GetComponent<UILabel>();
@@ -412,11 +412,11 @@ public class MainUIFrameWapper : MonoBehaviour
         // e.g. thresholds 200 and 300 give 100 needed, and 50 xp fills half the bar.
         if (UserData.ViewUser.level == 0)
         {
-            nextXP = App.Game.ConfigureMgr.GetUserLevelConf((int)UserData.ViewUser.level).xp;
+            nextXP = App.Game.ConfigureMgr.GetUserLevelConf(UserData.ViewUser.level).xp;
         }
         else
         {
-            nextXP = App.Game.ConfigureMgr.GetUserLevelConf((int)UserData.ViewUser.level).xp - App.Game.ConfigureMgr.GetUserLevelConf((int)(UserData.ViewUser.level-1)).xp;
+            nextXP = App.Game.ConfigureMgr.GetUserLevelConf(UserData.ViewUser.level).xp - App.Game.ConfigureMgr.GetUserLevelConf(UserData.ViewUser.level - 1).xp;
         }
         float currentXP = UserData.ViewUser.xp;
         float progress = currentXP / nextXP;
@@ -430,7 +430,7 @@ public class MainUIFrameWapper : MonoBehaviour
         xpProgress.gameObject.transform.localScale = new Vector3(progress, 1.0f, 1.0f);
         Xp.text = currentXP.ToString() + "/" + nextXP.ToString();
 
-        double powerMax = App.Game.ConfigureMgr.GetUserLevelConf((int)UserData.ViewUser.level).energy;
+        double powerMax = App.Game.ConfigureMgr.GetUserLevelConf(UserData.ViewUser.level).energy;
 
         double powerLeft = UserData.ViewUser.power;
 
@@ -446,7 +446,7 @@ public class MainUIFrameWapper : MonoBehaviour
             Power.text = powerLeft.ToString() + "/" + powerMax.ToString();
         }
 
-        double staminaMax = App.Game.ConfigureMgr.GetUserLevelConf((int)UserData.ViewUser.level).stamina;
+        double staminaMax = App.Game.ConfigureMgr.GetUserLevelConf(UserData.ViewUser.level).stamina;
 
         double staminaLeft = UserData.ViewUser.stamina;
 
@@ -510,8 +510,8 @@ public class MainUIFrameWapper : MonoBehaviour
     void UpdateServerPartyIndicator()
     {
         IndicatorServerParty.SetActive(false);
-        DataSysTaskList dataSysTaskList = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_TASKLIST) as DataSysTaskList;
-        DataSysUser data = (DataSysUser)App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER);
+        DataSysTaskList dataSysTaskList = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_TASKLIST) as DataSysTaskList;
+        DataSysUser data = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER);
 
         bool showIndictor = false;
         if (data.ViewUser.userServerAttr != null)
@@ -554,7 +554,7 @@ public class MainUIFrameWapper : MonoBehaviour
     void RefreshTaskIndicator()
     {
         TaskIcon.SetActive(false);
-        DataSysTaskList dataSysTaskList = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_TASKLIST) as DataSysTaskList;
+        DataSysTaskList dataSysTaskList = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_TASKLIST) as DataSysTaskList;
         // The loop does not break, so any normal task with status 1 lights the icon.
         foreach (TaskInfo item in dataSysTaskList.TaskDic.Values)
         {
@@ -579,7 +579,7 @@ public class MainUIFrameWapper : MonoBehaviour
     void RefreshDailyTaskIndicator()
     {
         DailyTaskIcon.SetActive(false);
-        DataSysTaskList dataSysTaskList = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_TASKLIST) as DataSysTaskList;
+        DataSysTaskList dataSysTaskList = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_TASKLIST) as DataSysTaskList;
         foreach (TaskInfo item in dataSysTaskList.DailyTaskDic.Values)
         {
             if (item.TaskType == (int)TaskInfo.TASK_TYPE.DAILY_TASK && item.DailyTask.status == 1)
@@ -647,7 +647,7 @@ public class MainUIFrameWapper : MonoBehaviour
     {
         Logger.LogCyan("Stamina icon clicked.");
 
-        DataSysUser user = (DataSysUser)App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER);
+        DataSysUser user = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER);
 
         int leftSec = user.ViewUser.leftStaminaRecoverTime;//活力恢复时间
         int recoverTime = App.Game.ConfigureMgr.Cfg.globalConf.staminaRecoverTime;//活力的单个恢复时间
@@ -693,7 +693,7 @@ public class MainUIFrameWapper : MonoBehaviour
 
     public void OnPowerIcon()
     {
-        DataSysUser user = (DataSysUser)App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER);
+        DataSysUser user = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER);
 
         int leftSec = user.ViewUser.leftPowerRecoverTime;//功勋恢复时间
         int recoverTime = App.Game.ConfigureMgr.Cfg.globalConf.powerRecoverTime;//功勋的单个恢复时间
@@ -730,7 +730,7 @@ public class MainUIFrameWapper : MonoBehaviour
 
     public void OnPopulationIcon()
     {
-        DataSysUser user = (DataSysUser)App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER);
+        DataSysUser user = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER);
 
         int curPop = user.ViewUser.usedPopulation;
         int maxPop = user.GetMaxPopulation();

@@ -64,7 +64,7 @@ public class MasterDetailFrameWrapper : MonoBehaviour
 		// Rows are keyed by level, so asking twice for the same level adds only one row.
 		if (!Objs.ContainsKey(Lv))
 		{
-			GameObject Temp = Instantiate(Item) as GameObject;
+			GameObject Temp = Instantiate(Item);
 			Temp.SetActive(true);
 			Temp.transform.parent = Grid.transform;
 			Temp.transform.localPosition = Vector3.zero;
@@ -135,7 +135,7 @@ public class MasterDetailFrameWrapper : MonoBehaviour
         // Rows appear in dictionary order, not grouped by rune.
         foreach (var key in attrValDic.Keys) 
         {
-            GameObject Temp = Instantiate(GlyphItem) as GameObject;
+            GameObject Temp = Instantiate(GlyphItem);
             Temp.SetActive(true);
             Temp.transform.parent = Grid.transform;
             Temp.transform.localPosition = Vector3.zero;

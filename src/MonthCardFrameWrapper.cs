@@ -71,7 +71,7 @@ public class MonthCardFrameWrapper : MonoBehaviour
 		foreach (var fst in tmpCfg.rules[0].packageMessage.rewards)
 		{
 
-			GameObject Temp = Instantiate(RewardItem) as GameObject;
+			GameObject Temp = Instantiate(RewardItem);
 			Temp.transform.parent = RewardGrid.transform;
 			Temp.transform.localPosition = Vector3.zero;
 			Temp.transform.localScale = Vector3.one;

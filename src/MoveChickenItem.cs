@@ -43,7 +43,7 @@ public class MoveChickenItem : MonoBehaviour {
 
         target.totalTime = running.totalTime;
 
-        DataSysChickenRun dataSysChickenRun = LittleEmpire2.App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_CHICKEN_RUN) as DataSysChickenRun;
+        DataSysChickenRun dataSysChickenRun = LittleEmpire2.App.Game.DataSysMgr.GetDataSys(DataSysID.DS_CHICKEN_RUN) as DataSysChickenRun;
 
         // pathBuffInfo stores two entries per path, buff id then buff level; path 2 reads indexes
         // 4 and 5.

@@ -238,7 +238,7 @@ public class MysteryShopFrameWrapper : MonoBehaviour
 			// bought once one is bought.
 			bool alreadyBuy	= buyItems.Contains(itemGid);
 			
-			GameObject obj	= (GameObject)Instantiate(MysteryShopItem) as GameObject;
+			GameObject obj	= Instantiate(MysteryShopItem);
 			obj.SetActive(true);
 			obj.transform.parent = this.GridMysteryShop.transform;
 			
@@ -296,7 +296,7 @@ public class MysteryShopFrameWrapper : MonoBehaviour
 			bool alreadyBuy	= buyItems.Contains(itemGid);
 			
 			// Reuses the mystery shop cell prefab; InitGemItem fills it with crusade data.
-			GameObject obj	= (GameObject)Instantiate(MysteryShopItem) as GameObject;
+			GameObject obj	= Instantiate(MysteryShopItem);
 			obj.SetActive(true);
 			obj.transform.parent = this.GridMysteryShop.transform;
 			
@@ -344,7 +344,7 @@ public class MysteryShopFrameWrapper : MonoBehaviour
 			var shopConf 		= glyphConfMap[itemGid];
 			bool alreadyBuy	= buyItems.Contains(itemGid);
 			
-			GameObject obj	= (GameObject)Instantiate(GlyphShopItem) as GameObject;
+			GameObject obj	= Instantiate(GlyphShopItem);
 
 			obj.SetActive(true);
 			obj.transform.parent = this.GridMysteryShop.transform;

@@ -267,7 +267,7 @@ public class MysteryShopItem : MonoBehaviour
     {
         // Each shop compares a different balance with its price before sending the exchange
         // request upward; otherwise an insufficient-funds message is shown.
-        DataSysUser dataSysUser = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
+        DataSysUser dataSysUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
         if (MysteryShopFrame.Instance.IsGlyphShop)
         {
             var itemConf = GetGlyphShopItemConf(gid);

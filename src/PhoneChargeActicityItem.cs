@@ -45,7 +45,7 @@ public class PhoneChargeActicityItem : UnityEngine.MonoBehaviour {
         maxValue = max;
         state = st;
         entryData = activityEntry;
-        DataSysUser User = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
+        DataSysUser User = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
         Title.text = title;
         // State decides the button look before the per-key branch below, which may overwrite the
         // label or hide the button again.
@@ -131,7 +131,7 @@ public class PhoneChargeActicityItem : UnityEngine.MonoBehaviour {
             }
         } else if (activityIndex == 2) {
             if (state == (int)PhoneChargeActivityState.IsActive) {
-                DataSysUser User = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
+                DataSysUser User = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
                 var activity = User.GetActivity((int)userconfigs.PBActivityConf.PBActivityType.ACT_NORMAL);
                 // Throws if no entry has key "2", and int.Parse throws on a non-numeric key.
                 var entry = activity.data.entry.Find(e => int.Parse(e.key) == 2);

@@ -139,7 +139,7 @@ public class PlayerInfoFrameWrapper : MonoBehaviour
         {
             remain = 0;
         } 
-        AllPLeftTime.text = SysUtil.SecToStr(dataSysUser.ViewUser.leftStaminaRecoverTime + (int)(remain * recoverTime));
+        AllPLeftTime.text = SysUtil.SecToStr(dataSysUser.ViewUser.leftStaminaRecoverTime + remain * recoverTime);
         // At or above the cap both timers show "0", overriding the text written just above.
         if (recover >= recoverMax)
         {
@@ -163,7 +163,7 @@ public class PlayerInfoFrameWrapper : MonoBehaviour
         {
             remain = 0;
         } 
-        AllStLeftTime.text = SysUtil.SecToStr(dataSysUser.ViewUser.leftPowerRecoverTime + (int)(remain * recoverTime));
+        AllStLeftTime.text = SysUtil.SecToStr(dataSysUser.ViewUser.leftPowerRecoverTime + remain * recoverTime);
         if (recover >= recoverMax)
         {
             NextStLeftTime.text = "0";

@@ -191,7 +191,7 @@ public class PlayerUpgradeFrameWrapper : MonoBehaviour
 		
 		for (int i =0; i < names.Count; i ++)
 		{
-			GameObject tempObject = Instantiate(UpgradeItemObject) as GameObject;
+			GameObject tempObject = Instantiate(UpgradeItemObject);
 			tempObject.SetActive(true);
 			tempObject.transform.parent = UpgradeItemObject.transform.parent;
 			tempObject.transform.localPosition = new Vector3(-20, -i * stepUpgradeRegion, 0);
@@ -259,7 +259,7 @@ public class PlayerUpgradeFrameWrapper : MonoBehaviour
 			
 			for( int i = 0; i < professCount; i ++)
 			{
-				GameObject tempObject = Instantiate(RewardItemObject) as GameObject;
+				GameObject tempObject = Instantiate(RewardItemObject);
 				tempObject.SetActive(true);
 				tempObject.transform.parent = RewardItemObject.transform.parent;
 				tempObject.transform.localPosition = localPosArr[i];
@@ -349,7 +349,7 @@ public class PlayerUpgradeFrameWrapper : MonoBehaviour
 		
 		for (int i =0; i < names.Count; i ++)
 		{
-			GameObject tempObject = Instantiate(RaiseItemObject) as GameObject;
+			GameObject tempObject = Instantiate(RaiseItemObject);
 			tempObject.SetActive(true);
 			tempObject.transform.parent = RaiseItemObject.transform.parent;
 			tempObject.transform.localPosition = new Vector3(0, -i * stepRaiseRegion, 0);

@@ -112,7 +112,7 @@ public class RankListFrameWrapper : MonoBehaviour
                             PBCrossArenaGetTopRankMessage crossMsg = msg.crossArenaGetTopRank;
                             if (crossMsg.commonResponse.success)
                             {
-                                DataSysBattleList dataPvp = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_BATTLELIST) as DataSysBattleList;
+                                DataSysBattleList dataPvp = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_BATTLELIST) as DataSysBattleList;
                                 GlobalPvpDataList.Clear();
                                 foreach (PBViewCrossPVPRankItem pvpItem in crossMsg.response.topRankItems)
                                 {
@@ -148,7 +148,7 @@ public class RankListFrameWrapper : MonoBehaviour
         {
             case 1:
                 arenaSyncOver = true;
-                DataSysBattleList dataPvp = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_BATTLELIST) as DataSysBattleList;
+                DataSysBattleList dataPvp = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_BATTLELIST) as DataSysBattleList;
                 foreach (TopListItemInfo item in dataPvp.TopListInfos.Values)
                 {
                     arr.Add(item);
@@ -157,7 +157,7 @@ public class RankListFrameWrapper : MonoBehaviour
                 break;
             case 2:
                 allianceSyncOver = true;
-                DataSysAlliance dataAi = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_ALLIANCE) as DataSysAlliance;
+                DataSysAlliance dataAi = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ALLIANCE) as DataSysAlliance;
                 foreach (PBViewAllianceSimple al in dataAi.TempRankList)
                 {
                     arr.Add(al);
@@ -171,7 +171,7 @@ public class RankListFrameWrapper : MonoBehaviour
                 break;
             case 3:
                 heroPowerSyncOver = true;
-                DataSysBattleList data = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_BATTLELIST) as DataSysBattleList;
+                DataSysBattleList data = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_BATTLELIST) as DataSysBattleList;
                 foreach (PBViewUserHeroPowerRank item in data.heroPowerRankList)
                 {
                     arr.Add(item);
@@ -180,7 +180,7 @@ public class RankListFrameWrapper : MonoBehaviour
                 break;
             case 0:
                 globalSyncOver = true;
-                DataSysBattleList dataGlobal = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_BATTLELIST) as DataSysBattleList;
+                DataSysBattleList dataGlobal = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_BATTLELIST) as DataSysBattleList;
                 // Only cached entries that carry a cross-arena item go into the global tab; plain
                 // arena entries sharing TopListInfos are skipped. The fresh GlobalPvpDataList
                 // entries are appended after them.

@@ -77,7 +77,7 @@ public class ReceiveRewardFrameWrapper : MonoBehaviour
         int count = rewards.Count;
         for (int i = 0; i < rewards.Count; ++i)
 		{
-			GameObject obj = (GameObject)GameObject.Instantiate(RewardItem.gameObject);
+			GameObject obj = GameObject.Instantiate(RewardItem.gameObject);
 			obj.SetActive(true);
 			obj.transform.parent = Grid.transform;
 			obj.transform.ResetLocalTRS();
@@ -105,7 +105,7 @@ public class ReceiveRewardFrameWrapper : MonoBehaviour
 		int totalRowCount = (count-1) / Grid.maxPerLine;
         int rowCount = Mathf.Min(totalRowCount,MaxRowCount);
         Logger.LogYellow("ReceiveRewardFrame TotalRowCount: " + totalRowCount + ", rowCount: " + rowCount);
-			(Grid.transform.parent.parent.GetComponent<UIScrollView>() as UIScrollView).enabled = baseType.DragAreaCollider.enabled = 
+			Grid.transform.parent.parent.GetComponent<UIScrollView>().enabled = baseType.DragAreaCollider.enabled = 
                 totalRowCount > rowCount;
 
         // Moves the content up half a cell per extra row so the grown block stays centred

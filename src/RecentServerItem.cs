@@ -26,7 +26,7 @@ public class RecentServerItem : UnityEngine.MonoBehaviour {
     private void InitiateByData(object data) {
         userServerInfo = (view.PBViewUserServerInfo)data;
 
-        var GameState = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_LOCAL_ACCOUNT) as DataSysLocalAccount;
+        var GameState = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_LOCAL_ACCOUNT) as DataSysLocalAccount;
 
         // Throws if serverIdInt is not a key of serverLists.
         var server = GameState.serverLists[userServerInfo.serverIdInt];

@@ -57,7 +57,7 @@ public class RecruitHeroFrameWrapper : MonoBehaviour
             go = null;
         }
 
-        DataSysWarrior dsw = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_WARRIOR) as DataSysWarrior;
+        DataSysWarrior dsw = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_WARRIOR) as DataSysWarrior;
         PBViewHero heroViewInfo = dsw.GetHero(heroID);
         PBWarriorItemConf heroConf = App.Game.ConfigureMgr.GetHeroConf(heroViewInfo);
 

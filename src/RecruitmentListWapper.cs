@@ -43,7 +43,7 @@ public class RecruitmentListWapper : MonoBehaviour
         GameObject obj;
         if (!Objs.ContainsKey(Info))
         {
-            obj = Instantiate(RecruitmentItemObj) as GameObject;
+            obj = Instantiate(RecruitmentItemObj);
 			obj.SetActive(true);
             obj.transform.parent = Grid.transform;
             obj.transform.localPosition = Vector3.zero;

@@ -48,7 +48,7 @@ public class RequestListFrameWrapper : MonoBehaviour
     {
         if (GridClone == null)
         {
-            GridClone = UnityEngine.Object.Instantiate(Grid) as GameObject;
+            GridClone = UnityEngine.Object.Instantiate(Grid);
             GridClone.transform.parent = Grid.transform.parent;
             GridClone.SetActive(true);
             GridClone.transform.localScale = Vector3.one;
@@ -61,7 +61,7 @@ public class RequestListFrameWrapper : MonoBehaviour
         InitFriendItemGrid();
         GridClone.gameObject.SetActive(true);
 
-        GameObject UserItem = UnityEngine.Object.Instantiate(FriendItemObj) as GameObject;
+        GameObject UserItem = UnityEngine.Object.Instantiate(FriendItemObj);
         UserItem.SetActive(true);
         UserItem.transform.parent = GridClone.transform;
         UserItem.transform.localPosition = Vector3.zero;
@@ -98,13 +98,13 @@ public class RequestListFrameWrapper : MonoBehaviour
         InitFriendItemGrid();
         GridClone.gameObject.SetActive(true);
 
-        DataSysUser dataSysUser = LittleEmpire2.App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
+        DataSysUser dataSysUser = LittleEmpire2.App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
         foreach (PBViewUserSimple user in dataSysUser.ViewUser.alliance.applicant)
         {
             InviteUserInfo Info = new InviteUserInfo();
             Info.User = user;
 
-            GameObject UserItem = UnityEngine.Object.Instantiate(this.FriendItemObj) as GameObject;
+            GameObject UserItem = UnityEngine.Object.Instantiate(this.FriendItemObj);
             UserItem.SetActive(true);
             UserItem.transform.parent = GridClone.transform;
             UserItem.transform.localPosition = Vector3.zero;

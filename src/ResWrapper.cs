@@ -29,7 +29,7 @@ public class ResWrapper : MonoBehaviour {
 
     public void UpdateRes()
     {
-        DataSysUser dataSysUser = LittleEmpire2.App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
+        DataSysUser dataSysUser = LittleEmpire2.App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
         if (dataSysUser == null || dataSysUser.ViewUser == null)
         {
             return;

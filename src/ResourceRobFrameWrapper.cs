@@ -50,7 +50,7 @@ public class ResourceRobFrameWrapper : MonoBehaviour {
 
         ClearRobList();
 
-        DataSysWarrior dataSysWarrior = LittleEmpire2.App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_WARRIOR) as DataSysWarrior;
+        DataSysWarrior dataSysWarrior = LittleEmpire2.App.Game.DataSysMgr.GetDataSys(DataSysID.DS_WARRIOR) as DataSysWarrior;
         foreach (PBViewUserSimple user in dataSysWarrior.CageOppo)
         {
             AddRobItem(user);
@@ -73,7 +73,7 @@ public class ResourceRobFrameWrapper : MonoBehaviour {
             RefreshBtn.SetActive(false);
             ClearRobList();
 
-            DataSysWarrior dataSysWarrior = LittleEmpire2.App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_WARRIOR) as DataSysWarrior;
+            DataSysWarrior dataSysWarrior = LittleEmpire2.App.Game.DataSysMgr.GetDataSys(DataSysID.DS_WARRIOR) as DataSysWarrior;
             foreach (PBViewUserSimple user in dataSysWarrior.CageEnemy)
             {
                 AddEnemyItem(user);
@@ -96,7 +96,7 @@ public class ResourceRobFrameWrapper : MonoBehaviour {
 
     private void AddRobItem(PBViewUserSimple User)
     {
-        GameObject item = UnityEngine.Object.Instantiate(RobItem) as GameObject;
+        GameObject item = UnityEngine.Object.Instantiate(RobItem);
         item.SetActive(true);
         item.transform.parent = RobGrid.transform;
         item.transform.localPosition = Vector3.zero;
@@ -107,7 +107,7 @@ public class ResourceRobFrameWrapper : MonoBehaviour {
 
     private void AddEnemyItem(PBViewUserSimple User)
     {
-        GameObject item = UnityEngine.Object.Instantiate(RobItem) as GameObject;
+        GameObject item = UnityEngine.Object.Instantiate(RobItem);
         item.SetActive(true);
         item.transform.parent = RobGrid.transform;
         item.transform.localPosition = Vector3.zero;
@@ -126,7 +126,7 @@ public class ResourceRobFrameWrapper : MonoBehaviour {
                     PBCageGetEnemy res = msg.cageGetEnemy;
                     if (res.commonResponse.success)
                     {
-                        DataSysWarrior dataSysWarrior = LittleEmpire2.App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_WARRIOR) as DataSysWarrior;
+                        DataSysWarrior dataSysWarrior = LittleEmpire2.App.Game.DataSysMgr.GetDataSys(DataSysID.DS_WARRIOR) as DataSysWarrior;
                         dataSysWarrior.CageEnemy.Clear();
                         dataSysWarrior.CageEnemy.AddRange(res.response.enemy);
                         InitEnemy();
@@ -148,7 +148,7 @@ public class ResourceRobFrameWrapper : MonoBehaviour {
                     PBCageRefreshOpponent res = msg.cageRefreshOpponent;
                     if (res.commonResponse.success)
                     {
-                        DataSysWarrior dataSysWarrior = LittleEmpire2.App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_WARRIOR) as DataSysWarrior;
+                        DataSysWarrior dataSysWarrior = LittleEmpire2.App.Game.DataSysMgr.GetDataSys(DataSysID.DS_WARRIOR) as DataSysWarrior;
                         dataSysWarrior.CageOppo.Clear();
                         dataSysWarrior.CageOppo.AddRange(res.response.users);
                         InitRob();

@@ -66,7 +66,7 @@ public class ResourceRobItem : UnityEngine.MonoBehaviour {
     }
 
     public void OnClkAttack() {
-        var User = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
+        var User = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
         // Static target ids are set before either flow; HelpUserId is zeroed so no earlier help
         // target carries over.
         DataSysWarrior.RobUserId = OppoUser.id;

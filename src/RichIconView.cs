@@ -117,7 +117,7 @@ public class RichIconView : MonoBehaviour
 
             for (int i = 0; i < count; i++)
             {
-                var starObj = (GameObject)GameObject.Instantiate(this.StarSprite.gameObject);
+                var starObj = GameObject.Instantiate(this.StarSprite.gameObject);
 
                 starObj.SetActive(true);
 

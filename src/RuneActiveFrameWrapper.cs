@@ -55,7 +55,7 @@ public class RuneActiveFrameWrapper : MonoBehaviour {
     void ShowAllRunes()
     {
         CloseUI();
-        DataSysRune dataSysRune = LittleEmpire2.App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_RUNE) as DataSysRune;
+        DataSysRune dataSysRune = LittleEmpire2.App.Game.DataSysMgr.GetDataSys(DataSysID.DS_RUNE) as DataSysRune;
         dataSysRune.ReBuildRuneQualityMap();
         LittleEmpire2.App.Game.GUIFrameMgr.Active((int)GameFrameID.RuneFrame);
     }

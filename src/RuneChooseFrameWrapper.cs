@@ -43,7 +43,7 @@ public class RuneChooseFrameWrapper : MonoBehaviour {
                 indexCountMapping.Add(item.runeCount, item.userLevel);
             }
         }
-        DataSysUser dataSysUser = LittleEmpire2.App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
+        DataSysUser dataSysUser = LittleEmpire2.App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
         foreach (int index in indexCountMapping.Keys)
         {
             // Rune counts are 1-based slot numbers. A count of 3 locks Locks[2] until the user
@@ -102,7 +102,7 @@ public class RuneChooseFrameWrapper : MonoBehaviour {
             return;
         }
         currentAblityType = abilityType;
-        DataSysRune dataSysRune = LittleEmpire2.App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_RUNE) as DataSysRune;
+        DataSysRune dataSysRune = LittleEmpire2.App.Game.DataSysMgr.GetDataSys(DataSysID.DS_RUNE) as DataSysRune;
         System.Collections.ArrayList dataList = new System.Collections.ArrayList();
         List<PBHeroRuneConf> runConfigs = new List<PBHeroRuneConf>();
         foreach (PBHeroRuneConf item in LittleEmpire2.App.Game.ConfigureMgr.Cfg.heroRuneConf)
@@ -142,7 +142,7 @@ public class RuneChooseFrameWrapper : MonoBehaviour {
 
     void ChooseRune(int gid)
     {
-        DataSysRune dataSysRune = LittleEmpire2.App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_RUNE) as DataSysRune;
+        DataSysRune dataSysRune = LittleEmpire2.App.Game.DataSysMgr.GetDataSys(DataSysID.DS_RUNE) as DataSysRune;
         // Toggles the rune: a second tap removes it. The selection count is not capped here.
         if (dataSysRune.EquipedRune.Contains(gid))
         {
@@ -157,7 +157,7 @@ public class RuneChooseFrameWrapper : MonoBehaviour {
 
     void RefreshSelectedRunes()
     {
-        DataSysRune dataSysRune = LittleEmpire2.App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_RUNE) as DataSysRune;
+        DataSysRune dataSysRune = LittleEmpire2.App.Game.DataSysMgr.GetDataSys(DataSysID.DS_RUNE) as DataSysRune;
         // Assumes EquipedRune.Count is at most SelectedRunes.Length, otherwise the indexing
         // throws.
         for (int i = 0; i < dataSysRune.EquipedRune.Count; ++i)
@@ -188,7 +188,7 @@ public class RuneChooseFrameWrapper : MonoBehaviour {
         // Other prepare types send nothing on this branch.
         if (HeroListFrame.viewMulServerPvpHeros)
         {
-            DataSysRune dataSysRune = LittleEmpire2.App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_RUNE) as DataSysRune;
+            DataSysRune dataSysRune = LittleEmpire2.App.Game.DataSysMgr.GetDataSys(DataSysID.DS_RUNE) as DataSysRune;
             if (FightHeroPrepareFrame.Instance.PrepareType == FightHeroPrepareFrame.EPrepareType.eCrossArena)
             {
                 HttpMulServerPvpSender.SendCrossArenaHeroRuneOperationRequest(true, dataSysRune.EquipedRune, null);
@@ -200,7 +200,7 @@ public class RuneChooseFrameWrapper : MonoBehaviour {
         }
         else
         {
-            DataSysRune dataSysRune = LittleEmpire2.App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_RUNE) as DataSysRune;
+            DataSysRune dataSysRune = LittleEmpire2.App.Game.DataSysMgr.GetDataSys(DataSysID.DS_RUNE) as DataSysRune;
             LittleEmpire2.GameLogic.HttpMsgSender.HttpRuneSender.SendRuneChooseMessage(dataSysRune.EquipedRune);
         }
     }

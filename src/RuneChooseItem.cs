@@ -30,7 +30,7 @@ public class RuneChooseItem : UnityEngine.MonoBehaviour {
         // The three stars are created once on first refresh and reused after that.
         if (starObject.Count == 0) {
             for (int i = 0; i < 3; i++) {
-                UnityEngine.GameObject obj = UnityEngine.Object.Instantiate(star) as UnityEngine.GameObject;
+                UnityEngine.GameObject obj = UnityEngine.Object.Instantiate(star);
                 obj.SetActive(true);
                 obj.transform.parent = starParent.transform;
                 obj.transform.localPosition = UnityEngine.Vector3.zero;
@@ -44,7 +44,7 @@ public class RuneChooseItem : UnityEngine.MonoBehaviour {
         var runeConf = LittleEmpire2.App.Game.ConfigureMgr.GetRuneConf(currentHeroTeamId);
         RuneIcon.spriteName = runeConf.icon;
 
-        DataSysRune dataSysRune = LittleEmpire2.App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_RUNE) as DataSysRune;
+        DataSysRune dataSysRune = LittleEmpire2.App.Game.DataSysMgr.GetDataSys(DataSysID.DS_RUNE) as DataSysRune;
         int currQuality = dataSysRune.GetCurrentRuneQuality(currentHeroTeamId);
         if (null != RuneName) {
             RuneName.text = MultilanguageMgr.GetMutiText(runeConf.nameId);
@@ -96,7 +96,7 @@ public class RuneChooseItem : UnityEngine.MonoBehaviour {
 
 
     private void RefreshSelectedMask() {
-        DataSysRune dataSysRune = LittleEmpire2.App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_RUNE) as DataSysRune;
+        DataSysRune dataSysRune = LittleEmpire2.App.Game.DataSysMgr.GetDataSys(DataSysID.DS_RUNE) as DataSysRune;
 
         if(null != SelectedHint) {
             SelectedHint.SetActive(dataSysRune.EquipedRune.Contains(currentHeroTeamId));
@@ -133,8 +133,8 @@ public class RuneChooseItem : UnityEngine.MonoBehaviour {
 
     private void OnClick() {
         if(null != SelectedHint) {
-            DataSysRune dataSysRune = LittleEmpire2.App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_RUNE) as DataSysRune;
-            DataSysUser dataSysUser = LittleEmpire2.App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
+            DataSysRune dataSysRune = LittleEmpire2.App.Game.DataSysMgr.GetDataSys(DataSysID.DS_RUNE) as DataSysRune;
+            DataSysUser dataSysUser = LittleEmpire2.App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
             // Blocks selecting a new rune when no more can be equipped, while still allowing an
             // equipped rune to be deselected.
             if (!dataSysRune.CanEquipedMoreRune() && !dataSysRune.EquipedRune.Contains(currentHeroTeamId)) {

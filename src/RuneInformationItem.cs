@@ -39,7 +39,7 @@ public class RuneInformationItem : MonoBehaviour
 		{
 			for (int i = 0; i < 3; i++)
 			{
-				GameObject starObj = GameObject.Instantiate(star) as GameObject;
+				GameObject starObj = GameObject.Instantiate(star);
 				starObj.SetActive(true);
 				starObj.transform.parent = starParent.transform;
 				starObj.transform.localPosition = Vector3.zero;

@@ -38,7 +38,7 @@ public class RuneItem : MonoBehaviour
 		{
 			for (int i = 0; i < 3; i++)
 			{
-				GameObject starObj = GameObject.Instantiate(star) as GameObject;
+				GameObject starObj = GameObject.Instantiate(star);
 				starObj.SetActive(true);
 				starObj.transform.parent = starParent.transform;
 				starObj.transform.localPosition = Vector3.zero;
@@ -53,8 +53,8 @@ public class RuneItem : MonoBehaviour
 		RuneName.text = MultilanguageMgr.GetMutiText(runeConfig.nameId);
 		RuneIcon.spriteName = runeConfig.icon;
 
-		DataSysRune runeSys = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_RUNE) as DataSysRune;
-		DataSysUser userSys = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser; 
+		DataSysRune runeSys = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_RUNE) as DataSysRune;
+		DataSysUser userSys = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser; 
 		
 		int quality = runeSys.GetCurrentRuneQuality(currentRuneId);
 		

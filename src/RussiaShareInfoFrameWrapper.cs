@@ -63,7 +63,7 @@ public class RussiaShareInfoFrameWrapper : MonoBehaviour {
         // Only the first rule's rewards are shown; an empty rules list throws here.
         foreach (view.PBViewReward reward in conf.rules[0].packageMessage.rewards)
         {
-            GameObject obj = GameObject.Instantiate(RewardIcon) as GameObject;
+            GameObject obj = GameObject.Instantiate(RewardIcon);
             // Reset the local transform after parenting so every icon sits at the grid's scale.
             obj.transform.parent = RewardGrid.transform;
             obj.transform.localPosition = Vector3.zero;

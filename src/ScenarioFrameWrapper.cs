@@ -346,7 +346,7 @@ public class ScenarioFrameWrapper : MonoBehaviour
 
     public static config.PBWarriorItemConf QueryFirstSuitableHero()
     {
-        var carriedWarriorDataSys = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_WARRIOR) as DataSysWarrior;
+        var carriedWarriorDataSys = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_WARRIOR) as DataSysWarrior;
         config.PBWarriorItemConf heroConf = null;
         // Takes only the first carried hero; the loop exits on its first pass.
         foreach (var heroGid in carriedWarriorDataSys.CarryedHeros)
@@ -356,7 +356,7 @@ public class ScenarioFrameWrapper : MonoBehaviour
         }
         if (heroConf == null)
         {
-            LittleEmpire2.GameLogic.DataSystem.DataSysUser userDataSys = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as LittleEmpire2.GameLogic.DataSystem.DataSysUser;
+            LittleEmpire2.GameLogic.DataSystem.DataSysUser userDataSys = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as LittleEmpire2.GameLogic.DataSystem.DataSysUser;
             PBViewHero hero = null;
             if (userDataSys.ViewUser.heroes.Count > 0)
             {
@@ -488,7 +488,7 @@ public class ScenarioFrameWrapper : MonoBehaviour
 
             if (lineConfig.TalkerType != ScenarioConfig.PBInterlocutorType.NPC)
             {
-                    var heroDataSys = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_WARRIOR)
+                    var heroDataSys = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_WARRIOR)
                         as DataSysWarrior;
 
                     var hero = heroDataSys.GetHeroWithSameGid(warriorConf.gid);

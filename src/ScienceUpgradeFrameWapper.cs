@@ -36,7 +36,7 @@ public class ScienceUpgradeFrameWapper : MonoBehaviour
     }
     void AddScienceUpgradeItem(ScienceUpgradeInfo Info)
     {
-        GameObject item = Instantiate(ScienceUpgradeItemObj) as GameObject;
+        GameObject item = Instantiate(ScienceUpgradeItemObj);
         item.SetActive(true);
         item.transform.parent = this.Grid.transform;
         item.transform.localPosition = Vector3.zero;

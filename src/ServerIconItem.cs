@@ -25,7 +25,7 @@ public class ServerIconItem : MonoBehaviour
 		}
 		else
 		{
-			DataSysLocalAccount localUserData = App.Game.DataSysMgr.GetDataSys ((int)DataSysID.DS_LOCAL_ACCOUNT) as DataSysLocalAccount;
+			DataSysLocalAccount localUserData = App.Game.DataSysMgr.GetDataSys (DataSysID.DS_LOCAL_ACCOUNT) as DataSysLocalAccount;
 			// Throws if the id is not in zoneInfoDic.
 			PBViewTimeZone timeZone = localUserData.zoneInfoDic[zoneId];
 			ZoneName.text = MultilanguageMgr.GetCurrentLanguageText(timeZone.l10nName.msg);

@@ -17,7 +17,7 @@ public class ServerNoticeFrameWrapper : MonoBehaviour
 		int num = 0;
 		foreach (global::view.PBViewNotification noti in ServerNoticeFrame.Instance.notis)
 		{
-			GameObject obj = Object.Instantiate(TempItem) as GameObject;
+			GameObject obj = Object.Instantiate(TempItem);
 			obj.SetActive(true);
 			obj.transform.parent = Grid.transform;
 			obj.transform.localScale = Vector3.one;

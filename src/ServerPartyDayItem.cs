@@ -17,7 +17,7 @@ public class ServerPartyDayItem : MonoBehaviour
 	// Use this for initialization
 	void Start ()
 	{
-		userData = App.Game.DataSysMgr.GetDataSys ((int)DataSysID.DS_USER) as DataSysUser;
+		userData = App.Game.DataSysMgr.GetDataSys (DataSysID.DS_USER) as DataSysUser;
 	}
 	
 	/// <summary>
@@ -30,7 +30,7 @@ public class ServerPartyDayItem : MonoBehaviour
 		Name.text = string.Format(MultilanguageMgr.GetMutiText("text_1988"), day.ToString());
 		if(userData == null)
 		{
-			userData = App.Game.DataSysMgr.GetDataSys ((int)DataSysID.DS_USER) as DataSysUser;
+			userData = App.Game.DataSysMgr.GetDataSys (DataSysID.DS_USER) as DataSysUser;
 		}
 	}
 	

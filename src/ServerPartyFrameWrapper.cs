@@ -103,7 +103,7 @@ public class ServerPartyFrameWrapper : MonoBehaviour
 		DataSysTaskList dataSysTaskList = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_TASKLIST) as DataSysTaskList;
 		foreach (int key in dataSysTaskList.ServerPartyDayToTasksDic.Keys)
 		{
-			GameObject obj = Object.Instantiate(DayItem) as GameObject;
+			GameObject obj = Object.Instantiate(DayItem);
 			obj.SetActive(true);
 			obj.transform.parent = DayItemGrid.transform;
 			obj.transform.localPosition = Vector3.zero;
@@ -167,7 +167,7 @@ public class ServerPartyFrameWrapper : MonoBehaviour
 			}
 			foreach (PBNewerTaskConf item in list)
 			{
-				GameObject obj = Object.Instantiate(TaskItem) as GameObject;
+				GameObject obj = Object.Instantiate(TaskItem);
 				obj.SetActive(true);
 				obj.transform.parent = TaskItemGrid.transform;
 				obj.transform.localPosition = Vector3.zero;

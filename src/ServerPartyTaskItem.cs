@@ -43,7 +43,7 @@ public class ServerPartyTaskItem : MonoBehaviour
         // The same config is used later by ClickOnButton, so the stored conf and the labels always
         // describe one task.
         this.taskConf = conf;
-        var subSys = LittleEmpire2.App.Game.DataSysMgr.GetDataSys((int)LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_TASKLIST) as LittleEmpire2.GameLogic.DataSystem
+        var subSys = LittleEmpire2.App.Game.DataSysMgr.GetDataSys(LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_TASKLIST) as LittleEmpire2.GameLogic.DataSystem
             .DataSysTaskList;
         Desc.text = LittleEmpire2.MultilanguageMgr.GetMutiText(taskConf.target);
 
@@ -91,7 +91,7 @@ public class ServerPartyTaskItem : MonoBehaviour
         }
         else if (taskView.status == (int)view.TaskStatus.StateNew)
         {
-            var User = (LittleEmpire2.App.Game.DataSysMgr.GetDataSys((int)LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_USER) as LittleEmpire2.GameLogic.DataSystem.DataSysUser);
+            var User = (LittleEmpire2.App.Game.DataSysMgr.GetDataSys(LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_USER) as LittleEmpire2.GameLogic.DataSystem.DataSysUser);
             view.PBViewUserOpenServerAttr userServerAttr = User.ViewUser.userServerAttr;
             if (userServerAttr != null)
             {
@@ -145,7 +145,7 @@ public class ServerPartyTaskItem : MonoBehaviour
         // position are set after parenting so the clone lines up with the grid's own space.
         foreach (var configRewards in taskConf.rewards)
         {
-            GameObject go = GameObject.Instantiate(RewardItem) as GameObject;
+            GameObject go = GameObject.Instantiate(RewardItem);
             go.SetActive(true);
             go.transform.parent = RewardGrid.transform;
             go.transform.localScale = Vector3.one;
@@ -210,8 +210,8 @@ public class ServerPartyTaskItem : MonoBehaviour
             var instnace = LittleEmpire2.App.Game.ConfigureMgr.InstanceConfMgr.GetInstanceLevelConfig(Link);
             if (instnace != null)
             {
-                var User = (LittleEmpire2.App.Game.DataSysMgr.GetDataSys((int)LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_USER) as LittleEmpire2.GameLogic.DataSystem.DataSysUser);
-                var DataAdv = (LittleEmpire2.App.Game.DataSysMgr.GetDataSys((int)LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_ADVENTURE) 
+                var User = (LittleEmpire2.App.Game.DataSysMgr.GetDataSys(LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_USER) as LittleEmpire2.GameLogic.DataSystem.DataSysUser);
+                var DataAdv = (LittleEmpire2.App.Game.DataSysMgr.GetDataSys(LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_ADVENTURE) 
                     as LittleEmpire2.GameLogic.DataSystem.DataSysAdventure);
                 // Both gates must pass. Either one failing leaves the player on the list with a
                 // toast.
@@ -248,7 +248,7 @@ public class ServerPartyTaskItem : MonoBehaviour
                 break;
 
             case 4:
-                var User = (LittleEmpire2.App.Game.DataSysMgr.GetDataSys((int)LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_USER)
+                var User = (LittleEmpire2.App.Game.DataSysMgr.GetDataSys(LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_USER)
                     as LittleEmpire2.GameLogic.DataSystem.DataSysUser);
                 var pvpOpenValue = LittleEmpire2.App.Game.ConfigureMgr.Cfg.globalConf.pvpLevel;
                 // The PvP gate is inclusive: a level equal to pvpLevel passes.
@@ -305,7 +305,7 @@ public class ServerPartyTaskItem : MonoBehaviour
                     // The frame target and the recruitment system's current id are both set to the
                     // same building before the frame opens.
                     Frame.SelectObj = freeBarracks;
-                    var subSys = LittleEmpire2.App.Game.DataSysMgr.GetDataSys((int)LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_SOLDIERRECRUITMENT) as LittleEmpire2.GameLogic.DataSystem
+                    var subSys = LittleEmpire2.App.Game.DataSysMgr.GetDataSys(LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_SOLDIERRECRUITMENT) as LittleEmpire2.GameLogic.DataSystem
                         .DataSysSoldierRecruitment;
                     subSys.CurrentId = freeBarracks.ServerId;
                     LittleEmpire2.App.Game.GUIFrameMgr.Active((int)LittleEmpire2.GameLogic.UI.GameFrameID.SoldierRecruitmentFrame);
@@ -327,7 +327,7 @@ public class ServerPartyTaskItem : MonoBehaviour
                     var Frame = LittleEmpire2.App.Game.GUIFrameMgr.GetFrame((int)LittleEmpire2.GameLogic.UI.GameFrameID.SoldierRecruitmentFrame) as
                         LittleEmpire2.GameLogic.UI.SoldierRecruitmentFrame;
                     Frame.SelectObj = freeTreeHome;
-                    var subSys = LittleEmpire2.App.Game.DataSysMgr.GetDataSys((int)LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_SOLDIERRECRUITMENT) as LittleEmpire2.GameLogic.DataSystem
+                    var subSys = LittleEmpire2.App.Game.DataSysMgr.GetDataSys(LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_SOLDIERRECRUITMENT) as LittleEmpire2.GameLogic.DataSystem
                         .DataSysSoldierRecruitment;
                     subSys.CurrentId = freeTreeHome.ServerId;
                     LittleEmpire2.App.Game.GUIFrameMgr.Active((int)LittleEmpire2.GameLogic.UI.GameFrameID.SoldierRecruitmentFrame);
@@ -389,7 +389,7 @@ public class ServerPartyTaskItem : MonoBehaviour
                 LittleEmpire2.GameLogic.UI.AdventureMapFrame.Show();
                 break;
             case 20: // gem wheel
-                var User2 = (LittleEmpire2.App.Game.DataSysMgr.GetDataSys((int)LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_USER) as LittleEmpire2.GameLogic.DataSystem.DataSysUser);
+                var User2 = (LittleEmpire2.App.Game.DataSysMgr.GetDataSys(LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_USER) as LittleEmpire2.GameLogic.DataSystem.DataSysUser);
                 var grabOpenValue = LittleEmpire2.App.Game.ConfigureMgr.Cfg.globalConf.grabOpenLevel;
                 if (User2.ViewUser.level >= grabOpenValue)
                 {
@@ -404,7 +404,7 @@ public class ServerPartyTaskItem : MonoBehaviour
                 }
                 break;
             case 21: // artifact enhance
-                var User3 = (LittleEmpire2.App.Game.DataSysMgr.GetDataSys((int)LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_USER) as LittleEmpire2.GameLogic.DataSystem.DataSysUser);
+                var User3 = (LittleEmpire2.App.Game.DataSysMgr.GetDataSys(LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_USER) as LittleEmpire2.GameLogic.DataSystem.DataSysUser);
                 var artifactOpenValue = LittleEmpire2.App.Game.ConfigureMgr.Cfg.globalConf.grabOpenLevel;
                 if (User3.ViewUser.level >= artifactOpenValue)
                 {
@@ -437,7 +437,7 @@ public class ServerPartyTaskItem : MonoBehaviour
                         LittleEmpire2.App.Game.GUIFrameMgr.Active((int)LittleEmpire2.GameLogic.UI.GameFrameID.CrusadeFrame);
                     }
                 };
-                var User11 = (LittleEmpire2.App.Game.DataSysMgr.GetDataSys((int)LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_USER) as LittleEmpire2.GameLogic.DataSystem.DataSysUser);
+                var User11 = (LittleEmpire2.App.Game.DataSysMgr.GetDataSys(LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_USER) as LittleEmpire2.GameLogic.DataSystem.DataSysUser);
                 // This gate is strict "<", so reaching crusadeOpenLevel is enough. The toast shows
                 // the level plus one.
                 if (User11.ViewUser.level < LittleEmpire2.App.Game.ConfigureMgr.Cfg.globalConf.crusadeOpenLevel)
@@ -480,7 +480,7 @@ public class ServerPartyTaskItem : MonoBehaviour
                 LittleEmpire2.App.Game.GUIFrameMgr.Active((int)LittleEmpire2.GameLogic.UI.GameFrameID.ShopFrame);
                 break;
             case 101: {
-                LittleEmpire2.GameLogic.DataSystem.DataSysUser User4 = (LittleEmpire2.GameLogic.DataSystem.DataSysUser)LittleEmpire2.App.Game.DataSysMgr.GetDataSys((int)LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_USER);
+                LittleEmpire2.GameLogic.DataSystem.DataSysUser User4 = (LittleEmpire2.GameLogic.DataSystem.DataSysUser)LittleEmpire2.App.Game.DataSysMgr.GetDataSys(LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_USER);
                 var eliteOpenValue = LittleEmpire2.App.Game.ConfigureMgr.Cfg.globalConf.eliteInstanceOpenLevel;
                 if (User4.ViewUser.level < eliteOpenValue)
                 {
@@ -504,7 +504,7 @@ public class ServerPartyTaskItem : MonoBehaviour
                 LittleEmpire2.App.Game.GUIFrameMgr.Active((int)LittleEmpire2.GameLogic.UI.GameFrameID.VipInfoFrame);
                 break;
             case 106:
-                    var User5 = (LittleEmpire2.GameLogic.DataSystem.DataSysUser)LittleEmpire2.App.Game.DataSysMgr.GetDataSys((int)LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_USER);
+                    var User5 = (LittleEmpire2.GameLogic.DataSystem.DataSysUser)LittleEmpire2.App.Game.DataSysMgr.GetDataSys(LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_USER);
                     // Below masteryLevel the player gets a toast. At or above it the VIP panel
                     // opens.
                     if (User5.ViewUser.level < LittleEmpire2.App.Game.ConfigureMgr.Cfg.globalConf.masteryLevel)
@@ -519,7 +519,7 @@ public class ServerPartyTaskItem : MonoBehaviour
                     }
                 break;
             case 107: //神器抽卡
-                var User6 = (LittleEmpire2.App.Game.DataSysMgr.GetDataSys((int)LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_USER) as LittleEmpire2.GameLogic.DataSystem.DataSysUser);
+                var User6 = (LittleEmpire2.App.Game.DataSysMgr.GetDataSys(LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_USER) as LittleEmpire2.GameLogic.DataSystem.DataSysUser);
                 var grabOpenValue2 = LittleEmpire2.App.Game.ConfigureMgr.Cfg.globalConf.grabOpenLevel;
                 if (User6.ViewUser.level >= grabOpenValue2)
                 {
@@ -534,7 +534,7 @@ public class ServerPartyTaskItem : MonoBehaviour
                 }
                 break;
             case 108: //车队护送
-                var User7 = (LittleEmpire2.App.Game.DataSysMgr.GetDataSys((int)LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_USER) as LittleEmpire2.GameLogic.DataSystem.DataSysUser);
+                var User7 = (LittleEmpire2.App.Game.DataSysMgr.GetDataSys(LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_USER) as LittleEmpire2.GameLogic.DataSystem.DataSysUser);
                 // The open level comes from the level-0 upgrade config of the farm, the building
                 // whose menu starts the escort too. The player also needs to own one; otherwise
                 // text_1715 is shown.
@@ -560,7 +560,7 @@ public class ServerPartyTaskItem : MonoBehaviour
                 }
                 break;
             case 109: //建筑加速
-                var User8 = (LittleEmpire2.App.Game.DataSysMgr.GetDataSys((int)LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_USER) as LittleEmpire2.GameLogic.DataSystem.DataSysUser);
+                var User8 = (LittleEmpire2.App.Game.DataSysMgr.GetDataSys(LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_USER) as LittleEmpire2.GameLogic.DataSystem.DataSysUser);
                 var openLevelUI2 = LittleEmpire2.App.Game.ConfigureMgr.GetBuildingUpgradeConf((int)GlobalType.HeroAltar, 0).userLevel;
                 if (User8.ViewUser.level >= openLevelUI2)
                 {

@@ -82,7 +82,7 @@ public class ShooterController : MonoBehaviour
         if (userData == null)
         {
             userData =
-           (DataSysUser)(App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER));
+           (DataSysUser)(App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER));
         }
 
         // Unsubscribed in OnDisable, so each enable adds exactly one handler.
@@ -245,7 +245,7 @@ public class ShooterController : MonoBehaviour
 
     private userconfigs.PBActivityConf GetConfig()
     {
-        var Data = (DataSysUser)(App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER));
+        var Data = (DataSysUser)(App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER));
         return Data.ActivityConfs.Find(e => e.type == ActivityConfigType);
     }
 
@@ -296,7 +296,7 @@ public class ShooterController : MonoBehaviour
             // many spins came before.
             var rolledCount2Used = GetRolledCount();
             var dataSysUser =
-                (DataSysUser)(App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER));
+                (DataSysUser)(App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER));
             var config = dataSysUser.ActivityConfs.Find(e => e.type == ActivityConfigType);
             var configIndex = Mathf.Min(rolledCount2Used, config.rules.Count - 1);
             var cost = config.rules[configIndex].value1;

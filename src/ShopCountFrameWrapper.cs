@@ -66,7 +66,7 @@ public class ShopCountFrameWrapper : MonoBehaviour
             ShopCountFrame.Instance.CallbackNumberChange(setValue);
         else
         {
-            DataSysShop dataSysShop = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_SHOP) as DataSysShop;
+            DataSysShop dataSysShop = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_SHOP) as DataSysShop;
             PBStoreConf config = dataSysShop.GetShopItemById(shopItemGid);
             SetTotalCost(dataSysShop.CalMultiShopItemMojo(shopItemGid, setValue));
         }
@@ -200,7 +200,7 @@ public class ShopCountFrameWrapper : MonoBehaviour
 
     private void SetTypeStyle()
     {
-        DataSysShop dataSysShop = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_SHOP) as DataSysShop;
+        DataSysShop dataSysShop = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_SHOP) as DataSysShop;
         PBStoreConf config = dataSysShop.GetShopItemById(shopItemGid);
         PBViewUserBuyRecord vub = dataSysShop.GetBuyRecord(shopItemGid);
 
@@ -252,7 +252,7 @@ public class ShopCountFrameWrapper : MonoBehaviour
         SetTypeStyle();
 
         // Init icon, name.
-        DataSysShop dataSysShop = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_SHOP) as DataSysShop;
+        DataSysShop dataSysShop = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_SHOP) as DataSysShop;
         PBStoreConf config = dataSysShop.GetShopItemById(shopItemGid);
 
         PBViewReward viewReward = new PBViewReward();

@@ -41,7 +41,7 @@ public class ShopFrameWrapper : MonoBehaviour
     {
         System.Collections.ArrayList list = new System.Collections.ArrayList();
 
-        DataSysShop dataSys = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_SHOP) as DataSysShop;
+        DataSysShop dataSys = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_SHOP) as DataSysShop;
         System.Collections.Generic.List<ShopItemInfo> infos = dataSys.ShopItemInfos;
         int i = 0;
         foreach (ShopItemInfo info in infos)

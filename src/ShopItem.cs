@@ -71,9 +71,9 @@ public class ShopItem : MonoBehaviour
 
         // Item, gem and equip IDs are checked in that order. An ID of none of these kinds leaves
         // icon, name, description and quality frames as they were.
-        if (DataSysUser.IsItem((int) Info.Conf.itemGid))
+        if (DataSysUser.IsItem(Info.Conf.itemGid))
         {
-            var item = App.Game.ConfigureMgr.GetItemConf((int) Info.Conf.itemGid);
+            var item = App.Game.ConfigureMgr.GetItemConf(Info.Conf.itemGid);
             texture.spriteName = item.icon;
             Desc.text = MultilanguageMgr.GetMutiText(item.descId);
             costLabel = nameLabel.GetComponent<UILabel>();
@@ -81,9 +81,9 @@ public class ShopItem : MonoBehaviour
             BackIcon.spriteName = UIUtils.GetBackgroundNameByQuality(item.quality);
             FrmIcon.spriteName = UIUtils.GetSpriteNameByQuality(item.quality);
         }
-        else if (DataSysUser.IsGem((int) Info.Conf.itemGid))
+        else if (DataSysUser.IsGem(Info.Conf.itemGid))
         {
-            var gem = App.Game.ConfigureMgr.GetGemConf((int) Info.Conf.itemGid);
+            var gem = App.Game.ConfigureMgr.GetGemConf(Info.Conf.itemGid);
             texture.spriteName = gem.icon;
             Desc.text = MultilanguageMgr.GetMutiText(gem.description);
             costLabel = nameLabel.GetComponent<UILabel>();
@@ -91,9 +91,9 @@ public class ShopItem : MonoBehaviour
             BackIcon.spriteName = UIUtils.GetBackgroundNameByQuality(gem.quality);
             FrmIcon.spriteName = UIUtils.GetSpriteNameByQuality(gem.quality);
         }
-        else if (DataSysUser.IsEquip((int) Info.Conf.itemGid))
+        else if (DataSysUser.IsEquip(Info.Conf.itemGid))
         {
-            var equip = App.Game.ConfigureMgr.GetEquipConf((int) Info.Conf.itemGid);
+            var equip = App.Game.ConfigureMgr.GetEquipConf(Info.Conf.itemGid);
             // Only the equip branch guards against a missing config and shows a message box. The
             // item and gem branches would throw instead.
             if (equip != null)
@@ -114,7 +114,7 @@ public class ShopItem : MonoBehaviour
 
     private int GetCost(int shopItemGid)
     {
-        var dataSys = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_SHOP) as DataSysShop;
+        var dataSys = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_SHOP) as DataSysShop;
         return dataSys.CalSingleShopItemMojo(shopItemGid);
     }
 

@@ -49,7 +49,7 @@ public class SignRewardFrameWrapper : MonoBehaviour
         // The list is cleared first, so SignObjs.Add never sees a duplicate key when it is
         // rebuilt.
         ClearSignRewardItems();
-        DataSysUser cDataSysUser = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
+        DataSysUser cDataSysUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
 
         userconfigs.PBActivityConf c = cDataSysUser.GetActivityConf((int)userconfigs.PBActivityConf.PBActivityType.SIGN_ACCUMULATED);
         // If the config is missing, the list stays empty after the clear and an error is logged.
@@ -61,7 +61,7 @@ public class SignRewardFrameWrapper : MonoBehaviour
         int i = 0;
         foreach (userconfigs.PBActivityRuleConf rule in c.rules)
         {
-            GameObject obj = GameObject.Instantiate(SignItem) as GameObject;
+            GameObject obj = GameObject.Instantiate(SignItem);
             obj.SetActive(true);
             // Parenting through transform.parent keeps world position, so the local position and
             // scale are reset so the grid can lay the rows out.
@@ -81,7 +81,7 @@ public class SignRewardFrameWrapper : MonoBehaviour
     private void InitVipSignRewardItems()
     {
         ClearSignRewardItems();
-        DataSysUser cDataSysUser = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
+        DataSysUser cDataSysUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
 
         userconfigs.PBActivityConf c = cDataSysUser.GetActivityConf((int)userconfigs.PBActivityConf.PBActivityType.VIP_SIGN_ACCUMULATED);
         if (c == null)
@@ -93,7 +93,7 @@ public class SignRewardFrameWrapper : MonoBehaviour
 
         foreach (userconfigs.PBActivityRuleConf rule in c.rules)
         {
-            GameObject obj = GameObject.Instantiate(SignItem) as GameObject;
+            GameObject obj = GameObject.Instantiate(SignItem);
             obj.SetActive(true);
             obj.transform.parent = Grid.transform;
             obj.transform.localPosition = Vector3.zero;

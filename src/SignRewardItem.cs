@@ -88,7 +88,7 @@ public class SignRewardItem : MonoBehaviour {
 				if (LittleEmpire2.GameLogic.DataSystem.DataSysUser.IsHero(this.ItemId)) {
 					config.PBWarriorItemConf wi = LittleEmpire2.App.Game.ConfigureMgr.GetWarriorConf(this.ItemId);
 					config.PBSoulFragmentConf sf = LittleEmpire2.App.Game.ConfigureMgr.GetSoulConf(wi.sfId);
-					LittleEmpire2.GameLogic.UI.Utils.UIUtils.OnIconClickShowTips(this.ItemId, this.ItemLevel, false, 0, (int)sf.bornStar);
+					LittleEmpire2.GameLogic.UI.Utils.UIUtils.OnIconClickShowTips(this.ItemId, this.ItemLevel, false, 0, sf.bornStar);
 				}
 				else {
 					LittleEmpire2.GameLogic.UI.Utils.UIUtils.OnIconClickShowTips(this.ItemId, this.ItemLevel, false, 0, 0);
@@ -110,16 +110,16 @@ public class SignRewardItem : MonoBehaviour {
 						}
 					}, true);
 				} else {
-					LittleEmpire2.GameLogic.HttpMsgSender.HttpShopSender.GetActivityRewardRequest((int)this.RuleConf.activityId, this.Idx);
+					LittleEmpire2.GameLogic.HttpMsgSender.HttpShopSender.GetActivityRewardRequest(RuleConf.activityId, this.Idx);
 				}
 			}
 			else if (this.RewardState == 2) {
-				LittleEmpire2.GameLogic.HttpMsgSender.HttpShopSender.GetActivityRewardRequest((int)this.RuleConf.activityId, this.Idx);
+				LittleEmpire2.GameLogic.HttpMsgSender.HttpShopSender.GetActivityRewardRequest(RuleConf.activityId, this.Idx);
 			}
 			else if (LittleEmpire2.GameLogic.DataSystem.DataSysUser.IsHero(this.ItemId)) {
 				config.PBWarriorItemConf wi2 = LittleEmpire2.App.Game.ConfigureMgr.GetWarriorConf(this.ItemId);
 				config.PBSoulFragmentConf sf2 = LittleEmpire2.App.Game.ConfigureMgr.GetSoulConf(wi2.sfId);
-				LittleEmpire2.GameLogic.UI.Utils.UIUtils.OnIconClickShowTips(this.ItemId, this.ItemLevel, false, 0, (int)sf2.bornStar);
+				LittleEmpire2.GameLogic.UI.Utils.UIUtils.OnIconClickShowTips(this.ItemId, this.ItemLevel, false, 0, sf2.bornStar);
 			} else {
 				LittleEmpire2.GameLogic.UI.Utils.UIUtils.OnIconClickShowTips(this.ItemId, this.ItemLevel, false, 0, 0);
 			}
@@ -128,7 +128,7 @@ public class SignRewardItem : MonoBehaviour {
 			if (LittleEmpire2.GameLogic.DataSystem.DataSysUser.IsHero(this.ItemId)) {
 				config.PBWarriorItemConf wi3 = LittleEmpire2.App.Game.ConfigureMgr.GetWarriorConf(this.ItemId);
 				config.PBSoulFragmentConf sf3 = LittleEmpire2.App.Game.ConfigureMgr.GetSoulConf(wi3.sfId);
-				LittleEmpire2.GameLogic.UI.Utils.UIUtils.OnIconClickShowTips(this.ItemId, this.ItemLevel, false, 0, (int)sf3.bornStar);
+				LittleEmpire2.GameLogic.UI.Utils.UIUtils.OnIconClickShowTips(this.ItemId, this.ItemLevel, false, 0, sf3.bornStar);
 			} else {
 				LittleEmpire2.GameLogic.UI.Utils.UIUtils.OnIconClickShowTips(this.ItemId, this.ItemLevel, false, 0, 0);
 			}
@@ -144,12 +144,12 @@ public class SignRewardItem : MonoBehaviour {
 					}
 				}, true);
 			} else {
-				LittleEmpire2.GameLogic.HttpMsgSender.HttpShopSender.GetActivityRewardRequest((int)this.RuleConf.activityId, this.Idx);
+				LittleEmpire2.GameLogic.HttpMsgSender.HttpShopSender.GetActivityRewardRequest(RuleConf.activityId, this.Idx);
 			}
 		} else if (LittleEmpire2.GameLogic.DataSystem.DataSysUser.IsHero(this.ItemId)) {
 			config.PBWarriorItemConf wi4 = LittleEmpire2.App.Game.ConfigureMgr.GetWarriorConf(this.ItemId);
 			config.PBSoulFragmentConf sf4 = LittleEmpire2.App.Game.ConfigureMgr.GetSoulConf(wi4.sfId);
-			LittleEmpire2.GameLogic.UI.Utils.UIUtils.OnIconClickShowTips(this.ItemId, this.ItemLevel, false, 0, (int)sf4.bornStar);
+			LittleEmpire2.GameLogic.UI.Utils.UIUtils.OnIconClickShowTips(this.ItemId, this.ItemLevel, false, 0, sf4.bornStar);
 		} else {
 			LittleEmpire2.GameLogic.UI.Utils.UIUtils.OnIconClickShowTips(this.ItemId, this.ItemLevel, false, 0, 0);
 		}
@@ -166,7 +166,7 @@ public class SignRewardItem : MonoBehaviour {
 		this.RuleConf = Conf;
 		this.VipSign = Vip;
 		LittleEmpire2.GameLogic.DataSystem.DataSysUser viewUser = LittleEmpire2.App.Game.DataSysMgr.GetDataSys(LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_USER) as LittleEmpire2.GameLogic.DataSystem.DataSysUser;
-		view.PBViewUserActivity PBViewUserAct = viewUser.GetActivityById((int)Conf.activityId);
+		view.PBViewUserActivity PBViewUserAct = viewUser.GetActivityById(Conf.activityId);
 		CopyField();
 		this.GetEffect.SetActive(false);
 		// value1 of the player's activity is the count of days already claimed; with no activity

@@ -84,15 +84,15 @@ public class SkillLevelUpFrameWrapper : MonoBehaviour
             tipType = 2;
         }
 
-        DataSysItem sItem = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_ITEM) as DataSysItem;
+        DataSysItem sItem = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ITEM) as DataSysItem;
         PBViewItem item = sItem.GetCurSkillFragment();
         // With no fragments held, the count is 0.
         float n = 0;
         if (item != null)
         {
-            n = (float)(item.count);
+            n = item.count;
         }
-        float m = (float)(cost.costItemCount[SkillLevelUpFrame.skillLevel]);
+        float m = cost.costItemCount[SkillLevelUpFrame.skillLevel];
         SkillStoneNum.text = n.ToString() + "/" + m.ToString();
         // Progress is clamped to 1. Example: 15/10 fills the bar.
         StoneBar.GetComponent<ProgressBarView>().SetProgress((n/m) > 1.0f ? 1.0f : n/m);
@@ -103,8 +103,8 @@ public class SkillLevelUpFrameWrapper : MonoBehaviour
 
         // Gold is checked last, so too little gold overrides every other code, including max
         // level.
-        float gold = (float)(cost.costGold[SkillLevelUpFrame.skillLevel]);
-        DataSysUser data = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
+        float gold = cost.costGold[SkillLevelUpFrame.skillLevel];
+        DataSysUser data = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
         if (data.ViewUser.gold < gold)
         {
             tipType = 4;
@@ -124,7 +124,7 @@ public class SkillLevelUpFrameWrapper : MonoBehaviour
     {
         if (tipType == 0)
         {
-            Http_HeroManagemnet_Sender.SendPBEnhanceHeroSkillMessage(SkillLevelUpFrame.Hero.id, (int)SkillLevelUpFrame.pos);
+            Http_HeroManagemnet_Sender.SendPBEnhanceHeroSkillMessage(SkillLevelUpFrame.Hero.id, SkillLevelUpFrame.pos);
         }
         else if (tipType == 1)
         {

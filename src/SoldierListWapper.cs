@@ -44,7 +44,7 @@ public class SoldierListWapper : MonoBehaviour
     }
     private void AddSoldierItem(SoldierRecruitmentInfo Info)
     {
-        GameObject Item = UnityEngine.Object.Instantiate(SoldierItemObj) as GameObject;
+        GameObject Item = UnityEngine.Object.Instantiate(SoldierItemObj);
         Item.SetActive(true);
         Item.transform.parent = Grid.transform;
         Item.transform.localPosition = Vector3.zero;

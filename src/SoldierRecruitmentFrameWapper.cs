@@ -38,7 +38,7 @@ public class SoldierRecruitmentFrameWapper : MonoBehaviour
     /// </summary>
     private void RefreshSoldierRecruitmentFrame()
     {
-        DataSysSoldierRecruitment SoldierRecruitment = (DataSysSoldierRecruitment)App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_SOLDIERRECRUITMENT);
+        DataSysSoldierRecruitment SoldierRecruitment = (DataSysSoldierRecruitment)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_SOLDIERRECRUITMENT);
 
 
         LogicObj Obj = App.Game.LogicSceneMgr.GetObjByServerId(SoldierRecruitment.CurrentId);
@@ -58,8 +58,8 @@ public class SoldierRecruitmentFrameWapper : MonoBehaviour
             TotalLeftTime += (Int32)item.LeftTime;
             // Gold is the unit cost times the batch size; for example, 3 batches of 5 at 20 gold
             // cost 300. The int product can overflow on very large values.
-            GoldNeed += ((int)item.CostGold * (int)item.ProduceNum);
-            LeftSpaceT -= (int)item.ProduceNum;
+            GoldNeed += (item.CostGold * item.ProduceNum);
+            LeftSpaceT -= item.ProduceNum;
         }
 
         UILabel Label = this.TotalLeftTime.GetComponent<UILabel>();
@@ -83,7 +83,7 @@ public class SoldierRecruitmentFrameWapper : MonoBehaviour
         if(!Active)
         {
             Desc.gameObject.SetActive(true);
-			DataSysUser User = (DataSysUser)App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER);
+			DataSysUser User = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER);
 			Int32 curPop = User.ViewUser.usedPopulation;
             if (curPop >= User.GetMaxPopulation())
             {

@@ -43,7 +43,7 @@ public class SoldierUpgradeFrameWapper : MonoBehaviour
     }
     private void AddSoldierUpgradeItem(SoldierUpgradeInfo Info)
     {
-        GameObject Item = UnityEngine.Object.Instantiate(SoldierUpgradeItemObj) as GameObject;
+        GameObject Item = UnityEngine.Object.Instantiate(SoldierUpgradeItemObj);
         Item.SetActive(true);
         Item.transform.parent = Grid.transform;
         Item.transform.localPosition = Vector3.zero;

@@ -168,7 +168,7 @@ public class TalkVoiceItem : MonoBehaviour
                 }
                 else
                 {
-                    DataSysUser dataUser = (DataSysUser)App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER);
+                    DataSysUser dataUser = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER);
 
                     // For the user's own voice message once the server has given it an id, the
                     // locally recorded file is moved into the id-keyed cache. Later clicks then
@@ -194,7 +194,7 @@ public class TalkVoiceItem : MonoBehaviour
         // Default text color. Help and raid calls from other players turn green below.
         Text.color = new Color(112f / 255f, 54f / 255f, 0f);
         Text.text = info.Msg.message;
-        DataSysUser dataSys = (DataSysUser)App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER);
+        DataSysUser dataSys = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER);
         if (Info.Msg.type == PBChatViewMessage.MessageType.WARRIOR_HELP)
         {
             if (userId != dataSys.ViewUser.userInfo.id)
@@ -231,7 +231,7 @@ public class TalkVoiceItem : MonoBehaviour
         // user's member list. Otherwise Title stays empty.
         if (Info.Msg.roomType == PBChatViewMessage.RoomType.ALLIANCE)
         {
-            DataSysUser dataUser = (DataSysUser)App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER);
+            DataSysUser dataUser = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER);
             PBViewAllianceSimple simpleAlliance = dataUser.ViewUser.alliance.allianceSimple;
 
             PBViewAllianceMember member = null;
@@ -320,7 +320,7 @@ public class TalkVoiceItem : MonoBehaviour
                         SetDownloadState(DownloadIndicatorState.Playing);
                         // Each playback schedules its own reset, so clicking twice quickly queues
                         // two resets. The first one fires while the second clip is still playing.
-                        Invoke("ResetVoiceState", (float)Duration);
+                        Invoke("ResetVoiceState", Duration);
                     }
                     catch (System.Exception)
                     {
@@ -381,7 +381,7 @@ public class TalkVoiceItem : MonoBehaviour
                     }
                 }
                 SetDownloadState(DownloadIndicatorState.Playing);
-                Invoke("ResetVoiceState", (float)Duration);
+                Invoke("ResetVoiceState", Duration);
             }
         });
     }
@@ -512,7 +512,7 @@ public class TalkVoiceItem : MonoBehaviour
 
     public void OnClkText()
     {
-        DataSysUser dataUser = (DataSysUser)App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER);
+        DataSysUser dataUser = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER);
         // Help and raid calls can only be acted on when they were sent by another player.
         if (userId != dataUser.ViewUser.userInfo.id)
         {
@@ -559,8 +559,8 @@ public class TalkVoiceItem : MonoBehaviour
 
     public void PlayerContact()
     {
-        DataSysUser dataUsr = (DataSysUser)App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER);
-        DataSysFriends dataFriend = (DataSysFriends)App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_FRIENDS);
+        DataSysUser dataUsr = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER);
+        DataSysFriends dataFriend = (DataSysFriends)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_FRIENDS);
         // Contact is offered only for other players. The frame fields are set before ShowFrame,
         // which receives the id and type again.
         if (userId != dataUsr.ViewUser.userInfo.id)

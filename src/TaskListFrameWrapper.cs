@@ -50,7 +50,7 @@ public class TaskListFrameWrapper : MonoBehaviour {
     void AddTaskItem(TaskInfo Info) {
        
         //创建预制体
-        GameObject GobjectObj = Instantiate(TaskItemObj) as GameObject;
+        GameObject GobjectObj = Instantiate(TaskItemObj);
         GobjectObj.SetActive(true);
         // Setting parent keeps the world transform, so local position and scale are reset to sit
         // the entry in the grid at 1:1.

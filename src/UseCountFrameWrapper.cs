@@ -57,7 +57,7 @@ public class UseCountFrameWrapper : MonoBehaviour {
 
         if (UseCountFrame.SellItem)
         {
-            DataSysUser _dataUser = (DataSysUser)App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER);
+            DataSysUser _dataUser = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER);
             var confs = App.Game.ConfigureMgr.GetItemConf(UseCountFrame.Instance.UseItemGid);
             // Sell price is the count times the first sellPrice entry, e.g. 7 items at 15 each
             // shows 105. Only sellPrice[0] is used.
@@ -200,7 +200,7 @@ public class UseCountFrameWrapper : MonoBehaviour {
     void SetTypeStyle()
     {  
         LabelTitleBar.text = MultilanguageMgr.GetMutiText("text_1317");
-        DataSysUser _dataUser = (DataSysUser)App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER);
+        DataSysUser _dataUser = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER);
         var itemConf = App.Game.ConfigureMgr.GetItemConf(shopItemGid);
         // Types 5 and 6 show how many can be opened, capped by the owned count of the linked box
         // (boxGid) or key (boxKey). If that item isn't owned, the owned count is taken as 0.
@@ -243,7 +243,7 @@ public class UseCountFrameWrapper : MonoBehaviour {
         if (UseCountFrame.Instance.CallbackClickConfirm == null)
         {
             SetTypeStyle();
-            DataSysUser _dataUser = (DataSysUser)App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER);
+            DataSysUser _dataUser = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER);
             SetTotalCost(_dataUser.ViewUser.items.Find(e => e.gid == itemGid).count);
         }
 

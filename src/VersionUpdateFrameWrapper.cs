@@ -52,7 +52,7 @@ public class VersionUpdateFrameWrapper : MonoBehaviour {
             if (!(App.Game.GameStateMgr.ActiveState is BundleDownLoadState))
             {
                 App.Game.OnBackToLogin();
-                App.Game.GameStateMgr.SwitchTo((int)GameStateID.ST_LOGIN, new LoginStateParam(), true);
+                App.Game.GameStateMgr.SwitchTo(GameStateID.ST_LOGIN, new LoginStateParam(), true);
             }
         }
         else

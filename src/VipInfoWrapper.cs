@@ -96,7 +96,7 @@ public class VipInfoWrapper : MonoBehaviour
         
         foreach(PBViewReward reward in rewards)
         {
-                GameObject obj = Instantiate(RewardItem) as GameObject;
+                GameObject obj = Instantiate(RewardItem);
                 obj.transform.parent = RewardGrid.transform;
                 obj.transform.localPosition = Vector3.zero;
                 obj.transform.localScale = Vector3.one;
@@ -141,7 +141,7 @@ public class VipInfoWrapper : MonoBehaviour
 
     public void UpdateVipInfo()
     {
-        DataSysUser _dataUser = (DataSysUser)App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER);
+        DataSysUser _dataUser = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER);
 
         CurVip.text =(_dataUser.ViewUser.vip.vipLevel+1).ToString();
 
@@ -168,7 +168,7 @@ public class VipInfoWrapper : MonoBehaviour
 
         PBVipConf confNext = App.Game.ConfigureMgr.GetVipConf(_dataUser.ViewUser.vip.vipLevel + 1);
         // Diamonds still needed, e.g. a next-tier threshold of 500 with 320 charged shows 180.
-        int needChargeToNext = confNext.diamondCount - (int)_dataUser.ViewUser.vip.chargeCount;
+        int needChargeToNext = confNext.diamondCount - _dataUser.ViewUser.vip.chargeCount;
         DiamondToNextVip.text = MultilanguageMgr.GetMutiText("text_579").Replace("{0}", needChargeToNext.ToString());
 
         PBVipConf conf = App.Game.ConfigureMgr.GetVipConf(_dataUser.ViewUser.vip.vipLevel); 
@@ -176,7 +176,7 @@ public class VipInfoWrapper : MonoBehaviour
         Progress.text = _dataUser.ViewUser.vip.chargeCount.ToString() + "/" + nextCharge.ToString();
         // Bar fill is the total charged over the next threshold, e.g. 320/500 gives 0.64. The
         // value is not clamped to 1.
-        float process = (float)_dataUser.ViewUser.vip.chargeCount / (float)nextCharge;
+        float process = _dataUser.ViewUser.vip.chargeCount / (float)nextCharge;
         Vip.gameObject.transform.localScale = new Vector3(process, 1.0f, 1.0f); 
     }
 
@@ -184,7 +184,7 @@ public class VipInfoWrapper : MonoBehaviour
     int GetBuyType(int Lv)
     {
         int result = 0;
-        DataSysUser dataUser = (DataSysUser)App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER);
+        DataSysUser dataUser = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER);
         if (dataUser.ViewUser.vip.vipLevel >= Lv)
         {
             result = 1;
@@ -209,7 +209,7 @@ public class VipInfoWrapper : MonoBehaviour
         {
             return;
         }
-        DataSysUser dataUser = (DataSysUser)App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER);
+        DataSysUser dataUser = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER);
         PBVipConf conf = App.Game.ConfigureMgr.GetVipConf(curVipIdx);
         //货币不足
         if (dataUser.ViewUser.mojo < conf.giftBagPrice)

@@ -96,7 +96,7 @@ public class VipRewardItem : MonoBehaviour
         // makes a new one.
         if (null == CloneGameObj)
         {
-            CloneGameObj = GameObject.Instantiate(this.gameObject) as GameObject;
+            CloneGameObj = GameObject.Instantiate(this.gameObject);
             CloneGameObj.transform.parent = this.transform.parent;
             CloneGameObj.transform.localScale = Vector3.one;
             // The clone's collider is turned off so that it does not take clicks meant for the
@@ -136,7 +136,7 @@ public class VipRewardItem : MonoBehaviour
             if (DataSysUser.IsSoul(ItemId))
             {
                 config.PBSoulFragmentConf Conf = App.Game.ConfigureMgr.GetSoulConf(ItemId);
-                ArtifactAdventureListFrame ArtifactFrame = (ArtifactAdventureListFrame)App.Game.GUIFrameMgr.GetFrame( (int)((int)GameFrameID.ArtifactAdventureListFrame) );
+                ArtifactAdventureListFrame ArtifactFrame = (ArtifactAdventureListFrame)App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.ArtifactAdventureListFrame);
                 ArtifactFrame.SetSoulConfig(Conf);
                 App.Game.GUIFrameMgr.Active((int)GameFrameID.ArtifactAdventureListFrame);
             }

@@ -26,7 +26,7 @@ public class VisitUserMainFrameWrapper : MonoBehaviour {
     private void SetVisitMainUIValue()
     {
         // Summary of the visited player, read from the friend data system's VisitUser.
-        DataSysFriends _dataFriends = (DataSysFriends)App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_FRIENDS);
+        DataSysFriends _dataFriends = (DataSysFriends)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_FRIENDS);
 
         UILabel label = UserLevel.GetComponent<UILabel>();
         // Levels are stored 0-based and shown with 1 added.
@@ -86,7 +86,7 @@ public class VisitUserMainFrameWrapper : MonoBehaviour {
 
     bool InMyAlliance(long Id)
     {
-        DataSysUser _dataUser = (DataSysUser)App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER);
+        DataSysUser _dataUser = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER);
         if (_dataUser.GetAllianceMember(Id)!=null)
         {
             return true;

@@ -257,7 +257,7 @@ public class WarriorItem : MonoBehaviour {
         isFriendHero = false;
 
         ID = id;
-        DataSysWarrior warriors = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_WARRIOR) as DataSysWarrior;
+        DataSysWarrior warriors = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_WARRIOR) as DataSysWarrior;
         PBViewHero hero = warriors.GetHero(ID);
         if (Battle3DState.CurrentBattleType == EBattle3DType.eCrossArena || Battle3DState.CurrentBattleType == EBattle3DType.eCrossArenaDef)
         {
@@ -324,7 +324,7 @@ public class WarriorItem : MonoBehaviour {
         // or the stored rates. All other modes hide the bars.
         if (Battle3DState.CurrentBattleType == EBattle3DType.eCrusade)
         {
-            DataSysUser dataSysUser = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
+            DataSysUser dataSysUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
             PBViewCrusade crusade = dataSysUser.ViewUser.crusade;
 
             // The dead list is keyed by GID, the hero type, not by the hero's instance ID.
@@ -373,7 +373,7 @@ public class WarriorItem : MonoBehaviour {
                 hpProgress.gameObject.SetActive(true);
                 energyProgress.gameObject.SetActive(true);
 
-                DataSysAbyss dataSysAbyss = (DataSysAbyss)App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_ABYSS);
+                DataSysAbyss dataSysAbyss = (DataSysAbyss)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ABYSS);
                 PBViewCrusade.PBHero abyssHero = dataSysAbyss.GetAbyssHeroData(hero.gid);
                 if (abyssHero != null)
                 {
@@ -718,7 +718,7 @@ public class WarriorItem : MonoBehaviour {
 
     void AddStar(Vector3 pos)
     {
-        GameObject s = Object.Instantiate(Star) as GameObject;
+        GameObject s = Object.Instantiate(Star);
         s.SetActive(true);
         s.transform.parent = StarParent.transform;
         s.transform.localScale = Vector3.one;

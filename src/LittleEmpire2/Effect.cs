@@ -61,12 +61,12 @@ namespace LittleEmpire2
 
 		public void Destroy()
 		{
-			if ((UnityEngine.Object) null == (UnityEngine.Object) this.gameObject)
+			if (null == gameObject)
 				return;
 			App.Game.LogicSceneMgr.DespawnBattlePrefab(this.gameObject, this.poolName);
 			// Nulling both fields makes every later call return early, including a second Destroy.
-			this.gameObject = (GameObject) null;
-			this.particleSystem = (ParticleSystem[]) null;
+			this.gameObject = null;
+			this.particleSystem = null;
 		}
 
 		public void EnableFreezing(bool enable)

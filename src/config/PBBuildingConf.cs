@@ -9,7 +9,7 @@ namespace config
         [ProtoMember(1)] public int buildCamera { get; set; }
         [ProtoMember(2)] public int buildingLimitLv { get { return _buildingLimitLv ?? default(int); } set { _buildingLimitLv = value; } }
         private int? _buildingLimitLv;
-        public bool buildingLimitLvSpecified { get { return _buildingLimitLv != null; } set { if (value == (_buildingLimitLv == null)) _buildingLimitLv = value ? buildingLimitLv : (int?)null; } }
+        public bool buildingLimitLvSpecified { get { return _buildingLimitLv != null; } set { if (value == (_buildingLimitLv == null)) _buildingLimitLv = value ? buildingLimitLv : null; } }
         [ProtoMember(3)] public string buildingToast { get; set; }
         [ProtoMember(4)] public int category { get; set; }
         [ProtoMember(5)] public List<PBBuildingCountConf> countConf { get; set; } = new List<PBBuildingCountConf>();

@@ -22,7 +22,7 @@ namespace rpc
         {
             [ProtoMember(1)] public int cooldownTime { get { return _cooldownTime ?? default(int); } set { _cooldownTime = value; } }
             private int? _cooldownTime;
-            public bool cooldownTimeSpecified { get { return _cooldownTime != null; } set { if (value == (_cooldownTime == null)) _cooldownTime = value ? cooldownTime : (int?)null; } }
+            public bool cooldownTimeSpecified { get { return _cooldownTime != null; } set { if (value == (_cooldownTime == null)) _cooldownTime = value ? cooldownTime : null; } }
         }
     }
 

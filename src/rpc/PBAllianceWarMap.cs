@@ -25,7 +25,7 @@ namespace rpc
             [ProtoMember(3)] public long endTime { get; set; }
             [ProtoMember(4)] public int remainAttack { get { return _remainAttack ?? default(int); } set { _remainAttack = value; } }
             private int? _remainAttack;
-            public bool remainAttackSpecified { get { return _remainAttack != null; } set { if (value == (_remainAttack == null)) _remainAttack = value ? remainAttack : (int?)null; } }
+            public bool remainAttackSpecified { get { return _remainAttack != null; } set { if (value == (_remainAttack == null)) _remainAttack = value ? remainAttack : null; } }
             [ProtoMember(5)] public long warId { get; set; }
             [ProtoMember(6)] public int warStatus { get; set; }
         }

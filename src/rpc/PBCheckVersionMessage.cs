@@ -31,7 +31,7 @@ namespace rpc
             [ProtoMember(3)] public string bundleUrl { get; set; }
             [ProtoMember(4)] public bool clearCache { get { return _clearCache ?? default(bool); } set { _clearCache = value; } }
             private bool? _clearCache;
-            public bool clearCacheSpecified { get { return _clearCache != null; } set { if (value == (_clearCache == null)) _clearCache = value ? clearCache : (bool?)null; } }
+            public bool clearCacheSpecified { get { return _clearCache != null; } set { if (value == (_clearCache == null)) _clearCache = value ? clearCache : null; } }
             [ProtoMember(5)] public bool mustUpgrade { get; set; }
             [ProtoMember(6)] public bool needUpgrade { get; set; }
             [ProtoMember(7)] public string pchecksum { get; set; }

@@ -38,7 +38,7 @@ namespace rpc
             [ProtoMember(7)] public List<int> rewards { get; set; } = new List<int>();
             [ProtoMember(8)] public int totalDefenceCount { get { return _totalDefenceCount ?? default(int); } set { _totalDefenceCount = value; } }
             private int? _totalDefenceCount;
-            public bool totalDefenceCountSpecified { get { return _totalDefenceCount != null; } set { if (value == (_totalDefenceCount == null)) _totalDefenceCount = value ? totalDefenceCount : (int?)null; } }
+            public bool totalDefenceCountSpecified { get { return _totalDefenceCount != null; } set { if (value == (_totalDefenceCount == null)) _totalDefenceCount = value ? totalDefenceCount : null; } }
             [ProtoMember(9)] public int totalTime { get; set; }
         }
     }

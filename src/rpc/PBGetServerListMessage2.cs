@@ -28,17 +28,17 @@ namespace rpc
             [ProtoMember(4)] public string basechecksum { get; set; }
             [ProtoMember(5)] public int battleEngineDllVersion { get { return _battleEngineDllVersion ?? default(int); } set { _battleEngineDllVersion = value; } }
             private int? _battleEngineDllVersion;
-            public bool battleEngineDllVersionSpecified { get { return _battleEngineDllVersion != null; } set { if (value == (_battleEngineDllVersion == null)) _battleEngineDllVersion = value ? battleEngineDllVersion : (int?)null; } }
+            public bool battleEngineDllVersionSpecified { get { return _battleEngineDllVersion != null; } set { if (value == (_battleEngineDllVersion == null)) _battleEngineDllVersion = value ? battleEngineDllVersion : null; } }
             [ProtoMember(6)] public string battleEngineUrl { get; set; }
             [ProtoMember(7)] public string bundleUrl { get; set; }
             [ProtoMember(8)] public bool clearCache { get { return _clearCache ?? default(bool); } set { _clearCache = value; } }
             private bool? _clearCache;
-            public bool clearCacheSpecified { get { return _clearCache != null; } set { if (value == (_clearCache == null)) _clearCache = value ? clearCache : (bool?)null; } }
+            public bool clearCacheSpecified { get { return _clearCache != null; } set { if (value == (_clearCache == null)) _clearCache = value ? clearCache : null; } }
             [ProtoMember(9)] public string copyrightNotice { get; set; }
             public bool copyrightNoticeSpecified { get { return copyrightNotice != null; } set { if (!value) copyrightNotice = null; } }
             [ProtoMember(10)] public int gameLogicDllVersion { get { return _gameLogicDllVersion ?? default(int); } set { _gameLogicDllVersion = value; } }
             private int? _gameLogicDllVersion;
-            public bool gameLogicDllVersionSpecified { get { return _gameLogicDllVersion != null; } set { if (value == (_gameLogicDllVersion == null)) _gameLogicDllVersion = value ? gameLogicDllVersion : (int?)null; } }
+            public bool gameLogicDllVersionSpecified { get { return _gameLogicDllVersion != null; } set { if (value == (_gameLogicDllVersion == null)) _gameLogicDllVersion = value ? gameLogicDllVersion : null; } }
             [ProtoMember(11)] public string gameLogicUrl { get; set; }
             [ProtoMember(12)] public List<int> lastServerIds { get; set; } = new List<int>();
             [ProtoMember(13)] public bool mustUpgrade { get; set; }

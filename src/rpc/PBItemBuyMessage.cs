@@ -19,7 +19,7 @@ namespace rpc
             [ProtoMember(3)] public int level { get; set; }
             [ProtoMember(4)] public long targetId { get { return _targetId ?? default(long); } set { _targetId = value; } }
             private long? _targetId;
-            public bool targetIdSpecified { get { return _targetId != null; } set { if (value == (_targetId == null)) _targetId = value ? targetId : (long?)null; } }
+            public bool targetIdSpecified { get { return _targetId != null; } set { if (value == (_targetId == null)) _targetId = value ? targetId : null; } }
         }
 
         [ProtoContract]

@@ -25,7 +25,7 @@ namespace rpc
             [ProtoMember(1)] public view.PBViewReward buyReward { get; set; }
             [ProtoMember(2)] public bool isFirstElit { get { return _isFirstElit ?? default(bool); } set { _isFirstElit = value; } }
             private bool? _isFirstElit;
-            public bool isFirstElitSpecified { get { return _isFirstElit != null; } set { if (value == (_isFirstElit == null)) _isFirstElit = value ? isFirstElit : (bool?)null; } }
+            public bool isFirstElitSpecified { get { return _isFirstElit != null; } set { if (value == (_isFirstElit == null)) _isFirstElit = value ? isFirstElit : null; } }
             [ProtoMember(3)] public List<view.PBViewUserReward> rewards { get; set; } = new List<view.PBViewUserReward>();
         }
     }

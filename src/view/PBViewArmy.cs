@@ -8,10 +8,10 @@ namespace view
     {
         [ProtoMember(1)] public bool hasSoldierLevel { get { return _hasSoldierLevel ?? default(bool); } set { _hasSoldierLevel = value; } }
         private bool? _hasSoldierLevel;
-        public bool hasSoldierLevelSpecified { get { return _hasSoldierLevel != null; } set { if (value == (_hasSoldierLevel == null)) _hasSoldierLevel = value ? hasSoldierLevel : (bool?)null; } }
+        public bool hasSoldierLevelSpecified { get { return _hasSoldierLevel != null; } set { if (value == (_hasSoldierLevel == null)) _hasSoldierLevel = value ? hasSoldierLevel : null; } }
         [ProtoMember(2)] public bool hasSoldiers { get { return _hasSoldiers ?? default(bool); } set { _hasSoldiers = value; } }
         private bool? _hasSoldiers;
-        public bool hasSoldiersSpecified { get { return _hasSoldiers != null; } set { if (value == (_hasSoldiers == null)) _hasSoldiers = value ? hasSoldiers : (bool?)null; } }
+        public bool hasSoldiersSpecified { get { return _hasSoldiers != null; } set { if (value == (_hasSoldiers == null)) _hasSoldiers = value ? hasSoldiers : null; } }
         [ProtoMember(3)] public string key { get; set; }
         public bool keySpecified { get { return key != null; } set { if (!value) key = null; } }
         [ProtoMember(4)] public List<PBViewArmy.PBViewArmySoldierLevel> soldierLevel { get; set; } = new List<PBViewArmy.PBViewArmySoldierLevel>();

@@ -23,7 +23,7 @@ namespace view
         [ProtoMember(15)] public List<int> soldiers { get; set; } = new List<int>();
         [ProtoMember(16)] public int sweepStage { get { return _sweepStage ?? default(int); } set { _sweepStage = value; } }
         private int? _sweepStage;
-        public bool sweepStageSpecified { get { return _sweepStage != null; } set { if (value == (_sweepStage == null)) _sweepStage = value ? sweepStage : (int?)null; } }
+        public bool sweepStageSpecified { get { return _sweepStage != null; } set { if (value == (_sweepStage == null)) _sweepStage = value ? sweepStage : null; } }
 
         [ProtoContract]
         public class PBFriendHero

@@ -38,7 +38,7 @@ namespace view
             [ProtoMember(5)] public PBViewUserSimple userSimpleView { get; set; }
             [ProtoMember(6)] public int valueInt { get { return _valueInt ?? default(int); } set { _valueInt = value; } }
             private int? _valueInt;
-            public bool valueIntSpecified { get { return _valueInt != null; } set { if (value == (_valueInt == null)) _valueInt = value ? valueInt : (int?)null; } }
+            public bool valueIntSpecified { get { return _valueInt != null; } set { if (value == (_valueInt == null)) _valueInt = value ? valueInt : null; } }
             [ProtoMember(7)] public List<int> valueIntArray { get; set; } = new List<int>();
             [ProtoMember(8)] public long valueLong { get; set; }
             [ProtoMember(9)] public List<PBViewMailTransferContent.Pair> valuePair { get; set; } = new List<PBViewMailTransferContent.Pair>();

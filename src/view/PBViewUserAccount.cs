@@ -13,7 +13,7 @@ namespace view
         [ProtoMember(6)] public long id { get; set; }
         [ProtoMember(7)] public int lastServerId { get { return _lastServerId ?? default(int); } set { _lastServerId = value; } }
         private int? _lastServerId;
-        public bool lastServerIdSpecified { get { return _lastServerId != null; } set { if (value == (_lastServerId == null)) _lastServerId = value ? lastServerId : (int?)null; } }
+        public bool lastServerIdSpecified { get { return _lastServerId != null; } set { if (value == (_lastServerId == null)) _lastServerId = value ? lastServerId : null; } }
         [ProtoMember(8)] public string lastServerName { get; set; }
         [ProtoMember(9)] public string lastUserName { get; set; }
         [ProtoMember(10)] public string password { get; set; }

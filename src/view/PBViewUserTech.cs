@@ -8,7 +8,7 @@ namespace view
     {
         [ProtoMember(1)] public int key { get { return _key ?? default(int); } set { _key = value; } }
         private int? _key;
-        public bool keySpecified { get { return _key != null; } set { if (value == (_key == null)) _key = value ? key : (int?)null; } }
+        public bool keySpecified { get { return _key != null; } set { if (value == (_key == null)) _key = value ? key : null; } }
         [ProtoMember(2)] public List<PBViewUserTech.PBViewTechLevel> techLevel { get; set; } = new List<PBViewUserTech.PBViewTechLevel>();
 
         [ProtoContract]

@@ -851,7 +851,7 @@ namespace LBE.Ralrorex
                 int idx = 0;
                 foreach (Conf.PBTechLevelConf levelConf in techConf.levelConf)
                 {
-                    values[idx++] = (float)levelConf.techVal;
+                    values[idx++] = levelConf.techVal;
                 }
             }
 

@@ -155,7 +155,7 @@ namespace LittleEmpire2.GameLogic
 
         public void InitGameConfigWithLocalData()
         {
-            DataSysLocalAccount local = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_LOCAL_ACCOUNT) as DataSysLocalAccount;
+            DataSysLocalAccount local = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_LOCAL_ACCOUNT) as DataSysLocalAccount;
             this.Cfg = local.LoadConfigure();
             this.InitGameConfig(this.Cfg);
             this.stringConfig = local.LoadStringExtraConfigure();
@@ -258,7 +258,7 @@ namespace LittleEmpire2.GameLogic
 
             // The shop data system is initialised only after the shop and glyph tables above are
             // filled; moving this call earlier would let it read the previous or empty tables.
-            DataSysShop dsShop = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_SHOP) as DataSysShop;
+            DataSysShop dsShop = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_SHOP) as DataSysShop;
             dsShop.InitDataSysShopInfo();
 
             itemConfDic = configure.items.ToDictionary(conf => conf.gid);
@@ -335,7 +335,7 @@ namespace LittleEmpire2.GameLogic
             serverPartyTaskDic = configure.newerTaskConf.ToDictionary(conf => conf.gid);
             // The task data system builds its helper data from serverPartyTaskDic, so this call
             // must stay after that table is assigned.
-            DataSysTaskList dsTakList = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_TASKLIST) as DataSysTaskList;
+            DataSysTaskList dsTakList = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_TASKLIST) as DataSysTaskList;
             dsTakList.BuildServerPartyTaskHelperData();
             // Guide datail conf
             guideDetailConfDic.Clear();
@@ -770,7 +770,7 @@ namespace LittleEmpire2.GameLogic
 
         public static view.PBViewCrusade.PBFriendHero GetFriendHeroView(long id)
         {
-            DataSysUser Ds = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
+            DataSysUser Ds = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
 
             view.PBViewCrusade pbCrusade = Ds.ViewUser.crusade;
 
@@ -782,7 +782,7 @@ namespace LittleEmpire2.GameLogic
 
         public static view.PBViewHero GetHeroView(long id)
         {
-            DataSysWarrior Ds = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_WARRIOR) as DataSysWarrior;
+            DataSysWarrior Ds = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_WARRIOR) as DataSysWarrior;
             view.PBViewHero hero = Ds.GetHero(id);
 
             if (hero == null)
@@ -838,7 +838,7 @@ namespace LittleEmpire2.GameLogic
         /// <returns></returns>
         public PBWarriorItemConf[] GetLeadSoldiers(long id)
         {
-            DataSysWarrior Ds = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_WARRIOR) as DataSysWarrior;
+            DataSysWarrior Ds = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_WARRIOR) as DataSysWarrior;
             view.PBViewHero hero = Ds.GetHero(id);
 
             if (hero == null)

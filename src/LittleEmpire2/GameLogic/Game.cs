@@ -158,7 +158,7 @@ namespace LittleEmpire2.GameLogic {
             newbieguideMgr.Shutdown();
             // 聊天系统回到登录后需要清理的数据(只会滞留之前玩家的信息在界面)//
             ChatManager.Instance.OnGameLogout();
-            DataSysUser duser = (DataSysUser)App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER);
+            DataSysUser duser = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER);
             // -1 and false put the user data system back to its not-yet-loaded values.
             duser.OriCityLevel = -1;
             duser.LevelInit = false;
@@ -174,11 +174,11 @@ namespace LittleEmpire2.GameLogic {
 
             // 清除好友数据:
             // 重新登录之后，必须重新调用协议请求登录推荐好友，不然将会一直保留
-            DataSysFriends dsfriends = (DataSysFriends)App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_FRIENDS);
+            DataSysFriends dsfriends = (DataSysFriends)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_FRIENDS);
             dsfriends.Clear();
 
             // 重新登录之后，重设招募界面的数据
-			DataSysSoldierRecruitment sr = (DataSysSoldierRecruitment)App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_SOLDIERRECRUITMENT);
+			DataSysSoldierRecruitment sr = (DataSysSoldierRecruitment)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_SOLDIERRECRUITMENT);
             sr.Units.Clear();
         }
     }

@@ -39,8 +39,8 @@ namespace LittleEmpire2.GameLogic
             // The flag is reset before the scan so a hero who has since been given an artifact
             // does not keep the scroll-fragment flag on.
             haveEmptyArtifact = false;
-            DataSystem.DataSysUser userSysData = App.Game.DataSysMgr.GetDataSys((int)LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_USER) as DataSystem.DataSysUser;
-            DataSystem.DataSysWarrior warriorSysData = App.Game.DataSysMgr.GetDataSys((int)LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_WARRIOR) as DataSystem.DataSysWarrior;
+            DataSystem.DataSysUser userSysData = App.Game.DataSysMgr.GetDataSys(DataSystem.DataSysID.DS_USER) as DataSystem.DataSysUser;
+            DataSystem.DataSysWarrior warriorSysData = App.Game.DataSysMgr.GetDataSys(DataSystem.DataSysID.DS_WARRIOR) as DataSystem.DataSysWarrior;
             // An empty slot marks the whole equip type as needed, whichever hero it belongs to. A
             // filled slot instead adds that equip's empty gem sockets to the gem maps for this
             // hero.
@@ -140,7 +140,7 @@ namespace LittleEmpire2.GameLogic
                 }
                 AddNeedGemRecord(gemNeedId, heroGid);
                 var mainGemConf = App.Game.ConfigureMgr.GetGemConf(gemNeedId);
-                var userSysData = App.Game.DataSysMgr.GetDataSys((int)LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_USER) as DataSystem.DataSysUser;
+                var userSysData = App.Game.DataSysMgr.GetDataSys(DataSystem.DataSysID.DS_USER) as DataSystem.DataSysUser;
                 // A gem with no material list is built straight from fragments, so its fragment is
                 // recorded. Otherwise each material gem the player does not own is recorded as
                 // needed, together with its fragment.
@@ -260,7 +260,7 @@ namespace LittleEmpire2.GameLogic
                 var heros = App.Game.ConfigureMgr.QueryHerosByArtifact(gid);
                 if (heros.Count > 0)
                 {
-                    var userData = (DataSystem.DataSysUser)App.Game.DataSysMgr.GetDataSys((int)LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_USER);
+                    var userData = (DataSystem.DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSystem.DataSysID.DS_USER);
                     List<int> suitHeroList = new List<int>();
                     foreach (var item in heros)
                     {
@@ -282,7 +282,7 @@ namespace LittleEmpire2.GameLogic
                 var heros = App.Game.ConfigureMgr.QueryHerosByArtifact(scroll.synthesisArt);
                 if (heros.Count > 0)
                 {
-                    var userData = (DataSystem.DataSysUser)App.Game.DataSysMgr.GetDataSys((int)LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_USER);
+                    var userData = (DataSystem.DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSystem.DataSysID.DS_USER);
                     List<int> suitHeroList = new List<int>();
                     foreach (var item in heros)
                     {
@@ -310,7 +310,7 @@ namespace LittleEmpire2.GameLogic
                 var heros = App.Game.ConfigureMgr.QueryHerosByArtifact(scroll.synthesisArt);
                 if (heros.Count > 0)
                 {
-                    var userData = (DataSystem.DataSysUser)App.Game.DataSysMgr.GetDataSys((int)LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_USER);
+                    var userData = (DataSystem.DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSystem.DataSysID.DS_USER);
                     List<int> suitHeroList = new List<int>();
                     foreach (var item in heros)
                     {
@@ -386,7 +386,7 @@ namespace LittleEmpire2.GameLogic
         {
             //正在放的时候等级可能还不够，不再这里判断了
             view.PBViewItem ViewItem = null;
-            var userSysData = (DataSystem.DataSysUser)App.Game.DataSysMgr.GetDataSys((int)LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_USER);
+            var userSysData = (DataSystem.DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSystem.DataSysID.DS_USER);
             ViewItem = userSysData.ViewUser.items.Find(e =>
             {
                 return App.Game.ConfigureMgr.GetItemConf(e.gid).type == (int)DataSystem.ItemType.heroMasteryItem;
@@ -405,7 +405,7 @@ namespace LittleEmpire2.GameLogic
 
         static public bool IsHeroCanLevelUpSoldier(long heroId)
         {
-            DataSystem.DataSysUser userSysData = (DataSystem.DataSysUser)App.Game.DataSysMgr.GetDataSys((int)LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_USER);
+            DataSystem.DataSysUser userSysData = (DataSystem.DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSystem.DataSysID.DS_USER);
             view.PBViewHero heroView = userSysData.ViewUser.heroes.Find(e => e.id == heroId);
             if (heroView == null)
             {
@@ -424,7 +424,7 @@ namespace LittleEmpire2.GameLogic
 
         static public bool IsHeroCanBreakOut(long heroId)
         {
-            DataSystem.DataSysUser userSysData = (DataSystem.DataSysUser)App.Game.DataSysMgr.GetDataSys((int)LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_USER);
+            DataSystem.DataSysUser userSysData = (DataSystem.DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSystem.DataSysID.DS_USER);
             view.PBViewHero heroView = userSysData.ViewUser.heroes.Find(e => e.id == heroId);
             if (heroView == null)
             {
@@ -451,7 +451,7 @@ namespace LittleEmpire2.GameLogic
                 return false;
             }
 
-            DataSystem.DataSysUser userSysData = (DataSystem.DataSysUser)App.Game.DataSysMgr.GetDataSys((int)LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_USER);
+            DataSystem.DataSysUser userSysData = (DataSystem.DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSystem.DataSysID.DS_USER);
             view.PBViewEquip equipView = userSysData.ViewUser.equips.Find(e => e.id == equipId);
             if (equipView == null)
             {
@@ -466,7 +466,7 @@ namespace LittleEmpire2.GameLogic
 
         static public bool IsHeroHaveEquipCanStrengthen(long heroId)
         {
-            DataSystem.DataSysWarrior sysWarriorData = App.Game.DataSysMgr.GetDataSys((int)LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_WARRIOR) as DataSystem.DataSysWarrior;
+            DataSystem.DataSysWarrior sysWarriorData = App.Game.DataSysMgr.GetDataSys(DataSystem.DataSysID.DS_WARRIOR) as DataSystem.DataSysWarrior;
             view.PBViewHero viewHero = sysWarriorData.GetHero(heroId);
             if (viewHero == null)
             {
@@ -487,13 +487,13 @@ namespace LittleEmpire2.GameLogic
 
         static public bool IsHeroCanHaveMoreExp(long heroId)
         {
-            DataSystem.DataSysWarrior sysWarriorData = App.Game.DataSysMgr.GetDataSys((int)LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_WARRIOR) as DataSystem.DataSysWarrior;
+            DataSystem.DataSysWarrior sysWarriorData = App.Game.DataSysMgr.GetDataSys(DataSystem.DataSysID.DS_WARRIOR) as DataSystem.DataSysWarrior;
             view.PBViewHero viewHero = sysWarriorData.GetHero(heroId);
             if (viewHero == null)
             {
                 return false;
             }
-            DataSystem.DataSysUser userSysData = (DataSystem.DataSysUser)App.Game.DataSysMgr.GetDataSys((int)LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_USER);
+            DataSystem.DataSysUser userSysData = (DataSystem.DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSystem.DataSysID.DS_USER);
             // Hero level is capped by the account level, so EXP items only help below that cap.
             if (viewHero.level < userSysData.ViewUser.level)
             {
@@ -506,7 +506,7 @@ namespace LittleEmpire2.GameLogic
 
         static public bool HaveExpItemInBag()
         {
-            DataSystem.DataSysUser userSysData = (DataSystem.DataSysUser)App.Game.DataSysMgr.GetDataSys((int)LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_USER);
+            DataSystem.DataSysUser userSysData = (DataSystem.DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSystem.DataSysID.DS_USER);
             // The null check on the item config keeps unknown item gids from throwing inside the
             // search.
             if(userSysData.ViewUser.items.Find(
@@ -519,7 +519,7 @@ namespace LittleEmpire2.GameLogic
 
         static public bool IsHeroHaveWearArtifact(long heroId)
         {
-            DataSystem.DataSysUser userSysData = (DataSystem.DataSysUser)App.Game.DataSysMgr.GetDataSys((int)LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_USER);
+            DataSystem.DataSysUser userSysData = (DataSystem.DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSystem.DataSysID.DS_USER);
             view.PBViewHero heroView = userSysData.ViewUser.heroes.Find(e => e.id == heroId);
             if (heroView == null)
             {
@@ -535,7 +535,7 @@ namespace LittleEmpire2.GameLogic
         static public bool HaveHeroIndicatorOn()
         {
             bool ret = false;
-            DataSystem.DataSysWarrior sysWarriorData = App.Game.DataSysMgr.GetDataSys((int)LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_WARRIOR) as DataSystem.DataSysWarrior;
+            DataSystem.DataSysWarrior sysWarriorData = App.Game.DataSysMgr.GetDataSys(DataSystem.DataSysID.DS_WARRIOR) as DataSystem.DataSysWarrior;
             var heroDic = sysWarriorData.GetHeroDic();
             foreach (var hero in heroDic.Values)
             {
@@ -583,7 +583,7 @@ namespace LittleEmpire2.GameLogic
                 return false;
             }
             bool ret = true;
-            DataSystem.DataSysItem sysItemData = App.Game.DataSysMgr.GetDataSys((int)LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_ITEM) as DataSystem.DataSysItem;
+            DataSystem.DataSysItem sysItemData = App.Game.DataSysMgr.GetDataSys(DataSystem.DataSysID.DS_ITEM) as DataSystem.DataSysItem;
             Int64[] equipIdList = { Hero.armetId, Hero.weaponId, Hero.decorationLeftId, Hero.decorationRightId, Hero.clothId };
             foreach (var equipid in equipIdList)
             {
@@ -624,7 +624,7 @@ namespace LittleEmpire2.GameLogic
         {
             config.PBWarriorItemConf warriorConf = App.Game.ConfigureMgr.GetWarriorConf(Hero.gid);
 
-            DataSystem.DataSysWarrior sysWarriorData = App.Game.DataSysMgr.GetDataSys((int)LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_WARRIOR) as DataSystem.DataSysWarrior;
+            DataSystem.DataSysWarrior sysWarriorData = App.Game.DataSysMgr.GetDataSys(DataSystem.DataSysID.DS_WARRIOR) as DataSystem.DataSysWarrior;
             int sfId = warriorConf.sfId;
             float haveSoulCount = 0;
             if (sysWarriorData.GetSoul(sfId) != null)
@@ -658,7 +658,7 @@ namespace LittleEmpire2.GameLogic
         static public bool CanSummonSouls()
         {
             bool ret = false;
-            DataSystem.DataSysWarrior sysWarriorData = App.Game.DataSysMgr.GetDataSys((int)LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_WARRIOR) as DataSystem.DataSysWarrior;
+            DataSystem.DataSysWarrior sysWarriorData = App.Game.DataSysMgr.GetDataSys(DataSystem.DataSysID.DS_WARRIOR) as DataSystem.DataSysWarrior;
             var SoulDic = App.Game.ConfigureMgr.GetSoulDic();
             foreach (var key in SoulDic.Keys)
             {
@@ -695,7 +695,7 @@ namespace LittleEmpire2.GameLogic
                 return false;
             }
             bool haveEquipCanUp = false;
-            DataSystem.DataSysItem sysItemData = (DataSystem.DataSysItem)App.Game.DataSysMgr.GetDataSys((int)LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_ITEM);
+            DataSystem.DataSysItem sysItemData = (DataSystem.DataSysItem)App.Game.DataSysMgr.GetDataSys(DataSystem.DataSysID.DS_ITEM);
             Int64[] equipIdList = { viewHero.armetId, viewHero.weaponId, viewHero.decorationLeftId, viewHero.decorationRightId, viewHero.clothId };
             foreach (var equipid in equipIdList)
             {
@@ -720,14 +720,14 @@ namespace LittleEmpire2.GameLogic
 
         static public bool IsHeroHaveEquipCanUpgrade(long heroId)
         {
-            var sysWarriorData = App.Game.DataSysMgr.GetDataSys((int)LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_WARRIOR) as DataSystem.DataSysWarrior;
+            var sysWarriorData = App.Game.DataSysMgr.GetDataSys(DataSystem.DataSysID.DS_WARRIOR) as DataSystem.DataSysWarrior;
             var viewHero = sysWarriorData.GetHero(heroId);
             return IsHeroHaveEquipIsStatus(viewHero, (st) => { return st == 2; });
         }
 
         static public bool IsHeroHaveGemCanInlay(long heroId)
         {
-            var sysWarriorData = App.Game.DataSysMgr.GetDataSys((int)LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_WARRIOR) as DataSystem.DataSysWarrior;
+            var sysWarriorData = App.Game.DataSysMgr.GetDataSys(DataSystem.DataSysID.DS_WARRIOR) as DataSystem.DataSysWarrior;
             var viewHero = sysWarriorData.GetHero(heroId);
 
             return IsHeroHaveEquipIsStatus(viewHero, (st) => { return st == 1; });
@@ -739,8 +739,8 @@ namespace LittleEmpire2.GameLogic
         /// </summary>
         static public bool IsHeroCanEvolve(long heroId)
         {
-            var sysWarriorData = App.Game.DataSysMgr.GetDataSys((int)LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_WARRIOR) as DataSystem.DataSysWarrior;
-            DataSystem.DataSysItem sysItemdata = (DataSystem.DataSysItem)App.Game.DataSysMgr.GetDataSys((int)LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_ITEM);
+            var sysWarriorData = App.Game.DataSysMgr.GetDataSys(DataSystem.DataSysID.DS_WARRIOR) as DataSystem.DataSysWarrior;
+            DataSystem.DataSysItem sysItemdata = (DataSystem.DataSysItem)App.Game.DataSysMgr.GetDataSys(DataSystem.DataSysID.DS_ITEM);
             var viewHero = sysWarriorData.GetHero(heroId);
             if (viewHero == null) return false;
             var haveHonor = sysItemdata.GetCurHonorCount();
@@ -759,8 +759,8 @@ namespace LittleEmpire2.GameLogic
 
         static public bool IsHeroHaveSkillCanLevelUp(long heroId)
         {
-            DataSystem.DataSysWarrior sysWarriorData = App.Game.DataSysMgr.GetDataSys((int)LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_WARRIOR) as DataSystem.DataSysWarrior;
-            DataSystem.DataSysUser userData = App.Game.DataSysMgr.GetDataSys((int)LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_USER) as DataSystem.DataSysUser;
+            DataSystem.DataSysWarrior sysWarriorData = App.Game.DataSysMgr.GetDataSys(DataSystem.DataSysID.DS_WARRIOR) as DataSystem.DataSysWarrior;
+            DataSystem.DataSysUser userData = App.Game.DataSysMgr.GetDataSys(DataSystem.DataSysID.DS_USER) as DataSystem.DataSysUser;
             var viewHero = sysWarriorData.GetHero(heroId);
             if (viewHero == null)
                 return false;
@@ -869,7 +869,7 @@ namespace LittleEmpire2.GameLogic
                 heroInfo = (LBE.Data.HeroInfo)LBE.Data.WarriorInfo.Create(hero.gid, hero.level, hero.upgrade, hero.star, hero.masteryLevel, left, top);
             }
 
-            var sysItemData = (DataSystem.DataSysItem)App.Game.DataSysMgr.GetDataSys((int)LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_ITEM);
+            var sysItemData = (DataSystem.DataSysItem)App.Game.DataSysMgr.GetDataSys(DataSystem.DataSysID.DS_ITEM);
             view.PBViewEquip viewEquip;
             List<int> equipsInfo = new List<int>();
             List<int> artifactInfo = new List<int>();
@@ -941,7 +941,7 @@ namespace LittleEmpire2.GameLogic
             }
             if (hero.artifactGid > 0)
             {
-                DataSystem.DataSysUser userSysData = (DataSystem.DataSysUser)App.Game.DataSysMgr.GetDataSys((int)LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_USER);
+                DataSystem.DataSysUser userSysData = (DataSystem.DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSystem.DataSysID.DS_USER);
                 var art = userSysData.ViewUser.artSkill.Find(e => e.gid == hero.artifactGid);
                 if (art != null)
                 {
@@ -965,7 +965,7 @@ namespace LittleEmpire2.GameLogic
         /// </summary>
         public static int[][] GetHeroGlyphArrayArray(long heroId)
         {
-            DataSystem.DataSysUser userSysData = (DataSystem.DataSysUser)App.Game.DataSysMgr.GetDataSys((int)LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_USER);
+            DataSystem.DataSysUser userSysData = (DataSystem.DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSystem.DataSysID.DS_USER);
             var glyphIdsList = userSysData.GetHeroEquipedGlyph(heroId);
             int[][] glyph = new int[glyphIdsList.Count][];
             for (int i = 0; i < glyphIdsList.Count; ++i)
@@ -1054,8 +1054,8 @@ namespace LittleEmpire2.GameLogic
         /// </summary>
         public static int ReCalculatePower()
         {
-            DataSystem.DataSysWarrior sysData = (DataSystem.DataSysWarrior)App.Game.DataSysMgr.GetDataSys((int)LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_WARRIOR);
-            DataSystem.DataSysUser userData = (DataSystem.DataSysUser)App.Game.DataSysMgr.GetDataSys((int)LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_USER);
+            DataSystem.DataSysWarrior sysData = (DataSystem.DataSysWarrior)App.Game.DataSysMgr.GetDataSys(DataSystem.DataSysID.DS_WARRIOR);
+            DataSystem.DataSysUser userData = (DataSystem.DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSystem.DataSysID.DS_USER);
 
             LBE.Data.ArmyInfo armyInfo = GameLogicUtil.GetEmptyArmyInfoWithAllTechSegments();
 
@@ -1132,7 +1132,7 @@ namespace LittleEmpire2.GameLogic
         {
             int count = 0;
             List<userconfigs.PBActivityConf> conflist = new List<userconfigs.PBActivityConf>();
-            DataSystem.DataSysUser userSysData = (DataSystem.DataSysUser)App.Game.DataSysMgr.GetDataSys((int)LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_USER);
+            DataSystem.DataSysUser userSysData = (DataSystem.DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSystem.DataSysID.DS_USER);
             // 去除掉1007， 1001， 1009， 1023， 1024 这5种活动
             foreach (userconfigs.PBActivityConf conf in userSysData.ActivityConfs)
             {
@@ -1167,7 +1167,7 @@ namespace LittleEmpire2.GameLogic
             {
                 case (int)userconfigs.PBActivityConf.PBActivityType.EVERY_DAY_GIFT:
                     bool flag = false;
-                    DataSystem.DataSysUser userSysData = (DataSystem.DataSysUser)App.Game.DataSysMgr.GetDataSys((int)LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_USER);
+                    DataSystem.DataSysUser userSysData = (DataSystem.DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSystem.DataSysID.DS_USER);
                     userconfigs.PBActivityConf conf = userSysData.GetActivityConf(activityType);
                     view.PBViewUserActivity viewAct = userSysData.GetActivity(activityType);
                     if (conf != null)
@@ -1262,7 +1262,7 @@ namespace LittleEmpire2.GameLogic
         public static bool GetScoreRecuiteIndicator()
         {
             bool flag = false;
-            DataSystem.DataSysUser userSysData = (DataSystem.DataSysUser)App.Game.DataSysMgr.GetDataSys((int)LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_USER);
+            DataSystem.DataSysUser userSysData = (DataSystem.DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSystem.DataSysID.DS_USER);
             view.PBViewUserActivity viewAct = userSysData.GetActivity((int)userconfigs.PBActivityConf.PBActivityType.FEE_CHIPS_ACTIVITY);
             userconfigs.PBActivityConf conf = userSysData.GetActivityConf((int)userconfigs.PBActivityConf.PBActivityType.FEE_CHIPS_ACTIVITY);
             if (conf != null)
@@ -1313,7 +1313,7 @@ namespace LittleEmpire2.GameLogic
         public static bool GetSignInIndicator()
         {
             bool flag = false;
-            DataSystem.DataSysUser userSysData = (DataSystem.DataSysUser)App.Game.DataSysMgr.GetDataSys((int)LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_USER);
+            DataSystem.DataSysUser userSysData = (DataSystem.DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSystem.DataSysID.DS_USER);
             view.PBViewUserActivity viewAct = userSysData.GetActivity((int)userconfigs.PBActivityConf.PBActivityType.SIGN_IN_ACTIVITY);
             userconfigs.PBActivityConf conf = userSysData.GetActivityConf((int)userconfigs.PBActivityConf.PBActivityType.SIGN_IN_ACTIVITY);
             if (conf != null)
@@ -1361,7 +1361,7 @@ namespace LittleEmpire2.GameLogic
         public static bool GetVipSignInIndicator()
         {
             bool flag = false;
-            DataSystem.DataSysUser userSysData = (DataSystem.DataSysUser)App.Game.DataSysMgr.GetDataSys((int)LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_USER);
+            DataSystem.DataSysUser userSysData = (DataSystem.DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSystem.DataSysID.DS_USER);
             view.PBViewUserActivity viewAct = userSysData.GetActivity((int)userconfigs.PBActivityConf.PBActivityType.FEE_VIP_CHIPS_ACTIVITY);
             userconfigs.PBActivityConf conf = userSysData.GetActivityConf((int)userconfigs.PBActivityConf.PBActivityType.FEE_VIP_CHIPS_ACTIVITY);
             if (conf != null)
@@ -1403,7 +1403,7 @@ namespace LittleEmpire2.GameLogic
         public static bool GetNewLoginIndicator()
         {
             bool flag = false;
-            DataSystem.DataSysUser userSysData = (DataSystem.DataSysUser)App.Game.DataSysMgr.GetDataSys((int)LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_USER);
+            DataSystem.DataSysUser userSysData = (DataSystem.DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSystem.DataSysID.DS_USER);
             userconfigs.PBActivityConf conf = userSysData.GetActivityConf((int)userconfigs.PBActivityConf.PBActivityType.NEW_LOGIN);
             view.PBViewUserActivity viewAct = userSysData.GetActivity((int)userconfigs.PBActivityConf.PBActivityType.NEW_LOGIN);
 
@@ -1450,7 +1450,7 @@ namespace LittleEmpire2.GameLogic
         static public bool GetShooterIndicator()
         {
             bool haveReward = false;
-            DataSystem.DataSysUser userSysData = App.Game.DataSysMgr.GetDataSys((int)LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_USER) as DataSystem.DataSysUser;
+            DataSystem.DataSysUser userSysData = App.Game.DataSysMgr.GetDataSys(DataSystem.DataSysID.DS_USER) as DataSystem.DataSysUser;
 
             userconfigs.PBActivityConf shooterConf = userSysData.GetActivityConf((int)userconfigs.PBActivityConf.PBActivityType.MANUAL_SHOOTER);
             if (shooterConf != null)
@@ -1459,7 +1459,7 @@ namespace LittleEmpire2.GameLogic
                 view.PBViewUserActivity ViewAct = userSysData.GetActivity((int)userconfigs.PBActivityConf.PBActivityType.MANUAL_SHOOTER);
                 if (ViewAct != null)
                 {
-                    hadRewardCount = (int)ViewAct.value1;
+                    hadRewardCount = ViewAct.value1;
                 }
 
                 if (hadRewardCount < shooterConf.rules.Count)
@@ -1496,7 +1496,7 @@ namespace LittleEmpire2.GameLogic
         /// </summary>
         static public bool GetDayAccumulatePayIndicator()
         {
-            DataSystem.DataSysUser userSysData = App.Game.DataSysMgr.GetDataSys((int)LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_USER) as DataSystem.DataSysUser;
+            DataSystem.DataSysUser userSysData = App.Game.DataSysMgr.GetDataSys(DataSystem.DataSysID.DS_USER) as DataSystem.DataSysUser;
             return showDayAccumulatePayIndicatorIfConfigured && userSysData.GetActivity((int)userconfigs.PBActivityConf.PBActivityType.DAY_ACCUMULATE_PAY) != null;
         }
         static public void ClearDayAccumulatePayIndicator()
@@ -1508,7 +1508,7 @@ namespace LittleEmpire2.GameLogic
         static public bool GetDiscountIndicator()
         { 
             //每一天的折扣购买是否拥有新的购买权益
-            DataSystem.DataSysUser userSysData = App.Game.DataSysMgr.GetDataSys((int)LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_USER) as DataSystem.DataSysUser;
+            DataSystem.DataSysUser userSysData = App.Game.DataSysMgr.GetDataSys(DataSystem.DataSysID.DS_USER) as DataSystem.DataSysUser;
             int purchaseState = 0, purchaseDays = 0;
             var Active = userSysData.GetActivity((int)userconfigs.PBActivityConf.PBActivityType.DISCOUNT_PURCHASE);
             if (Active != null)
@@ -1531,7 +1531,7 @@ namespace LittleEmpire2.GameLogic
         static public bool GetMonthLifetimeCardIndicator()
         {
             bool haveReward = false;
-            DataSystem.DataSysUser userSysData = App.Game.DataSysMgr.GetDataSys((int)LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_USER) as DataSystem.DataSysUser;
+            DataSystem.DataSysUser userSysData = App.Game.DataSysMgr.GetDataSys(DataSystem.DataSysID.DS_USER) as DataSystem.DataSysUser;
             // Only the first mojo config is read; an empty MojoConfs list throws here.
             var Mojos = userSysData.MojoConfs[0];
             {
@@ -1550,7 +1550,7 @@ namespace LittleEmpire2.GameLogic
                     else
                     {
                         //已经买过（领取任务
-                        var TaskSys = App.Game.DataSysMgr.GetDataSys((int)LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_TASKLIST) as DataSystem.DataSysTaskList;
+                        var TaskSys = App.Game.DataSysMgr.GetDataSys(DataSystem.DataSysID.DS_TASKLIST) as DataSystem.DataSysTaskList;
                         var DailyTask = TaskSys.GetDailyTask((int)DataSystem.TaskID.MonthCard);
                         if (DailyTask != null && DailyTask.status != 2)
                             haveReward = true;
@@ -1570,7 +1570,7 @@ namespace LittleEmpire2.GameLogic
                     }
                     else
                     {
-                        var TaskSys = App.Game.DataSysMgr.GetDataSys((int)LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_TASKLIST) as DataSystem.DataSysTaskList;
+                        var TaskSys = App.Game.DataSysMgr.GetDataSys(DataSystem.DataSysID.DS_TASKLIST) as DataSystem.DataSysTaskList;
                         var DailyTask = TaskSys.GetDailyTask((int)DataSystem.TaskID.LifetimeCard);
                         if (DailyTask != null && DailyTask.status != 2)
                             haveReward = true;
@@ -1590,7 +1590,7 @@ namespace LittleEmpire2.GameLogic
             bool haveReward = false;
             int gid = (int)userconfigs.PBActivityConf.PBActivityType.GIFT_PACKAGE;
                 
-            DataSystem.DataSysUser userSysData = App.Game.DataSysMgr.GetDataSys((int)LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_USER) as DataSystem.DataSysUser;
+            DataSystem.DataSysUser userSysData = App.Game.DataSysMgr.GetDataSys(DataSystem.DataSysID.DS_USER) as DataSystem.DataSysUser;
             userconfigs.PBActivityConf ShooterConf = userSysData.GetActivityConf(gid);
             view.PBViewUserActivity ViewAct = userSysData.GetActivity(gid);
             // The dot is on until cleared once. After that, a package lights it only if it is
@@ -1655,7 +1655,7 @@ namespace LittleEmpire2.GameLogic
         static public bool GetNewLevelIndicator()
         {
             bool haveReward = false;
-            DataSystem.DataSysUser userSysData = (DataSystem.DataSysUser)App.Game.DataSysMgr.GetDataSys((int)LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_USER);
+            DataSystem.DataSysUser userSysData = (DataSystem.DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSystem.DataSysID.DS_USER);
             userconfigs.PBActivityConf conf = userSysData.GetActivityConf((int)userconfigs.PBActivityConf.PBActivityType.NEW_LEVEL);
             view.PBViewUserActivity viewAct = userSysData.GetActivity((int)userconfigs.PBActivityConf.PBActivityType.NEW_LEVEL);
             if (conf != null)
@@ -1728,7 +1728,7 @@ namespace LittleEmpire2.GameLogic
                 return CanThisScrollOrDingBeSynthesis(artifactGid);
             }
             
-            DataSystem.DataSysUser userData = App.Game.DataSysMgr.GetDataSys((int)LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_USER) as DataSystem.DataSysUser;
+            DataSystem.DataSysUser userData = App.Game.DataSysMgr.GetDataSys(DataSystem.DataSysID.DS_USER) as DataSystem.DataSysUser;
             config.PBArtifactConf artifactConf = App.Game.ConfigureMgr.GetArtifactConf(artifactGid);
             var heroArtList = new List<view.PBViewHeroArtifact>();
             foreach (var artifact in userData.ViewUser.artifacts)
@@ -1818,7 +1818,7 @@ namespace LittleEmpire2.GameLogic
                     checkFragmentList.Add(mat.gid);
                 }
             }
-            DataSystem.DataSysUser userData = App.Game.DataSysMgr.GetDataSys((int)LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_USER) as DataSystem.DataSysUser;
+            DataSystem.DataSysUser userData = App.Game.DataSysMgr.GetDataSys(DataSystem.DataSysID.DS_USER) as DataSystem.DataSysUser;
             foreach (var fragmentGid in checkFragmentList)
             {
                 var fragmentIndex = userData.ViewUser.heroArtFragments.FindIndex(fragment => fragment.gid == fragmentGid);
@@ -1879,7 +1879,7 @@ namespace LittleEmpire2.GameLogic
             // 建筑术
             LBE.Data.TechInfo decTechInfo = new LBE.Data.TechInfo();
             int count = 0;
-            var buildings =  App.Game.DataSysMgr.GetDataSys((int)LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_BUILDINGS) as DataSystem.DataSysBuildings;
+            var buildings = App.Game.DataSysMgr.GetDataSys(DataSystem.DataSysID.DS_BUILDINGS) as DataSystem.DataSysBuildings;
             foreach (view.PBViewBuilding building in buildings.BuildList)
             {
                 config.PBBuildingConf conf = App.Game.ConfigureMgr.GetBuildingConf(building.type);
@@ -1905,13 +1905,13 @@ namespace LittleEmpire2.GameLogic
             }
 
             // Rune tech reset.
-            DataSystem.DataSysRune sysdata = App.Game.DataSysMgr.GetDataSys((int)LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_RUNE) as DataSystem.DataSysRune;
+            DataSystem.DataSysRune sysdata = App.Game.DataSysMgr.GetDataSys(DataSystem.DataSysID.DS_RUNE) as DataSystem.DataSysRune;
             sysdata.ReBuildRuneQualityMap();
             sysdata.RefreshCarruedRuneByViewUser();
             
             foreach (int rune in sysdata.EquipedRune)
             {
-                decTechInfo.Set(LBE.Data.TechTarget.Warrior, rune, (float)sysdata.GetCurrentRuneQuality(rune));
+                decTechInfo.Set(LBE.Data.TechTarget.Warrior, rune, sysdata.GetCurrentRuneQuality(rune));
             }
 
             LBE.Data.TechSegment segment = new LBE.Data.TechSegment(decTechInfo);
@@ -1931,7 +1931,7 @@ namespace LittleEmpire2.GameLogic
             // 建筑术
             LBE.Data.TechInfo decTechInfo = new LBE.Data.TechInfo();
             int count = 0;
-            var buildings =  App.Game.DataSysMgr.GetDataSys((int)LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_BUILDINGS) as DataSystem.DataSysBuildings;
+            var buildings = App.Game.DataSysMgr.GetDataSys(DataSystem.DataSysID.DS_BUILDINGS) as DataSystem.DataSysBuildings;
             foreach (view.PBViewBuilding building in buildings.BuildList)
             {
                 config.PBBuildingConf conf = App.Game.ConfigureMgr.GetBuildingConf(building.type);
@@ -1953,13 +1953,13 @@ namespace LittleEmpire2.GameLogic
             }
 
             // Rune tech reset.
-            DataSystem.DataSysRune sysdata = App.Game.DataSysMgr.GetDataSys((int)LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_RUNE) as DataSystem.DataSysRune;
+            DataSystem.DataSysRune sysdata = App.Game.DataSysMgr.GetDataSys(DataSystem.DataSysID.DS_RUNE) as DataSystem.DataSysRune;
             sysdata.ReBuildRuneQualityMap();
             sysdata.RefreshCarruedRuneByViewUser();
             
             foreach (int rune in sysdata.EquipedRune)
             {
-                decTechInfo.Set(LBE.Data.TechTarget.Warrior, rune, (float)sysdata.GetCurrentRuneQuality(rune));
+                decTechInfo.Set(LBE.Data.TechTarget.Warrior, rune, sysdata.GetCurrentRuneQuality(rune));
             }
 
             LBE.Data.TechSegment segment = new LBE.Data.TechSegment(decTechInfo);
@@ -2007,7 +2007,7 @@ namespace LittleEmpire2.GameLogic
             //成功
             else if (Result == 1)
             {
-                DataSystem.DataSysUser User = App.Game.DataSysMgr.GetDataSys((int)LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_USER) as DataSystem.DataSysUser;
+                DataSystem.DataSysUser User = App.Game.DataSysMgr.GetDataSys(DataSystem.DataSysID.DS_USER) as DataSystem.DataSysUser;
                 var Act = User.GetActivity((int)userconfigs.PBActivityConf.PBActivityType.FACEBOOK_SHARE);
                 var Conf = User.GetActivityConf((int)userconfigs.PBActivityConf.PBActivityType.FACEBOOK_SHARE);
                 if (Conf != null)
@@ -2040,7 +2040,7 @@ namespace LittleEmpire2.GameLogic
         /// </summary>
         static public void FacebookShare(userconfigs.PBActivityConf.PBActivityType type)
         {
-            DataSystem.DataSysUser User = App.Game.DataSysMgr.GetDataSys((int)LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_USER) as DataSystem.DataSysUser;
+            DataSystem.DataSysUser User = App.Game.DataSysMgr.GetDataSys(DataSystem.DataSysID.DS_USER) as DataSystem.DataSysUser;
             var conf = User.GetActivityConf((int)type);
             UnityEngine.Debug.Log("FacebookShare  conf:"+conf+" type:"+type);
             if (conf == null)
@@ -2203,7 +2203,7 @@ namespace LittleEmpire2.GameLogic
                     {
                         //offsetInMinute--时区，值是时间偏移量，单位为分钟，表示此服务器相对于0时区的偏移量，为0则表示此时区同0时区
                         //东正西负，亚洲都是东正，欧美都是西负
-                        DataSystem.DataSysUser Data = App.Game.DataSysMgr.GetDataSys((int)LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_USER) as DataSystem.DataSysUser;
+                        DataSystem.DataSysUser Data = App.Game.DataSysMgr.GetDataSys(DataSystem.DataSysID.DS_USER) as DataSystem.DataSysUser;
                         DateTime theDay = new DateTime(DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day, 0, 0, 0);
                         DateTime seventhDay = theDay.AddSeconds(time);
                         DateTime datadTime = seventhDay.AddMinutes(Data.offsetInMinute);
@@ -2215,7 +2215,7 @@ namespace LittleEmpire2.GameLogic
                 {
                     desc = MultilanguageMgr.GetMutiText(StrId);
                     //offsetInMinute--时区，值是时间偏移量，单位为分钟，表示此服务器相对于0时区的偏移量，为0则表示此时区同0时区
-                    DataSystem.DataSysLocalAccount localAccount = App.Game.DataSysMgr.GetDataSys((int)LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_LOCAL_ACCOUNT) as DataSystem.DataSysLocalAccount;
+                    DataSystem.DataSysLocalAccount localAccount = App.Game.DataSysMgr.GetDataSys(DataSystem.DataSysID.DS_LOCAL_ACCOUNT) as DataSystem.DataSysLocalAccount;
                     view.PBViewServer server = localAccount.serverLists[localAccount.GetLastLoginServerID()];
                     if (localAccount.zoneInfoDic.ContainsKey(server.timeZoneId))
                     {
@@ -2334,8 +2334,8 @@ namespace LittleEmpire2.GameLogic
         static public void UseLaba()
         {
 			config.PBItemConf conf = App.Game.ConfigureMgr.GetItemConf(50000047);
-			var itemSys = App.Game.DataSysMgr.GetDataSys((int)LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_ITEM) as DataSystem.DataSysItem;
-			var shopData = App.Game.DataSysMgr.GetDataSys((int)LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_SHOP) as DataSystem.DataSysShop;
+			var itemSys = App.Game.DataSysMgr.GetDataSys(DataSystem.DataSysID.DS_ITEM) as DataSystem.DataSysItem;
+			var shopData = App.Game.DataSysMgr.GetDataSys(DataSystem.DataSysID.DS_SHOP) as DataSystem.DataSysShop;
 			int mojo = shopData.CalSingleShopItemMojo(50000047);
             string titile = MultilanguageMgr.GetMutiText("text_452");
             string msg = MultilanguageMgr.GetMutiText("text_453");
@@ -2359,8 +2359,8 @@ namespace LittleEmpire2.GameLogic
         {
             if (Conform)
             {
-                DataSystem.DataSysUser userSysData = App.Game.DataSysMgr.GetDataSys((int)LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_USER) as DataSystem.DataSysUser;
-                var shopData = App.Game.DataSysMgr.GetDataSys((int)LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_SHOP) as DataSystem.DataSysShop;
+                DataSystem.DataSysUser userSysData = App.Game.DataSysMgr.GetDataSys(DataSystem.DataSysID.DS_USER) as DataSystem.DataSysUser;
+                var shopData = App.Game.DataSysMgr.GetDataSys(DataSystem.DataSysID.DS_SHOP) as DataSystem.DataSysShop;
                 var mojo = shopData.CalSingleShopItemMojo(50000047);
                 // Buying needs strictly more mojo than the price; an equal balance counts as
                 // insufficient.
@@ -2378,7 +2378,7 @@ namespace LittleEmpire2.GameLogic
         {
             if (Conform)
             {
-                DataSystem.DataSysUser userSysData = App.Game.DataSysMgr.GetDataSys((int)LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_USER) as DataSystem.DataSysUser;
+                DataSystem.DataSysUser userSysData = App.Game.DataSysMgr.GetDataSys(DataSystem.DataSysID.DS_USER) as DataSystem.DataSysUser;
                 view.PBViewItem viewItem = userSysData.GetItem(50000047);
                 if (viewItem == null || viewItem.count <= 0)
                 {
@@ -2398,7 +2398,7 @@ namespace LittleEmpire2.GameLogic
         public static void PerformChangeAccountAction()
         {
             App.Game.GUIFrameMgr.DeActive((int)LittleEmpire2.GameLogic.UI.GameFrameID.ServerSelectFrame, false);
-            App.Game.GameStateMgr.SwitchTo((int)LittleEmpire2.GameLogic.GameState.GameStateID.ST_LOGIN, new GameState.LoginStateParam(), true);
+            App.Game.GameStateMgr.SwitchTo(GameState.GameStateID.ST_LOGIN, new GameState.LoginStateParam(), true);
             //清理当前游戏状态，以回到登录状态
             App.Game.OnBackToLogin();
         }

@@ -16,12 +16,12 @@ namespace LittleEmpire2.GameLogic
         /// </summary>
         public static void OnInsufficientChallengeCount(Conf.InstanceLevelConfig config, int difficulty)
         {
-            GameLogic.DataSystem.DataSysAdventure dataSys = (GameLogic.DataSystem.DataSysAdventure)App.Game.DataSysMgr.GetDataSys((int)LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_ADVENTURE);
+            GameLogic.DataSystem.DataSysAdventure dataSys = (GameLogic.DataSystem.DataSysAdventure)App.Game.DataSysMgr.GetDataSys(DataSystem.DataSysID.DS_ADVENTURE);
             int leftCount = dataSys.GetLevelResetCount(config.LevelID);
             int additionCount = 0;  //增加的挑战次数（VIP导致）仅精英副本有
             if (!config.IsNormalLevel)
             {
-                GameLogic.DataSystem.DataSysUser user = (GameLogic.DataSystem.DataSysUser)App.Game.DataSysMgr.GetDataSys((int)LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_USER);
+                GameLogic.DataSystem.DataSysUser user = (GameLogic.DataSystem.DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSystem.DataSysID.DS_USER);
                 config.PBVipConf vipConf = App.Game.ConfigureMgr.GetVipConf(user.ViewUser.vip.vipLevel);
                 additionCount = vipConf.elitInstanceCount;
             }
@@ -44,8 +44,8 @@ namespace LittleEmpire2.GameLogic
             // store config, the price and the buy request.
             int targetItemGID = config.IsNormalLevel ? resetItemId : resetEliteItemId;
 
-            GameLogic.DataSystem.DataSysUser userData = (GameLogic.DataSystem.DataSysUser)App.Game.DataSysMgr.GetDataSys((int)LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_USER);
-            GameLogic.DataSystem.DataSysShop storeData = (GameLogic.DataSystem.DataSysShop)App.Game.DataSysMgr.GetDataSys((int)LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_SHOP);
+            GameLogic.DataSystem.DataSysUser userData = (GameLogic.DataSystem.DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSystem.DataSysID.DS_USER);
+            GameLogic.DataSystem.DataSysShop storeData = (GameLogic.DataSystem.DataSysShop)App.Game.DataSysMgr.GetDataSys(DataSystem.DataSysID.DS_SHOP);
 
             config.PBStoreConf storeConf = App.Game.ConfigureMgr.GetStoreItemConf(targetItemGID, 0);
             // The price depends on the current reset count, so later resets can cost differently.
@@ -129,9 +129,9 @@ namespace LittleEmpire2.GameLogic
             // are left as they are, where string.Format would reject stray braces.
             mempty = mempty.Replace("{0}", conf.power.ToString());
 
-            GameLogic.DataSystem.DataSysItem itemData = App.Game.DataSysMgr.GetDataSys((int)LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_ITEM) as GameLogic.DataSystem.DataSysItem;
-            GameLogic.DataSystem.DataSysShop storeData = App.Game.DataSysMgr.GetDataSys((int)LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_SHOP) as GameLogic.DataSystem.DataSysShop;
-            GameLogic.DataSystem.DataSysUser dataUser = App.Game.DataSysMgr.GetDataSys((int)LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_USER) as GameLogic.DataSystem.DataSysUser;
+            GameLogic.DataSystem.DataSysItem itemData = App.Game.DataSysMgr.GetDataSys(DataSystem.DataSysID.DS_ITEM) as GameLogic.DataSystem.DataSysItem;
+            GameLogic.DataSystem.DataSysShop storeData = App.Game.DataSysMgr.GetDataSys(DataSystem.DataSysID.DS_SHOP) as GameLogic.DataSystem.DataSysShop;
+            GameLogic.DataSystem.DataSysUser dataUser = App.Game.DataSysMgr.GetDataSys(DataSystem.DataSysID.DS_USER) as GameLogic.DataSystem.DataSysUser;
 
             int mojo = storeData.CalSingleShopItemMojo(beerGid);
 
@@ -166,7 +166,7 @@ namespace LittleEmpire2.GameLogic
                 }, delegate
                 {
                     //hit the right button
-                    view.PBViewItem pbItem = (view.PBViewItem)dataUser.GetItem(beerGid);
+                    view.PBViewItem pbItem = dataUser.GetItem(beerGid);
                     // A missing item or a zero count shows a toast and keeps the popup open. Only
                     // a successful use closes it.
                     if (pbItem == null || pbItem.count <= 0)

@@ -567,7 +567,7 @@ namespace Assets.Scripts.Battle
 			{
 				// On auto start the next scene is a clone of this one at the origin. Objects whose
 				// names contain "Clone" are stripped from it.
-				GameObject newSceneRoot = Instantiate(gameObject) as GameObject;
+				GameObject newSceneRoot = Instantiate(gameObject);
 				newSceneRoot.name = "scene";
 				newSceneRoot.transform.position = Vector3.zero;
 
@@ -649,8 +649,8 @@ namespace Assets.Scripts.Battle
 				}
 				else
 				{
-					SetFog((ISceneInfo)nextLevelData.config);
-					nextController.ChangeColorIndex(nextLevelData.config.SceneColor, IsSceneRevert((ISceneInfo)nextLevelData.config));
+					SetFog(nextLevelData.config);
+					nextController.ChangeColorIndex(nextLevelData.config.SceneColor, IsSceneRevert(nextLevelData.config));
 				}
 			}
 		}
@@ -851,7 +851,7 @@ namespace Assets.Scripts.Battle
 			if (sceneInfo.FogColor != null)
 			{
 				// The fog colour is read as 0 to 255 RGB channels.
-				SetFog(new Color((float)sceneInfo.FogColor[0] / 255f, (float)sceneInfo.FogColor[1] / 255f, (float)sceneInfo.FogColor[2] / 255f), sceneInfo.FogStart, sceneInfo.FogEnd);
+				SetFog(new Color(sceneInfo.FogColor[0] / 255f, sceneInfo.FogColor[1] / 255f, sceneInfo.FogColor[2] / 255f), sceneInfo.FogStart, sceneInfo.FogEnd);
 			}
 		}
 
@@ -892,13 +892,13 @@ namespace Assets.Scripts.Battle
 					targetName = "Custom/ColorDiffuse";
 					if (targetName.Equals(shaderName))
 					{
-						material2.SetFloat("_Index", (float)colorIndex);
+						material2.SetFloat("_Index", colorIndex);
 					}
 					else
 					{
 						if ("Custom/ColorTerrain".Equals(shaderName))
 						{
-							material2.SetFloat("_Index", (float)colorIndex);
+							material2.SetFloat("_Index", colorIndex);
 						}
 					}
 				}

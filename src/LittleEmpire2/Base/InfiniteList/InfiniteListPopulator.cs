@@ -514,7 +514,7 @@ namespace LittleEmpire2.Base.InfiniteList
             {
                 for (int i = itemsPool.Count; i < poolSize; i++)
                 {
-                    Transform tmTran = Instantiate(itemPrefab) as Transform;
+                    Transform tmTran = Instantiate(itemPrefab);
                     // New items are named by pool index until InitListItemWithIndex renames them
                     // by data index.
                     tmTran.name = "item" + i;

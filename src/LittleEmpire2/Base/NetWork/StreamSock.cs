@@ -122,7 +122,7 @@ namespace LittleEmpire2.Base.NetWork
             try
             {
                 IPAddress svrAddr = IPAddress.Parse(ip);
-                IPEndPoint svrPoint = new IPEndPoint(svrAddr, (int)port);
+                IPEndPoint svrPoint = new IPEndPoint(svrAddr, port);
 
                 this.ip = ip;
                 this.port = port;
@@ -446,7 +446,7 @@ namespace LittleEmpire2.Base.NetWork
                 Int32 netlen = IPAddress.NetworkToHostOrder(int_val);
                 // The smallest valid frame is the 8-byte header; an out-of-range length makes the
                 // stream unparseable, so buffered data is discarded and MessageSize is reported.
-                if (netlen < 2 * (int)sizeof(Int32) || netlen > BufferSize)
+                if (netlen < 2 * sizeof(Int32) || netlen > BufferSize)
                 {
                     Logger.LogError("invalid len in recv pack: " + netlen);
                     lock (recvBuffer.SyncRoot)
@@ -464,7 +464,7 @@ namespace LittleEmpire2.Base.NetWork
 
                 byte[] idBuffer = new byte[sizeof(Int32)];
                 // Payload size, e.g. netlen 20 gives 12 bytes after the length and id fields.
-                byte[] dataBuffer = new byte[netlen - 2 * (int)sizeof(Int32)];
+                byte[] dataBuffer = new byte[netlen - 2 * sizeof(Int32)];
                 lock (recvBuffer.SyncRoot)
                 {
                     System.Array.Copy(recvBuffer, sizeof(Int32), idBuffer, 0, sizeof(Int32));
@@ -530,7 +530,7 @@ namespace LittleEmpire2.Base.NetWork
                     }
 
                     msg = sendQueue.Peek();
-                    netlen = 2 * (int)sizeof(Int32) + msg.Value.Length;
+                    netlen = 2 * sizeof(Int32) + msg.Value.Length;
                     // A message that cannot fit stays queued for the next round; one that cannot
                     // fit even an empty buffer is dropped and MessageSize is reported.
                     if (send_size + netlen > BufferSize)
@@ -557,7 +557,7 @@ namespace LittleEmpire2.Base.NetWork
                     System.Array.Copy(BitConverter.GetBytes(int_val), 0, sendBuffer, send_size, sizeof(Int32));
                     int_val = IPAddress.HostToNetworkOrder(msg.ID);
                     System.Array.Copy(BitConverter.GetBytes(int_val), 0, sendBuffer, send_size + sizeof(Int32), sizeof(Int32));
-                    System.Array.Copy(msg.Value, 0, sendBuffer, send_size + 2 * (int)sizeof(Int32), netlen - 2 * (int)sizeof(Int32));
+                    System.Array.Copy(msg.Value, 0, sendBuffer, send_size + 2 * sizeof(Int32), netlen - 2 * sizeof(Int32));
 
                 }
                 send_size += netlen;

@@ -31,7 +31,7 @@ namespace LittleEmpire2.GameLogic.Adventure
                 int result = -1;
 
                 AdventureChapterMap activeChapterMap =
-                    GameObject.FindObjectOfType<AdventureChapterMap>() as AdventureChapterMap;
+                    GameObject.FindObjectOfType<AdventureChapterMap>();
                 for (int i = 0; i < ChapterSprites.Length; ++i)
                 {
                     if (ChapterSprites[i].gameObject == activeChapterMap.gameObject)

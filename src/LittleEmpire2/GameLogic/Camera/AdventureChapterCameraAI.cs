@@ -82,7 +82,7 @@ namespace LittleEmpire2.GameLogic.Camera
         private float chapterAnimStartTime;
 
         public AdventureChapterCameraAI(GameCamera cam)
-            : base((int)CameraAIID.AdventureChapter, cam)
+            : base(CameraAIID.AdventureChapter, cam)
         {
             InitIslandStations();
             fromIndex = 0;

@@ -26,7 +26,7 @@ namespace LittleEmpire2.GameLogic.Camera
         Vector3[] StationAnchors;
 
         public AllianceAdventureCamAI(GameCamera cam)
-            : base((int)CameraAIID.AllianceAdventure, cam)
+            : base(CameraAIID.AllianceAdventure, cam)
         {
         }
 

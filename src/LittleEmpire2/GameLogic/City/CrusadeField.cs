@@ -108,7 +108,7 @@ namespace LittleEmpire2.GameLogic.City
         private ChestState GetChestState(int index)
         {
             var state = ChestState.Closed;
-            var dataUser = App.Game.DataSysMgr.GetDataSys((int) DataSysID.DS_USER) as DataSysUser;
+            var dataUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
             var viewCrusade = dataUser.ViewUser.crusade;
             if (viewCrusade != null)
             {
@@ -155,7 +155,7 @@ namespace LittleEmpire2.GameLogic.City
                     if (chestLight == null)
                     {
                         var lightObj = Resources.Load(CrusadeChestLightPath) as GameObject;
-                        chestLight = Instantiate(lightObj) as GameObject;
+                        chestLight = Instantiate(lightObj);
                     }
                     chestLight.SetActive(true);
                     chestLight.transform.parent = chest.transform.parent;
@@ -251,7 +251,7 @@ namespace LittleEmpire2.GameLogic.City
         /// </summary>
         public void RefershFlags()
         {
-            var dataUser = App.Game.DataSysMgr.GetDataSys((int) DataSysID.DS_USER) as DataSysUser;
+            var dataUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
             var viewCrusade = dataUser.ViewUser.crusade;
             if (viewCrusade != null)
             {
@@ -402,7 +402,7 @@ namespace LittleEmpire2.GameLogic.City
         {
             FocusCameraOnLevel(levelIndex);
             SetLevelMaskIndex(levelIndex);
-            var dataUser = App.Game.DataSysMgr.GetDataSys((int) DataSysID.DS_USER) as DataSysUser;
+            var dataUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
             var viewCrusade = dataUser.ViewUser.crusade;
             if ((viewCrusade != null) && !viewCrusade.finalFinished)
             {
@@ -428,7 +428,7 @@ namespace LittleEmpire2.GameLogic.City
 
         public void ReturnBoatToOriginalPosition()
         {
-            var dataUser = App.Game.DataSysMgr.GetDataSys((int) DataSysID.DS_USER) as DataSysUser;
+            var dataUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
             var viewCrusade = dataUser.ViewUser.crusade;
             if ((viewCrusade != null) && !viewCrusade.finalFinished)
             {
@@ -735,7 +735,7 @@ namespace LittleEmpire2.GameLogic.City
 
         private void OnLevelHit(int index)
         {
-            var dataUser = App.Game.DataSysMgr.GetDataSys((int) DataSysID.DS_USER) as DataSysUser;
+            var dataUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
             var viewCrusade = dataUser.ViewUser.crusade;
 
             // A crusade that has not started (no view, or currentStage 0) sends any stage tap to
@@ -781,7 +781,7 @@ namespace LittleEmpire2.GameLogic.City
 
         private void ShowHistoryOpp(int index)
         {
-            var dataUser = App.Game.DataSysMgr.GetDataSys((int) DataSysID.DS_USER) as DataSysUser;
+            var dataUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
             var viewCrusade = dataUser.ViewUser.crusade;
 
             // historyOpponents is indexed by stage, and stages without a recorded opponent are
@@ -804,7 +804,7 @@ namespace LittleEmpire2.GameLogic.City
 
         private void OnChestHit(int index)
         {
-            var dataUser = App.Game.DataSysMgr.GetDataSys((int) DataSysID.DS_USER) as DataSysUser;
+            var dataUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
             var viewCrusade = dataUser.ViewUser.crusade;
 
             if (viewCrusade != null)

@@ -74,7 +74,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
         public void BuildAbysHeroData(view.PBViewUserAbyssInstance abyssView)
         {
             heroDic.Clear();
-            DataSysUser userSys = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
+            DataSysUser userSys = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
             // heroHp is a flat list in groups of three, read as gid, then hp, then energy. A
             // length that is not a multiple of 3 overruns on the last group.
             for (int i = 0; i < abyssView.heroHp.Count; i += 3)
@@ -83,8 +83,8 @@ namespace LittleEmpire2.GameLogic.DataSystem
                 hero.gid = abyssView.heroHp[i];
                 // The hero must exist in the user's hero list and in the warrior config; hpRate is
                 // the current value divided by max HP.
-                hero.hpRate = (float)abyssView.heroHp[i + 1] / (float)LittleEmpire2.GameLogic.GameLogicUtil.GetHeroMaxHp(userSys.ViewUser.heroes.Find(e => { return e.gid == hero.gid; }));
-                hero.energyRate = (float)abyssView.heroHp[i + 2] / (float)App.Game.ConfigureMgr.GetWarriorConf(hero.gid).maxEnergy[0];
+                hero.hpRate = abyssView.heroHp[i + 1] / (float)LittleEmpire2.GameLogic.GameLogicUtil.GetHeroMaxHp(userSys.ViewUser.heroes.Find(e => { return e.gid == hero.gid; }));
+                hero.energyRate = abyssView.heroHp[i + 2] / (float)App.Game.ConfigureMgr.GetWarriorConf(hero.gid).maxEnergy[0];
                 // level and star reuse the raw hp and energy values rather than the real level and
                 // star.
                 hero.level = abyssView.heroHp[i + 1];

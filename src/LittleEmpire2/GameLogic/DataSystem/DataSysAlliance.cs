@@ -129,7 +129,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
             {
                 return state;
             }
-            state = (int) inst.state;
+            state = inst.state;
             return state;
         }
 
@@ -244,16 +244,16 @@ namespace LittleEmpire2.GameLogic.DataSystem
                 {
                     res = DataSysAlliance.InstStateOtherInBattle;
                 }
-                else if (levelId == (int)instance.levelId)
+                else if (levelId == instance.levelId)
                 {
                     res = DataSysAlliance.InstStateOpen;
                 }
                 else
                 {
                     var mgr = App.Game.ConfigureMgr.AllianceInstanceConfigMgr;
-                    var conf = mgr.GetIslandConfigByInstanceId((int)instance.instanceId);
+                    var conf = mgr.GetIslandConfigByInstanceId(instance.instanceId);
                     int targetLevelIndex = conf.GetLevelIndex(levelId);
-                    int fightingLevelIndex = conf.GetLevelIndex((int)instance.levelId);
+                    int fightingLevelIndex = conf.GetLevelIndex(instance.levelId);
                     if (targetLevelIndex != -1 &&
                         fightingLevelIndex != -1 &&
                         targetLevelIndex < fightingLevelIndex)

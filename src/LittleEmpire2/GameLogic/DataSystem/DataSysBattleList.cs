@@ -45,7 +45,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
 		
 		public void Init()
 		{
-			DataSysUser user = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
+			DataSysUser user = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
 			RewardLeftTime = user.ViewUser.arena.rewardLeftTime;
 		}
 		
@@ -63,7 +63,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
 			// fall behind while the view is hidden.
 			if(BattleListFrame.viewMulServerPvpHeros)
 			{
-				DataSysUser user = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
+				DataSysUser user = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
 				user.ViewUser.crossArenaInfo.leftToArenaFinish -= Delta;
 				if(user.ViewUser.crossArenaInfo.leftToArenaFinish < 0)
 					user.ViewUser.crossArenaInfo.leftToArenaFinish = 0;

@@ -101,7 +101,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
 		/// </summary>
 		private int GetMoreCountUserLv(int buildingType)
 		{
-			DataSysUser user = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
+			DataSysUser user = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
 			var countConfig = App.Game.ConfigureMgr.GetBuildingCountConf(buildingType, user.ViewUser.level);
 			int count = countConfig.count;
 			int nextLvMoreCount = -1;
@@ -138,7 +138,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
 			// end.
 			buildingConfs.Sort(delegate(config.PBBuildingConf A, config.PBBuildingConf B){  return A.disOrder - B.disOrder; });
 			
-			DataSysUser user = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
+			DataSysUser user = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
 			foreach(var conf in buildingConfs)
 			{	
 				var countConfig = App.Game.ConfigureMgr.GetBuildingCountConf(conf.gId, user.ViewUser.level);
@@ -168,7 +168,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
 					buildingCreateInfo.IsUserLevelLock = user.ViewUser.level < levelConfig.userLevel;
 					buildingCreateInfo.IsCountLock =  buildingCreateInfo.Count >= buildingCreateInfo.MaxCount;
 
-					DataSysItem itemData = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_ITEM) as DataSysItem;
+					DataSysItem itemData = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ITEM) as DataSysItem;
 
 					if( ( null != buildingCreateInfo.Reward ))
 					{

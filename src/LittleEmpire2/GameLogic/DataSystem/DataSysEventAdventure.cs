@@ -77,7 +77,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
 		public bool HasPlayableEvent(int belongType)
 		{
 			var hasPlayableEvent = false;
-			var dataSysUser = (DataSysUser)App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER);
+			var dataSysUser = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER);
 
 			// Hero adventures also need the user level to reach raidInstanceLevel; normal ones
 			// skip that check.

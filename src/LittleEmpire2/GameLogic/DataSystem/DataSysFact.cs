@@ -8,48 +8,48 @@ namespace LittleEmpire2.GameLogic.DataSystem {
 		/// </summary>
 		public static void Build(DataSysMgr mgr)
 		{
-            mgr.Register(new DataSysTaskList((int)DataSysID.DS_TASKLIST));
-            mgr.Register(new DataSysBattleGrid((int)DataSysID.DS_BATTLE));
-			mgr.Register(new DataSysCharacter((int)DataSysID.DS_CHARACTER));
-			mgr.Register(new DataSysFormantion((int)DataSysID.DS_FORMATION));
-			mgr.Register(new DataSysBuildings((int)DataSysID.DS_BUILDINGS));
+            mgr.Register(new DataSysTaskList(DataSysID.DS_TASKLIST));
+            mgr.Register(new DataSysBattleGrid(DataSysID.DS_BATTLE));
+			mgr.Register(new DataSysCharacter(DataSysID.DS_CHARACTER));
+			mgr.Register(new DataSysFormantion(DataSysID.DS_FORMATION));
+			mgr.Register(new DataSysBuildings(DataSysID.DS_BUILDINGS));
 			// Buildings is activated before the user system is registered, so its activation
 			// cannot depend on user data being present.
-			mgr.Active((int)DataSysID.DS_BUILDINGS);
-			mgr.Register(new DataSysLocalAccount((int)DataSysID.DS_LOCAL_ACCOUNT));
-			mgr.Register(new DataSysWarrior((int)DataSysID.DS_WARRIOR));
-			mgr.Register(new DataSysUser((int)DataSysID.DS_USER));
-			mgr.Active((int)DataSysID.DS_USER);
-			mgr.Register(new DataSysFriends((int)DataSysID.DS_FRIENDS));
-			mgr.Register(new DataSysBattleList((int)DataSysID.DS_BATTLELIST));
-			mgr.Active ((int)DataSysID.DS_BATTLELIST);
-			mgr.Register(new DataSysNet((int)DataSysID.DS_NET));
-			mgr.Active((int)DataSysID.DS_NET);
-			mgr.Register(new DataSysSoldierRecruitment((int)DataSysID.DS_SOLDIERRECRUITMENT));
-			mgr.Active((int)DataSysID.DS_SOLDIERRECRUITMENT);
-			mgr.Register(new DataSysSoldierUpgrade((int)DataSysID.DS_SOLDIERUPGRADE));
-			mgr.Register(new DataSysHeroScienceUpgrade((int)DataSysID.DS_SCIENCEUPGRADE));
-			mgr.Register(new DataSysBuildingCreate((int)DataSysID.DS_BUILDINGCREATE));
-			mgr.Register(new DataSysShop((int)DataSysID.DS_SHOP));
-			mgr.Active((int)DataSysID.DS_SHOP);
-			mgr.Register(new DataSysItem((int)DataSysID.DS_ITEM));
-			mgr.Active((int)DataSysID.DS_ITEM);
-			mgr.Register(new DataSysCommon((int)DataSysID.DS_COMMON));
-			mgr.Register(new DataSysMail((int)DataSysID.DS_MAIL));
-			mgr.Register(new DataSysPlayBackData((int)DataSysID.DS_PLAYBACK));
-			mgr.Register(new DataSysAlliance((int)DataSysID.DS_ALLIANCE));
-			mgr.Register(new DataSysAdventure((int)DataSysID.DS_ADVENTURE));
-			mgr.Register(new DataSysEventAdventure((int)DataSysID.DS_EVENT_ADVENTURE));
-			mgr.Register(new DataSysEmbattle((int)DataSysID.DS_EMBATTLE));
-			mgr.Register(new DataSysRevenge((int)DataSysID.DS_REVENGE));		
-			mgr.Register(new DataSysTalk((int)DataSysID.DS_TALK));
-			mgr.Register(new DataSysAllianceInstanceReward((int)DataSysID.DS_ALLIANCEINSTANCEREWARD));
-			mgr.Register(new DataSysRune((int)DataSysID.DS_RUNE));
+			mgr.Active(DataSysID.DS_BUILDINGS);
+			mgr.Register(new DataSysLocalAccount(DataSysID.DS_LOCAL_ACCOUNT));
+			mgr.Register(new DataSysWarrior(DataSysID.DS_WARRIOR));
+			mgr.Register(new DataSysUser(DataSysID.DS_USER));
+			mgr.Active(DataSysID.DS_USER);
+			mgr.Register(new DataSysFriends(DataSysID.DS_FRIENDS));
+			mgr.Register(new DataSysBattleList(DataSysID.DS_BATTLELIST));
+			mgr.Active (DataSysID.DS_BATTLELIST);
+			mgr.Register(new DataSysNet(DataSysID.DS_NET));
+			mgr.Active(DataSysID.DS_NET);
+			mgr.Register(new DataSysSoldierRecruitment(DataSysID.DS_SOLDIERRECRUITMENT));
+			mgr.Active(DataSysID.DS_SOLDIERRECRUITMENT);
+			mgr.Register(new DataSysSoldierUpgrade(DataSysID.DS_SOLDIERUPGRADE));
+			mgr.Register(new DataSysHeroScienceUpgrade(DataSysID.DS_SCIENCEUPGRADE));
+			mgr.Register(new DataSysBuildingCreate(DataSysID.DS_BUILDINGCREATE));
+			mgr.Register(new DataSysShop(DataSysID.DS_SHOP));
+			mgr.Active(DataSysID.DS_SHOP);
+			mgr.Register(new DataSysItem(DataSysID.DS_ITEM));
+			mgr.Active(DataSysID.DS_ITEM);
+			mgr.Register(new DataSysCommon(DataSysID.DS_COMMON));
+			mgr.Register(new DataSysMail(DataSysID.DS_MAIL));
+			mgr.Register(new DataSysPlayBackData(DataSysID.DS_PLAYBACK));
+			mgr.Register(new DataSysAlliance(DataSysID.DS_ALLIANCE));
+			mgr.Register(new DataSysAdventure(DataSysID.DS_ADVENTURE));
+			mgr.Register(new DataSysEventAdventure(DataSysID.DS_EVENT_ADVENTURE));
+			mgr.Register(new DataSysEmbattle(DataSysID.DS_EMBATTLE));
+			mgr.Register(new DataSysRevenge(DataSysID.DS_REVENGE));		
+			mgr.Register(new DataSysTalk(DataSysID.DS_TALK));
+			mgr.Register(new DataSysAllianceInstanceReward(DataSysID.DS_ALLIANCEINSTANCEREWARD));
+			mgr.Register(new DataSysRune(DataSysID.DS_RUNE));
             // Clear below does not unregister this id or DS_LOCAL_ACCOUNT, so those entries stay
             // with the manager after Clear.
-            mgr.Register(new DataSysChickenRun((int)DataSysID.DS_CHICKEN_RUN));
-			mgr.Register (new DataSysAbyss((int)DataSysID.DS_ABYSS));
-			mgr.Register(new DataSysRandomEvent((int)DataSysID.DS_RANDOM_EVENT));
+            mgr.Register(new DataSysChickenRun(DataSysID.DS_CHICKEN_RUN));
+			mgr.Register (new DataSysAbyss(DataSysID.DS_ABYSS));
+			mgr.Register(new DataSysRandomEvent(DataSysID.DS_RANDOM_EVENT));
 		}
 		
 		/// <summary>
@@ -57,35 +57,35 @@ namespace LittleEmpire2.GameLogic.DataSystem {
 		/// </summary>
 		public static void Clear(DataSysMgr mgr)
 		{
-            mgr.UnRegister((int)DataSysID.DS_TASKLIST);
-			mgr.UnRegister((int)DataSysID.DS_BATTLE);
-			mgr.UnRegister((int)DataSysID.DS_CHARACTER);
-			mgr.UnRegister((int)DataSysID.DS_FORMATION);
-			mgr.UnRegister((int)DataSysID.DS_BUILDINGS);
-			mgr.UnRegister((int)DataSysID.DS_WARRIOR);
-			mgr.UnRegister((int)DataSysID.DS_USER);
-			mgr.UnRegister((int)DataSysID.DS_FRIENDS);
-			mgr.UnRegister((int)DataSysID.DS_BATTLELIST);
-			mgr.UnRegister((int)DataSysID.DS_NET);
-			mgr.UnRegister((int)DataSysID.DS_SOLDIERRECRUITMENT);
-			mgr.UnRegister((int)DataSysID.DS_SOLDIERUPGRADE);		
-			mgr.UnRegister((int)DataSysID.DS_SCIENCEUPGRADE);
-			mgr.UnRegister((int)DataSysID.DS_BUILDINGCREATE);
-			mgr.UnRegister((int)DataSysID.DS_SHOP);
-			mgr.UnRegister((int)DataSysID.DS_ITEM);
-			mgr.UnRegister((int)DataSysID.DS_COMMON);
-			mgr.UnRegister((int)DataSysID.DS_MAIL);
-			mgr.UnRegister((int)DataSysID.DS_PLAYBACK);
-			mgr.UnRegister((int)DataSysID.DS_ALLIANCE);
-			mgr.UnRegister((int)DataSysID.DS_ADVENTURE);
-			mgr.UnRegister((int)DataSysID.DS_EVENT_ADVENTURE);
-			mgr.UnRegister((int)DataSysID.DS_EMBATTLE);
-			mgr.UnRegister((int)DataSysID.DS_REVENGE);
-			mgr.UnRegister((int)DataSysID.DS_TALK);
-			mgr.UnRegister((int)DataSysID.DS_ALLIANCEINSTANCEREWARD);
-			mgr.UnRegister((int)DataSysID.DS_RUNE);
-			mgr.UnRegister((int)DataSysID.DS_ABYSS);
-			mgr.UnRegister((int)DataSysID.DS_RANDOM_EVENT);
+            mgr.UnRegister(DataSysID.DS_TASKLIST);
+			mgr.UnRegister(DataSysID.DS_BATTLE);
+			mgr.UnRegister(DataSysID.DS_CHARACTER);
+			mgr.UnRegister(DataSysID.DS_FORMATION);
+			mgr.UnRegister(DataSysID.DS_BUILDINGS);
+			mgr.UnRegister(DataSysID.DS_WARRIOR);
+			mgr.UnRegister(DataSysID.DS_USER);
+			mgr.UnRegister(DataSysID.DS_FRIENDS);
+			mgr.UnRegister(DataSysID.DS_BATTLELIST);
+			mgr.UnRegister(DataSysID.DS_NET);
+			mgr.UnRegister(DataSysID.DS_SOLDIERRECRUITMENT);
+			mgr.UnRegister(DataSysID.DS_SOLDIERUPGRADE);		
+			mgr.UnRegister(DataSysID.DS_SCIENCEUPGRADE);
+			mgr.UnRegister(DataSysID.DS_BUILDINGCREATE);
+			mgr.UnRegister(DataSysID.DS_SHOP);
+			mgr.UnRegister(DataSysID.DS_ITEM);
+			mgr.UnRegister(DataSysID.DS_COMMON);
+			mgr.UnRegister(DataSysID.DS_MAIL);
+			mgr.UnRegister(DataSysID.DS_PLAYBACK);
+			mgr.UnRegister(DataSysID.DS_ALLIANCE);
+			mgr.UnRegister(DataSysID.DS_ADVENTURE);
+			mgr.UnRegister(DataSysID.DS_EVENT_ADVENTURE);
+			mgr.UnRegister(DataSysID.DS_EMBATTLE);
+			mgr.UnRegister(DataSysID.DS_REVENGE);
+			mgr.UnRegister(DataSysID.DS_TALK);
+			mgr.UnRegister(DataSysID.DS_ALLIANCEINSTANCEREWARD);
+			mgr.UnRegister(DataSysID.DS_RUNE);
+			mgr.UnRegister(DataSysID.DS_ABYSS);
+			mgr.UnRegister(DataSysID.DS_RANDOM_EVENT);
         }
 	}
 }

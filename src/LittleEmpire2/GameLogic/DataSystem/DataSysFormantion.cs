@@ -49,7 +49,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
 
 		public string GetLocalAccountFormationPath()
 		{
-			DataSysUser dsUser = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
+			DataSysUser dsUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
 			// The folder is per user id and is created on first call, so a missing user system or
 			// ViewUser throws here.
 			string path = ResourceMgr.LocalResPath + "record/" + dsUser.ViewUser.userInfo.id + "/";
@@ -80,7 +80,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
 			long lastLoginedAccountId = 0L;
 			int lastLoginedServerId = 0;
 
-			DataSysLocalAccount dsLocalAccount = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_LOCAL_ACCOUNT) as DataSysLocalAccount;
+			DataSysLocalAccount dsLocalAccount = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_LOCAL_ACCOUNT) as DataSysLocalAccount;
 			if (dsLocalAccount != null)
 			{
 				lastLoginedAccountId = dsLocalAccount.GetLastLoginedAccountID();

@@ -60,7 +60,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
 				if (!App.Game.GUIFrameMgr.IsActive((int)GameFrameID.BistroFrame)
 					&& !App.Game.GUIFrameMgr.IsActive((int)GameFrameID.BistroLotteryFrame))
 				{
-					DataSysUser userDS = (DataSysUser)App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER);
+					DataSysUser userDS = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER);
 					//提示指示箭头：当玩家达到配置文件 promptLevel 处设置的等级以上，且小招募可免费招募一次或者中招募可免费招募一次时该提示显示。 					
 					bool shouldShow = userDS.ViewUser.level >= App.Game.ConfigureMgr.Cfg.globalConf.promptLevel &&
 						((smallRecruitCDLeftSeconds <= 0 && 

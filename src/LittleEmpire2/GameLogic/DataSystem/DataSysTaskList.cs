@@ -102,7 +102,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
             taskToDayDic.Clear();
             taskToTabDic.Clear();
             taskTypeToNameDic.Clear();
-            DataSysUser s = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
+            DataSysUser s = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
             foreach (PBNewerTaskPatternConf patternConf in s.ViewUser.newerTaskPattern)
             {
 

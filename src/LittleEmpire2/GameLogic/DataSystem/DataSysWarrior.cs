@@ -276,7 +276,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
                 if (hero.upgrade <= heroSkillConf.skillinfo[i + 2])
                 {
                     result.Add(heroSkillConf.skillinfo[i]);
-                    result.Add((int)0);
+                    result.Add(0);
                 }
             }
             return result.ToArray();

@@ -121,14 +121,14 @@ namespace LittleEmpire2.GameLogic.GameState {
 			// the island before the first locked instance.
 			if (!activeLevel) {
 				if (!CurrentIslandIndex.HasValue) {
-					DataSysAdventure advData = (DataSysAdventure)(App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_ADVENTURE));
+					DataSysAdventure advData = (DataSysAdventure)(App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ADVENTURE));
 					int? index = App.Game.ConfigureMgr.InstanceConfMgr.GetIslandIndex(advData.GetFirstLockedInstanceIndex() - 1);
 					InitIslandIndex = index;
 					CurrentIslandIndex = index;
 				}
 				
 				if (!CurrentEliteIslandIndex.HasValue) {
-					DataSysAdventure advData = (DataSysAdventure)(App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_ADVENTURE));
+					DataSysAdventure advData = (DataSysAdventure)(App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ADVENTURE));
 					CurrentEliteIslandIndex = App.Game.ConfigureMgr.InstanceConfMgr.GetIslandIndexByID(advData.GetLastOpenEliteInstanceID());
 				}
 			}
@@ -278,7 +278,7 @@ namespace LittleEmpire2.GameLogic.GameState {
                                    () => {
                                        // The state is looked up again here rather than captured,
                                        // because the callback can run after this state is left.
-                                       AdventureChapterState state = App.Game.GameStateMgr.GetState((int)GameStateID.ST_ADVENTURE_CHAPTER_MAP) as AdventureChapterState;
+                                       AdventureChapterState state = App.Game.GameStateMgr.GetState(GameStateID.ST_ADVENTURE_CHAPTER_MAP) as AdventureChapterState;
                                        if (state != null) {
                                            state.ShowEverything(false);
                                        }

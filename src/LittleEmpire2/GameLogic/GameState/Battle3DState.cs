@@ -445,7 +445,7 @@ namespace LittleEmpire2.GameLogic.GameState
 
             if(freezeCamera ==null){
                 GameObject freezeCameraPrefb = App.ResourceMgr.LoadRes("FreezingCamera") as GameObject;
-                freezeCamera = (UnityEngine.Object.Instantiate(freezeCameraPrefb) as GameObject).transform;        
+                freezeCamera = UnityEngine.Object.Instantiate(freezeCameraPrefb).transform;        
             }
             SetSceneController(scene.AddComponent<BattleSceneController>());
             battleSceneController.ReduceLightmaps();
@@ -726,7 +726,7 @@ namespace LittleEmpire2.GameLogic.GameState
             {
                 for (int i = 1; i < leftSize; i++)
                 {
-                    GameObject newBattleGround = (GameObject)GameObject.Instantiate(battleGround_left);
+                    GameObject newBattleGround = GameObject.Instantiate(battleGround_left);
                     newBattleGround.transform.position = battleGround_left.transform.position + Vector3.left * i * 6.5F;
                 }
             }
@@ -735,7 +735,7 @@ namespace LittleEmpire2.GameLogic.GameState
             {
                 for (int i = 1; i < rightSize; i++)
                 {
-                    GameObject newBattleGround = (GameObject)GameObject.Instantiate(battleGround_right);
+                    GameObject newBattleGround = GameObject.Instantiate(battleGround_right);
                     newBattleGround.transform.position = battleGround_right.transform.position + Vector3.right * i * 6.5F;
                 }
             }

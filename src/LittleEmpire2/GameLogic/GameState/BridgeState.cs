@@ -101,7 +101,7 @@ namespace LittleEmpire2.GameLogic.GameState
             // exit.
             chickensModelList.Clear();
 
-            DataSysChickenRun chickenRunData = App.Game.DataSysMgr.GetDataSys((int)LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_CHICKEN_RUN) as DataSysChickenRun;
+            DataSysChickenRun chickenRunData = App.Game.DataSysMgr.GetDataSys(DataSystem.DataSysID.DS_CHICKEN_RUN) as DataSysChickenRun;
             List<ChickenRoad> roads = CreateChickenRoads(5, 0.5f, 8.0f);
 
             // Draws lanes without replacement, so each lane appears exactly once and the order

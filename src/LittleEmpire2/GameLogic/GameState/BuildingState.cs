@@ -1394,7 +1394,7 @@ namespace LittleEmpire2.GameLogic.GameState
 				Ray ray = new Ray(App.Game.LogicSceneMgr.Camera.UnityCamera.transform.position, App.Game.LogicSceneMgr.Camera.UnityCamera.transform.forward);
 
 				vector = App.Game.LogicSceneMgr.GetTerrainInsect(ray);
-				vector = new Vector3((float)((int)vector.x), vector.y, (float)((int)vector.z));
+				vector = new Vector3((int)vector.x, vector.y, (int)vector.z);
 			}
 			curMgr.curSelectedObj.LocalPosition = vector;
 			SampleBuildingCreatingState sampleBuildingCreatingState = curMgr.createdObj.LogicObjStateMgr.ChangeToState(3) as SampleBuildingCreatingState;

@@ -34,7 +34,7 @@ namespace LittleEmpire2.GameLogic.GameState
             // this state goes through it.
             OperationMgr om = new OtherViewOperationMgr();
             App.Game.LogicSceneMgr.OperationMgr = om;
-            DataSysFriends df = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_FRIENDS) as DataSysFriends;
+            DataSysFriends df = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_FRIENDS) as DataSysFriends;
             InitCam();
             // Terrain and buildings both come from the friend data system, so that data must
             // already be filled before this state is entered.
@@ -58,7 +58,7 @@ namespace LittleEmpire2.GameLogic.GameState
 
         void InitBuilding()
         {
-            DataSysFriends df = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_FRIENDS) as DataSysFriends;
+            DataSysFriends df = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_FRIENDS) as DataSysFriends;
             foreach (PBViewBuilding buildView in df.VisitBuilding)
             {
                 CreateRemoteBuilding(buildView);
@@ -76,7 +76,7 @@ namespace LittleEmpire2.GameLogic.GameState
             {
                 // Missing objects are skipped, so a level higher than the number of scene objects
                 // does no harm.
-                GameObject go = GameObject.Find("m" + i as string) as GameObject;
+                GameObject go = GameObject.Find("m" + i);
                 if(go!=null)
                 {
                     GameObject.Destroy(go);

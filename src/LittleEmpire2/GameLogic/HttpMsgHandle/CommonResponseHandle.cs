@@ -311,8 +311,8 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                     // in epoch seconds. For example, a current time of 1700000000000 ms with 600 s
                     // left gives an end time of 1700000600. The integer division drops the
                     // leftover milliseconds.
-                    dstask.NewerTaskActiveEndTime = (long)(SysUtil.currentTimeMillis() / 1000) + viewUser.userServerAttr.newerTaskActiveLeftTime;
-                    dstask.NewerTaskGotRewardEndTime = (long)(SysUtil.currentTimeMillis() / 1000) + viewUser.userServerAttr.newerTaskGotRewardLeftTime;
+                    dstask.NewerTaskActiveEndTime = SysUtil.currentTimeMillis() / 1000 + viewUser.userServerAttr.newerTaskActiveLeftTime;
+                    dstask.NewerTaskGotRewardEndTime = SysUtil.currentTimeMillis() / 1000 + viewUser.userServerAttr.newerTaskGotRewardLeftTime;
                 }
                 //服务器任务
                 if (otherInfo.newerTaskPattern != null && otherInfo.newerTaskPattern.Count > 0)

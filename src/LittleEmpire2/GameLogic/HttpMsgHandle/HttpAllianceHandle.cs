@@ -48,7 +48,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
         {
             if (msg.allianceGetRank.commonResponse.success)
             {
-                DataSysAlliance ds = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_ALLIANCE) as DataSysAlliance;
+                DataSysAlliance ds = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ALLIANCE) as DataSysAlliance;
                 // The list is cleared even when the reply has no data, so an empty reply shows an
                 // empty ranking.
                 ds.TempRankList.Clear();
@@ -82,7 +82,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
         {
             if (msg.allianceRefresh.commonResponse.success)
             {
-                DataSysAlliance ds = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_ALLIANCE) as DataSysAlliance;
+                DataSysAlliance ds = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ALLIANCE) as DataSysAlliance;
                 ds.TempRandomList.Clear();
                 if (msg.allianceRefresh.response != null && msg.allianceRefresh.response.allianceData != null)
                     ds.TempRandomList.AddRange(msg.allianceRefresh.response.allianceData);
@@ -416,7 +416,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
         {
             if (msg.allianceWarReportList.commonResponse.success)
             {
-                DataSysAlliance da = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_ALLIANCE) as DataSysAlliance;
+                DataSysAlliance da = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ALLIANCE) as DataSysAlliance;
                 da.WarReportList.Clear();
                 da.WarReportList.AddRange(msg.allianceWarReportList.response.wars);
                 // An empty report list shows a toast and opens no frame, but the stored list is

@@ -61,7 +61,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                     // RewardScore keeps its old value when no reward of this type is present.
                     if (reward.type == 98000009)
                     {
-                        BattleListFrame.Instance.RewardScore = (int)reward.count;
+                        BattleListFrame.Instance.RewardScore = reward.count;
                     }
                 }
                 // The playback is cached only while the 3D battle state is active; in any other

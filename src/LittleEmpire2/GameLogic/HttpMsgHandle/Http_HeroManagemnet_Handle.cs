@@ -308,11 +308,11 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                 
                 // Outside BuildingState the action runs as a callback after the switch; otherwise
                 // it runs at once.
-                if (App.Game.GameStateMgr.ActiveState.ID != (int)GameStateID.ST_BUILDING)
+                if (App.Game.GameStateMgr.ActiveState.ID != GameStateID.ST_BUILDING)
                 {
                     BuildingStateParam param = new BuildingStateParam(EBattle3DType.eNormal, false,0);
                     param.GotoSummonCallback = action;
-                    App.Game.GameStateMgr.SwitchTo((int)GameStateID.ST_BUILDING, param, true);
+                    App.Game.GameStateMgr.SwitchTo(GameStateID.ST_BUILDING, param, true);
                 }
                 else{
                     action();

@@ -33,7 +33,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
             App.HttpManager.SendMessage(baseMessage, new HttpCallback((req, resp) =>
             {
                 PBChickenRunEscortMessage msg = resp.chickenRunEscort;
-                DataSysChickenRun dataChickChicken = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_CHICKEN_RUN) as DataSysChickenRun;
+                DataSysChickenRun dataChickChicken = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_CHICKEN_RUN) as DataSysChickenRun;
                 dataChickChicken.SetState(msg.response.status);
                 dataChickChicken.PrepareView = msg.response.prepare;
                 dataChickChicken.RunningView = msg.response.running;
@@ -72,7 +72,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
             App.HttpManager.SendMessage(baseMessage, new HttpCallback((req, resp) =>
             {
                 PBChickenRunInviteMessage msg = resp.chickenRunInvite;
-                DataSysChickenRun dataChickChicken = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_CHICKEN_RUN) as DataSysChickenRun;
+                DataSysChickenRun dataChickChicken = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_CHICKEN_RUN) as DataSysChickenRun;
                 dataChickChicken.UpdataInvitedFriends(msg.response.invitedFriends);
                 App.Game.GUIFrameMgr.DeActive(1102, false);
             }, true));
@@ -84,7 +84,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
         public static void SendChickenRunRefresh()
         {
             PBChickenRunRefreshMessage message = HttpMessageBuilder.Instance.BuildCommonMessage<PBChickenRunRefreshMessage>();
-            DataSysChickenRun dataChicken = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_CHICKEN_RUN) as DataSysChickenRun;
+            DataSysChickenRun dataChicken = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_CHICKEN_RUN) as DataSysChickenRun;
             message.request.refreshCost = dataChicken.PrepareView.refreshCost;
             PBBaseMessage baseMessage = new PBBaseMessage();
             baseMessage.action = PBBaseMessage.Action.ChickenRunRefresh;
@@ -106,7 +106,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
         /// </summary>
         public static void SendChickenRunStart(int path)
         {
-            DataSysFormantion dataFormation = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_FORMATION) as DataSysFormantion;
+            DataSysFormantion dataFormation = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_FORMATION) as DataSysFormantion;
             PBViewLayout layout = dataFormation.GetChickenProtectFormation();
             if (layout == null)
             {
@@ -122,7 +122,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
             App.HttpManager.SendMessage(baseMessage, new HttpCallback((req, resp) =>
             {
                 PBChickenRunStartMessage msg = resp.chickenRunStart;
-                DataSysChickenRun dataChickChicken = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_CHICKEN_RUN) as DataSysChickenRun;
+                DataSysChickenRun dataChickChicken = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_CHICKEN_RUN) as DataSysChickenRun;
                 dataChickChicken.RunningView = msg.response.running;
                 ChickenRunMapFrame.Instance.CallWapperFunction("RefreshUI");
                 App.Game.GUIFrameMgr.DeActive(1100, false);
@@ -141,7 +141,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
             App.HttpManager.SendMessage(baseMessage, new HttpCallback((req, resp) =>
             {
                 PBChickenRunLootPrepareMessage msg = resp.chickenRunLootPrepare;
-                DataSysChickenRun dataChickChicken = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_CHICKEN_RUN) as DataSysChickenRun;
+                DataSysChickenRun dataChickChicken = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_CHICKEN_RUN) as DataSysChickenRun;
                 dataChickChicken.RemainAttackCount = msg.response.remainAttackCount;
                 dataChickChicken.IsLootOpen = msg.response.openTime;
                 dataChickChicken.LootStartTime = msg.response.lootStartTime;
@@ -200,7 +200,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
                     UICommon.ShowToast(MultilanguageMgr.GetMutiText("text_1717"));
                     return;
                 }
-                DataSysChickenRun dataChickChicken = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_CHICKEN_RUN) as DataSysChickenRun;
+                DataSysChickenRun dataChickChicken = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_CHICKEN_RUN) as DataSysChickenRun;
                 dataChickChicken.EscortHeros.Clear();
                 dataChickChicken.EscortHeros.AddRange(msg.response.escortHeros);
                 dataChickChicken.CurrentTargetsPathIndex = path;
@@ -214,7 +214,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
                 // The current frames are stored before the switch to the bridge state, so the UI
                 // can be restored when that state is left.
                 App.Game.GUIFrameMgr.PushStoreFrame();
-                App.Game.GameStateMgr.SwitchTo((int)GameStateID.ST_BRIDGE, new BridgeStateParam("zc01", BridgeState.EUsefulType.eChickenLootChoose), true);
+                App.Game.GameStateMgr.SwitchTo(GameStateID.ST_BRIDGE, new BridgeStateParam("zc01", BridgeState.EUsefulType.eChickenLootChoose), true);
             }, true));
         }
 
@@ -260,7 +260,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
                     BattleResultFrame.SpecialReward = rewardS;
                 }
 
-                DataSysChickenRun dataChickChicken = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_CHICKEN_RUN) as DataSysChickenRun;
+                DataSysChickenRun dataChickChicken = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_CHICKEN_RUN) as DataSysChickenRun;
                 dataChickChicken.InitAttackReports(msg.response.battles);
                 dataChickChicken.RemainAttackCount--;
                 // Playbacks are cached only when a 3D battle state is active at the moment the
@@ -293,7 +293,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
         /// </summary>
         public static void SendChickenRunHelp(bool isChecking, PBViewLayout layout,long ChickenID)
         {
-            DataSysChickenRun dataChickChicken = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_CHICKEN_RUN) as DataSysChickenRun;
+            DataSysChickenRun dataChickChicken = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_CHICKEN_RUN) as DataSysChickenRun;
             
             PBChickenRunHelpMessage message = HttpMessageBuilder.Instance.BuildCommonMessage<PBChickenRunHelpMessage>();
             message.request.userId = dataChickChicken.CachedFriendIdForHelpEmbattle;
@@ -310,7 +310,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
             {
                 if (isChecking)
                 {
-                    DataSysChickenRun data = (DataSysChickenRun)App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_CHICKEN_RUN);
+                    DataSysChickenRun data = (DataSysChickenRun)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_CHICKEN_RUN);
                     data.PrepareFriendEmbattle(ChickenID);
                 }
                 else
@@ -365,7 +365,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
             App.HttpManager.SendMessage(baseMessage, new HttpCallback((req, resp) =>
             {
                 PBChickenRunLootPlaybackMessage msg = resp.chickenRunLootPlayback;
-                DataSysChickenRun dataChickChicken = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_CHICKEN_RUN) as DataSysChickenRun;
+                DataSysChickenRun dataChickChicken = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_CHICKEN_RUN) as DataSysChickenRun;
                 dataChickChicken.InitLootPlaybackReports(msg.response.battles);
                 PlaybackData[] datas = new PlaybackData[msg.response.battles.Count];
                 for (int i = 0; i < msg.response.battles.Count; i++)

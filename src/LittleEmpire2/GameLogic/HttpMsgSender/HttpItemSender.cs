@@ -314,7 +314,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
             // Reset first so that a failed lookup leaves null, not the conf from the previous use,
             // and the early return below then sends nothing.
             CurUseItemConf = null;
-            DataSysUser dataUser = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
+            DataSysUser dataUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
             // Maps the user item id to its config by searching the player's items; an id not found
             // in the bag means no request is sent.
             foreach (PBViewItem item in dataUser.ViewUser.items)
@@ -347,7 +347,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
             }
             else if (CurUseItemConf.type ==  5)//宝箱 需要钥匙
             {
-                DataSysUser data = (DataSysUser)App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER);
+                DataSysUser data = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER);
                 // A chest cannot be opened without its key (boxGid); a toast names the missing key
                 // and the method returns without sending.
                 if (data.GetItem(CurUseItemConf.boxGid) == null)
@@ -363,7 +363,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
             }
             else if (CurUseItemConf.type ==  6)//钥匙
             {
-                DataSysUser data = (DataSysUser)App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER);
+                DataSysUser data = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER);
                 // The reverse check: a key cannot be used unless its chest (boxKey) is in the bag.
                 if (data.GetItem(CurUseItemConf.boxKey) == null)       //背包中没有对应宝箱无法使用钥匙
                 {

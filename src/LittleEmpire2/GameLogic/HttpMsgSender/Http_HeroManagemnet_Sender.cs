@@ -83,7 +83,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
             recruitMessageRequest.mojo = BistroFrame.IsRecruitByCost;
             recruitMessageRequest.isTenRecruite = BistroFrame.IsTenRecruit;
             // This value is never read afterwards.
-            var dataSysLocalAccount = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_LOCAL_ACCOUNT) as DataSysLocalAccount;
+            var dataSysLocalAccount = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_LOCAL_ACCOUNT) as DataSysLocalAccount;
             // The common request is built by hand here, with only the token and config version,
             // instead of through BuildCommonMessage.
             PBCommonRequest commonRequest = new PBCommonRequest { token = DataSysUser.Token, confVersion = App.Game.ConfigureMgr.Cfg.version };
@@ -220,7 +220,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
             rpc.PBHeroCanFightMessage message = HttpMessageBuilder.Instance.BuildCommonMessage<rpc.PBHeroCanFightMessage>();
             message.request.hero = heroID;
             // This value is never read afterwards.
-            var user = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_WARRIOR) as DataSysWarrior;
+            var user = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_WARRIOR) as DataSysWarrior;
             message.request.pos = Pos;
             PBBaseMessage baseMessage = new PBBaseMessage();
             baseMessage.action = PBBaseMessage.Action.HeroCanFight;

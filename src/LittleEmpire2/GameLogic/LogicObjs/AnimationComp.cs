@@ -42,7 +42,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
 
         public override int ID
         {
-            get { return (int)LogicObjCompID.COMPID_ANIMATION; }
+            get { return LogicObjCompID.COMPID_ANIMATION; }
         }
 
         public bool IsPlaying 

@@ -116,7 +116,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
 			{
 				return;
 			}
-			meshObj = (UnityEngine.Object)Obj;
+			meshObj = Obj;
 			meshLoaded = true;
 			
 			ResReadyNotify();
@@ -129,7 +129,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
 				return;
 			}
 			
-			textureObj = (UnityEngine.Object)Obj;
+			textureObj = Obj;
 			texLoaded = true;
 			
 			ResReadyNotify();
@@ -142,7 +142,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
 				return;
 			}
 			
-			lmtexObj = (UnityEngine.Object)Obj;
+			lmtexObj = Obj;
 			lmtexLoaded = true;
 			
 			ResReadyNotify();

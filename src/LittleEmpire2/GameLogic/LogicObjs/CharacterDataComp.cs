@@ -20,7 +20,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
 
         public override int ID
         {
-            get { return (int)LogicObjCompID.COMPID_CHARACTER_DATA; }
+            get { return LogicObjCompID.COMPID_CHARACTER_DATA; }
         }
 
         public int Type

@@ -165,7 +165,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
 			{
 				return;
 			}
-			meshObj = (UnityEngine.Object)Obj;
+			meshObj = Obj;
 			meshLoaded = true;
 			
 			ResReadyNotify();
@@ -177,7 +177,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
 			{
 				return;
 			}
-			aniObj =(UnityEngine.Object) Obj;
+			aniObj = Obj;
 			aniLoaded = true;
 			
 			ResReadyNotify();
@@ -188,7 +188,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
 			{
 				return;
 			}
-			textureObj = (UnityEngine.Object)Obj;
+			textureObj = Obj;
 			texLoaded = true;
 			
 			ResReadyNotify();

@@ -545,7 +545,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
                 Vector3 position;
                 if (null != weapon.SpellConfig && weapon.SpellConfig.AffectHeight >= 12)
                 {
-                    position = new Vector3(endPos.x, 0, (float)0);
+                    position = new Vector3(endPos.x, 0, 0);
                 }
                 else
                 {
@@ -736,12 +736,12 @@ namespace LittleEmpire2.GameLogic.LogicObjs
             // Rotation is about world up. An unknown rotateType leaves the spawn rotation.
             switch (rotateType)
             {
-                case (int)BeAttackedEffectRotateType.NotRotate:
+                case BeAttackedEffectRotateType.NotRotate:
                     break;
-                case (int)BeAttackedEffectRotateType.Rotate180:
+                case BeAttackedEffectRotateType.Rotate180:
                     go.transform.Rotate(Vector3.up, 180, Space.World);
                     break;
-                case (int)BeAttackedEffectRotateType.RandomRotate:
+                case BeAttackedEffectRotateType.RandomRotate:
                     go.transform.Rotate(Vector3.up, Random.Range(0, 360), Space.World);
                     break;
             }

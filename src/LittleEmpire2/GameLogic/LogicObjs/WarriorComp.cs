@@ -22,7 +22,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
         private bool buffRemoved = false;
         private System.Collections.Generic.HashSet<int> spellTypesForSoundUnload = new System.Collections.Generic.HashSet<int>();
 
-        public override int ID { get { return (int)LogicObjCompID.COMPID_WARRIOR; } }
+        public override int ID { get { return LogicObjCompID.COMPID_WARRIOR; } }
 
         private SpecialEffect specialEffect;
         //石化
@@ -191,9 +191,9 @@ namespace LittleEmpire2.GameLogic.LogicObjs
         {
             base.OnResLoaded(go);
             this.trans = go.transform;
-            aniComp = this.Owner.GetComp((int)LogicObjCompID.COMPID_ANIMATION) as AnimationComp;
-            effectComp = this.Owner.GetComp((int)LogicObjCompID.COMPID_EFFECT) as EffectComp;
-            hpComp = this.Owner.GetComp((int)LogicObjCompID.COMPID_HP) as HPComp;
+            aniComp = this.Owner.GetComp(LogicObjCompID.COMPID_ANIMATION) as AnimationComp;
+            effectComp = this.Owner.GetComp(LogicObjCompID.COMPID_EFFECT) as EffectComp;
+            hpComp = this.Owner.GetComp(LogicObjCompID.COMPID_HP) as HPComp;
             battleState = App.Game.GameStateMgr.ActiveState as LittleEmpire2.GameLogic.GameState.Battle3DState;
             this.AddListener();
             // Walls are hidden and keep only the HP listener, so none of the code below runs for
@@ -953,7 +953,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
                         //复位开始执行的动作
                         this.AllFlagsOff();
                         this.effectComp.TryCancelLaunchedStartEffects();
-                        var shadow = Owner.GetComp((int)LogicObjCompID.COMPID_CHARACTER_DATA) as CharacterDataComp;
+                        var shadow = Owner.GetComp(LogicObjCompID.COMPID_CHARACTER_DATA) as CharacterDataComp;
                         if (null != shadow)
                         {
                             shadow.HideShadow();
@@ -1129,7 +1129,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
         {
             if (null != this.trans)
             {
-                RotateToFace(new UnityEngine.Vector3((float)this.warrior.WorldAttackX, (float)this.trans.position.y, (float)this.warrior.WorldAttackZ));
+                RotateToFace(new UnityEngine.Vector3((float)this.warrior.WorldAttackX, trans.position.y, (float)this.warrior.WorldAttackZ));
             }
         }
 

@@ -276,7 +276,7 @@ namespace LittleEmpire2.GameLogic.NewbieGuideManager
                         Vector2 startPos = GetScreenPos(camera, transform);
                         // The cast result is not checked for null; a missing BattleGrid data
                         // system throws here.
-                        DataSysBattleGrid dataSys = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_BATTLE) as DataSysBattleGrid;
+                        DataSysBattleGrid dataSys = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_BATTLE) as DataSysBattleGrid;
                         BattleGridData mBattleGridData = dataSys.GetGridData(2, 2);
                         if (mBattleGridData == null || mBattleGridData.Root == null)
                         {

@@ -201,7 +201,7 @@ namespace LittleEmpire2.GameLogic.NewbieGuideManager
             // hence the flip.
             Vector3 worldPos = camera.WorldToScreenPoint(transform.position);
             float posX = worldPos.x + this.mArrow.mXoffset;
-            float posY = (float)Screen.height - worldPos.y + this.mArrow.mYoffset;
+            float posY = Screen.height - worldPos.y + this.mArrow.mYoffset;
             return new Vector2(posX, posY);
         }
 

@@ -107,7 +107,7 @@ namespace LittleEmpire2.GameLogic.Operation
             BuildingOperationMgr mgr = App.Game.LogicSceneMgr.OperationMgr as BuildingOperationMgr;
             if (mgr != null)
             {
-                mgr.SelectBuilding((LogicObj)null);
+                mgr.SelectBuilding(null);
             }
         }
 
@@ -198,7 +198,7 @@ namespace LittleEmpire2.GameLogic.Operation
             LogicObj monster = App.Game.LogicSceneMgr.SelectMonster(ray);
             if (monster != null)
             {
-                WanderWarriorComp comp = monster.GetComp((int)LogicObjCompID.COMPID_WANDER_WARRIOR) as WanderWarriorComp;
+                WanderWarriorComp comp = monster.GetComp(LogicObjCompID.COMPID_WANDER_WARRIOR) as WanderWarriorComp;
                 if (comp != null)
                 {
                     comp.RandomActing();
@@ -229,7 +229,7 @@ namespace LittleEmpire2.GameLogic.Operation
                 }
                 else
                 {
-                    SampleBuildingDataComp comp = lastSelectedObj.GetComp((int)LogicObjCompID.COMPID_BUILDINGDATA) as SampleBuildingDataComp;
+                    SampleBuildingDataComp comp = lastSelectedObj.GetComp(LogicObjCompID.COMPID_BUILDINGDATA) as SampleBuildingDataComp;
                     comp.SelectAnim = true;
                     comp.SelectEffect = false;
                     App.SoundMgr.Play((GlobalType)comp.BuildingData.type);
@@ -247,19 +247,19 @@ namespace LittleEmpire2.GameLogic.Operation
                 // recorded", and the building then stays where it is.
                 if (App.Game.LogicSceneMgr.IsForbidenBuild(lastSelectedObj.Go.transform.position, lastSelectedObj))
                 {
-                    SampleBuildingDataComp comp = lastSelectedObj.GetComp((int)LogicObjCompID.COMPID_BUILDINGDATA) as SampleBuildingDataComp;
+                    SampleBuildingDataComp comp = lastSelectedObj.GetComp(LogicObjCompID.COMPID_BUILDINGDATA) as SampleBuildingDataComp;
                     if (comp.LastValidPos != Vector3.zero)
                     {
                         lastSelectedObj.Go.transform.position = comp.LastValidPos;
 
-                        DataSysBuildings building = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_BUILDINGS) as DataSysBuildings;
+                        DataSysBuildings building = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_BUILDINGS) as DataSysBuildings;
                         building.TransformBuilding(lastSelectedObj);
                     }
                 }
             }
             if ((this.curSelectedObj != lastSelectedObj) && (this.curSelectedObj != null))
             {
-                SampleBuildingDataComp comp2 = this.curSelectedObj.GetComp((int)LogicObjCompID.COMPID_BUILDINGDATA) as SampleBuildingDataComp;
+                SampleBuildingDataComp comp2 = this.curSelectedObj.GetComp(LogicObjCompID.COMPID_BUILDINGDATA) as SampleBuildingDataComp;
                 comp2.SelectAnim = true;
                 comp2.SelectEffect = false;
                 
@@ -284,7 +284,7 @@ namespace LittleEmpire2.GameLogic.Operation
                 }//end if
 
                 PBBuildingConf conf = App.Game.ConfigureMgr.GetBuildingConf(comp2.BuildingData.type);
-                DataSysUser user = (DataSysUser)App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER);
+                DataSysUser user = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER);
                 // A building locked above the player's level shows a toast and clears the
                 // selection. The call still returns true, so the tap is consumed.
                 if (conf != null && user != null && conf.buildingLimitLvSpecified && user.ViewUser.level < conf.buildingLimitLv)
@@ -366,7 +366,7 @@ namespace LittleEmpire2.GameLogic.Operation
             {
                 // Only the first Terrain object is hit-tested. An empty list means the tap is not
                 // handled here.
-                List<LogicObj> logicObjsByType = App.Game.LogicSceneMgr.GetLogicObjsByType((int)LogicObjTypeID.OT_TERRAIN);
+                List<LogicObj> logicObjsByType = App.Game.LogicSceneMgr.GetLogicObjsByType(LogicObjTypeID.OT_TERRAIN);
                 if ((logicObjsByType.Count > 0) && App.Game.LogicSceneMgr.HitObj(ray, logicObjsByType[0]))
                 {
                     App.Game.GUIFrameMgr.Active(40);
@@ -390,7 +390,7 @@ namespace LittleEmpire2.GameLogic.Operation
                     this.allGroundsShowing = true;
                 }
                 Vector3 terrainInsect = App.Game.LogicSceneMgr.GetTerrainInsect(this.CurrentClickPos);
-                SampleBuildingDataComp comp = this.curSelectedObj.GetComp((int)LogicObjCompID.COMPID_BUILDINGDATA) as SampleBuildingDataComp;
+                SampleBuildingDataComp comp = this.curSelectedObj.GetComp(LogicObjCompID.COMPID_BUILDINGDATA) as SampleBuildingDataComp;
                 int width = comp.Width;
                 int height = comp.Height;
 
@@ -442,7 +442,7 @@ namespace LittleEmpire2.GameLogic.Operation
                 else
                 {
                     state.IsValid = true;
-                    DataSysBuildings building = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_BUILDINGS) as DataSysBuildings;
+                    DataSysBuildings building = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_BUILDINGS) as DataSysBuildings;
                     building.TransformBuilding(this.curSelectedObj);
                     if (((Time.time - this.lastPlacingSoundPlayTime) >= PlacingSoundMinDuration))
                     {
@@ -491,14 +491,14 @@ namespace LittleEmpire2.GameLogic.Operation
                 return;
 
             //Moving is unavailable while turning to this scene, so only clicks are handled.
-            if (cameraAI.CameraSurroundState == NormalCamAI.SurroundState.Pause && inputAction.id != (int)InputActionId.IA_OnePointClick)
+            if (cameraAI.CameraSurroundState == NormalCamAI.SurroundState.Pause && inputAction.id != InputActionId.IA_OnePointClick)
             {
                 return;
             }
 
             switch (inputAction.id)
             {
-                case (int)InputActionId.IA_OnePointDrag:
+                case InputActionId.IA_OnePointDrag:
                     {
                         InputMgr.ForceUIPenerate = true;
 
@@ -522,7 +522,7 @@ namespace LittleEmpire2.GameLogic.Operation
                             this.ExecuteMoveCam();
                     }
                     break;
-                case (int)InputActionId.IA_OnePointPress:
+                case InputActionId.IA_OnePointPress:
                     {
                         this.currentRotation = this.oldRotation = 0f;
                         this.OldClickPos = this.CurrentClickPos = Vector2.zero;
@@ -543,7 +543,7 @@ namespace LittleEmpire2.GameLogic.Operation
                         }
                     }
                     break;
-                case (int)InputActionId.IA_OnePointClick:
+                case InputActionId.IA_OnePointClick:
                     {
                         InputMgr.ForceUIPenerate = false;
                         var _cameraAI = cameraAI;
@@ -587,7 +587,7 @@ namespace LittleEmpire2.GameLogic.Operation
                             break;    
                     }
                     break;
-                case (int)InputActionId.IA_OnePointDragExit:
+                case InputActionId.IA_OnePointDragExit:
                     InputMgr.ForceUIPenerate = false;
                     this.currentRotation = this.oldRotation = 0f;
                     cameraAI.PrepareLookScale();
@@ -613,7 +613,7 @@ namespace LittleEmpire2.GameLogic.Operation
                         }
                         else
                         {
-                            SampleBuildingDataComp comp = this.curSelectedObj.GetComp((int)LogicObjCompID.COMPID_BUILDINGDATA) as SampleBuildingDataComp;
+                            SampleBuildingDataComp comp = this.curSelectedObj.GetComp(LogicObjCompID.COMPID_BUILDINGDATA) as SampleBuildingDataComp;
                             comp.SelectAnim = false;
                             // The selection effect is shown only when the finger pressed on this
                             // building, which means it was dragged rather than panned under.
@@ -625,10 +625,10 @@ namespace LittleEmpire2.GameLogic.Operation
                         }
                     }
                     break;
-                case (int)InputActionId.IA_OnePointCancel:
+                case InputActionId.IA_OnePointCancel:
                     OldClickPos = CurrentClickPos = Vector2.zero;
                     break;
-                case (int)InputActionId.IA_TwoPointDrag:
+                case InputActionId.IA_TwoPointDrag:
                     {
                         var _cameraAI = cameraAI;
                         OldClickPos = CurrentClickPos = Vector2.zero;
@@ -670,7 +670,7 @@ namespace LittleEmpire2.GameLogic.Operation
 
                     }
                     break;
-                case (int)InputActionId.IA_TwoPointDragExit:
+                case InputActionId.IA_TwoPointDragExit:
                     {
                         var _cameraAI = cameraAI;
                         _cameraAI.PrepareLookScale();

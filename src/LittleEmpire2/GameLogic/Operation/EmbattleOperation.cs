@@ -91,8 +91,8 @@ namespace LittleEmpire2.GameLogic.Operation
 
         public void InitBattleGridGameObjectReference()
         {
-            battleGrids = (DataSysBattleGrid)App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_BATTLE);
-            warriorSysData = (DataSysWarrior)App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_WARRIOR);
+            battleGrids = (DataSysBattleGrid)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_BATTLE);
+            warriorSysData = (DataSysWarrior)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_WARRIOR);
         }
 
         public override void Release()
@@ -158,7 +158,7 @@ namespace LittleEmpire2.GameLogic.Operation
                                 if (null != actor)
                                 {
                                     //点击到某物，脱离原来的管理，变成操作态
-                                    CharacterDataComp character = actor.GetComp((int)LogicObjCompID.COMPID_CHARACTER_DATA) as CharacterDataComp;
+                                    CharacterDataComp character = actor.GetComp(LogicObjCompID.COMPID_CHARACTER_DATA) as CharacterDataComp;
                                     // Must be set before UpdateCurrentInputAction, so a later drop
                                     // is treated as a move or swap instead of a new placement.
                                     draggingWarrior = character.WarriorInfo;
@@ -168,7 +168,7 @@ namespace LittleEmpire2.GameLogic.Operation
                                     DataSysCharacter.CurrentActiveCharacterGID = character.CharacterIDs;
                                     App.Game.LogicSceneMgr.DestroyLogicObj(actor.Guid);
 
-                                    UpdateCurrentInputAction(drag.pos, (int)InputActionId.IA_OnePointDrag);
+                                    UpdateCurrentInputAction(drag.pos, InputActionId.IA_OnePointDrag);
 
                                     // Forces input through the UI while dragging, so the drag
                                     // keeps reaching this handler over UI widgets.
@@ -188,7 +188,7 @@ namespace LittleEmpire2.GameLogic.Operation
                                 // A warrior is already selected, for example from the roster, so
                                 // the drag only moves its preview.
                                 battleGrids.ClearGridMark();
-                                UpdateCurrentInputAction(drag.pos, (int)InputActionId.IA_OnePointDrag);
+                                UpdateCurrentInputAction(drag.pos, InputActionId.IA_OnePointDrag);
 
                                 InputMgr.ForceUIPenerate = true;
                                 StopWarriorSelectedByClick();
@@ -212,14 +212,14 @@ namespace LittleEmpire2.GameLogic.Operation
                             if (null != actor)
                             {
                                 //点击到某物，脱离原来的管理，变成操作态
-                                CharacterDataComp character = actor.GetComp((int)LogicObjCompID.COMPID_CHARACTER_DATA) as CharacterDataComp;
+                                CharacterDataComp character = actor.GetComp(LogicObjCompID.COMPID_CHARACTER_DATA) as CharacterDataComp;
                                 draggingWarrior = character.WarriorInfo;
                                 character.SetGridsActive(false);
                                 DataSysCharacter.CurrentActiveCharacterGID = character.CharacterIDs;
                                 App.Game.LogicSceneMgr.DestroyLogicObj(actor.Guid);
 
                                 battleGrids.ClearGridMark();
-                                UpdateCurrentInputAction(press.pos, (int)InputActionId.IA_OnePointDrag);
+                                UpdateCurrentInputAction(press.pos, InputActionId.IA_OnePointDrag);
 
                                 InputMgr.ForceUIPenerate = true;
                                 isDragScene = false;
@@ -228,7 +228,7 @@ namespace LittleEmpire2.GameLogic.Operation
                         else
                         {
                             battleGrids.ClearGridMark();
-                            UpdateCurrentInputAction(press.pos, (int)InputActionId.IA_OnePointDrag);
+                            UpdateCurrentInputAction(press.pos, InputActionId.IA_OnePointDrag);
 
                             InputMgr.ForceUIPenerate = true;
                             StopWarriorSelectedByClick();
@@ -248,7 +248,7 @@ namespace LittleEmpire2.GameLogic.Operation
                             IA_OnePointDragExit drag = (IA_OnePointDragExit)inputAction;
                             // Commits the drop at the release point, then refreshes every cell so
                             // the highlights match the real occupancy.
-                            UpdateCurrentInputAction(drag.pos, (int)InputActionId.IA_OnePointDragExit);
+                            UpdateCurrentInputAction(drag.pos, InputActionId.IA_OnePointDragExit);
                             RefreshBattleGrids();
 
                             // The selection is cleared after the drop, so the next press starts a
@@ -280,7 +280,7 @@ namespace LittleEmpire2.GameLogic.Operation
                             config.PBWarriorItemConf conf = App.Game.ConfigureMgr.GetWarriorConf(DataSysCharacter.CurrentActiveCharacterGID.GID);
                             // Tap placement uses no screen offset, unlike drag placement, so the
                             // unit lands where the finger tapped.
-                            UpdateDataByWorldPosition(GetWarriorWorldPos(oneClick.pos, Vector2.zero), conf, (int)InputActionId.IA_OnePointDragExit);
+                            UpdateDataByWorldPosition(GetWarriorWorldPos(oneClick.pos, Vector2.zero), conf, InputActionId.IA_OnePointDragExit);
 
                             //自动回退武将
                             if (draggingWarrior != null)
@@ -334,7 +334,7 @@ namespace LittleEmpire2.GameLogic.Operation
             //得到对应的配置
             config.PBWarriorItemConf conf = App.Game.ConfigureMgr.GetWarriorConf(DataSysCharacter.CurrentActiveCharacterGID.GID);
 
-            if (InputAction == (int)InputActionId.IA_OnePointDrag)
+            if (InputAction == InputActionId.IA_OnePointDrag)
             {
                 // The preview model is created only during drag. A drag exit uses whatever preview
                 // already exists.
@@ -416,9 +416,9 @@ namespace LittleEmpire2.GameLogic.Operation
         {
             // Looks for the first friendly unit that exactly matches the drop rect. If one is
             // found, it moves into the dragged warrior's old slot.
-            return App.Game.LogicSceneMgr.FindLogicObj((int)LogicObjTypeID.OT_TEMP_WARRIOR, (e) =>
+            return App.Game.LogicSceneMgr.FindLogicObj(LogicObjTypeID.OT_TEMP_WARRIOR, (e) =>
             {
-                CharacterDataComp _characterInfo = (e.GetComp((int)LogicObjCompID.COMPID_CHARACTER_DATA) as CharacterDataComp);
+                CharacterDataComp _characterInfo = (e.GetComp(LogicObjCompID.COMPID_CHARACTER_DATA) as CharacterDataComp);
                 if (_characterInfo.isMyArmy && _characterInfo.IsPerfectMatch(warriorInfo))
                 {
                     // swap the warriors: set DataComp and LogicObj state
@@ -452,10 +452,10 @@ namespace LittleEmpire2.GameLogic.Operation
         }
         private void RemoveAllWarriorOverLappedThisRectArea(WarriorInfo warriorInfo)
         {
-            List<LogicObj> logicObjs = App.Game.LogicSceneMgr.GetLogicObjsByType((int)LogicObjTypeID.OT_TEMP_WARRIOR);
+            List<LogicObj> logicObjs = App.Game.LogicSceneMgr.GetLogicObjsByType(LogicObjTypeID.OT_TEMP_WARRIOR);
             foreach (var logicObj in logicObjs)
             {
-                CharacterDataComp _characterInfo = (logicObj.GetComp((int)LogicObjCompID.COMPID_CHARACTER_DATA) as CharacterDataComp);
+                CharacterDataComp _characterInfo = (logicObj.GetComp(LogicObjCompID.COMPID_CHARACTER_DATA) as CharacterDataComp);
                 // Only friendly heroes that intersect the rect are returned to the roster and
                 // removed from the field.
                 if (_characterInfo.isMyArmy && _characterInfo.IsHero && _characterInfo.Intersect(warriorInfo, true))
@@ -511,7 +511,7 @@ namespace LittleEmpire2.GameLogic.Operation
             //4. 要放武将的时候判断武将的上场人数是否大于最大值.
             if (draggingWarrior == null && BattleMainFrame.EnoughHerosInBattle())
             {
-                var userSys = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
+                var userSys = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
                 if (Battle3DState.CurrentBattleType == EBattle3DType.eEliteInstance)
                 {
                     // Message text depends on the battle type. Both show the battleCount of the
@@ -568,7 +568,7 @@ namespace LittleEmpire2.GameLogic.Operation
 
             //场上出现了武将，则创建武将
             LogicObj heroObj = CreateHeroGroup(conf, IDs.ID, col, row, false);
-            CharacterDataComp data = heroObj.GetComp((int)LogicObjCompID.COMPID_CHARACTER_DATA) as CharacterDataComp;
+            CharacterDataComp data = heroObj.GetComp(LogicObjCompID.COMPID_CHARACTER_DATA) as CharacterDataComp;
             // DataComp is set up at once so grid lookups work before the model loads. The load
             // callback sets it up again from heroInfo.
             data.Initiate(IDs.GID, IDs.ID, 0, col, row, true, true);
@@ -641,7 +641,7 @@ namespace LittleEmpire2.GameLogic.Operation
             else
             {
                 // 克隆先知自身，以及组合四顾后的显示中心
-                model = GameObject.Instantiate(fingerModal) as GameObject;
+                model = GameObject.Instantiate(fingerModal);
                 PlayAnimation(model.GetComponent<Animator>());
                 activeCharacterModelList.Add(index, model);
             }
@@ -664,7 +664,7 @@ namespace LittleEmpire2.GameLogic.Operation
             if (activeCharacterModelList.ContainsKey(Index))
             {
                 // Reactivates the model as a side effect. Returns null for an unknown index.
-                GameObject model = activeCharacterModelList[Index] as GameObject;
+                GameObject model = activeCharacterModelList[Index];
                 model.SetActive(true);
                 return model;
             }
@@ -808,7 +808,7 @@ namespace LittleEmpire2.GameLogic.Operation
             // A null object, a null info or a missing DataComp is skipped without error.
             if (null != logicObj && null != warriorInfo)
             {
-                CharacterDataComp data = logicObj.GetComp((int)LogicObjCompID.COMPID_CHARACTER_DATA) as CharacterDataComp;
+                CharacterDataComp data = logicObj.GetComp(LogicObjCompID.COMPID_CHARACTER_DATA) as CharacterDataComp;
                 if (null != data)
                 {
                     data.Initiate(warriorInfo.Type, warriorInfo.source, warriorInfo.level, warriorInfo.leftGrid, warriorInfo.topGrid, true, true);
@@ -835,7 +835,7 @@ namespace LittleEmpire2.GameLogic.Operation
             int row = (int)((DataSysBattleGrid.boardZeroPosition.z - DataSysBattleGrid.EngineGridSize / 2 - realPoint.z) / DataSysBattleGrid.EngineGridSize + 0.5f);
             if (col >= 0 && row >= 0 && col < DataSysBattleGrid.battleEndCol && row < DataSysBattleGrid.battleEndRow)
             {
-                DataSysBattleGrid _battleGrids = (DataSysBattleGrid)App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_BATTLE);
+                DataSysBattleGrid _battleGrids = (DataSysBattleGrid)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_BATTLE);
                 BattleGridData gridData = _battleGrids.GetGridData(col, row);
                 // Only friendly units can be picked up. Enemy cells return null.
                 if (gridData != null && gridData.isMyArmy)
@@ -868,7 +868,7 @@ namespace LittleEmpire2.GameLogic.Operation
                 && !(col > DataSysBattleGrid.battleEndCol - 1 || row >= DataSysBattleGrid.battleEndRow - conf.height + 1 || col < DataSysBattleGrid.startCol + conf.width - 1 || row < DataSysBattleGrid.startRow))
             {
                 //在合法区域内的骨架：根据当前状态吸附到战场内或则强行带入战场
-                if (inputAction == (int)InputActionId.IA_OnePointDrag)
+                if (inputAction == InputActionId.IA_OnePointDrag)
                 {
                     Vector3 center = GetWarriorCenterPosition(col, row, conf.width, conf.height);
                     float _dis = Vector3.Distance(center, worldPos);
@@ -877,7 +877,7 @@ namespace LittleEmpire2.GameLogic.Operation
                     UpdateDargModalAndClearTempData(_dis < DataSysBattleGrid.AdsorbDistance ? center : worldPos);
                     ChangeGridCachedData(col, row, conf);
                 }
-                else if (inputAction == (int)InputActionId.IA_OnePointDragExit)
+                else if (inputAction == InputActionId.IA_OnePointDragExit)
                 {
                     PutWarriorOnGrid(col, row, conf, fingerModal);
                 }
@@ -885,11 +885,11 @@ namespace LittleEmpire2.GameLogic.Operation
             }
             if (!updateOK)
             {
-                if (inputAction == (int)InputActionId.IA_OnePointDrag)
+                if (inputAction == InputActionId.IA_OnePointDrag)
                 {
                     UpdateDargModalAndClearTempData(worldPos);
                 }
-                else if (inputAction == (int)InputActionId.IA_OnePointDragExit)
+                else if (inputAction == InputActionId.IA_OnePointDragExit)
                 {
                     // A field warrior dropped off the board goes back to the roster, and fight
                     // capacity is recomputed.
@@ -923,9 +923,9 @@ namespace LittleEmpire2.GameLogic.Operation
             
             Vector3 realPoint = GetWarriorWorldPos(screenPos, Vector2.zero);
             Vector2 groundPos = new Vector2(realPoint.x, realPoint.z);
-            App.Game.LogicSceneMgr.FindLogicObj((int)LogicObjTypeID.OT_TEMP_WARRIOR, (logicObj) =>
+            App.Game.LogicSceneMgr.FindLogicObj(LogicObjTypeID.OT_TEMP_WARRIOR, (logicObj) =>
             {
-                CharacterDataComp _characterInfo = (logicObj.GetComp((int)LogicObjCompID.COMPID_CHARACTER_DATA) as CharacterDataComp);
+                CharacterDataComp _characterInfo = (logicObj.GetComp(LogicObjCompID.COMPID_CHARACTER_DATA) as CharacterDataComp);
                 // Only enemy units are tested. The first hit shows its tips, and the search stops.
                 if (null != _characterInfo && !_characterInfo.isMyArmy && _characterInfo.ClickTest(groundPos))
                 {
@@ -958,7 +958,7 @@ namespace LittleEmpire2.GameLogic.Operation
         public void AutoFormation()
         {
             draggingWarrior = null;  //屏蔽重计算时候使用正在拖动的武将的情况
-            var userSys = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
+            var userSys = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
             var userLevelConf = App.Game.ConfigureMgr.GetUserLevelConf(userSys.ViewUser.level);
             maxHeroInBattleNum = userLevelConf.battleCount;
             // In elite and raid instances, a BATTLE_NUM constraint replaces the level cap. The
@@ -1150,8 +1150,8 @@ namespace LittleEmpire2.GameLogic.Operation
         private void CreateAllLBEHeroInfos()
         {
             var list = new List<PBViewHero>();
-            var userSys = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
-            var warriorSys = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_WARRIOR) as DataSysWarrior;
+            var userSys = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
+            var warriorSys = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_WARRIOR) as DataSysWarrior;
             foreach (var heroId in warriorSys.CarryedHeros)
             {
                 var hero = userSys.ViewUser.heroes.Find((e) => e.id == heroId);

@@ -137,7 +137,7 @@ namespace LittleEmpire2.GameLogic.Storage
             get
             {
                 string path = null;
-                var dsysAccount = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_LOCAL_ACCOUNT) as LittleEmpire2.GameLogic.DataSystem.DataSysLocalAccount;
+                var dsysAccount = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_LOCAL_ACCOUNT) as LittleEmpire2.GameLogic.DataSystem.DataSysLocalAccount;
                 if (dsysAccount != null)
                 {
                     var username = GetUserFolderName(dsysAccount);
@@ -166,7 +166,7 @@ namespace LittleEmpire2.GameLogic.Storage
             get
             {
                 string path = null;
-                var dsysAccount = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_LOCAL_ACCOUNT) as LittleEmpire2.GameLogic.DataSystem.DataSysLocalAccount;
+                var dsysAccount = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_LOCAL_ACCOUNT) as LittleEmpire2.GameLogic.DataSystem.DataSysLocalAccount;
                 if (dsysAccount != null)
                 {
                     // Joined by plain concatenation, so any separator must already end the record

@@ -61,7 +61,7 @@ namespace LittleEmpire2.GameLogic.UI
                 return;
             }
 
-            DataSysLocalAccount account = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_LOCAL_ACCOUNT) as DataSysLocalAccount;
+            DataSysLocalAccount account = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_LOCAL_ACCOUNT) as DataSysLocalAccount;
             // The typed email and password are cached on the local account before the server-list
             // request is sent. Later login steps can then read them from there.
             account.LoginCachedEmail = msg.account;
@@ -76,7 +76,7 @@ namespace LittleEmpire2.GameLogic.UI
         /// </summary>
         private void HandleCloseAccountLogin(GUIMsg msg)
         {
-            DataSysLocalAccount account = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_LOCAL_ACCOUNT) as DataSysLocalAccount;
+            DataSysLocalAccount account = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_LOCAL_ACCOUNT) as DataSysLocalAccount;
             account.CurrentSelectServerID = account.GetLastLoginServerID();
 
             // The quick-login screen is shown before the login screen is hidden, so there is never

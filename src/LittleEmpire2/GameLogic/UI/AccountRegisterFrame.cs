@@ -89,7 +89,7 @@ namespace LittleEmpire2.GameLogic.UI
                 return;
             }
 
-            DataSysLocalAccount account = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_LOCAL_ACCOUNT) as DataSysLocalAccount;
+            DataSysLocalAccount account = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_LOCAL_ACCOUNT) as DataSysLocalAccount;
             view.PBViewUserAccount user = account.GetLastLoginUserAccount();
 
             // The new credentials are cached even when no last-logged-in account is found, but in

@@ -81,14 +81,14 @@ namespace LittleEmpire2.GameLogic.UI
             // Subscribes on each activation and unsubscribes in DeActive. The two must stay
             // paired, or repeated opens would add duplicate handlers and the indicator would
             // update more than once per change.
-            var userdata = ((DataSysUser)App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER));
+            var userdata = ((DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER));
             userdata.Change += OnUserDataChange;
         }
 
         public override void DeActive()
         {
             base.DeActive();
-            var userdata = ((DataSysUser)App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER));
+            var userdata = ((DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER));
             userdata.Change -= OnUserDataChange;
         }
 
@@ -124,7 +124,7 @@ namespace LittleEmpire2.GameLogic.UI
             {
                 if (mess.allianceInstanceGetDropsDistList.commonResponse.success)
                 {
-                    var dsa = (DataSysAlliance)(App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_ALLIANCE));
+                    var dsa = (DataSysAlliance)(App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ALLIANCE));
                     dsa.DistrList = mess.allianceInstanceGetDropsDistList.response.dropList;
                     App.Game.GUIFrameMgr.Active((int)GameFrameID.AllianceAdventureAllocLogFrame);
                 }

@@ -45,7 +45,7 @@ namespace LittleEmpire2.GameLogic.UI
             // The frame closes before the request is sent, so a failed create leaves the form
             // closed, and the user has to reopen it to try again.
             App.Game.GUIFrameMgr.DeActive((int)GameFrameID.AllianceCreateFrame, false);
-            var dsa = ((DataSysAlliance)App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_ALLIANCE));
+            var dsa = ((DataSysAlliance)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ALLIANCE));
             // Sends whatever the data system holds at this moment, so the view must have written
             // its inputs there first.
             HttpAllianceSender.SendAllianceCreateRequset(dsa.AllianceName, dsa.Announcement, dsa.IconRelatedGid);

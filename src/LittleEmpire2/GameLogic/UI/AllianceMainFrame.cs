@@ -137,7 +137,7 @@ namespace LittleEmpire2.GameLogic.UI
         /// </summary>
         private void HandleOpenAllianceMailMessage(GUIMsg msg)
         {
-            DataSysUser dataUser = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
+            DataSysUser dataUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
             App.Game.GUIFrameMgr.Active((int)GameFrameID.MailComposeFrame);
 
             MailComposeFrame frame = (MailComposeFrame)App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.MailComposeFrame);
@@ -160,7 +160,7 @@ namespace LittleEmpire2.GameLogic.UI
         public static bool QuitAlliance = false;
         private void HandleAllianceQuitMessage(GUIMsg msg)
         {
-            DataSysUser dataUser = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
+            DataSysUser dataUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
 
             view.PBViewAllianceMember member = dataUser.ViewUser.alliance.members.Find((view.PBViewAllianceMember b) =>
                 {

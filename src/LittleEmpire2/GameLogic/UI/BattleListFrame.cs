@@ -57,7 +57,7 @@ namespace LittleEmpire2.GameLogic.UI
         /// <param name="msg"></param>
         private void HandleRefreshBattleListMsg(GUIMsg msg)
         {
-            DataSysUser dataSysUser = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
+            DataSysUser dataSysUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
             int mojoToRefreshPvp = App.Game.ConfigureMgr.Cfg.globalConf.arenaRefreshMojo;
             // Refreshing opponents costs arenaRefreshMojo. With too little mojo, the shop's
             // insufficient-mojo flow is shown and no request is sent.
@@ -100,7 +100,7 @@ namespace LittleEmpire2.GameLogic.UI
         {
             if (!viewMulServerPvpHeros)
             {
-                DataSysUser dataSysUser = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
+                DataSysUser dataSysUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
 
                 int powerItemId = App.Game.ConfigureMgr.Cfg.globalConf.powerShopGid; 
 
@@ -122,8 +122,8 @@ namespace LittleEmpire2.GameLogic.UI
                     // The {0} placeholder is filled with the stamina amount one item grants.
                     Content = Content.Replace("{0}", conf.power.ToString());
 
-                    DataSysItem dsItem = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_ITEM) as DataSysItem;
-                    DataSysShop dsShop = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_SHOP) as DataSysShop;
+                    DataSysItem dsItem = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ITEM) as DataSysItem;
+                    DataSysShop dsShop = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_SHOP) as DataSysShop;
                     int tmp = dsShop.CalSingleShopItemMojo(powerItemId);
                     string OK = MultilanguageMgr.GetMutiText("text_452");
                     string Cancel = MultilanguageMgr.GetMutiText("text_453");
@@ -171,9 +171,9 @@ namespace LittleEmpire2.GameLogic.UI
         /// <summary> 购买体力 </summary>
         public void BuyStamina()
         {
-            DataSysUser dataSysUser = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
+            DataSysUser dataSysUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
 
-            DataSysShop ds_shop = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_SHOP) as DataSysShop;
+            DataSysShop ds_shop = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_SHOP) as DataSysShop;
             int mojo = ds_shop.CalSingleShopItemMojo(50000004);
 
             // The purchase is refused unless mojo is strictly more than the item price. When the
@@ -197,7 +197,7 @@ namespace LittleEmpire2.GameLogic.UI
         /// <summary> 使用体力 </summary>
         public void UserItem()
         {
-            DataSysUser dataSysUser = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
+            DataSysUser dataSysUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
 
             PBViewItem item = dataSysUser.GetItem(50000004);
             // Using an item needs at least one in the inventory. Otherwise a toast is shown and
@@ -302,7 +302,7 @@ namespace LittleEmpire2.GameLogic.UI
                         rpc.PBCrossArenaGetTopRankMessage payload = msg.crossArenaGetTopRank;
                         if (payload.commonResponse.success)
                         {
-                            DataSysBattleList dsBattleList = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_BATTLELIST) as DataSysBattleList;
+                            DataSysBattleList dsBattleList = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_BATTLELIST) as DataSysBattleList;
                             foreach(PBViewCrossPVPRankItem item in payload.response.topRankItems)
                             {
                                 TopListItemInfo info = new TopListItemInfo();
@@ -372,10 +372,10 @@ namespace LittleEmpire2.GameLogic.UI
 
         private void RefreshNormal()
         {
-            DataSysBattleList dsBattleList = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_BATTLELIST) as DataSysBattleList;
+            DataSysBattleList dsBattleList = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_BATTLELIST) as DataSysBattleList;
             if (CurTab == 0)
             {
-                DataSysUser dataSysUser = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
+                DataSysUser dataSysUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
                 int myTopRank = 0;
                 if (dataSysUser.ViewUser.arena != null)
                     myTopRank = dataSysUser.ViewUser.arena.rank;
@@ -464,10 +464,10 @@ namespace LittleEmpire2.GameLogic.UI
 
         private void RefreshCrossArena()
         {
-            DataSysBattleList dsBattleList = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_BATTLELIST) as DataSysBattleList;
+            DataSysBattleList dsBattleList = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_BATTLELIST) as DataSysBattleList;
             if (CurTab == 0)
             {
-                DataSysUser dataSysUser = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
+                DataSysUser dataSysUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
                 int myTopRank = 0;
                 if (dataSysUser.ViewUser.arena != null)
                     myTopRank = dataSysUser.ViewUser.arena.rank;

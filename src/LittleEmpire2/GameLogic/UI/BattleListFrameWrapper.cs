@@ -126,7 +126,7 @@ namespace LittleEmpire2.GameLogic.UI
 					{
 						viewUserBuy = dictionary[value.gid];
 					}
-					GameObject gameObject = UnityEngine.Object.Instantiate(this.BattleShopItemGO) as GameObject;
+					GameObject gameObject = UnityEngine.Object.Instantiate(this.BattleShopItemGO);
 					gameObject.SetActive(true);
 					gameObject.transform.parent = this.GridBattleShop.transform;
 					// The local transform is reset after reparenting, so the prefab's offsets do
@@ -175,7 +175,7 @@ namespace LittleEmpire2.GameLogic.UI
 		}
 		private void AddCrossArenaTopItem(TopListItemInfo Info)
 		{
-			GameObject gameObject = UnityEngine.Object.Instantiate(this.TopItem) as GameObject;
+			GameObject gameObject = UnityEngine.Object.Instantiate(this.TopItem);
 			gameObject.SetActive(true);
 			gameObject.transform.parent = this.TopGrid.transform;
 			gameObject.transform.localPosition = Vector3.zero;
@@ -185,7 +185,7 @@ namespace LittleEmpire2.GameLogic.UI
 		}
 		private void AddTopItem(TopListItemInfo Info)
 		{
-			GameObject gameObject = UnityEngine.Object.Instantiate(this.TopItem) as GameObject;
+			GameObject gameObject = UnityEngine.Object.Instantiate(this.TopItem);
 			gameObject.SetActive(true);
 			gameObject.transform.parent = this.TopGrid.transform;
 			gameObject.transform.localPosition = Vector3.zero;
@@ -201,7 +201,7 @@ namespace LittleEmpire2.GameLogic.UI
 		}
 		private void AddCrossArenaItem(BattleItemInfo Info)
 		{
-			GameObject gameObject = UnityEngine.Object.Instantiate(this.BattleItemObj) as GameObject;
+			GameObject gameObject = UnityEngine.Object.Instantiate(this.BattleItemObj);
 			gameObject.SetActive(true);
 			gameObject.transform.parent = this.Grid.transform;
 			gameObject.transform.localPosition = Vector3.zero;
@@ -220,7 +220,7 @@ namespace LittleEmpire2.GameLogic.UI
 		}
 		private void AddBattleItem(BattleItemInfo Info)
 		{
-			GameObject gameObject = UnityEngine.Object.Instantiate(this.BattleItemObj) as GameObject;
+			GameObject gameObject = UnityEngine.Object.Instantiate(this.BattleItemObj);
 			gameObject.SetActive(true);
 			gameObject.transform.parent = this.Grid.transform;
 			gameObject.transform.localPosition = Vector3.zero;

@@ -86,7 +86,7 @@ namespace LittleEmpire2.GameLogic.UI
         /// </summary>
         public static bool EnoughHerosInBattle()
         {
-            DataSysUser userData = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
+            DataSysUser userData = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
             int needHeroCount = App.Game.ConfigureMgr.GetUserLevelConf(userData.ViewUser.level).battleCount;
 
             if (Battle3DState.CurrentBattleType == EBattle3DType.eEliteInstance ||
@@ -185,7 +185,7 @@ namespace LittleEmpire2.GameLogic.UI
                             return false;
                         }
 
-                        DataSysUser userData = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
+                        DataSysUser userData = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
                         view.PBViewCrusade viewCrusade = userData.ViewUser.crusade;
 
                         var hero = viewCrusade.friendHeros.Find(e =>
@@ -200,7 +200,7 @@ namespace LittleEmpire2.GameLogic.UI
                     }
                     else
                     {
-                        DataSysUser userData = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
+                        DataSysUser userData = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
                         view.PBViewCrusade viewCrusade = userData.ViewUser.crusade;
 
                         if (viewCrusade.deadHeros.Contains(IdData.GID))
@@ -208,7 +208,7 @@ namespace LittleEmpire2.GameLogic.UI
                             return false;
                         }
 
-                        DataSysWarrior warriorData = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_WARRIOR) as DataSysWarrior;
+                        DataSysWarrior warriorData = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_WARRIOR) as DataSysWarrior;
                         if (!warriorData.CarryedHeros.Contains(IdData.ID))
                         {
                             return false;
@@ -312,9 +312,9 @@ namespace LittleEmpire2.GameLogic.UI
         public static void InitCarryedWarroirDic(bool refreshUI)
         {
             //武将SYS
-            DataSysWarrior warriorSys = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_WARRIOR) as DataSysWarrior;
+            DataSysWarrior warriorSys = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_WARRIOR) as DataSysWarrior;
             //用户SYS
-            DataSysUser userSys = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
+            DataSysUser userSys = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
 
             // All four maps are cleared together because each deployment map is paired with a gid
             // map under the same keys, and later lookups index the gid map directly.
@@ -556,9 +556,9 @@ namespace LittleEmpire2.GameLogic.UI
                 return;
             }
 
-            LogicObj myHero = App.Game.LogicSceneMgr.FindLogicObj((int)LogicObjTypeID.OT_TEMP_WARRIOR, (logicObj) =>
+            LogicObj myHero = App.Game.LogicSceneMgr.FindLogicObj(LogicObjTypeID.OT_TEMP_WARRIOR, (logicObj) =>
                 {
-                    CharacterDataComp comp = logicObj.GetComp((int)LogicObjCompID.COMPID_CHARACTER_DATA) as CharacterDataComp;
+                    CharacterDataComp comp = logicObj.GetComp(LogicObjCompID.COMPID_CHARACTER_DATA) as CharacterDataComp;
                     if (null != comp && comp.isMyArmy)
                     {
                         FormationFrame.OpenType = 0;
@@ -600,46 +600,46 @@ namespace LittleEmpire2.GameLogic.UI
                 return;
             }
 
-            DataSysUser dataUser = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
+            DataSysUser dataUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
 
             if (Battle3DState.CurrentBattleType == EBattle3DType.eArena && dataUser.ViewUser.level < App.Game.ConfigureMgr.Cfg.globalConf.pvpSkipSwitchLv)
             {
                 UICommon.ShowToast(string.Format(MultilanguageMgr.GetMutiText("text_915"),
-                    ((int)App.Game.ConfigureMgr.Cfg.globalConf.pvpSkipSwitchLv + 1).ToString()));
+                    (App.Game.ConfigureMgr.Cfg.globalConf.pvpSkipSwitchLv + 1).ToString()));
                 return;
             }
             else if (Battle3DState.CurrentBattleType == EBattle3DType.eLoot && dataUser.ViewUser.level < App.Game.ConfigureMgr.Cfg.globalConf.grabSkipSwitchLv)
             {
                 UICommon.ShowToast(string.Format(MultilanguageMgr.GetMutiText("text_915"),
-                    ((int)App.Game.ConfigureMgr.Cfg.globalConf.grabSkipSwitchLv + 1).ToString()));
+                    (App.Game.ConfigureMgr.Cfg.globalConf.grabSkipSwitchLv + 1).ToString()));
                 return;
             }
             else if (Battle3DState.CurrentBattleType == EBattle3DType.eAllianceBattle &&
                      dataUser.ViewUser.level < App.Game.ConfigureMgr.Cfg.globalConf.guildWarSkipSwitchLv)
             {
                 UICommon.ShowToast(string.Format(MultilanguageMgr.GetMutiText("text_915"),
-                    ((int)App.Game.ConfigureMgr.Cfg.globalConf.guildWarSkipSwitchLv + 1).ToString()));
+                    (App.Game.ConfigureMgr.Cfg.globalConf.guildWarSkipSwitchLv + 1).ToString()));
                 return;
             }
             else if (Battle3DState.CurrentBattleType == EBattle3DType.eChickRunFight &&
                      dataUser.ViewUser.level < App.Game.ConfigureMgr.Cfg.globalConf.chickenSkipSwitchLv)
             {
                 UICommon.ShowToast(string.Format(MultilanguageMgr.GetMutiText("text_915"),
-                    ((int)App.Game.ConfigureMgr.Cfg.globalConf.chickenSkipSwitchLv + 1).ToString()));
+                    (App.Game.ConfigureMgr.Cfg.globalConf.chickenSkipSwitchLv + 1).ToString()));
                 return;
             }
             else if (Battle3DState.CurrentBattleType == EBattle3DType.eRobSlave &&
                      dataUser.ViewUser.level < App.Game.ConfigureMgr.Cfg.globalConf.slaveSkipSwitchLv)
             {
                 UICommon.ShowToast(string.Format(MultilanguageMgr.GetMutiText("text_915"),
-                    ((int)App.Game.ConfigureMgr.Cfg.globalConf.slaveSkipSwitchLv + 1).ToString()));
+                    (App.Game.ConfigureMgr.Cfg.globalConf.slaveSkipSwitchLv + 1).ToString()));
                 return;
             }
             else if (Battle3DState.CurrentBattleType == EBattle3DType.eRescueSlave &&
                      dataUser.ViewUser.level < App.Game.ConfigureMgr.Cfg.globalConf.rescueSkipSwitchLv)
             {
                 UICommon.ShowToast(string.Format(MultilanguageMgr.GetMutiText("text_915"),
-                    ((int)App.Game.ConfigureMgr.Cfg.globalConf.rescueSkipSwitchLv + 1).ToString()));
+                    (App.Game.ConfigureMgr.Cfg.globalConf.rescueSkipSwitchLv + 1).ToString()));
                 return;
             }
 
@@ -769,8 +769,8 @@ namespace LittleEmpire2.GameLogic.UI
             }
 
             //检查队伍中英雄数量
-            DataSysUser userData = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
-            DataSysWarrior warriorData = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_WARRIOR) as DataSysWarrior;
+            DataSysUser userData = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
+            DataSysWarrior warriorData = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_WARRIOR) as DataSysWarrior;
 
             bool enoughHero = EnoughHerosInBattle();
             bool haveCarriedHeroNeedJoinBattle = CurrentHeroInBattleCount() < warriorData.CarryedHeros.Count;
@@ -810,8 +810,8 @@ namespace LittleEmpire2.GameLogic.UI
         /// </summary>
         public void DoFight()
         {
-            DataSysUser userData = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
-            DataSysFormantion formationSys = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_FORMATION) as DataSysFormantion;
+            DataSysUser userData = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
+            DataSysFormantion formationSys = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_FORMATION) as DataSysFormantion;
 
             switch (Battle3DState.CurrentBattleType)
             {
@@ -831,7 +831,7 @@ namespace LittleEmpire2.GameLogic.UI
                                 PBLayoutArmyMessage res = msg.layoutArmy;
                                 if (res.commonResponse.success)
                                 {
-                                    App.Game.GameStateMgr.SwitchTo((int)GameStateID.ST_BUILDING, new BuildingStateParam(EBattle3DType.eNormal, false));
+                                    App.Game.GameStateMgr.SwitchTo(GameStateID.ST_BUILDING, new BuildingStateParam(EBattle3DType.eNormal, false));
                                 }
                             }
                         });
@@ -866,7 +866,7 @@ namespace LittleEmpire2.GameLogic.UI
                                         
                                     if (res.commonResponse.success)
                                     {
-                                        App.Game.GameStateMgr.SwitchTo((int)GameStateID.ST_BUILDING, new BuildingStateParam(EBattle3DType.eNormal, false));
+                                        App.Game.GameStateMgr.SwitchTo(GameStateID.ST_BUILDING, new BuildingStateParam(EBattle3DType.eNormal, false));
                                     }
                                 }
                             });
@@ -942,7 +942,7 @@ namespace LittleEmpire2.GameLogic.UI
                                 PBCageHomeLayout res = msg.cageHomeLayout;
                                 if (res.commonResponse.success)
                                 {
-                                    App.Game.GameStateMgr.SwitchTo((int)GameStateID.ST_BUILDING, new BuildingStateParam(EBattle3DType.eNormal, false));
+                                    App.Game.GameStateMgr.SwitchTo(GameStateID.ST_BUILDING, new BuildingStateParam(EBattle3DType.eNormal, false));
                                 }
                             }
                         });
@@ -958,7 +958,7 @@ namespace LittleEmpire2.GameLogic.UI
                                 PBCageFriendLayout res = msg.cageFriendLayout;
                                 if (res.commonResponse.success)
                                 {
-                                    App.Game.GameStateMgr.SwitchTo((int)GameStateID.ST_BUILDING, new BuildingStateParam(EBattle3DType.eNormal, false));
+                                    App.Game.GameStateMgr.SwitchTo(GameStateID.ST_BUILDING, new BuildingStateParam(EBattle3DType.eNormal, false));
                                 }
                             }
                         });
@@ -981,7 +981,7 @@ namespace LittleEmpire2.GameLogic.UI
                 case EBattle3DType.eChickRunHelpFriendEmbattle:
                     {
                         view.PBViewLayout layout = formationSys.GenerateFormantionByActorList();
-                        DataSysChickenRun chickenRun = (App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_CHICKEN_RUN)) as DataSysChickenRun;
+                        DataSysChickenRun chickenRun = (App.Game.DataSysMgr.GetDataSys(DataSysID.DS_CHICKEN_RUN)) as DataSysChickenRun;
                         HttpChickenRunSender.SendChickenRunHelp(false, layout, chickenRun.CachedFriendChickenId);
                     }
                     break;
@@ -1075,9 +1075,9 @@ namespace LittleEmpire2.GameLogic.UI
                 // case.
                 case EBattle3DType.eInstance:
                     {
-                        LogicObj leftHero = App.Game.LogicSceneMgr.FindLogicObj((int)LogicObjTypeID.OT_TEMP_WARRIOR, (logicObj) =>
+                        LogicObj leftHero = App.Game.LogicSceneMgr.FindLogicObj(LogicObjTypeID.OT_TEMP_WARRIOR, (logicObj) =>
                             {
-                                CharacterDataComp comp = logicObj.GetComp((int)LogicObjCompID.COMPID_CHARACTER_DATA) as CharacterDataComp;
+                                CharacterDataComp comp = logicObj.GetComp(LogicObjCompID.COMPID_CHARACTER_DATA) as CharacterDataComp;
                                 if (null != comp && comp.isLeftSide && !comp.isMyArmy)
                                 {
                                     return true;
@@ -1169,7 +1169,7 @@ namespace LittleEmpire2.GameLogic.UI
                     break;
                 case EBattle3DType.eChickRunFight:
                     {
-                        DataSysChickenRun chickenRun = (App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_CHICKEN_RUN)) as DataSysChickenRun;
+                        DataSysChickenRun chickenRun = (App.Game.DataSysMgr.GetDataSys(DataSysID.DS_CHICKEN_RUN)) as DataSysChickenRun;
                         view.PBViewLayout layout = formationSys.SaveFormationToDisk(0, true);
                         HttpChickenRunSender.SendChickenRunAttack(chickenRun.CurrentLootTarget.ownerId, layout);
                     }

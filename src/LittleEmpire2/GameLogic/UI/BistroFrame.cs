@@ -158,7 +158,7 @@ namespace LittleEmpire2.GameLogic.UI
                     CallWapperFunction("RefreshMystery");
                 }
 
-                DataSysUser user = (DataSysUser)App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER);
+                DataSysUser user = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER);
                 // Attached only on this path, but DeActive always detaches; removing a handler
                 // that was never added is a no-op for C# events.
                 user.Change += OnUserDataChange;
@@ -185,7 +185,7 @@ namespace LittleEmpire2.GameLogic.UI
         public override void DeActive()
         {
             base.DeActive();
-            DataSysUser user = (DataSysUser)App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER);
+            DataSysUser user = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER);
             user.Change -= OnUserDataChange;
 
             // The user-data handler is removed before this early return, so a missing camera never
@@ -366,7 +366,7 @@ namespace LittleEmpire2.GameLogic.UI
             App.Game.GUIFrameMgr.Active((int)GameFrameID.MainUIFrame);
             fromBistroLottery = false;
 
-            DataSysUser user = (DataSysUser)App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER);
+            DataSysUser user = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER);
             // && binds tighter than ||. The guide shows when the user is at or above promptLevel
             // and either a free small draw is left (cooldown over and daily count not reached) or
             // the middle cooldown is over.

@@ -59,7 +59,7 @@ namespace LittleEmpire2.GameLogic.UI
             Clked = false;
             base.Active();
 			// The create list is rebuilt before Refresh reads BuildingCreateInfos.
-			DataSysBuildingCreate dataBuild = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_BUILDINGCREATE) as DataSysBuildingCreate;
+			DataSysBuildingCreate dataBuild = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_BUILDINGCREATE) as DataSysBuildingCreate;
 			dataBuild.InitBuildingCreateInfo();
             dataBuild.SetBuildingShowIndicator(false);
             //初始化为第一个标签页
@@ -71,7 +71,7 @@ namespace LittleEmpire2.GameLogic.UI
         {
             base.DeActive();
             App.SoundMgr.Play(AudioResources.bubble);
-            DataSysBuildingCreate dataBuild = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_BUILDINGCREATE) as DataSysBuildingCreate;
+            DataSysBuildingCreate dataBuild = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_BUILDINGCREATE) as DataSysBuildingCreate;
             dataBuild.SetBuildingShowIndicator(false);
 
 			MainUIFrame.Instance.UpdateMainUIValue();
@@ -84,7 +84,7 @@ namespace LittleEmpire2.GameLogic.UI
         public void Refresh(int Category)
         {
             CallWapperFunction("BuildingListClear");
-            DataSysBuildingCreate dataBuild = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_BUILDINGCREATE) as DataSysBuildingCreate;
+            DataSysBuildingCreate dataBuild = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_BUILDINGCREATE) as DataSysBuildingCreate;
             foreach (BuildingCreateInfo info in dataBuild.BuildingCreateInfos)
             {
                 CallWapperFunction("AddBuildingItem", info);
@@ -95,7 +95,7 @@ namespace LittleEmpire2.GameLogic.UI
 
         public void UpdateBuildingItem(int Category)
         {
-			DataSysBuildingCreate dataBuild = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_BUILDINGCREATE) as DataSysBuildingCreate;
+			DataSysBuildingCreate dataBuild = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_BUILDINGCREATE) as DataSysBuildingCreate;
             foreach (BuildingCreateInfo info in dataBuild.BuildingCreateInfos)
             {
                 if (info.Category == Category)
@@ -121,8 +121,8 @@ namespace LittleEmpire2.GameLogic.UI
                 return;
 
             App.Game.LogicSceneMgr.ResetForbiddenBuilding();
-            DataSysUser dataUser = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
-            DataSysBuildingCreate dataBuild = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_BUILDINGCREATE) as DataSysBuildingCreate;
+            DataSysUser dataUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
+            DataSysBuildingCreate dataBuild = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_BUILDINGCREATE) as DataSysBuildingCreate;
             CreateBuildingMsg cm = msg as CreateBuildingMsg;
 
             BuildingCreateInfo info = cm.Info;

@@ -1507,7 +1507,7 @@ namespace LittleEmpire2.GameLogic.UI
                             frame.SelectObj = SelectObj;
 
                             DataSysSoldierRecruitment dataSoldier
-                                = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_SOLDIERRECRUITMENT)
+                                = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_SOLDIERRECRUITMENT)
                                     as DataSysSoldierRecruitment;
                             dataSoldier.CurrentId = SelectObj.ServerId;
                             
@@ -1529,7 +1529,7 @@ namespace LittleEmpire2.GameLogic.UI
 							App.Game.GUIFrameMgr.Active((int)GameFrameID.ArtifactSingleList);
                             break;
                         case GlobalType.AncientBattleG:
-                            DataSysUser dataUser3 = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
+                            DataSysUser dataUser3 = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
                             if (dataUser3.ViewUser.level >= App.Game.ConfigureMgr.Cfg.globalConf.raidInstanceLevel)
                             {
 								EventAdventureFrame adventureFrame = (EventAdventureFrame)App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.EventAdventureFrame);

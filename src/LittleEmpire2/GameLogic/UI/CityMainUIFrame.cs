@@ -69,8 +69,8 @@ namespace LittleEmpire2.GameLogic.UI{
             if (Obj == null) {
                 return;
             }
-            Obj.LogicObjStateMgr.ChangeToState((int)LittleEmpire2.GameLogic.LogicObjs.LogicObjStateID.BST_BUILDINGTOBAG);
-            var DataSys = App.Game.DataSysMgr.GetDataSys((int)LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_BUILDINGS) as LittleEmpire2.GameLogic.DataSystem.DataSysBuildings;
+            Obj.LogicObjStateMgr.ChangeToState(LogicObjs.LogicObjStateID.BST_BUILDINGTOBAG);
+            var DataSys = App.Game.DataSysMgr.GetDataSys(DataSystem.DataSysID.DS_BUILDINGS) as LittleEmpire2.GameLogic.DataSystem.DataSysBuildings;
             DataSys.BuildToBox(Obj);
         }
         
@@ -88,14 +88,14 @@ namespace LittleEmpire2.GameLogic.UI{
         /// </summary>
         public void Refresh() {
             CallWapperFunction("Clear", null);
-            var DataSys = App.Game.DataSysMgr.GetDataSys((int)LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_BUILDINGS) as LittleEmpire2.GameLogic.DataSystem.DataSysBuildings;
+            var DataSys = App.Game.DataSysMgr.GetDataSys(DataSystem.DataSysID.DS_BUILDINGS) as LittleEmpire2.GameLogic.DataSystem.DataSysBuildings;
             foreach (LittleEmpire2.GameLogic.LogicObjs.LogicObj Obj in DataSys.ObjsInBag) {
                 CallWapperFunction("AddBoxItem", Obj);
             }
         }
 
         void HandleTransformSaveMsg(GUIMsg msg) {
-            var DataSys = App.Game.DataSysMgr.GetDataSys((int)LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_BUILDINGS) as LittleEmpire2.GameLogic.DataSystem.DataSysBuildings;
+            var DataSys = App.Game.DataSysMgr.GetDataSys(DataSystem.DataSysID.DS_BUILDINGS) as LittleEmpire2.GameLogic.DataSystem.DataSysBuildings;
             // Saving is refused while anything is still boxed, and also while any building sits on
             // a forbidden spot. In both cases edit mode stays open.
             if (DataSys.ObjsInBag.Count > 0){
@@ -125,13 +125,13 @@ namespace LittleEmpire2.GameLogic.UI{
             // The entry is removed from the widget and from the bag, and then the list is rebuilt
             // from the bag anyway.
             CallWapperFunction("DeleteBoxItem", dMsg.Obj);
-            var DataSys = App.Game.DataSysMgr.GetDataSys((int)LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_BUILDINGS) as LittleEmpire2.GameLogic.DataSystem.DataSysBuildings;
+            var DataSys = App.Game.DataSysMgr.GetDataSys(DataSystem.DataSysID.DS_BUILDINGS) as LittleEmpire2.GameLogic.DataSystem.DataSysBuildings;
             DataSys.ObjsInBag.Remove(dMsg.Obj);
             Refresh();
         }
 
         void HandleTransformCancelMsg(GUIMsg msg) {
-            var DataSys = App.Game.DataSysMgr.GetDataSys((int)LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_BUILDINGS) as LittleEmpire2.GameLogic.DataSystem.DataSysBuildings;
+            var DataSys = App.Game.DataSysMgr.GetDataSys(DataSystem.DataSysID.DS_BUILDINGS) as LittleEmpire2.GameLogic.DataSystem.DataSysBuildings;
             // Cancel puts every boxed object back into the scene before the bag is emptied.
             // Clearing first would lose them.
             foreach (LittleEmpire2.GameLogic.LogicObjs.LogicObj Obj in DataSys.ObjsInBag) {
@@ -178,19 +178,19 @@ namespace LittleEmpire2.GameLogic.UI{
         /// </summary>
         public void TransformState() {
             Transform tran = root.transform.Find("Camera/Anchor/Panel/BottomRight/ButtonRotateCam");
-            ((Component)tran).gameObject.SetActive(true);
+            tran.gameObject.SetActive(true);
             tran = root.transform.Find("Camera/Anchor/Panel/BottomRight/ButtonSave");
-            ((Component)tran).gameObject.SetActive(true);
+            tran.gameObject.SetActive(true);
             tran = root.transform.Find("Camera/Anchor/Panel/BottomLeft/ButtonCancel");
-            ((Component)tran).gameObject.SetActive(true);
+            tran.gameObject.SetActive(true);
             tran = root.transform.Find("Camera/Anchor/Panel/BottomLeft/ButtonBox");
-            ((Component)tran).gameObject.SetActive(true);
+            tran.gameObject.SetActive(true);
             tran = root.transform.Find("Camera/Anchor/Panel/Bottom/ButtonToBox");
-            ((Component)tran).gameObject.SetActive(false);
+            tran.gameObject.SetActive(false);
             tran = root.transform.Find("Camera/Anchor/Panel/Bottom/ButtonSelectRow");
-            ((Component)tran).gameObject.SetActive(false);
+            tran.gameObject.SetActive(false);
             tran = root.transform.Find("Camera/Anchor/Panel/BottomRight/ButtonAllToTransform");
-            ((Component)tran).gameObject.SetActive(true);
+            tran.gameObject.SetActive(true);
 
         }
 
@@ -199,36 +199,36 @@ namespace LittleEmpire2.GameLogic.UI{
         /// </summary>
         public void ToBoxState() {
             Transform tran = root.transform.Find("Camera/Anchor/Panel/BottomRight/ButtonRotateCam");
-            ((Component)tran).gameObject.SetActive(true);
+            tran.gameObject.SetActive(true);
             tran = root.transform.Find("Camera/Anchor/Panel/BottomRight/ButtonSave");
-            ((Component)tran).gameObject.SetActive(true);
+            tran.gameObject.SetActive(true);
             tran = root.transform.Find("Camera/Anchor/Panel/BottomLeft/ButtonCancel");
-            ((Component)tran).gameObject.SetActive(true);
+            tran.gameObject.SetActive(true);
             tran = root.transform.Find("Camera/Anchor/Panel/BottomLeft/ButtonBox");
-            ((Component)tran).gameObject.SetActive(true);
+            tran.gameObject.SetActive(true);
             tran = root.transform.Find("Camera/Anchor/Panel/Bottom/ButtonToBox");
-            ((Component)tran).gameObject.SetActive(true);
+            tran.gameObject.SetActive(true);
             tran = root.transform.Find("Camera/Anchor/Panel/Bottom/ButtonSelectRow");
-            ((Component)tran).gameObject.SetActive(true);
+            tran.gameObject.SetActive(true);
             tran = root.transform.Find("Camera/Anchor/Panel/BottomRight/ButtonAllToTransform");
-            ((Component)tran).gameObject.SetActive(true);
+            tran.gameObject.SetActive(true);
         }
 
         public void ToAllTransformState() {
             Transform tran = root.transform.Find("Camera/Anchor/Panel/BottomRight/ButtonRotateCam");
-            ((Component)tran).gameObject.SetActive(true);
+            tran.gameObject.SetActive(true);
             tran = root.transform.Find("Camera/Anchor/Panel/BottomRight/ButtonSave");
-            ((Component)tran).gameObject.SetActive(true);
+            tran.gameObject.SetActive(true);
             tran = root.transform.Find("Camera/Anchor/Panel/BottomLeft/ButtonCancel");
-            ((Component)tran).gameObject.SetActive(true);
+            tran.gameObject.SetActive(true);
             tran = root.transform.Find("Camera/Anchor/Panel/BottomLeft/ButtonBox");
-            ((Component)tran).gameObject.SetActive(true);
+            tran.gameObject.SetActive(true);
             tran = root.transform.Find("Camera/Anchor/Panel/Bottom/ButtonToBox");
-            ((Component)tran).gameObject.SetActive(false);
+            tran.gameObject.SetActive(false);
             tran = root.transform.Find("Camera/Anchor/Panel/Bottom/ButtonSelectRow");
-            ((Component)tran).gameObject.SetActive(false);
+            tran.gameObject.SetActive(false);
             tran = root.transform.Find("Camera/Anchor/Panel/BottomRight/ButtonAllToTransform");
-            ((Component)tran).gameObject.SetActive(true);
+            tran.gameObject.SetActive(true);
         }
 
         /// <summary>
@@ -236,19 +236,19 @@ namespace LittleEmpire2.GameLogic.UI{
         /// </summary>
         public void ToSelectRowState() {
             Transform tran = root.transform.Find("Camera/Anchor/Panel/BottomRight/ButtonRotateCam");
-            ((Component)tran).gameObject.SetActive(true);
+            tran.gameObject.SetActive(true);
             tran = root.transform.Find("Camera/Anchor/Panel/BottomRight/ButtonSave");
-            ((Component)tran).gameObject.SetActive(true);
+            tran.gameObject.SetActive(true);
             tran = root.transform.Find("Camera/Anchor/Panel/BottomLeft/ButtonCancel");
-            ((Component)tran).gameObject.SetActive(true);
+            tran.gameObject.SetActive(true);
             tran = root.transform.Find("Camera/Anchor/Panel/BottomLeft/ButtonBox");
-            ((Component)tran).gameObject.SetActive(true);
+            tran.gameObject.SetActive(true);
             tran = root.transform.Find("Camera/Anchor/Panel/Bottom/ButtonToBox");
-            ((Component)tran).gameObject.SetActive(false);
+            tran.gameObject.SetActive(false);
             tran = root.transform.Find("Camera/Anchor/Panel/Bottom/ButtonSelectRow");
-            ((Component)tran).gameObject.SetActive(true);
+            tran.gameObject.SetActive(true);
             tran = root.transform.Find("Camera/Anchor/Panel/BottomRight/ButtonAllToTransform");
-            ((Component)tran).gameObject.SetActive(false);
+            tran.gameObject.SetActive(false);
         }
 
     }

@@ -59,7 +59,7 @@ namespace LittleEmpire2.GameLogic.UI
 			InvolvedHeroDic.Clear();
 			InvolvedHeroHpDic.Clear();
 			InvolvedHeroEnergyDic.Clear();
-			DataSysUser userDS = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
+			DataSysUser userDS = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
 			PBViewCrusade crusade = userDS.ViewUser.crusade;
 			// Reads i+1 and i+2, so a list whose length is not a multiple of 3 throws on the last
 			// group.

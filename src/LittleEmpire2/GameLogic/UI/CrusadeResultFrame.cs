@@ -52,7 +52,7 @@ namespace LittleEmpire2.GameLogic.UI
 		{
 			App.Game.GUIFrameMgr.DeActive (ID);
 			CrusadeFrame.Instance.CallWapperFunction ("EnableOppsTween");
-			DataSysUser userDs = App.Game.DataSysMgr.GetDataSys ((int)DataSysID.DS_USER) as DataSysUser;
+			DataSysUser userDs = App.Game.DataSysMgr.GetDataSys (DataSysID.DS_USER) as DataSysUser;
 			PBViewCrusade crusade = userDs.ViewUser.crusade;
 
 			if (crusade.finalFinished) 

@@ -56,7 +56,7 @@ namespace LittleEmpire2.GameLogic.UI
 		/// </summary>
 		public void RebuildEquipList()
 		{
-			DataSysItem dataDs = App.Game.DataSysMgr.GetDataSys ((int)DataSysID.DS_ITEM) as DataSysItem;
+			DataSysItem dataDs = App.Game.DataSysMgr.GetDataSys (DataSysID.DS_ITEM) as DataSysItem;
 			dataDs.ReBuildBagList ();
 			// Any other index calls no script function, so the previous table stays on screen.
 			if(HeroToBattleFrame.ChangeEquipIndex==1)

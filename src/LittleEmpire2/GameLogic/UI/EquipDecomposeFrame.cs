@@ -37,7 +37,7 @@ namespace LittleEmpire2.GameLogic.UI
 		public override void Active ()
 		{
 			//GetData
-			DataSysItem itemDs = App.Game.DataSysMgr.GetDataSys ((int)DataSysID.DS_ITEM) as DataSysItem;
+			DataSysItem itemDs = App.Game.DataSysMgr.GetDataSys (DataSysID.DS_ITEM) as DataSysItem;
 			itemDs.ReBuildBagList ();
 			base.Active ();
 			CallWapperFunction ("ReInitUI");

@@ -128,12 +128,12 @@ namespace LittleEmpire2.GameLogic.UI
 			// A gemSlot of 0 makes the division below yield infinity. The loop then runs zero
 			// times, so no slot is placed.
 			this.TotalNum = equipConf.gemSlot;
-			this.AngleInterval = 360f / (float)this.TotalNum;
+			this.AngleInterval = 360f / TotalNum;
 			int num2 = 0;
 			for (int i = 0; i < equipConf.gemSlot; i++)
 			{
 				int gid = equipConf.materialList[i];
-				GameObject gameObject = UnityEngine.Object.Instantiate(this.GemItem) as GameObject;
+				GameObject gameObject = UnityEngine.Object.Instantiate(this.GemItem);
 				gameObject.name = "Gem" + i;
 				gameObject.SetActive(true);
 				gameObject.transform.parent = this.GemParent.transform;
@@ -141,7 +141,7 @@ namespace LittleEmpire2.GameLogic.UI
 				// With StartAngel at 0, slot 0 sits straight above the centre at (0, 150). The
 				// slots then go clockwise. With 6 slots the interval is 60, so slot 1 is near
 				// (129.9, 75).
-				gameObject.transform.localPosition = new Vector3(this.Radius * Mathf.Sin((this.StartAngel + (float)i * this.AngleInterval) * this.pie / 180f), this.Radius * Mathf.Cos((this.StartAngel + (float)i * this.AngleInterval) * this.pie / 180f), 0f);
+				gameObject.transform.localPosition = new Vector3(this.Radius * Mathf.Sin((this.StartAngel + i * this.AngleInterval) * this.pie / 180f), this.Radius * Mathf.Cos((this.StartAngel + i * this.AngleInterval) * this.pie / 180f), 0f);
 				GemInlayItem component = gameObject.GetComponent<GemInlayItem>();
 				// Only six slot fields exist. Any index above 5 always takes the not-inlaid
 				// branch.
@@ -274,7 +274,7 @@ namespace LittleEmpire2.GameLogic.UI
 				// plays only on the first rebuild after it was filled.
 				if (EquipInformationFrame.Instance.ShowEffectSlots.Contains(i))
 				{
-					GameObject effectObject = UnityEngine.Object.Instantiate(this.effectStrength) as GameObject;
+					GameObject effectObject = UnityEngine.Object.Instantiate(this.effectStrength);
 					effectObject.transform.parent = gameObject.transform;
 					effectObject.transform.localPosition = Vector3.zero;
 					ParticleSystem[] effectParticles = effectObject.GetComponentsInChildren<ParticleSystem>();
@@ -424,7 +424,7 @@ namespace LittleEmpire2.GameLogic.UI
 			this.attLabelDic.Clear();
 			foreach (PBEquipAttributeConf current in list)
 			{
-				GameObject gameObject = UnityEngine.Object.Instantiate(this.AttItem) as GameObject;
+				GameObject gameObject = UnityEngine.Object.Instantiate(this.AttItem);
 				gameObject.SetActive(true);
 				gameObject.transform.parent = this.AttGrid.transform;
 				gameObject.transform.localPosition = Vector3.zero;
@@ -434,7 +434,7 @@ namespace LittleEmpire2.GameLogic.UI
 				string mutiText = MultilanguageMgr.GetMutiText(App.Game.ConfigureMgr.GetAttributeConf(current.attrType).nameId);
 				// Value is initValue + level * attrGrowth. Percentage types are shown divided by
 				// 100. Example: init 500, growth 20, level 3 gives 560, shown as "5.6%".
-				string mutiText2 = mutiText + "+" + (DataSysUser.IsAbilityTypePercentageShow(current.attrType) ? ((float)((double)(current.initValue + (float)level * current.attrGrowth) / 100.0)).ToString() + "%" : (current.initValue + (float)level * current.attrGrowth).ToString());
+				string mutiText2 = mutiText + "+" + (DataSysUser.IsAbilityTypePercentageShow(current.attrType) ? ((float)((double)(current.initValue + level * current.attrGrowth) / 100.0)).ToString() + "%" : (current.initValue + level * current.attrGrowth).ToString());
 				if (dictionary.ContainsKey(current.attrType))
 				{
 					string text = "+";
@@ -457,7 +457,7 @@ namespace LittleEmpire2.GameLogic.UI
 			// it.
 			foreach (string current2 in dictionary.Keys)
 			{
-				GameObject gameObject2 = UnityEngine.Object.Instantiate(this.AttItem) as GameObject;
+				GameObject gameObject2 = UnityEngine.Object.Instantiate(this.AttItem);
 				gameObject2.SetActive(true);
 				gameObject2.transform.parent = this.AttGrid.transform;
 				gameObject2.transform.localPosition = Vector3.zero;
@@ -576,7 +576,7 @@ namespace LittleEmpire2.GameLogic.UI
 			NGUITools.DestroyChildren(this.HeroTypeGrid.gameObject.transform);
 			foreach (int current in equipConf.heroTypeList)
 			{
-				GameObject gameObject = UnityEngine.Object.Instantiate(this.HeroTypeItem) as GameObject;
+				GameObject gameObject = UnityEngine.Object.Instantiate(this.HeroTypeItem);
 				gameObject.SetActive(true);
 				gameObject.GetComponent<QuickIntMessage>().param = current;
 				gameObject.GetComponent<UISprite>().spriteName = UIUtils.GetHeroTypeIcon(current);
@@ -632,7 +632,7 @@ namespace LittleEmpire2.GameLogic.UI
 		}
 		private void AddStar(Vector3 pos)
 		{
-			GameObject gameObject = UnityEngine.Object.Instantiate(this.Star) as GameObject;
+			GameObject gameObject = UnityEngine.Object.Instantiate(this.Star);
 			gameObject.SetActive(true);
 			gameObject.transform.parent = this.StarParent.transform;
 			gameObject.transform.localScale = Vector3.one;
@@ -845,7 +845,7 @@ namespace LittleEmpire2.GameLogic.UI
 			{
 				if (this.attLabelDic.ContainsKey(current.attrType))
 				{
-					string text = MultilanguageMgr.GetMutiText(App.Game.ConfigureMgr.GetAttributeConf(current.attrType).nameId) + "+" + (DataSysUser.IsAbilityTypePercentageShow(current.attrType) ? ((float)((double)(current.initValue + (float)viewEquip.level * current.attrGrowth) / 100.0)).ToString() + "%" : (current.initValue + (float)viewEquip.level * current.attrGrowth).ToString());
+					string text = MultilanguageMgr.GetMutiText(App.Game.ConfigureMgr.GetAttributeConf(current.attrType).nameId) + "+" + (DataSysUser.IsAbilityTypePercentageShow(current.attrType) ? ((float)((double)(current.initValue + viewEquip.level * current.attrGrowth) / 100.0)).ToString() + "%" : (current.initValue + viewEquip.level * current.attrGrowth).ToString());
 					this.attLabelDic[current.attrType].text = text;
 				}
 			}

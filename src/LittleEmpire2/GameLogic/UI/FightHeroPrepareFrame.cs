@@ -97,8 +97,8 @@ namespace LittleEmpire2.GameLogic.UI
         {
             if (viewMulServerPvpHeros)
             {
-                DataSysRune mDataSysRune = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_RUNE) as DataSysRune;
-                DataSysUser mDataSysUser = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
+                DataSysRune mDataSysRune = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_RUNE) as DataSysRune;
+                DataSysUser mDataSysUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
                 // Snapshot is taken before any swap so DeActive can put the player's own runes
                 // back.
                 CatchRunes.Clear();
@@ -131,7 +131,7 @@ namespace LittleEmpire2.GameLogic.UI
             if (viewMulServerPvpHeros)
             {
                 // Restores the snapshot only when Active made one. Both checks read the same flag.
-                DataSysRune mDataSysRune = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_RUNE) as DataSysRune;
+                DataSysRune mDataSysRune = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_RUNE) as DataSysRune;
                 mDataSysRune.EquipedRune.Clear();
                 mDataSysRune.EquipedRune.AddRange(CatchRunes);
             }

@@ -52,7 +52,7 @@ namespace LittleEmpire2.GameLogic.UI
 
         public void Refresh()
         {
-            DataSysFriends dataSysFriends = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_FRIENDS) as DataSysFriends;
+            DataSysFriends dataSysFriends = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_FRIENDS) as DataSysFriends;
 
             // The list is cleared first so repeated refreshes do not duplicate entries.
             // InvalidatePanel runs last, after all items are added.
@@ -78,7 +78,7 @@ namespace LittleEmpire2.GameLogic.UI
             }
             else
             {
-                DataSysUser mUser = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
+                DataSysUser mUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
                 // Searching for your own exact name shows a toast instead of sending a request.
                 // The comparison is case-sensitive.
                 if (mUser.ViewUser.userInfo.name == name)

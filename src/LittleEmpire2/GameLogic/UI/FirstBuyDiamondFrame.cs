@@ -38,7 +38,7 @@ namespace LittleEmpire2.GameLogic.UI
             // The dialog closes before the claim is sent, so it is gone even if the request fails.
             App.Game.GUIFrameMgr.DeActive((int)GameFrameID.FirstBuyDiamondFrame, false);
 
-            DataSysUser mDataSysUser = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
+            DataSysUser mDataSysUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
             // The reward is tied to activity 1009. If the user has no such activity, nothing is
             // claimed, but the dialog is still closed.
             view.PBViewUserActivity mViewUserActivity = mDataSysUser.GetActivity(1009);

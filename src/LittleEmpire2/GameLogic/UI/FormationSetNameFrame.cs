@@ -54,7 +54,7 @@ namespace LittleEmpire2.GameLogic.UI
 
         public void FormationSetName(string name)
         {
-            DataSysFormantion mDataSysFormantion = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_FORMATION) as DataSysFormantion;
+            DataSysFormantion mDataSysFormantion = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_FORMATION) as DataSysFormantion;
             // The name is saved to disk first. Both frames close only after the call returns.
             mDataSysFormantion.SaveFormationToDisk(Index, false, null, name);
             // The formation list is closed as well, so after naming the player goes back past both

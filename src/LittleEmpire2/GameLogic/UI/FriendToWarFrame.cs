@@ -69,7 +69,7 @@ namespace LittleEmpire2.GameLogic.UI
 
         void HandleFriendToWarGoFight(GUIMsg msg)
         {
-            DataSysUser mUser = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
+            DataSysUser mUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
             // Blocked when no crusade data exists or the level is below crusadeOpenLevel. The
             // toast shows crusadeOpenLevel + 1.
             if (mUser.ViewUser.crusade == null || mUser.ViewUser.level < App.Game.ConfigureMgr.Cfg.globalConf.crusadeOpenLevel)

@@ -151,7 +151,7 @@ namespace LittleEmpire2.GameLogic.UI
             if (CurTab == 0)
             {
                 CallWapperFunction("SetTabFriend", null);
-                DataSysFriends dsf = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_FRIENDS) as DataSysFriends;
+                DataSysFriends dsf = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_FRIENDS) as DataSysFriends;
                 List<FriendInfo> selist = new List<FriendInfo>();
                 foreach (FriendInfo fi in dsf.Friends.Values)
                 {
@@ -188,7 +188,7 @@ namespace LittleEmpire2.GameLogic.UI
             {
                 CallWapperFunction("SetTabGift", null);
 
-                DataSysFriends dsf = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_FRIENDS) as DataSysFriends;
+                DataSysFriends dsf = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_FRIENDS) as DataSysFriends;
 
                 CallWapperFunction("ClearPowerList", null);
 

@@ -57,7 +57,7 @@ namespace LittleEmpire2.GameLogic.UI
         public override void Active()
         {
             base.Active();
-            DataSysItem dsi = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_ITEM) as DataSysItem;
+            DataSysItem dsi = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ITEM) as DataSysItem;
             // The bag list is rebuilt first so the tables show the current item data.
             dsi.ReBuildBagList();
             CallWapperFunction("InitAllTables");

@@ -83,7 +83,7 @@ namespace LittleEmpire2.GameLogic.UI
         {
             base.Active();
 
-            DataSysItem dsi = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_ITEM) as DataSysItem;
+            DataSysItem dsi = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ITEM) as DataSysItem;
             dsi.ReBuildBagList();
             CallWapperFunction("Init");
         }

@@ -115,7 +115,7 @@ namespace LittleEmpire2.GameLogic.UI
             }
             else
             {
-                DataSysUser du = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
+                DataSysUser du = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
                 if (du.ViewUser.level < 2)
                 {
                     return;

@@ -109,9 +109,9 @@ namespace LittleEmpire2.GameLogic.UI
         /// </summary>
         public static List<view.PBViewHero> GetAvailHeroList()
         {
-            DataSystem.DataSysUser UserData = App.Game.DataSysMgr.GetDataSys((int)LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_USER) as DataSystem.DataSysUser;
+            DataSystem.DataSysUser UserData = App.Game.DataSysMgr.GetDataSys(DataSystem.DataSysID.DS_USER) as DataSystem.DataSysUser;
             List<view.PBViewHero> viewHeros = new List<view.PBViewHero>();
-            DataSystem.DataSysWarrior sysWarrior = (DataSystem.DataSysWarrior)App.Game.DataSysMgr.GetDataSys((int)LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_WARRIOR);
+            DataSystem.DataSysWarrior sysWarrior = (DataSystem.DataSysWarrior)App.Game.DataSysMgr.GetDataSys(DataSystem.DataSysID.DS_WARRIOR);
             foreach (view.PBViewHero hero in UserData.ViewUser.heroes)
             {
                 if (sysWarrior.CarryedHeros.Contains(hero.id))

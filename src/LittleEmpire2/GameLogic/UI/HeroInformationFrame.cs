@@ -174,7 +174,7 @@ namespace LittleEmpire2.GameLogic.UI
 
         void HandleHeroMasterMsg(GUIMsg msg)
         {
-            DataSysUser userDataSys = (DataSysUser)App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER);
+            DataSysUser userDataSys = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER);
             if (userDataSys.ViewUser.level < App.Game.ConfigureMgr.Cfg.globalConf.masteryLevel)
             {
                 string failString = MultilanguageMgr.GetMutiText("text_1407").Replace("{0}", (App.Game.ConfigureMgr.Cfg.globalConf.masteryLevel + 1).ToString());
@@ -228,7 +228,7 @@ namespace LittleEmpire2.GameLogic.UI
                 equipLevel = -1;
                 return 0;
             }
-            DataSysUser userDataSys = (DataSysUser)App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER);
+            DataSysUser userDataSys = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER);
             view.PBViewEquip viewEquip = userDataSys.ViewUser.equips.Find(e => { return e.id == equipId; });
             if (viewEquip == null)
             {
@@ -257,7 +257,7 @@ namespace LittleEmpire2.GameLogic.UI
         void HandleSoulHelpMsg(GUIMsg msg)
         {
             config.PBWarriorItemConf warriorConf = App.Game.ConfigureMgr.GetWarriorConf(Hero.gid);
-            DataSysWarrior heroDataSys = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_WARRIOR) as DataSysWarrior;
+            DataSysWarrior heroDataSys = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_WARRIOR) as DataSysWarrior;
             int soulLevel = warriorConf.sfId;
             config.PBSoulFragmentConf soulConf = App.Game.ConfigureMgr.GetSoulConf(soulLevel);
             ArtifactAdventureListFrame artifactAdventureListFrame =
@@ -304,7 +304,7 @@ namespace LittleEmpire2.GameLogic.UI
 
         public void ShowStrAtts()
         {
-            DataSysUser userDataSys = (DataSysUser)App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER);
+            DataSysUser userDataSys = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER);
 
             if (null !=Root)
             {
@@ -433,7 +433,7 @@ namespace LittleEmpire2.GameLogic.UI
             }
 
             float costGold = skillLevelCostConf.costGold[currLevel];
-            DataSysUser userDataSys = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
+            DataSysUser userDataSys = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
             if (userDataSys.ViewUser.gold < costGold)
             {
                 type = 4;
@@ -459,7 +459,7 @@ namespace LittleEmpire2.GameLogic.UI
 
         void HandleSkillResetMsg(GUIMsg msg)
         {
-            DataSysUser userDataSys = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
+            DataSysUser userDataSys = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
             int costMojo = App.Game.ConfigureMgr.Cfg.globalConf.skillResetMojo;
             int returnPoint = 0;
             int returnGold = 0;
@@ -566,7 +566,7 @@ namespace LittleEmpire2.GameLogic.UI
 
         void HandleChangeHeroMsg(GUIMsg msg)
         {
-            DataSysWarrior heroDataSys = (DataSysWarrior)App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_WARRIOR);
+            DataSysWarrior heroDataSys = (DataSysWarrior)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_WARRIOR);
             int[] pos = heroDataSys.GetAllOnHomeHeroGid();
             if (pos.Length == 0)
             {
@@ -602,7 +602,7 @@ namespace LittleEmpire2.GameLogic.UI
         
         public void Refresh()
         {
-            DataSysWarrior heroDataSys = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_WARRIOR) as DataSysWarrior;
+            DataSysWarrior heroDataSys = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_WARRIOR) as DataSysWarrior;
 
             if (Hero != null && heroDataSys.GetHero(Hero.id) != null)
             {

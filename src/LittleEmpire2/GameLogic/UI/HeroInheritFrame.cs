@@ -93,7 +93,7 @@ namespace LittleEmpire2.GameLogic.UI
                 return;
             }
 
-            DataSysWarrior dataSysWarrior = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_WARRIOR) as DataSysWarrior;
+            DataSysWarrior dataSysWarrior = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_WARRIOR) as DataSysWarrior;
 
             view.PBViewHero hero = dataSysWarrior.GetHero(inheritID);
 

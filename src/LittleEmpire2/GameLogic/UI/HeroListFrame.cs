@@ -187,7 +187,7 @@ namespace LittleEmpire2.GameLogic.UI
 
         private void SendUseItemMsg(int itemGid, int count,long heroId)
         {
-            DataSysItem dataSys = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_ITEM) as DataSysItem;
+            DataSysItem dataSys = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ITEM) as DataSysItem;
             HttpItemSender.SendPBItemUseMessage(dataSys.GetItemId(itemGid), count, heroId);
         }
 
@@ -245,9 +245,9 @@ namespace LittleEmpire2.GameLogic.UI
 
             Logger.Log("select hero in hero list - index: " + quickParamMsg._long);
 
-            DataSysWarrior dataSysWarrior = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_WARRIOR) as DataSysWarrior;
+            DataSysWarrior dataSysWarrior = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_WARRIOR) as DataSysWarrior;
 
-            view.PBViewHero selectHero = dataSysWarrior.GetHero((long)quickParamMsg._long);
+            view.PBViewHero selectHero = dataSysWarrior.GetHero(quickParamMsg._long);
 
             HeroInformationFrame.HeroID = quickParamMsg._long;
             HeroInformationFrame.Hero = selectHero;
@@ -262,9 +262,9 @@ namespace LittleEmpire2.GameLogic.UI
         {
             QuickParamMsg quickParamMsg = msg as QuickParamMsg;
 
-            DataSysWarrior dataSysWarrior = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_WARRIOR) as DataSysWarrior;
+            DataSysWarrior dataSysWarrior = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_WARRIOR) as DataSysWarrior;
 
-            view.PBViewHero selectHero = dataSysWarrior.GetHeroBySoulID((int)quickParamMsg._int);
+            view.PBViewHero selectHero = dataSysWarrior.GetHeroBySoulID(quickParamMsg._int);
 
             // A soul with no matching hero ends here; the later null check is then always true.
             if (selectHero == null)
@@ -293,13 +293,13 @@ namespace LittleEmpire2.GameLogic.UI
         {
             QuickParamMsg quickMsg = msg as QuickParamMsg;
 
-            config.PBSoulFragmentConf soulConfig = App.Game.ConfigureMgr.GetSoulConf((int)quickMsg._int);
+            config.PBSoulFragmentConf soulConfig = App.Game.ConfigureMgr.GetSoulConf(quickMsg._int);
 
             // The recruit hero id is stored on the lottery frame before the request goes out, so
             // the response can use it; BistroLotteryFrame.Instance must already exist.
             BistroLotteryFrame.Instance.ConvertHeroGid = soulConfig.recruitHeroId;
 
-            Http_HeroManagemnet_Sender.SendPBConvertSoulToHeroMessage((int)quickMsg._int);
+            Http_HeroManagemnet_Sender.SendPBConvertSoulToHeroMessage(quickMsg._int);
         }
 
         #endregion handlers for messages

@@ -63,11 +63,11 @@ namespace LittleEmpire2.GameLogic.UI
         {
             QuickParamMsg quickMsg = msg as QuickParamMsg;
 
-            config.PBSoulFragmentConf soulConfig = App.Game.ConfigureMgr.GetSoulConf((int)quickMsg._int);
+            config.PBSoulFragmentConf soulConfig = App.Game.ConfigureMgr.GetSoulConf(quickMsg._int);
 
             BistroLotteryFrame.Instance.ConvertHeroGid = soulConfig.recruitHeroId;
 
-            Http_HeroManagemnet_Sender.SendPBConvertSoulToHeroMessage((int)quickMsg._int);
+            Http_HeroManagemnet_Sender.SendPBConvertSoulToHeroMessage(quickMsg._int);
         }
 
         #endregion handlers for messages

@@ -216,7 +216,7 @@ namespace LittleEmpire2.GameLogic.UI
 				return 0;
 			}
 
-			DataSysUser dataSys = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
+			DataSysUser dataSys = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
 			view.PBViewEquip equip = dataSys.ViewUser.equips.Find(e => e.id == equipId);
 			if (null == equip)
 			{
@@ -259,7 +259,7 @@ namespace LittleEmpire2.GameLogic.UI
         /// </summary>
         private void HandleChangeBattleHeroMsg(GUIMsg msg)
         {
-            DataSysWarrior wDataSys = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_WARRIOR) as DataSysWarrior;
+            DataSysWarrior wDataSys = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_WARRIOR) as DataSysWarrior;
             int[] heroGids = wDataSys.GetAllOnHomeHeroGid();
             if (heroGids.Length == 0)
             {
@@ -293,7 +293,7 @@ namespace LittleEmpire2.GameLogic.UI
             {
                 return;
             }
-            DataSysWarrior wDataSys = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_WARRIOR) as DataSysWarrior;
+            DataSysWarrior wDataSys = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_WARRIOR) as DataSysWarrior;
             int[] heroGids = wDataSys.GetAllOnHomeHeroGid();
             if (heroGids.Length == 0)
             {
@@ -432,7 +432,7 @@ namespace LittleEmpire2.GameLogic.UI
         /// </summary>
         private void HandleChangeArtifactMsg(GUIMsg msg)
         {
-            DataSysUser dataSys = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
+            DataSysUser dataSys = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
             if (dataSys.ViewUser.level < App.Game.ConfigureMgr.Cfg.globalConf.grabOpenLevel && !ViewOthersHeros)
             {
                 UICommon.ShowToast(string.Format(MultilanguageMgr.GetMutiText("text_1311"), (App.Game.ConfigureMgr.Cfg.globalConf.grabOpenLevel + 1).ToString()), 0);
@@ -533,7 +533,7 @@ namespace LittleEmpire2.GameLogic.UI
         /// </summary>
         private void OpenFrame(long id)
         {            
-            DataSysItem itemDataSys = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_ITEM) as DataSysItem;
+            DataSysItem itemDataSys = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ITEM) as DataSysItem;
             itemDataSys.ReBuildBagList();
             HeroToBattleFrameWrapper.CurEquipId = id;
             PBViewEquip equip = null;
@@ -679,7 +679,7 @@ namespace LittleEmpire2.GameLogic.UI
         {            
             if (!ViewOthersHeros)
             {
-                DataSysWarrior dataSys = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_WARRIOR) as DataSysWarrior;
+                DataSysWarrior dataSys = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_WARRIOR) as DataSysWarrior;
                 if (CurHero != null)
                 {
                     if (dataSys.GetHero(CurHero.id) != null)
@@ -719,7 +719,7 @@ namespace LittleEmpire2.GameLogic.UI
             PBViewHero hero = null;
             if (!ViewOthersHeros)
             {
-                DataSysUser dataSys = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
+                DataSysUser dataSys = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
                 foreach (PBViewHero temp in dataSys.ViewUser.heroes)
                 {
                     if (temp.pos == Pos)

@@ -60,7 +60,7 @@ namespace LittleEmpire2.GameLogic.UI
         {
             // The login path is chosen from the static login state, which RefreshQuickLoginUI
             // moves forward when it fills the fields.
-            var sysAccount = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_LOCAL_ACCOUNT) as DataSysLocalAccount;
+            var sysAccount = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_LOCAL_ACCOUNT) as DataSysLocalAccount;
             
 
             // Cached state logs in with the cached email and password on the selected server.
@@ -133,7 +133,7 @@ namespace LittleEmpire2.GameLogic.UI
             // what HandleQuickLogin expects.
             if (!LoginOutShow)
             {
-                var sysAccount = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_LOCAL_ACCOUNT) as DataSysLocalAccount;
+                var sysAccount = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_LOCAL_ACCOUNT) as DataSysLocalAccount;
 
                 //-----------present user uninitialize ------------------
                 if (DataSysLocalAccount.eLoginState == UserLoginState.eHaveToSetNewAccountServerList)
@@ -179,7 +179,7 @@ namespace LittleEmpire2.GameLogic.UI
 
         private void InitUIWithNewServerID()
         {
-            var sysAccount = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_LOCAL_ACCOUNT) as DataSysLocalAccount;
+            var sysAccount = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_LOCAL_ACCOUNT) as DataSysLocalAccount;
             
             // With no user on this server the user name is left blank; the account field is blank
             // in both cases.
@@ -200,7 +200,7 @@ namespace LittleEmpire2.GameLogic.UI
 
         private void InitUIWithLocalRecordData()
         {
-            var sysAccount = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_LOCAL_ACCOUNT) as DataSysLocalAccount;
+            var sysAccount = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_LOCAL_ACCOUNT) as DataSysLocalAccount;
             var acc = sysAccount.GetLastLoginUserAccount();
 			var serveUser = sysAccount.GetServerUserInfoByServerID(sysAccount.CurrentSelectServerID);
             if (null != acc)
@@ -240,7 +240,7 @@ namespace LittleEmpire2.GameLogic.UI
 
          private void InitUIWithCatchedAccountData()
         {
-            var sysAccount = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_LOCAL_ACCOUNT) as DataSysLocalAccount;
+            var sysAccount = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_LOCAL_ACCOUNT) as DataSysLocalAccount;
             
             CallWapperFunction("SetUserAccount", sysAccount.FoundLocalAccount.email);
             CallWapperFunction("SetServerName", GetServerNameByID(sysAccount.FoundLocalAccount.lastServerId));
@@ -260,7 +260,7 @@ namespace LittleEmpire2.GameLogic.UI
 
         private string GetServerNameByID(int id)
         {
-            var sysAccount = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_LOCAL_ACCOUNT) as DataSysLocalAccount;
+            var sysAccount = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_LOCAL_ACCOUNT) as DataSysLocalAccount;
             return sysAccount.GetServerNameByID(id);
         }
 

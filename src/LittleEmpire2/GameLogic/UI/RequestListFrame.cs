@@ -64,7 +64,7 @@ namespace LittleEmpire2.GameLogic.UI
             //好友邀请列表
             if (OpenModel == 0)
             {
-                var sysFriend = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_FRIENDS) as DataSysFriends;
+                var sysFriend = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_FRIENDS) as DataSysFriends;
                 foreach (var item in sysFriend.InviteUsers.Values)
                 {
                     idList.Add(item.User.id);
@@ -75,7 +75,7 @@ namespace LittleEmpire2.GameLogic.UI
             //入盟申请列表
             else if (OpenModel == 1)
             {
-                var sysUser = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
+                var sysUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
                 foreach (var item in sysUser.ViewUser.alliance.applicant)
                 {
                     idList.Add(item.id);
@@ -120,7 +120,7 @@ namespace LittleEmpire2.GameLogic.UI
 
         public void Refresh()
         {
-            var sysFriend = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_FRIENDS) as DataSysFriends;
+            var sysFriend = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_FRIENDS) as DataSysFriends;
             // The list is cleared first in both modes so old entries never stay on screen.
             CallWapperFunction("ClearInviteUsers");
             if (OpenModel == 0)

@@ -34,7 +34,7 @@ namespace LittleEmpire2.GameLogic.UI
         {
             // The list is replaced on the next line, so this Clear only empties the old list.
             newRunes.Clear();
-            var sysRune = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_RUNE) as DataSysRune;
+            var sysRune = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_RUNE) as DataSysRune;
             newRunes = sysRune.CalculateNewAddRunes();
             if (newRunes.Count > 0)
             {

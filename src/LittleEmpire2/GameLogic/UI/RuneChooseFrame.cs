@@ -33,7 +33,7 @@ namespace LittleEmpire2.GameLogic.UI
 
         public override void Active()
         {
-            var sysRune = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_RUNE) as DataSysRune;
+            var sysRune = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_RUNE) as DataSysRune;
             // The quality map is rebuilt before the view reads it in InitUI.
             sysRune.ReBuildRuneQualityMap();
 
@@ -46,7 +46,7 @@ namespace LittleEmpire2.GameLogic.UI
 
         public void RollBackEquipedRunes()
         {
-            var sysRune = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_RUNE) as DataSysRune;
+            var sysRune = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_RUNE) as DataSysRune;
             // The equipped list is replaced in place with the snapshot from the last opening.
             sysRune.EquipedRune.Clear();
             sysRune.EquipedRune.AddRange(CachedEquipedRune);

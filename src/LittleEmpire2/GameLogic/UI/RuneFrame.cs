@@ -26,7 +26,7 @@ namespace LittleEmpire2.GameLogic.UI
 
         public override void Active()
         {
-            var sysRune = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_RUNE) as DataSysRune;
+            var sysRune = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_RUNE) as DataSysRune;
             // Rebuilt before InitUI so the view sees current rune qualities.
             sysRune.ReBuildRuneQualityMap();
             CallWapperFunction("InitUI");

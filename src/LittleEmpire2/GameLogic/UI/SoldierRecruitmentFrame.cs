@@ -84,7 +84,7 @@ namespace LittleEmpire2.GameLogic.UI
         public override void Active()
         {
             base.Active();
-            DataSysUser User = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
+            DataSysUser User = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
             // The snapshot is taken before any queue edits, because close restores these values
             // verbatim.
             OriUsedPopulation = User.ViewUser.usedPopulation;
@@ -108,7 +108,7 @@ namespace LittleEmpire2.GameLogic.UI
         {
             CallWapperFunction("SoldierItemClear", null);
 
-            DataSysSoldierRecruitment DataSysSoldierRecruitment = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_SOLDIERRECRUITMENT) as DataSysSoldierRecruitment;
+            DataSysSoldierRecruitment DataSysSoldierRecruitment = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_SOLDIERRECRUITMENT) as DataSysSoldierRecruitment;
             // Throws if CurrentId is not a key of Units, so CurrentId must always point at an
             // existing unit.
             SoldierRecruitmentUnit RecruitmentUnit = DataSysSoldierRecruitment.Units[DataSysSoldierRecruitment.CurrentId];
@@ -121,7 +121,7 @@ namespace LittleEmpire2.GameLogic.UI
 
         public void RefreshRecruitment()
         {
-            DataSysSoldierRecruitment DataSysSoldierRecruitment = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_SOLDIERRECRUITMENT) as DataSysSoldierRecruitment;
+            DataSysSoldierRecruitment DataSysSoldierRecruitment = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_SOLDIERRECRUITMENT) as DataSysSoldierRecruitment;
             SoldierRecruitmentUnit RecruitmentUnit = DataSysSoldierRecruitment.Units[DataSysSoldierRecruitment.CurrentId];
 
             foreach (var i in RecruitmentUnit.SoldierProduceInfos)
@@ -139,8 +139,8 @@ namespace LittleEmpire2.GameLogic.UI
         /// </summary>
         public int GetEmptySpace()
         {
-            DataSysSoldierRecruitment DataSysSoldierRecruitment = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_SOLDIERRECRUITMENT) as DataSysSoldierRecruitment;
-            var ObjSelect = (SelectObj.GetComp((int) LogicObjCompID.COMPID_BUILDINGDATA) as SampleBuildingDataComp);
+            DataSysSoldierRecruitment DataSysSoldierRecruitment = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_SOLDIERRECRUITMENT) as DataSysSoldierRecruitment;
+            var ObjSelect = (SelectObj.GetComp(LogicObjCompID.COMPID_BUILDINGDATA) as SampleBuildingDataComp);
             var conf = App.Game.ConfigureMgr.GetBuildingUpgradeConf(ObjSelect.BuildingData.type, ObjSelect.BuildingData.level);
             EmptySpace = conf.produceSoldierCount;
 
@@ -155,7 +155,7 @@ namespace LittleEmpire2.GameLogic.UI
         {
             App.SoundMgr.Play(AudioResources.clickbutton);
             Logger.Log("HandleSoldierItemMsgHandleSoldierItemMsg");
-            DataSysUser DataUser = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
+            DataSysUser DataUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
             SoldierItemMsg MyMsg = msg as SoldierItemMsg;
 
             MessageBoxFrame Messagebox = App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.MessageBoxFrame) as MessageBoxFrame;
@@ -184,8 +184,8 @@ namespace LittleEmpire2.GameLogic.UI
                 UICommon.ShowToast(strContent, 0);
                 return;
             }
-            DataSysSoldierRecruitment DataSysSoldierRecruitment = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_SOLDIERRECRUITMENT) as DataSysSoldierRecruitment;
-            var ObjSelect = (SelectObj.GetComp((int) LogicObjCompID.COMPID_BUILDINGDATA) as SampleBuildingDataComp);
+            DataSysSoldierRecruitment DataSysSoldierRecruitment = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_SOLDIERRECRUITMENT) as DataSysSoldierRecruitment;
+            var ObjSelect = (SelectObj.GetComp(LogicObjCompID.COMPID_BUILDINGDATA) as SampleBuildingDataComp);
             var conf = App.Game.ConfigureMgr.GetBuildingUpgradeConf(ObjSelect.BuildingData.type, ObjSelect.BuildingData.level);
             SoldierRecruitmentUnit RecruitmentUnit = DataSysSoldierRecruitment.Units[DataSysSoldierRecruitment.CurrentId];
 
@@ -236,8 +236,8 @@ namespace LittleEmpire2.GameLogic.UI
         {
             App.SoundMgr.Play(AudioResources.clickbutton);
             Logger.Log("HandleRecruitmentItemMsgHandleRecruitmentItemMsg");
-            DataSysUser DataUser = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
-            DataSysSoldierRecruitment DataSysSoldierRecruitment = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_SOLDIERRECRUITMENT) as DataSysSoldierRecruitment;
+            DataSysUser DataUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
+            DataSysSoldierRecruitment DataSysSoldierRecruitment = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_SOLDIERRECRUITMENT) as DataSysSoldierRecruitment;
             RecruitmentItemMsg MyMsg = msg as RecruitmentItemMsg;
 
             // Population is given back before the queue is searched, even if no entry matches.
@@ -280,14 +280,14 @@ namespace LittleEmpire2.GameLogic.UI
         {
             if (!Closed)
             {
-                DataSysSoldierRecruitment DataSysSoldierRecruitment = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_SOLDIERRECRUITMENT) as DataSysSoldierRecruitment;
+                DataSysSoldierRecruitment DataSysSoldierRecruitment = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_SOLDIERRECRUITMENT) as DataSysSoldierRecruitment;
                 // Only the current unit's queue is discarded; other units keep theirs.
                 foreach (var k in DataSysSoldierRecruitment.Units.Keys)
                 {
                     if (k == DataSysSoldierRecruitment.CurrentId)
                         DataSysSoldierRecruitment.Units[k].SoldierProduceInfos.Clear();
                 }
-                DataSysUser DataUser = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
+                DataSysUser DataUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
                 // Restoring both snapshots undoes every add and remove made since activation.
                 DataUser.ViewUser.usedPopulation = OriUsedPopulation;
                 DataUser.ViewUser.gold = OriGold;
@@ -313,7 +313,7 @@ namespace LittleEmpire2.GameLogic.UI
 
         void HandlePreRecruitMsg(GUIMsg msg)
         {
-            DataSysSoldierRecruitment DataSysSoldierRecruitment = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_SOLDIERRECRUITMENT) as DataSysSoldierRecruitment;
+            DataSysSoldierRecruitment DataSysSoldierRecruitment = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_SOLDIERRECRUITMENT) as DataSysSoldierRecruitment;
             // Takes the first key that differs from CurrentId in dictionary order, so with two
             // units the previous and next buttons both toggle between them. With one unit,
             // CurrentId stays the same.
@@ -334,7 +334,7 @@ namespace LittleEmpire2.GameLogic.UI
 
         void HandleNextRecruitMsg(GUIMsg msg)
         {
-            DataSysSoldierRecruitment DataSysSoldierRecruitment = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_SOLDIERRECRUITMENT) as DataSysSoldierRecruitment;
+            DataSysSoldierRecruitment DataSysSoldierRecruitment = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_SOLDIERRECRUITMENT) as DataSysSoldierRecruitment;
             foreach (var k in DataSysSoldierRecruitment.Units.Keys)
             {
                 if (k != DataSysSoldierRecruitment.CurrentId)

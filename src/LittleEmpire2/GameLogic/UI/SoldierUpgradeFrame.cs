@@ -55,7 +55,7 @@ namespace LittleEmpire2.GameLogic.UI
             // The list is cleared first because Refresh only appends items.
             CallWapperFunction("SoldierUpgradeItemClear", null);
 
-            DataSysSoldierUpgrade DataSysSoldierUpgrade = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_SOLDIERUPGRADE) as DataSysSoldierUpgrade;
+            DataSysSoldierUpgrade DataSysSoldierUpgrade = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_SOLDIERUPGRADE) as DataSysSoldierUpgrade;
             // The upgrade data is rebuilt for this building before it is listed, so each opening
             // shows that building's data.
             DataSysSoldierUpgrade.InitSoldierUpgradeInfo(SelectObj.ServerId);

@@ -49,11 +49,11 @@ namespace LittleEmpire2.GameLogic.UI
 
 		void HandleSoldierInformationOkMsg(GUIMsg msg)
 		{
-            DataSysSoldierUpgrade DataSysSoldierUpgrade = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_SOLDIERUPGRADE) as DataSysSoldierUpgrade;
+            DataSysSoldierUpgrade DataSysSoldierUpgrade = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_SOLDIERUPGRADE) as DataSysSoldierUpgrade;
             // UpgradeInfo is stored before the gold check, so it stays set even when gold is
             // insufficient.
             DataSysSoldierUpgrade.UpgradeInfo = Info;
-            DataSysUser DataUser = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
+            DataSysUser DataUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
             // A strict less-than check: gold equal to the cost is allowed.
             if(DataUser.ViewUser.gold < Info.CostGold)
             {

@@ -52,7 +52,7 @@ namespace LittleEmpire2.GameLogic.UI
 
         void HandleBuildingFeatureMsg(GUIMsg Msg)
         {
-            DataSysUser dataUser = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
+            DataSysUser dataUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
             // Opening requires crusade data and the configured crossArenaOpenLevel. A level equal
             // to the config value passes, so the toast shows the config value plus one.
             if (dataUser.ViewUser.crusade == null ||

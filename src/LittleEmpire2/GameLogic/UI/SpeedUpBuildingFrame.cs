@@ -55,7 +55,7 @@ namespace LittleEmpire2.GameLogic.UI
             {
                 return;
             }
-            SampleBuildingDataComp comp = building.GetComp((int)LogicObjCompID.COMPID_BUILDINGDATA)
+            SampleBuildingDataComp comp = building.GetComp(LogicObjCompID.COMPID_BUILDINGDATA)
                     as SampleBuildingDataComp;
             // Cost grows piecewise with hours left; the pieces meet at 0.5 h (3) and 2 h (9), but
             // jump at 12 h (39 to 41) and 24 h (63 to 43). Example: 3 hours left costs 3*3+3 = 12.

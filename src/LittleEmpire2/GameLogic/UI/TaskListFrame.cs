@@ -112,8 +112,8 @@ namespace LittleEmpire2.GameLogic.UI
                 InstanceLevelConfig lc = App.Game.ConfigureMgr.InstanceConfMgr.GetInstanceLevelConfig(Link);
                 if (lc != null)
                 {
-                    DataSysUser user = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
-                    DataSysAdventure das = (DataSysAdventure)App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_ADVENTURE);
+                    DataSysUser user = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
+                    DataSysAdventure das = (DataSysAdventure)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ADVENTURE);
                     // The level opens only when the user meets its minimum level and the level is
                     // unlocked; otherwise a toast is shown and the list stays open.
                     if (user.ViewUser.level >= lc.MinUserLevel && !das.IsLevelLocked(Link))
@@ -155,7 +155,7 @@ namespace LittleEmpire2.GameLogic.UI
                     else
                     {
                         App.Game.GUIFrameMgr.PushOneAdditionFrameToRestoreStack((int)GameFrameID.BuildingListFrame);
-                        App.Game.GameStateMgr.SwitchTo((int)GameStateID.ST_BUILDING, new BuildingStateParam(EBattle3DType.eNormal), true);
+                        App.Game.GameStateMgr.SwitchTo(GameStateID.ST_BUILDING, new BuildingStateParam(EBattle3DType.eNormal), true);
                     }
                     break;
                 case 5://铜钱商店
@@ -184,7 +184,7 @@ namespace LittleEmpire2.GameLogic.UI
                         {
                             SoldierRecruitmentFrame frame = App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.SoldierRecruitmentFrame) as SoldierRecruitmentFrame;
                             frame.SelectObj = bks;
-                            DataSysSoldierRecruitment ds = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_SOLDIERRECRUITMENT) as DataSysSoldierRecruitment;
+                            DataSysSoldierRecruitment ds = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_SOLDIERRECRUITMENT) as DataSysSoldierRecruitment;
                             ds.CurrentId = bks.ServerId;
                             App.Game.GUIFrameMgr.Active((int)GameFrameID.SoldierRecruitmentFrame);
                         }
@@ -204,7 +204,7 @@ namespace LittleEmpire2.GameLogic.UI
                         {
                             SoldierRecruitmentFrame frame = App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.SoldierRecruitmentFrame) as SoldierRecruitmentFrame;
                             frame.SelectObj = bks;
-                            DataSysSoldierRecruitment ds = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_SOLDIERRECRUITMENT) as DataSysSoldierRecruitment;
+                            DataSysSoldierRecruitment ds = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_SOLDIERRECRUITMENT) as DataSysSoldierRecruitment;
                             ds.CurrentId = bks.ServerId;
                             App.Game.GUIFrameMgr.Active((int)GameFrameID.SoldierRecruitmentFrame);
                         }
@@ -231,11 +231,11 @@ namespace LittleEmpire2.GameLogic.UI
                             }
                         };
                         // ActiveState is dereferenced here, so an active state must exist.
-                        if (App.Game.GameStateMgr.ActiveState.ID != (int)GameStateID.ST_BUILDING)
+                        if (App.Game.GameStateMgr.ActiveState.ID != GameStateID.ST_BUILDING)
                         {
                             BuildingStateParam oparam = new BuildingStateParam(EBattle3DType.eNormal);
                             oparam.GotoSummonCallback = act;
-                            App.Game.GameStateMgr.SwitchTo((int)GameStateID.ST_BUILDING, oparam, true);
+                            App.Game.GameStateMgr.SwitchTo(GameStateID.ST_BUILDING, oparam, true);
                         }
                         else
                         {
@@ -293,13 +293,13 @@ namespace LittleEmpire2.GameLogic.UI
                                 App.Game.GUIFrameMgr.Active((int)GameFrameID.CrusadeFrame);
                             }
                         };
-                        if (App.Game.GameStateMgr.ActiveState.ID != (int)GameStateID.ST_BUILDING)
+                        if (App.Game.GameStateMgr.ActiveState.ID != GameStateID.ST_BUILDING)
                         {
                             BuildingStateParam oparam = new BuildingStateParam(EBattle3DType.eNormal);
                             // Reuses the GotoSummonCallback slot to run the crusade action after
                             // the state switch.
                             oparam.GotoSummonCallback = act;
-                            App.Game.GameStateMgr.SwitchTo((int)GameStateID.ST_BUILDING, oparam, true);
+                            App.Game.GameStateMgr.SwitchTo(GameStateID.ST_BUILDING, oparam, true);
                         }
                         else
                         {
@@ -427,7 +427,7 @@ namespace LittleEmpire2.GameLogic.UI
             {
                 CurTaskInfo = null;
                 CallWapperFunction("TaskListClear", null);
-                DataSysTaskList ds = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_TASKLIST) as DataSysTaskList;
+                DataSysTaskList ds = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_TASKLIST) as DataSysTaskList;
 
                 List<TaskInfo> slist = new List<TaskInfo>();
                 foreach (var t in ds.TaskDic.Values)
@@ -459,7 +459,7 @@ namespace LittleEmpire2.GameLogic.UI
             {
                 CurTaskInfo = null;
                 CallWapperFunction("TaskListClear", null);
-                DataSysTaskList ds = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_TASKLIST) as DataSysTaskList;
+                DataSysTaskList ds = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_TASKLIST) as DataSysTaskList;
 
                 List<TaskInfo> slist = new List<TaskInfo>();
                 foreach (var t in ds.DailyTaskDic.Values)

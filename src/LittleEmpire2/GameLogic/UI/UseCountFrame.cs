@@ -91,7 +91,7 @@ namespace LittleEmpire2.GameLogic.UI
         {
             UseItemGid = itemGid;
             UseItemId = itemId;
-            DataSysUser user = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
+            DataSysUser user = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
             // The item must exist in the user's list; Find returns null otherwise and reading
             // count throws.
             MaxValue = Mathf.Min(maxValue, user.ViewUser.items.Find(e => e.id == itemId).count);

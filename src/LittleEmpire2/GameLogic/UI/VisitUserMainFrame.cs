@@ -49,11 +49,11 @@ namespace LittleEmpire2.GameLogic.UI
 
         private void HandleButtonRescrueMsg(GUIMsg msg)
         {
-            DataSysFriends ds = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_FRIENDS) as DataSysFriends;
+            DataSysFriends ds = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_FRIENDS) as DataSysFriends;
             // The visited user's id is stored statically before the state switch, so the building
             // state started with true knows whom to help.
             DataSysWarrior.HelpUserId = ds.VisitUser.id;
-            App.Game.GameStateMgr.SwitchTo((int)GameStateID.ST_BUILDING, new BuildingStateParam(EBattle3DType.eNormal, true), true);
+            App.Game.GameStateMgr.SwitchTo(GameStateID.ST_BUILDING, new BuildingStateParam(EBattle3DType.eNormal, true), true);
         }
 
         private void HandleButtonFriendsOthersMsg(GUIMsg msg)
@@ -66,12 +66,12 @@ namespace LittleEmpire2.GameLogic.UI
             // Closes the visit overlay first, then returns to the player's own base with the help
             // flag false.
             App.Game.GUIFrameMgr.DeActive((int)GameFrameID.VisitUserMainGUIFrame);	
-            App.Game.GameStateMgr.SwitchTo((int)GameStateID.ST_BUILDING, new BuildingStateParam(EBattle3DType.eNormal, false), true);
+            App.Game.GameStateMgr.SwitchTo(GameStateID.ST_BUILDING, new BuildingStateParam(EBattle3DType.eNormal, false), true);
         }
 
         void HandleButtonOtherHeroMsg(GUIMsg msg)
         {
-            DataSysFriends ds = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_FRIENDS) as DataSysFriends;
+            DataSysFriends ds = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_FRIENDS) as DataSysFriends;
             // The visited player's army data feeds the hero screen; ViewOthersHeros is set after
             // init so the screen opens read-only for those heroes.
             HeroToBattleFrame.Instance.InitOtherDatasWithArmyData(ds.VisitArmyData, ds.VisitArmyVersion, ds.HeroPowerList);

@@ -113,8 +113,8 @@ namespace com.zenmera.ralrorex
             {
                 PropertyInfo property = (PropertyInfo)info;
                 type = property.PropertyType;
-                get = property.CanRead ? (Func<object, object>)property.GetValue : o => null;
-                set = property.CanWrite ? (Action<object, object>)property.SetValue : (o, v) => { };
+                get = property.CanRead ? property.GetValue : o => null;
+                set = property.CanWrite ? property.SetValue : (o, v) => { };
             }
         }
 

@@ -38,7 +38,7 @@ namespace Assets.Scripts.Base.Util
 			{
 				// A missing key yields default(T). A present value of another type throws
 				// InvalidCastException.
-				result = (T)((object)map[key]);
+				result = (T)map[key];
 			}
 			else
 			{
@@ -57,7 +57,7 @@ namespace Assets.Scripts.Base.Util
 				// throws.
 				if (obj is int)
 				{
-					result = (long)((int)obj);
+					result = (int)obj;
 				}
 				else
 				{

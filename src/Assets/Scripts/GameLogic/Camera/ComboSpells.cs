@@ -545,15 +545,15 @@ namespace Assets.Scripts.GameLogic.Camera
 			int count = this.items.Count;
 			if (count > 1)
 			{
-				num2 = (float)((count - 1) * (20 - count * 3));
-				num = num2 / (float)(this.items.Count - 1);
+				num2 = (count - 1) * (20 - count * 3);
+				num = num2 / (this.items.Count - 1);
 			}
 			float num3 = -num2 * 0.5f;
-			float num4 = 3.5f + (float)count * 0.4f;
+			float num4 = 3.5f + count * 0.4f;
 			for (int i = 0; i < count; i++)
 			{
 				ComboSpell comboSpell = this.items.Get(i);
-				comboSpell.angleOffset = num3 + (float)i * num;
+				comboSpell.angleOffset = num3 + i * num;
 				comboSpell.distance = num4;
 				comboSpell.SetCombo(true);
 			}

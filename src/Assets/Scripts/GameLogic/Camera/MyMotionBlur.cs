@@ -122,7 +122,7 @@ namespace Assets.Scripts.GameLogic.Camera
 				Graphics.Blit(accumTexture, accumTexture2, blurMaterial);
 			}
 			// The accumulated history, not the raw frame, reaches the screen.
-			Graphics.Blit(accumTexture2, (RenderTexture)null);
+			Graphics.Blit(accumTexture2, null);
 		}
 	}
 }

@@ -53,7 +53,7 @@ namespace Assets.Scripts.GameLogic.Operation
             switch (inputAction.id)
             {
 
-                case (int)InputActionId.IA_OnePointClick:
+                case InputActionId.IA_OnePointClick:
                     {
                         this.currentRotation = this.oldRotation = 0f;
                         this.OldClickPos = this.CurrentClickPos = Vector2.zero;
@@ -63,7 +63,7 @@ namespace Assets.Scripts.GameLogic.Operation
                         ClickHero(_inputAction.pos);
                     }
                     break;
-                case (int)InputActionId.IA_OnePointDrag:
+                case InputActionId.IA_OnePointDrag:
                     {
                         this.currentRotation = this.oldRotation = 0f;
                         cameraAI.PrepareLookScale();
@@ -82,13 +82,13 @@ namespace Assets.Scripts.GameLogic.Operation
                         cameraAI.CamMove(OldClickPos, CurrentClickPos);
                     }
                     break;
-                case (int)InputActionId.IA_OnePointDragExit:
+                case InputActionId.IA_OnePointDragExit:
                     InputMgr.ForceUIPenerate = false;
                     this.currentRotation = this.oldRotation = 0f;
                     cameraAI.PrepareLookScale();
                     this.OldClickPos = this.CurrentClickPos = Vector2.zero;
                     break;
-                case (int)InputActionId.IA_TwoPointDrag:
+                case InputActionId.IA_TwoPointDrag:
                     {
                         OldClickPos = CurrentClickPos = Vector2.zero;
 
@@ -128,7 +128,7 @@ namespace Assets.Scripts.GameLogic.Operation
 
                     }
                     break;
-                case (int)InputActionId.IA_TwoPointDragExit:
+                case InputActionId.IA_TwoPointDragExit:
                     {
                         cameraAI.PrepareLookScale();
                         OldClickPos = CurrentClickPos = Vector2.zero;
@@ -152,7 +152,7 @@ namespace Assets.Scripts.GameLogic.Operation
             Ray ray = LittleEmpire2.App.Game.LogicSceneMgr.Camera.UnityCamera.ScreenPointToRay(click);
             // Each hero is tested against its own BoxCollider up to 10000 units, and the first
             // hero that FindLogicObj matches is the one that is hit.
-            LogicObj hero = LittleEmpire2.App.Game.LogicSceneMgr.FindLogicObj((int)LogicObjTypeID.OT_CLAN_HERO,
+            LogicObj hero = LittleEmpire2.App.Game.LogicSceneMgr.FindLogicObj(LogicObjTypeID.OT_CLAN_HERO,
                 (LogicObj obj) =>
                 {
                     if (obj != null && obj.Go != null)
@@ -169,7 +169,7 @@ namespace Assets.Scripts.GameLogic.Operation
 
             if (hero != null)
             {
-                ShowingHeroComp comp = hero.GetComp((int)LogicObjCompID.COMPID_CLAN_HERO) as ShowingHeroComp;
+                ShowingHeroComp comp = hero.GetComp(LogicObjCompID.COMPID_CLAN_HERO) as ShowingHeroComp;
                 if (comp != null)
                 {
                     comp.OnClick();

@@ -181,7 +181,7 @@ namespace LittleEmpire2.GameLogic.Conf.Extension
 		private static string Replace(string sampleString, string placeHold, float value)
 		{
 			int num = (int)value;
-			if ((float)num == value)
+			if (num == value)
 			{
                 return sampleString.Replace(placeHold, num.ToString());
 			}

@@ -96,7 +96,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
 
         private void AddStar(Vector3 pos, int index, GameObject StarParent, GameObject Star, bool enableTween)
         {
-            GameObject go = Instantiate(Star) as GameObject;
+            GameObject go = Instantiate(Star);
             go.SetActive(true);
             go.transform.parent = StarParent.transform;
             go.transform.localScale = enableTween ? Vector3.zero : Vector3.one;

@@ -138,11 +138,11 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
             SampleBuildingDataComp comp = base.Owner.GetComp(1) as SampleBuildingDataComp;
             // The plane prefab is taken to span 10 units, so width/10 matches cells; for example,
             // width 4 gives scale 0.4.
-            float z = ((float)comp.Height) / 10f;
-            float x = ((float)comp.Width) / 10f;
+            float z = comp.Height / 10f;
+            float x = comp.Width / 10f;
             this.childGo.transform.localScale = new Vector3(x, 1f, z);
             // Tiles the texture once per cell; for example, a 4x3 building repeats it 4 by 3.
-            this.textureScale = new Vector2((float)comp.Width, (float)comp.Height);
+            this.textureScale = new Vector2(comp.Width, comp.Height);
             this.sharedMaterial = this.childGo.GetComponent<Renderer>().sharedMaterial;
             this.sharedMaterial.SetTexture("_MainTex", this.TexDefault);
             // The shared material is reset to a single tile, because instance copies carry their

@@ -27,7 +27,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
             Vector3 localScale = base.Owner.Go.transform.localScale;
             // Divides by the parent's scale so the scaffold ends up Width by 6 by Height in world
             // units.
-            obj2.transform.localScale = new Vector3(((float)comp.Width) / localScale.x, 6f / localScale.y, ((float)comp.Height) / localScale.z);
+            obj2.transform.localScale = new Vector3(comp.Width / localScale.x, 6f / localScale.y, comp.Height / localScale.z);
             return obj2;
         }
     }

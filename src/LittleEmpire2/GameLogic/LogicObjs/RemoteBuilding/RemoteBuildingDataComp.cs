@@ -16,7 +16,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs.RemoteBuilding
 
         public override int ID
         {
-            get { return (int)LogicObjCompID.COMPID_REMOTEBUILDINGDATA; }
+            get { return LogicObjCompID.COMPID_REMOTEBUILDINGDATA; }
         }
 
         internal int Width

@@ -16,7 +16,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs.RemoteBuilding
         public override void Enter()
         {
             Logger.Log("remote building normal state");
-            RemoteBuildingDataComp buildingData = Mgr.Owner.GetComp((int)LogicObjCompID.COMPID_REMOTEBUILDINGDATA) as RemoteBuildingDataComp;
+            RemoteBuildingDataComp buildingData = Mgr.Owner.GetComp(LogicObjCompID.COMPID_REMOTEBUILDINGDATA) as RemoteBuildingDataComp;
             // Only a castle (the one building given a broken state) that the server marks as
             // burning switches state. This assumes BuildingData is already set on the data
             // component.

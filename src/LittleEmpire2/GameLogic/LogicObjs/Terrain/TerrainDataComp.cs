@@ -11,7 +11,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Terrain
 
         public override int ID
         {
-            get { return (int)LogicObjCompID.COMPID_TERRAINDATA; }
+            get { return LogicObjCompID.COMPID_TERRAINDATA; }
         }
     }
 }

@@ -26,7 +26,7 @@ namespace LittleEmpire2.GameLogic.UI.Components
             {
                 // Example: a reference height of 60 and an own height of 120 give a ratio of 0.5,
                 // applied to x and y alike so the aspect is kept.
-                float heightRatio = (float)RefHeightSprite.height / (float)sprite.height;
+                float heightRatio = RefHeightSprite.height / (float)sprite.height;
                 Logger.Log("Adjust by Ref Height Sprite with ratio: " + heightRatio);
                 Vector3 scale = transform.localScale;
                 scale.x = heightRatio;

@@ -24,7 +24,7 @@ namespace LittleEmpire2.GameLogic.UI.Components
         {
             // Clones the template sprite, which may be inactive, so it is activated and its
             // transform reset under the grid.
-            GameObject itemObj = Instantiate(ItemSprite.gameObject) as GameObject;
+            GameObject itemObj = Instantiate(ItemSprite.gameObject);
             itemObj.SetActive(true);
             itemObj.transform.parent = Grid.transform;
             itemObj.transform.localScale = Vector3.one;

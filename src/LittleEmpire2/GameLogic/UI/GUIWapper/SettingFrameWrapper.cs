@@ -45,11 +45,11 @@ namespace LittleEmpire2.GameLogic.UI.GUIWapper
         /// </summary>
         private void SetSettingInfo()
         {
-            DataSysUser dataSys = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
+            DataSysUser dataSys = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
             bool musicLock = dataSys.Music;
             bool soundLock = dataSys.Sound;
             bool sendLock = dataSys.Send;
-            SetQuality(((DataSysUser)(App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER))).ImageQuality);
+            SetQuality(((DataSysUser)(App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER))).ImageQuality);
 
             if (musicLock)
             {
@@ -97,7 +97,7 @@ namespace LittleEmpire2.GameLogic.UI.GUIWapper
             // is hidden, not left blank.
             if (dataSys.ViewUser.userInfo.reg_finished)
             {
-                DataSysLocalAccount dataSysLocalAccount = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_LOCAL_ACCOUNT) as DataSysLocalAccount;
+                DataSysLocalAccount dataSysLocalAccount = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_LOCAL_ACCOUNT) as DataSysLocalAccount;
 
                 PBViewUserAccount userAccount = dataSysLocalAccount.GetLastLoginUserAccount();
 
@@ -139,7 +139,7 @@ namespace LittleEmpire2.GameLogic.UI.GUIWapper
         {
             if (this.gameObject != null)
             {
-                DataSysUser data = (DataSysUser)App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER);
+                DataSysUser data = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER);
                 Logger.LogYellow("Refresh notification data: " + data.ViewUser.pushSetting);
                 for (int i = 0; i != baseType.NotificationCheckObjs.Length; ++i)
                 {
@@ -167,7 +167,7 @@ namespace LittleEmpire2.GameLogic.UI.GUIWapper
         /// </summary>
         public void OnNotificationCheckButton()
         {
-            DataSysUser data = (DataSysUser)App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER);
+            DataSysUser data = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER);
             long newPushSetting = data.ViewUser.pushSetting;
             // Only the clicked button's own bit is flipped.
             int i;

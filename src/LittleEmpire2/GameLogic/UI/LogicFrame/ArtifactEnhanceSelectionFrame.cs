@@ -60,8 +60,8 @@ namespace LittleEmpire2.GameLogic.UI.LogicFrame
                 && App.Game.GUIFrameMgr.IsActive(ID))
             {
                 EnhanceInputSelectionContainter container = Root.gameObject.GetComponent<EnhanceInputSelectionContainter>();
-                DataSysUser dataUser = (DataSysUser)App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER);
-                DataSysItem dataItem = (DataSysItem)App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_ITEM);
+                DataSysUser dataUser = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER);
+                DataSysItem dataItem = (DataSysItem)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ITEM);
 
                 // A single selected artifact of orange (gold) quality or higher is enough to require
                 // the text_328 warning. An empty selection needs no warning.

@@ -227,7 +227,7 @@ namespace LittleEmpire2.GameLogic.UI.Utils
         {
             // The template may be inactive; each copy is switched on before it is placed under the
             // parent.
-            var go = UnityEngine.Object.Instantiate(starTemplate) as GameObject;
+            var go = UnityEngine.Object.Instantiate(starTemplate);
             go.SetActive(true);
             go.transform.parent = parent;
             go.transform.localScale = Vector3.one;
@@ -747,7 +747,7 @@ namespace LittleEmpire2.GameLogic.UI.Utils
             if (ec == null)
                 return 0;
             
-            DataSysUser dsUser = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
+            DataSysUser dsUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
 
             int LockGemCount = 0;
             int CanInLayGemCount = 0;
@@ -873,14 +873,14 @@ namespace LittleEmpire2.GameLogic.UI.Utils
         public static int GetHeroAdvItemCount(int itemGid)
         {
             int num = 0;
-            DataSysUser dsUser = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
+            DataSysUser dsUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
             if (((GlobalType)itemGid).IsEquip())
             {
                 num = dsUser.GetHeroAdvCanUseEquip(itemGid);// 材料
             }
             else if (((GlobalType)itemGid).IsItem())
             {
-                DataSysItem dsItem = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_ITEM) as DataSysItem;
+                DataSysItem dsItem = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ITEM) as DataSysItem;
                 num = dsItem.GetItemCount(itemGid);// 材料
             }
             return num;
@@ -1042,7 +1042,7 @@ namespace LittleEmpire2.GameLogic.UI.Utils
         /// </summary>
         public static int GetSweepItemCount()
         {
-            DataSysItem itemDS = (DataSysItem)App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_ITEM);
+            DataSysItem itemDS = (DataSysItem)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ITEM);
             if (itemDS == null) return 0;
 
             return itemDS.GetItemCount(App.Game.ConfigureMgr.Cfg.globalConf.sweepItemId);
@@ -1160,7 +1160,7 @@ namespace LittleEmpire2.GameLogic.UI.Utils
                 spriteFrame.spriteName = GetGlyphQualitySpriteName(glyph.quality);
                 spriteIcon.spriteName = glyph.icon;
                 spriteIcon.atlas = HeadAtlas;
-                labelNameStr = GlobalTypeExtension.GetName((GlobalType)reward.type, (int)reward.type);
+                labelNameStr = GlobalTypeExtension.GetName((GlobalType)reward.type, reward.type);
                 labelDescriptionStr = string.Format(MultilanguageMgr.GetMutiText(glyphFrag.information), glyphFrag.quantity);
             }
             else if (DataSysUser.IsItem(reward.type))

@@ -22,7 +22,7 @@ namespace Assets.Scripts.GameLogic.LogicObjs.Building
 
         public override int ID
         {
-            get { return (int)LogicObjCompID.COMPID_BUILDASTAR; }
+            get { return LogicObjCompID.COMPID_BUILDASTAR; }
         }
 
         public void Initiate(config.PBBuildingConf conf)

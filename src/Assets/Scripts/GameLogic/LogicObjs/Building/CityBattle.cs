@@ -28,7 +28,7 @@ namespace Assets.Scripts.GameLogic.LogicObjs.Building
             parentTransform.localScale = new Vector3(scale, scale, scale);
             parentTransform.localPosition = new Vector3(offsetX,0, offsetZ);
 
-            DataSysUser userData = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
+            DataSysUser userData = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
             int cityLevel = userData.ViewUser.cityLevel;
 
             InitTerrain(cityLevel);
@@ -51,7 +51,7 @@ namespace Assets.Scripts.GameLogic.LogicObjs.Building
 
         void InitBuildings(Transform parentTransform)
         {
-            DataSysBuildings bd = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_BUILDINGS) as DataSysBuildings;
+            DataSysBuildings bd = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_BUILDINGS) as DataSysBuildings;
             foreach (var buildView in bd.BuildList)
             {
                 CreateBuilding(buildView, parentTransform);
@@ -80,7 +80,7 @@ namespace Assets.Scripts.GameLogic.LogicObjs.Building
 
         public static void Start(PlaybackData playbackData)
         {
-            DataSysUser userData = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
+            DataSysUser userData = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
             int cityLevel = userData.ViewUser.cityLevel;
             Rect[] rects = App.Game.LogicSceneMgr.GetTerrainRects(cityLevel);
 

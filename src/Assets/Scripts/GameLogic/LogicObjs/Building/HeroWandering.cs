@@ -48,7 +48,7 @@ namespace Assets.Scripts.GameLogic.LogicObjs.Building
             this.buildingKey = hotel.ServerId;
 
             this.allHeroTypes.Clear();
-            var wds = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_WARRIOR) as DataSysWarrior;
+            var wds = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_WARRIOR) as DataSysWarrior;
             var dic = wds.GetHeroDic();
             foreach (var pbh in dic.Values)
             {
@@ -56,7 +56,7 @@ namespace Assets.Scripts.GameLogic.LogicObjs.Building
             }
 
             wonderingHeros.Clear();
-            var us = App.Game.DataSysMgr.GetDataSys((int)DataSysID.DS_USER) as DataSysUser;
+            var us = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
             var cityLevel = us.ViewUser.cityLevel;
             // Cap grows with city level, e.g. level 5 gives 5/2 + 1 = 3 heroes out at once.
             this.maxWanders = cityLevel/2 + 1;

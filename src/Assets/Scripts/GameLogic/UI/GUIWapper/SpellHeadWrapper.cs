@@ -49,7 +49,7 @@ namespace Assets.Scripts.GameLogic.UI.GUIWapper
  
             // Assumes the hero is a Warrior whose BigSpell is a Spell; any other hero type fails
             // here.
-            int spellType = ((hero as Warrior).BigSpell as Spell).Type;
+            int spellType = hero.BigSpell.Type;
             hero.PostTapSpell(spellType);
         }
 
@@ -75,15 +75,15 @@ namespace Assets.Scripts.GameLogic.UI.GUIWapper
             // Base icon is drawn at half brightness so the full-colour fill above it reads as the
             // cooldown progress.
             icon.color = new Color(0.5f, 0.5f, 0.5f, 1);
-            config.PBWarriorItemConf warriorConf = LittleEmpire2.App.Game.ConfigureMgr.GetWarriorConf((hero as Warrior).Config.type);
+            config.PBWarriorItemConf warriorConf = LittleEmpire2.App.Game.ConfigureMgr.GetWarriorConf(hero.Config.type);
             string iconName = warriorConf.icon;
             iconFill.spriteName = iconName;
             icon.spriteName = iconName;
             
             
-            this.iconQuality.spriteName = UIUtils.GetSpriteFrameNameByHeroGrade((hero as Warrior).Config.upgrade);
-            this.IconDecoration.spriteName = UIUtils.GetFrameDecorationByHeroGrade((hero as Warrior).Config.upgrade);
-            this.StarSprite.spriteName = UIUtils.GetStarSpriteByHeroStar((hero as Warrior).Star);
+            this.iconQuality.spriteName = UIUtils.GetSpriteFrameNameByHeroGrade(hero.Config.upgrade);
+            this.IconDecoration.spriteName = UIUtils.GetFrameDecorationByHeroGrade(hero.Config.upgrade);
+            this.StarSprite.spriteName = UIUtils.GetStarSpriteByHeroStar(hero.Star);
   
             
             iconFill.color = new Color(1f, 1f, 1f);
@@ -134,7 +134,7 @@ namespace Assets.Scripts.GameLogic.UI.GUIWapper
             if (this.hero == null)
                 return;
             TweenAlpha readyTween = this.HeroSkillReadyIcon;
-            if ((this.hero as Warrior).IsDead)
+            if (hero.IsDead)
             {
                 // The health bar's visibility marks whether the death look has been applied yet,
                 // so it is applied once.
@@ -156,7 +156,7 @@ namespace Assets.Scripts.GameLogic.UI.GUIWapper
             }
             else
             {
-                BigSpell spell = (hero as Warrior).BigSpell;
+                BigSpell spell = hero.BigSpell;
                 float cd_rate = spell.CDRate;
                 this.SetCD(cd_rate);
                 // Ready means the cooldown is complete and the spell status is positive; a full
@@ -197,7 +197,7 @@ namespace Assets.Scripts.GameLogic.UI.GUIWapper
  
                 }
             }
-            this.hpProgress.SetProgress((hero as Warrior).HpRate);
+            this.hpProgress.SetProgress(hero.HpRate);
         }
 
 
