@@ -134,7 +134,7 @@ public class ABeventItem : MonoBehaviour
 
                 // The summary always names the viewer's own alliance and compares Self and
                 // Opponent scores to pick the win, loss or draw wording.
-                LittleEmpire2.GameLogic.DataSystem.DataSysUser user = LittleEmpire2.App.Game.DataSysMgr.GetDataSys(14) as LittleEmpire2.GameLogic.DataSystem.DataSysUser;
+                LittleEmpire2.GameLogic.DataSystem.DataSysUser user = LittleEmpire2.App.Game.DataSysMgr.GetDataSys(LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_USER) as LittleEmpire2.GameLogic.DataSystem.DataSysUser;
                 var alliance = user.ViewUser.alliance.allianceSimple;
                 if(LittleEmpire2.GameLogic.UI.AllianceBattleReportDetailFrame.Self.score > LittleEmpire2.GameLogic.UI.AllianceBattleReportDetailFrame.Opponent.score)
                 {

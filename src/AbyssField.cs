@@ -181,7 +181,7 @@ public class AbyssField : MonoBehaviour {
 			abyss = null;
 			overviewCamera = null;
 			fieldCameras.Clear();
-			App.Game.GUIFrameMgr.DeActive(97, false);
+			App.Game.GUIFrameMgr.DeActive((int)LittleEmpire2.GameLogic.UI.GameFrameID.AbyssFrame, false);
 			RenderSettings.fog = true;
 			LightmapSettings.lightmaps = originLightmapData;
 			App.Game.LogicSceneMgr.OperationMgr = new LittleEmpire2.GameLogic.Operation.BuildingOperationMgr();

@@ -128,15 +128,15 @@ public class ActivityRewardItem : MonoBehaviour {
 
 	void ShowExchangeItems()
 	{
-		LittleEmpire2.GameLogic.UI.LogicFrame.ReceiveRewardFrame frame =  LittleEmpire2.App.Game.GUIFrameMgr.GetFrame(56) as LittleEmpire2.GameLogic.UI.LogicFrame.ReceiveRewardFrame;
+		LittleEmpire2.GameLogic.UI.LogicFrame.ReceiveRewardFrame frame =  LittleEmpire2.App.Game.GUIFrameMgr.GetFrame((int)LittleEmpire2.GameLogic.UI.GameFrameID.ReceiveRewardFrame) as LittleEmpire2.GameLogic.UI.LogicFrame.ReceiveRewardFrame;
 		frame.Rewards = ExchangeNeedItems;
         frame.SetTitle(LittleEmpire2.MultilanguageMgr.GetMutiText("text_2030"));
-		LittleEmpire2.App.Game.GUIFrameMgr.Active(56);
+		LittleEmpire2.App.Game.GUIFrameMgr.Active((int)LittleEmpire2.GameLogic.UI.GameFrameID.ReceiveRewardFrame);
 	}
 
 	int GetUserItemCount(int Gid)
 	{
-		LittleEmpire2.GameLogic.DataSystem.DataSysUser user = LittleEmpire2.App.Game.DataSysMgr.GetDataSys(14) as LittleEmpire2.GameLogic.DataSystem.DataSysUser;
+		LittleEmpire2.GameLogic.DataSystem.DataSysUser user = LittleEmpire2.App.Game.DataSysMgr.GetDataSys(LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_USER) as LittleEmpire2.GameLogic.DataSystem.DataSysUser;
 		return user.GetUserItemCount(Gid);
 	}
 
@@ -181,7 +181,7 @@ public class ActivityRewardItem : MonoBehaviour {
 			else if(time > 0)
 			{
 				int LeftTime = 0;
-				LittleEmpire2.GameLogic.DataSystem.DataSysUser user = LittleEmpire2.App.Game.DataSysMgr.GetDataSys(14) as LittleEmpire2.GameLogic.DataSystem.DataSysUser;
+				LittleEmpire2.GameLogic.DataSystem.DataSysUser user = LittleEmpire2.App.Game.DataSysMgr.GetDataSys(LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_USER) as LittleEmpire2.GameLogic.DataSystem.DataSysUser;
 				view.PBViewUserActivity userAct = user.GetActivity(ActivityType);
 				if(userAct != null && userAct.data != null && userAct.data.entry.Count > 0 && userAct.data.entry[0] != null)
 				{

@@ -192,7 +192,7 @@ public class ActivityShopItem : MonoBehaviour {
             LittleEmpire2.GameLogic.UI.UICommon.ShowToast(LittleEmpire2.MultilanguageMgr.GetMutiText("text_577"));
             return;
         }
-        DataSysUser user = LittleEmpire2.App.Game.DataSysMgr.GetDataSys(14) as DataSysUser;
+        DataSysUser user = LittleEmpire2.App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
         int mojo = int.Parse(RConf.value4);
         if (user.ViewUser.mojo < mojo)
         {

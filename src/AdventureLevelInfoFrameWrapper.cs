@@ -400,7 +400,7 @@ public class AdventureLevelInfoFrameWrapper : MonoBehaviour
             Logger.Log("Left button hit.");
             if (dataSysUser.ViewUser.mojo < requiredMojo)
             {
-                App.Game.GUIFrameMgr.DeActive(499, false);
+                App.Game.GUIFrameMgr.DeActive((int)GameFrameID.CommonDialogFrame, false);
                 Invoke("ShowInsufficientMojo", 0.3f);
             }
             else
@@ -419,7 +419,7 @@ public class AdventureLevelInfoFrameWrapper : MonoBehaviour
             {
                 BagFrame.UseItemSuccessText = MultilanguageMgr.GetMutiText("item_020012");
                 HttpItemSender.SendPBItemUseMessage(theItem.id, 1);
-                App.Game.GUIFrameMgr.DeActive(499, false);
+                App.Game.GUIFrameMgr.DeActive((int)GameFrameID.CommonDialogFrame, false);
             }
             else
             {
@@ -533,12 +533,12 @@ public class AdventureLevelInfoFrameWrapper : MonoBehaviour
                 null,
                 () =>
                 {
-                    App.Game.GUIFrameMgr.DeActive(499, false);
+                    App.Game.GUIFrameMgr.DeActive((int)GameFrameID.CommonDialogFrame, false);
                 },
                 () =>
                 {
-                    App.Game.GUIFrameMgr.Active(63);
-                    App.Game.GUIFrameMgr.DeActive(499, false);
+                    App.Game.GUIFrameMgr.Active((int)GameFrameID.BuyDiamondFrame);
+                    App.Game.GUIFrameMgr.DeActive((int)GameFrameID.CommonDialogFrame, false);
                 }
                 );
         }

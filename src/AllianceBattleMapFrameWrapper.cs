@@ -517,7 +517,7 @@ public class AllianceBattleMapFrameWrapper : MonoBehaviour
 
 	public void OnExitBtn()
 	{
-        App.Game.GUIFrameMgr.DeActive(514, false);
+        App.Game.GUIFrameMgr.DeActive((int)GameFrameID.AllianceBattleMapFrame, false);
         App.Game.GUIFrameMgr.Active((int)GameFrameID.MainUIFrame);
         App.Game.EventMgr.SendEvent(new LittleEmpire2.GameLogic.GameEvent.StringGameEvent("BackFromClan", null));
 	}

@@ -61,7 +61,7 @@ public class AllianceBattleOverViewFrameWrapper : MonoBehaviour
         RightRank.text = string.Empty;
         Timer.text = string.Empty;
 
-        DataSysUser dataUser = App.Game.DataSysMgr.GetDataSys(14) as DataSysUser;
+        DataSysUser dataUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
         PBViewAllianceSimple allianceSimple = dataUser.ViewUser.alliance.allianceSimple;
         LeftIcon.RefreshItemByGid(allianceSimple.icon, 0, 0);
         LeftName.text = allianceSimple.allianceName;
@@ -96,7 +96,7 @@ public class AllianceBattleOverViewFrameWrapper : MonoBehaviour
     /// </summary>
     void RefreshUIByServerData()
     {
-        DataSysUser dataUser = App.Game.DataSysMgr.GetDataSys(14) as DataSysUser;
+        DataSysUser dataUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
         PBViewAllianceSimple allianceSimple = dataUser.ViewUser.alliance.allianceSimple;
         // A war status outside these four leaves TimeDesc with whatever text it held before.
         if(allianceSimple.warStatus == (int)PBViewAllianceSimple.AllianceWarStatus.AW_READY)
@@ -157,7 +157,7 @@ public class AllianceBattleOverViewFrameWrapper : MonoBehaviour
     /// </summary>
     void ChangeToBattlePlayers()
     {
-        DataSysUser dataUser = App.Game.DataSysMgr.GetDataSys(14) as DataSysUser;
+        DataSysUser dataUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
 
         PBViewAllianceSimple allianceSimple = dataUser.ViewUser.alliance.allianceSimple;
         PBViewAllianceMember myInfo = dataUser.ViewUser.alliance.members.Find(delegate (PBViewAllianceMember allMember) {
@@ -178,12 +178,12 @@ public class AllianceBattleOverViewFrameWrapper : MonoBehaviour
         }
         else
         {
-            App.Game.GUIFrameMgr.Active(511);
+            App.Game.GUIFrameMgr.Active((int)GameFrameID.AllianceChoosePlayerToBattleFrame);
         }
     }
     void DefenceFormation()
     {
-        DataSysUser dataUser = App.Game.DataSysMgr.GetDataSys(14) as DataSysUser;
+        DataSysUser dataUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
 
         PBViewAllianceSimple allianceSimple = dataUser.ViewUser.alliance.allianceSimple;
         if(allianceSimple.warStatus != (int)PBViewAllianceSimple.AllianceWarStatus.AWS_MATCHING)
@@ -226,7 +226,7 @@ public class AllianceBattleOverViewFrameWrapper : MonoBehaviour
         lastBattleMapButtonTriggerTime = Time.time;
         Logger.LogYellow("GoToWarMap button clicked, duration: " + duration);
 
-        DataSysUser dataUser = App.Game.DataSysMgr.GetDataSys(14) as DataSysUser;
+        DataSysUser dataUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
         PBViewAllianceSimple allianceSimple = dataUser.ViewUser.alliance.allianceSimple;
         // The map exists if there was an earlier war, or if the current war is finished or
         // fighting with its countdown run out.
@@ -243,7 +243,7 @@ public class AllianceBattleOverViewFrameWrapper : MonoBehaviour
 
     void CloseUI()
     {
-        App.Game.GUIFrameMgr.DeActive(510, false);
+        App.Game.GUIFrameMgr.DeActive((int)GameFrameID.AllianceBattleOverViewFrame, false);
     }
 
     void ShowInfo()

@@ -44,7 +44,7 @@ public class AllianceBattleReportDetailFrameWrapper : MonoBehaviour
 
 	void CloseUI()
 	{
-		App.Game.GUIFrameMgr.DeActive(513, false);
+		App.Game.GUIFrameMgr.DeActive((int)GameFrameID.AllianceBattleReportDetailFrame, false);
 	}
 
 	/// <summary>

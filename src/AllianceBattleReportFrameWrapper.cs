@@ -17,7 +17,7 @@ public class AllianceBattleReportFrameWrapper : MonoBehaviour
 
 	void RefreshUI()
 	{
-		DataSysAlliance dataAlliance = App.Game.DataSysMgr.GetDataSys(250) as DataSysAlliance;
+		DataSysAlliance dataAlliance = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ALLIANCE) as DataSysAlliance;
 		// Reports are listed in the order the data system holds them; an empty list gives an empty
 		// table.
 		ArrayList lilst = new ArrayList();
@@ -31,7 +31,7 @@ public class AllianceBattleReportFrameWrapper : MonoBehaviour
 
 	void CloseUI()
 	{
-		App.Game.GUIFrameMgr.DeActive(512, false);
+		App.Game.GUIFrameMgr.DeActive((int)GameFrameID.AllianceBattleReportFrame, false);
 	}
 
     /// <summary>

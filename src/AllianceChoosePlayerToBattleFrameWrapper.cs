@@ -18,7 +18,7 @@ public class AllianceChoosePlayerToBattleFrameWrapper : MonoBehaviour
 
 	private void InitUI()
 	{
-		DataSysUser dataSysUser = App.Game.DataSysMgr.GetDataSys(14) as DataSysUser;
+		DataSysUser dataSysUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
 		// Sorts the alliance's shared member list in place, so every later reader sees this order:
 		// title descending, then powerRank ascending, then level ascending as tie-breakers.
 		dataSysUser.ViewUser.alliance.members.Sort(new CompareChain<PBViewAllianceMember>(false).Add((PBViewAllianceMember item) => item.title, false).Add((PBViewAllianceMember item) => item.powerRank, true)
@@ -55,7 +55,7 @@ public class AllianceChoosePlayerToBattleFrameWrapper : MonoBehaviour
 					CloseUI();
 				}
 				// Frame 499 is deactivated whether the player confirms or cancels.
-				App.Game.GUIFrameMgr.DeActive(499);
+				App.Game.GUIFrameMgr.DeActive((int)GameFrameID.CommonDialogFrame);
 			});
 		}
 		else
@@ -73,7 +73,7 @@ public class AllianceChoosePlayerToBattleFrameWrapper : MonoBehaviour
 
 	private void CloseUI()
 	{
-		App.Game.GUIFrameMgr.DeActive(511);
+		App.Game.GUIFrameMgr.DeActive((int)GameFrameID.AllianceChoosePlayerToBattleFrame);
 	}
 
 	/// <summary>

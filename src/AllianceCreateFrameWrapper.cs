@@ -45,7 +45,7 @@ public class AllianceCreateFrameWrapper : MonoBehaviour
 				}
 			}
 		}
-		DataSysAlliance dataSysAlliance = App.Game.DataSysMgr.GetDataSys(250) as DataSysAlliance;
+		DataSysAlliance dataSysAlliance = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ALLIANCE) as DataSysAlliance;
 		// Picks a random starting icon. Random.Range with int bounds excludes the maximum, so the
 		// index stays in range; with no icons it is 0 and list[0] throws.
 		int index = Random.Range(0, list.Count);
@@ -72,18 +72,18 @@ public class AllianceCreateFrameWrapper : MonoBehaviour
 			ShopFrame.Instance.DealInsufficientMojo();
 			return;
 		}
-		DataSysAlliance dataSysAlliance = App.Game.DataSysMgr.GetDataSys(250) as DataSysAlliance;
+		DataSysAlliance dataSysAlliance = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ALLIANCE) as DataSysAlliance;
 		dataSysAlliance.AllianceName = Name.value;
 		dataSysAlliance.Announcement = Announcement.value;
 		// The frame closes before the request goes out, using the values just stored in
 		// DataSysAlliance.
-		App.Game.GUIFrameMgr.DeActive(505);
+		App.Game.GUIFrameMgr.DeActive((int)GameFrameID.AllianceCreateFrame);
 		HttpAllianceSender.SendAllianceCreateRequset(dataSysAlliance.AllianceName, dataSysAlliance.Announcement, dataSysAlliance.IconRelatedGid);
 	}
 
 	private void RefreshUI()
 	{
-		DataSysAlliance dataSysAlliance = App.Game.DataSysMgr.GetDataSys(250) as DataSysAlliance;
+		DataSysAlliance dataSysAlliance = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ALLIANCE) as DataSysAlliance;
 		Icon.RefreshItemByGid(dataSysAlliance.IconRelatedGid);
 		Name.value = dataSysAlliance.AllianceName;
 		Announcement.value = dataSysAlliance.Announcement;
@@ -94,13 +94,13 @@ public class AllianceCreateFrameWrapper : MonoBehaviour
 	/// </summary>
 	private void RefreshIcon()
 	{
-		DataSysAlliance dataSysAlliance = App.Game.DataSysMgr.GetDataSys(250) as DataSysAlliance;
+		DataSysAlliance dataSysAlliance = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ALLIANCE) as DataSysAlliance;
 		Icon.RefreshItemByGid(dataSysAlliance.IconRelatedGid);
 	}
 
 	private void OpenIconChooseUI()
 	{
-		App.Game.GUIFrameMgr.Active(502);
+		App.Game.GUIFrameMgr.Active((int)GameFrameID.AllianceIconChooseFrame);
 	}
 
 	private void Awake()

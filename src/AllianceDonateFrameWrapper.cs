@@ -41,12 +41,12 @@ public class AllianceDonateFrameWrapper : MonoBehaviour
 	{
 		// int.Parse throws if the label does not hold a whole number.
 		int num = int.Parse(Number.GetComponent<UILabel>().text);
-		DataSysUser dataSysUser = App.Game.DataSysMgr.GetDataSys(14) as DataSysUser;
+		DataSysUser dataSysUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
 	}
 
 	public void MaxMyDonate()
 	{
-		DataSysUser dataSysUser = App.Game.DataSysMgr.GetDataSys(14) as DataSysUser;
+		DataSysUser dataSysUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
 		if (currentType == 98000002)
 		{
 			Number.GetComponent<UILabel>().text = dataSysUser.ViewUser.mojo.ToString();
@@ -71,7 +71,7 @@ public class AllianceDonateFrameWrapper : MonoBehaviour
 
 	private void InitUI()
 	{
-		DataSysUser dataSysUser = App.Game.DataSysMgr.GetDataSys(14) as DataSysUser;
+		DataSysUser dataSysUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
 		ConfirmPanel.SetActive(false);
 	}
 

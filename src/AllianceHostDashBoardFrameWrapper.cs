@@ -29,7 +29,7 @@ public class AllianceHostDashBoardFrameWrapper : MonoBehaviour
 
 	private void InitUI()
 	{
-		DataSysUser dataUser = App.Game.DataSysMgr.GetDataSys(14) as DataSysUser;
+		DataSysUser dataUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
 		// Finds the viewing player's own membership record; Find returns null when it is absent,
 		// and the next line would then throw.
 		PBViewAllianceMember pBViewAllianceMember = dataUser.ViewUser.alliance.members.Find((PBViewAllianceMember member) => member.id == dataUser.ViewUser.userInfo.id);
@@ -60,7 +60,7 @@ public class AllianceHostDashBoardFrameWrapper : MonoBehaviour
 			TransferButton.SetActive(false);
 			DemotionButton.SetActive(false);
 		}
-		DataSysFriends dataSysFriends = App.Game.DataSysMgr.GetDataSys(105) as DataSysFriends;
+		DataSysFriends dataSysFriends = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_FRIENDS) as DataSysFriends;
 		// The friend button is disabled and its collider turned off when the member is already a
 		// friend, so it can neither be pressed nor take input.
 		if (dataSysFriends.IsMyFriend(AllianceHostDashBoardFrame.CachedMember.id))
@@ -89,7 +89,7 @@ public class AllianceHostDashBoardFrameWrapper : MonoBehaviour
 
 	private void SendMail()
 	{
-		MailComposeFrame mailComposeFrame = (MailComposeFrame)App.Game.GUIFrameMgr.GetFrame(24);
+		MailComposeFrame mailComposeFrame = (MailComposeFrame)App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.MailComposeFrame);
 		MailItem mailItem = new MailItem();
 		mailItem.Sender = AllianceHostDashBoardFrame.CachedMember.name;
 		mailItem.SenderID = AllianceHostDashBoardFrame.CachedMember.id;
@@ -98,7 +98,7 @@ public class AllianceHostDashBoardFrameWrapper : MonoBehaviour
 		// as the reply-to sender.
 		mailComposeFrame.IsAllianceMail = false;
 		mailComposeFrame.OriginMailItem = mailItem;
-		App.Game.GUIFrameMgr.Active(24);
+		App.Game.GUIFrameMgr.Active((int)GameFrameID.MailComposeFrame);
 		CloseUI();
 	}
 
@@ -154,7 +154,7 @@ public class AllianceHostDashBoardFrameWrapper : MonoBehaviour
 
 	private void CloseUI()
 	{
-		App.Game.GUIFrameMgr.DeActive(508);
+		App.Game.GUIFrameMgr.DeActive((int)GameFrameID.AllianceHostDashBoardFrame);
 	}
 
 	private void Awake()

@@ -69,19 +69,19 @@ public class AllianceIconChooseFrameWrapper : MonoBehaviour
 
 	private void ChooseAllianceIcon(int gid)
 	{
-		DataSysAlliance dataSysAlliance = App.Game.DataSysMgr.GetDataSys(250) as DataSysAlliance;
+		DataSysAlliance dataSysAlliance = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ALLIANCE) as DataSysAlliance;
 		dataSysAlliance.IconRelatedGid = gid;
 		// OpenType 1 changes the icon of an existing alliance on the server; any other value only
 		// updates the create screen's preview.
 		if (AllianceIconChooseFrame.OpenType == 1)
 		{
 			HttpAllianceSender.SendPBAllianceChangeIconMessageMessage(gid);
-			App.Game.GUIFrameMgr.DeActive(502);
+			App.Game.GUIFrameMgr.DeActive((int)GameFrameID.AllianceIconChooseFrame);
 		}
 		else
 		{
 			AllianceCreateFrame.Instance.CallWapperFunction("RefreshIcon");
-			App.Game.GUIFrameMgr.DeActive(502);
+			App.Game.GUIFrameMgr.DeActive((int)GameFrameID.AllianceIconChooseFrame);
 		}
 	}
 

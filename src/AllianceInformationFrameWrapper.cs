@@ -27,7 +27,7 @@ public class AllianceInformationFrameWrapper : MonoBehaviour
 		Icon.RefreshItemByGid(alliance.icon);
 		// The capacity is the fixed DataSysAlliance.AllianceMaxMember, not a per-alliance value.
 		InitContent(alliance.allianceName, alliance.leaderName, alliance.count, DataSysAlliance.AllianceMaxMember, alliance.rank, alliance.sign);
-		DataSysUser dataSysUser = App.Game.DataSysMgr.GetDataSys(14) as DataSysUser;
+		DataSysUser dataSysUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
 		// A player already in an alliance sees neither button. A player who applied to this
 		// alliance sees only withdraw. Otherwise both buttons stay as they were.
 		if (dataSysUser.ViewUser.alliance != null && dataSysUser.ViewUser.alliance.allianceSimple != null)

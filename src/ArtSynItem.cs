@@ -234,9 +234,9 @@ public class ArtSynItem : LotteryItem
                 else
                 { 
                     config.PBScrollConf scrollConfig = LittleEmpire2.App.Game.ConfigureMgr.GetScrollConf(dontHaveArtifactGid);
-					LittleEmpire2.GameLogic.UI.LogicFrame.ArtifactAdventureListFrame frame = (LittleEmpire2.GameLogic.UI.LogicFrame.ArtifactAdventureListFrame)LittleEmpire2.App.Game.GUIFrameMgr.GetFrame(66);
+					LittleEmpire2.GameLogic.UI.LogicFrame.ArtifactAdventureListFrame frame = (LittleEmpire2.GameLogic.UI.LogicFrame.ArtifactAdventureListFrame)LittleEmpire2.App.Game.GUIFrameMgr.GetFrame((int)LittleEmpire2.GameLogic.UI.GameFrameID.ArtifactAdventureListFrame);
                     frame.SetScrollConfig(scrollConfig);
-                    LittleEmpire2.App.Game.GUIFrameMgr.Active(66);
+                    LittleEmpire2.App.Game.GUIFrameMgr.Active((int)LittleEmpire2.GameLogic.UI.GameFrameID.ArtifactAdventureListFrame);
                 }
             }
             else
@@ -247,9 +247,9 @@ public class ArtSynItem : LotteryItem
         else if (GlobalTypeExtension.IsScroll((GlobalType)viewArtifact.gid))
         {
             config.PBScrollConf scrollConfig = LittleEmpire2.App.Game.ConfigureMgr.GetScrollConf(viewArtifact.gid);
-			LittleEmpire2.GameLogic.UI.LogicFrame.ArtifactAdventureListFrame frame = (LittleEmpire2.GameLogic.UI.LogicFrame.ArtifactAdventureListFrame)LittleEmpire2.App.Game.GUIFrameMgr.GetFrame(66);
+			LittleEmpire2.GameLogic.UI.LogicFrame.ArtifactAdventureListFrame frame = (LittleEmpire2.GameLogic.UI.LogicFrame.ArtifactAdventureListFrame)LittleEmpire2.App.Game.GUIFrameMgr.GetFrame((int)LittleEmpire2.GameLogic.UI.GameFrameID.ArtifactAdventureListFrame);
             frame.SetScrollConfig(scrollConfig);
-            LittleEmpire2.App.Game.GUIFrameMgr.Active(66);
+            LittleEmpire2.App.Game.GUIFrameMgr.Active((int)LittleEmpire2.GameLogic.UI.GameFrameID.ArtifactAdventureListFrame);
         }
         else
         {
@@ -268,9 +268,9 @@ public class ArtSynItem : LotteryItem
         // Artifacts with drop instances open the source list; the others are selected directly.
         if (artifactConfig.flopGuideInstance.Count > 0)
         {
-            LittleEmpire2.GameLogic.UI.LogicFrame.ArtifactAdventureListFrame frame = (LittleEmpire2.GameLogic.UI.LogicFrame.ArtifactAdventureListFrame)LittleEmpire2.App.Game.GUIFrameMgr.GetFrame(66);
+            LittleEmpire2.GameLogic.UI.LogicFrame.ArtifactAdventureListFrame frame = (LittleEmpire2.GameLogic.UI.LogicFrame.ArtifactAdventureListFrame)LittleEmpire2.App.Game.GUIFrameMgr.GetFrame((int)LittleEmpire2.GameLogic.UI.GameFrameID.ArtifactAdventureListFrame);
             frame.SetArtifactConfig(artifactConfig);
-            LittleEmpire2.App.Game.GUIFrameMgr.Active(66);
+            LittleEmpire2.App.Game.GUIFrameMgr.Active((int)LittleEmpire2.GameLogic.UI.GameFrameID.ArtifactAdventureListFrame);
         }
         else
         {

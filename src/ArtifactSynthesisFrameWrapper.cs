@@ -230,7 +230,7 @@ public class ArtifactSynthesisFrameWrapper: MonoBehaviour
         // init list and grid
         artListPopulator = ArtifactGrid.gameObject.transform.parent.gameObject.GetComponent<InfiniteListPopulator>();
                   
-		DataSysUser dataSysUser = App.Game.DataSysMgr.GetDataSys(14) as DataSysUser;
+		DataSysUser dataSysUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
 		
         combineDic.Clear();
         artSynComponentList.Clear();
@@ -613,7 +613,7 @@ public class ArtifactSynthesisFrameWrapper: MonoBehaviour
 
     private void RefreshCombineUIAndDataAfterCombineScroll()
     {
-        DataSysUser dataSysUser = App.Game.DataSysMgr.GetDataSys(14) as DataSysUser;
+        DataSysUser dataSysUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
         // clear cache gid
         foreach (KeyValuePair<int, List<IExtensible>> item in artSynComponentList)
         {
@@ -691,7 +691,7 @@ public class ArtifactSynthesisFrameWrapper: MonoBehaviour
             int gid = artGidStack.Peek();
             
             
-            DataSysUser dataSysUser = App.Game.DataSysMgr.GetDataSys(14) as DataSysUser;
+            DataSysUser dataSysUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
             List<IExtensible> list = new List<IExtensible>();
             PBArtifactConf artifactConf = App.Game.ConfigureMgr.GetArtifactConf(gid);
             Dictionary<int,int> artifactCountDic = new Dictionary<int,int>();
@@ -800,7 +800,7 @@ public class ArtifactSynthesisFrameWrapper: MonoBehaviour
     private void CloseLootUI() 
     {   
 		currentCombineGid = 0;
-        App.Game.GUIFrameMgr.DeActive(606, false);
+        App.Game.GUIFrameMgr.DeActive((int)GameFrameID.ArtifactSynthesisFrame, false);
     }
 	
 
@@ -863,12 +863,12 @@ public class ArtifactSynthesisFrameWrapper: MonoBehaviour
 			App.Game.NewbieGuideMgr.NextStep();
 		}
 		
-        if (App.Game.GUIFrameMgr.IsActive(201))
+        if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.HeroInformationFrame))
         {
 			HeroInformationFrame.Instance.Refresh();
         }
         
-        if(App.Game.GUIFrameMgr.IsActive(85)) 
+        if(App.Game.GUIFrameMgr.IsActive((int)GameFrameID.ArtifactSingleList)) 
         {
 			ArtifactSingleList.Instance.RefreshList();
         }
@@ -884,7 +884,7 @@ public class ArtifactSynthesisFrameWrapper: MonoBehaviour
     private void JumpToScrollPage(int artifactGid)
     {
         LootFrameWrapper.currentCombineGid = artifactGid;
-        App.Game.GUIFrameMgr.Active(601);       
+        App.Game.GUIFrameMgr.Active((int)GameFrameID.LootFrame);       
     }
 	
 	private void ShowGameDetail()

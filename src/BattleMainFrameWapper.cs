@@ -982,7 +982,7 @@ public class BattleMainFrameWapper : MonoBehaviour
 		List<LogicObj> logicObjsByType = App.Game.LogicSceneMgr.GetLogicObjsByType(LittleEmpire2.GameLogic.LogicObjs.LogicObjTypeID.OT_TEMP_WARRIOR);
 		foreach (LogicObj item in logicObjsByType)
 		{
-			CharacterDataComp characterDataComp = (CharacterDataComp)item.GetComp(200);
+			CharacterDataComp characterDataComp = (CharacterDataComp)item.GetComp(LogicObjCompID.COMPID_CHARACTER_DATA);
 			if (characterDataComp != null && characterDataComp.isLeftSide)
 			{
 				BattleMainFrame.UseOneWarrior(characterDataComp.CharacterIDs);

@@ -117,10 +117,10 @@ public class BattleShopItem : MonoBehaviour
 			}
 			// Rewards and the hero flag are set before Active(56) so the frame sees them when it
 			// opens, and the title after.
-			ReceiveRewardFrame receiveRewardFrame = (ReceiveRewardFrame)App.Game.GUIFrameMgr.GetFrame(56);
+			ReceiveRewardFrame receiveRewardFrame = (ReceiveRewardFrame)App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.ReceiveRewardFrame);
 			receiveRewardFrame.ShowSelfHeros = true;
 			receiveRewardFrame.Rewards = list;
-			App.Game.GUIFrameMgr.Active(56);
+			App.Game.GUIFrameMgr.Active((int)GameFrameID.ReceiveRewardFrame);
 			receiveRewardFrame.SetTitle(MultilanguageMgr.GetMutiText("text_1079"));
 		}
 		else
@@ -137,7 +137,7 @@ public class BattleShopItem : MonoBehaviour
 	{
 		if (ArenaShopFrame.Instance.ShopType == 1)
 		{
-			DataSysUser dataSysUser = App.Game.DataSysMgr.GetDataSys(14) as DataSysUser;
+			DataSysUser dataSysUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
 			PBArenaShopConf battleShopItem = App.Game.ConfigureMgr.GetBattleShopItem(this.gid);
 			// Arena needs enough score and at least the config level; the level message shows
 			// userLevel + 1.
@@ -162,7 +162,7 @@ public class BattleShopItem : MonoBehaviour
 		}
 		else if (ArenaShopFrame.Instance.ShopType == 2)
 		{
-			DataSysUser dataSysUser2 = App.Game.DataSysMgr.GetDataSys(14) as DataSysUser;
+			DataSysUser dataSysUser2 = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
 			PBAllianceShopConf allianceShopItem = App.Game.ConfigureMgr.GetAllianceShopItem(this.gid);
 			// A player with no alliance membership counts as lacking coin.
 			if (dataSysUser2.ViewUser.allianceMember != null && dataSysUser2.ViewUser.allianceMember.allianceCoin >= allianceShopItem.scoreCount)
@@ -176,7 +176,7 @@ public class BattleShopItem : MonoBehaviour
 		}
         else if (ArenaShopFrame.Instance.ShopType == 3)
         {
-            DataSysUser dataSysUser2 = App.Game.DataSysMgr.GetDataSys(14) as DataSysUser;
+            DataSysUser dataSysUser2 = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
 			PBCrusadeShopConf crusadeShopItem = App.Game.ConfigureMgr.GetCrusadeShopItem(this.gid);
 			// Crusade checks crusadeCoin but sends the same alliance exchange request as type 2.
 			if (dataSysUser2.ViewUser.crusade != null && dataSysUser2.ViewUser.crusadeCoin >= crusadeShopItem.scoreCount)
@@ -196,7 +196,7 @@ public class BattleShopItem : MonoBehaviour
 	/// </summary>
 	public void RefreshBuyItem()
 	{
-		DataSysUser dataSysUser = App.Game.DataSysMgr.GetDataSys(14) as DataSysUser;
+		DataSysUser dataSysUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
 		List<PBViewUserBuyRecord> buyRecord = dataSysUser.ViewUser.buyRecord;
 		for (int i = 0; i < buyRecord.Count; i++)
 		{
@@ -264,7 +264,7 @@ public class BattleShopItem : MonoBehaviour
 		this.LabelNeedNum.text = itemConf.scoreCount.ToString();
 		// The coin icon marks the currency: arena score here, alliance coin in the other shops.
 		this.CoinIcon.spriteName = "icon_rank9";
-		DataSysUser dataSysUser = App.Game.DataSysMgr.GetDataSys(14) as DataSysUser;
+		DataSysUser dataSysUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
 		// Both branches hide LabelHL, so the level comparison has no visible effect.
 		if (dataSysUser.ViewUser.level > itemConf.userLevel)
 		{
@@ -308,7 +308,7 @@ public class BattleShopItem : MonoBehaviour
 	{
 		this.gid = itemConf.gid;
 		this.LabelNeedNum.text = itemConf.scoreCount.ToString();
-		DataSysUser dataSysUser = App.Game.DataSysMgr.GetDataSys(14) as DataSysUser;
+		DataSysUser dataSysUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
 		this.HeroLevel.SetActive(false);
 		this.CoinIcon.spriteName = "icon_rank6";
 		this.SetAllianceAlreadyBuyCount(buyRecord, itemConf);
@@ -344,7 +344,7 @@ public class BattleShopItem : MonoBehaviour
     {
         this.gid = itemConf.gid;
         LabelNeedNum.text = itemConf.scoreCount.ToString();
-        DataSysUser data = App.Game.DataSysMgr.GetDataSys(14) as DataSysUser;
+        DataSysUser data = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
         this.HeroLevel.SetActive(false);
         this.CoinIcon.spriteName = "icon_rank6";
         this.SetWarAlreadyBuyCount(buyRecord, itemConf);

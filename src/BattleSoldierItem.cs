@@ -49,7 +49,7 @@ public class BattleSoldierItem : MonoBehaviour
 	{
 		this.isHero = true;
 		this.ID = id;
-		DataSysWarrior dataSysWarrior = App.Game.DataSysMgr.GetDataSys(200) as DataSysWarrior;
+		DataSysWarrior dataSysWarrior = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_WARRIOR) as DataSysWarrior;
 		PBViewHero hero = dataSysWarrior.GetHero(this.ID);
 		this.GID = hero.gid;
 		PBWarriorItemConf heroConf = App.Game.ConfigureMgr.GetHeroConf(this.ID);

@@ -47,7 +47,7 @@ public class BindEmailActivityWrapper : MonoBehaviour
 
         int activityId = 1025;
 
-        DataSysUser User = App.Game.DataSysMgr.GetDataSys(14) as DataSysUser;
+        DataSysUser User = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
         PBActivityConf conf = User.GetActivityConf(activityId);
 
         if (conf == null)
@@ -58,7 +58,7 @@ public class BindEmailActivityWrapper : MonoBehaviour
 
         PBViewUserActivity Activity = User.GetActivity(activityId);
 
-        DataSysLocalAccount Data = App.Game.DataSysMgr.GetDataSys(13) as DataSysLocalAccount;
+        DataSysLocalAccount Data = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_LOCAL_ACCOUNT) as DataSysLocalAccount;
         PBViewUserAccount account = Data.GetLastLoginUserAccount();
 
         // After registering, value1 == 1 greys out the register button; otherwise it becomes a
@@ -124,7 +124,7 @@ public class BindEmailActivityWrapper : MonoBehaviour
         {
             int activityId = 1025;
 
-            DataSysUser User = App.Game.DataSysMgr.GetDataSys(14) as DataSysUser;
+            DataSysUser User = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
             PBActivityConf conf = User.GetActivityConf(activityId);
 
             foreach (PBActivityRuleConf rule in conf.rules)
@@ -138,7 +138,7 @@ public class BindEmailActivityWrapper : MonoBehaviour
         }
         else
         {
-            App.Game.GUIFrameMgr.Active(103);
+            App.Game.GUIFrameMgr.Active((int)GameFrameID.AccountRegisterFrame);
         }
 
 
@@ -156,13 +156,13 @@ public class BindEmailActivityWrapper : MonoBehaviour
 
             int activityId = 1025;
 
-            DataSysUser User = App.Game.DataSysMgr.GetDataSys(14) as DataSysUser;
+            DataSysUser User = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
             PBActivityConf conf = User.GetActivityConf(activityId);
             PBViewUserActivity Activity = User.GetActivity(activityId);
 
             if (Activity != null && Activity.value2 == 1)
             {
-                DataSysLocalAccount Data = App.Game.DataSysMgr.GetDataSys(13) as DataSysLocalAccount;
+                DataSysLocalAccount Data = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_LOCAL_ACCOUNT) as DataSysLocalAccount;
 
                 UICommon.ShowCommonDlg(string.Format(MultilanguageMgr.GetMutiText("text_2020"),
                                                   App.Game.ConfigureMgr.Cfg.globalConf.unBindEmailCost.ToString()),
@@ -181,7 +181,7 @@ public class BindEmailActivityWrapper : MonoBehaviour
                                                       // the balance may change while the dialog is open.
                                                       if (User.ViewUser.mojo < App.Game.ConfigureMgr.Cfg.globalConf.unBindEmailCost)
                                                       {
-                                                          App.Game.GUIFrameMgr.DeActive(499, false);
+                                                          App.Game.GUIFrameMgr.DeActive((int)GameFrameID.CommonDialogFrame, false);
                                                           ShopFrame.Instance.DealInsufficientMojo();
                                                           return;
                                                       }
@@ -214,17 +214,17 @@ public class BindEmailActivityWrapper : MonoBehaviour
                                                                                                        }
                                                                                                        // Refreshes the activity frame only when frame 83 is
                                                                                                        // open.
-                                                                                                       if (App.Game.GUIFrameMgr.IsActive(83))
+                                                                                                       if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.ActivityFrame))
                                                                                                        {
                                                                                                            ActivityFrame.Instance.Refresh();
                                                                                                        }
                                                                                                        UICommon.ShowToast(MultilanguageMgr.GetMutiText("text_2022"));
                                                                                                    });
-                                                      App.Game.GUIFrameMgr.DeActive(499, false);
+                                                      App.Game.GUIFrameMgr.DeActive((int)GameFrameID.CommonDialogFrame, false);
                                                   },
                                                   delegate
                                                   {
-                                                      App.Game.GUIFrameMgr.DeActive(499, false);
+                                                      App.Game.GUIFrameMgr.DeActive((int)GameFrameID.CommonDialogFrame, false);
                                                   });
             }
             else
@@ -241,7 +241,7 @@ public class BindEmailActivityWrapper : MonoBehaviour
         }
         else
         {
-            DataSysUser User = App.Game.DataSysMgr.GetDataSys(14) as DataSysUser;
+            DataSysUser User = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
 
             if (!User.ViewUser.userInfo.reg_finished)
             {
@@ -249,7 +249,7 @@ public class BindEmailActivityWrapper : MonoBehaviour
             }
             else
             {
-                App.Game.GUIFrameMgr.Active(1113);
+                App.Game.GUIFrameMgr.Active((int)GameFrameID.EmailBindingFrame);
             }
         }
 
@@ -262,18 +262,18 @@ public class BindEmailActivityWrapper : MonoBehaviour
     {
         int activityId = 1025;
 
-        DataSysUser User = App.Game.DataSysMgr.GetDataSys(14) as DataSysUser;
+        DataSysUser User = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
         PBActivityConf conf = User.GetActivityConf(activityId);
 
         foreach (PBActivityRuleConf rule in conf.rules)
         {
             if (int.Parse(rule.value1) == 1)
             {
-                ReceiveRewardFrame frame = App.Game.GUIFrameMgr.GetFrame(56) as ReceiveRewardFrame;
+                ReceiveRewardFrame frame = App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.ReceiveRewardFrame) as ReceiveRewardFrame;
                 frame.Rewards = (rule.packageMessage.rewards);
 
                 ReceiveRewardFrame.Instance.SetTitle(MultilanguageMgr.GetMutiText("text_955"));
-                App.Game.GUIFrameMgr.Active(56);
+                App.Game.GUIFrameMgr.Active((int)GameFrameID.ReceiveRewardFrame);
 
                 break;
             }
@@ -287,18 +287,18 @@ public class BindEmailActivityWrapper : MonoBehaviour
     {
         int activityId = 1025;
 
-        DataSysUser User = App.Game.DataSysMgr.GetDataSys(14) as DataSysUser;
+        DataSysUser User = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
         PBActivityConf conf = User.GetActivityConf(activityId);
 
         foreach (PBActivityRuleConf rule in conf.rules)
         {
             if (int.Parse(rule.value1) == 2)
             {
-                ReceiveRewardFrame frame = App.Game.GUIFrameMgr.GetFrame(56) as ReceiveRewardFrame;
+                ReceiveRewardFrame frame = App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.ReceiveRewardFrame) as ReceiveRewardFrame;
                 frame.Rewards = (rule.packageMessage.rewards);
 
                 ReceiveRewardFrame.Instance.SetTitle(MultilanguageMgr.GetMutiText("text_955"));
-                App.Game.GUIFrameMgr.Active(56);
+                App.Game.GUIFrameMgr.Active((int)GameFrameID.ReceiveRewardFrame);
 
                 break;
             }

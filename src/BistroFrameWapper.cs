@@ -88,7 +88,7 @@ public class BistroFrameWapper : MonoBehaviour
 
         UpdateResourceUIValue();
 
-        DataSysUser userData = App.Game.DataSysMgr.GetDataSys(14) as DataSysUser;
+        DataSysUser userData = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
 
         WeeklyMystery.RefreshRewardItem(userData.MysteryConfs.weeklyReward);
         QuickItemInfo QuickInfo = WeeklyMystery.gameObject.GetComponent<QuickItemInfo>();
@@ -130,7 +130,7 @@ public class BistroFrameWapper : MonoBehaviour
 
     void UpdateResourceUIValue()
     {
-        DataSysUser userData = App.Game.DataSysMgr.GetDataSys(14) as DataSysUser;
+        DataSysUser userData = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
         UserGoldLabel.text = userData.ViewUser.gold.ToString();
         UserMojoLabel.text = userData.ViewUser.mojo.ToString();
     }

@@ -163,7 +163,7 @@ public class CrusadePlayerItem : MonoBehaviour {
             CrusadeFrame.Instance.CallWapperFunction("PreCloseTween", null);
             CrusadeBoatController.ActiveController.DoExit(false);
         } else {
-            App.Game.GUIFrameMgr.DeActive(801, false);
+            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.CrusadeFrame, false);
         }
 
         HttpCrusadeSender.SendPBCrusadeChooseOpponentMessage(opponent.index);

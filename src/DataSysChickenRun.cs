@@ -64,9 +64,9 @@ public class DataSysChickenRun : LittleEmpire2.GameLogic.DataSystem.DataSys
 		FightHeroPrepareFrame.Instance.OpenFightHeroPrepare(delegate
 		{
 			//堆栈弹出优化（这两个页面不是通过堆栈机制弹出的，为了不影响堆栈弹出，我们此处设置一个白名单）
-			App.Game.GUIFrameMgr.SetOneIgnorePopFrameId(23);
+			App.Game.GUIFrameMgr.SetOneIgnorePopFrameId((int)GameFrameID.PlayerMailContentFrame);
 			//关闭备用布阵的界面
-			App.Game.GUIFrameMgr.SetOneIgnorePopFrameId(18);
+			App.Game.GUIFrameMgr.SetOneIgnorePopFrameId((int)GameFrameID.MailUIFrame);
 			// The two ignore ids are registered before the frames are pushed so that stack popping
 			// passes over them.
 			App.Game.GUIFrameMgr.PushStoreFrame();

@@ -94,7 +94,7 @@ public class EquipChooseFrameWrapper : MonoBehaviour
 		int currentGid = 0;
 		if (EquipChooseFrame.IgnoreEquipId > 0) //有装备，那么从装备中找gid
 		{
-			DataSysUser usrData = (DataSysUser)LittleEmpire2.App.Game.DataSysMgr.GetDataSys(14);
+			DataSysUser usrData = (DataSysUser)LittleEmpire2.App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER);
 			PBViewEquip viewEquip = usrData.ViewUser.equips.Find(e => e.id == EquipChooseFrame.IgnoreEquipId);
 			if (viewEquip == null) {
 				// The ignored equip id is not in the user's list or has no config, so nothing is
@@ -122,7 +122,7 @@ public class EquipChooseFrameWrapper : MonoBehaviour
 		int heroType = -1;
 		// Suggestions need a hero type, taken only when frame 212 is active with a current hero;
 		// otherwise the suggestion list stays empty.
-		if(LittleEmpire2.App.Game.GUIFrameMgr.IsActive(212) && HeroToBattleFrame.CurHero != null)
+		if(LittleEmpire2.App.Game.GUIFrameMgr.IsActive((int)GameFrameID.HeroToBattleFrame) && HeroToBattleFrame.CurHero != null)
 		{
 			PBWarriorItemConf warriorConf = LittleEmpire2.App.Game.ConfigureMgr.GetWarriorConf(HeroToBattleFrame.CurHero.gid);
 			if(warriorConf != null)
@@ -145,7 +145,7 @@ public class EquipChooseFrameWrapper : MonoBehaviour
 		}
 		
 		
-		DataSysWarrior warriorData = (DataSysWarrior)LittleEmpire2.App.Game.DataSysMgr.GetDataSys(200);
+		DataSysWarrior warriorData = (DataSysWarrior)LittleEmpire2.App.Game.DataSysMgr.GetDataSys(DataSysID.DS_WARRIOR);
 		
 		// Highest quality first, then highest level, so the first owned match of each upgrade tree
 		// is the best one.
@@ -270,7 +270,7 @@ public class EquipChooseFrameWrapper : MonoBehaviour
 	//隐藏界面
 	public void CloseUI()
 	{
-		LittleEmpire2.App.Game.GUIFrameMgr.DeActive(408, false);
+		LittleEmpire2.App.Game.GUIFrameMgr.DeActive((int)GameFrameID.EquipChooseFrame, false);
 	}
 
 	void Awake()

@@ -111,7 +111,7 @@ public class EquipDecompose2FrameWrapper : MonoBehaviour {
 		if (i != -1)
 		{
 			Logger.LogCyan(string.Format("Slot {0} is clicked.",i));	
-			DataSysItem itemData = (DataSysItem)LittleEmpire2.App.Game.DataSysMgr.GetDataSys(201);
+			DataSysItem itemData = (DataSysItem)LittleEmpire2.App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ITEM);
 			// Whether the selection panel opens depends on the player's equips.
 			itemData.ReBuildBagList();
 			List<UIGameItem> uiequips = itemData.GetEquipList();
@@ -157,7 +157,7 @@ public class EquipDecompose2FrameWrapper : MonoBehaviour {
 	
 	private void RefreshUI()
 	{
-		DataSysItem itemData = (DataSysItem)LittleEmpire2.App.Game.DataSysMgr.GetDataSys(201);
+		DataSysItem itemData = (DataSysItem)LittleEmpire2.App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ITEM);
 		
 		List<long> existedIDs = new List<long>();
 		// Pass one clears slots whose equip is no longer selected and records ids already shown,
@@ -198,7 +198,7 @@ public class EquipDecompose2FrameWrapper : MonoBehaviour {
 	
 	private int CalculateSelectedCost()
 	{
-		DataSysItem itemData = (DataSysItem)LittleEmpire2.App.Game.DataSysMgr.GetDataSys(201);
+		DataSysItem itemData = (DataSysItem)LittleEmpire2.App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ITEM);
 		// Every selected id must resolve to an equip and a config, or the lookup fails.
 		return selectedIDs.Sum(e => LittleEmpire2.App.Game.ConfigureMgr.GetEquipConf(itemData.GetEquip(e).gid).decomposeCost);
 	}
@@ -216,7 +216,7 @@ public class EquipDecompose2FrameWrapper : MonoBehaviour {
 
 	private bool HasEnoughMojo(int cost)
 	{
-		DataSysUser usrData = (DataSysUser)LittleEmpire2.App.Game.DataSysMgr.GetDataSys(14);
+		DataSysUser usrData = (DataSysUser)LittleEmpire2.App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER);
 		return usrData.ViewUser.mojo >= cost;
 	}
 	
@@ -229,7 +229,7 @@ public class EquipDecompose2FrameWrapper : MonoBehaviour {
 	{
 		this.selectedIDs.Clear();
 		
-		DataSysUser usrData = (DataSysUser)LittleEmpire2.App.Game.DataSysMgr.GetDataSys(14);
+		DataSysUser usrData = (DataSysUser)LittleEmpire2.App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER);
 		
 		List<PBViewEquip> temp = new List<PBViewEquip>();
 
@@ -267,7 +267,7 @@ public class EquipDecompose2FrameWrapper : MonoBehaviour {
 					delegate (bool success, List<PBViewReward> rewards) {
 						if (success)
 						{
-							ReceiveRewardFrame receiveRewardFrame = LittleEmpire2.App.Game.GUIFrameMgr.GetFrame(56) as ReceiveRewardFrame;
+							ReceiveRewardFrame receiveRewardFrame = LittleEmpire2.App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.ReceiveRewardFrame) as ReceiveRewardFrame;
 							receiveRewardFrame.Rewards = rewards;
 							receiveRewardFrame.ViewType = 3;
 							
@@ -301,6 +301,6 @@ public class EquipDecompose2FrameWrapper : MonoBehaviour {
 	//show reward ui
     private void ShowRewardsUI()
     {
-        LittleEmpire2.App.Game.GUIFrameMgr.Active(56);
+        LittleEmpire2.App.Game.GUIFrameMgr.Active((int)GameFrameID.ReceiveRewardFrame);
     }
 }

@@ -190,7 +190,7 @@ public class EquipStrengthenFrameWrapper : MonoBehaviour
 
     public void CloseUI()
     {
-        App.Game.GUIFrameMgr.DeActive(402, false);
+        App.Game.GUIFrameMgr.DeActive((int)LittleEmpire2.GameLogic.UI.GameFrameID.EquipStrengthenFrame, false);
     }
 
     void Awake()

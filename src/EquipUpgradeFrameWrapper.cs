@@ -227,7 +227,7 @@ public class EquipUpgradeFrameWrapper : MonoBehaviour
         {
             return;
         }
-        DataSysItem dsh = (App.Game.DataSysMgr.GetDataSys(201) as DataSysItem);
+        DataSysItem dsh = (App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ITEM) as DataSysItem);
         dsh.ReBuildBagList();
 
         // The armour tab lists helmets and then body armour in one list.
@@ -320,7 +320,7 @@ public class EquipUpgradeFrameWrapper : MonoBehaviour
     void BuildTable(List<UIGameItem> dataList, InfiniteListPopulator populator)
     {
         // Sorted by quality and then level, each descending, so higher quality always comes first.
-        DataSysWarrior ws = (DataSysWarrior)App.Game.DataSysMgr.GetDataSys(200);
+        DataSysWarrior ws = (DataSysWarrior)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_WARRIOR);
         dataList.Sort(new CompareChain<UIGameItem>(true).Add<int>((UIGameItem item)
             => item.Quality,
             false).Add<int>((UIGameItem item)
@@ -380,7 +380,7 @@ public class EquipUpgradeFrameWrapper : MonoBehaviour
     public void CloseUI()
     {
         EquipItem.currentSelectId = 0;
-        App.Game.GUIFrameMgr.DeActive(216, false);
+        App.Game.GUIFrameMgr.DeActive((int)GameFrameID.EquipUpgradeFrame, false);
     }
 
     public void LoadBuildingModel()
@@ -464,12 +464,12 @@ public class EquipUpgradeFrameWrapper : MonoBehaviour
 
     public void OnUpgradeFromServer(PBViewEquip viewEquip)
     {
-        DataSysItem itemdds = App.Game.DataSysMgr.GetDataSys(201) as DataSysItem;
+        DataSysItem itemdds = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ITEM) as DataSysItem;
         UpdateItem(itemdds.GetEquip(viewEquip.id));
     }
     public void OnUpgradeSuccess(PBViewEquip viewEquip)
     {
-        DataSysItem itemdds = App.Game.DataSysMgr.GetDataSys(201) as DataSysItem;
+        DataSysItem itemdds = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ITEM) as DataSysItem;
         UpdateItem(itemdds.GetEquip(viewEquip.id));
 
         upgradeController.RefreshTotal(viewEquip);

@@ -21,7 +21,7 @@ public class EquipmentStorageWapper : MonoBehaviour
     void UpdataEquipment()
     {
         ClearChildren();
-        LittleEmpire2.GameLogic.DataSystem.DataSysItem EquipmentMgr = (App.Game.DataSysMgr.GetDataSys(201) as LittleEmpire2.GameLogic.DataSystem.DataSysItem);
+        LittleEmpire2.GameLogic.DataSystem.DataSysItem EquipmentMgr = (App.Game.DataSysMgr.GetDataSys(LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_ITEM) as LittleEmpire2.GameLogic.DataSystem.DataSysItem);
         Dictionary<long, view.PBViewEquip> DbEquipItem = EquipmentMgr.GetEquipDic();
         foreach (long s in DbEquipItem.Keys)
         {

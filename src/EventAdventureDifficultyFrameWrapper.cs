@@ -34,7 +34,7 @@ public class EventAdventureDifficultyFrameWrapper : MonoBehaviour
 
     public void RefreshUI()
     {
-        DataSysEventAdventure dataSysMgr = (DataSysEventAdventure)App.Game.DataSysMgr.GetDataSys(302);
+        DataSysEventAdventure dataSysMgr = (DataSysEventAdventure)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_EVENT_ADVENTURE);
         DataSysEventAdventure.Data data = dataSysMgr.GetData(type);
 
         EventInstanceConfig config = App.Game.ConfigureMgr.EventInstanceConfMgr.GetConfig(type, belongType);

@@ -195,7 +195,7 @@ public class EventAdventureFrameWrapper : MonoBehaviour
 		// + 1 = 4.
 		int type = index + (belongType - 1) * MaxTypeBase + MinTypeBase;
 		EventInstanceConfig config = App.Game.ConfigureMgr.EventInstanceConfMgr.GetConfig(type, belongType);
-		var eventInstanceData = App.Game.DataSysMgr.GetDataSys(302) as DataSysEventAdventure;
+		var eventInstanceData = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_EVENT_ADVENTURE) as DataSysEventAdventure;
 		// An open type opens the difficulty screen for that type; a locked one shows its
 		// opening-time text instead.
 		if (eventInstanceData.IsTypeAvailable (type))

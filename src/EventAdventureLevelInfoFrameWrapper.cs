@@ -153,7 +153,7 @@ public class EventAdventureLevelInfoFrameWrapper : MonoBehaviour
 	public void OnFightBtn0()
 	{
 		var dataStamina = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
-		var eventInstanceData = App.Game.DataSysMgr.GetDataSys(302) as DataSysEventAdventure;
+		var eventInstanceData = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_EVENT_ADVENTURE) as DataSysEventAdventure;
 		var data = eventInstanceData.GetData (config.EventInstanceConfig.Type);
 		// The attempt limit is checked before stamina, so a player out of both only sees the
 		// attempt message.

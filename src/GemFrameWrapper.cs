@@ -148,7 +148,7 @@ public class GemFrameWrapper : MonoBehaviour
     {
         // Gems are rebuilt from the bag on every refresh, so gemAllList always holds fresh
         // objects, which is why OnSynthesisSuccess looks the current gem up again by id.
-        DataSysItem xData = App.Game.DataSysMgr.GetDataSys(201) as DataSysItem;
+        DataSysItem xData = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ITEM) as DataSysItem;
         xData.ReBuildBagList(); //获取背包里宝石数据
         gemAllList = xData.GetGemList();
 
@@ -281,7 +281,7 @@ public class GemFrameWrapper : MonoBehaviour
         selectEquipId = itemUI.Item.ViewGem.id; //宝石ID
         RefreshSelected(); //更新表格
 
-        DataSysUser xUser = App.Game.DataSysMgr.GetDataSys(14) as DataSysUser;
+        DataSysUser xUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
         PBGemConf GemConfig = App.Game.ConfigureMgr.GetGemConf(itemUI.Item.ViewGem.gid);
 
         this.selectItem = itemUI.gameObject;
@@ -339,7 +339,7 @@ public class GemFrameWrapper : MonoBehaviour
 
     public void CloseUI()
     {
-        App.Game.GUIFrameMgr.DeActive(407, false);
+        App.Game.GUIFrameMgr.DeActive((int)GameFrameID.GemFrame, false);
     }
 
     /// <summary>
@@ -412,7 +412,7 @@ public class GemFrameWrapper : MonoBehaviour
     /// </summary>
     public void CheckNewItem()
     {
-        DataSysUser xUser = App.Game.DataSysMgr.GetDataSys(14) as DataSysUser;
+        DataSysUser xUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
         int newIndex = xUser.ViewUser.gem.FindIndex(gem => gem.gid == GemFrame.newGem.gid);
 
         if (newIndex !=-1)

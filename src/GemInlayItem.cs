@@ -146,7 +146,7 @@ public class GemInlayItem : MonoBehaviour {
 				GemAcquireStatckFrame.CurrentSoltState = State;
 				// Slots with no fitting gem, or a synthesis option, open the acquire frame with
 				// gid, slot and state filled in first.
-				App.Game.GUIFrameMgr.Active(221);
+				App.Game.GUIFrameMgr.Active((int)GameFrameID.GemAcquireStatckFrame);
 			    break;
 			case XDataGemInlayItem.EGemSoltCurState.eCanInlay:
 			case XDataGemInlayItem.EGemSoltCurState.eLevelNotEnough:
@@ -154,7 +154,7 @@ public class GemInlayItem : MonoBehaviour {
 				GemInlayConfirmFrame.GemGid = GemGid;
 				GemInlayConfirmFrame.Slot = SoltNum;
 				// Inlayable, level-gated and already-inlayed slots open the confirm frame.
-				App.Game.GUIFrameMgr.Active(220);
+				App.Game.GUIFrameMgr.Active((int)GameFrameID.GemInlayConfirmFrame);
 				break;
 			case XDataGemInlayItem.EGemSoltCurState.ePreviewInlayed:
 			case XDataGemInlayItem.EGemSoltCurState.ePreviewNotInlayed:

@@ -83,7 +83,7 @@ public class GlyphInformation : MonoBehaviour
     public void Refresh()
     {
         // Fetched again on every Refresh so the glyph is looked up in the user's current data.
-        UserData = App.Game.DataSysMgr.GetDataSys(14) as DataSysUser;
+        UserData = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
 
         if (HeroInformationFrame.GlyphDetailType == HeroInformationFrame.GlyphDetailInformationType.ListView)
         {
@@ -230,7 +230,7 @@ public class GlyphInformation : MonoBehaviour
 
     private void InitSuit()
     {
-        DataSysUser UserData = (DataSysUser)App.Game.DataSysMgr.GetDataSys(14);
+        DataSysUser UserData = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER);
         PBGlyphSetConf glyphSet = App.Game.ConfigureMgr.GetGlyphSetConf(glyphConf.setId);
         if (glyphSet != null)
         {

@@ -87,7 +87,7 @@ public class GlyphListItem : MonoBehaviour
         }
         else if (useType == XDataGlyphListItem.UseType.Preview)
         {
-            DataSysUser UserData = (DataSysUser)App.Game.DataSysMgr.GetDataSys(14);
+            DataSysUser UserData = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER);
             // Needs glyphId to belong to an owned glyph, because a failed lookup would throw here.
             // HeroID 0 tells the detail view there is no hero context.
             HeroInformationFrame.operGlyphId = UserData.GetGlyph(glyphId).id;

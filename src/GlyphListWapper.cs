@@ -49,7 +49,7 @@ public class GlyphListWapper : MonoBehaviour
         }
 
         listPopulator = GridGo.transform.parent.GetComponentInChildren<InfiniteListPopulator>();
-        userData = (DataSysUser)App.Game.DataSysMgr.GetDataSys(14);
+        userData = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER);
         idleGlyphs = userData.GetAllIdleGlyph();
 
         List<long> filterGlyph = new List<long>();

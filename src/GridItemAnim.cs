@@ -24,7 +24,7 @@ public class GridItemAnim : MonoBehaviour
         {            
             // With no space, or frame 11 closed, a trigger shows the toast once and ends the press
             // instead of repeating.
-            if (App.Game.GUIFrameMgr.IsActive(11) &&
+            if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.SoldierRecruitmentFrame) &&
                       SoldierRecruitmentFrame.Instance.GetEmptySpace() > 0)
             {
                 if (!Frm.GetComponent<SoldierItem>().Info.IsLock)
@@ -56,7 +56,7 @@ public class GridItemAnim : MonoBehaviour
         }
 
         // A full recruitment queue refuses the press at once and shows the toast on press down.
-        if (App.Game.GUIFrameMgr.IsActive(11)
+        if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.SoldierRecruitmentFrame)
                    && SoldierRecruitmentFrame.Instance.GetEmptySpace() <= 0)
         {
             if (pressing)

@@ -129,7 +129,7 @@ public class HeroAltarFrameWrapper : MonoBehaviour
         if (bHasSatisfyResetHero)
         {
             HeroChooseFrame.Instance.OpenType = HeroChooseFrame.TypeForHeroReset;
-            App.Game.GUIFrameMgr.Active(213);
+            App.Game.GUIFrameMgr.Active((int)GameFrameID.HeroChooseFrame);
         }
         else
         {

@@ -11,7 +11,7 @@ public class HeroBreakOutFrameWrapper : MonoBehaviour {
 	void InitBreakOutUI()
 	{
         // The cast throws if data system 200 is not a DataSysWarrior.
-        LittleEmpire2.GameLogic.DataSystem.DataSysWarrior dataWarrior = (LittleEmpire2.GameLogic.DataSystem.DataSysWarrior)(LittleEmpire2.App.Game.DataSysMgr.GetDataSys(200));
+        LittleEmpire2.GameLogic.DataSystem.DataSysWarrior dataWarrior = (LittleEmpire2.GameLogic.DataSystem.DataSysWarrior)(LittleEmpire2.App.Game.DataSysMgr.GetDataSys(LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_WARRIOR));
         CurHero = dataWarrior.GetHero(LittleEmpire2.GameLogic.UI.HeroBreakOutFrame.HeroID);
 
         // Growth tables are looked up by both gid and level, so the same hero can read different

@@ -45,7 +45,7 @@ public class HeroChooseFrameWrapper : MonoBehaviour {
         int num = 40;
         // The "as" cast yields null if data system 14 is not a DataSysUser, and the next line then
         // throws.
-        DataSysUser vDataUser = (LittleEmpire2.App.Game.DataSysMgr.GetDataSys(14)) as DataSysUser;
+        DataSysUser vDataUser = (LittleEmpire2.App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER)) as DataSysUser;
         num = vDataUser.ViewUser.heroes.Count;
         this.HeroCount.text = "" + num;
     }

@@ -27,7 +27,7 @@ public class HeroEvolveConformWapper : MonoBehaviour {
     }
 	void InitHeroInfoUI()
 	{
-        LittleEmpire2.GameLogic.DataSystem.DataSysWarrior dataWarrior = (LittleEmpire2.GameLogic.DataSystem.DataSysWarrior)(LittleEmpire2.App.Game.DataSysMgr.GetDataSys(200));
+        LittleEmpire2.GameLogic.DataSystem.DataSysWarrior dataWarrior = (LittleEmpire2.GameLogic.DataSystem.DataSysWarrior)(LittleEmpire2.App.Game.DataSysMgr.GetDataSys(DataSysID.DS_WARRIOR));
         CurHero = dataWarrior.GetHero(LittleEmpire2.GameLogic.UI.HeroEvolveConformFrame.HeroID);        
 
         // Removes any model from an earlier hero before loading the new one.
@@ -248,7 +248,7 @@ public class HeroEvolveConformWapper : MonoBehaviour {
             config.PBWarriorItemConf hero_config = LittleEmpire2.App.Game.ConfigureMgr.GetWarriorConf(CurHero.gid);
             HeroRoot.transform.rotation = Quaternion.Euler(0, hero_config.uiDirection, 0);
 
-            DataSysWarrior dataWarrior = (DataSysWarrior)(LittleEmpire2.App.Game.DataSysMgr.GetDataSys(200));
+            DataSysWarrior dataWarrior = (DataSysWarrior)(LittleEmpire2.App.Game.DataSysMgr.GetDataSys(DataSysID.DS_WARRIOR));
             // This skill id, when learned (level not -1), enlarges the model by 1.3.
             if (CurHero != null && CurHero.skill3Gid == 40000223 && CurHero.skill3Level != -1)
             {

@@ -72,7 +72,7 @@ public class HeroGlyphItem : MonoBehaviour
             {
                 //已有生机
                 HeroInformationFrame.operGlyphId = glyphId;
-                App.Game.GUIFrameMgr.Active(241);   //打开查看详情界面
+                App.Game.GUIFrameMgr.Active((int)GameFrameID.HeroGlyphInfoFrame);   //打开查看详情界面
             }
             else
             {
@@ -112,7 +112,7 @@ public class HeroGlyphItem : MonoBehaviour
 
                 if (openGlyphListshow)
                 {
-                    App.Game.GUIFrameMgr.Active(240);       //打开选择生机界面
+                    App.Game.GUIFrameMgr.Active((int)GameFrameID.GlyphSelectFrame);       //打开选择生机界面
                 }
                 else
                 {

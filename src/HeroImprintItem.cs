@@ -141,9 +141,9 @@ public class HeroImprintItem : MonoBehaviour {
         {
             // Frame 66 is given the soul config before it is activated, so it opens already set to
             // this soul.
-            ArtifactAdventureListFrame AAListFrame = (ArtifactAdventureListFrame)App.Game.GUIFrameMgr.GetFrame(66);
+            ArtifactAdventureListFrame AAListFrame = (ArtifactAdventureListFrame)App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.ArtifactAdventureListFrame);
             AAListFrame.SetSoulConfig(soulConf);
-            App.Game.GUIFrameMgr.Active(66);
+            App.Game.GUIFrameMgr.Active((int)GameFrameID.ArtifactAdventureListFrame);
         }
 	}
 

@@ -143,8 +143,8 @@ public class HeroListItem : UnityEngine.MonoBehaviour
         for (int i = 0; i < HeroEquips.Length; i++)
         {
             long equipId = GetEquipId(Hero, i);
-            var sysEquip = LittleEmpire2.App.Game.DataSysMgr.GetDataSys(201) as LittleEmpire2.GameLogic.DataSystem.DataSysItem;
-            var userSys = (LittleEmpire2.GameLogic.DataSystem.DataSysUser)LittleEmpire2.App.Game.DataSysMgr.GetDataSys(14);
+            var sysEquip = LittleEmpire2.App.Game.DataSysMgr.GetDataSys(LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_ITEM) as LittleEmpire2.GameLogic.DataSystem.DataSysItem;
+            var userSys = (LittleEmpire2.GameLogic.DataSystem.DataSysUser)LittleEmpire2.App.Game.DataSysMgr.GetDataSys(LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_USER);
             HeroEquipItem heroEquipItem = HeroEquips[i].GetComponent<HeroEquipItem>();
             if (heroEquipItem != null)
             {
@@ -247,7 +247,7 @@ public class HeroListItem : UnityEngine.MonoBehaviour
                 // ends.
                 if (expFull)
                 {
-                    var heroSys = LittleEmpire2.App.Game.DataSysMgr.GetDataSys(200) as LittleEmpire2.GameLogic.DataSystem.DataSysWarrior;
+                    var heroSys = LittleEmpire2.App.Game.DataSysMgr.GetDataSys(LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_WARRIOR) as LittleEmpire2.GameLogic.DataSystem.DataSysWarrior;
                     expBar.SetPercent(1);
                     GOFullExpFlag.SetActive(heroSys.IsHeroFullExp(hero));
                 }
@@ -278,7 +278,7 @@ public class HeroListItem : UnityEngine.MonoBehaviour
     }
     private void SetHeroExp()
     {
-        var heroSys = LittleEmpire2.App.Game.DataSysMgr.GetDataSys(200) as LittleEmpire2.GameLogic.DataSystem.DataSysWarrior;
+        var heroSys = LittleEmpire2.App.Game.DataSysMgr.GetDataSys(LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_WARRIOR) as LittleEmpire2.GameLogic.DataSystem.DataSysWarrior;
         GOFullExpFlag.SetActive(heroSys.IsHeroFullExp(hero));
         // Bar fill is the current experience over what this level needs, e.g. 30 of 120 gives
         // 0.25.
@@ -300,8 +300,8 @@ public class HeroListItem : UnityEngine.MonoBehaviour
     /// </summary>
     private void UseItem(int count)
     {
-        var itemSys = LittleEmpire2.App.Game.DataSysMgr.GetDataSys(201) as LittleEmpire2.GameLogic.DataSystem.DataSysItem;
-        var hSys = LittleEmpire2.App.Game.DataSysMgr.GetDataSys(200) as LittleEmpire2.GameLogic.DataSystem.DataSysWarrior;
+        var itemSys = LittleEmpire2.App.Game.DataSysMgr.GetDataSys(LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_ITEM) as LittleEmpire2.GameLogic.DataSystem.DataSysItem;
+        var hSys = LittleEmpire2.App.Game.DataSysMgr.GetDataSys(LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_WARRIOR) as LittleEmpire2.GameLogic.DataSystem.DataSysWarrior;
         int retainCount = LittleEmpire2.GameLogic.UI.HeroListFrame.Instance.GetRetainCount();
         // Usable stock is owned count minus the retained amount; at zero or below only a tip is
         // queued.
@@ -429,7 +429,7 @@ public class HeroListItem : UnityEngine.MonoBehaviour
     private void OnClick()
     {
         // Taps are ignored while GUI frame 43 is active.
-        if (LittleEmpire2.App.Game.GUIFrameMgr.IsActive(43))
+        if (LittleEmpire2.App.Game.GUIFrameMgr.IsActive((int)LittleEmpire2.GameLogic.UI.GameFrameID.HeroInheritFrame))
         {
             return;
         }
@@ -538,7 +538,7 @@ public class HeroListItem : UnityEngine.MonoBehaviour
                 LittleEmpire2.GameLogic.UI.HeroInformationFrame.Hero = hero;
                 LittleEmpire2.GameLogic.UI.HeroInformationFrame.ShowState = 1;
                 LittleEmpire2.GameLogic.UI.HeroInformationFrame.OpenFromHeroList = true;
-                LittleEmpire2.App.Game.GUIFrameMgr.Active(201);
+                LittleEmpire2.App.Game.GUIFrameMgr.Active((int)LittleEmpire2.GameLogic.UI.GameFrameID.HeroInformationFrame);
             }
         }
     }

@@ -56,7 +56,7 @@ public class HeroModelItem : UnityEngine.MonoBehaviour
         // Model scale is 300 times the config UI size; for example, a size of 0.5 gives 150.
         go.transform.localScale = UnityEngine.Vector3.one * 300f * (this.heroConf.uiSize);
 
-        var heroSys = LittleEmpire2.App.Game.DataSysMgr.GetDataSys(200) as LittleEmpire2.GameLogic.DataSystem.DataSysWarrior;
+        var heroSys = LittleEmpire2.App.Game.DataSysMgr.GetDataSys(LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_WARRIOR) as LittleEmpire2.GameLogic.DataSystem.DataSysWarrior;
         view.PBViewHero heroInfo = heroSys.GetHeroWithSameGid(this.heroConf.gid);
         // If the owned hero of this gid has this skill unlocked (level not -1), the model is
         // enlarged by 1.3.

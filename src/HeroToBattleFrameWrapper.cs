@@ -708,7 +708,7 @@ public class HeroToBattleFrameWrapper : MonoBehaviour
         HeroAttrDetailFrame.Instance.Critical = LBEHero.Critical;
         HeroAttrDetailFrame.Instance.Tenacity = LBEHero.Tenacity;
         HeroAttrDetailFrame.Instance.HeroDesc = MultilanguageMgr.GetMutiText(Conf.descId);
-        App.Game.GUIFrameMgr.Active(51);
+        App.Game.GUIFrameMgr.Active((int)GameFrameID.HeroAttrDetailFrame);
     }
 
     /// <summary>
@@ -1528,6 +1528,6 @@ public class HeroToBattleFrameWrapper : MonoBehaviour
     /// </summary>
     public void OnGlyphClick()
     {
-        App.Game.GUIFrameMgr.Active(247);
+        App.Game.GUIFrameMgr.Active((int)GameFrameID.HeroGlyphFrame);
     }
 }

@@ -199,23 +199,23 @@ public class MailListItem : UnityEngine.MonoBehaviour
         {
             // Frame IDs 22, 23 and 54 must match the frames registered in GUIFrameMgr, since the
             // casts fail if they do not.
-            SysMailContentFrame frame = (SysMailContentFrame)App.Game.GUIFrameMgr.GetFrame(22);
+            SysMailContentFrame frame = (SysMailContentFrame)App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.SysMailContentFrame);
             frame.Item = this.mailItem;
             
             // The favourite flag for mails comes from the active wrapper's tab, whereas reports
             // use this item's own itemType.
             isFromFavoriteList = LittleEmpire2.GameLogic.UI.GUIWapper.MailUIFrameWrapper.ActiveWrapper.IsInFavoriteTab();
             frame.IsFromFavoriteList = isFromFavoriteList;
-            App.Game.GUIFrameMgr.Active(22);
+            App.Game.GUIFrameMgr.Active((int)GameFrameID.SysMailContentFrame);
         }
         else if (this.mailItem.Category == LittleEmpire2.GameLogic.Storage.Data.Mail.v0.MailCategory.PlayerMail)
         {
-            PlayerMailContentFrame frame = (PlayerMailContentFrame)App.Game.GUIFrameMgr.GetFrame(23);
+            PlayerMailContentFrame frame = (PlayerMailContentFrame)App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.PlayerMailContentFrame);
             frame.Item = this.mailItem;
 
             isFromFavoriteList = LittleEmpire2.GameLogic.UI.GUIWapper.MailUIFrameWrapper.ActiveWrapper.IsInFavoriteTab();
             frame.IsFromFavoriteList = isFromFavoriteList;
-            App.Game.GUIFrameMgr.Active(23);
+            App.Game.GUIFrameMgr.Active((int)GameFrameID.PlayerMailContentFrame);
         }
     }
 
@@ -240,11 +240,11 @@ public class MailListItem : UnityEngine.MonoBehaviour
 
         }
 
-        BattleReportFrame reportFrame = (BattleReportFrame)App.Game.GUIFrameMgr.GetFrame(54);
+        BattleReportFrame reportFrame = (BattleReportFrame)App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.BattleReportFrame);
         reportFrame.Item = this.reportItem;
         reportFrame.IsFromFavoriteList = this.itemType == XDataMailListItem.ItemType.InFavoriteFolder;
 
-        App.Game.GUIFrameMgr.Active(54);
+        App.Game.GUIFrameMgr.Active((int)GameFrameID.BattleReportFrame);
     }
 
     /// <summary>

@@ -47,7 +47,7 @@ public class MsgPush : MonoBehaviour
 
     private void startLocalNotification()
     {
-		var user	= App.Game.DataSysMgr.GetDataSys(14) 	as LittleEmpire2.GameLogic.DataSystem.DataSysUser;
+		var user	= App.Game.DataSysMgr.GetDataSys(LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_USER) 	as LittleEmpire2.GameLogic.DataSystem.DataSysUser;
 		
 		// notifyStart only becomes true when the stamina reminder switch is on. With it off, this
 		// block runs again on every pause.
@@ -78,7 +78,7 @@ public class MsgPush : MonoBehaviour
 				}
 
 				
-				var dataSysUser = App.Game.DataSysMgr.GetDataSys(14) 	as LittleEmpire2.GameLogic.DataSystem.DataSysUser;
+				var dataSysUser = App.Game.DataSysMgr.GetDataSys(LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_USER) 	as LittleEmpire2.GameLogic.DataSystem.DataSysUser;
 				var allianceInfo = dataSysUser.ViewUser.alliance.allianceSimple;
 
 				// Fires one hour before the battle time runs out, and only when more than an hour
@@ -102,7 +102,7 @@ public class MsgPush : MonoBehaviour
 	/// </summary>
 	private void startServerNotification(){//从服务器获取推送消息
 
-		var user	= App.Game.DataSysMgr.GetDataSys(14) 	as LittleEmpire2.GameLogic.DataSystem.DataSysUser;
+		var user	= App.Game.DataSysMgr.GetDataSys(LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_USER) 	as LittleEmpire2.GameLogic.DataSystem.DataSysUser;
 		var userId	= user.ViewUser.userInfo.id.ToString();
 		if( userId != "0" ) {
 			var url = LittleEmpire2.App.HttpManager.Url + "/tool/queryNotifications?user_id=" + userId;
@@ -129,7 +129,7 @@ public class MsgPush : MonoBehaviour
         var day = System.DateTime.Now.Day;
 		var newDate = new System.DateTime(year, mon, day, hour, min, 0);
 
-		var user = App.Game.DataSysMgr.GetDataSys(14) 	as LittleEmpire2.GameLogic.DataSystem.DataSysUser;
+		var user = App.Game.DataSysMgr.GetDataSys(LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_USER) 	as LittleEmpire2.GameLogic.DataSystem.DataSysUser;
 		newDate = newDate.AddMinutes(user.offsetInMinute);	//校正显示时间
 
 		NotificationMessage(message, newDate, isRepeatDay, msgId);
@@ -152,7 +152,7 @@ public class MsgPush : MonoBehaviour
 
 	private float GetleftStaminaRecoverTime()
 	{
-		var user = App.Game.DataSysMgr.GetDataSys(14) 	as LittleEmpire2.GameLogic.DataSystem.DataSysUser;
+		var user = App.Game.DataSysMgr.GetDataSys(LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_USER) 	as LittleEmpire2.GameLogic.DataSystem.DataSysUser;
 		int staminaDeltaTime = App.Game.ConfigureMgr.Cfg.globalConf.staminaRecoverTime;
 		int staminaMax = App.Game.ConfigureMgr.GetUserLevelConf(user.ViewUser.level).stamina;
 		int userStamina = user.ViewUser.stamina;
@@ -167,7 +167,7 @@ public class MsgPush : MonoBehaviour
 	private float GetleftPowerRecoverTime()
 	{
 		int powerDeltaTime = App.Game.ConfigureMgr.Cfg.globalConf.powerRecoverTime;
-		var user = App.Game.DataSysMgr.GetDataSys(14) 	as LittleEmpire2.GameLogic.DataSystem.DataSysUser;
+		var user = App.Game.DataSysMgr.GetDataSys(LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_USER) 	as LittleEmpire2.GameLogic.DataSystem.DataSysUser;
 		int energyMax = App.Game.ConfigureMgr.GetUserLevelConf(user.ViewUser.level).energy;
 		int energyCur = user.ViewUser.power;
 		float powerLeftTime = powerDeltaTime * (energyMax - energyCur - 1) + user.ViewUser.leftPowerRecoverTime;

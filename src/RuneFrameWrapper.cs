@@ -167,7 +167,7 @@ public class RuneFrameWrapper : MonoBehaviour
 
     void CloseUI()
     {
-		App.Game.GUIFrameMgr.DeActive(230, false);
+		App.Game.GUIFrameMgr.DeActive((int)LittleEmpire2.GameLogic.UI.GameFrameID.RuneFrame, false);
     }
 
 

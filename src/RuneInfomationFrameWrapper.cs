@@ -52,7 +52,7 @@ public class RuneInfomationFrameWrapper : MonoBehaviour
 
     void CloseUI()
     {
-        App.Game.GUIFrameMgr.DeActive(231, false);
+        App.Game.GUIFrameMgr.DeActive((int)LittleEmpire2.GameLogic.UI.GameFrameID.RuneInformationFrame, false);
     }
 
 }

@@ -22,7 +22,7 @@ public class RussiaShareFrameWrapper : MonoBehaviour {
     /// </summary>
     public  void InitRussiaShare()
     {
-        DataSysUser user = App.Game.DataSysMgr.GetDataSys(14) as DataSysUser;
+        DataSysUser user = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
         view.PBViewUserActivity activity = user.GetActivity(1031);
         userconfigs.PBActivityConf conf = user.GetActivityConf(1031);
         
@@ -36,7 +36,7 @@ public class RussiaShareFrameWrapper : MonoBehaviour {
         // triggered.
         string sharedesc = MultilanguageMgr.GetMutiText("text_1795");
         GameLogicUtil.RussiaShare(5, sharedesc);
-		App.Game.GUIFrameMgr.DeActive(1107, false);
+		App.Game.GUIFrameMgr.DeActive((int)LittleEmpire2.GameLogic.UI.GameFrameID.RussiaShareFrame, false);
 
     }
     void Awake()

@@ -51,7 +51,7 @@ public class RussiaShareInfoFrameWrapper : MonoBehaviour {
         // same key would throw.
         this.RewardClear();
 
-        DataSysUser user = App.Game.DataSysMgr.GetDataSys(14) as DataSysUser;
+        DataSysUser user = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
         view.PBViewUserActivity activity = user.GetActivity(1030);
         userconfigs.PBActivityConf conf = user.GetActivityConf(1030);
 
@@ -101,7 +101,7 @@ public class RussiaShareInfoFrameWrapper : MonoBehaviour {
 
     void CloseShareInfo()
     {
-		App.Game.GUIFrameMgr.DeActive(1108, false);
+		App.Game.GUIFrameMgr.DeActive((int)LittleEmpire2.GameLogic.UI.GameFrameID.RussiaShareInfoFrame, false);
     }
 
     void Awake()

@@ -104,9 +104,9 @@ public class SignRewardItem : MonoBehaviour {
 					// The dialog callback closes frame 499 either way and opens frame 63 only when
 					// the player confirms.
 					LittleEmpire2.GameLogic.UI.UICommon.ShowCommonDlg(msg, delegate(bool confirm) {
-						LittleEmpire2.App.Game.GUIFrameMgr.DeActive(499, false);
+						LittleEmpire2.App.Game.GUIFrameMgr.DeActive((int)LittleEmpire2.GameLogic.UI.GameFrameID.CommonDialogFrame, false);
 						if (confirm) {
-							LittleEmpire2.App.Game.GUIFrameMgr.Active(63);
+							LittleEmpire2.App.Game.GUIFrameMgr.Active((int)LittleEmpire2.GameLogic.UI.GameFrameID.BuyDiamondFrame);
 						}
 					}, true);
 				} else {
@@ -138,9 +138,9 @@ public class SignRewardItem : MonoBehaviour {
 			if (!string.IsNullOrEmpty(this.RuleConf.value2) && viewUser2.ViewUser.vip.vipLevel < int.Parse(this.RuleConf.value2) - 1) {
 				string msg2 = LittleEmpire2.MultilanguageMgr.GetMutiText("text_1418").Replace("{0}", this.RuleConf.value2);
 				LittleEmpire2.GameLogic.UI.UICommon.ShowCommonDlg(msg2, delegate(bool confirm) {
-					LittleEmpire2.App.Game.GUIFrameMgr.DeActive(499, false);
+					LittleEmpire2.App.Game.GUIFrameMgr.DeActive((int)LittleEmpire2.GameLogic.UI.GameFrameID.CommonDialogFrame, false);
 					if (confirm) {
-						LittleEmpire2.App.Game.GUIFrameMgr.Active(63);
+						LittleEmpire2.App.Game.GUIFrameMgr.Active((int)LittleEmpire2.GameLogic.UI.GameFrameID.BuyDiamondFrame);
 					}
 				}, true);
 			} else {

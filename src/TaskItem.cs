@@ -83,7 +83,7 @@ public class TaskItem : MonoBehaviour
 		if (conf.gid == 72000039)
 		{
 			
-			DataSysUser dsu = App.Game.DataSysMgr.GetDataSys(14) as DataSysUser;
+			DataSysUser dsu = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
 			if (dsu.ViewUser.monthCardDays > 0)
 			{
 				BtnLink.SetActive(false);
@@ -96,7 +96,7 @@ public class TaskItem : MonoBehaviour
 		//vip
 		if (conf.gid >= 72000040 && conf.gid <= 72000053 || conf.gid == 72000055)
 		{
-			DataSysUser dsu = App.Game.DataSysMgr.GetDataSys(14) as DataSysUser;
+			DataSysUser dsu = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
 			if (dsu.ViewUser.vip.vipLevel == 0)
 			{
 				BtnLink.SetActive(true);
@@ -284,7 +284,7 @@ public class TaskItem : MonoBehaviour
 				Complete.SetActive(false);
 				Back.color = Color.white;
 
-				DataSysUser dsu = App.Game.DataSysMgr.GetDataSys(14) as DataSysUser;
+				DataSysUser dsu = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
 				if (In.DailyTask.taskGid == 72000039)
 				{
 					// Find returns null when no price has type 1.
@@ -298,7 +298,7 @@ public class TaskItem : MonoBehaviour
 				BtnLink.SetActive(false);
 				Complete.SetActive(true);
 				Back.color = new Color(253.0f / 255.0f, 238.0f / 255.0f, 173.0f / 255.0f);
-				DataSysUser dsu = App.Game.DataSysMgr.GetDataSys(14) as DataSysUser;
+				DataSysUser dsu = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
 				if (In.DailyTask.taskGid == 72000039)
 				{
 					// The "{0}" placeholder is replaced with the remaining month-card days.
@@ -318,7 +318,7 @@ public class TaskItem : MonoBehaviour
 			// This runs regardless of status. When no price of type 2 exists, the description is
 			// left as it was set earlier.
 			if (In.DailyTask.taskGid == 72000068) {
-				DataSysUser dsu = App.Game.DataSysMgr.GetDataSys(14) as DataSysUser;
+				DataSysUser dsu = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
 				PBMojoPriceConf mojoconf = dsu.MojoConfs[0].prices.Find((e) => { return e.type == 2; });
 				if (mojoconf != null) {
 					string cardDesc = MultilanguageMgr.GetMutiText(CurConf.targetDesc);

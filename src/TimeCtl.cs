@@ -46,44 +46,44 @@ public class TimeCtl : MonoBehaviour {
         {
             return;
         }
-        DataSysUser p = (DataSysUser)App.Game.DataSysMgr.GetDataSys(14);
+        DataSysUser p = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER);
         if (p != null)
         {
             p.UpdataPerSec(Delta);
         }
-        DataSysBattleList c = (DataSysBattleList)App.Game.DataSysMgr.GetDataSys(106);
+        DataSysBattleList c = (DataSysBattleList)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_BATTLELIST);
         if (c != null)
         {
             c.UpdataPerSec(Delta);
         }
-        DataSysBuildings db = (DataSysBuildings)App.Game.DataSysMgr.GetDataSys(101);
+        DataSysBuildings db = (DataSysBuildings)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_BUILDINGS);
         if (db != null)
         {
             db.UpdataPerSec(Delta);
         }
-        DataSysNet net = (DataSysNet)App.Game.DataSysMgr.GetDataSys(15);
+        DataSysNet net = (DataSysNet)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_NET);
         if (net != null)
         {
             net.UpdataPerSec(Delta);
         }
-        DataSysShop shop = (DataSysShop)App.Game.DataSysMgr.GetDataSys(107);
+        DataSysShop shop = (DataSysShop)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_SHOP);
         if (shop != null)
         {
             shop.UpdataPerSec(Delta);
         }
-        DataSysSoldierRecruitment s=(DataSysSoldierRecruitment)App.Game.DataSysMgr.GetDataSys(102);
+        DataSysSoldierRecruitment s=(DataSysSoldierRecruitment)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_SOLDIERRECRUITMENT);
         if (s != null)
         {
             s.UpdataPerSec(Delta);
         }
-        DataSysTalk t = (DataSysTalk)App.Game.DataSysMgr.GetDataSys(17);
+        DataSysTalk t = (DataSysTalk)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_TALK);
         if (t != null)
         {
             t.UpdataPerSec(Delta);
         }
         // Uses "as" here, so a system of another type is skipped instead of throwing like the
         // casts above.
-        DataSysWarrior w = App.Game.DataSysMgr.GetDataSys(200) as DataSysWarrior;
+        DataSysWarrior w = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_WARRIOR) as DataSysWarrior;
         if (w != null)
         {
             w.UpdataPerSec(Delta);

@@ -19,6 +19,6 @@ public class TopMenuClk : MonoBehaviour {
 	/// </summary>
 	void OnClick()
 	{
-		LittleEmpire2.App.Game.GUIFrameMgr.Active(40);
+		LittleEmpire2.App.Game.GUIFrameMgr.Active((int)LittleEmpire2.GameLogic.UI.GameFrameID.ExpandTerrainFrame);
 	}
 }

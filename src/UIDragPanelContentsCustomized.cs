@@ -117,7 +117,7 @@ public class UIDragPanelContentsCustomized : MonoBehaviour {
 	{
 		IsHero = true;
 		ID = id;
-        var ds = LittleEmpire2.App.Game.DataSysMgr.GetDataSys(200) as DataSysWarrior;
+        var ds = LittleEmpire2.App.Game.DataSysMgr.GetDataSys(DataSysID.DS_WARRIOR) as DataSysWarrior;
 		GID = ds.GetHero(ID).gid;
 	}
 

@@ -157,7 +157,7 @@ public class UseCountFrameWrapper : MonoBehaviour {
         if (UseCountFrame.Instance.CallbackClickConfirm != null)
         {
             UseCountFrame.Instance.CallbackClickConfirm(GetCurrentUseNumber(), int.Parse(LabelTotalCost.text));
-            App.Game.GUIFrameMgr.DeActive(702);
+            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.UseCountFrame);
         }
         else if (!UseCountFrame.SellItem)
         {
@@ -165,7 +165,7 @@ public class UseCountFrameWrapper : MonoBehaviour {
             // The frame is closed right after sending, without waiting for the server reply.
             HttpItemSender.SendPBItemUseMessage(UseCountFrame.Instance.UseItemId,
             UseCountFrame.Instance.UseItemNumber);
-            App.Game.GUIFrameMgr.DeActive(702); 
+            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.UseCountFrame); 
         }
         else
         {
@@ -179,7 +179,7 @@ public class UseCountFrameWrapper : MonoBehaviour {
                     }
                 } 
             });
-            App.Game.GUIFrameMgr.DeActive(702);
+            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.UseCountFrame);
         }
     }
 

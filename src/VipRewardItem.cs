@@ -59,7 +59,7 @@ public class VipRewardItem : MonoBehaviour
     /// </summary>
     public void SubMasterItem()
     {
-        if (App.Game.GUIFrameMgr.IsActive(201))
+        if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.HeroInformationFrame))
         {
             if (DataSysUser.IsItem(ItemId))
             {
@@ -131,7 +131,7 @@ public class VipRewardItem : MonoBehaviour
     /// </summary>
     void OnClick()
     {
-        if (App.Game.GUIFrameMgr.IsActive(201))
+        if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.HeroInformationFrame))
         {
             if (DataSysUser.IsSoul(ItemId))
             {

@@ -35,7 +35,7 @@ public class GemInlayConfirmFrameWrapper : MonoBehaviour
         // abilities show the raw number.
         Att.text = MultilanguageMgr.GetMutiText(App.Game.ConfigureMgr.GetAttributeConf(GemConfig.ability).nameId) + "+" + (DataSysUser.IsAbilityTypePercentageShow(GemConfig.ability) ? (GemConfig.abilityValue/100.0f).ToString() + "%" : GemConfig.abilityValue.ToString());
         
-        LittleEmpire2.GameLogic.DataSystem.DataSysUser xUser = (LittleEmpire2.GameLogic.DataSystem.DataSysUser)App.Game.DataSysMgr.GetDataSys(14);
+        LittleEmpire2.GameLogic.DataSystem.DataSysUser xUser = (LittleEmpire2.GameLogic.DataSystem.DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER);
         int index = xUser.ViewUser.gem.FindIndex(Gem => Gem.gid == GemConfig.gid);
         // A gid that the user does not hold shows a count of 0 instead of failing.
         if (index == -1)
@@ -67,19 +67,19 @@ public class GemInlayConfirmFrameWrapper : MonoBehaviour
 
     void CloseUI()
     {
-        App.Game.GUIFrameMgr.DeActive(220,false);
+        App.Game.GUIFrameMgr.DeActive((int)GameFrameID.GemInlayConfirmFrame,false);
     }
 
     void InlayGem()
     {
-        DataSysUser xUser = App.Game.DataSysMgr.GetDataSys(14) as DataSysUser;
+        DataSysUser xUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
         int index = xUser.ViewUser.gem.FindIndex(Gem => Gem.gid == GemInlayConfirmFrame.GemGid);
         // Sends the request only if the user still holds the gem; either way the dialog closes.
         if (index != -1)
         {
             LittleEmpire2.GameLogic.HttpMsgSender.HttpItemSender.SendGemInlayRequset(EquipInformationFrame.viewEquip.id, xUser.ViewUser.gem[index].id,GemInlayConfirmFrame.Slot);
         }
-        App.Game.GUIFrameMgr.DeActive(220,false);
+        App.Game.GUIFrameMgr.DeActive((int)GameFrameID.GemInlayConfirmFrame,false);
     }
 
     private void Awake()

@@ -429,7 +429,7 @@ namespace Assets.Scripts.Battle
 			List<LogicObj> newHeroes = App.Game.LogicSceneMgr.GetLogicObjsByType(300);
 			foreach (LogicObj oldHero in oldHeroes)
 			{
-				CharacterDataComp oldHeroData = oldHero.GetComp(200) as CharacterDataComp;
+				CharacterDataComp oldHeroData = oldHero.GetComp(LogicObjCompID.COMPID_CHARACTER_DATA) as CharacterDataComp;
 				if (oldHeroData != null && oldHeroData.isLeftSide)
 				{
 					Battle3DState battleState = App.Game.GameStateMgr.ActiveState as Battle3DState;
@@ -447,7 +447,7 @@ namespace Assets.Scripts.Battle
 					Vector3 newPosition = Vector3.zero;
 					foreach (LogicObj newHero in newHeroes)
 					{
-						CharacterDataComp newHeroData = newHero.GetComp(200) as CharacterDataComp;
+						CharacterDataComp newHeroData = newHero.GetComp(LogicObjCompID.COMPID_CHARACTER_DATA) as CharacterDataComp;
 						if (newHeroData != null && newHeroData.isLeftSide && newHeroData.Type == oldHeroData.Type && newHeroData.IsPerfectMatch(oldHeroData.WarriorInfo))
 						{
 							newPosition = newHero.Go.transform.position;
@@ -546,7 +546,7 @@ namespace Assets.Scripts.Battle
             List<LogicObj> oldWarriors = App.Game.LogicSceneMgr.GetLogicObjsByType(300);
 			foreach (LogicObj oldWarrior in oldWarriors)
 			{
-				CharacterDataComp data = oldWarrior.GetComp(200) as CharacterDataComp;
+				CharacterDataComp data = oldWarrior.GetComp(LogicObjCompID.COMPID_CHARACTER_DATA) as CharacterDataComp;
 				if (data != null)
 				{
 					oldWarrior.Go.transform.parent = base.transform;
@@ -609,7 +609,7 @@ namespace Assets.Scripts.Battle
 			nextController.oldController = this;
 			nextController.levelData = nextLevelData;
 
-			DataSysBattleGrid sysB = App.Game.DataSysMgr.GetDataSys(10) as DataSysBattleGrid;
+			DataSysBattleGrid sysB = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_BATTLE) as DataSysBattleGrid;
 			sysB.ClearAllGridData();
 			App.Game.LogicSceneMgr.OperationMgr = new EmbattleOperation();
 			App.Game.LogicSceneMgr.OperationMgr.AcceptInput = false;

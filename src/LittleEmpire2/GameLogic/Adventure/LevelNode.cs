@@ -154,7 +154,7 @@ namespace LittleEmpire2.GameLogic.Adventure
 			if (App.Game != null)
 			{
 				// Does nothing when App.Game is null, leaving the node locked with rank 0.
-				var dataSys = (LittleEmpire2.GameLogic.DataSystem.DataSysAdventure)App.Game.DataSysMgr.GetDataSys(301);
+				var dataSys = (LittleEmpire2.GameLogic.DataSystem.DataSysAdventure)App.Game.DataSysMgr.GetDataSys(LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_ADVENTURE);
 				if (dataSys != null)
 				{
 					if (dataSys.IsLevelLocked(LevelGID))
@@ -312,7 +312,7 @@ namespace LittleEmpire2.GameLogic.Adventure
 		{
 			// A battle request is sent only while stamina is above zero; otherwise a toast is
 			// shown.
-			DataSystem.DataSysUser userDataSys = (DataSystem.DataSysUser)App.Game.DataSysMgr.GetDataSys(14);
+			DataSystem.DataSysUser userDataSys = (DataSystem.DataSysUser)App.Game.DataSysMgr.GetDataSys(LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_USER);
 
 			Logger.Log("Entry button of Level " + LevelGID + " has been clicked.");
 

@@ -112,7 +112,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
 			gemList.Clear();
 			// Every call site fetches the user data system by id 14; the cast yields null if that
 			// id holds another type.
-			DataSysUser user = App.Game.DataSysMgr.GetDataSys(14) as DataSysUser;
+			DataSysUser user = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
 			//装备包
 			foreach (PBViewEquip view in user.ViewUser.equips)
 			{
@@ -164,7 +164,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
 			// exactly 1 and T resets to 0, so a 1.3 s frame loses the extra 0.3 s.
 			T += App.Clock.DeltaTimeSec;
 
-			DataSysUser user = App.Game.DataSysMgr.GetDataSys(14) as DataSysUser;
+			DataSysUser user = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
 			foreach(PBViewItem item in user.ViewUser.items){
 				if(item.leftTime > 0){
 					if(T > 1){
@@ -251,7 +251,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
 		public int GetCurHonorCount()
 		{
 			int nHonorCount = 0;
-			DataSysUser user = App.Game.DataSysMgr.GetDataSys(14) as DataSysUser;
+			DataSysUser user = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
 			foreach (PBViewItem view in user.ViewUser.items)
 			{
 				// Sums every stack with this gid, used and unused alike.
@@ -278,7 +278,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
 		/// </summary>
 		public int GetItemCount(int ItemId){
 			int nHonorCount = 0;
-			DataSysUser user = App.Game.DataSysMgr.GetDataSys(14) as DataSysUser;
+			DataSysUser user = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
 			foreach (PBViewItem view in user.ViewUser.items)
 			{
 				if (view.gid == ItemId)
@@ -293,7 +293,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
 		/// Returns the instance id of the first matching stack, or -1 if there is none.
 		/// </summary>
 		public long GetItemId(int ItemId){
-			DataSysUser user = App.Game.DataSysMgr.GetDataSys(14) as DataSysUser;
+			DataSysUser user = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
 			foreach (PBViewItem view in user.ViewUser.items)
 			{
 				if (view.gid == ItemId)
@@ -310,7 +310,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
 		/// <returns></returns>
 		public int GetUnUsedItemCount(int ItemId){
 			int nHonorCount = 0;
-			DataSysUser user = App.Game.DataSysMgr.GetDataSys(14) as DataSysUser;
+			DataSysUser user = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
 			foreach (PBViewItem view in user.ViewUser.items)
 			{
 				if (view.gid == ItemId&&view.active==0)
@@ -327,7 +327,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
 		/// <returns></returns>
 		public PBViewItem GetCurSkillFragment()
 		{
-			DataSysUser user = App.Game.DataSysMgr.GetDataSys(14) as DataSysUser;
+			DataSysUser user = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
 			foreach (PBViewItem view in user.ViewUser.items)
 			{
 				if (view.gid == 50000002)
@@ -357,7 +357,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
         /// </summary>
         public PBViewGem GetGem(long gemID)
         {
-            DataSysUser user = App.Game.DataSysMgr.GetDataSys(14) as DataSysUser;
+            DataSysUser user = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
             foreach (var item in user.ViewUser.gem)
             {
                 if (item.id == gemID)

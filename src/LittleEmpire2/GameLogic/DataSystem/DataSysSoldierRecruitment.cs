@@ -121,7 +121,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
             if (!this.Units.ContainsKey(buildingObjId))
             {
                 LogicObj objByServerId = App.Game.LogicSceneMgr.GetObjByServerId(buildingObjId);
-                SampleBuildingDataComp comp = objByServerId.GetComp(1) as SampleBuildingDataComp;
+                SampleBuildingDataComp comp = objByServerId.GetComp(LogicObjCompID.COMPID_BUILDINGDATA) as SampleBuildingDataComp;
                 PBBuildingConf buildingConf = App.Game.ConfigureMgr.GetBuildingConf(comp.BuildingData.type);
                 // Sorts a copy so the shared config list keeps its order, unlike
                 // InitSoldierUpgradeInfo which sorts the config list in place.
@@ -131,7 +131,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
                     // values but would overflow for widely separated ints.
                     return a.buildingLevel - b.buildingLevel;
                 });
-                DataSysWarrior dataSys = App.Game.DataSysMgr.GetDataSys(200) as DataSysWarrior;
+                DataSysWarrior dataSys = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_WARRIOR) as DataSysWarrior;
                 SoldierRecruitmentUnit unit = new SoldierRecruitmentUnit();
                 foreach (PBBuildingProductionConf conf3 in productionConf)
                 {

@@ -87,9 +87,9 @@ namespace LittleEmpire2.GameLogic.DataSystem
             bool flag = false;
             this.SoldierUpgradeInfos.Clear();
             LogicObj objByServerId = App.Game.LogicSceneMgr.GetObjByServerId(Id);
-            SampleBuildingDataComp comp = objByServerId.GetComp(1) as SampleBuildingDataComp;
+            SampleBuildingDataComp comp = objByServerId.GetComp(LogicObjCompID.COMPID_BUILDINGDATA) as SampleBuildingDataComp;
             PBBuildingConf buildingConf = App.Game.ConfigureMgr.GetBuildingConf(comp.BuildingData.type);
-            DataSysWarrior dataSys = App.Game.DataSysMgr.GetDataSys(200) as DataSysWarrior;
+            DataSysWarrior dataSys = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_WARRIOR) as DataSysWarrior;
             // Sorts the building's config list in place, so the shared config data is reordered by
             // required building level.
             buildingConf.productionConf.Sort(delegate (PBBuildingProductionConf a, PBBuildingProductionConf b) {

@@ -372,7 +372,7 @@ namespace LittleEmpire2.GameLogic.GameState
 					return;
 				}
 				logicObj.ServerId = current.key;
-				SampleBuildingDataComp sampleBuildingDataComp = logicObj.GetComp(1) as SampleBuildingDataComp;
+				SampleBuildingDataComp sampleBuildingDataComp = logicObj.GetComp(LogicObjCompID.COMPID_BUILDINGDATA) as SampleBuildingDataComp;
 				if (sampleBuildingDataComp == null)
 				{
 					return;
@@ -552,7 +552,7 @@ namespace LittleEmpire2.GameLogic.GameState
 			{
 				return;
 			}
-			SampleBuildingDataComp sampleBuildingDataComp = objByServerId.GetComp(1) as SampleBuildingDataComp;
+			SampleBuildingDataComp sampleBuildingDataComp = objByServerId.GetComp(LogicObjCompID.COMPID_BUILDINGDATA) as SampleBuildingDataComp;
 			if (sampleBuildingDataComp == null)
 			{
 				return;
@@ -576,7 +576,7 @@ namespace LittleEmpire2.GameLogic.GameState
 		private void UpgradeResponse(view.PBViewBuilding Building)
 		{
 			LogicObj objByServerId = App.Game.LogicSceneMgr.GetObjByServerId(Building.key);
-			SampleBuildingDataComp sampleBuildingDataComp = objByServerId.GetComp(1) as SampleBuildingDataComp;
+			SampleBuildingDataComp sampleBuildingDataComp = objByServerId.GetComp(LogicObjCompID.COMPID_BUILDINGDATA) as SampleBuildingDataComp;
 			sampleBuildingDataComp.BuildingData = Building;
 			objByServerId.LogicObjStateMgr.ChangeToState(9);
 		}
@@ -596,7 +596,7 @@ namespace LittleEmpire2.GameLogic.GameState
 			{
 				return;
 			}
-			SampleBuildingDataComp dataComp = objByServerId.GetComp(1) as SampleBuildingDataComp;
+			SampleBuildingDataComp dataComp = objByServerId.GetComp(LogicObjCompID.COMPID_BUILDINGDATA) as SampleBuildingDataComp;
 			if (dataComp == null || dataComp.BuildingData == null)
 			{
 				return;
@@ -879,7 +879,7 @@ namespace LittleEmpire2.GameLogic.GameState
 					view.PBViewUserActivity activity = dataSysUser.GetActivity(1031);
 					if (activity == null)
 					{
-						App.Game.GUIFrameMgr.Active(1107);
+						App.Game.GUIFrameMgr.Active((int)GameFrameID.RussiaShareFrame);
 					}
 				}
 			}
@@ -958,7 +958,7 @@ namespace LittleEmpire2.GameLogic.GameState
 
 		private void InitNameFrame()
 		{
-			App.Game.GUIFrameMgr.Active(753);
+			App.Game.GUIFrameMgr.Active((int)GameFrameID.CreateNameFrame);
 		}
 
 		private void ChooseHero(bool Confirm)
@@ -978,7 +978,7 @@ namespace LittleEmpire2.GameLogic.GameState
 				if (enlargeInstanceConf != null && !string.IsNullOrEmpty(enlargeInstanceConf.sucessHintID))
 				{
 					ExpandTerrainWinFrame.Instance.Text = MultilanguageMgr.GetMutiText(enlargeInstanceConf.sucessHintID);
-					App.Game.GUIFrameMgr.Active(52);
+					App.Game.GUIFrameMgr.Active((int)GameFrameID.ExpandTerrainWinFrame);
 					dataSysUser.OriCityLevel = dataSysUser.ViewUser.cityLevel;
 				}
 				dataSysUser.NeedShowExpandTerrainRet = false;
@@ -1056,11 +1056,11 @@ namespace LittleEmpire2.GameLogic.GameState
 			GUIFrameFact.BuildBuildingUI();
 			if (!App.Game.NeedCg)
 			{
-				App.Game.GUIFrameMgr.Active(5);
+				App.Game.GUIFrameMgr.Active((int)GameFrameID.MainUIFrame);
 				MainUIFrame.Instance.NormalState();
 				if (App.Game.NewbieGuideMgr.HasNewGuide && App.Game.NewbieGuideMgr.ActiveNewbieGuide != null && App.Game.NewbieGuideMgr.ActiveNewbieGuide.StoryGid != 0)
 				{
-					App.Game.GUIFrameMgr.DeActive(5, false);
+					App.Game.GUIFrameMgr.DeActive((int)GameFrameID.MainUIFrame, false);
 				}
 			}
 			if (App.Game.NewbieGuideMgr.HasNewGuide)
@@ -1079,16 +1079,16 @@ namespace LittleEmpire2.GameLogic.GameState
 				// restored.
 				if (App.Game.GUIFrameMgr.additionNeedPopFrames.Count > 0 && App.Game.GUIFrameMgr.additionNeedPopFrames[0] == 201)
 				{
-					App.Game.GUIFrameMgr.Active(202);
+					App.Game.GUIFrameMgr.Active((int)GameFrameID.HeroListFrame);
 				}
 				App.Game.GUIFrameMgr.PopStoreFrame();
 				// On return from a crusade, the field is re-entered if frame 801 is still open.
 				// Otherwise it is exited.
 				if (Battle3DState.CurrentBattleType == EBattle3DType.eCrusade)
 				{
-					if (App.Game.GUIFrameMgr.IsActive(801))
+					if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.CrusadeFrame))
 					{
-						App.Game.GUIFrameMgr.DeActive(5, false);
+						App.Game.GUIFrameMgr.DeActive((int)GameFrameID.MainUIFrame, false);
 						this.PushToCrusadeField(false);
 					}
 					else
@@ -1107,9 +1107,9 @@ namespace LittleEmpire2.GameLogic.GameState
 				{
 					App.Game.GUIFrameMgr.CloseAllActiveFrm();
 					this.PushToCrossArenaField();
-					App.Game.GUIFrameMgr.Active(98);
+					App.Game.GUIFrameMgr.Active((int)GameFrameID.MulServerPvpFrame);
 					BattleListFrame.viewMulServerPvpHeros = true;
-					App.Game.GUIFrameMgr.Active(33);
+					App.Game.GUIFrameMgr.Active((int)GameFrameID.BattleListFrame);
 				}
 			}
 		}
@@ -1141,10 +1141,10 @@ namespace LittleEmpire2.GameLogic.GameState
 						{
 							UICommon.ShowToast(MultilanguageMgr.GetMutiText("text_1715"), 0f);
 						}
-						App.Game.GUIFrameMgr.DeActive(499, false);
+						App.Game.GUIFrameMgr.DeActive((int)GameFrameID.CommonDialogFrame, false);
 					}, delegate
 					{
-						App.Game.GUIFrameMgr.DeActive(499, false);
+						App.Game.GUIFrameMgr.DeActive((int)GameFrameID.CommonDialogFrame, false);
 					});
 				}
 				DataSysBuildingCreate dataSysBuildingCreate = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_BUILDINGCREATE) as DataSysBuildingCreate;
@@ -1317,9 +1317,9 @@ namespace LittleEmpire2.GameLogic.GameState
 				this.ActivityFrameDelay -= Time.deltaTime;
 				if (this.ActivityFrameDelay < 0f)
 				{
-					if (!App.Game.GUIFrameMgr.IsActive(499))
+					if (!App.Game.GUIFrameMgr.IsActive((int)GameFrameID.CommonDialogFrame))
 					{
-						App.Game.GUIFrameMgr.Active(83);
+						App.Game.GUIFrameMgr.Active((int)GameFrameID.ActivityFrame);
 					}
 					this.BeginShowActivityFrame = false;
 				}
@@ -1387,7 +1387,7 @@ namespace LittleEmpire2.GameLogic.GameState
 			// camera looks, with x and z truncated to whole units.
 			if (vector != Vector3.zero)
 			{
-				(curMgr.curSelectedObj.GetComp(1) as SampleBuildingDataComp).LastValidPos = vector;
+				(curMgr.curSelectedObj.GetComp(LogicObjCompID.COMPID_BUILDINGDATA) as SampleBuildingDataComp).LastValidPos = vector;
 			}
 			else
 			{
@@ -1408,7 +1408,7 @@ namespace LittleEmpire2.GameLogic.GameState
 				sampleBuildingCreatingState.NeedMoveCam = true;
 			}
 			this.mode = BuildingState.BuildingMode.create;
-			MainUIFrame mainUIFrame = App.Game.GUIFrameMgr.GetFrame(5) as MainUIFrame;
+			MainUIFrame mainUIFrame = App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.MainUIFrame) as MainUIFrame;
 			mainUIFrame.CreateState();
 		}
 
@@ -1427,11 +1427,11 @@ namespace LittleEmpire2.GameLogic.GameState
 				App.Game.LogicSceneMgr.OperationMgr = curMgr;
 				Obj.LogicObjStateMgr.ChangeToState(4);
 			}
-			CityMainUIFrame cityMainUIFrame = App.Game.GUIFrameMgr.GetFrame(17) as CityMainUIFrame;
-			App.Game.GUIFrameMgr.DeActive(10, false);
-			App.Game.GUIFrameMgr.DeActive(5, false);
+			CityMainUIFrame cityMainUIFrame = App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.CityMainUIFrame) as CityMainUIFrame;
+			App.Game.GUIFrameMgr.DeActive((int)GameFrameID.BuildingListFrame, false);
+			App.Game.GUIFrameMgr.DeActive((int)GameFrameID.MainUIFrame, false);
 			// The buttons are set once the frame is open: a closed frame has no view.
-			App.Game.GUIFrameMgr.Active(17);
+			App.Game.GUIFrameMgr.Active((int)GameFrameID.CityMainUIFrame);
 			cityMainUIFrame.TransformState();
 		}
 
@@ -1441,10 +1441,10 @@ namespace LittleEmpire2.GameLogic.GameState
 			OperationMgr curMgr = new BuildingOperationMgr();
 			App.Game.LogicSceneMgr.OperationMgr = curMgr;
 			this.HideAllBuildingsGrounds();
-			MainUIFrame mainUIFrame = App.Game.GUIFrameMgr.GetFrame(5) as MainUIFrame;
+			MainUIFrame mainUIFrame = App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.MainUIFrame) as MainUIFrame;
 			mainUIFrame.NormalState();
-			App.Game.GUIFrameMgr.Active(5);
-			App.Game.GUIFrameMgr.DeActive(17, false);
+			App.Game.GUIFrameMgr.Active((int)GameFrameID.MainUIFrame);
+			App.Game.GUIFrameMgr.DeActive((int)GameFrameID.CityMainUIFrame, false);
 		}
 
 		/// <summary>
@@ -1506,7 +1506,7 @@ namespace LittleEmpire2.GameLogic.GameState
 				while (enumerator.MoveNext())
 				{
 					LogicObj current = enumerator.Current;
-					SampleBuildingDataComp sampleBuildingDataComp = current.GetComp(1) as SampleBuildingDataComp;
+					SampleBuildingDataComp sampleBuildingDataComp = current.GetComp(LogicObjCompID.COMPID_BUILDINGDATA) as SampleBuildingDataComp;
 					sampleBuildingDataComp.ShowGround(0);
 				}
 			}
@@ -1520,7 +1520,7 @@ namespace LittleEmpire2.GameLogic.GameState
 				while (enumerator.MoveNext())
 				{
 					LogicObj current = enumerator.Current;
-					SampleBuildingDataComp sampleBuildingDataComp = current.GetComp(1) as SampleBuildingDataComp;
+					SampleBuildingDataComp sampleBuildingDataComp = current.GetComp(LogicObjCompID.COMPID_BUILDINGDATA) as SampleBuildingDataComp;
 					sampleBuildingDataComp.HideGround();
 				}
 			}
@@ -1542,7 +1542,7 @@ namespace LittleEmpire2.GameLogic.GameState
 						}
 					}
 				}
-				CityMainUIFrame cityMainUIFrame = App.Game.GUIFrameMgr.GetFrame(17) as CityMainUIFrame;
+				CityMainUIFrame cityMainUIFrame = App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.CityMainUIFrame) as CityMainUIFrame;
 				cityMainUIFrame.ToAllTransformState();
 			}
 		}
@@ -1552,7 +1552,7 @@ namespace LittleEmpire2.GameLogic.GameState
 			if (App.Game.LogicSceneMgr.OperationMgr is TranslateBuildingOperation)
 			{
 				LogicObj currentSelected = (App.Game.LogicSceneMgr.OperationMgr as TranslateBuildingOperation).CurrentSelected;
-				SampleBuildingDataComp sampleBuildingDataComp = currentSelected.GetComp(1) as SampleBuildingDataComp;
+				SampleBuildingDataComp sampleBuildingDataComp = currentSelected.GetComp(LogicObjCompID.COMPID_BUILDINGDATA) as SampleBuildingDataComp;
 				List<LogicObj> logicObjsByType = App.Game.LogicSceneMgr.GetLogicObjsByType(1);
 				using (List<LogicObj>.Enumerator enumerator = logicObjsByType.GetEnumerator())
 				{
@@ -1561,7 +1561,7 @@ namespace LittleEmpire2.GameLogic.GameState
 						LogicObj current = enumerator.Current;
 						if (!(current.LogicObjStateMgr.currentState is SampleBuildingToBagState))
 						{
-							SampleBuildingDataComp sampleBuildingDataComp2 = current.GetComp(1) as SampleBuildingDataComp;
+							SampleBuildingDataComp sampleBuildingDataComp2 = current.GetComp(LogicObjCompID.COMPID_BUILDINGDATA) as SampleBuildingDataComp;
 							// Only buildings that share the selected building's x or z, and are of
 							// the same type, join the row selection.
 							if (currentSelected.Go.transform.position.x != current.Go.transform.position.x && currentSelected.Go.transform.position.z != current.Go.transform.position.z)
@@ -1575,7 +1575,7 @@ namespace LittleEmpire2.GameLogic.GameState
 						}
 					}
 				}
-				CityMainUIFrame cityMainUIFrame = App.Game.GUIFrameMgr.GetFrame(17) as CityMainUIFrame;
+				CityMainUIFrame cityMainUIFrame = App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.CityMainUIFrame) as CityMainUIFrame;
 				cityMainUIFrame.ToSelectRowState();
 			}
 		}
@@ -1704,7 +1704,7 @@ namespace LittleEmpire2.GameLogic.GameState
 			dataSysBuildings.BuildList.Clear();
 			foreach (LogicObj current in logicObjsByType)
 			{
-				SampleBuildingDataComp sampleBuildingDataComp = current.GetComp(1) as SampleBuildingDataComp;
+				SampleBuildingDataComp sampleBuildingDataComp = current.GetComp(LogicObjCompID.COMPID_BUILDINGDATA) as SampleBuildingDataComp;
 				sampleBuildingDataComp.BuildingData.centerX = current.Go.transform.position.x;
 				sampleBuildingDataComp.BuildingData.centerY = current.Go.transform.position.z;
 				dataSysBuildings.BuildList.Add(sampleBuildingDataComp.BuildingData);

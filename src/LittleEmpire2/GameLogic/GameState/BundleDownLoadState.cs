@@ -31,7 +31,7 @@ namespace LittleEmpire2.GameLogic.GameState
             Logger.Log( "BundleDownLoad State Begin..." );
             GamePrepare();
             App.Game.LogicSceneMgr.OperationMgr = null;
-            App.Game.GUIFrameMgr.Active(150);
+            App.Game.GUIFrameMgr.Active((int)GameFrameID.BundleDownloadFrame);
             ChannelLoginController.Instance.RequestServerList(ParseCachedData);
         }
 
@@ -70,7 +70,7 @@ namespace LittleEmpire2.GameLogic.GameState
                 VersionUpdateFrame.needUpgrade = msg.response.needUpgrade;
                 VersionUpdateFrame.url = msg.response.url;
                 VersionUpdateFrame.serverText = msg.response.upgradeText;
-                App.Game.GUIFrameMgr.Active(151);
+                App.Game.GUIFrameMgr.Active((int)GameFrameID.VersionUpdateFrame);
             }
             else
                 StartDownload();
@@ -95,7 +95,7 @@ namespace LittleEmpire2.GameLogic.GameState
             // switches to login inside this call, and the download view is closed by then.
             LoadChecksumAndStartDownloadedIfNecessary();
 
-            BundleDownloadFrame frame = App.Game.GUIFrameMgr.GetFrame(150) as BundleDownloadFrame;
+            BundleDownloadFrame frame = App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.BundleDownloadFrame) as BundleDownloadFrame;
             if( frame != null && frame.IsActive )
             {
                 this.downloadWrapper = frame.Root.GetComponent<BundleDownloadFrameWapper>();

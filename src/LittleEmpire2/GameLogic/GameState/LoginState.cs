@@ -41,13 +41,13 @@ namespace LittleEmpire2.GameLogic.GameState
             AdventureMapFrame.ResetDefaultChapter();
             Logger.Log("Login State Begin...");
 
-            DataSysUser data = App.Game.DataSysMgr.GetDataSys(14) as DataSysUser;
+            DataSysUser data = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
             data.ResetAllData();
             App.Game.GUIFrameMgr.ClearFrameNeedRestoreStack();
             //重新登录，重置新手引导管理器
             App.Game.NewbieGuideMgr.Shutdown();
             
-            DataSysFriends dataSysFriends = App.Game.DataSysMgr.GetDataSys(105) as DataSysFriends;
+            DataSysFriends dataSysFriends = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_FRIENDS) as DataSysFriends;
             dataSysFriends.Clear();
 
             DataSysTaskList dataSysTaskList = App.Game.DataSysMgr.GetDataSys( 16 ) as DataSysTaskList;
@@ -67,7 +67,7 @@ namespace LittleEmpire2.GameLogic.GameState
             DataSysFact.NeedReBuildDataSys = true;
             // Local account records are reloaded from disk on every entry, after the other data
             // systems are cleared.
-            Data = App.Game.DataSysMgr.GetDataSys(13) as DataSysLocalAccount;
+            Data = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_LOCAL_ACCOUNT) as DataSysLocalAccount;
             Data.InitRecordPath();
             Data.LoadLocalRecordData();
 
@@ -96,14 +96,14 @@ namespace LittleEmpire2.GameLogic.GameState
             // controller, so they are applied only once.
             if (!string.IsNullOrEmpty(ChannelLoginController.CachedNewUserPassword))
             {
-                var data = App.Game.DataSysMgr.GetDataSys(13) as DataSysLocalAccount;
+                var data = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_LOCAL_ACCOUNT) as DataSysLocalAccount;
                 data.AutoGenerateAccountNewPassword = ChannelLoginController.CachedNewUserPassword;
                 ChannelLoginController.CachedNewUserPassword = string.Empty;
             }
 
             if (!string.IsNullOrEmpty(ChannelLoginController.LoginCachedEmail))
             {
-                var data = App.Game.DataSysMgr.GetDataSys(13) as DataSysLocalAccount;
+                var data = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_LOCAL_ACCOUNT) as DataSysLocalAccount;
                 data.LoginCachedEmail = ChannelLoginController.LoginCachedEmail;
                 data.LoginCachedPassword = ChannelLoginController.LoginCachedPassword;
                 ChannelLoginController.LoginCachedEmail = string.Empty;
@@ -144,14 +144,14 @@ namespace LittleEmpire2.GameLogic.GameState
         // exit
         public override void Exit()
         {
-            App.Game.GUIFrameMgr.DeActive(100, false);
+            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.QuickLoginFrame, false);
             App.SoundMgr.StopBkMusic();
             App.SoundMgr.ClearLoopsAndStoped();
         }
 
         public void EnterBuildingState()
         {
-            PBViewUser user = (App.Game.DataSysMgr.GetDataSys(14) as DataSysUser).ViewUser;
+            PBViewUser user = (App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser).ViewUser;
             Logger.Log("Login State: " + user.userInfo.name + " Lv." + user.level + " enters the city");
             if (App.Game.NeedCg)
             {
@@ -173,7 +173,7 @@ namespace LittleEmpire2.GameLogic.GameState
         /// </summary>
         public static void RemoveAllLocalAccountInfo()
         {
-            var Data = App.Game.DataSysMgr.GetDataSys(13) as DataSystem.DataSysLocalAccount;
+            var Data = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_LOCAL_ACCOUNT) as DataSystem.DataSysLocalAccount;
             Data.DeleteLocalRecordData();
             Data.localAcounts.Clear();
             Data.serverUserInfoLists.Clear();
@@ -187,7 +187,7 @@ namespace LittleEmpire2.GameLogic.GameState
             Data.SuggestServerId = 0;
             Data.SetLastLoginedAccountID(0);
             Data.SetLastLoginServerID(0);
-            App.Game.GUIFrameMgr.DeActive(101, false);
+            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.AccountLoginFrame, false);
 
 
             QuickLoginFrame.Instance.CallWapperFunction("ClearAllInfo");
@@ -226,7 +226,7 @@ namespace LittleEmpire2.GameLogic.GameState
 
         public static void ShowAccountLoginView()
         {
-            App.Game.GUIFrameMgr.Active(101);
+            App.Game.GUIFrameMgr.Active((int)GameFrameID.AccountLoginFrame);
         }
 
         public static void Channel_LoginIn(string token)
@@ -250,10 +250,10 @@ namespace LittleEmpire2.GameLogic.GameState
             }
             else
             {
-                if (!App.Game.GUIFrameMgr.IsActive(100))
+                if (!App.Game.GUIFrameMgr.IsActive((int)GameFrameID.QuickLoginFrame))
                 {
                     QuickLoginFrame.LoginOutShow = true;
-                    App.Game.GUIFrameMgr.Active(100);
+                    App.Game.GUIFrameMgr.Active((int)GameFrameID.QuickLoginFrame);
                 }
                 else
                 {
@@ -272,7 +272,7 @@ namespace LittleEmpire2.GameLogic.GameState
             // This only has an effect while the login state is active.
             if (App.Game.GameStateMgr.ActiveState is LoginState)
             {
-                App.Game.GUIFrameMgr.Active(100);
+                App.Game.GUIFrameMgr.Active((int)GameFrameID.QuickLoginFrame);
             }
         }
 

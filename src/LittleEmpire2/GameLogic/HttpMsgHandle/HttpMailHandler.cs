@@ -88,7 +88,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
             var pb = baseMessage.sendMail;
             if (pb.commonResponse.success)
             {
-                App.Game.GUIFrameMgr.DeActive(24, false);
+                App.Game.GUIFrameMgr.DeActive((int)LittleEmpire2.GameLogic.UI.GameFrameID.MailComposeFrame, false);
                 LittleEmpire2.GameLogic.UI.UICommon.ShowToast(MultilanguageMgr.GetMutiText("text_1111"), 0);
             }
         }
@@ -101,7 +101,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
             var pb = baseMessage.sendAllianceMail;
             if (pb.commonResponse.success)
             {
-                App.Game.GUIFrameMgr.DeActive(24, false);
+                App.Game.GUIFrameMgr.DeActive((int)LittleEmpire2.GameLogic.UI.GameFrameID.MailComposeFrame, false);
                 LittleEmpire2.GameLogic.UI.UICommon.ShowToast(MultilanguageMgr.GetMutiText("text_1111"), 0);
             }
         }

@@ -36,7 +36,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
 
             if (pb.commonResponse.success)
             {
-                DataSysBattleList dsCamp = App.Game.DataSysMgr.GetDataSys(106) as DataSysBattleList;
+                DataSysBattleList dsCamp = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_BATTLELIST) as DataSysBattleList;
                 if(RankType == 0)
                 {
                     // The list is rebuilt from scratch each time. Dictionary.Add throws if the
@@ -63,7 +63,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                 }
 
                 // The rank frame is refreshed only while it is shown, whichever branch ran.
-                if (App.Game.GUIFrameMgr.IsActive(1112))
+                if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.RankListFrame))
                 {
                     RankListFrame.Instance.CallWapperFunction("RefreshFromServer", null);
                 }
@@ -90,9 +90,9 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
 
             if (pb.commonResponse.success)
             {
-                DataSysBattleList dsCamp = App.Game.DataSysMgr.GetDataSys(106) as DataSysBattleList;
+                DataSysBattleList dsCamp = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_BATTLELIST) as DataSysBattleList;
                 dsCamp.BattleItemInfos.Clear();
-                DataSysUser dsUser = App.Game.DataSysMgr.GetDataSys(14) as DataSysUser;
+                DataSysUser dsUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
                 foreach (var item in pb.response.opps)
                 {
                     var battleInfo = new BattleItemInfo();

@@ -31,7 +31,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
 
             if (pb.commonResponse.success)
             {
-                if (App.Game.GUIFrameMgr.IsActive(26))
+                if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.FriendsFrame))
                 {
                     FriendsFrame.Instance.Refresh();
                 }
@@ -46,7 +46,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
             PBGetRandomUserMessage pb = msg.getRandomUser;
             if (pb.commonResponse.success)
             {
-                DataSysFriends dsCamp = App.Game.DataSysMgr.GetDataSys(105) as DataSysFriends;
+                DataSysFriends dsCamp = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_FRIENDS) as DataSysFriends;
                 dsCamp.Players.Clear();
                 foreach (var item in pb.response.users)
                 {
@@ -56,13 +56,13 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                 }
 
                 // An open frame is refreshed. Otherwise activating it displays the new list.
-                if (App.Game.GUIFrameMgr.IsActive(73))
+                if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.FindFriendFrame))
                 {
                     FindFriendFrame.Instance.Refresh(); 
                 }
                 else
                 {
-                    App.Game.GUIFrameMgr.Active(73);
+                    App.Game.GUIFrameMgr.Active((int)GameFrameID.FindFriendFrame);
                 }
             }
         }
@@ -76,7 +76,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
 
             if (pb.commonResponse.success)
             {
-                if (App.Game.GUIFrameMgr.IsActive(73))
+                if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.FindFriendFrame))
                 {
                     FindFriendFrame.Instance.Refresh();
                 }
@@ -107,7 +107,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
 
             if (pb.commonResponse.success)
             {
-                DataSysFriends dsCamp = App.Game.DataSysMgr.GetDataSys(105) as DataSysFriends;
+                DataSysFriends dsCamp = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_FRIENDS) as DataSysFriends;
                 dsCamp.VisitUser = pb.response.user;
                 dsCamp.VisitBuilding = pb.response.building;
                 dsCamp.VisitCityLevel = pb.response.cityLevel;
@@ -153,7 +153,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                 else
                 {
                     // All fields are filled on the shared frame object before ShowFrame uses them.
-                    PlayerInteractionFrame frame = (App.Game.GUIFrameMgr.GetFrame(29) as PlayerInteractionFrame);
+                    PlayerInteractionFrame frame = (App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.PlayerInteractionFrame) as PlayerInteractionFrame);
 
                     frame.UserId = pb.response.user.id;
                     frame.User = pb.response.user;
@@ -193,7 +193,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
 
             if (pb.commonResponse.success)
             {
-                if (App.Game.GUIFrameMgr.IsActive(26))
+                if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.FriendsFrame))
                 {
                     FriendsFrame.Instance.Refresh();
                 }

@@ -100,7 +100,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                     BistroLotteryFrame.Instance.BuyItemCount = recruitMsg.response.buyReward.count;
                 }
                 // Each recruited hero is marked as new through the data system with id 304.
-                DataSysRune data = App.Game.DataSysMgr.GetDataSys(304) as DataSysRune;
+                DataSysRune data = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_RUNE) as DataSysRune;
                 foreach(var reward in recruitMsg.response.rewards)
                 {
                     if(((GlobalType)(reward.type)).IsHero())
@@ -273,7 +273,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                 {
                     App.Game.GUIFrameMgr.DeActive((int)GameFrameID.HeroListFrame,false);
                 }
-                DataSysRune data = App.Game.DataSysMgr.GetDataSys(304) as DataSysRune;
+                DataSysRune data = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_RUNE) as DataSysRune;
                 data.PushNewHero(hero.gid);
 
                 if (App.Game.NewbieGuideMgr.ActiveNewbieGuide!=null && App.Game.NewbieGuideMgr.ActiveNewbieGuide.mArrow.mNameTarget=="Panel/GridHero/item0/SoulItem(Clone)")

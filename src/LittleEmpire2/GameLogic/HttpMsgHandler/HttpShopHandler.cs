@@ -204,21 +204,21 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandler
 				
                 // Steps the guide only while frame 67 is open and the active guide arrow points at
                 // this exact reward button path.
-                if(App.Game.GUIFrameMgr.IsActive(67) 
+                if(App.Game.GUIFrameMgr.IsActive((int)GameFrameID.ActivityRewardFrame) 
                     && App.Game.NewbieGuideMgr.ActiveNewbieGuide!=null 
                     && App.Game.NewbieGuideMgr.ActiveNewbieGuide.mArrow.mNameTarget=="huodong5/Panel/PhoneGrid/item0/get")
                 {
                         App.Game.NewbieGuideMgr.NextStep();
                 }
 				
-                if(App.Game.GUIFrameMgr.IsActive(71))
+                if(App.Game.GUIFrameMgr.IsActive((int)GameFrameID.FundFrame))
                 {
                     FundFrame.Instance.Refresh();
                 }
 
                 // With frame 83 open, the guide check runs again after the refresh. If frames 67
                 // and 83 are both open and the guide still matches, NextStep can run twice.
-                if (App.Game.GUIFrameMgr.IsActive(83))
+                if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.ActivityFrame))
                 {
                     ActivityFrame.Instance.Refresh();
                     if (App.Game.NewbieGuideMgr.ActiveNewbieGuide != null
@@ -231,7 +231,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandler
 				// A reply with no body skips the reward popup.
 				if (pb.response != null)
                 {
-                    ReceiveRewardFrame frame = (ReceiveRewardFrame)App.Game.GUIFrameMgr.GetFrame(56);
+                    ReceiveRewardFrame frame = (ReceiveRewardFrame)App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.ReceiveRewardFrame);
                     // Rewards holds the reply's own list. AddRange below therefore also adds the
                     // VIP extras to that list.
                     frame.Rewards = pb.response.reward;
@@ -242,7 +242,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandler
                         frame.Rewards.AddRange(pb.response.vipExtraReward);
                         ReceiveRewardFrame.Instance.SetTitle(MultilanguageMgr.GetMutiText("text_570"));
                     }
-					App.Game.GUIFrameMgr.Active(56);
+					App.Game.GUIFrameMgr.Active((int)GameFrameID.ReceiveRewardFrame);
 				}
             }
             else
@@ -276,13 +276,13 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandler
 
                 // If frame 214 is already open, InitUI is called on it. Otherwise activating the
                 // frame sets it up.
-                if (App.Game.GUIFrameMgr.IsActive(214))
+                if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.BistroLotteryFrame))
                 {
                     BistroLotteryFrame.Instance.CallWapperFunction("InitUI", null);
                 }
                 else
                 {
-                    App.Game.GUIFrameMgr.Active(214);
+                    App.Game.GUIFrameMgr.Active((int)GameFrameID.BistroLotteryFrame);
                    
                 } 
             }
@@ -304,14 +304,14 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandler
             if (pb.commonResponse.success)
             {
                 CommonResponseHandle.Handle(pb.commonResponse, false);
-                if (App.Game.GUIFrameMgr.IsActive(64))
+                if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.VipInfoFrame))
                 {
                     VipInfoFrame.Instance.SetCurVipInfo();
                     if (pb.response != null)
                     {
-                        ReceiveRewardFrame frame = (ReceiveRewardFrame)App.Game.GUIFrameMgr.GetFrame(56);
+                        ReceiveRewardFrame frame = (ReceiveRewardFrame)App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.ReceiveRewardFrame);
                         frame.Rewards = pb.response.reward;
-                        App.Game.GUIFrameMgr.Active(56);
+                        App.Game.GUIFrameMgr.Active((int)GameFrameID.ReceiveRewardFrame);
                     }
                 }
             }
@@ -332,13 +332,13 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandler
             if (pb.commonResponse.success)
             {
                 CommonResponseHandle.Handle(pb.commonResponse, false);
-                App.Game.GUIFrameMgr.DeActive(69, false);
+                App.Game.GUIFrameMgr.DeActive((int)GameFrameID.ChargeRewardFrame, false);
 
                 if (pb.response != null)
                 {
-                    ReceiveRewardFrame frame = (ReceiveRewardFrame)App.Game.GUIFrameMgr.GetFrame(56);
+                    ReceiveRewardFrame frame = (ReceiveRewardFrame)App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.ReceiveRewardFrame);
                     frame.Rewards = pb.response.reward;
-                    App.Game.GUIFrameMgr.Active(56);
+                    App.Game.GUIFrameMgr.Active((int)GameFrameID.ReceiveRewardFrame);
                 }
             }
             else
@@ -362,7 +362,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandler
                 CommonResponseHandle.Handle(pb.commonResponse, false);
                 if (pb.response != null)
                 {
-                    if (App.Game.GUIFrameMgr.IsActive(83))
+                    if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.ActivityFrame))
                     {
                         ActivityFrame.Instance.Refresh();
                     }

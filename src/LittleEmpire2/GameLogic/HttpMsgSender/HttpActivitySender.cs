@@ -122,7 +122,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
         public static void SendCompletePhoneChargeActivityMessage(int subType, GameObject button)
         {
             PBChargeGetRewardMessage build = HttpMessageBuilder.Instance.BuildCommonMessage<PBChargeGetRewardMessage>();
-            DataSysUser data = App.Game.DataSysMgr.GetDataSys(14) as DataSysUser;
+            DataSysUser data = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
             // The activity is looked up under 0x402 and dereferenced without a null check, unlike
             // UseActivationCode. A null result throws before anything is sent.
             PBViewUserActivity viewUserActivity = data.GetActivity(0x402);
@@ -180,7 +180,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
         public static void GetSelfActivationCode(int activityID)
         {
             PBChargeGetSelfInviteCodeMessage build = HttpMessageBuilder.Instance.BuildCommonMessage<PBChargeGetSelfInviteCodeMessage>();
-            DataSysUser data = App.Game.DataSysMgr.GetDataSys(14) as DataSysUser;
+            DataSysUser data = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
             PBViewUserActivity viewUserActivity = data.GetActivity(0x402);
             build.request.activityId = viewUserActivity.activityId;
             PBBaseMessage message = new PBBaseMessage();
@@ -197,7 +197,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
         public static void UseActivationCode(string code)
         {
             PBChargeSetInviteCodeMessage build = HttpMessageBuilder.Instance.BuildCommonMessage<PBChargeSetInviteCodeMessage>();
-            DataSysUser data = App.Game.DataSysMgr.GetDataSys(14) as DataSysUser;
+            DataSysUser data = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
             PBViewUserActivity viewUserActivity = data.GetActivity(0x402);
             // Without activity 0x402 nothing is sent and the code is silently dropped.
             if (viewUserActivity != null)
@@ -210,7 +210,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
                 App.HttpManager.SendMessage(message, new HttpCallback(delegate (PBBaseMessage req, PBBaseMessage resp) {
                     // Frame 90 is closed and a toast is shown. The activity frame is refreshed
                     // only if it is open.
-                    App.Game.GUIFrameMgr.DeActive(90, false);
+                    App.Game.GUIFrameMgr.DeActive((int)GameFrameID.ActivationCodeFrame, false);
                     UICommon.ShowToast(MultilanguageMgr.GetMutiText("text_1524"), 0f);
                     if (App.Game.GUIFrameMgr.IsActive(0x53))
                     {

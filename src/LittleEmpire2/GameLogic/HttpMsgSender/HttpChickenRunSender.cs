@@ -49,7 +49,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
                 // screen is opened.
                 if (dataChickChicken.CurrState == DataSysChickenRun.ChickRunState.prepare)
                 {
-                    App.Game.GUIFrameMgr.Active(1100);
+                    App.Game.GUIFrameMgr.Active((int)GameFrameID.ChickenRunStartFrame);
                 }
                 else if (dataChickChicken.CurrState == DataSysChickenRun.ChickRunState.running)
                 {
@@ -74,7 +74,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
                 PBChickenRunInviteMessage msg = resp.chickenRunInvite;
                 DataSysChickenRun dataChickChicken = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_CHICKEN_RUN) as DataSysChickenRun;
                 dataChickChicken.UpdataInvitedFriends(msg.response.invitedFriends);
-                App.Game.GUIFrameMgr.DeActive(1102, false);
+                App.Game.GUIFrameMgr.DeActive((int)GameFrameID.ChickRunInviteFriendFrame, false);
             }, true));
         }
         /// <summary>
@@ -95,7 +95,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
                 dataChicken.PrepareView = msg.response.prepare;
                 // The start screen is only redrawn if frame 1100 is still open when the response
                 // comes back.
-                if (App.Game.GUIFrameMgr.IsActive(1100))
+                if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.ChickenRunStartFrame))
                 {
                     ChickenRunStartFrame.Instance.CallWapperFunction("StartChooseing");
                 }
@@ -125,7 +125,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
                 DataSysChickenRun dataChickChicken = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_CHICKEN_RUN) as DataSysChickenRun;
                 dataChickChicken.RunningView = msg.response.running;
                 ChickenRunMapFrame.Instance.CallWapperFunction("RefreshUI");
-                App.Game.GUIFrameMgr.DeActive(1100, false);
+                App.Game.GUIFrameMgr.DeActive((int)GameFrameID.ChickenRunStartFrame, false);
             }, true));
         }
         /// <summary>
@@ -338,13 +338,13 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
             baseMessage.chickenRunBack = message;
             App.HttpManager.SendMessage(baseMessage, new HttpCallback((req, resp) =>
             {
-                if (App.Game.GUIFrameMgr.IsActive(93))
+                if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.DispatchTroopsFrame))
                 {
                     DispatchTroopsFrame.Instance.CallWapperFunction("InitDispatch");
                 }
             }, (req, resp) =>
                 {
-                    if (App.Game.GUIFrameMgr.IsActive(93))
+                    if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.DispatchTroopsFrame))
                     {
                         DispatchTroopsFrame.Instance.CallWapperFunction("InitDispatch");
                     }
@@ -372,7 +372,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
                 {
                     datas[i] = msg.response.battles[i].playback;
                 }
-                App.Game.GUIFrameMgr.DeActive(1104, false);
+                App.Game.GUIFrameMgr.DeActive((int)GameFrameID.ChickenLootEventFrame, false);
                 App.Game.GUIFrameMgr.PushStoreFrame();
                 Battle3DState.CurrentReportType = EBattle3DReportType.eChicken;
                 Battle3DState.EnterBattle(EBattle3DType.eBattleReport, datas, true);

@@ -76,9 +76,9 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
         /// </summary>
         public static void MysterShopAutoRefreshRequest()
         {
-            // GetDataSys(14) is cast with "as". If it returns any other type, dataSysUser is null
+            // GetDataSys(DataSysID.DS_USER) is cast with "as". If it returns any other type, dataSysUser is null
             // and the next access throws NullReferenceException.
-            DataSysUser dataSysUser = App.Game.DataSysMgr.GetDataSys(14) as DataSysUser;
+            DataSysUser dataSysUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
 
             PBMysteryAutoRefreshMessage request = HttpMessageBuilder.Instance.BuildCommonMessage<PBMysteryAutoRefreshMessage>();
             request.request.uid = dataSysUser.ViewUser.userInfo.id;

@@ -158,9 +158,9 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
         {
             rpc.PBFriendOptGiftMessage Request = HttpMessageBuilder.Instance.BuildCommonMessage<rpc.PBFriendOptGiftMessage>();
 
-            // GetDataSys(105) is cast with "as". Any other type gives null, and the loop below
+            // GetDataSys(DataSysID.DS_FRIENDS) is cast with "as". Any other type gives null, and the loop below
             // then throws.
-            DataSysFriends dataSys = App.Game.DataSysMgr.GetDataSys(105) as DataSysFriends;
+            DataSysFriends dataSys = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_FRIENDS) as DataSysFriends;
             int sendCount = 0;
             // Friend ids are collected before the checks below. When either check returns, the
             // half-built request is dropped unsent.
@@ -247,7 +247,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
             // nothing, the request still goes out with an empty giftId list.
             Request.request.friendId = 0;
             Request.request.operation = 3;
-            DataSysFriends dataSys = App.Game.DataSysMgr.GetDataSys(105) as DataSysFriends;
+            DataSysFriends dataSys = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_FRIENDS) as DataSysFriends;
             Request.request.giftId.AddRange(dataSys.GetGiftIds());
 
             rpc.PBBaseMessage message = new rpc.PBBaseMessage();
@@ -320,7 +320,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
         /// </summary>
         public static void SendExtendFriendRequset()
         {
-            var dataSysUser = App.Game.DataSysMgr.GetDataSys(14) as DataSysUser;
+            var dataSysUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
             rpc.PBEnlargeFriendMessage Request = HttpMessageBuilder.Instance.BuildCommonMessage<rpc.PBEnlargeFriendMessage>();
             // Sends the addFriend value already held on ViewUser rather than computing one here.
             // The caller must update ViewUser first.
@@ -343,7 +343,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
         /// </summary>
         public static void SendChangeHeadIconRequset()
         {
-            var dataSysUser = App.Game.DataSysMgr.GetDataSys(14) as DataSysUser;
+            var dataSysUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
             rpc.PBChangeIconMessage Request = HttpMessageBuilder.Instance.BuildCommonMessage<rpc.PBChangeIconMessage>();
             // This method takes no argument. The new icon must already be written to
             // ViewUser.userInfo.icon before the call, or the old icon is sent again.
@@ -362,7 +362,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
         /// </summary>
         public static void SendChangeSignRequset()
         {
-            var dataSysUser = App.Game.DataSysMgr.GetDataSys(14) as DataSysUser;
+            var dataSysUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
             rpc.PBChangeSignMessage Request = HttpMessageBuilder.Instance.BuildCommonMessage<rpc.PBChangeSignMessage>();
             // The sign is read from ViewUser.userInfo.sign, so the caller must store the new text
             // there before calling.

@@ -142,7 +142,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
         {
             base.OnResLoaded(go);
 
-            CharacterDataComp characterDataComp = Owner.GetComp(200) as CharacterDataComp;
+            CharacterDataComp characterDataComp = Owner.GetComp(LogicObjCompID.COMPID_CHARACTER_DATA) as CharacterDataComp;
             if (null != characterDataComp)
             {
                 if (null != characterDataComp.Warrior)
@@ -466,7 +466,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
                 if (skillConf.gid == 40000010 || skillConf.gid == 40000124 || skillConf.gid == 40000564)
                 {
                     //如果是全屏技能，需要隐藏单位的
-                    HPComp hPComp = Owner.GetComp(206) as HPComp;
+                    HPComp hPComp = Owner.GetComp(LogicObjCompID.COMPID_HP) as HPComp;
                     if (null != hPComp)
                     {
                         hPComp.HideHPProgressBarImmediately();
@@ -765,7 +765,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
         /// </summary>
         public void PlayWinEffect()
         {
-            CharacterDataComp characterDataComp = Owner.GetComp(200) as CharacterDataComp;
+            CharacterDataComp characterDataComp = Owner.GetComp(LogicObjCompID.COMPID_CHARACTER_DATA) as CharacterDataComp;
             if (null != characterDataComp && null != characterDataComp.Warrior)
             {
 

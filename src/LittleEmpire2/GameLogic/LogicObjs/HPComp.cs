@@ -132,7 +132,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
             progressBarWrapper = App.Game.EffectMgr.GetHpProgressContainer();
             // May still be null if the effect component is not added yet; ShowOneLabelMessage
             // looks it up again.
-            effectComp = Owner.GetComp(203) as EffectComp;
+            effectComp = Owner.GetComp(LogicObjCompID.COMPID_EFFECT) as EffectComp;
         }
         
         void OnDeltaEnergy(Warrior source, int spellType, float delta)
@@ -271,7 +271,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
             if (progressBarWrapper != null)
             {
                 if (null == effectComp)
-                    effectComp = Owner.GetComp(203) as EffectComp;
+                    effectComp = Owner.GetComp(LogicObjCompID.COMPID_EFFECT) as EffectComp;
                 if (myHpBarItem == null)
                 {
                     myHpBarItem = progressBarWrapper.NewHpBarItem();
@@ -327,7 +327,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
             HPItem item = hpItems.Dequeue();
             currentActiveItemNum--;
             if (null == effectComp)
-                effectComp =  Owner.GetComp(203) as EffectComp;
+                effectComp =  Owner.GetComp(LogicObjCompID.COMPID_EFFECT) as EffectComp;
             Vector3 pos;
             // Big spell numbers stay centred; other texts get a sideways jitter of up to 0.25
             // either way so that quick hits do not overlap.

@@ -2601,7 +2601,7 @@ namespace LittleEmpire2.GameLogic.NewbieGuideManager {
             // A sequence starts on its own only in the building state, only when no step has been
             // shown yet, and only while GUI frame 756 is closed. Otherwise it stays pending until
             // a later TryStartStep call.
-            if (App.Game.GameStateMgr.ActiveState is LittleEmpire2.GameLogic.GameState.BuildingState && this.HasNewGuide && !App.Game.GUIFrameMgr.IsActive(756)) {
+            if (App.Game.GameStateMgr.ActiveState is LittleEmpire2.GameLogic.GameState.BuildingState && this.HasNewGuide && !App.Game.GUIFrameMgr.IsActive((int)LittleEmpire2.GameLogic.UI.GameFrameID.AdventureMapFrame)) {
                 this.NextStep();
             } else if (this.CurNbListGid == 100) {
                 this.NextStep();
@@ -2620,7 +2620,7 @@ namespace LittleEmpire2.GameLogic.NewbieGuideManager {
             }
             // While GUI frame 59 is open, nothing advances, including the first step of a new
             // sequence. The call is simply dropped, so a later NextStep must retry.
-            if (App.Game.GUIFrameMgr.IsActive(59)) {
+            if (App.Game.GUIFrameMgr.IsActive((int)LittleEmpire2.GameLogic.UI.GameFrameID.ScenarioFrame)) {
                 return;
             }
             if (this.ActiveIndex == -1) {

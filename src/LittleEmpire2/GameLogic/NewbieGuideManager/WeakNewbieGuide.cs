@@ -146,7 +146,7 @@ namespace LittleEmpire2.GameLogic.NewbieGuideManager
                     // Draw arrow.
                     if (null != this.mArrowTex)
                     {
-                        DataSysBattleGrid battleGridData = App.Game.DataSysMgr.GetDataSys(10) as DataSysBattleGrid;
+                        DataSysBattleGrid battleGridData = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_BATTLE) as DataSysBattleGrid;
                         BattleGridData battle = battleGridData.GetGridData(1, 2);
 
                         if (battle == null || null == battle.Root)

@@ -157,7 +157,7 @@ namespace LittleEmpire2.GameLogic.Operation
 					}
 					if(chapterUnlocked)
 					{
-						DataSysUser userData = (DataSysUser)App.Game.DataSysMgr.GetDataSys(14);
+						DataSysUser userData = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER);
 						if(userData.ViewUser.level >= (isEliteAdventure ? conf.MinEliteUserLevel : conf.MinUserLevel) )
 						{
 							AdventureChapterCameraAI camAi = (AdventureChapterCameraAI)App.Game.LogicSceneMgr.Camera.CameraAI;

@@ -318,16 +318,16 @@ namespace LittleEmpire2.GameLogic.Operation
                 GameObject raycastGo = LogicSceneMgr.GetRaycastGo(ray);
                 if ((raycastGo != null) && (raycastGo.name == "Commandpost"))
                 {
-                    MainUIFrame mainFrame = ((MainUIFrame)(App.Game.GUIFrameMgr.GetFrame(5)));
+                    MainUIFrame mainFrame = ((MainUIFrame)(App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.MainUIFrame)));
                     mainFrame.SelectBuildingState();
-                    BuildingMenuSelectFrame frame2 = ((BuildingMenuSelectFrame)(App.Game.GUIFrameMgr.GetFrame(7)));
+                    BuildingMenuSelectFrame frame2 = ((BuildingMenuSelectFrame)(App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.BuildingMenuSelectFrame)));
                     App.Game.GUIFrameMgr.Active(frame2.ID);
                     frame2.ShowCrusadeSelect();
                     return true;
                 }
             }
             // Any tap that is not on the command post cancels an open crusade selection.
-            BuildingMenuSelectFrame menuFrame = (BuildingMenuSelectFrame)(App.Game.GUIFrameMgr.GetFrame(7));
+            BuildingMenuSelectFrame menuFrame = (BuildingMenuSelectFrame)(App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.BuildingMenuSelectFrame));
             menuFrame.CancelCrusadeSelectIfNeeded();
             return false;
         }
@@ -340,16 +340,16 @@ namespace LittleEmpire2.GameLogic.Operation
                 GameObject raycastGo = LogicSceneMgr.GetRaycastGo(ray);
                 if ((raycastGo != null) && (raycastGo.name == "Portal"))
                 {
-                    MainUIFrame mainFrame = ((MainUIFrame)(App.Game.GUIFrameMgr.GetFrame(5)));
+                    MainUIFrame mainFrame = ((MainUIFrame)(App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.MainUIFrame)));
                     mainFrame.SelectBuildingState();
-                    BuildingMenuSelectFrame menuFrame = ((BuildingMenuSelectFrame)(App.Game.GUIFrameMgr.GetFrame(7)));
+                    BuildingMenuSelectFrame menuFrame = ((BuildingMenuSelectFrame)(App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.BuildingMenuSelectFrame)));
                     App.Game.GUIFrameMgr.Active(menuFrame.ID);
                     menuFrame.ShowCrossArenaSelect();
                     return true;
                 }
             }
             // Any tap that is not on the portal cancels an open cross-arena selection.
-            BuildingMenuSelectFrame frame = ((BuildingMenuSelectFrame)(App.Game.GUIFrameMgr.GetFrame(7)));
+            BuildingMenuSelectFrame frame = ((BuildingMenuSelectFrame)(App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.BuildingMenuSelectFrame)));
             frame.CancelCrossArenaSelectIfNeeded();
             return false;
         }
@@ -369,7 +369,7 @@ namespace LittleEmpire2.GameLogic.Operation
                 List<LogicObj> logicObjsByType = App.Game.LogicSceneMgr.GetLogicObjsByType(LogicObjTypeID.OT_TERRAIN);
                 if ((logicObjsByType.Count > 0) && App.Game.LogicSceneMgr.HitObj(ray, logicObjsByType[0]))
                 {
-                    App.Game.GUIFrameMgr.Active(40);
+                    App.Game.GUIFrameMgr.Active((int)GameFrameID.ExpandTerrainFrame);
                     return true;
                 }
             }
@@ -554,15 +554,15 @@ namespace LittleEmpire2.GameLogic.Operation
 
                         if (BuildingListFrame.Instance.IsActive)
                         {
-                            App.Game.GUIFrameMgr.DeActive(10, false);
+                            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.BuildingListFrame, false);
 
                             MainUIFrame.Instance.NormalState();
                         }
 
                         if (SpecialBuildingMenuFrame.Instance.IsActive)
                         {
-                            App.Game.GUIFrameMgr.DeActive(1109, false);
-                            App.Game.GUIFrameMgr.Active(5);
+                            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.SpecialBuildingMenuFrame, false);
+                            App.Game.GUIFrameMgr.Active((int)GameFrameID.MainUIFrame);
                         }
 
                         var _inputAction = inputAction as IA_OnePointClick;

@@ -44,7 +44,7 @@ namespace LittleEmpire2.GameLogic.UI
         private void OnChargeCloseBtn(GUIMsg msg)
         {
             // Frame id 90 is hard-coded here rather than taken from ID.
-            App.Game.GUIFrameMgr.DeActive(90);
+            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.ActivationCodeFrame);
         }
 
         /// <summary>

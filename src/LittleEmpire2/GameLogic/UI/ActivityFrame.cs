@@ -43,7 +43,7 @@ namespace LittleEmpire2.GameLogic.UI
         }
         private void HandleCloseActivityFrmMsg(GUIMsg msg)
         {
-            App.Game.GUIFrameMgr.DeActive(83);
+            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.ActivityFrame);
         }
         public override void Active()
         {
@@ -87,7 +87,7 @@ namespace LittleEmpire2.GameLogic.UI
         /// </summary>
         public void HandleJoinInFund(GUIMsg msg)
         {
-            var dataSysUser = App.Game.DataSysMgr.GetDataSys(14) as DataSysUser;
+            var dataSysUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
             if (dataSysUser.ViewUser.vip.vipLevel >= 3)
             {
                 if (dataSysUser.ViewUser.mojo > 999)

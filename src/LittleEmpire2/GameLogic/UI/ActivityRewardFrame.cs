@@ -88,7 +88,7 @@ namespace LittleEmpire2.GameLogic.UI
 
         private void HandleCloseActiviyRewardMsg(GUIMsg msg)
         {
-            App.Game.GUIFrameMgr.DeActive(67);
+            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.ActivityRewardFrame);
             App.SoundMgr.Play(LittleEmpire2.Base.Sound.AudioResources.bubble, false, false, 1f);
         }
         /// <summary>

@@ -32,7 +32,7 @@ namespace LittleEmpire2.GameLogic.UI {
 
         public static void Show() {
             Instance.navigateLevelID = 0;
-            App.Game.GUIFrameMgr.Active(756);
+            App.Game.GUIFrameMgr.Active((int)GameFrameID.AdventureMapFrame);
         }
 
         /// <summary>
@@ -48,9 +48,9 @@ namespace LittleEmpire2.GameLogic.UI {
                 Instance.navigateLevelID = needsIndicator ? levelID : 0;
 
                 // re-init this frame
-                if (App.Game.GUIFrameMgr.IsActive(756) &&
+                if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.AdventureMapFrame) &&
                     AdventureMapFrameWrapper.ActiveInstance != null) {
-                    App.Game.GUIFrameMgr.DeActive(756, false);
+                    App.Game.GUIFrameMgr.DeActive((int)GameFrameID.AdventureMapFrame, false);
                     // Make sure frame is re-init'ed.
                     MainThreadExecutor.Instance.PostExecution(() => {
                         // Fields are set again inside the callback because closing the frame
@@ -58,10 +58,10 @@ namespace LittleEmpire2.GameLogic.UI {
                         Instance.currentChapterIndex = App.Game.ConfigureMgr.InstanceConfMgr.GetInstanceIndex(levelConf.InstanceID);
                         Instance.mode = levelConf.IsNormalLevel ? AdventureMode.Normal : AdventureMode.Elite;
                         Instance.navigateLevelID = needsIndicator ? levelID : 0;
-                        App.Game.GUIFrameMgr.Active(756);
+                        App.Game.GUIFrameMgr.Active((int)GameFrameID.AdventureMapFrame);
                     });
                 } else {
-                    App.Game.GUIFrameMgr.Active(756);
+                    App.Game.GUIFrameMgr.Active((int)GameFrameID.AdventureMapFrame);
                 }
             } else {
                 Logger.LogWarning("Failed to get level config w/ ID: " + levelID + ", fallback to show default chapter.");
@@ -84,7 +84,7 @@ namespace LittleEmpire2.GameLogic.UI {
             CallWapperFunction("InitNavigateLevel", navigateLevelID);
             var cacheIndex = currentChapterIndex;
             if (cacheIndex == -1) {
-                var dsAdventure = (DataSysAdventure)App.Game.DataSysMgr.GetDataSys(301);
+                var dsAdventure = (DataSysAdventure)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ADVENTURE);
                 // Example: if the first locked chapter is at index 3, the map opens at index 2,
                 // the last unlocked one.
                 cacheIndex = (mode == AdventureMode.Normal ? dsAdventure.GetFirstLockedInstanceIndex() : dsAdventure.GetFirstLockedEliteInstanceIndex()) - 1;

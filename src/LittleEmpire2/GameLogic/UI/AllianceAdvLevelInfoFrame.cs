@@ -63,7 +63,7 @@ namespace LittleEmpire2.GameLogic.UI
             string instanceName = MultilanguageMgr.GetMutiText(islandConfig.NameId) + "_" + (LevelIndex + 1);
             CallWapperFunction("SetInstanceName", instanceName);
 
-            DataSysAlliance dataSysAlliance = App.Game.DataSysMgr.GetDataSys(250) as DataSysAlliance;
+            DataSysAlliance dataSysAlliance = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ALLIANCE) as DataSysAlliance;
             // This subscription is removed in DeActive. Without that, handlers would pile up and
             // the level would refresh after the frame closes.
             dataSysAlliance.onAllianceInstChange += RefrshLevelData;
@@ -82,7 +82,7 @@ namespace LittleEmpire2.GameLogic.UI
             LevelIndex = -1;
             State = -1;
 
-            DataSysAlliance dataSysAlliance = App.Game.DataSysMgr.GetDataSys(250) as DataSysAlliance;
+            DataSysAlliance dataSysAlliance = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ALLIANCE) as DataSysAlliance;
             dataSysAlliance.onAllianceInstChange -= RefrshLevelData;
         }
 
@@ -95,7 +95,7 @@ namespace LittleEmpire2.GameLogic.UI
         {
             // The rank frame reads LevelId when it activates, so it is set before the frame opens.
             AllianceAdventurePersonRankFrame.Instance.LevelId = levelConfig.LevelId;
-            App.Game.GUIFrameMgr.Active(515);
+            App.Game.GUIFrameMgr.Active((int)GameFrameID.AllianceAdventurePersonRankFrame);
         }
 
         private void HandleGotoBattleMsg(GUIMsg msg)

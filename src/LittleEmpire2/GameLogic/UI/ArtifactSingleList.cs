@@ -49,14 +49,14 @@ namespace LittleEmpire2.GameLogic.UI
 
             // Subscribes on every Active and unsubscribes in DeActive; the two must stay paired or
             // the handler is added more than once and refreshes repeatedly.
-            DataSysUser user = (DataSysUser)App.Game.DataSysMgr.GetDataSys(14);
+            DataSysUser user = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER);
             user.Change += OnDataChange;
         }
 
         public override void DeActive()
         {
             base.DeActive();
-            DataSysUser user = (DataSysUser)App.Game.DataSysMgr.GetDataSys(14);
+            DataSysUser user = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER);
             user.Change -= OnDataChange;
         }
 

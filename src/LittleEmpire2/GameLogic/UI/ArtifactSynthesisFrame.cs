@@ -53,7 +53,7 @@ namespace LittleEmpire2.GameLogic.UI
 
             // When frame 601 is still open underneath, its UI is rebuilt so it reflects changes
             // made while this frame was open.
-            if (App.Game.GUIFrameMgr.IsActive(601))
+            if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.LootFrame))
             {
                 LootFrame.Instance.CallWapperFunction("InitUI", null);
             }

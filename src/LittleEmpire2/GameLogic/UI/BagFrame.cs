@@ -70,7 +70,7 @@ namespace LittleEmpire2.GameLogic.UI
         }
         void HandleCloseBag(GUIMsg msg)
         {
-            App.Game.GUIFrameMgr.DeActive(400);
+            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.BagFrame);
             // Passing null clears any tooltip left over from the bag.
             UITooltip.ShowText(null);
         }
@@ -78,7 +78,7 @@ namespace LittleEmpire2.GameLogic.UI
         void HandleSellBagItem(GUIMsg msg)
         {
             ItemConfirmFrame.confirmType = EItemConfirmType.ESellItem;
-            App.Game.GUIFrameMgr.Active(401);
+            App.Game.GUIFrameMgr.Active((int)GameFrameID.ItemConfirmFrame);
             UITooltip.ShowText(null);
         }
 
@@ -169,7 +169,7 @@ namespace LittleEmpire2.GameLogic.UI
             }
             else if (confitem.type == (int)config.ItemDef.ITEM_TYPE.ITEM_TYPE_KEY)
             {
-                LittleEmpire2.GameLogic.DataSystem.DataSysUser user = (LittleEmpire2.GameLogic.DataSystem.DataSysUser)App.Game.DataSysMgr.GetDataSys(14);
+                LittleEmpire2.GameLogic.DataSystem.DataSysUser user = (LittleEmpire2.GameLogic.DataSystem.DataSysUser)App.Game.DataSysMgr.GetDataSys(LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_USER);
                 // A key is only usable when its matching box is in the bag; otherwise a toast
                 // names the missing box and no request is sent.
                 if (null == user.GetItem(confitem.boxGid))
@@ -182,7 +182,7 @@ namespace LittleEmpire2.GameLogic.UI
             }
             else if (confitem.type == (int)config.ItemDef.ITEM_TYPE.ITEM_TYPE_BOX)
             {
-                LittleEmpire2.GameLogic.DataSystem.DataSysUser user = (LittleEmpire2.GameLogic.DataSystem.DataSysUser)App.Game.DataSysMgr.GetDataSys(14);
+                LittleEmpire2.GameLogic.DataSystem.DataSysUser user = (LittleEmpire2.GameLogic.DataSystem.DataSysUser)App.Game.DataSysMgr.GetDataSys(LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_USER);
                 // The reverse pairing: a box needs its key in the bag.
                 if (null == user.GetItem(confitem.boxKey))
                 {
@@ -209,7 +209,7 @@ namespace LittleEmpire2.GameLogic.UI
         {
             // show the shop UI.
             UITooltip.ShowText(null);
-            App.Game.GUIFrameMgr.Active(38);
+            App.Game.GUIFrameMgr.Active((int)GameFrameID.ShopFrame);
         }
 
         private static void ItemUseDialogConfirm(bool confirm)
@@ -220,7 +220,7 @@ namespace LittleEmpire2.GameLogic.UI
             {
                 LittleEmpire2.GameLogic.HttpMsgSender.HttpItemSender.SendPBItemUseMessage(viewItem.id, 1,0l);
             }
-            App.Game.GUIFrameMgr.DeActive(499);
+            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.CommonDialogFrame);
         }
 
     }

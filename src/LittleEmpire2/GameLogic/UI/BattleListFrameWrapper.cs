@@ -45,12 +45,12 @@ namespace LittleEmpire2.GameLogic.UI
 			// changes the countdown source on the next second without restarting the timer.
 			if(!BattleListFrame.viewMulServerPvpHeros)
 			{
-				DataSysBattleList dataSysBattleList = App.Game.DataSysMgr.GetDataSys(106) as DataSysBattleList;
+				DataSysBattleList dataSysBattleList = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_BATTLELIST) as DataSysBattleList;
 				this.RewardTime.text = SysUtil.SecToStr(dataSysBattleList.RewardLeftTime);
 			}
 			else
 			{
-				DataSysUser dataSysUser = App.Game.DataSysMgr.GetDataSys(14) as DataSysUser;
+				DataSysUser dataSysUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
 				this.RewardTime.text = SysUtil.SecToStr(dataSysUser.ViewUser.crossArenaInfo.leftToArenaFinish);
 			}
 		}
@@ -111,7 +111,7 @@ namespace LittleEmpire2.GameLogic.UI
 		{
 			this.ClearShopList();
 			Dictionary<int,config.PBArenaShopConf> battleShopDic = App.Game.ConfigureMgr.GetBattleShopDic();
-			DataSysUser dataSysUser = App.Game.DataSysMgr.GetDataSys(14) as DataSysUser;
+			DataSysUser dataSysUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
 			// ToDictionary throws if two buy records share a gid. Goods with no record get a null
 			// viewUserBuy, which InitBattleShopItem receives as is.
 			Dictionary<int,view.PBViewUserBuyRecord> dictionary = dataSysUser.ViewUser.buyRecord.ToDictionary((view.PBViewUserBuyRecord dic) => dic.gid);
@@ -210,7 +210,7 @@ namespace LittleEmpire2.GameLogic.UI
 			this.Objs.Add(Info, gameObject);
 			if(Info.Self)
 			{
-				DataSysUser dataSysUser = App.Game.DataSysMgr.GetDataSys(14) as DataSysUser;
+				DataSysUser dataSysUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
 				this.Score.text = dataSysUser.ViewUser.crossArenaInfo.leftFightCount.ToString();
 				// Ranks are zero-based, so rank 0 is shown as "1". In the cross-server view the
 				// Score label holds fights left, not a score.
@@ -231,7 +231,7 @@ namespace LittleEmpire2.GameLogic.UI
 			this.Objs.Add(Info, gameObject);
 			if(Info.Self)
 			{
-				DataSysUser dataSysUser = App.Game.DataSysMgr.GetDataSys(14) as DataSysUser;
+				DataSysUser dataSysUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
 				this.Score.text = dataSysUser.ViewUser.arena.score.ToString();
 				this.No.text = (Info.Opponent.pvpRank.rank + 1).ToString();
 				// SelfPower is set only here, from the player's own row. InitUI shows it, so
@@ -258,7 +258,7 @@ namespace LittleEmpire2.GameLogic.UI
 				this.Cost.text = mutiText;
 				this.RefreshNeedGem.text = App.Game.ConfigureMgr.Cfg.globalConf.arenaRefreshMojo.ToString();
 				this.Power.text = this.SelfPower.ToString();
-				DataSysUser dataSysUser = App.Game.DataSysMgr.GetDataSys(14) as DataSysUser;
+				DataSysUser dataSysUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
 				// Score and rank are overwritten only when arena data exists. Otherwise the values
 				// set in AddBattleItem remain.
 				if(dataSysUser.ViewUser.arena != null)
@@ -304,7 +304,7 @@ namespace LittleEmpire2.GameLogic.UI
 					this.ShareBtn.SetActive(false);
 					if(App.Game.ConfigureMgr.Cfg.globalConf.shareButton)
 					{
-						DataSysUser dataSysUser = App.Game.DataSysMgr.GetDataSys(14) as DataSysUser;
+						DataSysUser dataSysUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
 						userconfigs.PBActivityConf activityConf = dataSysUser.GetActivityConf(1037);
 						if(activityConf != null)
 						{

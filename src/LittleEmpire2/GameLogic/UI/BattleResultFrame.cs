@@ -79,7 +79,7 @@ namespace LittleEmpire2.GameLogic.UI
             Battle3DState.AutoSkipThisBattle = false;
 
             // Frame 305 is closed before the result is drawn over it.
-            App.Game.GUIFrameMgr.DeActive(305, false);
+            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.EliteInstanceInfoFrame, false);
 
             if (Summary != null)
             {

@@ -39,11 +39,11 @@ namespace LittleEmpire2.GameLogic.UI
     /// </summary>
     private void HandleBuildingUpgradeMsg(GUIMsg Msg)
     {
-      DataSysUser dataSys = App.Game.DataSysMgr.GetDataSys(14) as DataSysUser;
-      SampleBuildingDataComp comp = this.SelectObj.GetComp(1) as SampleBuildingDataComp;
+      DataSysUser dataSys = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
+      SampleBuildingDataComp comp = this.SelectObj.GetComp(LogicObjCompID.COMPID_BUILDINGDATA) as SampleBuildingDataComp;
       // The config is looked up for level + 1, the level the building would reach.
       config.PBBuildingUpgradeConf buildingUpgradeConf = App.Game.ConfigureMgr.GetBuildingUpgradeConf(comp.BuildingData.type, comp.BuildingData.level + 1);
-      DataSysUser user2 = App.Game.DataSysMgr.GetDataSys(14) as DataSysUser;
+      DataSysUser user2 = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
       config.PBConfReward reward = App.Game.ConfigureMgr.GetReward(buildingUpgradeConf);
       DataSysItem item2 = App.Game.DataSysMgr.GetDataSys(0xc9) as DataSysItem;
       // With no configured cost the resource checks are skipped and only the level check applies.
@@ -87,7 +87,7 @@ namespace LittleEmpire2.GameLogic.UI
       }
       else
       {
-        App.Game.GUIFrameMgr.DeActive(20, false);
+        App.Game.GUIFrameMgr.DeActive((int)GameFrameID.BuildingUpgradeInfoFrame, false);
         Http_Building_Sender.UpgradeBuildingRequest(this.SelectObj);
       }
     }

@@ -105,7 +105,7 @@ namespace LittleEmpire2.GameLogic.UI
     private void Refresh(int Type)
     {
       base.CallWapperFunction("CastleObjsClear", null);
-      DataSysUser dataSys = App.Game.DataSysMgr.GetDataSys(14) as DataSysUser;
+      DataSysUser dataSys = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
       if (Type == 0)
       {
       }
@@ -156,7 +156,7 @@ namespace LittleEmpire2.GameLogic.UI
       }
       else if (Type == 6)
       {
-        DataSysUser user2 = App.Game.DataSysMgr.GetDataSys(14) as DataSysUser;
+        DataSysUser user2 = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
         PBViewCrusade crusade = user2.ViewUser.crusade;
         List<PBViewArmy.PBViewArmySoldierCount> list3 = new List<PBViewArmy.PBViewArmySoldierCount>();
         // crusade.soldiers is a flat list of type, count pairs. An odd length would read past the

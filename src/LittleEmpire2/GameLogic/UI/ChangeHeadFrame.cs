@@ -42,7 +42,7 @@ namespace LittleEmpire2.GameLogic.UI
       }
       // Integer division: 12 icons give 2.
       base.CallWapperFunction("SetHeroHeadPos", num / 5);
-      DataSysUser dataSys = App.Game.DataSysMgr.GetDataSys(14) as DataSysUser;
+      DataSysUser dataSys = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
       foreach (PBViewHero hero in dataSys.ViewUser.heroes)
       {
         config.PBWarriorItemConf warriorConf = App.Game.ConfigureMgr.GetWarriorConf(hero.gid);

@@ -42,10 +42,10 @@ namespace LittleEmpire2.GameLogic.UI
             base.Active();
 			// The view refreshes first, and only then are frames 5 and 63 closed.
 			CallWapperFunction("RefreshUI");
-			App.Game.GUIFrameMgr.DeActive(5);
-			if(App.Game.GUIFrameMgr.IsActive(63))
+			App.Game.GUIFrameMgr.DeActive((int)GameFrameID.MainUIFrame);
+			if(App.Game.GUIFrameMgr.IsActive((int)GameFrameID.BuyDiamondFrame))
 			{
-				App.Game.GUIFrameMgr.DeActive(63);
+				App.Game.GUIFrameMgr.DeActive((int)GameFrameID.BuyDiamondFrame);
 			}
         }
 

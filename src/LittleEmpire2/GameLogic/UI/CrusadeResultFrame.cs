@@ -61,7 +61,7 @@ namespace LittleEmpire2.GameLogic.UI
 				// values.
 				ExpandTerrainWinFrame.Instance.Title=MultilanguageMgr.GetMutiText("text_1001");
 				ExpandTerrainWinFrame.Instance.Text=MultilanguageMgr.GetMutiText("text_1002");
-				App.Game.GUIFrameMgr.Active(52);
+				App.Game.GUIFrameMgr.Active((int)GameFrameID.ExpandTerrainWinFrame);
 			}
 
 

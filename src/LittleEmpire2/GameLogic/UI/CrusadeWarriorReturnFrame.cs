@@ -47,7 +47,7 @@ namespace LittleEmpire2.GameLogic.UI
 		/// </summary>
 		private void HandleCloseWarriorReturn     (GUIMsg msg)
 		{
-			App.Game.GUIFrameMgr.DeActive(805);
+			App.Game.GUIFrameMgr.DeActive((int)GameFrameID.CrusadeWarriorReturnFrame);
 		}
 
 		public override void Active ()

@@ -53,13 +53,13 @@ namespace LittleEmpire2.GameLogic.UI
 		/// </summary>
 		public void Reset()
 		{
-			if (App.Game.GUIFrameMgr.IsActive(305))
+			if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.EliteInstanceInfoFrame))
 			{
 				CallWapperFunction("InitConstains");
 			}
 			else
 			{
-				App.Game.GUIFrameMgr.Active(305);
+				App.Game.GUIFrameMgr.Active((int)GameFrameID.EliteInstanceInfoFrame);
 			}
 		}
 	}

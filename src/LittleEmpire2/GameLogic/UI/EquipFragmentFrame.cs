@@ -44,7 +44,7 @@ namespace LittleEmpire2.GameLogic.UI
 
         public void ShowEquipFragmentFrame()
         {
-            App.Game.GUIFrameMgr.Active(741);
+            App.Game.GUIFrameMgr.Active((int)GameFrameID.EquipFragmentFrame);
         }
 
         /// <summary>
@@ -52,7 +52,7 @@ namespace LittleEmpire2.GameLogic.UI
         /// </summary>
         private void HandleCloseEquipFragment(GUIMsg msg)
         {
-            App.Game.GUIFrameMgr.DeActive(741);
+            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.EquipFragmentFrame);
             App.SoundMgr.Play(AudioResources.bubble);
         }
         

@@ -168,7 +168,7 @@ namespace LittleEmpire2.GameLogic.UI
 					else
 					{
 						PBGemConf mainGemConf = App.Game.ConfigureMgr.GetGemConf(gid);
-						DataSysUser dataSysUser = App.Game.DataSysMgr.GetDataSys(14) as DataSysUser;
+						DataSysUser dataSysUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
 						// Looks up whether a whole gem of this gid is in the user's gem list. -1
 						// means none is owned.
 						int gemListIndex = dataSysUser.ViewUser.gem.FindIndex((PBViewGem Gem) => Gem.gid == gid);
@@ -570,7 +570,7 @@ namespace LittleEmpire2.GameLogic.UI
 			// RefreshNewAtt later relies on.
 			this.InitEquipGems(viewEquip);
 			this.RefreshEquipAtt(viewEquip);
-			DataSysUser dataSysUser = App.Game.DataSysMgr.GetDataSys(14) as DataSysUser;
+			DataSysUser dataSysUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
 			this.RefreshGold(dataSysUser.ViewUser.gold, equipConf.type, equipConf.quality, viewEquip.level);
 			Radical.DeactivateChildren(this.HeroTypeGrid.gameObject.transform);
 			NGUITools.DestroyChildren(this.HeroTypeGrid.gameObject.transform);
@@ -680,8 +680,8 @@ namespace LittleEmpire2.GameLogic.UI
 			{
 				return;
 			}
-			(App.Game.DataSysMgr.GetDataSys(201) as DataSysItem).ReBuildBagList();
-			List<UIGameItem> gemList = (App.Game.DataSysMgr.GetDataSys(201) as DataSysItem).GetGemList();
+			(App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ITEM) as DataSysItem).ReBuildBagList();
+			List<UIGameItem> gemList = (App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ITEM) as DataSysItem).GetGemList();
 			long num = 0L;
 			List<int> list = new List<int>();
 			// Only slots 0 to 3 are mapped. For any other index, num stays 0 and the list of other
@@ -752,11 +752,11 @@ namespace LittleEmpire2.GameLogic.UI
 			GemChooseFrame.ViewEquip = EquipInformationFrame.viewEquip;
 			GemChooseFrame.SourceFrameId = 206;
 			GemChooseFrame.SlotIndex = index;
-			App.Game.GUIFrameMgr.Active(409);
+			App.Game.GUIFrameMgr.Active((int)GameFrameID.GemChooseFrame);
 		}
 		public void CloseUI()
 		{
-			App.Game.GUIFrameMgr.DeActive(206, false);
+			App.Game.GUIFrameMgr.DeActive((int)GameFrameID.EquipInformationFrame, false);
 			if (App.Game.NewbieGuideMgr.ActiveNewbieGuide != null && App.Game.NewbieGuideMgr.ActiveNewbieGuide.mArrow.mNameTarget == "Camera/Anchor/Panel/Close")
 			{
 				App.Game.NewbieGuideMgr.NextStep();
@@ -790,7 +790,7 @@ namespace LittleEmpire2.GameLogic.UI
 				EquipInformationFrame.Instance.BatchViewEquip = EquipInformationFrame.viewEquip;
 				EquipInformationFrame.Instance.BatchOriginalLv = EquipInformationFrame.viewEquip.level;
 			}
-			DataSysUser dataSysUser = App.Game.DataSysMgr.GetDataSys(14) as DataSysUser;
+			DataSysUser dataSysUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
 			PBEquipConf equipConf = App.Game.ConfigureMgr.GetEquipConf(EquipInformationFrame.Instance.BatchViewEquip.gid);
 			PBEquipEnhanceConf equipEnhanceConfs = App.Game.ConfigureMgr.Cfg.equipEnhanceConfs;
 			// enhanceGold is indexed by the current zero-based level and gives the cost of the
@@ -809,7 +809,7 @@ namespace LittleEmpire2.GameLogic.UI
 			// Gold is deducted locally here, ahead of any server reply, so the main UI can update
 			// at once.
 			dataSysUser.ViewUser.gold -= equipEnhanceConfs.enhanceGold[EquipInformationFrame.Instance.BatchViewEquip.level];
-			if (App.Game.GUIFrameMgr.IsActive(5))
+			if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.MainUIFrame))
 			{
 				MainUIFrame.Instance.UpdateGold();
 			}

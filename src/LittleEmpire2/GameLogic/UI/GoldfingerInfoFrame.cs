@@ -78,7 +78,7 @@ namespace LittleEmpire2.GameLogic.UI
         private void HandleCloseGoldfingerMsg(GUIMsg msg)
         {
             // Frame id 80 is this panel's id with the frame manager.
-            App.Game.GUIFrameMgr.DeActive(80, false);
+            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.GoldfingerInfoFrame, false);
         }
 
         private void HandleUseGoldfingerMsg(GUIMsg msg)

@@ -59,7 +59,7 @@ namespace LittleEmpire2.GameLogic.UI
 
         public void ShowFrame()
         {
-            App.Game.GUIFrameMgr.Active(721);
+            App.Game.GUIFrameMgr.Active((int)GameFrameID.HeroAltarChooseFrame);
         }
 
         public void CloseHeroAltarFrame(GUIMsg msg)
@@ -67,7 +67,7 @@ namespace LittleEmpire2.GameLogic.UI
 			// Cancel puts the snapshot back, discarding every change made while the picker was
 			// open.
 			HeroAltarFrame.Instance.RefreshSacrificeChanged(false, oriDicPosItem, oriDicPosNumber);
-            App.Game.GUIFrameMgr.DeActive(721, false);
+            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.HeroAltarChooseFrame, false);
             App.SoundMgr.Play(AudioResources.bubble);
         }
 
@@ -75,7 +75,7 @@ namespace LittleEmpire2.GameLogic.UI
         {
 			// Confirm keeps the edited selection and refreshes the altar slots.
 			HeroAltarFrame.Instance.RefreshSacrificeChanged(true);
-            App.Game.GUIFrameMgr.DeActive(721, false);
+            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.HeroAltarChooseFrame, false);
         }
 
         public void SetSelectedNumber()

@@ -200,10 +200,10 @@ namespace LittleEmpire2.GameLogic.UI
             CallWapperFunction("ClearResetHero", null);
             // Frame 56 shows the rewards; its fields are set before Active so it opens with this
             // reward list.
-            ReceiveRewardFrame awardsFrame = App.Game.GUIFrameMgr.GetFrame(56) as ReceiveRewardFrame;
+            ReceiveRewardFrame awardsFrame = App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.ReceiveRewardFrame) as ReceiveRewardFrame;
             awardsFrame.Rewards = rewardList;
             awardsFrame.ViewType = 2;
-            App.Game.GUIFrameMgr.Active(56);
+            App.Game.GUIFrameMgr.Active((int)GameFrameID.ReceiveRewardFrame);
         }
 
 		private void OnResetDescription(GUIMsg msg)
@@ -253,7 +253,7 @@ namespace LittleEmpire2.GameLogic.UI
                 SendSacrificeMsg(true);
                 return;
             }
-            App.Game.GUIFrameMgr.Active(499);
+            App.Game.GUIFrameMgr.Active((int)GameFrameID.CommonDialogFrame);
             CommonDialogFrame.Instance.ShowText = MultilanguageMgr.GetMutiText("text_433");
             // The handler is added to the shared dialog on each call and not removed here.
             CommonDialogFrame.Instance.OnDialogConfirm += SendSacrificeMsg;
@@ -359,7 +359,7 @@ namespace LittleEmpire2.GameLogic.UI
 
         private void CloseHeroAltar(GUIMsg msg)
         {
-            App.Game.GUIFrameMgr.DeActive(720, false);
+            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.HeroAltarFrame, false);
             App.SoundMgr.Play(AudioResources.bubble);
         }
     }

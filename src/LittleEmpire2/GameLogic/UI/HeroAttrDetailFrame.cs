@@ -63,7 +63,7 @@ namespace LittleEmpire2.GameLogic.UI
 
         private void HandleCloseHeroDetailAttrMsg(GUIMsg msg)
         {
-            App.Game.GUIFrameMgr.DeActive(51, false);
+            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.HeroAttrDetailFrame, false);
         }
     }
 }

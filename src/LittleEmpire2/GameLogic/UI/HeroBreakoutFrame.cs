@@ -51,7 +51,7 @@ namespace LittleEmpire2.GameLogic.UI
         private void HandleCloseHeroBreakOutMsg(GUIMsg msg)
         {
             // Frame id 86 is this notice's id with the frame manager.
-            App.Game.GUIFrameMgr.DeActive(86, false);
+            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.HeroBreakOutFrame, false);
         }
     }
 }

@@ -184,7 +184,7 @@ namespace LittleEmpire2.GameLogic.UI
         private void HandleCloseItemConfirm(GUIMsg msg)
         {
             // Closes by the fixed frame id 401 rather than this.ID, so the two must stay in step.
-            App.Game.GUIFrameMgr.DeActive(401);
+            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.ItemConfirmFrame);
         }
 
         /// <summary>
@@ -201,7 +201,7 @@ namespace LittleEmpire2.GameLogic.UI
             {
                 HttpItemSender.SendPBItemUseMessage(item.id, confirmNum);
             }
-            App.Game.GUIFrameMgr.DeActive(401);
+            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.ItemConfirmFrame);
         }
     }
 
@@ -268,12 +268,12 @@ namespace LittleEmpire2.GameLogic.UI
         {
             this.reward = new PBViewReward() { type = itemGid ,level =level};
             NeedShowNum = needShowNum;
-            App.Game.GUIFrameMgr.Active(715);
+            App.Game.GUIFrameMgr.Active((int)GameFrameID.ItemInteractionFrame);
         }
 
         private void CloseItemInteractionMsg(GUIMsg msg)
         {
-            App.Game.GUIFrameMgr.DeActive(715);
+            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.ItemInteractionFrame);
             // Plays the bubble sound after closing, once per close message.
             App.SoundMgr.Play(AudioResources.bubble, false, false, 1f);
         }
@@ -311,7 +311,7 @@ namespace LittleEmpire2.GameLogic.UI
         private void OnCloseBtn(GUIMsg message)
         {
             // Closes by the fixed id 96, which has to match the id this frame was registered with.
-            App.Game.GUIFrameMgr.DeActive(96);
+            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.LanguageSelectionFrame);
         }
     }
 
@@ -408,7 +408,7 @@ namespace LittleEmpire2.GameLogic.UI
         /// </summary>
         private void HandleCloseMessage(GUIMsg msg)
         {
-            App.Game.GUIFrameMgr.DeActive(105);
+            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.AccountLoginedListFrame);
             GameState.LoginState.ShowAccountLoginView();
         }
 
@@ -426,10 +426,10 @@ namespace LittleEmpire2.GameLogic.UI
 
             Http_Login_Sender.SendGetServerListRequest(account.email, account.password);
 
-            App.Game.GUIFrameMgr.DeActive(105);
-            if (App.Game.GUIFrameMgr.IsActive(107) == true)
+            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.AccountLoginedListFrame);
+            if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.GlobalServerSelectFrame) == true)
             {
-                App.Game.GUIFrameMgr.DeActive(107);
+                App.Game.GUIFrameMgr.DeActive((int)GameFrameID.GlobalServerSelectFrame);
             }
         }
 
@@ -550,9 +550,9 @@ namespace LittleEmpire2.GameLogic.UI
         public void HandleLootListMsg(List<PBViewPVPOpponent> list)
         {
             this.list = list;
-            if (!App.Game.GUIFrameMgr.IsActive(605))
+            if (!App.Game.GUIFrameMgr.IsActive((int)GameFrameID.LootListFrame))
             {
-                App.Game.GUIFrameMgr.Active(605);
+                App.Game.GUIFrameMgr.Active((int)GameFrameID.LootListFrame);
             }
             else
             {
@@ -580,7 +580,7 @@ namespace LittleEmpire2.GameLogic.UI
 
         private void HandleCloseLootListMsg(GUIMsg msg)
         {
-            App.Game.GUIFrameMgr.DeActive(605);
+            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.LootListFrame);
             App.SoundMgr.Play(AudioResources.bubble, false, false, 1f);
         }
 

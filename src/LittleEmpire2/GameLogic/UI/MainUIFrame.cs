@@ -109,7 +109,7 @@ namespace LittleEmpire2.GameLogic.UI
 
         private void HandleServerPartyMsg(GUIMsg msg)
         {
-            App.Game.GUIFrameMgr.Active(111);
+            App.Game.GUIFrameMgr.Active((int)GameFrameID.ServerPartyFrame);
         }
 
         private void HandleCircleActivityMsg(GUIMsg msg)
@@ -119,7 +119,7 @@ namespace LittleEmpire2.GameLogic.UI
             // instead.
             if (App.Game.ConfigureMgr.Cfg.globalConf.loopActivity)
             {
-                App.Game.GUIFrameMgr.Active(91);
+                App.Game.GUIFrameMgr.Active((int)GameFrameID.CircleActivityFrame);
                 // When the cycle-activity indicator is showing, the server is told it was seen
                 // (shop indicator 1) and the indicator is hidden locally, so the request is sent
                 // only once per indicator.
@@ -138,7 +138,7 @@ namespace LittleEmpire2.GameLogic.UI
 
         private void HandleRankListMsg(GUIMsg msg)
         {
-            App.Game.GUIFrameMgr.Active(1112);
+            App.Game.GUIFrameMgr.Active((int)GameFrameID.RankListFrame);
         }
 
         private void HandleAddGoldMsg(GUIMsg msg)
@@ -151,24 +151,24 @@ namespace LittleEmpire2.GameLogic.UI
             // IsSignActivity must be set before frame 67 is activated, because the same frame
             // serves both sign-in and gift menus.
             ActivityRewardFrame.Instance.IsSignActivity = true;
-            App.Game.GUIFrameMgr.Active(67);
+            App.Game.GUIFrameMgr.Active((int)GameFrameID.ActivityRewardFrame);
         }
 
         private void HandleVipInfoMsg(GUIMsg msg)
         {
-            App.Game.GUIFrameMgr.Active(64);
+            App.Game.GUIFrameMgr.Active((int)GameFrameID.VipInfoFrame);
         }
 
         private void HandleActivityMsg(GUIMsg Msg)
         {
-            App.Game.GUIFrameMgr.Active(83);
+            App.Game.GUIFrameMgr.Active((int)GameFrameID.ActivityFrame);
             UpdateMainUIValue();
         }
 
         private void HandleGiftMenuMsg(GUIMsg Msg)
         {
             ActivityRewardFrame.Instance.IsSignActivity = false;
-            App.Game.GUIFrameMgr.Active(67);
+            App.Game.GUIFrameMgr.Active((int)GameFrameID.ActivityRewardFrame);
         }
 
         private void HandleSignInMsg(GUIMsg Msg)
@@ -180,7 +180,7 @@ namespace LittleEmpire2.GameLogic.UI
             // Frame 67 is shared by several reward types, so ActivityType is chosen before
             // activating it.
             ActivityRewardFrame.Instance.ActivityType = (int)userconfigs.PBActivityConf.PBActivityType.SIGN_ACCUMULATED;
-            App.Game.GUIFrameMgr.Active(67);
+            App.Game.GUIFrameMgr.Active((int)GameFrameID.ActivityRewardFrame);
         }
 
         private void HandleFirstLevelUpMsg(GUIMsg Msg)
@@ -190,7 +190,7 @@ namespace LittleEmpire2.GameLogic.UI
                 return;
             }
             ActivityRewardFrame.Instance.ActivityType = (int)userconfigs.PBActivityConf.PBActivityType.NEW_LEVEL;
-            App.Game.GUIFrameMgr.Active(67);
+            App.Game.GUIFrameMgr.Active((int)GameFrameID.ActivityRewardFrame);
         }
 
         private void HandleFirstBuyMsg(GUIMsg Msg)
@@ -202,7 +202,7 @@ namespace LittleEmpire2.GameLogic.UI
 
             if (DataSysUser.CanBuyDiamond)
             {
-                App.Game.GUIFrameMgr.Active(65);
+                App.Game.GUIFrameMgr.Active((int)GameFrameID.FirstBuyDiamondFrame);
             }
             else
             {
@@ -218,7 +218,7 @@ namespace LittleEmpire2.GameLogic.UI
                 return;
             }
             ActivityRewardFrame.Instance.ActivityType = (int)userconfigs.PBActivityConf.PBActivityType.LOGIN;
-            App.Game.GUIFrameMgr.Active(67);
+            App.Game.GUIFrameMgr.Active((int)GameFrameID.ActivityRewardFrame);
         }
 
         private void HandleAddMojoMsg(GUIMsg Msg)
@@ -259,7 +259,7 @@ namespace LittleEmpire2.GameLogic.UI
                 NormalState();  
             }
             UpdateMainUIValue();
-            var userDataSys = (DataSysUser)App.Game.DataSysMgr.GetDataSys(14);
+            var userDataSys = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER);
             userDataSys.Change += OnUserDataChange;
         }
 
@@ -270,7 +270,7 @@ namespace LittleEmpire2.GameLogic.UI
         public override void DeActive()
         {
             base.DeActive();
-            var userDataSys = (DataSysUser)App.Game.DataSysMgr.GetDataSys(14);
+            var userDataSys = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER);
             userDataSys.Change -= OnUserDataChange;   
             Http_Building_Sender.SendBuildingTransformChangeRequest();
         }
@@ -301,14 +301,14 @@ namespace LittleEmpire2.GameLogic.UI
         /// </summary>
         public void EnterAllianceView(rpc.PBAllianceWarMap allianceWarMap)
         {
-            if (App.Game.GUIFrameMgr.IsActive(514) == false || BuildingState.needGoToWarMap)
+            if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.AllianceBattleMapFrame) == false || BuildingState.needGoToWarMap)
             {
                 var buildingState = App.Game.GameStateMgr.ActiveState as BuildingState;
                 if (buildingState != null)
                 {
                     AllianceBattleMapFrame.Instance.Show(allianceWarMap);
                     // Hides frame 5 before the building state moves to the clan map.
-                    App.Game.GUIFrameMgr.DeActive(5, false);
+                    App.Game.GUIFrameMgr.DeActive((int)GameFrameID.MainUIFrame, false);
                     buildingState.ToClanMap(new ClanMapInfo(new view.PBAllianceWarStatus()));
                 }
             }
@@ -347,13 +347,13 @@ namespace LittleEmpire2.GameLogic.UI
                 return;
             }
 
-            var userDS = App.Game.DataSysMgr.GetDataSys(14) as DataSysUser;
+            var userDS = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
 
             int OpenLevel = App.Game.ConfigureMgr.Cfg.globalConf.grabOpenLevel;
 
             if (userDS.ViewUser.level >= OpenLevel)
             {
-                App.Game.GUIFrameMgr.Active(601);
+                App.Game.GUIFrameMgr.Active((int)GameFrameID.LootFrame);
             }
             else
             {
@@ -373,12 +373,12 @@ namespace LittleEmpire2.GameLogic.UI
                 return;
             }
 
-            App.Game.GUIFrameMgr.Active(49);
+            App.Game.GUIFrameMgr.Active((int)GameFrameID.PlayerInfoFrame);
         }
 
         private void HandleOpenChatMsg(GUIMsg Msg)
         {
-            App.Game.GUIFrameMgr.Active(82);
+            App.Game.GUIFrameMgr.Active((int)GameFrameID.TalkFrame);
         }
 
         private void HandleExpandFrmMsg(GUIMsg msg)
@@ -419,7 +419,7 @@ namespace LittleEmpire2.GameLogic.UI
                 return;
             }
 
-            App.Game.GUIFrameMgr.Active(18);
+            App.Game.GUIFrameMgr.Active((int)GameFrameID.MailUIFrame);
         }
 
         private void HandleOpenShopMsg(GUIMsg msg)
@@ -429,7 +429,7 @@ namespace LittleEmpire2.GameLogic.UI
                 return;
             }
 
-            App.Game.GUIFrameMgr.Active(38);
+            App.Game.GUIFrameMgr.Active((int)GameFrameID.ShopFrame);
         }
 
         private void HandleCreateBuildingFrameMessage(GUIMsg msg)
@@ -445,8 +445,8 @@ namespace LittleEmpire2.GameLogic.UI
             // buildingList is not used.
             App.Game.LogicSceneMgr.ResetForbiddenBuilding();
             Http_Building_Sender.SendBuildingTransformChangeRequest();
-            App.Game.GUIFrameMgr.Active(10);
-            BuildingListFrame buildingList = App.Game.GUIFrameMgr.GetFrame(10) as BuildingListFrame;
+            App.Game.GUIFrameMgr.Active((int)GameFrameID.BuildingListFrame);
+            BuildingListFrame buildingList = App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.BuildingListFrame) as BuildingListFrame;
             CreateState();
         }
 
@@ -461,7 +461,7 @@ namespace LittleEmpire2.GameLogic.UI
             // OnUserDataChange can redraw the bag badge before the inventory opens.
             haveNewItemInBag = false;
             App.Game.DataSysMgr.DataSysUser.TriggerChangeEvent();
-            App.Game.GUIFrameMgr.Active(400);
+            App.Game.GUIFrameMgr.Active((int)GameFrameID.BagFrame);
         }
 
         private void HandleButtonHeroMsg(GUIMsg msg)
@@ -471,7 +471,7 @@ namespace LittleEmpire2.GameLogic.UI
                 return;
             }
 
-            App.Game.GUIFrameMgr.Active(202);
+            App.Game.GUIFrameMgr.Active((int)GameFrameID.HeroListFrame);
         }
 
         private void HandleButtonFriendsMsg(GUIMsg msg)
@@ -481,7 +481,7 @@ namespace LittleEmpire2.GameLogic.UI
                 return;
             }
 
-            App.Game.GUIFrameMgr.Active(26);
+            App.Game.GUIFrameMgr.Active((int)GameFrameID.FriendsFrame);
         }
 
         private void HandleOpenAllianceMsg(GUIMsg msg)
@@ -491,14 +491,14 @@ namespace LittleEmpire2.GameLogic.UI
             {
                 return;
             }
-            App.Game.GUIFrameMgr.Active(103);
+            App.Game.GUIFrameMgr.Active((int)GameFrameID.AccountRegisterFrame);
         }
 
         private void OnUserDataChange(DataSysUser obj)
         {
             // Refreshes only while frame 5 is active and the root is visible. Changes that arrive
             // while hidden are picked up by the UpdateMainUIValue call in Active.
-            if (App.Game.GUIFrameMgr.IsActive(5) && root != null && root.activeSelf == true)
+            if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.MainUIFrame) && root != null && root.activeSelf == true)
             {
                 UpdateMainUIValue();
             }
@@ -526,7 +526,7 @@ namespace LittleEmpire2.GameLogic.UI
             }
 
             TaskListFrame.Instance.Category = 1;
-            App.Game.GUIFrameMgr.Active(35);
+            App.Game.GUIFrameMgr.Active((int)GameFrameID.TaskListFrame);
         }
 
         private void HandleOpenDailyTaskListMsg(GUIMsg msg)
@@ -536,14 +536,14 @@ namespace LittleEmpire2.GameLogic.UI
                 return;
             }
 
-            var userDS = App.Game.DataSysMgr.GetDataSys(14) as DataSysUser;
+            var userDS = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
 
             int OpenLevel = App.Game.ConfigureMgr.Cfg.globalConf.dailyTaskOpenLevel;
 
             if (userDS.ViewUser.level >= OpenLevel)
             {
                 TaskListFrame.Instance.Category = 2;
-                App.Game.GUIFrameMgr.Active(35);
+                App.Game.GUIFrameMgr.Active((int)GameFrameID.TaskListFrame);
             }
             else
             {
@@ -562,13 +562,13 @@ namespace LittleEmpire2.GameLogic.UI
                 return;
             }
 
-            var userDS = App.Game.DataSysMgr.GetDataSys(14) as DataSysUser;
+            var userDS = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
 
             int OpenLevel = App.Game.ConfigureMgr.Cfg.globalConf.pvpLevel;
 
             if (userDS.ViewUser.level >= OpenLevel)
             {
-                App.Game.GUIFrameMgr.Active(33);
+                App.Game.GUIFrameMgr.Active((int)GameFrameID.BattleListFrame);
             }
             else
             {
@@ -818,7 +818,7 @@ namespace LittleEmpire2.GameLogic.UI
             Int64 accountID = 0;
             Int32 serverID = 0;
 
-            var sys = App.Game.DataSysMgr.GetDataSys(13) as DataSysLocalAccount;
+            var sys = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_LOCAL_ACCOUNT) as DataSysLocalAccount;
 
             if (sys != null)
             {

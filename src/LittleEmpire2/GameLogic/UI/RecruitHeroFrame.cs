@@ -30,7 +30,7 @@ namespace LittleEmpire2.GameLogic.UI
         private void HandleRecruitHeroDone(GUIMsg msg)
         {           
             // Closes the frame by its numeric id.
-            App.Game.GUIFrameMgr.DeActive(210,false);
+            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.RecruitHeroFrame,false);
         }
 
         public override void Active()

@@ -30,7 +30,7 @@ namespace LittleEmpire2.GameLogic.UI
         private void HandleRecruitSoulDone(GUIMsg msg)
         {           
             // Closes the frame by its numeric id.
-            App.Game.GUIFrameMgr.DeActive(211, false);
+            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.RecruitSoulFrame, false);
         }
 
         public override void Active()

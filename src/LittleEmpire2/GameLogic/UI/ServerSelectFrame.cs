@@ -76,20 +76,20 @@ namespace LittleEmpire2.GameLogic.UI
         {
             // Frame 100 is activated before 0x68 is deactivated, so another frame is already
             // showing when this one closes.
-            App.Game.GUIFrameMgr.Active(100);
+            App.Game.GUIFrameMgr.Active((int)GameFrameID.QuickLoginFrame);
             App.Game.GUIFrameMgr.DeActive(0x68, false);
         }
 
         private void HandleSelectServer(GUIMsg msg)
         {
-            DataSysLocalAccount dataSys = App.Game.DataSysMgr.GetDataSys(13) as DataSysLocalAccount;
+            DataSysLocalAccount dataSys = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_LOCAL_ACCOUNT) as DataSysLocalAccount;
             QuickParamMsg msg2 = msg as QuickParamMsg;
             // The message must be a QuickParamMsg whose _int is the server id. Any other message
             // type throws on the null cast.
             dataSys.CurrentSelectServerID = msg2._int;
             // The switch-server login state has to be set before frame 100 becomes active again.
             DataSysLocalAccount.eLoginState = UserLoginState.eLocalAccountSwitchServer;
-            App.Game.GUIFrameMgr.Active(100);
+            App.Game.GUIFrameMgr.Active((int)GameFrameID.QuickLoginFrame);
             App.Game.GUIFrameMgr.DeActive(0x68, false);
             // Frame 0x6b is closed only if it is open, so it is not left over the restored screen.
             if (App.Game.GUIFrameMgr.IsActive(0x6b))

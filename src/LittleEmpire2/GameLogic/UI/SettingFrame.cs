@@ -52,7 +52,7 @@ namespace LittleEmpire2.GameLogic.UI
             base.DeActive();
             if (this.changed)
             {
-                DataSysUser dataSys = App.Game.DataSysMgr.GetDataSys(14) as DataSysUser;
+                DataSysUser dataSys = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
                 dataSys.SaveLocalSetting();
                 this.changed = false;
             }
@@ -60,13 +60,13 @@ namespace LittleEmpire2.GameLogic.UI
 
         private void HandleCloseSettingMsg(GUIMsg msg)
         {
-            App.Game.GUIFrameMgr.DeActive(50, false);
+            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.SettingFrame, false);
             App.SoundMgr.Play(AudioResources.bubble, false, false, 1f);
         }
 
         private void HandleGameCenterMsg(GUIMsg msg)
         {
-            App.Game.GUIFrameMgr.DeActive(50, false);
+            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.SettingFrame, false);
             LoginState.Channel_ShowChannelCenterView();
         }
 
@@ -78,7 +78,7 @@ namespace LittleEmpire2.GameLogic.UI
 
         private void HandleLowFpsOpenMsg(GUIMsg msg)
         {
-            DataSysUser dataSys = App.Game.DataSysMgr.GetDataSys(14) as DataSysUser;
+            DataSysUser dataSys = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
             // This toggles rather than sets, so each message flips the state. A duplicate message
             // cancels the first.
             dataSys.LowFps = !dataSys.LowFps;
@@ -106,7 +106,7 @@ namespace LittleEmpire2.GameLogic.UI
 
         private void HandleMusicCloseMsg(GUIMsg msg)
         {
-            DataSysUser dataSys = App.Game.DataSysMgr.GetDataSys(14) as DataSysUser;
+            DataSysUser dataSys = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
             // The close handler forces the value off, while the open handler toggles it.
             dataSys.Music = false;
             this.SetMusic(false);
@@ -115,7 +115,7 @@ namespace LittleEmpire2.GameLogic.UI
 
         private void HandleMusicOpenMsg(GUIMsg msg)
         {
-            DataSysUser dataSys = App.Game.DataSysMgr.GetDataSys(14) as DataSysUser;
+            DataSysUser dataSys = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
             // This is a toggle despite the name, so two messages in a row leave music unchanged.
             dataSys.Music = !dataSys.Music;
             this.SetMusic(dataSys.Music);
@@ -124,21 +124,21 @@ namespace LittleEmpire2.GameLogic.UI
 
         private void HandleSendCloseMsg(GUIMsg msg)
         {
-            DataSysUser dataSys = App.Game.DataSysMgr.GetDataSys(14) as DataSysUser;
+            DataSysUser dataSys = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
             dataSys.Send = false;
             this.Change(true);
         }
 
         private void HandleSendOpenMsg(GUIMsg msg)
         {
-            DataSysUser dataSys = App.Game.DataSysMgr.GetDataSys(14) as DataSysUser;
+            DataSysUser dataSys = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
             dataSys.Send = true;
             this.Change(true);
         }
 
         private void HandleSoundCloseMsg(GUIMsg msg)
         {
-            DataSysUser dataSys = App.Game.DataSysMgr.GetDataSys(14) as DataSysUser;
+            DataSysUser dataSys = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
             dataSys.Sound = false;
             this.SetSound(false);
             this.Change(true);
@@ -146,7 +146,7 @@ namespace LittleEmpire2.GameLogic.UI
 
         private void HandleSoundOpenMsg(GUIMsg msg)
         {
-            DataSysUser dataSys = App.Game.DataSysMgr.GetDataSys(14) as DataSysUser;
+            DataSysUser dataSys = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
             // This is a toggle like the music handler, and the sound close handler forces it off.
             dataSys.Sound = !dataSys.Sound;
             this.SetSound(dataSys.Sound);
@@ -212,7 +212,7 @@ namespace LittleEmpire2.GameLogic.UI
                     // Runs 0.2 seconds later through the event manager, then forces game state 4
                     // to reload with the new quality.
                     AutoRunEvent evt = new AutoRunEvent(() => {
-                        DataSysUser user = App.Game.DataSysMgr.GetDataSys(14) as DataSysUser;
+                        DataSysUser user = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
                         if (user.SetQualityLevel(quality))
                         {
                             this.swiching = false;

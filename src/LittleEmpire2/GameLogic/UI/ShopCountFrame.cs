@@ -82,7 +82,7 @@ namespace LittleEmpire2.GameLogic.UI
 
         public void ShowBuyResultTips()
         {
-            DataSysShop dataSys = App.Game.DataSysMgr.GetDataSys(107) as DataSysShop;
+            DataSysShop dataSys = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_SHOP) as DataSysShop;
             if (dataSys != null)
             {
                 config.PBStoreConf shopItemById = dataSys.GetShopItemById(this.ShopItemGid);

@@ -58,7 +58,7 @@ namespace LittleEmpire2.GameLogic.UI
         /// </summary>
         public int GetMaxBuyNumber(int shopItemGid)
         {
-            DataSysShop dataSys = App.Game.DataSysMgr.GetDataSys(107) as DataSysShop;
+            DataSysShop dataSys = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_SHOP) as DataSysShop;
             config.PBStoreConf shopItemById = dataSys.GetShopItemById(shopItemGid);
             if (shopItemById == null)
             {
@@ -82,7 +82,7 @@ namespace LittleEmpire2.GameLogic.UI
         public int GetVipAddBuyNum(int shopItemGid)
         {
             int num = 0;
-            DataSysUser dataSys = App.Game.DataSysMgr.GetDataSys(14) as DataSysUser;
+            DataSysUser dataSys = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
             // An unknown VIP level gives no bonus.
             config.PBVipConf vipConf = App.Game.ConfigureMgr.GetVipConf(dataSys.ViewUser.vip.vipLevel);
             if (vipConf == null)
@@ -125,7 +125,7 @@ namespace LittleEmpire2.GameLogic.UI
 
         public bool HasEnoughGlyphStone(int glyphStoneCost)
         {
-            DataSysUser dataSys = App.Game.DataSysMgr.GetDataSys(14) as DataSysUser;
+            DataSysUser dataSys = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
             if (dataSys.ViewUser.glyphStone >= glyphStoneCost)
             {
                 return true;
@@ -136,7 +136,7 @@ namespace LittleEmpire2.GameLogic.UI
 
         public bool HasEnoughGold(int goldCost, string showTips = null)
         {
-            DataSysUser dataSys = App.Game.DataSysMgr.GetDataSys(14) as DataSysUser;
+            DataSysUser dataSys = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
             if (dataSys.ViewUser.gold >= goldCost)
             {
                 return true;
@@ -148,7 +148,7 @@ namespace LittleEmpire2.GameLogic.UI
 
         public bool HasEnoughMojo(int mojoCost, string showTips = null)
         {
-            DataSysUser dataSys = App.Game.DataSysMgr.GetDataSys(14) as DataSysUser;
+            DataSysUser dataSys = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
             if (dataSys.ViewUser.mojo >= mojoCost)
             {
                 return true;
@@ -219,7 +219,7 @@ namespace LittleEmpire2.GameLogic.UI
 
         private void OnBuyNumberChange(int wantBuyNumber)
         {
-            DataSysShop dataSys = App.Game.DataSysMgr.GetDataSys(107) as DataSysShop;
+            DataSysShop dataSys = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_SHOP) as DataSysShop;
             // The total is computed by the data system for the whole quantity, so it is not simply
             // the unit price times the quantity.
             int totalCost = dataSys.CalMultiShopItemMojo(this.chooseShopItemGid, wantBuyNumber);

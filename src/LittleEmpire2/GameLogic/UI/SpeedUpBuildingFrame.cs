@@ -44,7 +44,7 @@ namespace LittleEmpire2.GameLogic.UI
         {
             // The frame with id 36 is closed before any check, so it is dismissed even when no
             // speed-up is sent.
-            App.Game.GUIFrameMgr.DeActive(36, false);
+            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.SpeedUpBuildingFrame, false);
             LogicObj building = App.Game.LogicSceneMgr.GetMinLeftTimeBuilding();
             if (building == null)
             {
@@ -82,7 +82,7 @@ namespace LittleEmpire2.GameLogic.UI
                 scale = hour + 19;
             }
 
-            DataSysUser user = App.Game.DataSysMgr.GetDataSys(14)
+            DataSysUser user = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER)
                     as DataSysUser;
             // The cost stays fractional, so 7200 seconds left (cost 9) needs at least 9 mojo; 60
             // seconds (cost 0.1) needs more than zero.
@@ -97,7 +97,7 @@ namespace LittleEmpire2.GameLogic.UI
 
         private void HandleCloseSpeedUpBuildingMsg(GUIMsg msg)
         {
-            App.Game.GUIFrameMgr.DeActive(36, false);
+            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.SpeedUpBuildingFrame, false);
             App.SoundMgr.Play(AudioResources.bubble);
         }
     }

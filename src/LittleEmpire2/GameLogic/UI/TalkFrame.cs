@@ -71,7 +71,7 @@ namespace LittleEmpire2.GameLogic.UI
         private void HandleSpeakMsg(GUIMsg msg)
         {
             // Opens frame 79 on top of the chat frame while the chat stays active.
-            App.Game.GUIFrameMgr.Active(79);
+            App.Game.GUIFrameMgr.Active((int)GameFrameID.SpeakerTestFrame);
         }
 
         private void HandleChangeTalkTypeMsg(GUIMsg msg)

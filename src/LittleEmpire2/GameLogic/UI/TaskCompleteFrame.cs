@@ -57,13 +57,13 @@ namespace LittleEmpire2.GameLogic.UI
 
         private void HandleTaskCompleteOkMsg(GUIMsg msg)
         {
-            App.Game.GUIFrameMgr.DeActive(39, false);
+            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.TaskCompleteFrame, false);
             // Any pending player level-up gets its chance to show once the completion frame
             // closes.
             PlayerUpgradeFrame.Instance.TryToShow();
             // The task list is refreshed only when frame 35 is open and the list reports itself
             // active, keeping the current category.
-            if (App.Game.GUIFrameMgr.IsActive(35) && TaskListFrame.Instance.IsActive)
+            if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.TaskListFrame) && TaskListFrame.Instance.IsActive)
             {
                 TaskListFrame.Instance.Refresh(TaskListFrame.Instance.Category);
             }

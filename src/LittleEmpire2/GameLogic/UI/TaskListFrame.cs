@@ -226,7 +226,7 @@ namespace LittleEmpire2.GameLogic.UI
                             if (cstate != null)
                             {
                                 // Frame id 756 is deactivated before the target screen opens.
-                                App.Game.GUIFrameMgr.DeActive(756, false);
+                                App.Game.GUIFrameMgr.DeActive((int)GameFrameID.AdventureMapFrame, false);
                                 App.Game.GUIFrameMgr.Active((int)GameFrameID.BistroLotteryFrame);
                             }
                         };
@@ -288,7 +288,7 @@ namespace LittleEmpire2.GameLogic.UI
                             BuildingState cstate = App.Game.GameStateMgr.ActiveState as BuildingState;
                             if (cstate != null)
                             {
-                                App.Game.GUIFrameMgr.DeActive(756, false);
+                                App.Game.GUIFrameMgr.DeActive((int)GameFrameID.AdventureMapFrame, false);
                                 cstate.PushToCrusadeField(false);
                                 App.Game.GUIFrameMgr.Active((int)GameFrameID.CrusadeFrame);
                             }

@@ -203,14 +203,14 @@ namespace LittleEmpire2.GameLogic.UI
             {
                 // The shared dialog is closed first, and the 0.2 s timer lets it finish closing
                 // before the next panel reuses the UI.
-                App.Game.GUIFrameMgr.DeActive(499, false);
+                App.Game.GUIFrameMgr.DeActive((int)GameFrameID.CommonDialogFrame, false);
                 //购买
                 App.Clock.SetTimer(0.2f, ShowBuyStaminaPanel);
             };
             
             useItemCallback = delegate()
             {
-                App.Game.GUIFrameMgr.DeActive(499, false);
+                App.Game.GUIFrameMgr.DeActive((int)GameFrameID.CommonDialogFrame, false);
                 //使用Item
                 App.Clock.SetTimer(0.2f, ShowAddStaminaItemPanel);
             };
@@ -281,7 +281,7 @@ namespace LittleEmpire2.GameLogic.UI
             }
             else
             {
-                App.Game.GUIFrameMgr.DeActive(499, false);
+                App.Game.GUIFrameMgr.DeActive((int)GameFrameID.CommonDialogFrame, false);
                 MainThreadExecutor.Instance.PostExecution(delegate()
                 {
                     ShowInsufficientMojoUI();
@@ -370,12 +370,12 @@ namespace LittleEmpire2.GameLogic.UI
                                 , MultilanguageMgr.GetMutiText("text_1133"), MultilanguageMgr.GetMutiText("text_571"), string.Empty, null,
                 delegate()//快速购买藏宝图
                 {
-                    App.Game.GUIFrameMgr.DeActive(499, false);
+                    App.Game.GUIFrameMgr.DeActive((int)GameFrameID.CommonDialogFrame, false);
                 },
                 delegate()
                 {
                     App.Game.GUIFrameMgr.Active((int)GameFrameID.ShopFrame);//商店
-                    App.Game.GUIFrameMgr.DeActive(499,false);
+                    App.Game.GUIFrameMgr.DeActive((int)GameFrameID.CommonDialogFrame,false);
                 });
 
             Logger.Log("Sweep item ID: " + App.Game.ConfigureMgr.Cfg.globalConf.sweepItemId + ", Sweep item Shop ID: " + App.Game.ConfigureMgr.Cfg.globalConf.sweepItemShopGid);
@@ -403,7 +403,7 @@ namespace LittleEmpire2.GameLogic.UI
             // when it opens.
             CommonDialogFrame.Instance.SetCommonDialogInfo(text, normalType, iconLeft, iconRight, valueLeft, valueRight, btnLeftText, btnRightText, btnMidText, OnConfirm,
                 OnDialogFeature1, OnDialogFeature2);
-            App.Game.GUIFrameMgr.Active(499);
+            App.Game.GUIFrameMgr.Active((int)GameFrameID.CommonDialogFrame);
         }
         #endregion
 

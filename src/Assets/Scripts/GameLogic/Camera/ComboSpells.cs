@@ -214,7 +214,7 @@ namespace Assets.Scripts.GameLogic.Camera
 				if (!this.freezed)
 				{
 					this.freezed = true;
-					EffectComp effectComp = this.owner.GetComp(203) as EffectComp;
+					EffectComp effectComp = this.owner.GetComp(LogicObjCompID.COMPID_EFFECT) as EffectComp;
 					if (null != effectComp)
 					{
 						effectComp.FreezingInvoke(true);

@@ -64,7 +64,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
                 okButton = okbtn.gameObject.GetComponent<UIButton>();
             }
 
-            dataComp = Mgr.Owner.GetComp(1) as SampleBuildingDataComp;
+            dataComp = Mgr.Owner.GetComp(LogicObjCompID.COMPID_BUILDINGDATA) as SampleBuildingDataComp;
             dataComp.ShowGround(1);
 
             uiCamera = go.transform.FindChild("Camera").GetComponent<UnityEngine.Camera>();

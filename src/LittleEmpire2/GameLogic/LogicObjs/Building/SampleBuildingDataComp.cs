@@ -117,7 +117,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
             this.showGround = true;
             if (this.groundEffectComp == null)
             {
-                this.groundEffectComp = base.Owner.GetComp(2) as SampleBuildingGroundEffectComp;
+                this.groundEffectComp = base.Owner.GetComp(LogicObjCompID.COMPID_BUILDGROUNDEFFECT) as SampleBuildingGroundEffectComp;
             }
             this.groundEffectComp.SetTexFlag(texFlag);
             this.groundEffectComp.enabled = true;
@@ -390,7 +390,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
             this.LastValidPos = go.transform.position;
             this.LoadShadow(go);
             this.LoadEffect(go);
-            DataSysUser dataSys = App.Game.DataSysMgr.GetDataSys(14) as DataSysUser;
+            DataSysUser dataSys = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
             // The alliance war icon is shown only on building 10000020 when the user is in an
             // alliance.
             if (((dataSys.ViewUser.alliance != null) && (dataSys.ViewUser.alliance.allianceSimple != null)) && (this.CreateType == 10000020))

@@ -18,7 +18,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
         {
             base.Mgr.Owner.enabled = false;
             UnityEngine.Debug.Log("Enter GotSlaveState");
-            SampleBuildingDataComp comp2 = base.Mgr.Owner.GetComp(1) as SampleBuildingDataComp;
+            SampleBuildingDataComp comp2 = base.Mgr.Owner.GetComp(LogicObjCompID.COMPID_BUILDINGDATA) as SampleBuildingDataComp;
             // Assumes Slave was created in LoadShadow; entering before the model loads would
             // throw.
             comp2.Slave.Go.SetActive(true);

@@ -135,7 +135,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
         {
             UnityEngine.Object original = App.ResourceMgr.LoadRes("BuildingGroundPrefab");
             this.childGo = UnityEngine.Object.Instantiate(original) as GameObject;
-            SampleBuildingDataComp comp = base.Owner.GetComp(1) as SampleBuildingDataComp;
+            SampleBuildingDataComp comp = base.Owner.GetComp(LogicObjCompID.COMPID_BUILDINGDATA) as SampleBuildingDataComp;
             // The plane prefab is taken to span 10 units, so width/10 matches cells; for example,
             // width 4 gives scale 0.4.
             float z = comp.Height / 10f;

@@ -21,7 +21,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
         {
             UnityEngine.Object original = App.ResourceMgr.LoadRes("scaffold");
             GameObject obj2 = UnityEngine.Object.Instantiate(original) as GameObject;
-            SampleBuildingDataComp comp = base.Owner.GetComp(1) as SampleBuildingDataComp;
+            SampleBuildingDataComp comp = base.Owner.GetComp(LogicObjCompID.COMPID_BUILDINGDATA) as SampleBuildingDataComp;
             obj2.transform.parent = base.Owner.Go.transform;
             obj2.transform.localPosition = Vector3.zero;
             Vector3 localScale = base.Owner.Go.transform.localScale;

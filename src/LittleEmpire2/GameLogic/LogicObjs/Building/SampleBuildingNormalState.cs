@@ -25,15 +25,15 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
 
         public override void Enter()
         {
-            this.dataComp = base.Mgr.Owner.GetComp(1) as SampleBuildingDataComp;
+            this.dataComp = base.Mgr.Owner.GetComp(LogicObjCompID.COMPID_BUILDINGDATA) as SampleBuildingDataComp;
             this.dataComp.PlayAnimation(true);
             base.Mgr.Owner.EnableComp(12, false);
-            BuildingAStar comp = base.Mgr.Owner.GetComp(14) as BuildingAStar;
+            BuildingAStar comp = base.Mgr.Owner.GetComp(LogicObjCompID.COMPID_BUILDASTAR) as BuildingAStar;
             if (comp != null)
             {
                 comp.RefreshAstar();
             }
-            ConnectionComp comp2 = base.Mgr.Owner.GetComp(5) as ConnectionComp;
+            ConnectionComp comp2 = base.Mgr.Owner.GetComp(LogicObjCompID.COMPID_CONNECTION) as ConnectionComp;
             if (comp2 != null)
             {
                 comp2.testing = false;

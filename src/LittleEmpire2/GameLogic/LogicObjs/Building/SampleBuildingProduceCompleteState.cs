@@ -27,7 +27,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
             if (base.Mgr.Owner.Go != null)
             {
                 this.Initiate();
-                this.dataComp = base.Mgr.Owner.GetComp(1) as SampleBuildingDataComp;
+                this.dataComp = base.Mgr.Owner.GetComp(LogicObjCompID.COMPID_BUILDINGDATA) as SampleBuildingDataComp;
                 this.dataComp.PlayAnimation(false);
                 if ((base.Mgr.Owner.Go.GetComponent<Animation>() != null) && (base.Mgr.Owner.Go.GetComponent<Animation>()["Take 001"] != null))
                 {
@@ -42,10 +42,10 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
                 dataSys.TransformBuilding(base.Mgr.Owner);
             }
             this.cameraTransform = App.Game.LogicSceneMgr.Camera.UnityCamera.transform;
-            SampleBuildingDataComp comp = base.Mgr.Owner.GetComp(1) as SampleBuildingDataComp;
+            SampleBuildingDataComp comp = base.Mgr.Owner.GetComp(LogicObjCompID.COMPID_BUILDINGDATA) as SampleBuildingDataComp;
             if (comp.BuildingData.type == 10000024)
             {
-                SampleBuildingDataComp comp2 = base.Mgr.Owner.GetComp(1) as SampleBuildingDataComp;
+                SampleBuildingDataComp comp2 = base.Mgr.Owner.GetComp(LogicObjCompID.COMPID_BUILDINGDATA) as SampleBuildingDataComp;
                 comp2.Slave.Go.SetActive(true);
                 comp2.Slave.LogicObjStateMgr.ChangeToState(0x6b);
             }

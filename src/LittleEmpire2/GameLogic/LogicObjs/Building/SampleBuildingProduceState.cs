@@ -15,16 +15,16 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
 
         public override void Enter()
         {
-            SampleBuildingCountDownComp comp = base.Mgr.Owner.GetComp(9) as SampleBuildingCountDownComp;
+            SampleBuildingCountDownComp comp = base.Mgr.Owner.GetComp(LogicObjCompID.COMPID_BUILDCOUNTDOWN) as SampleBuildingCountDownComp;
             if (comp != null)
             {
                 comp.producing = true;
                 comp.enabled = true;
             }
-            SampleBuildingDataComp comp2 = base.Mgr.Owner.GetComp(1) as SampleBuildingDataComp;
+            SampleBuildingDataComp comp2 = base.Mgr.Owner.GetComp(LogicObjCompID.COMPID_BUILDINGDATA) as SampleBuildingDataComp;
             if (comp2.BuildingData.type == 10000024)
             {
-                SampleBuildingDataComp comp3 = base.Mgr.Owner.GetComp(1) as SampleBuildingDataComp;
+                SampleBuildingDataComp comp3 = base.Mgr.Owner.GetComp(LogicObjCompID.COMPID_BUILDINGDATA) as SampleBuildingDataComp;
                 comp3.Slave.Go.SetActive(true);
                 comp3.Slave.LogicObjStateMgr.ChangeToState(0x6c);
             }
@@ -36,7 +36,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
         /// </summary>
         public override void Exit()
         {
-            SampleBuildingCountDownComp comp = base.Mgr.Owner.GetComp(9) as SampleBuildingCountDownComp;
+            SampleBuildingCountDownComp comp = base.Mgr.Owner.GetComp(LogicObjCompID.COMPID_BUILDCOUNTDOWN) as SampleBuildingCountDownComp;
             if (comp != null)
             {
                 comp.producing = false;

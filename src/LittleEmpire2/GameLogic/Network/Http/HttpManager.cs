@@ -106,12 +106,12 @@ namespace LittleEmpire2.GameLogic.Network.Http
                 // Already at login: frame 100 is activated only when none of the frames 100, 101,
                 // 104 or 105 is active.
                 if (
-                    !App.Game.GUIFrameMgr.IsActive(100) &&
-                    !App.Game.GUIFrameMgr.IsActive(101) &&
-                    !App.Game.GUIFrameMgr.IsActive(105) &&
-                    !App.Game.GUIFrameMgr.IsActive(104))
+                    !App.Game.GUIFrameMgr.IsActive((int)GameFrameID.QuickLoginFrame) &&
+                    !App.Game.GUIFrameMgr.IsActive((int)GameFrameID.AccountLoginFrame) &&
+                    !App.Game.GUIFrameMgr.IsActive((int)GameFrameID.AccountLoginedListFrame) &&
+                    !App.Game.GUIFrameMgr.IsActive((int)GameFrameID.ServerSelectFrame))
                 {
-                    App.Game.GUIFrameMgr.Active(100);
+                    App.Game.GUIFrameMgr.Active((int)GameFrameID.QuickLoginFrame);
                 }
                 HandlePendingRequests(true);
             }

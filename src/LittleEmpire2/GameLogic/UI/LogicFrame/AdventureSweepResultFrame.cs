@@ -43,10 +43,10 @@ namespace LittleEmpire2.GameLogic.UI.LogicFrame {
             // Special rewards open the receive-reward frame even when the close was ignored, and
             // are cleared so they show only once.
             if (SpecialRewards != null && SpecialRewards.Count > 0) {
-                var ui = (ReceiveRewardFrame)App.Game.GUIFrameMgr.GetFrame(56);
+                var ui = (ReceiveRewardFrame)App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.ReceiveRewardFrame);
                 ui.Rewards = SpecialRewards;
                 ui.SetTitle(MultilanguageMgr.GetMutiText("text_639"));
-                App.Game.GUIFrameMgr.Active(56);
+                App.Game.GUIFrameMgr.Active((int)GameFrameID.ReceiveRewardFrame);
                 SpecialRewards = null;
             }
         }

@@ -19,13 +19,13 @@ namespace LittleEmpire2.GameLogic.UI.LogicFrame
         /// </summary>
         public static void ShowFrame(view.PBViewHeroArtifact artifact, bool showQuantity)
         {
-            ArtifactMaterialInfoFrame frame = App.Game.GUIFrameMgr.GetFrame(78) as ArtifactMaterialInfoFrame;
+            ArtifactMaterialInfoFrame frame = App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.ArtifactMaterialInfoFrame) as ArtifactMaterialInfoFrame;
             frame.artifact = artifact;
             frame.showQuantity = showQuantity;
 
             // Fields are set before Active because Active reads them and pushes them to the
             // wrapper.
-            App.Game.GUIFrameMgr.Active(78);
+            App.Game.GUIFrameMgr.Active((int)GameFrameID.ArtifactMaterialInfoFrame);
         }
 
         internal override void RegisterHandlers(GUIMsgMgr mgr)

@@ -47,7 +47,7 @@ namespace LittleEmpire2.GameLogic.UI.LogicFrame
         {
             Logger.Log("MailUIFrame: Close button clicked.");
             // Closes by the fixed frame id 18, which has to match this frame's registration.
-            App.Game.GUIFrameMgr.DeActive(18);
+            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.MailUIFrame);
         }
         #endregion
     }

@@ -83,7 +83,7 @@ namespace LittleEmpire2.GameLogic.UI.LogicFrame
             CommonDialogFrame.Instance.ShowText = MultilanguageMgr.GetMutiText("text_621");
             CommonDialogFrame.Instance.BtnLabel3 = MultilanguageMgr.GetMutiText("text_13");
             CommonDialogFrame.Instance.NormalShow = true;
-            App.Game.GUIFrameMgr.Active(499);
+            App.Game.GUIFrameMgr.Active((int)GameFrameID.CommonDialogFrame);
             // Only one subscription is kept on the shared dialog; the dialog drops it when it closes.
             CommonDialogFrame.Instance.OnDialogConfirm -= OnConfirmRemoval;
             CommonDialogFrame.Instance.OnDialogConfirm += OnConfirmRemoval;
@@ -112,7 +112,7 @@ namespace LittleEmpire2.GameLogic.UI.LogicFrame
                         }
                         // Frame 22 closes whether or not a response arrived; the mail list is
                         // refreshed only on a non-null response.
-                        App.Game.GUIFrameMgr.DeActive(22, false);
+                        App.Game.GUIFrameMgr.DeActive((int)GameFrameID.SysMailContentFrame, false);
                     });
                 }
                 else
@@ -124,7 +124,7 @@ namespace LittleEmpire2.GameLogic.UI.LogicFrame
                             Logger.Log(string.Format("Mail #{0} remove response callback invoked.", Item.ID));
                             MailController.Instance.TriggerChangeEvent();
                         }
-                        App.Game.GUIFrameMgr.DeActive(22, false);
+                        App.Game.GUIFrameMgr.DeActive((int)GameFrameID.SysMailContentFrame, false);
                     });
                 }
             }
@@ -134,7 +134,7 @@ namespace LittleEmpire2.GameLogic.UI.LogicFrame
                 Logger.Log("Mail removal canceled.");
             }
             // The dialog closes right away, before either server callback runs.
-            App.Game.GUIFrameMgr.DeActive(499, false);
+            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.CommonDialogFrame, false);
         }
 
 
@@ -171,7 +171,7 @@ namespace LittleEmpire2.GameLogic.UI.LogicFrame
                 Logger.Log("Mail set/unset favorite canceled.");
             }
             // Closes frame 499 even though this path does not open it.
-            App.Game.GUIFrameMgr.DeActive(499, false);
+            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.CommonDialogFrame, false);
         }
 
         private void OnUIGetAttachmentBtn(GUIMsg msg)
@@ -187,14 +187,14 @@ namespace LittleEmpire2.GameLogic.UI.LogicFrame
                         {
                             if (respMsg != null)
                             {
-                                App.Game.GUIFrameMgr.DeActive(22, false);
+                                App.Game.GUIFrameMgr.DeActive((int)GameFrameID.SysMailContentFrame, false);
                                 MailController.Instance.TriggerChangeEvent();
 
-                                ReceiveRewardFrame rewardFrame = (ReceiveRewardFrame)App.Game.GUIFrameMgr.GetFrame(56);
+                                ReceiveRewardFrame rewardFrame = (ReceiveRewardFrame)App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.ReceiveRewardFrame);
                                 // Rewards are built from the local attachment list after the
                                 // server call succeeds, not from the response.
                                 rewardFrame.Rewards = Item.Attachments.Select(e => e.ToViewReward()).ToList();
-                                App.Game.GUIFrameMgr.Active(56);
+                                App.Game.GUIFrameMgr.Active((int)GameFrameID.ReceiveRewardFrame);
                                 App.SoundMgr.Play(AudioResources.reward);
                             }
                         });

@@ -29,7 +29,7 @@ namespace Assets.Scripts.GameLogic.LogicObjs.Component
             animationComp = Owner.AddCompImmediate<AnimationComp>(204, true, c => c.Initiate(effectComp));
             animationComp.CrossFadeAnimation("walk", false, 0.2f);
 
-            DataSysWarrior dw = App.Game.DataSysMgr.GetDataSys(200) as DataSysWarrior; 
+            DataSysWarrior dw = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_WARRIOR) as DataSysWarrior; 
             view.PBViewHero heroInfo = dw.GetHeroWithSameGid(warriorType);
             if (heroInfo != null)
             {
