@@ -19,9 +19,9 @@ namespace com.zenmera.ralrorex
             return type == typeof(config.PBConf) ? 0 : -1;
         }
 
-        protected override void Serialize(int num, object obj, ProtoWriter protoWriter)
+        protected override void Serialize(int key, object obj, ProtoWriter protoWriter)
         {
-            if (num == 0)
+            if (key == 0)
             {
                 ProtoMessageSerializer<config.PBConf>.Write((config.PBConf)obj, protoWriter);
             }
@@ -30,9 +30,9 @@ namespace com.zenmera.ralrorex
         /// <summary>
         /// Reads into obj when one is given, otherwise into a new PBConf.
         /// </summary>
-        protected override object Deserialize(int num, object obj, ProtoReader protoReader)
+        protected override object Deserialize(int key, object obj, ProtoReader protoReader)
         {
-            if (num == 0)
+            if (key == 0)
             {
                 return ProtoMessageSerializer<config.PBConf>.Read((config.PBConf)obj, protoReader);
             }

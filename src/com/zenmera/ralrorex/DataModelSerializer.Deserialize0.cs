@@ -2,19 +2,19 @@ namespace com.zenmera.ralrorex {
   public sealed partial class DataModelSerializer : ProtoBuf.Meta.TypeModel {
 
     /// <summary>
-    /// Reads one message whose type is picked by num1, a key from 0 to 127 in this method. obj is
+    /// Reads one message whose type is picked by key, a key from 0 to 127 in this method. obj is
     /// cast to the type named in the matching case before it reaches the serializer, so it must be
     /// null or an instance of that type. Any other non-null object makes the cast throw
     /// InvalidCastException before anything is read from protoReader.
     /// </summary>
-    public object Deserialize0(int num1,object obj,ProtoBuf.ProtoReader protoReader)
+    public object Deserialize0(int key,object obj,ProtoBuf.ProtoReader protoReader)
     {
       // The key is the only link between a number and a message type. Here the keys follow the
       // ordinal order of the types' full names: the com.zenmera chat types come first, then
       // config, LBE and rpc, with each nested type directly after its outer type. Whatever
-      // supplies num1 must use the same numbering. If a case changes here but that source does
+      // supplies key must use the same numbering. If a case changes here but that source does
       // not, the bytes are read as the wrong message or the cast fails.
-      switch(num1){
+      switch(key){
         // The global:: prefix makes each name resolve from the root namespace. Because of it,
         // chat, rpc, config and LBE are never taken as namespaces nested under
         // com.zenmera.ralrorex, even if such names exist there.
@@ -67,7 +67,7 @@ namespace com.zenmera.ralrorex {
         case 35: return global::com.zenmera.ralrorexserver.proto.chat.PBChatViewMessageMessagePairSerializer.Read((global::com.zenmera.ralrorexserver.proto.chat.PBChatViewMessage.MessagePair) obj, protoReader);
         // Keys 36 and 37 sit between two PBChatViewMessage nested types. Every case number is
         // written out, so removing or adding a case never shifts the keys after it. Only the
-        // supplier of num1 has to agree.
+        // supplier of key has to agree.
         case 36: return _36(obj,protoReader);
         case 37: return _37(obj,protoReader);
         case 38: return global::com.zenmera.ralrorexserver.proto.chat.PBChatViewMessagePBMessageSerializer.Read((global::com.zenmera.ralrorexserver.proto.chat.PBChatViewMessage.PBMessage) obj, protoReader);

@@ -13,14 +13,14 @@ namespace com.zenmera.ralrorex
 		/// mismatched object throws InvalidCastException instead of being read as the wrong
 		/// message.
 		/// </summary>
-		public object Deserialize1 (int num1, object obj, ProtoReader protoReader)
+		public object Deserialize1 (int key, object obj, ProtoReader protoReader)
 		{
 			// Keys run without gaps from 128 to 255. They follow the alphabetical order of the
 			// type names, and each top-level message is followed by its nested PBRequest and
 			// PBResponse, for example 145 PBAllianceInstanceOpen, 146 its PBRequest and 147 its
 			// PBResponse. Pointing an existing key at another type sends data for that key to the
 			// wrong reader or makes the cast fail, so new types need keys of their own.
-			switch (num1) {
+			switch (key) {
 			// Whatever the Read call returns is passed back unchanged as object. This method adds
 			// no null check and no wrapping around the result.
 			case 128:

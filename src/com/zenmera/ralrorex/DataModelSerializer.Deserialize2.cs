@@ -6,19 +6,19 @@ namespace com.zenmera.ralrorex
     public sealed partial class DataModelSerializer : TypeModel
     {
         /// <summary>
-        /// Reads one message or nested part for type keys 256 through 383. num1 picks the reader,
+        /// Reads one message or nested part for type keys 256 through 383. key picks the reader,
         /// and obj is cast to the type that key names before it is passed on. An obj of any other
         /// type throws InvalidCastException before protoReader is used. Each key must stay paired
         /// with the same type everywhere keys are assigned. Renumbering a case here alone would
         /// send one type's data to another type's reader.
         /// </summary>
-        public object Deserialize2(int num1, object obj, ProtoBuf.ProtoReader protoReader)
+        public object Deserialize2(int key, object obj, ProtoBuf.ProtoReader protoReader)
         {
             // Most keys come in runs of three, in the order outer message, PBRequest, PBResponse.
             // For example, PBCageFriendCancelLayout is 256, 257 and 258. A run breaks where a type
             // has no request and response or has an extra nested type, so a key's type cannot be
             // worked out from its position. Each case has to be read.
-            switch (num1)
+            switch (key)
             {
                 case 256:
                     return rpc.PBCageFriendCancelLayoutSerializer.Read((rpc.PBCageFriendCancelLayout)obj, protoReader);

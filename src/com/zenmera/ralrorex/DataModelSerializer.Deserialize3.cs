@@ -12,7 +12,7 @@ namespace com.zenmera.ralrorex
         /// InvalidCastException before protoReader is read. Keys outside the range return null, and
         /// protoReader stays where it was, since only a matched case reads from it.
         /// </summary>
-        public object Deserialize3(int num1, object obj, ProtoBuf.ProtoReader protoReader)
+        public object Deserialize3(int key, object obj, ProtoBuf.ProtoReader protoReader)
         {
             // Has no initial value, so C# definite assignment rejects any case that is added
             // without setting it.
@@ -21,7 +21,7 @@ namespace com.zenmera.ralrorex
             // message followed by its nested types. The number alone binds a type to its reader,
             // so renumbering a case without changing what callers send routes objects into the
             // wrong cast.
-            switch (num1)
+            switch (key)
             {
                 case 384:
                     // The outer message, its PBRequest and its PBResponse are distinct types with

@@ -6,20 +6,20 @@ namespace com.zenmera.ralrorex
     public sealed partial class DataModelSerializer : ProtoBuf.Meta.TypeModel
     {    
     	/// <summary>
-    	/// Decodes one object whose type is chosen by num1, for keys 512 to 639 only (128 keys).
+    	/// Decodes one object whose type is chosen by key, for keys 512 to 639 only (128 keys).
     	/// Each key maps to exactly one type. Apart from keys 551 and 617, obj is cast to that type
     	/// before its serializer's Read is called. A non-null obj of any other type makes that cast
     	/// throw InvalidCastException. A null obj passes the cast unchanged, so how a null target
     	/// is handled is left to the Read method. The result is whatever that Read returns, typed
     	/// as object.
     	/// </summary>
-    	public object Deserialize4( int num1, object obj, ProtoBuf.ProtoReader protoReader )
+    	public object Deserialize4( int key, object obj, ProtoBuf.ProtoReader protoReader )
     	{
 	        // Keys follow the alphabetical order of the type names, with nested types right after
 	        // their outer type, also alphabetically (PBHeroBase, then PBRequest, then PBResponse).
 	        // A key and its cast type must always change together. Moving one without the other
 	        // decodes the bytes into the wrong type, or throws at the cast.
-	        switch (num1)
+	        switch (key)
 	        {
 	        	// Key 512 is the PBResponse of PBGetDailyTaskRewardMessage. Neither the outer type
 	        	// nor its PBRequest is among this method's keys, so a lookup for them here falls

@@ -13,12 +13,12 @@ namespace com.zenmera.ralrorex
             /// each case returns whatever that type's Read hands back. Any other key returns null
             /// without reading.
             /// </summary>
-            public object Deserialize5(int num1, object obj, global::ProtoBuf.ProtoReader protoReader)
+            public object Deserialize5(int key, object obj, global::ProtoBuf.ProtoReader protoReader)
         {
             // Every direct case casts obj to the exact type for its key before calling Read. A
             // null obj passes the cast as null. An obj of any other type throws
             // InvalidCastException before Read runs, so nothing is consumed from protoReader.
-            switch(num1)
+            switch(key)
             {
                 // Keys 640–750 are rpc types. Most messages take consecutive keys in the order
                 // outer message, PBRequest, PBResponse. Some groups have extra nested types, so a

@@ -13,9 +13,9 @@ namespace com.zenmera.ralrorex
 		/// wrong case, the cast on obj throws InvalidCastException, or the bytes are read as the
 		/// wrong message. When obj is null, what happens depends on the per-type Read method.
 		/// </summary>
-		public object Deserialize6(int num1, object obj, ProtoReader protoReader)
+		public object Deserialize6(int key, object obj, ProtoReader protoReader)
 		{
-			switch (num1)
+			switch (key)
 			{
 				// Some keys call helper methods, such as _768, instead of calling a type
 				// serializer directly. These helpers are defined elsewhere in this partial class,
@@ -547,9 +547,9 @@ namespace com.zenmera.ralrorex
 		/// from 896 to 1023. A new type with a key above 901 needs a case here, and it also needs
 		/// an entry in knownTypes with the same number.
 		/// </summary>
-		public object Deserialize7(int num1, object obj, ProtoReader protoReader)
+		public object Deserialize7(int key, object obj, ProtoReader protoReader)
 		{
-			switch (num1)
+			switch (key)
 			{
 				case 896:
 				{
@@ -587,61 +587,61 @@ namespace com.zenmera.ralrorex
 		/// </summary>
 		protected override int GetKeyImpl(Type type)
 		{
-			int num1;
-			if (!DataModelSerializer.knownTypes.TryGetValue(type, out num1))
+			int key;
+			if (!DataModelSerializer.knownTypes.TryGetValue(type, out key))
 			{
 				return -1;
 			}
-			return num1;
+			return key;
 		}
 		
-		protected override void Serialize(int num, object obj, ProtoWriter protoWriter)
+		protected override void Serialize(int key, object obj, ProtoWriter protoWriter)
 		{
 			// Keys are grouped into blocks of 128, and each block is handled by its own SerializeN
 			// method. For example, key 850 gives 850 / 128 = 6 with integer division, so it goes
 			// to Serialize6, which covers 768 to 895. Key 900 gives 7 and goes to Serialize7. A
 			// key of 1024 or more, or a negative key of -128 or below, falls through to the
 			// default case.
-			switch (num / 128)
+			switch (key / 128)
 			{
 				case 0:
 				{
-					Serialize0(num, obj, protoWriter);
+					Serialize0(key, obj, protoWriter);
 					break;
 				}
 				case 1:
 				{
-					Serialize1(num, obj, protoWriter);
+					Serialize1(key, obj, protoWriter);
 					break;
 				}
 				case 2:
 				{
-					Serialize2(num, obj, protoWriter);
+					Serialize2(key, obj, protoWriter);
 					break;
 				}
 				case 3:
 				{
-					Serialize3(num, obj, protoWriter);
+					Serialize3(key, obj, protoWriter);
 					break;
 				}
 				case 4:
 				{
-					Serialize4(num, obj, protoWriter);
+					Serialize4(key, obj, protoWriter);
 					break;
 				}
 				case 5:
 				{
-					Serialize5(num, obj, protoWriter);
+					Serialize5(key, obj, protoWriter);
 					break;
 				}
 				case 6:
 				{
-					Serialize6(num, obj, protoWriter);
+					Serialize6(key, obj, protoWriter);
 					break;
 				}
 				case 7:
 				{
-					Serialize7(num, obj, protoWriter);
+					Serialize7(key, obj, protoWriter);
 					break;
 				}
 				// The object is written only when the key maps to one of blocks 0 to 7. Any other

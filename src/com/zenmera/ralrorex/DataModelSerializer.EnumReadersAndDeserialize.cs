@@ -278,30 +278,30 @@ namespace com.zenmera.ralrorex {
                 return view.PBViewUserGuidePBGuideStatusSerializer.Read(view.PBViewUserGuide.PBGuideStatus.GUIDE_STATUS_DISABLE, protoReader);
             }
         }
-        protected override object Deserialize(int num, object obj, ProtoReader protoReader) {
-            // Picks the bucket as num / 128, so each DeserializeN covers 128 consecutive type
+        protected override object Deserialize(int key, object obj, ProtoReader protoReader) {
+            // Picks the bucket as key / 128, so each DeserializeN covers 128 consecutive type
             // numbers. For example, 324 / 128 = 2 goes to Deserialize2, and 881 / 128 = 6 goes to
             // Deserialize6. Integer division truncates toward zero, so -1 through -127 also give 0
-            // and land in Deserialize0. Any num of 1024 or more, or -128 or less, falls to the
+            // and land in Deserialize0. Any key of 1024 or more, or -128 or less, falls to the
             // default branch. Adding a type number at 1024 or above needs a new case here as well
             // as a new DeserializeN.
-            switch (num / 128) {
+            switch (key / 128) {
                 case 0:
-                    return Deserialize0(num, obj, protoReader);
+                    return Deserialize0(key, obj, protoReader);
                 case 1:
-                    return Deserialize1(num, obj, protoReader);
+                    return Deserialize1(key, obj, protoReader);
                 case 2:
-                    return Deserialize2(num, obj, protoReader);
+                    return Deserialize2(key, obj, protoReader);
                 case 3:
-                    return Deserialize3(num, obj, protoReader);
+                    return Deserialize3(key, obj, protoReader);
                 case 4:
-                    return Deserialize4(num, obj, protoReader);
+                    return Deserialize4(key, obj, protoReader);
                 case 5:
-                    return Deserialize5(num, obj, protoReader);
+                    return Deserialize5(key, obj, protoReader);
                 case 6:
-                    return Deserialize6(num, obj, protoReader);
+                    return Deserialize6(key, obj, protoReader);
                 case 7:
-                    return Deserialize7(num, obj, protoReader);
+                    return Deserialize7(key, obj, protoReader);
                 default:
                     // A number outside every bucket yields null instead of throwing, so callers
                     // must be ready for a null result.

@@ -5,22 +5,22 @@ using sc=System.ComponentModel;
 public sealed partial class DataModelSerializer
 {
     /// <summary>
-    /// Writes obj to protoWriter using the serializer chosen by num1. num1 is a type index, not a
+    /// Writes obj to protoWriter using the serializer chosen by key. key is a type index, not a
     /// protobuf field number, and each index is bound to exactly one message or enum type by its
-    /// case label. obj must be an instance of the type bound to num1. The switch itself writes no
+    /// case label. obj must be an instance of the type bound to key. The switch itself writes no
     /// field header, tag or length prefix; all bytes come from the chosen static Write call. This
     /// method handles indices 0 to 127 only. Any other value, including a negative one, matches no
     /// case, so the method returns without writing anything and without raising an error. A wrong
     /// index therefore shows up only as an empty or short message where it is read back.
     /// </summary>
-    public void Serialize0(int num1, object obj, ProtoBuf.ProtoWriter protoWriter)
+    public void Serialize0(int key, object obj, ProtoBuf.ProtoWriter protoWriter)
     {
-        // Each case label is a contract with whoever computes num1. Moving, reusing or renumbering
+        // Each case label is a contract with whoever computes key. Moving, reusing or renumbering
         // a label sends objects to the wrong Write call, where the cast throws. The labels run in
         // order of namespace and then type name: chat types first, then config, LBE.Data and rpc.
         // Nested types follow their parent, so the pairing can be checked by reading the list top
         // to bottom.
-        switch(num1)
+        switch(key)
         {
         case 0: {
             // Class cases cast obj directly. An object of any other type throws
@@ -443,7 +443,7 @@ public sealed partial class DataModelSerializer
             rpc.PBAllianceInstanceFightSerializer.Write(((rpc.PBAllianceInstanceFight)obj),protoWriter);
             break; }
         case 127: {
-            // 127 is the highest index handled in this method. A larger num1 falls past the switch
+            // 127 is the highest index handled in this method. A larger key falls past the switch
             // and nothing is written.
             rpc.PBAllianceInstanceFightPBRequestSerializer.Write(((rpc.PBAllianceInstanceFight.PBRequest)obj),protoWriter);
             break; }

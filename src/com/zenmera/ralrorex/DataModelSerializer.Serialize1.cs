@@ -6,15 +6,15 @@ namespace com.zenmera.ralrorex
     public sealed partial class DataModelSerializer : TypeModel
     {
         /// <summary>
-        /// Writes obj with the writer that key num1 selects. Only keys 128 through 255 are handled
+        /// Writes obj with the writer that key selects. Only keys 128 through 255 are handled
         /// here, one type per key in an unbroken run. obj must already be the type its key names,
         /// because each case casts it directly. A mismatch throws InvalidCastException before that
         /// case's writer is called.
         /// </summary>
-        public void Serialize1(int num1, object obj, ProtoWriter protoWriter) {
+        public void Serialize1(int key, object obj, ProtoWriter protoWriter) {
       // Each key is bound to exactly one type. Moving a type to another number changes what gets
       // written for any object sent with the old key.
-      switch(num1)
+      switch(key)
       {
         // For keys of message types, a null obj passes the reference cast unchanged and reaches
         // the writer as null.

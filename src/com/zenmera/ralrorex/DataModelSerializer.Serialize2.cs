@@ -7,18 +7,18 @@ namespace com.zenmera.ralrorex
 	public sealed partial class DataModelSerializer : TypeModel
 	{
 		/// <summary>
-		/// Writes obj with the writer chosen by num1, covering keys 256 through 383 only. The key
+		/// Writes obj with the writer chosen by key, covering keys 256 through 383 only. The key
 		/// alone picks the writer, so the caller must pass the key that matches obj's runtime type.
 		/// A mismatched pair fails at the cast with InvalidCastException before anything is
 		/// written. Each case returns right after its Write, so exactly one writer runs per call.
 		/// </summary>
-		public void Serialize2(int num1, object obj, ProtoWriter protoWriter)
+		public void Serialize2(int key, object obj, ProtoWriter protoWriter)
 		{
 			// The keys run in alphabetical order of type name, and each message is followed by its
 			// nested types. For example, 256 is PBCageFriendCancelLayout, 257 its PBRequest and
 			// 258 its PBResponse. Most messages take three consecutive keys, but the group size
 			// varies, so a key can't be worked out from a neighbour by adding three.
-			switch (num1)
+			switch (key)
 			{
 			// Every reference-type case casts obj directly. A null obj passes the cast, so what
 			// happens with null depends on the writer called.

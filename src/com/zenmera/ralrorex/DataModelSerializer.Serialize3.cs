@@ -5,17 +5,17 @@ namespace com.zenmera.ralrorex
 	public sealed partial class DataModelSerializer : TypeModel
 	{
 		/// <summary>
-		/// Writes obj to protoWriter with the serializer that num1 selects. This method handles
+		/// Writes obj to protoWriter with the serializer that key selects. This method handles
 		/// only the numbers 384 through 511, each mapped to exactly one type with no gaps. The
 		/// runtime type of obj must match the cast in the chosen case. The cast runs before Write,
 		/// so a mismatch throws InvalidCastException and nothing from this call reaches the stream.
 		/// </summary>
-		public void Serialize3 (int num1, object obj, ProtoWriter protoWriter)
+		public void Serialize3 (int key, object obj, ProtoWriter protoWriter)
 		{
-			// There is no default branch. A num1 outside 384..511 matches no case, so nothing is
+			// There is no default branch. A key outside 384..511 matches no case, so nothing is
 			// written and no exception is raised, and the caller gets no sign that obj was
 			// skipped.
-			switch (num1) {
+			switch (key) {
 			case 384:
 				// In cases that cast to a class type, a null obj passes the cast unchanged, so
 				// null is handed on to that serializer's Write.

@@ -6,13 +6,13 @@ namespace com.zenmera.ralrorex {
     public sealed partial class DataModelSerializer :TypeModel
     {
         /// <summary>
-        /// Writes obj with the writer chosen by num1, which only has an effect from 512 through 639
+        /// Writes obj with the writer chosen by key, which only has an effect from 512 through 639
         /// inclusive, 128 numbers in all. Any other number falls through the switch. Nothing is
         /// written and no error is raised, so the caller cannot tell from this method alone whether
-        /// anything reached protoWriter. obj is never checked against num1 before the cast; the
+        /// anything reached protoWriter. obj is never checked against key before the cast; the
         /// pairing of number and type is the caller's duty.
         /// </summary>
-        public void Serialize4(int num1, object obj, ProtoBuf.ProtoWriter protoWriter)
+        public void Serialize4(int key, object obj, ProtoBuf.ProtoWriter protoWriter)
         {
             // Every case does the same two steps in this order. It casts obj to the type that owns
             // the number, then hands it and the same protoWriter to that type's Write. A
@@ -23,7 +23,7 @@ namespace com.zenmera.ralrorex {
             // its nested types in the same order. For example, 610 PBLoginMessage comes before 613
             // PBLogTracker1Message, and 544 PBGetServerListMessage2 follows 541
             // PBGetServerListMessage.
-            switch (num1) {
+            switch (key) {
                 case 512 :
                     // 512 is the lowest number handled here. The PBResponse at this number is the
                     // only member of PBGetDailyTaskRewardMessage that this switch covers.

@@ -6,19 +6,19 @@ namespace com.zenmera.ralrorex
 	public sealed partial class DataModelSerializer : TypeModel
 	{
 		/// <summary>
-		/// Writes obj using the writer picked by num1, which here covers 640 to 767. A num1 outside
+		/// Writes obj using the writer picked by key, which here covers 640 to 767. A key outside
 		/// that range matches no case, so the method returns without writing anything and without
 		/// throwing. In every case obj must be the type cast there, or derive from it. Otherwise
 		/// the cast throws InvalidCastException before protoWriter is used. A null obj passes the
 		/// reference-type casts unchanged and reaches the writer as null.
 		/// </summary>
-		public void Serialize5(int num1, object obj, ProtoBuf.ProtoWriter protoWriter)
+		public void Serialize5(int key, object obj, ProtoBuf.ProtoWriter protoWriter)
 		{
-			// num1 alone decides both the cast and the writer, and no type check runs before the
+			// key alone decides both the cast and the writer, and no type check runs before the
 			// cast. The number and the type in each case therefore have to stay paired. Moving a
 			// case to another number changes which writer runs for objects sent under that number.
 			// Every case ends in return, so at most one writer runs per call.
-			switch (num1)
+			switch (key)
 			{
 			case 640:
 				// An outer message, its PBRequest and its PBResponse each have their own number.

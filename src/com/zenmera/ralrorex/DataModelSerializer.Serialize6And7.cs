@@ -17,11 +17,11 @@ namespace com.zenmera.ralrorex
             /// pointing at the same type as the matching read path, or a message written here will
             /// be read back as a different type.
             /// </summary>
-            public void Serialize6(int num1, object obj, ProtoWriter protoWriter) {
+            public void Serialize6(int key, object obj, ProtoWriter protoWriter) {
 
                 // The caller must pass an obj whose runtime type matches the key; a mismatch
                 // throws InvalidCastException from the cast, before anything is written.
-                switch (num1) {
+                switch (key) {
 
                    // Enum cases unbox obj to int first and then convert to the enum. This needs
                    // obj to be a boxed value whose type the int unbox accepts, such as an int or
@@ -483,9 +483,9 @@ namespace com.zenmera.ralrorex
             /// Covers keys 896 to 901 only, and any other key writes nothing. A type appended to
             /// the model needs a case here, or its objects are silently skipped.
             /// </summary>
-            public void Serialize7(int num1, object obj, ProtoWriter protoWriter) {
+            public void Serialize7(int key, object obj, ProtoWriter protoWriter) {
 
-                switch (num1) {
+                switch (key) {
                     case 896:  
                        view.PBViewUserTavernSerializer.Write((global::view.PBViewUserTavern)obj, protoWriter); 
                        return;
