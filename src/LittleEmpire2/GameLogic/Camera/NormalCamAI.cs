@@ -338,9 +338,7 @@ namespace LittleEmpire2.GameLogic.Camera
 
         public override void LateUpdate()
         {
-            Vector3 vector3;
             float single;
-            Vector3 vector31;
             float single1;
             float single2;
             float single3;
@@ -455,8 +453,7 @@ namespace LittleEmpire2.GameLogic.Camera
                     }
                     else
                     {
-                        GameCamera gameCamera = cam;
-                        gameCamera.Position = gameCamera.Position + ((targetPos - cam.Position).normalized * single15);
+                        cam.Position = cam.Position + ((targetPos - cam.Position).normalized * single15);
                     }
                 }
                 // Spring-back runs only while no finger is down, so a drag past the edge is
@@ -486,17 +483,13 @@ namespace LittleEmpire2.GameLogic.Camera
                     }
                     if (single16 != 0f || single17 != 0f)
                     {
-                        NormalCamAI normalCamAI = this;
-                        GameCamera gameCamera1 = cam;
                         // targetPos is kept equal to the new position so that a later StopMoving
                         // does not snap back outside the bounds.
-                        Vector3 position = gameCamera1.Position + (App.Clock.DeltaTimeSec * new Vector3(single16, 0f, single17));
-                        Vector3 vector36 = position;
-                        normalCamAI.targetPos = position;
-                        gameCamera1.Position = vector36;
+                        Vector3 position = cam.Position + (App.Clock.DeltaTimeSec * new Vector3(single16, 0f, single17));
+                        targetPos = position;
+                        cam.Position = position;
                     }
-                    vector3 = cam.Position;
-                    if (vector3.y < constrain.CameraMinY)
+                    if (cam.Position.y < constrain.CameraMinY)
                     {
                         if (PinchBackFlag)
                         {
@@ -507,33 +500,25 @@ namespace LittleEmpire2.GameLogic.Camera
                             float single18 = cameraMinY * recosLookDownAngle;
                             float single19 = Mathf.Max(0.5f, cameraMinY * 6f);
                             float single20 = Mathf.Min(App.Clock.DeltaTimeSec * single19, single18);
-                            NormalCamAI normalCamAI1 = this;
-                            GameCamera gameCamera2 = cam;
-                            Vector3 position1 = gameCamera2.Position - (cam.UnityCamera.transform.forward * single20);
-                            Vector3 vector37 = position1;
-                            normalCamAI1.targetPos = position1;
-                            gameCamera2.Position = vector37;
+                            Vector3 position = cam.Position - (cam.UnityCamera.transform.forward * single20);
+                            targetPos = position;
+                            cam.Position = position;
                         }
                     }
                     else
                     {
-                        vector31 = cam.Position;
-                        if (vector31.y > constrain.CameraMaxY && PinchBackFlag)
+                        if (cam.Position.y > constrain.CameraMaxY && PinchBackFlag)
                         {
-                            vector3 = cam.Position;
-                            single1 = vector3.y - constrain.CameraMaxY;
+                            single1 = cam.Position.y - constrain.CameraMaxY;
                             single2 = single1 * recosLookDownAngle;
                             // Above the maximum the spring-back uses 15 times the overshoot
                             // instead of 6, so zooming out too far recovers faster than zooming in
                             // too far.
                             single3 = Mathf.Max(0.5f, single1 * 15f);
                             single4 = Mathf.Min(App.Clock.DeltaTimeSec * single3, single2);
-                            NormalCamAI normalCamAI2 = this;
-                            GameCamera gameCamera3 = cam;
-                            Vector3 position2 = gameCamera3.Position + (cam.UnityCamera.transform.forward * single4);
-                            Vector3 vector38 = position2;
-                            normalCamAI2.targetPos = position2;
-                            gameCamera3.Position = vector38;
+                            Vector3 position = cam.Position + (cam.UnityCamera.transform.forward * single4);
+                            targetPos = position;
+                            cam.Position = position;
                         }
                     }
                     // Resetting the pinch start ends the smoothed pinch zoom once all fingers are
@@ -580,10 +565,9 @@ namespace LittleEmpire2.GameLogic.Camera
                     interPinchDistance += single8;
                     Vector3 vector39 = cam.UnityCamera.transform.forward * single8 * 0.003f;
                     NormalCamAI.Constrain constrain = this.constrain;
-                    vector35 = cam.Position;
                     // The zoom step scales with the distance from the plane, so it feels the same
                     // at every height.
-                    vector32 = vector39 * constrain.GetYDistance(vector35.y);
+                    vector32 = vector39 * constrain.GetYDistance(cam.Position.y);
                     vector33 = recosLookDownAngle * cam.UnityCamera.transform.forward;
                     vector34 = (cam.Position.y - constrain.CameraMinY) * vector33;
                     vector35 = (cam.Position.y - constrain.CameraMaxY) * vector33;
@@ -759,11 +743,8 @@ namespace LittleEmpire2.GameLogic.Camera
             // the first frame applies no zoom jump.
             if (pinchInitDistance == 0f)
             {
-                NormalCamAI normalCamAI = this;
-                float single = pinchDistance;
-                float single1 = single;
-                normalCamAI.interPinchDistance = single;
-                pinchInitDistance = single1;
+                interPinchDistance = pinchDistance;
+                pinchInitDistance = pinchDistance;
             }
         }
 
