@@ -45,17 +45,17 @@ namespace LittleEmpire2.GameLogic.Camera
             public Vector3 GetScreenIntesect(Vector3 screenPos)
             {
                 Ray ray = App.Game.LogicSceneMgr.Camera.UnityCamera.ScreenPointToRay(screenPos);
-                float point;
-                plane.Raycast(ray, out point);
-                return ray.GetPoint(point);
+                float distance;
+                plane.Raycast(ray, out distance);
+                return ray.GetPoint(distance);
             }
 
             public Vector3 GetScreenIntesect(Transform transform)
             {
                 Ray ray = new Ray(transform.position, transform.forward);
-                float point;
-                plane.Raycast(ray, out point);
-                return ray.GetPoint(point);
+                float distance;
+                plane.Raycast(ray, out distance);
+                return ray.GetPoint(distance);
             }
 
             /// <summary>
@@ -226,8 +226,8 @@ namespace LittleEmpire2.GameLogic.Camera
         private static NormalCamAI.LerpCurveFunc EaseInOut(float alpha)
         {
             return (float value) => {
-                float single = Mathf.Pow(value, alpha);
-                return single / (single + Mathf.Pow(1f - value, alpha));
+                float valuePow = Mathf.Pow(value, alpha);
+                return valuePow / (valuePow + Mathf.Pow(1f - value, alpha));
             };
         }
 
@@ -317,11 +317,11 @@ namespace LittleEmpire2.GameLogic.Camera
         private void CalculateTanLookDownAngle()
         {
             Vector3 position = cam.UnityCamera.transform.position;
-            Vector3 vector3 = constrain.GetScreenIntesect(cam.UnityCamera.transform);
+            Vector3 groundPoint = constrain.GetScreenIntesect(cam.UnityCamera.transform);
             // Tangent of the look-down angle: horizontal distance from the camera to its ground
             // hit point divided by height. At height 10 looking at a point 10 units away, tan = 1
             // and recos = sqrt(2) ≈ 1.414. At height 0 it stays 0.
-            tanLookDownAngle = position.y != 0f ? Vector2.Distance(new Vector2(position.x, position.z), new Vector2(vector3.x, vector3.z)) / position.y : 0f;
+            tanLookDownAngle = position.y != 0f ? Vector2.Distance(new Vector2(position.x, position.z), new Vector2(groundPoint.x, groundPoint.z)) / position.y : 0f;
             // This is the secant of the look-down angle. It turns a height difference into the
             // distance along the view direction that covers it, so the pinch-back steps below can
             // move along forward and still land on a height limit.
@@ -331,26 +331,26 @@ namespace LittleEmpire2.GameLogic.Camera
         private Vector3 GetCameraLookAt()
         {
             Ray ray = new Ray(cam.Position, cam.UnityCamera.transform.forward);
-            float single;
-            constrain.plane.Raycast(ray, out single);
-            return ray.GetPoint(single);
+            float distance;
+            constrain.plane.Raycast(ray, out distance);
+            return ray.GetPoint(distance);
         }
 
         public override void LateUpdate()
         {
-            float single;
-            float single1;
-            float single2;
-            float single3;
-            float single4;
-            float single5;
-            float single6;
-            float single7;
-            float single8;
-            Vector3 vector32;
-            Vector3 vector33;
-            Vector3 vector34;
-            Vector3 vector35;
+            float remainingDistance;
+            float aboveMaxY;
+            float lowerDistance;
+            float lowerSpeed;
+            float lowerStep;
+            float remainingRotate;
+            float rotateStep;
+            float pinchGap;
+            float pinchStep;
+            Vector3 zoomMove;
+            Vector3 forwardPerHeight;
+            Vector3 moveToMinY;
+            Vector3 moveToMaxY;
 
             // Only one mode runs per frame, in this priority order: the timed auto-move, then the
             // move-away and move-in dolly, then any surround state. Manual input handling runs
@@ -404,13 +404,13 @@ namespace LittleEmpire2.GameLogic.Camera
                 {
                     // Tilts at 80 degrees per second. The step is capped at 3 degrees per frame,
                     // so a long frame cannot overshoot much past the 40 degree swing.
-                    float deltaTimeSec = App.Clock.DeltaTimeSec * 80f;
-                    if (deltaTimeSec > 3f)
+                    float tiltStep = App.Clock.DeltaTimeSec * 80f;
+                    if (tiltStep > 3f)
                     {
-                        deltaTimeSec = 3f;
+                        tiltStep = 3f;
                     }
-                    rotatingAngle += deltaTimeSec;
-                    cam.UnityCamera.transform.RotateAround(intersect, cam.UnityCamera.transform.right, rotateFlag * deltaTimeSec);
+                    rotatingAngle += tiltStep;
+                    cam.UnityCamera.transform.RotateAround(intersect, cam.UnityCamera.transform.right, rotateFlag * tiltStep);
                     ConstrainLookAt();
                     if (rotatingAngle > 40f)
                     {
@@ -439,21 +439,21 @@ namespace LittleEmpire2.GameLogic.Camera
                     {
                         return;
                     }
-                    single = (targetPos - cam.Position).magnitude;
+                    remainingDistance = (targetPos - cam.Position).magnitude;
                     // Speed is proportional to the remaining distance (15 per unit), with a
                     // minimum of 0.5. This gives an exponential ease that still arrives. For
                     // example, 2 units left gives a speed of 30.
-                    AutoMoveSpeed = Mathf.Max(single * 15f, 0.5f);
-                    float single15 = Mathf.Min(AutoMoveSpeed * App.Clock.DeltaTimeSec, single);
+                    AutoMoveSpeed = Mathf.Max(remainingDistance * 15f, 0.5f);
+                    float moveStep = Mathf.Min(AutoMoveSpeed * App.Clock.DeltaTimeSec, remainingDistance);
                     // Equality holds only when the clamped step covers the whole remaining
                     // distance, which ends the move exactly on target.
-                    if (single15 == single)
+                    if (moveStep == remainingDistance)
                     {
                         StopMoving();
                     }
                     else
                     {
-                        cam.Position = cam.Position + ((targetPos - cam.Position).normalized * single15);
+                        cam.Position = cam.Position + ((targetPos - cam.Position).normalized * moveStep);
                     }
                 }
                 // Spring-back runs only while no finger is down, so a drag past the edge is
@@ -461,31 +461,31 @@ namespace LittleEmpire2.GameLogic.Camera
                 if (Input.touchCount == 0)
                 {
                     Vector3 cameraLookAt = GetCameraLookAt();
-                    float single16 = 0f;
-                    float single17 = 0f;
+                    float backSpeedX = 0f;
+                    float backSpeedZ = 0f;
                     if (cameraLookAt.x < constrain.cameraBaseBound.xMin)
                     {
                         // Pushes back at 7 times the overshoot per second, with a minimum speed of
                         // 0.5. For example, 4 units past xMin gives 28 per second.
-                        single16 = Mathf.Max((constrain.cameraBaseBound.xMin - cameraLookAt.x) * 7f, 0.5f);
+                        backSpeedX = Mathf.Max((constrain.cameraBaseBound.xMin - cameraLookAt.x) * 7f, 0.5f);
                     }
                     else if (cameraLookAt.x > constrain.cameraBaseBound.xMax)
                     {
-                        single16 = Mathf.Min((constrain.cameraBaseBound.xMax - cameraLookAt.x) * 7f, -0.5f);
+                        backSpeedX = Mathf.Min((constrain.cameraBaseBound.xMax - cameraLookAt.x) * 7f, -0.5f);
                     }
                     if (cameraLookAt.z < constrain.cameraBaseBound.yMin)
                     {
-                        single17 = Mathf.Max((constrain.cameraBaseBound.yMin - cameraLookAt.z) * 7f, 0.5f);
+                        backSpeedZ = Mathf.Max((constrain.cameraBaseBound.yMin - cameraLookAt.z) * 7f, 0.5f);
                     }
                     else if (cameraLookAt.z > constrain.cameraBaseBound.yMax)
                     {
-                        single17 = Mathf.Min((constrain.cameraBaseBound.yMax - cameraLookAt.z) * 7f, -0.5f);
+                        backSpeedZ = Mathf.Min((constrain.cameraBaseBound.yMax - cameraLookAt.z) * 7f, -0.5f);
                     }
-                    if (single16 != 0f || single17 != 0f)
+                    if (backSpeedX != 0f || backSpeedZ != 0f)
                     {
                         // targetPos is kept equal to the new position so that a later StopMoving
                         // does not snap back outside the bounds.
-                        Vector3 position = cam.Position + (App.Clock.DeltaTimeSec * new Vector3(single16, 0f, single17));
+                        Vector3 position = cam.Position + (App.Clock.DeltaTimeSec * new Vector3(backSpeedX, 0f, backSpeedZ));
                         targetPos = position;
                         cam.Position = position;
                     }
@@ -493,14 +493,14 @@ namespace LittleEmpire2.GameLogic.Camera
                     {
                         if (PinchBackFlag)
                         {
-                            float cameraMinY = constrain.CameraMinY - cam.Position.y;
+                            float belowMinY = constrain.CameraMinY - cam.Position.y;
                             // Moves back along the view ray by overshoot times the secant, which
                             // is exactly enough to raise the height to CameraMinY. The step is
                             // capped so it does not go past that point.
-                            float single18 = cameraMinY * recosLookDownAngle;
-                            float single19 = Mathf.Max(0.5f, cameraMinY * 6f);
-                            float single20 = Mathf.Min(App.Clock.DeltaTimeSec * single19, single18);
-                            Vector3 position = cam.Position - (cam.UnityCamera.transform.forward * single20);
+                            float raiseDistance = belowMinY * recosLookDownAngle;
+                            float raiseSpeed = Mathf.Max(0.5f, belowMinY * 6f);
+                            float raiseStep = Mathf.Min(App.Clock.DeltaTimeSec * raiseSpeed, raiseDistance);
+                            Vector3 position = cam.Position - (cam.UnityCamera.transform.forward * raiseStep);
                             targetPos = position;
                             cam.Position = position;
                         }
@@ -509,14 +509,14 @@ namespace LittleEmpire2.GameLogic.Camera
                     {
                         if (cam.Position.y > constrain.CameraMaxY && PinchBackFlag)
                         {
-                            single1 = cam.Position.y - constrain.CameraMaxY;
-                            single2 = single1 * recosLookDownAngle;
+                            aboveMaxY = cam.Position.y - constrain.CameraMaxY;
+                            lowerDistance = aboveMaxY * recosLookDownAngle;
                             // Above the maximum the spring-back uses 15 times the overshoot
                             // instead of 6, so zooming out too far recovers faster than zooming in
                             // too far.
-                            single3 = Mathf.Max(0.5f, single1 * 15f);
-                            single4 = Mathf.Min(App.Clock.DeltaTimeSec * single3, single2);
-                            Vector3 position = cam.Position + (cam.UnityCamera.transform.forward * single4);
+                            lowerSpeed = Mathf.Max(0.5f, aboveMaxY * 15f);
+                            lowerStep = Mathf.Min(App.Clock.DeltaTimeSec * lowerSpeed, lowerDistance);
+                            Vector3 position = cam.Position + (cam.UnityCamera.transform.forward * lowerStep);
                             targetPos = position;
                             cam.Position = position;
                         }
@@ -527,62 +527,62 @@ namespace LittleEmpire2.GameLogic.Camera
                 }
                 if (rotating)
                 {
-                    single5 = needRotateValue - currentRotateValue;
-                    float single21 = single5 * 15f;
+                    remainingRotate = needRotateValue - currentRotateValue;
+                    float rotateSpeed = remainingRotate * 15f;
                     // The rotation speed is 15 times the remaining angle, but never below 10
                     // degrees per second. The last step is clamped so it lands exactly on the
                     // requested total.
-                    if (Mathf.Abs(single21) < 10f)
+                    if (Mathf.Abs(rotateSpeed) < 10f)
                     {
-                        single21 = 10f * Mathf.Sign(single5);
+                        rotateSpeed = 10f * Mathf.Sign(remainingRotate);
                     }
-                    single6 = single21 * App.Clock.DeltaTimeSec;
-                    if (Mathf.Abs(single6) > Mathf.Abs(single5))
+                    rotateStep = rotateSpeed * App.Clock.DeltaTimeSec;
+                    if (Mathf.Abs(rotateStep) > Mathf.Abs(remainingRotate))
                     {
-                        single6 = single5;
-                        single5 = 0f;
+                        rotateStep = remainingRotate;
+                        remainingRotate = 0f;
                     }
-                    currentRotateValue += single6;
+                    currentRotateValue += rotateStep;
                     // The rotation pivot is recomputed each frame from the current view center, so
                     // the camera orbits the point it is looking at.
                     intersect = constrain.GetScreenIntesect(cam.UnityCamera.transform);
-                    cam.UnityCamera.transform.RotateAround(intersect, Vector3.up, single6);
-                    if (single5 == 0f)
+                    cam.UnityCamera.transform.RotateAround(intersect, Vector3.up, rotateStep);
+                    if (remainingRotate == 0f)
                     {
                         StopRotating();
                     }
                 }
                 if (pinchInitDistance != 0f)
                 {
-                    single7 = pinchDistance - interPinchDistance;
+                    pinchGap = pinchDistance - interPinchDistance;
                     // The smoothed pinch value follows the finger distance at a rate of 20 per
                     // second, without overshooting the actual distance.
-                    single8 = single7 * 20f * App.Clock.DeltaTimeSec;
-                    if (Mathf.Abs(single8) > Mathf.Abs(single7))
+                    pinchStep = pinchGap * 20f * App.Clock.DeltaTimeSec;
+                    if (Mathf.Abs(pinchStep) > Mathf.Abs(pinchGap))
                     {
-                        single8 = single7;
+                        pinchStep = pinchGap;
                     }
-                    interPinchDistance += single8;
-                    Vector3 vector39 = cam.UnityCamera.transform.forward * single8 * 0.003f;
+                    interPinchDistance += pinchStep;
+                    Vector3 pinchMove = cam.UnityCamera.transform.forward * pinchStep * 0.003f;
                     NormalCamAI.Constrain constrain = this.constrain;
                     // The zoom step scales with the distance from the plane, so it feels the same
                     // at every height.
-                    vector32 = vector39 * constrain.GetYDistance(cam.Position.y);
-                    vector33 = recosLookDownAngle * cam.UnityCamera.transform.forward;
-                    vector34 = (cam.Position.y - constrain.CameraMinY) * vector33;
-                    vector35 = (cam.Position.y - constrain.CameraMaxY) * vector33;
+                    zoomMove = pinchMove * constrain.GetYDistance(cam.Position.y);
+                    forwardPerHeight = recosLookDownAngle * cam.UnityCamera.transform.forward;
+                    moveToMinY = (cam.Position.y - constrain.CameraMinY) * forwardPerHeight;
+                    moveToMaxY = (cam.Position.y - constrain.CameraMaxY) * forwardPerHeight;
                     // Near the height limits the step shrinks linearly and reaches zero past the
                     // limit, so the pinch-back spring can take over. The low limit fades out over
                     // 4 units and the high limit over about 12.
-                    if (vector32.y < vector34.y && vector32.y < 0f)
+                    if (zoomMove.y < moveToMinY.y && zoomMove.y < 0f)
                     {
-                        vector32 = vector32 * Mathf.Max(0f, 1f - (vector34.y - vector32.y) * 0.25f);
+                        zoomMove = zoomMove * Mathf.Max(0f, 1f - (moveToMinY.y - zoomMove.y) * 0.25f);
                     }
-                    else if (vector32.y > vector35.y && vector32.y > 0f)
+                    else if (zoomMove.y > moveToMaxY.y && zoomMove.y > 0f)
                     {
-                        vector32 = vector32 * Mathf.Max(0f, 1f - (vector32.y - vector35.y) * RecameraHighEdgeY);
+                        zoomMove = zoomMove * Mathf.Max(0f, 1f - (zoomMove.y - moveToMaxY.y) * RecameraHighEdgeY);
                     }
-                    cam.Position = cam.Position + vector32;
+                    cam.Position = cam.Position + zoomMove;
                 }
             }
         }
@@ -674,44 +674,44 @@ namespace LittleEmpire2.GameLogic.Camera
         {
             if (!ChangeViewBegin && !rotating)
             {
-                Vector3 screenIntesect = constrain.GetScreenIntesect(previous);
-                Vector3 vector3 = constrain.GetScreenIntesect(current);
-                Vector2 vector2 = new Vector2(screenIntesect.x - vector3.x, screenIntesect.z - vector3.z);
+                Vector3 previousPoint = constrain.GetScreenIntesect(previous);
+                Vector3 currentPoint = constrain.GetScreenIntesect(current);
+                Vector2 drag = new Vector2(previousPoint.x - currentPoint.x, previousPoint.z - currentPoint.z);
                 Vector3 cameraLookAt = GetCameraLookAt();
-                float single = 1f;
-                float single1 = 1f;
+                float dampX = 1f;
+                float dampZ = 1f;
                 // When panning further past an edge, the movement is scaled by (1 - overshoot/10)
                 // squared. It reaches zero at 10 units past. For example, 5 units past allows 25%
                 // of the drag. Dragging back toward the map is never damped.
-                if (cameraLookAt.x >= constrain.cameraBaseBound.xMin || vector2.x >= 0f)
+                if (cameraLookAt.x >= constrain.cameraBaseBound.xMin || drag.x >= 0f)
                 {
-                    if (cameraLookAt.x > constrain.cameraBaseBound.xMax && vector2.x > 0f)
+                    if (cameraLookAt.x > constrain.cameraBaseBound.xMax && drag.x > 0f)
                     {
-                        single = Mathf.Max(1f - (cameraLookAt.x - constrain.cameraBaseBound.xMax) / 10f, 0f);
+                        dampX = Mathf.Max(1f - (cameraLookAt.x - constrain.cameraBaseBound.xMax) / 10f, 0f);
                     }
                 }
                 else
                 {
-                    single = Mathf.Max(1f - (constrain.cameraBaseBound.xMin - cameraLookAt.x) / 10f, 0f);
+                    dampX = Mathf.Max(1f - (constrain.cameraBaseBound.xMin - cameraLookAt.x) / 10f, 0f);
                 }
-                if (cameraLookAt.z >= constrain.cameraBaseBound.yMin || vector2.y >= 0f)
+                if (cameraLookAt.z >= constrain.cameraBaseBound.yMin || drag.y >= 0f)
                 {
-                    if (cameraLookAt.z > constrain.cameraBaseBound.yMax && vector2.y > 0f)
+                    if (cameraLookAt.z > constrain.cameraBaseBound.yMax && drag.y > 0f)
                     {
-                        single1 = Mathf.Max(1f - (cameraLookAt.z - constrain.cameraBaseBound.yMax) / 10f, 0f);
+                        dampZ = Mathf.Max(1f - (cameraLookAt.z - constrain.cameraBaseBound.yMax) / 10f, 0f);
                     }
                 }
                 else
                 {
-                    single1 = Mathf.Max(1f - (constrain.cameraBaseBound.yMin - cameraLookAt.z) / 10f, 0f);
+                    dampZ = Mathf.Max(1f - (constrain.cameraBaseBound.yMin - cameraLookAt.z) / 10f, 0f);
                 }
-                single = Mathf.Pow(single, 2f);
-                single1 = Mathf.Pow(single1, 2f);
+                dampX = Mathf.Pow(dampX, 2f);
+                dampZ = Mathf.Pow(dampZ, 2f);
                 // The camera moves by the world distance between the two touch points as projected
                 // on the ground, so the map point stays under the finger (when moveSpeed is 1).
-                targetPos = cam.Position + new Vector3(vector2.x * single, 0f, vector2.y * single1) * moveSpeed;
-                float single2 = (targetPos - cam.Position).magnitude;
-                AutoMoveSpeed = Mathf.Max(single2 * 15f, 0.5f);
+                targetPos = cam.Position + new Vector3(drag.x * dampX, 0f, drag.y * dampZ) * moveSpeed;
+                float distance = (targetPos - cam.Position).magnitude;
+                AutoMoveSpeed = Mathf.Max(distance * 15f, 0.5f);
                 moving = true;
             }
         }
@@ -721,10 +721,10 @@ namespace LittleEmpire2.GameLogic.Camera
             Vector3 cameraLookAt = GetCameraLookAt();
             // Keeps the viewing distance, moves the look-at point back inside the bounds, and
             // rebuilds the position along the current forward vector.
-            float single = Vector3.Distance(cam.Position, cameraLookAt);
+            float distance = Vector3.Distance(cam.Position, cameraLookAt);
             cameraLookAt.x = MathUtil.ConstrainValue(constrain.cameraBaseBound.xMin, cameraLookAt.x, constrain.cameraBaseBound.xMax);
             cameraLookAt.z = MathUtil.ConstrainValue(constrain.cameraBaseBound.yMin, cameraLookAt.z, constrain.cameraBaseBound.yMax);
-            cam.UnityCamera.transform.position = cameraLookAt - (cam.UnityCamera.transform.forward * single);
+            cam.UnityCamera.transform.position = cameraLookAt - (cam.UnityCamera.transform.forward * distance);
         }
 
         public void PrepareLookScale()
@@ -771,11 +771,11 @@ namespace LittleEmpire2.GameLogic.Camera
                     }
                 case SurroundState.Surrounding:
                     {
-                        float single = Time.deltaTime * 60f;
-                        cam.UnityCamera.transform.RotateAround(surroundingCenterPosition, Vector3.up, single);
+                        float angleStep = Time.deltaTime * 60f;
+                        cam.UnityCamera.transform.RotateAround(surroundingCenterPosition, Vector3.up, angleStep);
                         // Orbits at 60 degrees per second and begins lerping out after one full
                         // turn.
-                        if ((surroundAngle += single) >= 360f)
+                        if ((surroundAngle += angleStep) >= 360f)
                         {
                             LerpOut();
                         }
@@ -868,26 +868,26 @@ namespace LittleEmpire2.GameLogic.Camera
         private bool LerpCameraUpdate(bool forward)
         {
             // The progress is clamped to [0,1]. The lerp finishes when the eased value reaches 1.
-            float single = Mathf.Clamp01((Time.time - this.surroundStartTime) / this.surroundTotalTime);
+            float progress = Mathf.Clamp01((Time.time - this.surroundStartTime) / this.surroundTotalTime);
             if (forward)
             {
-                single = LerpInCurve(single);
-                cam.Position = Vector3.Lerp(this.surroundingRecoverPosition, this.surroundLerpInPosition, single);
+                progress = LerpInCurve(progress);
+                cam.Position = Vector3.Lerp(this.surroundingRecoverPosition, this.surroundLerpInPosition, progress);
                 if (surroundingRecoverRotation != surroundLerpInRotation)
                 {
-                    cam.Rotation = Quaternion.Lerp(this.surroundingRecoverRotation, this.surroundLerpInRotation, single);
+                    cam.Rotation = Quaternion.Lerp(this.surroundingRecoverRotation, this.surroundLerpInRotation, progress);
                 }
             }
             else
             {
-                single = LerpOutCurve(single);
-                cam.Position = Vector3.Lerp(this.surroundLerpInPosition, this.surroundingRecoverPosition, single);
+                progress = LerpOutCurve(progress);
+                cam.Position = Vector3.Lerp(this.surroundLerpInPosition, this.surroundingRecoverPosition, progress);
                 if (surroundingRecoverRotation != surroundLerpInRotation)
                 {
-                    cam.Rotation = Quaternion.Lerp(this.surroundLerpInRotation, this.surroundingRecoverRotation, single);
+                    cam.Rotation = Quaternion.Lerp(this.surroundLerpInRotation, this.surroundingRecoverRotation, progress);
                 }
             }
-            return single >= 1f;
+            return progress >= 1f;
         }
 
         protected override void OnStartLerp()
@@ -909,8 +909,8 @@ namespace LittleEmpire2.GameLogic.Camera
 
         private void CustomRotateUpdate()
         {
-            float deltaTime = Time.deltaTime * customRotateSpeed;
-            cam.UnityCamera.transform.RotateAround(customRotateTarget, Vector3.up, deltaTime);
+            float angle = Time.deltaTime * customRotateSpeed;
+            cam.UnityCamera.transform.RotateAround(customRotateTarget, Vector3.up, angle);
         }
 
         /// <summary>
