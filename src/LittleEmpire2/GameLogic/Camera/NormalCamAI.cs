@@ -283,7 +283,7 @@ namespace LittleEmpire2.GameLogic.Camera
                 // When entering with movingIn, the camera starts 100 units behind its rest
                 // position. AutoMoveUpdate then brings it forward until its height drops to
                 // normalPosition.y.
-                cam.Position = normalCamAIParam.positon + cam.UnityCamera.transform.forward * -100f * 1f;
+                cam.Position = normalCamAIParam.positon + cam.UnityCamera.transform.forward * MoveAwaySpeed * MoveInDuration;
             }
 
             // This must run after the rotation has been applied, because the angle comes from the
@@ -443,7 +443,7 @@ namespace LittleEmpire2.GameLogic.Camera
                     // Speed is proportional to the remaining distance (15 per unit), with a
                     // minimum of 0.5. This gives an exponential ease that still arrives. For
                     // example, 2 units left gives a speed of 30.
-                    AutoMoveSpeed = Mathf.Max(remainingDistance * 15f, 0.5f);
+                    AutoMoveSpeed = Mathf.Max(remainingDistance * CameraFollowSpeedRate, CameraMinFollowSpeed);
                     float moveStep = Mathf.Min(AutoMoveSpeed * App.Clock.DeltaTimeSec, remainingDistance);
                     // Equality holds only when the clamped step covers the whole remaining
                     // distance, which ends the move exactly on target.
@@ -467,19 +467,19 @@ namespace LittleEmpire2.GameLogic.Camera
                     {
                         // Pushes back at 7 times the overshoot per second, with a minimum speed of
                         // 0.5. For example, 4 units past xMin gives 28 per second.
-                        backSpeedX = Mathf.Max((constrain.cameraBaseBound.xMin - cameraLookAt.x) * 7f, 0.5f);
+                        backSpeedX = Mathf.Max((constrain.cameraBaseBound.xMin - cameraLookAt.x) * CameraDampingRatio, CameraMinFollowSpeed);
                     }
                     else if (cameraLookAt.x > constrain.cameraBaseBound.xMax)
                     {
-                        backSpeedX = Mathf.Min((constrain.cameraBaseBound.xMax - cameraLookAt.x) * 7f, -0.5f);
+                        backSpeedX = Mathf.Min((constrain.cameraBaseBound.xMax - cameraLookAt.x) * CameraDampingRatio, -CameraMinFollowSpeed);
                     }
                     if (cameraLookAt.z < constrain.cameraBaseBound.yMin)
                     {
-                        backSpeedZ = Mathf.Max((constrain.cameraBaseBound.yMin - cameraLookAt.z) * 7f, 0.5f);
+                        backSpeedZ = Mathf.Max((constrain.cameraBaseBound.yMin - cameraLookAt.z) * CameraDampingRatio, CameraMinFollowSpeed);
                     }
                     else if (cameraLookAt.z > constrain.cameraBaseBound.yMax)
                     {
-                        backSpeedZ = Mathf.Min((constrain.cameraBaseBound.yMax - cameraLookAt.z) * 7f, -0.5f);
+                        backSpeedZ = Mathf.Min((constrain.cameraBaseBound.yMax - cameraLookAt.z) * CameraDampingRatio, -CameraMinFollowSpeed);
                     }
                     if (backSpeedX != 0f || backSpeedZ != 0f)
                     {
@@ -498,7 +498,7 @@ namespace LittleEmpire2.GameLogic.Camera
                             // is exactly enough to raise the height to CameraMinY. The step is
                             // capped so it does not go past that point.
                             float raiseDistance = belowMinY * recosLookDownAngle;
-                            float raiseSpeed = Mathf.Max(0.5f, belowMinY * 6f);
+                            float raiseSpeed = Mathf.Max(MinAbsPinchBackSpeed, belowMinY * MinPinchBackSpeedRatio);
                             float raiseStep = Mathf.Min(App.Clock.DeltaTimeSec * raiseSpeed, raiseDistance);
                             Vector3 position = cam.Position - (cam.UnityCamera.transform.forward * raiseStep);
                             targetPos = position;
@@ -514,7 +514,7 @@ namespace LittleEmpire2.GameLogic.Camera
                             // Above the maximum the spring-back uses 15 times the overshoot
                             // instead of 6, so zooming out too far recovers faster than zooming in
                             // too far.
-                            lowerSpeed = Mathf.Max(0.5f, aboveMaxY * 15f);
+                            lowerSpeed = Mathf.Max(MinAbsPinchBackSpeed, aboveMaxY * MaxPinchBackSpeedRatio);
                             lowerStep = Mathf.Min(App.Clock.DeltaTimeSec * lowerSpeed, lowerDistance);
                             Vector3 position = cam.Position + (cam.UnityCamera.transform.forward * lowerStep);
                             targetPos = position;
@@ -528,13 +528,13 @@ namespace LittleEmpire2.GameLogic.Camera
                 if (rotating)
                 {
                     remainingRotate = needRotateValue - currentRotateValue;
-                    float rotateSpeed = remainingRotate * 15f;
+                    float rotateSpeed = remainingRotate * CameraFollowSpeedRate;
                     // The rotation speed is 15 times the remaining angle, but never below 10
                     // degrees per second. The last step is clamped so it lands exactly on the
                     // requested total.
-                    if (Mathf.Abs(rotateSpeed) < 10f)
+                    if (Mathf.Abs(rotateSpeed) < CameraMinRotateSpeed)
                     {
-                        rotateSpeed = 10f * Mathf.Sign(remainingRotate);
+                        rotateSpeed = CameraMinRotateSpeed * Mathf.Sign(remainingRotate);
                     }
                     rotateStep = rotateSpeed * App.Clock.DeltaTimeSec;
                     if (Mathf.Abs(rotateStep) > Mathf.Abs(remainingRotate))
@@ -563,7 +563,7 @@ namespace LittleEmpire2.GameLogic.Camera
                         pinchStep = pinchGap;
                     }
                     interPinchDistance += pinchStep;
-                    Vector3 pinchMove = cam.UnityCamera.transform.forward * pinchStep * 0.003f;
+                    Vector3 pinchMove = cam.UnityCamera.transform.forward * pinchStep * CameraPinchSpeed;
                     NormalCamAI.Constrain constrain = this.constrain;
                     // The zoom step scales with the distance from the plane, so it feels the same
                     // at every height.
@@ -576,7 +576,7 @@ namespace LittleEmpire2.GameLogic.Camera
                     // 4 units and the high limit over about 12.
                     if (zoomMove.y < moveToMinY.y && zoomMove.y < 0f)
                     {
-                        zoomMove = zoomMove * Mathf.Max(0f, 1f - (moveToMinY.y - zoomMove.y) * 0.25f);
+                        zoomMove = zoomMove * Mathf.Max(0f, 1f - (moveToMinY.y - zoomMove.y) * RecameraLowEdgeY);
                     }
                     else if (zoomMove.y > moveToMaxY.y && zoomMove.y > 0f)
                     {
@@ -604,7 +604,7 @@ namespace LittleEmpire2.GameLogic.Camera
         {
             // Moves at 100 units per second away from or towards the view direction. Only the
             // move-in direction has a stop condition here.
-            cam.UnityCamera.transform.position += cam.UnityCamera.transform.forward * -100f * App.Clock.DeltaTimeSec * (away ? 1f : -1f);
+            cam.UnityCamera.transform.position += cam.UnityCamera.transform.forward * MoveAwaySpeed * App.Clock.DeltaTimeSec * (away ? 1f : -1f);
             if (movingIn && cam.Position.y <= normalPosition.y)
             {
                 movingIn = false;
@@ -687,23 +687,23 @@ namespace LittleEmpire2.GameLogic.Camera
                 {
                     if (cameraLookAt.x > constrain.cameraBaseBound.xMax && drag.x > 0f)
                     {
-                        dampX = Mathf.Max(1f - (cameraLookAt.x - constrain.cameraBaseBound.xMax) / 10f, 0f);
+                        dampX = Mathf.Max(1f - (cameraLookAt.x - constrain.cameraBaseBound.xMax) / CameraEdge, 0f);
                     }
                 }
                 else
                 {
-                    dampX = Mathf.Max(1f - (constrain.cameraBaseBound.xMin - cameraLookAt.x) / 10f, 0f);
+                    dampX = Mathf.Max(1f - (constrain.cameraBaseBound.xMin - cameraLookAt.x) / CameraEdge, 0f);
                 }
                 if (cameraLookAt.z >= constrain.cameraBaseBound.yMin || drag.y >= 0f)
                 {
                     if (cameraLookAt.z > constrain.cameraBaseBound.yMax && drag.y > 0f)
                     {
-                        dampZ = Mathf.Max(1f - (cameraLookAt.z - constrain.cameraBaseBound.yMax) / 10f, 0f);
+                        dampZ = Mathf.Max(1f - (cameraLookAt.z - constrain.cameraBaseBound.yMax) / CameraEdge, 0f);
                     }
                 }
                 else
                 {
-                    dampZ = Mathf.Max(1f - (constrain.cameraBaseBound.yMin - cameraLookAt.z) / 10f, 0f);
+                    dampZ = Mathf.Max(1f - (constrain.cameraBaseBound.yMin - cameraLookAt.z) / CameraEdge, 0f);
                 }
                 dampX = Mathf.Pow(dampX, 2f);
                 dampZ = Mathf.Pow(dampZ, 2f);
@@ -711,7 +711,7 @@ namespace LittleEmpire2.GameLogic.Camera
                 // on the ground, so the map point stays under the finger (when moveSpeed is 1).
                 targetPos = cam.Position + new Vector3(drag.x * dampX, 0f, drag.y * dampZ) * moveSpeed;
                 float distance = (targetPos - cam.Position).magnitude;
-                AutoMoveSpeed = Mathf.Max(distance * 15f, 0.5f);
+                AutoMoveSpeed = Mathf.Max(distance * CameraFollowSpeedRate, CameraMinFollowSpeed);
                 moving = true;
             }
         }
@@ -771,11 +771,11 @@ namespace LittleEmpire2.GameLogic.Camera
                     }
                 case SurroundState.Surrounding:
                     {
-                        float angleStep = Time.deltaTime * 60f;
+                        float angleStep = Time.deltaTime * SurroundSpeed;
                         cam.UnityCamera.transform.RotateAround(surroundingCenterPosition, Vector3.up, angleStep);
                         // Orbits at 60 degrees per second and begins lerping out after one full
                         // turn.
-                        if ((surroundAngle += angleStep) >= 360f)
+                        if ((surroundAngle += angleStep) >= MaxSurroundAngle)
                         {
                             LerpOut();
                         }
@@ -826,7 +826,7 @@ namespace LittleEmpire2.GameLogic.Camera
             this.surroundingRecoverRotation = cam.Rotation;
             // The target is 15 units from the point on the current side, raised 2 units. The orbit
             // center is put at that same height so RotateAround keeps the camera level.
-            this.surroundLerpInPosition = (cam.Position - surroundPosition).normalized * 15f + surroundPosition + new Vector3(0f, 2f, 0f);
+            this.surroundLerpInPosition = (cam.Position - surroundPosition).normalized * SurroundLookAtRadius + surroundPosition + new Vector3(0f, SurroundYOffset, 0f);
             this.surroundLerpInRotation = Quaternion.LookRotation((surroundPosition - cam.Position).normalized);
             this.surroundingCenterPosition = new Vector3(surroundPosition.x, surroundLerpInPosition.y, surroundPosition.z);
             if (surroundLerpInPosition != cam.Position)
@@ -986,7 +986,7 @@ namespace LittleEmpire2.GameLogic.Camera
         {
             // The camera slowly orbits the anchor at 3 degrees per second, clockwise seen from
             // above.
-            cam.UnityCamera.transform.RotateAround(crusadeSurroundAnchorPosition, Vector3.up, -Time.deltaTime * 3);
+            cam.UnityCamera.transform.RotateAround(crusadeSurroundAnchorPosition, Vector3.up, Time.deltaTime * CrusadeSurroundSpeed);
         }
 
         #region constants
