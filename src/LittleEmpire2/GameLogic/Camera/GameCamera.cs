@@ -246,9 +246,9 @@ namespace LittleEmpire2.GameLogic.Camera
 
 		public void Release()
 		{
-			foreach (CameraAI current in this.camAIMap.Values)
+			foreach (CameraAI ai in this.camAIMap.Values)
 			{
-				current.Release();
+				ai.Release();
 			}
 			this.camAIMap.Clear();
 			if (this.camera != null)
@@ -350,92 +350,92 @@ namespace LittleEmpire2.GameLogic.Camera
 				return false;
 			}
 			// Starts with all bits set so that the first corner's code passes through unchanged.
-			int num = 255;
-			Vector3 min = aabb.min;
-			num &= this.ClipWorldPos(min);
-			if (num == 0)
+			int outcode = 255;
+			Vector3 corner = aabb.min;
+			outcode &= this.ClipWorldPos(corner);
+			if (outcode == 0)
 			{
 				return true;
 			}
-			min.z = aabb.max.z;
-			num &= this.ClipWorldPos(min);
-			if (num == 0)
+			corner.z = aabb.max.z;
+			outcode &= this.ClipWorldPos(corner);
+			if (outcode == 0)
 			{
 				return true;
 			}
-			min.y = aabb.max.y;
-			num &= this.ClipWorldPos(min);
-			if (num == 0)
+			corner.y = aabb.max.y;
+			outcode &= this.ClipWorldPos(corner);
+			if (outcode == 0)
 			{
 				return true;
 			}
-			min.z = aabb.min.z;
-			num &= this.ClipWorldPos(min);
-			if (num == 0)
+			corner.z = aabb.min.z;
+			outcode &= this.ClipWorldPos(corner);
+			if (outcode == 0)
 			{
 				return true;
 			}
-			min.x = aabb.max.x;
-			num &= this.ClipWorldPos(min);
-			if (num == 0)
+			corner.x = aabb.max.x;
+			outcode &= this.ClipWorldPos(corner);
+			if (outcode == 0)
 			{
 				return true;
 			}
-			min.z = aabb.max.z;
-			num &= this.ClipWorldPos(min);
-			if (num == 0)
+			corner.z = aabb.max.z;
+			outcode &= this.ClipWorldPos(corner);
+			if (outcode == 0)
 			{
 				return true;
 			}
-			min.y = aabb.min.y;
-			num &= this.ClipWorldPos(min);
-			if (num == 0)
+			corner.y = aabb.min.y;
+			outcode &= this.ClipWorldPos(corner);
+			if (outcode == 0)
 			{
 				return true;
 			}
-			min.z = aabb.min.z;
-			num &= this.ClipWorldPos(min);
-			return num == 0;
+			corner.z = aabb.min.z;
+			outcode &= this.ClipWorldPos(corner);
+			return outcode == 0;
 		}
 
 		private int ClipWorldPos(Vector3 pos)
 		{
-			int num = 0;
+			int outcode = 0;
 			// Viewport z is the distance from the camera in world units, which is why it can be
 			// compared with the near and far planes directly.
-			Vector3 vector = this.camera.WorldToViewportPoint(pos);
-			if (vector.x < 0f)
+			Vector3 viewportPos = this.camera.WorldToViewportPoint(pos);
+			if (viewportPos.x < 0f)
 			{
-				num |= 1;
+				outcode |= 1;
 			}
-			else if (vector.x > 1f)
+			else if (viewportPos.x > 1f)
 			{
-				num |= 2;
+				outcode |= 2;
 			}
-			if (vector.y < 0f)
+			if (viewportPos.y < 0f)
 			{
-				num |= 8;
+				outcode |= 8;
 			}
-			else if (vector.y > 1f)
+			else if (viewportPos.y > 1f)
 			{
-				num |= 4;
+				outcode |= 4;
 			}
-			if (vector.z < this.Near)
+			if (viewportPos.z < this.Near)
 			{
-				num |= 32;
+				outcode |= 32;
 			}
-			else if (vector.z > this.Far)
+			else if (viewportPos.z > this.Far)
 			{
-				num |= 16;
+				outcode |= 16;
 			}
-			return num;
+			return outcode;
 		}
 
 		private UnityEngine.Camera CreateDefCamera()
 		{
-			GameObject gameObject = new GameObject();
-			gameObject.name = "default_camera";
-			UnityEngine.Camera camera = gameObject.AddComponent<UnityEngine.Camera>();
+			GameObject cameraObject = new GameObject();
+			cameraObject.name = "default_camera";
+			UnityEngine.Camera camera = cameraObject.AddComponent<UnityEngine.Camera>();
 			camera.farClipPlane = 1024f;
 			// XOR toggles a layer's bit, so each of these lines removes a layer only if the mask
 			// already contains it. The &31 keeps the shift within 0..31 even when NameToLayer
@@ -445,13 +445,13 @@ namespace LittleEmpire2.GameLogic.Camera
 			camera.cullingMask ^= 1 << (LayerMask.NameToLayer("Water") & 31);
 			camera.tag = "MainCamera";
 			camera.backgroundColor = Color.black;
-			if (gameObject.GetComponent<AudioListener>() == null)
+			if (cameraObject.GetComponent<AudioListener>() == null)
 			{
-				gameObject.AddComponent<AudioListener>();
+				cameraObject.AddComponent<AudioListener>();
 			}
 			// The default camera survives scene loads and must be destroyed explicitly, as Release
 			// does.
-			UnityEngine.Object.DontDestroyOnLoad(gameObject);
+			UnityEngine.Object.DontDestroyOnLoad(cameraObject);
 			return camera;
 		}
 	}
