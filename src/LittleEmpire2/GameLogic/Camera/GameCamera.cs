@@ -400,33 +400,33 @@ namespace LittleEmpire2.GameLogic.Camera
 
 		private int ClipWorldPos(Vector3 pos)
 		{
-			int outcode = 0;
+			int outcode = CLIP_NONE;
 			// Viewport z is the distance from the camera in world units, which is why it can be
 			// compared with the near and far planes directly.
 			Vector3 viewportPos = this.camera.WorldToViewportPoint(pos);
 			if (viewportPos.x < 0f)
 			{
-				outcode |= 1;
+				outcode |= CLIP_LEFT;
 			}
 			else if (viewportPos.x > 1f)
 			{
-				outcode |= 2;
+				outcode |= CLIP_RIGHT;
 			}
 			if (viewportPos.y < 0f)
 			{
-				outcode |= 8;
+				outcode |= CLIP_BOTTOM;
 			}
 			else if (viewportPos.y > 1f)
 			{
-				outcode |= 4;
+				outcode |= CLIP_TOP;
 			}
 			if (viewportPos.z < this.Near)
 			{
-				outcode |= 32;
+				outcode |= CLIP_NEAR;
 			}
 			else if (viewportPos.z > this.Far)
 			{
-				outcode |= 16;
+				outcode |= CLIP_FAR;
 			}
 			return outcode;
 		}
