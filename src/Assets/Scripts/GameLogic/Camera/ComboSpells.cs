@@ -78,14 +78,14 @@ namespace Assets.Scripts.GameLogic.Camera
 				// The camera moves 3% of the way toward the caster, capped at 1 unit. A caster 20
 				// units away gives a 0.6 move; one 50 units away would give 1.5, so it is capped
 				// to 1.
-				Vector3 vector = 0.03f * (owner.Go.transform.position - this.initialCameraPosition);
-				float num = 1f;
-				if (vector.magnitude > num)
+				Vector3 move = 0.03f * (owner.Go.transform.position - this.initialCameraPosition);
+				float maxMove = 1f;
+				if (move.magnitude > maxMove)
 				{
-					vector.Normalize();
-					vector *= num;
+					move.Normalize();
+					move *= maxMove;
 				}
-				this.targetCameraPosition = this.initialCameraPosition + vector;
+				this.targetCameraPosition = this.initialCameraPosition + move;
 				// The target forward is the direction of the move, not a look at the caster.
 				this.targetCameraForward = (this.targetCameraPosition - this.initialCameraPosition).normalized;
 			}
@@ -101,8 +101,8 @@ namespace Assets.Scripts.GameLogic.Camera
 				if (this.layer != BattleObserveCamAI.DefaultLayer)
 				{
 					BigSpellScale bigSpellScale = go.AddComponent<BigSpellScale>();
-					GameObject go2 = this.owner.Go;
-					if (go == go2)
+					GameObject ownerGo = this.owner.Go;
+					if (go == ownerGo)
 					{
 						// The owner's scale outlives the spell by 0.2 s. Targets attached later
 						// copy the owner's scale state so that they stay in step with it.
@@ -110,10 +110,10 @@ namespace Assets.Scripts.GameLogic.Camera
 					}
 					else
 					{
-						BigSpellScale component = go2.GetComponent<BigSpellScale>();
-						if (component != null)
+						BigSpellScale ownerScale = ownerGo.GetComponent<BigSpellScale>();
+						if (ownerScale != null)
 						{
-							bigSpellScale.Copy(component);
+							bigSpellScale.Copy(ownerScale);
 						}
 					}
 				}
@@ -128,8 +128,8 @@ namespace Assets.Scripts.GameLogic.Camera
 				if (this.rate < 1f)
 				{
 					this.mainCamera.position = this.initialCameraPosition * (1f - this.rate) + this.targetCameraPosition * this.rate;
-					float num = this.rate * 0.2f;
-					this.mainCamera.forward = this.initialCameraForward * (1f - num) + this.targetCameraForward * num;
+					float forwardRate = this.rate * 0.2f;
+					this.mainCamera.forward = this.initialCameraForward * (1f - forwardRate) + this.targetCameraForward * forwardRate;
 				}
 			}
 
@@ -179,8 +179,8 @@ namespace Assets.Scripts.GameLogic.Camera
 						// Moving out starts when this spell's own time has run out, or when even
 						// the longest-running spell has less than 0.2 s left, so all casters leave
 						// together.
-						float num = this.duration - this.timeAccumulated;
-						if (num > 0f)
+						float timeLeft = this.duration - this.timeAccumulated;
+						if (timeLeft > 0f)
 						{
 							if (maxTimeLeft < 0.2f)
 							{
@@ -219,8 +219,8 @@ namespace Assets.Scripts.GameLogic.Camera
 					{
 						effectComp.FreezingInvoke(true);
 					}
-					int num = this.targets.Count;
-					for (int i = 1; i < num; i++)
+					int count = this.targets.Count;
+					for (int i = 1; i < count; i++)
 					{
 						LittleEmpire2.App.Game.EffectMgr.Freezing(this.targets.Get(i), true);
 					}
@@ -238,18 +238,18 @@ namespace Assets.Scripts.GameLogic.Camera
 				{
 					if (this.combo)
 					{
-						Transform transform = this.owner.Go.transform;
-						float num = this.angleOffset / 180f * 3.14159274f;
-						Vector3 vector = Quaternion.Euler(0f, this.angleOffset, 0f) * transform.forward;
-						Vector3 vector2 = transform.right * this.rightOffset;
-						Vector3 vector3 = transform.position + vector * this.distance + vector2;
-						Vector3 vector4 = transform.position + transform.right * (float)Math.Sin((double)num) * this.distance + vector2;
-						Vector3 a = vector3 + new Vector3(0f, 2f, 0f);
-						Vector3 a2 = vector3 + new Vector3(0f, 0.5f, 0f);
-						Vector3 a3 = vector4 + new Vector3(0f, 0.5f, 0f);
-						Vector3 a4 = vector4 + new Vector3(0f, 0.6f, 0f);
-						this.freezeCamera.position = a + (a2 - a) * this.rate;
-						this.freezeCamera.LookAt(a3 + (a4 - a3) * this.rate);
+						Transform ownerTransform = this.owner.Go.transform;
+						float angle = this.angleOffset / 180f * 3.14159274f;
+						Vector3 arcDirection = Quaternion.Euler(0f, this.angleOffset, 0f) * ownerTransform.forward;
+						Vector3 sideOffset = ownerTransform.right * this.rightOffset;
+						Vector3 arcPoint = ownerTransform.position + arcDirection * this.distance + sideOffset;
+						Vector3 lookPoint = ownerTransform.position + ownerTransform.right * (float)Math.Sin((double)angle) * this.distance + sideOffset;
+						Vector3 cameraFrom = arcPoint + new Vector3(0f, 2f, 0f);
+						Vector3 cameraTo = arcPoint + new Vector3(0f, 0.5f, 0f);
+						Vector3 lookFrom = lookPoint + new Vector3(0f, 0.5f, 0f);
+						Vector3 lookTo = lookPoint + new Vector3(0f, 0.6f, 0f);
+						this.freezeCamera.position = cameraFrom + (cameraTo - cameraFrom) * this.rate;
+						this.freezeCamera.LookAt(lookFrom + (lookTo - lookFrom) * this.rate);
 					}
 					else
 					{
@@ -268,13 +268,13 @@ namespace Assets.Scripts.GameLogic.Camera
 
 			private void SetTargetsLayer(int layer)
 			{
-				int num = this.targets.Count;
-				for (int i = 0; i < num; i++)
+				int count = this.targets.Count;
+				for (int i = 0; i < count; i++)
 				{
-					GameObject gameObject = this.targets.Get(i);
-					if (gameObject != null)
+					GameObject target = this.targets.Get(i);
+					if (target != null)
 					{
-						gameObject.SetLayerRecursively(layer);
+						target.SetLayerRecursively(layer);
 					}
 				}
 			}
@@ -294,20 +294,20 @@ namespace Assets.Scripts.GameLogic.Camera
 				if (this.layer != layer)
 				{
 					this.layer = layer;
-					bool flag = layer == BattleObserveCamAI.DefaultLayer;
-					int num = this.targets.Count;
-					for (int i = 0; i < num; i++)
+					bool toDefault = layer == BattleObserveCamAI.DefaultLayer;
+					int count = this.targets.Count;
+					for (int i = 0; i < count; i++)
 					{
-						GameObject gameObject = this.targets.Get(i);
-						if (gameObject != null)
+						GameObject target = this.targets.Get(i);
+						if (target != null)
 						{
-							gameObject.SetLayerRecursively(layer);
-							if (flag)
+							target.SetLayerRecursively(layer);
+							if (toDefault)
 							{
-								BigSpellScale component = gameObject.GetComponent<BigSpellScale>();
-								if (component != null)
+								BigSpellScale scale = target.GetComponent<BigSpellScale>();
+								if (scale != null)
 								{
-									UnityEngine.Object.Destroy(component);
+									UnityEngine.Object.Destroy(scale);
 								}
 							}
 						}
@@ -371,8 +371,8 @@ namespace Assets.Scripts.GameLogic.Camera
 				if (this.rate < 1f)
 				{
 					this.mainCamera.position = this.initialCameraPosition * (1f - this.rate) + this.targetCameraPosition * this.rate;
-					float num = this.rate * 0.8f;
-					this.mainCamera.forward = this.initialCameraForward * (1f - num) + this.targetCameraForward * num;
+					float forwardRate = this.rate * 0.8f;
+					this.mainCamera.forward = this.initialCameraForward * (1f - forwardRate) + this.targetCameraForward * forwardRate;
 					return false;
 				}
 				return true;
@@ -429,9 +429,9 @@ namespace Assets.Scripts.GameLogic.Camera
 				this.PrepareStart();
 			}
 			// Compares against the count before the new item is added.
-			bool flag = this.items.Count >= 10;
-			this.items.Add(new ComboSpell(this.mainCamera, this.freezeCamera, owner, duration, flag));
-			if (flag)
+			bool inCombo = this.items.Count >= 10;
+			this.items.Add(new ComboSpell(this.mainCamera, this.freezeCamera, owner, duration, inCombo));
+			if (inCombo)
 			{
 				this.ComboSuccess();
 			}
@@ -447,7 +447,7 @@ namespace Assets.Scripts.GameLogic.Camera
 			}
 			// A darker overlay is used once combo has succeeded.
 			this.material.color = (this.comboSuccess ? this.color2 : this.color1);
-			return flag;
+			return inCombo;
 		}
 
 		/// <summary>
@@ -540,21 +540,21 @@ namespace Assets.Scripts.GameLogic.Camera
 		/// </summary>
 		private void ComboSuccess()
 		{
-			float num = 0f;
-			float num2 = 0f;
+			float angleStep = 0f;
+			float spread = 0f;
 			int count = this.items.Count;
 			if (count > 1)
 			{
-				num2 = (count - 1) * (20 - count * 3);
-				num = num2 / (this.items.Count - 1);
+				spread = (count - 1) * (20 - count * 3);
+				angleStep = spread / (this.items.Count - 1);
 			}
-			float num3 = -num2 * 0.5f;
-			float num4 = 3.5f + count * 0.4f;
+			float firstAngle = -spread * 0.5f;
+			float distance = 3.5f + count * 0.4f;
 			for (int i = 0; i < count; i++)
 			{
 				ComboSpell comboSpell = this.items.Get(i);
-				comboSpell.angleOffset = num3 + i * num;
-				comboSpell.distance = num4;
+				comboSpell.angleOffset = firstAngle + i * angleStep;
+				comboSpell.distance = distance;
 				comboSpell.SetCombo(true);
 			}
 			// Only the first success forces an unblurred frame. Later re-layouts keep the running
@@ -569,10 +569,10 @@ namespace Assets.Scripts.GameLogic.Camera
 		private static RenderTexture CreateTexture()
 		{
 			// Two pixels larger than the screen in each dimension.
-			RenderTexture temporary = RenderTexture.GetTemporary(UnityEngine.Screen.width + 2, UnityEngine.Screen.height + 2, 24);
-			temporary.filterMode = FilterMode.Bilinear;
-			temporary.hideFlags = HideFlags.HideAndDontSave;
-			return temporary;
+			RenderTexture texture = RenderTexture.GetTemporary(UnityEngine.Screen.width + 2, UnityEngine.Screen.height + 2, 24);
+			texture.filterMode = FilterMode.Bilinear;
+			texture.hideFlags = HideFlags.HideAndDontSave;
+			return texture;
 		}
 
 		private static void DestroyTexture(RenderTexture texture)
@@ -649,25 +649,25 @@ namespace Assets.Scripts.GameLogic.Camera
 			{
 				return;
 			}
-			bool flag = true;
-			float num = 0f;
+			bool finished = true;
+			float maxTimeLeft = 0f;
 			int count = this.items.Count;
 			// The longest remaining time is gathered before any item updates, so every item in a
 			// frame is tested against the same value.
 			for (int i = 0; i < count; i++)
 			{
 				ComboSpell comboSpell = this.items.Get(i);
-				if (comboSpell.TimeLeft > num)
+				if (comboSpell.TimeLeft > maxTimeLeft)
 				{
-					num = comboSpell.TimeLeft;
+					maxTimeLeft = comboSpell.TimeLeft;
 				}
 			}
 			for (int j = 0; j < count; j++)
 			{
-				ComboSpell comboSpell2 = this.items.Get(j);
-				if (comboSpell2.Update(num))
+				ComboSpell comboSpell = this.items.Get(j);
+				if (comboSpell.Update(maxTimeLeft))
 				{
-					flag = false;
+					finished = false;
 				}
 			}
 			if (this.comboSuccess)
@@ -680,7 +680,7 @@ namespace Assets.Scripts.GameLogic.Camera
 			}
 			// The effect ends only after every item reports a rate of 1, and only after this frame
 			// has been drawn.
-			if (flag)
+			if (finished)
 			{
 				this.Finish();
 			}
@@ -735,14 +735,14 @@ namespace Assets.Scripts.GameLogic.Camera
 			}
 			else
 			{
-				float value = 0.15f;
+				float accumOrig = 0.15f;
 				if (this.blurMaterial == null)
 				{
 					this.blurMaterial = new Material(Shader.Find("Hidden/MotionBlur"));
 					this.blurMaterial.hideFlags = HideFlags.HideAndDontSave;
 				}
 				this.blurMaterial.SetTexture("_MainTex", this.accumTexture);
-				this.blurMaterial.SetFloat("_AccumOrig", value);
+				this.blurMaterial.SetFloat("_AccumOrig", accumOrig);
 				UnityEngine.Graphics.Blit(this.accumTexture, this.accumTexture2, this.blurMaterial);
 			}
 			// The blurred accumulation is drawn to the screen with the overlay colour.
