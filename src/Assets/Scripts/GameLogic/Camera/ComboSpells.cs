@@ -161,13 +161,13 @@ namespace Assets.Scripts.GameLogic.Camera
 						this.movedTime += UnityEngine.Time.deltaTime;
 						// The side slide runs from 0 to -2 over the first 0.2 s after moving out
 						// begins. After that it jumps to -10.
-						if (this.movedTime > 0.2f)
+						if (this.movedTime > moveTimeThreshold)
 						{
 							this.rightOffset = -10f;
 						}
 						else if (this.movedTime > 0f)
 						{
-							this.rightOffset = this.movedTime / 0.2f * -2f;
+							this.rightOffset = this.movedTime / moveTimeThreshold * -2f;
 						}
 						else
 						{
@@ -182,7 +182,7 @@ namespace Assets.Scripts.GameLogic.Camera
 						float timeLeft = this.duration - this.timeAccumulated;
 						if (timeLeft > 0f)
 						{
-							if (maxTimeLeft < 0.2f)
+							if (maxTimeLeft < moveTimeThreshold)
 							{
 								this.movingOut = true;
 							}
@@ -239,7 +239,7 @@ namespace Assets.Scripts.GameLogic.Camera
 					if (this.combo)
 					{
 						Transform ownerTransform = this.owner.Go.transform;
-						float angle = this.angleOffset / 180f * 3.14159274f;
+						float angle = this.angleOffset / 180f * Mathf.PI;
 						Vector3 arcDirection = Quaternion.Euler(0f, this.angleOffset, 0f) * ownerTransform.forward;
 						Vector3 sideOffset = ownerTransform.right * this.rightOffset;
 						Vector3 arcPoint = ownerTransform.position + arcDirection * this.distance + sideOffset;
@@ -429,7 +429,7 @@ namespace Assets.Scripts.GameLogic.Camera
 				this.PrepareStart();
 			}
 			// Compares against the count before the new item is added.
-			bool inCombo = this.items.Count >= 10;
+			bool inCombo = this.items.Count >= minCombo;
 			this.items.Add(new ComboSpell(this.mainCamera, this.freezeCamera, owner, duration, inCombo));
 			if (inCombo)
 			{
