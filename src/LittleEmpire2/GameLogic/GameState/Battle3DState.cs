@@ -536,8 +536,8 @@ namespace LittleEmpire2.GameLogic.GameState
             }
 
             if (isSequencePve) {
-                string text = (playingPlayBackIndex + 1) + " / " + playbackDataList.Count;
-                BattleMainFrame.Instance.CallWapperFunction("SetSequenceWaveText", text);
+                string waveText = (playingPlayBackIndex + 1) + " / " + playbackDataList.Count;
+                BattleMainFrame.Instance.CallWapperFunction("SetSequenceWaveText", waveText);
             }
 
         }
@@ -784,8 +784,8 @@ namespace LittleEmpire2.GameLogic.GameState
                     piece.GetComponent<GameBoardPiece>().Initiate(col + "," + row, GameBoardPiece.GAME_BOARD_TAG_BATTLE_GRID, Color.white);
                     piece.transform.parent = Board.transform;
 
-                    DataSysBattleGrid dataSys2 = (DataSysBattleGrid)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_BATTLE);
-                    BattleGridData data = dataSys2.GetGridData(col, row);
+                    DataSysBattleGrid dataSysBattleGrid = (DataSysBattleGrid)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_BATTLE);
+                    BattleGridData data = dataSysBattleGrid.GetGridData(col, row);
                     if (data != null)
                     {
                         data.Root = piece;
@@ -796,35 +796,35 @@ namespace LittleEmpire2.GameLogic.GameState
 
         private void InitLight()
         {
-            GameObject obj1 = GameObject.Find("redlight");
-            if (obj1 == null)
+            GameObject redLightObject = GameObject.Find("redlight");
+            if (redLightObject == null)
             {
-                obj1 = new GameObject();
-                obj1.name = "redlight";
-                obj1.AddComponent<Light>();
+                redLightObject = new GameObject();
+                redLightObject.name = "redlight";
+                redLightObject.AddComponent<Light>();
             }
-            obj1.transform.rotation = Quaternion.Euler(345F, 87.5F, 54.43F);
-            Light light1 = obj1.GetComponent<Light>();
-            light1.color = new Color(0.8901961F, 0.1647059F, 0F);
-            light1.intensity = 0.3F;
-            light1.shadows = LightShadows.None;
-            light1.renderMode = LightRenderMode.ForcePixel;
-            light1.type = LightType.Directional;
+            redLightObject.transform.rotation = Quaternion.Euler(345F, 87.5F, 54.43F);
+            Light light = redLightObject.GetComponent<Light>();
+            light.color = new Color(0.8901961F, 0.1647059F, 0F);
+            light.intensity = 0.3F;
+            light.shadows = LightShadows.None;
+            light.renderMode = LightRenderMode.ForcePixel;
+            light.type = LightType.Directional;
 
-            GameObject obj2 = GameObject.Find("bluelight");
-            if (obj2 == null)
+            GameObject blueLightObject = GameObject.Find("bluelight");
+            if (blueLightObject == null)
             {
-                obj2 = new GameObject();
-                obj2.name = "bluelight";
-                obj2.AddComponent<Light>();
+                blueLightObject = new GameObject();
+                blueLightObject.name = "bluelight";
+                blueLightObject.AddComponent<Light>();
             }
-            obj2.transform.rotation = Quaternion.Euler(359.9F, 272.4F, 235.63F);
-            light1 = obj2.GetComponent<Light>();
-            light1.color = new Color(0.1411765F, 0.1647059F, 0.6627451F);
-            light1.intensity = 0.4F;
-            light1.shadows = LightShadows.None;
-            light1.renderMode = LightRenderMode.ForcePixel;
-            light1.type = LightType.Directional;
+            blueLightObject.transform.rotation = Quaternion.Euler(359.9F, 272.4F, 235.63F);
+            light = blueLightObject.GetComponent<Light>();
+            light.color = new Color(0.1411765F, 0.1647059F, 0.6627451F);
+            light.intensity = 0.4F;
+            light.shadows = LightShadows.None;
+            light.renderMode = LightRenderMode.ForcePixel;
+            light.type = LightType.Directional;
         }
 
         public void SetSceneController(BattleSceneController controller)
@@ -1180,7 +1180,7 @@ namespace LittleEmpire2.GameLogic.GameState
             }
         }
 
-        public void LoadFormation(int num)
+        public void LoadFormation(int formationIndex)
         {
 
             // A guide step with PassType 3 keeps its own layout, so the saved formation is not
@@ -1193,7 +1193,7 @@ namespace LittleEmpire2.GameLogic.GameState
             ClearFormation();
 
             DataSysFormantion dataSys = (DataSysFormantion)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_FORMATION);
-            view.PBViewLayout formation = dataSys.LoadFormation(num);
+            view.PBViewLayout formation = dataSys.LoadFormation(formationIndex);
             if (formation == null)
             {
                 return;
