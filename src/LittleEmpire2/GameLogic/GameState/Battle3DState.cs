@@ -19,6 +19,7 @@ using LittleEmpire2.GameLogic.Camera;
 using LittleEmpire2.GameLogic.Conf;
 using LittleEmpire2.Base.Sound;
 using LittleEmpire2.Base.Util;
+using LittleEmpire2.Core;
 
 using rpc;
 using config;
@@ -1185,7 +1186,7 @@ namespace LittleEmpire2.GameLogic.GameState
 
             // A guide step with PassType 3 keeps its own layout, so the saved formation is not
             // loaded.
-            if (App.Game.NewbieGuideMgr.ActiveNewbieGuide != null && App.Game.NewbieGuideMgr.ActiveNewbieGuide.PassType == 3)
+            if (App.Game.NewbieGuideMgr.ActiveNewbieGuide != null && App.Game.NewbieGuideMgr.ActiveNewbieGuide.PassType == (int)ENewbieGuidePassType.ENEWBIE_BATTLE_PUT_HERO)
             {
                 return;
             }
