@@ -180,8 +180,8 @@ namespace LittleEmpire2.GameLogic.GameState
 				Logger.LogGreen("CheckRandomEvents black:" + (userBlackMarker != null && userBlackMarker.isValid));
 				Logger.LogGreen("CheckRandomEvents mystery:" + (userMysteryBox != null && userMysteryBox.isValid));
 				Logger.LogGreen("CheckRandomEvents attack:" + (randomEventEnemyAttack != null && randomEventEnemyAttack.isValid));
-				bool flag = (userBlackMarker != null && userBlackMarker.isValid) || (userMysteryBox != null && userMysteryBox.isValid) || (randomEventEnemyAttack != null && randomEventEnemyAttack.isValid);
-				if (flag)
+				bool anyEventValid = (userBlackMarker != null && userBlackMarker.isValid) || (userMysteryBox != null && userMysteryBox.isValid) || (randomEventEnemyAttack != null && randomEventEnemyAttack.isValid);
+				if (anyEventValid)
 				{
 					this.ShowRandomEventBalloon();
 				}
@@ -195,11 +195,11 @@ namespace LittleEmpire2.GameLogic.GameState
 		/// </summary>
 		public void ShowRandomEventBalloon()
 		{
-			string text = "Balloon";
-			if (!GameObject.Find(text))
+			string balloonName = "Balloon";
+			if (!GameObject.Find(balloonName))
 			{
-				this.balloon = (UnityEngine.Object.Instantiate(Resources.Load(text)) as GameObject);
-				this.balloon.name = text;
+				this.balloon = (UnityEngine.Object.Instantiate(Resources.Load(balloonName)) as GameObject);
+				this.balloon.name = balloonName;
 			}
 		}
 
@@ -234,8 +234,8 @@ namespace LittleEmpire2.GameLogic.GameState
 			NormalCamAI normalCamAI = App.Game.LogicSceneMgr.Camera.CameraAI as NormalCamAI;
 			if (normalCamAI != null)
 			{
-				Transform transform = normalCamAI.Camera.Go.transform;
-				this.FlyToBattle(battleType, transform.up * 100f, this.battleAnchor, false, null);
+				Transform cameraTransform = normalCamAI.Camera.Go.transform;
+				this.FlyToBattle(battleType, cameraTransform.up * 100f, this.battleAnchor, false, null);
 			}
 		}
 
@@ -256,8 +256,8 @@ namespace LittleEmpire2.GameLogic.GameState
 			NormalCamAI normalCamAI = App.Game.LogicSceneMgr.Camera.CameraAI as NormalCamAI;
 			if (normalCamAI != null)
 			{
-				Transform transform = normalCamAI.Camera.Go.transform;
-				Vector3 controlPoint = this.battleIsland.position - transform.position;
+				Transform cameraTransform = normalCamAI.Camera.Go.transform;
+				Vector3 controlPoint = this.battleIsland.position - cameraTransform.position;
 				controlPoint.y = 100f;
 				this.FlyToBattle(battleType, controlPoint, this.battleIsland, true, null);
 			}
@@ -272,8 +272,8 @@ namespace LittleEmpire2.GameLogic.GameState
 			NormalCamAI normalCamAI = App.Game.LogicSceneMgr.Camera.CameraAI as NormalCamAI;
 			if (normalCamAI != null)
 			{
-				Transform transform = normalCamAI.Camera.Go.transform;
-				Vector3 controlPoint = transform.forward * 100f + transform.right * 20f;
+				Transform cameraTransform = normalCamAI.Camera.Go.transform;
+				Vector3 controlPoint = cameraTransform.forward * 100f + cameraTransform.right * 20f;
 				this.FlyToBattle(battleType, controlPoint, anchor, true, onFinished);
 			}
 			this.SetPlayback(playback);
@@ -342,17 +342,17 @@ namespace LittleEmpire2.GameLogic.GameState
 			{
 				return;
 			}
-			view.PBViewBuilding pBViewBuilding = null;
+			view.PBViewBuilding lastBuilding = null;
 			LogicObj logicObj = null;
 
 			// Every server building is recorded, even when no placement object exists to bind it
 			// to.
-			foreach (view.PBViewBuilding current in dataSysUser.Creates.buildings)
+			foreach (view.PBViewBuilding building in dataSysUser.Creates.buildings)
 			{
-				pBViewBuilding = current;
+				lastBuilding = building;
 
 				// [DEBUG] 记录新创建的building
-				dataSysBuildings.BuildList.Add(current);
+				dataSysBuildings.BuildList.Add(building);
 
 				if (App.Game.LogicSceneMgr.OperationMgr == null)
 				{
@@ -367,21 +367,21 @@ namespace LittleEmpire2.GameLogic.GameState
 					continue;
 				}
 
-				if (current == null)
+				if (building == null)
 				{
 					return;
 				}
-				logicObj.ServerId = current.key;
+				logicObj.ServerId = building.key;
 				SampleBuildingDataComp sampleBuildingDataComp = logicObj.GetComp(LogicObjCompID.COMPID_BUILDINGDATA) as SampleBuildingDataComp;
 				if (sampleBuildingDataComp == null)
 				{
 					return;
 				}
-				sampleBuildingDataComp.BuildingData = current;
+				sampleBuildingDataComp.BuildingData = building;
 				logicObj.LogicObjStateMgr.ChangeToState(9);
 				// A non-positive timeLeft means the build finished at once, so the landing sound
 				// plays instead of the build-up sound.
-				if (current.timeLeft <= 0L)
+				if (building.timeLeft <= 0L)
 				{
 					App.SoundMgr.Play(AudioResources.build_fall, false, false, 1f);
 				}
@@ -391,11 +391,11 @@ namespace LittleEmpire2.GameLogic.GameState
 				}
 			}
 			// 判断是否继续创建
-			if (this.CanContinueBuild(pBViewBuilding.type))
+			if (this.CanContinueBuild(lastBuilding.type))
 			{
 
 				// [DEBUG] 再建一块
-				(App.Game.GameStateMgr.ActiveState as BuildingState).ToCreateBuildingOperation(pBViewBuilding.type);
+				(App.Game.GameStateMgr.ActiveState as BuildingState).ToCreateBuildingOperation(lastBuilding.type);
 			}
 			else
 			{
@@ -405,7 +405,7 @@ namespace LittleEmpire2.GameLogic.GameState
 				{
 					App.Game.NewbieGuideMgr.NextStep();
 				}
-				config.PBBuildingConf buildingConf = App.Game.ConfigureMgr.GetBuildingConf(pBViewBuilding.type);
+				config.PBBuildingConf buildingConf = App.Game.ConfigureMgr.GetBuildingConf(lastBuilding.type);
 				NormalCamAI normalCamAI = App.Game.LogicSceneMgr.Camera.CameraAI as NormalCamAI;
 				// A rotateFlag of -1 means the camera is in the alternate view. The view is
 				// switched back first, and the surround effect is cached instead of played.
@@ -436,9 +436,9 @@ namespace LittleEmpire2.GameLogic.GameState
 			Logger.Log("BuildingDelete");
 			DataSysUser dataSysUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
 			DataSysBuildings dataSysBuildings = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_BUILDINGS) as DataSysBuildings;
-			foreach (view.PBViewBuilding current in dataSysUser.Deletes.buildings)
+			foreach (view.PBViewBuilding building in dataSysUser.Deletes.buildings)
 			{
-				LogicObj objByServerId = App.Game.LogicSceneMgr.GetObjByServerId(current.key);
+				LogicObj objByServerId = App.Game.LogicSceneMgr.GetObjByServerId(building.key);
 				if (objByServerId == null)
 				{
 					continue;
@@ -448,11 +448,11 @@ namespace LittleEmpire2.GameLogic.GameState
 				dataSysSoldierRecruitment.DeleteUnit(objByServerId.ServerId);
 
 				// [DEBUG] 记录building的删除
-				dataSysBuildings.DelBuilding(current);
+				dataSysBuildings.DelBuilding(building);
 
 				// These types change the population cap, so the cap is recomputed after removal.
 				// The same type check appears in HarvestConstructResponse.
-				if (current.type == 10000003 || (current.type >= 10100001 && current.type <= 10100014))
+				if (building.type == 10000003 || (building.type >= 10100001 && building.type <= 10100014))
 				{
 					dataSysUser.SetMaxPopulation(App.Game.LogicSceneMgr.GetMaxPopulation());
 				}
@@ -515,26 +515,26 @@ namespace LittleEmpire2.GameLogic.GameState
 		{
 			DataSysUser dataSysUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
 			DataSysBuildings dataSysBuildings = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_BUILDINGS) as DataSysBuildings;
-			foreach (view.PBViewBuilding current in dataSysUser.Updates.buildings)
+			foreach (view.PBViewBuilding building in dataSysUser.Updates.buildings)
 			{
 
 				// [DEBUG] 记录Update
-				dataSysBuildings.UpdateBuilding(current);
+				dataSysBuildings.UpdateBuilding(building);
 				// Status 0 is handled as a harvest, status 2 as production start and status 4 as
 				// an upgrade.
-				if (current.status == 0)
+				if (building.status == 0)
 				{
-					this.HarvestResponse(current);
+					this.HarvestResponse(building);
 				}
-				else if (current.status != 1)
+				else if (building.status != 1)
 				{
-					if (current.status == 2)
+					if (building.status == 2)
 					{
-						this.ProduceResponse(current);
+						this.ProduceResponse(building);
 					}
-					else if (current.status == 4)
+					else if (building.status == 4)
 					{
-						this.UpgradeResponse(current);
+						this.UpgradeResponse(building);
 					}
 				}
 			}
@@ -630,23 +630,23 @@ namespace LittleEmpire2.GameLogic.GameState
 					// produce-complete state before this update.
 					if (dataComp.BuildingData.type == 10000002 && objByServerId.LogicObjStateMgr.currentState is SampleBuildingProduceCompleteState)
 					{
-						GameObject gameObject = UnityEngine.Object.Instantiate(App.ResourceMgr.LoadRes("fxs010")) as GameObject;
+						GameObject harvestEffect = UnityEngine.Object.Instantiate(App.ResourceMgr.LoadRes("fxs010")) as GameObject;
 						Vector3 position = objByServerId.Go.transform.position;
 						position.y += 3f;
-						gameObject.transform.position = position;
-						gameObject.AddComponent<Deleter>();
-						GameObject gameObject2 = UnityEngine.Object.Instantiate(App.ResourceMgr.LoadRes("HarvestGoldNum")) as GameObject;
-						gameObject2.transform.parent = objByServerId.Go.transform;
-						BoxCollider component = objByServerId.Go.GetComponent<BoxCollider>();
+						harvestEffect.transform.position = position;
+						harvestEffect.AddComponent<Deleter>();
+						GameObject goldNumLabel = UnityEngine.Object.Instantiate(App.ResourceMgr.LoadRes("HarvestGoldNum")) as GameObject;
+						goldNumLabel.transform.parent = objByServerId.Go.transform;
+						BoxCollider boxCollider = objByServerId.Go.GetComponent<BoxCollider>();
 						// The label is parented under the building, so its scale is divided by the
 						// parent's y scale to keep a fixed world size. For example, a parent scale
 						// of 2 gives a local scale of 0.015.
 						float y = objByServerId.Go.transform.localScale.y;
-						gameObject2.transform.position = objByServerId.Go.transform.position + new Vector3(0f, component.size.y * y + 2f, 0f);
-						gameObject2.transform.localScale = new Vector3(0.03f / y, 0.03f / y, 1f);
-						gameObject2.transform.forward = App.Game.LogicSceneMgr.Camera.UnityCamera.transform.forward;
+						goldNumLabel.transform.position = objByServerId.Go.transform.position + new Vector3(0f, boxCollider.size.y * y + 2f, 0f);
+						goldNumLabel.transform.localScale = new Vector3(0.03f / y, 0.03f / y, 1f);
+						goldNumLabel.transform.forward = App.Game.LogicSceneMgr.Camera.UnityCamera.transform.forward;
 						DataSysUser dataSysUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
-						gameObject2.GetComponent<HarvestGoldNum>().GoldNum.text = dataSysUser.HarvestGold.ToString();
+						goldNumLabel.GetComponent<HarvestGoldNum>().GoldNum.text = dataSysUser.HarvestGold.ToString();
 						App.SoundMgr.Play(AudioResources.coins_collect, false, false, 1f);
 					}
 					break;
@@ -712,13 +712,13 @@ namespace LittleEmpire2.GameLogic.GameState
 		private T EnsureComponent<T>(string gameObjectPath) where T : MonoBehaviour
 		{
 			T t = (T)((object)null);
-			GameObject gameObject = GameObject.Find(gameObjectPath);
-			if (gameObject != null)
+			GameObject go = GameObject.Find(gameObjectPath);
+			if (go != null)
 			{
-				t = gameObject.GetComponent<T>();
+				t = go.GetComponent<T>();
 				if (t == null)
 				{
-					t = gameObject.AddComponent<T>();
+					t = go.AddComponent<T>();
 				}
 			}
 			return t;
@@ -815,10 +815,10 @@ namespace LittleEmpire2.GameLogic.GameState
 				// During the intro cutscene the main camera is off and only beach audio plays. The
 				// city music waits the 9 seconds that Update counts down.
 				this.cityCG = (UnityEngine.Object.Instantiate(Resources.Load("CityCG")) as GameObject);
-				GameObject gameObject = GameObject.Find("CGCamera");
-				if (gameObject != null)
+				GameObject cgCamera = GameObject.Find("CGCamera");
+				if (cgCamera != null)
 				{
-					gameObject.GetComponent<PathController>().mainCamera = this.mainCamGo;
+					cgCamera.GetComponent<PathController>().mainCamera = this.mainCamGo;
 				}
 				this.mainCamGo.SetActive(false);
 				App.SoundMgr.Play(AudioResources.beach, true, false, 1f);
@@ -896,9 +896,9 @@ namespace LittleEmpire2.GameLogic.GameState
 			{
 				while (enumerator.MoveNext())
 				{
-					view.PBViewSoulFragment current = enumerator.Current;
-					config.PBSoulFragmentConf soulConf = App.Game.ConfigureMgr.GetSoulConf(current.gid);
-					if (soulConf != null && current.count >= soulConf.recruitCost)
+					view.PBViewSoulFragment soulFragment = enumerator.Current;
+					config.PBSoulFragmentConf soulConf = App.Game.ConfigureMgr.GetSoulConf(soulFragment.gid);
+					if (soulConf != null && soulFragment.count >= soulConf.recruitCost)
 					{
 						if (dataSysUser.ViewUser.heroes.FindIndex((view.PBViewHero hero) => hero.gid == soulConf.recruitHeroId) == -1)
 						{
@@ -913,11 +913,11 @@ namespace LittleEmpire2.GameLogic.GameState
 		public bool NeedShowRedMarkEquipFragment()
 		{
 			DataSysUser dataSysUser = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER);
-			foreach (view.PBViewEquipFragment current in dataSysUser.ViewUser.equipFragments)
+			foreach (view.PBViewEquipFragment equipFragment in dataSysUser.ViewUser.equipFragments)
 			{
-				config.PBEquipFragmentConf equipFragmentConf = App.Game.ConfigureMgr.GetEquipFragmentConf(current.gid);
+				config.PBEquipFragmentConf equipFragmentConf = App.Game.ConfigureMgr.GetEquipFragmentConf(equipFragment.gid);
 				// Assumes every fragment gid has a config entry. A missing entry throws here.
-				if (current.count >= equipFragmentConf.synthesisCount)
+				if (equipFragment.count >= equipFragmentConf.synthesisCount)
 				{
 					return true;
 				}
@@ -943,15 +943,15 @@ namespace LittleEmpire2.GameLogic.GameState
 
 		private void DisabelMeshCollider()
 		{
-			GameObject[] array = Enumerable.Cast<GameObject>(UnityEngine.Object.FindObjectsOfType(typeof(GameObject))).ToArray<GameObject>();
-			for (int i = 0; i < array.Length; i++)
+			GameObject[] gameObjects = Enumerable.Cast<GameObject>(UnityEngine.Object.FindObjectsOfType(typeof(GameObject))).ToArray<GameObject>();
+			for (int i = 0; i < gameObjects.Length; i++)
 			{
-				GameObject gameObject = array[i];
-				MeshCollider component = gameObject.GetComponent<MeshCollider>();
-				if (component != null)
+				GameObject go = gameObjects[i];
+				MeshCollider meshCollider = go.GetComponent<MeshCollider>();
+				if (meshCollider != null)
 				{
-					Logger.LogError(gameObject.name);
-					component.enabled = false;
+					Logger.LogError(go.name);
+					meshCollider.enabled = false;
 				}
 			}
 		}
@@ -1005,10 +1005,10 @@ namespace LittleEmpire2.GameLogic.GameState
 		{
 			for (int i = 1; i < cityLevel + 1; i++)
 			{
-				GameObject gameObject = GameObject.Find("m" + i);
-				if (gameObject != null)
+				GameObject terrainPiece = GameObject.Find("m" + i);
+				if (terrainPiece != null)
 				{
-					UnityEngine.Object.Destroy(gameObject);
+					UnityEngine.Object.Destroy(terrainPiece);
 				}
 			}
 		}
@@ -1117,9 +1117,9 @@ namespace LittleEmpire2.GameLogic.GameState
 		private void InitBuildings()
 		{
 			DataSysBuildings dataSysBuildings = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_BUILDINGS) as DataSysBuildings;
-			foreach (view.PBViewBuilding current in dataSysBuildings.BuildList)
+			foreach (view.PBViewBuilding building in dataSysBuildings.BuildList)
 			{
-				BuildingState.CreateBuilding(current, this.global);
+				BuildingState.CreateBuilding(building, this.global);
 			}
 
 			DataSysUser userData = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
@@ -1175,22 +1175,22 @@ namespace LittleEmpire2.GameLogic.GameState
 				// the per-unit time multiplied by the count.
 				if (buildView.status == 2)
 				{
-					float num = 0f;
+					float queueTime = 0f;
 					SoldierRecruitmentUnit unit = dataSysSoldierRecruitment.GetUnit(buildView.key);
 					unit.BeginRecruit = false;
 					unit.SoldierProduceInfos.Clear();
-					foreach (view.PBViewBuilding.PBViewBuildingProduction current in buildView.productions)
+					foreach (view.PBViewBuilding.PBViewBuildingProduction production in buildView.productions)
 					{
 						DataSysWarrior dataSysWarrior = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_WARRIOR) as DataSysWarrior;
-						int soldierProductLevel = dataSysWarrior.GetSoldierProductLevel(current.production);
+						int soldierProductLevel = dataSysWarrior.GetSoldierProductLevel(production.production);
 						SoldierProduceInfo soldierProduceInfo = new SoldierProduceInfo();
-						config.PBBuildingProductionConf buildingProductionConf = App.Game.ConfigureMgr.GetBuildingProductionConf(buildView.type, soldierProductLevel, current.production);
-						soldierProduceInfo.ProduceNum = ((current.productionCount <= 0) ? 0 : current.productionCount);
+						config.PBBuildingProductionConf buildingProductionConf = App.Game.ConfigureMgr.GetBuildingProductionConf(buildView.type, soldierProductLevel, production.production);
+						soldierProduceInfo.ProduceNum = ((production.productionCount <= 0) ? 0 : production.productionCount);
 						soldierProduceInfo.LeftTime = buildingProductionConf.useTime * soldierProduceInfo.ProduceNum;
 						soldierProduceInfo.PerLeftTime = buildingProductionConf.useTime;
 						soldierProduceInfo.PerNeedTime = buildingProductionConf.useTime;
-						num += soldierProduceInfo.LeftTime;
-						soldierProduceInfo.Type = current.production;
+						queueTime += soldierProduceInfo.LeftTime;
+						soldierProduceInfo.Type = production.production;
 						soldierProduceInfo.OwnerId = buildView.key;
 						soldierProduceInfo.Level = soldierProductLevel;
 						unit.SoldierProduceInfos.Add(soldierProduceInfo);
@@ -1200,7 +1200,7 @@ namespace LittleEmpire2.GameLogic.GameState
 						// The time already elapsed is the queue total minus the server's timeLeft,
 						// and it is charged to the first entry. For example, per-unit time 10,
 						// total 30 and timeLeft 25 give 10 − 5 = 5 left on the head entry.
-						unit.SoldierProduceInfos[0].PerLeftTime = unit.SoldierProduceInfos[0].PerNeedTime - (num - buildView.timeLeft);
+						unit.SoldierProduceInfos[0].PerLeftTime = unit.SoldierProduceInfos[0].PerNeedTime - (queueTime - buildView.timeLeft);
 						unit.BeginRecruit = true;
 					}
 				}
@@ -1224,8 +1224,8 @@ namespace LittleEmpire2.GameLogic.GameState
 		/// </summary>
 		private void InitHighLightCam()
 		{
-			GameObject gameObject = new GameObject("HighLightCamera");
-			UnityEngine.Camera camera = gameObject.AddComponent<UnityEngine.Camera>();
+			GameObject cameraObject = new GameObject("HighLightCamera");
+			UnityEngine.Camera camera = cameraObject.AddComponent<UnityEngine.Camera>();
 			camera.CopyFrom(App.Game.LogicSceneMgr.Camera.UnityCamera);
 			camera.depth = 100f;
 			camera.clearFlags = CameraClearFlags.Depth;
@@ -1237,10 +1237,10 @@ namespace LittleEmpire2.GameLogic.GameState
 
 		private void InitCam()
 		{
-			global::UICamera uICamera = this.mainCamGo.AddComponent<global::UICamera>();
+			global::UICamera uiCamera = this.mainCamGo.AddComponent<global::UICamera>();
 
-			int num = LayerMask.NameToLayer("BuildingMenu");
-			uICamera.eventReceiverMask = 1 << num;
+			int buildingMenuLayer = LayerMask.NameToLayer("BuildingMenu");
+			uiCamera.eventReceiverMask = 1 << buildingMenuLayer;
 			App.Game.LogicSceneMgr.Camera.UnityCamera = this.mainCamGo.GetComponent<UnityEngine.Camera>();
 			this.ResetNormalCamera();
 		}
@@ -1267,8 +1267,8 @@ namespace LittleEmpire2.GameLogic.GameState
 
 		private void InitPathfinding(int cityLevel)
 		{
-			Transform transform = this.root.FindChild("APath");
-			this.pathfindingManager = transform.GetComponent<PathfindingManager>();
+			Transform pathRoot = this.root.FindChild("APath");
+			this.pathfindingManager = pathRoot.GetComponent<PathfindingManager>();
 			this.pathfindingManager.enabled = true;
 			this.pathfindingManager.Initiate(cityLevel);
 		}
@@ -1279,10 +1279,10 @@ namespace LittleEmpire2.GameLogic.GameState
 		/// </summary>
 		public void OnCgOver()
 		{
-			GameObject gameObject = this.FindCgCameraGo();
-			if (gameObject != null)
+			GameObject cgCamera = this.FindCgCameraGo();
+			if (cgCamera != null)
 			{
-				gameObject.SetActive(false);
+				cgCamera.SetActive(false);
 			}
 			this.mainCamGo.SetActive(true);
 			App.Game.NeedCg = false;
@@ -1357,9 +1357,9 @@ namespace LittleEmpire2.GameLogic.GameState
 			// cutscene have been cleaned up.
 			Http_Building_Sender.SendBuildingTransformChangeRequest();
 			App.Game.GUIFrameMgr.CloseAllActiveFrm();
-			GameObject gameObject = GameObject.Find("ROOT");
-			GameObject gameObject2 = gameObject.transform.Find("TempCamera").gameObject;
-			gameObject2.SetActive(false);
+			GameObject rootObject = GameObject.Find("ROOT");
+			GameObject tempCamera = rootObject.transform.Find("TempCamera").gameObject;
+			tempCamera.SetActive(false);
 		}
 
 		/// <summary>
@@ -1382,23 +1382,23 @@ namespace LittleEmpire2.GameLogic.GameState
 
 			// first created obj
 			curMgr.curSelectedObj = (curMgr.createdObj = LogicObjFactory.CreateSampleBuilding(SysUtil.GenId(), Vector3.zero, Type, global, 0, null, false));
-			Vector3 vector = App.Game.LogicSceneMgr.FindFreeBuildingPos(curMgr.curSelectedObj);
+			Vector3 position = App.Game.LogicSceneMgr.FindFreeBuildingPos(curMgr.curSelectedObj);
 			// A zero vector means no free spot was found. The building is then dropped where the
 			// camera looks, with x and z truncated to whole units.
-			if (vector != Vector3.zero)
+			if (position != Vector3.zero)
 			{
-				(curMgr.curSelectedObj.GetComp(LogicObjCompID.COMPID_BUILDINGDATA) as SampleBuildingDataComp).LastValidPos = vector;
+				(curMgr.curSelectedObj.GetComp(LogicObjCompID.COMPID_BUILDINGDATA) as SampleBuildingDataComp).LastValidPos = position;
 			}
 			else
 			{
 				Ray ray = new Ray(App.Game.LogicSceneMgr.Camera.UnityCamera.transform.position, App.Game.LogicSceneMgr.Camera.UnityCamera.transform.forward);
 
-				vector = App.Game.LogicSceneMgr.GetTerrainInsect(ray);
-				vector = new Vector3((int)vector.x, vector.y, (int)vector.z);
+				position = App.Game.LogicSceneMgr.GetTerrainInsect(ray);
+				position = new Vector3((int)position.x, position.y, (int)position.z);
 			}
-			curMgr.curSelectedObj.LocalPosition = vector;
+			curMgr.curSelectedObj.LocalPosition = position;
 			SampleBuildingCreatingState sampleBuildingCreatingState = curMgr.createdObj.LogicObjStateMgr.ChangeToState(3) as SampleBuildingCreatingState;
-			if (App.Game.LogicSceneMgr.IsForbidenBuild(vector, curMgr.curSelectedObj))
+			if (App.Game.LogicSceneMgr.IsForbidenBuild(position, curMgr.curSelectedObj))
 			{
 				sampleBuildingCreatingState.IsValid = false;
 			}
@@ -1478,8 +1478,8 @@ namespace LittleEmpire2.GameLogic.GameState
 			{
 				while (enumerator.MoveNext())
 				{
-					LogicObj current = enumerator.Current;
-					dataSysBuildings.BuildingOriPosDic.Add(current.Guid, current.Go.transform.position);
+					LogicObj building = enumerator.Current;
+					dataSysBuildings.BuildingOriPosDic.Add(building.Guid, building.Go.transform.position);
 				}
 			}
 		}
@@ -1487,12 +1487,12 @@ namespace LittleEmpire2.GameLogic.GameState
 		public void RestoreAllBuildingPos()
 		{
 			DataSysBuildings dataSysBuildings = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_BUILDINGS) as DataSysBuildings;
-			foreach (long current in dataSysBuildings.BuildingOriPosDic.Keys)
+			foreach (long guid in dataSysBuildings.BuildingOriPosDic.Keys)
 			{
-				LogicObj obj = App.Game.LogicSceneMgr.GetObj(current);
-				if (obj != null)
+				LogicObj building = App.Game.LogicSceneMgr.GetObj(guid);
+				if (building != null)
 				{
-					obj.Go.transform.position = dataSysBuildings.BuildingOriPosDic[current];
+					building.Go.transform.position = dataSysBuildings.BuildingOriPosDic[guid];
 				}
 			}
 			dataSysBuildings.BuildingOriPosDic.Clear();
@@ -1505,8 +1505,8 @@ namespace LittleEmpire2.GameLogic.GameState
 			{
 				while (enumerator.MoveNext())
 				{
-					LogicObj current = enumerator.Current;
-					SampleBuildingDataComp sampleBuildingDataComp = current.GetComp(LogicObjCompID.COMPID_BUILDINGDATA) as SampleBuildingDataComp;
+					LogicObj building = enumerator.Current;
+					SampleBuildingDataComp sampleBuildingDataComp = building.GetComp(LogicObjCompID.COMPID_BUILDINGDATA) as SampleBuildingDataComp;
 					sampleBuildingDataComp.ShowGround(0);
 				}
 			}
@@ -1519,8 +1519,8 @@ namespace LittleEmpire2.GameLogic.GameState
 			{
 				while (enumerator.MoveNext())
 				{
-					LogicObj current = enumerator.Current;
-					SampleBuildingDataComp sampleBuildingDataComp = current.GetComp(LogicObjCompID.COMPID_BUILDINGDATA) as SampleBuildingDataComp;
+					LogicObj building = enumerator.Current;
+					SampleBuildingDataComp sampleBuildingDataComp = building.GetComp(LogicObjCompID.COMPID_BUILDINGDATA) as SampleBuildingDataComp;
 					sampleBuildingDataComp.HideGround();
 				}
 			}
@@ -1535,10 +1535,10 @@ namespace LittleEmpire2.GameLogic.GameState
 				{
 					while (enumerator.MoveNext())
 					{
-						LogicObj current = enumerator.Current;
-						if (!(current.LogicObjStateMgr.currentState is SampleBuildingToBagState))
+						LogicObj building = enumerator.Current;
+						if (!(building.LogicObjStateMgr.currentState is SampleBuildingToBagState))
 						{
-							current.LogicObjStateMgr.ChangeToState(4);
+							building.LogicObjStateMgr.ChangeToState(4);
 						}
 					}
 				}
@@ -1552,25 +1552,25 @@ namespace LittleEmpire2.GameLogic.GameState
 			if (App.Game.LogicSceneMgr.OperationMgr is TranslateBuildingOperation)
 			{
 				LogicObj currentSelected = (App.Game.LogicSceneMgr.OperationMgr as TranslateBuildingOperation).CurrentSelected;
-				SampleBuildingDataComp sampleBuildingDataComp = currentSelected.GetComp(LogicObjCompID.COMPID_BUILDINGDATA) as SampleBuildingDataComp;
+				SampleBuildingDataComp selectedDataComp = currentSelected.GetComp(LogicObjCompID.COMPID_BUILDINGDATA) as SampleBuildingDataComp;
 				List<LogicObj> logicObjsByType = App.Game.LogicSceneMgr.GetLogicObjsByType(1);
 				using (List<LogicObj>.Enumerator enumerator = logicObjsByType.GetEnumerator())
 				{
 					while (enumerator.MoveNext())
 					{
-						LogicObj current = enumerator.Current;
-						if (!(current.LogicObjStateMgr.currentState is SampleBuildingToBagState))
+						LogicObj building = enumerator.Current;
+						if (!(building.LogicObjStateMgr.currentState is SampleBuildingToBagState))
 						{
-							SampleBuildingDataComp sampleBuildingDataComp2 = current.GetComp(LogicObjCompID.COMPID_BUILDINGDATA) as SampleBuildingDataComp;
+							SampleBuildingDataComp buildingDataComp = building.GetComp(LogicObjCompID.COMPID_BUILDINGDATA) as SampleBuildingDataComp;
 							// Only buildings that share the selected building's x or z, and are of
 							// the same type, join the row selection.
-							if (currentSelected.Go.transform.position.x != current.Go.transform.position.x && currentSelected.Go.transform.position.z != current.Go.transform.position.z)
+							if (currentSelected.Go.transform.position.x != building.Go.transform.position.x && currentSelected.Go.transform.position.z != building.Go.transform.position.z)
 							{
 								continue;
 							}
-							if (sampleBuildingDataComp.BuildingData.type == sampleBuildingDataComp2.BuildingData.type)
+							if (selectedDataComp.BuildingData.type == buildingDataComp.BuildingData.type)
 							{
-								current.LogicObjStateMgr.ChangeToState(4);
+								building.LogicObjStateMgr.ChangeToState(4);
 							}
 						}
 					}
@@ -1702,11 +1702,11 @@ namespace LittleEmpire2.GameLogic.GameState
 			List<LogicObj> logicObjsByType = App.Game.LogicSceneMgr.GetLogicObjsByType(1);
 			DataSysBuildings dataSysBuildings = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_BUILDINGS) as DataSysBuildings;
 			dataSysBuildings.BuildList.Clear();
-			foreach (LogicObj current in logicObjsByType)
+			foreach (LogicObj building in logicObjsByType)
 			{
-				SampleBuildingDataComp sampleBuildingDataComp = current.GetComp(LogicObjCompID.COMPID_BUILDINGDATA) as SampleBuildingDataComp;
-				sampleBuildingDataComp.BuildingData.centerX = current.Go.transform.position.x;
-				sampleBuildingDataComp.BuildingData.centerY = current.Go.transform.position.z;
+				SampleBuildingDataComp sampleBuildingDataComp = building.GetComp(LogicObjCompID.COMPID_BUILDINGDATA) as SampleBuildingDataComp;
+				sampleBuildingDataComp.BuildingData.centerX = building.Go.transform.position.x;
+				sampleBuildingDataComp.BuildingData.centerY = building.Go.transform.position.z;
 				dataSysBuildings.BuildList.Add(sampleBuildingDataComp.BuildingData);
 			}
 		}
