@@ -8,6 +8,7 @@ using LBE.Data;
 using LittleEmpire2.Base;
 using LittleEmpire2.Base.Sound;
 using LittleEmpire2.Base.Util;
+using LittleEmpire2.Core;
 using LittleEmpire2.GameLogic.Camera;
 using LittleEmpire2.GameLogic.City;
 using LittleEmpire2.GameLogic.Data;
@@ -319,7 +320,7 @@ namespace LittleEmpire2.GameLogic.GameState
 					}
 					// State id 4 is fetched directly rather than through the active state, so the
 					// city is hidden even if another state is active now.
-					BuildingState buildingState = App.Game.GameStateMgr.GetState(4) as BuildingState;
+					BuildingState buildingState = App.Game.GameStateMgr.GetState(GameStateID.ST_BUILDING) as BuildingState;
 					if (buildingState != null)
 					{
 						buildingState.ShowEverything(false);
@@ -378,7 +379,7 @@ namespace LittleEmpire2.GameLogic.GameState
 					return;
 				}
 				sampleBuildingDataComp.BuildingData = building;
-				logicObj.LogicObjStateMgr.ChangeToState(9);
+				logicObj.LogicObjStateMgr.ChangeToState(LogicObjStateID.BST_BUILDING_COUNTDOWN);
 				// A non-positive timeLeft means the build finished at once, so the landing sound
 				// plays instead of the build-up sound.
 				if (building.timeLeft <= 0L)
@@ -452,7 +453,7 @@ namespace LittleEmpire2.GameLogic.GameState
 
 				// These types change the population cap, so the cap is recomputed after removal.
 				// The same type check appears in HarvestConstructResponse.
-				if (building.type == 10000003 || (building.type >= 10100001 && building.type <= 10100014))
+				if (building.type == (int)GlobalType.Residence || (building.type >= (int)GlobalType.Road1 && building.type <= (int)GlobalType.mgctree))
 				{
 					dataSysUser.SetMaxPopulation(App.Game.LogicSceneMgr.GetMaxPopulation());
 				}
@@ -476,11 +477,11 @@ namespace LittleEmpire2.GameLogic.GameState
 			config.PBConfReward reward = App.Game.ConfigureMgr.GetReward(buildingUpgradeConf);
 			if (reward != null)
 			{
-				if (reward.type == 98000002)
+				if (reward.type == (int)GlobalType.Mojo)
 				{
 					result = (dataSysUser.ViewUser.mojo >= reward.count);
 				}
-				else if (reward.type == 98000001)
+				else if (reward.type == (int)GlobalType.Gold)
 				{
 					result = (dataSysUser.ViewUser.gold >= reward.count);
 				}
@@ -522,17 +523,17 @@ namespace LittleEmpire2.GameLogic.GameState
 				dataSysBuildings.UpdateBuilding(building);
 				// Status 0 is handled as a harvest, status 2 as production start and status 4 as
 				// an upgrade.
-				if (building.status == 0)
+				if (building.status == SConstants.BuildingStatus.Normal)
 				{
 					this.HarvestResponse(building);
 				}
-				else if (building.status != 1)
+				else if (building.status != SConstants.BuildingStatus.Construct)
 				{
-					if (building.status == 2)
+					if (building.status == SConstants.BuildingStatus.Produce)
 					{
 						this.ProduceResponse(building);
 					}
-					else if (building.status == 4)
+					else if (building.status == SConstants.BuildingStatus.Upgrade)
 					{
 						this.UpgradeResponse(building);
 					}
@@ -558,10 +559,10 @@ namespace LittleEmpire2.GameLogic.GameState
 				return;
 			}
 			sampleBuildingDataComp.BuildingData = Building;
-			objByServerId.LogicObjStateMgr.ChangeToState(12);
+			objByServerId.LogicObjStateMgr.ChangeToState(LogicObjStateID.BST_BUILDINGPRODUCE);
 			// The two barracks-like types also mark their recruitment unit as recruiting. GetUnit
 			// is assumed to return a unit for this key.
-			if (Building.type == 10000008 || Building.type == 10000010)
+			if (Building.type == (int)GlobalType.Barracks || Building.type == (int)GlobalType.ElfTreeHouse)
 			{
 				DataSysSoldierRecruitment dataSysSoldierRecruitment = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_SOLDIERRECRUITMENT) as DataSysSoldierRecruitment;
 				SoldierRecruitmentUnit unit = dataSysSoldierRecruitment.GetUnit(Building.key);
@@ -578,7 +579,7 @@ namespace LittleEmpire2.GameLogic.GameState
 			LogicObj objByServerId = App.Game.LogicSceneMgr.GetObjByServerId(Building.key);
 			SampleBuildingDataComp sampleBuildingDataComp = objByServerId.GetComp(LogicObjCompID.COMPID_BUILDINGDATA) as SampleBuildingDataComp;
 			sampleBuildingDataComp.BuildingData = Building;
-			objByServerId.LogicObjStateMgr.ChangeToState(9);
+			objByServerId.LogicObjStateMgr.ChangeToState(LogicObjStateID.BST_BUILDING_COUNTDOWN);
 		}
 
 		/// <summary>
@@ -605,19 +606,19 @@ namespace LittleEmpire2.GameLogic.GameState
 			{
 			// A finished upgrade replaces the scene object. objByServerId is reassigned so the
 			// final state change applies to the new object.
-			case 4:
+			case SConstants.BuildingStatus.Upgrade:
 				{
 					dataComp.BuildingData = Building;
 					objByServerId = this.HarvestUpgradeResponse(Building);
 					break;
 				}
-			case 1:
+			case SConstants.BuildingStatus.Construct:
 				{
 					dataComp.BuildingData = Building;
 					this.HarvestConstructResponse(Building);
 					break;
 				}
-			case 2:
+			case SConstants.BuildingStatus.Produce:
 				{
 					dataComp.BuildingData = Building;
 					this.HarvestProduceResponse(Building);
@@ -628,7 +629,7 @@ namespace LittleEmpire2.GameLogic.GameState
 					dataComp.BuildingData = Building;
 					// Gold is shown only for type 10000002 and only when the building was in the
 					// produce-complete state before this update.
-					if (dataComp.BuildingData.type == 10000002 && objByServerId.LogicObjStateMgr.currentState is SampleBuildingProduceCompleteState)
+					if (dataComp.BuildingData.type == (int)GlobalType.Goldmine && objByServerId.LogicObjStateMgr.currentState is SampleBuildingProduceCompleteState)
 					{
 						GameObject harvestEffect = UnityEngine.Object.Instantiate(App.ResourceMgr.LoadRes("fxs010")) as GameObject;
 						Vector3 position = objByServerId.Go.transform.position;
@@ -654,12 +655,12 @@ namespace LittleEmpire2.GameLogic.GameState
 			}
 
 			// Every harvest path ends with the object back in state 1.
-			objByServerId.LogicObjStateMgr.ChangeToState(1);
+			objByServerId.LogicObjStateMgr.ChangeToState(LogicObjStateID.BST_NORMAL);
 		}
 
 		private void HarvestProduceResponse(view.PBViewBuilding Building)
 		{
-			if (Building.type == 10000008 || Building.type == 10000010)
+			if (Building.type == (int)GlobalType.Barracks || Building.type == (int)GlobalType.ElfTreeHouse)
 			{
 				DataSysSoldierRecruitment dataSysSoldierRecruitment = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_SOLDIERRECRUITMENT) as DataSysSoldierRecruitment;
 				SoldierRecruitmentUnit unit = dataSysSoldierRecruitment.GetUnit(Building.key);
@@ -674,7 +675,7 @@ namespace LittleEmpire2.GameLogic.GameState
 
 		private void HarvestConstructResponse(view.PBViewBuilding Building)
 		{
-			if (Building.type == 10000003 || (Building.type >= 10100001 && Building.type <= 10100014))
+			if (Building.type == (int)GlobalType.Residence || (Building.type >= (int)GlobalType.Road1 && Building.type <= (int)GlobalType.mgctree))
 			{
 				DataSysUser dataSysUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
 				dataSysUser.SetMaxPopulation(App.Game.LogicSceneMgr.GetMaxPopulation());
@@ -851,7 +852,7 @@ namespace LittleEmpire2.GameLogic.GameState
 				DataSysBuildings dataSysBuildings = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_BUILDINGS) as DataSysBuildings;
 				// Waits until the building of global type 10000006 has loaded before running the
 				// summon callback. That building must exist in the data.
-				view.PBViewBuilding buildingDataByGlobalType = dataSysBuildings.GetBuildingDataByGlobalType(10000006);
+				view.PBViewBuilding buildingDataByGlobalType = dataSysBuildings.GetBuildingDataByGlobalType((int)GlobalType.HeroTavern);
 				LogicObj objByServerId = App.Game.LogicSceneMgr.GetObjByServerId(buildingDataByGlobalType.key);
 				objByServerId.AddOnLoaded(delegate(GameObject go)
 				{
@@ -1077,7 +1078,7 @@ namespace LittleEmpire2.GameLogic.GameState
 			{
 				// Frame 201 queued first means frame 202 must open before the stored frames are
 				// restored.
-				if (App.Game.GUIFrameMgr.additionNeedPopFrames.Count > 0 && App.Game.GUIFrameMgr.additionNeedPopFrames[0] == 201)
+				if (App.Game.GUIFrameMgr.additionNeedPopFrames.Count > 0 && App.Game.GUIFrameMgr.additionNeedPopFrames[0] == (int)GameFrameID.HeroInformationFrame)
 				{
 					App.Game.GUIFrameMgr.Active((int)GameFrameID.HeroListFrame);
 				}
@@ -1128,11 +1129,11 @@ namespace LittleEmpire2.GameLogic.GameState
 			// this state.
 			if (this.firstEnter)
 			{
-				if (userData.ViewUser.level >= App.Game.ConfigureMgr.GetBuildingUpgradeConf(10000023, 0).userLevel && userData.ViewUser.chickenRunEscort.openTime)
+				if (userData.ViewUser.level >= App.Game.ConfigureMgr.GetBuildingUpgradeConf((int)GlobalType.Farm, 0).userLevel && userData.ViewUser.chickenRunEscort.openTime)
 				{
 					UICommon.ShowCommonDlg(MultilanguageMgr.GetMutiText("text_1713"), false, string.Empty, string.Empty, string.Empty, string.Empty, MultilanguageMgr.GetMutiText("text_1714"), MultilanguageMgr.GetMutiText("text_98"), string.Empty, null, delegate
 					{
-						view.PBViewBuilding pBViewBuilding = userData.ViewUser.buildings.Find((view.PBViewBuilding e) => e.type == 10000023);
+						view.PBViewBuilding pBViewBuilding = userData.ViewUser.buildings.Find((view.PBViewBuilding e) => e.type == (int)GlobalType.Farm);
 						if (pBViewBuilding != null)
 						{
 							HttpChickenRunSender.SendChickenRunEscort();
@@ -1167,13 +1168,13 @@ namespace LittleEmpire2.GameLogic.GameState
 			Vector3 centerPosition = new Vector3(buildView.centerX, 0f, buildView.centerY);
 			bool needTransformWithRotate = Math.Abs(centerPosition.x) >= 23f || Math.Abs(centerPosition.z) >= 23f;
 			LogicObj logicObj = LogicObjFactory.CreateSampleBuilding(SysUtil.GenId(), centerPosition, buildView.type, global, buildView.level, buildView, needTransformWithRotate);
-			if (buildView.type == 10000008 || buildView.type == 10000010)
+			if (buildView.type == (int)GlobalType.Barracks || buildView.type == (int)GlobalType.ElfTreeHouse)
 			{
 				DataSysSoldierRecruitment dataSysSoldierRecruitment = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_SOLDIERRECRUITMENT) as DataSysSoldierRecruitment;
 				dataSysSoldierRecruitment.AddUnitSoldierInfo(buildView.key);
 				// Status 2 rebuilds the production queue from server data. The remaining time is
 				// the per-unit time multiplied by the count.
-				if (buildView.status == 2)
+				if (buildView.status == SConstants.BuildingStatus.Produce)
 				{
 					float queueTime = 0f;
 					SoldierRecruitmentUnit unit = dataSysSoldierRecruitment.GetUnit(buildView.key);
@@ -1205,7 +1206,7 @@ namespace LittleEmpire2.GameLogic.GameState
 					}
 				}
 			}
-			if (buildView.type == 10000011 || buildView.type == 10000013)
+			if (buildView.type == (int)GlobalType.TrainingInstitute || buildView.type == (int)GlobalType.Knowledgetrees)
 			{
 				DataSysSoldierUpgrade dataSysSoldierUpgrade = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_SOLDIERUPGRADE) as DataSysSoldierUpgrade;
 				dataSysSoldierUpgrade.InitSoldierUpgradeInfo(buildView.key);
@@ -1259,7 +1260,7 @@ namespace LittleEmpire2.GameLogic.GameState
 			normalCamAIParam.AutoMoveSpeed = 30f;
 			normalCamAIParam.moveSpeed = 2.5f;
 			normalCamAIParam.movingIn = false;
-			App.Game.LogicSceneMgr.Camera.ActiveCameraAI(1, normalCamAIParam);
+			App.Game.LogicSceneMgr.Camera.ActiveCameraAI(CameraAIID.Normal, normalCamAIParam);
 			NormalCamAI normalCamAI = App.Game.LogicSceneMgr.Camera.CameraAI as NormalCamAI;
 			normalCamAI.rotateFlag = 1;
 			normalCamAI.ResetConstrain();
@@ -1397,7 +1398,7 @@ namespace LittleEmpire2.GameLogic.GameState
 				position = new Vector3((int)position.x, position.y, (int)position.z);
 			}
 			curMgr.curSelectedObj.LocalPosition = position;
-			SampleBuildingCreatingState sampleBuildingCreatingState = curMgr.createdObj.LogicObjStateMgr.ChangeToState(3) as SampleBuildingCreatingState;
+			SampleBuildingCreatingState sampleBuildingCreatingState = curMgr.createdObj.LogicObjStateMgr.ChangeToState(LogicObjStateID.BST_CREATING) as SampleBuildingCreatingState;
 			if (App.Game.LogicSceneMgr.IsForbidenBuild(position, curMgr.curSelectedObj))
 			{
 				sampleBuildingCreatingState.IsValid = false;
@@ -1425,7 +1426,7 @@ namespace LittleEmpire2.GameLogic.GameState
 			{
 				TranslateBuildingOperation curMgr = new TranslateBuildingOperation(Obj);
 				App.Game.LogicSceneMgr.OperationMgr = curMgr;
-				Obj.LogicObjStateMgr.ChangeToState(4);
+				Obj.LogicObjStateMgr.ChangeToState(LogicObjStateID.BST_TRANSFORMING);
 			}
 			CityMainUIFrame cityMainUIFrame = App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.CityMainUIFrame) as CityMainUIFrame;
 			App.Game.GUIFrameMgr.DeActive((int)GameFrameID.BuildingListFrame, false);
@@ -1456,7 +1457,7 @@ namespace LittleEmpire2.GameLogic.GameState
 			if (dataSysBuildings.ObjsInBag.Count > 0)
 			{
 				LogicObj logicObj = dataSysBuildings.ObjsInBag[0];
-				logicObj.LogicObjStateMgr.ChangeToState(1);
+				logicObj.LogicObjStateMgr.ChangeToState(LogicObjStateID.BST_NORMAL);
 				dataSysBuildings.ObjsInBag.Remove(logicObj);
 			}
 			else
@@ -1473,7 +1474,7 @@ namespace LittleEmpire2.GameLogic.GameState
 		{
 			DataSysBuildings dataSysBuildings = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_BUILDINGS) as DataSysBuildings;
 			dataSysBuildings.BuildingOriPosDic.Clear();
-			List<LogicObj> logicObjsByType = App.Game.LogicSceneMgr.GetLogicObjsByType(1);
+			List<LogicObj> logicObjsByType = App.Game.LogicSceneMgr.GetLogicObjsByType(LogicObjTypeID.OT_BUILDING);
 			using (List<LogicObj>.Enumerator enumerator = logicObjsByType.GetEnumerator())
 			{
 				while (enumerator.MoveNext())
@@ -1500,7 +1501,7 @@ namespace LittleEmpire2.GameLogic.GameState
 
 		public void ShowAllBuildingsGrounds()
 		{
-			List<LogicObj> logicObjsByType = App.Game.LogicSceneMgr.GetLogicObjsByType(1);
+			List<LogicObj> logicObjsByType = App.Game.LogicSceneMgr.GetLogicObjsByType(LogicObjTypeID.OT_BUILDING);
 			using (List<LogicObj>.Enumerator enumerator = logicObjsByType.GetEnumerator())
 			{
 				while (enumerator.MoveNext())
@@ -1514,7 +1515,7 @@ namespace LittleEmpire2.GameLogic.GameState
 
 		public void HideAllBuildingsGrounds()
 		{
-			List<LogicObj> logicObjsByType = App.Game.LogicSceneMgr.GetLogicObjsByType(1);
+			List<LogicObj> logicObjsByType = App.Game.LogicSceneMgr.GetLogicObjsByType(LogicObjTypeID.OT_BUILDING);
 			using (List<LogicObj>.Enumerator enumerator = logicObjsByType.GetEnumerator())
 			{
 				while (enumerator.MoveNext())
@@ -1530,7 +1531,7 @@ namespace LittleEmpire2.GameLogic.GameState
 		{
 			if (App.Game.LogicSceneMgr.OperationMgr is TranslateBuildingOperation)
 			{
-				List<LogicObj> logicObjsByType = App.Game.LogicSceneMgr.GetLogicObjsByType(1);
+				List<LogicObj> logicObjsByType = App.Game.LogicSceneMgr.GetLogicObjsByType(LogicObjTypeID.OT_BUILDING);
 				using (List<LogicObj>.Enumerator enumerator = logicObjsByType.GetEnumerator())
 				{
 					while (enumerator.MoveNext())
@@ -1538,7 +1539,7 @@ namespace LittleEmpire2.GameLogic.GameState
 						LogicObj building = enumerator.Current;
 						if (!(building.LogicObjStateMgr.currentState is SampleBuildingToBagState))
 						{
-							building.LogicObjStateMgr.ChangeToState(4);
+							building.LogicObjStateMgr.ChangeToState(LogicObjStateID.BST_TRANSFORMING);
 						}
 					}
 				}
@@ -1553,7 +1554,7 @@ namespace LittleEmpire2.GameLogic.GameState
 			{
 				LogicObj currentSelected = (App.Game.LogicSceneMgr.OperationMgr as TranslateBuildingOperation).CurrentSelected;
 				SampleBuildingDataComp selectedDataComp = currentSelected.GetComp(LogicObjCompID.COMPID_BUILDINGDATA) as SampleBuildingDataComp;
-				List<LogicObj> logicObjsByType = App.Game.LogicSceneMgr.GetLogicObjsByType(1);
+				List<LogicObj> logicObjsByType = App.Game.LogicSceneMgr.GetLogicObjsByType(LogicObjTypeID.OT_BUILDING);
 				using (List<LogicObj>.Enumerator enumerator = logicObjsByType.GetEnumerator())
 				{
 					while (enumerator.MoveNext())
@@ -1570,7 +1571,7 @@ namespace LittleEmpire2.GameLogic.GameState
 							}
 							if (selectedDataComp.BuildingData.type == buildingDataComp.BuildingData.type)
 							{
-								building.LogicObjStateMgr.ChangeToState(4);
+								building.LogicObjStateMgr.ChangeToState(LogicObjStateID.BST_TRANSFORMING);
 							}
 						}
 					}
@@ -1699,7 +1700,7 @@ namespace LittleEmpire2.GameLogic.GameState
 		/// </summary>
 		private void SaveLocalBuildingData()
 		{
-			List<LogicObj> logicObjsByType = App.Game.LogicSceneMgr.GetLogicObjsByType(1);
+			List<LogicObj> logicObjsByType = App.Game.LogicSceneMgr.GetLogicObjsByType(LogicObjTypeID.OT_BUILDING);
 			DataSysBuildings dataSysBuildings = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_BUILDINGS) as DataSysBuildings;
 			dataSysBuildings.BuildList.Clear();
 			foreach (LogicObj building in logicObjsByType)
