@@ -130,7 +130,7 @@ namespace LittleEmpire2.GameLogic.GameState
 
         public override void Exit()
         {
-            App.Game.GUIFrameMgr.DeActive( 150, false );
+            App.Game.GUIFrameMgr.DeActive( (int)GameFrameID.BundleDownloadFrame, false );
         }
 
         private static void LoadChecksum( string txtFile,BundleCheckModule module)
@@ -176,7 +176,7 @@ namespace LittleEmpire2.GameLogic.GameState
                 return;
             }
 
-            BundleDownloadFrame downloadFrame = App.Game.GUIFrameMgr.GetFrame( 150 ) as BundleDownloadFrame;
+            BundleDownloadFrame downloadFrame = App.Game.GUIFrameMgr.GetFrame( (int)GameFrameID.BundleDownloadFrame ) as BundleDownloadFrame;
             downloadFrame.CallWapperFunction( "SetTotal", requiredCount );
             Logger.Log( "Start download new bundles, bunlde number: " + requiredCount );
 
@@ -225,7 +225,7 @@ namespace LittleEmpire2.GameLogic.GameState
             // Keeps the screen awake from here on.
             Screen.sleepTimeout = SleepTimeout.NeverSleep;
 
-            DataSystem.DataSysLocalAccount dataSys = App.Game.DataSysMgr.GetDataSys( 13 ) as DataSystem.DataSysLocalAccount;
+            DataSystem.DataSysLocalAccount dataSys = App.Game.DataSysMgr.GetDataSys( DataSystem.DataSysID.DS_LOCAL_ACCOUNT ) as DataSystem.DataSysLocalAccount;
             dataSys.TryInitLocalConfig();
             // 一切资源初始化完毕后 创建登陆界面
             LoginStateParam param = new LoginStateParam();

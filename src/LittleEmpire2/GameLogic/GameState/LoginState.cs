@@ -50,18 +50,18 @@ namespace LittleEmpire2.GameLogic.GameState
             DataSysFriends dataSysFriends = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_FRIENDS) as DataSysFriends;
             dataSysFriends.Clear();
 
-            DataSysTaskList dataSysTaskList = App.Game.DataSysMgr.GetDataSys( 16 ) as DataSysTaskList;
+            DataSysTaskList dataSysTaskList = App.Game.DataSysMgr.GetDataSys( DataSysID.DS_TASKLIST ) as DataSysTaskList;
             dataSysTaskList.Clear();
 
-            DataSysTalk dataSysTalk = App.Game.DataSysMgr.GetDataSys( 17 ) as DataSysTalk;
+            DataSysTalk dataSysTalk = App.Game.DataSysMgr.GetDataSys( DataSysID.DS_TALK ) as DataSysTalk;
             dataSysTalk.TalkInfos.Clear();
             dataSysTalk.Reset();
 
-            DataSysAlliance dataSysAllice = App.Game.DataSysMgr.GetDataSys( 250 ) as DataSysAlliance;
+            DataSysAlliance dataSysAllice = App.Game.DataSysMgr.GetDataSys( DataSysID.DS_ALLIANCE ) as DataSysAlliance;
             dataSysAllice.Clear();
 
 
-            DataSysWarrior dataSysWarrior = App.Game.DataSysMgr.GetDataSys( 200 ) as DataSysWarrior;
+            DataSysWarrior dataSysWarrior = App.Game.DataSysMgr.GetDataSys( DataSysID.DS_WARRIOR ) as DataSysWarrior;
             dataSysWarrior.CarryedHeros.Clear();
 
             DataSysFact.NeedReBuildDataSys = true;
