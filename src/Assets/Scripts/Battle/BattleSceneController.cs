@@ -425,8 +425,8 @@ namespace Assets.Scripts.Battle
 		{
 			transitionTime = maxTransitTime;
 
-			List<LogicObj> oldHeroes = App.Game.LogicSceneMgr.GetLogicObjsByType(302);
-			List<LogicObj> newHeroes = App.Game.LogicSceneMgr.GetLogicObjsByType(300);
+			List<LogicObj> oldHeroes = App.Game.LogicSceneMgr.GetLogicObjsByType(LogicObjTypeID.OT_TEMP_WARRIOR);
+			List<LogicObj> newHeroes = App.Game.LogicSceneMgr.GetLogicObjsByType(LogicObjTypeID.OT_WARRIOR);
 			foreach (LogicObj oldHero in oldHeroes)
 			{
 				CharacterDataComp oldHeroData = oldHero.GetComp(LogicObjCompID.COMPID_CHARACTER_DATA) as CharacterDataComp;
@@ -543,7 +543,7 @@ namespace Assets.Scripts.Battle
 
             SetCameraTarget();
 
-            List<LogicObj> oldWarriors = App.Game.LogicSceneMgr.GetLogicObjsByType(300);
+            List<LogicObj> oldWarriors = App.Game.LogicSceneMgr.GetLogicObjsByType(LogicObjTypeID.OT_WARRIOR);
 			foreach (LogicObj oldWarrior in oldWarriors)
 			{
 				CharacterDataComp data = oldWarrior.GetComp(LogicObjCompID.COMPID_CHARACTER_DATA) as CharacterDataComp;

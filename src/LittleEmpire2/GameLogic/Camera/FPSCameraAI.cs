@@ -23,7 +23,7 @@ namespace LittleEmpire2.GameLogic.Camera
 			base.cam.OrthographicSize = normalCamAIParam.middleSize;
 			base.cam.Near = 0.01f;
 			base.cam.Far = normalCamAIParam.far;
-			List<LogicObj> logicObjsByType = App.Game.LogicSceneMgr.GetLogicObjsByType(100);
+			List<LogicObj> logicObjsByType = App.Game.LogicSceneMgr.GetLogicObjsByType(LogicObjTypeID.OT_AVATAR);
 			this.follow = logicObjsByType[0].Go.transform;
 		}
 

@@ -35,7 +35,7 @@ namespace LittleEmpire2.GameLogic.GameState
             cp.far = App.Game.LogicSceneMgr.Camera.UnityCamera.farClipPlane;
             // Camera AI 1 starts from the scene camera's current pose and clip planes, so the view
             // does not jump.
-            App.Game.LogicSceneMgr.Camera.ActiveCameraAI(1, cp);
+            App.Game.LogicSceneMgr.Camera.ActiveCameraAI(CameraAIID.Normal, cp);
 
         }
         public override void Update()
