@@ -47,33 +47,33 @@ namespace LBE.Ralrorex
             UnCompress(conf);
             // These four lists hold breakpoints pairing a raw shoot, dodge, critical or tenacity
             // value with a scaled result. All four share the value column at each index.
-            List<KeyValuePair<float, float>> list = new List<KeyValuePair<float, float>>();
-            List<KeyValuePair<float, float>> list2 = new List<KeyValuePair<float, float>>();
-            List<KeyValuePair<float, float>> list3 = new List<KeyValuePair<float, float>>();
-            List<KeyValuePair<float, float>> list4 = new List<KeyValuePair<float, float>>();
+            List<KeyValuePair<float, float>> shootMapping = new List<KeyValuePair<float, float>>();
+            List<KeyValuePair<float, float>> dodgeMapping = new List<KeyValuePair<float, float>>();
+            List<KeyValuePair<float, float>> criticalMapping = new List<KeyValuePair<float, float>>();
+            List<KeyValuePair<float, float>> tenacityMapping = new List<KeyValuePair<float, float>>();
             Conf.PBAttrMappingConf attrMapping = conf.attrMapping;
             // The loop count comes from critical, so shoot, dodge, tenacity and value must each
             // have at least as many entries, or indexing throws.
             for (int i = 0; i < attrMapping.critical.Count; i++)
             {
                 float value = ValueToScale(attrMapping.value[i]);
-                list.Add(new KeyValuePair<float, float>(attrMapping.shoot[i], value));
-                list2.Add(new KeyValuePair<float, float>(attrMapping.dodge[i], value));
-                list3.Add(new KeyValuePair<float, float>(attrMapping.critical[i], value));
-                list4.Add(new KeyValuePair<float, float>(attrMapping.tenacity[i], value));
+                shootMapping.Add(new KeyValuePair<float, float>(attrMapping.shoot[i], value));
+                dodgeMapping.Add(new KeyValuePair<float, float>(attrMapping.dodge[i], value));
+                criticalMapping.Add(new KeyValuePair<float, float>(attrMapping.critical[i], value));
+                tenacityMapping.Add(new KeyValuePair<float, float>(attrMapping.tenacity[i], value));
             }
             // Conditions are loaded before skills, because effects and branch spells look up their
             // condition ids in this map.
             Dictionary<int, Conditions> conditionsMap = LoadConditionsMap(conf);
             // This table is built but is not passed to any manager here.
-            Dictionary<int, List<HeroArtifactConfig>> dictionary = LoadHeroArtifactData(conf);
+            Dictionary<int, List<HeroArtifactConfig>> heroArtifacts = LoadHeroArtifactData(conf);
             // Skills need conditionsMap. A condition id that the map lacks makes the skill load
             // throw KeyNotFoundException.
             Dictionary<int, SpellConfig[]> spells = LoadSkillConfig(conf, conditionsMap);
-            Dictionary<int, WarriorConfig[]> dictionary2 = new Dictionary<int, WarriorConfig[]>();
-            // Fills dictionary2 in place. If newWarriorConf is null it stays empty and no warrior
+            Dictionary<int, WarriorConfig[]> warriors = new Dictionary<int, WarriorConfig[]>();
+            // Fills warriors in place. If newWarriorConf is null it stays empty and no warrior
             // configs exist.
-            LoadNewWarriorConfig(conf, dictionary2);
+            LoadNewWarriorConfig(conf, warriors);
             Dictionary<int, ArtifactConfig> artifacts = LoadArtifactConfig(conf, spells);
             Dictionary<int, RuneConfig[]> properties = LoadRuneConfig(conf);
             Dictionary<int, Ability[][]> abilities = LoadMasterConfig(conf);
@@ -85,7 +85,7 @@ namespace LBE.Ralrorex
             Dictionary<int, SortedDictionary<int, AttachmentConfig>> setConfigs = LoadGlyphSetConfigs(conf);
             // Argument order must match ConfigsManager.Initiate. The four attribute arrays go in
             // the order shoot, dodge, critical, tenacity.
-            ConfigsManager.Instance.Initiate(conf.version, dictionary2, spells, LoadEquipConfig(conf), LoadGemConfig(conf), artifacts, LoadTechConfig(conf), list.ToArray(), list2.ToArray(), list3.ToArray(), list4.ToArray(), LoadMonsterSpells(conf), properties, abilities, templateConfigs, glyphSets, affixTypes, setConfigs);
+            ConfigsManager.Instance.Initiate(conf.version, warriors, spells, LoadEquipConfig(conf), LoadGemConfig(conf), artifacts, LoadTechConfig(conf), shootMapping.ToArray(), dodgeMapping.ToArray(), criticalMapping.ToArray(), tenacityMapping.ToArray(), LoadMonsterSpells(conf), properties, abilities, templateConfigs, glyphSets, affixTypes, setConfigs);
             // Skips the warrior tables when newWarriorConf is absent, as the warrior loaders do.
             PowerRankManager.Instance.Conf = LoadPowerRankConf(conf);
             AttributeHelper.Instance.SetArtifactConf(artifacts);
@@ -103,20 +103,20 @@ namespace LBE.Ralrorex
         {
             if (conf.newWarriorConf != null)
             {
-                foreach (Conf.PBWarriorItemConf item in conf.newWarriorConf.warriors)
+                foreach (Conf.PBWarriorItemConf warrior in conf.newWarriorConf.warriors)
                 {
-                    UnCompress(item);
+                    UnCompress(warrior);
                 }
             }
-            foreach (Conf.PBHeroRuneConf item2 in conf.heroRuneConf)
+            foreach (Conf.PBHeroRuneConf rune in conf.heroRuneConf)
             {
-                UnCompress(item2);
+                UnCompress(rune);
             }
-            foreach (Conf.PBSkillConf item3 in conf.skillConf)
+            foreach (Conf.PBSkillConf skill in conf.skillConf)
             {
                 // skillEffectCompressed is set once for the whole config and decides whether
                 // effect fields inherit from the previous level.
-                UnCompress(item3, conf.skillEffectCompressed);
+                UnCompress(skill, conf.skillEffectCompressed);
             }
         }
 
@@ -818,11 +818,11 @@ namespace LBE.Ralrorex
             Dictionary<int, List<HeroArtifactConfig>> dic = new Dictionary<int, List<HeroArtifactConfig>>();
             foreach (Conf.PBHeroArtifactConf artifact in conf.heroArtifactConf)
             {
-                List<HeroArtifactConfig> list;
-                if (!dic.TryGetValue(artifact.heroId, out list))
+                List<HeroArtifactConfig> heroArtifacts;
+                if (!dic.TryGetValue(artifact.heroId, out heroArtifacts))
                 {
-                    list = new List<HeroArtifactConfig>();
-                    dic.Add(artifact.heroId, list);
+                    heroArtifacts = new List<HeroArtifactConfig>();
+                    dic.Add(artifact.heroId, heroArtifacts);
                 }
                 
                 HeroArtifactConfig heroArtifactConfig = new HeroArtifactConfig();
@@ -831,7 +831,7 @@ namespace LBE.Ralrorex
                 heroArtifactConfig.itemSkillId = artifact.itemSkillId;
                 heroArtifactConfig.compositeId = artifact.gid;
                 heroArtifactConfig.itemExtraPassiveSkillId = artifact.itemExtraPassiveSkillId;
-                list.Add(heroArtifactConfig);
+                heroArtifacts.Add(heroArtifactConfig);
             }
 
             return dic;
@@ -948,8 +948,8 @@ namespace LBE.Ralrorex
             Dictionary<int, RuneConfig[]> dic = new Dictionary<int, RuneConfig[]>();
             foreach (Conf.PBHeroRuneConf runeConf in conf.heroRuneConf)
             {
-                RuneConfig[] array = new RuneConfig[runeConf.qualityConf.Count];
-                dic[runeConf.gid] = array;
+                RuneConfig[] runeConfigs = new RuneConfig[runeConf.qualityConf.Count];
+                dic[runeConf.gid] = runeConfigs;
                 for (int quality = 0; quality < runeConf.qualityConf.Count; quality++)
                 {
                     Conf.PBHeroRuneConf.PBRuneQualityConf qConf = runeConf.qualityConf[quality];
@@ -960,7 +960,7 @@ namespace LBE.Ralrorex
                         // Values are passed unscaled, unlike gems, equipment and glyphs.
                         abilities[i] = new Ability(abilityType, qConf.values[i]);
                     }
-                    array[quality] = new RuneConfig(runeConf.gid, quality, abilities);
+                    runeConfigs[quality] = new RuneConfig(runeConf.gid, quality, abilities);
                 }
             }
             return dic;
