@@ -126,13 +126,13 @@ namespace SyveRix
             {
                 // A source in the same army shares this warrior's side, and any other source is on
                 // the opposite side. This assumes exactly two armies.
-                bool isSource = source.Army == warrior.Army ? left : !left;
+                bool sourceLeft = source.Army == warrior.Army ? left : !left;
                 string strLog = String.Format("Frame=" + warrior.BattleManager.FrameCount + " spellType={0},target warrior={1}, pos=({7},{8}),current pos=({13},{14}), target army={2},source warrior={3},pos=({9},{10}),current pos=({15},{16}),source army={4},damage={5:0.0}, damageType={6}, random count={11}, random value={12}",
                     spellType,
                     warrior.Type,
                     left ? "left" : "right",
 		            source.Type,
-                    isSource ? "left" : "right",
+                    sourceLeft ? "left" : "right",
                     delta,
                     damageType.ToString(),
                     warrior.InitialLeftGrid,
@@ -184,16 +184,16 @@ namespace SyveRix
             if (action.FirstTarget != null)
             {
                 // The first target's side uses the same same-army rule as the damage source.
-                bool isSource = action.FirstTarget.Army == warrior.Army ? left : !left;
-                string str1 = string.Format(" first target={0}, pos=({1},{2}), current pos=({4}, {5}),army={3}",
+                bool targetLeft = action.FirstTarget.Army == warrior.Army ? left : !left;
+                string targetLog = string.Format(" first target={0}, pos=({1},{2}), current pos=({4}, {5}),army={3}",
                     action.FirstTarget.Type,
                     action.FirstTarget.InitialLeftGrid,
                     action.FirstTarget.InitialTopGrid,
-                    isSource ? "left" : "right",
+                    targetLeft ? "left" : "right",
                     action.FirstTarget.WorldX,
                     action.FirstTarget.WorldZ
                     );
-                strLog += str1;
+                strLog += targetLog;
             }
 
             // One line per action, with the first target appended only when the action has one.
