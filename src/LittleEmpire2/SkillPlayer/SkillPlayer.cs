@@ -176,19 +176,19 @@ namespace LittleEmpire2.SkillPlayer
 				GameObject weapon = Instantiate(App.ResourceMgr.LoadRes(data.flyEffect), transform.position + positionOffset, Quaternion.identity) as GameObject;
 				var weaponComp = weapon.AddComponent<WeaponComp>();
 				
-				if(data.pathType == 1)
+				if(data.pathType == (int)WeaponComp.WeaponFlyPathType.straight)
 				{
 					weaponComp.InitWeapon(target, data, WeaponComp.WeaponFlyPathType.straight);
 				}
-				else if(data.pathType == 2)
+				else if(data.pathType == (int)WeaponComp.WeaponFlyPathType.gravity)
 				{
 					weaponComp.InitWeapon(target, data, WeaponComp.WeaponFlyPathType.gravity);
 				}
-				else if(data.pathType == 3) // skyFall
+				else if(data.pathType == (int)WeaponComp.WeaponFlyPathType.skyFall) // skyFall
 				{
 					weaponComp.InitWeapon(target, data, WeaponComp.WeaponFlyPathType.skyFall);
 				}
-				else if(data.pathType == 4)
+				else if(data.pathType == (int)WeaponComp.WeaponFlyPathType.electricArc)
 				{
 					weaponComp.InitWeapon(target, data, WeaponComp.WeaponFlyPathType.electricArc);
 				}
