@@ -712,7 +712,7 @@ namespace LittleEmpire2.GameLogic.GameState
 		/// </summary>
 		private T EnsureComponent<T>(string gameObjectPath) where T : MonoBehaviour
 		{
-			T t = (T)((object)null);
+			T t = null;
 			GameObject go = GameObject.Find(gameObjectPath);
 			if (go != null)
 			{
