@@ -970,8 +970,7 @@ namespace LittleEmpire2.GameLogic.GameState
 		private void ShowTerrainExpand()
 		{
 			DataSysUser dataSysUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
-			bool needShowExpandTerrainRet = dataSysUser.NeedShowExpandTerrainRet;
-			if (needShowExpandTerrainRet)
+			if (dataSysUser.NeedShowExpandTerrainRet)
 			{
 				// Reads the config for the level after the original city level. OriCityLevel is
 				// advanced only when a hint is shown, but the flag is always cleared.
@@ -1069,8 +1068,7 @@ namespace LittleEmpire2.GameLogic.GameState
 				App.Game.GUIFrameMgr.ClearFrameNeedRestoreStack();
 			}
 			DataSysUser dataSysUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
-			bool needShowExpandTerrainRet = dataSysUser.NeedShowExpandTerrainRet;
-			if (needShowExpandTerrainRet)
+			if (dataSysUser.NeedShowExpandTerrainRet)
 			{
 				App.Game.GUIFrameMgr.ClearFrameNeedRestoreStack();
 			}
