@@ -884,21 +884,21 @@ namespace Assets.Scripts.Battle
 			}
 			string shaderName;
 			string targetName;
-			foreach (Material material2 in materials)
+			foreach (Material material in materials)
 			{
-				if (material2 != null && material2.shader != null && material2.shader.name != null)
+				if (material != null && material.shader != null && material.shader.name != null)
 				{
-					shaderName = material2.shader.name;
+					shaderName = material.shader.name;
 					targetName = "Custom/ColorDiffuse";
 					if (targetName.Equals(shaderName))
 					{
-						material2.SetFloat("_Index", colorIndex);
+						material.SetFloat("_Index", colorIndex);
 					}
 					else
 					{
 						if ("Custom/ColorTerrain".Equals(shaderName))
 						{
-							material2.SetFloat("_Index", colorIndex);
+							material.SetFloat("_Index", colorIndex);
 						}
 					}
 				}

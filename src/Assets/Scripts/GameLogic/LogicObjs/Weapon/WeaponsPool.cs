@@ -46,33 +46,33 @@ namespace Assets.Scripts.GameLogic.LogicObjs.Weapon
             }
 
             WeaponComp weaponComp = null;
-            WeaponComp weaponGo = null;
+            WeaponComp pooledWeapon = null;
             // Destroyed pooled entries compare equal to null under Unity and are skipped.
             while (weapons.Count > 0)
             {
-                weaponGo = weapons.Dequeue();
-                if (weaponGo != null)
+                pooledWeapon = weapons.Dequeue();
+                if (pooledWeapon != null)
                 {
-                    weaponGo.enabled = true;
+                    pooledWeapon.enabled = true;
                     break;
                 }
             }
 
-            if (weaponGo == null)
+            if (pooledWeapon == null)
             {
                 // New weapons come from the "WeaponObj" prefab, and a WeaponComp is added if the
                 // prefab lacks one.
-                UnityEngine.Object obj = Resources.Load("WeaponObj");
+                UnityEngine.Object prefab = Resources.Load("WeaponObj");
 
-                GameObject weaponGo1 = UnityEngine.Object.Instantiate(obj) as GameObject;
-                weaponComp = weaponGo1.GetComponent<WeaponComp>();
+                GameObject weaponObject = UnityEngine.Object.Instantiate(prefab) as GameObject;
+                weaponComp = weaponObject.GetComponent<WeaponComp>();
                 if (weaponComp == null)
                 {
-                    weaponComp = weaponGo1.AddComponent<WeaponComp>();
+                    weaponComp = weaponObject.AddComponent<WeaponComp>();
                 }
             }else
 	        {
-                weaponComp = weaponGo;
+                weaponComp = pooledWeapon;
 	        }
 
             // Initiated before activation, so the object's first active frame already has its
