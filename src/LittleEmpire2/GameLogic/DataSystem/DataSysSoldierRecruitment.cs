@@ -76,40 +76,40 @@ namespace LittleEmpire2.GameLogic.DataSystem
         /// </summary>
         private int DefaultComparator(SoldierRecruitmentInfo lI, SoldierRecruitmentInfo rI)
         {
-            int num3;
-            int num = 0;
+            int order;
+            int leftLocked = 0;
             if (lI.IsLock)
             {
-                num = 1;
+                leftLocked = 1;
             }
             else
             {
-                num = 0;
+                leftLocked = 0;
             }
-            int num2 = 0;
+            int rightLocked = 0;
             if (rI.IsLock)
             {
-                num2 = 1;
+                rightLocked = 1;
             }
             else
             {
-                num2 = 0;
+                rightLocked = 0;
             }
-            if ((num == num2) && (lI.ShowId == rI.ShowId))
+            if ((leftLocked == rightLocked) && (lI.ShowId == rI.ShowId))
             {
                 return 0;
             }
             // Returns 1 when the left entry is locked and the right is not, or when both share a
             // lock state and the left ShowId is larger.
-            if ((num >= num2) && ((num != num2) || (lI.ShowId >= rI.ShowId)))
+            if ((leftLocked >= rightLocked) && ((leftLocked != rightLocked) || (lI.ShowId >= rI.ShowId)))
             {
-                num3 = 1;
+                order = 1;
             }
             else
             {
-                num3 = -1;
+                order = -1;
             }
-            return num3;
+            return order;
         }
 
         /// <summary>
@@ -133,31 +133,31 @@ namespace LittleEmpire2.GameLogic.DataSystem
                 });
                 DataSysWarrior dataSys = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_WARRIOR) as DataSysWarrior;
                 SoldierRecruitmentUnit unit = new SoldierRecruitmentUnit();
-                foreach (PBBuildingProductionConf conf3 in productionConf)
+                foreach (PBBuildingProductionConf conf in productionConf)
                 {
                     // Keeps only the config row matching the player's current production level for
                     // that troop type, so each type appears at most once per level entry.
-                    if (dataSys.GetSoldierProductLevel(conf3.productionId) == conf3.productionLevel)
+                    if (dataSys.GetSoldierProductLevel(conf.productionId) == conf.productionLevel)
                     {
                         SoldierRecruitmentInfo item = new SoldierRecruitmentInfo();
-                        item.Type = conf3.productionId;
-                        item.Level = conf3.productionLevel;
-                        item.CostGold = App.Game.ConfigureMgr.GetCostGold(conf3);
-                        item.SpendTime = conf3.useTime;
+                        item.Type = conf.productionId;
+                        item.Level = conf.productionLevel;
+                        item.CostGold = App.Game.ConfigureMgr.GetCostGold(conf);
+                        item.SpendTime = conf.useTime;
                         PBWarriorItemConf warriorConf = App.Game.ConfigureMgr.GetWarriorConf(item.Type);
-                        item.CurrnetNum = dataSys.GetSoldierCount(conf3.productionId);
+                        item.CurrnetNum = dataSys.GetSoldierCount(conf.productionId);
                         item.Name = MultilanguageMgr.GetMutiText(warriorConf.nameId);
                         // A row is usable when the building level reaches the required level, e.g.
                         // building level 5 unlocks a row needing 5 but not one needing 6.
-                        if (comp.BuildingData.level >= conf3.buildingLevel)
+                        if (comp.BuildingData.level >= conf.buildingLevel)
                         {
                             item.IsLock = false;
-                            item.NeedBuildingLevel = conf3.buildingLevel;
+                            item.NeedBuildingLevel = conf.buildingLevel;
                         }
                         else
                         {
                             item.IsLock = true;
-                            item.NeedBuildingLevel = conf3.buildingLevel;
+                            item.NeedBuildingLevel = conf.buildingLevel;
                         }
                         unit.SoldierRecruitmentInfos.Add(item);
                     }
@@ -195,20 +195,20 @@ namespace LittleEmpire2.GameLogic.DataSystem
         /// </summary>
         private int Sync()
         {
-            int num = 0;
+            int elapsedSeconds = 0;
             if (this.previousSyncTime == 0f)
             {
                 this.previousSyncTime = Time.realtimeSinceStartup;
             }
             else
             {
-                num = (int) (Time.realtimeSinceStartup - this.previousSyncTime);
-                if (num > 0)
+                elapsedSeconds = (int) (Time.realtimeSinceStartup - this.previousSyncTime);
+                if (elapsedSeconds > 0)
                 {
-                    this.previousSyncTime += num;
+                    this.previousSyncTime += elapsedSeconds;
                 }
             }
-            return num;
+            return elapsedSeconds;
         }
 
         /// <summary>

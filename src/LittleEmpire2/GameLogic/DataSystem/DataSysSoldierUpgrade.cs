@@ -44,38 +44,38 @@ namespace LittleEmpire2.GameLogic.DataSystem
         /// </summary>
         private int DefaultComparator(SoldierUpgradeInfo lI, SoldierUpgradeInfo rI)
         {
-            int num3;
-            int num = 0;
+            int order;
+            int leftLocked = 0;
             if (lI.IsLock)
             {
-                num = 1;
+                leftLocked = 1;
             }
             else
             {
-                num = 0;
+                leftLocked = 0;
             }
-            int num2 = 0;
+            int rightLocked = 0;
             if (rI.IsLock)
             {
-                num2 = 1;
+                rightLocked = 1;
             }
             else
             {
-                num2 = 0;
+                rightLocked = 0;
             }
-            if ((num == num2) && (lI.ShowId == rI.ShowId))
+            if ((leftLocked == rightLocked) && (lI.ShowId == rI.ShowId))
             {
                 return 0;
             }
-            if ((num >= num2) && ((num != num2) || (lI.ShowId >= rI.ShowId)))
+            if ((leftLocked >= rightLocked) && ((leftLocked != rightLocked) || (lI.ShowId >= rI.ShowId)))
             {
-                num3 = 1;
+                order = 1;
             }
             else
             {
-                num3 = -1;
+                order = -1;
             }
-            return num3;
+            return order;
         }
 
         /// <summary>
@@ -84,7 +84,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
         /// </summary>
         public void InitSoldierUpgradeInfo(long Id)
         {
-            bool flag = false;
+            bool anyUnlocked = false;
             this.SoldierUpgradeInfos.Clear();
             LogicObj objByServerId = App.Game.LogicSceneMgr.GetObjByServerId(Id);
             SampleBuildingDataComp comp = objByServerId.GetComp(LogicObjCompID.COMPID_BUILDINGDATA) as SampleBuildingDataComp;
@@ -95,38 +95,38 @@ namespace LittleEmpire2.GameLogic.DataSystem
             buildingConf.productionConf.Sort(delegate (PBBuildingProductionConf a, PBBuildingProductionConf b) {
                 return a.buildingLevel - b.buildingLevel;
             });
-            foreach (PBBuildingProductionConf conf3 in buildingConf.productionConf)
+            foreach (PBBuildingProductionConf productionConf in buildingConf.productionConf)
             {
                 // Only rows whose production level equals the player's current level for that
                 // troop are listed.
-                if (dataSys.GetSoldierProductLevel(conf3.productionId) == conf3.productionLevel)
+                if (dataSys.GetSoldierProductLevel(productionConf.productionId) == productionConf.productionLevel)
                 {
                     SoldierUpgradeInfo item = new SoldierUpgradeInfo();
-                    item.Type = conf3.productionId;
-                    item.Level = conf3.productionLevel;
-                    item.CostGold = App.Game.ConfigureMgr.GetCostGold(conf3);
+                    item.Type = productionConf.productionId;
+                    item.Level = productionConf.productionLevel;
+                    item.CostGold = App.Game.ConfigureMgr.GetCostGold(productionConf);
                     PBWarriorItemConf warriorConf = App.Game.ConfigureMgr.GetWarriorConf(item.Type);
-                    item.CurrnetNum = dataSys.GetSoldierCount(conf3.productionId);
-                    item.SpendTime = conf3.useTime;
-                    if (comp.BuildingData.level >= conf3.buildingLevel)
+                    item.CurrnetNum = dataSys.GetSoldierCount(productionConf.productionId);
+                    item.SpendTime = productionConf.useTime;
+                    if (comp.BuildingData.level >= productionConf.buildingLevel)
                     {
                         item.IsLock = false;
-                        item.NeedBuildingLevel = conf3.buildingLevel;
+                        item.NeedBuildingLevel = productionConf.buildingLevel;
                         // Set when at least one entry is usable; it is passed to the indicator
                         // event so the building marker shows only then.
-                        flag = true;
+                        anyUnlocked = true;
                     }
                     else
                     {
                         item.IsLock = true;
-                        item.NeedBuildingLevel = conf3.buildingLevel;
+                        item.NeedBuildingLevel = productionConf.buildingLevel;
                     }
                     this.SoldierUpgradeInfos.Add(item);
                 }
             }
             this.SoldierUpgradeInfos.Sort(new Comparison<SoldierUpgradeInfo>(this.DefaultComparator));
-            // Sent even when the list is empty, in which case flag is false.
-            App.Game.EventMgr.SendEvent(new ShowBuildingIndicatorByTypeEvent(comp.BuildingData.type, flag, 3));
+            // Sent even when the list is empty, in which case anyUnlocked is false.
+            App.Game.EventMgr.SendEvent(new ShowBuildingIndicatorByTypeEvent(comp.BuildingData.type, anyUnlocked, 3));
         }
 
         public override void Update()
