@@ -129,20 +129,20 @@ namespace LittleEmpire2.GameLogic.UI
 			// times, so no slot is placed.
 			this.TotalNum = equipConf.gemSlot;
 			this.AngleInterval = 360f / TotalNum;
-			int num2 = 0;
+			int inlaidCount = 0;
 			for (int i = 0; i < equipConf.gemSlot; i++)
 			{
 				int gid = equipConf.materialList[i];
-				GameObject gameObject = UnityEngine.Object.Instantiate(this.GemItem);
-				gameObject.name = "Gem" + i;
-				gameObject.SetActive(true);
-				gameObject.transform.parent = this.GemParent.transform;
-				gameObject.transform.localScale = Vector3.one;
+				GameObject slotObject = UnityEngine.Object.Instantiate(this.GemItem);
+				slotObject.name = "Gem" + i;
+				slotObject.SetActive(true);
+				slotObject.transform.parent = this.GemParent.transform;
+				slotObject.transform.localScale = Vector3.one;
 				// With StartAngel at 0, slot 0 sits straight above the centre at (0, 150). The
 				// slots then go clockwise. With 6 slots the interval is 60, so slot 1 is near
 				// (129.9, 75).
-				gameObject.transform.localPosition = new Vector3(this.Radius * Mathf.Sin((this.StartAngel + i * this.AngleInterval) * this.pie / 180f), this.Radius * Mathf.Cos((this.StartAngel + i * this.AngleInterval) * this.pie / 180f), 0f);
-				GemInlayItem component = gameObject.GetComponent<GemInlayItem>();
+				slotObject.transform.localPosition = new Vector3(this.Radius * Mathf.Sin((this.StartAngel + i * this.AngleInterval) * this.pie / 180f), this.Radius * Mathf.Cos((this.StartAngel + i * this.AngleInterval) * this.pie / 180f), 0f);
+				GemInlayItem inlayItem = slotObject.GetComponent<GemInlayItem>();
 				// Only six slot fields exist. Any index above 5 always takes the not-inlaid
 				// branch.
 				if (i == 0 && viewEquip.slot0Gid > 0 || (i == 1 && viewEquip.slot1Gid > 0) || (i == 2 && viewEquip.slot2Gid > 0) || (i == 3 && viewEquip.slot3Gid > 0) || (i == 4 && viewEquip.slot4Gid > 0) || (i == 5 && viewEquip.slot5Gid > 0))
@@ -151,19 +151,19 @@ namespace LittleEmpire2.GameLogic.UI
 					// skipped.
 					if (EquipInformationFrame.OpenModel == EquipInformationFrame.OpenModeShowTipsInfo)
 					{
-						component.Init(gid, i, XDataGemInlayItem.EGemSoltCurState.ePreviewInlayed);
+						inlayItem.Init(gid, i, XDataGemInlayItem.EGemSoltCurState.ePreviewInlayed);
 					}
 					else
 					{
-						component.Init(gid, i, XDataGemInlayItem.EGemSoltCurState.eAlreadyInlayed);
+						inlayItem.Init(gid, i, XDataGemInlayItem.EGemSoltCurState.eAlreadyInlayed);
 					}
-					num2++;
+					inlaidCount++;
 				}
 				else
 				{
 					if (EquipInformationFrame.OpenModel == EquipInformationFrame.OpenModeShowTipsInfo)
 					{
-						component.Init(gid, i, XDataGemInlayItem.EGemSoltCurState.ePreviewNotInlayed);
+						inlayItem.Init(gid, i, XDataGemInlayItem.EGemSoltCurState.ePreviewNotInlayed);
 					}
 					else
 					{
@@ -183,8 +183,8 @@ namespace LittleEmpire2.GameLogic.UI
 								PBGemFragmentConf GemFragConfig = App.Game.ConfigureMgr.GetGemFragmentConfByGemID(gid);
 								if (GemFragConfig != null)
 								{
-									int num3 = dataSysUser.ViewUser.gemFragment.FindIndex((PBViewGemFragment gemFragment) => gemFragment.gid == GemFragConfig.gid);
-									if (num3 == -1 || dataSysUser.ViewUser.gemFragment[num3].count < GemFragConfig.needCount)
+									int fragmentIndex = dataSysUser.ViewUser.gemFragment.FindIndex((PBViewGemFragment gemFragment) => gemFragment.gid == GemFragConfig.gid);
+									if (fragmentIndex == -1 || dataSysUser.ViewUser.gemFragment[fragmentIndex].count < GemFragConfig.needCount)
 									{
 										canSynthesize = false;
 									}
@@ -202,14 +202,14 @@ namespace LittleEmpire2.GameLogic.UI
 								// count. One failing material makes the slot unsynthesisable.
 								for (mainGemMatIndex = 0; mainGemMatIndex < mainGemConf.material.Count; mainGemMatIndex++)
 								{
-									int num3 = dataSysUser.ViewUser.gem.FindIndex((PBViewGem Gem) => Gem.gid == mainGemConf.material[mainGemMatIndex].type);
-									if (num3 == -1)
+									int materialGemIndex = dataSysUser.ViewUser.gem.FindIndex((PBViewGem Gem) => Gem.gid == mainGemConf.material[mainGemMatIndex].type);
+									if (materialGemIndex == -1)
 									{
 										PBGemFragmentConf GemFragConfig = App.Game.ConfigureMgr.GetGemFragmentConfByGemID(mainGemConf.material[mainGemMatIndex].type);
 										if (GemFragConfig != null)
 										{
-											int num4 = dataSysUser.ViewUser.gemFragment.FindIndex((PBViewGemFragment gemFragment) => gemFragment.gid == GemFragConfig.gid);
-											if (num4 == -1 || dataSysUser.ViewUser.gemFragment[num4].count < GemFragConfig.needCount)
+											int fragmentIndex = dataSysUser.ViewUser.gemFragment.FindIndex((PBViewGemFragment gemFragment) => gemFragment.gid == GemFragConfig.gid);
+											if (fragmentIndex == -1 || dataSysUser.ViewUser.gemFragment[fragmentIndex].count < GemFragConfig.needCount)
 											{
 												canSynthesize = false;
 											}
@@ -227,39 +227,39 @@ namespace LittleEmpire2.GameLogic.UI
 							{
 								if (mainGemConf.equipLevel > viewEquip.level)
 								{
-									component.Init(gid, i, XDataGemInlayItem.EGemSoltCurState.eCanSynThesisButLevelNotEnough);
+									inlayItem.Init(gid, i, XDataGemInlayItem.EGemSoltCurState.eCanSynThesisButLevelNotEnough);
 								}
 								else
 								{
-									component.Init(gid, i, XDataGemInlayItem.EGemSoltCurState.eCanSynThesis);
+									inlayItem.Init(gid, i, XDataGemInlayItem.EGemSoltCurState.eCanSynThesis);
 								}
 							}
 							else if (mainGemConf.equipLevel > viewEquip.level)
 							{
-								component.Init(gid, i, XDataGemInlayItem.EGemSoltCurState.eNoGemFitAndLevelNotEnough);
+								inlayItem.Init(gid, i, XDataGemInlayItem.EGemSoltCurState.eNoGemFitAndLevelNotEnough);
 							}
 							else
 							{
-								component.Init(gid, i, XDataGemInlayItem.EGemSoltCurState.eNoGemFit);
+								inlayItem.Init(gid, i, XDataGemInlayItem.EGemSoltCurState.eNoGemFit);
 							}
 						}
 						else
 						{
 							if (mainGemConf.equipLevel > viewEquip.level)
 							{
-								component.Init(gid, i, XDataGemInlayItem.EGemSoltCurState.eLevelNotEnough);
+								inlayItem.Init(gid, i, XDataGemInlayItem.EGemSoltCurState.eLevelNotEnough);
 							}
 							else
 							{
-								component.Init(gid, i, XDataGemInlayItem.EGemSoltCurState.eCanInlay);
+								inlayItem.Init(gid, i, XDataGemInlayItem.EGemSoltCurState.eCanInlay);
 								PBViewGem Gem = dataSysUser.ViewUser.gem[gemListIndex];
 								long targetId = Gem.id;
 								// This counts how many slots have already claimed this gem id, so
 								// one-key inlay never asks for more copies than the user owns.
 								// Example: with count 2 and three empty slots needing that gem,
 								// only the first two slots are queued.
-								List<long> list = this.haveGems.FindAll((long e) => e == targetId);
-								int usedCount = (list != null) ? list.Count : 0;
+								List<long> claimedCopies = this.haveGems.FindAll((long e) => e == targetId);
+								int usedCount = (claimedCopies != null) ? claimedCopies.Count : 0;
 								if (usedCount < Gem.count)
 								{
 									this.haveGems.Add(dataSysUser.ViewUser.gem[gemListIndex].id);
@@ -269,13 +269,13 @@ namespace LittleEmpire2.GameLogic.UI
 						}
 					}
 				}
-				this.combineComponents.Add(gameObject);
+				this.combineComponents.Add(slotObject);
 				// ShowEffectSlots is consumed once. It is cleared after the loop, so the burst
 				// plays only on the first rebuild after it was filled.
 				if (EquipInformationFrame.Instance.ShowEffectSlots.Contains(i))
 				{
 					GameObject effectObject = UnityEngine.Object.Instantiate(this.effectStrength);
-					effectObject.transform.parent = gameObject.transform;
+					effectObject.transform.parent = slotObject.transform;
 					effectObject.transform.localPosition = Vector3.zero;
 					ParticleSystem[] effectParticles = effectObject.GetComponentsInChildren<ParticleSystem>();
 					for (int j = 0; j < effectParticles.Length; j++)
@@ -289,7 +289,7 @@ namespace LittleEmpire2.GameLogic.UI
 			// bag.
 			this.OneKeyInlayButton.SetActive(this.haveGems.Count > 0);
 			// The upgrade mark appears only when every configured slot already holds a gem.
-			this.EquipUpgradeShowMark.SetActive(equipConf.gemSlot == num2);
+			this.EquipUpgradeShowMark.SetActive(equipConf.gemSlot == inlaidCount);
 		}
 		/// <summary>
 		/// If level-ups are still waiting to be sent, they go out first. The inlay is then sent
@@ -344,128 +344,128 @@ namespace LittleEmpire2.GameLogic.UI
 			// this frame.
 			Radical.DeactivateChildren(this.AttGrid.transform);
 			NGUITools.DestroyChildren(this.AttGrid.transform);
-			Dictionary<string, float> dictionary = new Dictionary<string, float>();
+			Dictionary<string, float> gemBonuses = new Dictionary<string, float>();
 			if (viewEquip.slot0Gid > 0)
 			{
 				PBGemConf gemConf = App.Game.ConfigureMgr.GetGemConf(viewEquip.slot0Gid);
-				if (dictionary.ContainsKey(gemConf.ability))
+				if (gemBonuses.ContainsKey(gemConf.ability))
 				{
-					dictionary[gemConf.ability] += gemConf.abilityValue;
+					gemBonuses[gemConf.ability] += gemConf.abilityValue;
 				}
 				else
 				{
-					dictionary.Add(gemConf.ability, gemConf.abilityValue);
+					gemBonuses.Add(gemConf.ability, gemConf.abilityValue);
 				}
 			}
 			if (viewEquip.slot1Gid > 0)
 			{
-				PBGemConf gemConf2 = App.Game.ConfigureMgr.GetGemConf(viewEquip.slot1Gid);
-				if (dictionary.ContainsKey(gemConf2.ability))
+				PBGemConf gemConf = App.Game.ConfigureMgr.GetGemConf(viewEquip.slot1Gid);
+				if (gemBonuses.ContainsKey(gemConf.ability))
 				{
-					dictionary[gemConf2.ability] += gemConf2.abilityValue;
+					gemBonuses[gemConf.ability] += gemConf.abilityValue;
 				}
 				else
 				{
-					dictionary.Add(gemConf2.ability, gemConf2.abilityValue);
+					gemBonuses.Add(gemConf.ability, gemConf.abilityValue);
 				}
 			}
 			if (viewEquip.slot2Gid > 0)
 			{
-				PBGemConf gemConf3 = App.Game.ConfigureMgr.GetGemConf(viewEquip.slot2Gid);
-				if (dictionary.ContainsKey(gemConf3.ability))
+				PBGemConf gemConf = App.Game.ConfigureMgr.GetGemConf(viewEquip.slot2Gid);
+				if (gemBonuses.ContainsKey(gemConf.ability))
 				{
-					dictionary[gemConf3.ability] += gemConf3.abilityValue;
+					gemBonuses[gemConf.ability] += gemConf.abilityValue;
 				}
 				else
 				{
-					dictionary.Add(gemConf3.ability, gemConf3.abilityValue);
+					gemBonuses.Add(gemConf.ability, gemConf.abilityValue);
 				}
 			}
 			if (viewEquip.slot3Gid > 0)
 			{
-				PBGemConf gemConf4 = App.Game.ConfigureMgr.GetGemConf(viewEquip.slot3Gid);
-				if (dictionary.ContainsKey(gemConf4.ability))
+				PBGemConf gemConf = App.Game.ConfigureMgr.GetGemConf(viewEquip.slot3Gid);
+				if (gemBonuses.ContainsKey(gemConf.ability))
 				{
-					dictionary[gemConf4.ability] += gemConf4.abilityValue;
+					gemBonuses[gemConf.ability] += gemConf.abilityValue;
 				}
 				else
 				{
-					dictionary.Add(gemConf4.ability, gemConf4.abilityValue);
+					gemBonuses.Add(gemConf.ability, gemConf.abilityValue);
 				}
 			}
 			if (viewEquip.slot4Gid > 0)
 			{
-				PBGemConf gemConf5 = App.Game.ConfigureMgr.GetGemConf(viewEquip.slot4Gid);
-				if (dictionary.ContainsKey(gemConf5.ability))
+				PBGemConf gemConf = App.Game.ConfigureMgr.GetGemConf(viewEquip.slot4Gid);
+				if (gemBonuses.ContainsKey(gemConf.ability))
 				{
-					dictionary[gemConf5.ability] += gemConf5.abilityValue;
+					gemBonuses[gemConf.ability] += gemConf.abilityValue;
 				}
 				else
 				{
-					dictionary.Add(gemConf5.ability, gemConf5.abilityValue);
+					gemBonuses.Add(gemConf.ability, gemConf.abilityValue);
 				}
 			}
 			if (viewEquip.slot5Gid > 0)
 			{
-				PBGemConf gemConf6 = App.Game.ConfigureMgr.GetGemConf(viewEquip.slot5Gid);
-				if (dictionary.ContainsKey(gemConf6.ability))
+				PBGemConf gemConf = App.Game.ConfigureMgr.GetGemConf(viewEquip.slot5Gid);
+				if (gemBonuses.ContainsKey(gemConf.ability))
 				{
-					dictionary[gemConf6.ability] += gemConf6.abilityValue;
+					gemBonuses[gemConf.ability] += gemConf.abilityValue;
 				}
 				else
 				{
-					dictionary.Add(gemConf6.ability, gemConf6.abilityValue);
+					gemBonuses.Add(gemConf.ability, gemConf.abilityValue);
 				}
 			}
-			List<PBEquipAttributeConf> list = new List<PBEquipAttributeConf>();
-			list.AddRange(equipConf.attrList);
+			List<PBEquipAttributeConf> attrConfs = new List<PBEquipAttributeConf>();
+			attrConfs.AddRange(equipConf.attrList);
 			// Base stats come first and power-up stats after them.
-			list.AddRange(equipConf.powerupAttrList);
+			attrConfs.AddRange(equipConf.powerupAttrList);
 			this.attLabelDic.Clear();
-			foreach (PBEquipAttributeConf current in list)
+			foreach (PBEquipAttributeConf equipAttr in attrConfs)
 			{
-				GameObject gameObject = UnityEngine.Object.Instantiate(this.AttItem);
-				gameObject.SetActive(true);
-				gameObject.transform.parent = this.AttGrid.transform;
-				gameObject.transform.localPosition = Vector3.zero;
-				gameObject.transform.localScale = Vector3.one;
-				PBAttributeConf attributeConf = App.Game.ConfigureMgr.GetAttributeConf(current.attrType);
-				gameObject.GetComponent<UISprite>().spriteName = attributeConf.icon;
-				string mutiText = MultilanguageMgr.GetMutiText(App.Game.ConfigureMgr.GetAttributeConf(current.attrType).nameId);
+				GameObject row = UnityEngine.Object.Instantiate(this.AttItem);
+				row.SetActive(true);
+				row.transform.parent = this.AttGrid.transform;
+				row.transform.localPosition = Vector3.zero;
+				row.transform.localScale = Vector3.one;
+				PBAttributeConf attributeConf = App.Game.ConfigureMgr.GetAttributeConf(equipAttr.attrType);
+				row.GetComponent<UISprite>().spriteName = attributeConf.icon;
+				string attrName = MultilanguageMgr.GetMutiText(App.Game.ConfigureMgr.GetAttributeConf(equipAttr.attrType).nameId);
 				// Value is initValue + level * attrGrowth. Percentage types are shown divided by
 				// 100. Example: init 500, growth 20, level 3 gives 560, shown as "5.6%".
-				string mutiText2 = mutiText + "+" + (DataSysUser.IsAbilityTypePercentageShow(current.attrType) ? ((float)((double)(current.initValue + level * current.attrGrowth) / 100.0)).ToString() + "%" : (current.initValue + level * current.attrGrowth).ToString());
-				if (dictionary.ContainsKey(current.attrType))
+				string attrText = attrName + "+" + (DataSysUser.IsAbilityTypePercentageShow(equipAttr.attrType) ? ((float)((double)(equipAttr.initValue + level * equipAttr.attrGrowth) / 100.0)).ToString() + "%" : (equipAttr.initValue + level * equipAttr.attrGrowth).ToString());
+				if (gemBonuses.ContainsKey(equipAttr.attrType))
 				{
-					string text = "+";
-					text += (DataSysUser.IsAbilityTypePercentageShow(current.attrType) ? (dictionary[current.attrType] / 100f).ToString() + "%" : dictionary[current.attrType].ToString());
-					gameObject.transform.FindChild("gemAtt").GetComponent<UILabel>().text = text;
+					string gemText = "+";
+					gemText += (DataSysUser.IsAbilityTypePercentageShow(equipAttr.attrType) ? (gemBonuses[equipAttr.attrType] / 100f).ToString() + "%" : gemBonuses[equipAttr.attrType].ToString());
+					row.transform.FindChild("gemAtt").GetComponent<UILabel>().text = gemText;
 					// Matched abilities are removed, so whatever remains after this loop is a gem
 					// bonus with no base stat.
-					dictionary.Remove(current.attrType);
+					gemBonuses.Remove(equipAttr.attrType);
 				}
 				else
 				{
-					gameObject.transform.FindChild("gemAtt").GetComponent<UILabel>().text = string.Empty;
+					row.transform.FindChild("gemAtt").GetComponent<UILabel>().text = string.Empty;
 				}
-				gameObject.transform.FindChild("attDesc").GetComponent<UILabel>().text = mutiText2;
+				row.transform.FindChild("attDesc").GetComponent<UILabel>().text = attrText;
 				// Dictionary.Add throws on a duplicate key, so each attrType may appear only once
 				// across attrList and powerupAttrList.
-				this.attLabelDic.Add(current.attrType, gameObject.transform.FindChild("attDesc").GetComponent<UILabel>());
+				this.attLabelDic.Add(equipAttr.attrType, row.transform.FindChild("attDesc").GetComponent<UILabel>());
 			}
 			// Gem-only abilities get their own row with a base of "+0" and the gem bonus beside
 			// it.
-			foreach (string current2 in dictionary.Keys)
+			foreach (string ability in gemBonuses.Keys)
 			{
-				GameObject gameObject2 = UnityEngine.Object.Instantiate(this.AttItem);
-				gameObject2.SetActive(true);
-				gameObject2.transform.parent = this.AttGrid.transform;
-				gameObject2.transform.localPosition = Vector3.zero;
-				gameObject2.transform.localScale = Vector3.one;
-				PBAttributeConf attributeConf2 = App.Game.ConfigureMgr.GetAttributeConf(current2);
-				gameObject2.GetComponent<UISprite>().spriteName = attributeConf2.icon;
-				gameObject2.transform.FindChild("attDesc").GetComponent<UILabel>().text = MultilanguageMgr.GetMutiText(App.Game.ConfigureMgr.GetAttributeConf(current2).nameId) + "+0";
-				gameObject2.transform.FindChild("gemAtt").GetComponent<UILabel>().text = "+" + (DataSysUser.IsAbilityTypePercentageShow(current2) ? (dictionary[current2] / 100f).ToString() + "%" : dictionary[current2].ToString());
+				GameObject row = UnityEngine.Object.Instantiate(this.AttItem);
+				row.SetActive(true);
+				row.transform.parent = this.AttGrid.transform;
+				row.transform.localPosition = Vector3.zero;
+				row.transform.localScale = Vector3.one;
+				PBAttributeConf attributeConf = App.Game.ConfigureMgr.GetAttributeConf(ability);
+				row.GetComponent<UISprite>().spriteName = attributeConf.icon;
+				row.transform.FindChild("attDesc").GetComponent<UILabel>().text = MultilanguageMgr.GetMutiText(App.Game.ConfigureMgr.GetAttributeConf(ability).nameId) + "+0";
+				row.transform.FindChild("gemAtt").GetComponent<UILabel>().text = "+" + (DataSysUser.IsAbilityTypePercentageShow(ability) ? (gemBonuses[ability] / 100f).ToString() + "%" : gemBonuses[ability].ToString());
 			}
 			this.RepositionAttGrid();
 		}
@@ -574,15 +574,15 @@ namespace LittleEmpire2.GameLogic.UI
 			this.RefreshGold(dataSysUser.ViewUser.gold, equipConf.type, equipConf.quality, viewEquip.level);
 			Radical.DeactivateChildren(this.HeroTypeGrid.gameObject.transform);
 			NGUITools.DestroyChildren(this.HeroTypeGrid.gameObject.transform);
-			foreach (int current in equipConf.heroTypeList)
+			foreach (int heroType in equipConf.heroTypeList)
 			{
-				GameObject gameObject = UnityEngine.Object.Instantiate(this.HeroTypeItem);
-				gameObject.SetActive(true);
-				gameObject.GetComponent<QuickIntMessage>().param = current;
-				gameObject.GetComponent<UISprite>().spriteName = UIUtils.GetHeroTypeIcon(current);
-				gameObject.transform.parent = this.HeroTypeGrid.transform;
-				gameObject.transform.localScale = Vector3.one;
-				gameObject.transform.localPosition = Vector2.zero;
+				GameObject typeIcon = UnityEngine.Object.Instantiate(this.HeroTypeItem);
+				typeIcon.SetActive(true);
+				typeIcon.GetComponent<QuickIntMessage>().param = heroType;
+				typeIcon.GetComponent<UISprite>().spriteName = UIUtils.GetHeroTypeIcon(heroType);
+				typeIcon.transform.parent = this.HeroTypeGrid.transform;
+				typeIcon.transform.localScale = Vector3.one;
+				typeIcon.transform.localPosition = Vector2.zero;
 			}
 			this.HeroTypeGrid.repositionNow = true;
 			if (EquipInformationFrame.OpenModel == EquipInformationFrame.OpenModeShowTipsInfo)
@@ -632,13 +632,13 @@ namespace LittleEmpire2.GameLogic.UI
 		}
 		private void AddStar(Vector3 pos)
 		{
-			GameObject gameObject = UnityEngine.Object.Instantiate(this.Star);
-			gameObject.SetActive(true);
-			gameObject.transform.parent = this.StarParent.transform;
-			gameObject.transform.localScale = Vector3.one;
+			GameObject star = UnityEngine.Object.Instantiate(this.Star);
+			star.SetActive(true);
+			star.transform.parent = this.StarParent.transform;
+			star.transform.localScale = Vector3.one;
 			// Only x is scaled by starDisRate, so the spacing can change while the row stays
 			// centred on 0.
-			gameObject.transform.localPosition = new Vector3(pos.x * GameItem.starDisRate, pos.y, pos.z);
+			star.transform.localPosition = new Vector3(pos.x * GameItem.starDisRate, pos.y, pos.z);
 		}
 		public void RefreshSlot(int Index, int gemID)
 		{
@@ -682,69 +682,69 @@ namespace LittleEmpire2.GameLogic.UI
 			}
 			(App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ITEM) as DataSysItem).ReBuildBagList();
 			List<UIGameItem> gemList = (App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ITEM) as DataSysItem).GetGemList();
-			long num = 0L;
-			List<int> list = new List<int>();
-			// Only slots 0 to 3 are mapped. For any other index, num stays 0 and the list of other
+			long slotGid = 0L;
+			List<int> otherSlotGids = new List<int>();
+			// Only slots 0 to 3 are mapped. For any other index, slotGid stays 0 and the list of other
 			// slots stays empty.
 			if (index == 0)
 			{
-				num = EquipInformationFrame.viewEquip.slot0Gid;
-				list.Add(EquipInformationFrame.viewEquip.slot1Gid);
-				list.Add(EquipInformationFrame.viewEquip.slot2Gid);
-				list.Add(EquipInformationFrame.viewEquip.slot3Gid);
+				slotGid = EquipInformationFrame.viewEquip.slot0Gid;
+				otherSlotGids.Add(EquipInformationFrame.viewEquip.slot1Gid);
+				otherSlotGids.Add(EquipInformationFrame.viewEquip.slot2Gid);
+				otherSlotGids.Add(EquipInformationFrame.viewEquip.slot3Gid);
 			}
 			else
 			{
 				if (index == 1)
 				{
-					num = EquipInformationFrame.viewEquip.slot1Gid;
-					list.Add(EquipInformationFrame.viewEquip.slot0Gid);
-					list.Add(EquipInformationFrame.viewEquip.slot2Gid);
-					list.Add(EquipInformationFrame.viewEquip.slot3Gid);
+					slotGid = EquipInformationFrame.viewEquip.slot1Gid;
+					otherSlotGids.Add(EquipInformationFrame.viewEquip.slot0Gid);
+					otherSlotGids.Add(EquipInformationFrame.viewEquip.slot2Gid);
+					otherSlotGids.Add(EquipInformationFrame.viewEquip.slot3Gid);
 				}
 				else
 				{
 					if (index == 2)
 					{
-						num = EquipInformationFrame.viewEquip.slot2Gid;
-						list.Add(EquipInformationFrame.viewEquip.slot0Gid);
-						list.Add(EquipInformationFrame.viewEquip.slot1Gid);
-						list.Add(EquipInformationFrame.viewEquip.slot3Gid);
+						slotGid = EquipInformationFrame.viewEquip.slot2Gid;
+						otherSlotGids.Add(EquipInformationFrame.viewEquip.slot0Gid);
+						otherSlotGids.Add(EquipInformationFrame.viewEquip.slot1Gid);
+						otherSlotGids.Add(EquipInformationFrame.viewEquip.slot3Gid);
 					}
 					else
 					{
 						if (index == 3)
 						{
-							num = EquipInformationFrame.viewEquip.slot3Gid;
-							list.Add(EquipInformationFrame.viewEquip.slot0Gid);
-							list.Add(EquipInformationFrame.viewEquip.slot1Gid);
-							list.Add(EquipInformationFrame.viewEquip.slot2Gid);
+							slotGid = EquipInformationFrame.viewEquip.slot3Gid;
+							otherSlotGids.Add(EquipInformationFrame.viewEquip.slot0Gid);
+							otherSlotGids.Add(EquipInformationFrame.viewEquip.slot1Gid);
+							otherSlotGids.Add(EquipInformationFrame.viewEquip.slot2Gid);
 						}
 					}
 				}
 			}
 			if (gemList.Count != 0)
 			{
-				bool flag = false;
-				foreach (UIGameItem current in gemList)
+				bool hasUsableGem = false;
+				foreach (UIGameItem gem in gemList)
 				{
 					// A bag gem counts as usable only if its gid is not already set in one of the
 					// other slots.
-					if (!list.Contains(current.ViewGem.gid))
+					if (!otherSlotGids.Contains(gem.ViewGem.gid))
 					{
-						flag = true;
+						hasUsableGem = true;
 						break;
 					}
 				}
 				// When the slot is empty and every bag gem matches another slot, there is nothing
 				// to offer. A filled slot still opens the chooser so its gem can be swapped.
-				if (!flag && num <= 0L)
+				if (!hasUsableGem && slotGid <= 0L)
 				{
 					UICommon.ShowToast(MultilanguageMgr.GetMutiText("gem_inlay_no_gem"), 0f);
 					return;
 				}
 			}
-			if (gemList.Count == 0 && num <= 0L)
+			if (gemList.Count == 0 && slotGid <= 0L)
 			{
 				UICommon.ShowToast(MultilanguageMgr.GetMutiText("gem_inlay_no_gem"), 0f);
 				return;
@@ -839,14 +839,14 @@ namespace LittleEmpire2.GameLogic.UI
 			{
 				return;
 			}
-			List<PBEquipAttributeConf> list = new List<PBEquipAttributeConf>();
-			list.AddRange(equipConf.attrList);
-			foreach (PBEquipAttributeConf current in list)
+			List<PBEquipAttributeConf> attrConfs = new List<PBEquipAttributeConf>();
+			attrConfs.AddRange(equipConf.attrList);
+			foreach (PBEquipAttributeConf equipAttr in attrConfs)
 			{
-				if (this.attLabelDic.ContainsKey(current.attrType))
+				if (this.attLabelDic.ContainsKey(equipAttr.attrType))
 				{
-					string text = MultilanguageMgr.GetMutiText(App.Game.ConfigureMgr.GetAttributeConf(current.attrType).nameId) + "+" + (DataSysUser.IsAbilityTypePercentageShow(current.attrType) ? ((float)((double)(current.initValue + viewEquip.level * current.attrGrowth) / 100.0)).ToString() + "%" : (current.initValue + viewEquip.level * current.attrGrowth).ToString());
-					this.attLabelDic[current.attrType].text = text;
+					string attrText = MultilanguageMgr.GetMutiText(App.Game.ConfigureMgr.GetAttributeConf(equipAttr.attrType).nameId) + "+" + (DataSysUser.IsAbilityTypePercentageShow(equipAttr.attrType) ? ((float)((double)(equipAttr.initValue + viewEquip.level * equipAttr.attrGrowth) / 100.0)).ToString() + "%" : (equipAttr.initValue + viewEquip.level * equipAttr.attrGrowth).ToString());
+					this.attLabelDic[equipAttr.attrType].text = attrText;
 				}
 			}
 		}
@@ -884,11 +884,11 @@ namespace LittleEmpire2.GameLogic.UI
 				return;
 			}
 			TweenPosition tweenPosition = this.WeaponAttTweens[0];
-			string text = MultilanguageMgr.GetMutiText(App.Game.ConfigureMgr.GetAttributeConf(gemConf.ability).nameId);
-			text += " +";
-			text += DataSysUser.IsAbilityTypePercentageShow(gemConf.ability) ? (gemConf.abilityValue / 100f).ToString() + "%" : gemConf.abilityValue.ToString();
+			string attText = MultilanguageMgr.GetMutiText(App.Game.ConfigureMgr.GetAttributeConf(gemConf.ability).nameId);
+			attText += " +";
+			attText += DataSysUser.IsAbilityTypePercentageShow(gemConf.ability) ? (gemConf.abilityValue / 100f).ToString() + "%" : gemConf.abilityValue.ToString();
 			tweenPosition.gameObject.SetActive(true);
-			tweenPosition.GetComponent<UILabel>().text = text;
+			tweenPosition.GetComponent<UILabel>().text = attText;
 			tweenPosition.ResetToBeginning();
 			tweenPosition.PlayForward();
 			App.SoundMgr.Play(LittleEmpire2.Base.Sound.AudioResources.technology, false, false, 1f);
@@ -899,49 +899,49 @@ namespace LittleEmpire2.GameLogic.UI
 		/// </summary>
 		private void Awake()
 		{
-			XDataEquipInformationFrameWapper component = base.GetComponent<XDataEquipInformationFrameWapper>();
-			if (component != null)
+			XDataEquipInformationFrameWapper xData = base.GetComponent<XDataEquipInformationFrameWapper>();
+			if (xData != null)
 			{
-				base.enabled = component.enabled;
-				this.Icon = component.Icon;
-				this.IconBackGound = component.IconBackGound;
-				this.IconBackGoundTex = component.IconBackGoundTex;
-				this.IconDecoration = component.IconDecoration;
-				this.Desc = component.Desc;
-				this.EquipName = component.EquipName;
-				this.Level = component.Level;
-				this.User = component.User;
-				this.Atts = component.Atts;
-				this.AttObject = component.AttObject;
-				this.Star = component.Star;
-				this.StarParent = component.StarParent;
-				this.GemSlots = component.GemSlots;
-				this.GemIcons = component.GemIcons;
-				this.GemAtts = component.GemAtts;
-				this.GemUnloadLabel = component.GemUnloadLabel;
-				this.ChangeButton = component.ChangeButton;
-				this.UnloadButton = component.UnloadButton;
-				this.StrengthButton = component.StrengthButton;
-				this.UpgradeButton = component.UpgradeButton;
-				this.InlayButton = component.InlayButton;
-				this.StrengthButton2 = component.StrengthButton2;
-				this.InlayButton2 = component.InlayButton2;
-				this.superValue = component.superValue;
-				this.effect = component.effect;
-				this.GemParent = component.GemParent;
-				this.GemItem = component.GemItem;
-				this.AttGrid = component.AttGrid;
-				this.AttItem = component.AttItem;
-				this.HeroTypeGrid = component.HeroTypeGrid;
-				this.HeroTypeItem = component.HeroTypeItem;
-				this.EquipUpgradeShowMark = component.EquipUpgradeShowMark;
-				this.HeroWearBackGround = component.HeroWearBackGround;
-				this.Gold = component.Gold;
-				this.effectStrength = component.effectStrength;
-				this.WeaponAttTweens = component.WeaponAttTweens;
-				this.leftEquipButton = component.leftEquipButton;
-				this.rightEquipButton = component.rightEquipButton;
-				this.OneKeyInlayButton = component.OneKeyInlayButton;
+				base.enabled = xData.enabled;
+				this.Icon = xData.Icon;
+				this.IconBackGound = xData.IconBackGound;
+				this.IconBackGoundTex = xData.IconBackGoundTex;
+				this.IconDecoration = xData.IconDecoration;
+				this.Desc = xData.Desc;
+				this.EquipName = xData.EquipName;
+				this.Level = xData.Level;
+				this.User = xData.User;
+				this.Atts = xData.Atts;
+				this.AttObject = xData.AttObject;
+				this.Star = xData.Star;
+				this.StarParent = xData.StarParent;
+				this.GemSlots = xData.GemSlots;
+				this.GemIcons = xData.GemIcons;
+				this.GemAtts = xData.GemAtts;
+				this.GemUnloadLabel = xData.GemUnloadLabel;
+				this.ChangeButton = xData.ChangeButton;
+				this.UnloadButton = xData.UnloadButton;
+				this.StrengthButton = xData.StrengthButton;
+				this.UpgradeButton = xData.UpgradeButton;
+				this.InlayButton = xData.InlayButton;
+				this.StrengthButton2 = xData.StrengthButton2;
+				this.InlayButton2 = xData.InlayButton2;
+				this.superValue = xData.superValue;
+				this.effect = xData.effect;
+				this.GemParent = xData.GemParent;
+				this.GemItem = xData.GemItem;
+				this.AttGrid = xData.AttGrid;
+				this.AttItem = xData.AttItem;
+				this.HeroTypeGrid = xData.HeroTypeGrid;
+				this.HeroTypeItem = xData.HeroTypeItem;
+				this.EquipUpgradeShowMark = xData.EquipUpgradeShowMark;
+				this.HeroWearBackGround = xData.HeroWearBackGround;
+				this.Gold = xData.Gold;
+				this.effectStrength = xData.effectStrength;
+				this.WeaponAttTweens = xData.WeaponAttTweens;
+				this.leftEquipButton = xData.leftEquipButton;
+				this.rightEquipButton = xData.rightEquipButton;
+				this.OneKeyInlayButton = xData.OneKeyInlayButton;
 			}
 		}
 	}
