@@ -24,10 +24,10 @@ namespace LittleEmpire2.GameLogic.UI
 
     private int SoldierComparator(PBViewArmy.PBViewArmySoldierCount lts, PBViewArmy.PBViewArmySoldierCount rts)
     {
-      int num = 0;
-      PBWarriorItemConf warriorConf = App.Game.ConfigureMgr.GetWarriorConf(lts.type);
-      PBWarriorItemConf conf2 = App.Game.ConfigureMgr.GetWarriorConf(rts.type);
-      return num;
+      int order = 0;
+      PBWarriorItemConf leftConf = App.Game.ConfigureMgr.GetWarriorConf(lts.type);
+      PBWarriorItemConf rightConf = App.Game.ConfigureMgr.GetWarriorConf(rts.type);
+      return order;
     }
 
     private void HandleCastleBaseInfoMsg(GUIMsg msg)
@@ -111,27 +111,27 @@ namespace LittleEmpire2.GameLogic.UI
       }
       else if (Type == 1)
       {
-        List<PBViewArmy.PBViewArmySoldierCount> collection = new List<PBViewArmy.PBViewArmySoldierCount>();
-        collection.AddRange(dataSys.ViewUser.army.soldiers);
-        collection.Sort(new Comparison<PBViewArmy.PBViewArmySoldierCount>(this.SoldierComparator));
-        // The grid has 10 slots. num2 ends as the number of soldier types with a nonzero count,
+        List<PBViewArmy.PBViewArmySoldierCount> sortedSoldiers = new List<PBViewArmy.PBViewArmySoldierCount>();
+        sortedSoldiers.AddRange(dataSys.ViewUser.army.soldiers);
+        sortedSoldiers.Sort(new Comparison<PBViewArmy.PBViewArmySoldierCount>(this.SoldierComparator));
+        // The grid has 10 slots. shownTypes ends as the number of soldier types with a nonzero count,
         // and each remaining slot gets a placeholder id of 0, -1, -2 and so on. For example, 4
         // types with one of them at zero gives 3 soldiers and 7 placeholders. With more than 10
         // types shown, no placeholder is added.
-        int num = 10;
-        int num2 = dataSys.ViewUser.army.soldiers.Count;
-        foreach (PBViewArmy.PBViewArmySoldierCount count in collection)
+        int slotCount = 10;
+        int shownTypes = dataSys.ViewUser.army.soldiers.Count;
+        foreach (PBViewArmy.PBViewArmySoldierCount soldier in sortedSoldiers)
         {
-          if (count.count != 0)
+          if (soldier.count != 0)
           {
-            base.CallWapperFunction("AddSoldierObjs", count.type);
+            base.CallWapperFunction("AddSoldierObjs", soldier.type);
           }
           else
           {
-            num2--;
+            shownTypes--;
           }
         }
-        for (int i = 0; i < (num - num2); i++)
+        for (int i = 0; i < (slotCount - shownTypes); i++)
         {
           base.CallWapperFunction("AddSoldierObjs", -i);
         }
@@ -156,34 +156,34 @@ namespace LittleEmpire2.GameLogic.UI
       }
       else if (Type == 6)
       {
-        DataSysUser user2 = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
-        PBViewCrusade crusade = user2.ViewUser.crusade;
-        List<PBViewArmy.PBViewArmySoldierCount> list3 = new List<PBViewArmy.PBViewArmySoldierCount>();
+        DataSysUser user = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
+        PBViewCrusade crusade = user.ViewUser.crusade;
+        List<PBViewArmy.PBViewArmySoldierCount> crusadeSoldiers = new List<PBViewArmy.PBViewArmySoldierCount>();
         // crusade.soldiers is a flat list of type, count pairs. An odd length would read past the
         // end at j + 1.
         for (int j = 0; j < crusade.soldiers.Count; j += 2)
         {
-          PBViewArmy.PBViewArmySoldierCount count2 = new PBViewArmy.PBViewArmySoldierCount();
-          count2.type = crusade.soldiers[j];
-          count2.count = crusade.soldiers[j + 1];
-          list3.Add(count2);
+          PBViewArmy.PBViewArmySoldierCount soldier = new PBViewArmy.PBViewArmySoldierCount();
+          soldier.type = crusade.soldiers[j];
+          soldier.count = crusade.soldiers[j + 1];
+          crusadeSoldiers.Add(soldier);
         }
-        list3.Sort(new Comparison<PBViewArmy.PBViewArmySoldierCount>(this.SoldierComparator));
-        int num4 = 10;
-        int num5 = list3.Count;
-        foreach (PBViewArmy.PBViewArmySoldierCount count3 in list3)
+        crusadeSoldiers.Sort(new Comparison<PBViewArmy.PBViewArmySoldierCount>(this.SoldierComparator));
+        int slotCount = 10;
+        int shownTypes = crusadeSoldiers.Count;
+        foreach (PBViewArmy.PBViewArmySoldierCount soldier in crusadeSoldiers)
         {
-          if (count3.count != 0)
+          if (soldier.count != 0)
           {
-            base.CallWapperFunction("AddSoldierObjs", count3.type);
+            base.CallWapperFunction("AddSoldierObjs", soldier.type);
           }
           else
           {
-            num5--;
+            shownTypes--;
           }
         }
         // Same 10-slot fill as the soldier tab, using the crusade list.
-        for (int k = 0; k < (num4 - num5); k++)
+        for (int k = 0; k < (slotCount - shownTypes); k++)
         {
           base.CallWapperFunction("AddSoldierObjs", -k);
         }
