@@ -177,11 +177,11 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
             {
                 if (enabled)
                 {
-                    BoxCollider component = base.Owner.Go.GetComponent<BoxCollider>();
+                    BoxCollider collider = base.Owner.Go.GetComponent<BoxCollider>();
                     float y = base.Owner.Go.transform.localScale.y;
                     // Placed one unit above the top of the collider, scaled by the model's Y
                     // scale, so it sits just above the building whatever its height.
-                    this.indicatorObj.transform.position = base.Owner.Go.transform.position + new Vector3(0f, ((component.size.y * y) + 1f), 0f);
+                    this.indicatorObj.transform.position = base.Owner.Go.transform.position + new Vector3(0f, ((collider.size.y * y) + 1f), 0f);
                     // Divides by the parent's Y scale to cancel it out, so the indicator keeps the
                     // same world size; for example, a parent scale of 3 gives a local scale of
                     // 0.01.
@@ -210,11 +210,11 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
             }
             this.AState.SetActive(true);
             this.AState.transform.parent = go.transform;
-            BoxCollider component = go.GetComponent<BoxCollider>();
+            BoxCollider collider = go.GetComponent<BoxCollider>();
             float y = go.transform.localScale.y;
             // Three units above the collider top, which is higher than the indicator at one unit
             // and the harvest menu at two, so they do not overlap.
-            this.AState.transform.position = go.transform.position + new Vector3(0f, ((component.size.y * y) + 3f), 0f);
+            this.AState.transform.position = go.transform.position + new Vector3(0f, ((collider.size.y * y) + 3f), 0f);
             this.AState.transform.localScale = new Vector3(0.03f / y, 0.03f / y, 1f);
             this.AState.transform.forward = App.Game.LogicSceneMgr.Camera.UnityCamera.transform.forward;
             this.AState.GetComponent<AllianceStateWrapper>().SetIcon(icon);
@@ -439,19 +439,19 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
             }
             else
             {
-                PBBuildingUpgradeConf conf2 = App.Game.ConfigureMgr.GetBuildingUpgradeConf(this.CreateType, 0);
-                model = conf2.model;
+                PBBuildingUpgradeConf conf = App.Game.ConfigureMgr.GetBuildingUpgradeConf(this.CreateType, 0);
+                model = conf.model;
             }
             // Shadow prefabs are named after the model plus "_s"; a missing one only logs a
             // warning.
-            UnityEngine.Object obj2 = App.ResourceMgr.LoadRes("BuildingShadow/" + model + "_s");
-            if (obj2 != null)
+            UnityEngine.Object shadowRes = App.ResourceMgr.LoadRes("BuildingShadow/" + model + "_s");
+            if (shadowRes != null)
             {
-                GameObject go2 = UnityEngine.Object.Instantiate(obj2) as GameObject;
-                go2.transform.parent = go.transform;
+                GameObject shadow = UnityEngine.Object.Instantiate(shadowRes) as GameObject;
+                shadow.transform.parent = go.transform;
                 // Offset slightly below the model to avoid z-fighting with the 0.05 ground plane.
-                go2.transform.localPosition = new Vector3(0f, -0.05f, 0f);
-                go2.transform.localScale = UnityEngine.Vector3.one;
+                shadow.transform.localPosition = new Vector3(0f, -0.05f, 0f);
+                shadow.transform.localScale = UnityEngine.Vector3.one;
             }
             else
             {
@@ -472,13 +472,13 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
             PBBuildingUpgradeConf conf = App.Game.ConfigureMgr.GetBuildingUpgradeConf(this.CreateType, this.Level);
             if ((conf != null) && !string.IsNullOrEmpty(conf.effect))
             {
-                UnityEngine.Object original = App.ResourceMgr.LoadRes("building/" + conf.effect);
-                if (original != null)
+                UnityEngine.Object effectRes = App.ResourceMgr.LoadRes("building/" + conf.effect);
+                if (effectRes != null)
                 {
-                    GameObject go2 = UnityEngine.Object.Instantiate(original) as GameObject;
-                    go2.transform.parent = go.transform;
-                    go2.transform.localPosition = Vector3.zero;
-                    go2.transform.localScale = Vector3.one;
+                    GameObject effect = UnityEngine.Object.Instantiate(effectRes) as GameObject;
+                    effect.transform.parent = go.transform;
+                    effect.transform.localPosition = Vector3.zero;
+                    effect.transform.localScale = Vector3.one;
                 }
             }
         }

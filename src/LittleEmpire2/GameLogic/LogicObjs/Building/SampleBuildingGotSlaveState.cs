@@ -18,11 +18,11 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
         {
             base.Mgr.Owner.enabled = false;
             UnityEngine.Debug.Log("Enter GotSlaveState");
-            SampleBuildingDataComp comp2 = base.Mgr.Owner.GetComp(LogicObjCompID.COMPID_BUILDINGDATA) as SampleBuildingDataComp;
+            SampleBuildingDataComp dataComp = base.Mgr.Owner.GetComp(LogicObjCompID.COMPID_BUILDINGDATA) as SampleBuildingDataComp;
             // Assumes Slave was created in LoadShadow; entering before the model loads would
             // throw.
-            comp2.Slave.Go.SetActive(true);
-            comp2.Slave.LogicObjStateMgr.ChangeToState(0x6b);
+            dataComp.Slave.Go.SetActive(true);
+            dataComp.Slave.LogicObjStateMgr.ChangeToState(0x6b);
         }
 
         public override void Exit()

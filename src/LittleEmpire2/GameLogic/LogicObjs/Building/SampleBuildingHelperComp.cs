@@ -19,16 +19,16 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
 
         protected override GameObject LoadChildGo(GameObject parentGo)
         {
-            UnityEngine.Object original = App.ResourceMgr.LoadRes("scaffold");
-            GameObject obj2 = UnityEngine.Object.Instantiate(original) as GameObject;
+            UnityEngine.Object scaffoldRes = App.ResourceMgr.LoadRes("scaffold");
+            GameObject scaffold = UnityEngine.Object.Instantiate(scaffoldRes) as GameObject;
             SampleBuildingDataComp comp = base.Owner.GetComp(LogicObjCompID.COMPID_BUILDINGDATA) as SampleBuildingDataComp;
-            obj2.transform.parent = base.Owner.Go.transform;
-            obj2.transform.localPosition = Vector3.zero;
+            scaffold.transform.parent = base.Owner.Go.transform;
+            scaffold.transform.localPosition = Vector3.zero;
             Vector3 localScale = base.Owner.Go.transform.localScale;
             // Divides by the parent's scale so the scaffold ends up Width by 6 by Height in world
             // units.
-            obj2.transform.localScale = new Vector3(comp.Width / localScale.x, 6f / localScale.y, comp.Height / localScale.z);
-            return obj2;
+            scaffold.transform.localScale = new Vector3(comp.Width / localScale.x, 6f / localScale.y, comp.Height / localScale.z);
+            return scaffold;
         }
     }
 }

@@ -33,10 +33,10 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
             {
                 comp.RefreshAstar();
             }
-            ConnectionComp comp2 = base.Mgr.Owner.GetComp(LogicObjCompID.COMPID_CONNECTION) as ConnectionComp;
-            if (comp2 != null)
+            ConnectionComp connectionComp = base.Mgr.Owner.GetComp(LogicObjCompID.COMPID_CONNECTION) as ConnectionComp;
+            if (connectionComp != null)
             {
-                comp2.testing = false;
+                connectionComp.testing = false;
             }
             // Snaps a building dropped on a forbidden spot back to its last valid position and
             // syncs the move; a zero LastValidPos is treated as unset.

@@ -45,9 +45,9 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
             SampleBuildingDataComp comp = base.Mgr.Owner.GetComp(LogicObjCompID.COMPID_BUILDINGDATA) as SampleBuildingDataComp;
             if (comp.BuildingData.type == 10000024)
             {
-                SampleBuildingDataComp comp2 = base.Mgr.Owner.GetComp(LogicObjCompID.COMPID_BUILDINGDATA) as SampleBuildingDataComp;
-                comp2.Slave.Go.SetActive(true);
-                comp2.Slave.LogicObjStateMgr.ChangeToState(0x6b);
+                SampleBuildingDataComp cageComp = base.Mgr.Owner.GetComp(LogicObjCompID.COMPID_BUILDINGDATA) as SampleBuildingDataComp;
+                cageComp.Slave.Go.SetActive(true);
+                cageComp.Slave.LogicObjStateMgr.ChangeToState(0x6b);
             }
         }
 
@@ -59,10 +59,10 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
             {
                 this.menuGo = UnityEngine.Object.Instantiate(App.ResourceMgr.LoadRes("HarvestMenu")) as UnityEngine.GameObject;
                 this.menuGo.transform.parent = base.Mgr.Owner.Go.transform;
-                BoxCollider component = base.Mgr.Owner.Go.GetComponent<BoxCollider>();
+                BoxCollider collider = base.Mgr.Owner.Go.GetComponent<BoxCollider>();
                 float y = base.Mgr.Owner.Go.transform.localScale.y;
                 // Two units above the collider top, between the indicator and the state icon.
-                this.menuGo.transform.position = base.Mgr.Owner.Go.transform.position + new Vector3(0f, ((component.size.y * y) + 2f), 0f);
+                this.menuGo.transform.position = base.Mgr.Owner.Go.transform.position + new Vector3(0f, ((collider.size.y * y) + 2f), 0f);
                 // Counters the parent's Y scale so the menu keeps a constant world size.
                 this.menuGo.transform.localScale = new Vector3(0.03f / y, 0.03f / y, 1f);
                 this.menuGo.transform.forward = App.Game.LogicSceneMgr.Camera.UnityCamera.transform.forward;

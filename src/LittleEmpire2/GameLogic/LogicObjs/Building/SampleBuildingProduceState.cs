@@ -21,12 +21,12 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
                 comp.producing = true;
                 comp.enabled = true;
             }
-            SampleBuildingDataComp comp2 = base.Mgr.Owner.GetComp(LogicObjCompID.COMPID_BUILDINGDATA) as SampleBuildingDataComp;
-            if (comp2.BuildingData.type == 10000024)
+            SampleBuildingDataComp dataComp = base.Mgr.Owner.GetComp(LogicObjCompID.COMPID_BUILDINGDATA) as SampleBuildingDataComp;
+            if (dataComp.BuildingData.type == 10000024)
             {
-                SampleBuildingDataComp comp3 = base.Mgr.Owner.GetComp(LogicObjCompID.COMPID_BUILDINGDATA) as SampleBuildingDataComp;
-                comp3.Slave.Go.SetActive(true);
-                comp3.Slave.LogicObjStateMgr.ChangeToState(0x6c);
+                SampleBuildingDataComp cageComp = base.Mgr.Owner.GetComp(LogicObjCompID.COMPID_BUILDINGDATA) as SampleBuildingDataComp;
+                cageComp.Slave.Go.SetActive(true);
+                cageComp.Slave.LogicObjStateMgr.ChangeToState(0x6c);
             }
         }
 
