@@ -54,7 +54,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
         public T BuildCommonMessage<T>() where T: class, new()
         {
             PBCommonRequest request;
-            T local = this.BuildBasicMessage<T>(out request);
+            T message = this.BuildBasicMessage<T>(out request);
             request.token = DataSysUser.Token;
             request.version = Deployment.DeployManager.Client.Version.Dev;
             request.channel = ChannelDockingManager.Instance.GetCurrentChannel();
@@ -79,7 +79,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
                 }
                 request.strExtraVersion = this.EnsureLocalAccountData().GetStringExtraConfVersion();
             }
-            return local;
+            return message;
         }
 
         /// <summary>
@@ -89,12 +89,12 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
         public T BuildLoginMessage<T>() where T: class, new()
         {
             PBCommonRequest request;
-            T local = this.BuildBasicMessage<T>(out request);
+            T message = this.BuildBasicMessage<T>(out request);
             request.instanceMd5Specified = true;
             request.instanceMd5 = mockupChecksum;
             request.version = Deployment.DeployManager.Client.Version.Dev;
             Logger.Log("Sent instance checksum(on login): " + BitConverter.ToString(request.instanceMd5));
-            return local;
+            return message;
         }
 
         /// <summary>
@@ -107,11 +107,11 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
                 messageId = GenerateMessageID()
             };
             Type type = typeof(T);
-            T local = Activator.CreateInstance<T>();
-            type.GetProperty("commonRequest").SetValue(local, commonRequest, null);
-            object obj2 = Activator.CreateInstance(type.GetNestedType("PBRequest"));
-            type.GetProperty("request").SetValue(local, obj2, null);
-            return local;
+            T message = Activator.CreateInstance<T>();
+            type.GetProperty("commonRequest").SetValue(message, commonRequest, null);
+            object request = Activator.CreateInstance(type.GetNestedType("PBRequest"));
+            type.GetProperty("request").SetValue(message, request, null);
+            return message;
         }
 
         public static byte[] MockupChecksum
