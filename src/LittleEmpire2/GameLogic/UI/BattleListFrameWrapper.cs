@@ -62,9 +62,9 @@ namespace LittleEmpire2.GameLogic.UI
 			}
 			// Destroy is deferred to the end of the frame, so the cleared objects can still be
 			// found as grid children until then.
-			foreach(GameObject current in this.Objs.Values)
+			foreach(GameObject item in this.Objs.Values)
 			{
-				UnityEngine.Object.Destroy(current);
+				UnityEngine.Object.Destroy(item);
 			}
 			this.Objs.Clear();
 		}
@@ -74,9 +74,9 @@ namespace LittleEmpire2.GameLogic.UI
 			{
 				return;
 			}
-			foreach(GameObject current in this.shopObjs.Values)
+			foreach(GameObject item in this.shopObjs.Values)
 			{
-				UnityEngine.Object.Destroy(current);
+				UnityEngine.Object.Destroy(item);
 			}
 			this.shopObjs.Clear();
 		}
@@ -86,9 +86,9 @@ namespace LittleEmpire2.GameLogic.UI
 			{
 				return;
 			}
-			foreach(GameObject current in this.TopObjs.Values)
+			foreach(GameObject item in this.TopObjs.Values)
 			{
-				UnityEngine.Object.Destroy(current);
+				UnityEngine.Object.Destroy(item);
 			}
 			this.TopObjs.Clear();
 		}
@@ -114,29 +114,29 @@ namespace LittleEmpire2.GameLogic.UI
 			DataSysUser dataSysUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
 			// ToDictionary throws if two buy records share a gid. Goods with no record get a null
 			// viewUserBuy, which InitBattleShopItem receives as is.
-			Dictionary<int,view.PBViewUserBuyRecord> dictionary = dataSysUser.ViewUser.buyRecord.ToDictionary((view.PBViewUserBuyRecord dic) => dic.gid);
+			Dictionary<int,view.PBViewUserBuyRecord> buyRecords = dataSysUser.ViewUser.buyRecord.ToDictionary((view.PBViewUserBuyRecord record) => record.gid);
 			using(Dictionary<int,config.PBArenaShopConf>.Enumerator enumerator = battleShopDic.GetEnumerator())
 			{
 				while(enumerator.MoveNext())
 				{
-					KeyValuePair<int,config.PBArenaShopConf> current = enumerator.Current;
-					config.PBArenaShopConf value = current.Value;
+					KeyValuePair<int,config.PBArenaShopConf> entry = enumerator.Current;
+					config.PBArenaShopConf shopConf = entry.Value;
 					view.PBViewUserBuyRecord viewUserBuy = null;
-					if(dictionary.ContainsKey(value.gid))
+					if(buyRecords.ContainsKey(shopConf.gid))
 					{
-						viewUserBuy = dictionary[value.gid];
+						viewUserBuy = buyRecords[shopConf.gid];
 					}
-					GameObject gameObject = UnityEngine.Object.Instantiate(this.BattleShopItemGO);
-					gameObject.SetActive(true);
-					gameObject.transform.parent = this.GridBattleShop.transform;
+					GameObject shopItemObject = UnityEngine.Object.Instantiate(this.BattleShopItemGO);
+					shopItemObject.SetActive(true);
+					shopItemObject.transform.parent = this.GridBattleShop.transform;
 					// The local transform is reset after reparenting, so the prefab's offsets do
 					// not carry under the grid.
-					gameObject.transform.ResetLocalTRS();
+					shopItemObject.transform.ResetLocalTRS();
 					// Keyed by gid. A shop config with a gid already in this dictionary throws on
 					// Add, which is why ClearShopList runs first.
-					this.shopObjs.Add(value.gid, gameObject);
-					BattleShopItem component = gameObject.GetComponent<BattleShopItem>();
-					component.InitBattleShopItem(value, viewUserBuy);
+					this.shopObjs.Add(shopConf.gid, shopItemObject);
+					BattleShopItem shopItem = shopItemObject.GetComponent<BattleShopItem>();
+					shopItem.InitBattleShopItem(shopConf, viewUserBuy);
 				}
 			}
 			// The grid is repositioned first and the scroll view reset after, so the list starts
@@ -175,39 +175,39 @@ namespace LittleEmpire2.GameLogic.UI
 		}
 		private void AddCrossArenaTopItem(TopListItemInfo Info)
 		{
-			GameObject gameObject = UnityEngine.Object.Instantiate(this.TopItem);
-			gameObject.SetActive(true);
-			gameObject.transform.parent = this.TopGrid.transform;
-			gameObject.transform.localPosition = Vector3.zero;
-			gameObject.transform.localScale = Vector3.one;
-			gameObject.SendMessage("InitCrossArenaTopItemInfo", Info, SendMessageOptions.RequireReceiver);
-			this.TopObjs.Add(Info, gameObject);
+			GameObject topItem = UnityEngine.Object.Instantiate(this.TopItem);
+			topItem.SetActive(true);
+			topItem.transform.parent = this.TopGrid.transform;
+			topItem.transform.localPosition = Vector3.zero;
+			topItem.transform.localScale = Vector3.one;
+			topItem.SendMessage("InitCrossArenaTopItemInfo", Info, SendMessageOptions.RequireReceiver);
+			this.TopObjs.Add(Info, topItem);
 		}
 		private void AddTopItem(TopListItemInfo Info)
 		{
-			GameObject gameObject = UnityEngine.Object.Instantiate(this.TopItem);
-			gameObject.SetActive(true);
-			gameObject.transform.parent = this.TopGrid.transform;
-			gameObject.transform.localPosition = Vector3.zero;
-			gameObject.transform.localScale = Vector3.one;
-			gameObject.SendMessage("InitTopItemInfo", Info, SendMessageOptions.RequireReceiver);
-			this.TopObjs.Add(Info, gameObject);
+			GameObject topItem = UnityEngine.Object.Instantiate(this.TopItem);
+			topItem.SetActive(true);
+			topItem.transform.parent = this.TopGrid.transform;
+			topItem.transform.localPosition = Vector3.zero;
+			topItem.transform.localScale = Vector3.one;
+			topItem.SendMessage("InitTopItemInfo", Info, SendMessageOptions.RequireReceiver);
+			this.TopObjs.Add(Info, topItem);
 		}
 		private void ResetTopItem()
 		{
-			UIGrid component = this.TopGrid.GetComponent<UIGrid>();
-			component.repositionNow = true;
+			UIGrid grid = this.TopGrid.GetComponent<UIGrid>();
+			grid.repositionNow = true;
 			this.TopGrid.transform.parent.gameObject.GetComponent<UIScrollView>().ResetPosition();
 		}
 		private void AddCrossArenaItem(BattleItemInfo Info)
 		{
-			GameObject gameObject = UnityEngine.Object.Instantiate(this.BattleItemObj);
-			gameObject.SetActive(true);
-			gameObject.transform.parent = this.Grid.transform;
-			gameObject.transform.localPosition = Vector3.zero;
-			gameObject.transform.localScale = Vector3.one;
-			gameObject.SendMessage("InitCrossArenaItemInfo", Info, SendMessageOptions.RequireReceiver);
-			this.Objs.Add(Info, gameObject);
+			GameObject battleItem = UnityEngine.Object.Instantiate(this.BattleItemObj);
+			battleItem.SetActive(true);
+			battleItem.transform.parent = this.Grid.transform;
+			battleItem.transform.localPosition = Vector3.zero;
+			battleItem.transform.localScale = Vector3.one;
+			battleItem.SendMessage("InitCrossArenaItemInfo", Info, SendMessageOptions.RequireReceiver);
+			this.Objs.Add(Info, battleItem);
 			if(Info.Self)
 			{
 				DataSysUser dataSysUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
@@ -220,15 +220,15 @@ namespace LittleEmpire2.GameLogic.UI
 		}
 		private void AddBattleItem(BattleItemInfo Info)
 		{
-			GameObject gameObject = UnityEngine.Object.Instantiate(this.BattleItemObj);
-			gameObject.SetActive(true);
-			gameObject.transform.parent = this.Grid.transform;
-			gameObject.transform.localPosition = Vector3.zero;
-			gameObject.transform.localScale = Vector3.one;
-			gameObject.SendMessage("InitBattleItemInfo", Info, SendMessageOptions.RequireReceiver);
+			GameObject battleItem = UnityEngine.Object.Instantiate(this.BattleItemObj);
+			battleItem.SetActive(true);
+			battleItem.transform.parent = this.Grid.transform;
+			battleItem.transform.localPosition = Vector3.zero;
+			battleItem.transform.localScale = Vector3.one;
+			battleItem.SendMessage("InitBattleItemInfo", Info, SendMessageOptions.RequireReceiver);
 			// The key is the info object, so adding the same instance twice throws
 			// ArgumentException.
-			this.Objs.Add(Info, gameObject);
+			this.Objs.Add(Info, battleItem);
 			if(Info.Self)
 			{
 				DataSysUser dataSysUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
@@ -242,8 +242,8 @@ namespace LittleEmpire2.GameLogic.UI
 		}
 		private void ResetBattleItem()
 		{
-			UIGrid component = this.Grid.GetComponent<UIGrid>();
-			component.repositionNow = true;
+			UIGrid grid = this.Grid.GetComponent<UIGrid>();
+			grid.repositionNow = true;
 			this.Grid.transform.parent.gameObject.GetComponent<UIScrollView>().ResetPosition();
 		}
 		private void InitUI()
@@ -252,10 +252,10 @@ namespace LittleEmpire2.GameLogic.UI
 			{
 				this.RefreshBtn.SetActive(true);
 				this.Cost.gameObject.SetActive(true);
-				string mutiText = MultilanguageMgr.GetMutiText("text_688");
+				string costText = MultilanguageMgr.GetMutiText("text_688");
 				// The refresh cost text always shows 2 in place of {0}.
-				mutiText = mutiText.Replace("{0}", "2");
-				this.Cost.text = mutiText;
+				costText = costText.Replace("{0}", "2");
+				this.Cost.text = costText;
 				this.RefreshNeedGem.text = App.Game.ConfigureMgr.Cfg.globalConf.arenaRefreshMojo.ToString();
 				this.Power.text = this.SelfPower.ToString();
 				DataSysUser dataSysUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
@@ -278,25 +278,25 @@ namespace LittleEmpire2.GameLogic.UI
 			// Inspector references are copied from the sibling XData component when one is
 			// present. shopObjs is taken as the same dictionary instance, so both components share
 			// it. Objs and TopObjs keep their own instances.
-			XDataBattleListFrameWrapper component = base.GetComponent<XDataBattleListFrameWrapper>();
-			if(component != null)
+			XDataBattleListFrameWrapper xData = base.GetComponent<XDataBattleListFrameWrapper>();
+			if(xData != null)
 			{
-				this.enabled = component.enabled;
-				this.RewardTime = component.RewardTime;
-				this.Score = component.Score;
-				this.No = component.No;
-				this.Cost = component.Cost;
-				this.Grid = component.Grid;
-				this.BattleItemObj = component.BattleItemObj;
-				this.TopGrid = component.TopGrid;
-				this.TopItem = component.TopItem;
-				this.shopObjs = component.shopObjs;
-				this.GridBattleShop = component.GridBattleShop;
-				this.BattleShopItemGO = component.BattleShopItemGO;
-				this.RefreshNeedGem = component.RefreshNeedGem;
-				this.Power = component.Power;
-				this.RefreshBtn = component.RefreshBtn;
-				this.ShareBtn = component.ShareBtn;
+				this.enabled = xData.enabled;
+				this.RewardTime = xData.RewardTime;
+				this.Score = xData.Score;
+				this.No = xData.No;
+				this.Cost = xData.Cost;
+				this.Grid = xData.Grid;
+				this.BattleItemObj = xData.BattleItemObj;
+				this.TopGrid = xData.TopGrid;
+				this.TopItem = xData.TopItem;
+				this.shopObjs = xData.shopObjs;
+				this.GridBattleShop = xData.GridBattleShop;
+				this.BattleShopItemGO = xData.BattleShopItemGO;
+				this.RefreshNeedGem = xData.RefreshNeedGem;
+				this.Power = xData.Power;
+				this.RefreshBtn = xData.RefreshBtn;
+				this.ShareBtn = xData.ShareBtn;
 				// The share button is hidden first and shown only when the global share switch is
 				// on and activity 1037 has a config for this user.
 				if(this.ShareBtn != null)
