@@ -220,7 +220,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
         public bool IsChapterPassedWithFullStar(int instanceID)
         {
             var levelDic = App.Game.ConfigureMgr.AbyssInstanceConfigMgr.GetLevelConfigSetForInstance(instanceID);
-            bool flag = true;
+            bool allFullStar = true;
             // Every configured floor needs stored data with 3 or more stars. An instance with no
             // configured floors counts as passed.
             foreach (var level in levelDic)
@@ -228,11 +228,11 @@ namespace LittleEmpire2.GameLogic.DataSystem
                 view.PBViewUserAbyssLevel data = GetLevelData(level.Key);
                 if (data == null || data.star < 3)
                 {
-                    flag = false;
+                    allFullStar = false;
                     break;
                 }
             }
-            return flag;
+            return allFullStar;
         }
 
         //获取某副本当前刷新到了哪层，没有刷新则为0

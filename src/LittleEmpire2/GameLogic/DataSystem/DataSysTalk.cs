@@ -39,17 +39,17 @@ namespace LittleEmpire2.GameLogic.DataSystem
         /// </summary>
         public void AddOrUpdateInfo(TalkItemInfo Info)
         {
-            bool flag = false;
+            bool found = false;
             foreach (TalkItemInfo info in this.TalkInfos)
             {
                 if (info.MsgId == Info.MsgId)
                 {
                     info.Msg = Info.Msg;
-                    flag = true;
+                    found = true;
                     break;
                 }
             }
-            if (!flag)
+            if (!found)
             {
                 this.TalkInfos.Add(Info);
                 Debug.LogError("Talk Info Id:" + Info.MsgId);

@@ -235,11 +235,11 @@ namespace LittleEmpire2.GameLogic.DataSystem
         public PBActivityConf GetActivityConf(int Type)
         {
             PBActivityConf conf = null;
-            foreach (PBActivityConf conf2 in this.ActivityConfs)
+            foreach (PBActivityConf candidate in this.ActivityConfs)
             {
-                if (conf2.type == Type)
+                if (candidate.type == Type)
                 {
-                    conf = conf2;
+                    conf = candidate;
                     break;
                 }
             }
@@ -249,11 +249,11 @@ namespace LittleEmpire2.GameLogic.DataSystem
         public PBViewUserActivity GetActivity(int Type)
         {
             PBViewUserActivity activity = null;
-            foreach (PBViewUserActivity activity2 in this.ViewUser.activity)
+            foreach (PBViewUserActivity candidate in this.ViewUser.activity)
             {
-                if (activity2.actitityType == Type)
+                if (candidate.actitityType == Type)
                 {
-                    activity = activity2;
+                    activity = candidate;
                     break;
                 }
             }
@@ -263,11 +263,11 @@ namespace LittleEmpire2.GameLogic.DataSystem
         public PBViewUserActivity GetActivityById(int Id)
         {
             PBViewUserActivity activity = null;
-            foreach (PBViewUserActivity activity2 in this.ViewUser.activity)
+            foreach (PBViewUserActivity candidate in this.ViewUser.activity)
             {
-                if (activity2.activityId == Id)
+                if (candidate.activityId == Id)
                 {
-                    activity = activity2;
+                    activity = candidate;
                     break;
                 }
             }
@@ -588,24 +588,24 @@ namespace LittleEmpire2.GameLogic.DataSystem
 
             // The warrior and item data systems keep their own per-hero and per-equip state, so
             // every created entry is mirrored to them as well as to ViewUser.
-            DataSysWarrior ds = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_WARRIOR) as DataSysWarrior;
+            DataSysWarrior warriorSys = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_WARRIOR) as DataSysWarrior;
             foreach (PBViewHero hero in create.heroes)
             {
-                ds.AddHero(hero);
+                warriorSys.AddHero(hero);
             }
             foreach (PBViewSoulFragment soul in create.soulFragments)
             {
-                ds.AddSoul(soul);
+                warriorSys.AddSoul(soul);
             }
 
-            DataSysItem ds2 = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ITEM) as DataSysItem;
+            DataSysItem itemSys = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ITEM) as DataSysItem;
             foreach (PBViewEquip equip in create.equips)
             {
-                ds2.AddEquip(equip);
+                itemSys.AddEquip(equip);
             }
             foreach (PBViewGem equip in create.gems)
             {
-                ds2.AddGem(equip);
+                itemSys.AddGem(equip);
             }
 
             if (create.buildings.Count != 0)
@@ -784,8 +784,8 @@ namespace LittleEmpire2.GameLogic.DataSystem
         {
             this.Updates = update;
 
-            DataSysWarrior ds = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_WARRIOR) as DataSysWarrior;
-            DataSysItem ds2 = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ITEM) as DataSysItem;
+            DataSysWarrior warriorSys = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_WARRIOR) as DataSysWarrior;
+            DataSysItem itemSys = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ITEM) as DataSysItem;
 
             if (update.updateNewerTask.Count > 0)
             {
@@ -949,7 +949,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
 
                 // The warrior data system is told about each hero, whether the hero was replaced
                 // or appended.
-                ds.UpdateHero(hero);
+                warriorSys.UpdateHero(hero);
             }
             foreach (PBViewSoulFragment soul in update.soulFragments)
             {
@@ -963,7 +963,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
                     this.ViewUser.soulFragments.Add(soul);
                 }
 
-                ds.UpdateSoul(soul);
+                warriorSys.UpdateSoul(soul);
             }
             foreach (PBViewEquip equip in update.equips)
             {
@@ -977,7 +977,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
                     this.ViewUser.equips.Add(equip);
                 }
 
-                ds2.UpdateEquip(equip);
+                itemSys.UpdateEquip(equip);
             }
             foreach (PBViewGlyph glyph in update.glyphs)
             {
@@ -1003,7 +1003,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
                     this.ViewUser.gem.Add(gem);
                 }
 
-                ds2.UpdateGem(gem);
+                itemSys.UpdateGem(gem);
             }
             foreach (PBViewGemFragment gemFragment in update.gemFragment)
             {
@@ -1019,7 +1019,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
             }
             foreach (PBViewItem item in update.items)
             {
-                int targetIndex = this.ViewUser.items.FindIndex(item2 => item2.id == item.id);
+                int targetIndex = this.ViewUser.items.FindIndex(existing => existing.id == item.id);
                 if (targetIndex != -1)
                 {
                     this.ViewUser.items[targetIndex] = item;
@@ -1191,8 +1191,8 @@ namespace LittleEmpire2.GameLogic.DataSystem
             this.Deletes = delete;
             Logger.Log("UpdateDeletes: ****************");
 
-            DataSysWarrior ds = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_WARRIOR) as DataSysWarrior;
-            DataSysItem ds2 = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ITEM) as DataSysItem;
+            DataSysWarrior warriorSys = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_WARRIOR) as DataSysWarrior;
+            DataSysItem itemSys = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ITEM) as DataSysItem;
             // Handle artifact
             if (delete.artfacts.Count > 0)
             {
@@ -1284,7 +1284,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
                     if (hero.id == h.id)
                     {
                         this.ViewUser.heroes.Remove(hero);
-                        ds.RemoveHero(hero);
+                        warriorSys.RemoveHero(hero);
                         break;
                     }
                 }
@@ -1296,7 +1296,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
                     if (soul.gid == s.gid)
                     {
                         this.ViewUser.soulFragments.Remove(soul);
-                        ds.RemoveSoul(soul);
+                        warriorSys.RemoveSoul(soul);
                         break;
                     }
                 }
@@ -1308,7 +1308,7 @@ namespace LittleEmpire2.GameLogic.DataSystem
                     if (equip.id == e.id)
                     {
                         this.ViewUser.equips.Remove(equip);
-                        ds2.RemoveEquip(equip);
+                        itemSys.RemoveEquip(equip);
                         break;
                     }
                 }
@@ -1326,23 +1326,23 @@ namespace LittleEmpire2.GameLogic.DataSystem
             }
             foreach (var d in delete.gems)
             {
-                foreach (PBViewGem d2 in this.ViewUser.gem)
+                foreach (PBViewGem ownedGem in this.ViewUser.gem)
                 {
-                    if (d2.id == d.id)
+                    if (ownedGem.id == d.id)
                     {
-                        this.ViewUser.gem.Remove(d2);
-                        ds2.RemoveGem(d2);
+                        this.ViewUser.gem.Remove(ownedGem);
+                        itemSys.RemoveGem(ownedGem);
                         break;
                     }
                 }
             }
             foreach (var f in delete.Gemfragment)
             {
-                foreach (PBViewGemFragment d2 in this.ViewUser.gemFragment)
+                foreach (PBViewGemFragment ownedFragment in this.ViewUser.gemFragment)
                 {
-                    if (d2.id == f.id)
+                    if (ownedFragment.id == f.id)
                     {
-                        this.ViewUser.gemFragment.Remove(d2);
+                        this.ViewUser.gemFragment.Remove(ownedFragment);
                         break;
                     }
                 }
@@ -1539,11 +1539,11 @@ namespace LittleEmpire2.GameLogic.DataSystem
         public PBViewItem GetItem(int Id)
         {
             PBViewItem item = null;
-            foreach (PBViewItem item2 in this.ViewUser.items)
+            foreach (PBViewItem candidate in this.ViewUser.items)
             {
-                if (item2.gid == Id)
+                if (candidate.gid == Id)
                 {
-                    item = item2;
+                    item = candidate;
                     break;
                 }
             }
@@ -1555,11 +1555,11 @@ namespace LittleEmpire2.GameLogic.DataSystem
         public int GetItemCount(int Id)
         {
             int cnt = 0;
-            foreach (PBViewItem item2 in this.ViewUser.items)
+            foreach (PBViewItem item in this.ViewUser.items)
             {
-                if (item2.gid == Id)
+                if (item.gid == Id)
                 {
-                    cnt = item2.count;
+                    cnt = item.count;
                 }
             }
             return cnt;
@@ -1572,11 +1572,11 @@ namespace LittleEmpire2.GameLogic.DataSystem
         public PBViewItem GetUnUsedItem(int Id)
         {
             PBViewItem item = null;
-            foreach (PBViewItem item2 in this.ViewUser.items)
+            foreach (PBViewItem candidate in this.ViewUser.items)
             {
-                if ((item2.gid == Id) && (item2.active == 0))
+                if ((candidate.gid == Id) && (candidate.active == 0))
                 {
-                    item = item2;
+                    item = candidate;
                     break;
                 }
             }
@@ -1585,11 +1585,11 @@ namespace LittleEmpire2.GameLogic.DataSystem
         public PBViewGem GetGem(long Id)
         {
             PBViewGem gem = null;
-            foreach (PBViewGem gem2 in this.ViewUser.gem)
+            foreach (PBViewGem candidate in this.ViewUser.gem)
             {
-                if (gem2.id == Id)
+                if (candidate.id == Id)
                 {
-                    gem = gem2;
+                    gem = candidate;
                     break;
                 }
             }
