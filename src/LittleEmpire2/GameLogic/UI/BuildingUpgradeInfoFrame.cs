@@ -43,9 +43,9 @@ namespace LittleEmpire2.GameLogic.UI
       SampleBuildingDataComp comp = this.SelectObj.GetComp(LogicObjCompID.COMPID_BUILDINGDATA) as SampleBuildingDataComp;
       // The config is looked up for level + 1, the level the building would reach.
       config.PBBuildingUpgradeConf buildingUpgradeConf = App.Game.ConfigureMgr.GetBuildingUpgradeConf(comp.BuildingData.type, comp.BuildingData.level + 1);
-      DataSysUser user2 = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
+      DataSysUser user = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
       config.PBConfReward reward = App.Game.ConfigureMgr.GetReward(buildingUpgradeConf);
-      DataSysItem item2 = App.Game.DataSysMgr.GetDataSys(0xc9) as DataSysItem;
+      DataSysItem itemSys = App.Game.DataSysMgr.GetDataSys(0xc9) as DataSysItem;
       // With no configured cost the resource checks are skipped and only the level check applies.
       if (reward != null)
       {
@@ -53,7 +53,7 @@ namespace LittleEmpire2.GameLogic.UI
         // treated as an item id and checked against the item count.
         if (reward.type == 98000002)
         {
-          if (user2.ViewUser.mojo < reward.count)
+          if (user.ViewUser.mojo < reward.count)
           {
             ShopFrame.Instance.DealInsufficientMojo();
             return;
@@ -61,7 +61,7 @@ namespace LittleEmpire2.GameLogic.UI
         }
         else if (reward.type == 98000001)
         {
-          if (user2.ViewUser.gold < reward.count)
+          if (user.ViewUser.gold < reward.count)
           {
             ShopFrame.Instance.DealInsufficientGold();
             return;
@@ -69,8 +69,8 @@ namespace LittleEmpire2.GameLogic.UI
         }
         else
         {
-          config.PBItemConf conf2 = App.Game.ConfigureMgr.GetItemConf(reward.type);
-          if (item2.GetItemCount(reward.type) < reward.count)
+          config.PBItemConf itemConf = App.Game.ConfigureMgr.GetItemConf(reward.type);
+          if (itemSys.GetItemCount(reward.type) < reward.count)
           {
             UICommon.ShowToast(MultilanguageMgr.GetMutiText("text_881"), 0f);
             return;
@@ -80,10 +80,10 @@ namespace LittleEmpire2.GameLogic.UI
       // When the player level is too low, a toast is shown and nothing is sent.
       if (dataSys.ViewUser.level < buildingUpgradeConf.userLevel)
       {
-        string mutiText = MultilanguageMgr.GetMutiText("text_192");
+        string levelTip = MultilanguageMgr.GetMutiText("text_192");
         // The {0} placeholder is filled with userLevel + 1, so a userLevel of 9 shows 10.
-        mutiText = mutiText.Replace("{0}", (buildingUpgradeConf.userLevel + 1).ToString());
-        UICommon.ShowToast(mutiText, 0f);
+        levelTip = levelTip.Replace("{0}", (buildingUpgradeConf.userLevel + 1).ToString());
+        UICommon.ShowToast(levelTip, 0f);
       }
       else
       {

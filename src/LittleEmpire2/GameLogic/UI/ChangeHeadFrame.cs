@@ -33,15 +33,15 @@ namespace LittleEmpire2.GameLogic.UI
     /// </summary>
     private void ShowIcons()
     {
-      int num = 0;
-      Dictionary<int, PBIconConf> conf = App.Game.ConfigureMgr.GetIconConfDic();
-      foreach (PBIconConf conf2 in conf.Values)
+      int iconCount = 0;
+      Dictionary<int, PBIconConf> iconConfs = App.Game.ConfigureMgr.GetIconConfDic();
+      foreach (PBIconConf iconConf in iconConfs.Values)
       {
-        base.CallWapperFunction("AddHeadItem", conf2);
-        num++;
+        base.CallWapperFunction("AddHeadItem", iconConf);
+        iconCount++;
       }
       // Integer division: 12 icons give 2.
-      base.CallWapperFunction("SetHeroHeadPos", num / 5);
+      base.CallWapperFunction("SetHeroHeadPos", iconCount / 5);
       DataSysUser dataSys = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
       foreach (PBViewHero hero in dataSys.ViewUser.heroes)
       {

@@ -22,16 +22,16 @@ namespace LittleEmpire2.GameLogic.UI
     {
       if (base.root != null)
       {
-        Transform transform = base.root.transform.Find("Input/i#text_109");
-        if (transform != null)
+        Transform codeNode = base.root.transform.Find("Input/i#text_109");
+        if (codeNode != null)
         {
-          UILabel component = transform.gameObject.GetComponent<UILabel>();
-          if (component != null)
+          UILabel codeLabel = codeNode.gameObject.GetComponent<UILabel>();
+          if (codeLabel != null)
           {
-            string text = component.text;
-            if (!string.IsNullOrEmpty(text))
+            string code = codeLabel.text;
+            if (!string.IsNullOrEmpty(code))
             {
-              HttpMsgSender.HttpShopSender.ChargeRewardRequest(text);
+              HttpMsgSender.HttpShopSender.ChargeRewardRequest(code);
             }
           }
         }

@@ -289,16 +289,16 @@ namespace LittleEmpire2.GameLogic.UI
         public int GetCanUseEquipNum(long equipId, List<UIGameItem>equipList,long anotherDecorationId = 0)
         {
             Logger.Log("equipList.Count: " + equipList.Count + "  " + equipId + "  " + anotherDecorationId);
-            int num = 0;
+            int usableCount = 0;
             //equipList去掉当前所要更换装备的同类已经穿戴的装备
             foreach(var item in equipList)
             {
                 Logger.Log("item.ViewEquip.id: " + item.ViewEquip.id);
                 if (equipId == item.ViewEquip.id || anotherDecorationId == item.ViewEquip.id)
                     continue;
-                num++;
+                usableCount++;
             }
-            return num;
+            return usableCount;
         }
 
         void HandleEquipInfo_TakeOff(GUIMsg msg)

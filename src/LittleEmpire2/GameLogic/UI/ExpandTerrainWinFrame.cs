@@ -38,17 +38,17 @@ namespace LittleEmpire2.GameLogic.UI
 
             // The label paths are tied to the prefab hierarchy. If a node is renamed, FindChild
             // returns null and the code throws.
-            Transform transform = root.transform.FindChild("Camera/Anchor/Panel/DescLabel");
-            transform.gameObject.GetComponent<UILabel>().text = Text;
+            Transform descNode = root.transform.FindChild("Camera/Anchor/Panel/DescLabel");
+            descNode.gameObject.GetComponent<UILabel>().text = Text;
 
             // Without a Title, the prefab's default title is kept.
             if (!string.IsNullOrEmpty(Title))
             {
-                Transform transform1 = root.transform.FindChild("Camera/Anchor/Panel/i#text_155");
-                transform1.gameObject.GetComponent<UILabel>().text = Title;
+                Transform titleNode = root.transform.FindChild("Camera/Anchor/Panel/i#text_155");
+                titleNode.gameObject.GetComponent<UILabel>().text = Title;
                 // A nested label with the same name also gets the title, so both layers of the
                 // title show the same text.
-                transform1.FindChild("i#text_155").gameObject.GetComponent<UILabel>().text = Title;
+                titleNode.FindChild("i#text_155").gameObject.GetComponent<UILabel>().text = Title;
             }
             
         }

@@ -563,30 +563,30 @@ namespace LittleEmpire2.GameLogic.UI
                 {
                     return;                    
                 }
-                int num = 0;
+                int usableCount = 0;
                 if (ChangeEquipIndex == 1)
                 {
-                    num = GetCanUseEquipNum(id, itemDataSys.GetWeaponList());
+                    usableCount = GetCanUseEquipNum(id, itemDataSys.GetWeaponList());
                 }
                 else if (ChangeEquipIndex == 2)
                 {
-                    num = GetCanUseEquipNum(id, itemDataSys.GetArmorList());
+                    usableCount = GetCanUseEquipNum(id, itemDataSys.GetArmorList());
                 }
                 else if (ChangeEquipIndex == 3)
                 {
-                    num = GetCanUseEquipNum(id, itemDataSys.GetHelmetList());
+                    usableCount = GetCanUseEquipNum(id, itemDataSys.GetHelmetList());
                 }
                 else if (ChangeEquipIndex == 4)
                 {
                     // The item worn in the other decoration slot is excluded so one decoration is
                     // not offered for both slots.
-                    num = GetCanUseEquipNum(id, itemDataSys.GetDecorationList(), CurHero.decorationRightId);
+                    usableCount = GetCanUseEquipNum(id, itemDataSys.GetDecorationList(), CurHero.decorationRightId);
                 }
                 else if (ChangeEquipIndex == 5)
                 {
-                    num = GetCanUseEquipNum(id, itemDataSys.GetDecorationList(), CurHero.decorationLeftId);
+                    usableCount = GetCanUseEquipNum(id, itemDataSys.GetDecorationList(), CurHero.decorationLeftId);
                 }
-                if (num > 0)
+                if (usableCount > 0)
                 {
 					EquipChooseFrame.IgnoreEquipId = 0;
                     EquipChooseFrame.CurrnetPosIndex = ChangeEquipIndex;                    
@@ -607,7 +607,7 @@ namespace LittleEmpire2.GameLogic.UI
         /// </summary>
         public int GetCanUseEquipNum(long equipId, List<UIGameItem> equipList, long anotherDecorationId = 0)
         {
-            int num = 0;
+            int usableCount = 0;
             foreach (UIGameItem item in equipList)
             {
                 if (equipId == item.ViewEquip.id || anotherDecorationId == item.ViewEquip.id)
@@ -616,10 +616,10 @@ namespace LittleEmpire2.GameLogic.UI
                 }
                 else
                 {
-                    num++;
+                    usableCount++;
                 }
             }
-            return num;
+            return usableCount;
         }
 
         #endregion

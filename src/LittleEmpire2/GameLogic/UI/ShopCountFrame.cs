@@ -73,8 +73,8 @@ namespace LittleEmpire2.GameLogic.UI
             config.PBItemConf itemConf = App.Game.ConfigureMgr.GetItemConf(50000007);
             // The toast shows the gold per item times the quantity. For example, 1000 gold per
             // item times 3 shows 3000.
-            int num = itemConf.gold * this.ShopBuyNumber;
-            UICommon.ShowToast(string.Format(MultilanguageMgr.GetMutiText("text_738"), num.ToString()), 0f);
+            int totalGold = itemConf.gold * this.ShopBuyNumber;
+            UICommon.ShowToast(string.Format(MultilanguageMgr.GetMutiText("text_738"), totalGold.ToString()), 0f);
             // ViewType is reset to shop goods after a gold purchase, so the next opening does not
             // inherit the gold-only layout.
             this.ViewType = ViewTypeForShopGoods;

@@ -81,13 +81,13 @@ namespace LittleEmpire2.GameLogic.UI
 
         public int GetVipAddBuyNum(int shopItemGid)
         {
-            int num = 0;
+            int noBonus = 0;
             DataSysUser dataSys = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
             // An unknown VIP level gives no bonus.
             config.PBVipConf vipConf = App.Game.ConfigureMgr.GetVipConf(dataSys.ViewUser.vip.vipLevel);
             if (vipConf == null)
             {
-                return num;
+                return noBonus;
             }
             switch (shopItemGid)
             {

@@ -181,8 +181,8 @@ namespace LittleEmpire2.GameLogic.UI.Utils
         public static string GetNoSecIcon(int i)
         {
             // For a negative i, C# % returns a negative remainder, for example "icon_-3".
-            int num = i % 10;
-            return "icon_" + num;
+            int digit = i % 10;
+            return "icon_" + digit;
         }
 
         public static void CreateStarsByQuality(int quality, Transform parent, GameObject starTemplate, float starDisRate)
@@ -872,81 +872,81 @@ namespace LittleEmpire2.GameLogic.UI.Utils
 
         public static int GetHeroAdvItemCount(int itemGid)
         {
-            int num = 0;
+            int count = 0;
             DataSysUser dsUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
             if (((GlobalType)itemGid).IsEquip())
             {
-                num = dsUser.GetHeroAdvCanUseEquip(itemGid);// 材料
+                count = dsUser.GetHeroAdvCanUseEquip(itemGid);// 材料
             }
             else if (((GlobalType)itemGid).IsItem())
             {
                 DataSysItem dsItem = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ITEM) as DataSysItem;
-                num = dsItem.GetItemCount(itemGid);// 材料
+                count = dsItem.GetItemCount(itemGid);// 材料
             }
-            return num;
+            return count;
         }
 
         public static string GetHeroNewTypeIcon(int i)
         {
-            string str = string.Empty;
+            string icon = string.Empty;
             switch (i)
             {
                 case 1:
-                    str = "icon_sinker";
+                    icon = "icon_sinker";
                     break;
                 case 2:
-                    str = "icon_rod";
+                    icon = "icon_rod";
                     break;
                 case 3:
-                    str = "icon_quarterstaff";
+                    icon = "icon_quarterstaff";
                     break;
             }
-            return str;
+            return icon;
         }
 
         public static string GetHeroTypeIcon(int i)
         {
-            string str = string.Empty;
+            string icon = string.Empty;
             switch (i)
             {
                 case 1:
-                    str = "icon_sinker";
+                    icon = "icon_sinker";
                     break;
                 case 2:
-                    str = "icon_dagger";
+                    icon = "icon_dagger";
                     break;
                 case 3:
-                    str = "icon_shield";
+                    icon = "icon_shield";
                     break;
                 case 4:
-                    str = "icon_rod";
+                    icon = "icon_rod";
                     break;
                 case 5:
-                    str = "icon_quarterstaff";
+                    icon = "icon_quarterstaff";
                     break;
                 case 6:
-                    str = "icon_arrow01";
+                    icon = "icon_arrow01";
                     break;
             }
-            return str;
+            return icon;
         }
 
         public static string GetHeroTypeText(int i)
         {
-            string str = string.Empty;
+            string textId = string.Empty;
             switch (i)
             {
                 case 1:
-                    str = "text_1073";
+                    textId = "text_1073";
                     break;
                 case 2:
-                    str = "text_1074";
+                    textId = "text_1074";
                     break;
                 case 3:
-                    str = "text_1075";
+                    textId = "text_1075";
                     break;
             }
-            return str;
+            return textId;
         }
 
         public static void OnIconClickShowTips(int itemGid,int level = 0,bool needShowNum = false, int upgrade = 0, int star=0)
