@@ -1166,7 +1166,7 @@ namespace LittleEmpire2.GameLogic
             switch (activityType)
             {
                 case (int)userconfigs.PBActivityConf.PBActivityType.EVERY_DAY_GIFT:
-                    bool flag = false;
+                    bool haveReward = false;
                     DataSystem.DataSysUser userSysData = (DataSystem.DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSystem.DataSysID.DS_USER);
                     userconfigs.PBActivityConf conf = userSysData.GetActivityConf(activityType);
                     view.PBViewUserActivity viewAct = userSysData.GetActivity(activityType);
@@ -1181,7 +1181,7 @@ namespace LittleEmpire2.GameLogic
                             // With no activity record, no daily gift is considered claimable.
                             if (viewAct == null)
                             {
-                                flag = false;
+                                haveReward = false;
                                 break;
                             }
 
@@ -1190,7 +1190,7 @@ namespace LittleEmpire2.GameLogic
                             {
                                 if (viewAct.data.entry.Count == 0)
                                 {
-                                    flag = true;
+                                    haveReward = true;
                                     break;
                                 }
 
@@ -1198,7 +1198,7 @@ namespace LittleEmpire2.GameLogic
                                 if (viewAct.data.entry.Count > 0
                                     && viewAct.data.entry[0].valueIntArray.Count == 8)
                                 {
-                                    flag = false;
+                                    haveReward = false;
                                     break;
                                 }
 
@@ -1206,13 +1206,13 @@ namespace LittleEmpire2.GameLogic
                                     && !viewAct.data.entry[0].valueIntArray.Contains(needLevel - 1))
                                 {
                                     // 没有领取
-                                    flag = true;
+                                    haveReward = true;
                                     break;
                                 }
                             }
                         }
                     }
-                    return flag;
+                    return haveReward;
 
                 case (int)userconfigs.PBActivityConf.PBActivityType.NEW_LEVEL:
                     return GetNewLevelIndicator();
@@ -1261,7 +1261,7 @@ namespace LittleEmpire2.GameLogic
 
         public static bool GetScoreRecuiteIndicator()
         {
-            bool flag = false;
+            bool haveReward = false;
             DataSystem.DataSysUser userSysData = (DataSystem.DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSystem.DataSysID.DS_USER);
             view.PBViewUserActivity viewAct = userSysData.GetActivity((int)userconfigs.PBActivityConf.PBActivityType.FEE_CHIPS_ACTIVITY);
             userconfigs.PBActivityConf conf = userSysData.GetActivityConf((int)userconfigs.PBActivityConf.PBActivityType.FEE_CHIPS_ACTIVITY);
@@ -1284,7 +1284,7 @@ namespace LittleEmpire2.GameLogic
                             int score = int.Parse(rule.value2);
                             if(viewAct != null && score<viewAct.value2)
                             {
-                                flag = true;
+                                haveReward = true;
                             }
                         }
                         else if (rule.value1.Equals("3"))
@@ -1299,10 +1299,10 @@ namespace LittleEmpire2.GameLogic
                 // indicator. With no type-1 rule, the limit stays 0.
                 if (userSysData.ViewUser.mojo > costLimit)
                 {
-                    flag = true;
+                    haveReward = true;
                 }
             }
-            return flag;
+            return haveReward;
         }
 
         /// <summary>
@@ -1312,7 +1312,7 @@ namespace LittleEmpire2.GameLogic
         /// </summary>
         public static bool GetSignInIndicator()
         {
-            bool flag = false;
+            bool haveReward = false;
             DataSystem.DataSysUser userSysData = (DataSystem.DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSystem.DataSysID.DS_USER);
             view.PBViewUserActivity viewAct = userSysData.GetActivity((int)userconfigs.PBActivityConf.PBActivityType.SIGN_IN_ACTIVITY);
             userconfigs.PBActivityConf conf = userSysData.GetActivityConf((int)userconfigs.PBActivityConf.PBActivityType.SIGN_IN_ACTIVITY);
@@ -1325,7 +1325,7 @@ namespace LittleEmpire2.GameLogic
 
                     if (viewAct == null)
                     {
-                        flag = true;
+                        haveReward = true;
                         break;
                     }
 
@@ -1334,14 +1334,14 @@ namespace LittleEmpire2.GameLogic
                         int complete_status = viewAct.value2;
                         if (complete_status == 2)
                         {
-                            flag = true;
+                            haveReward = true;
                             break;
                         }
                         else if (complete_status == 3)
                         {
                             if (userSysData.ViewUser.vip.vipLevel >= (int.Parse(rule.value2) - 1))
                             {
-                                flag = true;
+                                haveReward = true;
                                 break;
                             }
                         }
@@ -1350,7 +1350,7 @@ namespace LittleEmpire2.GameLogic
                     sequeue++;
                 }
             }
-            return flag;
+            return haveReward;
         }
 
         /// <summary>
@@ -1360,7 +1360,7 @@ namespace LittleEmpire2.GameLogic
         /// </summary>
         public static bool GetVipSignInIndicator()
         {
-            bool flag = false;
+            bool haveReward = false;
             DataSystem.DataSysUser userSysData = (DataSystem.DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSystem.DataSysID.DS_USER);
             view.PBViewUserActivity viewAct = userSysData.GetActivity((int)userconfigs.PBActivityConf.PBActivityType.FEE_VIP_CHIPS_ACTIVITY);
             userconfigs.PBActivityConf conf = userSysData.GetActivityConf((int)userconfigs.PBActivityConf.PBActivityType.FEE_VIP_CHIPS_ACTIVITY);
@@ -1374,7 +1374,7 @@ namespace LittleEmpire2.GameLogic
                     if (viewAct == null &&
                         userSysData.ViewUser.vip.vipLevel >= signvip)
                     {
-                        flag = true;
+                        haveReward = true;
                         break;
                     }
 
@@ -1384,7 +1384,7 @@ namespace LittleEmpire2.GameLogic
                         if (complete_status != 1 &&
                             userSysData.ViewUser.vip.vipLevel >= signvip)
                         {
-                            flag = true;
+                            haveReward = true;
                             break;
                         }
                     }
@@ -1392,7 +1392,7 @@ namespace LittleEmpire2.GameLogic
                     sequeue++;
                 }
             }
-            return flag;
+            return haveReward;
         }
 
 
@@ -1402,7 +1402,7 @@ namespace LittleEmpire2.GameLogic
         /// </summary>
         public static bool GetNewLoginIndicator()
         {
-            bool flag = false;
+            bool haveReward = false;
             DataSystem.DataSysUser userSysData = (DataSystem.DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSystem.DataSysID.DS_USER);
             userconfigs.PBActivityConf conf = userSysData.GetActivityConf((int)userconfigs.PBActivityConf.PBActivityType.NEW_LOGIN);
             view.PBViewUserActivity viewAct = userSysData.GetActivity((int)userconfigs.PBActivityConf.PBActivityType.NEW_LOGIN);
@@ -1413,33 +1413,33 @@ namespace LittleEmpire2.GameLogic
                 {
                     // 至少要满足一个条件才是指示点
                     // value1解释为领奖需求登录天数
-                    int num = int.Parse(rule.value1);
+                    int needDays = int.Parse(rule.value1);
 
                     if (viewAct == null)
                     {
-                        flag = true;
+                        haveReward = true;
                         break;
                     }
 
-                    if (viewAct != null && viewAct.value1 >= num)
+                    if (viewAct != null && viewAct.value1 >= needDays)
                     {
                         if (viewAct.data.entry.Count == 0)
                         {
-                            flag = true;
+                            haveReward = true;
                             break;
                         }
 
                         if (viewAct.data.entry.Count > 0
-                            && !viewAct.data.entry[0].valueIntArray.Contains(num))
+                            && !viewAct.data.entry[0].valueIntArray.Contains(needDays))
                         {
                             // 没有领取
-                            flag = true;
+                            haveReward = true;
                             break;
                         }
                     }
                 }
             }
-            return flag;
+            return haveReward;
         }
 
         /// <summary>
@@ -1600,7 +1600,7 @@ namespace LittleEmpire2.GameLogic
                 if (ShowGiftPackageIndicator)//激活过！
                     haveReward = true;
 
-                int flag = 0;
+                int packageState = 0;
                 foreach (var RConf in ShooterConf.rules)
                 {
                     int count = 0;
@@ -1614,20 +1614,20 @@ namespace LittleEmpire2.GameLogic
                         else
                             Logger.Log("entry is null");
                     }
-                    // flag is not reset per rule, so once any rule is bought out or locked, no
+                    // packageState is not reset per rule, so once any rule is bought out or locked, no
                     // later rule can light the indicator.
                     if (count >= int.Parse(RConf.value1))
-                        flag = 1; // 已经购买
+                        packageState = 1; // 已经购买
                     //中间是人物等级
                     if (RConf.value4 == "1")
                     {
                         if (userSysData.ViewUser.level < int.Parse(RConf.value5) - 1)
-                            flag = 2;
+                            packageState = 2;
                     }//什么人vip
                     else if (RConf.value4 == "2")
                     {
                         if (userSysData.ViewUser.vip.vipLevel < int.Parse(RConf.value5) - 1)
-                            flag = 2;
+                            packageState = 2;
                     }//什么时候
                     else if (RConf.value4 == "3")
                     {
@@ -1635,9 +1635,9 @@ namespace LittleEmpire2.GameLogic
                         if (ViewAct != null)
                             ActivityTime = ViewAct.value1;
                         if (ActivityTime < int.Parse(RConf.value5))
-                            flag = 2;
+                            packageState = 2;
                     }
-                    if (flag == 0)
+                    if (packageState == 0)
                     {
                         haveReward = true;
                         break;
@@ -1664,19 +1664,19 @@ namespace LittleEmpire2.GameLogic
                 {
                     // 至少要满足一个条件才是指示点
                     // value1解释为领奖需求等级
-                    int num = int.Parse(rule.value1);
+                    int needLevel = int.Parse(rule.value1);
 
                     // Same claim scheme as the daily gift: levels are compared 1-based, while
                     // claimed levels are stored as level minus 1.
                     if (viewAct == null &&
-                        userSysData.ViewUser.level + 1 >= num)
+                        userSysData.ViewUser.level + 1 >= needLevel)
                     {
                         haveReward = true;
                         break;
                     }
 
                     if (viewAct != null &&
-                        userSysData.ViewUser.level + 1 >= num)
+                        userSysData.ViewUser.level + 1 >= needLevel)
                     {
                         if (viewAct.data.entry.Count == 0)
                         {
@@ -1685,7 +1685,7 @@ namespace LittleEmpire2.GameLogic
                         }
 
                         if (viewAct.data.entry.Count > 0
-                            && !viewAct.data.entry[0].valueIntArray.Contains(num - 1))
+                            && !viewAct.data.entry[0].valueIntArray.Contains(needLevel - 1))
                         {
                             // 没有领取
                             haveReward = true;
@@ -1849,7 +1849,7 @@ namespace LittleEmpire2.GameLogic
 
                     var ScrollConf = App.Game.ConfigureMgr.GetScrollConf(Scroll.gid);
 
-                    foreach (var conf1 in ScrollConf.synthesisMaterialMap)
+                    foreach (var material in ScrollConf.synthesisMaterialMap)
                     {
 
                         var fragment = Data.ViewUser.heroArtFragments.Find(
