@@ -155,10 +155,10 @@ namespace LittleEmpire2.GameLogic
 
         public void InitGameConfigWithLocalData()
         {
-            DataSysLocalAccount local = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_LOCAL_ACCOUNT) as DataSysLocalAccount;
-            this.Cfg = local.LoadConfigure();
+            DataSysLocalAccount localAccount = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_LOCAL_ACCOUNT) as DataSysLocalAccount;
+            this.Cfg = localAccount.LoadConfigure();
             this.InitGameConfig(this.Cfg);
-            this.stringConfig = local.LoadStringExtraConfigure();
+            this.stringConfig = localAccount.LoadStringExtraConfigure();
             Logger.LogMagenta("Perform string extra update from local, string config version: " + this.stringConfig.strExtraVersion);
             MultilanguageMgr.PerformStringUpdateFromConfig(this.stringConfig.strExtraConf);
         }

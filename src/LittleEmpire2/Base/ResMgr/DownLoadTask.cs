@@ -215,13 +215,13 @@ namespace LittleEmpire2.Base.ResMgr
         {
             get
             {
-                var array = new string[tasks.Count];
+                var names = new string[tasks.Count];
                 int i = 0;
                 foreach (var task in tasks)
                 {
-                    array[i++] = Path.GetFileName(task.BundleName);
+                    names[i++] = Path.GetFileName(task.BundleName);
                 }
-                return array;
+                return names;
             }
         }
 

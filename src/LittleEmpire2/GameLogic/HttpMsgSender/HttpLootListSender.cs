@@ -65,8 +65,8 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
                 // is confirmed. Every other error only shows the generic error display.
                 if ((commonResponse.error == 0x1c5) || (commonResponse.error == 0x1c6))
                 {
-                    string mutiText = MultilanguageMgr.GetMutiText("error_" + commonResponse.error);
-                    UICommon.ShowNetError(mutiText, null, delegate (bool confirm) {
+                    string errorText = MultilanguageMgr.GetMutiText("error_" + commonResponse.error);
+                    UICommon.ShowNetError(errorText, null, delegate (bool confirm) {
                         App.Game.GameStateMgr.SwitchTo(4, new BuildingStateParam(EBattle3DType.eNormal, false, 0), true);
                     });
                 }

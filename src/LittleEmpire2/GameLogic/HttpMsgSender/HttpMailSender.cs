@@ -116,9 +116,9 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
         private static void DumpMailIDList(string prefixMessage, List<long> mailIDList)
         {
             StringBuilder builder = new StringBuilder(prefixMessage);
-            foreach (long num in mailIDList)
+            foreach (long mailID in mailIDList)
             {
-                builder.Append(num + " ");
+                builder.Append(mailID + " ");
             }
             Logger.Log(builder);
         }

@@ -387,12 +387,12 @@ namespace LittleEmpire2.GameLogic.LogicObjs
 
         private void ClearRunnings()
         {
-            int num = runningStates.Count;
+            int runningCount = runningStates.Count;
 
-            if (num > 0)
+            if (runningCount > 0)
             {
                 var states = runningStates.Items;
-                for (int i = 0; i < num; ++i)
+                for (int i = 0; i < runningCount; ++i)
                 {
                     SetSpeed(states[i]);
                 }

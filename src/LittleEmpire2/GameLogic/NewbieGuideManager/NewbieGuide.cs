@@ -237,8 +237,8 @@ namespace LittleEmpire2.GameLogic.NewbieGuideManager
 
             // The target is looked up again each GUI call, because it can be removed between
             // Update and OnGUI.
-            Transform transform = GetTransform();
-            if (transform == null)
+            Transform target = GetTransform();
+            if (target == null)
             {
                 return;
             }
@@ -252,15 +252,15 @@ namespace LittleEmpire2.GameLogic.NewbieGuideManager
             // Types 1, 2 and 4 draw the same way and differ only in the camera Update picked.
             if (PassType == 1)
             {
-                if (mArrowTex != null && transform.gameObject.activeSelf)  // 防止main目标对象还没有添加! 特别是在主配置文件结束指引后，直接变动了fram的情况~
+                if (mArrowTex != null && target.gameObject.activeSelf)  // 防止main目标对象还没有添加! 特别是在主配置文件结束指引后，直接变动了fram的情况~
                 {
-                   DrawClickHint(GetScreenPos(camera, transform));
+                   DrawClickHint(GetScreenPos(camera, target));
                 }
             }
             else if (PassType == 2)
             {
-                if (mArrowTex != null && transform.gameObject.activeSelf)
-                    DrawClickHint(GetScreenPos(camera, transform));
+                if (mArrowTex != null && target.gameObject.activeSelf)
+                    DrawClickHint(GetScreenPos(camera, target));
             }
             else if (PassType == 3)
             {
@@ -273,7 +273,7 @@ namespace LittleEmpire2.GameLogic.NewbieGuideManager
                     {
                         float r = Mathf.Sin(mAnimationTime / mAnimationDuring * Mathf.PI * 0.5f);
 
-                        Vector2 startPos = GetScreenPos(camera, transform);
+                        Vector2 startPos = GetScreenPos(camera, target);
                         // The cast result is not checked for null; a missing BattleGrid data
                         // system throws here.
                         DataSysBattleGrid dataSys = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_BATTLE) as DataSysBattleGrid;
@@ -297,23 +297,23 @@ namespace LittleEmpire2.GameLogic.NewbieGuideManager
                         DrawText(startPos);
                     }
                     // Outside list 1, rc keeps whatever rect was last drawn.
-                    if (mArrowTex != null && transform.gameObject.activeSelf)
+                    if (mArrowTex != null && target.gameObject.activeSelf)
                         Graphics.DrawTexture(rc, mArrowTex);
                 }
             }
             else if (PassType == 4)
             {
-                if (mArrowTex != null && transform.gameObject.activeSelf)
-                    DrawClickHint(GetScreenPos(camera, transform));
+                if (mArrowTex != null && target.gameObject.activeSelf)
+                    DrawClickHint(GetScreenPos(camera, target));
             }
 
         }
 
-        Vector2 GetScreenPos(UnityEngine.Camera camera, Transform transform)
+        Vector2 GetScreenPos(UnityEngine.Camera camera, Transform target)
         {
             // GUI y runs top down and screen y runs bottom up, so y is flipped; the arrow offsets
             // are added after the flip, in GUI pixels.
-            var pos = camera.WorldToScreenPoint(transform.position);
+            var pos = camera.WorldToScreenPoint(target.position);
             float x = pos.x + mArrow.mXoffset;
             float y = Screen.height - pos.y + mArrow.mYoffset;
 
@@ -474,16 +474,16 @@ namespace LittleEmpire2.GameLogic.NewbieGuideManager
                 return;
             }
 
-            Transform transform = GetTransform();
+            Transform target = GetTransform();
              
             if (mArrow.mNameTarget== "h_039_model_01(Clone)")
             {
-                MoveCamToObj(transform);
+                MoveCamToObj(target);
                 
             }
             if(mArrow.mNameTarget == "Commandpost")
             {
-                MoveCamToObj(transform);
+                MoveCamToObj(target);
             }
 
             // Re-applied every frame during the postpone period, because frames can enable their
@@ -493,7 +493,7 @@ namespace LittleEmpire2.GameLogic.NewbieGuideManager
                 case 1:
                     if (postponeTime >= 0)
                     {
-                        DisableFrameColliders(mArrow.mFrameId, transform);   //指引特殊处理
+                        DisableFrameColliders(mArrow.mFrameId, target);   //指引特殊处理
                         // This reads the manager's active guide rather than this instance; both
                         // must be the same step.
                         if (App.Game.NewbieGuideMgr.ActiveNewbieGuide.mArrow.mNameTarget == "Camera/Anchor/Panel/MenuPos/ButtonCreateOk")//禁用RenameFrameNewbieID1
@@ -506,18 +506,18 @@ namespace LittleEmpire2.GameLogic.NewbieGuideManager
                     break;
                 case 3:
                     if (postponeTime >= 0)
-                        DisableFrameColliders(mArrow.mFrameId, transform);   //指引特殊处理
+                        DisableFrameColliders(mArrow.mFrameId, target);   //指引特殊处理
                     break;
                 case 4:
                     if (postponeTime >= 0)
-                        DisableInstanceScene(transform);
+                        DisableInstanceScene(target);
                     break;
             }
 
             // A missing target counts at full speed and an inactive one at a fifth: after 3
             // seconds missing, or 15 seconds inactive, the whole tutorial ends. The battle main
             // frame and arch frame on top reset the counter.
-            if (transform == null || !transform.gameObject.activeSelf)
+            if (target == null || !target.gameObject.activeSelf)
             {
                 GUIFrame tCurFrame = App.Game.GUIFrameMgr.GetTopMostModelFrame();
                 if (tCurFrame != null)
@@ -531,7 +531,7 @@ namespace LittleEmpire2.GameLogic.NewbieGuideManager
                     }
                 }
 
-                waitingTime += (transform == null ? Time.deltaTime : 0.2f * Time.deltaTime);
+                waitingTime += (target == null ? Time.deltaTime : 0.2f * Time.deltaTime);
 
                 if (waitingTime > 3 )
                 {
@@ -549,7 +549,7 @@ namespace LittleEmpire2.GameLogic.NewbieGuideManager
             //求camera
             if (PassType == 1)//这个camera是在顶层GUI界面上的
             {
-                Transform cameraTransform = transform.root.FindChild("Camera");
+                Transform cameraTransform = target.root.FindChild("Camera");
                 if (cameraTransform != null)
                     camera = cameraTransform.GetComponent<UnityEngine.Camera>();
             }
@@ -559,7 +559,7 @@ namespace LittleEmpire2.GameLogic.NewbieGuideManager
             }
             else if (PassType == 3)//这个camera是在战斗GUI界面上的
             {
-                Transform cameraTransform = transform.root.FindChild("Camera");
+                Transform cameraTransform = target.root.FindChild("Camera");
                 if (cameraTransform != null)
                     camera = cameraTransform.GetComponent<UnityEngine.Camera>();
             }
@@ -606,7 +606,7 @@ namespace LittleEmpire2.GameLogic.NewbieGuideManager
         // 根据类型找到transform
         public Transform GetTransform()
         {
-            Transform transform = null;
+            Transform target = null;
             switch (PassType)
             {
                 case 1:
@@ -619,7 +619,7 @@ namespace LittleEmpire2.GameLogic.NewbieGuideManager
 
                         GameObject root = tFrame.Root;  //这里打不到RenameLordFrame//此事这个界面还未加载
                         if (root != null)
-                            transform = root.transform.Find(mArrow.mNameTarget);
+                            target = root.transform.Find(mArrow.mNameTarget);
                         break;
                     }
                 case 2:
@@ -628,13 +628,13 @@ namespace LittleEmpire2.GameLogic.NewbieGuideManager
                         GameObject go = GameObject.Find(mArrow.mNameTarget);
                         if (go != null)
                         {
-                            transform = go.transform;
+                            target = go.transform;
                         }
                         break;
                     }
             }
 
-            return transform;
+            return target;
         }
 
         /// <summary>

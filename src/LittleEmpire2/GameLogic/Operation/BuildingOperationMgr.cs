@@ -131,14 +131,14 @@ namespace LittleEmpire2.GameLogic.Operation
         {
             // Harvest buttons are tested against their own BoxCollider, so a tap on one is not
             // passed on to the building behind it.
-            HarvestBtnClk[] componentsInChildren = this.buildingState.root.GetComponentsInChildren<HarvestBtnClk>();
+            HarvestBtnClk[] buttons = this.buildingState.root.GetComponentsInChildren<HarvestBtnClk>();
             int index = 0;
-            while (index < componentsInChildren.Length)
+            while (index < buttons.Length)
             {
-                HarvestBtnClk button = componentsInChildren[index];
-                BoxCollider component = button.gameObject.GetComponent<BoxCollider>();
+                HarvestBtnClk button = buttons[index];
+                BoxCollider collider = button.gameObject.GetComponent<BoxCollider>();
                 RaycastHit hit;
-                if ((component != null) && component.Raycast(ray, out hit, 10000f))
+                if ((collider != null) && collider.Raycast(ray, out hit, 10000f))
                 {
                     return true;
                 }
@@ -159,9 +159,9 @@ namespace LittleEmpire2.GameLogic.Operation
                     continue;
                 }
 
-                BoxCollider component = wrapper.gameObject.GetComponent<BoxCollider>();
+                BoxCollider collider = wrapper.gameObject.GetComponent<BoxCollider>();
                 RaycastHit hit;
-                if ((component != null) && component.Raycast(ray, out hit, 10000f))
+                if ((collider != null) && collider.Raycast(ray, out hit, 10000f))
                 {
                     return true;
                 }
@@ -171,14 +171,14 @@ namespace LittleEmpire2.GameLogic.Operation
 
         private bool ClickIndicatorUI(Ray ray)
         {
-            IndicatorButton[] componentsInChildren = this.buildingState.root.GetComponentsInChildren<IndicatorButton>();
+            IndicatorButton[] buttons = this.buildingState.root.GetComponentsInChildren<IndicatorButton>();
             int index = 0;
-            while (index < componentsInChildren.Length)
+            while (index < buttons.Length)
             {
-                IndicatorButton button = componentsInChildren[index];
-                BoxCollider component = button.GetComponent<BoxCollider>();
+                IndicatorButton button = buttons[index];
+                BoxCollider collider = button.GetComponent<BoxCollider>();
                 RaycastHit hit;
-                if ((component != null) && component.Raycast(ray, out hit, 10000f))
+                if ((collider != null) && collider.Raycast(ray, out hit, 10000f))
                 {
                     return true;
                 }
@@ -259,16 +259,16 @@ namespace LittleEmpire2.GameLogic.Operation
             }
             if ((this.curSelectedObj != lastSelectedObj) && (this.curSelectedObj != null))
             {
-                SampleBuildingDataComp comp2 = this.curSelectedObj.GetComp(LogicObjCompID.COMPID_BUILDINGDATA) as SampleBuildingDataComp;
-                comp2.SelectAnim = true;
-                comp2.SelectEffect = false;
+                SampleBuildingDataComp selectedComp = this.curSelectedObj.GetComp(LogicObjCompID.COMPID_BUILDINGDATA) as SampleBuildingDataComp;
+                selectedComp.SelectAnim = true;
+                selectedComp.SelectEffect = false;
                 
                 // A goldmine that has finished producing is harvested by the tap
                 // instead of being selected. It stays as curSelectedObj but is not put into the
                 // selected state.
-                if (comp2.BuildingData.type == (int)GlobalType.Goldmine)
+                if (selectedComp.BuildingData.type == (int)GlobalType.Goldmine)
                 {
-                    if (comp2.Owner.LogicObjStateMgr.currentState is SampleBuildingProduceCompleteState)
+                    if (selectedComp.Owner.LogicObjStateMgr.currentState is SampleBuildingProduceCompleteState)
                     {
                         if (this.curSelectedObj.Go.GetComponent<BuildingIndicator>() != null)
                         {
@@ -283,7 +283,7 @@ namespace LittleEmpire2.GameLogic.Operation
                     }
                 }//end if
 
-                PBBuildingConf conf = App.Game.ConfigureMgr.GetBuildingConf(comp2.BuildingData.type);
+                PBBuildingConf conf = App.Game.ConfigureMgr.GetBuildingConf(selectedComp.BuildingData.type);
                 DataSysUser user = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER);
                 // A building locked above the player's level shows a toast and clears the
                 // selection. The call still returns true, so the tap is consumed.
@@ -295,7 +295,7 @@ namespace LittleEmpire2.GameLogic.Operation
                 else
                 {
                     this.curSelectedObj.LogicObjStateMgr.ChangeToState(LogicObjStateID.BST_SELECTED);
-                    App.SoundMgr.Play((GlobalType)comp2.BuildingData.type);
+                    App.SoundMgr.Play((GlobalType)selectedComp.BuildingData.type);
                 }
 
                 this.PressSelectObj = null;

@@ -75,10 +75,10 @@ namespace LittleEmpire2.GameLogic.UI
                 // fails on a null load.
                 GameObject obj = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("ToastUI"));
                 toastWrapper = obj.EnsureComponent<ToastView>();
-                UnityEngine.Camera componentInChildren = obj.GetComponentInChildren<UnityEngine.Camera>();
+                UnityEngine.Camera toastCamera = obj.GetComponentInChildren<UnityEngine.Camera>();
                 // Depth 1000 draws the toast camera over the other UI cameras, so the toast stays
                 // visible above open dialogs.
-                componentInChildren.depth = 1000f;
+                toastCamera.depth = 1000f;
             }
             toastWrapper.ShowMessage(message, Delay);
         }

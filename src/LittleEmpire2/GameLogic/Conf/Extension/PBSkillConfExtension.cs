@@ -180,10 +180,10 @@ namespace LittleEmpire2.GameLogic.Conf.Extension
 		/// </summary>
 		private static string Replace(string sampleString, string placeHold, float value)
 		{
-			int num = (int)value;
-			if (num == value)
+			int whole = (int)value;
+			if (whole == value)
 			{
-                return sampleString.Replace(placeHold, num.ToString());
+                return sampleString.Replace(placeHold, whole.ToString());
 			}
             return sampleString.Replace(placeHold, value.ToString("0.00"));
 		}

@@ -52,10 +52,10 @@ namespace LittleEmpire2.GameLogic.UI.FrameAssistantScript.Mail
                 SoulIndicatorObj.SetActive(type.IsHeroSoul());
             }
             // EnsureComponent adds an ItemFrame when none exists, so this object ends up with one.
-            ItemFrame component = this.gameObject.EnsureComponent<ItemFrame>();
-            if (component != null)
+            ItemFrame itemFrame = this.gameObject.EnsureComponent<ItemFrame>();
+            if (itemFrame != null)
             {
-                component.SetItemType(type);
+                itemFrame.SetItemType(type);
             }
             if (ItemBg != null)
             {

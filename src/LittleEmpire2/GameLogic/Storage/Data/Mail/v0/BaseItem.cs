@@ -61,20 +61,20 @@ namespace LittleEmpire2.GameLogic.Storage.Data.Mail.v0
 
         public virtual void FromJsonObject(object obj)
         {
-            Dictionary<string, object> dictionary = (Dictionary<string, object>)obj;
+            Dictionary<string, object> fields = (Dictionary<string, object>)obj;
 
-            this.ID = JSONUtils.TryGetLong(dictionary, "ID");
-            this.Flag = JSONUtils.TryGetLong(dictionary, "Flag");
-            this.TitleID = JSONUtils.TryGet<string>(dictionary, "TitleID");
-            this.ContentID = JSONUtils.TryGet<string>(dictionary, "ContentID");
+            this.ID = JSONUtils.TryGetLong(fields, "ID");
+            this.Flag = JSONUtils.TryGetLong(fields, "Flag");
+            this.TitleID = JSONUtils.TryGet<string>(fields, "TitleID");
+            this.ContentID = JSONUtils.TryGet<string>(fields, "ContentID");
             // Throws if the list key is absent, unless TryGet returns an empty list. Entries that
             // are not strings become null.
-            this.TitleParameters = JSONUtils.TryGet<List<object>>(dictionary, "TitleParameters").ConvertAll<string>(delegate(object e) { return e as string; });
-            this.TitleSeperateIndex = JSONUtils.TryGet<int>(dictionary, "TitleSeperateIndex");
-            this.ContentParameters = JSONUtils.TryGet<List<object>>(dictionary, "ContentParameters").ConvertAll<string>(delegate(object e) { return e as string; });
-            this.ContentSeperateIndex = JSONUtils.TryGet<int>(dictionary, "ContentSeperateIndex");
-            this.Category = (MailCategory)JSONUtils.TryGet<int>(dictionary, "Category");
-            this.Type = (MailType)JSONUtils.TryGet<int>(dictionary, "Type");
+            this.TitleParameters = JSONUtils.TryGet<List<object>>(fields, "TitleParameters").ConvertAll<string>(delegate(object e) { return e as string; });
+            this.TitleSeperateIndex = JSONUtils.TryGet<int>(fields, "TitleSeperateIndex");
+            this.ContentParameters = JSONUtils.TryGet<List<object>>(fields, "ContentParameters").ConvertAll<string>(delegate(object e) { return e as string; });
+            this.ContentSeperateIndex = JSONUtils.TryGet<int>(fields, "ContentSeperateIndex");
+            this.Category = (MailCategory)JSONUtils.TryGet<int>(fields, "Category");
+            this.Type = (MailType)JSONUtils.TryGet<int>(fields, "Type");
         }
 
         /// <summary>

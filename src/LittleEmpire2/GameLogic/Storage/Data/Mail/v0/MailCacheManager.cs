@@ -91,12 +91,12 @@ namespace LittleEmpire2.GameLogic.Storage.Data.Mail.v0
 
             public void FromJsonObject(object obj)
             {
-                Dictionary<string, object> dictionary = (Dictionary<string, object>)obj;
+                Dictionary<string, object> fields = (Dictionary<string, object>)obj;
 
-                this.FromID = JSONUtils.TryGetLong(dictionary, "FromID");
-                this.ToID = JSONUtils.TryGetLong(dictionary, "ToID");
-                this.Title = JSONUtils.TryGet<string>(dictionary, "Title");
-                this.Content = JSONUtils.TryGet<string>(dictionary, "Content");
+                this.FromID = JSONUtils.TryGetLong(fields, "FromID");
+                this.ToID = JSONUtils.TryGetLong(fields, "ToID");
+                this.Title = JSONUtils.TryGet<string>(fields, "Title");
+                this.Content = JSONUtils.TryGet<string>(fields, "Content");
             }
         }
 
