@@ -102,8 +102,8 @@ namespace LittleEmpire2.GameLogic.DataSystem
             taskToDayDic.Clear();
             taskToTabDic.Clear();
             taskTypeToNameDic.Clear();
-            DataSysUser s = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
-            foreach (PBNewerTaskPatternConf patternConf in s.ViewUser.newerTaskPattern)
+            DataSysUser user = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
+            foreach (PBNewerTaskPatternConf patternConf in user.ViewUser.newerTaskPattern)
             {
 
                 // The key has the form "day_tab", e.g. day 3 and tab 2 give "3_2";
