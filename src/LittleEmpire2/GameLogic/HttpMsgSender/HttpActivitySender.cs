@@ -28,9 +28,9 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
             message.action = PBBaseMessage.Action.randomEventGetRewards;
             message.randomEventGetRewards = build;
             App.HttpManager.SendMessage(message, new HttpCallback(delegate (PBBaseMessage req, PBBaseMessage resp) {
-                // The chest is shown only if frame 0x456 is still open when the reply arrives. If
+                // The chest is shown only if RandomEventFrame is still open when the reply arrives. If
                 // the player closed it, the rewards are not shown here.
-                if (App.Game.GUIFrameMgr.IsActive(0x456))
+                if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.RandomEventFrame))
                 {
                     RandomEventFrame.Instance.CallWapperFunction("PrepareChestShow", resp.randomEventGetRewards.response.rewards);
                 }
@@ -212,7 +212,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
                     // only if it is open.
                     App.Game.GUIFrameMgr.DeActive((int)GameFrameID.ActivationCodeFrame, false);
                     UICommon.ShowToast(MultilanguageMgr.GetMutiText("text_1524"), 0f);
-                    if (App.Game.GUIFrameMgr.IsActive(0x53))
+                    if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.ActivityFrame))
                     {
                         ActivityFrame.Instance.Refresh();
                     }
@@ -229,9 +229,9 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
             message.action = PBBaseMessage.Action.getNewerTaskReward;
             message.getNewerTaskReward = build;
             App.HttpManager.SendMessage(message, new HttpCallback(delegate (PBBaseMessage req, PBBaseMessage resp) {
-                // Reward display depends on frame 0x6f being open. If it is closed, the reward is
+                // Reward display depends on ServerPartyFrame being open. If it is closed, the reward is
                 // still claimed but nothing is shown.
-                if (App.Game.GUIFrameMgr.IsActive(0x6f))
+                if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.ServerPartyFrame))
                 {
                     ServerPartyFrame.Instance.CallWapperFunction("RefreshUI", null);
                     // The rewards shown come from local config for taskGid, not from the server
@@ -252,9 +252,9 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
                         // reward.
                         if (rewards.Count > 0)
                         {
-                            ReceiveRewardFrame frame = (ReceiveRewardFrame) App.Game.GUIFrameMgr.GetFrame(0x38);
+                            ReceiveRewardFrame frame = (ReceiveRewardFrame) App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.ReceiveRewardFrame);
                             frame.Rewards = rewards;
-                            App.Game.GUIFrameMgr.Active(0x38);
+                            App.Game.GUIFrameMgr.Active((int)GameFrameID.ReceiveRewardFrame);
                         }
                     }
                 }

@@ -22,7 +22,7 @@ namespace LittleEmpire2.GameLogic.UI
 
     private void HandleCancel(GUIMsg msg)
     {
-      App.Game.GUIFrameMgr.DeActive(0x15, false);
+      App.Game.GUIFrameMgr.DeActive((int)GameFrameID.BuildingSellInfoFrame, false);
       App.SoundMgr.Play(Base.Sound.AudioResources.bubble, false, false, 1f);
     }
 
@@ -32,7 +32,7 @@ namespace LittleEmpire2.GameLogic.UI
     /// </summary>
     private void HandleOk(GUIMsg msg)
     {
-      App.Game.GUIFrameMgr.DeActive(0x15, false);
+      App.Game.GUIFrameMgr.DeActive((int)GameFrameID.BuildingSellInfoFrame, false);
       this.SelectObj.LogicObjStateMgr.ChangeToState(1);
       Http_Building_Sender.SellBuildingRequest(this.SelectObj);
       App.SoundMgr.Play(Base.Sound.AudioResources.bubble, false, false, 1f);

@@ -29,7 +29,7 @@ namespace LittleEmpire2.GameLogic.UI
 
     private void HandleBuildingUpgradeCloseMsg(GUIMsg Msg)
     {
-      App.Game.GUIFrameMgr.DeActive(0x14, false);
+      App.Game.GUIFrameMgr.DeActive((int)GameFrameID.BuildingUpgradeInfoFrame, false);
       App.SoundMgr.Play(Base.Sound.AudioResources.bubble, false, false, 1f);
     }
 
@@ -45,7 +45,7 @@ namespace LittleEmpire2.GameLogic.UI
       config.PBBuildingUpgradeConf buildingUpgradeConf = App.Game.ConfigureMgr.GetBuildingUpgradeConf(comp.BuildingData.type, comp.BuildingData.level + 1);
       DataSysUser user = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
       config.PBConfReward reward = App.Game.ConfigureMgr.GetReward(buildingUpgradeConf);
-      DataSysItem itemSys = App.Game.DataSysMgr.GetDataSys(0xc9) as DataSysItem;
+      DataSysItem itemSys = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ITEM) as DataSysItem;
       // With no configured cost the resource checks are skipped and only the level check applies.
       if (reward != null)
       {

@@ -16,17 +16,17 @@ namespace LittleEmpire2.GameLogic.UI
 
     private void HandleCloseBuyDiamondMsg(GUIMsg msg)
     {
-      App.Game.GUIFrameMgr.DeActive(0x3f, false);
+      App.Game.GUIFrameMgr.DeActive((int)GameFrameID.BuyDiamondFrame, false);
       App.SoundMgr.Play(Base.Sound.AudioResources.bubble, false, false, 1f);
     }
 
     /// <summary>
-    /// Closes this frame before activating frame 0x40, so the two are not open at the same time.
+    /// Closes this frame before activating VipInfoFrame, so the two are not open at the same time.
     /// </summary>
     private void HandleVipInfoMsg(GUIMsg msg)
     {
-      App.Game.GUIFrameMgr.DeActive(0x3f, false);
-      App.Game.GUIFrameMgr.Active(0x40);
+      App.Game.GUIFrameMgr.DeActive((int)GameFrameID.BuyDiamondFrame, false);
+      App.Game.GUIFrameMgr.Active((int)GameFrameID.VipInfoFrame);
     }
 
     internal override void RegisterHandlers(GUIMsgMgr mgr)

@@ -55,33 +55,33 @@ namespace LittleEmpire2.GameLogic.UI
     /// </summary>
     private void HandleChangeAccountMsg(GUIMsg msg)
     {
-      App.Game.GUIFrameMgr.DeActive(0x25, false);
+      App.Game.GUIFrameMgr.DeActive((int)GameFrameID.CastleFrame, false);
       App.Game.GameStateMgr.SwitchTo(3, new LoginStateParam(), true);
     }
 
     private void HandleChangeHeadMsg(GUIMsg msg)
     {
-      App.Game.GUIFrameMgr.Active(0x29);
+      App.Game.GUIFrameMgr.Active((int)GameFrameID.ChangeHeadFrame);
     }
 
     private void HandleChangePasswordMsg(GUIMsg msg)
     {
-      App.Game.GUIFrameMgr.Active(0x66);
+      App.Game.GUIFrameMgr.Active((int)GameFrameID.AccountChangePasswordFrame);
     }
 
     private void HandleCloseCastleMsg(GUIMsg msg)
     {
-      App.Game.GUIFrameMgr.DeActive(0x25, false);
+      App.Game.GUIFrameMgr.DeActive((int)GameFrameID.CastleFrame, false);
       App.SoundMgr.Play(Base.Sound.AudioResources.bubble, false, false, 1f);
     }
 
     /// <summary>
-    /// Closes the castle before activating frame 0x67.
+    /// Closes the castle before activating AccountRegisterFrame.
     /// </summary>
     private void HandleUserRegMsg(GUIMsg msg)
     {
-      App.Game.GUIFrameMgr.DeActive(0x25, false);
-      App.Game.GUIFrameMgr.Active(0x67);
+      App.Game.GUIFrameMgr.DeActive((int)GameFrameID.CastleFrame, false);
+      App.Game.GUIFrameMgr.Active((int)GameFrameID.AccountRegisterFrame);
     }
 
     internal override void RegisterHandlers(GUIMsgMgr mgr)

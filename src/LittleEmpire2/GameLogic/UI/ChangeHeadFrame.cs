@@ -17,7 +17,7 @@ namespace LittleEmpire2.GameLogic.UI
 
     private void HandleCloseChangeHeadMsg(GUIMsg msg)
     {
-      App.Game.GUIFrameMgr.DeActive(0x29, false);
+      App.Game.GUIFrameMgr.DeActive((int)GameFrameID.ChangeHeadFrame, false);
       App.SoundMgr.Play(Base.Sound.AudioResources.bubble, false, false, 1f);
     }
 

@@ -43,7 +43,7 @@ namespace LittleEmpire2.GameLogic.UI
     /// </summary>
     private void OnChargeCloseBtn(GUIMsg msg)
     {
-      App.Game.GUIFrameMgr.DeActive(0x45, false);
+      App.Game.GUIFrameMgr.DeActive((int)GameFrameID.ChargeRewardFrame, false);
     }
 
     internal override void RegisterHandlers(GUIMsgMgr mgr)

@@ -29,7 +29,7 @@ namespace LittleEmpire2.GameLogic.UI
     }
 
     /// <summary>
-    /// Stores the target and buff values before activating frame 0x44f, because Active passes
+    /// Stores the target and buff values before activating ChickenInfoFrame, because Active passes
     /// Target to the view. canLoot defaults to true.
     /// </summary>
     public void OpenChickenInfoFrame(PBChickenRunLootSearchMessage.PBTarget tar, int buffId, int buffLevel, bool canLoot = true)
@@ -38,7 +38,7 @@ namespace LittleEmpire2.GameLogic.UI
       this.Target = tar;
       this.BuffId = buffId;
       this.BuffLevel = buffLevel;
-      App.Game.GUIFrameMgr.Active(0x44f);
+      App.Game.GUIFrameMgr.Active((int)GameFrameID.ChickenInfoFrame);
     }
 
     public override void Active()

@@ -22,14 +22,14 @@ namespace LittleEmpire2.GameLogic.UI
     }
 
     /// <summary>
-    /// Sets the trip, event and quality before activating frame 0x450, whose Active calls InitUI.
+    /// Sets the trip, event and quality before activating ChickenLootEventFrame, whose Active calls InitUI.
     /// </summary>
     public void OpenFrame(int quality, long trip, PBChickenSingleRunning.PBLootEvent eve)
     {
       this.TripId = trip;
       this.LootEvent = eve;
       this.Quality = quality;
-      App.Game.GUIFrameMgr.Active(0x450);
+      App.Game.GUIFrameMgr.Active((int)GameFrameID.ChickenLootEventFrame);
     }
 
     internal override void UnRegisterHandlers(GUIMsgMgr mgr)

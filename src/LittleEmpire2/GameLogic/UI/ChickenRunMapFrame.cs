@@ -28,12 +28,12 @@ namespace LittleEmpire2.GameLogic.UI
     }
 
     /// <summary>
-    /// Stores the model before activating frame 0x44d, whose Active calls RefreshUI.
+    /// Stores the model before activating ChickenRunMapFrame, whose Active calls RefreshUI.
     /// </summary>
     public void OpenFrame(int model)
     {
       this.OpenModel = model;
-      App.Game.GUIFrameMgr.Active(0x44d);
+      App.Game.GUIFrameMgr.Active((int)GameFrameID.ChickenRunMapFrame);
     }
 
     internal override void UnRegisterHandlers(GUIMsgMgr mgr)

@@ -6,7 +6,7 @@ namespace LittleEmpire2.GameLogic.UI
 
     /// <summary>
     /// Modal notice popup. Callers hand it the notices through ShowDescriptionDialog rather than
-    /// activating frame 0x6a directly.
+    /// activating ServerNoticeFrame directly.
     /// </summary>
     internal class ServerNoticeFrame : GUIFrame
     {
@@ -45,7 +45,7 @@ namespace LittleEmpire2.GameLogic.UI
                 // Stored before Active so that the wrapper's InitUI, run from Active, reads the
                 // new list.
                 this.notis = notis;
-                App.Game.GUIFrameMgr.Active(0x6a);
+                App.Game.GUIFrameMgr.Active((int)GameFrameID.ServerNoticeFrame);
             }
         }
     }

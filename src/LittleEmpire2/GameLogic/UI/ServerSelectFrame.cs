@@ -74,10 +74,10 @@ namespace LittleEmpire2.GameLogic.UI
 
         private void HandleCloseSelectServer(GUIMsg msg)
         {
-            // Frame 100 is activated before 0x68 is deactivated, so another frame is already
+            // Frame 100 is activated before ServerSelectFrame is deactivated, so another frame is already
             // showing when this one closes.
             App.Game.GUIFrameMgr.Active((int)GameFrameID.QuickLoginFrame);
-            App.Game.GUIFrameMgr.DeActive(0x68, false);
+            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.ServerSelectFrame, false);
         }
 
         private void HandleSelectServer(GUIMsg msg)
@@ -90,11 +90,11 @@ namespace LittleEmpire2.GameLogic.UI
             // The switch-server login state has to be set before frame 100 becomes active again.
             DataSysLocalAccount.eLoginState = UserLoginState.eLocalAccountSwitchServer;
             App.Game.GUIFrameMgr.Active((int)GameFrameID.QuickLoginFrame);
-            App.Game.GUIFrameMgr.DeActive(0x68, false);
-            // Frame 0x6b is closed only if it is open, so it is not left over the restored screen.
-            if (App.Game.GUIFrameMgr.IsActive(0x6b))
+            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.ServerSelectFrame, false);
+            // GlobalServerSelectFrame is closed only if it is open, so it is not left over the restored screen.
+            if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.GlobalServerSelectFrame))
             {
-                App.Game.GUIFrameMgr.DeActive(0x6b, false);
+                App.Game.GUIFrameMgr.DeActive((int)GameFrameID.GlobalServerSelectFrame, false);
             }
         }
 

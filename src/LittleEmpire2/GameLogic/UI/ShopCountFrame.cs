@@ -53,7 +53,7 @@ namespace LittleEmpire2.GameLogic.UI
 
         public void HandleCloseShopCountMsg(GUIMsg msg)
         {
-            App.Game.GUIFrameMgr.DeActive(0x2bd, false);
+            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.ShopCountFrame, false);
             App.SoundMgr.Play(AudioResources.bubble, false, false, 1f);
         }
 
@@ -112,7 +112,7 @@ namespace LittleEmpire2.GameLogic.UI
 
         /// <summary>
         /// The default maxValue is int.MaxValue, meaning no limit. Item 50000007 never opens this
-        /// picker and opens frame 0x50 instead, leaving ShopItemGid unchanged.
+        /// picker and opens GoldfingerInfoFrame instead, leaving ShopItemGid unchanged.
         /// </summary>
         public void ShowShopCountFrame(int shopItemGid, int maxValue = 0x7fffffff)
         {
@@ -120,11 +120,11 @@ namespace LittleEmpire2.GameLogic.UI
             {
                 this.ShopItemGid = shopItemGid;
                 this.MaxValue = maxValue;
-                App.Game.GUIFrameMgr.Active(0x2bd);
+                App.Game.GUIFrameMgr.Active((int)GameFrameID.ShopCountFrame);
             }
             else
             {
-                App.Game.GUIFrameMgr.Active(0x50);
+                App.Game.GUIFrameMgr.Active((int)GameFrameID.GoldfingerInfoFrame);
             }
         }
 

@@ -160,7 +160,7 @@ namespace LittleEmpire2.GameLogic.UI
 
         private void HandleCloseShopMsg(GUIMsg msg)
         {
-            App.Game.GUIFrameMgr.DeActive(0x26, false);
+            App.Game.GUIFrameMgr.DeActive((int)GameFrameID.ShopFrame, false);
             App.SoundMgr.Play(AudioResources.bubble, false, false, 1f);
         }
 

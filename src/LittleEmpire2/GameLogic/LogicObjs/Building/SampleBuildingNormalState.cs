@@ -27,7 +27,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
         {
             this.dataComp = base.Mgr.Owner.GetComp(LogicObjCompID.COMPID_BUILDINGDATA) as SampleBuildingDataComp;
             this.dataComp.PlayAnimation(true);
-            base.Mgr.Owner.EnableComp(12, false);
+            base.Mgr.Owner.EnableComp(LogicObjCompID.COMPID_BUILDHELPER, false);
             BuildingAStar comp = base.Mgr.Owner.GetComp(LogicObjCompID.COMPID_BUILDASTAR) as BuildingAStar;
             if (comp != null)
             {
@@ -43,7 +43,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
             if (((base.Mgr.Owner.Go.transform.position != this.dataComp.LastValidPos) && App.Game.LogicSceneMgr.IsForbidenBuild(base.Mgr.Owner.Go.transform.position, base.Mgr.Owner)) && (this.dataComp.LastValidPos != Vector3.zero))
             {
                 base.Mgr.Owner.Go.transform.position = this.dataComp.LastValidPos;
-                DataSysBuildings dataSys = App.Game.DataSysMgr.GetDataSys(0x65) as DataSysBuildings;
+                DataSysBuildings dataSys = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_BUILDINGS) as DataSysBuildings;
                 dataSys.TransformBuilding(base.Mgr.Owner);
             }
         }

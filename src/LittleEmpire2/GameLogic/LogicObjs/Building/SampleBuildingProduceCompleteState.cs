@@ -38,7 +38,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
             if ((base.Mgr.Owner.Go != null) && (this.dataComp != null) && ((base.Mgr.Owner.Go.transform.position != this.dataComp.LastValidPos) && App.Game.LogicSceneMgr.IsForbidenBuild(base.Mgr.Owner.Go.transform.position, base.Mgr.Owner)) && (this.dataComp.LastValidPos != Vector3.zero))
             {
                 base.Mgr.Owner.Go.transform.position = this.dataComp.LastValidPos;
-                DataSysBuildings dataSys = App.Game.DataSysMgr.GetDataSys(0x65) as DataSysBuildings;
+                DataSysBuildings dataSys = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_BUILDINGS) as DataSysBuildings;
                 dataSys.TransformBuilding(base.Mgr.Owner);
             }
             this.cameraTransform = App.Game.LogicSceneMgr.Camera.UnityCamera.transform;
