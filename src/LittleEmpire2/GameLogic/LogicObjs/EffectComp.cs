@@ -80,7 +80,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
         {
             get
             {
-                return 203;
+                return LogicObjCompID.COMPID_EFFECT;
             }
         }
 

@@ -58,7 +58,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
         int cachedEnergy;
         public override int ID
         {
-            get { return 206; }
+            get { return LogicObjCompID.COMPID_HP; }
         }
 
         public void Initiate(Warrior source)

@@ -99,7 +99,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
         {
             get
             {
-                return 1;
+                return LogicObjCompID.COMPID_BUILDINGDATA;
             }
         }
 

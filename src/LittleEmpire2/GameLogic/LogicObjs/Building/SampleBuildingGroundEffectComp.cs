@@ -25,7 +25,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
         {
             get
             {
-                return 2;
+                return LogicObjCompID.COMPID_BUILDGROUNDEFFECT;
             }
         }
 

@@ -13,7 +13,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
         {
             get
             {
-                return 12;
+                return LogicObjCompID.COMPID_BUILDHELPER;
             }
         }
 
