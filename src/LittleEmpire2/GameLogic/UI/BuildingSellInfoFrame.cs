@@ -33,7 +33,7 @@ namespace LittleEmpire2.GameLogic.UI
     private void HandleOk(GUIMsg msg)
     {
       App.Game.GUIFrameMgr.DeActive((int)GameFrameID.BuildingSellInfoFrame, false);
-      this.SelectObj.LogicObjStateMgr.ChangeToState(1);
+      this.SelectObj.LogicObjStateMgr.ChangeToState(LogicObjStateID.BST_NORMAL);
       Http_Building_Sender.SellBuildingRequest(this.SelectObj);
       App.SoundMgr.Play(Base.Sound.AudioResources.bubble, false, false, 1f);
     }

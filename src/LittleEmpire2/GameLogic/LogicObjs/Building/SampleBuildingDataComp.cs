@@ -260,7 +260,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
                         // counting.
                         if ((this.mineConf != null) && ((base.Owner.LogicObjStateMgr.currentState is SampleBuildingNormalState) && (this.buildingData.timeLeft > this.mineConf.minHarvestScale)))
                         {
-                            base.Owner.LogicObjStateMgr.ChangeToState(13);
+                            base.Owner.LogicObjStateMgr.ChangeToState(LogicObjStateID.BST_BUILDINGPRODUCECOMPLETE);
                         }
                         // The cage building shows its worker only while a slave id is set.
                         if (((this.BuildingData.type == 10000024) && (this.Slave != null)) && (this.Slave.Go != null))
@@ -268,7 +268,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
                             if (this.BuildingData.slave > 0L)
                             {
                                 this.Slave.Go.SetActive(true);
-                                this.Slave.LogicObjStateMgr.ChangeToState(0x6b);
+                                this.Slave.LogicObjStateMgr.ChangeToState(LogicObjStateID.AST_SLAVEIDLE);
                             }
                             else
                             {
@@ -288,7 +288,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
                                 Http_Building_Sender.BuildingConstructHarvestRequest(base.Owner.ServerId);
                                 this.HasSendNetMsg = true;
                             }
-                            base.Owner.LogicObjStateMgr.ChangeToState(1);
+                            base.Owner.LogicObjStateMgr.ChangeToState(LogicObjStateID.BST_NORMAL);
                         }
                         else
                         {
@@ -309,7 +309,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
                             }
                             if (this.buildingData.type == 10000024)
                             {
-                                base.Owner.LogicObjStateMgr.ChangeToState(13);
+                                base.Owner.LogicObjStateMgr.ChangeToState(LogicObjStateID.BST_BUILDINGPRODUCECOMPLETE);
                             }
                         }
                         else
@@ -327,7 +327,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
                                 Http_Building_Sender.BuildingUpgradeHarvestRequest(base.Owner.ServerId);
                                 this.HasSendNetMsg = true;
                             }
-                            base.Owner.LogicObjStateMgr.ChangeToState(1);
+                            base.Owner.LogicObjStateMgr.ChangeToState(LogicObjStateID.BST_NORMAL);
                         }
                         else
                         {

@@ -22,7 +22,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
             // Assumes Slave was created in LoadShadow; entering before the model loads would
             // throw.
             dataComp.Slave.Go.SetActive(true);
-            dataComp.Slave.LogicObjStateMgr.ChangeToState(0x6b);
+            dataComp.Slave.LogicObjStateMgr.ChangeToState(LogicObjStateID.AST_SLAVEIDLE);
         }
 
         public override void Exit()

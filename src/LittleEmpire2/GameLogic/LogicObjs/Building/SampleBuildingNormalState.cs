@@ -58,7 +58,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
                         // Building 10000001 switches to state 14 while burning.
                         if (((this.dataComp.BuildingData != null) && (this.dataComp.BuildingData.type == 10000001)) && this.dataComp.BuildingData.isBurning)
                         {
-                            base.Mgr.ChangeToState(14);
+                            base.Mgr.ChangeToState(LogicObjStateID.BST_BUILDINGBROKEN);
                         }
                         break;
 
@@ -67,21 +67,21 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
                         // state 12.
                         if (this.dataComp.BuildingData.timeLeft > 0L)
                         {
-                            base.Mgr.ChangeToState(9);
+                            base.Mgr.ChangeToState(LogicObjStateID.BST_BUILDING_COUNTDOWN);
                         }
                         break;
 
                     case 2:
                         if (this.dataComp.BuildingData.timeLeft > 0L)
                         {
-                            base.Mgr.ChangeToState(12);
+                            base.Mgr.ChangeToState(LogicObjStateID.BST_BUILDINGPRODUCE);
                         }
                         break;
 
                     case 4:
                         if (this.dataComp.BuildingData.timeLeft > 0L)
                         {
-                            base.Mgr.ChangeToState(9);
+                            base.Mgr.ChangeToState(LogicObjStateID.BST_BUILDING_COUNTDOWN);
                         }
                         break;
                 }

@@ -47,7 +47,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
             {
                 SampleBuildingDataComp cageComp = base.Mgr.Owner.GetComp(LogicObjCompID.COMPID_BUILDINGDATA) as SampleBuildingDataComp;
                 cageComp.Slave.Go.SetActive(true);
-                cageComp.Slave.LogicObjStateMgr.ChangeToState(0x6b);
+                cageComp.Slave.LogicObjStateMgr.ChangeToState(LogicObjStateID.AST_SLAVEIDLE);
             }
         }
 

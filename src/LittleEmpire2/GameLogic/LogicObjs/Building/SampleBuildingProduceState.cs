@@ -5,7 +5,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
 
     /// <summary>
     /// Production state: it runs the countdown component (id 9) and shows the cage worker in its
-    /// producing state (0x6c).
+    /// producing state (AST_SLAVEWORKING).
     /// </summary>
     public class SampleBuildingProduceState : LogicObjState
     {
@@ -26,7 +26,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
             {
                 SampleBuildingDataComp cageComp = base.Mgr.Owner.GetComp(LogicObjCompID.COMPID_BUILDINGDATA) as SampleBuildingDataComp;
                 cageComp.Slave.Go.SetActive(true);
-                cageComp.Slave.LogicObjStateMgr.ChangeToState(0x6c);
+                cageComp.Slave.LogicObjStateMgr.ChangeToState(LogicObjStateID.AST_SLAVEWORKING);
             }
         }
 
