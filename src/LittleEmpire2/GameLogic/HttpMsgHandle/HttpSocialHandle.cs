@@ -116,7 +116,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                 dsCamp.HeroPowerList = pb.response.powerList;
                 // The switch to state 6 must come last, because the new state reads the Visit
                 // fields set above.
-                App.Game.GameStateMgr.SwitchTo(6,
+                App.Game.GameStateMgr.SwitchTo(GameStateID.ST_VIEWOTHERS,
                                                new BuildingStateParam(EBattle3DType.eNormal, false, 0),true);
             }
         }

@@ -67,7 +67,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
                 {
                     string errorText = MultilanguageMgr.GetMutiText("error_" + commonResponse.error);
                     UICommon.ShowNetError(errorText, null, delegate (bool confirm) {
-                        App.Game.GameStateMgr.SwitchTo(4, new BuildingStateParam(EBattle3DType.eNormal, false, 0), true);
+                        App.Game.GameStateMgr.SwitchTo(GameStateID.ST_BUILDING, new BuildingStateParam(EBattle3DType.eNormal, false, 0), true);
                     });
                 }
                 else

@@ -56,7 +56,7 @@ namespace LittleEmpire2.GameLogic.UI
     private void HandleChangeAccountMsg(GUIMsg msg)
     {
       App.Game.GUIFrameMgr.DeActive((int)GameFrameID.CastleFrame, false);
-      App.Game.GameStateMgr.SwitchTo(3, new LoginStateParam(), true);
+      App.Game.GameStateMgr.SwitchTo(GameStateID.ST_LOGIN, new LoginStateParam(), true);
     }
 
     private void HandleChangeHeadMsg(GUIMsg msg)

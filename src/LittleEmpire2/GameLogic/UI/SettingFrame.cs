@@ -217,7 +217,7 @@ namespace LittleEmpire2.GameLogic.UI
                         {
                             this.swiching = false;
                             BuildingStateParam param = new BuildingStateParam(EBattle3DType.eNormal, false, 0);
-                            App.Game.GameStateMgr.ForceSwitch(4, param);
+                            App.Game.GameStateMgr.ForceSwitch(GameStateID.ST_BUILDING, param);
                         }
                     }) {
                         delay = 0.2f

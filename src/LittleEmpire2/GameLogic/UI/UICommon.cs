@@ -605,7 +605,7 @@ namespace LittleEmpire2.GameLogic.UI
                 App.Game.OnBackToLogin();
                 // Switches to state 3 (as used here) with fresh login parameters after the game
                 // has torn down for returning to login.
-                App.Game.GameStateMgr.SwitchTo(3, new LoginStateParam(), true);
+                App.Game.GameStateMgr.SwitchTo(GameStateID.ST_LOGIN, new LoginStateParam(), true);
             }
             else if (!App.Game.GUIFrameMgr.IsActive((int)GameFrameID.QuickLoginFrame) && !App.Game.GUIFrameMgr.IsActive((int)GameFrameID.AccountRegisterFrame) &&
                      !App.Game.GUIFrameMgr.IsActive((int)GameFrameID.AccountLoginFrame) && !App.Game.GUIFrameMgr.IsActive((int)GameFrameID.AccountLoginedListFrame))
