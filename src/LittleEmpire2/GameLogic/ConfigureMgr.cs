@@ -889,7 +889,7 @@ namespace LittleEmpire2.GameLogic
         {
             // Reads the golden mine rows of building 10000002. Returns 0 when no row matches the
             // level; a missing building configuration throws here.
-            PBBuildingConf Conf = App.Game.ConfigureMgr.GetBuildingConf(10000002);
+            PBBuildingConf Conf = App.Game.ConfigureMgr.GetBuildingConf((int)GlobalType.Goldmine);
             foreach (PBGoldenMineConf GMConf in Conf.goldenMineConf)
             {
                 if (GMConf.level == Lv)
@@ -907,7 +907,7 @@ namespace LittleEmpire2.GameLogic
         {
             // Same lookup as GetProductionPerHour but returns storage, with 0 for an unknown
             // level.
-            PBBuildingConf Conf = App.Game.ConfigureMgr.GetBuildingConf(10000002);
+            PBBuildingConf Conf = App.Game.ConfigureMgr.GetBuildingConf((int)GlobalType.Goldmine);
             foreach (PBGoldenMineConf GMConf in Conf.goldenMineConf)
             {
                 if (GMConf.level == Lv)

@@ -2333,13 +2333,13 @@ namespace LittleEmpire2.GameLogic
         /// </summary>
         static public void UseLaba()
         {
-			config.PBItemConf conf = App.Game.ConfigureMgr.GetItemConf(50000047);
+			config.PBItemConf conf = App.Game.ConfigureMgr.GetItemConf((int)GlobalType.SuoNa);
 			var itemSys = App.Game.DataSysMgr.GetDataSys(DataSystem.DataSysID.DS_ITEM) as DataSystem.DataSysItem;
 			var shopData = App.Game.DataSysMgr.GetDataSys(DataSystem.DataSysID.DS_SHOP) as DataSystem.DataSysShop;
-			int mojo = shopData.CalSingleShopItemMojo(50000047);
+			int mojo = shopData.CalSingleShopItemMojo((int)GlobalType.SuoNa);
             string titile = MultilanguageMgr.GetMutiText("text_452");
             string msg = MultilanguageMgr.GetMutiText("text_453");
-            int count = itemSys.GetItemCount(50000047);
+            int count = itemSys.GetItemCount((int)GlobalType.SuoNa);
             if (count > 0)
             {
                 string  strRest = MultilanguageMgr.GetMutiText("text_1122");
@@ -2361,7 +2361,7 @@ namespace LittleEmpire2.GameLogic
             {
                 DataSystem.DataSysUser userSysData = App.Game.DataSysMgr.GetDataSys(DataSystem.DataSysID.DS_USER) as DataSystem.DataSysUser;
                 var shopData = App.Game.DataSysMgr.GetDataSys(DataSystem.DataSysID.DS_SHOP) as DataSystem.DataSysShop;
-                var mojo = shopData.CalSingleShopItemMojo(50000047);
+                var mojo = shopData.CalSingleShopItemMojo((int)GlobalType.SuoNa);
                 // Buying needs strictly more mojo than the price; an equal balance counts as
                 // insufficient.
                 if (userSysData.ViewUser.mojo <= mojo)
@@ -2369,7 +2369,7 @@ namespace LittleEmpire2.GameLogic
                     UI.ShopFrame.Instance.DealInsufficientMojo();
                     return;
                 }
-                LittleEmpire2.GameLogic.HttpMsgSender.HttpItemSender.SendBuyItemRequset(50000047, 0, 1, 0);
+                LittleEmpire2.GameLogic.HttpMsgSender.HttpItemSender.SendBuyItemRequset((int)GlobalType.SuoNa, 0, 1, 0);
                 App.Game.GUIFrameMgr.DeActive((int)LittleEmpire2.GameLogic.UI.GameFrameID.ItemConfirmFrame, false); 
             }
         }
@@ -2379,7 +2379,7 @@ namespace LittleEmpire2.GameLogic
             if (Conform)
             {
                 DataSystem.DataSysUser userSysData = App.Game.DataSysMgr.GetDataSys(DataSystem.DataSysID.DS_USER) as DataSystem.DataSysUser;
-                view.PBViewItem viewItem = userSysData.GetItem(50000047);
+                view.PBViewItem viewItem = userSysData.GetItem((int)GlobalType.SuoNa);
                 if (viewItem == null || viewItem.count <= 0)
                 {
                     LittleEmpire2.GameLogic.UI.UICommon.ShowToast(MultilanguageMgr.GetMutiText("text_655"));

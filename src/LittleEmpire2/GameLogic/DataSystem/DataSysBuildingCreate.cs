@@ -174,11 +174,11 @@ namespace LittleEmpire2.GameLogic.DataSystem
 					{
 							// These two reward types are checked against the user's mojo and gold;
 							// every other type is checked against the item count.
-							if(buildingCreateInfo.Reward.type == 98000002)
+							if(buildingCreateInfo.Reward.type == (int)GlobalType.Mojo)
 							{
 								buildingCreateInfo.IsRewardLock = user.ViewUser.mojo < buildingCreateInfo.Reward.count;
 							}
-							else if(buildingCreateInfo.Reward.type == 98000001)
+							else if(buildingCreateInfo.Reward.type == (int)GlobalType.Gold)
 							{
 								buildingCreateInfo.IsRewardLock = user.ViewUser.gold < buildingCreateInfo.Reward.count;
 							}

@@ -59,7 +59,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                     BattleResultFrame.rewards.Add(reward.level);
                     // Only a reward of this type feeds RewardScore. The count is cast to int, and
                     // RewardScore keeps its old value when no reward of this type is present.
-                    if (reward.type == 98000009)
+                    if (reward.type == (int)GlobalType.ArenaScore)
                     {
                         BattleListFrame.Instance.RewardScore = reward.count;
                     }

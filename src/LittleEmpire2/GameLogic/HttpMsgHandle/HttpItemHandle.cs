@@ -385,13 +385,13 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                 // that dialog. It gets the new unused count as value 2 and the current single-item
                 // price as value 1.
                 if (!App.Game.GUIFrameMgr.IsActive((int)GameFrameID.ShopFrame)
-                    && HttpItemSender.CurrentBuyItemGid == 50000004
+                    && HttpItemSender.CurrentBuyItemGid == (int)GlobalType.BeerItem
                     && App.Game.GUIFrameMgr.IsActive((int)GameFrameID.CommonDialogFrame))
                 {
                     DataSysShop shops = (DataSysShop)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_SHOP);
-                    int price = shops.CalSingleShopItemMojo(50000004);
+                    int price = shops.CalSingleShopItemMojo((int)GlobalType.BeerItem);
                     DataSysItem itemDataSys = (DataSysItem)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ITEM);
-                    CommonDialogFrame.Instance.CallWapperFunction("SetValue2", itemDataSys.GetUnUsedItemCount(50000004).ToString());
+                    CommonDialogFrame.Instance.CallWapperFunction("SetValue2", itemDataSys.GetUnUsedItemCount((int)GlobalType.BeerItem).ToString());
                     CommonDialogFrame.Instance.CallWapperFunction("SetValue1", price.ToString());
                 }
                 if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.HeroInformationFrame))
@@ -489,7 +489,7 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
 
                 // Buying this item gid always resets the talk data, even when the speaker frame is
                 // closed.
-                if (HttpItemSender.CurrentBuyItemGid == 50000047)
+                if (HttpItemSender.CurrentBuyItemGid == (int)GlobalType.SuoNa)
                 {
                     var talks = (DataSysTalk)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_TALK);
                     talks.Reset();

@@ -738,7 +738,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
 			{
 				if (null != building)
 				{
-					if (building.type == 10000003 || (building.type >= 10100001 && building.type <= 10100014))
+					if (building.type == (int)GlobalType.Residence || (building.type >= 10100001 && building.type <= 10100014))
 					{
 						config.PBBuildingPopulationConf buildingPopulationConf = App.Game.ConfigureMgr.GetBuildingPopulationConf(building.type, building.level);
 						if (null != buildingPopulationConf)
@@ -1161,7 +1161,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
         /// </summary>
         private void BeginPlaySurround()
         {
-			LogicObj heroTavern = GetFirstBuildingByType(10000006);
+			LogicObj heroTavern = GetFirstBuildingByType((int)GlobalType.HeroTavern);
 
 			NormalCamAI ncamAI = this.cam.CameraAI as NormalCamAI;
 			ncamAI.PinchBackFlag = false;
@@ -1173,7 +1173,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
         }
         public void AfterSurroundHeroTavern()
         {
-            LogicObj heroTavern = GetFirstBuildingByType(10000006);
+            LogicObj heroTavern = GetFirstBuildingByType((int)GlobalType.HeroTavern);
             if (heroTavern == null || heroTavern.Go == null)
                 return;
 
@@ -1341,7 +1341,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
 			foreach (LogicObj Obj in List)
 			{
 				SampleBuildingDataComp dataComp = Obj.GetComp(LogicObjCompID.COMPID_BUILDINGDATA) as SampleBuildingDataComp;
-				if (dataComp.BuildingData.type == 10000008 && dataComp.BuildingData.status == 0)
+				if (dataComp.BuildingData.type == (int)GlobalType.Barracks && dataComp.BuildingData.status == 0)
 				{
 					findObj = Obj;
 				}
@@ -1357,7 +1357,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
 			foreach (LogicObj Obj in List)
 			{
 				SampleBuildingDataComp dataComp = Obj.GetComp(LogicObjCompID.COMPID_BUILDINGDATA) as SampleBuildingDataComp;
-				if (dataComp.BuildingData.type == 10000010 && dataComp.BuildingData.status == 0)
+				if (dataComp.BuildingData.type == (int)GlobalType.ElfTreeHouse && dataComp.BuildingData.status == 0)
 				{
 					findObj = Obj;
 				}
@@ -1370,7 +1370,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
 		public void SurroundHeroTavern(int type)
 		{
             Logger.LogBlue("SurroundHeroTavern:" + type);
-            LogicObj mainBuilding = GetFirstBuildingByType(10000006);
+            LogicObj mainBuilding = GetFirstBuildingByType((int)GlobalType.HeroTavern);
             if(mainBuilding != null)
             {
                 BeginPlaySurround();
@@ -1453,11 +1453,11 @@ namespace LittleEmpire2.GameLogic.LogicObjs
 				if(comp != null)
 				{
 					string name = "null";
-					if(Type == 10000020)
+					if(Type == (int)GlobalType.AllianceTown)
 					{
 						name = UIUtils.GetAllicanceStateIcon(St);
 					}
-                    else if (Type == 10000023)
+                    else if (Type == (int)GlobalType.Farm)
                     {
                         if (St == 0)
                         {

@@ -174,7 +174,7 @@ namespace LittleEmpire2.GameLogic.UI
             DataSysUser dataSysUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
 
             DataSysShop ds_shop = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_SHOP) as DataSysShop;
-            int mojo = ds_shop.CalSingleShopItemMojo(50000004);
+            int mojo = ds_shop.CalSingleShopItemMojo((int)GlobalType.BeerItem);
 
             // The purchase is refused unless mojo is strictly more than the item price. When the
             // daily purchase limit is used up, a toast is shown instead of a request.
@@ -184,14 +184,14 @@ namespace LittleEmpire2.GameLogic.UI
                 return;
             }
             
-            if (ShopFrame.Instance.GetMaxBuyNumber(50000004) <= 0)
+            if (ShopFrame.Instance.GetMaxBuyNumber((int)GlobalType.BeerItem) <= 0)
             {
                 UICommon.ShowToast(MultilanguageMgr.GetMutiText("text_1474"), 0);
                 return;
             }
             
             // One item of this id is bought per call.
-            HttpItemSender.SendBuyItemRequset(50000004, 0, 1, 0);
+            HttpItemSender.SendBuyItemRequset((int)GlobalType.BeerItem, 0, 1, 0);
         }
 
         /// <summary> 使用体力 </summary>
@@ -199,7 +199,7 @@ namespace LittleEmpire2.GameLogic.UI
         {
             DataSysUser dataSysUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
 
-            PBViewItem item = dataSysUser.GetItem(50000004);
+            PBViewItem item = dataSysUser.GetItem((int)GlobalType.BeerItem);
             // Using an item needs at least one in the inventory. Otherwise a toast is shown and
             // nothing is sent.
             if (item == null || item.count <= 0)

@@ -149,21 +149,21 @@ namespace LittleEmpire2.GameLogic.UI
                     result.Num = rewards[i + 1];
                     result.Level = rewards[i + 2];
                     
-                    if (result.Gid == 98000005)
+                    if (result.Gid == (int)GlobalType.PlayerXP)
                     {
                         goldResults.Add(result);
                     }
-                    else if (result.Gid == 98000001)
+                    else if (result.Gid == (int)GlobalType.Gold)
                     {
                         oreResults.Add(result);
                     }
-                    else if (result.Gid == 98000014)
+                    else if (result.Gid == (int)GlobalType.AllianceCoin)
                     {
                         // Alliance coin and honor update a counter instead of adding a reward row,
                         // so they never enter results.
                         CallWapperFunction("RefreshAllianceCoin", result.Num);
                     }
-                    else if (result.Gid == 98000015)
+                    else if (result.Gid == (int)GlobalType.AllianceHonor)
                     {
                         CallWapperFunction("RefreshAllianceHonor", result.Num);
                     }

@@ -51,7 +51,7 @@ namespace LittleEmpire2.GameLogic.UI
       {
         // Two reward types are compared against the user's mojo and gold. Any other type is
         // treated as an item id and checked against the item count.
-        if (reward.type == 98000002)
+        if (reward.type == (int)GlobalType.Mojo)
         {
           if (user.ViewUser.mojo < reward.count)
           {
@@ -59,7 +59,7 @@ namespace LittleEmpire2.GameLogic.UI
             return;
           }
         }
-        else if (reward.type == 98000001)
+        else if (reward.type == (int)GlobalType.Gold)
         {
           if (user.ViewUser.gold < reward.count)
           {

@@ -49,7 +49,7 @@ namespace LittleEmpire2.GameLogic.UI
         {
             // Item id of the gold bonus in the shop; HandleUseGoldfingerMsg uses the same id, so
             // change both together.
-            int itemGid = 50000007;
+            int itemGid = (int)GlobalType.GoldItem;
             DataSysShop dataSysShop = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_SHOP) as DataSysShop;
             int cost = dataSysShop.CalSingleShopItemMojo(itemGid);
 
@@ -83,7 +83,7 @@ namespace LittleEmpire2.GameLogic.UI
 
         private void HandleUseGoldfingerMsg(GUIMsg msg)
         {
-            int itemGid = 50000007;
+            int itemGid = (int)GlobalType.GoldItem;
             DataSysShop dataSysShop = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_SHOP) as DataSysShop;
             int cost = dataSysShop.CalSingleShopItemMojo(itemGid);
 

@@ -158,7 +158,7 @@ namespace LittleEmpire2.GameLogic.UI
             {
                 // Only the mystery shop clears its building indicator and reports the visit to the
                 // server.
-                App.Game.EventMgr.SendEvent(new ShowBuildingIndicatorByTypeEvent(10000022,false));
+                App.Game.EventMgr.SendEvent(new ShowBuildingIndicatorByTypeEvent((int)GlobalType.MysteryLand,false));
                 HttpShopSender.ShopIndicatorRequest(1);
             }
         }

@@ -70,7 +70,7 @@ namespace LittleEmpire2.GameLogic.UI
 
         public void ShowBuyGoldTips()
         {
-            config.PBItemConf itemConf = App.Game.ConfigureMgr.GetItemConf(50000007);
+            config.PBItemConf itemConf = App.Game.ConfigureMgr.GetItemConf((int)GlobalType.GoldItem);
             // The toast shows the gold per item times the quantity. For example, 1000 gold per
             // item times 3 shows 3000.
             int totalGold = itemConf.gold * this.ShopBuyNumber;
@@ -88,7 +88,7 @@ namespace LittleEmpire2.GameLogic.UI
                 config.PBStoreConf shopItemById = dataSys.GetShopItemById(this.ShopItemGid);
                 if (shopItemById != null)
                 {
-                    if (shopItemById.itemGid == 50000007)
+                    if (shopItemById.itemGid == (int)GlobalType.GoldItem)
                     {
                         this.ShowBuyGoldTips();
                     }
@@ -116,7 +116,7 @@ namespace LittleEmpire2.GameLogic.UI
         /// </summary>
         public void ShowShopCountFrame(int shopItemGid, int maxValue = 0x7fffffff)
         {
-            if (shopItemGid != 50000007)
+            if (shopItemGid != (int)GlobalType.GoldItem)
             {
                 this.ShopItemGid = shopItemGid;
                 this.MaxValue = maxValue;

@@ -33,7 +33,7 @@ namespace LittleEmpire2.GameLogic.UI
 
         public void DealInsufficientGold()
         {
-            int shopItemGid = 50000007;
+            int shopItemGid = (int)GlobalType.GoldItem;
             // Triggered when gold runs short. It offers item 50000007 limited by today's remaining
             // buys, and if none are left it shows only a toast.
             int maxBuyNumber = this.GetMaxBuyNumber(shopItemGid);
@@ -91,13 +91,13 @@ namespace LittleEmpire2.GameLogic.UI
             }
             switch (shopItemGid)
             {
-                case 50000007:
+                case (int)GlobalType.GoldItem:
                     return vipConf.goldenTouchCount;
 
-                case 50000004:
+                case (int)GlobalType.BeerItem:
                     return vipConf.rumCount;
 
-                case 50000003:
+                case (int)GlobalType.StaminaItem:
                     return vipConf.drumstickCount;
 
                 case 50000021:

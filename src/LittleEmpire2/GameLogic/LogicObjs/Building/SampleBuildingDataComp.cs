@@ -63,7 +63,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
                     {
                         this.OnIndicatorStateChange(App.Game.IndicatorMgr);
                     }
-                    if (this.buildingData.type == 10000002)
+                    if (this.buildingData.type == (int)GlobalType.Goldmine)
                     {
                         this.mineConf = App.Game.ConfigureMgr.GetGoldenMineConf(this.buildingData.type, this.buildingData.level);
                     }
@@ -263,7 +263,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
                             base.Owner.LogicObjStateMgr.ChangeToState(LogicObjStateID.BST_BUILDINGPRODUCECOMPLETE);
                         }
                         // The cage building shows its worker only while a slave id is set.
-                        if (((this.BuildingData.type == 10000024) && (this.Slave != null)) && (this.Slave.Go != null))
+                        if (((this.BuildingData.type == (int)GlobalType.Cage) && (this.Slave != null)) && (this.Slave.Go != null))
                         {
                             if (this.BuildingData.slave > 0L)
                             {
@@ -302,12 +302,12 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
                             this.buildingData.timeLeft = 0L;
                             // The cage building is never collected here; it moves to state 13
                             // instead and waits for the player.
-                            if (!this.HasSendNetMsg && (this.buildingData.type != 10000024))
+                            if (!this.HasSendNetMsg && (this.buildingData.type != (int)GlobalType.Cage))
                             {
                                 Http_Building_Sender.BuildingHarvestRequest(base.Owner.ServerId);
                                 this.HasSendNetMsg = true;
                             }
-                            if (this.buildingData.type == 10000024)
+                            if (this.buildingData.type == (int)GlobalType.Cage)
                             {
                                 base.Owner.LogicObjStateMgr.ChangeToState(LogicObjStateID.BST_BUILDINGPRODUCECOMPLETE);
                             }
@@ -393,12 +393,12 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
             DataSysUser dataSys = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
             // The alliance war icon is shown only on building 10000020 when the user is in an
             // alliance.
-            if (((dataSys.ViewUser.alliance != null) && (dataSys.ViewUser.alliance.allianceSimple != null)) && (this.CreateType == 10000020))
+            if (((dataSys.ViewUser.alliance != null) && (dataSys.ViewUser.alliance.allianceSimple != null)) && (this.CreateType == (int)GlobalType.AllianceTown))
             {
                 String allicanceStateIcon = UIUtils.GetAllicanceStateIcon(dataSys.ViewUser.alliance.allianceSimple.warStatus);
                 this.ShowBuildingStateIcon(allicanceStateIcon);
             }
-            if (this.CreateType == 10000023)
+            if (this.CreateType == (int)GlobalType.Farm)
             {
                 // Icon 2 means the user has an active escort; icon 1 means none but escorts
                 // remain; icon 0 means nothing available or the event is closed.
@@ -408,21 +408,21 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
                     {
                         if (dataSys.ViewUser.chickenRunEscort.remainEscortCount > 0)
                         {
-                            App.Game.LogicSceneMgr.SetBuildingStateIcon(1, 10000023);
+                            App.Game.LogicSceneMgr.SetBuildingStateIcon(1, (int)GlobalType.Farm);
                         }
                         else
                         {
-                            App.Game.LogicSceneMgr.SetBuildingStateIcon(0, 10000023);
+                            App.Game.LogicSceneMgr.SetBuildingStateIcon(0, (int)GlobalType.Farm);
                         }
                     }
                     else
                     {
-                        App.Game.LogicSceneMgr.SetBuildingStateIcon(2, 10000023);
+                        App.Game.LogicSceneMgr.SetBuildingStateIcon(2, (int)GlobalType.Farm);
                     }
                 }
                 else
                 {
-                    App.Game.LogicSceneMgr.SetBuildingStateIcon(0, 10000023);
+                    App.Game.LogicSceneMgr.SetBuildingStateIcon(0, (int)GlobalType.Farm);
                 }
             }
         }
@@ -457,7 +457,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
             {
                 Logger.LogWarning("No shadow for " + model);
             }
-            if ((this.BuildingData != null) && (this.BuildingData.type == 10000024))
+            if ((this.BuildingData != null) && (this.BuildingData.type == (int)GlobalType.Cage))
             {
                 // The cage worker is created here because the building's Go must already exist to
                 // parent it.

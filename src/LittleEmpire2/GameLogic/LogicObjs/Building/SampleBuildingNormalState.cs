@@ -56,7 +56,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
                 {
                     case 0:
                         // Building 10000001 switches to state 14 while burning.
-                        if (((this.dataComp.BuildingData != null) && (this.dataComp.BuildingData.type == 10000001)) && this.dataComp.BuildingData.isBurning)
+                        if (((this.dataComp.BuildingData != null) && (this.dataComp.BuildingData.type == (int)GlobalType.Castle)) && this.dataComp.BuildingData.isBurning)
                         {
                             base.Mgr.ChangeToState(LogicObjStateID.BST_BUILDINGBROKEN);
                         }

@@ -43,7 +43,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
             }
             this.cameraTransform = App.Game.LogicSceneMgr.Camera.UnityCamera.transform;
             SampleBuildingDataComp comp = base.Mgr.Owner.GetComp(LogicObjCompID.COMPID_BUILDINGDATA) as SampleBuildingDataComp;
-            if (comp.BuildingData.type == 10000024)
+            if (comp.BuildingData.type == (int)GlobalType.Cage)
             {
                 SampleBuildingDataComp cageComp = base.Mgr.Owner.GetComp(LogicObjCompID.COMPID_BUILDINGDATA) as SampleBuildingDataComp;
                 cageComp.Slave.Go.SetActive(true);

@@ -22,7 +22,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
                 comp.enabled = true;
             }
             SampleBuildingDataComp dataComp = base.Mgr.Owner.GetComp(LogicObjCompID.COMPID_BUILDINGDATA) as SampleBuildingDataComp;
-            if (dataComp.BuildingData.type == 10000024)
+            if (dataComp.BuildingData.type == (int)GlobalType.Cage)
             {
                 SampleBuildingDataComp cageComp = base.Mgr.Owner.GetComp(LogicObjCompID.COMPID_BUILDINGDATA) as SampleBuildingDataComp;
                 cageComp.Slave.Go.SetActive(true);

@@ -1278,7 +1278,7 @@ namespace LittleEmpire2.GameLogic.UI.Utils
                 labelNameStr = MultilanguageMgr.GetMutiText(crusadeBonus.nameId);
                 labelDescriptionStr = MultilanguageMgr.GetMutiText(crusadeBonus.descriptionId);
             }
-            else if (reward.type == 98000002 || reward.type == 98000003)
+            else if (reward.type == (int)GlobalType.Mojo || reward.type == (int)GlobalType.BindMojo)
             {
                 spriteFrame.spriteName = GetSpriteNameByQuality(EQuality.Purple);
                 spriteFrameBg.spriteName = GetBackgroundNameByQuality(EQuality.Purple);
@@ -1286,7 +1286,7 @@ namespace LittleEmpire2.GameLogic.UI.Utils
                 spriteIcon.atlas = UICommonAtlas;
                 labelNameStr = MultilanguageMgr.GetMutiText("text_685");
             }
-            else if (reward.type == 98000001)
+            else if (reward.type == (int)GlobalType.Gold)
             {
                 spriteFrame.spriteName = GetSpriteNameByQuality(EQuality.Green);
                 spriteFrameBg.spriteName = GetBackgroundNameByQuality(EQuality.Green);

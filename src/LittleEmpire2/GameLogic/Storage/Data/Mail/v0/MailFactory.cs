@@ -94,9 +94,9 @@ namespace LittleEmpire2.GameLogic.Storage.Data.Mail.v0
 
                     List<PBViewReward> rewards = protobufContent.data[protobufContent.data.FindIndex(e => e.key == 15)].reward;
 
-                    newMailItem.ContentParameters.Add(rewards[rewards.FindIndex(e => e.type == 98000009)].count.ToString());
+                    newMailItem.ContentParameters.Add(rewards[rewards.FindIndex(e => e.type == (int)GlobalType.ArenaScore)].count.ToString());
 
-                    int index = rewards.FindIndex(e => e.type == 98000003);
+                    int index = rewards.FindIndex(e => e.type == (int)GlobalType.BindMojo);
                     // These two reward types are optional. A parameter is added only when found,
                     // so the number of content parameters varies.
                     if (index >= 0 && index < rewards.Count)
@@ -104,7 +104,7 @@ namespace LittleEmpire2.GameLogic.Storage.Data.Mail.v0
                         newMailItem.ContentParameters.Add(rewards[index].count.ToString());
                     }
 
-                    index = rewards.FindIndex(e => e.type == 98000001);
+                    index = rewards.FindIndex(e => e.type == (int)GlobalType.Gold);
                     if (index >= 0 && index < rewards.Count)
                     {
                         newMailItem.ContentParameters.Add(rewards[index].count.ToString());
