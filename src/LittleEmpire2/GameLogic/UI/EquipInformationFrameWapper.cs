@@ -750,7 +750,7 @@ namespace LittleEmpire2.GameLogic.UI
 				return;
 			}
 			GemChooseFrame.ViewEquip = EquipInformationFrame.viewEquip;
-			GemChooseFrame.SourceFrameId = 206;
+			GemChooseFrame.SourceFrameId = (int)GameFrameID.EquipInformationFrame;
 			GemChooseFrame.SlotIndex = index;
 			App.Game.GUIFrameMgr.Active((int)GameFrameID.GemChooseFrame);
 		}
