@@ -123,9 +123,9 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
         {
             PBChargeGetRewardMessage build = HttpMessageBuilder.Instance.BuildCommonMessage<PBChargeGetRewardMessage>();
             DataSysUser data = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
-            // The activity is looked up under 0x402 and dereferenced without a null check, unlike
+            // The activity is looked up under ACT_NORMAL and dereferenced without a null check, unlike
             // UseActivationCode. A null result throws before anything is sent.
-            PBViewUserActivity viewUserActivity = data.GetActivity(0x402);
+            PBViewUserActivity viewUserActivity = data.GetActivity((int)userconfigs.PBActivityConf.PBActivityType.ACT_NORMAL);
             build.request.activityId = viewUserActivity.activityId;
             build.request.subType = subType;
             // cachedChannelToken is split on commas. Each piece is expected to hold a quoted key
@@ -175,13 +175,13 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
         }
 
         /// <summary>
-        /// The activityID parameter is not used. The id is always taken from activity 0x402.
+        /// The activityID parameter is not used. The id is always taken from the ACT_NORMAL activity.
         /// </summary>
         public static void GetSelfActivationCode(int activityID)
         {
             PBChargeGetSelfInviteCodeMessage build = HttpMessageBuilder.Instance.BuildCommonMessage<PBChargeGetSelfInviteCodeMessage>();
             DataSysUser data = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
-            PBViewUserActivity viewUserActivity = data.GetActivity(0x402);
+            PBViewUserActivity viewUserActivity = data.GetActivity((int)userconfigs.PBActivityConf.PBActivityType.ACT_NORMAL);
             build.request.activityId = viewUserActivity.activityId;
             PBBaseMessage message = new PBBaseMessage();
             message.action = PBBaseMessage.Action.chargeGetSelfInviteCode;
@@ -198,8 +198,8 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
         {
             PBChargeSetInviteCodeMessage build = HttpMessageBuilder.Instance.BuildCommonMessage<PBChargeSetInviteCodeMessage>();
             DataSysUser data = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
-            PBViewUserActivity viewUserActivity = data.GetActivity(0x402);
-            // Without activity 0x402 nothing is sent and the code is silently dropped.
+            PBViewUserActivity viewUserActivity = data.GetActivity((int)userconfigs.PBActivityConf.PBActivityType.ACT_NORMAL);
+            // Without the ACT_NORMAL activity nothing is sent and the code is silently dropped.
             if (viewUserActivity != null)
             {
                 build.request.activityId = viewUserActivity.activityId;

@@ -305,7 +305,7 @@ namespace LittleEmpire2.GameLogic.UI
 					if(App.Game.ConfigureMgr.Cfg.globalConf.shareButton)
 					{
 						DataSysUser dataSysUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
-						userconfigs.PBActivityConf activityConf = dataSysUser.GetActivityConf(1037);
+						userconfigs.PBActivityConf activityConf = dataSysUser.GetActivityConf((int)userconfigs.PBActivityConf.PBActivityType.GET_MOJO_FOR_SHARE);
 						if(activityConf != null)
 						{
 							this.ShareBtn.SetActive(true);

@@ -41,7 +41,7 @@ namespace LittleEmpire2.GameLogic.UI
             DataSysUser mDataSysUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
             // The reward is tied to activity 1009. If the user has no such activity, nothing is
             // claimed, but the dialog is still closed.
-            view.PBViewUserActivity mViewUserActivity = mDataSysUser.GetActivity(1009);
+            view.PBViewUserActivity mViewUserActivity = mDataSysUser.GetActivity((int)userconfigs.PBActivityConf.PBActivityType.FIRST_BUY);
             if (mViewUserActivity != null)
             {
                 // The second argument is always 0 here.

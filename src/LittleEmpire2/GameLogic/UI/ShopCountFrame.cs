@@ -13,7 +13,7 @@ namespace LittleEmpire2.GameLogic.UI
         public CallbackTwoInt CallbackClickConfirm;
         public CallbackOneInt CallbackNumberChange;
         public static ShopCountFrame Instance;
-        public static readonly int FrameID = 0x2bd;
+        public static readonly int FrameID = (int)GameFrameID.ShopCountFrame;
         public int MaxValue;
         public int ShopBuyNumber;
         public int ShopItemGid;
@@ -114,7 +114,7 @@ namespace LittleEmpire2.GameLogic.UI
         /// The default maxValue is int.MaxValue, meaning no limit. Item 50000007 never opens this
         /// picker and opens GoldfingerInfoFrame instead, leaving ShopItemGid unchanged.
         /// </summary>
-        public void ShowShopCountFrame(int shopItemGid, int maxValue = 0x7fffffff)
+        public void ShowShopCountFrame(int shopItemGid, int maxValue = int.MaxValue)
         {
             if (shopItemGid != (int)GlobalType.GoldItem)
             {
