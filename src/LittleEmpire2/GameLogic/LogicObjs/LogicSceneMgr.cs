@@ -1123,7 +1123,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs
         /// </summary>
         public LogicObj GetIdleWorker()
         {
-            List<LogicObj> worListL = GetLogicObjsByType(100);
+            List<LogicObj> worListL = GetLogicObjsByType(LogicObjTypeID.OT_AVATAR);
             LogicObj findWorker = null;
             foreach (LogicObj worker in worListL)
             {

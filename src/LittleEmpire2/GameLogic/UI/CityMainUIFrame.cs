@@ -54,7 +54,7 @@ namespace LittleEmpire2.GameLogic.UI{
         void HandleBoxMsg(GUIMsg msg) {
             // Moves every logic object of type 1 into the box, then rebuilds the box list once
             // instead of after each object.
-            List<LittleEmpire2.GameLogic.LogicObjs.LogicObj> objs = App.Game.LogicSceneMgr.GetLogicObjsByType(1);
+            List<LittleEmpire2.GameLogic.LogicObjs.LogicObj> objs = App.Game.LogicSceneMgr.GetLogicObjsByType(LittleEmpire2.GameLogic.LogicObjs.LogicObjTypeID.OT_BUILDING);
             foreach (var obj in objs){
                 ObjToBag(obj);
             }
