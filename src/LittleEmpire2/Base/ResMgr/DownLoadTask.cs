@@ -235,8 +235,7 @@ namespace LittleEmpire2.Base.ResMgr
         {
             if (tasks.Count > 0)
             {
-                var r = tasks.Dequeue();
-                return r;
+                return tasks.Dequeue();
             }
             return null;
         }

@@ -616,8 +616,7 @@ namespace LittleEmpire2.GameLogic.UI
 
         public static bool IsNetWaitting()
         {
-            var frame = App.Game.GUIFrameMgr.IsActive((int)GameFrameID.NetWaitFrame);
-            return frame;
+            return App.Game.GUIFrameMgr.IsActive((int)GameFrameID.NetWaitFrame);
         }
 
         public static void ShowNetWait(bool netWork = true)

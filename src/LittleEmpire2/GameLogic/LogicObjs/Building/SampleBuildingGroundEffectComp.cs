@@ -133,8 +133,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
 
         protected override GameObject LoadChildGo(GameObject parentGo)
         {
-            UnityEngine.Object groundRes = App.ResourceMgr.LoadRes("BuildingGroundPrefab");
-            this.childGo = UnityEngine.Object.Instantiate(groundRes) as GameObject;
+            this.childGo = UnityEngine.Object.Instantiate(App.ResourceMgr.LoadRes("BuildingGroundPrefab")) as GameObject;
             SampleBuildingDataComp comp = base.Owner.GetComp(LogicObjCompID.COMPID_BUILDINGDATA) as SampleBuildingDataComp;
             // The plane prefab is taken to span 10 units, so width/10 matches cells; for example,
             // width 4 gives scale 0.4.

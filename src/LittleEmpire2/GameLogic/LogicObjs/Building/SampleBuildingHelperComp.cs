@@ -19,8 +19,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
 
         protected override GameObject LoadChildGo(GameObject parentGo)
         {
-            UnityEngine.Object scaffoldRes = App.ResourceMgr.LoadRes("scaffold");
-            GameObject scaffold = UnityEngine.Object.Instantiate(scaffoldRes) as GameObject;
+            GameObject scaffold = UnityEngine.Object.Instantiate(App.ResourceMgr.LoadRes("scaffold")) as GameObject;
             SampleBuildingDataComp comp = base.Owner.GetComp(LogicObjCompID.COMPID_BUILDINGDATA) as SampleBuildingDataComp;
             scaffold.transform.parent = base.Owner.Go.transform;
             scaffold.transform.localPosition = Vector3.zero;
