@@ -112,24 +112,24 @@ namespace LittleEmpire2.GameLogic
 
             // Growth always comes from the upgrade-0 config; the float growth values are truncated
             // toward zero, so 2.9 becomes 2.
-            WarriorConfig warriorConf2 = warriorConf.GetLBEWarriorConf(0);
+            WarriorConfig baseConfig = warriorConf.GetLBEWarriorConf(0);
             int val = 0;
             switch (ability)
             {
                 case AbilityType.AP:
-                    val = (int)warriorConf2.apGrow[star];
+                    val = (int)baseConfig.apGrow[star];
                     break;
                 case AbilityType.ATTACK:
-                    val = (int)warriorConf2.attackGrow[star];
+                    val = (int)baseConfig.attackGrow[star];
                     break;
                 case AbilityType.HP:
-                    val = (int)warriorConf2.hpGrow[star];
+                    val = (int)baseConfig.hpGrow[star];
                     break;
                 case AbilityType.MAGIC_ARMOR:
-                    val = (int)warriorConf2.magicArmorGrow[star];
+                    val = (int)baseConfig.magicArmorGrow[star];
                     break;
                 case AbilityType.PHYSICAL_ARMOR:
-                    val = (int)warriorConf2.physicalArmorGrow[star];
+                    val = (int)baseConfig.physicalArmorGrow[star];
                     break;
             }
             return val;

@@ -157,14 +157,14 @@ namespace LittleEmpire2.GameLogic.DataSystem
 					if(info.GemsInfo[ii] == viewEquip.gid)
 					{
 						int gemGid = info.GemsInfo[ii+1];
-						int index2 = materialsList.FindIndex(e=>e==gemGid);
-						if(index2!=-1)
+						int materialIndex = materialsList.FindIndex(e=>e==gemGid);
+						if(materialIndex!=-1)
 						{
-							materialsList[index2] = -1;
+							materialsList[materialIndex] = -1;
 						}
 						// A gem with no matching material gives -1 and fills no slot. Matches at
 						// index 6 or above are dropped too.
-						switch(index2)
+						switch(materialIndex)
 						{
 						case 0:
 						{

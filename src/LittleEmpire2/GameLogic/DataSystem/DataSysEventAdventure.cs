@@ -44,15 +44,15 @@ namespace LittleEmpire2.GameLogic.DataSystem
 
 			// Both indicator events are sent on every update, even when nothing changed, so a
 			// building can hide its alert as well as show it.
-			var shouldShow1 = HasPlayableEvent(BelongTypeNormal);
-			var shouldShow2 = HasPlayableEvent(BelongTypeHero);
+			var showNormal = HasPlayableEvent(BelongTypeNormal);
+			var showHero = HasPlayableEvent(BelongTypeHero);
 
 			Logger.Log("Send ShowBuildingIndicatorByTypeEvent, type: " + BuildingIndicatorType.EventAdventurePort +
-				", shouldShow0: " + shouldShow1 +
-				", shouldShow1: " + shouldShow2);
+				", shouldShow0: " + showNormal +
+				", shouldShow1: " + showHero);
 
-			App.Game.EventMgr.SendEvent(new ShowBuildingIndicatorByTypeEvent(BuildingIndicatorType.EventAdventurePort, shouldShow1));
-			App.Game.EventMgr.SendEvent(new ShowBuildingIndicatorByTypeEvent(BuildingIndicatorType.EventAdventureHeroPort, shouldShow2));
+			App.Game.EventMgr.SendEvent(new ShowBuildingIndicatorByTypeEvent(BuildingIndicatorType.EventAdventurePort, showNormal));
+			App.Game.EventMgr.SendEvent(new ShowBuildingIndicatorByTypeEvent(BuildingIndicatorType.EventAdventureHeroPort, showHero));
 
 			if (Change != null)
 				Change(this);

@@ -412,8 +412,8 @@ namespace LittleEmpire2.GameLogic.HttpMsgHandle
                 dataSys.LoginCachedEmail = string.Empty;
                 dataSys.LoginCachedPassword = string.Empty;
             }
-            var dataSys2 = (App.Game.DataSysMgr.GetDataSys(DataSysID.DS_LOCAL_ACCOUNT)) as DataSysLocalAccount;
-            dataSys2.AutoGenerateAccountNewPassword = string.Empty;
+            var localAccount = (App.Game.DataSysMgr.GetDataSys(DataSysID.DS_LOCAL_ACCOUNT)) as DataSysLocalAccount;
+            localAccount.AutoGenerateAccountNewPassword = string.Empty;
 
             CheckAccountServerInfo = true;
 

@@ -187,10 +187,10 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
             message.action = PBBaseMessage.Action.chargeGetSelfInviteCode;
             message.chargeGetSelfInviteCode = build;
             App.HttpManager.SendMessage(message, new HttpCallback(delegate (PBBaseMessage req, PBBaseMessage resp) {
-                PBChargeGetSelfInviteCodeMessage msg2 = resp.chargeGetSelfInviteCode;
+                PBChargeGetSelfInviteCodeMessage inviteCodeMsg = resp.chargeGetSelfInviteCode;
                 // The invite code is inserted into localized text_1502 and handed to the share
                 // launcher.
-                ChannelDockingManager.Instance.LaunchWeiXin(string.Format(MultilanguageMgr.GetMutiText("text_1502"), msg2.response.inviteCode));
+                ChannelDockingManager.Instance.LaunchWeiXin(string.Format(MultilanguageMgr.GetMutiText("text_1502"), inviteCodeMsg.response.inviteCode));
             }, true));
         }
 

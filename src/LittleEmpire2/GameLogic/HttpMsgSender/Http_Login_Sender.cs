@@ -151,13 +151,13 @@ namespace LittleEmpire2.GameLogic.HttpMsgSender
                 NetWaitUIFrame.Instance.isFirstLogin = true;
             }
 
-            PBBaseMessage commonRequest2 = new PBBaseMessage();
+            PBBaseMessage baseMessage = new PBBaseMessage();
 
-            commonRequest2.action = PBBaseMessage.Action.Login;
-            commonRequest2.login = req;
+            baseMessage.action = PBBaseMessage.Action.Login;
+            baseMessage.login = req;
             GameTracker.Instance.Track("login", "begin");
 
-            App.HttpManager.SendMessage(commonRequest2, new HttpCallbackBase(
+            App.HttpManager.SendMessage(baseMessage, new HttpCallbackBase(
             (req1, resp) =>
             {
                 Http_Login_Handle.HandleLoginResponse(resp);

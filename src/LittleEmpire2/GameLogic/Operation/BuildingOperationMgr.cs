@@ -320,9 +320,9 @@ namespace LittleEmpire2.GameLogic.Operation
                 {
                     MainUIFrame mainFrame = ((MainUIFrame)(App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.MainUIFrame)));
                     mainFrame.SelectBuildingState();
-                    BuildingMenuSelectFrame frame2 = ((BuildingMenuSelectFrame)(App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.BuildingMenuSelectFrame)));
-                    App.Game.GUIFrameMgr.Active(frame2.ID);
-                    frame2.ShowCrusadeSelect();
+                    BuildingMenuSelectFrame selectFrame = ((BuildingMenuSelectFrame)(App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.BuildingMenuSelectFrame)));
+                    App.Game.GUIFrameMgr.Active(selectFrame.ID);
+                    selectFrame.ShowCrusadeSelect();
                     return true;
                 }
             }

@@ -398,13 +398,13 @@ namespace LittleEmpire2.GameLogic.UI
                 if (root == null)
                     return;
                 Transform tfScroll = root.transform.FindChild("Panel/Contents/PvpBoard");
-                int index1 = 0;
-                if (MyIndex == 8) index1 = MyIndex - 2;
-                if (index1 < 0) index1 = 0;
+                int firstRow = 0;
+                if (MyIndex == 8) firstRow = MyIndex - 2;
+                if (firstRow < 0) firstRow = 0;
                 // Scrolls the opponent list so that, when MyIndex is 8, the list starts two rows
                 // above it: 8 - 2 = 6 rows at 130 units each gives an offset of 780. For any other
                 // MyIndex the list scrolls back to the top.
-                SpringPanel.Begin(tfScroll.gameObject, new Vector3(0, index1 * 130, 0), 10);
+                SpringPanel.Begin(tfScroll.gameObject, new Vector3(0, firstRow * 130, 0), 10);
 
                 // OriRank starts at -1 and is seeded from the current rank on the first refresh.
                 // That way the first refresh never counts as a rank change.
@@ -486,12 +486,12 @@ namespace LittleEmpire2.GameLogic.UI
                 if (root == null)
                     return;
                 Transform tfScroll = root.transform.FindChild("Panel/Contents/PvpBoard");
-                int index1 = 0;
+                int firstRow = 0;
                 // The scroll offset rule is the same as in RefreshNormal: only MyIndex 8 moves the
                 // list, to row 6.
-                if (MyIndex == 8) index1 = MyIndex - 2;
-                if (index1 < 0) index1 = 0;
-                SpringPanel.Begin(tfScroll.gameObject, new Vector3(0, index1 * 130, 0), 10);
+                if (MyIndex == 8) firstRow = MyIndex - 2;
+                if (firstRow < 0) firstRow = 0;
+                SpringPanel.Begin(tfScroll.gameObject, new Vector3(0, firstRow * 130, 0), 10);
 
                 // This uses the same rank-change and battle-result rules as RefreshNormal, so
                 // changes to one should be mirrored in the other.

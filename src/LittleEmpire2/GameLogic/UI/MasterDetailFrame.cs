@@ -61,7 +61,7 @@ namespace LittleEmpire2.GameLogic.UI
                 // masteryType is 1-based, so type 1 reads typeConf[0]; a type of 0 would index -1
                 // and throw.
                 var values = App.Game.ConfigureMgr.Cfg.heroMasterConf.typeConf[heroConfig.masteryType - 1].value;
-                var values2 = App.Game.ConfigureMgr.Cfg.heroMasterConf.typeConf[heroConfig.masteryType - 1].ability;
+                var abilities = App.Game.ConfigureMgr.Cfg.heroMasterConf.typeConf[heroConfig.masteryType - 1].ability;
 
                 var maxMasterLevel = App.Game.ConfigureMgr.Cfg.globalConf.maxUserLevel;
                 // Lists ten levels beyond the current mastery, capped at maxUserLevel: mastery 5

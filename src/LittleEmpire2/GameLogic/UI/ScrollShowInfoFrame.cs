@@ -27,8 +27,8 @@ namespace LittleEmpire2.GameLogic.UI
 
         private void HandleXMessage(GUIMsg msg)
         {
-            XGUIMsg msg2 = msg as XGUIMsg;
-            if (msg2 != null)
+            XGUIMsg xMsg = msg as XGUIMsg;
+            if (xMsg != null)
             {
             }
         }

@@ -83,10 +83,10 @@ namespace LittleEmpire2.GameLogic.UI
         private void HandleSelectServer(GUIMsg msg)
         {
             DataSysLocalAccount dataSys = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_LOCAL_ACCOUNT) as DataSysLocalAccount;
-            QuickParamMsg msg2 = msg as QuickParamMsg;
+            QuickParamMsg selectMsg = msg as QuickParamMsg;
             // The message must be a QuickParamMsg whose _int is the server id. Any other message
             // type throws on the null cast.
-            dataSys.CurrentSelectServerID = msg2._int;
+            dataSys.CurrentSelectServerID = selectMsg._int;
             // The switch-server login state has to be set before frame 100 becomes active again.
             DataSysLocalAccount.eLoginState = UserLoginState.eLocalAccountSwitchServer;
             App.Game.GUIFrameMgr.Active((int)GameFrameID.QuickLoginFrame);

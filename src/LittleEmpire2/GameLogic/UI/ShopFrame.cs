@@ -166,11 +166,11 @@ namespace LittleEmpire2.GameLogic.UI
 
         private void HandleShopBuyMsg(GUIMsg msg)
         {
-            BuyShopItemMsg msg2 = msg as BuyShopItemMsg;
-            int maxBuyNumber = this.GetMaxBuyNumber(msg2.Id);
+            BuyShopItemMsg buyMsg = msg as BuyShopItemMsg;
+            int maxBuyNumber = this.GetMaxBuyNumber(buyMsg.Id);
             if (maxBuyNumber > 0)
             {
-                this.ShowCountFrame(ShopCountFrame.ViewTypeForShopGoods, msg2.Id, msg2.Index, maxBuyNumber);
+                this.ShowCountFrame(ShopCountFrame.ViewTypeForShopGoods, buyMsg.Id, buyMsg.Index, maxBuyNumber);
             }
             else
             {

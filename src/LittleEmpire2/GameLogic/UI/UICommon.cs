@@ -115,14 +115,14 @@ namespace LittleEmpire2.GameLogic.UI
         public static void ShopShowBuyStaminaDlg(int gid)
         {
             DataSysUser dataSys = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
-            DataSysShop dataSys1 = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_SHOP) as DataSysShop;
+            DataSysShop shopSys = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_SHOP) as DataSysShop;
             // Starts at int.MaxValue so that an unrecognised gid always fails the mojo check and
             // leads to the diamond prompt.
             int staminaAmount = int.MaxValue;
             int dealGid = 0;
             string tip = string.Empty;
 
-            view.PBViewUserBuyRecord record = dataSys1.GetBuyRecord(gid);
+            view.PBViewUserBuyRecord record = shopSys.GetBuyRecord(gid);
             // No record means nothing has been bought today, so the count shown is 0.
             int amount = record != null ? record.dailyCount : 0;
             int buyGoodsCount = 0;
@@ -131,7 +131,7 @@ namespace LittleEmpire2.GameLogic.UI
             {
                 dealGid = UICommon.BuyStaminValueGid;
                 tip = "text_1861";
-                staminaAmount = dataSys1.CalSingleShopItemMojo(UICommon.BuyStaminValueGid);
+                staminaAmount = shopSys.CalSingleShopItemMojo(UICommon.BuyStaminValueGid);
                 // Stamina buys grant 120 units and power buys grant 10. ShopCountFrame reads this
                 // count after the purchase request.
                 buyGoodsCount = 120;
@@ -140,7 +140,7 @@ namespace LittleEmpire2.GameLogic.UI
             {
                 dealGid = UICommon.BuyPowerValueGid;
                 tip = "text_1862";
-                staminaAmount = dataSys1.CalSingleShopItemMojo(UICommon.BuyPowerValueGid);
+                staminaAmount = shopSys.CalSingleShopItemMojo(UICommon.BuyPowerValueGid);
                 buyGoodsCount = 10; ;
             }
             int count = ShopFrame.Instance.GetMaxBuyNumber(dealGid);

@@ -188,11 +188,11 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
                 {
                     continue;
                 }
-                Vector3 vec2 = obj.LocalPosition;
+                Vector3 neighbourPos = obj.LocalPosition;
                 // Positions are compared with exact float equality, so neighbours must sit on
                 // precisely the same grid values, e.g. gap 2 at x 10 needs a neighbour at exactly
                 // x 8.
-                if (vec2.x == (localPosition.x - this.gap) && (vec2.z == localPosition.z))
+                if (neighbourPos.x == (localPosition.x - this.gap) && (neighbourPos.z == localPosition.z))
                 {
                     // With revert set, the sides are rotated: the x neighbours use bottom and top,
                     // and the z neighbours use right and left.
@@ -205,7 +205,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
                         this.leftTarget.AddConnection(this.GetWallComp(obj).rightTarget);
                     }
                 }
-                if (vec2.x == (localPosition.x + this.gap) && (vec2.z == localPosition.z))
+                if (neighbourPos.x == (localPosition.x + this.gap) && (neighbourPos.z == localPosition.z))
                 {
                     if (this.revert)
                     {
@@ -216,7 +216,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
                         this.rightTarget.AddConnection(this.GetWallComp(obj).leftTarget);
                     }
                 }
-                if ((vec2.x == localPosition.x) && (vec2.z == (localPosition.z - this.gap)))
+                if ((neighbourPos.x == localPosition.x) && (neighbourPos.z == (localPosition.z - this.gap)))
                 {
                     if (this.revert)
                     {
@@ -227,7 +227,7 @@ namespace LittleEmpire2.GameLogic.LogicObjs.Building
                         this.bottomTarget.AddConnection(this.GetWallComp(obj).topTarget);
                     }
                 }
-                if ((vec2.x == localPosition.x) && (vec2.z == (localPosition.z + this.gap)))
+                if ((neighbourPos.x == localPosition.x) && (neighbourPos.z == (localPosition.z + this.gap)))
                 {
                     if (this.revert)
                     {
