@@ -165,80 +165,80 @@ public class BattleMainFrameWapper : MonoBehaviour
 
 	private void Awake()
 	{
-		XDataBattleMainFrameWapper component = base.GetComponent<XDataBattleMainFrameWapper>();
-		if (component != null)
+		XDataBattleMainFrameWapper xData = base.GetComponent<XDataBattleMainFrameWapper>();
+		if (xData != null)
 		{
-			base.enabled = component.enabled;
-			SmallControlBoard = component.SmallControlBoard;
-			ShowOrHideSprite = component.ShowOrHideSprite;
-			FromationBoard = component.FromationBoard;
-			SoldierPanel = component.SoldierPanel;
-			ConfirmButton = component.ConfirmButton;
-			QuitButton = component.QuitButton;
-			SkipBattleButton = component.SkipBattleButton;
-			SpeedUpButton = component.SpeedUpButton;
-			PlayPlaybackButton = component.PlayPlaybackButton;
-			EnemyHeadInfoObject = component.EnemyHeadInfoObject;
-			UserHeadInfoObject = component.UserHeadInfoObject;
-			SpeedUpLabel = component.SpeedUpLabel;
-			LeftUserLevel = component.LeftUserLevel;
-			RightUserLevel = component.RightUserLevel;
-			LeftUserIcon = component.LeftUserIcon;
-			RightUserIcon = component.RightUserIcon;
-			LeftUserName = component.LeftUserName;
-			RightUserName = component.RightUserName;
-			if (component.LeftWall != null)
+			base.enabled = xData.enabled;
+			SmallControlBoard = xData.SmallControlBoard;
+			ShowOrHideSprite = xData.ShowOrHideSprite;
+			FromationBoard = xData.FromationBoard;
+			SoldierPanel = xData.SoldierPanel;
+			ConfirmButton = xData.ConfirmButton;
+			QuitButton = xData.QuitButton;
+			SkipBattleButton = xData.SkipBattleButton;
+			SpeedUpButton = xData.SpeedUpButton;
+			PlayPlaybackButton = xData.PlayPlaybackButton;
+			EnemyHeadInfoObject = xData.EnemyHeadInfoObject;
+			UserHeadInfoObject = xData.UserHeadInfoObject;
+			SpeedUpLabel = xData.SpeedUpLabel;
+			LeftUserLevel = xData.LeftUserLevel;
+			RightUserLevel = xData.RightUserLevel;
+			LeftUserIcon = xData.LeftUserIcon;
+			RightUserIcon = xData.RightUserIcon;
+			LeftUserName = xData.LeftUserName;
+			RightUserName = xData.RightUserName;
+			if (xData.LeftWall != null)
 			{
-				LeftWall = component.LeftWall.gameObject.GetComponent<ProgressBarView>();
+				LeftWall = xData.LeftWall.gameObject.GetComponent<ProgressBarView>();
 				if (LeftWall == null)
 				{
-					LeftWall = component.LeftWall.gameObject.AddComponent<ProgressBarView>();
+					LeftWall = xData.LeftWall.gameObject.AddComponent<ProgressBarView>();
 				}
 			}
-			leftWallNum = component.leftWallNum;
-			if (component.RightWall != null)
+			leftWallNum = xData.leftWallNum;
+			if (xData.RightWall != null)
 			{
-				RightWall = component.RightWall.gameObject.GetComponent<ProgressBarView>();
+				RightWall = xData.RightWall.gameObject.GetComponent<ProgressBarView>();
 				if (RightWall == null)
 				{
-					RightWall = component.RightWall.gameObject.AddComponent<ProgressBarView>();
+					RightWall = xData.RightWall.gameObject.AddComponent<ProgressBarView>();
 				}
 			}
-			rightWallNum = component.rightWallNum;
-			ConfirmLayOutButton = component.ConfirmLayOutButton;
-			WarriorObjects = component.WarriorObjects;
-			spellHeads = component.spellHeads;
-			spellIndicator = component.spellIndicator;
-			MainPlane = component.MainPlane;
-			Challenge = component.Challenge;
-			myCamera = component.myCamera;
-			viewOther = component.viewOther;
-			PlayBackQuit = component.PlayBackQuit;
-			Surrender = component.Surrender;
-			FightCapLeft = component.FightCapLeft;
-			FightCapRight = component.FightCapRight;
-			AutoSkill = component.AutoSkill;
-			AutoSkillActive = component.AutoSkillActive;
-			AutoSkillLockIcon = component.AutoSkillLockIcon;
-			LeftArrow = component.LeftArrow;
-			RightArrow = component.RightArrow;
-			BossRoot = component.BossRoot;
-			BossName = component.BossName;
-			BossIcon = component.BossIcon;
-			CrossArenaBtns = component.CrossArenaBtns;
-			BossHpBars = new ProgressBarView[component.BossHpBars.Length];
-			for (int i = 0; i < component.BossHpBars.Length; i++)
+			rightWallNum = xData.rightWallNum;
+			ConfirmLayOutButton = xData.ConfirmLayOutButton;
+			WarriorObjects = xData.WarriorObjects;
+			spellHeads = xData.spellHeads;
+			spellIndicator = xData.spellIndicator;
+			MainPlane = xData.MainPlane;
+			Challenge = xData.Challenge;
+			myCamera = xData.myCamera;
+			viewOther = xData.viewOther;
+			PlayBackQuit = xData.PlayBackQuit;
+			Surrender = xData.Surrender;
+			FightCapLeft = xData.FightCapLeft;
+			FightCapRight = xData.FightCapRight;
+			AutoSkill = xData.AutoSkill;
+			AutoSkillActive = xData.AutoSkillActive;
+			AutoSkillLockIcon = xData.AutoSkillLockIcon;
+			LeftArrow = xData.LeftArrow;
+			RightArrow = xData.RightArrow;
+			BossRoot = xData.BossRoot;
+			BossName = xData.BossName;
+			BossIcon = xData.BossIcon;
+			CrossArenaBtns = xData.CrossArenaBtns;
+			BossHpBars = new ProgressBarView[xData.BossHpBars.Length];
+			for (int i = 0; i < xData.BossHpBars.Length; i++)
 			{
-				BossHpBars[i] = component.BossHpBars[i].GetComponent<ProgressBarView>();
+				BossHpBars[i] = xData.BossHpBars[i].GetComponent<ProgressBarView>();
 				if (BossHpBars[i] == null)
 				{
-					BossHpBars[i] = component.BossHpBars[i].AddComponent<ProgressBarView>();
+					BossHpBars[i] = xData.BossHpBars[i].AddComponent<ProgressBarView>();
 				}
 			}
-			SequenceBattleWave = component.SequenceBattleWave;
-			Choose1 = component.Choose1;
-			Choose2 = component.Choose2;
-			Choose3 = component.Choose3;
+			SequenceBattleWave = xData.SequenceBattleWave;
+			Choose1 = xData.Choose1;
+			Choose2 = xData.Choose2;
+			Choose3 = xData.Choose3;
 		}
 		spellHeadsWrapper = new SpellHeadWrapper[spellHeads.Length];
 		for (int j = 0; j < spellHeads.Length; j++)
@@ -417,30 +417,30 @@ public class BattleMainFrameWapper : MonoBehaviour
 
 	public void ChangeSpeedUpText(int speed)
 	{
-		string text = string.Empty;
+		string speedUpText = string.Empty;
 		if (speed == 1)
 		{
-			text = MultilanguageMgr.GetMutiText("text_70");
-			SpeedUpLabel.text = text;
-			SpeedUpLabel.gameObject.transform.GetChild(0).GetComponent<UILabel>().text = text;
+			speedUpText = MultilanguageMgr.GetMutiText("text_70");
+			SpeedUpLabel.text = speedUpText;
+			SpeedUpLabel.gameObject.transform.GetChild(0).GetComponent<UILabel>().text = speedUpText;
 		}
 		else
 		{
 			// The speed value is halved before it is shown, so a speed of 4 is displayed as "x2".
 			// The child label holds the same text.
-			text = MultilanguageMgr.GetMutiText("text_70") + "x" + (speed / 2).ToString();
-			SpeedUpLabel.text = text;
-			SpeedUpLabel.gameObject.transform.GetChild(0).GetComponent<UILabel>().text = text;
+			speedUpText = MultilanguageMgr.GetMutiText("text_70") + "x" + (speed / 2).ToString();
+			SpeedUpLabel.text = speedUpText;
+			SpeedUpLabel.gameObject.transform.GetChild(0).GetComponent<UILabel>().text = speedUpText;
 		}
 	}
 
 	private int GetTapToLaunchSkill(Warrior hero)
 	{
-		List<Spell> list = new List<Spell>();
-		list.AddRange(hero.Spells);
-		for (int i = 0; i < list.Count; i++)
+		List<Spell> spells = new List<Spell>();
+		spells.AddRange(hero.Spells);
+		for (int i = 0; i < spells.Count; i++)
 		{
-			if (list[i].config.triggerType == SpellConfig.TriggerType.Tap)
+			if (spells[i].config.triggerType == SpellConfig.TriggerType.Tap)
 			{
 				return i;
 			}
@@ -452,12 +452,12 @@ public class BattleMainFrameWapper : MonoBehaviour
 
 	private void InitCarriedWarriors()
 	{
-		int num = 0;
+		int heroCount = 0;
 		carriedHeros.Clear();
 		carriedFriendHeros.Clear();
 		DataSysWarrior dataSysWarrior = (DataSysWarrior)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_WARRIOR);
 		carriedHeros.AddRange(dataSysWarrior.CarryedHeros);
-		num += dataSysWarrior.CarryedHeros.Count;
+		heroCount += dataSysWarrior.CarryedHeros.Count;
 		// In cross arena the shared CarryedHeros list is overwritten with the heroes of the chosen
 		// formation, so other code that reads it sees only that formation. If
 		// CurCrossArenaFormation is 0, both lists stay empty.
@@ -469,19 +469,19 @@ public class BattleMainFrameWapper : MonoBehaviour
 			{
 				carriedHeros.AddRange(dataSysWarrior.CrossArena1Heros);
 				dataSysWarrior.CarryedHeros.AddRange(dataSysWarrior.CrossArena1Heros);
-				num = dataSysWarrior.CrossArena1Heros.Count;
+				heroCount = dataSysWarrior.CrossArena1Heros.Count;
 			}
 			else if (CurCrossArenaFormation == 2)
 			{
 				carriedHeros.AddRange(dataSysWarrior.CrossArena2Heros);
 				dataSysWarrior.CarryedHeros.AddRange(dataSysWarrior.CrossArena2Heros);
-				num = dataSysWarrior.CrossArena2Heros.Count;
+				heroCount = dataSysWarrior.CrossArena2Heros.Count;
 			}
 			else if (CurCrossArenaFormation == 3)
 			{
 				carriedHeros.AddRange(dataSysWarrior.CrossArena3Heros);
 				dataSysWarrior.CarryedHeros.AddRange(dataSysWarrior.CrossArena3Heros);
-				num = dataSysWarrior.CrossArena3Heros.Count;
+				heroCount = dataSysWarrior.CrossArena3Heros.Count;
 			}
 		}
 		if (Battle3DState.CurrentBattleType == EBattle3DType.eCrusade)
@@ -491,14 +491,14 @@ public class BattleMainFrameWapper : MonoBehaviour
 			foreach (PBViewCrusade.PBFriendHero friendHero in crusade.friendHeros)
 			{
 				carriedFriendHeros.Add(friendHero.user.id, friendHero);
-				num++;
+				heroCount++;
 			}
 		}
 		// The page count is zero-based. With 16 heroes this gives 2 pages and remainder 0, and the
 		// decrement below turns it into 1, so there are exactly pages 0 and 1. With 17 heroes it
 		// gives 2, so there are pages 0 to 2.
-		totalPage = num / MAX_WARRIORS_PER_LINE;
-		lastPageEndIndex = num % MAX_WARRIORS_PER_LINE;
+		totalPage = heroCount / MAX_WARRIORS_PER_LINE;
+		lastPageEndIndex = heroCount % MAX_WARRIORS_PER_LINE;
 		// Battle reports return before the last-page correction, the arrow setup and the first
 		// page refresh, so totalPage can be one higher here.
 		if (Battle3DState.CurrentBattleType == EBattle3DType.eBattleReport)
@@ -563,9 +563,9 @@ public class BattleMainFrameWapper : MonoBehaviour
 		// Each page shows at most eight hero slots; the literal 8 is the same value as
 		// MAX_WARRIORS_PER_LINE and must stay in step with it and with the length of
 		// WarriorObjects.
-		int num = currentPage * 8;
-		int num2 = 0;
-		int num3 = carriedHeros.Count;
+		int firstHeroIndex = currentPage * 8;
+		int slot = 0;
+		int heroCount = carriedHeros.Count;
 		if (Battle3DState.CurrentBattleType == EBattle3DType.eCrusade)
 		{
 			// Friend heroes are drawn only on page 0, but they are still counted in the total
@@ -574,26 +574,26 @@ public class BattleMainFrameWapper : MonoBehaviour
 			{
 				foreach (long key in carriedFriendHeros.Keys)
 				{
-					WarriorObjects[num2].SetActive(true);
-					WarriorObjects[num2].GetComponent<WarriorItem>().InitFriendHero(carriedFriendHeros[key]);
-					num2++;
+					WarriorObjects[slot].SetActive(true);
+					WarriorObjects[slot].GetComponent<WarriorItem>().InitFriendHero(carriedFriendHeros[key]);
+					slot++;
 				}
 			}
-			num3 += carriedFriendHeros.Count;
+			heroCount += carriedFriendHeros.Count;
 		}
-		if (currentPage * 8 < num3)
+		if (currentPage * 8 < heroCount)
 		{
-			for (int i = num + num2; i < num3 && num2 < 8; num2++, i++)
+			for (int i = firstHeroIndex + slot; i < heroCount && slot < 8; slot++, i++)
 			{
-				WarriorObjects[num2].SetActive(true);
+				WarriorObjects[slot].SetActive(true);
 				// Friend heroes take the first indices on page 0, so the carried hero list is read
 				// with the friend count subtracted. With 3 friends and 7 carried heroes, slots 3
 				// to 7 on page 0 take carried heroes 0 to 4, and page 1 begins at index 8, which
 				// is carried hero 5.
-				WarriorObjects[num2].GetComponent<WarriorItem>().InitHeroID(carriedHeros[i - carriedFriendHeros.Count]);
+				WarriorObjects[slot].GetComponent<WarriorItem>().InitHeroID(carriedHeros[i - carriedFriendHeros.Count]);
 			}
 		}
-		for (int j = num2; j < 8; j++)
+		for (int j = slot; j < 8; j++)
 		{
 			WarriorObjects[j].SetActive(false);
 		}
@@ -614,44 +614,44 @@ public class BattleMainFrameWapper : MonoBehaviour
 
 	public void UpdateBossHpbar()
 	{
-		bool flag = false;
-		float num = 0f;
+		bool anyBossDead = false;
+		float averageHpRate = 0f;
 		for (int i = 0; i < BossWarriors.Count; i++)
 		{
 			if (BossWarriors[i].IsDead)
 			{
-				flag = true;
+				anyBossDead = true;
 			}
-			num += BossWarriors[i].HpRate;
+			averageHpRate += BossWarriors[i].HpRate;
 		}
 		// The bars show the average HP rate of all tracked bosses. With more than one bar they
 		// fill one after another: with 3 bars and an average of 0.5, bar 0 is full, bar 1 is at
 		// 0.5 and bar 2 is empty.
-		num /= BossWarriors.Count;
-		int num2 = BossHpBars.Length;
+		averageHpRate /= BossWarriors.Count;
+		int barCount = BossHpBars.Length;
 		// If BossHpBars is empty, the step is infinite, but the loop does not run.
-		float num3 = 1f / num2;
+		float barShare = 1f / barCount;
 		for (int j = 0; j < BossHpBars.Length; j++)
 		{
-			float num4 = j * num3;
-			float num5 = (j + 1) * num3;
-			if (num < num4)
+			float barStart = j * barShare;
+			float barEnd = (j + 1) * barShare;
+			if (averageHpRate < barStart)
 			{
 				BossHpBars[j].SetProgress(0f);
 			}
-			else if (num > num5)
+			else if (averageHpRate > barEnd)
 			{
 				BossHpBars[j].SetProgress(1f);
 			}
 			else
 			{
-				BossHpBars[j].SetProgress((num - num4) / num3);
+				BossHpBars[j].SetProgress((averageHpRate - barStart) / barShare);
 			}
 		}
 		// Dead bosses are only removed after this frame has been drawn, so their zero HP still
 		// counts once in the average. When the list becomes empty, Update stops calling this
 		// method.
-		if (flag)
+		if (anyBossDead)
 		{
 			BossWarriors.RemoveAll((Warrior e) => e.IsDead);
 		}
@@ -1065,18 +1065,16 @@ public class BattleMainFrameWapper : MonoBehaviour
 		FromationBoard.SetActive(false);
 		if (!isDuringSequence)
 		{
-			SpellHeadWrapper[] array = spellHeadsWrapper;
-			foreach (SpellHeadWrapper spellHeadWrapper in array)
+			foreach (SpellHeadWrapper spellHeadWrapper in spellHeadsWrapper)
 			{
 				spellHeadWrapper.gameObject.SetActive(false);
 			}
 		}
 		else
 		{
-			SpellHeadWrapper[] array2 = spellHeadsWrapper;
-			foreach (SpellHeadWrapper spellHeadWrapper2 in array2)
+			foreach (SpellHeadWrapper spellHeadWrapper in spellHeadsWrapper)
 			{
-				spellHeadWrapper2.ResetScaleAndAlphaTween();
+				spellHeadWrapper.ResetScaleAndAlphaTween();
 			}
 			SetPanelDirty();
 		}
@@ -1127,22 +1125,22 @@ public class BattleMainFrameWapper : MonoBehaviour
 			{
 				DataSysAdventure dataSysAdventure = (DataSysAdventure)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ADVENTURE);
 				int levelRank = dataSysAdventure.GetLevelRank(Battle3DState.CurrInstanceLevelConfig.LevelID);
-				int num = ((!Battle3DState.CurrInstanceLevelConfig.IsNormalLevel) ? dataSysAdventure.LastEliteLevelID : dataSysAdventure.LastLevelID);
+				int lastLevelID = ((!Battle3DState.CurrInstanceLevelConfig.IsNormalLevel) ? dataSysAdventure.LastEliteLevelID : dataSysAdventure.LastLevelID);
 				bool isLevelFinished = ((!Battle3DState.CurrInstanceLevelConfig.IsNormalLevel) ? dataSysAdventure.LastEliteInstanceFinished : dataSysAdventure.LastLevelFinished);
-				bool flag;
+				bool showAutoSkill;
 				if (Battle3DState.CurrInstanceLevelConfig.Type != PBInstanceItemConf.PBInstanceType.TYPE_ELITE)
 				{
-					flag = dataSysUser.ViewUser.level >= App.Game.ConfigureMgr.Cfg.globalConf.autoSkillLevel && levelRank > 0;
+					showAutoSkill = dataSysUser.ViewUser.level >= App.Game.ConfigureMgr.Cfg.globalConf.autoSkillLevel && levelRank > 0;
 				}
-				else if (Battle3DState.CurrInstanceLevelConfig.LevelID == num && !isLevelFinished)
+				else if (Battle3DState.CurrInstanceLevelConfig.LevelID == lastLevelID && !isLevelFinished)
 				{
-					flag = false;
+					showAutoSkill = false;
 				}
 				else
 				{
-					flag = true;
+					showAutoSkill = true;
 				}
-				AutoSkill.SetActive(flag);
+				AutoSkill.SetActive(showAutoSkill);
 				break;
 			}
 			case EBattle3DType.eAllianceBattle:
@@ -1298,22 +1296,20 @@ public class BattleMainFrameWapper : MonoBehaviour
 
 	private void ClearSoldierItem()
 	{
-		GameObject[] warriorObjects = WarriorObjects;
-		foreach (GameObject gameObject in warriorObjects)
+		foreach (GameObject warriorObject in WarriorObjects)
 		{
-			gameObject.SendMessage("ClearItem", SendMessageOptions.DontRequireReceiver);
+			warriorObject.SendMessage("ClearItem", SendMessageOptions.DontRequireReceiver);
 		}
 	}
 
 	public void RefreshWarroirNum()
 	{
-		GameObject[] warriorObjects = WarriorObjects;
-		foreach (GameObject gameObject in warriorObjects)
+		foreach (GameObject warriorObject in WarriorObjects)
 		{
-			WarriorItem warriorItem = gameObject.GetComponent<WarriorItem>();
+			WarriorItem warriorItem = warriorObject.GetComponent<WarriorItem>();
 			if (warriorItem == null)
 			{
-				warriorItem = gameObject.AddComponent<WarriorItem>();
+				warriorItem = warriorObject.AddComponent<WarriorItem>();
 			}
 			warriorItem.RefreshNum();
 		}
@@ -1322,8 +1318,7 @@ public class BattleMainFrameWapper : MonoBehaviour
 	private void UpdateHerosWalls()
 	{
 		Battle3DState battle3DState = (Battle3DState)App.Game.GameStateMgr.ActiveState;
-		SpellHeadWrapper[] array = spellHeadsWrapper;
-		foreach (SpellHeadWrapper spellHeadWrapper in array)
+		foreach (SpellHeadWrapper spellHeadWrapper in spellHeadsWrapper)
 		{
 			// When the first playback starts, all death masks are cleared. In later playbacks,
 			// buttons for dead heroes keep their state and are not hidden.
@@ -1340,36 +1335,35 @@ public class BattleMainFrameWapper : MonoBehaviour
 		}
 		BattleManager battleManager = battle3DState.GetBattleManager();
 		// In a reversed display, the right army is shown as the player's side.
-		Army army = ((!battleManager.IsRevertShow) ? battleManager.LeftArmy : battleManager.RightArmy);
-		Army army2 = ((!battleManager.IsRevertShow) ? battleManager.RightArmy : battleManager.LeftArmy);
-		Hero[] array2 = army.Heros.ToArray();
-		if (array2.Length > 0)
+		Army myArmy = ((!battleManager.IsRevertShow) ? battleManager.LeftArmy : battleManager.RightArmy);
+		Army enemyArmy = ((!battleManager.IsRevertShow) ? battleManager.RightArmy : battleManager.LeftArmy);
+		Hero[] myHeros = myArmy.Heros.ToArray();
+		if (myHeros.Length > 0)
 		{
 			DataSysWarrior dataSysWarrior = (DataSysWarrior)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_WARRIOR);
 			// Heroes are sorted by type so that each one lands in a predictable skill-button slot.
 			// Slots whose hero is dead keep their hero and are passed over.
-			Array.Sort(array2, new CompareChain<Warrior>().Add((Warrior item) => item.Type));
-			int num = 0;
+			Array.Sort(myHeros, new CompareChain<Warrior>().Add((Warrior item) => item.Type));
+			int nextHero = 0;
 			for (int j = 0; j < spellHeadsWrapper.Length; j++)
 			{
-				if (num >= array2.Length)
+				if (nextHero >= myHeros.Length)
 				{
 					continue;
 				}
-				SpellHeadWrapper spellHeadWrapper2 = spellHeadsWrapper[j];
-				if (spellHeadWrapper2.IsHeroDead())
+				SpellHeadWrapper spellHeadWrapper = spellHeadsWrapper[j];
+				if (spellHeadWrapper.IsHeroDead())
 				{
 					continue;
 				}
-				spellHeadWrapper2.SetHero(array2[num]);
-				num++;
+				spellHeadWrapper.SetHero(myHeros[nextHero]);
+				nextHero++;
 			}
 		}
 		if (Battle3DState.CurrentBattleType == EBattle3DType.eAllianceInstance)
 		{
 			BossWarriors.Clear();
-			Hero[] array3 = army2.Heros.ToArray();
-			foreach (Hero hero in array3)
+			foreach (Hero hero in enemyArmy.Heros.ToArray())
 			{
 				PBWarriorItemConf pBWarriorItemConf = App.Game.ConfigureMgr.GetWarriorConf(hero.WarriorInfo.Config.type);
 				if (pBWarriorItemConf.type == 2)
@@ -1381,13 +1375,12 @@ public class BattleMainFrameWapper : MonoBehaviour
 		else if (Battle3DState.CurrentBattleType == EBattle3DType.eInstance)
 		{
 			BossWarriors.Clear();
-			Hero[] array4 = army2.Heros.ToArray();
-			foreach (Hero hero2 in array4)
+			foreach (Hero hero in enemyArmy.Heros.ToArray())
 			{
-				if (Battle3DState.CurrInstanceLevelConfig.BossID == hero2.WarriorInfo.Type)
+				if (Battle3DState.CurrInstanceLevelConfig.BossID == hero.WarriorInfo.Type)
 				{
 					BossRoot.SetActive(true);
-					AddOneBoss(hero2);
+					AddOneBoss(hero);
 				}
 			}
 			// Boss music plays only if a boss matching BossID was found in the enemy army, or if
@@ -1443,14 +1436,13 @@ public class BattleMainFrameWapper : MonoBehaviour
 
 	public void StopAllAlphaTween()
 	{
-		GameObject[] warriorObjects = WarriorObjects;
-		foreach (GameObject gameObject in warriorObjects)
+		foreach (GameObject warriorObject in WarriorObjects)
 		{
-			TweenAlpha componentInChildren = gameObject.GetComponentInChildren<TweenAlpha>();
-			if (null != componentInChildren)
+			TweenAlpha tweenAlpha = warriorObject.GetComponentInChildren<TweenAlpha>();
+			if (null != tweenAlpha)
 			{
-				componentInChildren.alpha = 1f;
-				componentInChildren.enabled = false;
+				tweenAlpha.alpha = 1f;
+				tweenAlpha.enabled = false;
 			}
 		}
 	}
