@@ -560,10 +560,9 @@ public class BattleMainFrameWapper : MonoBehaviour
 			page = totalPage;
 		}
 		currentPage = page;
-		// Each page shows at most eight hero slots; the literal 8 is the same value as
-		// MAX_WARRIORS_PER_LINE and must stay in step with it and with the length of
-		// WarriorObjects.
-		int firstHeroIndex = currentPage * 8;
+		// Each page shows at most MAX_WARRIORS_PER_LINE hero slots, which must stay in step with
+		// the length of WarriorObjects.
+		int firstHeroIndex = currentPage * MAX_WARRIORS_PER_LINE;
 		int slot = 0;
 		int heroCount = carriedHeros.Count;
 		if (Battle3DState.CurrentBattleType == EBattle3DType.eCrusade)
@@ -581,9 +580,9 @@ public class BattleMainFrameWapper : MonoBehaviour
 			}
 			heroCount += carriedFriendHeros.Count;
 		}
-		if (currentPage * 8 < heroCount)
+		if (currentPage * MAX_WARRIORS_PER_LINE < heroCount)
 		{
-			for (int i = firstHeroIndex + slot; i < heroCount && slot < 8; slot++, i++)
+			for (int i = firstHeroIndex + slot; i < heroCount && slot < MAX_WARRIORS_PER_LINE; slot++, i++)
 			{
 				WarriorObjects[slot].SetActive(true);
 				// Friend heroes take the first indices on page 0, so the carried hero list is read
@@ -593,7 +592,7 @@ public class BattleMainFrameWapper : MonoBehaviour
 				WarriorObjects[slot].GetComponent<WarriorItem>().InitHeroID(carriedHeros[i - carriedFriendHeros.Count]);
 			}
 		}
-		for (int j = slot; j < 8; j++)
+		for (int j = slot; j < MAX_WARRIORS_PER_LINE; j++)
 		{
 			WarriorObjects[j].SetActive(false);
 		}
