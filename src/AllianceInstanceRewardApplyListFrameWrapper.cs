@@ -63,31 +63,31 @@ public class AllianceInstanceRewardApplyListFrameWrapper : MonoBehaviour
 			{
 				List<long> uid = msg.allianceInstanceDropAppDetail.response.uid;
 				Logger.LogYellow("Alliance drop app detail, List count: " + uid.Count);
-				int num = -1;
+				int myRankIndex = -1;
 				PBViewUser viewUser = App.Game.DataSysMgr.DataSysUser.ViewUser;
 				long id = viewUser.userInfo.id;
 				for (int i = 0; i < uid.Count; i++)
 				{
-					long num2 = uid[i];
-					GameObject gameObject = Object.Instantiate(ApplyItem);
-					gameObject.SetActive(true);
-					gameObject.transform.parent = Grid.transform;
-					gameObject.transform.localPosition = Vector3.zero;
-					gameObject.transform.localScale = Vector3.one;
-					gameObject.GetComponent<AllianceInstanceRewardApplyItem>().InitAllianceInstanceRewardApplyItem(num2, gid, i);
+					long applicantId = uid[i];
+					GameObject applyItem = Object.Instantiate(ApplyItem);
+					applyItem.SetActive(true);
+					applyItem.transform.parent = Grid.transform;
+					applyItem.transform.localPosition = Vector3.zero;
+					applyItem.transform.localScale = Vector3.one;
+					applyItem.GetComponent<AllianceInstanceRewardApplyItem>().InitAllianceInstanceRewardApplyItem(applicantId, gid, i);
 					// Dictionary.Add throws if the same uid appears twice in the response.
-					Objs.Add(num2, gameObject);
+					Objs.Add(applicantId, applyItem);
 					// Keeps the index where the viewer's own uid first appears; -1 means the
 					// viewer has not applied.
-					if (num == -1 && num2 == id)
+					if (myRankIndex == -1 && applicantId == id)
 					{
-						num = i;
+						myRankIndex = i;
 					}
 				}
-				setRank(num);
-				UIGrid component = Grid.GetComponent<UIGrid>();
+				setRank(myRankIndex);
+				UIGrid grid = Grid.GetComponent<UIGrid>();
 				// Asks UIGrid to lay out the newly added children again.
-				component.repositionNow = true;
+				grid.repositionNow = true;
 			}
 		});
 	}
@@ -107,15 +107,15 @@ public class AllianceInstanceRewardApplyListFrameWrapper : MonoBehaviour
 
 	private void Awake()
 	{
-		XDataAllianceInstanceRewardApplyListFrameWrapper component = GetComponent<XDataAllianceInstanceRewardApplyListFrameWrapper>();
-		if (component != null)
+		XDataAllianceInstanceRewardApplyListFrameWrapper xData = GetComponent<XDataAllianceInstanceRewardApplyListFrameWrapper>();
+		if (xData != null)
 		{
-			base.enabled = component.enabled;
-			Grid = component.Grid;
-			ApplyItem = component.ApplyItem;
-			RewardIcon = component.RewardIcon;
-			ApplyRank = component.ApplyRank;
-			ApplyedObj = component.ApplyedObj;
+			base.enabled = xData.enabled;
+			Grid = xData.Grid;
+			ApplyItem = xData.ApplyItem;
+			RewardIcon = xData.RewardIcon;
+			ApplyRank = xData.ApplyRank;
+			ApplyedObj = xData.ApplyedObj;
 		}
 	}
 }

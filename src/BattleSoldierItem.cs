@@ -37,8 +37,7 @@ public class BattleSoldierItem : MonoBehaviour
 		this.isHero = false;
 		this.GID = gid;
 		PBWarriorItemConf warriorConf = App.Game.ConfigureMgr.GetWarriorConf(this.GID);
-		UILabel component = this.nameLabel.GetComponent<UILabel>();
-		component.text = MultilanguageMgr.GetMutiText(warriorConf.nameId);
+		this.nameLabel.GetComponent<UILabel>().text = MultilanguageMgr.GetMutiText(warriorConf.nameId);
 	}
 
 	/// <summary>
@@ -53,10 +52,8 @@ public class BattleSoldierItem : MonoBehaviour
 		PBViewHero hero = dataSysWarrior.GetHero(this.ID);
 		this.GID = hero.gid;
 		PBWarriorItemConf heroConf = App.Game.ConfigureMgr.GetHeroConf(this.ID);
-		UILabel component = this.nameLabel.GetComponent<UILabel>();
-		component.text = MultilanguageMgr.GetMutiText(heroConf.nameId);
-		UILabel component3 = this.Num.GetComponent<UILabel>();
-		component3.text = "1";
+		this.nameLabel.GetComponent<UILabel>().text = MultilanguageMgr.GetMutiText(heroConf.nameId);
+		this.Num.GetComponent<UILabel>().text = "1";
 	}
 
 	/// <summary>
@@ -65,10 +62,10 @@ public class BattleSoldierItem : MonoBehaviour
 	/// </summary>
 	private void RefreshNum()
 	{
-		UILabel component = this.Num.GetComponent<UILabel>();
+		UILabel numUILabel = this.Num.GetComponent<UILabel>();
 		if (this.isHero && BattleMainFrame.CarryedHeros.ContainsKey(this.ID))
 		{
-			component.text = BattleMainFrame.CarryedHeros[this.ID].ToString();
+			numUILabel.text = BattleMainFrame.CarryedHeros[this.ID].ToString();
 		}
 	}
 }

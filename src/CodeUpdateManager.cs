@@ -31,20 +31,20 @@ public class CodeUpdateManager : SingletonMonoBehavior<CodeUpdateManager>
         if(typeList == null){
             typeList = new Dictionary<string, Type>();
             RuntimePlatform p = Application.platform;
-            List<string> list = new List<string>();
-            list.Add("Assembly-CSharp");
+            List<string> assemblyNames = new List<string>();
+            assemblyNames.Add("Assembly-CSharp");
             AppDomain appDomain = AppDomain.CurrentDomain;
-            Assembly[] array = appDomain.GetAssemblies();
-            int num = array.Length;
-            Debug.Log("Assembly count is: "+ num);
-            for (int i = 0; i < num; i++)
+            Assembly[] assemblies = appDomain.GetAssemblies();
+            int assemblyCount = assemblies.Length;
+            Debug.Log("Assembly count is: "+ assemblyCount);
+            for (int i = 0; i < assemblyCount; i++)
             {
-                if (list.Contains(array[i].GetName().Name))
+                if (assemblyNames.Contains(assemblies[i].GetName().Name))
                 {
 
-                    Type[] exportedTypes = array[i].GetExportedTypes();
-                    int num2 = exportedTypes.Length;
-                    for (int j = 0; j < num2; j++)
+                    Type[] exportedTypes = assemblies[i].GetExportedTypes();
+                    int typeCount = exportedTypes.Length;
+                    for (int j = 0; j < typeCount; j++)
                     {
                         if (!typeList.ContainsKey(exportedTypes[j].Name) && !exportedTypes[j].Name.StartsWith("XData"))
                         {

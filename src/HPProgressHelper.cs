@@ -65,13 +65,13 @@ public class HPProgressHelper : MonoBehaviour
     {
         if (!this.hasAssignField)
         {
-            XDataHPProgressHelper component = (XDataHPProgressHelper) base.gameObject.GetComponent(typeof(XDataHPProgressHelper));
-            if (component != null)
+            XDataHPProgressHelper xData = (XDataHPProgressHelper) base.gameObject.GetComponent(typeof(XDataHPProgressHelper));
+            if (xData != null)
             {
-                this.enabled = component.enabled;
-                this.AniProgress = component.AniProgress;
-                this.BackGroundBar = component.BackGroundBar;
-                this.Progress = component.Progress;
+                this.enabled = xData.enabled;
+                this.AniProgress = xData.AniProgress;
+                this.BackGroundBar = xData.BackGroundBar;
+                this.Progress = xData.Progress;
             }
             this.hasAssignField = true;
         }
@@ -173,13 +173,13 @@ public class HPProgressHelper : MonoBehaviour
                     this.targetWidth = this.widthTo;
                 }
             }
-            int num = (int) this.targetWidth;
+            int width = (int) this.targetWidth;
             // Widths below one pixel collapse to zero.
-            if (num < 1)
+            if (width < 1)
             {
-                num = 0;
+                width = 0;
             }
-            this.AniProgress.width = num;
+            this.AniProgress.width = width;
             this.UpdatePosition();
         }
     }

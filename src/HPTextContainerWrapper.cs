@@ -25,12 +25,12 @@ public class HPTextContainerWrapper : MonoBehaviour
 
     private void Awake()
     {
-        XDataHPTextContainerWrapper component = (XDataHPTextContainerWrapper) base.gameObject.GetComponent(typeof(XDataHPTextContainerWrapper));
-        if (component != null)
+        XDataHPTextContainerWrapper xData = (XDataHPTextContainerWrapper) base.gameObject.GetComponent(typeof(XDataHPTextContainerWrapper));
+        if (xData != null)
         {
-            this.enabled = component.enabled;
-            this.textItem = component.textItem;
-            this.SlAtlas = component.SlAtlas;
+            this.enabled = xData.enabled;
+            this.textItem = xData.textItem;
+            this.SlAtlas = xData.SlAtlas;
         }
     }
 
@@ -48,10 +48,10 @@ public class HPTextContainerWrapper : MonoBehaviour
         // Returns the oldest active item to the idle list; with nothing active it does nothing.
         if (this.activeQueue.Count > 0)
         {
-            HPTextHelper x = this.activeQueue.Last.Value;
-            x.Finish();
+            HPTextHelper helper = this.activeQueue.Last.Value;
+            helper.Finish();
             this.activeQueue.RemoveLast();
-            this.idleQueue.AddLast(x);
+            this.idleQueue.AddLast(helper);
         }
     }
 
@@ -60,14 +60,14 @@ public class HPTextContainerWrapper : MonoBehaviour
         this.activeQueue.Clear();
         for (int i = 0; i < 60; i++)
         {
-            UnityEngine.GameObject obj2 = UnityEngine.Object.Instantiate(this.textItem);
-            obj2.transform.parent = base.transform;
-            HPTextHelper component = obj2.GetComponent<HPTextHelper>();
-            if (component == null)
+            UnityEngine.GameObject textObject = UnityEngine.Object.Instantiate(this.textItem);
+            textObject.transform.parent = base.transform;
+            HPTextHelper helper = textObject.GetComponent<HPTextHelper>();
+            if (helper == null)
             {
-                component = obj2.AddComponent<HPTextHelper>();
+                helper = textObject.AddComponent<HPTextHelper>();
             }
-            this.idleQueue.AddLast(component);
+            this.idleQueue.AddLast(helper);
         }
         this.BuildSpriteDataInfoFromAtlas();
     }

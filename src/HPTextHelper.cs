@@ -326,21 +326,21 @@ public class HPTextHelper : MonoBehaviour
 
     private void Awake()
     {
-        XDataHPTextHelper component = (XDataHPTextHelper) base.gameObject.GetComponent(typeof(XDataHPTextHelper));
-        if (component != null)
+        XDataHPTextHelper xData = (XDataHPTextHelper) base.gameObject.GetComponent(typeof(XDataHPTextHelper));
+        if (xData != null)
         {
-            this.enabled = component.enabled;
-            if (component.Wrapper != null)
+            this.enabled = xData.enabled;
+            if (xData.Wrapper != null)
             {
-                this.Wrapper = component.Wrapper.gameObject.GetComponent<HPTextContainerWrapper>();
+                this.Wrapper = xData.Wrapper.gameObject.GetComponent<HPTextContainerWrapper>();
                 if (Wrapper == null)
                 {
-                    Wrapper = component.Wrapper.gameObject.AddComponent<HPTextContainerWrapper>();
+                    Wrapper = xData.Wrapper.gameObject.AddComponent<HPTextContainerWrapper>();
                 }
             }
-            this.alphaScript = component.alphaScript;
-            this.colorScript = component.colorScript;
-            this.label = component.label;
+            this.alphaScript = xData.alphaScript;
+            this.colorScript = xData.colorScript;
+            this.label = xData.label;
         }
     }
 
