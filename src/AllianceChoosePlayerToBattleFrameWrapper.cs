@@ -82,17 +82,17 @@ public class AllianceChoosePlayerToBattleFrameWrapper : MonoBehaviour
 	/// </summary>
 	private void Awake()
 	{
-		XDataAllianceChoosePlayerToBattleFrameWrapper component = GetComponent<XDataAllianceChoosePlayerToBattleFrameWrapper>();
-		if (component != null)
+		XDataAllianceChoosePlayerToBattleFrameWrapper xData = GetComponent<XDataAllianceChoosePlayerToBattleFrameWrapper>();
+		if (xData != null)
 		{
-			base.enabled = component.enabled;
-			PlayerCount = component.PlayerCount;
-			if (component.listPopulator != null)
+			base.enabled = xData.enabled;
+			PlayerCount = xData.PlayerCount;
+			if (xData.listPopulator != null)
 			{
-				listPopulator = component.listPopulator.gameObject.GetComponent<InfiniteListPopulator>();
+				listPopulator = xData.listPopulator.gameObject.GetComponent<InfiniteListPopulator>();
 				if (listPopulator == null)
 				{
-					listPopulator = component.listPopulator.gameObject.AddComponent<InfiniteListPopulator>();
+					listPopulator = xData.listPopulator.gameObject.AddComponent<InfiniteListPopulator>();
 				}
 			}
 		}

@@ -105,19 +105,19 @@ public class AllianceCreateFrameWrapper : MonoBehaviour
 
 	private void Awake()
 	{
-		XDataAllianceCreateFrameWrapper component = GetComponent<XDataAllianceCreateFrameWrapper>();
-		if (component != null)
+		XDataAllianceCreateFrameWrapper xData = GetComponent<XDataAllianceCreateFrameWrapper>();
+		if (xData != null)
 		{
-			base.enabled = component.enabled;
-			Name = component.Name;
-			Announcement = component.Announcement;
-			CostMoju = component.CostMoju;
-			if (component.Icon != null)
+			base.enabled = xData.enabled;
+			Name = xData.Name;
+			Announcement = xData.Announcement;
+			CostMoju = xData.CostMoju;
+			if (xData.Icon != null)
 			{
-				Icon = component.Icon.gameObject.GetComponent<LotteryItem>();
+				Icon = xData.Icon.gameObject.GetComponent<LotteryItem>();
 				if (Icon == null)
 				{
-					Icon = component.Icon.gameObject.AddComponent<LotteryItem>();
+					Icon = xData.Icon.gameObject.AddComponent<LotteryItem>();
 				}
 			}
 		}

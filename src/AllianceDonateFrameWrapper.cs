@@ -93,15 +93,15 @@ public class AllianceDonateFrameWrapper : MonoBehaviour
 
 	private void Awake()
 	{
-		XDataAllianceDonateFrameWrapper component = GetComponent<XDataAllianceDonateFrameWrapper>();
-		if (component != null)
+		XDataAllianceDonateFrameWrapper xData = GetComponent<XDataAllianceDonateFrameWrapper>();
+		if (xData != null)
 		{
-			base.enabled = component.enabled;
-			ConfirmPanel = component.ConfirmPanel;
-			Number = component.Number;
-			CurGold = component.CurGold;
-			CurMojo = component.CurMojo;
-			CurDonate = component.CurDonate;
+			base.enabled = xData.enabled;
+			ConfirmPanel = xData.ConfirmPanel;
+			Number = xData.Number;
+			CurGold = xData.CurGold;
+			CurMojo = xData.CurMojo;
+			CurDonate = xData.CurDonate;
 		}
 	}
 }

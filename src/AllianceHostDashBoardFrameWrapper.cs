@@ -159,17 +159,17 @@ public class AllianceHostDashBoardFrameWrapper : MonoBehaviour
 
 	private void Awake()
 	{
-		XDataAllianceHostDashBoardFrameWrapper component = GetComponent<XDataAllianceHostDashBoardFrameWrapper>();
-		if (component != null)
+		XDataAllianceHostDashBoardFrameWrapper xData = GetComponent<XDataAllianceHostDashBoardFrameWrapper>();
+		if (xData != null)
 		{
-			base.enabled = component.enabled;
-			HeadIcon = component.HeadIcon;
-			Name = component.Name;
-			Level = component.Level;
-			PromotionButton = component.PromotionButton;
-			DemotionButton = component.DemotionButton;
-			TransferButton = component.TransferButton;
-			BtnFriend = component.BtnFriend;
+			base.enabled = xData.enabled;
+			HeadIcon = xData.HeadIcon;
+			Name = xData.Name;
+			Level = xData.Level;
+			PromotionButton = xData.PromotionButton;
+			DemotionButton = xData.DemotionButton;
+			TransferButton = xData.TransferButton;
+			BtnFriend = xData.BtnFriend;
 		}
 	}
 }

@@ -87,20 +87,20 @@ public class AllianceIconChooseFrameWrapper : MonoBehaviour
 
 	private void Awake()
 	{
-		XDataAllianceIconChooseFrameWrapper component = GetComponent<XDataAllianceIconChooseFrameWrapper>();
-		if (component != null)
+		XDataAllianceIconChooseFrameWrapper xData = GetComponent<XDataAllianceIconChooseFrameWrapper>();
+		if (xData != null)
 		{
-			base.enabled = component.enabled;
-			HeadAtlas = component.HeadAtlas;
-			IconAtlas = component.IconAtlas;
-			SkillAtlas = component.SkillAtlas;
-			ArtifactAtlas = component.ArtifactAtlas;
-			if (component.listPopulator != null)
+			base.enabled = xData.enabled;
+			HeadAtlas = xData.HeadAtlas;
+			IconAtlas = xData.IconAtlas;
+			SkillAtlas = xData.SkillAtlas;
+			ArtifactAtlas = xData.ArtifactAtlas;
+			if (xData.listPopulator != null)
 			{
-				listPopulator = component.listPopulator.gameObject.GetComponent<InfiniteListPopulator>();
+				listPopulator = xData.listPopulator.gameObject.GetComponent<InfiniteListPopulator>();
 				if (listPopulator == null)
 				{
-					listPopulator = component.listPopulator.gameObject.AddComponent<InfiniteListPopulator>();
+					listPopulator = xData.listPopulator.gameObject.AddComponent<InfiniteListPopulator>();
 				}
 			}
 		}

@@ -53,25 +53,25 @@ public class AllianceInformationFrameWrapper : MonoBehaviour
 
 	private void Awake()
 	{
-		XDataAllianceInformationFrameWrapper component = GetComponent<XDataAllianceInformationFrameWrapper>();
-		if (component != null)
+		XDataAllianceInformationFrameWrapper xData = GetComponent<XDataAllianceInformationFrameWrapper>();
+		if (xData != null)
 		{
-			base.enabled = component.enabled;
-			if (component.Icon != null)
+			base.enabled = xData.enabled;
+			if (xData.Icon != null)
 			{
-				Icon = component.Icon.gameObject.GetComponent<LotteryItem>();
+				Icon = xData.Icon.gameObject.GetComponent<LotteryItem>();
 				if (Icon == null)
 				{
-					Icon = component.Icon.gameObject.AddComponent<LotteryItem>();
+					Icon = xData.Icon.gameObject.AddComponent<LotteryItem>();
 				}
 			}
-			AllianceName = component.AllianceName;
-			LeaderName = component.LeaderName;
-			PeopleNum = component.PeopleNum;
-			Rank = component.Rank;
-			Desc = component.Desc;
-			ApplyButton = component.ApplyButton;
-			DeApplyButton = component.DeApplyButton;
+			AllianceName = xData.AllianceName;
+			LeaderName = xData.LeaderName;
+			PeopleNum = xData.PeopleNum;
+			Rank = xData.Rank;
+			Desc = xData.Desc;
+			ApplyButton = xData.ApplyButton;
+			DeApplyButton = xData.DeApplyButton;
 		}
 	}
 }

@@ -163,14 +163,14 @@ public class AllianceInstanceRewardFrameWrapper : UnityEngine.MonoBehaviour
     /// </summary>
     void Awake()
     {
-        XDataAllianceInstanceRewardFrameWrapper t = this.GetComponent<XDataAllianceInstanceRewardFrameWrapper>();
-        if (t != null)
+        XDataAllianceInstanceRewardFrameWrapper xData = this.GetComponent<XDataAllianceInstanceRewardFrameWrapper>();
+        if (xData != null)
         {
-            this.enabled = t.enabled;
-            Grid = t.Grid;
-            RewardItem = t.RewardItem;
-            Title = t.Title;
-            ViceTitle = t.ViceTitle;
+            this.enabled = xData.enabled;
+            Grid = xData.Grid;
+            RewardItem = xData.RewardItem;
+            Title = xData.Title;
+            ViceTitle = xData.ViceTitle;
         }
     }
 }

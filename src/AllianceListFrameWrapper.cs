@@ -48,34 +48,34 @@ public class AllianceListFrameWrapper : UnityEngine.MonoBehaviour
 
     void Awake ()
     {
-        XDataAllianceListFrameWrapper t = this.GetComponent<XDataAllianceListFrameWrapper>();
-        if (t != null)
+        XDataAllianceListFrameWrapper xData = this.GetComponent<XDataAllianceListFrameWrapper>();
+        if (xData != null)
         {
-            this.enabled = t.enabled;
-            AllianceItem = t.AllianceItem;
-            RefresButton = t.RefresButton;
-            CreateButton = t.CreateButton;
+            this.enabled = xData.enabled;
+            AllianceItem = xData.AllianceItem;
+            RefresButton = xData.RefresButton;
+            CreateButton = xData.CreateButton;
 
-            AllianceListToggle = t.AllianceListToggle;
-            AllianceRankingToggle = t.AllianceRankingToggle;
+            AllianceListToggle = xData.AllianceListToggle;
+            AllianceRankingToggle = xData.AllianceRankingToggle;
 
-            SreachAllianceName = t.SreachAllianceName;
+            SreachAllianceName = xData.SreachAllianceName;
 
-            if(t.listPopulatorRandom != null)
+            if(xData.listPopulatorRandom != null)
             {
-                listPopulatorRandom = t.listPopulatorRandom.gameObject.GetComponent<LittleEmpire2.Base.InfiniteList.InfiniteListPopulator>();
+                listPopulatorRandom = xData.listPopulatorRandom.gameObject.GetComponent<LittleEmpire2.Base.InfiniteList.InfiniteListPopulator>();
                 if(listPopulatorRandom == null)
                 {
-                    listPopulatorRandom = t.listPopulatorRandom.gameObject.AddComponent<LittleEmpire2.Base.InfiniteList.InfiniteListPopulator>();
+                    listPopulatorRandom = xData.listPopulatorRandom.gameObject.AddComponent<LittleEmpire2.Base.InfiniteList.InfiniteListPopulator>();
                 }
             }
 
-            if(t.listPopulatorRank != null)
+            if(xData.listPopulatorRank != null)
             {
-                listPopulatorRank = t.listPopulatorRank.gameObject.GetComponent<LittleEmpire2.Base.InfiniteList.InfiniteListPopulator>();
+                listPopulatorRank = xData.listPopulatorRank.gameObject.GetComponent<LittleEmpire2.Base.InfiniteList.InfiniteListPopulator>();
                 if (listPopulatorRank == null)
                 {
-                    listPopulatorRank = t.listPopulatorRank.gameObject.AddComponent<LittleEmpire2.Base.InfiniteList.InfiniteListPopulator>();
+                    listPopulatorRank = xData.listPopulatorRank.gameObject.AddComponent<LittleEmpire2.Base.InfiniteList.InfiniteListPopulator>();
                 }
             }
         }

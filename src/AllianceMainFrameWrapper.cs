@@ -160,43 +160,43 @@ public class AllianceMainFrameWrapper : UnityEngine.MonoBehaviour
 
     void Awake()
     {
-        XDataAllianceMainFrameWrapper t = this.GetComponent<XDataAllianceMainFrameWrapper>();
-        if (t != null)
+        XDataAllianceMainFrameWrapper xData = this.GetComponent<XDataAllianceMainFrameWrapper>();
+        if (xData != null)
         {
-            this.enabled = t.enabled;
-            if (t.Icon != null)
+            this.enabled = xData.enabled;
+            if (xData.Icon != null)
             {
                 // Reuses the LotteryItem on the referenced object, adding one if absent.
-                Icon = t.Icon.gameObject.GetComponent<LotteryItem>();
+                Icon = xData.Icon.gameObject.GetComponent<LotteryItem>();
                 if (Icon == null)
                 {
-                    Icon = t.Icon.gameObject.AddComponent<LotteryItem>();
+                    Icon = xData.Icon.gameObject.AddComponent<LotteryItem>();
                 }
             }
-            AllianceName = t.AllianceName;
-            AlliancePeopleNum = t.AlliancePeopleNum;
-            AllianceID = t.AllianceID;
-            AlliancePoint = t.AlliancePoint;
-            AllianceVitality = t.AllianceVitality;
-            ApplyNum = t.ApplyNum;
-            AllianceDesc = t.AllianceDesc;
-            AllianceRank = t.AllianceRank;
-            MemberItem = t.MemberItem;
-            MailButton = t.MailButton;
-            ManagementButton = t.ManagementButton;
-            AllianceDescBack = t.AllianceDescBack;
-            AllianceMgrBord = t.AllianceMgrBord;
-            ApplyNum2 = t.ApplyNum2;
-            ApplyButton2 = t.ApplyButton2;
+            AllianceName = xData.AllianceName;
+            AlliancePeopleNum = xData.AlliancePeopleNum;
+            AllianceID = xData.AllianceID;
+            AlliancePoint = xData.AlliancePoint;
+            AllianceVitality = xData.AllianceVitality;
+            ApplyNum = xData.ApplyNum;
+            AllianceDesc = xData.AllianceDesc;
+            AllianceRank = xData.AllianceRank;
+            MemberItem = xData.MemberItem;
+            MailButton = xData.MailButton;
+            ManagementButton = xData.ManagementButton;
+            AllianceDescBack = xData.AllianceDescBack;
+            AllianceMgrBord = xData.AllianceMgrBord;
+            ApplyNum2 = xData.ApplyNum2;
+            ApplyButton2 = xData.ApplyButton2;
 
-            ManageIndicator = t.ManageIndicator;
+            ManageIndicator = xData.ManageIndicator;
 
-            if(t.listPopulator != null)
+            if(xData.listPopulator != null)
             {
-                listPopulator = t.listPopulator.gameObject.GetComponent<LittleEmpire2.Base.InfiniteList.InfiniteListPopulator>();
+                listPopulator = xData.listPopulator.gameObject.GetComponent<LittleEmpire2.Base.InfiniteList.InfiniteListPopulator>();
                 if(listPopulator == null)
                 {
-                    listPopulator = t.listPopulator.gameObject.AddComponent<LittleEmpire2.Base.InfiniteList.InfiniteListPopulator>();
+                    listPopulator = xData.listPopulator.gameObject.AddComponent<LittleEmpire2.Base.InfiniteList.InfiniteListPopulator>();
                 }
             }
 

@@ -396,28 +396,28 @@ public class BattleResultItem : MonoBehaviour{
     /// </summary>
     void Awake()
     {
-        var component = GetComponent<XDataBattleResultItem>();
-        if (component != null)
+        var xData = GetComponent<XDataBattleResultItem>();
+        if (xData != null)
         {
-            this.enabled = component.enabled;
-            this.HeadAtlas = component.HeadAtlas;
-            this.RalrorexAtlas = component.RalrorexAtlas;
-            this.IconAtlas = component.IconAtlas;
-            this.ArtifactAtlas = component.ArtifactAtlas;
-            this.NumberLabel = component.NumberLabel;
-            this.Icon = component.Icon;
-            this.IconBackGoundTex = component.IconBackGoundTex;
-            this.IconBackGound = component.IconBackGound;
-            this.SoulIcon = component.SoulIcon;
-            this.EquipIcon = component.EquipIcon;
-            this.ArtfactOutLine = component.ArtfactOutLine;
-            this.Star = component.Star;
-            this.StarParent = component.StarParent;
-            this.DontShowNumWithName = component.DontShowNumWithName;
-            this.UsableIndicator = component.UsableIndicator;
-            this.GlyphspeBoard = component.GlyphspeBoard;
-            this.GlyphspeIcon = component.GlyphspeIcon;
-            this.GlyphspeQuality = component.GlyphspeQuality;
+            this.enabled = xData.enabled;
+            this.HeadAtlas = xData.HeadAtlas;
+            this.RalrorexAtlas = xData.RalrorexAtlas;
+            this.IconAtlas = xData.IconAtlas;
+            this.ArtifactAtlas = xData.ArtifactAtlas;
+            this.NumberLabel = xData.NumberLabel;
+            this.Icon = xData.Icon;
+            this.IconBackGoundTex = xData.IconBackGoundTex;
+            this.IconBackGound = xData.IconBackGound;
+            this.SoulIcon = xData.SoulIcon;
+            this.EquipIcon = xData.EquipIcon;
+            this.ArtfactOutLine = xData.ArtfactOutLine;
+            this.Star = xData.Star;
+            this.StarParent = xData.StarParent;
+            this.DontShowNumWithName = xData.DontShowNumWithName;
+            this.UsableIndicator = xData.UsableIndicator;
+            this.GlyphspeBoard = xData.GlyphspeBoard;
+            this.GlyphspeIcon = xData.GlyphspeIcon;
+            this.GlyphspeQuality = xData.GlyphspeQuality;
         }
     }
 

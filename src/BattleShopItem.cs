@@ -432,28 +432,28 @@ public class BattleShopItem : MonoBehaviour
 	/// </summary>
 	private void Awake()
 	{
-		XDataBattleShopItem component = base.GetComponent<XDataBattleShopItem>();
-		if (component != null)
+		XDataBattleShopItem xData = base.GetComponent<XDataBattleShopItem>();
+		if (xData != null)
 		{
-			base.enabled = component.enabled;
-			this.SpriteIcon = component.SpriteIcon;
-			this.SpriteIconFrame = component.SpriteIconFrame;
-			this.SpriteIconFrameBg = component.SpriteIconFrameBg;
-			this.LabelItemNum = component.LabelItemNum;
-			this.LabelDescription = component.LabelDescription;
-			this.LabelItemName = component.LabelItemName;
-			this.LabelAlreadyNum = component.LabelAlreadyNum;
-			this.LabelNeedNum = component.LabelNeedNum;
-			this.HeroLevel = component.HeroLevel;
-			this.LabelHeroLevel = component.LabelHeroLevel;
-			this.LabelHL = component.LabelHL;
-			this.CoinIcon = component.CoinIcon;
-			this.GOShowExchangeCount = component.GOShowExchangeCount;
-			this.ButtonExchange = component.ButtonExchange;
-			this.ArtSide = component.ArtSide;
-			this.SoulIcon = component.SoulIcon;
-			this.CanInLay = component.CanInLay;
-			this.Bought = component.Bought;
+			base.enabled = xData.enabled;
+			this.SpriteIcon = xData.SpriteIcon;
+			this.SpriteIconFrame = xData.SpriteIconFrame;
+			this.SpriteIconFrameBg = xData.SpriteIconFrameBg;
+			this.LabelItemNum = xData.LabelItemNum;
+			this.LabelDescription = xData.LabelDescription;
+			this.LabelItemName = xData.LabelItemName;
+			this.LabelAlreadyNum = xData.LabelAlreadyNum;
+			this.LabelNeedNum = xData.LabelNeedNum;
+			this.HeroLevel = xData.HeroLevel;
+			this.LabelHeroLevel = xData.LabelHeroLevel;
+			this.LabelHL = xData.LabelHL;
+			this.CoinIcon = xData.CoinIcon;
+			this.GOShowExchangeCount = xData.GOShowExchangeCount;
+			this.ButtonExchange = xData.ButtonExchange;
+			this.ArtSide = xData.ArtSide;
+			this.SoulIcon = xData.SoulIcon;
+			this.CanInLay = xData.CanInLay;
+			this.Bought = xData.Bought;
 		}
 	}
 }

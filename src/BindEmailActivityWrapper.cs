@@ -311,16 +311,16 @@ public class BindEmailActivityWrapper : MonoBehaviour
     /// </summary>
     void Awake()
     {
-        XDataBindEmailActivityWrapper component = GetComponent<XDataBindEmailActivityWrapper>();
-        if (component != null)
+        XDataBindEmailActivityWrapper xData = GetComponent<XDataBindEmailActivityWrapper>();
+        if (xData != null)
         {
-            enabled = component.enabled;
-            RegisterDesc = component.RegisterDesc;
-            BindDesc = component.BindDesc;
-            RegisterButtonText = component.RegisterButtonText;
-            BindButtonText = component.BindButtonText;
-            RegisterButton = component.RegisterButton;
-            BindButton = component.BindButton;
+            enabled = xData.enabled;
+            RegisterDesc = xData.RegisterDesc;
+            BindDesc = xData.BindDesc;
+            RegisterButtonText = xData.RegisterButtonText;
+            BindButtonText = xData.BindButtonText;
+            RegisterButton = xData.RegisterButton;
+            BindButton = xData.BindButton;
         }
     }
 }

@@ -156,20 +156,20 @@ public class CircleActivityFrameWrapper : MonoBehaviour
     /// </summary>
     void Awake()
     {
-        var o = this.GetComponent<XDataCircleActivityFrameWrapper>();
+        var xData = this.GetComponent<XDataCircleActivityFrameWrapper>();
 
-        if (null != o)
+        if (null != xData)
         {
-            enabled = o.enabled;
-			Reward = o.Reward;
-			MonthCard = o.MonthCard;
-			Title = o.Title;
-			LeftTime = o.LeftTime;
-			MonthCardDesc = o.MonthCardDesc;
-			Mojos = o.Mojos;
-			RewardItems = o.RewardItems;
-			CurMojoCount = o.CurMojoCount;
-			DuringTime = o.DuringTime;
+            enabled = xData.enabled;
+			Reward = xData.Reward;
+			MonthCard = xData.MonthCard;
+			Title = xData.Title;
+			LeftTime = xData.LeftTime;
+			MonthCardDesc = xData.MonthCardDesc;
+			Mojos = xData.Mojos;
+			RewardItems = xData.RewardItems;
+			CurMojoCount = xData.CurMojoCount;
+			DuringTime = xData.DuringTime;
         }
     }
 

@@ -266,29 +266,29 @@ public class CityDefenseFrameWrapper : MonoBehaviour
 
     void Awake()
     {
-        var o = this.GetComponent<XDataCityDefenseFrameWrapper>();
+        var xData = this.GetComponent<XDataCityDefenseFrameWrapper>();
 
-        if (null != o)
+        if (null != xData)
         {
-            enabled = o.enabled;
-			MyName = o.MyName;
-			HelpArmyName = o.HelpArmyName;
-            GoldGroup = o.GoldGroup;
-            LeftTimeGroup = o.LeftTimeGroup;
-        	InviteDefenseBtn = o.InviteDefenseBtn;
-			LeftTime = o.LeftTime;
-			DefencePro = o.DefencePro;
+            enabled = xData.enabled;
+			MyName = xData.MyName;
+			HelpArmyName = xData.HelpArmyName;
+            GoldGroup = xData.GoldGroup;
+            LeftTimeGroup = xData.LeftTimeGroup;
+        	InviteDefenseBtn = xData.InviteDefenseBtn;
+			LeftTime = xData.LeftTime;
+			DefencePro = xData.DefencePro;
 
-            HomeFrms = o.HomeFrms;
-            HomeItemBks = o.HomeItemBks;
-            HomeItemIcons = o.HomeItemIcons;
-            HomeQuaIcons = o.HomeQuaIcons;
-            HomeStarIcons = o.HomeStarIcons;
-            OtherFrms = o.OtherFrms;
-            OtherItemBks = o.OtherItemBks;
-            OtherItemIcons = o.OtherItemIcons;
-            OtherQuaIcons = o.OtherQuaIcons;
-            OtherStarIcons = o.OtherStarIcons;
+            HomeFrms = xData.HomeFrms;
+            HomeItemBks = xData.HomeItemBks;
+            HomeItemIcons = xData.HomeItemIcons;
+            HomeQuaIcons = xData.HomeQuaIcons;
+            HomeStarIcons = xData.HomeStarIcons;
+            OtherFrms = xData.OtherFrms;
+            OtherItemBks = xData.OtherItemBks;
+            OtherItemIcons = xData.OtherItemIcons;
+            OtherQuaIcons = xData.OtherQuaIcons;
+            OtherStarIcons = xData.OtherStarIcons;
         }
     }
 

@@ -81,13 +81,13 @@ public class CityMainUIWrapper : MonoBehaviour
 
     void Awake()
     {
-        var o = this.GetComponent<XDataCityMainUIWrapper>();
+        var xData = this.GetComponent<XDataCityMainUIWrapper>();
 
-        if (null != o)
+        if (null != xData)
         {
-            enabled = o.enabled;
-           	BoxItemObj = o.BoxItemObj;
-			Grid = o.Grid;
+            enabled = xData.enabled;
+           	BoxItemObj = xData.BoxItemObj;
+			Grid = xData.Grid;
         }
     }
 }

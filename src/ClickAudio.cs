@@ -26,11 +26,11 @@ public class ClickAudio : MonoBehaviour
 	{
 		// Settings from an XDataClickAudio on the same object, when present, override the
 		// inspector values.
-		XDataClickAudio c = GetComponent<XDataClickAudio>();
-		if (null != c)
+		XDataClickAudio xData = GetComponent<XDataClickAudio>();
+		if (null != xData)
 		{
-			this.enabled = c.enabled;
-            this.audioClip = c.audioClip;
+			this.enabled = xData.enabled;
+            this.audioClip = xData.audioClip;
 		}
 	}
 }

@@ -107,21 +107,21 @@ public class CommonDialogFrameWrapper : MonoBehaviour
 
     void Awake()
     {
-        var o = this.GetComponent<XDataCommonDialogFrameWrapper>();
+        var xData = this.GetComponent<XDataCommonDialogFrameWrapper>();
 
-        if (null != o)
+        if (null != xData)
         {
-            enabled = o.enabled;
-            Desc = o.Desc;
-            Btn1 = o.Btn1;
-            Btn2 = o.Btn2;
-            Icon1 = o.Icon1;
-            Icon2 = o.Icon2;
-            Value1 = o.Value1;
-            Value2 = o.Value2;
-			BtnLabel1 = o.BtnLabel1;
-			BtnLabel2 = o.BtnLabel2;
-			BtnLabel3 = o.BtnLabel3;
+            enabled = xData.enabled;
+            Desc = xData.Desc;
+            Btn1 = xData.Btn1;
+            Btn2 = xData.Btn2;
+            Icon1 = xData.Icon1;
+            Icon2 = xData.Icon2;
+            Value1 = xData.Value1;
+            Value2 = xData.Value2;
+			BtnLabel1 = xData.BtnLabel1;
+			BtnLabel2 = xData.BtnLabel2;
+			BtnLabel3 = xData.BtnLabel3;
         }
     }
 }

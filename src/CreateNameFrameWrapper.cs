@@ -119,12 +119,12 @@ public class CreateNameFrameWrapper : MonoBehaviour
 
     void Awake()
     {
-        var o = this.GetComponent<XDataCreateNameFrameWrapper>();
+        var xData = this.GetComponent<XDataCreateNameFrameWrapper>();
 
-        if (null != o)
+        if (null != xData)
         {
-            enabled = o.enabled;
-            InputName = o.InputName;
+            enabled = xData.enabled;
+            InputName = xData.InputName;
         }
     }
 }

@@ -94,19 +94,19 @@ public class CrossArenaHerosFrameWrapper : MonoBehaviour
 
     void Awake()
     {
-        var o = this.GetComponent<XDataCrossArenaHerosFrameWrapper>();
+        var xData = this.GetComponent<XDataCrossArenaHerosFrameWrapper>();
 
-        if (null != o)
+        if (null != xData)
         {
-            enabled = o.enabled;
-            Frms = o.Frms;
-            ItemBks = o.ItemBks;
-            ItemIcons = o.ItemIcons;
-            QuaIcons = o.QuaIcons;
-            StarIcons = o.StarIcons;
+            enabled = xData.enabled;
+            Frms = xData.Frms;
+            ItemBks = xData.ItemBks;
+            ItemIcons = xData.ItemIcons;
+            QuaIcons = xData.QuaIcons;
+            StarIcons = xData.StarIcons;
 
-            Lv = o.Lv;
-            Name = o.Name;
+            Lv = xData.Lv;
+            Name = xData.Name;
         }
     }
 }

@@ -10,11 +10,11 @@ public class Deleter : MonoBehaviour
 
     void Awake()
     {
-        XDataDeleter c = GetComponent<XDataDeleter>();
-        if (null != c)
+        XDataDeleter xData = GetComponent<XDataDeleter>();
+        if (null != xData)
         {
-            this.enabled = c.enabled;
-            this.DelayTime = c.DelayTime;
+            this.enabled = xData.enabled;
+            this.DelayTime = xData.DelayTime;
         }
     }
 

@@ -8,11 +8,11 @@ public class DotDotDotLabel : MonoBehaviour
 
 	void Awake()
 	{
-		XDataDotDotDotLabel c = GetComponent<XDataDotDotDotLabel>();
-		if (null != c)
+		XDataDotDotDotLabel xData = GetComponent<XDataDotDotDotLabel>();
+		if (null != xData)
 		{
-			this.enabled = c.enabled;
-            WidthAdjustRate = c.WidthAdjustRate;
+			this.enabled = xData.enabled;
+            WidthAdjustRate = xData.WidthAdjustRate;
 		}
 
         label = GetComponent<UILabel>();

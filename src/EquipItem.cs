@@ -283,21 +283,21 @@ public class EquipItem : GameItem
 	protected override void Awake()
 	{
 		base.Awake();
-		XDataEquipItem a = GetComponent<XDataEquipItem>();
-		if (a != null)
+		XDataEquipItem xData = GetComponent<XDataEquipItem>();
+		if (xData != null)
 		{
-			this.enabled = a.enabled;
-			level=a.level;
-			Star=a.Star;
-			StarParent=a.StarParent;
-			User=a.User;
-			SuperLevel=a.SuperLevel;
-			SelectMark=a.SelectMark;
-			GemSlots=a.GemSlots;
-			Atts=a.Atts;
-			HeroTypeGrid=a.HeroTypeGrid;
-			HeroTypeItem=a.HeroTypeItem;
-			EnableMultiSelection=a.EnableMultiSelection;
+			this.enabled = xData.enabled;
+			level=xData.level;
+			Star=xData.Star;
+			StarParent=xData.StarParent;
+			User=xData.User;
+			SuperLevel=xData.SuperLevel;
+			SelectMark=xData.SelectMark;
+			GemSlots=xData.GemSlots;
+			Atts=xData.Atts;
+			HeroTypeGrid=xData.HeroTypeGrid;
+			HeroTypeItem=xData.HeroTypeItem;
+			EnableMultiSelection=xData.EnableMultiSelection;
 		}
 	}
 }

@@ -113,16 +113,16 @@ public class GameItem : MonoBehaviour {
 
 	protected virtual void Awake()
 	{
-		XDataGameItem a = GetComponent<XDataGameItem>();
-		if (a != null)
+		XDataGameItem xData = GetComponent<XDataGameItem>();
+		if (xData != null)
 		{
-			this.enabled = a.enabled;
-			Icon=a.Icon;
-			IconBackGoundTex=a.IconBackGoundTex;
-			IconBackGound=a.IconBackGound;
-			IconDecoration=a.IconDecoration;
-			ItemNumber=a.ItemNumber;
-			Name=a.Name;
+			this.enabled = xData.enabled;
+			Icon=xData.Icon;
+			IconBackGoundTex=xData.IconBackGoundTex;
+			IconBackGound=xData.IconBackGound;
+			IconDecoration=xData.IconDecoration;
+			ItemNumber=xData.ItemNumber;
+			Name=xData.Name;
 		}
 	}
 }

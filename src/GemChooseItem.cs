@@ -36,12 +36,12 @@ public class GemChooseItem : GameItem
 	protected override void Awake()
 	{
 		base.Awake();
-		XDataGemChooseItem a = GetComponent<XDataGemChooseItem>();
-		if (a != null)
+		XDataGemChooseItem xData = GetComponent<XDataGemChooseItem>();
+		if (xData != null)
 		{
-			this.enabled = a.enabled;
-			Att=a.Att;
-			Level=a.Level;
+			this.enabled = xData.enabled;
+			Att=xData.Att;
+			Level=xData.Level;
 		}
 	}
 }

@@ -101,13 +101,13 @@ public class GemItem : GameItem {
 	protected override void Awake()
 	{
 		base.Awake();
-		XDataGemItem a = GetComponent<XDataGemItem>();
-		if (a != null)
+		XDataGemItem xData = GetComponent<XDataGemItem>();
+		if (xData != null)
 		{
-			this.enabled = a.enabled;
-			Att=a.Att;
-			Level=a.Level;
-			SelectMark=a.SelectMark;
+			this.enabled = xData.enabled;
+			Att=xData.Att;
+			Level=xData.Level;
+			SelectMark=xData.SelectMark;
 		}
 	}
 }

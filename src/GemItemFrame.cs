@@ -21,14 +21,14 @@ public class GemItemFrame : MonoBehaviour
     void Awake()
     {
 
-        XDataGemItemFrame c = GetComponent<XDataGemItemFrame>();
-        if (null != c)
+        XDataGemItemFrame xData = GetComponent<XDataGemItemFrame>();
+        if (null != xData)
         {
-            this.enabled = c.enabled;
-            nameLabel = c.nameLabel;
-            icon = c.icon;
-            countLabel = c.countLabel;
-            descriptionLabel = c.descriptionLabel;
+            this.enabled = xData.enabled;
+            nameLabel = xData.nameLabel;
+            icon = xData.icon;
+            countLabel = xData.countLabel;
+            descriptionLabel = xData.descriptionLabel;
         }
     }
 }

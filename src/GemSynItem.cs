@@ -142,16 +142,16 @@ public class GemSynItem : MonoBehaviour {
 
 	void Awake()
 	{
-		XDataGemSynItem a = GetComponent<XDataGemSynItem>();
-		if (a != null)
+		XDataGemSynItem xData = GetComponent<XDataGemSynItem>();
+		if (xData != null)
 		{
-			this.enabled = a.enabled;
-			Icon=a.Icon;
-			BackTex=a.BackTex;
-			BackGround=a.BackGround;
-			Num=a.Num;
-			GuideObject=a.GuideObject;
-			Fragment=a.Fragment;
+			this.enabled = xData.enabled;
+			Icon=xData.Icon;
+			BackTex=xData.BackTex;
+			BackGround=xData.BackGround;
+			Num=xData.Num;
+			GuideObject=xData.GuideObject;
+			Fragment=xData.Fragment;
 		}
 	}
 }

@@ -33,25 +33,25 @@ public class GlyphDecomposeFrameWrapper : MonoBehaviour
 	{
 		// An XData component, when present, supplies the inspector references; a slot object with
 		// no GlyphDecomposeItem is given one here.
-		var component = this.GetComponent<XDataGlyphDecomposeFrameWrapper>();
-		if (component != null)
+		var xData = this.GetComponent<XDataGlyphDecomposeFrameWrapper>();
+		if (xData != null)
 		{
-			this.enabled = component.enabled;
-			EquipSlotButtons = component.glyphSlotButtons;
-			GlyphDecomposeItems = new GlyphDecomposeItem[component.glyphDecomposeItems.Length];
-			for (var i = 0; i < component.glyphDecomposeItems.Length; i++)
+			this.enabled = xData.enabled;
+			EquipSlotButtons = xData.glyphSlotButtons;
+			GlyphDecomposeItems = new GlyphDecomposeItem[xData.glyphDecomposeItems.Length];
+			for (var i = 0; i < xData.glyphDecomposeItems.Length; i++)
 			{
-				if (component.glyphDecomposeItems[i] != null)
+				if (xData.glyphDecomposeItems[i] != null)
 				{
-					GlyphDecomposeItems[i] = component.glyphDecomposeItems[i].gameObject.GetComponent<GlyphDecomposeItem>();
+					GlyphDecomposeItems[i] = xData.glyphDecomposeItems[i].gameObject.GetComponent<GlyphDecomposeItem>();
 					if (GlyphDecomposeItems[i] == null)
 					{
-						GlyphDecomposeItems[i] = component.glyphDecomposeItems[i].gameObject.AddComponent<GlyphDecomposeItem>();
+						GlyphDecomposeItems[i] = xData.glyphDecomposeItems[i].gameObject.AddComponent<GlyphDecomposeItem>();
 					}
 				}
 			}
-			CostLabel = component.CostLabel;
-			DecomposeEffect = component.DecomposeEffect;
+			CostLabel = xData.CostLabel;
+			DecomposeEffect = xData.DecomposeEffect;
 		}
 		// Read after the XData copy, so CostLabel must be set by the inspector or by the XData
 		// component.

@@ -51,21 +51,21 @@ public class GlyphFragmentListItem : MonoBehaviour {
 
     private void Awake()
     {
-        var component = this.GetComponent<XDataGlyphFragmentListItem>();
-        if (component != null)
+        var xData = this.GetComponent<XDataGlyphFragmentListItem>();
+        if (xData != null)
         {
-            this.enabled = component.enabled;
-            this.glyphIcon = component.glyphIcon;
-            this.glyphQuality = component.glyphQuality;
-            this.glyphName = component.glyphName;
-            this.glyphDesc = component.glyphDesc;
-            this.specialBoard = component.specialBoard;
-            this.specialIcon = component.specialIcon;
-            this.glyphFragmentProgress = component.glyphFragmentProgress;
-            this.glyphFragmentCount = component.glyphFragmentCount;
-            this.selected = component.selected;
-            this.canCombin = component.canCombin;
-            this.useType = component.useType;
+            this.enabled = xData.enabled;
+            this.glyphIcon = xData.glyphIcon;
+            this.glyphQuality = xData.glyphQuality;
+            this.glyphName = xData.glyphName;
+            this.glyphDesc = xData.glyphDesc;
+            this.specialBoard = xData.specialBoard;
+            this.specialIcon = xData.specialIcon;
+            this.glyphFragmentProgress = xData.glyphFragmentProgress;
+            this.glyphFragmentCount = xData.glyphFragmentCount;
+            this.selected = xData.selected;
+            this.canCombin = xData.canCombin;
+            this.useType = xData.useType;
         }
     }
 

@@ -138,12 +138,12 @@ public class GlyphFragmentViewWapper : MonoBehaviour {
 
     void Awake()
     {
-        var component = this.GetComponent<XDataGlyphFragmentViewWapper>();
-        if (component != null)
+        var xData = this.GetComponent<XDataGlyphFragmentViewWapper>();
+        if (xData != null)
         {
-            this.enabled = component.enabled;
-            this.scroll = component.scroll;
-            this.GridGo = component.GridGo;
+            this.enabled = xData.enabled;
+            this.scroll = xData.scroll;
+            this.GridGo = xData.GridGo;
         }
     }
 

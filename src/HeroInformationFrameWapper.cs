@@ -2312,141 +2312,141 @@ public class HeroInformationFrameWapper : MonoBehaviour
     /// </summary>
     void Awake()
     {
-        XDataHeroInformationFrameWapper temp = this.GetComponent<XDataHeroInformationFrameWapper>();
-        if (temp != null)
+        XDataHeroInformationFrameWapper xData = this.GetComponent<XDataHeroInformationFrameWapper>();
+        if (xData != null)
         {
             // Mirrors the enabled state of the data component, so disabling that component in the
             // scene also keeps this behaviour from updating.
-            this.enabled = temp.enabled;
+            this.enabled = xData.enabled;
 
-            this.baseType = temp;
-            this.Desc = temp.Desc;
-            this.Name = temp.Name;
-            this.Lv = temp.Lv;
-            this.IconView = temp.IconView;
+            this.baseType = xData;
+            this.Desc = xData.Desc;
+            this.Name = xData.Name;
+            this.Lv = xData.Lv;
+            this.IconView = xData.IconView;
 
-            this.AttrTab = temp.AttrTab;
-            this.SkillTab = temp.SkillTab;
-            this.GroupTab = temp.GroupTab;
-            this.Shadow = temp.Shadow;
+            this.AttrTab = xData.AttrTab;
+            this.SkillTab = xData.SkillTab;
+            this.GroupTab = xData.GroupTab;
+            this.Shadow = xData.Shadow;
 
-            this.BattlePower = temp.BattlePower;
-            this.Hp = temp.Hp;
-            this.Atk = temp.Atk;
-            this.Fq = temp.Fq;
-            this.Def = temp.Def;
-            this.Mk = temp.Mk;
-            this.AtkDistance = temp.AtkDistance;
+            this.BattlePower = xData.BattlePower;
+            this.Hp = xData.Hp;
+            this.Atk = xData.Atk;
+            this.Fq = xData.Fq;
+            this.Def = xData.Def;
+            this.Mk = xData.Mk;
+            this.AtkDistance = xData.AtkDistance;
 
-            this.SoulLabel = temp.SoulLabel;
-            this.Xp = temp.Xp;
-            this.XpLabel = temp.XpLabel;
+            this.SoulLabel = xData.SoulLabel;
+            this.Xp = xData.Xp;
+            this.XpLabel = xData.XpLabel;
 
-            this.Soul = temp.Soul;
+            this.Soul = xData.Soul;
 
-            this.HeroEquips = temp.HeroEquips;
-			if (temp.heroCameraController != null) {
-				this.heroCameraController = temp.heroCameraController.gameObject.GetComponent<HeroCameraController>();
+            this.HeroEquips = xData.HeroEquips;
+			if (xData.heroCameraController != null) {
+				this.heroCameraController = xData.heroCameraController.gameObject.GetComponent<HeroCameraController>();
 				if (this.heroCameraController == null) {
-					this.heroCameraController = temp.heroCameraController.gameObject.AddComponent<HeroCameraController>();
+					this.heroCameraController = xData.heroCameraController.gameObject.AddComponent<HeroCameraController>();
 				}
 			}
 
-            this.Skill1 = temp.Skill1;
-            this.Icon1 = temp.Icon1;
-            this.Hit1 = temp.Hit1;
+            this.Skill1 = xData.Skill1;
+            this.Icon1 = xData.Icon1;
+            this.Hit1 = xData.Hit1;
 
-            this.Skill2 = temp.Skill2;
-            this.Icon2 = temp.Icon2;
-            this.Hit2 = temp.Hit2;
+            this.Skill2 = xData.Skill2;
+            this.Icon2 = xData.Icon2;
+            this.Hit2 = xData.Hit2;
 
-            this.Skill3 = temp.Skill3;
-            this.Icon3 = temp.Icon3;
-            this.Hit3 = temp.Hit3;
+            this.Skill3 = xData.Skill3;
+            this.Icon3 = xData.Icon3;
+            this.Hit3 = xData.Hit3;
 
-            this.Skill4 = temp.Skill4;
-            this.Icon4 = temp.Icon4;
-            this.Hit4 = temp.Hit4;
+            this.Skill4 = xData.Skill4;
+            this.Icon4 = xData.Icon4;
+            this.Hit4 = xData.Hit4;
 
-            this.LvSkill = temp.LvSkill;
-            this.LvNextSkill = temp.LvNextSkill;
-            this.NameSkill = temp.NameSkill;
-            this.DescSkill = temp.DescSkill;
-            this.NextDescSkill = temp.NextDescSkill;
-            this.BtnUpgradeSkill = temp.BtnUpgradeSkill;
-            this.Gold = temp.Gold;
-            this.SkillFrag = temp.SkillFrag;
-            this.NeedLv = temp.NeedLv;
+            this.LvSkill = xData.LvSkill;
+            this.LvNextSkill = xData.LvNextSkill;
+            this.NameSkill = xData.NameSkill;
+            this.DescSkill = xData.DescSkill;
+            this.NextDescSkill = xData.NextDescSkill;
+            this.BtnUpgradeSkill = xData.BtnUpgradeSkill;
+            this.Gold = xData.Gold;
+            this.SkillFrag = xData.SkillFrag;
+            this.NeedLv = xData.NeedLv;
 
-            this.UpgradeGroup = temp.UpgradeGroup;
+            this.UpgradeGroup = xData.UpgradeGroup;
 
-            this.HeroRoot = temp.HeroRoot;
-			this.TargetRoot = temp.TargetRoot;
-            this.effect = temp.effect;
-            this.innerPanel = temp.innerPanel;
-			if (temp.guiShowAnim != null) {
-				this.guiShowAnim = temp.guiShowAnim.gameObject.GetComponent<GUIShowAnim>();
+            this.HeroRoot = xData.HeroRoot;
+			this.TargetRoot = xData.TargetRoot;
+            this.effect = xData.effect;
+            this.innerPanel = xData.innerPanel;
+			if (xData.guiShowAnim != null) {
+				this.guiShowAnim = xData.guiShowAnim.gameObject.GetComponent<GUIShowAnim>();
 				if (this.guiShowAnim == null) {
-					this.guiShowAnim = temp.guiShowAnim.gameObject.AddComponent<GUIShowAnim>();
+					this.guiShowAnim = xData.guiShowAnim.gameObject.AddComponent<GUIShowAnim>();
 				}
 			}
 
-            this.HeroTypeIcon = temp.HeroTypeIcon;
-            this.SkillUpgradeEffect = temp.SkillUpgradeEffect;
+            this.HeroTypeIcon = xData.HeroTypeIcon;
+            this.SkillUpgradeEffect = xData.SkillUpgradeEffect;
 
-            this.WeaponAttTweens = temp.WeaponAttTweens;
-            this.ClothAttTweens = temp.ClothAttTweens;
-            this.ArmetAttTweens = temp.ArmetAttTweens;
-            this.DecorationLeftAttTweens = temp.DecorationLeftAttTweens;
-            this.DecorationRightAttTweens = temp.DecorationRightAttTweens;
+            this.WeaponAttTweens = xData.WeaponAttTweens;
+            this.ClothAttTweens = xData.ClothAttTweens;
+            this.ArmetAttTweens = xData.ArmetAttTweens;
+            this.DecorationLeftAttTweens = xData.DecorationLeftAttTweens;
+            this.DecorationRightAttTweens = xData.DecorationRightAttTweens;
 
-            this.AllEquipUp = temp.AllEquipUp;
+            this.AllEquipUp = xData.AllEquipUp;
 
-            this.PanelObj = temp.PanelObj;
-            this.MasterPanelObj = temp.MasterPanelObj;
-            this.GlyphPanelObj = temp.GlyphPanelObj;
+            this.PanelObj = xData.PanelObj;
+            this.MasterPanelObj = xData.MasterPanelObj;
+            this.GlyphPanelObj = xData.GlyphPanelObj;
 
-            this.MasterHp = temp.MasterHp;
-            this.MasterAtk = temp.MasterAtk;
-            this.MasterFq = temp.MasterFq;
-            this.MasterDef = temp.MasterDef;
-            this.MasterMk = temp.MasterMk;
-            this.MasterLv = temp.MasterLv;
-            this.MasterXp = temp.MasterXp;
+            this.MasterHp = xData.MasterHp;
+            this.MasterAtk = xData.MasterAtk;
+            this.MasterFq = xData.MasterFq;
+            this.MasterDef = xData.MasterDef;
+            this.MasterMk = xData.MasterMk;
+            this.MasterLv = xData.MasterLv;
+            this.MasterXp = xData.MasterXp;
 
-            this.Grid = temp.Grid;
-            this.MasterItem = temp.MasterItem;
+            this.Grid = xData.Grid;
+            this.MasterItem = xData.MasterItem;
 
-            this.MasterXpVal = temp.MasterXpVal;
+            this.MasterXpVal = xData.MasterXpVal;
 
-            this.LabMasterGold = temp.LabMasterGold;
-            this.InfoMasterLv = temp.InfoMasterLv;
+            this.LabMasterGold = xData.LabMasterGold;
+            this.InfoMasterLv = xData.InfoMasterLv;
 
-            this.glyphItems = temp.glyphItems;
-            this.glyphFightVal = temp.glyphFightVal;
-            this.glyphInfoIcon = temp.glyphInfoIcon;
+            this.glyphItems = xData.glyphItems;
+            this.glyphFightVal = xData.glyphFightVal;
+            this.glyphInfoIcon = xData.glyphInfoIcon;
 
-            this.NextAddVal = temp.NextAddVal;
-            this.NextSprite = temp.NextSprite;
-            this.NextAttrName = temp.NextAttrName;
+            this.NextAddVal = xData.NextAddVal;
+            this.NextSprite = xData.NextSprite;
+            this.NextAttrName = xData.NextAttrName;
 
-            this.Star = temp.Star;
+            this.Star = xData.Star;
 
-            this.UpgradeDesc = temp.UpgradeDesc;
+            this.UpgradeDesc = xData.UpgradeDesc;
 
-            this.AdvBtnEffect = temp.AdvBtnEffect;
-            this.ImpBtnEffect = temp.ImpBtnEffect;
+            this.AdvBtnEffect = xData.AdvBtnEffect;
+            this.ImpBtnEffect = xData.ImpBtnEffect;
 
-            this.SkillIndicator = temp.SkillIndicator;
-            this.GotoShop = temp.GotoShop;
+            this.SkillIndicator = xData.SkillIndicator;
+            this.GotoShop = xData.GotoShop;
 
-            this.AtkAttTweens = temp.AtkAttTweens;
-            this.DefAttTweens = temp.DefAttTweens;
-            this.HpAttTweens = temp.HpAttTweens;
-            this.FqAttTweens = temp.FqAttTweens;
-            this.MkAttTweens = temp.MkAttTweens;
+            this.AtkAttTweens = xData.AtkAttTweens;
+            this.DefAttTweens = xData.DefAttTweens;
+            this.HpAttTweens = xData.HpAttTweens;
+            this.FqAttTweens = xData.FqAttTweens;
+            this.MkAttTweens = xData.MkAttTweens;
 
-            this.HeroInfo = temp.HeroInfo;
+            this.HeroInfo = xData.HeroInfo;
         }
     }
 }
