@@ -54,16 +54,16 @@ public class AbyssField : MonoBehaviour {
 	/// it is absent.
 	/// </summary>
 	private static GameObject EnsureChildObject(Transform parent, string name) {
-		GameObject obj = null;
+		GameObject child = null;
 		Transform found = parent.FindChild(name);
 		if (found == null) {
-			obj = new GameObject(name);
-			obj.transform.parent = parent;
-			obj.transform.ResetLocalTRS();
+			child = new GameObject(name);
+			child.transform.parent = parent;
+			child.transform.ResetLocalTRS();
 		} else {
-			obj = found.gameObject;
+			child = found.gameObject;
 		}
-		return obj;
+		return child;
 	}
 
 	/// <summary>

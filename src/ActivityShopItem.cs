@@ -199,10 +199,10 @@ public class ActivityShopItem : MonoBehaviour {
             LittleEmpire2.GameLogic.UI.ShopFrame.Instance.DealInsufficientMojo();
             return;
         }
-        string text = LittleEmpire2.MultilanguageMgr.GetMutiText("text_1301");
+        string strContent = LittleEmpire2.MultilanguageMgr.GetMutiText("text_1301");
         string strRight = LittleEmpire2.MultilanguageMgr.GetMutiText("text_173");
         LittleEmpire2.GameLogic.UI.UICommon.ShowCommonDlg(
-            text,  true, 
+            strContent,  true, 
             string.Empty, string.Empty, string.Empty, string.Empty,
             string.Empty, string.Empty, 
             strRight,

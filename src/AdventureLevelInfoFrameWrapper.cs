@@ -360,12 +360,12 @@ public class AdventureLevelInfoFrameWrapper : MonoBehaviour
 
     void RefreshSweepButtons()
     {
-        bool b = true;
+        bool showSweepButtons = true;
 
         if (SweepButtonObj != null && SweepOnceButtonObj != null)
         {
-            SweepButtonObj.SetActive(b);
-            SweepOnceButtonObj.SetActive(b);
+            SweepButtonObj.SetActive(showSweepButtons);
+            SweepOnceButtonObj.SetActive(showSweepButtons);
         }
     }
 

@@ -135,36 +135,36 @@ public class AdventureMapFrameWrapper : MonoBehaviour
 		InstanceConfig instanceConfigByIndex = App.Game.ConfigureMgr.InstanceConfMgr.GetInstanceConfigByIndex(CurrentChapterIndex);
 		this.BaseType.ChapterTitleLabel.text = App.Game.ConfigureMgr.InstanceConfMgr.GetInstanceName(instanceConfigByIndex.ID);
 		// Star chests belong to normal mode only, so the chest group is hidden in elite mode.
-		bool flag = Mode == AdventureMode.Normal;
-		this.BaseType.ChestGroup.SetActive(flag);
-		this.BaseType.ModeLabel.text = MultilanguageMgr.GetMutiText(flag ? "text_1066" : "text_1065");
+		bool isNormalMode = Mode == AdventureMode.Normal;
+		this.BaseType.ChestGroup.SetActive(isNormalMode);
+		this.BaseType.ModeLabel.text = MultilanguageMgr.GetMutiText(isNormalMode ? "text_1066" : "text_1065");
 		DataSysUser dataSysUser = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER);
 		// Stored levels start at zero, so one is added for display; level 0 shows as 1.
 		this.BaseType.LevelLabel.text = MultilanguageMgr.GetMutiText("extra_level") + (dataSysUser.ViewUser.level + 1);
 		int xp = dataSysUser.ViewUser.xp;
-		int num;
+		int levelXp;
 		// The config xp is cumulative, so the amount needed for this level is this level's total
 		// minus the previous one, e.g. 300 - 120 = 180; level 0 has no previous entry.
 		if (dataSysUser.ViewUser.level == 0)
 		{
-			num = App.Game.ConfigureMgr.GetUserLevelConf(dataSysUser.ViewUser.level).xp;
+			levelXp = App.Game.ConfigureMgr.GetUserLevelConf(dataSysUser.ViewUser.level).xp;
 		}
 		else
 		{
-			num = App.Game.ConfigureMgr.GetUserLevelConf(dataSysUser.ViewUser.level).xp - App.Game.ConfigureMgr.GetUserLevelConf(dataSysUser.ViewUser.level - 1).xp;
+			levelXp = App.Game.ConfigureMgr.GetUserLevelConf(dataSysUser.ViewUser.level).xp - App.Game.ConfigureMgr.GetUserLevelConf(dataSysUser.ViewUser.level - 1).xp;
 		}
-		this.BaseType.ExLabel.text = xp.ToString() + "/" + num;
+		this.BaseType.ExLabel.text = xp.ToString() + "/" + levelXp;
 		// A requirement of zero shows a full bar rather than dividing by zero. Experience is not
 		// clamped, but stamina is, because stamina can go above its cap, e.g. 150/100 would
 		// otherwise draw a bar 1.5 times too long.
-		this.BaseType.ExProgress.width = ((num == 0) ? EXProgressFullLength : (EXProgressFullLength * xp / num));
+		this.BaseType.ExProgress.width = ((levelXp == 0) ? EXProgressFullLength : (EXProgressFullLength * xp / levelXp));
 		// NGUI widgets cannot be zero width, so an empty bar is hidden instead.
-		this.BaseType.ExProgress.gameObject.SetActive(xp > 0 || num == 0);
+		this.BaseType.ExProgress.gameObject.SetActive(xp > 0 || levelXp == 0);
 		int stamina = dataSysUser.ViewUser.stamina;
-		int stamina2 = App.Game.ConfigureMgr.GetUserLevelConf(dataSysUser.ViewUser.level).stamina;
-		this.BaseType.StanimaLabel.text = stamina.ToString() + "/" + stamina2;
-		this.BaseType.StaminaProgress.width = ((stamina2 == 0) ? StaminaProgressFullLength : Mathf.Min(StaminaProgressFullLength * stamina / stamina2, StaminaProgressFullLength));
-		this.BaseType.StaminaProgress.gameObject.SetActive(stamina > 0 || stamina2 == 0);
+		int maxStamina = App.Game.ConfigureMgr.GetUserLevelConf(dataSysUser.ViewUser.level).stamina;
+		this.BaseType.StanimaLabel.text = stamina.ToString() + "/" + maxStamina;
+		this.BaseType.StaminaProgress.width = ((maxStamina == 0) ? StaminaProgressFullLength : Mathf.Min(StaminaProgressFullLength * stamina / maxStamina, StaminaProgressFullLength));
+		this.BaseType.StaminaProgress.gameObject.SetActive(stamina > 0 || maxStamina == 0);
 		this.BaseType.PrevChapterBtn.isEnabled = CanNavigateToChapter(CurrentChapterIndex - 1);
 		DataSysAdventure dataSysAdventure = (DataSysAdventure)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ADVENTURE);
 		int instanceID = App.Game.ConfigureMgr.InstanceConfMgr.GetInstanceLevelConfig(dataSysAdventure.LastLevelID).InstanceID;

@@ -692,16 +692,16 @@ public class BattleMainFrameWapper : MonoBehaviour
 		{
 		case EBattle3DType.eArena:
 		{
-			string userIcon6 = UIUtils.GetUserIcon(DataSysBattleList.CurrentOpponentInfo.userSimple.icon);
-			SetRightIconAndName(userIcon6, DataSysBattleList.CurrentOpponentInfo.userSimple.name, DataSysBattleList.CurrentOpponentInfo.userSimple.level + 1);
+			string opponentIcon = UIUtils.GetUserIcon(DataSysBattleList.CurrentOpponentInfo.userSimple.icon);
+			SetRightIconAndName(opponentIcon, DataSysBattleList.CurrentOpponentInfo.userSimple.name, DataSysBattleList.CurrentOpponentInfo.userSimple.level + 1);
 			break;
 		}
 		case EBattle3DType.eRobSlave:
 		{
 			if (DataSysWarrior.OppoNames.Count > 0 && DataSysWarrior.OppoIcons.Count > 0)
 			{
-				string userIcon5 = UIUtils.GetUserIcon(DataSysWarrior.OppoIcons[0]);
-				SetRightIconAndName(userIcon5, DataSysWarrior.OppoNames[0], -1);
+				string opponentIcon = UIUtils.GetUserIcon(DataSysWarrior.OppoIcons[0]);
+				SetRightIconAndName(opponentIcon, DataSysWarrior.OppoNames[0], -1);
 			}
 			break;
 		}
@@ -709,28 +709,28 @@ public class BattleMainFrameWapper : MonoBehaviour
 		{
 			if (DataSysWarrior.OppoNames.Count > 0 && DataSysWarrior.OppoIcons.Count > 0)
 			{
-				string userIcon4 = UIUtils.GetUserIcon(DataSysWarrior.OppoIcons[0]);
-				SetRightIconAndName(userIcon4, DataSysWarrior.OppoNames[0], -1);
+				string opponentIcon = UIUtils.GetUserIcon(DataSysWarrior.OppoIcons[0]);
+				SetRightIconAndName(opponentIcon, DataSysWarrior.OppoNames[0], -1);
 			}
 			break;
 		}
 		case EBattle3DType.eChickRunFight:
 		{
 			DataSysChickenRun dataSysChickenRun = (DataSysChickenRun)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_CHICKEN_RUN);
-			string userIcon3 = UIUtils.GetUserIcon(dataSysChickenRun.CurrentLootTarget.owner.icon);
-			SetRightIconAndName(userIcon3, dataSysChickenRun.CurrentLootTarget.owner.nickname, dataSysChickenRun.CurrentLootTarget.owner.level + 1);
+			string opponentIcon = UIUtils.GetUserIcon(dataSysChickenRun.CurrentLootTarget.owner.icon);
+			SetRightIconAndName(opponentIcon, dataSysChickenRun.CurrentLootTarget.owner.nickname, dataSysChickenRun.CurrentLootTarget.owner.level + 1);
 			break;
 		}
 		case EBattle3DType.eLoot:
 		{
-			string userIcon2 = UIUtils.GetUserIcon(DataSysPlayBackData.LootTarget.userSimple.icon);
-			SetRightIconAndName(userIcon2, DataSysPlayBackData.LootTarget.userSimple.name, DataSysPlayBackData.LootTarget.userSimple.level + 1);
+			string opponentIcon = UIUtils.GetUserIcon(DataSysPlayBackData.LootTarget.userSimple.icon);
+			SetRightIconAndName(opponentIcon, DataSysPlayBackData.LootTarget.userSimple.name, DataSysPlayBackData.LootTarget.userSimple.level + 1);
 			break;
 		}
 		case EBattle3DType.eAllianceBattle:
 		{
-			string userIcon7 = UIUtils.GetUserIcon(DataSysAlliance.CurrentOpponentUser.icon);
-			SetRightIconAndName(userIcon7, DataSysAlliance.CurrentOpponentUser.name, DataSysAlliance.CurrentOpponentUser.level + 1);
+			string opponentIcon = UIUtils.GetUserIcon(DataSysAlliance.CurrentOpponentUser.icon);
+			SetRightIconAndName(opponentIcon, DataSysAlliance.CurrentOpponentUser.name, DataSysAlliance.CurrentOpponentUser.level + 1);
 			break;
 		}
 		case EBattle3DType.eBattleReport:
@@ -753,9 +753,9 @@ public class BattleMainFrameWapper : MonoBehaviour
 			}
 			else if (Battle3DState.CurrentReportType == EBattle3DReportType.eChicken)
 			{
-				DataSysChickenRun dataSysChickenRun2 = (DataSysChickenRun)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_CHICKEN_RUN);
-				Battle3DState battle3DState2 = (Battle3DState)App.Game.GameStateMgr.GetState(8);
-				PBBattleReport pBBattleReport = dataSysChickenRun2.CachedLootPlaybackReports[battle3DState2.CurPlayingPlaybackIndex];
+				DataSysChickenRun dataSysChickenRun = (DataSysChickenRun)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_CHICKEN_RUN);
+				Battle3DState battle3DState = (Battle3DState)App.Game.GameStateMgr.GetState(8);
+				PBBattleReport pBBattleReport = dataSysChickenRun.CachedLootPlaybackReports[battle3DState.CurPlayingPlaybackIndex];
 				SetLeftIconAndName(UIUtils.GetUserIcon(pBBattleReport.attack.icon), pBBattleReport.attack.nickname, pBBattleReport.attack.level + 1);
 				SetRightIconAndName(UIUtils.GetUserIcon(pBBattleReport.defence.icon), pBBattleReport.defence.nickname, pBBattleReport.defence.level + 1);
 			}
@@ -806,14 +806,14 @@ public class BattleMainFrameWapper : MonoBehaviour
 		}
 		case EBattle3DType.eCrusade:
 		{
-			string userIcon8 = UIUtils.GetUserIcon(CrusadeChallengeFrame.Instance.opponent.icon);
-			SetRightIconAndName(userIcon8, CrusadeChallengeFrame.Instance.opponent.nickname, CrusadeChallengeFrame.Instance.opponent.level + 1);
+			string opponentIcon = UIUtils.GetUserIcon(CrusadeChallengeFrame.Instance.opponent.icon);
+			SetRightIconAndName(opponentIcon, CrusadeChallengeFrame.Instance.opponent.nickname, CrusadeChallengeFrame.Instance.opponent.level + 1);
 			break;
 		}
 		case EBattle3DType.eRandomAttack:
 		{
-			string userIcon9 = UIUtils.GetUserIcon(dataSysUser.ViewUser.randomEventEnemyAttack.icon);
-			SetRightIconAndName(userIcon9, dataSysUser.ViewUser.randomEventEnemyAttack.enemyName, dataSysUser.ViewUser.randomEventEnemyAttack.level + 1);
+			string opponentIcon = UIUtils.GetUserIcon(dataSysUser.ViewUser.randomEventEnemyAttack.icon);
+			SetRightIconAndName(opponentIcon, dataSysUser.ViewUser.randomEventEnemyAttack.enemyName, dataSysUser.ViewUser.randomEventEnemyAttack.level + 1);
 			break;
 		}
 		case EBattle3DType.eCrossArena:
