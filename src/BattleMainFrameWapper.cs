@@ -737,7 +737,7 @@ public class BattleMainFrameWapper : MonoBehaviour
 		{
 			if (Battle3DState.CurrentReportType == EBattle3DReportType.eNormal)
 			{
-				Battle3DState battle3DState = (Battle3DState)App.Game.GameStateMgr.GetState(8);
+				Battle3DState battle3DState = (Battle3DState)App.Game.GameStateMgr.GetState(GameStateID.ST_BATTLE3D);
 				if (Battle3DState.isRevertShow)
 				{
 					SetRightIconAndName(UIUtils.GetUserIcon(BattleMainFrame.SelfIconID), BattleMainFrame.SelfUserName, BattleMainFrame.SelfLevel + 1);
@@ -754,7 +754,7 @@ public class BattleMainFrameWapper : MonoBehaviour
 			else if (Battle3DState.CurrentReportType == EBattle3DReportType.eChicken)
 			{
 				DataSysChickenRun dataSysChickenRun = (DataSysChickenRun)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_CHICKEN_RUN);
-				Battle3DState battle3DState = (Battle3DState)App.Game.GameStateMgr.GetState(8);
+				Battle3DState battle3DState = (Battle3DState)App.Game.GameStateMgr.GetState(GameStateID.ST_BATTLE3D);
 				PBBattleReport pBBattleReport = dataSysChickenRun.CachedLootPlaybackReports[battle3DState.CurPlayingPlaybackIndex];
 				SetLeftIconAndName(UIUtils.GetUserIcon(pBBattleReport.attack.icon), pBBattleReport.attack.nickname, pBBattleReport.attack.level + 1);
 				SetRightIconAndName(UIUtils.GetUserIcon(pBBattleReport.defence.icon), pBBattleReport.defence.nickname, pBBattleReport.defence.level + 1);
