@@ -19,18 +19,18 @@ public class AllianceCreateFrameWrapper : MonoBehaviour
 
 	private void InitUI()
 	{
-		List<int> list = new List<int>();
-		List<string> list2 = new List<string>();
+		List<int> iconGids = new List<int>();
+		List<string> icons = new List<string>();
 		// Builds parallel lists of unique icons and a gid for each; only the first artifact or
 		// skill with a given icon gives its gid, and empty icons are skipped.
 		foreach (PBArtifactConf artifact in App.Game.ConfigureMgr.Cfg.artifacts)
 		{
 			if (!string.IsNullOrEmpty(artifact.icon))
 			{
-				if (!list2.Contains(artifact.icon))
+				if (!icons.Contains(artifact.icon))
 				{
-					list2.Add(artifact.icon);
-					list.Add(artifact.gid);
+					icons.Add(artifact.icon);
+					iconGids.Add(artifact.gid);
 				}
 			}
 		}
@@ -38,18 +38,18 @@ public class AllianceCreateFrameWrapper : MonoBehaviour
 		{
 			if (!string.IsNullOrEmpty(item.icon))
 			{
-				if (!list2.Contains(item.icon))
+				if (!icons.Contains(item.icon))
 				{
-					list2.Add(item.icon);
-					list.Add(item.gid);
+					icons.Add(item.icon);
+					iconGids.Add(item.gid);
 				}
 			}
 		}
 		DataSysAlliance dataSysAlliance = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ALLIANCE) as DataSysAlliance;
 		// Picks a random starting icon. Random.Range with int bounds excludes the maximum, so the
-		// index stays in range; with no icons it is 0 and list[0] throws.
-		int index = Random.Range(0, list.Count);
-		dataSysAlliance.IconRelatedGid = list[index];
+		// index stays in range; with no icons it is 0 and iconGids[0] throws.
+		int index = Random.Range(0, iconGids.Count);
+		dataSysAlliance.IconRelatedGid = iconGids[index];
 		// Clears the name and notice before RefreshUI copies them into the inputs, so no text is
 		// left from an earlier visit.
 		dataSysAlliance.AllianceName = string.Empty;

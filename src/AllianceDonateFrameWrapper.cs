@@ -40,7 +40,7 @@ public class AllianceDonateFrameWrapper : MonoBehaviour
 	public void Donate()
 	{
 		// int.Parse throws if the label does not hold a whole number.
-		int num = int.Parse(Number.GetComponent<UILabel>().text);
+		int amount = int.Parse(Number.GetComponent<UILabel>().text);
 		DataSysUser dataSysUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
 	}
 
@@ -84,11 +84,11 @@ public class AllianceDonateFrameWrapper : MonoBehaviour
 
 	public void AddMoreRes()
 	{
-		int num = int.Parse(Number.GetComponent<UILabel>().text);
+		int amount = int.Parse(Number.GetComponent<UILabel>().text);
 		// Doubles the amount on each press: 1000 becomes 2000, then 4000. Past int.MaxValue it
 		// overflows without a check.
-		num += num;
-		Number.GetComponent<UILabel>().text = num.ToString();
+		amount += amount;
+		Number.GetComponent<UILabel>().text = amount.ToString();
 	}
 
 	private void Awake()

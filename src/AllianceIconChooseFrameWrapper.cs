@@ -28,43 +28,43 @@ public class AllianceIconChooseFrameWrapper : MonoBehaviour
 
 	public void InitUI()
 	{
-		List<int> list = new List<int>();
-		List<string> list2 = new List<string>();
+		List<int> iconGids = new List<int>();
+		List<string> icons = new List<string>();
 		foreach (PBArtifactConf artifact in App.Game.ConfigureMgr.Cfg.artifacts)
 		{
 			// Same first-icon-wins de-duplication as the create screen, but empty icons are not
 			// skipped here, so the first empty one can still take a slot.
-			if (!list2.Contains(artifact.icon))
+			if (!icons.Contains(artifact.icon))
 			{
-				list2.Add(artifact.icon);
-				list.Add(artifact.gid);
+				icons.Add(artifact.icon);
+				iconGids.Add(artifact.gid);
 			}
 		}
 		foreach (PBSkillConf item in App.Game.ConfigureMgr.Cfg.skillConf)
 		{
-			if (!list2.Contains(item.icon))
+			if (!icons.Contains(item.icon))
 			{
-				list2.Add(item.icon);
-				list.Add(item.gid);
+				icons.Add(item.icon);
+				iconGids.Add(item.gid);
 			}
 		}
-		ArrayList arrayList = new ArrayList();
-		int num;
+		ArrayList rows = new ArrayList();
+		int nextRowStart;
 		// Cuts the gids into rows of iconNumPreLine; 16 gids give rows of 7, 7 and 2.
-		for (int i = 0; i < list.Count; i = num)
+		for (int i = 0; i < iconGids.Count; i = nextRowStart)
 		{
-			List<int> list3 = new List<int>();
-			for (int j = i; j < list.Count && j < i + iconNumPreLine; j++)
+			List<int> row = new List<int>();
+			for (int j = i; j < iconGids.Count && j < i + iconNumPreLine; j++)
 			{
-				list3.Add(list[j]);
+				row.Add(iconGids[j]);
 			}
-			if (list3.Count > 0)
+			if (row.Count > 0)
 			{
-				arrayList.Add(list3);
+				rows.Add(row);
 			}
-			num = i + iconNumPreLine;
+			nextRowStart = i + iconNumPreLine;
 		}
-		listPopulator.InitTableView(arrayList);
+		listPopulator.InitTableView(rows);
 	}
 
 	private void ChooseAllianceIcon(int gid)

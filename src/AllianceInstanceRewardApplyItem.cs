@@ -60,21 +60,21 @@ public class AllianceInstanceRewardApplyItem : MonoBehaviour {
             Logger.LogError("No Rank Number sprite.");
             return;
         }
-        Transform parent = Rank.transform.GetChild(0);
+        Transform digitTemplate = Rank.transform.GetChild(0);
 
-        List<int> intList = SpliteInt(rank);
+        List<int> digits = SpliteInt(rank);
 
-        foreach (int num in intList)
+        foreach (int digit in digits)
         {
-            GameObject go = Instantiate(parent.gameObject);
+            GameObject go = Instantiate(digitTemplate.gameObject);
             go.SetActive(true);
             go.transform.parent = Rank.transform;
             go.transform.localPosition = Vector3.zero;
             go.transform.localScale = Vector3.one;
-            UISprite heroType = go.GetComponent<UISprite>();
-            if (heroType != null)
+            UISprite digitSprite = go.GetComponent<UISprite>();
+            if (digitSprite != null)
             {
-                heroType.spriteName = "icon_" + num;
+                digitSprite.spriteName = "icon_" + digit;
             }
         }
     }
@@ -82,16 +82,16 @@ public class AllianceInstanceRewardApplyItem : MonoBehaviour {
     /// <summary>
     /// 305 gives [3, 0, 5]; zero gives no digits, so rank 0 would draw nothing.
     /// </summary>
-    protected List<int> SpliteInt(int idx)
+    protected List<int> SpliteInt(int number)
     {
-        List<int> ret = new List<int>();
-        while (idx > 0)
+        List<int> digits = new List<int>();
+        while (number > 0)
         {
-            int c = idx % 10;
-            idx /= 10;
-            ret.Insert(0, c);
+            int digit = number % 10;
+            number /= 10;
+            digits.Insert(0, digit);
         }
-        return ret;
+        return digits;
     }
     void OnClick()
     {

@@ -180,8 +180,8 @@ public class ArtSynItem : LotteryItem
         }
         else
         {            
-            int num = dataSys.GetUnoccupiedArtifactCount(viewArtifact.gid);
-            this.RefreshItemByGid(viewArtifact.gid, 0,num);
+            int unoccupiedCount = dataSys.GetUnoccupiedArtifactCount(viewArtifact.gid);
+            this.RefreshItemByGid(viewArtifact.gid, 0,unoccupiedCount);
         }
 
         // Throws if BlackMask is unset, unlike the null-checked use in MoveToCenter.

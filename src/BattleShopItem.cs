@@ -92,40 +92,40 @@ public class BattleShopItem : MonoBehaviour
 	/// </summary>
 	public void OnRecommendIconClick()
 	{
-		int num = 0;
+		int itemGid = 0;
 		if (ArenaShopFrame.Instance.ShopType == 1)
 		{
 			PBArenaShopConf battleShopItem = App.Game.ConfigureMgr.GetBattleShopItem(this.gid);
-			num = battleShopItem.itemGid;
+			itemGid = battleShopItem.itemGid;
 		}
 		else if (ArenaShopFrame.Instance.ShopType == 2)
 		{
 			PBAllianceShopConf allianceShopItem = App.Game.ConfigureMgr.GetAllianceShopItem(this.gid);
-			num = allianceShopItem.itemGid;
+			itemGid = allianceShopItem.itemGid;
 		}
-		List<int> neededItemFitHerosList = GameLogicUtil.GetNeededItemFitHerosList(num);
+		List<int> neededItemFitHerosList = GameLogicUtil.GetNeededItemFitHerosList(itemGid);
 		if (neededItemFitHerosList != null && neededItemFitHerosList.Count > 0)
 		{
 			// Each reward carries only a hero type in its type field; count and level stay at
 			// their defaults.
-			List<PBViewReward> list = new List<PBViewReward>();
+			List<PBViewReward> rewards = new List<PBViewReward>();
 			for (int i = 0; i < neededItemFitHerosList.Count; i++)
 			{
-				PBViewReward pBViewReward = new PBViewReward();
-				pBViewReward.type = neededItemFitHerosList[i];
-				list.Add(pBViewReward);
+				PBViewReward reward = new PBViewReward();
+				reward.type = neededItemFitHerosList[i];
+				rewards.Add(reward);
 			}
 			// Rewards and the hero flag are set before Active(56) so the frame sees them when it
 			// opens, and the title after.
 			ReceiveRewardFrame receiveRewardFrame = (ReceiveRewardFrame)App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.ReceiveRewardFrame);
 			receiveRewardFrame.ShowSelfHeros = true;
-			receiveRewardFrame.Rewards = list;
+			receiveRewardFrame.Rewards = rewards;
 			App.Game.GUIFrameMgr.Active((int)GameFrameID.ReceiveRewardFrame);
 			receiveRewardFrame.SetTitle(MultilanguageMgr.GetMutiText("text_1079"));
 		}
 		else
 		{
-			Logger.LogCyan("No hero match for gid:" + num);
+			Logger.LogCyan("No hero match for gid:" + itemGid);
 		}
 	}
 
@@ -162,10 +162,10 @@ public class BattleShopItem : MonoBehaviour
 		}
 		else if (ArenaShopFrame.Instance.ShopType == 2)
 		{
-			DataSysUser dataSysUser2 = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
+			DataSysUser dataSysUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
 			PBAllianceShopConf allianceShopItem = App.Game.ConfigureMgr.GetAllianceShopItem(this.gid);
 			// A player with no alliance membership counts as lacking coin.
-			if (dataSysUser2.ViewUser.allianceMember != null && dataSysUser2.ViewUser.allianceMember.allianceCoin >= allianceShopItem.scoreCount)
+			if (dataSysUser.ViewUser.allianceMember != null && dataSysUser.ViewUser.allianceMember.allianceCoin >= allianceShopItem.scoreCount)
 			{
 				HttpShopSender.AllianceShopExchangeRequest(this.gid);
 			}
@@ -176,10 +176,10 @@ public class BattleShopItem : MonoBehaviour
 		}
         else if (ArenaShopFrame.Instance.ShopType == 3)
         {
-            DataSysUser dataSysUser2 = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
+            DataSysUser dataSysUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
 			PBCrusadeShopConf crusadeShopItem = App.Game.ConfigureMgr.GetCrusadeShopItem(this.gid);
 			// Crusade checks crusadeCoin but sends the same alliance exchange request as type 2.
-			if (dataSysUser2.ViewUser.crusade != null && dataSysUser2.ViewUser.crusadeCoin >= crusadeShopItem.scoreCount)
+			if (dataSysUser.ViewUser.crusade != null && dataSysUser.ViewUser.crusadeCoin >= crusadeShopItem.scoreCount)
 			{
 				HttpShopSender.AllianceShopExchangeRequest(this.gid);
 			}
@@ -239,23 +239,23 @@ public class BattleShopItem : MonoBehaviour
 			buyRecord.totalCount = 0;
 			buyRecord.dailyCount = 0;
 		}
-		int num = 0;
+		int remainingCount = 0;
 		if (conf.dailyQuantity > 0)
 		{
-			num = conf.dailyQuantity - buyRecord.dailyCount;
+			remainingCount = conf.dailyQuantity - buyRecord.dailyCount;
 			this.GOShowExchangeCount.GetComponent<UILabel>().text = MultilanguageMgr.GetMutiText("text_643");
 			this.GOShowExchangeCount.SetActive(true);
 		}
 		else
 		{
-			num = int.MaxValue;
+			remainingCount = int.MaxValue;
 			this.GOShowExchangeCount.SetActive(false);
 		}
-		this.LabelAlreadyNum.text = num.ToString();
-		// The button shows while num > 0 and "Bought" only at exactly 0, so a dailyCount above the
-		// quota hides both.
-		this.ButtonExchange.gameObject.SetActive(num > 0);
-		this.Bought.SetActive(num == 0);
+		this.LabelAlreadyNum.text = remainingCount.ToString();
+		// The button shows while remainingCount > 0 and "Bought" only at exactly 0, so a
+		// dailyCount above the quota hides both.
+		this.ButtonExchange.gameObject.SetActive(remainingCount > 0);
+		this.Bought.SetActive(remainingCount == 0);
 	}
 
 	public void InitBattleShopItem(PBArenaShopConf itemConf, PBViewUserBuyRecord buyRecord)
@@ -390,10 +390,10 @@ public class BattleShopItem : MonoBehaviour
 			buyRecord.totalCount = 0;
 			buyRecord.dailyCount = 0;
 		}
-		int num = 0;
-		this.LabelAlreadyNum.text = num.ToString();
-		this.ButtonExchange.gameObject.SetActive(num > 0);
-		this.Bought.SetActive(num == 0);
+		int remainingCount = 0;
+		this.LabelAlreadyNum.text = remainingCount.ToString();
+		this.ButtonExchange.gameObject.SetActive(remainingCount > 0);
+		this.Bought.SetActive(remainingCount == 0);
 	}
 
 	private void SetAllianceAlreadyBuyCount(PBViewUserBuyRecord buyRecord, int shopItemGid)
@@ -409,21 +409,21 @@ public class BattleShopItem : MonoBehaviour
 			buyRecord.totalCount = 0;
 			buyRecord.dailyCount = 0;
 		}
-		int num = 0;
+		int remainingCount = 0;
 		if (conf.dailyQuantity > 0)
 		{
-			num = conf.dailyQuantity - buyRecord.dailyCount;
+			remainingCount = conf.dailyQuantity - buyRecord.dailyCount;
 			this.GOShowExchangeCount.GetComponent<UILabel>().text = MultilanguageMgr.GetMutiText("text_643");
 			this.GOShowExchangeCount.SetActive(true);
 		}
 		else
 		{
-			num = int.MaxValue;
+			remainingCount = int.MaxValue;
 			this.GOShowExchangeCount.SetActive(false);
 		}
-		this.LabelAlreadyNum.text = num.ToString();
-		this.ButtonExchange.gameObject.SetActive(num > 0);
-		this.Bought.SetActive(num == 0);
+		this.LabelAlreadyNum.text = remainingCount.ToString();
+		this.ButtonExchange.gameObject.SetActive(remainingCount > 0);
+		this.Bought.SetActive(remainingCount == 0);
 	}
 
 	/// <summary>

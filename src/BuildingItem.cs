@@ -61,8 +61,8 @@ public class BuildingItem : MonoBehaviour
 		if (grayAtlas == null && Sprite != null && Sprite.atlas != null) {
 			atlas = Sprite.atlas; 
 
-			GameObject gameObject = Resources.Load("BuildingAtlasGray") as GameObject;
-			grayAtlas = gameObject.GetComponent<UIAtlas>();
+			GameObject grayAtlasObject = Resources.Load("BuildingAtlasGray") as GameObject;
+			grayAtlas = grayAtlasObject.GetComponent<UIAtlas>();
 		}
 
 		if (In.IsUserLevelLock) {

@@ -155,13 +155,13 @@ public class CrusadeFrameWrapper : MonoBehaviour {
 			StartButton.SetActive(false);
 			remainCrusadeNum.text = "0";
 			
-			int num = 0;
+			int soldierCount = 0;
 			// Without crusade data the troop count is the whole regular army.
-			foreach(var info0 in ds.ViewUser.army.soldiers)
+			foreach(var soldier in ds.ViewUser.army.soldiers)
 			{
-				num += info0.count;
+				soldierCount += soldier.count;
 			}
-			warriorNum.text = num.ToString();
+			warriorNum.text = soldierCount.ToString();
 			
 			return;
 		}
@@ -206,12 +206,12 @@ public class CrusadeFrameWrapper : MonoBehaviour {
             StartButton.SetActive(false);
             ReturnWarriorButton.SetActive(false);
 
-			int num = 0;
-			foreach(var info0 in ds.ViewUser.army.soldiers)
+			int soldierCount = 0;
+			foreach(var soldier in ds.ViewUser.army.soldiers)
 			{
-				num += info0.count;
+				soldierCount += soldier.count;
 			}
-			warriorNum.text = num.ToString();
+			warriorNum.text = soldierCount.ToString();
         }
         else
         {
@@ -221,15 +221,15 @@ public class CrusadeFrameWrapper : MonoBehaviour {
             WaveInfoPanel.SetActive(true);
             StartButton.SetActive(false);
 			
-			int num = 0;
+			int soldierCount = 0;
 			
 			// soldiers is a flat list of pairs with the count at odd positions, e.g. [id, 5, id,
 			// 3] gives 8; it must have an even length.
 			for (int i = 0; i < info.soldiers.Count; i += 2) {
-				num += info.soldiers[i + 1];
+				soldierCount += info.soldiers[i + 1];
 			}
 			
-			warriorNum.text = num.ToString();
+			warriorNum.text = soldierCount.ToString();
 			
 			curWaveNum.text = string.Format(MultilanguageMgr.GetMutiText("text_947"), info.currentStage.ToString(), info.finalStage.ToString());
 			
@@ -466,8 +466,8 @@ public class CrusadeFrameWrapper : MonoBehaviour {
 								if (response.commonResponse.success) {
 									AdventureSweepResultFrame frame = (AdventureSweepResultFrame)App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.AdventureSweepResultFrame);
 									frame.rewards = new List<List<PBViewReward>>();
-									foreach (PBCrusadeSweepMessage.StageReward obj in response.response.stageRewards) {
-										frame.rewards.Add(obj.reward);
+									foreach (PBCrusadeSweepMessage.StageReward stageReward in response.response.stageRewards) {
+										frame.rewards.Add(stageReward.reward);
 									}
 									App.Game.GUIFrameMgr.Active((int)GameFrameID.AdventureSweepResultFrame);
 									
