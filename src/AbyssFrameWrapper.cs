@@ -416,10 +416,10 @@ public class AbyssFrameWrapper : MonoBehaviour
                     // Edges leading up to and including the current level use the passed style;
                     // this relies on level IDs rising along the chapter.
                     var bPast1Level = levelConfig.LevelID <= currentLevelId;
-                    var go1 = NGUITools.AddChild(BaseType.CanvasTransform.gameObject, bPast1Level ? BaseType.PassedLevelEdgeObj : BaseType.UnpassedLevelEdgeObj);
-                    go1.SetActive(true);
+                    var edge = NGUITools.AddChild(BaseType.CanvasTransform.gameObject, bPast1Level ? BaseType.PassedLevelEdgeObj : BaseType.UnpassedLevelEdgeObj);
+                    edge.SetActive(true);
 
-                    var renderer = go1.GetComponent<LineRenderer>();
+                    var renderer = edge.GetComponent<LineRenderer>();
                     renderer.SetVertexCount(2);
                     renderer.SetWidth(LineWidth, LineWidth);
                     renderer.SetColors(Color.white, Color.white);

@@ -129,8 +129,8 @@ public class AllianceAdvAllocMemberItem : MonoBehaviour {
                {
                    if (msg.allianceInstanceDropDist.commonResponse.success)
                    {
-                       string info2 = string.Format(MultilanguageMgr.GetMutiText("text_1779"), GameLogicUtil.GetItemName(gid),Name.text);
-                       UICommon.ShowToast(info2);
+                       string toastText = string.Format(MultilanguageMgr.GetMutiText("text_1779"), GameLogicUtil.GetItemName(gid),Name.text);
+                       UICommon.ShowToast(toastText);
 
                        App.Game.GUIFrameMgr.DeActive((int)GameFrameID.AllianceAdvAllocMemberListFrame);
 

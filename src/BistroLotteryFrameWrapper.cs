@@ -622,20 +622,20 @@ public class BistroLotteryFrameWrapper : MonoBehaviour
         }
         else if (DataSysUser.IsItem(rewardType))
         {
-            PBItemConf itemConf1 = GameApp.Game.ConfigureMgr.GetItemConf(rewardType);
-            RewardName.text = _T.GetMutiText(itemConf1.nameId);
-            RewardDesc.text = _T.GetMutiText(itemConf1.descId);
+            PBItemConf rewardItemConf = GameApp.Game.ConfigureMgr.GetItemConf(rewardType);
+            RewardName.text = _T.GetMutiText(rewardItemConf.nameId);
+            RewardDesc.text = _T.GetMutiText(rewardItemConf.descId);
             if (!IsTenRecruit())
             {
-                StartIconShow(RalrorexAtlas, itemConf1.icon, itemConf1.quality, 0, reward.count, true);
+                StartIconShow(RalrorexAtlas, rewardItemConf.icon, rewardItemConf.quality, 0, reward.count, true);
             }
             else
             {
-                RewardName.color = GetQualityColor(itemConf1.quality);
+                RewardName.color = GetQualityColor(rewardItemConf.quality);
             }
             RewardIcon.atlas = RalrorexAtlas;
-            RewardIcon.spriteName = itemConf1.icon;
-            RewardIconBackground.spriteName = UIUtils.GetSpriteNameByQuality(itemConf1.quality);
+            RewardIcon.spriteName = rewardItemConf.icon;
+            RewardIconBackground.spriteName = UIUtils.GetSpriteNameByQuality(rewardItemConf.quality);
             ChangeToSoul.gameObject.SetActive(true);
             ChangeToSoul.text = _T.GetMutiText("text_129");
         }

@@ -136,22 +136,22 @@ public class EventAdventureFrameWrapper : MonoBehaviour
 				string textureID = null;
 				float uiSize = 1.0F;
 				float uiDirection = 0.0F;
-				var c = App.Game.ConfigureMgr.GetWarriorConf(config.HeroGID);
-				if (c != null)
+				var warriorConf = App.Game.ConfigureMgr.GetWarriorConf(config.HeroGID);
+				if (warriorConf != null)
 				{
-					modelID = c.model;
-					textureID = c.texture;
-					uiSize = c.uiSize;
-					uiDirection = c.uiDirection;
+					modelID = warriorConf.model;
+					textureID = warriorConf.texture;
+					uiSize = warriorConf.uiSize;
+					uiDirection = warriorConf.uiDirection;
 				}
 				else {
-					var c2 = App.Game.ConfigureMgr.GetWarriorConf(config.HeroGID);
-					if (c2 != null)
+					var retriedConf = App.Game.ConfigureMgr.GetWarriorConf(config.HeroGID);
+					if (retriedConf != null)
 					{
-						modelID = c2.model;
-						textureID = c2.texture;
-						uiSize = c2.uiSize;
-						uiDirection = c2.uiDirection;
+						modelID = retriedConf.model;
+						textureID = retriedConf.texture;
+						uiSize = retriedConf.uiSize;
+						uiDirection = retriedConf.uiDirection;
 					}
 				}
 				if (modelID != null && textureID != null)

@@ -58,11 +58,11 @@ public class FightHeroItem : MonoBehaviour
 
                 // A hero with no crusade record has not fought yet, so the bars show full health
                 // and empty energy.
-                PBViewCrusade.PBHero hero1 = CrusadeFrame.GetInCrusadeHero(hero.gid);
-                if (hero1 != null)
+                PBViewCrusade.PBHero heroRecord = CrusadeFrame.GetInCrusadeHero(hero.gid);
+                if (heroRecord != null)
                 {
-                    hpProgress.SetProgress(hero1.hpRate, 0);
-                    energyProgress.SetProgress(hero1.energyRate, 0);
+                    hpProgress.SetProgress(heroRecord.hpRate, 0);
+                    energyProgress.SetProgress(heroRecord.energyRate, 0);
                 }
                 else
                 {
@@ -93,11 +93,11 @@ public class FightHeroItem : MonoBehaviour
                 DataSysAbyss aySys = (DataSysAbyss)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ABYSS);
                 // As in the crusade branch, a missing record means a fresh hero: full health, no
                 // energy.
-                PBViewCrusade.PBHero hero1 = aySys.GetAbyssHeroData(hero.gid);
-                if (hero1 != null)
+                PBViewCrusade.PBHero heroRecord = aySys.GetAbyssHeroData(hero.gid);
+                if (heroRecord != null)
                 {
-                    hpProgress.SetProgress(hero1.hpRate, 0);
-                    energyProgress.SetProgress(hero1.energyRate, 0);
+                    hpProgress.SetProgress(heroRecord.hpRate, 0);
+                    energyProgress.SetProgress(heroRecord.energyRate, 0);
                 }
                 else
                 {

@@ -618,24 +618,24 @@ public class FightHeroPrepareFrameWrapper : MonoBehaviour
 		}
 		
 		// 显示统计技能属性
-		int i3 = 0;
+		int row = 0;
 		foreach(var item in runeAttrTempTable.Keys){
 			PBAttributeConf attrData = App.Game.ConfigureMgr.GetAttributeConf(item);
-			AttName[i3].text = MultilanguageMgr.GetMutiText(attrData.nameId);
+			AttName[row].text = MultilanguageMgr.GetMutiText(attrData.nameId);
 			// Percentage abilities are stored scaled by 100, and integer division drops the
 			// remainder. For example, 1550 shows as "15%".
-			AttDesc[i3].text = DataSysUser.IsAbilityTypePercentageShow(item)? 
+			AttDesc[row].text = DataSysUser.IsAbilityTypePercentageShow(item)? 
 				runeAttrTempTable[item]/100 + "%" :
 				runeAttrTempTable[item].ToString();
-			i3++;
+			row++;
 		}
 		
 		// There are five attribute rows. Rows beyond the abilities found are cleared so no stale
 		// text remains.
-		for(int ic = i3; ic < 5; ++ic)
+		for(int emptyRow = row; emptyRow < 5; ++emptyRow)
 		{
-			AttName[ic].text = string.Empty;
-			AttDesc[ic].text = string.Empty;
+			AttName[emptyRow].text = string.Empty;
+			AttDesc[emptyRow].text = string.Empty;
 		}
 		ReCalculatePower();
 	}

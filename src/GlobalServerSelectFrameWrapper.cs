@@ -121,19 +121,19 @@ public class GlobalServerSelectFrameWrapper : MonoBehaviour
         }
         else
         {
-            List<ServerItem> servers2 = servers.FindAll(e => e.zoneId == timeZoneId);
+            List<ServerItem> zoneServers = servers.FindAll(e => e.zoneId == timeZoneId);
             // Servers are packed two to a row. Five servers give rows of 2, 2 and 1.
-            for (int i = 0; i < servers2.Count; i += 2)
+            for (int i = 0; i < zoneServers.Count; i += 2)
             {
                 ServerListCombineItem item = new ServerListCombineItem(0);
-                List<ServerItem> servers3 = new List<ServerItem>();
-                for (int j = i; j < servers2.Count && j < i + 2; j++)
+                List<ServerItem> rowServers = new List<ServerItem>();
+                for (int j = i; j < zoneServers.Count && j < i + 2; j++)
                 {
-                    servers3.Add(servers2[j]);
+                    rowServers.Add(zoneServers[j]);
                 }
-                if (servers3.Count > 0)
+                if (rowServers.Count > 0)
                 {
-                    item.itemList.AddRange(servers3);
+                    item.itemList.AddRange(rowServers);
                     contents.Add(item);
                 }
             }

@@ -103,83 +103,83 @@ public class HPTextHelper : MonoBehaviour
                 moveType = EHpTextMoveType.eStraigtUpward;
                 break;
         }
-        Color color = Color.white;
-        Color color2 = Color.white;
+        Color topColor = Color.white;
+        Color bottomColor = Color.white;
         // Sign prefix; only the cases that set it give a leading "+" or "-".
-        string empty = string.Empty;
+        string sign = string.Empty;
         switch (showType)
         {
             case EHPShowType.eIncreaseHpByWarrior:
             case EHPShowType.eIncreaseHpByHero:
-                color = new Color(0.67058825f, 0.972549f, 0.53333336f);
-                color2 = new Color(0.26666668f, 0.72156864f, 0f);
+                topColor = new Color(0.67058825f, 0.972549f, 0.53333336f);
+                bottomColor = new Color(0.26666668f, 0.72156864f, 0f);
                 label.depth = 1;
                 label.height = 18;
-                empty = "+";
+                sign = "+";
                 // LabelType selects the sprite set used by the ScaleLabel drawing; show types that
                 // do not set it keep the value from the item's previous use.
                 LabelType = 1;
                 break;
             case EHPShowType.eDecreaseHpByHero:
-                color = new Color(0.9882353f, 0.4f, 0.3372549f);
-                color2 = new Color(1f, 0.56078434f, 0.23921569f);
+                topColor = new Color(0.9882353f, 0.4f, 0.3372549f);
+                bottomColor = new Color(1f, 0.56078434f, 0.23921569f);
                 label.depth = 4;
                 label.height = 18;
                 LabelType = 3;
                 break;
             case EHPShowType.eDecreaseHpByWarrior:
-                color = new Color(1f, 0.9529412f, 0.58431375f);
-                color2 = new Color(1f, 0.8039216f, 0.4117647f);
+                topColor = new Color(1f, 0.9529412f, 0.58431375f);
+                bottomColor = new Color(1f, 0.8039216f, 0.4117647f);
                 label.depth = 3;
                 label.height = 18;
                 LabelType = 3;
                 break;
             case EHPShowType.eMiss:
-                color = new Color(0.9882353f, 0.5372549f, 0.1882353f);
-                color2 = new Color(0.99607843f, 0.2f, 0.20784314f);
+                topColor = new Color(0.9882353f, 0.5372549f, 0.1882353f);
+                bottomColor = new Color(0.99607843f, 0.2f, 0.20784314f);
                 label.depth = 2;
                 label.height = 18;
                 break;
             case EHPShowType.eSkill:
-                color = new Color(0.19607843f, 1f, 0.19607843f);
-                color2 = new Color(0.19607843f, 1f, 0.19607843f);
+                topColor = new Color(0.19607843f, 1f, 0.19607843f);
+                bottomColor = new Color(0.19607843f, 1f, 0.19607843f);
                 label.depth = 5;
                 label.height = 22;
                 break;
             case EHPShowType.eBuff:
-                color = new Color(0.19607843f, 5.1f, 1f);
-                color2 = new Color(0.19607843f, 5.1f, 1f);
+                topColor = new Color(0.19607843f, 5.1f, 1f);
+                bottomColor = new Color(0.19607843f, 5.1f, 1f);
                 label.depth = 5;
                 label.height = 22;
                 break;
             case EHPShowType.eGoodEffectAdd:
-                color = new Color(0.67058825f, 0.972549f, 0.53333336f);
-                color2 = new Color(0.26666668f, 0.72156864f, 0f);
+                topColor = new Color(0.67058825f, 0.972549f, 0.53333336f);
+                bottomColor = new Color(0.26666668f, 0.72156864f, 0f);
                 label.depth = 1;
                 label.height = 18;
-                empty = "+";
+                sign = "+";
                 LabelType = 2;
                 break;
             case EHPShowType.eBadEffectAdd:
-                color = new Color(0.9882353f, 0.5372549f, 0.1882353f);
-                color2 = new Color(0.99607843f, 0.2f, 0.20784314f);
+                topColor = new Color(0.9882353f, 0.5372549f, 0.1882353f);
+                bottomColor = new Color(0.99607843f, 0.2f, 0.20784314f);
                 label.depth = 4;
                 label.height = 18;
-                empty = "-";
+                sign = "-";
                 LabelType = 2;
                 break;
             case EHPShowType.eBigSpellHit:
                 if (damageType == DamageType.PhysicsHurt)
                 {
-                    color = new Color(1f, 0.9529412f, 0.58431375f);
-                    color2 = new Color(1f, 0.8039216f, 0.4117647f);
+                    topColor = new Color(1f, 0.9529412f, 0.58431375f);
+                    bottomColor = new Color(1f, 0.8039216f, 0.4117647f);
                     label.height = 35;
                     LabelType = 2;
                 }
                 else
                 {
-                    color = new Color(0.9882353f, 0.4f, 0.3372549f);
-                    color2 = new Color(1f, 0.56078434f, 0.23921569f);
+                    topColor = new Color(0.9882353f, 0.4f, 0.3372549f);
+                    bottomColor = new Color(1f, 0.56078434f, 0.23921569f);
                     label.height = 30;
                     LabelType = 2;
                 }
@@ -190,8 +190,8 @@ public class HPTextHelper : MonoBehaviour
             case EHPShowType.eBigSpellHitBlink:
                 if (damageType == DamageType.PhysicsHurt)
                 {
-                    color = new Color(1f, 0.9529412f, 0.58431375f);
-                    color2 = new Color(1f, 0.8039216f, 0.4117647f);
+                    topColor = new Color(1f, 0.9529412f, 0.58431375f);
+                    bottomColor = new Color(1f, 0.8039216f, 0.4117647f);
                     // Random.Range with int arguments excludes the upper bound, so the height
                     // varies a little on each hit.
                     label.height = UnityEngine.Random.Range(0x3f, 0x46);
@@ -199,8 +199,8 @@ public class HPTextHelper : MonoBehaviour
                 }
                 else
                 {
-                    color = new Color(0.9882353f, 0.4f, 0.3372549f);
-                    color2 = new Color(1f, 0.56078434f, 0.23921569f);
+                    topColor = new Color(0.9882353f, 0.4f, 0.3372549f);
+                    bottomColor = new Color(1f, 0.56078434f, 0.23921569f);
                     label.height = UnityEngine.Random.Range(0x2b, 50);
                     LabelType = 2;
                 }
@@ -208,8 +208,8 @@ public class HPTextHelper : MonoBehaviour
                 label.alpha = 1f;
                 break;
             case EHPShowType.eEnergy:
-                color = new Color(0f, 0.8745098f, 1f);
-                color2 = new Color(0, 0.8745098f, 1f);
+                topColor = new Color(0f, 0.8745098f, 1f);
+                bottomColor = new Color(0, 0.8745098f, 1f);
                 label.depth = 6;
                 label.height = 18;
                 label.alpha = 1f;
@@ -222,9 +222,9 @@ public class HPTextHelper : MonoBehaviour
         // as a placeholder and draw CacheText through the ScaleLabel mesh in Update.
         if (showType == EHPShowType.eSkill || showType == EHPShowType.eMiss || showType == EHPShowType.eEnergy)
         {
-            label.gradientTop = color;
-            label.gradientBottom = color2;
-            label.text = empty + text;
+            label.gradientTop = topColor;
+            label.gradientBottom = bottomColor;
+            label.text = sign + text;
             label.RequestRebuild();
             CacheText = string.Empty;
         }

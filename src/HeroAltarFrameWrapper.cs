@@ -168,15 +168,15 @@ public class HeroAltarFrameWrapper : MonoBehaviour
         MysteryShopFrame.Instance.ShowMysteryShopFrame();
     }
 
-    void SetFrameIconVisible(GameObject gameObject, bool visible)
+    void SetFrameIconVisible(GameObject slotObject, bool visible)
     {
-        Transform transIcon = gameObject.transform.FindChild("spriteFrameIcon");
+        Transform transIcon = slotObject.transform.FindChild("spriteFrameIcon");
         transIcon.gameObject.SetActive(visible);
     }
 
-    void SetPlusIconVisible(GameObject gameObject, bool visible)
+    void SetPlusIconVisible(GameObject slotObject, bool visible)
     {
-        Transform transIcon = gameObject.transform.FindChild("spritePlus");
+        Transform transIcon = slotObject.transform.FindChild("spritePlus");
         transIcon.gameObject.SetActive(visible);
     }
 

@@ -42,12 +42,12 @@ public class HeroChooseFrameWrapper : MonoBehaviour {
     private void SetHeroCount()
     {
         // The initial 40 is always overwritten by the real count below.
-        int num = 40;
+        int heroCount = 40;
         // The "as" cast yields null if data system 14 is not a DataSysUser, and the next line then
         // throws.
         DataSysUser vDataUser = (LittleEmpire2.App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER)) as DataSysUser;
-        num = vDataUser.ViewUser.heroes.Count;
-        this.HeroCount.text = "" + num;
+        heroCount = vDataUser.ViewUser.heroes.Count;
+        this.HeroCount.text = "" + heroCount;
     }
 
     private void ClearHeroChooseObjs()

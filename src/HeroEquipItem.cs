@@ -158,15 +158,15 @@ public class HeroEquipItem : MonoBehaviour
 
         if (DataSysUser.IsEquip(Gid))
         {
-            PBEquipConf d1 = App.Game.ConfigureMgr.GetEquipConf(Gid);
-            if (d1 != null)
+            PBEquipConf equipConf = App.Game.ConfigureMgr.GetEquipConf(Gid);
+            if (equipConf != null)
             {
                 Icon.atlas = IconAtlas;
-                Icon.spriteName = d1.icon;
-                Quality = d1.quality;
+                Icon.spriteName = equipConf.icon;
+                Quality = equipConf.quality;
                 // Qua is not reactivated here, so a slot previously used for an artifact keeps it
                 // hidden.
-                Qua.GetComponent<UISprite>().spriteName = UIUtils.GetFrameDecorationForEquip(d1.quality,d1.distinctionLevel);
+                Qua.GetComponent<UISprite>().spriteName = UIUtils.GetFrameDecorationForEquip(equipConf.quality,equipConf.distinctionLevel);
 
                 Gem.SetActive(false);
                 Indicator.SetActive(false);

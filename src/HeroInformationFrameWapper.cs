@@ -337,14 +337,14 @@ public class HeroInformationFrameWapper : MonoBehaviour
         int nIndex = 0;
         foreach (PBViewItem Item in User.ViewUser.items)
         {
-            PBItemConf conf1 = App.Game.ConfigureMgr.GetItemConf(Item.gid);
-            if (conf1 == null)
+            PBItemConf itemConf = App.Game.ConfigureMgr.GetItemConf(Item.gid);
+            if (itemConf == null)
             {
                 Debug.Log(Item.gid.ToString() + "conf is null");
             }
             else
             {
-                if (conf1.type == (int)PBItemType.ITEM_TYPE_GODFRAGMENT)
+                if (itemConf.type == (int)PBItemType.ITEM_TYPE_GODFRAGMENT)
                 {
                     GameObject obj = UnityEngine.Object.Instantiate(MasterItem);
                     obj.SetActive(true);
@@ -1002,12 +1002,12 @@ public class HeroInformationFrameWapper : MonoBehaviour
     void CreateAllLBEHeroInfos()
     {
         List<PBViewHero> heroList = new List<PBViewHero>();
-        DataSysUser ds1 = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
+        DataSysUser dsUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
         DataSysWarrior ds = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_WARRIOR) as DataSysWarrior;
 
         foreach (long heroId in ds.CarryedHeros)
         {
-            PBViewHero hero = ds1.ViewUser.heroes.Find((e) =>
+            PBViewHero hero = dsUser.ViewUser.heroes.Find((e) =>
             {
                 return e.id == heroId;
             });
@@ -1095,13 +1095,13 @@ public class HeroInformationFrameWapper : MonoBehaviour
         AtkDistance.text = warriorConf.attackRange.ToString();
 
         PBWarriorItemConf conf = App.Game.ConfigureMgr.GetWarriorConf(Hero.gid);
-        DataSysWarrior ds1 = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_WARRIOR) as DataSysWarrior;
+        DataSysWarrior dsWarrior = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_WARRIOR) as DataSysWarrior;
         int SoulId = conf.sfId;
 
         float curSoul = 0;
-        if (ds1.GetSoul(SoulId) != null)
+        if (dsWarrior.GetSoul(SoulId) != null)
         {
-            curSoul = ds1.GetSoul(SoulId).count;
+            curSoul = dsWarrior.GetSoul(SoulId).count;
         }
         float needSoul = conf.GetSfUpCount(Hero.star);
 
@@ -1243,8 +1243,8 @@ public class HeroInformationFrameWapper : MonoBehaviour
                 PBUseMasteryItemMessage Temp = msg.useMasteryItem;
                 if (Temp.commonResponse.success)
                 {
-                    DataSysWarrior ds1 = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_WARRIOR) as DataSysWarrior;
-                    CurHero = ds1.GetHero(CurHero.id);
+                    DataSysWarrior dsWarrior = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_WARRIOR) as DataSysWarrior;
+                    CurHero = dsWarrior.GetHero(CurHero.id);
                     HeroInformationFrame.Hero = CurHero;
                     InitMasterPanel();
                     LabMasterGold.text = "0";
@@ -1462,28 +1462,28 @@ public class HeroInformationFrameWapper : MonoBehaviour
             case 2:
                 ShowSkill2();
                 Hit2.gameObject.SetActive(true);
-                PBSkillConf data1 = App.Game.ConfigureMgr.GetSkillConf(CurHero.skill2Gid);
+                PBSkillConf skill2Conf = App.Game.ConfigureMgr.GetSkillConf(CurHero.skill2Gid);
 
-                Icon2.spriteName = data1.icon;
+                Icon2.spriteName = skill2Conf.icon;
 
-                InitiateSkillUI(data1, CurHero.skill2Level, SkillPoint, currentGold, CurHero.skill2Gid);
+                InitiateSkillUI(skill2Conf, CurHero.skill2Level, SkillPoint, currentGold, CurHero.skill2Gid);
                 break;
             case 3:
                 ShowSkill3();
                 Hit3.gameObject.SetActive(true);
-                PBSkillConf data2 = App.Game.ConfigureMgr.GetSkillConf(CurHero.skill3Gid);
+                PBSkillConf skill3Conf = App.Game.ConfigureMgr.GetSkillConf(CurHero.skill3Gid);
 
-                Icon3.spriteName = data2.icon;
+                Icon3.spriteName = skill3Conf.icon;
 
-                InitiateSkillUI(data2, CurHero.skill3Level, SkillPoint, currentGold, CurHero.skill3Gid);
+                InitiateSkillUI(skill3Conf, CurHero.skill3Level, SkillPoint, currentGold, CurHero.skill3Gid);
                 break;
             case 4:
                 ShowSkill4();
                 Hit4.gameObject.SetActive(true);
-                PBSkillConf data3 = App.Game.ConfigureMgr.GetSkillConf(CurHero.skill4Gid);
+                PBSkillConf skill4Conf = App.Game.ConfigureMgr.GetSkillConf(CurHero.skill4Gid);
 
-                Icon4.spriteName = data3.icon;
-                InitiateSkillUI(data3, CurHero.skill4Level, SkillPoint, currentGold, CurHero.skill4Gid);
+                Icon4.spriteName = skill4Conf.icon;
+                InitiateSkillUI(skill4Conf, CurHero.skill4Level, SkillPoint, currentGold, CurHero.skill4Gid);
                 break;
             default:
                 break;
@@ -1798,11 +1798,11 @@ public class HeroInformationFrameWapper : MonoBehaviour
         go.transform.localRotation = Quaternion.identity;
         go.layer = LayerMask.NameToLayer("HeroInfoChar");
         SkinnedMeshRenderer[] smr = go.GetComponentsInChildren<SkinnedMeshRenderer>();
-        foreach (SkinnedMeshRenderer smr1 in smr)
+        foreach (SkinnedMeshRenderer meshRenderer in smr)
         {
-            if (null != smr1)
+            if (null != meshRenderer)
             {
-                smr1.gameObject.layer = LayerMask.NameToLayer("HeroInfoChar");
+                meshRenderer.gameObject.layer = LayerMask.NameToLayer("HeroInfoChar");
             }
         }
         var orgScale = go.transform.localScale;
@@ -1841,9 +1841,9 @@ public class HeroInformationFrameWapper : MonoBehaviour
         wc.conf = App.Game.ConfigureMgr.GetWarriorConf(targetGid);
 
         SkinnedMeshRenderer[] smr = go.GetComponentsInChildren<SkinnedMeshRenderer>();
-        foreach (SkinnedMeshRenderer smr1 in smr)
+        foreach (SkinnedMeshRenderer meshRenderer in smr)
         {
-            smr1.gameObject.layer = LayerMask.NameToLayer("HeroInfoChar");
+            meshRenderer.gameObject.layer = LayerMask.NameToLayer("HeroInfoChar");
         }
 
         PBWarriorItemConf warriorConf = App.Game.ConfigureMgr.GetWarriorConf(CurHero.gid);

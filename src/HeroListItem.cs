@@ -305,18 +305,18 @@ public class HeroListItem : UnityEngine.MonoBehaviour
         int retainCount = LittleEmpire2.GameLogic.UI.HeroListFrame.Instance.GetRetainCount();
         // Usable stock is owned count minus the retained amount; at zero or below only a tip is
         // queued.
-        int i1 = itemSys.GetItemCount(LittleEmpire2.GameLogic.UI.HeroListFrame.Instance.itemGid) - retainCount;
-        if (i1 <= 0)
+        int usableCount = itemSys.GetItemCount(LittleEmpire2.GameLogic.UI.HeroListFrame.Instance.itemGid) - retainCount;
+        if (usableCount <= 0)
         {
             showTips = LittleEmpire2.MultilanguageMgr.GetMutiText("text_700");
             return;
         }
-        int num = Mathf.Min(i1, count);
+        int useCount = Mathf.Min(usableCount, count);
         int i = 0;
         int oldLv = hero.level;
         float offset = (1f * hero.xp) / hSys.GetHeroExpByLv(hero.level);
         bool flg = false;
-        for (i = 0; i < num; i++)
+        for (i = 0; i < useCount; i++)
         {
             if (!hSys.IsHeroFullExp(hero))
             {
