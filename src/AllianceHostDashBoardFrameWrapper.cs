@@ -32,8 +32,8 @@ public class AllianceHostDashBoardFrameWrapper : MonoBehaviour
 		DataSysUser dataUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
 		// Finds the viewing player's own membership record; Find returns null when it is absent,
 		// and the next line would then throw.
-		PBViewAllianceMember pBViewAllianceMember = dataUser.ViewUser.alliance.members.Find((PBViewAllianceMember member) => member.id == dataUser.ViewUser.userInfo.id);
-		currentTitle = pBViewAllianceMember.title;
+		PBViewAllianceMember myMember = dataUser.ViewUser.alliance.members.Find((PBViewAllianceMember member) => member.id == dataUser.ViewUser.userInfo.id);
+		currentTitle = myMember.title;
 		HeadIcon.spriteName = UIUtils.GetUserIcon(AllianceHostDashBoardFrame.CachedMember.icon);
 		Name.text = AllianceHostDashBoardFrame.CachedMember.name;
 		// The level is shown plus one, so a stored 0 reads "Lv.1".

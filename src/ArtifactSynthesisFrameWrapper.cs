@@ -349,8 +349,8 @@ public class ArtifactSynthesisFrameWrapper: MonoBehaviour
             {
                 continue;
             }
-            PBArtifactConf pBArtifactConf = App.Game.ConfigureMgr.GetArtifactConf(synGid);
-            if(pBArtifactConf.type != (int)PBArtifactConf.PBArtifactType.SCROLL)
+            PBArtifactConf artifactConf = App.Game.ConfigureMgr.GetArtifactConf(synGid);
+            if(artifactConf.type != (int)PBArtifactConf.PBArtifactType.SCROLL)
             {
                 continue;
             }
@@ -378,7 +378,7 @@ public class ArtifactSynthesisFrameWrapper: MonoBehaviour
                  artSynComponentList.Add(new KeyValuePair<int,List<IExtensible>>(synGid,iList));
              }
             
-            foreach(PBArtifactSynthesisConf conf in pBArtifactConf.synConf)
+            foreach(PBArtifactSynthesisConf conf in artifactConf.synConf)
             {
                 // if synthesisConf.gid is scroll, find scroll from scrollArray
                 // else, find artifact from artifactArray
@@ -643,8 +643,8 @@ public class ArtifactSynthesisFrameWrapper: MonoBehaviour
         }
         // Only the fragment list of the scroll just made is rebuilt from fresh user data.
         combineDic[needToRefreshScrollGid].fragmentList = fList;
-        PBScrollConf pBScrollConf = App.Game.ConfigureMgr.GetScrollConf(needToRefreshScrollGid);
-        if(combineDic.ContainsKey(pBScrollConf.synthesisArt))
+        PBScrollConf scrollConf = App.Game.ConfigureMgr.GetScrollConf(needToRefreshScrollGid);
+        if(combineDic.ContainsKey(scrollConf.synthesisArt))
         {
             int scrollIndex = dataSysUser.ViewUser.scrolls.FindIndex(delegate(PBViewHeroArtifact scroll)
             {
@@ -654,11 +654,11 @@ public class ArtifactSynthesisFrameWrapper: MonoBehaviour
             // material. Otherwise the matching scroll in the parent's list has its count raised.
             if(dataSysUser.ViewUser.scrolls[scrollIndex].count == 1)
             {
-                combineDic[pBScrollConf.synthesisArt].artOrfragmentList.Add(dataSysUser.ViewUser.scrolls[scrollIndex]);
+                combineDic[scrollConf.synthesisArt].artOrfragmentList.Add(dataSysUser.ViewUser.scrolls[scrollIndex]);
             }
             else
             {
-                foreach(IExtensible ie in combineDic[pBScrollConf.synthesisArt].artOrfragmentList)
+                foreach(IExtensible ie in combineDic[scrollConf.synthesisArt].artOrfragmentList)
                 {
                     PBViewHeroArtifact scroll = ie as PBViewHeroArtifact;
                     if(scroll.gid == needToRefreshScrollGid)

@@ -755,9 +755,9 @@ public class BattleMainFrameWapper : MonoBehaviour
 			{
 				DataSysChickenRun dataSysChickenRun = (DataSysChickenRun)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_CHICKEN_RUN);
 				Battle3DState battle3DState = (Battle3DState)App.Game.GameStateMgr.GetState(GameStateID.ST_BATTLE3D);
-				PBBattleReport pBBattleReport = dataSysChickenRun.CachedLootPlaybackReports[battle3DState.CurPlayingPlaybackIndex];
-				SetLeftIconAndName(UIUtils.GetUserIcon(pBBattleReport.attack.icon), pBBattleReport.attack.nickname, pBBattleReport.attack.level + 1);
-				SetRightIconAndName(UIUtils.GetUserIcon(pBBattleReport.defence.icon), pBBattleReport.defence.nickname, pBBattleReport.defence.level + 1);
+				PBBattleReport report = dataSysChickenRun.CachedLootPlaybackReports[battle3DState.CurPlayingPlaybackIndex];
+				SetLeftIconAndName(UIUtils.GetUserIcon(report.attack.icon), report.attack.nickname, report.attack.level + 1);
+				SetRightIconAndName(UIUtils.GetUserIcon(report.defence.icon), report.defence.nickname, report.defence.level + 1);
 			}
 			else
 			{
@@ -840,18 +840,18 @@ public class BattleMainFrameWapper : MonoBehaviour
 		if (Battle3DState.CurrentBattleType == EBattle3DType.eAllianceInstance && Battle3DState.CurrAllianceInstConfig.SoldierType == 3)
 		{
 			BossRoot.SetActive(true);
-			PBWarriorItemConf pBWarriorItemConf = null;
+			PBWarriorItemConf bossConf = null;
 			if (Battle3DState.CurrentBattleType == EBattle3DType.eAllianceInstance)
 			{
-				pBWarriorItemConf = App.Game.ConfigureMgr.GetWarriorConf(Battle3DState.CurrAllianceInstConfig.MonsterGID);
+				bossConf = App.Game.ConfigureMgr.GetWarriorConf(Battle3DState.CurrAllianceInstConfig.MonsterGID);
 				BossIcon.spriteName = Battle3DState.CurrAllianceInstConfig.MonsterIcon;
 			}
 			else
 			{
-				pBWarriorItemConf = App.Game.ConfigureMgr.GetWarriorConf(Battle3DState.CurrInstanceLevelConfig.BossID);
-				BossIcon.spriteName = pBWarriorItemConf.icon;
+				bossConf = App.Game.ConfigureMgr.GetWarriorConf(Battle3DState.CurrInstanceLevelConfig.BossID);
+				BossIcon.spriteName = bossConf.icon;
 			}
-			BossName.text = MultilanguageMgr.GetMutiText(pBWarriorItemConf.nameId);
+			BossName.text = MultilanguageMgr.GetMutiText(bossConf.nameId);
 			BossIcon.spriteName = Battle3DState.CurrAllianceInstConfig.MonsterIcon;
 			LeftUserIcon.gameObject.SetActive(false);
 			RightUserIcon.transform.parent.gameObject.SetActive(false);
@@ -1364,8 +1364,8 @@ public class BattleMainFrameWapper : MonoBehaviour
 			BossWarriors.Clear();
 			foreach (Hero hero in enemyArmy.Heros.ToArray())
 			{
-				PBWarriorItemConf pBWarriorItemConf = App.Game.ConfigureMgr.GetWarriorConf(hero.WarriorInfo.Config.type);
-				if (pBWarriorItemConf.type == 2)
+				PBWarriorItemConf warriorConf = App.Game.ConfigureMgr.GetWarriorConf(hero.WarriorInfo.Config.type);
+				if (warriorConf.type == 2)
 				{
 					AddOneBoss(hero);
 				}

@@ -620,13 +620,13 @@ public class BattleReportFrameWrapper : MonoBehaviour
             // preparation, but the callback flies nowhere.
             FightHeroPrepareFrame.Instance.OpenFightHeroPrepare(() =>
                 {
-                    PBViewPVPOpponent pBViewPVPOpponent = new PBViewPVPOpponent();
-                    PBViewUserSimple pBViewUserSimple = new PBViewUserSimple();
-                    pBViewUserSimple.id = item.OppoUserID;
-                    pBViewUserSimple.level = item.OppoUserLevel;
-                    pBViewUserSimple.icon = item.OppoIconID;
-                    pBViewUserSimple.name = item.OppoUserName;
-                    pBViewPVPOpponent.userSimple = pBViewUserSimple;
+                    PBViewPVPOpponent opponent = new PBViewPVPOpponent();
+                    PBViewUserSimple opponentUser = new PBViewUserSimple();
+                    opponentUser.id = item.OppoUserID;
+                    opponentUser.level = item.OppoUserLevel;
+                    opponentUser.icon = item.OppoIconID;
+                    opponentUser.name = item.OppoUserName;
+                    opponent.userSimple = opponentUser;
 
                     Battle3DState.PVPArenaMailId = item.ID;                    
 
@@ -634,7 +634,7 @@ public class BattleReportFrameWrapper : MonoBehaviour
                     // flight, because the arena or loot scene reads it from there.
                     if (item.Type == MailType.DefenceReport)
                     {
-                        DataSysBattleList.CurrentOpponentInfo = pBViewPVPOpponent;
+                        DataSysBattleList.CurrentOpponentInfo = opponent;
                         BuildingState buildingState = App.Game.GameStateMgr.ActiveState as BuildingState;
                         // The flight happens only from the building state. In any other active
                         // state the fight is silently not started.
@@ -645,7 +645,7 @@ public class BattleReportFrameWrapper : MonoBehaviour
                     }
                     else if(item.Type == MailType.GrabLostReport)
                     {
-                        DataSysPlayBackData.LootTarget = pBViewPVPOpponent;
+                        DataSysPlayBackData.LootTarget = opponent;
                         DataSysPlayBackData.LootFragmentId = item.GrabFragment;
                         BuildingState buildingState = App.Game.GameStateMgr.ActiveState as BuildingState;
                         if (buildingState != null)

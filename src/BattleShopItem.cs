@@ -200,20 +200,20 @@ public class BattleShopItem : MonoBehaviour
 		List<PBViewUserBuyRecord> buyRecord = dataSysUser.ViewUser.buyRecord;
 		for (int i = 0; i < buyRecord.Count; i++)
 		{
-			PBViewUserBuyRecord pBViewUserBuyRecord = buyRecord[i];
-			if (pBViewUserBuyRecord.gid == this.gid)
+			PBViewUserBuyRecord record = buyRecord[i];
+			if (record.gid == this.gid)
 			{
 				if (ArenaShopFrame.Instance.ShopType == 1)
 				{
-					this.SetAlreadyBuyCount(pBViewUserBuyRecord, this.gid);
+					this.SetAlreadyBuyCount(record, this.gid);
 				}
 				else if (ArenaShopFrame.Instance.ShopType == 2)
 				{
-					this.SetAllianceAlreadyBuyCount(pBViewUserBuyRecord, this.gid);
+					this.SetAllianceAlreadyBuyCount(record, this.gid);
 				}
                 else if (ArenaShopFrame.Instance.ShopType == 3)
                 {
-                    this.SetWarAlreadyBuyCount(pBViewUserBuyRecord, this.gid);
+                    this.SetWarAlreadyBuyCount(record, this.gid);
                 }
 				// Only the first record with a matching gid is used.
 				return;
@@ -276,12 +276,12 @@ public class BattleShopItem : MonoBehaviour
 		}
 		this.HeroLevel.SetActive(false);
 		this.SetAlreadyBuyCount(buyRecord, itemConf);
-		PBViewReward pBViewReward = new PBViewReward();
-		pBViewReward.type = itemConf.itemGid;
-		pBViewReward.count = itemConf.itemCount;
-		pBViewReward.level = itemConf.itemLevel;
+		PBViewReward reward = new PBViewReward();
+		reward.type = itemConf.itemGid;
+		reward.count = itemConf.itemCount;
+		reward.level = itemConf.itemLevel;
 		this.SoulIcon.SetActive(GlobalTypeExtension.IsHeroSoul((GlobalType)itemConf.itemGid));
-		UIUtils.SetIconFrame(pBViewReward, this.SpriteIconFrame, this.SpriteIconFrameBg, this.SpriteIcon, this.LabelItemName, this.LabelItemNum, this.LabelDescription, null, null, null);
+		UIUtils.SetIconFrame(reward, this.SpriteIconFrame, this.SpriteIconFrameBg, this.SpriteIcon, this.LabelItemName, this.LabelItemNum, this.LabelDescription, null, null, null);
 		UIEventListener.Get(this.ButtonExchange.gameObject).onClick = new UIEventListener.VoidDelegate(this.OnExchangeButtonClick);
 		UIEventListener.Get(this.SpriteIconFrame.gameObject).onClick = new UIEventListener.VoidDelegate(this.OnFrameIconClick);
 		// ArtSide marks artifacts and artifact fragments; CanInLay marks items
@@ -312,11 +312,11 @@ public class BattleShopItem : MonoBehaviour
 		this.HeroLevel.SetActive(false);
 		this.CoinIcon.spriteName = "icon_rank6";
 		this.SetAllianceAlreadyBuyCount(buyRecord, itemConf);
-		PBViewReward pBViewReward = new PBViewReward();
-		pBViewReward.type = itemConf.itemGid;
-		pBViewReward.count = itemConf.itemCount;
+		PBViewReward reward = new PBViewReward();
+		reward.type = itemConf.itemGid;
+		reward.count = itemConf.itemCount;
 		this.SoulIcon.SetActive(GlobalTypeExtension.IsHeroSoul((GlobalType)itemConf.itemGid));
-		UIUtils.SetIconFrame(pBViewReward, this.SpriteIconFrame, this.SpriteIconFrameBg, this.SpriteIcon, this.LabelItemName, this.LabelItemNum, this.LabelDescription, null, null, null);
+		UIUtils.SetIconFrame(reward, this.SpriteIconFrame, this.SpriteIconFrameBg, this.SpriteIcon, this.LabelItemName, this.LabelItemNum, this.LabelDescription, null, null, null);
 		UIEventListener.Get(this.ButtonExchange.gameObject).onClick = new UIEventListener.VoidDelegate(this.OnExchangeButtonClick);
 		UIEventListener.Get(this.SpriteIconFrame.gameObject).onClick = new UIEventListener.VoidDelegate(this.OnFrameIconClick);
 		if (GlobalTypeExtension.IsArtifact((GlobalType)itemConf.itemGid) || GlobalTypeExtension.IsArtifactFragment((GlobalType)itemConf.itemGid))

@@ -36,9 +36,9 @@ public class GlyphSmallInfoFrameWrapper : MonoBehaviour
         for (int i = 0; i < glyphItems.Length; i++ )
 	    {
 	        // Slots past the hero's glyph count are hidden.
-	        var flag = i < HeroToBattleFrame.Instance.GetCurHeroGlyph().Count;
-            glyphItems[i].glyphGo.SetActive(flag);
-	        if (flag)
+	        var hasGlyph = i < HeroToBattleFrame.Instance.GetCurHeroGlyph().Count;
+            glyphItems[i].glyphGo.SetActive(hasGlyph);
+	        if (hasGlyph)
 	        {
                 PBGlyphConf conf = App.Game.ConfigureMgr.GetGlyphConf(HeroToBattleFrame.Instance.GetCurHeroGlyph()[i].gid);
                 glyphItems[i].glyphQuality.atlas = glyphItems[i].IconAtlas;
