@@ -447,7 +447,7 @@ public class AdventureLevelInfoFrameWrapper : MonoBehaviour
             {
                 var item = new PBViewReward();
                 item.count = 1;
-                item.type = 50000003;
+                item.type = (int)GlobalType.StaminaItem;
                 reward.reward.Add(item);
             }
 
@@ -458,7 +458,7 @@ public class AdventureLevelInfoFrameWrapper : MonoBehaviour
         {
             var item = new PBViewReward();
             item.count = 1;
-            item.type = 50000003;
+            item.type = (int)GlobalType.StaminaItem;
             frame.SweepResponse.extraReward.Add(item);
         }
 

@@ -20,7 +20,7 @@ public class AllianceDonateFrameWrapper : MonoBehaviour
 	/// 98000001 selects gold and 98000002 selects mojo; they decide which balance MaxMyDonate
 	/// copies.
 	/// </summary>
-	private int currentType = 98000001;
+	private int currentType = (int)GlobalType.Gold;
 
 	private void Start()
 	{
@@ -47,11 +47,11 @@ public class AllianceDonateFrameWrapper : MonoBehaviour
 	public void MaxMyDonate()
 	{
 		DataSysUser dataSysUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
-		if (currentType == 98000002)
+		if (currentType == (int)GlobalType.Mojo)
 		{
 			Number.GetComponent<UILabel>().text = dataSysUser.ViewUser.mojo.ToString();
 		}
-		else if (currentType == 98000001)
+		else if (currentType == (int)GlobalType.Gold)
 		{
 			Number.GetComponent<UILabel>().text = dataSysUser.ViewUser.gold.ToString();
 		}
@@ -59,13 +59,13 @@ public class AllianceDonateFrameWrapper : MonoBehaviour
 
 	public void OpenConfirmPanelByGold()
 	{
-		currentType = 98000001;
+		currentType = (int)GlobalType.Gold;
 		ConfirmPanel.SetActive(true);
 	}
 
 	public void OpenConfirmPanelByMojo()
 	{
-		currentType = 98000002;
+		currentType = (int)GlobalType.Mojo;
 		ConfirmPanel.SetActive(true);
 	}
 

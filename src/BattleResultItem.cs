@@ -293,31 +293,31 @@ public class BattleResultItem : MonoBehaviour{
             Quality = glyphConf.quality;
             showBackGround = false;
         }
-        else if (info.Gid == 98000001)
+        else if (info.Gid == (int)GlobalType.Gold)
         {
             Icon.atlas = RalrorexAtlas;
             Icon.spriteName = "icon_gold";
             showBackGround = false;
         }
-        else if (info.Gid == 98000005)
+        else if (info.Gid == (int)GlobalType.PlayerXP)
         {
             Icon.atlas = RalrorexAtlas;
             Icon.spriteName = "icon_fatigue";
             showBackGround = false;
         }
-        else if (info.Gid == 98000002 || info.Gid == 98000003)
+        else if (info.Gid == (int)GlobalType.Mojo || info.Gid == (int)GlobalType.BindMojo)
         {
             Icon.atlas = RalrorexAtlas;
             Icon.spriteName = "icon_mojo";
             showBackGround = false;
         }
-        else if (info.Gid == 98000009)
+        else if (info.Gid == (int)GlobalType.ArenaScore)
         {
             Icon.atlas = RalrorexAtlas;
             Icon.spriteName = "icon_rank9";
             showBackGround = false;
         }
-        else if (info.Gid == 98000014)
+        else if (info.Gid == (int)GlobalType.AllianceCoin)
         {
             Icon.atlas = RalrorexAtlas;
             Icon.spriteName = "icon_rank6";
@@ -361,7 +361,7 @@ public class BattleResultItem : MonoBehaviour{
 
         // The count shows only above 1, except for 98000002 and 98000003, which always show it,
         // even for 1 or 0.
-        if (info.Num > 1 || info.Gid == 98000002 || info.Gid == 98000003)
+        if (info.Num > 1 || info.Gid == (int)GlobalType.Mojo || info.Gid == (int)GlobalType.BindMojo)
         {
             // With name "Sword" and Num 3 the label reads "Swordx3", since no space is added.
             NumberLabel.text = name + "x" + info.Num.ToString();

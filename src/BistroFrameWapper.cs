@@ -58,7 +58,7 @@ public class BistroFrameWapper : MonoBehaviour
         // The effect is made only once, and only when a prefab is assigned.
         if (heroTavernAdvanceEffect != null && heroTavernAdvanceEffectGo == null)
         {
-            LogicObj tavernObj = App.Game.LogicSceneMgr.GetFirstBuildingByType(10000006);
+            LogicObj tavernObj = App.Game.LogicSceneMgr.GetFirstBuildingByType((int)GlobalType.HeroTavern);
             // Takes the first IndicatorButton, inactive ones included, under the first tavern
             // building and hides it while this frame is open.
             IndicatorButton indicatorButton = tavernObj.Go.transform.GetComponentsInChildren<IndicatorButton>(true)[0];

@@ -37,11 +37,11 @@ public class BuildingItem : MonoBehaviour
 	public void InitBuildItemInfo(LittleEmpire2.GameLogic.DataSystem.BuildingCreateInfo In)
 	{
 		// These building types rename the entry so it can be found by that name.
-		if (In.Type == 10000017
-		    || In.Type == 10000019
-		    || In.Type == 10000015
-		    || In.Type == 10000018
-		    || In.Type == 10000010) {
+		if (In.Type == (int)GlobalType.ArtFact
+		    || In.Type == (int)GlobalType.Warmill
+		    || In.Type == (int)GlobalType.GemFactory
+		    || In.Type == (int)GlobalType.ExpeditionCamp
+		    || In.Type == (int)GlobalType.ElfTreeHouse) {
 
 			this.gameObject.name = "NewGuideBuilding";
 		}
@@ -101,10 +101,10 @@ public class BuildingItem : MonoBehaviour
 				}
 				// Reward type 98000001 uses the gold icon and 98000002 the mojo icon. Any other
 				// type is looked up as an item.
-				if (Info.Reward.type == 98000001) {
+				if (Info.Reward.type == (int)GlobalType.Gold) {
 					rewardSprite.spriteName = "icon_gold";
 					rewardSprite.atlas = CommonAtlas;
-				} else if (Info.Reward.type == 98000002) {
+				} else if (Info.Reward.type == (int)GlobalType.Mojo) {
 					rewardSprite.spriteName = "icon_mojo";
 					rewardSprite.atlas = CommonAtlas;
 				} else {
@@ -162,10 +162,10 @@ public class BuildingItem : MonoBehaviour
 				Label = GoldLabel.GetComponent<UILabel>();
 				Label.text = Info.Reward.count.ToString();
 
-				if (Info.Reward.type == 98000001) {
+				if (Info.Reward.type == (int)GlobalType.Gold) {
 					rewardSprite.spriteName = "icon_gold";
 					rewardSprite.atlas = CommonAtlas;
-				} else if (Info.Reward.type == 98000002) {
+				} else if (Info.Reward.type == (int)GlobalType.Mojo) {
 					rewardSprite.spriteName = "icon_mojo";
 					rewardSprite.atlas = CommonAtlas;
 				} else {

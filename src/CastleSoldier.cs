@@ -114,7 +114,7 @@ public class CastleSoldier : MonoBehaviour
 		
 			// Production cost is looked up first under building 10000008, then under 10000010. If
 			// neither has it, cost and time keep their defaults.
-			config.PBBuildingProductionConf soldierdataConf = LittleEmpire2.App.Game.ConfigureMgr.GetBuildingProductionConf(10000008, Info.Level, SoldierId);
+			config.PBBuildingProductionConf soldierdataConf = LittleEmpire2.App.Game.ConfigureMgr.GetBuildingProductionConf((int)GlobalType.Barracks, Info.Level, SoldierId);
 			if (soldierdataConf != null)
 			{
 				Info.CostGold = LittleEmpire2.App.Game.ConfigureMgr.GetCostGold(soldierdataConf);
@@ -124,7 +124,7 @@ public class CastleSoldier : MonoBehaviour
 			{
 				soldierdataConf = 
 					LittleEmpire2.App.Game.ConfigureMgr.GetBuildingProductionConf(
-						10000010, 
+						(int)GlobalType.ElfTreeHouse, 
 					    Info.Level, SoldierId);
 				if (soldierdataConf != null)
 				{

@@ -193,17 +193,17 @@ public class ChickenRunStartFrameWrapper : MonoBehaviour
             int rewardId = data.PrepareView.rewards[i];
             int rewardCount = data.PrepareView.rewards[i + 1];
 
-            if (rewardId == 98000001)
+            if (rewardId == (int)GlobalType.Gold)
             {
                 go.GetComponent<UISprite>().spriteName = "icon_gold";
             }
 
-            if (rewardId == 98000005)
+            if (rewardId == (int)GlobalType.PlayerXP)
             {
                 go.GetComponent<UISprite>().spriteName = "icon_fatigue";
             }
 
-            if (rewardId == 98000002 || rewardId == 98000003)
+            if (rewardId == (int)GlobalType.Mojo || rewardId == (int)GlobalType.BindMojo)
             {
                 go.GetComponent<UISprite>().spriteName = "icon_mojo";
             }

@@ -36,7 +36,7 @@ public class CrusadeRewardItem : MonoBehaviour {
         //wave from recourse is zero-based for and server.
         foreach (PBViewReward reward in rewards) {
             // 98000001 = GlobalType.GOLD   
-            if (reward.type == 98000001) {
+            if (reward.type == (int)GlobalType.Gold) {
                 gold.text = reward.count.ToString();
             } else {
                 AddOneRewardItem(reward);

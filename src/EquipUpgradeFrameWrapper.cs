@@ -385,8 +385,8 @@ public class EquipUpgradeFrameWrapper : MonoBehaviour
 
     public void LoadBuildingModel()
     {
-        string model = App.Game.ConfigureMgr.GetBuildingUpgradeConf(10000005, 0).model;
-        string modelTexture = App.Game.ConfigureMgr.GetBuildingUpgradeConf(10000005, 0).texture;
+        string model = App.Game.ConfigureMgr.GetBuildingUpgradeConf((int)GlobalType.Forgingshop, 0).model;
+        string modelTexture = App.Game.ConfigureMgr.GetBuildingUpgradeConf((int)GlobalType.Forgingshop, 0).texture;
         // The lightmap texture has the same name as the main texture with "_lm" added. The model
         // is built only after all three assets have loaded.
         string modelLMTexture = modelTexture+"_lm";
@@ -554,7 +554,7 @@ public class EquipUpgradeFrameWrapper : MonoBehaviour
             smithyClone.transform.localScale = modelOrginScale;
             smithyClone.transform.localRotation = Quaternion.Euler(new Vector3(346.0605f, 16.60369f, 346.871f));
 
-            config.PBBuildingUpgradeConf pb = App.Game.ConfigureMgr.GetBuildingUpgradeConf(10000005, 0);
+            config.PBBuildingUpgradeConf pb = App.Game.ConfigureMgr.GetBuildingUpgradeConf((int)GlobalType.Forgingshop, 0);
             GameObject effectTemp = GameObject.Instantiate(App.ResourceMgr.LoadRes("building/" + pb.effect)) as GameObject;
             effectTemp.transform.parent = smithyClone.transform;
             effectTemp.transform.localPosition = Vector3.zero;

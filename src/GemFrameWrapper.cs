@@ -348,7 +348,7 @@ public class GemFrameWrapper : MonoBehaviour
     /// </summary>
     public void LoadGemBuildingModel()
     {
-        LogicObj factory = App.Game.LogicSceneMgr.GetFirstBuildingByType(10000015); //(int)PBBuildingType.PBBuilding_GemFactory=10000015
+        LogicObj factory = App.Game.LogicSceneMgr.GetFirstBuildingByType((int)GlobalType.GemFactory); //(int)PBBuildingType.PBBuilding_GemFactory=10000015
         if (factory != null)  //如果游戏当前场景里有宝石工坊，复制，改变层
         {
             // The clone is parented to the model camera so that it draws only through that camera,
@@ -363,8 +363,8 @@ public class GemFrameWrapper : MonoBehaviour
         }
         else  //如果游戏当前场景里没有宝石工坊，直接异步创建加载
         {
-            string strMeshName = App.Game.ConfigureMgr.GetBuildingUpgradeConf(10000015, 0).model;
-            string strTextureName = App.Game.ConfigureMgr.GetBuildingUpgradeConf(10000015, 0).texture;
+            string strMeshName = App.Game.ConfigureMgr.GetBuildingUpgradeConf((int)GlobalType.GemFactory, 0).model;
+            string strTextureName = App.Game.ConfigureMgr.GetBuildingUpgradeConf((int)GlobalType.GemFactory, 0).texture;
 
             string strLightmapTexName = strTextureName + "_lm";
 
@@ -542,7 +542,7 @@ public class GemFrameWrapper : MonoBehaviour
             gemFactoryClone.transform.localPosition = modelOrginPos;
             gemFactoryClone.transform.localRotation = Quaternion.Euler(new Vector3(336, 300, 30));
 
-            PBBuildingUpgradeConf building = App.Game.ConfigureMgr.GetBuildingUpgradeConf(10000015, 0);
+            PBBuildingUpgradeConf building = App.Game.ConfigureMgr.GetBuildingUpgradeConf((int)GlobalType.GemFactory, 0);
             GameObject effect = Instantiate(App.ResourceMgr.LoadRes("building/" + building.effect))as GameObject;
             effect.transform.parent = gemFactoryClone.transform;
             effect.transform.localPosition = Vector3.zero;
