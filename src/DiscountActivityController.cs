@@ -155,8 +155,7 @@ public class DiscountActivityController : MonoBehaviour
     private view.PBViewUserActivity GetData()
     {
         DataSysUser userDataSys = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER);
-        view.PBViewUserActivity data = userDataSys.GetActivity(ActivityConfigType);
-        return data;
+        return userDataSys.GetActivity(ActivityConfigType);
     }
 
     /// <summary>

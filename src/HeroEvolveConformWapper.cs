@@ -266,9 +266,9 @@ public class HeroEvolveConformWapper : MonoBehaviour {
             animator.SetTrigger("play");
 
             //add play ani component
-            PlayAniQueued component = go.AddComponent<PlayAniQueued>();
+            PlayAniQueued playAniQueued = go.AddComponent<PlayAniQueued>();
             // The idle clip is queued 1.5 seconds after the "play" trigger.
-            component.Launch("idle", 1.5f);
+            playAniQueued.Launch("idle", 1.5f);
 		}
 	}
 
