@@ -210,8 +210,8 @@ public class ArtSynItem : LotteryItem
 
     /// <summary>
     /// When the item is not owned, a scroll is selected if any of its material fragments is held;
-    /// otherwise its source list (frame 66) opens. When it is owned, a scroll always opens the
-    /// source list.
+    /// otherwise its source list (ArtifactAdventureListFrame) opens. When it is owned, a scroll
+    /// always opens the source list.
     /// </summary>
     void ShowArtifactComponentInfo()
     {

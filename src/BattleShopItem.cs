@@ -115,8 +115,8 @@ public class BattleShopItem : MonoBehaviour
 				reward.type = neededItemFitHerosList[i];
 				rewards.Add(reward);
 			}
-			// Rewards and the hero flag are set before Active(56) so the frame sees them when it
-			// opens, and the title after.
+			// Rewards and the hero flag are set before the frame is activated so it sees them when
+			// it opens, and the title after.
 			ReceiveRewardFrame receiveRewardFrame = (ReceiveRewardFrame)App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.ReceiveRewardFrame);
 			receiveRewardFrame.ShowSelfHeros = true;
 			receiveRewardFrame.Rewards = rewards;

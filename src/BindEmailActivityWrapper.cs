@@ -115,8 +115,8 @@ public class BindEmailActivityWrapper : MonoBehaviour
     bool isButtonForBindeward = false;
 
     /// <summary>
-    /// Claims the register reward when allowed, else opens frame 103. int.Parse throws on a rule
-    /// whose value1 isn't an integer.
+    /// Claims the register reward when allowed, else opens AccountRegisterFrame. int.Parse throws
+    /// on a rule whose value1 isn't an integer.
     /// </summary>
     void OnClickRegisterButton()
     {
@@ -212,7 +212,7 @@ public class BindEmailActivityWrapper : MonoBehaviour
                                                                                                            UICommon.ShowToast(string.Format(MultilanguageMgr.GetMutiText("text_2021"), text));
                                                                                                            return;
                                                                                                        }
-                                                                                                       // Refreshes the activity frame only when frame 83 is
+                                                                                                       // Refreshes the activity frame only when ActivityFrame is
                                                                                                        // open.
                                                                                                        if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.ActivityFrame))
                                                                                                        {

@@ -158,7 +158,7 @@ public class CrusadePlayerItem : MonoBehaviour {
         App.Game.GUIFrameMgr.DeActive((int)GameFrameID.CrusadeChallengeFrame, false);
         App.Game.GUIFrameMgr.DeActive((int)GameFrameID.CrusadeRewardFrame, false);
         App.Game.GUIFrameMgr.PushStoreFrame();
-        // With a boat controller, it plays its exit; otherwise frame 801 is closed directly.
+        // With a boat controller, it plays its exit; otherwise CrusadeFrame is closed directly.
         if (null != CrusadeBoatController.ActiveController) {
             CrusadeFrame.Instance.CallWapperFunction("PreCloseTween", null);
             CrusadeBoatController.ActiveController.DoExit(false);

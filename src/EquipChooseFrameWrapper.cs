@@ -120,8 +120,8 @@ public class EquipChooseFrameWrapper : MonoBehaviour
 
 		//1.找出符合当前位置的装备
 		int heroType = -1;
-		// Suggestions need a hero type, taken only when frame 212 is active with a current hero;
-		// otherwise the suggestion list stays empty.
+		// Suggestions need a hero type, taken only when HeroToBattleFrame is active with a current
+		// hero; otherwise the suggestion list stays empty.
 		if(LittleEmpire2.App.Game.GUIFrameMgr.IsActive((int)GameFrameID.HeroToBattleFrame) && HeroToBattleFrame.CurHero != null)
 		{
 			PBWarriorItemConf warriorConf = LittleEmpire2.App.Game.ConfigureMgr.GetWarriorConf(HeroToBattleFrame.CurHero.gid);

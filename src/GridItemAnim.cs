@@ -6,7 +6,7 @@ using Assets.Scripts.GameLogic.UI.Utils;
 
 /// <summary>
 /// Press-and-hold on a soldier grid item; each trigger from the ScaleController adds the soldier
-/// while the recruitment frame (frame 11) is open and has space.
+/// while the recruitment frame (SoldierRecruitmentFrame) is open and has space.
 /// </summary>
 public class GridItemAnim : MonoBehaviour
 {
@@ -22,8 +22,8 @@ public class GridItemAnim : MonoBehaviour
     {
         if (scaleController.Update(Time.deltaTime, pressing))
         {            
-            // With no space, or frame 11 closed, a trigger shows the toast once and ends the press
-            // instead of repeating.
+            // With no space, or SoldierRecruitmentFrame closed, a trigger shows the toast once and
+            // ends the press instead of repeating.
             if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.SoldierRecruitmentFrame) &&
                       SoldierRecruitmentFrame.Instance.GetEmptySpace() > 0)
             {

@@ -10,7 +10,7 @@ public class HeroBreakOutFrameWrapper : MonoBehaviour {
 	
 	void InitBreakOutUI()
 	{
-        // The cast throws if data system 200 is not a DataSysWarrior.
+        // The cast throws if data system DS_WARRIOR is not a DataSysWarrior.
         LittleEmpire2.GameLogic.DataSystem.DataSysWarrior dataWarrior = (LittleEmpire2.GameLogic.DataSystem.DataSysWarrior)(LittleEmpire2.App.Game.DataSysMgr.GetDataSys(LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_WARRIOR));
         CurHero = dataWarrior.GetHero(LittleEmpire2.GameLogic.UI.HeroBreakOutFrame.HeroID);
 

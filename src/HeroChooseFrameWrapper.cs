@@ -43,8 +43,8 @@ public class HeroChooseFrameWrapper : MonoBehaviour {
     {
         // The initial 40 is always overwritten by the real count below.
         int heroCount = 40;
-        // The "as" cast yields null if data system 14 is not a DataSysUser, and the next line then
-        // throws.
+        // The "as" cast yields null if data system DS_USER is not a DataSysUser, and the next line
+        // then throws.
         DataSysUser vDataUser = (LittleEmpire2.App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER)) as DataSysUser;
         heroCount = vDataUser.ViewUser.heroes.Count;
         this.HeroCount.text = "" + heroCount;
