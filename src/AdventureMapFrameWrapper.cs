@@ -328,7 +328,7 @@ public class AdventureMapFrameWrapper : MonoBehaviour
 		DataSysTaskList dataSysTaskList = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_TASKLIST) as DataSysTaskList;
 		foreach (TaskInfo current in dataSysTaskList.TaskDic.Values)
 		{
-			if (current.TaskType == 1 && current.Task.status == 1)
+			if (current.TaskType == (int)TaskInfo.TASK_TYPE.MAIN_TASK && current.Task.status == (int)TaskInfo.TASK_STATUS.TS_FINISHED)
 			{
 				BaseType.NewTaskIndicator.SetActive(true);
 			}
@@ -343,7 +343,7 @@ public class AdventureMapFrameWrapper : MonoBehaviour
 			DataSysTaskList dataSysTaskList = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_TASKLIST) as DataSysTaskList;
 			foreach (TaskInfo current in dataSysTaskList.DailyTaskDic.Values)
 			{
-				if (current.TaskType == 2 && current.DailyTask.status == 1)
+				if (current.TaskType == (int)TaskInfo.TASK_TYPE.DAILY_TASK && current.DailyTask.status == (int)TaskInfo.TASK_STATUS.TS_FINISHED)
 				{
 					this.BaseType.NewDailyTaskIndicator.SetActive(true);
 					break;

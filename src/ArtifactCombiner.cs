@@ -457,7 +457,7 @@ public class ArtifactCombiner : MonoBehaviour
         // Scrolls and artifacts of type 1 open the scroll info frame, and all others show the icon
         // tips. A scroll gid with no artifact config relies on IsScroll short-circuiting before
         // artifactConf.type is read.
-        if (((GlobalType)artifactGid).IsScroll() || artifactConf.type == 1)
+        if (((GlobalType)artifactGid).IsScroll() || artifactConf.type == (int)PBArtifactConf.PBArtifactType.SCROLL)
         {
             ScrollShowInfoFrame.ScrollView = new PBViewHeroArtifact { gid = artifactGid, userId = 0 };
             LittleEmpire2.App.Game.GUIFrameMgr.Active((int)GameFrameID.ScrollShowInfoFrame);

@@ -31,7 +31,7 @@ public class ArtifactIconNameItem : MonoBehaviour {
             // Indicator is shown for every config type except 2; the config lookup runs only when
             // an indicator object is bound.
             var conf = App.Game.ConfigureMgr.GetArtifactConf((int)artifactType);
-            ArtifactIndicatorObj.SetActive(conf.type != 2);
+            ArtifactIndicatorObj.SetActive(conf.type != (int)config.PBArtifactConf.PBArtifactType.ARTIFACT_SOUL);
         } 
     }
 

@@ -269,7 +269,7 @@ class OtherTabStrategy : TabStrategy
 
         // Only configs of type 3 whose quality maps to this tab's colour are listed.
         var configs = from artiConf in dict.Values
-                      where artiConf.type == 3
+                      where artiConf.type == (int)config.PBArtifactConf.PBArtifactType.ARTIFACT
                       && GetConfColorValue(artiConf.quality) == this.color
                       select artiConf;
 

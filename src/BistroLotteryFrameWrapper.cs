@@ -494,7 +494,7 @@ public class BistroLotteryFrameWrapper : MonoBehaviour
             RewardIcon.atlas = ArtifactAtlas;
             RewardIcon.spriteName = artiConf.icon;
 
-            if (artiConf.type == 3)
+            if (artiConf.type == (int)PBArtifactConf.PBArtifactType.ARTIFACT)
             {
                 ArtifactFrame.SetActive(true);
             }

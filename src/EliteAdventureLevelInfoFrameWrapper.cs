@@ -137,7 +137,7 @@ public class EliteAdventureLevelInfoFrameWrapper : MonoBehaviour
                 var artifactConfig = App.Game.ConfigureMgr.GetArtifactConf(config.Rewards[i].type);
                 // Artifact marker stays hidden only for a known artifact config of type 2.
                 ArtifactIndicators[i].gameObject.SetActive(artifactConfig == null
-                                                            || artifactConfig.type != 2);
+                                                            || artifactConfig.type != (int)PBArtifactConf.PBArtifactType.ARTIFACT_SOUL);
             }
             else
             {
