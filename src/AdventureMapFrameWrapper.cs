@@ -326,9 +326,9 @@ public class AdventureMapFrameWrapper : MonoBehaviour
 		// ready; unlike the daily loop, this one does not stop at the first match.
 		BaseType.NewTaskIndicator.SetActive(false);
 		DataSysTaskList dataSysTaskList = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_TASKLIST) as DataSysTaskList;
-		foreach (TaskInfo current in dataSysTaskList.TaskDic.Values)
+		foreach (TaskInfo task in dataSysTaskList.TaskDic.Values)
 		{
-			if (current.TaskType == (int)TaskInfo.TASK_TYPE.MAIN_TASK && current.Task.status == (int)TaskInfo.TASK_STATUS.TS_FINISHED)
+			if (task.TaskType == (int)TaskInfo.TASK_TYPE.MAIN_TASK && task.Task.status == (int)TaskInfo.TASK_STATUS.TS_FINISHED)
 			{
 				BaseType.NewTaskIndicator.SetActive(true);
 			}
@@ -341,9 +341,9 @@ public class AdventureMapFrameWrapper : MonoBehaviour
 		{
 			BaseType.NewDailyTaskIndicator.SetActive(false);
 			DataSysTaskList dataSysTaskList = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_TASKLIST) as DataSysTaskList;
-			foreach (TaskInfo current in dataSysTaskList.DailyTaskDic.Values)
+			foreach (TaskInfo task in dataSysTaskList.DailyTaskDic.Values)
 			{
-				if (current.TaskType == (int)TaskInfo.TASK_TYPE.DAILY_TASK && current.DailyTask.status == (int)TaskInfo.TASK_STATUS.TS_FINISHED)
+				if (task.TaskType == (int)TaskInfo.TASK_TYPE.DAILY_TASK && task.DailyTask.status == (int)TaskInfo.TASK_STATUS.TS_FINISHED)
 				{
 					this.BaseType.NewDailyTaskIndicator.SetActive(true);
 					break;
