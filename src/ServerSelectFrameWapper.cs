@@ -30,60 +30,60 @@ public class ServerSelectFrameWapper : MonoBehaviour
 	private void InitServerList()
 	{
 		DataSysLocalAccount Data = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_LOCAL_ACCOUNT) as DataSysLocalAccount;
-		ArrayList arrayList = new ArrayList();
-		List<ServerItem> list = new List<ServerItem>();
-		foreach (int key2 in Data.serverLists.Keys)
+		ArrayList rows = new ArrayList();
+		List<ServerItem> servers = new List<ServerItem>();
+		foreach (int serverId in Data.serverLists.Keys)
 		{
-			list.Add(new ServerItem(key2, Data.serverLists[key2].name, Data.serverLists[key2].status, Data.serverLists[key2].timeZoneId));
+			servers.Add(new ServerItem(serverId, Data.serverLists[serverId].name, Data.serverLists[serverId].status, Data.serverLists[serverId].timeZoneId));
 		}
-		ServerListCombineItem serverListCombineItem = new ServerListCombineItem(1);
-		arrayList.Add(serverListCombineItem);
+		ServerListCombineItem recentHeader = new ServerListCombineItem(1);
+		rows.Add(recentHeader);
 		// Recent servers are grouped two per row. An id not found in serverLists is skipped, and a
 		// row with no matches is omitted.
 		for (int i = 0; i < Data.lastLoginedServers.Count; i += 2)
 		{
-			ServerListCombineItem serverListCombineItem2 = new ServerListCombineItem(0);
-			List<ServerItem> list2 = new List<ServerItem>();
+			ServerListCombineItem recentRow = new ServerListCombineItem(0);
+			List<ServerItem> rowServers = new List<ServerItem>();
 			// The lambda captures the loop variable i, but Find runs immediately, so it reads the
 			// current value.
-			ServerItem serverItem = list.Find((ServerItem e) => e.serverId == Data.lastLoginedServers[i]);
-			if (serverItem != null)
+			ServerItem firstServer = servers.Find((ServerItem e) => e.serverId == Data.lastLoginedServers[i]);
+			if (firstServer != null)
 			{
-				list2.Add(serverItem);
+				rowServers.Add(firstServer);
 			}
 			if (i + 1 < Data.lastLoginedServers.Count)
 			{
-				ServerItem serverItem2 = list.Find((ServerItem e) => e.serverId == Data.lastLoginedServers[i + 1]);
-				if (serverItem2 != null)
+				ServerItem secondServer = servers.Find((ServerItem e) => e.serverId == Data.lastLoginedServers[i + 1]);
+				if (secondServer != null)
 				{
-					list2.Add(serverItem2);
+					rowServers.Add(secondServer);
 				}
 			}
-			if (list2.Count > 0)
+			if (rowServers.Count > 0)
 			{
-				serverListCombineItem2.itemList.AddRange(list2);
-				arrayList.Add(serverListCombineItem2);
+				recentRow.itemList.AddRange(rowServers);
+				rows.Add(recentRow);
 			}
 		}
-		ServerListCombineItem serverListCombineItem3 = new ServerListCombineItem(2);
-		arrayList.Add(serverListCombineItem3);
+		ServerListCombineItem allHeader = new ServerListCombineItem(2);
+		rows.Add(allHeader);
 		// All servers are listed two per row in dictionary key order. The last row holds one
 		// server when the count is odd.
-		for (int j = 0; j < list.Count; j += 2)
+		for (int j = 0; j < servers.Count; j += 2)
 		{
-			ServerListCombineItem serverListCombineItem4 = new ServerListCombineItem(0);
-			List<ServerItem> list3 = new List<ServerItem>();
-			for (int k = j; k < list.Count && k < j + 2; k++)
+			ServerListCombineItem row = new ServerListCombineItem(0);
+			List<ServerItem> rowServers = new List<ServerItem>();
+			for (int k = j; k < servers.Count && k < j + 2; k++)
 			{
-				list3.Add(list[k]);
+				rowServers.Add(servers[k]);
 			}
-			if (list3.Count > 0)
+			if (rowServers.Count > 0)
 			{
-				serverListCombineItem4.itemList.AddRange(list3);
-				arrayList.Add(serverListCombineItem4);
+				row.itemList.AddRange(rowServers);
+				rows.Add(row);
 			}
 		}
 		// Rows of type 1 and 2 act as section headers; type 0 rows hold up to two servers.
-		listPopulator.InitTableView(arrayList, 0);
+		listPopulator.InitTableView(rows, 0);
 	}
 }
