@@ -63,9 +63,9 @@ public class ServerPartyFrameWrapper : MonoBehaviour
 		if (serverAtt != null)
 		{
 			DataSysTaskList dataSysTaskList = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_TASKLIST) as DataSysTaskList;
-			long num = SysUtil.currentTimeMillis();
+			long now = SysUtil.currentTimeMillis();
 			// End times are stored in seconds and compared in milliseconds.
-			if (dataSysTaskList.NewerTaskActiveEndTime * 1000L < num)
+			if (dataSysTaskList.NewerTaskActiveEndTime * 1000L < now)
 			{
 				ActivityEndTime.text = MultilanguageMgr.GetMutiText("text_2001");
 			}
@@ -74,7 +74,7 @@ public class ServerPartyFrameWrapper : MonoBehaviour
 				ActivityEndTime.text = TimeUtil.GetUniformLeftTimeStringByLocalEndTimeSince1970(dataSysTaskList.NewerTaskActiveEndTime * 1000L);
 			}
 			// When the reward window has passed, the frame closes itself.
-			if (dataSysTaskList.NewerTaskGotRewardEndTime * 1000L < num)
+			if (dataSysTaskList.NewerTaskGotRewardEndTime * 1000L < now)
 			{
 				RewardEndTime.text = string.Empty;
 				App.Game.GUIFrameMgr.DeActive((int)GameFrameID.ServerPartyFrame, false);
@@ -130,20 +130,20 @@ public class ServerPartyFrameWrapper : MonoBehaviour
 	private void SetSmallTitleName()
 	{
 		DataSysTaskList dataSysTaskList = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_TASKLIST) as DataSysTaskList;
-		Dictionary<int, List<PBNewerTaskConf>> dictionary = dataSysTaskList.ServerPartyDayToTasksDic[currentDay];
-		int num = 0;
+		Dictionary<int, List<PBNewerTaskConf>> tasksByType = dataSysTaskList.ServerPartyDayToTasksDic[currentDay];
+		int slot = 0;
 		// Assumes no more task types per day than there are TaskTypeNames, TaskTypeNamesBack and
 		// Indicators entries. The labels follow the dictionary's key order.
-		foreach (int key in dictionary.Keys)
+		foreach (int key in tasksByType.Keys)
 		{
-			TaskTypeNames[num].text = dataSysTaskList.GetTaskDayTypeName(currentDay, key);
-			TaskTypeNamesBack[num].text = dataSysTaskList.GetTaskDayTypeName(currentDay, key);
-			Indicators[num].SetActive(false);
+			TaskTypeNames[slot].text = dataSysTaskList.GetTaskDayTypeName(currentDay, key);
+			TaskTypeNamesBack[slot].text = dataSysTaskList.GetTaskDayTypeName(currentDay, key);
+			Indicators[slot].SetActive(false);
 			if (dataSysTaskList.IndicatorForDayTypeDic.ContainsKey(currentDay) && dataSysTaskList.IndicatorForDayTypeDic[currentDay].Contains(key))
 			{
-				Indicators[num].SetActive(true);
+				Indicators[slot].SetActive(true);
 			}
-			num++;
+			slot++;
 		}
 	}
 
@@ -155,17 +155,17 @@ public class ServerPartyFrameWrapper : MonoBehaviour
 		Radical.DeactivateChildren(TaskItemGrid.transform);
 		NGUITools.DestroyChildren(TaskItemGrid.transform);
 		DataSysTaskList dataTasks = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_TASKLIST) as DataSysTaskList;
-		Dictionary<int, List<PBNewerTaskConf>> dictionary = dataTasks.ServerPartyDayToTasksDic[currentDay];
-		if (dictionary.ContainsKey(currentType))
+		Dictionary<int, List<PBNewerTaskConf>> tasksByType = dataTasks.ServerPartyDayToTasksDic[currentDay];
+		if (tasksByType.ContainsKey(currentType))
 		{
-			List<PBNewerTaskConf> list = dictionary[currentType];
-			if (list != null)
+			List<PBNewerTaskConf> tasks = tasksByType[currentType];
+			if (tasks != null)
 			{
 				// Sort order: tasks with status 1 come first (-1), then tasks with no view (0),
 				// then by status ascending and gid ascending. The list is sorted in place.
-				list.Sort(new CompareChain<PBNewerTaskConf>(false).Add((PBNewerTaskConf item) => dataTasks.ServerPartyTaskViewDic.ContainsKey(item.gid) ? ((dataTasks.ServerPartyTaskViewDic[item.gid].status != 1) ? dataTasks.ServerPartyTaskViewDic[item.gid].status : (-1)) : 0, false).Add((PBNewerTaskConf item) => item.gid, false));
+				tasks.Sort(new CompareChain<PBNewerTaskConf>(false).Add((PBNewerTaskConf item) => dataTasks.ServerPartyTaskViewDic.ContainsKey(item.gid) ? ((dataTasks.ServerPartyTaskViewDic[item.gid].status != 1) ? dataTasks.ServerPartyTaskViewDic[item.gid].status : (-1)) : 0, false).Add((PBNewerTaskConf item) => item.gid, false));
 			}
-			foreach (PBNewerTaskConf item in list)
+			foreach (PBNewerTaskConf item in tasks)
 			{
 				GameObject obj = Object.Instantiate(TaskItem);
 				obj.SetActive(true);
@@ -174,18 +174,18 @@ public class ServerPartyFrameWrapper : MonoBehaviour
 				obj.transform.localScale = Vector3.one;
 				obj.GetComponent<ServerPartyTaskItem>().RefreshUI(item);
 			}
-			UIGrid component = TaskItemGrid.GetComponent<UIGrid>();
-			component.ForceReposition();
+			UIGrid grid = TaskItemGrid.GetComponent<UIGrid>();
+			grid.ForceReposition();
 			// Resets the scroll view to the top. A running SpringPanel is removed first so it
 			// cannot pull the view back.
-			component.transform.parent.localPosition = Vector3.zero;
-			SpringPanel component2 = component.transform.parent.GetComponent<SpringPanel>();
-			if (null != component2)
+			grid.transform.parent.localPosition = Vector3.zero;
+			SpringPanel springPanel = grid.transform.parent.GetComponent<SpringPanel>();
+			if (null != springPanel)
 			{
-				component2.enabled = false;
-				Object.Destroy(component2);
+				springPanel.enabled = false;
+				Object.Destroy(springPanel);
 			}
-			component.transform.parent.GetComponent<UIPanel>().clipOffset = Vector2.zero;
+			grid.transform.parent.GetComponent<UIPanel>().clipOffset = Vector2.zero;
 		}
 		else
 		{
@@ -198,12 +198,12 @@ public class ServerPartyFrameWrapper : MonoBehaviour
 		RefershBoxColliders();
 		for (int i = 0; i < ToggleTasks.Length; i++)
 		{
-			UIToggle uIToggle = ToggleTasks[i];
+			UIToggle toggle = ToggleTasks[i];
 			// The selected tab's collider is disabled so it cannot be clicked again. The tab index
 			// i maps to task type i + 1.
-			if (uIToggle.value)
+			if (toggle.value)
 			{
-				uIToggle.GetComponent<BoxCollider>().enabled = false;
+				toggle.GetComponent<BoxCollider>().enabled = false;
 				currentType = i + 1;
 				RefreshTable();
 			}
@@ -229,34 +229,29 @@ public class ServerPartyFrameWrapper : MonoBehaviour
 		}
 		currentDay = day;
 		RefreshUI();
-		ServerPartyDayItem[] componentsInChildren = DayItemGrid.GetComponentsInChildren<ServerPartyDayItem>(true);
-		int num = 0;
-		ServerPartyDayItem[] array = componentsInChildren;
-		foreach (ServerPartyDayItem serverPartyDayItem in array)
+		ServerPartyDayItem[] dayItems = DayItemGrid.GetComponentsInChildren<ServerPartyDayItem>(true);
+		foreach (ServerPartyDayItem dayItem in dayItems)
 		{
-			serverPartyDayItem.SetSelectedMask(day);
-			num++;
+			dayItem.SetSelectedMask(day);
 		}
 	}
 
 	private void ChooseTask(int gid)
 	{
-		ServerPartyTaskItem[] componentsInChildren = TaskItemGrid.GetComponentsInChildren<ServerPartyTaskItem>(true);
-		ServerPartyTaskItem[] array = componentsInChildren;
-		foreach (ServerPartyTaskItem serverPartyTaskItem in array)
+		ServerPartyTaskItem[] taskItems = TaskItemGrid.GetComponentsInChildren<ServerPartyTaskItem>(true);
+		foreach (ServerPartyTaskItem taskItem in taskItems)
 		{
-			serverPartyTaskItem.SetSelectedMask(gid);
+			taskItem.SetSelectedMask(gid);
 		}
 	}
 
 	private void RefreshDayIndicators()
 	{
 		DataSysTaskList data = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_TASKLIST) as DataSysTaskList;
-		ServerPartyDayItem[] componentsInChildren = DayItemGrid.GetComponentsInChildren<ServerPartyDayItem>(true);
-		ServerPartyDayItem[] array = componentsInChildren;
-		foreach (ServerPartyDayItem serverPartyDayItem in array)
+		ServerPartyDayItem[] dayItems = DayItemGrid.GetComponentsInChildren<ServerPartyDayItem>(true);
+		foreach (ServerPartyDayItem dayItem in dayItems)
 		{
-			serverPartyDayItem.RefreshIndicator(data.IndicatorForDayTypeDic);
+			dayItem.RefreshIndicator(data.IndicatorForDayTypeDic);
 		}
 	}
 
