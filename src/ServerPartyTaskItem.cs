@@ -71,8 +71,8 @@ public class ServerPartyTaskItem : MonoBehaviour
             {
                 // Clamps the shown count so it never goes past the target. For example, a count of
                 // 7 with a target of 5 shows "5 / 5".
-                int curCount2 = Mathf.Min(CurCount, taskConf.conditionList.targetCount);
-                Progress.text = string.Format(LittleEmpire2.MultilanguageMgr.GetMutiText("text_1975"), curCount2 + " / " + taskConf.conditionList.targetCount);
+                int shownCount = Mathf.Min(CurCount, taskConf.conditionList.targetCount);
+                Progress.text = string.Format(LittleEmpire2.MultilanguageMgr.GetMutiText("text_1975"), shownCount + " / " + taskConf.conditionList.targetCount);
             }
         }
 
@@ -520,15 +520,15 @@ public class ServerPartyTaskItem : MonoBehaviour
                 break;
             case 107: //神器抽卡
                 var User6 = (LittleEmpire2.App.Game.DataSysMgr.GetDataSys(LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_USER) as LittleEmpire2.GameLogic.DataSystem.DataSysUser);
-                var grabOpenValue2 = LittleEmpire2.App.Game.ConfigureMgr.Cfg.globalConf.grabOpenLevel;
-                if (User6.ViewUser.level >= grabOpenValue2)
+                var lootOpenValue = LittleEmpire2.App.Game.ConfigureMgr.Cfg.globalConf.grabOpenLevel;
+                if (User6.ViewUser.level >= lootOpenValue)
                 {
                     LittleEmpire2.App.Game.GUIFrameMgr.Active((int)LittleEmpire2.GameLogic.UI.GameFrameID.LootFrame);
                 }
                 else
                 {
                     var fmt = LittleEmpire2.MultilanguageMgr.GetMutiText("text_724");
-                    fmt = fmt.Replace("{0}", (grabOpenValue2 + 1).ToString());
+                    fmt = fmt.Replace("{0}", (lootOpenValue + 1).ToString());
                     LittleEmpire2.GameLogic.UI.UICommon.ShowToast(fmt);
                     DeactiveSomeFrame = false;
                 }
@@ -538,8 +538,8 @@ public class ServerPartyTaskItem : MonoBehaviour
                 // The open level comes from the level-0 upgrade config of the farm, the building
                 // whose menu starts the escort too. The player also needs to own one; otherwise
                 // text_1715 is shown.
-                var openLevelUI = LittleEmpire2.App.Game.ConfigureMgr.GetBuildingUpgradeConf((int)GlobalType.Farm, 0).userLevel;
-                if (User7.ViewUser.level >= openLevelUI)
+                var farmOpenLevel = LittleEmpire2.App.Game.ConfigureMgr.GetBuildingUpgradeConf((int)GlobalType.Farm, 0).userLevel;
+                if (User7.ViewUser.level >= farmOpenLevel)
                 {
                     var building = User7.ViewUser.buildings.Find(e => e.type == (int)GlobalType.Farm);
                     if (building != null)
@@ -555,14 +555,14 @@ public class ServerPartyTaskItem : MonoBehaviour
                 }
                 else
                 {
-                    LittleEmpire2.GameLogic.UI.UICommon.ShowToast(String.Format(LittleEmpire2.MultilanguageMgr.GetMutiText("text_424"), openLevelUI + 1));
+                    LittleEmpire2.GameLogic.UI.UICommon.ShowToast(String.Format(LittleEmpire2.MultilanguageMgr.GetMutiText("text_424"), farmOpenLevel + 1));
                     DeactiveSomeFrame = false;
                 }
                 break;
             case 109: //建筑加速
                 var User8 = (LittleEmpire2.App.Game.DataSysMgr.GetDataSys(LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_USER) as LittleEmpire2.GameLogic.DataSystem.DataSysUser);
-                var openLevelUI2 = LittleEmpire2.App.Game.ConfigureMgr.GetBuildingUpgradeConf((int)GlobalType.HeroAltar, 0).userLevel;
-                if (User8.ViewUser.level >= openLevelUI2)
+                var altarOpenLevel = LittleEmpire2.App.Game.ConfigureMgr.GetBuildingUpgradeConf((int)GlobalType.HeroAltar, 0).userLevel;
+                if (User8.ViewUser.level >= altarOpenLevel)
                 {
                     var buildingList = User8.ViewUser.buildings.FindAll(e => e.type == (int)GlobalType.HeroAltar);
                     if (buildingList != null && buildingList.Count > 0)
@@ -574,16 +574,16 @@ public class ServerPartyTaskItem : MonoBehaviour
                         var finishedBuilding = buildingList.Find(e => e.status == LittleEmpire2.Core.SConstants.BuildingStatus.Normal && e.timeLeft == 0);
                         if (finishedBuilding != null)
                         {
-                            var obj2 = LittleEmpire2.App.Game.LogicSceneMgr.GetObjByServerId(finishedBuilding.key);
-                            obj2.Go.AddComponent<LittleEmpire2.GameLogic.LogicObjs.Building.BuildingIndicator>();
+                            var altar = LittleEmpire2.App.Game.LogicSceneMgr.GetObjByServerId(finishedBuilding.key);
+                            altar.Go.AddComponent<LittleEmpire2.GameLogic.LogicObjs.Building.BuildingIndicator>();
                         }
                         else
                         {
                             finishedBuilding = buildingList.Find(e => e.status != LittleEmpire2.Core.SConstants.BuildingStatus.Normal);
                             if (finishedBuilding != null)
                             {
-                                var obj2 = LittleEmpire2.App.Game.LogicSceneMgr.GetObjByServerId(finishedBuilding.key);
-                                obj2.Go.AddComponent<LittleEmpire2.GameLogic.LogicObjs.Building.BuildingIndicator>();
+                                var altar = LittleEmpire2.App.Game.LogicSceneMgr.GetObjByServerId(finishedBuilding.key);
+                                altar.Go.AddComponent<LittleEmpire2.GameLogic.LogicObjs.Building.BuildingIndicator>();
                             }
                         }
                     }
@@ -595,7 +595,7 @@ public class ServerPartyTaskItem : MonoBehaviour
                 }
                 else
                 {
-                    LittleEmpire2.GameLogic.UI.UICommon.ShowToast(String.Format(LittleEmpire2.MultilanguageMgr.GetMutiText("text_424"), openLevelUI2 + 1));
+                    LittleEmpire2.GameLogic.UI.UICommon.ShowToast(String.Format(LittleEmpire2.MultilanguageMgr.GetMutiText("text_424"), altarOpenLevel + 1));
                     DeactiveSomeFrame = false;
                 }
                 break;
