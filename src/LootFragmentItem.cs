@@ -73,15 +73,15 @@ public class LootFragmentItem : LotteryItem
         // The cross product with the forward axis is perpendicular to the tile's offset from the
         // centre in the XY plane. The two control points are pushed sideways along it, so the
         // flight bends instead of running straight.
-        Vector3 vector3 = Vector3.Cross(Vector3.forward, transform.localPosition);
+        Vector3 bendDirection = Vector3.Cross(Vector3.forward, transform.localPosition);
         // Normalize returns a zero vector when the tile sits exactly at the centre, so the path
         // collapses to a straight line.
-        vector3.Normalize();
+        bendDirection.Normalize();
 
         // For example, a tile at (200,0,0) with bendCurve 60 gives control points (100,60,0) and
         // (0,30,0). The path then runs from (200,0,0) to (0,0,0).
-        path[1] = transform.localPosition * 0.5f + vector3 * bendCurve;
-        path[2] = vector3 * bendCurve * 0.5f;
+        path[1] = transform.localPosition * 0.5f + bendDirection * bendCurve;
+        path[2] = bendDirection * bendCurve * 0.5f;
 
         // The clone is reused while a flight is still running. Only the first call creates it,
         // which means a Deleter is attached once, with the time of that first call.
@@ -175,10 +175,10 @@ public class LootFragmentItem : LotteryItem
     /// This is the not-owned state. viewFragment is cleared so that click handling takes the
     /// dontHaveFragmentGid branch.
     /// </summary>
-    public void RefreshFragment(int gid, int num)
+    public void RefreshFragment(int gid, int count)
     {
         dontHaveFragmentGid = gid;
-        RefreshItemByGid(dontHaveFragmentGid, 0, num);
+        RefreshItemByGid(dontHaveFragmentGid, 0, count);
         BlackMask.gameObject.SetActive(true);
         viewFragment = null;
     }
