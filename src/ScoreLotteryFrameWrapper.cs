@@ -65,13 +65,13 @@ public class ScoreLotteryFrameWrapper : MonoBehaviour
 	private void Goto(BistroFrame.ActionType action)
 	{
 		App.Game.GUIFrameMgr.DeActive((int)GameFrameID.ActivityFrame, false);
-		LogicObj firstBuildingByType = App.Game.LogicSceneMgr.GetFirstBuildingByType(10000006);
+		LogicObj tavern = App.Game.LogicSceneMgr.GetFirstBuildingByType(10000006);
 		// The building must exist, because GetComponentInChildren is called on it without a null
 		// check. Only its indicator is guarded.
-		IndicatorButton componentInChildren = firstBuildingByType.Go.transform.GetComponentInChildren<IndicatorButton>();
-		if (componentInChildren != null)
+		IndicatorButton indicator = tavern.Go.transform.GetComponentInChildren<IndicatorButton>();
+		if (indicator != null)
 		{
-			componentInChildren.gameObject.SetActive(false);
+			indicator.gameObject.SetActive(false);
 		}
 		if (action == BistroFrame.ActionType.OneRecruit)
 		{
@@ -102,33 +102,33 @@ public class ScoreLotteryFrameWrapper : MonoBehaviour
 	public void OnBoxClick()
 	{
 		PBTavernRewardConf lotteryRewardConf = App.Game.ConfigureMgr.GetLotteryRewardConf(2);
-		List<PBViewReward> list = App.Game.ConfigureMgr.ConvertToViewReward(lotteryRewardConf.rewards);
-		List<PBViewReward> list2 = new List<PBViewReward>();
-		foreach (PBViewReward item in list)
+		List<PBViewReward> rewards = App.Game.ConfigureMgr.ConvertToViewReward(lotteryRewardConf.rewards);
+		List<PBViewReward> heroRewards = new List<PBViewReward>();
+		foreach (PBViewReward item in rewards)
 		{
 			if (!((global::GlobalType)item.type).IsHero())
 			{
 				continue;
 			}
-			bool flag = false;
+			bool typeListed = false;
 			// The first entry of each type wins, so later duplicates of the same type are dropped
 			// even if they differ in level or count.
-			foreach (PBViewReward item2 in list2)
+			foreach (PBViewReward listed in heroRewards)
 			{
-				if (item2.type == item.type)
+				if (listed.type == item.type)
 				{
-					flag = true;
+					typeListed = true;
 					break;
 				}
 			}
-			if (!flag)
+			if (!typeListed)
 			{
-				list2.Add(item);
+				heroRewards.Add(item);
 			}
 		}
-		list2.Sort(DefaultComparator);
+		heroRewards.Sort(DefaultComparator);
 		ReceiveRewardFrame receiveRewardFrame = App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.ReceiveRewardFrame) as ReceiveRewardFrame;
-		receiveRewardFrame.Rewards = list2;
+		receiveRewardFrame.Rewards = heroRewards;
 		receiveRewardFrame.ShowSelfHeros = false;
 		receiveRewardFrame.ShowNum = false;
 		receiveRewardFrame.SetTitle(MultilanguageMgr.GetMutiText("text_2003"));
