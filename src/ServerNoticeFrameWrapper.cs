@@ -14,18 +14,18 @@ public class ServerNoticeFrameWrapper : MonoBehaviour
 
 	private void InitUI()
 	{
-		int num = 0;
+		int height = 0;
 		foreach (global::view.PBViewNotification noti in ServerNoticeFrame.Instance.notis)
 		{
 			GameObject obj = Object.Instantiate(TempItem);
 			obj.SetActive(true);
 			obj.transform.parent = Grid.transform;
 			obj.transform.localScale = Vector3.one;
-			// num is the total height of the previous items. For example, heights of 40 and 60 put
+			// height is the total height of the previous items. For example, heights of 40 and 60 put
 			// the third item at y = -100.
-			obj.transform.localPosition = Vector3.down * num;
+			obj.transform.localPosition = Vector3.down * height;
 			obj.GetComponent<NoticeItem>().SetText(noti.title, noti.content);
-			num += obj.GetComponent<NoticeItem>().GetHeight();
+			height += obj.GetComponent<NoticeItem>().GetHeight();
 		}
 	}
 
