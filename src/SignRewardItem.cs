@@ -86,9 +86,9 @@ public class SignRewardItem : MonoBehaviour {
 		if (!this.VipSign) {
 			if (this.RewardState == 4) {
 				if (LittleEmpire2.GameLogic.DataSystem.DataSysUser.IsHero(this.ItemId)) {
-					config.PBWarriorItemConf wi = LittleEmpire2.App.Game.ConfigureMgr.GetWarriorConf(this.ItemId);
-					config.PBSoulFragmentConf sf = LittleEmpire2.App.Game.ConfigureMgr.GetSoulConf(wi.sfId);
-					LittleEmpire2.GameLogic.UI.Utils.UIUtils.OnIconClickShowTips(this.ItemId, this.ItemLevel, false, 0, sf.bornStar);
+					config.PBWarriorItemConf warriorConf = LittleEmpire2.App.Game.ConfigureMgr.GetWarriorConf(this.ItemId);
+					config.PBSoulFragmentConf soulConf = LittleEmpire2.App.Game.ConfigureMgr.GetSoulConf(warriorConf.sfId);
+					LittleEmpire2.GameLogic.UI.Utils.UIUtils.OnIconClickShowTips(this.ItemId, this.ItemLevel, false, 0, soulConf.bornStar);
 				}
 				else {
 					LittleEmpire2.GameLogic.UI.Utils.UIUtils.OnIconClickShowTips(this.ItemId, this.ItemLevel, false, 0, 0);
@@ -117,27 +117,27 @@ public class SignRewardItem : MonoBehaviour {
 				LittleEmpire2.GameLogic.HttpMsgSender.HttpShopSender.GetActivityRewardRequest(RuleConf.activityId, this.Idx);
 			}
 			else if (LittleEmpire2.GameLogic.DataSystem.DataSysUser.IsHero(this.ItemId)) {
-				config.PBWarriorItemConf wi2 = LittleEmpire2.App.Game.ConfigureMgr.GetWarriorConf(this.ItemId);
-				config.PBSoulFragmentConf sf2 = LittleEmpire2.App.Game.ConfigureMgr.GetSoulConf(wi2.sfId);
-				LittleEmpire2.GameLogic.UI.Utils.UIUtils.OnIconClickShowTips(this.ItemId, this.ItemLevel, false, 0, sf2.bornStar);
+				config.PBWarriorItemConf warriorConf = LittleEmpire2.App.Game.ConfigureMgr.GetWarriorConf(this.ItemId);
+				config.PBSoulFragmentConf soulConf = LittleEmpire2.App.Game.ConfigureMgr.GetSoulConf(warriorConf.sfId);
+				LittleEmpire2.GameLogic.UI.Utils.UIUtils.OnIconClickShowTips(this.ItemId, this.ItemLevel, false, 0, soulConf.bornStar);
 			} else {
 				LittleEmpire2.GameLogic.UI.Utils.UIUtils.OnIconClickShowTips(this.ItemId, this.ItemLevel, false, 0, 0);
 			}
 		}
 		else if (this.RewardState == 4) {
 			if (LittleEmpire2.GameLogic.DataSystem.DataSysUser.IsHero(this.ItemId)) {
-				config.PBWarriorItemConf wi3 = LittleEmpire2.App.Game.ConfigureMgr.GetWarriorConf(this.ItemId);
-				config.PBSoulFragmentConf sf3 = LittleEmpire2.App.Game.ConfigureMgr.GetSoulConf(wi3.sfId);
-				LittleEmpire2.GameLogic.UI.Utils.UIUtils.OnIconClickShowTips(this.ItemId, this.ItemLevel, false, 0, sf3.bornStar);
+				config.PBWarriorItemConf warriorConf = LittleEmpire2.App.Game.ConfigureMgr.GetWarriorConf(this.ItemId);
+				config.PBSoulFragmentConf soulConf = LittleEmpire2.App.Game.ConfigureMgr.GetSoulConf(warriorConf.sfId);
+				LittleEmpire2.GameLogic.UI.Utils.UIUtils.OnIconClickShowTips(this.ItemId, this.ItemLevel, false, 0, soulConf.bornStar);
 			} else {
 				LittleEmpire2.GameLogic.UI.Utils.UIUtils.OnIconClickShowTips(this.ItemId, this.ItemLevel, false, 0, 0);
 			}
 		}
 		else if (this.RewardState == 3 || this.RewardState == 2) {
-			LittleEmpire2.GameLogic.DataSystem.DataSysUser viewUser2 = LittleEmpire2.App.Game.DataSysMgr.GetDataSys(LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_USER) as LittleEmpire2.GameLogic.DataSystem.DataSysUser;
-			if (!string.IsNullOrEmpty(this.RuleConf.value2) && viewUser2.ViewUser.vip.vipLevel < int.Parse(this.RuleConf.value2) - 1) {
-				string msg2 = LittleEmpire2.MultilanguageMgr.GetMutiText("text_1418").Replace("{0}", this.RuleConf.value2);
-				LittleEmpire2.GameLogic.UI.UICommon.ShowCommonDlg(msg2, delegate(bool confirm) {
+			LittleEmpire2.GameLogic.DataSystem.DataSysUser viewUser = LittleEmpire2.App.Game.DataSysMgr.GetDataSys(LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_USER) as LittleEmpire2.GameLogic.DataSystem.DataSysUser;
+			if (!string.IsNullOrEmpty(this.RuleConf.value2) && viewUser.ViewUser.vip.vipLevel < int.Parse(this.RuleConf.value2) - 1) {
+				string msg = LittleEmpire2.MultilanguageMgr.GetMutiText("text_1418").Replace("{0}", this.RuleConf.value2);
+				LittleEmpire2.GameLogic.UI.UICommon.ShowCommonDlg(msg, delegate(bool confirm) {
 					LittleEmpire2.App.Game.GUIFrameMgr.DeActive((int)LittleEmpire2.GameLogic.UI.GameFrameID.CommonDialogFrame, false);
 					if (confirm) {
 						LittleEmpire2.App.Game.GUIFrameMgr.Active((int)LittleEmpire2.GameLogic.UI.GameFrameID.BuyDiamondFrame);
@@ -147,9 +147,9 @@ public class SignRewardItem : MonoBehaviour {
 				LittleEmpire2.GameLogic.HttpMsgSender.HttpShopSender.GetActivityRewardRequest(RuleConf.activityId, this.Idx);
 			}
 		} else if (LittleEmpire2.GameLogic.DataSystem.DataSysUser.IsHero(this.ItemId)) {
-			config.PBWarriorItemConf wi4 = LittleEmpire2.App.Game.ConfigureMgr.GetWarriorConf(this.ItemId);
-			config.PBSoulFragmentConf sf4 = LittleEmpire2.App.Game.ConfigureMgr.GetSoulConf(wi4.sfId);
-			LittleEmpire2.GameLogic.UI.Utils.UIUtils.OnIconClickShowTips(this.ItemId, this.ItemLevel, false, 0, sf4.bornStar);
+			config.PBWarriorItemConf warriorConf = LittleEmpire2.App.Game.ConfigureMgr.GetWarriorConf(this.ItemId);
+			config.PBSoulFragmentConf soulConf = LittleEmpire2.App.Game.ConfigureMgr.GetSoulConf(warriorConf.sfId);
+			LittleEmpire2.GameLogic.UI.Utils.UIUtils.OnIconClickShowTips(this.ItemId, this.ItemLevel, false, 0, soulConf.bornStar);
 		} else {
 			LittleEmpire2.GameLogic.UI.Utils.UIUtils.OnIconClickShowTips(this.ItemId, this.ItemLevel, false, 0, 0);
 		}
