@@ -128,17 +128,17 @@ public class InstanceCgController : MonoBehaviour
         this.currentCameraBox = this.aniObj.transform.FindChild(name).gameObject;
         // Each camera box looks at a sibling object named "<box>.Target".
         this.currentCameraTarget = this.currentCameraBox.transform.parent.FindChild(name + ".Target").gameObject;
-        Animation component = this.currentCameraBox.transform.parent.GetComponent<Animation>();
-        component.cullingType = AnimationCullingType.AlwaysAnimate;
+        Animation cameraAnimation = this.currentCameraBox.transform.parent.GetComponent<Animation>();
+        cameraAnimation.cullingType = AnimationCullingType.AlwaysAnimate;
         // The clip starts only on the first camera. Later cameras jump the same AnimationState to
         // their start frame, and Sample applies that pose at once.
         if (this.currentCameraIndex == 0)
         {
-            this.currentAniState = component["Take 001"];
-            component.Play("Take 001");
+            this.currentAniState = cameraAnimation["Take 001"];
+            cameraAnimation.Play("Take 001");
         }
         this.currentAniState.time = this.startFrame[this.currentCameraIndex] / 30f;
-        component.Sample();
+        cameraAnimation.Sample();
     }
 
     public void Skip()
@@ -164,8 +164,8 @@ public class InstanceCgController : MonoBehaviour
         this.aniObj.transform.localScale = Vector3.one;
         // The screen fades in from a full mask over 1 second, and the effect timers start.
         iTween.ValueTo(this.gameObject, iTween.Hash(new object[] { "from", 1f, "to", 0f, "time", 1f, "onupdate", "FadeScreen" }));
-        CGEffectDelayPlayer component = this.fxObj.GetComponent<CGEffectDelayPlayer>();
-        component.start = true;
+        CGEffectDelayPlayer delayPlayer = this.fxObj.GetComponent<CGEffectDelayPlayer>();
+        delayPlayer.start = true;
         App.SoundMgr.Play("cg", false, 2f, false);
     }
 
@@ -186,10 +186,10 @@ public class InstanceCgController : MonoBehaviour
             config.PBWarriorItemConf warriorConf = App.Game.ConfigureMgr.GetWarriorConf(id);
             // The first 13 characters of the texture name form the cache key shared by the colour
             // and normal maps.
-            string id2 = warriorConf.texture.Substring(0, 13);
+            string textureKey = warriorConf.texture.Substring(0, 13);
             App.ResourceMgr.GetAsset(warriorConf.model + ".prefab", warriorConf.model + ".prefab", new LittleEmpire2.Base.ResMgr.ResListener(OnLoadMeshPrefab, string.Empty), false, 3, 0);
-            App.ResourceMgr.GetAsset(warriorConf.texture + ".png", id2 + "_tex", new LittleEmpire2.Base.ResMgr.ResListener(OnLoadTexture, string.Empty), false, 3, 0);
-            App.ResourceMgr.GetAsset(warriorConf.texture + "_n.tga", id2 + "_tex", new LittleEmpire2.Base.ResMgr.ResListener(OnLoadNormalTexture, string.Empty), false, 3, 0);
+            App.ResourceMgr.GetAsset(warriorConf.texture + ".png", textureKey + "_tex", new LittleEmpire2.Base.ResMgr.ResListener(OnLoadTexture, string.Empty), false, 3, 0);
+            App.ResourceMgr.GetAsset(warriorConf.texture + "_n.tga", textureKey + "_tex", new LittleEmpire2.Base.ResMgr.ResListener(OnLoadNormalTexture, string.Empty), false, 3, 0);
         }
 
         private void OnLoadMeshPrefab(UnityEngine.Object Obj, string param)
@@ -217,16 +217,16 @@ public class InstanceCgController : MonoBehaviour
             // callback never fires.
             if (((this.meshObj != null) && (this.nmlTextureObj != null)) && (this.textureObj != null))
             {
-                GameObject gameObject = Instantiate(this.meshObj) as GameObject;
+                GameObject meshInstance = Instantiate(this.meshObj) as GameObject;
                 Texture tex = textureObj as Texture;
                 Texture normalTex = nmlTextureObj as Texture;
-                SkinnedMeshRenderer[] componentsInChildren = go.GetComponentsInChildren<SkinnedMeshRenderer>();
-                SkinnedMeshRenderer componentInChildren = gameObject.GetComponentInChildren<SkinnedMeshRenderer>();
-                for (int i = 0; i < componentsInChildren.Length; i++)
+                SkinnedMeshRenderer[] renderers = go.GetComponentsInChildren<SkinnedMeshRenderer>();
+                SkinnedMeshRenderer templateRenderer = meshInstance.GetComponentInChildren<SkinnedMeshRenderer>();
+                for (int i = 0; i < renderers.Length; i++)
                 {
                     // Each renderer gets its own copy of the template material, so the texture
                     // changes below do not touch the shared asset.
-                    componentsInChildren[i].material = new Material(componentInChildren.sharedMaterial);
+                    renderers[i].material = new Material(templateRenderer.sharedMaterial);
                 }
                 MaterialModifier.ModifySkinnedMeshMaterial(go, material =>
                 {
@@ -241,7 +241,7 @@ public class InstanceCgController : MonoBehaviour
                 textureObj = null;
                 nmlTextureObj = null;
                 meshObj = null;
-                Destroy(gameObject);
+                Destroy(meshInstance);
             }
         }
     }
