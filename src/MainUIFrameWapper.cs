@@ -665,14 +665,14 @@ public class MainUIFrameWapper : MonoBehaviour
             recoverPowerCount = 0;
         }
 
-        string timeStr2 = SysUtil.SecToStr(user.ViewUser.leftStaminaRecoverTime + recoverPowerCount * recoverTime);//剩余恢复时间
-        string timeStr1 = SysUtil.SecToStr(leftSec);//本次活力恢复时间
+        string fullRecoverTimeStr = SysUtil.SecToStr(user.ViewUser.leftStaminaRecoverTime + recoverPowerCount * recoverTime);//剩余恢复时间
+        string nextRecoverTimeStr = SysUtil.SecToStr(leftSec);//本次活力恢复时间
 
         // When full, the total shown becomes the literal "0" followed by the localized unit text
         // instead of the computed time.
         if (curPower >= maxPower)
         {
-            timeStr2 = "0" + MultilanguageMgr.GetMutiText("text_267");
+            fullRecoverTimeStr = "0" + MultilanguageMgr.GetMutiText("text_267");
         }
         
 
@@ -682,8 +682,8 @@ public class MainUIFrameWapper : MonoBehaviour
         // leaves out a placeholder still renders without throwing.
         powerText = powerText.Replace("{0}", curPower.ToString());
         powerText = powerText.Replace("{1}", maxPower.ToString());
-        powerText = powerText.Replace("{2}", timeStr1.ToString());
-        powerText = powerText.Replace("{3}", timeStr2);
+        powerText = powerText.Replace("{2}", nextRecoverTimeStr.ToString());
+        powerText = powerText.Replace("{3}", fullRecoverTimeStr);
         tipFrame.Text = powerText;
         tipFrame.Position = new Vector2(GetCurrentButtonX(), GetCurrentButtonY());
 
@@ -708,11 +708,11 @@ public class MainUIFrameWapper : MonoBehaviour
             recoverPowerCount = 0;
         }
 
-        string timeStr2 = SysUtil.SecToStr(user.ViewUser.leftPowerRecoverTime + recoverPowerCount * recoverTime) ;//剩余恢复时间
+        string fullRecoverTimeStr = SysUtil.SecToStr(user.ViewUser.leftPowerRecoverTime + recoverPowerCount * recoverTime) ;//剩余恢复时间
 
         if (curPower >= maxPower)
         {
-            timeStr2 = "0" + MultilanguageMgr.GetMutiText("text_267");
+            fullRecoverTimeStr = "0" + MultilanguageMgr.GetMutiText("text_267");
         }
         
 
@@ -721,7 +721,7 @@ public class MainUIFrameWapper : MonoBehaviour
         powerText = powerText.Replace("{0}", curPower.ToString());
         powerText = powerText.Replace("{1}", maxPower.ToString());
         powerText = powerText.Replace("{2}", SysUtil.SecToStr(leftSec));
-        powerText = powerText.Replace("{3}", timeStr2);
+        powerText = powerText.Replace("{3}", fullRecoverTimeStr);
         tipFrame.Text = powerText;
         tipFrame.Position = new Vector2(GetCurrentButtonX(), GetCurrentButtonY());
 
