@@ -97,11 +97,11 @@ public class ItemBackground : MonoBehaviour
     void Awake()
     {
 
-        XDataItemBackground c = GetComponent<XDataItemBackground>();
-        if (null != c)
+        XDataItemBackground data = GetComponent<XDataItemBackground>();
+        if (null != data)
         {
-            this.enabled = c.enabled;
-            this.QueryPlayerHeroGrade = c.QueryPlayerHeroGrade;
+            this.enabled = data.enabled;
+            this.QueryPlayerHeroGrade = data.QueryPlayerHeroGrade;
         }
     }
 }

@@ -125,12 +125,12 @@ public class ItemFrame : MonoBehaviour
     void Awake()
     {
 
-        XDataItemFrame c = GetComponent<XDataItemFrame>();
-        if (null != c)
+        XDataItemFrame data = GetComponent<XDataItemFrame>();
+        if (null != data)
         {
-            this.enabled = c.enabled;
-            this.QueryPlayerHeroGrade = c.QueryPlayerHeroGrade;
-            this.ShowDetailInfo = c.ShowDetailInfo;
+            this.enabled = data.enabled;
+            this.QueryPlayerHeroGrade = data.QueryPlayerHeroGrade;
+            this.ShowDetailInfo = data.ShowDetailInfo;
         }
     }
 }

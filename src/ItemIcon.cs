@@ -29,16 +29,16 @@ public class ItemIcon : MonoBehaviour
     {
         if (!fieldCopied)
         {
-            XDataItemIcon c = GetComponent<XDataItemIcon>();
-            if (null != c)
+            XDataItemIcon data = GetComponent<XDataItemIcon>();
+            if (null != data)
             {
-                this.enabled = c.enabled;
-                ArtifactAtlas = c.ArtifactAtlas;
-                EquipAtlas = c.EquipAtlas;
-                GlyphAtlas = c.GlyphAtlas;
-                CommonAtlas = c.CommonAtlas;
-                HeadAtlas = c.HeadAtlas;
-                CityAtlas = c.CityAtlas;
+                this.enabled = data.enabled;
+                ArtifactAtlas = data.ArtifactAtlas;
+                EquipAtlas = data.EquipAtlas;
+                GlyphAtlas = data.GlyphAtlas;
+                CommonAtlas = data.CommonAtlas;
+                HeadAtlas = data.HeadAtlas;
+                CityAtlas = data.CityAtlas;
             }
 
             iconSprite = GetComponent<UISprite>();

@@ -127,14 +127,14 @@ public class LootArtifactItem : LotteryItem {
 	}
 	protected override void Awake() {
 		base.Awake();
-		XDataLootArtifactItem a = GetComponent<XDataLootArtifactItem>();
-		if (a != null)
+		XDataLootArtifactItem data = GetComponent<XDataLootArtifactItem>();
+		if (data != null)
 		{
-			this.enabled = a.enabled;
-			Index=a.Index;
-			Gid=a.Gid;
-			indicator=a.indicator;
-			ArtIcon=a.ArtIcon;
+			this.enabled = data.enabled;
+			Index=data.Index;
+			Gid=data.Gid;
+			indicator=data.indicator;
+			ArtIcon=data.ArtIcon;
 		}
 	}
 }

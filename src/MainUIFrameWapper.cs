@@ -828,64 +828,64 @@ public class MainUIFrameWapper : MonoBehaviour
     /// </summary>
     void Awake()
     {
-        XDataMainUIFrameWapper aa = GetComponent<XDataMainUIFrameWapper>();
+        XDataMainUIFrameWapper data = GetComponent<XDataMainUIFrameWapper>();
 
 
-        if (aa != null)
+        if (data != null)
         {
-            this.enabled = aa.enabled;
+            this.enabled = data.enabled;
 
-            this.Gold = aa.Gold;
-            this.Population = aa.Population;
-            this.Mojo = aa.Mojo;
-            this.UserLevel = aa.UserLevel;
-            this.Name = aa.Name;
-            this.Exp = aa.Exp;
-            this.HeadIcon = aa.HeadIcon;
-            this.NewMailIndicator = aa.NewMailIndicator;
-            this.AdventureIndicatorObj = aa.AdventureIndicatorObj;
-            this.Power = aa.Power;
-            this.Stamina = aa.Stamina;
-            this.Vip = aa.Vip;
-            this.Xp = aa.Xp;
-            this.ResBar = aa.ResBar;
+            this.Gold = data.Gold;
+            this.Population = data.Population;
+            this.Mojo = data.Mojo;
+            this.UserLevel = data.UserLevel;
+            this.Name = data.Name;
+            this.Exp = data.Exp;
+            this.HeadIcon = data.HeadIcon;
+            this.NewMailIndicator = data.NewMailIndicator;
+            this.AdventureIndicatorObj = data.AdventureIndicatorObj;
+            this.Power = data.Power;
+            this.Stamina = data.Stamina;
+            this.Vip = data.Vip;
+            this.Xp = data.Xp;
+            this.ResBar = data.ResBar;
 
-            this.TaskIcon = aa.TaskIcon;
-            this.DailyTaskIcon = aa.DailyTaskIcon;
-            this.BagIcon = aa.BagIcon;
-            this.FirstBuyActBtn = aa.FirstBuyActBtn;
-            this.CircleActBtn = aa.CircleActBtn;
-            this.SignActBtn = aa.SignActBtn;
-            this.ActivityBtn = aa.ActivityBtn;
-            this.ServerPartyBtn = aa.ServerPartyBtn;
-            this.IndicatorSignIn = aa.IndicatorSignIn;
-            this.IndicatorFirstBuy = aa.IndicatorFirstBuy;
-            this.IndicatorFriend = aa.IndicatorFriend;
-            this.IndicatorBuilding = aa.IndicatorBuilding;
-            this.IndicatorServerParty = aa.IndicatorServerParty;
-            this.IndicatorHeroToBattle = aa.IndicatorHeroToBattle;
-            this.IndicatorActivity = aa.IndicatorActivity;
-            this.ActivityIndicatorNum = aa.ActivityIndicatorNum;
-            this.IndicatorChat = aa.IndicatorChat;
-            this.IndicatorCycleAct = aa.IndicatorCycleAct;
-            this.ChatNum = aa.ChatNum;
-            this.ShareActBtn = aa.ShareActBtn;
-            this.NoticeGo = aa.NoticeGo;
-            this.NoticeInfo = aa.NoticeInfo;
-            this.NoticeInfoTp = aa.NoticeInfoTp;
-            this.ChatRoot = aa.ChatRoot;
-            this.ChatContent = aa.ChatContent;
-            this.RecordAudio = aa.RecordAudio;
+            this.TaskIcon = data.TaskIcon;
+            this.DailyTaskIcon = data.DailyTaskIcon;
+            this.BagIcon = data.BagIcon;
+            this.FirstBuyActBtn = data.FirstBuyActBtn;
+            this.CircleActBtn = data.CircleActBtn;
+            this.SignActBtn = data.SignActBtn;
+            this.ActivityBtn = data.ActivityBtn;
+            this.ServerPartyBtn = data.ServerPartyBtn;
+            this.IndicatorSignIn = data.IndicatorSignIn;
+            this.IndicatorFirstBuy = data.IndicatorFirstBuy;
+            this.IndicatorFriend = data.IndicatorFriend;
+            this.IndicatorBuilding = data.IndicatorBuilding;
+            this.IndicatorServerParty = data.IndicatorServerParty;
+            this.IndicatorHeroToBattle = data.IndicatorHeroToBattle;
+            this.IndicatorActivity = data.IndicatorActivity;
+            this.ActivityIndicatorNum = data.ActivityIndicatorNum;
+            this.IndicatorChat = data.IndicatorChat;
+            this.IndicatorCycleAct = data.IndicatorCycleAct;
+            this.ChatNum = data.ChatNum;
+            this.ShareActBtn = data.ShareActBtn;
+            this.NoticeGo = data.NoticeGo;
+            this.NoticeInfo = data.NoticeInfo;
+            this.NoticeInfoTp = data.NoticeInfoTp;
+            this.ChatRoot = data.ChatRoot;
+            this.ChatContent = data.ChatContent;
+            this.RecordAudio = data.RecordAudio;
 
-            this.TalkCountdownSprite = aa.TalkCountdownSprite;
-            this.TalkCountdownLabel = aa.TalkCountdownLabel;
-            this.IndicatorExp = aa.IndicatorExp;
-            this.ExpandBtn = aa.ExpandBtn;
-            this.ServerTime = aa.ServerTime;
+            this.TalkCountdownSprite = data.TalkCountdownSprite;
+            this.TalkCountdownLabel = data.TalkCountdownLabel;
+            this.IndicatorExp = data.IndicatorExp;
+            this.ExpandBtn = data.ExpandBtn;
+            this.ServerTime = data.ServerTime;
 
-            this.CircleActivityPos = aa.CircleActivityPos;
-            this.FirstBuyPos = aa.FirstBuyPos;
-            this.ServerPartyPos = aa.ServerPartyPos;
+            this.CircleActivityPos = data.CircleActivityPos;
+            this.FirstBuyPos = data.FirstBuyPos;
+            this.ServerPartyPos = data.ServerPartyPos;
 
             UpdateMainUIValue();
         }

@@ -15,11 +15,11 @@ public class MessageBoxAnim : MonoBehaviour
 
     private void Awake()
     {
-        XDataMessageBoxAnim component = (XDataMessageBoxAnim) base.gameObject.GetComponent(typeof(XDataMessageBoxAnim));
-        if (component != null)
+        XDataMessageBoxAnim data = (XDataMessageBoxAnim) base.gameObject.GetComponent(typeof(XDataMessageBoxAnim));
+        if (data != null)
         {
-            this.enabled = component.enabled;
-            this.Frm = component.Frm;
+            this.enabled = data.enabled;
+            this.Frm = data.Frm;
         }
     }
 

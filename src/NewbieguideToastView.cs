@@ -49,13 +49,13 @@ public class NewbieguideToastView : MonoBehaviour
 	void Awake()
 	{
 
-		XDataNewbieguideToastView c = GetComponent<XDataNewbieguideToastView>();
-		if (null != c)
+		XDataNewbieguideToastView data = GetComponent<XDataNewbieguideToastView>();
+		if (null != data)
 		{
-			this.enabled = c.enabled;
-            MessageLabel = c.MessageLabel;
-            CamGo = c.CamGo;
-            TextObj = c.TextObj;
+			this.enabled = data.enabled;
+            MessageLabel = data.MessageLabel;
+            CamGo = data.CamGo;
+            TextObj = data.TextObj;
             
         }
 	}

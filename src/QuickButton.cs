@@ -110,14 +110,14 @@ public class QuickButton : MonoBehaviour
 
     private void Awake()
     {
-        XDataQuickButton component = (XDataQuickButton) gameObject.GetComponent(typeof(XDataQuickButton));
-        if (component != null)
+        XDataQuickButton data = (XDataQuickButton) gameObject.GetComponent(typeof(XDataQuickButton));
+        if (data != null)
         {
             // The XData component's settings replace any values set on this component.
-            enabled = component.enabled;
-            this.functionName = component.functionName;
-            this.receiver = component.receiver;
-            this.trigger = component.trigger;
+            enabled = data.enabled;
+            this.functionName = data.functionName;
+            this.receiver = data.receiver;
+            this.trigger = data.trigger;
         }
     }
 }

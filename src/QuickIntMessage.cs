@@ -98,14 +98,14 @@ public class QuickIntMessage : MonoBehaviour
 
     private void Awake()
     {
-        XDataQuickIntMessage component = (XDataQuickIntMessage) gameObject.GetComponent(typeof(XDataQuickIntMessage));
-        if (component != null)
+        XDataQuickIntMessage data = (XDataQuickIntMessage) gameObject.GetComponent(typeof(XDataQuickIntMessage));
+        if (data != null)
         {
             // The XData component's settings replace any values set on this component.
-            enabled = component.enabled;
-            this.functionName = component.functionName;
-            trigger = component.trigger;
-            this.param = component.param;
+            enabled = data.enabled;
+            this.functionName = data.functionName;
+            trigger = data.trigger;
+            this.param = data.param;
         }
     }
 }

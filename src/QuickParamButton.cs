@@ -123,19 +123,19 @@ public class QuickParamButton : MonoBehaviour
 
     private void Awake()
     {
-        XDataQuickParamButton component = (XDataQuickParamButton) gameObject.GetComponent(typeof(XDataQuickParamButton));
-        if (component != null)
+        XDataQuickParamButton data = (XDataQuickParamButton) gameObject.GetComponent(typeof(XDataQuickParamButton));
+        if (data != null)
         {
             // The XData component's settings, including all four parameters, replace any values
             // set on this component.
-            this.enabled = component.enabled;
-            this._int = component._int;
-            this._long = component._long;
-            this._float = component._float;
-            this._string = component._string;
-            this.functionName = component.functionName;
-            this.receiver = component.receiver;
-            this.trigger = component.trigger;
+            this.enabled = data.enabled;
+            this._int = data._int;
+            this._long = data._long;
+            this._float = data._float;
+            this._string = data._string;
+            this.functionName = data.functionName;
+            this.receiver = data.receiver;
+            this.trigger = data.trigger;
         }
     }
 }

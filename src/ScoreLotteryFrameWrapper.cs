@@ -159,13 +159,13 @@ public class ScoreLotteryFrameWrapper : MonoBehaviour
 	/// </summary>
 	protected void Awake()
 	{
-		XDataScoreLotteryFrameWrapper component = GetComponent<XDataScoreLotteryFrameWrapper>();
-		if (!(component != null))
+		XDataScoreLotteryFrameWrapper data = GetComponent<XDataScoreLotteryFrameWrapper>();
+		if (!(data != null))
 		{
 			return;
 		}
-		base.enabled = component.enabled;
-		BuyOneLabel = component.BuyOneLabel;
-		BuyTenLabel = component.BuyTenLabel;
+		base.enabled = data.enabled;
+		BuyOneLabel = data.BuyOneLabel;
+		BuyTenLabel = data.BuyTenLabel;
 	}
 }

@@ -65,23 +65,23 @@ public class ScrollShowInfoFrameWapper : MonoBehaviour
 
 	protected void Awake()
 	{
-		XDataScrollShowInfoFrameWapper component = GetComponent<XDataScrollShowInfoFrameWapper>();
-		if (!(component != null))
+		XDataScrollShowInfoFrameWapper data = GetComponent<XDataScrollShowInfoFrameWapper>();
+		if (!(data != null))
 		{
 			return;
 		}
-		base.enabled = component.enabled;
-		if (component.script != null)
+		base.enabled = data.enabled;
+		if (data.script != null)
 		{
 			// Reuses the LotteryItem on the referenced object, or adds one if it has none.
-			script = component.script.gameObject.GetComponent<LotteryItem>();
+			script = data.script.gameObject.GetComponent<LotteryItem>();
 			if (script == null)
 			{
-				script = component.script.gameObject.AddComponent<LotteryItem>();
+				script = data.script.gameObject.AddComponent<LotteryItem>();
 			}
 		}
-		name = component.name;
-		desc = component.desc;
-		GoToSynButton = component.GoToSynButton;
+		name = data.name;
+		desc = data.desc;
+		GoToSynButton = data.GoToSynButton;
 	}
 }

@@ -36,13 +36,13 @@ public class ServerNoticeFrameWrapper : MonoBehaviour
 
 	protected void Awake()
 	{
-		XDataServerNoticeFrameWrapper component = GetComponent<XDataServerNoticeFrameWrapper>();
-		if (!(component != null))
+		XDataServerNoticeFrameWrapper data = GetComponent<XDataServerNoticeFrameWrapper>();
+		if (!(data != null))
 		{
 			return;
 		}
-		base.enabled = component.enabled;
-		TempItem = component.TempItem;
-		Grid = component.Grid;
+		base.enabled = data.enabled;
+		TempItem = data.TempItem;
+		Grid = data.Grid;
 	}
 }

@@ -257,21 +257,21 @@ public class ServerPartyFrameWrapper : MonoBehaviour
 
 	protected void Awake()
 	{
-		XDataServerPartyFrameWrapper component = GetComponent<XDataServerPartyFrameWrapper>();
-		if (!(component != null))
+		XDataServerPartyFrameWrapper data = GetComponent<XDataServerPartyFrameWrapper>();
+		if (!(data != null))
 		{
 			return;
 		}
-		base.enabled = component.enabled;
-		DayItem = component.DayItem;
-		TaskItem = component.TaskItem;
-		DayItemGrid = component.DayItemGrid;
-		TaskItemGrid = component.TaskItemGrid;
-		ToggleTasks = component.ToggleTasks;
-		Indicators = component.Indicators;
-		TaskTypeNames = component.TaskTypeNames;
-		TaskTypeNamesBack = component.TaskTypeNamesBack;
-		ActivityEndTime = component.ActivityEndTime;
-		RewardEndTime = component.RewardEndTime;
+		base.enabled = data.enabled;
+		DayItem = data.DayItem;
+		TaskItem = data.TaskItem;
+		DayItemGrid = data.DayItemGrid;
+		TaskItemGrid = data.TaskItemGrid;
+		ToggleTasks = data.ToggleTasks;
+		Indicators = data.Indicators;
+		TaskTypeNames = data.TaskTypeNames;
+		TaskTypeNamesBack = data.TaskTypeNamesBack;
+		ActivityEndTime = data.ActivityEndTime;
+		RewardEndTime = data.RewardEndTime;
 	}
 }

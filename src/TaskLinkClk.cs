@@ -32,11 +32,11 @@ public class TaskLinkClk : MonoBehaviour {
     /// </summary>
     void Awake()
     {
-        XDataTaskLinkClk component = GetComponent<XDataTaskLinkClk>();
-        if (component != null)
+        XDataTaskLinkClk data = GetComponent<XDataTaskLinkClk>();
+        if (data != null)
         {
-            this.enabled = component.enabled;
-            this.TaskItem = component.TaskItem;
+            this.enabled = data.enabled;
+            this.TaskItem = data.TaskItem;
         }
     }
 }

@@ -25,11 +25,11 @@ public class TimeScaleRecover : MonoBehaviour
 
     void Awake()
     {
-        XDataTimeScaleRecover component = GetComponent<XDataTimeScaleRecover>();
-        if (component != null)
+        XDataTimeScaleRecover data = GetComponent<XDataTimeScaleRecover>();
+        if (data != null)
         {
-            this.enabled = component.enabled;
-            this.Indictor = component.Indictor;
+            this.enabled = data.enabled;
+            this.Indictor = data.Indictor;
         }
     }
 }

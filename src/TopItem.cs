@@ -140,18 +140,18 @@ public class TopItem : MonoBehaviour {
 
     void Awake()
     {
-        XDataTopItem component = GetComponent<XDataTopItem>();
-        if (component != null)
+        XDataTopItem data = GetComponent<XDataTopItem>();
+        if (data != null)
         {
-            this.enabled = component.enabled;
-            this.Icon = component.Icon;
-            this.NoFirst = component.NoFirst;
-            this.NoSec = component.NoSec;
-            this.LevelLabel = component.LevelLabel;
-            this.nameLabel = component.nameLabel;
-            this.ScoreLabel = component.ScoreLabel;
-            this.Back = component.Back;
-            this.useType = component.useType;
+            this.enabled = data.enabled;
+            this.Icon = data.Icon;
+            this.NoFirst = data.NoFirst;
+            this.NoSec = data.NoSec;
+            this.LevelLabel = data.LevelLabel;
+            this.nameLabel = data.nameLabel;
+            this.ScoreLabel = data.ScoreLabel;
+            this.Back = data.Back;
+            this.useType = data.useType;
         }
     }
 }

@@ -27,11 +27,11 @@ public class TopItemClk : MonoBehaviour {
 
     void Awake()
     {
-        XDataTopItemClk component = GetComponent<XDataTopItemClk>();
-        if (component != null)
+        XDataTopItemClk data = GetComponent<XDataTopItemClk>();
+        if (data != null)
         {
-            this.enabled = component.enabled;
-            this.TopItem = component.TopItem;
+            this.enabled = data.enabled;
+            this.TopItem = data.TopItem;
         }
     }
 }

@@ -35,12 +35,12 @@ public class UnLockUpgradeItem : MonoBehaviour {
 
     void Awake()
     {
-        XDataUnLockUpgradeItem component = GetComponent<XDataUnLockUpgradeItem>();
-        if (component != null)
+        XDataUnLockUpgradeItem data = GetComponent<XDataUnLockUpgradeItem>();
+        if (data != null)
         {
-            this.enabled = component.enabled;
-            this.Lv = component.Lv;
-            this.Icon = component.Icon;
+            this.enabled = data.enabled;
+            this.Lv = data.Lv;
+            this.Icon = data.Icon;
         }
     }
 }

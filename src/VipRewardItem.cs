@@ -509,23 +509,23 @@ public class VipRewardItem : MonoBehaviour
         {
             return;
         }
-        XDataVipRewardItem component = GetComponent<XDataVipRewardItem>();
-        if (component != null)
+        XDataVipRewardItem data = GetComponent<XDataVipRewardItem>();
+        if (data != null)
         {
-            this.enabled = component.enabled;
-            this.HeadAtlas = component.HeadAtlas;
-            this.RalrorexAtlas = component.RalrorexAtlas;
-            this.IconAtlas = component.IconAtlas;
-            this.ArtifactAtlas = component.ArtifactAtlas;
-            this.NumberLabel = component.NumberLabel;
-            this.Icon = component.Icon;
-            this.IconBackGoundTex = component.IconBackGoundTex;
-            this.IconBackGound = component.IconBackGound;
-            this.Name = component.Name;
-            this.Soul = component.Soul;
-            this.Fragment = component.Fragment;
-            this.ArtView = component.ArtView;
-            this.SumMasterItem = component.SumMasterItem;
+            this.enabled = data.enabled;
+            this.HeadAtlas = data.HeadAtlas;
+            this.RalrorexAtlas = data.RalrorexAtlas;
+            this.IconAtlas = data.IconAtlas;
+            this.ArtifactAtlas = data.ArtifactAtlas;
+            this.NumberLabel = data.NumberLabel;
+            this.Icon = data.Icon;
+            this.IconBackGoundTex = data.IconBackGoundTex;
+            this.IconBackGound = data.IconBackGound;
+            this.Name = data.Name;
+            this.Soul = data.Soul;
+            this.Fragment = data.Fragment;
+            this.ArtView = data.ArtView;
+            this.SumMasterItem = data.SumMasterItem;
         }
         this.hasAssignField = true;
     }
