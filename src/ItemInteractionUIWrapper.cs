@@ -40,38 +40,38 @@ public class ItemInteractionUIWrapper : MonoBehaviour
         // Sets a placeholder sprite name before SetIconFrame fills in the real icon.
         SpriteIcon.spriteName = "test";
 
-        var rm = App.Game.DataSysMgr.GetDataSys(DataSystem.DataSysID.DS_USER) as DataSystem.DataSysUser;
-        var im = App.Game.DataSysMgr.GetDataSys(DataSystem.DataSysID.DS_ITEM) as DataSystem.DataSysItem;
+        var userData = App.Game.DataSysMgr.GetDataSys(DataSystem.DataSysID.DS_USER) as DataSystem.DataSysUser;
+        var itemData = App.Game.DataSysMgr.GetDataSys(DataSystem.DataSysID.DS_ITEM) as DataSystem.DataSysItem;
 
         UtilsHelp.SetIconFrame(reward, SpriteIconFrame, SpriteIconFrameBg, SpriteIcon, LabelName, null,
             LabelDescription, ArtifactOutLine, ArtifactFragment, SoulFragment);
 
         // Branch order matters: the first matching type test decides what the count label shows.
         if (GlobalTypeExtension.IsItem(((GlobalType)reward.type)))
-            LabelNum.text = string.Format(MultilanguageMgr.GetMutiText("text_524"), im.GetItemCount(reward.type));
+            LabelNum.text = string.Format(MultilanguageMgr.GetMutiText("text_524"), itemData.GetItemCount(reward.type));
         else if (GlobalTypeExtension.IsArtifactFragment(((GlobalType)reward.type)))
         {
-            var viewItem = rm.ViewUser.heroArtFragments.Find(i => i.gid == reward.type);
+            var viewItem = userData.ViewUser.heroArtFragments.Find(i => i.gid == reward.type);
             LabelNum.text = string.Format(MultilanguageMgr.GetMutiText("text_524"), (viewItem == null ? 0 : viewItem.count));
         }
         else if (GlobalTypeExtension.IsArtifact((GlobalType)reward.type))
         {
-            var viewItem = rm.ViewUser.artifacts.Find(i => i.gid == reward.type);
+            var viewItem = userData.ViewUser.artifacts.Find(i => i.gid == reward.type);
             LabelNum.text = string.Format(MultilanguageMgr.GetMutiText("text_524"), (viewItem == null ? 0 : viewItem.count));
         }
         else if (GlobalTypeExtension.IsScroll(((GlobalType)reward.type)))
         {
-            var viewItem = rm.ViewUser.scrolls.Find(i => i.gid == reward.type);
+            var viewItem = userData.ViewUser.scrolls.Find(i => i.gid == reward.type);
             LabelNum.text = string.Format(MultilanguageMgr.GetMutiText("text_524"), (viewItem == null ? 0 : viewItem.count));
         }
         else if (GlobalTypeExtension.IsGem(((GlobalType)reward.type)))
         {
-            var viewItem = rm.ViewUser.gem.Find(i => i.gid == reward.type);
+            var viewItem = userData.ViewUser.gem.Find(i => i.gid == reward.type);
             LabelNum.text = string.Format(MultilanguageMgr.GetMutiText("text_524"), (viewItem == null ? 0 : viewItem.count));
         }
         else if (GlobalTypeExtension.IsGemFragment(((GlobalType)reward.type)))
         {
-            var viewItem = rm.ViewUser.gemFragment.Find(i => i.gid == reward.type);
+            var viewItem = userData.ViewUser.gemFragment.Find(i => i.gid == reward.type);
             LabelNum.text = string.Format(MultilanguageMgr.GetMutiText("text_524"), (viewItem == null ? 0 : viewItem.count));
         }
         else if (GlobalTypeExtension.IsGlyph(((GlobalType)reward.type)))
@@ -93,7 +93,7 @@ public class ItemInteractionUIWrapper : MonoBehaviour
         }
         else if (GlobalTypeExtension.IsHeroSoul(((GlobalType)reward.type)))
         {
-            var viewItem = rm.ViewUser.soulFragments.Find(i => i.gid == reward.type);
+            var viewItem = userData.ViewUser.soulFragments.Find(i => i.gid == reward.type);
             LabelNum.text = string.Format(MultilanguageMgr.GetMutiText("text_524"), (viewItem == null ? 0 : viewItem.count));
         }
         else if (GlobalTypeExtension.IsHero(((GlobalType)reward.type)))
