@@ -81,9 +81,9 @@ public class LootArtifactItem : LotteryItem {
 								// The lookup does not depend on synConst, so every pass gives the
 								// same result; any held fragment that crafts into the scroll keeps
 								// the icon in colour.
-								view.PBViewArtifactFragment index2 = ds.ViewUser.heroArtFragments.Find(scrollFragment => App.Game.ConfigureMgr.GetArtifactFragmentConf(scrollFragment.gid).synthesisArtifactGid == scrollSynConf.gid);
+								view.PBViewArtifactFragment heldFragment = ds.ViewUser.heroArtFragments.Find(scrollFragment => App.Game.ConfigureMgr.GetArtifactFragmentConf(scrollFragment.gid).synthesisArtifactGid == scrollSynConf.gid);
 								
-								if(null != index2)
+								if(null != heldFragment)
 								{
 									lockItem = true;
 								}
