@@ -126,9 +126,9 @@ public class LootFrameWrapper : MonoBehaviour
 		// Scrolls come first, then artifacts; every lootable entry is listed even with no
 		// fragments.
 		scrollList.AddRange(artlist);
-		foreach(int l in scrollList)
+		foreach(int gid in scrollList)
 		{
-			artFragmentsList.Add(new KeyValuePair<int, List<PBViewArtifactFragment>>(l,new List<PBViewArtifactFragment>()));
+			artFragmentsList.Add(new KeyValuePair<int, List<PBViewArtifactFragment>>(gid,new List<PBViewArtifactFragment>()));
 		}
 		
 		//初始化artFragmentsList，让他有等级的全神器GID和空碎片list
