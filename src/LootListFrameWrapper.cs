@@ -33,9 +33,9 @@ public class LootListFrameWrapper : MonoBehaviour
 
 		if (tempSave != null)
 		{
-			int kk = new System.Random().Next(1,5);
-			Logger.Log("Random Value : " + kk);
-			for (int i = 0 ; i < kk; i ++)
+			int copies = new System.Random().Next(1,5);
+			Logger.Log("Random Value : " + copies);
+			for (int i = 0 ; i < copies; i ++)
 			{
 				list.Add(tempSave);
 			}
