@@ -286,22 +286,22 @@ public class LootListItem : MonoBehaviour
     /// <summary>
     /// Maps quality 1 to 4 onto panel sprite names. Any other value gives an empty name.
     /// </summary>
-    private string GetQIcon(int i)
+    private string GetQIcon(int quality)
     {
         string qName = string.Empty;
-        if (i == 1)
+        if (quality == 1)
         {
             qName = "panel_white";
         }
-        else if (i == 2)
+        else if (quality == 2)
         {
             qName = "panel_green";
         }
-        else if (i == 3)
+        else if (quality == 3)
         {
             qName = "panel_blue";
         }
-        else if (i == 4)
+        else if (quality == 4)
         {
             qName = "panel_purple";
         }
@@ -343,12 +343,12 @@ public class LootListItem : MonoBehaviour
             // returned them.
             var frm = (AdventureSweepResultFrame)App.Game.GUIFrameMgr.GetFrame((int)GameFrameID.AdventureSweepResultFrame);
             frm.rewards = new List<List<PBViewReward>>();
-            foreach (var n in resp.arenaGrabFight.response.grabRewards)
+            foreach (var grabReward in resp.arenaGrabFight.response.grabRewards)
             {
-                frm.rewards.Add(n.rewards);
+                frm.rewards.Add(grabReward.rewards);
 
                 //判断神器碎片 刷新背包界面
-                if (n.rewards.Find(e => DataSysUser.IsArtifactFragment(e.type)) != null)
+                if (grabReward.rewards.Find(e => DataSysUser.IsArtifactFragment(e.type)) != null)
                 {
                     //刷新神器 标记神器合成界面需要刷新
                     App.Game.GUIFrameMgr.DeActive((int)GameFrameID.BagFrame);
