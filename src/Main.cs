@@ -69,10 +69,10 @@ public class Main : MonoBehaviour
         if (loginBg != null)
         {
             GameObject connectingLabel = loginBg.transform.FindChild("connecting/Label").gameObject;
-            var label0 = connectingLabel.GetComponentInChildren<UISprite>();
-            label0.enabled = false;
-            var label1 = connectingLabel.GetComponent<UILabel>();
-            label1.text = string.Empty;
+            var connectingSprite = connectingLabel.GetComponentInChildren<UISprite>();
+            connectingSprite.enabled = false;
+            var connectingText = connectingLabel.GetComponent<UILabel>();
+            connectingText.text = string.Empty;
         }
 
         gameObject.AddComponent<BuildInChannelMessageReceiver>();
