@@ -33,18 +33,18 @@ public class MasterAttrItem : MonoBehaviour {
         config.PBWarriorItemConf heroConf = App.Game.ConfigureMgr.GetWarriorConf(HeroInformationFrame.Hero.gid);
 
         // masteryType counts from 1 while typeConf counts from 0; masteryType 3 reads typeConf[2].
-        List<int>vari=App.Game.ConfigureMgr.Cfg.heroMasterConf.typeConf[heroConf.masteryType-1].value;
+        List<int>values=App.Game.ConfigureMgr.Cfg.heroMasterConf.typeConf[heroConf.masteryType-1].value;
 
-        List<config.PBAbilityType>abt=App.Game.ConfigureMgr.Cfg.heroMasterConf.typeConf[heroConf.masteryType-1].ability;
+        List<config.PBAbilityType>abilities=App.Game.ConfigureMgr.Cfg.heroMasterConf.typeConf[heroConf.masteryType-1].ability;
 
         // Shown level is one-based: Mlv 0 displays "Lv1".
         Lv.text = "Lv"+(Mlv+1).ToString();
 
-        config.PBAttributeConf attr = App.Game.ConfigureMgr.GetAttributeConf(abt[Mlv]);
+        config.PBAttributeConf attr = App.Game.ConfigureMgr.GetAttributeConf(abilities[Mlv]);
 
         Name.text = MultilanguageMgr.GetMutiText(attr.nameId);
 
-        Val.text = "+"+vari[Mlv].ToString();
+        Val.text = "+"+values[Mlv].ToString();
 
         Icon.spriteName = attr.icon;
 
