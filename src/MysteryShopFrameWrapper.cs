@@ -252,9 +252,9 @@ public class MysteryShopFrameWrapper : MonoBehaviour
 			
 			item.InitItem(shopConf, alreadyBuy);
 			
-			object[] ls = {shopConf, alreadyBuy};
+			object[] itemState = {shopConf, alreadyBuy};
 
-			ItemStates.Add(ls);
+			ItemStates.Add(itemState);
 		}
 		
 		rememberPos = (rememberPos != -1) ? rememberPos : 0;
@@ -308,9 +308,9 @@ public class MysteryShopFrameWrapper : MonoBehaviour
 			
 			CrusadeItemObjs.Add(obj);
 			
-			object[] ls = {shopConf, alreadyBuy};
+			object[] itemState = {shopConf, alreadyBuy};
 
-			ItemStates.Add(ls);
+			ItemStates.Add(itemState);
 		}
 		
 		GridMysteryShop.repositionNow = true;
