@@ -65,20 +65,20 @@ public class PathfindingManager : MonoBehaviour
             float yMin2 = rects[1].yMin;
             float yMax2 = rects[1].yMax;
 
-            float x0 = Math.Min(xMin, xMin2);
-            float x00 = Math.Max(xMax, xMax2);
+            float boxXMin = Math.Min(xMin, xMin2);
+            float boxXMax = Math.Max(xMax, xMax2);
 
-            float y0 = Math.Min(yMin, yMin2);
-            float y00 = Math.Max(yMax, yMax2);
+            float boxYMin = Math.Min(yMin, yMin2);
+            float boxYMax = Math.Max(yMax, yMax2);
 
-            rect1 = Rect.MinMaxRect(x0, y0, x00, y00);
+            rect1 = Rect.MinMaxRect(boxXMin, boxYMin, boxXMax, boxYMax);
 
             Vector2[] points = new Vector2[]
             {
-                new Vector2(x0, y0),
-                new Vector2(x0, y00),
-                new Vector2(x00, y0),
-                new Vector2(x00, y00)
+                new Vector2(boxXMin, boxYMin),
+                new Vector2(boxXMin, boxYMax),
+                new Vector2(boxXMax, boxYMin),
+                new Vector2(boxXMax, boxYMax)
             };
 
             Vector2 point = Vector2.zero;
@@ -92,20 +92,20 @@ public class PathfindingManager : MonoBehaviour
                 }
             }
 
-            Vector2 oppositPoint = new Vector2(point.x == x0 ? x00 : x0, point.y == y0 ? y00 : y0);
+            Vector2 oppositPoint = new Vector2(point.x == boxXMin ? boxXMax : boxXMin, point.y == boxYMin ? boxYMax : boxYMin);
 
             // Example: rects [0,10]x[0,4] and [0,4]x[4,10] give box [0,10]x[0,10], outside corner
             // (10,10), opposite (0,0), inner edges x 4 and y 4, so rect2 is [4,10]x[4,10].
             float x = ChooseDiffer(point.x, oppositPoint.x, xMin, xMax, xMin2, xMax2);
             float y = ChooseDiffer(point.y, oppositPoint.y, yMin, yMax, yMin2, yMax2);
 
-            float p0 = Math.Min(point.x, x);
-            float p00 = Math.Max(point.x, x);
+            float cutXMin = Math.Min(point.x, x);
+            float cutXMax = Math.Max(point.x, x);
 
-            float o0 = Math.Min(point.y, y);
-            float o00 = Math.Max(point.y, y);
+            float cutYMin = Math.Min(point.y, y);
+            float cutYMax = Math.Max(point.y, y);
 
-            rect2 = Rect.MinMaxRect(p0, o0, p00, o00);
+            rect2 = Rect.MinMaxRect(cutXMin, cutYMin, cutXMax, cutYMax);
         }
 
         GridGraph graph = data.AddGraph(typeof(GridGraph)) as GridGraph;
@@ -207,11 +207,11 @@ public class PathfindingManager : MonoBehaviour
     /// <summary>
     /// Returns the first edge lying strictly between the two values, or 0 if none does.
     /// </summary>
-    private float ChooseDiffer(float value, float value2, float x0, float x1, float x00, float x11)
+    private float ChooseDiffer(float value, float value2, float min1, float max1, float min2, float max2)
     {
         float min = Math.Min(value, value2);
         float max = Math.Max(value, value2);
-        float[] others = new float[] { x0, x1, x00, x11 };
+        float[] others = new float[] { min1, max1, min2, max2 };
 
         foreach (float other in others)
         {
