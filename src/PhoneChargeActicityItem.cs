@@ -85,14 +85,14 @@ public class PhoneChargeActicityItem : UnityEngine.MonoBehaviour {
                 currentValue = entryData.valueInt;
                 failData = entryData.valueString;
             }
-            string tt = MultilanguageMgr.GetMutiText("text_1481") + currentValue.ToString() + " / " + max.ToString();
+            string progressText = MultilanguageMgr.GetMutiText("text_1481") + currentValue.ToString() + " / " + max.ToString();
             if (st == (int)PhoneChargeActivityState.Fail) {
                 // failData must be a comma-separated pair, and entryData must have been non-null,
                 // or the split or index throws.
-                var ss = failData.Split(',');
-                tt += "   (" + string.Format(MultilanguageMgr.GetMutiText("text_1503"), ss[0], ss[1]) + ")";
+                var failParts = failData.Split(',');
+                progressText += "   (" + string.Format(MultilanguageMgr.GetMutiText("text_1503"), failParts[0], failParts[1]) + ")";
             }
-            FirstDesc.text = tt;
+            FirstDesc.text = progressText;
             SecondDesc.text = desc;
             if (st == (int)PhoneChargeActivityState.UnOpen) {
                 ButtonText.text = MultilanguageMgr.GetMutiText("text_1483");
