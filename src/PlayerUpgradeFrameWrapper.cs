@@ -216,39 +216,39 @@ public class PlayerUpgradeFrameWrapper : MonoBehaviour
 	{
 	    List<PBViewReward> rewards = App.Game.ConfigureMgr.ConvertToViewReward( curConf.levelUpRewards);
 		
-		int professCount = rewards.Count;
-		if ( professCount > MAX_REWARD_CNT)
+		int shownCount = rewards.Count;
+		if ( shownCount > MAX_REWARD_CNT)
 		{	
-	        professCount = MAX_REWARD_CNT; 
+	        shownCount = MAX_REWARD_CNT; 
 		}		
 		
 	    // Each count has a fixed set of x offsets that keeps the row centred. An empty reward list
 	    // returns before any items are created.
 	    Vector3[] localPosArr = null;
 	    {
-	        if ( professCount == 0)
+	        if ( shownCount == 0)
 			{
 	            return ; 
 	        }
-	        else if ( professCount == 1)
+	        else if ( shownCount == 1)
 	        {	
 				localPosArr = new Vector3[1]{new Vector3(0, 0)};
 	        }
-	        else if ( professCount == 2)
+	        else if ( shownCount == 2)
 	        {	
 				localPosArr = new Vector3[2]{ new Vector3(-40, 0), new Vector3(40, 0) };
 	        }
-	        else if ( professCount == 3)
+	        else if ( shownCount == 3)
 	        {	
 				localPosArr =
 					new Vector3[3]{ new Vector3(-80, 0), new Vector3(0, 0), new Vector3(80, 0) };
 	        }
-	        else if ( professCount == 4)
+	        else if ( shownCount == 4)
 	        {	
 				localPosArr =
 					new Vector3[4]{ new Vector3(-120,  0), new Vector3(-40,  0), new Vector3(40,  0), new Vector3(120,  0) };
 	        }
-	        else if ( professCount == 5)
+	        else if ( shownCount == 5)
 	        {	
 				localPosArr =
 					new Vector3[5]{ new Vector3(-140,  0), new Vector3(-70,  0), new Vector3(0,  0), new Vector3(70,  0), new Vector3(140,  0) };
@@ -257,7 +257,7 @@ public class PlayerUpgradeFrameWrapper : MonoBehaviour
 		
 		
 			
-			for( int i = 0; i < professCount; i ++)
+			for( int i = 0; i < shownCount; i ++)
 			{
 				GameObject tempObject = Instantiate(RewardItemObject);
 				tempObject.SetActive(true);
