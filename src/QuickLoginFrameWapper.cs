@@ -106,33 +106,33 @@ public class QuickLoginFrameWapper : MonoBehaviour
 			Account.SetActive(true);
 			AccountLabel.SetActive(true);
 			
-			UILabel text = AccountLabel.GetComponent<UILabel>();
-			text.text = account;
+			UILabel label = AccountLabel.GetComponent<UILabel>();
+			label.text = account;
 		}
 		
 	}
 	
 	void SetUserName(string name)
 	{
-		UILabel text = NameLabel.GetComponent<UILabel>();
+		UILabel label = NameLabel.GetComponent<UILabel>();
 		
 		// An empty name shows the localized new-user text. GetUserName then returns that text, not
 		// an empty string.
 		if (string.IsNullOrEmpty(name))
 		{
-		    text.text = MultilanguageMgr.GetMutiText("quick_login_new_user");
+		    label.text = MultilanguageMgr.GetMutiText("quick_login_new_user");
 		}
 		else
 		{
-			text.text = name;			
+			label.text = name;			
 		}
 	}
 		
 	void SetServerName(string name)
 	{
-        UILabel text = ServerLabel.GetComponent<UILabel>();
+        UILabel label = ServerLabel.GetComponent<UILabel>();
 		
-        text.text = name;
+        label.text = name;
 	}
 	
 	public string GetUserName()
