@@ -26,17 +26,17 @@ public class RecentServerItem : UnityEngine.MonoBehaviour {
     private void InitiateByData(object data) {
         userServerInfo = (view.PBViewUserServerInfo)data;
 
-        var GameState = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_LOCAL_ACCOUNT) as DataSysLocalAccount;
+        var localAccount = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_LOCAL_ACCOUNT) as DataSysLocalAccount;
 
         // Throws if serverIdInt is not a key of serverLists.
-        var server = GameState.serverLists[userServerInfo.serverIdInt];
+        var server = localAccount.serverLists[userServerInfo.serverIdInt];
 
         Server.text = server.name;
 
         var timeZone = server.timeZoneId;
-        if (GameState.zoneInfoDic.ContainsKey(timeZone)) {
+        if (localAccount.zoneInfoDic.ContainsKey(timeZone)) {
             // A server whose time zone is unknown shows an empty zone label instead of throwing.
-            Zone.text = MultilanguageMgr.GetCurrentLanguageText(GameState.zoneInfoDic[timeZone].l10nName.msg);
+            Zone.text = MultilanguageMgr.GetCurrentLanguageText(localAccount.zoneInfoDic[timeZone].l10nName.msg);
         } else {
             Zone.text = string.Empty;
         }
