@@ -60,23 +60,23 @@ public class RecuritPreviewFrameWrapper : MonoBehaviour
         config.PBTavernRewardConf rewardConf = LittleEmpire2.App.Game.ConfigureMgr.GetLotteryRewardConf(level);
         List<PBViewReward> rewardList = LittleEmpire2.App.Game.ConfigureMgr.ConvertToViewReward(rewardConf.rewards);
         rewardList.Sort(DefaultComparator);
-        ArrayList arrayList = new ArrayList();
+        ArrayList rows = new ArrayList();
         // Groups rewards into rows of 6; for example, 14 rewards give rows of 6, 6 and 2.
         for (int i = 0; i < rewardList.Count; i += 6)
         {
-            List<PBViewReward> temp = new List<PBViewReward>();
+            List<PBViewReward> row = new List<PBViewReward>();
             for (int j = i; j < rewardList.Count && j < i + 6; j++)
             {
-                temp.Add(rewardList[j]);
+                row.Add(rewardList[j]);
             }
 
-            if (temp.Count > 0)
+            if (row.Count > 0)
             {
-                arrayList.Add(temp);
+                rows.Add(row);
             }
         }
 
-        populator.InitTableView(arrayList);
+        populator.InitTableView(rows);
     }
 
     /// <summary>
