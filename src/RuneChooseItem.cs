@@ -19,7 +19,7 @@ public class RuneChooseItem : UnityEngine.MonoBehaviour {
     public UnityEngine.GameObject SelectedHint;
     public UnityEngine.GameObject starParent;
     public UnityEngine.GameObject star;
-    private int currentHeroTeamId;
+    private int currentRuneId;
     private List<UnityEngine.GameObject> starObject = new List<UnityEngine.GameObject>();
 
     public void InitiateByData(object data) {
@@ -40,12 +40,12 @@ public class RuneChooseItem : UnityEngine.MonoBehaviour {
         } 
 
        
-        currentHeroTeamId = gid;
-        var runeConf = LittleEmpire2.App.Game.ConfigureMgr.GetRuneConf(currentHeroTeamId);
+        currentRuneId = gid;
+        var runeConf = LittleEmpire2.App.Game.ConfigureMgr.GetRuneConf(currentRuneId);
         RuneIcon.spriteName = runeConf.icon;
 
         DataSysRune dataSysRune = LittleEmpire2.App.Game.DataSysMgr.GetDataSys(DataSysID.DS_RUNE) as DataSysRune;
-        int currQuality = dataSysRune.GetCurrentRuneQuality(currentHeroTeamId);
+        int currQuality = dataSysRune.GetCurrentRuneQuality(currentRuneId);
         if (null != RuneName) {
             RuneName.text = MultilanguageMgr.GetMutiText(runeConf.nameId);
             // Quality is passed plus one to the colour and sprite helpers, so rune quality is one
@@ -99,7 +99,7 @@ public class RuneChooseItem : UnityEngine.MonoBehaviour {
         DataSysRune dataSysRune = LittleEmpire2.App.Game.DataSysMgr.GetDataSys(DataSysID.DS_RUNE) as DataSysRune;
 
         if(null != SelectedHint) {
-            SelectedHint.SetActive(dataSysRune.EquipedRune.Contains(currentHeroTeamId));
+            SelectedHint.SetActive(dataSysRune.EquipedRune.Contains(currentRuneId));
         }
     }
 
@@ -137,7 +137,7 @@ public class RuneChooseItem : UnityEngine.MonoBehaviour {
             DataSysUser dataSysUser = LittleEmpire2.App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
             // Blocks selecting a new rune when no more can be equipped, while still allowing an
             // equipped rune to be deselected.
-            if (!dataSysRune.CanEquipedMoreRune() && !dataSysRune.EquipedRune.Contains(currentHeroTeamId)) {
+            if (!dataSysRune.CanEquipedMoreRune() && !dataSysRune.EquipedRune.Contains(currentRuneId)) {
                 UICommon.ShowToast(MultilanguageMgr.GetMutiText("text_1406"));
                 return;
             }
@@ -147,7 +147,7 @@ public class RuneChooseItem : UnityEngine.MonoBehaviour {
             SelectedHint.SetActive(!SelectedHint.activeSelf);
         }
 
-        LittleEmpire2.App.Game.GUIFrameMgr.GUIMsgMgr.SendMsg(new GUISendUpwardsMsg(this.gameObject, "ChooseRune", currentHeroTeamId));
+        LittleEmpire2.App.Game.GUIFrameMgr.GUIMsgMgr.SendMsg(new GUISendUpwardsMsg(this.gameObject, "ChooseRune", currentRuneId));
     }
 
     private void Awake() {

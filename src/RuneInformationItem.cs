@@ -17,7 +17,7 @@ public class RuneInformationItem : MonoBehaviour
 	public GameObject star;
 	
 	
-	private int currentHeroTeamId;
+	private int currentRuneId;
 	private int currentLevel;
 	
 	private List<GameObject> starObject = new List<GameObject>();
@@ -48,14 +48,14 @@ public class RuneInformationItem : MonoBehaviour
 			}
 		}
 			
-		currentHeroTeamId = int.Parse(strarray[0]);
+		currentRuneId = int.Parse(strarray[0]);
 		currentLevel = int.Parse(strarray[1]);
 		
 		// Quality helpers take the level plus one, so level 0 is shown as quality 1.
 		RuneIconBack.spriteName = UIUtils.GetSpriteNameByQuality(currentLevel + 1);
 		RuneIconBackTex.spriteName = UIUtils.GetBackgroundNameByQuality(currentLevel + 1);
 		
-		config.PBHeroRuneConf runeConfig = App.Game.ConfigureMgr.GetRuneConf(currentHeroTeamId);
+		config.PBHeroRuneConf runeConfig = App.Game.ConfigureMgr.GetRuneConf(currentRuneId);
 		RuneIcon.spriteName = runeConfig.icon;
 		
 		string showText = string.Empty;
