@@ -30,12 +30,12 @@ public class RuneChooseItem : UnityEngine.MonoBehaviour {
         // The three stars are created once on first refresh and reused after that.
         if (starObject.Count == 0) {
             for (int i = 0; i < 3; i++) {
-                UnityEngine.GameObject obj = UnityEngine.Object.Instantiate(star);
-                obj.SetActive(true);
-                obj.transform.parent = starParent.transform;
-                obj.transform.localPosition = UnityEngine.Vector3.zero;
-                obj.transform.localScale = UnityEngine.Vector3.one;
-                starObject.Add(obj);
+                UnityEngine.GameObject starObj = UnityEngine.Object.Instantiate(star);
+                starObj.SetActive(true);
+                starObj.transform.parent = starParent.transform;
+                starObj.transform.localPosition = UnityEngine.Vector3.zero;
+                starObj.transform.localScale = UnityEngine.Vector3.one;
+                starObject.Add(starObj);
             }
         } 
 
@@ -64,13 +64,13 @@ public class RuneChooseItem : UnityEngine.MonoBehaviour {
                 // both must be at least that long.
                 int abValue = runeConf.qualityConf[currQuality].values[i];
                 PBAttributeConf item = LittleEmpire2.App.Game.ConfigureMgr.GetAttributeConf(runeConf.ability[i]);
-                string text = string.Empty;
-                text += MultilanguageMgr.GetMutiText(item.nameId) + "+";
+                string attributeText = string.Empty;
+                attributeText += MultilanguageMgr.GetMutiText(item.nameId) + "+";
                 // Percentage stats are stored times 100 and divided in integers, e.g. 1550 shows
                 // as 15%.
-                text += DataSysUser.IsAbilityTypePercentageShow(abType) ?
+                attributeText += DataSysUser.IsAbilityTypePercentageShow(abType) ?
                 (abValue / 100) + "%" : abValue.ToString();
-                RuneAttDesc[i].text = text;
+                RuneAttDesc[i].text = attributeText;
                 AttIcons[i].spriteName = item.icon;
                 indexToSetNull++;
             }
