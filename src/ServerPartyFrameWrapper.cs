@@ -116,7 +116,7 @@ public class ServerPartyFrameWrapper : MonoBehaviour
 		if (dataSysUser.ViewUser.userServerAttr != null)
 		{
 			// openDay counts from 0, so openDay 0 shows day 1. The result is capped at day 7.
-			day = Mathf.Min(dataSysUser.ViewUser.userServerAttr.openDay + 1, 7);
+			day = Mathf.Min(dataSysUser.ViewUser.userServerAttr.openDay + 1, MaxServerPartyDays);
 		}
 		ChooseDay(day);
 	}
@@ -163,7 +163,7 @@ public class ServerPartyFrameWrapper : MonoBehaviour
 			{
 				// Sort order: tasks with status 1 come first (-1), then tasks with no view (0),
 				// then by status ascending and gid ascending. The list is sorted in place.
-				tasks.Sort(new CompareChain<PBNewerTaskConf>(false).Add((PBNewerTaskConf item) => dataTasks.ServerPartyTaskViewDic.ContainsKey(item.gid) ? ((dataTasks.ServerPartyTaskViewDic[item.gid].status != 1) ? dataTasks.ServerPartyTaskViewDic[item.gid].status : (-1)) : 0, false).Add((PBNewerTaskConf item) => item.gid, false));
+				tasks.Sort(new CompareChain<PBNewerTaskConf>(false).Add((PBNewerTaskConf item) => dataTasks.ServerPartyTaskViewDic.ContainsKey(item.gid) ? ((dataTasks.ServerPartyTaskViewDic[item.gid].status != (int)TaskStatus.StateFinish) ? dataTasks.ServerPartyTaskViewDic[item.gid].status : (-1)) : 0, false).Add((PBNewerTaskConf item) => item.gid, false));
 			}
 			foreach (PBNewerTaskConf item in tasks)
 			{
