@@ -63,7 +63,7 @@ public class ServerPartyTaskItem : MonoBehaviour
         else
         {
             // Status 2 or 3 also hides the progress line.
-            if (taskView != null && (taskView.status == 2 || taskView.status == 3))
+            if (taskView != null && (taskView.status == (int)view.TaskStatus.StateGet || taskView.status == (int)view.TaskStatus.StateEnd))
             {
                 Progress.text = string.Empty;
             }
