@@ -298,10 +298,10 @@ public class LootFragmentItem : LotteryItem
     public void BuyStamina()
     {
         var dataSysUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
-        PBStoreConf storeConf = App.Game.ConfigureMgr.GetStoreItemConf(50000004, 0);
+        PBStoreConf storeConf = App.Game.ConfigureMgr.GetStoreItemConf((int)GlobalType.BeerItem, 0);
         DataSysShop dataSysShop = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_SHOP) as DataSysShop;
 
-        int pay = dataSysShop.CalSingleShopItemMojo(50000004);
+        int pay = dataSysShop.CalSingleShopItemMojo((int)GlobalType.BeerItem);
         // Mojo is checked before the remaining sale count, so a player short on mojo sees the mojo
         // prompt first.
         if (!ShopFrame.Instance.HasEnoughMojo(pay, null))
@@ -310,20 +310,20 @@ public class LootFragmentItem : LotteryItem
             return;
         }
 
-        int leftSaleCount = ShopFrame.Instance.GetMaxBuyNumber(50000004);
+        int leftSaleCount = ShopFrame.Instance.GetMaxBuyNumber((int)GlobalType.BeerItem);
         if (leftSaleCount <= 0)
         {
             UICommon.ShowToast(MultilanguageMgr.GetMutiText("text_1474"), 0f);
             return;
         }
 
-        HttpItemSender.SendBuyItemRequset(50000004, 0, 1, 0L);
+        HttpItemSender.SendBuyItemRequset((int)GlobalType.BeerItem, 0, 1, 0L);
     }
 
     public void UserItem()
     {
         DataSysUser dataSysUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
-        PBViewItem item = dataSysUser.GetItem(50000004);
+        PBViewItem item = dataSysUser.GetItem((int)GlobalType.BeerItem);
         // A missing item and a zero count are treated alike. A toast is shown and no request is
         // sent.
         if((item == null) || (item.count <= 0))
