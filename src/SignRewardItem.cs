@@ -392,22 +392,22 @@ public class SignRewardItem : MonoBehaviour {
 			name = LittleEmpire2.MultilanguageMgr.GetMutiText(eqFrag.nameId);
 			PQuality = tarEquip.quality;
 			this.Fragment.SetActive(true);
-		} else if (gid == 98000001) {
+		} else if (gid == (int)GlobalType.Gold) {
 			this.Icon.atlas = this.RalrorexAtlas;
 			this.Icon.spriteName = "icon_gold";
 			visible = true;
 			PQuality = 2;
-		} else if (gid == 98000005) {
+		} else if (gid == (int)GlobalType.PlayerXP) {
 			this.Icon.atlas = this.RalrorexAtlas;
 			this.Icon.spriteName = "icon_fatigue";
 			visible = true;
 			PQuality = 4;
-		} else if (gid == 98000002 || gid == 98000003) {
+		} else if (gid == (int)GlobalType.Mojo || gid == (int)GlobalType.BindMojo) {
 			this.Icon.atlas = this.RalrorexAtlas;
 			this.Icon.spriteName = "icon_mojo";
 			visible = true;
 			PQuality = 4;
-		} else if (gid == 98000009) {
+		} else if (gid == (int)GlobalType.ArenaScore) {
 			this.Icon.atlas = this.RalrorexAtlas;
 			this.Icon.spriteName = "icon_rank9";
 			visible = true;
@@ -417,7 +417,7 @@ public class SignRewardItem : MonoBehaviour {
 			this.Icon.spriteName = string.Empty;
 			visible = true;
 			PQuality = 4;
-		} else if (gid == 98000012) {
+		} else if (gid == (int)GlobalType.GemDust) {
 			this.Icon.atlas = this.RalrorexAtlas;
 			this.Icon.spriteName = string.Empty;
 			visible = true;
