@@ -418,7 +418,7 @@ public class LotteryItem : MonoBehaviour
             iconName = conf.icon;
             itemName = string.Empty;
         }
-        else if(reward.type == 98000003 || reward.type == 98000002)
+        else if(reward.type == (int)GlobalType.BindMojo || reward.type == (int)GlobalType.Mojo)
         {
             Icon.atlas = RalrorexAtlas;
             iconName = "icon_mojo";
