@@ -285,7 +285,7 @@ public class MysteryShopItem : MonoBehaviour
             var itemConf = GetBlackShopItemConf(gid);
             // Black market price is the count of the first rewards entry, compared with gold when
             // that entry is the gold type and with mojo otherwise.
-            if ((itemConf.rewards[0].type == 98000001 ? dataSysUser.ViewUser.gold : dataSysUser.ViewUser.mojo) >= itemConf.rewards[0].count)
+            if ((itemConf.rewards[0].type == (int)GlobalType.Gold ? dataSysUser.ViewUser.gold : dataSysUser.ViewUser.mojo) >= itemConf.rewards[0].count)
             {
                 App.Game.GUIFrameMgr.GUIMsgMgr.SendMsg(new GUISendUpwardsMsg(gameObject, "BlackShopExchangeRequest", gid));
             }
@@ -535,11 +535,11 @@ public class MysteryShopItem : MonoBehaviour
         }
         // The cost icon follows the first reward's type; for other types the previous sprite
         // stays.
-        if (itemConf.rewards[0].type == 98000001)
+        if (itemConf.rewards[0].type == (int)GlobalType.Gold)
         {
             CostIcon.spriteName = "icon_gold";
         }
-        else if (itemConf.rewards[0].type == 98000002 || itemConf.rewards[0].type == 98000003)
+        else if (itemConf.rewards[0].type == (int)GlobalType.Mojo || itemConf.rewards[0].type == (int)GlobalType.BindMojo)
         {
             CostIcon.spriteName = "icon_mojo";
         }
