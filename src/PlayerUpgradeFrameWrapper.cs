@@ -100,7 +100,7 @@ public class PlayerUpgradeFrameWrapper : MonoBehaviour
 			PBBuildingConf buildingConf = pair.Value;
 			
 			// Buildings with this gId never appear in the unlock lists.
-			if (buildingConf.gId == 10000001)
+			if (buildingConf.gId == (int)GlobalType.Castle)
 			{
 				
 			}
