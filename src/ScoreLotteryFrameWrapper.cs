@@ -65,7 +65,7 @@ public class ScoreLotteryFrameWrapper : MonoBehaviour
 	private void Goto(BistroFrame.ActionType action)
 	{
 		App.Game.GUIFrameMgr.DeActive((int)GameFrameID.ActivityFrame, false);
-		LogicObj tavern = App.Game.LogicSceneMgr.GetFirstBuildingByType(10000006);
+		LogicObj tavern = App.Game.LogicSceneMgr.GetFirstBuildingByType((int)GlobalType.HeroTavern);
 		// The building must exist, because GetComponentInChildren is called on it without a null
 		// check. Only its indicator is guarded.
 		IndicatorButton indicator = tavern.Go.transform.GetComponentInChildren<IndicatorButton>();
