@@ -83,12 +83,12 @@ public class MsgPush : MonoBehaviour
 
 				// Fires one hour before the battle time runs out, and only when more than an hour
 				// is left. With 5400 s left, it fires in 1800 s.
-				if (allianceInfo != null && allianceInfo.currentWarId > 0 && allianceInfo.warStatus ==1 && LittleEmpire2.GameLogic.DataSystem.DataSysAlliance.AllianceBattleLeftTimeSeconds > 60*60)
+				if (allianceInfo != null && allianceInfo.currentWarId > 0 && allianceInfo.warStatus == (int)view.PBViewAllianceSimple.AllianceWarStatus.AWS_MATCHING && LittleEmpire2.GameLogic.DataSystem.DataSysAlliance.AllianceBattleLeftTimeSeconds > 60*60)
 				{	//联盟战开始,一小时间...
 					NotificationMessage(MultilanguageMgr.GetMutiText("text_1212"), LittleEmpire2.GameLogic.DataSystem.DataSysAlliance.AllianceBattleLeftTimeSeconds - 60 * 60, 1004);
 				}
 
-				if (allianceInfo != null && allianceInfo.currentWarId > 0 && allianceInfo.warStatus == 3 && LittleEmpire2.GameLogic.DataSystem.DataSysAlliance.AllianceBattleLeftTimeSeconds > 60*60)
+				if (allianceInfo != null && allianceInfo.currentWarId > 0 && allianceInfo.warStatus == (int)view.PBViewAllianceSimple.AllianceWarStatus.AWS_FIGHTING && LittleEmpire2.GameLogic.DataSystem.DataSysAlliance.AllianceBattleLeftTimeSeconds > 60*60)
 				{	//联盟战结束,一小时间...
 					NotificationMessage(MultilanguageMgr.GetMutiText("text_1213"), LittleEmpire2.GameLogic.DataSystem.DataSysAlliance.AllianceBattleLeftTimeSeconds - 60 * 60, 1005);
 				}
