@@ -79,7 +79,7 @@ public class ScenarioFrameWrapper : MonoBehaviour
     /// <summary>
     /// -1 means no hero anchor is currently slid in.
     /// </summary>
-    int activeAnchorIndex = -1;
+    int activeAnchorIndex = NoActiveIndex;
     static readonly Dictionary<int, string> AnimationTypeNameMap = new Dictionary<int, string>();
     #endregion
 
@@ -89,7 +89,7 @@ public class ScenarioFrameWrapper : MonoBehaviour
     /// Index of the subtitle group being shown; -1 means none, so the first SetAnchorIndex call
     /// always switches.
     /// </summary>
-    int anchorIndex = -1;
+    int anchorIndex = NoActiveIndex;
     bool lineDisplayDone = false;
 	bool lineToRenew = false;
 	/// <summary>
@@ -205,7 +205,7 @@ public class ScenarioFrameWrapper : MonoBehaviour
             heroPosTweenForwarding[i] = true;
             heroPosTweens[i].transform.localPosition = new Vector3(heroInitPosList[i], backupPos.y, backupPos.z);
         }
-        activeAnchorIndex = -1;
+        activeAnchorIndex = NoActiveIndex;
     }
 
 	public void StartScenario(ScenarioConfig config)
@@ -255,9 +255,9 @@ public class ScenarioFrameWrapper : MonoBehaviour
     void OnSkipBtn()
 	{
 		// Blanks the typewriter text so nothing is still being typed while the screen fades out.
-		if (anchorIndex != -1)
+		if (anchorIndex != NoActiveIndex)
 			NPCLabelEffects[anchorIndex].ShowText(string.Empty);
-        if (activeAnchorIndex != -1)
+        if (activeAnchorIndex != NoActiveIndex)
         {
             heroPosTweens[activeAnchorIndex].PlayReverse();
         }
@@ -517,7 +517,7 @@ public class ScenarioFrameWrapper : MonoBehaviour
 	{
 		if (anchorIndex != index)
 		{
-			if (anchorIndex != -1)
+			if (anchorIndex != NoActiveIndex)
 			{
 				NPCSubtitleGroups[anchorIndex].gameObject.SetActive(false);
 			}
@@ -540,7 +540,7 @@ public class ScenarioFrameWrapper : MonoBehaviour
 		{
 			inCoroutine = true;
             // Forces the first SetAnchorIndex to activate a subtitle group.
-            anchorIndex = -1; // So it get selected anyway.
+            anchorIndex = NoActiveIndex; // So it get selected anyway.
             int previousHeroGid = -1;
             // Short pause after the fade-in before the first line.
             yield return new WaitForSeconds(0.5f);
@@ -635,7 +635,7 @@ public class ScenarioFrameWrapper : MonoBehaviour
             // Set before the final fade so the fade-finish callback closes the frame.
             isFadingOut = true;
             // Index -1 slides the current hero out and clears the active talker.
-            yield return StartCoroutine(SwitchInHero(-1, 0, false));
+            yield return StartCoroutine(SwitchInHero(NoActiveIndex, 0, false));
 			StartFadeOutAnimation();
 
 			inCoroutine = false;
@@ -645,14 +645,14 @@ public class ScenarioFrameWrapper : MonoBehaviour
     float GetCurrentLineWholeTextDuration()
     {
         // E.g. a 2 s draft gives max(1.6, 1.3) = 1.6 s; with no active anchor it returns 0.
-        return anchorIndex != -1 ? (Mathf.Max(NPCLabelEffects[anchorIndex].TotalDraftTime * WaitDurationFactor, 1.3f))
+        return anchorIndex != NoActiveIndex ? (Mathf.Max(NPCLabelEffects[anchorIndex].TotalDraftTime * WaitDurationFactor, 1.3f))
             : 0;
     }
 
     public void OnTouchOnScreen()
     {
         // The first tap completes the typing and a later tap advances to the next line.
-        if (anchorIndex != -1 && !NPCLabelEffects[anchorIndex].IsDone())
+        if (anchorIndex != NoActiveIndex && !NPCLabelEffects[anchorIndex].IsDone())
         {
             NPCLabelEffects[anchorIndex].JumpToEnd();
         }
@@ -695,14 +695,14 @@ public class ScenarioFrameWrapper : MonoBehaviour
         // A side change slides the old anchor out and the new one in at the same time.
         if (activeAnchorIndex != index)
         {
-            if (activeAnchorIndex != -1)
+            if (activeAnchorIndex != NoActiveIndex)
             {
                 Logger.Log("Play switching out animation for index: " + activeAnchorIndex + " (Seq: #" + seqNum + ")");
                 heroPosTweens[activeAnchorIndex].PlayReverse();
                 heroPosTweenForwarding[activeAnchorIndex] = false;
             }
 
-            if (index != -1)
+            if (index != NoActiveIndex)
             {
                 EnableTalker(seqNum);
 
