@@ -131,12 +131,12 @@ public class ShooterController : MonoBehaviour
             var TimeDIff = endTime - now;
             // The format gets whole days, then the hours, minutes and seconds left over. After the
             // end time the values turn negative.
-            var text = string.Format(MultilanguageMgr.GetMutiText("text_1985"), (int)TimeDIff.TotalDays, TimeDIff.Hours,
+            var countdownText = string.Format(MultilanguageMgr.GetMutiText("text_1985"), (int)TimeDIff.TotalDays, TimeDIff.Hours,
                 TimeDIff.Minutes, TimeDIff.Seconds);
-            BaseType.LeftTimeLabel.text = text;
+            BaseType.LeftTimeLabel.text = countdownText;
             if (countdownLabel != null)
             {
-                countdownLabel.text = text;
+                countdownLabel.text = countdownText;
             }
         }
     }
@@ -331,10 +331,10 @@ public class ShooterController : MonoBehaviour
                                 if (rewardEffectObj != null)
                                 {
                                     rewardEffectObj.SetActive(true);
-                                    var components = rewardEffectObj.GetAllComponentsInChildren<ParticleSystem>();
-                                    foreach (var component in components)
+                                    var particleSystems = rewardEffectObj.GetAllComponentsInChildren<ParticleSystem>();
+                                    foreach (var particleSystem in particleSystems)
                                     {
-                                        component.Play();
+                                        particleSystem.Play();
                                     }
                                 }
                             
