@@ -18,7 +18,7 @@ public class ShooterController : MonoBehaviour
 {
     #region MemberVariables
 
-    private const int ActivityConfigType = 1100;
+    private const int ActivityConfigType = (int)userconfigs.PBActivityConf.PBActivityType.MANUAL_SHOOTER;
     private const float CharacterScale = 4.0f;
     private const string ArrowResPath = "H_007_arrow";
     private const float ArrowScale = 300.0f;
@@ -327,7 +327,7 @@ public class ShooterController : MonoBehaviour
                             {
                                 var rewardView =
                                     resp.getActivityReward.response.reward.Find(
-                                        e => e.type == 98000002 || e.type == 98000003);
+                                        e => e.type == (int)GlobalType.Mojo || e.type == (int)GlobalType.BindMojo);
                                 if (rewardEffectObj != null)
                                 {
                                     rewardEffectObj.SetActive(true);
