@@ -41,30 +41,30 @@ public class ShopItem : MonoBehaviour
     {
         Info = (ShopItemInfo)data;
 
-        var costLabel = GoldLabel.GetComponent<UILabel>();
-        costLabel.text = GetCost(Info.Conf.itemGid).ToString();
+        var label = GoldLabel.GetComponent<UILabel>();
+        label.text = GetCost(Info.Conf.itemGid).ToString();
 
         //Bought Count
-        costLabel = BuyCount.GetComponent<UILabel>();
-        costLabel.text = string.Empty;
+        label = BuyCount.GetComponent<UILabel>();
+        label.text = string.Empty;
 
         //Left Buy times
-        costLabel = LeftBuyTimes.GetComponent<UILabel>();
+        label = LeftBuyTimes.GetComponent<UILabel>();
         // A zero daily quantity means no limit, so the purchase-limit row is hidden.
         if (Info.Conf.dailyQuantity == 0)
         {
             BuyInfo.gameObject.SetActive(false);
-            costLabel.text = string.Empty;
+            label.text = string.Empty;
         }
         else
         {
             BuyInfo.gameObject.SetActive(true);
-            costLabel.text = ShopFrame.Instance.GetMaxBuyNumber(Info.Conf.itemGid).ToString();
+            label.text = ShopFrame.Instance.GetMaxBuyNumber(Info.Conf.itemGid).ToString();
         }
 
 
         //Icon texture
-        var texture = textureUI.GetComponent<UISprite>();
+        var iconSprite = textureUI.GetComponent<UISprite>();
 
         UIEventListener.Get(ClickIcon).onClick = OnIconClick;
 
@@ -74,20 +74,20 @@ public class ShopItem : MonoBehaviour
         if (DataSysUser.IsItem(Info.Conf.itemGid))
         {
             var item = App.Game.ConfigureMgr.GetItemConf(Info.Conf.itemGid);
-            texture.spriteName = item.icon;
+            iconSprite.spriteName = item.icon;
             Desc.text = MultilanguageMgr.GetMutiText(item.descId);
-            costLabel = nameLabel.GetComponent<UILabel>();
-            costLabel.text = MultilanguageMgr.GetMutiText(item.nameId);
+            label = nameLabel.GetComponent<UILabel>();
+            label.text = MultilanguageMgr.GetMutiText(item.nameId);
             BackIcon.spriteName = UIUtils.GetBackgroundNameByQuality(item.quality);
             FrmIcon.spriteName = UIUtils.GetSpriteNameByQuality(item.quality);
         }
         else if (DataSysUser.IsGem(Info.Conf.itemGid))
         {
             var gem = App.Game.ConfigureMgr.GetGemConf(Info.Conf.itemGid);
-            texture.spriteName = gem.icon;
+            iconSprite.spriteName = gem.icon;
             Desc.text = MultilanguageMgr.GetMutiText(gem.description);
-            costLabel = nameLabel.GetComponent<UILabel>();
-            costLabel.text = MultilanguageMgr.GetMutiText(gem.nameId);
+            label = nameLabel.GetComponent<UILabel>();
+            label.text = MultilanguageMgr.GetMutiText(gem.nameId);
             BackIcon.spriteName = UIUtils.GetBackgroundNameByQuality(gem.quality);
             FrmIcon.spriteName = UIUtils.GetSpriteNameByQuality(gem.quality);
         }
@@ -98,10 +98,10 @@ public class ShopItem : MonoBehaviour
             // item and gem branches would throw instead.
             if (equip != null)
             {
-                texture.spriteName = equip.icon;
+                iconSprite.spriteName = equip.icon;
                 Desc.text = MultilanguageMgr.GetMutiText(equip.information);
-                costLabel = nameLabel.GetComponent<UILabel>();
-                costLabel.text = MultilanguageMgr.GetMutiText(equip.nameId);
+                label = nameLabel.GetComponent<UILabel>();
+                label.text = MultilanguageMgr.GetMutiText(equip.nameId);
                 BackIcon.spriteName = UIUtils.GetBackgroundNameByQuality(equip.quality);
                 FrmIcon.spriteName = UIUtils.GetSpriteNameByQuality(equip.quality);
             }
