@@ -51,15 +51,15 @@ public class SignRewardFrameWrapper : MonoBehaviour
         ClearSignRewardItems();
         DataSysUser cDataSysUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
 
-        userconfigs.PBActivityConf c = cDataSysUser.GetActivityConf((int)userconfigs.PBActivityConf.PBActivityType.SIGN_ACCUMULATED);
+        userconfigs.PBActivityConf activityConf = cDataSysUser.GetActivityConf((int)userconfigs.PBActivityConf.PBActivityType.SIGN_ACCUMULATED);
         // If the config is missing, the list stays empty after the clear and an error is logged.
-        if (c == null)
+        if (activityConf == null)
         {
             Logger.LogError("checkin Conf == null");
             return;
         }
         int i = 0;
-        foreach (userconfigs.PBActivityRuleConf rule in c.rules)
+        foreach (userconfigs.PBActivityRuleConf rule in activityConf.rules)
         {
             GameObject obj = GameObject.Instantiate(SignItem);
             obj.SetActive(true);
@@ -74,8 +74,8 @@ public class SignRewardFrameWrapper : MonoBehaviour
         // The grid repositions on its next update. The scroll view, which is the grid's parent,
         // resets to the top.
         Grid.GetComponent<UIGrid>().repositionNow = true;
-        UIScrollView view = Grid.transform.parent.gameObject.GetComponent<UIScrollView>();
-        view.ResetPosition();
+        UIScrollView scrollView = Grid.transform.parent.gameObject.GetComponent<UIScrollView>();
+        scrollView.ResetPosition();
     }
 
     private void InitVipSignRewardItems()
@@ -83,15 +83,15 @@ public class SignRewardFrameWrapper : MonoBehaviour
         ClearSignRewardItems();
         DataSysUser cDataSysUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
 
-        userconfigs.PBActivityConf c = cDataSysUser.GetActivityConf((int)userconfigs.PBActivityConf.PBActivityType.VIP_SIGN_ACCUMULATED);
-        if (c == null)
+        userconfigs.PBActivityConf activityConf = cDataSysUser.GetActivityConf((int)userconfigs.PBActivityConf.PBActivityType.VIP_SIGN_ACCUMULATED);
+        if (activityConf == null)
         {
             Logger.LogError("vip checkin Conf == null");
             return;
         }
         int i = 0;
 
-        foreach (userconfigs.PBActivityRuleConf rule in c.rules)
+        foreach (userconfigs.PBActivityRuleConf rule in activityConf.rules)
         {
             GameObject obj = GameObject.Instantiate(SignItem);
             obj.SetActive(true);
@@ -102,8 +102,8 @@ public class SignRewardFrameWrapper : MonoBehaviour
             i++;
         }
         Grid.GetComponent<UIGrid>().repositionNow = true;
-        UIScrollView view = Grid.transform.parent.gameObject.GetComponent<UIScrollView>();
-        view.ResetPosition();
+        UIScrollView scrollView = Grid.transform.parent.gameObject.GetComponent<UIScrollView>();
+        scrollView.ResetPosition();
     }
 
     private void Awake()
