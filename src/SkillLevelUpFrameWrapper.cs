@@ -87,16 +87,16 @@ public class SkillLevelUpFrameWrapper : MonoBehaviour
         DataSysItem sItem = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_ITEM) as DataSysItem;
         PBViewItem item = sItem.GetCurSkillFragment();
         // With no fragments held, the count is 0.
-        float n = 0;
+        float heldCount = 0;
         if (item != null)
         {
-            n = item.count;
+            heldCount = item.count;
         }
-        float m = cost.costItemCount[SkillLevelUpFrame.skillLevel];
-        SkillStoneNum.text = n.ToString() + "/" + m.ToString();
+        float neededCount = cost.costItemCount[SkillLevelUpFrame.skillLevel];
+        SkillStoneNum.text = heldCount.ToString() + "/" + neededCount.ToString();
         // Progress is clamped to 1. Example: 15/10 fills the bar.
-        StoneBar.GetComponent<ProgressBarView>().SetProgress((n/m) > 1.0f ? 1.0f : n/m);
-        if (n < m)
+        StoneBar.GetComponent<ProgressBarView>().SetProgress((heldCount/neededCount) > 1.0f ? 1.0f : heldCount/neededCount);
+        if (heldCount < neededCount)
         {
             tipType = 3;
         }
