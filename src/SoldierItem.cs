@@ -80,14 +80,14 @@ public class SoldierItem : MonoBehaviour {
 		// Overwrites the level from the warrior data so the shown level is always current.
 		this.Info.Level = warriorDS.GetSoldierProductLevel(this.Info.Type);
 
-		UILabel L;
-		L = this.nameLabel.GetComponent<UILabel>();
+		UILabel label;
+		label = this.nameLabel.GetComponent<UILabel>();
 		if (this.Info.IsLock) {
-			L.text = this.Info.Name;
-			L.GetComponent<UILabel>().color = Color.gray;
-			L.GetComponent<UILabel>().effectColor = new Color(144 / 255f, 144 / 255f, 144 / 255f);
-			L.GetComponent<UILabel>().gradientBottom = Color.gray;
-			L.GetComponent<UILabel>().gradientTop = Color.gray;
+			label.text = this.Info.Name;
+			label.GetComponent<UILabel>().color = Color.gray;
+			label.GetComponent<UILabel>().effectColor = new Color(144 / 255f, 144 / 255f, 144 / 255f);
+			label.GetComponent<UILabel>().gradientBottom = Color.gray;
+			label.GetComponent<UILabel>().gradientTop = Color.gray;
 
 			this.LockedLabel.SetActive(true);
 			this.LockedLabel.GetComponent<UILabel>().color = Color.gray;
@@ -107,33 +107,33 @@ public class SoldierItem : MonoBehaviour {
 			UISprite sp = this.BK.GetComponent<UISprite>();
 			sp.spriteName = "icon_beijinghb";
 		} else {
-			L.text = this.Info.Name;
+			label.text = this.Info.Name;
 			this.LockedLabel.SetActive(false);
 
-			L = this.LevelLabel.GetComponent<UILabel>();
-			L.text = "Lv" + (this.Info.Level + 1); //display level from 1
+			label = this.LevelLabel.GetComponent<UILabel>();
+			label.text = "Lv" + (this.Info.Level + 1); //display level from 1
 
-			L = this.GoldLabel.GetComponent<UILabel>();
-			L.text = this.Info.CostGold.ToString();
+			label = this.GoldLabel.GetComponent<UILabel>();
+			label.text = this.Info.CostGold.ToString();
 			DataSysUser viewUserDS = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
 			// Turns the cost red-orange when the player cannot afford it.
 			if (viewUserDS.ViewUser.gold < this.Info.CostGold) {
-				L.color = new Color(1, 64 / 255f, 0);
+				label.color = new Color(1, 64 / 255f, 0);
 			} else {
-				L.color = Color.white;
+				label.color = Color.white;
 			}
 
-			L = this.timeLabel.GetComponent<UILabel>();
-			L.text = SysUtil.SecToStr(this.Info.SpendTime);
+			label = this.timeLabel.GetComponent<UILabel>();
+			label.text = SysUtil.SecToStr(this.Info.SpendTime);
 
-			L = this.NumLabel.GetComponent<UILabel>();
+			label = this.NumLabel.GetComponent<UILabel>();
 			string numLable = MultilanguageMgr.GetMutiText("text_524");
-			int IntNum = warriorDS.GetSoldierCount(this.Info.Type);
-			numLable = numLable.Replace("{0}", IntNum.ToString());
-			L.text = numLable;
+			int soldierCount = warriorDS.GetSoldierCount(this.Info.Type);
+			numLable = numLable.Replace("{0}", soldierCount.ToString());
+			label.text = numLable;
 
-			L = this.PopulationLabel.GetComponent<UILabel>();
-			L.text = this.Info.CostPopulation.ToString();
+			label = this.PopulationLabel.GetComponent<UILabel>();
+			label.text = this.Info.CostPopulation.ToString();
 
 			UISprite sp = this.Icon.GetComponent<UISprite>();
 			config.PBWarriorItemConf warriorconf = App.Game.ConfigureMgr.GetWarriorConf( this.Info.Type );
@@ -150,15 +150,15 @@ public class SoldierItem : MonoBehaviour {
 		// no old instance.
 		this.DestroyModel();
 		// Load model, texture, animation
-		config.PBWarriorItemConf warriorconf_1 = App.Game.ConfigureMgr.GetWarriorConf(this.Info.Type);
-		App.ResourceMgr.GetAsset(warriorconf_1.model + ".prefab", warriorconf_1.model + ".prefab", new ResListener(this.OnLoadMeshPrefab, string.Empty), false, 0, 0);
+		config.PBWarriorItemConf soldierConf = App.Game.ConfigureMgr.GetWarriorConf(this.Info.Type);
+		App.ResourceMgr.GetAsset(soldierConf.model + ".prefab", soldierConf.model + ".prefab", new ResListener(this.OnLoadMeshPrefab, string.Empty), false, 0, 0);
 		// The texture package name is the first 13 characters of the texture path; a shorter path
 		// throws.
-		string pkgName = warriorconf_1.texture.Substring(0, 13);
-		App.ResourceMgr.GetAsset(warriorconf_1.texture + ".png", pkgName + "_tex", new ResListener(this.OnLoadTexture, string.Empty), false, 0, 0);
+		string pkgName = soldierConf.texture.Substring(0, 13);
+		App.ResourceMgr.GetAsset(soldierConf.texture + ".png", pkgName + "_tex", new ResListener(this.OnLoadTexture, string.Empty), false, 0, 0);
 		// The animation prefab name is the model name up to its last underscore plus "_ani"; a
 		// model name without an underscore makes Substring throw.
-		string aniName = warriorconf_1.model.Substring(0, warriorconf_1.model.LastIndexOf("_"));
+		string aniName = soldierConf.model.Substring(0, soldierConf.model.LastIndexOf("_"));
 		App.ResourceMgr.GetAsset(aniName + "_ani.prefab", aniName + "_ani.prefab", new ResListener(this.OnLoadAniPrefab, string.Empty), false, 0, 0);
 	}
 
