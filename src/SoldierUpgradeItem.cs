@@ -77,35 +77,35 @@ public class SoldierUpgradeItem : MonoBehaviour
         }
         if(!Info.IsLock)
         {
-            UILabel name = nameLabel.GetComponent<UILabel>();
-            name.text = LittleEmpire2.MultilanguageMgr.GetMutiText(soldierConf.nameId);
-            name.color = nameColor;
-            name.effectColor = nameEffectColor;
-            name.gradientBottom = nameGradientBottom;
-            name.gradientTop = nameGradientTop;
+            UILabel label = nameLabel.GetComponent<UILabel>();
+            label.text = LittleEmpire2.MultilanguageMgr.GetMutiText(soldierConf.nameId);
+            label.color = nameColor;
+            label.effectColor = nameEffectColor;
+            label.gradientBottom = nameGradientBottom;
+            label.gradientTop = nameGradientTop;
             LevelLabel.SetActive(true);
             GoldLabel.SetActive(true);
             Gold.SetActive(true);
 
-            name = LevelLabel.GetComponent<UILabel>();
+            label = LevelLabel.GetComponent<UILabel>();
             LittleEmpire2.GameLogic.DataSystem.DataSysWarrior warriorDataSys = LittleEmpire2.App.Game.DataSysMgr.GetDataSys(LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_WARRIOR) as LittleEmpire2.GameLogic.DataSystem.DataSysWarrior;
             // The stored level is zero-based, so a stored 2 shows as "Lv 3".
             int level = warriorDataSys.GetSoldierProductLevel(Info.Type);
-            name.text = "Lv " + (level + 1);
+            label.text = "Lv " + (level + 1);
 
-            name = GoldLabel.GetComponent<UILabel>();
-            name.text = Info.CostGold.ToString();
+            label = GoldLabel.GetComponent<UILabel>();
+            label.text = Info.CostGold.ToString();
 
             LittleEmpire2.GameLogic.DataSystem.DataSysUser userData = LittleEmpire2.App.Game.DataSysMgr.GetDataSys(LittleEmpire2.GameLogic.DataSystem.DataSysID.DS_USER) as LittleEmpire2.GameLogic.DataSystem.DataSysUser;
             // The cost turns orange-red when gold is short, e.g. 90 gold against a cost of 100;
             // otherwise it is reset to white because the item may be reused.
             if(userData.ViewUser.gold < Info.CostGold)
             {
-                name.color = new Color(1.0f,0.2509804f,0.0f);
+                label.color = new Color(1.0f,0.2509804f,0.0f);
             }
             else
             {
-                name.color = Color.white;
+                label.color = Color.white;
             }
 
             UISprite sprite = textureUI.GetComponent<UISprite>();
@@ -119,8 +119,8 @@ public class SoldierUpgradeItem : MonoBehaviour
         }
         else
         {
-            UILabel name = nameLabel.GetComponent<UILabel>();
-            name.text = LittleEmpire2.MultilanguageMgr.GetMutiText(soldierConf.nameId);
+            UILabel label = nameLabel.GetComponent<UILabel>();
+            label.text = LittleEmpire2.MultilanguageMgr.GetMutiText(soldierConf.nameId);
             nameLabel.GetComponent<UILabel>().color = Color.gray;
             nameLabel.GetComponent<UILabel>().effectColor = new Color(0.5647059f,0.5647059f,0.5647059f);
             nameLabel.GetComponent<UILabel>().gradientBottom = Color.gray;
@@ -129,10 +129,10 @@ public class SoldierUpgradeItem : MonoBehaviour
             LockedLabel.SetActive(true);
             LockedLabel.GetComponent<UILabel>().color = Color.gray;
             LockedLabel.GetComponent<UILabel>().effectColor = new Color(0.5647059f,0.5647059f,0.5647059f);
-            string key1 = LittleEmpire2.MultilanguageMgr.GetMutiText("text_187");
+            string lockedText = LittleEmpire2.MultilanguageMgr.GetMutiText("text_187");
             // The required building level is shown one-based too: a stored 4 shows as 5.
-            key1 = key1.Replace("{0}", (Info.NeedBuildingLevel+1).ToString() );
-            LockedLabel.GetComponent<UILabel>().text = key1;
+            lockedText = lockedText.Replace("{0}", (Info.NeedBuildingLevel+1).ToString() );
+            LockedLabel.GetComponent<UILabel>().text = lockedText;
 
             LevelLabel.SetActive(false);
             GoldLabel.SetActive(false);
@@ -155,8 +155,8 @@ public class SoldierUpgradeItem : MonoBehaviour
         LittleEmpire2.App.ResourceMgr.GetAsset(soldierConf.model + ".prefab", soldierConf.model + ".prefab", new LittleEmpire2.Base.ResMgr.ResListener(this.OnLoadMeshPrefab, string.Empty), false, 0, 0);
         // Throws if the texture name is shorter than 13 characters. The first 13 characters form
         // the cache key of the texture.
-        string tempStr = soldierConf.texture.Substring(0, 13);
-        LittleEmpire2.App.ResourceMgr.GetAsset(soldierConf.texture + ".png", tempStr+"_tex", new LittleEmpire2.Base.ResMgr.ResListener(this.OnLoadTexture, string.Empty), false, 0, 0);
+        string textureKey = soldierConf.texture.Substring(0, 13);
+        LittleEmpire2.App.ResourceMgr.GetAsset(soldierConf.texture + ".png", textureKey+"_tex", new LittleEmpire2.Base.ResMgr.ResListener(this.OnLoadTexture, string.Empty), false, 0, 0);
         // The animation prefab shares the model name up to its last underscore. If the model name
         // has no underscore, LastIndexOf returns -1 and Substring throws.
         string aniName = soldierConf.model.Substring(0, soldierConf.model.LastIndexOf("_"));
@@ -167,9 +167,9 @@ public class SoldierUpgradeItem : MonoBehaviour
     {
         if(Info.IsLock)
         {
-            string key1 = LittleEmpire2.MultilanguageMgr.GetMutiText("text_187");
-            key1 = key1.Replace("{0}", (Info.NeedBuildingLevel + 1).ToString());
-            LittleEmpire2.GameLogic.UI.UICommon.ShowToast(key1,0f);
+            string lockedText = LittleEmpire2.MultilanguageMgr.GetMutiText("text_187");
+            lockedText = lockedText.Replace("{0}", (Info.NeedBuildingLevel + 1).ToString());
+            LittleEmpire2.GameLogic.UI.UICommon.ShowToast(lockedText,0f);
             return;
         }
 
