@@ -384,9 +384,9 @@ public class TaskItem : MonoBehaviour
 
 			int index = 1;
 
-			// ani collects a leftward shift of 100 for each zero-count reward in slots 1 and 2.
+			// shiftX collects a leftward shift of 100 for each zero-count reward in slots 1 and 2.
 			// Slots 3 to 7 do not add to it: a zero count there just leaves that slot hidden.
-			float ani = 0.0f;
+			float shiftX = 0.0f;
 
 			foreach (var item in conf.rewards)
 			{
@@ -403,7 +403,7 @@ public class TaskItem : MonoBehaviour
 					}
 					else
 					{
-						ani -= 100.0f;
+						shiftX -= 100.0f;
 					}
 
 				}
@@ -423,7 +423,7 @@ public class TaskItem : MonoBehaviour
 					}
 					else
 					{
-						ani -= 100.0f;
+						shiftX -= 100.0f;
 					}
 
 				}
@@ -440,10 +440,10 @@ public class TaskItem : MonoBehaviour
 						// The y and z values are copied so that only x changes.
 						Vector3 Position = new Vector3(Back3.gameObject.transform.localPosition.x, Back3.gameObject.transform.localPosition.y, Back3.gameObject.transform.localPosition.z);
 
-						// For quests, x is set absolutely to 44 + 74 × (index − 3) + ani. For
+						// For quests, x is set absolutely to 44 + 74 × (index − 3) + shiftX. For
 						// example, slot 3 goes to 44 and slot 4 to 118. If slot 1 had a zero
 						// count, slot 4 goes to 18.
-						Back3.gameObject.transform.localPosition = new Vector3(44.0f + ((index - 3) * 74.0f) + ani, Position.y, Position.z);
+						Back3.gameObject.transform.localPosition = new Vector3(44.0f + ((index - 3) * 74.0f) + shiftX, Position.y, Position.z);
 
 						SetIconType(ref RewardIcon3, ref IconSoul3, (GlobalType)item.type, item.level);
 
@@ -466,7 +466,7 @@ public class TaskItem : MonoBehaviour
 
 						Vector3 Position = new Vector3(Back4.gameObject.transform.localPosition.x, Back4.gameObject.transform.localPosition.y, Back4.gameObject.transform.localPosition.z);
 
-						Back4.gameObject.transform.localPosition = new Vector3(44.0f + ((index - 3) * 74.0f) + ani, Position.y, Position.z);
+						Back4.gameObject.transform.localPosition = new Vector3(44.0f + ((index - 3) * 74.0f) + shiftX, Position.y, Position.z);
 
 						SetIconType(ref RewardIcon4, ref IconSoul4, (GlobalType)item.type, item.level);
 
@@ -487,7 +487,7 @@ public class TaskItem : MonoBehaviour
 
 						Vector3 Position = new Vector3(Back5.gameObject.transform.localPosition.x, Back5.gameObject.transform.localPosition.y, Back5.gameObject.transform.localPosition.z);
 
-						Back5.gameObject.transform.localPosition = new Vector3(44.0f + ((index - 3) * 74.0f) + ani, Position.y, Position.z);
+						Back5.gameObject.transform.localPosition = new Vector3(44.0f + ((index - 3) * 74.0f) + shiftX, Position.y, Position.z);
 						SetIconType(ref RewardIcon5, ref IconSoul5, (GlobalType)item.type, item.level);
 
 						this.ItemFrames[2].SetItemType((GlobalType)item.type);
@@ -506,7 +506,7 @@ public class TaskItem : MonoBehaviour
 
 						Vector3 Position = new Vector3(Back6.gameObject.transform.localPosition.x, Back6.gameObject.transform.localPosition.y, Back6.gameObject.transform.localPosition.z);
 
-						Back6.gameObject.transform.localPosition = new Vector3(44.0f + ((index - 3) * 74.0f) + ani, Position.y, Position.z);
+						Back6.gameObject.transform.localPosition = new Vector3(44.0f + ((index - 3) * 74.0f) + shiftX, Position.y, Position.z);
 						SetIconType(ref RewardIcon6, ref IconSoul6, (GlobalType)item.type, item.level);
 
 						this.ItemFrames[3].SetItemType((GlobalType)item.type);
@@ -525,7 +525,7 @@ public class TaskItem : MonoBehaviour
 
 						Vector3 Position = new Vector3(Back7.gameObject.transform.localPosition.x, Back7.gameObject.transform.localPosition.y, Back7.gameObject.transform.localPosition.z);
 
-						Back7.gameObject.transform.localPosition = new Vector3(44.0f + ((index - 3) * 74.0f) + ani, Position.y, Position.z);
+						Back7.gameObject.transform.localPosition = new Vector3(44.0f + ((index - 3) * 74.0f) + shiftX, Position.y, Position.z);
 						SetIconType(ref RewardIcon7, ref IconSoul7, (GlobalType)item.type, item.level);
 
 						this.ItemFrames[4].SetItemType((GlobalType)item.type);
@@ -556,7 +556,7 @@ public class TaskItem : MonoBehaviour
 
 			int index = 1;
 
-			float ani = 0.0f;
+			float shiftX = 0.0f;
 
 			foreach (var item in conf.rewards)
 			{
@@ -575,7 +575,7 @@ public class TaskItem : MonoBehaviour
 					}
 					else
 					{
-						ani -= 100.0f;
+						shiftX -= 100.0f;
 					}
 
 				}
@@ -593,7 +593,7 @@ public class TaskItem : MonoBehaviour
 					}
 					else
 					{
-						ani -= 100.0f;
+						shiftX -= 100.0f;
 					}
 
 
@@ -615,7 +615,7 @@ public class TaskItem : MonoBehaviour
 						// For daily tasks, the shift is added to the current x rather than to a
 						// fixed base. The result therefore depends on where Back3 stands when this
 						// runs.
-						Back3.gameObject.transform.localPosition = new Vector3(Position.x + ani, Position.y, Position.z);
+						Back3.gameObject.transform.localPosition = new Vector3(Position.x + shiftX, Position.y, Position.z);
 
 						SetIconType(ref RewardIcon3, ref IconSoul3, (GlobalType)item.type, item.level);
 
@@ -637,7 +637,7 @@ public class TaskItem : MonoBehaviour
 
 						Vector3 Position = new Vector3(Back4.gameObject.transform.localPosition.x, Back4.gameObject.transform.localPosition.y, Back4.gameObject.transform.localPosition.z);
 
-						Back4.gameObject.transform.localPosition = new Vector3(Position.x + ani, Position.y, Position.z);
+						Back4.gameObject.transform.localPosition = new Vector3(Position.x + shiftX, Position.y, Position.z);
 
 						SetIconType(ref RewardIcon4, ref IconSoul4, (GlobalType)item.type, item.level);
 
@@ -658,7 +658,7 @@ public class TaskItem : MonoBehaviour
 
 						Vector3 Position = new Vector3(Back5.gameObject.transform.localPosition.x, Back5.gameObject.transform.localPosition.y, Back5.gameObject.transform.localPosition.z);
 
-						Back5.gameObject.transform.localPosition = new Vector3(Position.x + ani, Position.y, Position.z);
+						Back5.gameObject.transform.localPosition = new Vector3(Position.x + shiftX, Position.y, Position.z);
 
 						SetIconType(ref RewardIcon5, ref IconSoul5, (GlobalType)item.type, item.level);
 
@@ -678,7 +678,7 @@ public class TaskItem : MonoBehaviour
 
 						Vector3 Position = new Vector3(Back6.gameObject.transform.localPosition.x, Back6.gameObject.transform.localPosition.y, Back6.gameObject.transform.localPosition.z);
 
-						Back6.gameObject.transform.localPosition = new Vector3(Position.x + ani, Position.y, Position.z);
+						Back6.gameObject.transform.localPosition = new Vector3(Position.x + shiftX, Position.y, Position.z);
 
 						SetIconType(ref RewardIcon6, ref IconSoul6, (GlobalType)item.type, item.level);
 
@@ -699,7 +699,7 @@ public class TaskItem : MonoBehaviour
 
 						Vector3 Position = new Vector3(Back7.gameObject.transform.localPosition.x, Back7.gameObject.transform.localPosition.y, Back7.gameObject.transform.localPosition.z);
 
-						Back7.gameObject.transform.localPosition = new Vector3(Position.x + ani, Position.y, Position.z);
+						Back7.gameObject.transform.localPosition = new Vector3(Position.x + shiftX, Position.y, Position.z);
 
 						SetIconType(ref RewardIcon7, ref IconSoul7, (GlobalType)item.type, item.level);
 
