@@ -932,11 +932,11 @@ public class TaskItem : MonoBehaviour
 	{
 		string RewardIcon = string.Empty;
 
-		if (Type == 98000002)
+		if (Type == (int)GlobalType.Mojo)
 		{// 普通铜钱
 			RewardIcon = string.Empty;
 		}
-		else if (Type == 98000006)
+		else if (Type == (int)GlobalType.HeroXP)
 		{ // 勇气
 			RewardIcon = string.Empty;
 		}
