@@ -438,9 +438,9 @@ public void SetIconType(ref UISprite iconSprite, ref UISprite SoulIcon, GlobalTy
     //设置领取图标问题
     private string GetRewardIcon(int Type){
         string IconName = string.Empty;
-        if(Type == 98000002){
+        if(Type == (int)GlobalType.Mojo){
             IconName = String.Empty;
-        }else if(Type == 98000006){
+        }else if(Type == (int)GlobalType.HeroXP){
             IconName = String.Empty;
         }
         return IconName;
@@ -454,7 +454,7 @@ public void SetIconType(ref UISprite iconSprite, ref UISprite SoulIcon, GlobalTy
         int Count = 0;
         List<PBViewReward> viewRewardList = App.Game.ConfigureMgr.ConvertToViewReward(TaskCnf.rewards);
         foreach(PBViewReward viewReward in viewRewardList){
-            if(viewReward.type == 98000001){
+            if(viewReward.type == (int)GlobalType.Gold){
                 Count = viewReward.count;
                 break;
             }
@@ -470,7 +470,7 @@ public void SetIconType(ref UISprite iconSprite, ref UISprite SoulIcon, GlobalTy
         int Count = 0;
         List<PBViewReward> viewRewardList = App.Game.ConfigureMgr.ConvertToViewReward(TaskCnf.rewards);
         foreach(PBViewReward viewReward in viewRewardList){
-            if(viewReward.type == 98000002){
+            if(viewReward.type == (int)GlobalType.Mojo){
                 Count = viewReward.count;
                 break;
             }
@@ -485,7 +485,7 @@ public void SetIconType(ref UISprite iconSprite, ref UISprite SoulIcon, GlobalTy
         int Count = 0;
         List<PBViewReward> viewRewardList = App.Game.ConfigureMgr.ConvertToViewReward(TaskCnf.rewards);
         foreach(PBViewReward viewReward in viewRewardList){
-            if(viewReward.type == 98000005){
+            if(viewReward.type == (int)GlobalType.PlayerXP){
                 Count = viewReward.count;
                 break;
             }
