@@ -20,23 +20,23 @@ public class TimeCtl : MonoBehaviour {
 	}
     private int Sync()
     {
-        int d = 0;
+        int elapsedSeconds = 0;
         // A zero value means no sync has happened yet, so the first call only records the start
         // time and reports no elapsed seconds.
         if (previousSyncTime == 0)
         {
             previousSyncTime = Time.realtimeSinceStartup;
-            return d;
+            return elapsedSeconds;
         }
         // Only whole seconds are taken; the fraction stays pending because previousSyncTime
-        // advances by exactly d, not to the current time. Example: 2.7 s elapsed gives d = 2 and
-        // leaves 0.7 s for the next call.
-        d = (int)(Time.realtimeSinceStartup - previousSyncTime);
-        if (d > 0)
+        // advances by exactly elapsedSeconds, not to the current time. Example: 2.7 s elapsed
+        // gives elapsedSeconds = 2 and leaves 0.7 s for the next call.
+        elapsedSeconds = (int)(Time.realtimeSinceStartup - previousSyncTime);
+        if (elapsedSeconds > 0)
         {
-            previousSyncTime += d;
+            previousSyncTime += elapsedSeconds;
         }
-        return d;
+        return elapsedSeconds;
     }
 	void OnTimer(int Delta)
     {
@@ -46,20 +46,20 @@ public class TimeCtl : MonoBehaviour {
         {
             return;
         }
-        DataSysUser p = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER);
-        if (p != null)
+        DataSysUser user = (DataSysUser)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER);
+        if (user != null)
         {
-            p.UpdataPerSec(Delta);
+            user.UpdataPerSec(Delta);
         }
-        DataSysBattleList c = (DataSysBattleList)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_BATTLELIST);
-        if (c != null)
+        DataSysBattleList battleList = (DataSysBattleList)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_BATTLELIST);
+        if (battleList != null)
         {
-            c.UpdataPerSec(Delta);
+            battleList.UpdataPerSec(Delta);
         }
-        DataSysBuildings db = (DataSysBuildings)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_BUILDINGS);
-        if (db != null)
+        DataSysBuildings buildings = (DataSysBuildings)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_BUILDINGS);
+        if (buildings != null)
         {
-            db.UpdataPerSec(Delta);
+            buildings.UpdataPerSec(Delta);
         }
         DataSysNet net = (DataSysNet)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_NET);
         if (net != null)
@@ -71,22 +71,22 @@ public class TimeCtl : MonoBehaviour {
         {
             shop.UpdataPerSec(Delta);
         }
-        DataSysSoldierRecruitment s=(DataSysSoldierRecruitment)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_SOLDIERRECRUITMENT);
-        if (s != null)
+        DataSysSoldierRecruitment soldierRecruitment=(DataSysSoldierRecruitment)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_SOLDIERRECRUITMENT);
+        if (soldierRecruitment != null)
         {
-            s.UpdataPerSec(Delta);
+            soldierRecruitment.UpdataPerSec(Delta);
         }
-        DataSysTalk t = (DataSysTalk)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_TALK);
-        if (t != null)
+        DataSysTalk talk = (DataSysTalk)App.Game.DataSysMgr.GetDataSys(DataSysID.DS_TALK);
+        if (talk != null)
         {
-            t.UpdataPerSec(Delta);
+            talk.UpdataPerSec(Delta);
         }
         // Uses "as" here, so a system of another type is skipped instead of throwing like the
         // casts above.
-        DataSysWarrior w = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_WARRIOR) as DataSysWarrior;
-        if (w != null)
+        DataSysWarrior warrior = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_WARRIOR) as DataSysWarrior;
+        if (warrior != null)
         {
-            w.UpdataPerSec(Delta);
+            warrior.UpdataPerSec(Delta);
         }
 	}
 }
