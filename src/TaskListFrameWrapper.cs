@@ -50,20 +50,20 @@ public class TaskListFrameWrapper : MonoBehaviour {
     void AddTaskItem(TaskInfo Info) {
        
         //创建预制体
-        GameObject GobjectObj = Instantiate(TaskItemObj);
-        GobjectObj.SetActive(true);
+        GameObject item = Instantiate(TaskItemObj);
+        item.SetActive(true);
         // Setting parent keeps the world transform, so local position and scale are reset to sit
         // the entry in the grid at 1:1.
-        GobjectObj.transform.parent = Grid.transform;
-        GobjectObj.transform.localPosition = Vector3.zero;
-        GobjectObj.transform.localScale = Vector3.one;
+        item.transform.parent = Grid.transform;
+        item.transform.localPosition = Vector3.zero;
+        item.transform.localScale = Vector3.one;
         // A component on the item prefab must handle InitTaskItemID; if none does, SendMessage
         // logs an error and the entry shows no data.
-        GobjectObj.SendMessage("InitTaskItemID",Info);
+        item.SendMessage("InitTaskItemID",Info);
         UIGrid _Grid = Grid.GetComponent<UIGrid>();
         // The grid lays out again on its next update rather than right away.
         _Grid.repositionNow = true;
-        Objs.Add(Info,GobjectObj);
+        Objs.Add(Info,item);
         // /tips:使滑动部件强制刷新panel, 若不使用此方法则会导致scroll and panel 的expansion to reference size 失效, 无法和reference size 对齐
 
         UIScrollView sv = Grid.transform.parent.gameObject.GetComponent<UIScrollView>();
