@@ -131,10 +131,10 @@ public class UIDragPanelContentsCustomized : MonoBehaviour {
 
         // Stops every alpha tween under the parent at full opacity, then restarts only this item's
         // background tween; the background's own tween is also reset first.
-        var tas = transform.parent.GetComponentsInChildren<TweenAlpha>();
-        foreach (var t in tas) {
-            t.alpha = 1f;
-            t.enabled = false;
+        var alphaTweens = transform.parent.GetComponentsInChildren<TweenAlpha>();
+        foreach (var tween in alphaTweens) {
+            tween.alpha = 1f;
+            tween.enabled = false;
         }
 
         Background.GetComponent<TweenAlpha>().enabled = true;
