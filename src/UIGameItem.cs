@@ -117,10 +117,10 @@ public class UIGameItem : IComparable
 		int result = 0; 
         // A non-UIGameItem argument throws InvalidCastException, and null throws when Index is
         // read.
-        UIGameItem wp = (UIGameItem)obj; 
-        if (Index > wp.Index) 
+        UIGameItem other = (UIGameItem)obj; 
+        if (Index > other.Index) 
             result = 1; 
-        else if (Index < wp.Index) 
+        else if (Index < other.Index) 
             result = -1; 
         return result;
 	}
