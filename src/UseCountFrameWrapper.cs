@@ -187,9 +187,9 @@ public class UseCountFrameWrapper : MonoBehaviour {
     {
         // The gold tip is only shown for this one item id. It multiplies the item's gold by the
         // count, e.g. 100 gold times 3 gives 300.
-        if (shopItemGid == 50000007)
+        if (shopItemGid == DataSysShop.ItemID.Gold)
         {
-            var itemConf = App.Game.ConfigureMgr.GetItemConf(50000007);
+            var itemConf = App.Game.ConfigureMgr.GetItemConf(DataSysShop.ItemID.Gold);
             int addNum = itemConf.gold;
 
             int total = addNum * GetCurrentUseNumber();
@@ -204,12 +204,12 @@ public class UseCountFrameWrapper : MonoBehaviour {
         var itemConf = App.Game.ConfigureMgr.GetItemConf(shopItemGid);
         // Types 5 and 6 show how many can be opened, capped by the owned count of the linked box
         // (boxGid) or key (boxKey). If that item isn't owned, the owned count is taken as 0.
-        if (itemConf.type == 5)
+        if (itemConf.type == (int)ItemType.key)
         {
             var item = _dataUser.ViewUser.items.Find(e => e.gid == itemConf.boxGid);
             LabelBuyLimitInfo2.text = string.Format(MultilanguageMgr.GetMutiText("text_1319"), Mathf.Min(item != null ? item.count : 0, GetMaxUseNumber()).ToString());
         }
-        else if (itemConf.type == 6)
+        else if (itemConf.type == (int)ItemType.treasureBox)
         {
             var item = _dataUser.ViewUser.items.Find(e => e.gid == itemConf.boxKey);
             LabelBuyLimitInfo2.text = string.Format(MultilanguageMgr.GetMutiText("text_1319"), Mathf.Min(item != null ? item.count : 0, GetMaxUseNumber()).ToString());
