@@ -281,13 +281,13 @@ public class VipRewardItem : MonoBehaviour
         {
             config.PBGemFragmentConf item = App.Game.ConfigureMgr.GetGemFragmentConf(Gid);
             // A gem fragment uses the icon and quality of the gem it makes, and its own name.
-            config.PBGemConf item1 = App.Game.ConfigureMgr.GetGemConf(item.gemGid);
+            config.PBGemConf gemConf = App.Game.ConfigureMgr.GetGemConf(item.gemGid);
             if (item != null)
             {
                 this.Icon.atlas = IconAtlas;
-                this.Icon.spriteName = item1.icon;
+                this.Icon.spriteName = gemConf.icon;
                 Name = MultilanguageMgr.GetMutiText(item.nameId);
-                Quality = item1.quality;
+                Quality = gemConf.quality;
             }
             Fragment.SetActive(true);
         }
@@ -362,12 +362,12 @@ public class VipRewardItem : MonoBehaviour
         else if (DataSysUser.IsGlyphFrag(Gid))
         {
             config.PBGlyphPieceConf item = App.Game.ConfigureMgr.GetGlyphFragmentConf(Gid);
-            config.PBGlyphConf item1 = App.Game.ConfigureMgr.GetGlyphConf(item.glyphId);
+            config.PBGlyphConf glyphConf = App.Game.ConfigureMgr.GetGlyphConf(item.glyphId);
             if (item != null)
             {
                 this.Icon.atlas = HeadAtlas;
-                this.Icon.spriteName = item1.icon;
-                Quality = item1.quality;
+                this.Icon.spriteName = glyphConf.icon;
+                Quality = glyphConf.quality;
             }
         }
         else if (DataSysUser.IsArtifactFragment(Gid))
