@@ -64,7 +64,7 @@ public class VipRewardItem : MonoBehaviour
             if (DataSysUser.IsItem(ItemId))
             {
                 config.PBItemConf conf = App.Game.ConfigureMgr.GetItemConf(ItemId);
-                if (conf.type == 17 && TempItemCount < ItemCount)
+                if (conf.type == (int)config.PBItemType.ITEM_TYPE_GODFRAGMENT && TempItemCount < ItemCount)
                 {
                     bool res = HeroInformationFrame.Instance.Root.GetComponent<HeroInformationFrameWapper>().SubMasterItem(ItemId);
                     if (res)
@@ -150,7 +150,7 @@ public class VipRewardItem : MonoBehaviour
                 if (DataSysUser.IsItem(ItemId))
                 {
                     config.PBItemConf conf = App.Game.ConfigureMgr.GetItemConf(ItemId);
-                    if (conf.type == 17)
+                    if (conf.type == (int)config.PBItemType.ITEM_TYPE_GODFRAGMENT)
                     {
                         // Taking an item back needs one already moved to the hero, and is refused
                         // with a toast when the mastery level would go past the hero's level.
@@ -409,28 +409,28 @@ public class VipRewardItem : MonoBehaviour
             Quality = equipConfig.quality;
             Fragment.SetActive(true);
         }
-        else if (Gid == 98000001)
+        else if (Gid == (int)GlobalType.Gold)
         {
             this.Icon.atlas = RalrorexAtlas;
             this.Icon.spriteName = "icon_gold";
             isShow = true;
             Quality = 2;
         }
-		else if (Gid == 98000005)
+		else if (Gid == (int)GlobalType.PlayerXP)
         {
             this.Icon.atlas = RalrorexAtlas;
             this.Icon.spriteName = "icon_fatigue";
             isShow = true;
 			Quality = 4;
         }
-		else if (Gid == 98000002 || Gid == 98000003)
+		else if (Gid == (int)GlobalType.Mojo || Gid == (int)GlobalType.BindMojo)
         {
             this.Icon.atlas = RalrorexAtlas;
 			this.Icon.spriteName = "icon_mojo";
             isShow = true;
 			Quality = 4;
         }
-		else if (Gid == 98000009)
+		else if (Gid == (int)GlobalType.ArenaScore)
         {
             this.Icon.atlas = RalrorexAtlas;
             this.Icon.spriteName = "icon_rank9";
@@ -444,7 +444,7 @@ public class VipRewardItem : MonoBehaviour
 			isShow = true;
 			Quality = 4;
 		}
-		else if(Gid == 98000012)
+		else if(Gid == (int)GlobalType.GemDust)
 		{
 			this.Icon.atlas = RalrorexAtlas;
 			this.Icon.spriteName = "icon_rank12";
