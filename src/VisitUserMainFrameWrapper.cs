@@ -35,7 +35,7 @@ public class VisitUserMainFrameWrapper : MonoBehaviour {
         label = Name.GetComponent<UILabel>();
         label.text = _dataFriends.VisitUser.name.ToString();
 
-        UISprite process = Exp.GetComponent<UISprite>();
+        UISprite expBar = Exp.GetComponent<UISprite>();
         if (GlobalTypeExtension.IsHero((GlobalType)_dataFriends.VisitUser.icon))
         {
             config.PBWarriorItemConf conf = App.Game.ConfigureMgr.GetWarriorConf(_dataFriends.VisitUser.icon);
@@ -44,25 +44,25 @@ public class VisitUserMainFrameWrapper : MonoBehaviour {
         else
             HeadIcon.spriteName = App.Game.ConfigureMgr.GetAvatarIconName(_dataFriends.VisitUser.icon);
 
-        float exp;
+        float levelXp;
         // The bar denominator is the XP span of the current level, e.g. thresholds of 300 and 800
         // give 500. Level 0 uses its own threshold directly.
         if (_dataFriends.VisitUser.level == 0)
         {
-            exp = App.Game.ConfigureMgr.GetUserLevelConf(_dataFriends.VisitUser.level).xp;
+            levelXp = App.Game.ConfigureMgr.GetUserLevelConf(_dataFriends.VisitUser.level).xp;
         }
         else
         {
-            exp = App.Game.ConfigureMgr.GetUserLevelConf(_dataFriends.VisitUser.level).xp - App.Game.ConfigureMgr.GetUserLevelConf(_dataFriends.VisitUser.level - 1).xp;
+            levelXp = App.Game.ConfigureMgr.GetUserLevelConf(_dataFriends.VisitUser.level).xp - App.Game.ConfigureMgr.GetUserLevelConf(_dataFriends.VisitUser.level - 1).xp;
         }
         float currentExp = _dataFriends.VisitUser.xp;
-        float progress = currentExp / (float)exp;
+        float progress = currentExp / (float)levelXp;
         // Progress is capped at 1 so the bar never overflows. There is no lower clamp.
         if (progress > 1.0f)
         {
             progress = 1.0f;
         }
-        process.gameObject.transform.localScale = new Vector3(progress, 1.0f, 1.0f);
+        expBar.gameObject.transform.localScale = new Vector3(progress, 1.0f, 1.0f);
         this.Vip.text = (_dataFriends.VisitUser.vipLevel + 1).ToString();
         
         // The rescue button is shown only for an enslaved player who is a friend or in the
