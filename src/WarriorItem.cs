@@ -125,10 +125,10 @@ public class WarriorItem : MonoBehaviour {
         HeroInfo warrior = WarriorInfo.Create(heroinfo, ref index, 5) as HeroInfo;
         GID = warrior.Type;
         config.PBWarriorItemConf itemConf = App.Game.ConfigureMgr.GetWarriorConf(warrior.Type);
-        UILabel num = NumberLabel.GetComponent<UILabel>();
+        UILabel numberLabel = NumberLabel.GetComponent<UILabel>();
         UISprite sprite = WarriorIcon.GetComponent<UISprite>();
         RefreshStar(itemConf.quality);
-        num.text = string.Empty; 
+        numberLabel.text = string.Empty; 
         
         sprite.spriteName = itemConf.icon;
         
@@ -272,7 +272,7 @@ public class WarriorItem : MonoBehaviour {
 
         config.PBWarriorItemConf itemConf = App.Game.ConfigureMgr.GetWarriorConf(hero.gid);
         
-        UILabel num = NumberLabel.GetComponent<UILabel>();
+        UILabel numberLabel = NumberLabel.GetComponent<UILabel>();
         UISprite sprite = WarriorIcon.GetComponent<UISprite>();
 
         RefreshStar(itemConf.quality);
@@ -281,7 +281,7 @@ public class WarriorItem : MonoBehaviour {
         // been deployed, so the tile is greyed.
         if (BattleMainFrame.CarryedHeros.ContainsKey(ID))
         {
-            num.text = string.Empty; 
+            numberLabel.text = string.Empty; 
             
             if(BattleMainFrame.CarryedHeros[ID] == 0)
             {
@@ -306,7 +306,7 @@ public class WarriorItem : MonoBehaviour {
         }
         else
         {
-            num.text = string.Empty;        
+            numberLabel.text = string.Empty;        
         }
 
         sprite.spriteName = itemConf.icon;
@@ -406,7 +406,7 @@ public class WarriorItem : MonoBehaviour {
             CopyField();
         }
 
-        UILabel num = NumberLabel.GetComponent<UILabel>();
+        UILabel numberLabel = NumberLabel.GetComponent<UILabel>();
         UISprite sprite = WarriorIcon.GetComponent<UISprite>();
 
         if (isHero)
@@ -446,11 +446,11 @@ public class WarriorItem : MonoBehaviour {
                     }
                 }
 
-                num.text = string.Empty;
+                numberLabel.text = string.Empty;
             }
             else if (BattleMainFrame.CarryedHeros.ContainsKey(ID))
             {
-                num.text = string.Empty;
+                numberLabel.text = string.Empty;
 
                 if (BattleMainFrame.CarryedHeros[ID] == 0)
                 {
