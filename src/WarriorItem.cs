@@ -569,11 +569,11 @@ public class WarriorItem : MonoBehaviour {
 
         // Stops and resets every sibling tile's blink tween, then starts this tile's own, so only
         // the selected tile blinks.
-        TweenAlpha[] tas = transform.parent.GetComponentsInChildren<TweenAlpha>();
-        foreach (TweenAlpha ta in tas)
+        TweenAlpha[] alphaTweens = transform.parent.GetComponentsInChildren<TweenAlpha>();
+        foreach (TweenAlpha tween in alphaTweens)
         {
-            ta.alpha = 1.0f;
-            ta.enabled = false;
+            tween.alpha = 1.0f;
+            tween.enabled = false;
         }
         WarriorIcon.GetComponent<TweenAlpha>().enabled = true;
         
