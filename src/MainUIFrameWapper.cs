@@ -133,10 +133,10 @@ public class MainUIFrameWapper : MonoBehaviour
 
     void RestorePos()
     {
-        UIWidget[] temp = this.GetComponentsInChildren<UIWidget>();
-        if (temp != null)
+        UIWidget[] widgets = this.GetComponentsInChildren<UIWidget>();
+        if (widgets != null)
         {
-            foreach (UIWidget item in temp)
+            foreach (UIWidget item in widgets)
             {
                 item.MarkAsChanged();
             }
@@ -296,10 +296,10 @@ public class MainUIFrameWapper : MonoBehaviour
             CircleActBtn.SetActive(false);
         }
         //签到
-        PBActivityConf mokoin = data.GetActivityConf((int)PBActivityConf.PBActivityType.SIGN_ACCUMULATED);
+        PBActivityConf signIn = data.GetActivityConf((int)PBActivityConf.PBActivityType.SIGN_ACCUMULATED);
         PBActivityConf login = data.GetActivityConf((int)PBActivityConf.PBActivityType.LOGIN);
         // The sign-in button shows when either of the two activity configs exists.
-        if (mokoin == null && login == null)
+        if (signIn == null && login == null)
         {
             SignActBtn.SetActive(false);
         }
