@@ -7,17 +7,17 @@ namespace ZenmeRa.Tools.Profile
 	{
 		/// <summary>
 		/// Counts every loaded Unity object, including assets and inactive ones, by concrete
-		/// runtime type; TryGetValue leaves v at 0 for a new type.
+		/// runtime type; TryGetValue leaves count at 0 for a new type.
 		/// </summary>
 		public Dictionary<System.Type, int> GenerateSnapshot()
 		{
 			var curSnapshot = new Dictionary<System.Type, int>();
 			var allObjs = Resources.FindObjectsOfTypeAll(typeof(UnityEngine.Object));
-			foreach (var e in allObjs) {
-				var type = e.GetType();
-				int v;
-				curSnapshot.TryGetValue(type, out v);
-				curSnapshot[type] = v + 1;                
+			foreach (var obj in allObjs) {
+				var type = obj.GetType();
+				int count;
+				curSnapshot.TryGetValue(type, out count);
+				curSnapshot[type] = count + 1;                
 			}
 			return curSnapshot;
 		}
