@@ -408,16 +408,24 @@ namespace LittleEmpire2.GameLogic.Operation
             }
         }
 
+        /// <summary>
+        /// The world delta from newPos to oldPos truncated to whole cells. The fraction left over is
+        /// carried to the next event, so slow drags still add up to whole-cell moves.
+        /// </summary>
+        private Vector2 WholeCellOffset(Vector3 oldPos, Vector3 newPos)
+        {
+            Vector2 rawOffset = new Vector2(oldPos.x - newPos.x, oldPos.z - newPos.z) + moveRemainder;
+            Vector2 offset = new Vector2((int)rawOffset.x, (int)rawOffset.y);
+            moveRemainder = rawOffset - offset;
+            return offset;
+        }
+
         private void ExecuteMoveRow()
         {
             Vector3 oldPos = App.Game.LogicSceneMgr.GetTerrainInsect(OldClickPos);
             Vector3 newPos = App.Game.LogicSceneMgr.GetTerrainInsect(CurrentClickPos);
 
-            // The world delta is truncated to whole cells. The fraction left over is carried to
-            // the next event, so slow drags still add up to whole-cell moves.
-            Vector2 rawOffset = new Vector2(oldPos.x - newPos.x, oldPos.z - newPos.z) + moveRemainder;
-            Vector2 offset = new Vector2((int)rawOffset.x, (int)rawOffset.y);
-            moveRemainder = rawOffset - offset;
+            Vector2 offset = WholeCellOffset(oldPos, newPos);
 
             DataSysBuildings dataSys = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_BUILDINGS) as DataSysBuildings;
 
@@ -439,9 +447,7 @@ namespace LittleEmpire2.GameLogic.Operation
             Vector3 oldPos = App.Game.LogicSceneMgr.GetTerrainInsect(OldClickPos);
             Vector3 newPos = App.Game.LogicSceneMgr.GetTerrainInsect(CurrentClickPos);
 
-            Vector2 rawOffset = new Vector2(oldPos.x - newPos.x, oldPos.z - newPos.z) + moveRemainder;
-            Vector2 offset = new Vector2((int)rawOffset.x, (int)rawOffset.y);
-            moveRemainder = rawOffset - offset;
+            Vector2 offset = WholeCellOffset(oldPos, newPos);
 
             DataSysBuildings dataSys = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_BUILDINGS) as DataSysBuildings;
 
