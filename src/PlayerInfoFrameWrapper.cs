@@ -283,7 +283,6 @@ public class PlayerInfoFrameWrapper : MonoBehaviour
         {
             this.ChargeBtn.SetActive(false);
         }
-        // The two lines below apply the same visibility that this branch chose.
         if (ChannelDockingManager.SwitchAccountBtnHidden)
         {
             this.ChangeAccBtnObj.SetActive(false);
@@ -291,7 +290,5 @@ public class PlayerInfoFrameWrapper : MonoBehaviour
         {
             this.ChangeAccBtnObj.SetActive(true);
         }
-        ChangeAccBtnObj.SetActive(!ChannelDockingManager.SwitchAccountBtnHidden);
-        ChangeAccBtnObj.SetActive(!ChannelDockingManager.SwitchAccountBtnHidden);
     }
 }
