@@ -234,7 +234,6 @@ namespace LittleEmpire2.GameLogic.LogicObjs
         public void ShowAddEffect(AbilityType effectType, float delta)
         {
             if (GameState.Battle3DState.IsSkippingBattle) return;
-            int showNum = (int)System.Math.Abs(delta);
 
             EHPShowType showType;
 
