@@ -56,8 +56,7 @@ public class AllianceAdventureMemberRankFrameWrapper : MonoBehaviour
             Transform child = Grid.transform.GetChild(i);
             if (child.gameObject == DamagedItemObj)
                 continue;
-            child.parent = null;
-            UnityEngine.Object.Destroy(child.gameObject);
+            NGUITools.Destroy(child.gameObject);
         }
 
         for (int i = 0; i < rank.Count; i++) {

@@ -78,8 +78,7 @@ public class AllianceAdventurePersonRankFrameWrapper : MonoBehaviour
             Transform child = Grid.transform.GetChild(i);
             if (child.gameObject == DamagedItemObj)
                 continue;
-            child.parent = null;
-            UnityEngine.Object.Destroy(child.gameObject);
+            NGUITools.Destroy(child.gameObject);
         }
 
         for (int i = 0; i < rank.Count; i++) {

@@ -137,8 +137,7 @@ public class ServerPartyTaskItem : MonoBehaviour
             Transform child = RewardGrid.transform.GetChild(i);
             if (child.gameObject == RewardItem)
                 continue;
-            child.parent = null;
-            GameObject.Destroy(child.gameObject);
+            NGUITools.Destroy(child.gameObject);
         }
 
         // One reward item is cloned per configured reward and parented under the grid. Scale and
