@@ -66,13 +66,11 @@ public static class NGUITools
         if (t == null) return;
         for (int i = t.childCount - 1; i >= 0; i--)
         {
-            GameObject child = t.GetChild(i).gameObject;
-            child.transform.SetParent(null, false);
-            UnityEngine.Object.Destroy(child);
+            Destroy(t.GetChild(i).gameObject);
         }
     }
 
-    /// <summary>Destroys the object; a GameObject leaves its parent at once, as DestroyChildren's do.</summary>
+    /// <summary>Destroys the object; a GameObject leaves its parent at once, so a grid repositioned next sees it gone.</summary>
     public static void Destroy(UnityEngine.Object obj)
     {
         GameObject go = obj as GameObject;
