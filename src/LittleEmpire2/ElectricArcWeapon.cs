@@ -46,6 +46,13 @@ namespace LittleEmpire2
                 }
                 else
                 {
+                    // The start position is computed only on the first launch, before the end x/z
+                    // are set, so against walls the end z is this launch's start z.
+                    Vector3 startPos = WeaponUpdator.GetWeaponStartPosition(weapon, skillConf);
+                    startX = startPos.x;
+                    startHeight = startPos.y;
+                    startZ = startPos.z;
+
                     endX = weapon.TargetWorldX;
                     if (weapon.FirstTarget != null && weapon.FirstTarget.IsWall)
                     {
@@ -55,14 +62,6 @@ namespace LittleEmpire2
                     {
                         endZ = weapon.TargetWorldZ;
                     }
-
-                    // The start position is computed only on the first launch, after the end x/z
-                    // are set.
-                    Vector3 startPos = WeaponUpdator.GetWeaponStartPosition(weapon, skillConf);
-                    startX = startPos.x;
-                    startHeight = startPos.y;
-                    startZ = startPos.z;
-
                 }
 
                 // The end height is the chest or head bone height plus the per-warrior offset. If
