@@ -68,8 +68,8 @@ public class EventAdventureFrameWrapper : MonoBehaviour
 			var o = Instantiate (piece.MeshRes, Vector3.zero, Quaternion.Euler(0, rotateY, 0)) as GameObject;
 			o.SetLayerRecursively(LayerMask.NameToLayer("GUI"));
 			o.transform.localScale = Vector3.one * scale * PanelModelScale;
-			// Parent is set after scale, so the scale given here becomes the local scale relative
-			// to the anchor.
+			// Parent is set after scale and keeps the world scale, so the scale given here is the
+			// hero's world size and the anchor's scale is divided out of its local scale.
 			o.transform.parent = HeroAnchors [index];// local mean relative parent
 			o.transform.localPosition =  new Vector3 (0, 0, -80);
 
