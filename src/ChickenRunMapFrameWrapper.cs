@@ -194,6 +194,17 @@ public class ChickenRunMapFrameWrapper : MonoBehaviour
     void ShowMyChickenInfos()
     {
         DataSysChickenRun data = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_CHICKEN_RUN) as DataSysChickenRun;
+        // What an earlier refresh put on the map (runners, their icons and the raid events) goes
+        // before the run is put on it again.
+        foreach (var chick in chickens)
+        {
+            GameObject.Destroy(chick.ChickenModel);
+        }
+        chickens.Clear();
+        foreach (ChickenLootEventItem item in MapRoot.transform.parent.GetComponentsInChildren<ChickenLootEventItem>())
+        {
+            GameObject.Destroy(item.gameObject);
+        }
         PutMyChicken(data.RunningView.selfRunning);
         CreateEvent(data.RunningView.selfRunning);
         foreach (var helpUser in data.RunningView.helpRunnings)

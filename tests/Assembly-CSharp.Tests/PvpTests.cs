@@ -286,6 +286,11 @@ namespace AssemblyCSharp.Tests
                 Assert.Equal(new List<long> { 1, 20000001, 2, 1 }, start.chickenRunStart.request.layout.heroLayoutData);
                 Assert.False(Frames.IsActive((int)GameFrameID.ChickenRunStartFrame));
                 Assert.Equal(new[] { "chicken1(Clone)", "Event(Clone)" }, Rows(Map + "Map").Select(c => c.name).Where(n => n.Contains("Clone")));
+                // The map's start button during the run: the server gives the run again, and the
+                // map shows it once.
+                Request(PBBaseMessage.Action.ChickenRunStart, () => Tap(Map + "Start"),
+                    reply => reply.chickenRunStart.response.running = new PBChickenRunningView { selfRunning = running });
+                Assert.Equal(new[] { "chicken1(Clone)", "Event(Clone)" }, Rows(Map + "Map").Select(c => c.name).Where(n => n.Contains("Clone")));
 
                 Tap(Map + "Map/Event(Clone)");
                 Assert.Equal(new[] { "Raider", "Lv.5" }, new[] { Shown("ChickenLootEventUI(Clone)/PlayerName"), Shown("ChickenLootEventUI(Clone)/PlayerLevel") });
