@@ -1198,6 +1198,38 @@ namespace AssemblyCSharp.Tests
             }
         }
 
+        [Fact]
+        public void CrossServerArenaRankTabShowsTheRanksEachTimeItIsOpened()
+        {
+            const string View = "BattleListUI(Clone)/";
+            var battles = Data<DataSysBattleList>(DataSysID.DS_BATTLELIST);
+            var before = new Dictionary<long, TopListItemInfo>(battles.TopListInfos);
+            try
+            {
+                EnterCrossArena(1);
+                BattleListFrame.viewMulServerPvpHeros = true;
+                Frames.Active((int)GameFrameID.BattleListFrame);
+                Client.RunFrames(2);
+                // The ranking tab, the opponents' tab, and the ranking tab again: the list shows
+                // the ranks of each reply.
+                var faraway = new PBViewCrossPVPRankItem { userId = 2002, name = "Faraway", rank = 0 };
+                PBBaseMessage ranks = Request(PBBaseMessage.Action.CrossArenaGetTopRank, () => Tap(View + "Tabs/Top"),
+                    reply => reply.crossArenaGetTopRank.response.topRankItems.Add(faraway));
+                Assert.NotNull(ranks.crossArenaGetTopRank);
+                Assert.Equal(new[] { "Faraway" }, Names(View + "Panel/Contents/TopBoard", "Name"));
+                Tap(View + "Tabs/Pvp");
+                Request(PBBaseMessage.Action.CrossArenaGetTopRank, () => Tap(View + "Tabs/Top"),
+                    reply => reply.crossArenaGetTopRank.response.topRankItems.AddRange(new[] { faraway, new PBViewCrossPVPRankItem { userId = 2004, name = "Climber", rank = 1 } }));
+                Assert.Equal(new[] { "Faraway", "Climber" }, Names(View + "Panel/Contents/TopBoard", "Name"));
+            }
+            finally
+            {
+                Frames.DeActive((int)GameFrameID.BattleListFrame, false);
+                LeaveCrossArena();
+                battles.TopListInfos = before;
+            }
+        }
+
         /// <summary>
         /// A fight as the cross server sends it: the heroes a layout places (hero id, gid, column,
         /// row), the player's there, against a soldier of the game's.

@@ -303,6 +303,8 @@ namespace LittleEmpire2.GameLogic.UI
                         if (payload.commonResponse.success)
                         {
                             DataSysBattleList dsBattleList = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_BATTLELIST) as DataSysBattleList;
+                            // The list is rebuilt from each reply, as the normal arena's is.
+                            dsBattleList.TopListInfos.Clear();
                             foreach(PBViewCrossPVPRankItem item in payload.response.topRankItems)
                             {
                                 TopListItemInfo info = new TopListItemInfo();
