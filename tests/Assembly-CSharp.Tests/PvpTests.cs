@@ -1135,9 +1135,10 @@ namespace AssemblyCSharp.Tests
         /// <summary>
         /// Into the cross-server arena, as the portal's cross-server button does: the server's
         /// reply with two opponents (one of them the player) and the heroes it keeps for the
-        /// player there, each in the battle engine's data of a warrior (the player's hero's kind).
+        /// player there, each in the battle engine's data of a warrior (the player's hero's kind);
+        /// alter changes that reply.
         /// </summary>
-        static PBBaseMessage EnterCrossArena(int heroes)
+        static PBBaseMessage EnterCrossArena(int heroes, Action<PBCrossArenaSwitchSceneMessage.PBResponse> alter = null)
         {
             PBBaseMessage change = Request(PBBaseMessage.Action.CrossArenaSwitchScene, () => CommandPost("ButtonFeature", true), reply =>
             {
@@ -1152,6 +1153,7 @@ namespace AssemblyCSharp.Tests
                 response.opps.Add(new PBViewCrossArenaOpponent { userSimple = new PBViewUserSimple { userId = 1001, userName = "Player", isSelf = true } });
                 response.crossArenaInfo = new PBViewCrossArenaInfo { crossChatServer = Client.Server.ChatUrl, leftFightCount = 5 };
                 for (int i = 0; i < heroes; i++) response.crossViewHeros.Add(new PBViewCrossArenaHeroInfo { heroData = HeroData().ToList() });
+                alter?.Invoke(response);
             });
             Assert.NotNull(change.crossArenaSwitchScene);
             Client.RunUntil(() => Frames.IsActive((int)GameFrameID.MulServerPvpFrame) && !Frames.IsActive((int)GameFrameID.FadingFrame));
@@ -1191,6 +1193,22 @@ namespace AssemblyCSharp.Tests
                 Tap(View + "Back");
                 Client.RunUntil(() => !Frames.IsActive((int)GameFrameID.MulServerPvpFrame) && !Frames.IsActive((int)GameFrameID.FadingFrame));
                 Assert.True(Frames.IsActive((int)GameFrameID.MainUIFrame));
+            }
+            finally
+            {
+                LeaveCrossArena();
+            }
+        }
+
+        [Fact]
+        public void CrossServerArenaEntryWithNoOpponentsTakesTheArenaAndItsHeroes()
+        {
+            try
+            {
+                EnterCrossArena(2, response => { response.opps.Clear(); response.crossArenaInfo.leftFightCount = 3; });
+                Assert.Empty(Data<DataSysBattleList>(DataSysID.DS_BATTLELIST).crossArenaOpps);
+                Assert.Equal(3, App.Game.DataSysMgr.DataSysUser.ViewUser.crossArenaInfo.leftFightCount);
+                Assert.Equal(2, DataSysBattleList.crossViewHeroList.Count);
             }
             finally
             {

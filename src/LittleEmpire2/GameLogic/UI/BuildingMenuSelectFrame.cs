@@ -1353,52 +1353,50 @@ namespace LittleEmpire2.GameLogic.UI
 											{
 												Logger.LogWarning("key exsit!!!");
 											}
-											
-											
-                							// These list refreshes sit inside the per-opponent
-                							// loop, so they repeat once for each opponent and are
-                							// skipped entirely when the list is empty.
-                							dataUser.ViewUser.crossViewHeros.Clear();
-            								dataUser.ViewUser.crossViewHeros.AddRange(rsp.response.crossViewHeros);
-											
-											dataUser.ViewUser.crossArenaArtSkill.Clear();
-            								dataUser.ViewUser.crossArenaArtSkill.AddRange(rsp.response.crossArenaArtSkill);
-											
-											dataUser.ViewUser.crossArenaInfo = rsp.response.crossArenaInfo;
-											
-											ChatManager.Instance.OnReceiveChatServerURL(dataUser.ViewUser.crossArenaInfo.crossChatServer);
-                                            ChatManager.Instance.LoginCrossArena();
-
-											dataUser.ViewUser.crossArenaRune.Clear();
-											dataUser.ViewUser.crossArenaRune.AddRange(rsp.response.crossArenaRune);
-
-											dataUser.ViewUser.crossArenaDefenseRune.Clear();
-											dataUser.ViewUser.crossArenaDefenseRune.AddRange(rsp.response.defenseRune);
-
-											dataUser.ViewUser.crossArenaAttackRune.Clear();
-											dataUser.ViewUser.crossArenaAttackRune.AddRange(rsp.response.attackRune);
-											
-											List<PBViewHero> readCrossArenaHeros = new List<PBViewHero>();
-											List<PBViewEquip> readCrossArenaEquips = new List<PBViewEquip>();
-											List<PBViewUserArtifactSkill> readCrossArenaArts = new List<PBViewUserArtifactSkill>();
-											List<PBViewGlyph> readCrossArenaGlyphs = new List<PBViewGlyph>();
-											DataSysUser user = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
-													
-											DataSysBattleList.GetCrossArenaViewHeroListByData(
-																							user.ViewUser.crossViewHeros,
-																							out readCrossArenaHeros,
-																							out readCrossArenaEquips,
-																							out readCrossArenaArts,
-																							out readCrossArenaGlyphs);
-											DataSysBattleList.crossViewHeroList.Clear();
-											DataSysBattleList.crossViewHeroList.AddRange(readCrossArenaHeros);
-											DataSysBattleList.crossEquipList.Clear();
-											DataSysBattleList.crossEquipList.AddRange(readCrossArenaEquips);
-											DataSysBattleList.crossArtList.Clear();
-											DataSysBattleList.crossArtList.AddRange(readCrossArenaArts);
-											DataSysBattleList.crossGlyphList.Clear();
-											DataSysBattleList.crossGlyphList.AddRange(readCrossArenaGlyphs);
 										}
+										
+										// The arena info, heroes and runes of the reply are taken
+										// once, however many opponents it lists.
+										dataUser.ViewUser.crossViewHeros.Clear();
+										dataUser.ViewUser.crossViewHeros.AddRange(rsp.response.crossViewHeros);
+										
+										dataUser.ViewUser.crossArenaArtSkill.Clear();
+										dataUser.ViewUser.crossArenaArtSkill.AddRange(rsp.response.crossArenaArtSkill);
+										
+										dataUser.ViewUser.crossArenaInfo = rsp.response.crossArenaInfo;
+										
+										ChatManager.Instance.OnReceiveChatServerURL(dataUser.ViewUser.crossArenaInfo.crossChatServer);
+										ChatManager.Instance.LoginCrossArena();
+
+										dataUser.ViewUser.crossArenaRune.Clear();
+										dataUser.ViewUser.crossArenaRune.AddRange(rsp.response.crossArenaRune);
+
+										dataUser.ViewUser.crossArenaDefenseRune.Clear();
+										dataUser.ViewUser.crossArenaDefenseRune.AddRange(rsp.response.defenseRune);
+
+										dataUser.ViewUser.crossArenaAttackRune.Clear();
+										dataUser.ViewUser.crossArenaAttackRune.AddRange(rsp.response.attackRune);
+										
+										List<PBViewHero> readCrossArenaHeros = new List<PBViewHero>();
+										List<PBViewEquip> readCrossArenaEquips = new List<PBViewEquip>();
+										List<PBViewUserArtifactSkill> readCrossArenaArts = new List<PBViewUserArtifactSkill>();
+										List<PBViewGlyph> readCrossArenaGlyphs = new List<PBViewGlyph>();
+										DataSysUser user = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
+												
+										DataSysBattleList.GetCrossArenaViewHeroListByData(
+																						user.ViewUser.crossViewHeros,
+																						out readCrossArenaHeros,
+																						out readCrossArenaEquips,
+																						out readCrossArenaArts,
+																						out readCrossArenaGlyphs);
+										DataSysBattleList.crossViewHeroList.Clear();
+										DataSysBattleList.crossViewHeroList.AddRange(readCrossArenaHeros);
+										DataSysBattleList.crossEquipList.Clear();
+										DataSysBattleList.crossEquipList.AddRange(readCrossArenaEquips);
+										DataSysBattleList.crossArtList.Clear();
+										DataSysBattleList.crossArtList.AddRange(readCrossArenaArts);
+										DataSysBattleList.crossGlyphList.Clear();
+										DataSysBattleList.crossGlyphList.AddRange(readCrossArenaGlyphs);
 										// The scene switch runs inside the fade callback, so
 										// frames close and the field changes only once the screen
 										// has faded.
