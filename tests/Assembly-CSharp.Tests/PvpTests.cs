@@ -1193,6 +1193,10 @@ namespace AssemblyCSharp.Tests
                 Tap(View + "Back");
                 Client.RunUntil(() => !Frames.IsActive((int)GameFrameID.MulServerPvpFrame) && !Frames.IsActive((int)GameFrameID.FadingFrame));
                 Assert.True(Frames.IsActive((int)GameFrameID.MainUIFrame));
+
+                // In again: the opponents the server gives now, and not those of the last visit.
+                EnterCrossArena(1, response => response.opps[0].userSimple.userId = 2003);
+                Assert.Equal(new long[] { 2003, 1001 }, battles.crossArenaOpps.Keys);
             }
             finally
             {

@@ -1329,6 +1329,8 @@ namespace LittleEmpire2.GameLogic.UI
 									if (rsp.commonResponse.success) 
 									{
 										DataSysBattleList dataBattle = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_BATTLELIST) as DataSysBattleList;
+										// The opponents are those of this reply, not of an earlier visit.
+										dataBattle.crossArenaOpps.Clear();
 										foreach(var item in rsp.response.opps)
 										{
 											BattleItemInfo battle = new BattleItemInfo();
@@ -1342,9 +1344,8 @@ namespace LittleEmpire2.GameLogic.UI
 												battle.Self = false;
 											}
 											
-											// Opponents already present by user id are kept and a
-											// warning is logged; the dictionary is never cleared
-											// here, so entries from earlier visits remain.
+											// An opponent the reply lists twice by user id is kept
+											// once, and a warning is logged.
 											if(!dataBattle.crossArenaOpps.ContainsKey(battle.opp.userSimple.userId))
 											{
 												dataBattle.crossArenaOpps.Add(battle.opp.userSimple.userId, battle);
