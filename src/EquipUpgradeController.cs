@@ -292,11 +292,11 @@ public class EquipUpgradeController : MonoBehaviour
         }
 
         // The level rises before the gold is deducted, so the deduction below reads the table at
-        // the new level.
+        // the level before, the cost checked above.
         viewEquip.level += 1;
         EquipUpgradeFrame.viewEquip = viewEquip;
 
-        dataSystemUser.ViewUser.gold -= pbEquipEnhanceConf.enhanceGold[viewEquip.level];
+        dataSystemUser.ViewUser.gold -= pbEquipEnhanceConf.enhanceGold[viewEquip.level - 1];
         if (App.Game.GUIFrameMgr.IsActive((int)GameFrameID.MainUIFrame))
             MainUIFrame.Instance.UpdateGold();
         // Only the first upgrade of a batch records the starting level and equipment; later
