@@ -39,12 +39,8 @@ namespace LittleEmpire2.GameLogic.UI
         public override void Active()
         {
             base.Active();
-            if(ShowOneTab)
-            {
-                // SetShowOneTab is only sent when true, so a false value leaves whatever the
-                // wrapper last had.
-                CallWapperFunction("SetShowOneTab", ShowOneTab);
-            }
+            // Sent either way, so a list opened with one tab off gets its full tab set back.
+            CallWapperFunction("SetShowOneTab", ShowOneTab);
             RefreshList();
 
             // Subscribes on every Active and unsubscribes in DeActive; the two must stay paired or
