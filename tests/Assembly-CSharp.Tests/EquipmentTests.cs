@@ -898,7 +898,7 @@ namespace AssemblyCSharp.Tests
             Client.RunUntil(() => Shown(ArtifactRow + "/Equiped"));
             Assert.False(Shown(ArtifactRow + "/Buttons/Equip"));
 
-            // The worn artifact's enhance: its cost, one of it and its gold.
+            // The worn artifact's enhance: its cost, one of it and the gold of its quality's tier (10, the second tier's is 15).
             Tap(ArtifactRow + "/Buttons/Upgrade");
             Assert.Equal("artifact_31000001", Label("ArtifactEnhanceNewUI(Clone)/Title"));
             Assert.Equal("1/1", Label("ArtifactEnhanceNewUI(Clone)/Cost/Material"));

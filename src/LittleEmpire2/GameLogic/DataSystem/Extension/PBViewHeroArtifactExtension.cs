@@ -280,10 +280,9 @@ namespace LittleEmpire2.GameLogic.DataSystem.Extension
             return str;
         }
         /// <summary>
-        /// The cost tables are shifted by one from quality: quality 0 uses the quality1 arrays, 1
-        /// uses quality2, 2 uses quality3, and 3 or above uses quality4. The current level is the
-        /// array index, so a level past the end of the table throws. A negative quality gives zero
-        /// costs.
+        /// The cost tables follow quality: quality 1 uses the quality1 arrays, 2 uses quality2, 3
+        /// uses quality3, and 4 or above uses quality4. The current level is the array index, so a
+        /// level past the end of the table throws. A quality below 1 gives zero costs.
         /// </summary>
         public static ArtifactEnhanceCostData GetConfEnhanceCost(this PBArtifactConf artifact)
         {
@@ -296,22 +295,22 @@ namespace LittleEmpire2.GameLogic.DataSystem.Extension
             int costMaterial = 0;
             PBArtifactExpConf expConf = App.Game.ConfigureMgr.Cfg.artExpConf;
 
-            if (quality == 0)
+            if (quality == 1)
             {
                 costMaterial = expConf.quality1Count[curLevel];
                 costGold = expConf.qualityGold1[curLevel];
             }
-            else if (quality == 1)
+            else if (quality == 2)
             {
                 costMaterial = expConf.quality2Count[curLevel];
                 costGold = expConf.qualityGold2[curLevel];
             }
-            else if (quality == 2)
+            else if (quality == 3)
             {
                 costMaterial = expConf.quality3Count[curLevel];
                 costGold = expConf.qualityGold3[curLevel];
             }
-            else if (quality >= 3)
+            else if (quality >= 4)
             {
                 costMaterial = expConf.quality4Count[curLevel];
                 costGold = expConf.qualityGold4[curLevel];
