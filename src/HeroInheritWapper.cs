@@ -273,14 +273,13 @@ public class HeroInheritWapper : MonoBehaviour {
 		int honor = 0;
 		int heroexp = 0;
 		int sfcount = 0;
-		// Adds the same per-step cost once for each upgrade step, computed from the current
-		// upgrade and star rather than per step. For example, upgrade 3 gives three times the cost
-		// at upgrade 3.
+		// Adds each upgrade step's own cost, the one at that step's index. For example, upgrade 3
+		// gives the costs at 0, 1 and 2.
 		for (int i = 0; i < hero.upgrade; ++i)
 		{
 			var heroconf = App.Game.ConfigureMgr.GetWarriorConf(hero.gid);
-			honor += heroconf.GetEvolveCostHonor(hero.upgrade);
-			sfcount += heroconf.GetSfUpCount(hero.star);
+			honor += heroconf.GetEvolveCostHonor(i);
+			sfcount += heroconf.GetSfUpCount(i);
 		}
 		heroexp += GetSkillItemCost(hero.skill1Gid, hero.skill1Level);
 		heroexp += GetSkillItemCost(hero.skill2Gid, hero.skill2Level);

@@ -262,6 +262,8 @@ namespace AssemblyCSharp.Tests
         {
             PBViewHero target = GiveHero(5);
             PBViewHero source = GiveHero(3, 101, SecondGid);
+            source.upgrade = 2;
+            source.star = 2;
             OpenList();
 
             // The first row's first card is the higher hero, the target.
@@ -273,6 +275,8 @@ namespace AssemblyCSharp.Tests
             Assert.Equal("hero_010002", Label("HeroInheritUI(Clone)/Scroll/Grid/HeroItem(Clone)/Name"));
             Tap("HeroInheritUI(Clone)/Scroll/Grid/HeroItem(Clone)");
             Assert.Equal("Lv.4", Label("HeroInheritUI(Clone)/NewLevel"));
+            // The teacher's refund: the souls of its first two steps (10 and none).
+            Assert.Equal("10", Label("HeroInheritUI(Clone)/Rewards/Souls"));
             PBBaseMessage sent = Run(PBBaseMessage.Action.PromoteHero, () => Tap("HeroInheritUI(Clone)/Confirm"),
                 (request, reply) =>
                 {
