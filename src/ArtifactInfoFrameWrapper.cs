@@ -140,9 +140,6 @@ public class ArtifactInfoFrameWrapper : MonoBehaviour
 		if(isPreview)
 		{
 			LeftRightButtonObjs.SetActive(false);
-			// Set to true just before the test below, so the compose button is always hidden in
-			// preview.
-			hideComposeGuide = true;
 
 			if(!App.Game.GUIFrameMgr.IsActive((int)GameFrameID.ArtifactSynthesisFrame) && !hideComposeGuide)
 			{

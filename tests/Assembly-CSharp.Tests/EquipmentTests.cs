@@ -406,6 +406,11 @@ namespace AssemblyCSharp.Tests
             OpenBag(3, "artifact_2");
             Tap(Cell + "/Icon");
             Assert.Equal("artifact_31000002", Label("ArtifactInfoUI(Clone)/Title"));
+            // Its compose button goes to the artifact workshop's synthesis.
+            Assert.Equal("text_912", Label("ArtifactInfoUI(Clone)/Middle/Text"));
+            Tap("ArtifactInfoUI(Clone)/Middle");
+            Assert.True(IsOpen(GameFrameID.ArtifactSynthesisFrame));
+            Tap("ArtifactSynthesisUI(Clone)/Close");
             Tap("ArtifactInfoUI(Clone)/Close");
             Assert.False(IsOpen(GameFrameID.ArtifactInfoFrame));
             CloseBag();
