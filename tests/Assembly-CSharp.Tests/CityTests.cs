@@ -569,6 +569,21 @@ namespace AssemblyCSharp.Tests
         }
 
         [Fact]
+        public void BuildingListsThirdTabShowsTheDecorations()
+        {
+            Start();
+            OnMain("ButtonCreate");
+
+            PlayerInput.Tap("BuildingList(Clone)/TabOrnament");
+            Client.RunFrames(3);
+
+            Assert.Equal(new[] { "building_totem" }, Rows(GameFrameID.BuildingListFrame, "Scroll/Grid").Select(row => Label(row.Find("nameLabel"))));
+            Assert.True(Frame(GameFrameID.BuildingListFrame).Root.transform.Find("TabOrnament").GetComponent<UIToggle>().value);
+            PlayerInput.Tap("BuildingList(Clone)/Close");
+            Assert.Empty(Client.Exceptions);
+        }
+
+        [Fact]
         public void CageDispatchSendsThePrisonerToWork()
         {
             Start();

@@ -223,10 +223,10 @@ namespace LittleEmpire2.GameLogic.UI
 
 		private void HandleBuildingType3Msg(GUIMsg msg)
 		{
-            if (CurrentTab == (int)eBuildingCreateType.BuildingType_Resource) return;
+            if (CurrentTab == (int)eBuildingCreateType.BuildingType_Ornament) return;
 
-            CallWapperFunction("BuildingListTab2Show");
-            UpdateBuildingItem((int)eBuildingCreateType.BuildingType_Resource);
+            CallWapperFunction("BuildingListTab3Show");
+            UpdateBuildingItem((int)eBuildingCreateType.BuildingType_Ornament);
 		}
 
         private void HandleToTransformMsg(GUIMsg msg)

@@ -8,5 +8,6 @@ namespace LittleEmpire2.GameLogic.UI
     {
         BuildingType_Luxury = 1,
         BuildingType_Resource = 2,
+        BuildingType_Ornament = 3,
     }
 }
