@@ -420,6 +420,40 @@ namespace AssemblyCSharp.Tests
         }
 
         [Fact]
+        public void RecruitQueuesNoMoreSoldiersThanTheGoldPaysFor()
+        {
+            Start();
+            // The barracks that produces nothing.
+            LogicObj barracks = Building(20);
+            DataSysUser user = Data<DataSysUser>(DataSysID.DS_USER);
+            int gold = user.ViewUser.gold;
+            // Gold for one soldier (10, GameData.json).
+            user.ViewUser.gold = 10;
+            try
+            {
+                Tap(barracks);
+                Menu("ButtonFeature2");
+
+                // Two presses on the soldier's row: the second finds no gold left and offers gold.
+                Hold("SoldierRecruitment(Clone)/Soldiers/Grid/SoldierItem(Clone)");
+                Hold("SoldierRecruitment(Clone)/Soldiers/Grid/SoldierItem(Clone)");
+
+                Assert.Equal(1, Data<DataSysSoldierRecruitment>(DataSysID.DS_SOLDIERRECRUITMENT).GetUnit(barracks.ServerId).SoldierProduceInfos.Single().ProduceNum);
+                Assert.Equal("10", Shown(GameFrameID.SoldierRecruitmentFrame, "Group/TotalCostGold"));
+                Assert.Equal(0, user.ViewUser.gold);
+                if (IsActive(GameFrameID.ShopCountFrame)) PlayerInput.Tap("ShopCountUI(Clone)/Close");
+                // Closing gives the reserved gold back.
+                PlayerInput.Tap("SoldierRecruitment(Clone)/Close");
+                Assert.Equal(10, user.ViewUser.gold);
+                Assert.Empty(Client.Exceptions);
+            }
+            finally
+            {
+                user.ViewUser.gold = gold;
+            }
+        }
+
+        [Fact]
         public void MoveInEditModeSendsTheBuildingsNewPlace()
         {
             Start();

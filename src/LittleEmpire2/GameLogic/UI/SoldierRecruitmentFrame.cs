@@ -190,9 +190,10 @@ namespace LittleEmpire2.GameLogic.UI
             SoldierRecruitmentUnit RecruitmentUnit = DataSysSoldierRecruitment.Units[DataSysSoldierRecruitment.CurrentId];
 
 
-            // Population is reserved locally at once, and close restores it from
-            // OriUsedPopulation.
+            // Population and gold are reserved locally at once, and close restores them from
+            // OriUsedPopulation and OriGold.
             DataUser.ViewUser.usedPopulation += MyMsg.Info.CostPopulation;
+            DataUser.ViewUser.gold -= MyMsg.Info.CostGold;
 
             bool Sign = false;
             // Entries are matched by Level and Type. A match adds one soldier and that soldier's
@@ -240,8 +241,10 @@ namespace LittleEmpire2.GameLogic.UI
             DataSysSoldierRecruitment DataSysSoldierRecruitment = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_SOLDIERRECRUITMENT) as DataSysSoldierRecruitment;
             RecruitmentItemMsg MyMsg = msg as RecruitmentItemMsg;
 
-            // Population is given back before the queue is searched, even if no entry matches.
+            // Population and gold are given back before the queue is searched, even if no entry
+            // matches.
             DataUser.ViewUser.usedPopulation -= MyMsg.Info.CostPopulation;
+            DataUser.ViewUser.gold += MyMsg.Info.CostGold;
 
             SoldierRecruitmentUnit RecruitmentUnit = DataSysSoldierRecruitment.Units[DataSysSoldierRecruitment.CurrentId];
             SoldierProduceInfo ProduceInfo = null;
