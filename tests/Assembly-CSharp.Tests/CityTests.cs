@@ -890,6 +890,23 @@ namespace AssemblyCSharp.Tests
         }
 
         [Fact]
+        public void TavernTakesTheCameraToItsView()
+        {
+            Start();
+            LogicObj tavern = App.Game.LogicSceneMgr.GetFirstBuildingByType((int)GlobalType.HeroTavern);
+            Tap(tavern);
+
+            // The tavern's menu button: the camera eases down to its view of the tavern in 0.5 s.
+            Menu("ButtonFeature");
+            Client.RunFrames(20);
+
+            Vector3 camera = App.Game.LogicSceneMgr.Camera.UnityCamera.transform.position;
+            Assert.True(tavern.Go.transform.position + new Vector3(-2, 6, 8) == camera, camera.ToString());
+            PlayerInput.Tap("BistroUI(Clone)/NormalRoot/Root/Close");
+            Assert.Empty(Client.Exceptions);
+        }
+
+        [Fact]
         public void GoldfingerForMojoShowsTheGoldGained()
         {
             Start();

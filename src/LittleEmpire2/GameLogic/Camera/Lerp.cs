@@ -47,14 +47,9 @@ namespace LittleEmpire2.GameLogic.Camera
         public bool Update()
         {
             elapsedTime += Time.deltaTime;
-            // Once time is up nothing is applied, so the final frame's pose is the last one under
-            // 1, not the exact target.
+            // The frame on which time is up applies progress 1, so the pose ends on the exact
+            // target and the update callback sees 1.
             float progress = Mathf.Clamp01(elapsedTime / duration);
-
-            if (progress >= 1)
-            {
-                return true;
-            }
 
             if (lerpTarget != null)
             {
@@ -81,6 +76,11 @@ namespace LittleEmpire2.GameLogic.Camera
             if (updateCallback != null)
             {
                 updateCallback(progress);
+            }
+
+            if (progress >= 1)
+            {
+                return true;
             }
 
             return false;
