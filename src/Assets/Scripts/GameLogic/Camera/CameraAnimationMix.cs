@@ -186,10 +186,10 @@ namespace Assets.Scripts.GameLogic.Camera
             // An iTween on this object counts as not playing.
             if (activeClip != null && !activeClip.Update(GetComponent<iTween>() == null, GetComponent<UnityEngine.Camera>().transform))
             {
+                activeClip = null;
+
                 if (onFinished != null)
                     onFinished();
-
-                activeClip = null;
             }
         }
     }
