@@ -1,11 +1,12 @@
 // Stand-in for the game server: a plain HTTP server on this machine that answers the client's
 // protocol as HttpManagerBase and ChannelLoginController speak it (bodies of length-prefixed
-// messages, Base128 with field number 0, sent with GET), read and written with the client's own
-// DataModelSerializer. It answers from a data file (GameData.json: the server list, the device's
-// account, the player's city, the game configuration and the names the login suggests), gives a
-// language's base texts from the configuration's, stores what the client sends that the player
-// record holds, and applies no game rules: every other action answers success with its empty
-// response. The chat server's stand-in answers on its own path (Chat.cs).
+// messages, Base128 with field number 0, sent with POST; as a real server, it reads a body on POST
+// only), read and written with the client's own DataModelSerializer. It answers from a data file
+// (GameData.json: the server list, the device's account, the player's city, the game configuration
+// and the names the login suggests), gives a language's base texts from the configuration's, stores
+// what the client sends that the player record holds, and applies no game rules: every other action
+// answers success with its empty response. The chat server's stand-in answers on its own path
+// (Chat.cs).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -130,7 +131,8 @@ namespace GameServer
                 }
                 try
                 {
-                    byte[] answer = context.Request.Url.AbsolutePath == new Uri(ChatUrl).AbsolutePath ? AnswerChat(context.Request.InputStream) : Answer(context.Request.InputStream);
+                    Stream body = context.Request.HttpMethod == "POST" ? context.Request.InputStream : Stream.Null;
+                    byte[] answer = context.Request.Url.AbsolutePath == new Uri(ChatUrl).AbsolutePath ? AnswerChat(body) : Answer(body);
                     string encodings = context.Request.Headers["Accept-Encoding"] ?? string.Empty;
                     if (encodings.Contains("gzip"))
                     {

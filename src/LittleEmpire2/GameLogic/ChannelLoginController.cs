@@ -59,7 +59,7 @@ namespace LittleEmpire2.GameLogic
             {
                 // Length-prefixed as the batches of HttpManagerBase are: Base128, field number 0.
                 serializer.SerializeWithLengthPrefix(requestStream, message, typeof(PBGetServerListMessage2), ProtoBuf.PrefixStyle.Base128, 0);
-                request = new Request("GET", App.HttpManager.Url, requestStream.ToArray());
+                request = new Request("POST", App.HttpManager.Url, requestStream.ToArray());
             }
             request.acceptGzip = true;
             request.Send();

@@ -287,7 +287,7 @@ namespace LittleEmpire2.Base.Network.Http
 				}
 				Log ("@@@@@@@@ SerializeWithLengthPrefix over!");
 
-				httpRequest = new Request ("GET", Url, requestStream.ToArray ());
+				httpRequest = new Request ("POST", Url, requestStream.ToArray ());
 			}
 			Log ("********************* LaunchHttpRequest ,  end");
 
