@@ -1194,7 +1194,7 @@ public class ActivityFrameWrapper : MonoBehaviour
         int gotRewardState = (int)RewardStatus.Unavailable;
 
         if (ActivityType == (int)PBActivityConf.PBActivityType.RECHARGE_SPREE 
-            || RConf.activityId == (int)PBActivityConf.PBActivityType.CONSUME_SPREE)
+            || ActivityType == (int)PBActivityConf.PBActivityType.CONSUME_SPREE)
         {
             Reqval = int.Parse(RConf.value1);
             gotRewardState = (int)RewardStatus.Unavailable;
