@@ -104,6 +104,32 @@ namespace AssemblyCSharp.Tests
             frames.DeActive(frame.ID, false);
         }
 
+        [Fact]
+        public void ItemConfirmOpensAtOneAfterAnEarlierUseRaisedTheCount()
+        {
+            StartProgram();
+            GUIFrameMgr frames = App.Game.GUIFrameMgr;
+            PBViewItem held = BagFrame.viewItem;
+            // The bag's item, three of it, as the bag's sell hands it over.
+            BagFrame.viewItem = new PBViewItem { id = 1, gid = 50000003, count = 3 };
+            try
+            {
+                frames.Active((int)GameFrameID.ItemConfirmFrame);
+                PlayerInput.Tap("ItemConfirmUI(Clone)/Increase");
+                PlayerInput.Tap("ItemConfirmUI(Clone)/Close");
+                PlayerLoop.RunFrame(Frame);
+
+                frames.Active((int)GameFrameID.ItemConfirmFrame);
+                Assert.Equal("1", GameObject.Find("/ItemConfirmUI(Clone)/Num").GetComponent<UILabel>().text);
+                PlayerInput.Tap("ItemConfirmUI(Clone)/Close");
+                PlayerLoop.RunFrame(Frame);
+            }
+            finally
+            {
+                BagFrame.viewItem = held;
+            }
+        }
+
         // Data systems
 
         [Fact]

@@ -175,10 +175,10 @@ namespace LittleEmpire2.GameLogic.UI
         public override void Active()
         {
             base.Active();
-            this.CallWapperFunction("BuildUI", null);
-            // Resets the quantity to 1 only after BuildUI runs, so the view builds with whatever
-            // value was left from the last use.
+            // Resets the quantity to 1 before BuildUI runs, so the view builds with it and not
+            // with the value left from the last use.
             confirmNum = 1;
+            this.CallWapperFunction("BuildUI", null);
         }
 
         private void HandleCloseItemConfirm(GUIMsg msg)
