@@ -50,14 +50,14 @@ public class DotDotDotLabel : MonoBehaviour
         Font f = label.trueTypeFont;
         CharacterInfo dotInfo;
         f.GetCharacterInfo('.', out dotInfo, label.fontSize);
-        float result = dotInfo.width * 3f; // ... width
+        float result = dotInfo.width * 3f * WidthAdjustRate; // ... width
         int i = 0;
         for (; i < text.Length; i++)
         {
             char c = text[i];
             CharacterInfo info;
             f.GetCharacterInfo(c, out info, label.fontSize);
-            if (result + info.width < label.width)
+            if (result + info.width * WidthAdjustRate < label.width)
                 result += info.width * WidthAdjustRate;
             else
                 break;
