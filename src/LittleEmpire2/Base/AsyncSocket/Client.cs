@@ -165,7 +165,10 @@ namespace LittleEmpire2.Base.AsyncSocket
         {
             // If no socket exists yet, SendBuffer closes the client, and the queued data is
             // dropped.
-            this.sendDataQueue.Enqueue(buffer);
+            lock (this.sendDataQueue)
+            {
+                this.sendDataQueue.Enqueue(buffer);
+            }
 
             CheckQueueAndSend();
         }
@@ -173,15 +176,19 @@ namespace LittleEmpire2.Base.AsyncSocket
         void CheckQueueAndSend()
         {
             // While a buffer is in flight, the new one waits; OnSend starts it once the current
-            // buffer is fully written.
-            if (this.sendDataQueue.Count > 0 && !sending)
+            // buffer is fully written. Send runs on the app's thread and OnSend on a socket's, so
+            // the queue and the flag are read and set under the queue's lock.
+            lock (this.sendDataQueue)
             {
-                Log("Client: Start sending buffer, queue count: #" + this.sendDataQueue.Count);
-                SendBuffer(this.sendDataQueue.Dequeue());
-            }
-            else
-            {
-                Log("Client: Sending queued and postponed, queue count: " + this.sendDataQueue.Count + ", sending: " + this.sending);
+                if (this.sendDataQueue.Count > 0 && !sending)
+                {
+                    Log("Client: Start sending buffer, queue count: #" + this.sendDataQueue.Count);
+                    SendBuffer(this.sendDataQueue.Dequeue());
+                }
+                else
+                {
+                    Log("Client: Sending queued and postponed, queue count: " + this.sendDataQueue.Count + ", sending: " + this.sending);
+                }
             }
         }
 
@@ -216,55 +223,60 @@ namespace LittleEmpire2.Base.AsyncSocket
             var eventSuccess = true;
             var bytesWritten = 0;
 
-            // sending is cleared first so the CheckQueueAndSend at the end can start the next
-            // buffer. It is set again if part of this buffer is still unsent.
-            sending = false;
-            Log("<<<<< Client.OnSend, sending: " + sending);
-
-            try
+            // The buffer, its index and the flag are read and set under the queue's lock, which
+            // CheckQueueAndSend takes too, so no new buffer starts while this one is handled.
+            lock (this.sendDataQueue)
             {
-                // EndSend must use the socket that began the send, which is the one carried in the
-                // async state.
-                var newSocket = asyncResult.AsyncState as Socket;
-                if (newSocket != null)
-                    bytesWritten = newSocket.EndSend(asyncResult);
+                // sending is cleared first so the CheckQueueAndSend at the end can start the next
+                // buffer. It is set again if part of this buffer is still unsent.
+                sending = false;
+                Log("<<<<< Client.OnSend, sending: " + sending);
 
-                if (this.socket == null)
+                try
                 {
-                    throw new Exception("Socket has been closed.");
+                    // EndSend must use the socket that began the send, which is the one carried in the
+                    // async state.
+                    var newSocket = asyncResult.AsyncState as Socket;
+                    if (newSocket != null)
+                        bytesWritten = newSocket.EndSend(asyncResult);
+
+                    if (this.socket == null)
+                    {
+                        throw new Exception("Socket has been closed.");
+                    }
+
+                    if (this.sendBuffer == null)
+                    {
+                        throw new Exception("Send buffer shall not be null");
+                    }
+
+                    Log(bytesWritten + " byte(s) sent.");
+
+                    if (bytesWritten == 0)
+                    {
+                        Log("Sent 0 bytes, connection is going to shutdown.");
+                        OnClose(false);
+                    }
+
+                    sendBufferIndex += bytesWritten;
+
+                    Log("Sent byte(s): " + this.sendBufferIndex + " / " + this.sendBuffer.Length);
+
+                    // A partial write sends the rest. For example, with 1000 bytes and 600 written,
+                    // 400 more are sent from index 600.
+                    if (sendBufferIndex < sendBuffer.Length)
+                    {
+                        sending = true;
+                        socket.BeginSend(sendBuffer, sendBufferIndex, sendBuffer.Length - sendBufferIndex, SocketFlags.None, new AsyncCallback(OnSend), socket);
+                    }
                 }
-
-                if (this.sendBuffer == null)
+                catch (Exception e)
                 {
-                    throw new Exception("Send buffer shall not be null");
-                }
-
-                Log(bytesWritten + " byte(s) sent.");
-
-                if (bytesWritten == 0)
-                {
-                    Log("Sent 0 bytes, connection is going to shutdown.");
+                    Log("OnSend failure: " + e.Message);
+                    this.sendBuffer = null;
                     OnClose(false);
+                    eventSuccess = false;
                 }
-
-                sendBufferIndex += bytesWritten;
-
-                Log("Sent byte(s): " + this.sendBufferIndex + " / " + this.sendBuffer.Length);
-
-                // A partial write sends the rest. For example, with 1000 bytes and 600 written,
-                // 400 more are sent from index 600.
-                if (sendBufferIndex < sendBuffer.Length)
-                {
-                    sending = true;
-                    socket.BeginSend(sendBuffer, sendBufferIndex, sendBuffer.Length - sendBufferIndex, SocketFlags.None, new AsyncCallback(OnSend), socket);
-                }
-            }
-            catch (Exception e)
-            {
-                Log("OnSend failure: " + e.Message);
-                this.sendBuffer = null;
-                OnClose(false);
-                eventSuccess = false;
             }
 
             if (eventSuccess)
