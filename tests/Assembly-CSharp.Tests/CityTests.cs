@@ -398,8 +398,10 @@ namespace AssemblyCSharp.Tests
             PBViewBuilding producing = new PBViewBuilding { key = key, type = Barracks, status = 2, timeLeft = 20 };
             producing.productions.Add(new PBViewBuilding.PBViewBuildingProduction { production = Soldier, productionCount = 2 });
             Answer(PBBaseMessage.Action.BuildingProduce, producing);
-            Tap(barracks);
+            // The recruitment of the other barracks, then its next button to this one.
+            Tap(Building(20));
             Menu("ButtonFeature2");
+            PlayerInput.Tap("SoldierRecruitment(Clone)/Next");
             Assert.True(IsActive(GameFrameID.SoldierRecruitmentFrame));
             int mark = Client.ReceivedCount;
 

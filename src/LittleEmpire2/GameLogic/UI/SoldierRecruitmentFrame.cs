@@ -328,6 +328,9 @@ namespace LittleEmpire2.GameLogic.UI
                     break;
                 }
             }
+            // The selected building follows the unit, since the space check, a new entry's owner
+            // and the produce request on OK read SelectObj.
+            SelectObj = App.Game.LogicSceneMgr.GetObjByServerId(DataSysSoldierRecruitment.CurrentId);
 
             // Deactivate and reactivate so Active runs again and rebuilds the lists for the new
             // unit. This also retakes the snapshots and resets Closed.
@@ -346,6 +349,7 @@ namespace LittleEmpire2.GameLogic.UI
                     break;
                 }
             }
+            SelectObj = App.Game.LogicSceneMgr.GetObjByServerId(DataSysSoldierRecruitment.CurrentId);
 
             App.Game.GUIFrameMgr.DeActive((int)GameFrameID.SoldierRecruitmentFrame);
             App.Game.GUIFrameMgr.Active((int)GameFrameID.SoldierRecruitmentFrame);
