@@ -398,11 +398,18 @@ namespace AssemblyCSharp.Tests
             PBViewBuilding producing = new PBViewBuilding { key = key, type = Barracks, status = 2, timeLeft = 20 };
             producing.productions.Add(new PBViewBuilding.PBViewBuildingProduction { production = Soldier, productionCount = 2 });
             Answer(PBBaseMessage.Action.BuildingProduce, producing);
-            // The recruitment of the other barracks, then its next button to this one.
+            DataSysUser user = Data<DataSysUser>(DataSysID.DS_USER);
+            int gold = user.ViewUser.gold, population = user.ViewUser.usedPopulation;
+            // The recruitment of the other barracks with a soldier queued, then its next button to
+            // this one: the other's queue is dropped and gives its gold and population back.
             Tap(Building(20));
             Menu("ButtonFeature2");
+            Hold("SoldierRecruitment(Clone)/Soldiers/Grid/SoldierItem(Clone)");
             PlayerInput.Tap("SoldierRecruitment(Clone)/Next");
             Assert.True(IsActive(GameFrameID.SoldierRecruitmentFrame));
+            Assert.Empty(Data<DataSysSoldierRecruitment>(DataSysID.DS_SOLDIERRECRUITMENT).GetUnit(20).SoldierProduceInfos);
+            Assert.Equal(gold, user.ViewUser.gold);
+            Assert.Equal(population, user.ViewUser.usedPopulation);
             int mark = Client.ReceivedCount;
 
             // Two presses on the soldier's row, then OK.

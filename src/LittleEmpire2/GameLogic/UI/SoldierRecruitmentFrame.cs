@@ -317,6 +317,12 @@ namespace LittleEmpire2.GameLogic.UI
         void HandlePreRecruitMsg(GUIMsg msg)
         {
             DataSysSoldierRecruitment DataSysSoldierRecruitment = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_SOLDIERRECRUITMENT) as DataSysSoldierRecruitment;
+            // The unit left drops its unsent queue and gives back the population and gold it took,
+            // as on close, since Active retakes the snapshots for the next unit.
+            DataSysSoldierRecruitment.Units[DataSysSoldierRecruitment.CurrentId].SoldierProduceInfos.Clear();
+            DataSysUser DataUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
+            DataUser.ViewUser.usedPopulation = OriUsedPopulation;
+            DataUser.ViewUser.gold = OriGold;
             // Takes the first key that differs from CurrentId in dictionary order, so with two
             // units the previous and next buttons both toggle between them. With one unit,
             // CurrentId stays the same.
@@ -341,6 +347,10 @@ namespace LittleEmpire2.GameLogic.UI
         void HandleNextRecruitMsg(GUIMsg msg)
         {
             DataSysSoldierRecruitment DataSysSoldierRecruitment = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_SOLDIERRECRUITMENT) as DataSysSoldierRecruitment;
+            DataSysSoldierRecruitment.Units[DataSysSoldierRecruitment.CurrentId].SoldierProduceInfos.Clear();
+            DataSysUser DataUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
+            DataUser.ViewUser.usedPopulation = OriUsedPopulation;
+            DataUser.ViewUser.gold = OriGold;
             foreach (var k in DataSysSoldierRecruitment.Units.Keys)
             {
                 if (k != DataSysSoldierRecruitment.CurrentId)
