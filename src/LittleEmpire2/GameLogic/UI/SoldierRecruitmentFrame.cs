@@ -323,17 +323,11 @@ namespace LittleEmpire2.GameLogic.UI
             DataSysUser DataUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
             DataUser.ViewUser.usedPopulation = OriUsedPopulation;
             DataUser.ViewUser.gold = OriGold;
-            // Takes the first key that differs from CurrentId in dictionary order, so with two
-            // units the previous and next buttons both toggle between them. With one unit,
-            // CurrentId stays the same.
-            foreach (var k in DataSysSoldierRecruitment.Units.Keys)
-            {
-                if (k != DataSysSoldierRecruitment.CurrentId)
-                {
-                    DataSysSoldierRecruitment.CurrentId = k;
-                    break;
-                }
-            }
+            // Takes the key before CurrentId in dictionary order, the last one from the first, and
+            // next takes the key after it, so every unit is reached. With one unit, CurrentId stays
+            // the same.
+            List<long> Keys = new List<long>(DataSysSoldierRecruitment.Units.Keys);
+            DataSysSoldierRecruitment.CurrentId = Keys[(Keys.IndexOf(DataSysSoldierRecruitment.CurrentId) + Keys.Count - 1) % Keys.Count];
             // The selected building follows the unit, since the space check, a new entry's owner
             // and the produce request on OK read SelectObj.
             SelectObj = App.Game.LogicSceneMgr.GetObjByServerId(DataSysSoldierRecruitment.CurrentId);
@@ -351,14 +345,8 @@ namespace LittleEmpire2.GameLogic.UI
             DataSysUser DataUser = App.Game.DataSysMgr.GetDataSys(DataSysID.DS_USER) as DataSysUser;
             DataUser.ViewUser.usedPopulation = OriUsedPopulation;
             DataUser.ViewUser.gold = OriGold;
-            foreach (var k in DataSysSoldierRecruitment.Units.Keys)
-            {
-                if (k != DataSysSoldierRecruitment.CurrentId)
-                {
-                    DataSysSoldierRecruitment.CurrentId = k;
-                    break;
-                }
-            }
+            List<long> Keys = new List<long>(DataSysSoldierRecruitment.Units.Keys);
+            DataSysSoldierRecruitment.CurrentId = Keys[(Keys.IndexOf(DataSysSoldierRecruitment.CurrentId) + 1) % Keys.Count];
             SelectObj = App.Game.LogicSceneMgr.GetObjByServerId(DataSysSoldierRecruitment.CurrentId);
 
             App.Game.GUIFrameMgr.DeActive((int)GameFrameID.SoldierRecruitmentFrame);
