@@ -2235,7 +2235,7 @@ public class HeroInformationFrameWapper : MonoBehaviour
                 }
                 else
                 {
-                    CurTempExp = 0;
+                    CurTempExp = TotalExp;
                 }
                 break;
             }

@@ -390,6 +390,7 @@ namespace AssemblyCSharp.Tests
             // The exp bar fills 50 at a time every 0.04 s.
             Client.RunFrames(5);
             Assert.Equal("50", Label(Information + "Master/Gold"));
+            Assert.Equal("50/100", Label(Information + "Master/XpVal"));
             PBBaseMessage sent = Run(PBBaseMessage.Action.useMasteryItem, () => Tap(Information + "Master/Feed"),
                 (request, reply) => reply.useMasteryItem.commonResponse.city = CityWith(Changed(hero, h => h.masteryXp = 50)));
 
