@@ -640,7 +640,7 @@ public class HeroInformationFrameWapper : MonoBehaviour
 		}
         RefreshSoldierIndicator();
 
-        var items = SyveRix.HeroLeadSoldierConfigs.Instance.GetItems(hero.gid, hero.upgrade).ToList();
+        var items = (SyveRix.HeroLeadSoldierConfigs.Instance.GetItems(hero.gid, hero.upgrade) ?? new SyveRix.HeroLeadSoldierConfigs.Item[0]).ToList();
 
 		var lvConf = App.Game.ConfigureMgr.GetHeroLevelConf(hero.soldierLevel);
 		Logger.LogCyan("Level configuration of Level " + hero.level);
