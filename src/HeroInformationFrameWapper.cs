@@ -666,7 +666,7 @@ public class HeroInformationFrameWapper : MonoBehaviour
 			PBAbilityType.FINAL_ABILITY_MAGIC_RESIST
 		};
 		var heroConf = App.Game.ConfigureMgr.GetWarriorConf(hero.gid);
-		Logger.LogCyan("Hero type: " + hero.gid + ", upgrade: " + hero.upgrade + ", show follow: " + heroConf.showFollow[0] + ", " + heroConf.showFollow[1]);
+		Logger.LogCyan("Hero type: " + hero.gid + ", upgrade: " + hero.upgrade + ", show follow: " + string.Join(", ", heroConf.showFollow));
 		baseType.SoldierLevelLabel.text = "LV. " + (hero.soldierLevel + 1);
 	    var emptyArmyData = GameLogicUtil.GetEmptyArmyInfoWithAllTechSegments();
 		// Bounded by both the two label rows and the configured follower list, so a config with

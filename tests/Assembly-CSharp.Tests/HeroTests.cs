@@ -379,6 +379,18 @@ namespace AssemblyCSharp.Tests
         }
 
         [Fact]
+        public void SoldierTabOfAHeroWithNoFollowersInItsConfigurationShowsItsSoldierLevel()
+        {
+            GiveHero(5, gid: SecondGid);
+            OpenInformation();
+
+            Tap(Information + "InfoPanel/bg/tabGroup");
+
+            Assert.Equal("LV. 1", Label(Information + "InfoPanel/bg/soldier/Level"));
+            CloseInformation();
+        }
+
+        [Fact]
         public void MasteryItemsFedToTheHeroAreSentForItsMastery()
         {
             PBViewHero hero = GiveHero(5);
