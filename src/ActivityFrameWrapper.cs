@@ -1298,8 +1298,6 @@ public class ActivityFrameWrapper : MonoBehaviour
             GiftPackNeedLv.gameObject.SetActive(true);
             GiftPackOriPrice.gameObject.SetActive(true);
             GiftPackCurPrice.gameObject.SetActive(true);
-            GiftPackMostBuy.text = MultilanguageMgr.GetMutiText("text_1949") + RConf.value1;
-            GiftPackAlreadyBuy.text = MultilanguageMgr.GetMutiText("text_1950") + buyHasTime;
             GiftPackOriPrice.text = RConf.value2;
             GiftPackCurPrice.text = RConf.value3;
             GiftPackButtonBuy.SetActive(true);

@@ -415,6 +415,8 @@ namespace AssemblyCSharp.Tests
         {
             ActivityPage("Gift package");
             Assert.Equal("30", Text(Activity + "Gift/CurPrice"));
+            Assert.Equal(MultilanguageMgr.GetMutiText("text_1949").Replace("{0}", "5"), Text(Activity + "Gift/MostBuy"));
+            Assert.Equal(MultilanguageMgr.GetMutiText("text_1950").Replace("{0}", "0"), Text(Activity + "Gift/AlreadyBuy"));
             PBBaseMessage sent = Run(PBBaseMessage.Action.buyActivityPackage, () => PlayerInput.Tap(Activity + "Gift/Buy"),
                 (request, reply) => reply.buyActivityPackage.response.rewards.AddRange(Rewards(50000003, 4)));
 
