@@ -101,11 +101,11 @@ private void SetTaskCompleteDesc(int TaskId){
                 SetIconType(ref RewardIcon1,ref IconSoul3,(GlobalType)viewReward.type,viewReward.level);
                 Reward1.text = viewReward.count.ToString();
             }
-            // Slot 2 gets no SetIconType call, so its sprite keeps whatever atlas and name it
-            // already has; only the amount is written.
+            // Slot 2 passes IconSoul3 too, as slot 1 does.
             if(Index == 2 &&  viewReward.count!=0){
                 RewardIcon2.gameObject.SetActive(true);
                 Reward2.gameObject.SetActive(true);
+                SetIconType(ref RewardIcon2,ref IconSoul3,(GlobalType)viewReward.type,viewReward.level);
                 Reward2.text = viewReward.count.ToString();
             }
             
@@ -196,6 +196,7 @@ private void SetTaskCompleteDesc(int TaskId){
             if(Index == 2 &&  viewReward.count!=0){
                 RewardIcon2.gameObject.SetActive(true);
                 Reward2.gameObject.SetActive(true);
+                SetIconType(ref RewardIcon2,ref IconSoul3,(GlobalType)viewReward.type,viewReward.level);
                 Reward2.text = viewReward.count.ToString();
             }
             

@@ -213,6 +213,8 @@ namespace AssemblyCSharp.Tests
         {
             int level = User.ViewUser.level;
             PBViewUserTask task = Tasks.TaskDic[71000001].Task;
+            List<config.PBConfReward> rewards = App.Game.ConfigureMgr.GetTaskConf(71000001).rewards;
+            rewards.Add(new config.PBConfReward { type = (int)GlobalType.Gold, count = 10 });
             Tap(Buttons + "ButtonTask");
             Assert.Equal(MultilanguageMgr.GetMutiText("task_71000001"), Text(TaskList + "Grid/item0/Name"));
             PBBaseMessage sent = Run(PBBaseMessage.Action.GetTaskReward, () => PlayerInput.Tap(TaskList + "Grid/item0"),
@@ -227,6 +229,8 @@ namespace AssemblyCSharp.Tests
                 Assert.False(Tasks.TaskDic.ContainsKey(71000001));
                 Assert.Equal(MultilanguageMgr.GetMutiText("task_71000001"), Text(TaskComplete + "Desc"));
                 Assert.Equal("30", Text(TaskComplete + "Reward1"));
+                Assert.Equal("10", Text(TaskComplete + "Reward2"));
+                Assert.Equal("icon_gold", GameObject.Find("/" + TaskComplete + "RewardIcon2").GetComponent<UISprite>().spriteName);
                 Assert.False(IsOpen(GameFrameID.PlayerUpgradeFrame));
                 Tap(TaskComplete + "waikuang");
 
@@ -242,6 +246,7 @@ namespace AssemblyCSharp.Tests
             {
                 User.ViewUser.level = level;
                 PlayerUpgradeFrame.heroNewLv = level;
+                rewards.RemoveAt(1);
             }
         }
 
@@ -253,13 +258,14 @@ namespace AssemblyCSharp.Tests
             PBBaseMessage sent = Run(PBBaseMessage.Action.GetDailyTaskReward, () => PlayerInput.Tap(TaskList + "Grid/item0"),
                 (request, reply) =>
                 {
-                    reply.getDailyTaskReward.response.rewards.AddRange(Rewards(98000002, 40));
+                    reply.getDailyTaskReward.response.rewards.AddRange(Rewards(98000002, 40).Concat(Rewards((int)GlobalType.Gold, 10)));
                     reply.getDailyTaskReward.commonResponse.city = new PBViewUser { dailytasks = { new PBViewUserDailyTask { taskGid = 72000001, status = (int)TaskInfo.TASK_STATUS.TS_REWARDED } } };
                 });
 
             Assert.Equal(72000001, sent.getDailyTaskReward.request.taskGId);
             Assert.Equal((int)TaskInfo.TASK_STATUS.TS_REWARDED, Tasks.GetDailyTask(72000001).status);
             Assert.Equal("40", Text(TaskComplete + "Reward1"));
+            Assert.Equal("icon_gold", GameObject.Find("/" + TaskComplete + "RewardIcon2").GetComponent<UISprite>().spriteName);
             Tap(TaskComplete + "waikuang");
             Tap(TaskList + "Close");
         }
