@@ -15,5 +15,11 @@ namespace AssemblyCSharp.Tests
             rows.Sort(new CompareChain<Row>().Add(r => r.Level, true).Add(r => r.Name));
             Assert.Equal(new[] { "c", "a", "b" }, rows.ConvertAll(r => r.Name).ToArray());
         }
+
+        [Fact]
+        public void ParseTimeShowsHoursPastSixty()
+        {
+            Assert.Equal("61:00:05", LittleEmpire2.GameLogic.UI.Utils.UIUtils.ParseTime(219605));
+        }
     }
 }

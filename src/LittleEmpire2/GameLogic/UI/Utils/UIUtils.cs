@@ -1052,9 +1052,9 @@ namespace LittleEmpire2.GameLogic.UI.Utils
             int hour, minute, sec;
             sec = second % 60;
             minute = (second / 60) % 60;
-            // Hours wrap modulo 60, not 24: 219600 seconds is 61 hours and shows as "01:00:00".
+            // Hours do not wrap: 219600 seconds is 61 hours and shows as "61:00:00".
             // Negative input gives negative fields.
-            hour = (second / 3600) % 60;
+            hour = second / 3600;
             return hour.ToString("d2") + ":" + minute.ToString("d2") + ":" + sec.ToString("d2");
         }
         public static void SetIconFrame(PBViewReward reward, UISprite spriteFrame, UISprite spriteFrameBg, UISprite spriteIcon, UILabel labelName, UILabel labelNum, UILabel labelDescription = null, GameObject ArtSide = null, GameObject ArtFrg = null,GameObject SoulFrg=null)
