@@ -712,11 +712,10 @@ namespace LittleEmpire2.GameLogic.UI.Utils
                 }
                 else
                 {
-                    // The result is true as soon as one open slot exists and the gem's required
-                    // level is at or below the equipment level. Which gem the slot's material list
-                    // wants is not checked.
+                    // The result is true as soon as one open slot wants this gem (its entry in the
+                    // material list) and the gem's required level is at or below the equipment level.
                     config.PBGemConf GemConf = App.Game.ConfigureMgr.GetGemConf(GemGid);
-                    if (GemConf!=null)
+                    if (GemConf!=null && gem == GemGid)
                     {
                         if (GemConf.equipLevel <= Equip.level)
                         {
