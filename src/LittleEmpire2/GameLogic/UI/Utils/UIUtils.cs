@@ -1145,10 +1145,11 @@ namespace LittleEmpire2.GameLogic.UI.Utils
             }
             else if (DataSysUser.IsGlyph(reward.type))
             {
-                // The glyph branch sets no background or icon name, so those keep their values
-                // from the slot's last use.
+                // The glyph branch sets no background name, so it keeps its value from the slot's
+                // last use.
                 config.PBGlyphConf glyph = App.Game.ConfigureMgr.GetGlyphConf(reward.type);
                 spriteFrame.spriteName = GetGlyphQualitySpriteName(glyph.quality);
+                spriteIcon.spriteName = glyph.icon;
                 spriteIcon.atlas = HeadAtlas;
                 labelNameStr = MultilanguageMgr.GetMutiText(glyph.nameId);
             }
