@@ -60,16 +60,16 @@ namespace LittleEmpire2.GameLogic.GameState
                 if (null != camera)
                 {
                     camera.AddComponent<UICamera>();
-                }
 
-                UnityEngine.Camera cameraComponet = camera.GetComponent<UnityEngine.Camera>();
-                cameraComponet.cullingMask = LayerMask.NameToLayer("Everything");
-                // XOR toggles the GUI and Water bits off the mask. The & 31 keeps the shift within
-                // 0..31; if a layer name is missing, NameToLayer gives -1, which becomes 31 and
-                // toggles layer 31 instead.
-                cameraComponet.cullingMask ^= 1 << (LayerMask.NameToLayer("GUI") & 31);
-                cameraComponet.cullingMask ^= 1 << (LayerMask.NameToLayer("Water") & 31);
-                cameraComponet.tag = "MainCamera";
+                    UnityEngine.Camera cameraComponet = camera.GetComponent<UnityEngine.Camera>();
+                    cameraComponet.cullingMask = LayerMask.NameToLayer("Everything");
+                    // XOR toggles the GUI and Water bits off the mask. The & 31 keeps the shift within
+                    // 0..31; if a layer name is missing, NameToLayer gives -1, which becomes 31 and
+                    // toggles layer 31 instead.
+                    cameraComponet.cullingMask ^= 1 << (LayerMask.NameToLayer("GUI") & 31);
+                    cameraComponet.cullingMask ^= 1 << (LayerMask.NameToLayer("Water") & 31);
+                    cameraComponet.tag = "MainCamera";
+                }
 
                 PutAllTheChickens();
             }
