@@ -20,8 +20,13 @@ namespace LittleEmpire2.GameLogic.LogicObjs
             : base(id, mgr)
         {
             // The handler is registered once per state instance, when it is constructed, not on
-            // Enter.
+            // Enter, and unregistered on Release.
             App.Game.EventMgr.RegisterHandler(EventID.ImageBallArrive, ImageBallArrive);
+        }
+
+        public override void Release()
+        {
+            App.Game.EventMgr.UnRegisterHandler(EventID.ImageBallArrive, ImageBallArrive);
         }
 
         public override void Enter()
