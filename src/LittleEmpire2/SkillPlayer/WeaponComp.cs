@@ -95,19 +95,19 @@ public class WeaponComp : MonoBehaviour {
 	{
 		var offset = Vector3.zero;
 		
-		if(data.hitBone.Equals("Chest"))
+		if(data.hitBone == 1)
 		{
 			offset = Vector3.up * 0.5f;
 		}
-		else if(data.hitBone.Equals("Head"))
+		else if(data.hitBone == 2)
 		{
 			offset = Vector3.up;
 		}
-		else if(data.hitBone.Equals("Ground"))
+		else if(data.hitBone == 3)
 		{
 		}
 		
-		// Chest raises the hit point 0.5, Head 1, Ground and others use the target's feet.
+		// Chest (1) raises the hit point 0.5, Head (2) 1, Ground (3) and others use the target's feet.
 		return target.transform.position + offset;
 	}
 
