@@ -11,13 +11,13 @@ public class ImageEffectBase : MonoBehaviour
 		    return;
 		}
 
-		// The support check runs against the shader assigned in the inspector; the shader found by
-		// name afterwards is never checked.
+	    shader = Shader.Find("NewbieGuideEffect");
+
+		// The support check runs against the shader found by name, which replaces the one
+		// assigned in the inspector.
 		if (!shader || !shader.isSupported){
 		    enabled = false;
 		}
-
-	    shader = Shader.Find("NewbieGuideEffect");
 	}
 
 	Material m_Material;
