@@ -110,7 +110,7 @@ namespace LittleEmpire2.Base.AsyncSocket
                 IPAddress ip = entry.AddressList[0];
                 IPEndPoint endpoint = new IPEndPoint(ip, port);
 
-                socket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
+                socket = new Socket(ip.AddressFamily, SocketType.Stream, ProtocolType.Tcp);
                 // Disables Nagle batching, so small messages go out immediately.
                 socket.NoDelay = true;
                 socket.SendBufferSize = 8192;
