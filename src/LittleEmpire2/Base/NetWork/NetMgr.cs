@@ -51,6 +51,10 @@ namespace LittleEmpire2.Base.NetWork
             {
                 return this.lastPingSent;
             }
+            set
+            {
+                this.lastPingSent = value;
+            }
         }
 
         public long LastPingReceive
