@@ -1298,6 +1298,8 @@ public class ActivityFrameWrapper : MonoBehaviour
             GiftPackNeedLv.gameObject.SetActive(true);
             GiftPackOriPrice.gameObject.SetActive(true);
             GiftPackCurPrice.gameObject.SetActive(true);
+            GiftPackMostBuy.text = MultilanguageMgr.GetMutiText("text_1949").Replace("{0}", RConf.value1.ToString());
+            GiftPackAlreadyBuy.text = MultilanguageMgr.GetMutiText("text_1950").Replace("{0}", buyHasTime.ToString());
             GiftPackOriPrice.text = RConf.value2;
             GiftPackCurPrice.text = RConf.value3;
             GiftPackButtonBuy.SetActive(true);
