@@ -38,17 +38,17 @@ namespace LittleEmpire2.SkillPlayer{
 			speedX = xDistance / duration;
 			speedZ = zDistance / duration;
 			startHeight = _weapon.transform.position.y;
-			// Chest ends at 0.5, Head at 1, Ground at 0. Any other bone keeps the previous
+			// Chest (1) ends at 0.5, Head (2) at 1, Ground (3) at 0. Any other bone keeps the previous
 			// endHeight, 0 at first.
-			if(_data.hitBone.Equals("Chest"))
+			if(_data.hitBone == 1)
 			{
 				endHeight = 0.5f;
 			}
-			else if(_data.hitBone.Equals("Head"))
+			else if(_data.hitBone == 2)
 			{
 				endHeight = 1f;
 			}
-			else if(_data.hitBone.Equals("Ground"))
+			else if(_data.hitBone == 3)
 			{
 				endHeight = 0f;
 			}
