@@ -215,6 +215,9 @@ namespace AssemblyCSharp.Tests
             PBViewUserTask task = Tasks.TaskDic[71000001].Task;
             List<config.PBConfReward> rewards = App.Game.ConfigureMgr.GetTaskConf(71000001).rewards;
             rewards.Add(new config.PBConfReward { type = (int)GlobalType.Gold, count = 10 });
+            // The level left gives a glyph, shown with the glyph's icon among the upgrade's rewards.
+            List<config.PBConfReward> levelUpRewards = App.Game.ConfigureMgr.GetUserLevelConf(level).levelUpRewards;
+            levelUpRewards.Add(new config.PBConfReward { type = 35000002, count = 1 });
             Tap(Buttons + "ButtonTask");
             Assert.Equal(MultilanguageMgr.GetMutiText("task_71000001"), Text(TaskList + "Grid/item0/Name"));
             PBBaseMessage sent = Run(PBBaseMessage.Action.GetTaskReward, () => PlayerInput.Tap(TaskList + "Grid/item0"),
@@ -237,6 +240,7 @@ namespace AssemblyCSharp.Tests
                 Assert.False(IsOpen(GameFrameID.TaskCompleteFrame));
                 Assert.True(IsOpen(GameFrameID.PlayerUpgradeFrame));
                 Assert.Equal((level + 2).ToString(), Text("PlayerUpgradeUI(Clone)/Scroll/Raise/Item(Clone)/New"));
+                Assert.Equal("glyph_2", GameObject.Find("/PlayerUpgradeUI(Clone)/Scroll/Middle/Item(Clone)/Icon").GetComponent<UISprite>().spriteName);
                 Tap("PlayerUpgradeUI(Clone)/Close");
                 Assert.False(IsOpen(GameFrameID.PlayerUpgradeFrame));
                 Tap(TaskList + "Close");
@@ -247,6 +251,7 @@ namespace AssemblyCSharp.Tests
                 User.ViewUser.level = level;
                 PlayerUpgradeFrame.heroNewLv = level;
                 rewards.RemoveAt(1);
+                levelUpRewards.Clear();
             }
         }
 
